@@ -1,0 +1,9 @@
+namespace Almevan.AssetManagement.Shared.Presentation
+{
+    public enum ImportDiagramMode
+    {
+        New,
+        Replace,
+        Merge
+    }
+}

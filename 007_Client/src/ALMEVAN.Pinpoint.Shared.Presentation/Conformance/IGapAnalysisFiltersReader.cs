@@ -1,0 +1,9 @@
+using System.Xml;
+
+namespace Almevan.Conformance.Shared.Presentation
+{
+	public interface IGapAnalysisFiltersReader
+	{
+		GapAnalysisFilters ReadGapAnalysisFilters(XmlReader reader);
+	}
+}

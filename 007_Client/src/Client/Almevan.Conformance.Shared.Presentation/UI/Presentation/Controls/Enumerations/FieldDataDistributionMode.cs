@@ -1,0 +1,4 @@
+namespace Almevan.Conformance.Shared.Presentation
+{
+    public enum FieldDataDistributionMode { AllTriggerEvent = 0, SpecificTriggerEvent = 1}
+}

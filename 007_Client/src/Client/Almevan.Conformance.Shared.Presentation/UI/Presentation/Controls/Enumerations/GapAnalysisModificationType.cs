@@ -1,0 +1,4 @@
+namespace Almevan.Conformance.Shared.Presentation
+{
+    public enum GapAnalysisModificationType { LeftToRight = 0, RightToLeft = 1, Input = 2}
+}

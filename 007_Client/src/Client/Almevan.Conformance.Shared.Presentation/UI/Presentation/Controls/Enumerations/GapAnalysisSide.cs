@@ -1,0 +1,4 @@
+namespace Almevan.Conformance.Shared.Presentation
+{
+    public enum GapAnalysisSide { Left = 0, Right = 1 }
+}

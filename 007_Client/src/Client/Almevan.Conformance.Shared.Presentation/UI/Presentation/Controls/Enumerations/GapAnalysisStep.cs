@@ -1,0 +1,4 @@
+namespace Almevan.Conformance.Shared.Presentation
+{
+    public enum GapAnalysisStep { ComparisonSelection = 0, ProfileComparison = 1, Finished = 2 }
+}

@@ -1,0 +1,9 @@
+using Almevan.Shared.UI.Presentation;
+
+namespace Almevan.Conformance.Shared.Presentation
+{
+    public interface IFieldLengthAndUsageComparisonControlView : IBaseView
+    {        
+        FieldLengthAndUsageComparisonModel FieldLengthAndUsageComparisonData { get; set; }
+    }
+}

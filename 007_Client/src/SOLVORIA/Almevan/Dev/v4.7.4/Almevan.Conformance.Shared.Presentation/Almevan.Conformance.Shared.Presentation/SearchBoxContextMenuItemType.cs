@@ -1,0 +1,7 @@
+namespace Almevan.Conformance.Shared.Presentation
+{
+	public enum SearchBoxContextMenuItemType
+	{
+		SearchAllFolders,
+	}
+}

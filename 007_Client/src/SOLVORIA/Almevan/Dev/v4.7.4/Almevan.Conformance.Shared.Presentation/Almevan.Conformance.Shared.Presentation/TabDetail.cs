@@ -1,0 +1,8 @@
+namespace Almevan.Conformance.Shared.Presentation
+{
+	public enum TabDetail 
+	{
+		Configuration,
+		SearchResults,
+	}
+}

@@ -1,0 +1,8 @@
+namespace Almevan.Conformance.Shared.Presentation
+{
+	public enum TabLibrary 
+	{
+		Segment,
+		DataType,
+	}
+}

@@ -1,0 +1,9 @@
+namespace Almevan.Connectors.Iguana.UI.Presentation
+{
+    public enum FTPOverrideType
+    {
+        StopChannel,
+        Override,
+        Skip
+    }
+}

@@ -1,0 +1,11 @@
+namespace Almevan.Connectors.Iguana.UI.Presentation
+{
+    public enum FileIDType
+    {
+        UniqueID,
+        Timestamp,
+        CustomTimestamp,
+        IntegerIndex,
+        PaddedIntegerIndex
+    }
+}

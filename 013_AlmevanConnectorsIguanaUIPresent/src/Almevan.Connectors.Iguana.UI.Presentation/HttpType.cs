@@ -1,0 +1,8 @@
+namespace Almevan.Connectors.Iguana.UI.Presentation
+{
+    public enum HttpType
+    {
+        Translator,
+        Legacy
+    }
+}

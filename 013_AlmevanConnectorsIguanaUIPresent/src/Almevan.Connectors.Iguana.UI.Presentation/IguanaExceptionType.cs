@@ -1,0 +1,10 @@
+namespace Almevan.Connectors.Iguana.UI.Presentation
+{
+    public enum IguanaExceptionType
+    {
+        Other,
+        Unauthorized,
+        UnreachableServer,
+        InvalidFormat
+    }
+}

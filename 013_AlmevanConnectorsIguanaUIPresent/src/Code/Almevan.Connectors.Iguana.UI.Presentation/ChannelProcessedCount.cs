@@ -1,0 +1,10 @@
+using System.Xml.Serialization;
+
+namespace Almevan.Connectors.Iguana.UI.Presentation
+{
+    public class ChannelProcessedCount
+    {
+        [XmlElement("Summary")]
+        public string Summary { get; set; }
+    }
+}

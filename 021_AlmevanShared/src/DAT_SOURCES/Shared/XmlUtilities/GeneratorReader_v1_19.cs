@@ -1,0 +1,260 @@
+using System.Xml;
+using Almevan.Shared.Util;
+
+namespace Almevan.Shared
+{
+    public class GeneratorReader_v1_19 : IGeneratorReader
+    {
+        // Element name
+        public const string XML_ELEMENT_VARIABLE = "Variable";
+        
+        // Attribute names
+        public const string XML_ATTRIBUTE_ID = "Id";
+        public const string XML_ATTRIBUTE_GENERATOR_TYPE = "GeneratorType";
+        public const string XML_ATTRIBUTE_VALUE_CONTENT = "ValueContent";
+        public const string XML_ATTRIBUTE_LIMITATION_MIN = "LimitationMin";
+        public const string XML_ATTRIBUTE_LIMITATION_MAX = "LimitationMax";
+        public const string XML_ATTRIBUTE_DECIMAL_PRECISION = "DecimalPrecision";
+        public const string XML_ATTRIBUTE_ALLOW_NULL = "AllowNull";
+        public const string XML_ATTRIBUTE_REFERENCE = "Reference";
+        public const string XML_ATTRIBUTE_REFERENCE_VARIABLE = "ReferenceVariable";
+        public const string XML_ATTRIBUTE_IS_SEQUENCE = "IsSequence";
+        public const string XML_ATTRIBUTE_INCREMENT_SEQUENCE_VALUE = "IncrementSequenceValue";
+        public const string XML_ATTRIBUTE_INCREMENT_SEQUENCE_DATE_MODIFIER = "IncrementSequenceDateModifier";
+        public const string XML_ATTRIBUTE_IS_SEQUENCE_RECYCLING = "IsSequenceRecycling";
+        public const string XML_ATTRIBUTE_TABLE_ID = "TableId";
+        public const string XML_ATTRIBUTE_DATE_MODIFIER = "DateModifier";
+        public const string XML_ATTRIBUTE_DATE_REFERENCE_BASE = "DateReferenceBase";
+        public const string XML_ATTRIBUTE_DATE_INPUT_FORMAT = "DateInputFormat";
+        public const string XML_ATTRIBUTE_DATE_OUTPUT_FORMAT = "DateOutputFormat";
+        public const string XML_ATTRIBUTE_DATABASE_CONNECTION_NAME = "DatabaseConnectionName";
+        public const string XML_ATTRIBUTE_SQL_QUERY = "SQLQuery";
+        public const string XML_ATTRIBUTE_FILE_PATH = "FilePath";
+        public const string XML_ATTRIBUTE_WORKSHEET_NAME = "WorksheetName";
+        public const string XML_ATTRIBUTE_COLUMN_ID = "ColumnId";
+        public const string XML_ATTRIBUTE_COLUMN_DELIMITER = "ColumnDelimiter";
+
+        // IGeneratorReader
+        public Generator ReadGenerator(XmlReader reader)
+        {
+            // Nothing to do
+            return null;
+        }
+
+        // IGeneratorReader
+        public GeneratorPreprocessor ReadGeneratorPreprocessor(XmlReader reader)
+        {
+            // Nothing to do
+            return null;
+        }
+
+        // IGeneratorReader
+        public Variable ReadVariable(XmlReader reader)
+        {
+            Variable result = Variable.GetDefaultInstance(VariableType.Static);
+
+            if(reader.MoveToContent() == XmlNodeType.Element && reader.LocalName == XML_ELEMENT_VARIABLE)
+            {
+                bool isEmptyElement = reader.IsEmptyElement;
+
+                result = 
+                    Variable.GetDefaultInstance(
+                        EnumUtil.TryParse<VariableType>(
+                            reader[XML_ATTRIBUTE_GENERATOR_TYPE] == "Decimal" ? VariableType.Numeric.ToString() : reader[XML_ATTRIBUTE_GENERATOR_TYPE], 
+                        VariableType.Static)
+                    );
+
+                // ID
+                result.Id = reader[XML_ATTRIBUTE_ID];
+
+                // Attributes
+                ReadVariableAttributes(result, reader);
+
+                reader.ReadStartElement();
+
+                if(!isEmptyElement)
+                {
+                    // Child elements are skipped
+                    while (reader.MoveToContent() == XmlNodeType.Element)
+                    {
+                        reader.Skip();
+                    }
+
+                    reader.ReadEndElement();
+                }
+            }
+
+            return result;
+        }
+
+        // IGeneratorReader
+        public VariableFilterPattern ReadVariableFilterPattern(XmlReader reader)
+        {
+            // Nothing to do
+            return null;
+        }
+
+        // IGeneratorReader
+        public VariableFilterPatternEntry ReadVariableFilterPatternEntry(XmlReader reader)
+        {
+            // Nothing to do
+            return null;
+        }
+
+        // IGeneratorReader
+        public CustomDateTimeFormat ReadCustomDateTimeFormat(XmlReader reader)
+        {
+            // Nothing to do
+            return null;
+        }
+
+        // IGeneratorReader
+        public CustomDateTimeFormatEntry ReadCustomDateTimeFormatEntry(XmlReader reader)
+        {
+            // Nothing to do
+            return null;
+        }
+
+        private void ReadVariableAttributes(Variable variable, XmlReader reader)
+        {
+            switch(variable.Type)
+            {
+                case VariableType.Boolean:
+                    ReadVariableAttributes_Boolean(variable as BooleanVariable, reader);
+                    break;
+                case VariableType.DateTime:
+                    ReadVariableAttributes_DateTime(variable as DateTimeVariable, reader);
+                    break;
+                case VariableType.ExcelFile:
+                    ReadVariableAttributes_ExcelFile(variable as ExcelFileVariable, reader);
+                    break;
+                case VariableType.Numeric:
+                    ReadVariableAttributes_Numeric(variable as NumericVariable, reader);
+                    break;
+                case VariableType.SQLQuery:
+                    ReadVariableAttributes_SQLQuery(variable as SQLQueryVariable, reader);
+                    break;
+                case VariableType.Static:
+                    ReadVariableAttributes_Static(variable as StaticVariable, reader);
+                    break;
+                case VariableType.String:
+                    ReadVariableAttributes_String(variable as StringVariable, reader);
+                    break;
+                case VariableType.Substring:
+                    ReadVariableAttributes_Substring(variable as SubstringVariable, reader);
+                    break;
+                case VariableType.Table:
+                    ReadVariableAttributes_Table(variable as TableVariable, reader);
+                    break;
+                case VariableType.TextFile:
+                    ReadVariableAttributes_TextFile(variable as TextFileVariable, reader);
+                    break;
+            }
+        }
+
+        private void ReadVariableAttributes_Boolean(BooleanVariable variable, XmlReader reader)
+        {
+            variable.AllowNull = FormatUtil.TryParseBool(reader[XML_ATTRIBUTE_ALLOW_NULL]);
+            variable.IsSequence = FormatUtil.TryParseBool(reader[XML_ATTRIBUTE_IS_SEQUENCE]);
+            variable.IsSequenceRecycling = FormatUtil.TryParseBool(reader[XML_ATTRIBUTE_IS_SEQUENCE_RECYCLING]);
+        }
+
+        private void ReadVariableAttributes_DateTime(DateTimeVariable variable, XmlReader reader)
+        {
+            variable.AllowNull = FormatUtil.TryParseBool(reader[XML_ATTRIBUTE_ALLOW_NULL]);
+            variable.IsSequence = FormatUtil.TryParseBool(reader[XML_ATTRIBUTE_IS_SEQUENCE]);
+            variable.IsSequenceRecycling = FormatUtil.TryParseBool(reader[XML_ATTRIBUTE_IS_SEQUENCE_RECYCLING]);
+            variable.IncrementSequenceValue = FormatUtil.TryParseDouble(reader[XML_ATTRIBUTE_INCREMENT_SEQUENCE_VALUE]);
+            variable.IncrementSequenceDateModifier = EnumUtil.TryParse(reader[XML_ATTRIBUTE_INCREMENT_SEQUENCE_DATE_MODIFIER], DateGeneratorInterval.Millisecond);
+            variable.LimitationMin = FormatUtil.TryParseDouble(reader[XML_ATTRIBUTE_LIMITATION_MIN]);
+            variable.LimitationMax = FormatUtil.TryParseDouble(reader[XML_ATTRIBUTE_LIMITATION_MAX]);
+            variable.DateModifier = EnumUtil.TryParse(reader[XML_ATTRIBUTE_DATE_MODIFIER], DateGeneratorInterval.Millisecond);
+            variable.DateReferenceBase = EnumUtil.TryParse(reader[XML_ATTRIBUTE_DATE_REFERENCE_BASE], DateGeneratorReferenceBase.Now);
+            variable.Reference = reader[XML_ATTRIBUTE_REFERENCE];
+            variable.ReferenceVariable = reader[XML_ATTRIBUTE_REFERENCE_VARIABLE];
+            variable.DateInputFormat = reader[XML_ATTRIBUTE_DATE_INPUT_FORMAT];
+            variable.DateOutputFormat = reader[XML_ATTRIBUTE_DATE_OUTPUT_FORMAT];
+        }
+
+        private void ReadVariableAttributes_ExcelFile(ExcelFileVariable variable, XmlReader reader)
+        {
+            variable.AllowNull = FormatUtil.TryParseBool(reader[XML_ATTRIBUTE_ALLOW_NULL]);
+            variable.IsSequence = FormatUtil.TryParseBool(reader[XML_ATTRIBUTE_IS_SEQUENCE]);
+            variable.IsSequenceRecycling = FormatUtil.TryParseBool(reader[XML_ATTRIBUTE_IS_SEQUENCE_RECYCLING]);
+            variable.LimitationMin = FormatUtil.TryParseDouble(reader[XML_ATTRIBUTE_LIMITATION_MIN]);
+            variable.LimitationMax = FormatUtil.TryParseDouble(reader[XML_ATTRIBUTE_LIMITATION_MAX]);
+            variable.FilePath = reader[XML_ATTRIBUTE_FILE_PATH];
+            variable.WorksheetName = reader[XML_ATTRIBUTE_WORKSHEET_NAME];
+            variable.ColumnId = FormatUtil.TryParseInt(reader[XML_ATTRIBUTE_COLUMN_ID]);
+        }
+
+        private void ReadVariableAttributes_Numeric(NumericVariable variable, XmlReader reader)
+        {
+            variable.AllowNull = FormatUtil.TryParseBool(reader[XML_ATTRIBUTE_ALLOW_NULL]);
+            variable.IsSequence = FormatUtil.TryParseBool(reader[XML_ATTRIBUTE_IS_SEQUENCE]);
+            variable.IsSequenceRecycling = FormatUtil.TryParseBool(reader[XML_ATTRIBUTE_IS_SEQUENCE_RECYCLING]);
+            variable.IncrementSequenceValue = FormatUtil.TryParseDouble(reader[XML_ATTRIBUTE_INCREMENT_SEQUENCE_VALUE]);
+            variable.LimitationMin = FormatUtil.TryParseDouble(reader[XML_ATTRIBUTE_LIMITATION_MIN]);
+            variable.LimitationMax = FormatUtil.TryParseDouble(reader[XML_ATTRIBUTE_LIMITATION_MAX]);
+            variable.DecimalScale = FormatUtil.TryParseInt(reader[XML_ATTRIBUTE_DECIMAL_PRECISION], 0);
+        }
+
+        private void ReadVariableAttributes_SQLQuery(SQLQueryVariable variable, XmlReader reader)
+        {
+            variable.AllowNull = FormatUtil.TryParseBool(reader[XML_ATTRIBUTE_ALLOW_NULL]);
+            variable.IsSequence = FormatUtil.TryParseBool(reader[XML_ATTRIBUTE_IS_SEQUENCE]);
+            variable.IsSequenceRecycling = FormatUtil.TryParseBool(reader[XML_ATTRIBUTE_IS_SEQUENCE_RECYCLING]);
+            variable.LimitationMin = FormatUtil.TryParseDouble(reader[XML_ATTRIBUTE_LIMITATION_MIN]);
+            variable.LimitationMax = FormatUtil.TryParseDouble(reader[XML_ATTRIBUTE_LIMITATION_MAX]);
+            variable.DatabaseConnectionName = reader[XML_ATTRIBUTE_DATABASE_CONNECTION_NAME];
+            variable.SQLQuery = reader[XML_ATTRIBUTE_SQL_QUERY];
+        }
+
+        private void ReadVariableAttributes_Static(StaticVariable variable, XmlReader reader)
+        {
+            variable.ValueContent = reader[XML_ATTRIBUTE_VALUE_CONTENT];
+        }
+
+        private void ReadVariableAttributes_String(StringVariable variable, XmlReader reader)
+        {
+            variable.AllowNull = FormatUtil.TryParseBool(reader[XML_ATTRIBUTE_ALLOW_NULL]);
+            variable.LimitationMin = FormatUtil.TryParseDouble(reader[XML_ATTRIBUTE_LIMITATION_MIN]);
+            variable.LimitationMax = FormatUtil.TryParseDouble(reader[XML_ATTRIBUTE_LIMITATION_MAX]);
+            variable.IncludeUppercaseLetter = true;
+        }
+
+        private void ReadVariableAttributes_Substring(SubstringVariable variable, XmlReader reader)
+        {
+            variable.AllowNull = FormatUtil.TryParseBool(reader[XML_ATTRIBUTE_ALLOW_NULL]);
+            variable.LimitationMin = FormatUtil.TryParseDouble(reader[XML_ATTRIBUTE_LIMITATION_MIN]);
+            variable.LimitationMax = FormatUtil.TryParseDouble(reader[XML_ATTRIBUTE_LIMITATION_MAX]);
+            variable.ReferenceVariable = reader[XML_ATTRIBUTE_REFERENCE_VARIABLE];
+        }
+
+        private void ReadVariableAttributes_Table(TableVariable variable, XmlReader reader)
+        {
+            variable.AllowNull = FormatUtil.TryParseBool(reader[XML_ATTRIBUTE_ALLOW_NULL]);
+            variable.IsSequence = FormatUtil.TryParseBool(reader[XML_ATTRIBUTE_IS_SEQUENCE]);
+            variable.IsSequenceRecycling = FormatUtil.TryParseBool(reader[XML_ATTRIBUTE_IS_SEQUENCE_RECYCLING]);
+            variable.LimitationMin = FormatUtil.TryParseDouble(reader[XML_ATTRIBUTE_LIMITATION_MIN]);
+            variable.LimitationMax = FormatUtil.TryParseDouble(reader[XML_ATTRIBUTE_LIMITATION_MAX]);
+            // Always the current and fixed version for the current workspace
+            GetLibraryDocumentResult getLibraryDocumentResult =
+                LibraryUtil.GetLibraryDocument(ApplicationContext.Instance.AppSettings.GetAppSettingsEntry<string>(AppSettingType.ReferenceSpecificationId), null);
+            variable.LibraryFilePath = getLibraryDocumentResult != null && getLibraryDocumentResult.Found ? getLibraryDocumentResult.OpenSaveEntry.DisplayFullName : null;
+            variable.TableId = reader[XML_ATTRIBUTE_TABLE_ID];
+        }
+
+        private void ReadVariableAttributes_TextFile(TextFileVariable variable, XmlReader reader)
+        {
+            variable.AllowNull = FormatUtil.TryParseBool(reader[XML_ATTRIBUTE_ALLOW_NULL]);
+            variable.IsSequence = FormatUtil.TryParseBool(reader[XML_ATTRIBUTE_IS_SEQUENCE]);
+            variable.IsSequenceRecycling = FormatUtil.TryParseBool(reader[XML_ATTRIBUTE_IS_SEQUENCE_RECYCLING]);
+            variable.LimitationMin = FormatUtil.TryParseDouble(reader[XML_ATTRIBUTE_LIMITATION_MIN]);
+            variable.LimitationMax = FormatUtil.TryParseDouble(reader[XML_ATTRIBUTE_LIMITATION_MAX]);
+            variable.FilePath = reader[XML_ATTRIBUTE_FILE_PATH];
+            variable.ColumnDelimiter = reader[XML_ATTRIBUTE_COLUMN_DELIMITER];
+            variable.ColumnId = FormatUtil.TryParseInt(reader[XML_ATTRIBUTE_COLUMN_ID]);
+        }
+    }
+}

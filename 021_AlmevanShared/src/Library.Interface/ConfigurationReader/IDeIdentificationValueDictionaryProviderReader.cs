@@ -1,0 +1,11 @@
+using Almevan.Shared.Entity.DeIdentification;
+
+namespace Almevan.Shared
+{
+    public interface IDeIdentificationValueDictionaryProviderReader
+    {
+        DeIdentificationFieldGroupIdentifierBase DeserializeIdentifier(byte[] byteArray);
+
+        DeIdentificationValueDictionary DeserializeValue(byte[] byteArray);
+    }
+}

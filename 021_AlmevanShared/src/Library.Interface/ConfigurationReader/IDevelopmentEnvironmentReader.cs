@@ -1,0 +1,9 @@
+using System.Xml;
+
+namespace Almevan.Shared
+{
+    public interface IDevelopmentEnvironmentReader
+    {
+        DevelopmentEnvironment ReadDevelopmentEnvironment(XmlReader reader);
+    }
+}

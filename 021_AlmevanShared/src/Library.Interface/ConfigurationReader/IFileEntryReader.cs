@@ -1,0 +1,9 @@
+using System.Xml;
+
+namespace Almevan.Shared
+{
+    public interface IFileEntryReader
+    {
+        FileEntry ReadFileEntry(XmlReader reader);
+    }
+}

@@ -1,0 +1,9 @@
+using System.Collections.Generic;
+
+namespace Almevan.Shared
+{
+    public interface IPersistentDictionaryReader
+    {
+        Dictionary<T, FilePosition> ReadIndex<T>(string filename);
+    }
+}

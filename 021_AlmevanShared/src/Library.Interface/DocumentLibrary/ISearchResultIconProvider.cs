@@ -1,0 +1,9 @@
+using System.Drawing;
+
+namespace Almevan.Shared
+{
+    public interface ISearchResultIconProvider
+    {
+        Image GetIconForSearchResultEntry(SearchResultEntry searchResultEntry);
+    }
+}

@@ -1,0 +1,15 @@
+namespace Almevan.Shared
+{
+  public enum CriteriaType
+  {
+    HL7Field,
+    XMLField,
+    JSONField,
+    Variable,
+    DataSetField,
+    ValueField,
+    PhoneNumberRegex,
+    DateTimeRegex,
+    CustomRegex,
+  }
+}

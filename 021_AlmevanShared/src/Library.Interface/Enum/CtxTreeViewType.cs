@@ -1,0 +1,13 @@
+namespace Almevan.Shared
+{
+    public enum CtxTreeViewType
+    {
+        LeftClick,
+        RightClick,
+        Collapse,
+        AfterCollapse,
+        Expand,
+        AfterExpand,
+        None
+    }
+}

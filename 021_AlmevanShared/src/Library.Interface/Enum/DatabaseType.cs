@@ -1,0 +1,13 @@
+namespace Almevan.Shared
+{
+    public enum DatabaseType
+    {
+        MsSQL,
+        Oracle,
+        MySQL,
+        OleDb,
+        Odbc,
+        OdbcDSN,
+        PostgreSQL
+    }
+}

@@ -1,0 +1,10 @@
+namespace Almevan.Shared
+{
+    public enum DateGeneratorReferenceBase
+    {
+        Now,
+        ActualValue,
+        SpecificDate,
+        Variable
+    }
+}

@@ -1,0 +1,10 @@
+namespace Almevan.Shared
+{
+    public enum DiagramImportSourceType
+    {
+        Unknown,
+        ExcelFile,
+        Messages,
+        Connector,
+    }
+}

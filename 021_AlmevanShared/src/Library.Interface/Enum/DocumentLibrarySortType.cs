@@ -1,0 +1,12 @@
+namespace Almevan.Shared
+{
+  public enum DocumentLibrarySortType
+  {
+    NameAsc,
+    NameDesc,
+    DateAsc,
+    DateDesc,
+    TypeAsc,
+    TypeDesc
+  }
+}

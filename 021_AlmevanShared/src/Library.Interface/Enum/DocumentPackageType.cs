@@ -1,0 +1,30 @@
+namespace Almevan.Shared
+{
+    public enum DocumentPackageType
+    {
+        Generic,
+        WordProcessing,
+        Spreadsheet,
+        PDF,
+        HL7Messages,
+        GapAnalysis,
+        DeIdentificationSettings,
+        DeIdentificationSettingsXml,
+        ScenarioSuite,
+        ConformanceProfile,
+        ConformanceProfileXml,
+        Folder,
+        DocumentLibrary,
+        SearchAndFilterSettings,
+        SearchAndFilterSettingsXml,
+        GapAnalysisFilters,
+        InterfaceEngineConversion,
+        Xml,
+        XmlSchema,
+        Image,
+        CSV,
+        Zip,
+        Diagram,
+        MessageGeneratorSettings
+    }
+}

@@ -1,0 +1,11 @@
+namespace Almevan.Shared
+{
+    public enum EndOfLineDelimiterType
+    {
+        R,
+        N,
+        RN,
+        NR,
+        UseOriginal
+    }
+}

@@ -1,0 +1,9 @@
+namespace Almevan.Shared
+{
+    public enum ErrorType
+    {
+        User,
+        Admin,
+        Technician
+    }
+}

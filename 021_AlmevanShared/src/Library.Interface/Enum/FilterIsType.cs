@@ -1,0 +1,8 @@
+namespace Almevan.Shared
+{
+    public enum FilterIsType
+    {
+        Is = 0,
+        IsNot
+    }
+}

@@ -1,0 +1,11 @@
+namespace Almevan.Shared
+{
+    public enum GroupType
+    {
+        Owners,
+        Members,
+        Managers,
+        CustomGroup,
+        Role
+    }
+}

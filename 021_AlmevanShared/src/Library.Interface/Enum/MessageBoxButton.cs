@@ -1,0 +1,18 @@
+namespace Almevan.Shared
+{
+    public enum MessageBoxButton
+    {
+        OK,
+        OKCancel,
+        AbortRetryIgnore,
+        YesNoCancel,
+        YesNo,
+        RetryCancel,
+        SucceededFailed,
+        SucceededFailedIgnore,
+        ReplaceImportCancel,
+        DiscardOverwriteSaveAs,
+        AllFirstOnlyCancel,
+        YesNoWithoutHighlight,
+    }
+}

@@ -1,0 +1,9 @@
+namespace Almevan.Shared
+{
+    public enum ParseEnumType
+    {
+        Enum,
+        Value,
+        DisplayName
+    }
+}

@@ -1,0 +1,9 @@
+namespace Almevan.Shared
+{
+    public enum SoftwareArchitecture
+    {
+        Unknown,
+        Bit32,
+        Bit64,
+    }
+}

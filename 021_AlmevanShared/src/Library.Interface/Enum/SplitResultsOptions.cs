@@ -1,0 +1,10 @@
+namespace Almevan.Shared
+{
+  public enum SplitResultsOptions
+  {
+    InitialFileStructure,
+    CustomizedSize,
+    MessageCount,
+    NoSplit
+  }
+}

@@ -1,0 +1,4 @@
+namespace Almevan.Shared
+{
+    public delegate void MenuEntryEventHandler(MenuEntryEventArgs e);
+}

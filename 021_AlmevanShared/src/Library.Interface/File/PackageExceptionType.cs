@@ -1,0 +1,12 @@
+namespace Almevan.Shared
+{
+    public enum PackageExceptionType
+    {
+        CannotCreateFile,
+        CannotOpenFile,
+        CannotFindDocument,
+        InvalidDocument,
+        UnhandledVersion,
+        Other
+    }
+}

@@ -1,0 +1,9 @@
+namespace Almevan.Shared
+{
+    public enum MatchType
+    {
+        AllMatch = 0,
+        NoMatch = 1,
+        ParitalMatch = 2
+    }
+}

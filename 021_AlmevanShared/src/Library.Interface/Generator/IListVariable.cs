@@ -1,0 +1,9 @@
+namespace Almevan.Shared
+{
+    public interface IListVariable
+    {
+        bool ContainsListResult { get; }
+
+        IVariableListResult GetListResult();
+    }
+}

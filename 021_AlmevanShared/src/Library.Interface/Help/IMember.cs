@@ -1,0 +1,11 @@
+using System;
+
+namespace Almevan.Shared
+{
+    public interface IMember : IComparable
+    {
+        string DisplayMember { get; }
+
+        IMember ValueMember { get; }
+    }
+}

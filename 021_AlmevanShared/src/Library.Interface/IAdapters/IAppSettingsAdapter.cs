@@ -1,0 +1,9 @@
+using Almevan.Shared.Entity;
+
+namespace Almevan.Shared.Adapters
+{
+    public interface IAppSettingsAdapter
+    {
+        T GetAppSettingsEntry<T>(AppSettingType key);
+    }
+}

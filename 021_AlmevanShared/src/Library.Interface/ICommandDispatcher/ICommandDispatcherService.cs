@@ -1,0 +1,7 @@
+namespace Almevan.Shared.Service
+{
+    public interface ICommandDispatcherService
+    {
+        void DispatchCommand(string[] args);
+    }
+}

@@ -1,0 +1,27 @@
+using System.Text;
+using System.IO;
+
+namespace Almevan.Shared
+{
+    public interface ISocketReceiverReplier
+    {
+        Encoding Encoding { get; set; }
+
+        string GetNextBlockData(Stream stream);
+
+        string SendReply(string receivedMessage, Stream stream);
+    }
+
+    public enum SocketReceiverConnectionStatus
+    {
+        Connected,
+        Disconnected,
+    }
+
+    public enum SocketReceiverErrorType
+    {
+        Timeout,
+        Cancel,
+        Exception
+    }
+}

@@ -1,0 +1,12 @@
+namespace Almevan.Shared
+{
+    public enum CustomColumnType
+    {
+        Text,
+        ComboBox,
+        CheckBox,
+        TableEntries,
+        Date,
+        Link
+    }
+}

@@ -1,0 +1,10 @@
+namespace Almevan.Shared
+{
+  public enum CustomControlType
+  {
+    Grid,
+    Image,
+    Text,
+    List
+  }
+}

@@ -1,0 +1,9 @@
+namespace Almevan.Shared
+{
+    public enum CustomTemplateType
+    {
+        NA,
+        SpecificationDefinition,
+        TableLibrary
+    }
+}

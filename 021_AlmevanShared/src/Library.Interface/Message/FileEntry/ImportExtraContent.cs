@@ -1,0 +1,8 @@
+namespace Almevan.Shared
+{
+    public enum ImportExtraContentEntryType
+    {
+        Excel,
+        SQL
+    }
+}

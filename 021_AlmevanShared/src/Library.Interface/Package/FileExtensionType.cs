@@ -1,0 +1,32 @@
+namespace Almevan.Shared
+{
+    public enum FileExtensionType
+    {
+        NA,
+        crx,
+        cxp,
+        cxpx,
+        cxd,
+        cxg,
+        cxl,
+        cxs,
+        doc,
+        docx,
+        hl7,
+        log,
+        pdf,
+        txt,
+        xml,
+        xls,
+        xlsx,
+        cxf,
+        cxgf,
+        cxfx,
+        cxdx,
+        jpeg,
+        csv,
+        zip,
+        cxm,
+        cxmg
+    }
+}

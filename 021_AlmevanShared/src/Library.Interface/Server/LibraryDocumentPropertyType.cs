@@ -1,0 +1,7 @@
+namespace Almevan.Shared
+{
+    public enum LibraryDocumentPropertyType
+    {
+        HL7Version,
+    }
+}

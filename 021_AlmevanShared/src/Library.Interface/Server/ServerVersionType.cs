@@ -1,0 +1,10 @@
+namespace Almevan.Shared
+{
+    public enum ValidationErrorType
+    {
+        Expired,
+        Invalid,
+        Unknown,
+        EmailMissing,
+    }
+}

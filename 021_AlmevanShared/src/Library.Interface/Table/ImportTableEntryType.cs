@@ -1,0 +1,9 @@
+namespace Almevan.Shared.Table
+{
+    public enum ImportTableEntryType
+    {
+        Excel,
+        SQL,
+        Text
+    }
+}

@@ -1,0 +1,7 @@
+namespace Almevan.Shared.Table
+{
+    public enum TableCustomControlType
+    {
+        TableCustomControls
+    }
+}

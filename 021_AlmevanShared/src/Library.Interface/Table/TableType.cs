@@ -1,0 +1,11 @@
+namespace Almevan.Shared.Table
+{
+    public enum TableType
+    {
+        All,
+        HL7,
+        User,
+        Local,
+        PreLoaded
+    }
+}

@@ -1,0 +1,7 @@
+namespace Almevan.Shared.Util
+{
+    public interface IExcelUtil
+    {
+        ExcelFileValues GetExcelFile(OpenSaveEntry openSaveEntry);
+    }
+}

@@ -1,0 +1,7 @@
+namespace Almevan.Shared
+{
+    public enum VersionLevel
+    {
+        Major, Minor, Build, Revision
+    }
+}

@@ -1,0 +1,11 @@
+namespace Almevan.Shared
+{
+    public enum HttpMethodType
+    {
+        Get,
+        Post,
+        Put,
+        Patch,
+        Delete
+    }
+}

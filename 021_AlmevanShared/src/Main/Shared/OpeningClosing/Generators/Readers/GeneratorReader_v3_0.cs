@@ -1,0 +1,564 @@
+namespace Almevan.Shared
+{
+	using System;
+	using System.Xml;
+	using Almevan.Shared.Extensions;
+	using Almevan.Shared.Util;
+	using Almevan.Shared.Util.Database;
+
+	public class GeneratorReader_v3_0 : IGeneratorReader
+	{
+		//---------------------------------------------------------------------
+		#region Fields
+		//---------------------------------------------------------------------
+
+		public const string XML_ATTRIBUTE_ID                                     = "Id";
+		public const string XML_ATTRIBUTE_GENERATOR_TYPE                         = "GeneratorType";
+		public const string XML_ATTRIBUTE_VALUE_CONTENT                          = "ValueContent";
+		public const string XML_ATTRIBUTE_LIMITATION_MIN                         = "LimitationMin";
+		public const string XML_ATTRIBUTE_LIMITATION_MAX                         = "LimitationMax";
+		public const string XML_ATTRIBUTE_DECIMAL_PRECISION                      = "DecimalPrecision";
+		public const string XML_ATTRIBUTE_ALLOW_NULL                             = "AllowNull";
+		public const string XML_ATTRIBUTE_REFERENCE                              = "Reference";
+		public const string XML_ATTRIBUTE_REFERENCE_VARIABLE                     = "ReferenceVariable";
+		public const string XML_ATTRIBUTE_IS_SEQUENCE                            = "IsSequence";
+		public const string XML_ATTRIBUTE_INCREMENT_SEQUENCE_VALUE               = "IncrementSequenceValue";
+		public const string XML_ATTRIBUTE_INCREMENT_SEQUENCE_DATE_MODIFIER       = "IncrementSequenceDateModifier";
+		public const string XML_ATTRIBUTE_IS_SEQUENCE_RECYCLING                  = "IsSequenceRecycling";
+		public const string XML_ATTRIBUTE_TABLE_ID                               = "TableId";
+		public const string XML_ATTRIBUTE_DATE_MODIFIER                          = "DateModifier";
+		public const string XML_ATTRIBUTE_DATE_REFERENCE_BASE                    = "DateReferenceBase";
+		public const string XML_ATTRIBUTE_DATE_INPUT_FORMAT                      = "DateInputFormat";
+		public const string XML_ATTRIBUTE_DATE_OUTPUT_FORMAT                     = "DateOutputFormat";
+		public const string XML_ATTRIBUTE_DATABASE_CONNECTION_NAME               = "DatabaseConnectionName";
+		public const string XML_ATTRIBUTE_SQL_QUERY                              = "SQLQuery";
+		public const string XML_ATTRIBUTE_FILE_PATH                              = "FilePath";
+		public const string XML_ATTRIBUTE_LIBRARY_FILE_PATH                      = "LibraryFilePath";
+		public const string XML_ATTRIBUTE_WORKSHEET_NAME                         = "WorksheetName";
+		public const string XML_ATTRIBUTE_COLUMN_ID                              = "ColumnId";
+		public const string XML_ATTRIBUTE_COLUMN_DELIMITER                       = "ColumnDelimiter";
+		public const string XML_ATTRIBUTE_ENCRYPTION_KEY                         = "EncryptionKey";
+		public const string XML_ATTRIBUTE_SEGMENT                                = "Segment";
+		public const string XML_ATTRIBUTE_FIELD                                  = "Field";
+		public const string XML_ATTRIBUTE_COMPONENT                              = "Component";
+		public const string XML_ATTRIBUTE_SUB_COMPONENT                          = "SubComponent";
+		public const string XML_ELEMENT_VARIABLE                                 = "Variable";
+		public const string XML_ELEMENT_SEQUENCE_VALUE                           = "SequenceValue";
+		public const string XML_ELEMENT_STRING                                   = "string";
+		public const string XML_ELEMENT_CHAR                                     = "char";
+		public const string XML_ELEMENT_BOOL                                     = "bool";
+		public const string XML_ELEMENT_INT                                      = "int";
+		public const string XML_ELEMENT_LONG                                     = "long";
+		public const string XML_ELEMENT_DOUBLE                                   = "double";
+		public const string XML_ELEMENT_DATE_TIME                                = "DateTime";
+
+		//---------------------------------------------------------------------
+		#endregion
+
+		//---------------------------------------------------------------------
+		#region Methods
+		//---------------------------------------------------------------------
+
+		public Generator ReadGenerator(XmlReader reader)
+		{
+			return null;
+		}
+
+		public GeneratorPreprocessor ReadGeneratorPreprocessor(XmlReader reader)
+		{
+			return null;
+		}
+
+		public Variable ReadVariable(XmlReader reader)
+		{
+			var variable = Variable.GetDefaultInstance(VariableType.Static);
+			if (reader.MoveToContent() == XmlNodeType.Element)
+			{
+				var isEmpty = reader.IsEmptyElement;
+				variable    = Variable.GetDefaultInstance(Util.EnumUtil.TryParse<VariableType>(
+																								 reader[XML_ATTRIBUTE_GENERATOR_TYPE] == "Decimal" ?
+																											VariableType.Numeric.ToString() :
+																											reader[XML_ATTRIBUTE_GENERATOR_TYPE],
+																								 VariableType.Static));
+				variable.Id = reader[XML_ATTRIBUTE_ID];
+				this.ReadVariableAttributes(variable, reader);
+
+				reader.ReadStartElement();
+
+				if (!isEmpty)
+				{
+					this.ReadVariableElements(variable, reader);
+
+					if (reader.NodeType == XmlNodeType.EndElement)
+					{
+						reader.ReadEndElement();
+					}
+				}
+			}
+
+			return variable;
+		}
+
+		public VariableFilterPattern ReadVariableFilterPattern(XmlReader reader)
+		{
+			return null;
+		}
+
+		public VariableFilterPatternEntry ReadVariableFilterPatternEntry(XmlReader reader)
+		{
+			return null;
+		}
+
+		public CustomDateTimeFormat ReadCustomDateTimeFormat(XmlReader reader)
+		{
+			return null;
+		}
+
+		public CustomDateTimeFormatEntry ReadCustomDateTimeFormatEntry(XmlReader reader)
+		{
+			return null;
+		}
+
+		//---------------------------------------------------------------------
+
+		private void ReadVariableAttributes(Variable variable, XmlReader reader)
+		{
+			switch (variable.Type)
+			{
+				case VariableType.Boolean         : this.ReadVariableAttributes_Boolean(variable as BooleanVariable, reader);               break;
+				case VariableType.DateTime        : this.ReadVariableAttributes_DateTime(variable as DateTimeVariable, reader);             break;
+				case VariableType.DecryptValue    : this.ReadVariableAttributes_DecryptValue(variable as DecryptValueVariable, reader);     break;
+				case VariableType.EncryptValue    : this.ReadVariableAttributes_EncryptValue(variable as EncryptValueVariable, reader);     break;
+				case VariableType.ExcelFile       : this.ReadVariableAttributes_ExcelFile(variable as ExcelFileVariable, reader);           break;
+				case VariableType.HL7Field        : this.ReadVariableAttributes_HL7Field(variable as HL7FieldVariable, reader);             break;
+				case VariableType.KeepOriginal    : this.ReadVariableAttributes_KeepOriginal(variable as KeepOriginalVariable, reader);     break;
+				case VariableType.Numeric         : this.ReadVariableAttributes_Numeric(variable as NumericVariable, reader);               break;
+				case VariableType.SQLQuery        : this.ReadVariableAttributes_SQLQuery(variable as SQLQueryVariable, reader);             break;
+				case VariableType.Static          : this.ReadVariableAttributes_Static(variable as StaticVariable, reader);                 break;
+				case VariableType.String          : this.ReadVariableAttributes_String(variable as StringVariable, reader);                 break;
+				case VariableType.Substring       : this.ReadVariableAttributes_Substring(variable as SubstringVariable, reader);           break;
+				case VariableType.Table           : this.ReadVariableAttributes_Table(variable as TableVariable, reader);                   break;
+				case VariableType.TextFile        : this.ReadVariableAttributes_TextFile(variable as TextFileVariable, reader);             break;
+				case VariableType.UnstructuredData: this.ReadVariableAttributes_UnstructuredData(variable as UnstructuredDataVariable, reader); break;
+			}
+		}
+
+		//---------------------------------------------------------------------
+
+		private void ReadVariableElements(Variable variable, XmlReader reader)
+		{
+			switch (variable.Type)
+			{
+				case VariableType.Boolean         : this.ReadVariableElements_Boolean(variable as BooleanVariable, reader);               break;
+				case VariableType.DateTime        : this.ReadVariableElements_DateTime(variable as DateTimeVariable, reader);             break;
+				case VariableType.DecryptValue    : this.ReadVariableElements_DecryptValue(variable as DecryptValueVariable, reader);     break;
+				case VariableType.EncryptValue    : this.ReadVariableElements_EncryptValue(variable as EncryptValueVariable, reader);     break;
+				case VariableType.ExcelFile       : this.ReadVariableElements_ExcelFile(variable as ExcelFileVariable, reader);           break;
+				case VariableType.HL7Field        : this.ReadVariableElements_HL7Field(variable as HL7FieldVariable, reader);             break;
+				case VariableType.KeepOriginal    : this.ReadVariableElements_KeepOriginal(variable as KeepOriginalVariable, reader);     break;
+				case VariableType.Numeric         : this.ReadVariableElements_Numeric(variable as NumericVariable, reader);               break;
+				case VariableType.SQLQuery        : this.ReadVariableElements_SQLQuery(variable as SQLQueryVariable, reader);             break;
+				case VariableType.Static          : this.ReadVariableElements_Static(variable as StaticVariable, reader);                 break;
+				case VariableType.String          : this.ReadVariableElements_String(variable as StringVariable, reader);                 break;
+				case VariableType.Substring       : this.ReadVariableElements_Substring(variable as SubstringVariable, reader);           break;
+				case VariableType.Table           : this.ReadVariableElements_Table(variable as TableVariable, reader);                   break;
+				case VariableType.TextFile        : this.ReadVariableElements_TextFile(variable as TextFileVariable, reader);             break;
+				case VariableType.UnstructuredData: this.ReadVariableElements_UnstructuredData(variable as UnstructuredDataVariable, reader); break;
+				default:
+				{
+					while (reader.MoveToContent() == XmlNodeType.Element)
+					{
+						reader.Skip();
+					}
+					break;
+				}
+			}
+		}
+
+		//---------------------------------------------------------------------
+
+		private void ReadVariableAttributes_Boolean(BooleanVariable variable, XmlReader reader)
+		{
+			variable.AllowNull            = FormatUtil.TryParseBool(reader[XML_ATTRIBUTE_ALLOW_NULL]);
+			variable.IsSequence           = FormatUtil.TryParseBool(reader[XML_ATTRIBUTE_IS_SEQUENCE]);
+			variable.IsSequenceRecycling  = FormatUtil.TryParseBool(reader[XML_ATTRIBUTE_IS_SEQUENCE_RECYCLING]);
+		}
+		//---------------------------------------------------------------------
+
+		private void ReadVariableElements_Boolean(BooleanVariable variable, XmlReader reader)
+		{
+			while (reader.MoveToContent() == XmlNodeType.Element)
+			{
+				if (reader.LocalName == XML_ELEMENT_SEQUENCE_VALUE)
+				{
+					variable.SequenceValue = this.ReadObject(reader);
+				}
+				else
+				{
+					reader.Skip();
+				}
+			}
+		}
+		private void ReadVariableAttributes_DateTime(DateTimeVariable variable, XmlReader reader)
+		{
+			variable.AllowNull                     = FormatUtil.TryParseBool  (reader[XML_ATTRIBUTE_ALLOW_NULL			          ]);
+			variable.IsSequence                    = FormatUtil.TryParseBool  (reader[XML_ATTRIBUTE_IS_SEQUENCE                 ]);
+			variable.IsSequenceRecycling           = FormatUtil.TryParseBool  (reader[XML_ATTRIBUTE_IS_SEQUENCE_RECYCLING]);
+			variable.IncrementSequenceValue        = FormatUtil.TryParseDouble(reader[XML_ATTRIBUTE_INCREMENT_SEQUENCE_VALUE    ]);
+			variable.IncrementSequenceDateModifier = EnumUtil .TryParse<DateGeneratorInterval>(reader[XML_ATTRIBUTE_INCREMENT_SEQUENCE_DATE_MODIFIER], DateGeneratorInterval.Millisecond);
+			variable.LimitationMin                 = FormatUtil.TryParseDouble(reader[XML_ATTRIBUTE_LIMITATION_MIN              ]);
+			variable.LimitationMax                 = FormatUtil.TryParseDouble(reader[XML_ATTRIBUTE_LIMITATION_MAX              ]);
+			variable.DateModifier                  = EnumUtil .TryParse<DateGeneratorInterval>(reader[XML_ATTRIBUTE_DATE_MODIFIER], DateGeneratorInterval.Millisecond);
+			variable.DateReferenceBase             = EnumUtil.TryParse<DateGeneratorReferenceBase>(reader[XML_ATTRIBUTE_DATE_REFERENCE_BASE], DateGeneratorReferenceBase.Now);
+			variable.Reference                     = reader[XML_ATTRIBUTE_REFERENCE		];
+			variable.ReferenceVariable             = reader[XML_ATTRIBUTE_REFERENCE_VARIABLE    ];
+			variable.DateInputFormat               = reader[XML_ATTRIBUTE_DATE_INPUT_FORMAT     ];
+			variable.DateOutputFormat              = reader[XML_ATTRIBUTE_DATE_OUTPUT_FORMAT    ];
+		}
+		//---------------------------------------------------------------------
+
+		private void ReadVariableElements_DateTime(DateTimeVariable variable, XmlReader reader)
+		{
+			while (reader.MoveToContent() == XmlNodeType.Element)
+			{
+				if (reader.LocalName == XML_ELEMENT_SEQUENCE_VALUE)
+				{
+					variable.SequenceValue = this.ReadObject(reader);
+				}
+				else
+				{
+					reader.Skip();
+				}
+			}
+		}
+		//---------------------------------------------------------------------
+
+		private void ReadVariableAttributes_DecryptValue(DecryptValueVariable variable, XmlReader reader)
+		{
+      variable.EncryptionKey = reader[XML_ATTRIBUTE_ENCRYPTION_KEY];
+    }
+		//---------------------------------------------------------------------
+
+		private void ReadVariableElements_DecryptValue(DecryptValueVariable variable, XmlReader reader)
+		{
+			while (reader.MoveToContent() == XmlNodeType.Element)
+			{
+				reader.Skip();
+			}
+		}
+		//---------------------------------------------------------------------
+
+		private void ReadVariableAttributes_EncryptValue(EncryptValueVariable variable, XmlReader reader)
+		{
+      variable.EncryptionKey = reader[XML_ATTRIBUTE_ENCRYPTION_KEY];
+    }
+		//---------------------------------------------------------------------
+
+		private void ReadVariableElements_EncryptValue(EncryptValueVariable variable, XmlReader reader)
+		{
+			while (reader.MoveToContent() == XmlNodeType.Element)
+			{
+				reader.Skip();
+			}
+		}
+		//---------------------------------------------------------------------
+
+		private void ReadVariableAttributes_ExcelFile(ExcelFileVariable variable, XmlReader reader)
+		{
+			variable.AllowNull            = FormatUtil.TryParseBool  (reader[XML_ATTRIBUTE_ALLOW_NULL			    ]);
+			variable.IsSequence           = FormatUtil.TryParseBool  (reader[XML_ATTRIBUTE_IS_SEQUENCE            ]);
+			variable.IsSequenceRecycling  = FormatUtil.TryParseBool  (reader[XML_ATTRIBUTE_IS_SEQUENCE_RECYCLING	]);
+			variable.LimitationMin        = FormatUtil.TryParseDouble(reader[XML_ATTRIBUTE_LIMITATION_MIN			   ]);
+			variable.LimitationMax        = FormatUtil.TryParseDouble(reader[XML_ATTRIBUTE_LIMITATION_MAX			   ]);
+			variable.FilePath			  = reader[XML_ATTRIBUTE_FILE_PATH		     ];
+			variable.LibraryFilePath	  = reader[XML_ATTRIBUTE_LIBRARY_FILE_PATH   ];
+			variable.WorksheetName        = reader[XML_ATTRIBUTE_WORKSHEET_NAME      ];
+			variable.ColumnId             = FormatUtil.TryParseInt(reader[XML_ATTRIBUTE_COLUMN_ID]);
+		}
+		//---------------------------------------------------------------------
+
+		private void ReadVariableElements_ExcelFile(ExcelFileVariable variable, XmlReader reader)
+		{
+			while (reader.MoveToContent() == XmlNodeType.Element)
+			{
+				if (reader.LocalName == XML_ELEMENT_SEQUENCE_VALUE)
+				{
+					variable.SequenceValue = this.ReadObject(reader);
+				}
+				else
+				{
+					reader.Skip();
+				}
+			}
+		}
+		//---------------------------------------------------------------------
+
+		private void ReadVariableAttributes_HL7Field(HL7FieldVariable variable, XmlReader reader)
+		{
+			variable.Segment      = reader[XML_ATTRIBUTE_SEGMENT           ];
+			variable.Field        = FormatUtil.TryParseInt(reader[XML_ATTRIBUTE_FIELD    ]);
+			variable.Component    = FormatUtil.TryParseInt(reader[XML_ATTRIBUTE_COMPONENT    ], -1);
+			variable.SubComponent = FormatUtil.TryParseInt(reader[XML_ATTRIBUTE_SUB_COMPONENT], -1);
+		}
+		//---------------------------------------------------------------------
+
+		private void ReadVariableElements_HL7Field(HL7FieldVariable variable, XmlReader reader)
+		{
+			while (reader.MoveToContent() == XmlNodeType.Element)
+			{
+				reader.Skip();
+			}
+		}
+		//---------------------------------------------------------------------
+
+		private void ReadVariableAttributes_KeepOriginal(KeepOriginalVariable variable, XmlReader reader)
+		{
+		}
+		//---------------------------------------------------------------------
+
+		private void ReadVariableElements_KeepOriginal(KeepOriginalVariable variable, XmlReader reader)
+		{
+			while (reader.MoveToContent() == XmlNodeType.Element)
+			{
+				reader.Skip();
+			}
+		}
+		//---------------------------------------------------------------------
+
+		private void ReadVariableAttributes_Numeric(NumericVariable variable, XmlReader reader)
+		{
+			variable.AllowNull           = FormatUtil.TryParseBool  (reader[XML_ATTRIBUTE_ALLOW_NULL]);
+			variable.IsSequence          = FormatUtil.TryParseBool  (reader[XML_ATTRIBUTE_IS_SEQUENCE]);
+			variable.IsSequenceRecycling = FormatUtil.TryParseBool  (reader[XML_ATTRIBUTE_IS_SEQUENCE_RECYCLING]);
+			variable.IncrementSequenceValue  = FormatUtil.TryParseDouble(reader[XML_ATTRIBUTE_INCREMENT_SEQUENCE_VALUE]);
+			variable.LimitationMin       = FormatUtil.TryParseDouble(reader[XML_ATTRIBUTE_LIMITATION_MIN]);
+			variable.LimitationMax       = FormatUtil.TryParseDouble(reader[XML_ATTRIBUTE_LIMITATION_MAX]);
+			variable.DecimalScale        = FormatUtil.TryParseInt   (reader[XML_ATTRIBUTE_DECIMAL_PRECISION], 0);
+		}
+		//---------------------------------------------------------------------
+
+		private void ReadVariableElements_Numeric(NumericVariable variable, XmlReader reader)
+		{
+			while (reader.MoveToContent() == XmlNodeType.Element)
+			{
+				if (reader.LocalName == XML_ELEMENT_SEQUENCE_VALUE)
+				{
+					variable.SequenceValue = this.ReadObject(reader);
+				}
+				else
+				{
+					reader.Skip();
+				}
+			}
+		}
+		//---------------------------------------------------------------------
+
+		private void ReadVariableAttributes_SQLQuery(SQLQueryVariable variable, XmlReader reader)
+		{
+      variable.AllowNull                 = FormatUtil.TryParseBool  (reader[XML_ATTRIBUTE_ALLOW_NULL          ]);
+      variable.IsSequence                = FormatUtil.TryParseBool  (reader[XML_ATTRIBUTE_IS_SEQUENCE         ]);
+      variable.IsSequenceRecycling       = FormatUtil.TryParseBool  (reader[XML_ATTRIBUTE_IS_SEQUENCE_RECYCLING]);
+      variable.LimitationMin             = FormatUtil.TryParseDouble(reader[XML_ATTRIBUTE_LIMITATION_MIN      ]);
+      variable.LimitationMax             = FormatUtil.TryParseDouble(reader[XML_ATTRIBUTE_LIMITATION_MAX      ]);
+      variable.DatabaseConnectionName    = reader[XML_ATTRIBUTE_DATABASE_CONNECTION_NAME ];
+      variable.SQLQuery                  = reader[XML_ATTRIBUTE_SQL_QUERY                ];
+    }
+		//---------------------------------------------------------------------
+
+		private void ReadVariableElements_SQLQuery(SQLQueryVariable variable, XmlReader reader)
+		{
+			while (reader.MoveToContent() == XmlNodeType.Element)
+			{
+				if (reader.LocalName == XML_ELEMENT_SEQUENCE_VALUE)
+				{
+					variable.SequenceValue = this.ReadObject(reader);
+				}
+				else
+				{
+					reader.Skip();
+				}
+			}
+		}
+		//---------------------------------------------------------------------
+
+		private void ReadVariableAttributes_Static(StaticVariable variable, XmlReader reader)
+		{
+      variable.ValueContent = reader[XML_ATTRIBUTE_VALUE_CONTENT];
+    }
+		//---------------------------------------------------------------------
+
+		private void ReadVariableElements_Static(StaticVariable variable, XmlReader reader)
+		{
+			while (reader.MoveToContent() == XmlNodeType.Element)
+			{
+				reader.Skip();
+			}
+		}
+		//---------------------------------------------------------------------
+
+		private void ReadVariableAttributes_String(StringVariable variable, XmlReader reader)
+		{
+			variable.AllowNull          = FormatUtil.TryParseBool  (reader[XML_ATTRIBUTE_ALLOW_NULL]);
+			variable.LimitationMin      = FormatUtil.TryParseDouble(reader[XML_ATTRIBUTE_LIMITATION_MIN]);
+			variable.LimitationMax      = FormatUtil.TryParseDouble(reader[XML_ATTRIBUTE_LIMITATION_MAX]);
+			variable.IncludeUppercaseLetter = true;
+		}
+		//---------------------------------------------------------------------
+
+		private void ReadVariableElements_String(StringVariable variable, XmlReader reader)
+		{
+			while (reader.MoveToContent() == XmlNodeType.Element)
+			{
+				reader.Skip();
+			}
+		}
+		//---------------------------------------------------------------------
+
+		private void ReadVariableAttributes_Substring(SubstringVariable variable, XmlReader reader)
+		{
+			variable.AllowNull = FormatUtil.TryParseBool  (reader[XML_ATTRIBUTE_ALLOW_NULL]);
+			variable.LimitationMin = FormatUtil.TryParseDouble(reader[XML_ATTRIBUTE_LIMITATION_MIN]);
+			variable.LimitationMax = FormatUtil.TryParseDouble(reader[XML_ATTRIBUTE_LIMITATION_MAX]);
+			variable.ReferenceVariable  = reader[XML_ATTRIBUTE_REFERENCE_VARIABLE];
+		}
+		//---------------------------------------------------------------------
+
+		private void ReadVariableElements_Substring(SubstringVariable variable, XmlReader reader)
+		{
+			while (reader.MoveToContent() == XmlNodeType.Element)
+			{
+				reader.Skip();
+			}
+		}
+		//---------------------------------------------------------------------
+
+		private void ReadVariableAttributes_Table(TableVariable variable, XmlReader reader)
+		{
+			variable.AllowNull            = FormatUtil.TryParseBool  (reader[XML_ATTRIBUTE_ALLOW_NULL			    ]);
+			variable.IsSequence           = FormatUtil.TryParseBool  (reader[XML_ATTRIBUTE_IS_SEQUENCE            ]);
+			variable.IsSequenceRecycling  = FormatUtil.TryParseBool  (reader[XML_ATTRIBUTE_IS_SEQUENCE_RECYCLING	]);
+			variable.LimitationMin        = FormatUtil.TryParseDouble(reader[XML_ATTRIBUTE_LIMITATION_MIN			]);
+			variable.LimitationMax        = FormatUtil.TryParseDouble(reader[XML_ATTRIBUTE_LIMITATION_MAX			]);
+			GetLibraryDocumentResult getLibraryDocResult = LibraryUtil.GetLibraryDocument(ApplicationContext.Instance.AppSettings.GetAppSettingsEntry<string>(AppSettingType.ReferenceSpecificationId), null);
+			variable.LibraryFilePath	  = getLibraryDocResult != null && getLibraryDocResult.Found ? getLibraryDocResult.OpenSaveEntry.DisplayFullName : null;
+			variable.TableId              = reader[XML_ATTRIBUTE_TABLE_ID];
+		}
+		//---------------------------------------------------------------------
+
+		private void ReadVariableElements_Table(TableVariable variable, XmlReader reader)
+		{
+			while (reader.MoveToContent() == XmlNodeType.Element)
+			{
+				if (reader.LocalName == XML_ELEMENT_SEQUENCE_VALUE)
+				{
+					variable.SequenceValue = this.ReadObject(reader);
+				}
+				else
+				{
+					reader.Skip();
+				}
+			}
+		}
+		//---------------------------------------------------------------------
+
+		private void ReadVariableAttributes_TextFile(TextFileVariable variable, XmlReader reader)
+		{
+			variable.AllowNull            = FormatUtil.TryParseBool  (reader[XML_ATTRIBUTE_ALLOW_NULL			    ]);
+			variable.IsSequence           = FormatUtil.TryParseBool  (reader[XML_ATTRIBUTE_IS_SEQUENCE            ]);
+			variable.IsSequenceRecycling  = FormatUtil.TryParseBool  (reader[XML_ATTRIBUTE_IS_SEQUENCE_RECYCLING	]);
+			variable.LimitationMin        = FormatUtil.TryParseDouble(reader[XML_ATTRIBUTE_LIMITATION_MIN			]);
+			variable.LimitationMax        = FormatUtil.TryParseDouble(reader[XML_ATTRIBUTE_LIMITATION_MAX			]);
+			variable.FilePath			  = reader[XML_ATTRIBUTE_FILE_PATH		  ];
+			variable.LibraryFilePath	  = reader[XML_ATTRIBUTE_LIBRARY_FILE_PATH];
+			variable.ColumnDelimiter      = reader[XML_ATTRIBUTE_COLUMN_DELIMITER  ];
+			variable.ColumnId             = FormatUtil.TryParseInt(reader[XML_ATTRIBUTE_COLUMN_ID]);
+		}
+		//---------------------------------------------------------------------
+
+		private void ReadVariableElements_TextFile(TextFileVariable variable, XmlReader reader)
+		{
+			while (reader.MoveToContent() == XmlNodeType.Element)
+			{
+				if (reader.LocalName == XML_ELEMENT_SEQUENCE_VALUE)
+				{
+					variable.SequenceValue = this.ReadObject(reader);
+				}
+				else
+				{
+					reader.Skip();
+				}
+			}
+		}
+		//---------------------------------------------------------------------
+
+		private void ReadVariableAttributes_UnstructuredData(UnstructuredDataVariable variable, XmlReader reader)
+		{
+			
+		}
+		//---------------------------------------------------------------------
+
+		private void ReadVariableElements_UnstructuredData(UnstructuredDataVariable variable, XmlReader reader)
+		{
+			while (reader.MoveToContent() == XmlNodeType.Element)
+			{
+				reader.Skip();
+			}
+		}
+		//---------------------------------------------------------------------
+
+		private object ReadObject(XmlReader reader)
+		{
+			object result = null;
+			if (reader.MoveToContent() == XmlNodeType.Element)
+			{
+				bool isEmpty = reader.IsEmptyElement;
+				reader.ReadStartElement();
+
+				if (!isEmpty)
+				{
+					while (reader.MoveToContent() == XmlNodeType.Element)
+					{
+						if (reader.LocalName == XML_ELEMENT_STRING)
+						{
+							result = reader.ReadElementString();
+						}
+						else if (reader.LocalName == XML_ELEMENT_CHAR)
+						{
+							var str = reader.ReadElementString();
+							result  = (!string.IsNullOrEmpty(str)) ? str[0] : ' ';
+						}
+						else if (reader.LocalName == XML_ELEMENT_BOOL)
+						{
+							result = FormatUtil.TryParseBool(reader.ReadElementString());
+						}
+						else if (reader.LocalName == XML_ELEMENT_INT)
+						{
+							result = FormatUtil.TryParseInt(reader.ReadElementString());
+						}
+						else if (reader.LocalName == XML_ELEMENT_LONG)
+						{
+							result = FormatUtil.TryParseLong(reader.ReadElementString());
+						}
+						else if (reader.LocalName == XML_ELEMENT_DOUBLE)
+						{
+							result = FormatUtil.TryParseDouble(reader.ReadElementString());
+						}
+						else if (reader.LocalName == XML_ELEMENT_DATE_TIME)
+						{
+							result = FormatUtil.TryParseDateTime(reader.ReadElementString());
+						}
+						else
+						{
+							reader.Skip();
+						}
+					}
+					reader.ReadEndElement();
+				}
+			}
+			return result;
+		}
+
+		//---------------------------------------------------------------------
+		#endregion
+	}
+}

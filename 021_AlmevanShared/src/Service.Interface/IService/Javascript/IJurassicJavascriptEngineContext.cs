@@ -1,0 +1,9 @@
+using Jurassic;
+
+namespace Almevan.Shared.Entity.JavascriptEngine
+{
+  public interface IJurassicJavascriptEngineContext
+  {
+    void WithEngine(ScriptEngine engine);
+  }
+}

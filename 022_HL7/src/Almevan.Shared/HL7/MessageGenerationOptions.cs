@@ -1,0 +1,13 @@
+using Almevan.Shared.Util;
+
+namespace Almevan.Shared.HL7
+{
+    public static class MessageGenerationOptionsUtil
+    {
+        public static bool GenerateValueOnEmptyFieldEnabled(this MessageGenerationOptions options)
+        {
+            return options.IsFlagEnabled(MessageGenerationOptions.GenerateValueOnEmptyField);
+        }
+    }
+
+}

@@ -1,0 +1,8 @@
+namespace Almevan.Shared.HL7.MessageTemplateConfiguration
+{
+    public enum ElementsToGenerate
+    {
+        Required,
+        All
+    }
+}

@@ -1,0 +1,21 @@
+namespace Almevan.Shared.HL7
+{
+    /// <summary>
+    /// Method to import data
+    /// </summary>
+    public enum ImportElementMode
+    {
+        /// <summary>
+        /// Replace all elements
+        /// </summary>
+        ReplaceAll,
+        /// <summary>
+        /// Keep all existing elements
+        /// </summary>
+        KeepAll,
+        /// <summary>
+        /// Import only missing element
+        /// </summary>
+        ImportMissing
+    }
+}

@@ -1,0 +1,10 @@
+namespace Almevan.Shared.HL7.MessageTemplateConfiguration
+{
+    public enum TableGeneratorType
+    {
+        Empty,
+        ProfileDefaultValue,
+        TableId,
+        RandomValue
+    }
+}

@@ -1,0 +1,7 @@
+namespace Almevan.Shared.HL7
+{
+    public interface IReplier
+    {
+        string CreateReplyForMessage(string message);
+    }
+}

@@ -1,0 +1,8 @@
+namespace Almevan.Shared.HL7
+{
+    public enum LogDataOrderType
+    {
+        Ascending,
+        Descending
+    }
+}

@@ -1,0 +1,12 @@
+namespace Almevan.Shared.HL7
+{
+    public enum SegmentNameIndexPosition
+    {
+        None,
+        Follow,
+        DirectlyFollow,
+        Precede,
+        DirectlyPrecede,
+        Equal
+    }
+}

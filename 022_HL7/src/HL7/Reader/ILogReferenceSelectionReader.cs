@@ -1,0 +1,9 @@
+using System.Xml;
+
+namespace Almevan.Shared.HL7
+{
+    public interface ILogReferenceSelectionReader
+    {
+        LogReferenceSelection ReadLogReferenceSelection(XmlReader reader);
+    }
+}

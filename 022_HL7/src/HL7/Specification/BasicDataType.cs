@@ -1,0 +1,12 @@
+namespace Almevan.Shared.HL7.Specification
+{
+    public enum BasicDataType
+    {
+        Date,
+        DateTime,
+        Time,
+        Numeric,
+        NumericNonNegative,
+        String
+    }
+}

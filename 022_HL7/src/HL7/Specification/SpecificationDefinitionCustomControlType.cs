@@ -1,0 +1,10 @@
+namespace Almevan.Shared.HL7.Specification
+{
+    public enum SpecificationDefinitionCustomControlType
+    {
+        SpecificationDefinitionCustomControls,
+        MessageCustomControls,
+        FieldCustomControls,
+        TableCustomControls
+    }
+}

@@ -1,0 +1,10 @@
+namespace Almevan.Shared.HL7
+{
+    public enum SpecificationFilterType
+    {
+        Message,
+        Segment,
+        DataType,
+        Table
+    }
+}

@@ -1,0 +1,29 @@
+namespace Almevan.Shared.HL7.Message
+{
+    /// <summary>
+    /// Utility class represents extension of MessagePointer
+    /// </summary>
+    public class MessagePointerExtension : MessagePointer
+    {
+        private Message _message;
+
+        /// <summary>
+        /// Creates an instance of MessagePointerExtension
+        /// </summary>
+        /// <param name="message">message to use.</param>
+        public MessagePointerExtension(Message message)
+            : base(message)
+        {
+            _message = message;
+        }
+
+        /// <summary>
+        /// Returns the message object. 
+        /// </summary>
+        /// <returns>An instance of Message</returns>
+        public override Message GetMessageObject()
+        {
+            return _message;
+        }
+    }
+}

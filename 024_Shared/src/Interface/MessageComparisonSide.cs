@@ -1,0 +1,8 @@
+namespace Almevan.Shared.UI.Presentation
+{
+    public enum MessageComparisonSide
+    {
+        Left,
+        Right
+    }
+}

@@ -1,0 +1,8 @@
+namespace Almevan.Shared.HL7.UI.Presentation
+{
+    public enum DataFilteringMode
+    {
+        Basic,
+        Advanced
+    }
+}

@@ -1,0 +1,3 @@
+namespace Almevan.Shared.HL7.UI.Presentation
+{
+}

@@ -1,0 +1,190 @@
+using System;
+using System.Threading;
+using Almevan.Shared.Util;
+
+namespace Almevan.Shared.UI.Util
+{
+    /// <summary>
+    /// Class responsible of the wait icon.
+    /// </summary>
+    public class WaitUtil
+    {
+        #region Private and internal fields
+
+        /// <summary>
+        /// Wait Icon control.
+        /// Only one instance shoud be created at one time. 
+        /// </summary>
+        private static WaitIcon _waitIcon = null;
+        private static bool _showWait = false;
+
+        #endregion
+
+        #region Events
+
+        /// <summary>
+        /// Occurs when we notify controls that an user clicked on the Wait Icon cancel button.
+        /// </summary>
+        public static event EventHandler<EventArgs> Cancel_Clicked;
+
+        private static void waitIcon_Cancel_Clicked(object sender, EventArgs e)
+        {
+            OnCancel_Clicked(sender, e);
+        }
+
+        #endregion
+
+        #region Public methods
+
+        /// <summary>
+        /// Shows a Wait Icon waitng message.
+        /// </summary>
+        /// <param name="message">Message.</param>
+        /// <param name="cancelEnabled">Indicates if the cancel button is displayed and enabled.</param>
+        public static void ShowWaitIcon(string message, bool cancelEnabled)
+        {
+            try
+            {
+                if (_waitIcon != null)
+                {
+                    HideWaitIcon();
+                }
+
+                WaitIconParam waitIconParam = new WaitIconParam(message, cancelEnabled);
+                Thread waitIconThread = new Thread(new ParameterizedThreadStart(InitializeWaitIcon));
+                waitIconThread.IsBackground = true;
+                _showWait = true;
+                _waitIcon = new WaitIcon();
+
+                _waitIcon.Cancel_Clicked += new EventHandler<EventArgs>(waitIcon_Cancel_Clicked);
+
+                waitIconThread.Start(waitIconParam);
+
+                while (!waitIconThread.IsAlive)
+                {
+                }
+
+                Thread.Sleep(2);
+            }
+            catch (Exception ex)
+            {
+                ErrorUtil.LogError(ex);
+            }
+        }
+
+        /// <summary>
+        /// Updates the waiting icon window to reflec the progression.
+        /// </summary>
+        public static void UpdateWaitIcon(string message)
+        {
+            try
+            {
+                if (_waitIcon != null)
+                {
+                    _waitIcon.UpdateText(message, true);
+                }
+            }
+            catch (Exception ex)
+            {
+                ErrorUtil.LogError(ex);
+            }
+        }
+
+        /// <summary>
+        /// Hides the waiting icon.
+        /// </summary>
+        public static void HideWaitIcon()
+        {
+            try
+            {
+                _showWait = false;
+                
+                if (_waitIcon != null)
+                {
+                    _waitIcon.CloseWaitIcon = true;
+                    _waitIcon = null;
+                }
+            }
+            catch
+            {
+            }
+        }
+
+        /// <summary>
+        /// Suspends the waiting icon.
+        /// </summary>
+        public static void SuspendWaitIcon() 
+        {
+            SetWaitIconVisibility(true);
+        }
+
+        /// <summary>
+        /// Resume the waiting icon.
+        /// </summary>
+        public static void ResumeWaitIcon() 
+        {
+            SetWaitIconVisibility(false);
+        }
+
+        #endregion
+
+        #region Private and Internal methods
+
+        private static void OnCancel_Clicked(object sender, EventArgs e)
+        {
+            if (Cancel_Clicked != null)
+            {
+                Cancel_Clicked(sender, e);
+            }
+        }
+
+        private static void InitializeWaitIcon(object data)
+        {
+            try
+            {
+                WaitIconParam waitIconParam = data as WaitIconParam;
+
+                Thread.Sleep(250);
+
+                if (_waitIcon != null)
+                {
+                    _waitIcon.UpdateText(waitIconParam.Message, false);
+                    _waitIcon.CancelEnabled = waitIconParam.CancelEnabled;
+                    if (_showWait && _waitIcon != null)
+                    {
+                        _waitIcon.ShowDialog();
+                    }
+                }
+                
+            }
+            catch
+            {
+            }
+        }
+
+        private delegate void SetWaitIconVisibilityDelegate(bool suspend);
+
+        private static void SetWaitIconVisibility(bool suspend)
+        {
+            try
+            {
+                if (_waitIcon != null)
+                {
+                    if (_waitIcon.InvokeMethodRequired)
+                    {
+                        _waitIcon.InvokeMethod(new SetWaitIconVisibilityDelegate(SetWaitIconVisibility), new object[] { suspend });
+                    }
+                    else
+                    {
+                        _waitIcon.Suspend = suspend;
+                    }
+                }
+            }
+            catch
+            {
+            }
+        }
+
+        #endregion
+    }
+}

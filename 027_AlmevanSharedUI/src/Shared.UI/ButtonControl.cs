@@ -1,0 +1,8 @@
+namespace Almevan.Shared.UI
+{
+    public enum ButtonStyle : int 
+    {
+                Normal,
+                Highlight
+    }
+}

@@ -1,0 +1,15 @@
+namespace Almevan.Shared.UI.Presentation
+{
+    /// <summary>
+    /// Common actions available on a view
+    /// </summary>
+    public enum CommonActionType
+    {
+        Change = 0,
+        Edit = 1,
+        BrowseFolder = 2,
+        Refresh = 3,
+        Add = 4,
+        Import = 5,
+    }
+}

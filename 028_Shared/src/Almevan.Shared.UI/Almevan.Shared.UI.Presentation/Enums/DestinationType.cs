@@ -1,0 +1,13 @@
+namespace Almevan.Shared.UI.Presentation
+{
+    /// <summary>
+    /// Direction of a destination
+    /// </summary>
+    public enum DestinationType
+    {
+        Sending = 0,
+        Receiving = 1,
+        Both = 2,
+        Same = 3,
+    }
+}

@@ -1,0 +1,12 @@
+namespace Almevan.Shared.UI.Presentation
+{
+    /// <summary>
+    /// The kind of selection in a grid view
+    /// </summary>
+    public enum GridViewSelectionType
+    {
+        None = 0,
+        Data = 1,
+        Header = 2,
+    }
+}

@@ -1,0 +1,7 @@
+namespace Almevan.Shared.UI.Presentation
+{
+    public interface ILibraryEntryTreeTagProvider
+    {
+        void SetLibraryDocument(LibraryDocument libraryDocument);
+    }
+}

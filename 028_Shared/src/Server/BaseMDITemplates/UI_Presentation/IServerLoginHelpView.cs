@@ -1,0 +1,11 @@
+using System;
+
+namespace Almevan.Shared.UI.Presentation
+{
+    public interface IServerLoginHelpView : IBaseView
+    {
+        event EventHandler<EventArgs> Ok_Clicked;
+
+        void CloseServerLoginHelp();
+    }
+}

@@ -1,0 +1,9 @@
+namespace Almevan.Shared.Xml.Commands.DeIdentifyXml
+{
+    public interface IDeIdentifyXmlArgumentsParser
+    {
+        DeIdentifyXmlArguments ParseArguments(
+            string[] args
+        );
+    }
+}

@@ -1,0 +1,18 @@
+namespace Almevan.Shared.Xml
+{
+    /// <summary>
+    ///     Base type type.
+    /// </summary>
+    public enum BaseType
+    {
+        /// <summary>
+        ///     The base type is a restriction.
+        /// </summary>
+        Restriction = 0,
+
+        /// <summary>
+        ///     THe base type is an extension.
+        /// </summary>
+        Extension = 1
+    }
+}

@@ -1,0 +1,18 @@
+namespace Almevan.Shared.Xml
+{
+    /// <summary>
+    ///     Element type to search for.
+    /// </summary>
+    public enum SearchElementType
+    {
+        /// <summary>
+        ///     Specification schema.
+        /// </summary>
+        SpecificationSchema = 0,
+
+        /// <summary>
+        ///     Item.
+        /// </summary>
+        Item = 1
+    }
+}

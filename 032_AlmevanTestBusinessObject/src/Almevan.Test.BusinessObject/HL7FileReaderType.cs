@@ -1,0 +1,11 @@
+namespace Almevan.Test.BusinessObject
+{
+	public enum HL7FileReaderType
+	{
+		File,
+		Directory,
+		FTP,
+		SFTP,
+		FTPS
+	}
+}

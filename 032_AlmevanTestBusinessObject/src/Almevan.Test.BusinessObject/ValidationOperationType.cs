@@ -1,0 +1,11 @@
+namespace Almevan.Test.BusinessObject
+{
+	public enum ValidationOperationType
+	{
+		MustContain,
+		MustNotContain,
+		ContainAtLeast,
+		MatchingRegex,
+		MustNotMatchRegex
+	}
+}

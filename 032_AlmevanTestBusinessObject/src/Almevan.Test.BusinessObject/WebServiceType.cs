@@ -1,0 +1,10 @@
+namespace Almevan.Test.BusinessObject
+{
+	public enum WebServiceType
+	{
+		Get,
+		Post,
+		Rest,
+		Soap
+	}
+}

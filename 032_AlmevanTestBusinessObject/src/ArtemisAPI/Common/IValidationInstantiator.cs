@@ -1,0 +1,9 @@
+using Almevan.Shared.HL7;
+
+namespace Almevan.Test.BusinessObject
+{
+	public interface IValidationInstantiator
+	{
+		string GetContentFromLogReferenceSelection(LogReferenceSelection logReferenceSelection);
+	}
+}

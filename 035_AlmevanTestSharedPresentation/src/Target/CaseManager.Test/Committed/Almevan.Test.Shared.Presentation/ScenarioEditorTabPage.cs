@@ -1,0 +1,7 @@
+namespace Almevan.Test.Shared.Presentation
+{
+    public enum ScenarioEditorTabPage
+    {
+        Documentation, Configuration, FakeExecution, Validation, Execution
+    }
+}

@@ -1,0 +1,78 @@
+using System;
+using System.Linq;
+using System.Xml;
+using Almevan.Shared;
+using System.Xml.Schema;
+using System.Xml.Serialization;
+using Almevan.Shared.Util;
+
+namespace Almevan.Server.Interface
+{
+    public class GetAvailableLibrariesParam : CallParam, IXmlSerializable
+    {
+        /// <summary>
+        /// Creates and initializes a new <see cref="GetAvailableLibrariesParam"/>.
+        /// </summary>
+        public GetAvailableLibrariesParam()
+        {
+        }
+
+        /// <summary>
+        /// Creates and initializes a new <see cref="GetAvailableLibrariesParam"/> with the given value.
+        /// </summary>
+        public GetAvailableLibrariesParam(CallContext context)
+            : base(context)
+        {
+        }
+
+        /// <summary>
+        /// Gets the name of the call.
+        /// </summary>
+        /// <returns>The name of the call.</returns>
+        public override string GetName()
+        {
+            return "GetAvailableLibraries";
+        }
+
+        /// <summary>
+        /// The string representation of this call's parameter.
+        /// </summary>
+        /// <returns>The string representation of this call's parameter</returns>
+        public override String GetParameters()
+        {
+            return string.Empty;
+        }
+
+        #region IXmlSerializable Members
+        public override XmlSchema GetSchema()
+        {
+            return null;
+        }
+
+        public override void ReadXml(XmlReader reader)
+        {
+            reader.MoveToContent();
+            if (reader.NodeType == XmlNodeType.Element)
+            {
+                bool isEmpty = reader.IsEmptyElement;
+                reader.ReadStartElement();
+                if (!isEmpty)
+                {
+                    base.ReadXml(reader);
+                    while (reader.MoveToContent() == XmlNodeType.Element)
+                    {
+                        // unknown element
+                        reader.Skip();
+                    }
+                    reader.ReadEndElement();
+                }
+            }
+        }
+
+        public override void WriteXml(XmlWriter writer)
+        {
+            base.WriteXml(writer);
+        }
+        #endregion
+    }
+}

@@ -1,0 +1,31 @@
+using System;
+
+namespace Almevan.LibraryUpdater
+{
+    public class Program
+    {
+        private const string APP_SETTINGS_LIBRARY_PATH_DEFAULT_VALUE = @"\Caristix\Common\Library\";
+
+        public static void Main(string[] args)
+        {
+            string pathSource = Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + APP_SETTINGS_LIBRARY_PATH_DEFAULT_VALUE;
+            string pathDestination = pathSource;
+
+            if (args != null && args.Length > 0)
+            {
+                pathSource = args[0];
+                pathDestination = pathSource;
+
+                if (args.Length > 1)
+                {
+                    pathDestination = args[1];
+                }
+            }
+
+            if (!(String.IsNullOrEmpty(pathSource) || String.IsNullOrEmpty(pathDestination)))
+            {
+                LibraryUtil.UpdateLibrary(pathSource, pathDestination);
+            }
+        }
+    }
+}

@@ -1,0 +1,113 @@
+using System;
+using System.Collections.Generic;
+
+namespace Almevan.Connectors.HL7
+{
+    public class BaseSegmentLink
+    {
+        private string _min = "0";
+        private string _max = "1";
+        private Dictionary<string, string> _customPropertyValues;
+
+        public BaseSegmentLink()
+        {
+            
+        }
+
+        public BaseSegmentLink(BaseSegmentLink copy)
+        {
+            if (copy != null)
+            {
+                Name = copy.Name;
+                Usage = copy.Usage;
+                Ignored = copy.Ignored;
+                Max = copy.Max;
+                Min = copy.Min;
+                if (copy.ContainsCustomPropertyValue)
+                {
+                    CustomPropertyValues = new Dictionary<string, string>(copy.CustomPropertyValues);
+                }
+            }
+        }
+
+        public Dictionary<string, string> CustomPropertyValues
+        {
+            get
+            {
+                if (_customPropertyValues == null)
+                {
+                    _customPropertyValues = new Dictionary<string, string>();
+                }
+                return _customPropertyValues;
+            }
+            set { _customPropertyValues = value; }
+        }
+
+        public bool ContainsCustomPropertyValue
+        {
+            get { return _customPropertyValues != null && CustomPropertyValues.Count > 0; }
+        }
+
+        public string Name { get; set; }
+
+        public BaseUsageType Usage { get; set; }
+
+        public bool Ignored { get; set; }
+
+        public string Min
+        {
+            get { return _min; }
+            set
+            {
+                if (value != null)
+                {
+                    int minValue;
+                    if (int.TryParse(value, out minValue))
+                    {
+                        if (minValue < 0)
+                        {
+                            throw new ArgumentException("Value must be non-negative");
+                        }
+
+                        int maxValue;
+                        if (int.TryParse(Max, out maxValue) && minValue > maxValue)
+                        {
+                            throw new ArgumentException("Max value must be greater than or equal to Min value");
+                        }
+
+                        _min = value;
+                    }
+                    else
+                    {
+                        throw new ArgumentException("Value must be numeric");
+                    }
+                }
+            }
+        }
+
+        public string Max
+        {
+            get { return _max; }
+            set
+            {
+                if (value != null)
+                {
+                    int maxValue;
+                    if (int.TryParse(value, out maxValue) || value.Equals("*"))
+                    {
+                        int minValue;
+                        if (!value.Equals("*") && int.TryParse(Min, out minValue) && maxValue < minValue)
+                        {
+                            throw new ArgumentException("Max value must be greater than or equal to Min value");
+                        }
+                        _max = value;
+                    }
+                    else
+                    {
+                        throw new ArgumentException("Value must be numeric or '*'");
+                    }
+                }
+            }
+        }
+    }
+}

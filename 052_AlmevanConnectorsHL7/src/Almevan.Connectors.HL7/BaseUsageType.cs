@@ -1,0 +1,6 @@
+namespace Almevan.Connectors.HL7 
+{
+    public enum BaseUsageType {
+        R, RE, O, C, CE, X, W, B
+    }
+}

@@ -1,0 +1,9 @@
+namespace Almevan.Connectors.HL7 
+{
+    public class SpecificationDefinitionExporterResult
+    {
+        public SpecificationDefinitionExporterResult()
+        {
+        }
+    }
+}

@@ -1,0 +1,516 @@
+using System;
+
+namespace Almevan.Connectors
+{
+    /// <summary>
+    /// Base Custom Control Type
+    /// </summary>
+    public enum BaseCustomControlType
+    {
+        /// <summary>
+        /// Custom Grid Control
+        /// </summary>
+        Grid,
+        /// <summary>
+        /// Custom Image Control
+        /// </summary>
+        Image,
+        /// <summary>
+        /// Custom Text Control
+        /// </summary>
+        Text,
+        /// <summary>
+        /// Custom List Control
+        /// </summary>
+        List
+    };
+
+    /// <summary>
+    /// Base Database Type
+    /// </summary>
+    public enum BaseDatabaseType
+    {
+        /// <summary>
+        /// Microsoft SQL Server Datasource
+        /// </summary>
+        MsSQL,
+        /// <summary>
+        /// Oracle Datasource
+        /// </summary>
+        Oracle,
+        /// <summary>
+        /// MySQL Datasource
+        /// </summary>
+        MySQL,
+        /// <summary>
+        /// OLE Database Datasource
+        /// </summary>
+        OleDb,
+        /// <summary>
+        /// ODBC Datasource
+        /// </summary>
+        Odbc,
+        /// <summary>
+        /// ODBC DSN Datasource
+        /// </summary>
+        OdbcDSN,
+        /// <summary>
+        /// PostgreSQL Datasource
+        /// </summary>
+        PostgreSQL
+    };
+
+    /// <summary>
+    /// Base Dataflow Segment Item Property Type
+    /// </summary>
+    public enum BaseDataflowSegmentItemPropertyType
+    {
+        /// <summary>
+        /// Other item property type
+        /// </summary>
+        Other,
+        /// <summary>
+        /// URL item property type
+        /// </summary>
+        Url,
+        /// <summary>
+        /// Hostname item property type
+        /// </summary>
+        Host,
+        /// <summary>
+        /// Port number item property type
+        /// </summary>
+        Port,
+        /// <summary>
+        /// Web service method type
+        /// </summary>
+        Method,
+        /// <summary>
+        /// Directory path item property type
+        /// </summary>
+        Directory,
+        /// <summary>
+        /// File path item property type
+        /// </summary>
+        File,
+        /// <summary>
+        /// Path item property type
+        /// </summary>
+        Path,
+        /// <summary>
+        /// Extension filter item property type
+        /// </summary>
+        ExtensionFilter,
+        /// <summary>
+        /// Parameters item property type
+        /// </summary>
+        Parameters,
+        /// <summary>
+        /// Certificate file path item property type
+        /// </summary>
+        CertificatePath,
+        /// <summary>
+        /// Private Key file path item property type
+        /// </summary>
+        PrivateKeyPath,
+        /// <summary>
+        /// Database type item property type
+        /// </summary>
+        DatabaseType,
+        /// <summary>
+        /// Connection string item property type
+        /// </summary>
+        ConnectionString,
+        /// <summary>
+        /// Username item property type
+        /// </summary>
+        Username,
+        /// <summary>
+        /// Password item property type
+        /// </summary>
+        Password,
+        /// <summary>
+        /// Query item property type
+        /// </summary>
+        Query,
+        /// <summary>
+        /// Configuration name item property type
+        /// </summary>
+        ConfigurationName,
+        /// <summary>
+        /// Timeout item property type
+        /// </summary>
+        Timeout
+    };
+
+    /// <summary>
+    /// Base Dataflow Segment Item Type
+    /// </summary>
+    public enum BaseDataflowSegmentItemType
+    {
+        /// <summary>
+        /// Unknown
+        /// </summary>
+        Unknown,
+        /// <summary>
+        /// Internal item
+        /// </summary>
+        Other,
+        /// <summary>
+        /// InterfaceEngine Item
+        /// </summary>
+        InterfaceEngine,
+        /// <summary>
+        /// File item type
+        /// </summary>
+        File,
+        /// <summary>
+        /// Web service item type
+        /// </summary>
+        WebService,
+        /// <summary>
+        /// JavaScript item type
+        /// </summary>
+        JavaScript,
+        /// <summary>
+        /// Lower Layer Protocol item type
+        /// </summary>
+        LLP,
+        /// <summary>
+        /// TCP item type
+        /// </summary>
+        TCP,
+        /// <summary>
+        /// HTTP item type
+        /// </summary>
+        HTTP,
+        /// <summary>
+        /// HTTPS item type
+        /// </summary>
+        HTTPS,
+        /// <summary>
+        /// Database item type
+        /// </summary>
+        Database,
+        /// <summary>
+        /// DICOM item type
+        /// </summary>
+        Dicom,
+        /// <summary>
+        /// Email item type
+        /// </summary>
+        Email,
+        /// <summary>
+        /// FTP item type
+        /// </summary>
+        FTP,
+        /// <summary>
+        /// EDIT Channel item type
+        /// </summary>
+        Channel,
+        /// <summary>
+        /// EDIT Plugin item type
+        /// </summary>
+        Plugin,
+        /// <summary>
+        /// EDIT Translator item type
+        /// </summary>
+        Translator
+    }
+
+    /// <summary>
+    /// Base Dataflow Segment Type
+    /// <remarks>Deprecated</remarks>
+    /// </summary>
+    public enum BaseDataflowSegmentType
+    {
+        /// <summary>
+        /// Other segment type
+        /// </summary>
+        Other,
+        /// <summary>
+        /// HL7 Version 2.x segment type
+        /// </summary>
+        HL7v2_0,
+        /// <summary>
+        /// HL7 Version 3.x segment type
+        /// </summary>
+        HL7v3_0,
+        /// <summary>
+        /// SOAP segment type
+        /// </summary>
+        SOAP,
+        /// <summary>
+        /// REST segment type with XML content
+        /// </summary>
+        REST_XML,
+        /// <summary>
+        /// REST segment type with JSON content
+        /// </summary>
+        REST_JSON
+    }
+
+    /// <summary>
+    /// Base Diagram Import Source Type
+    /// </summary>
+    public enum BaseDiagramImportSourceType
+    {
+        /// <summary>
+        /// Unknown source
+        /// </summary>
+        Unknown,
+        /// <summary>
+        /// Excel file source
+        /// </summary>
+        ExcelFile,
+        /// <summary>
+        /// Messages source
+        /// </summary>
+        Messages,
+        /// <summary>
+        /// Connector source
+        /// </summary>
+        Connector
+    }
+
+    /// <summary>
+    /// Base document packge types
+    /// </summary>
+    public enum BaseDocumentPackageType
+    {
+        /// <summary>
+        /// Generic type.
+        /// </summary>
+        Generic,
+        /// <summary>
+        /// Word document.
+        /// </summary>
+        WordProcessing,
+        /// <summary>
+        /// Excel workbook.
+        /// </summary>
+        Spreadsheet,
+        /// <summary>
+        /// PDF document.
+        /// </summary>
+        PDF,
+        /// <summary>
+        /// HL7 message file.
+        /// </summary>
+        HL7Messages,
+        /// <summary>
+        /// Gap analysis results.
+        /// </summary>
+        GapAnalysis,
+        /// <summary>
+        /// De-identification settings file.
+        /// </summary>
+        DeIdentificationSettings,
+        /// <summary>
+        /// De-identification settimgs XML file.
+        /// </summary>
+        DeIdentificationSettingsXml,
+        /// <summary>
+        /// HL7 scenario suite file.
+        /// </summary>
+        ScenarioSuite,
+        /// <summary>
+        /// Conformance profile (XML or Excel) file
+        /// </summary>
+        ConformanceProfile,
+        /// <summary>
+        /// Conformance profile XML file
+        /// </summary>
+        ConformanceProfileXml,
+        /// <summary>
+        /// Folder type
+        /// </summary>
+        Folder,
+        /// <summary>
+        /// Document library type
+        /// </summary>
+        DocumentLibrary,
+        /// <summary>
+        /// Search and Filter settings file
+        /// </summary>
+        SearchAndFilterSettings,
+        /// <summary>
+        /// Search and Filter settings XML file
+        /// </summary>
+        SearchAndFilterSettingsXml,
+        /// <summary>
+        /// Gap analysis filters file
+        /// </summary>
+        GapAnalysisFilters,
+        /// <summary>
+        /// Interface Engine conversion file
+        /// </summary>
+        InterfaceEngineConversion,
+        /// <summary>
+        /// XML file
+        /// </summary>
+        Xml,
+        /// <summary>
+        /// XML schema file
+        /// </summary>
+        XmlSchema,
+        /// <summary>
+        /// Image file
+        /// </summary>
+        Image,
+        /// <summary>
+        /// Coma separated values file
+        /// </summary>
+        CSV,
+        /// <summary>
+        /// Zip file
+        /// </summary>
+        Zip,
+        /// <summary>
+        /// Diagram type
+        /// </summary>
+        Diagram,
+        /// <summary>
+        /// Message Generation settings file
+        /// </summary>
+        MessageGeneratorSettings
+    }
+
+    /// <summary>
+    /// Base Insert Diagram Item Type
+    /// </summary>
+    public enum BaseInsertDiagramItemType
+    {
+        /// <summary>
+        /// External system which sends data
+        /// </summary>
+        In,
+        /// <summary>
+        /// Internal system
+        /// </summary>
+        InterfaceEngine,
+        /// <summary>
+        /// External system which receives data
+        /// </summary>
+        Out
+    }
+
+    /// <summary>
+    /// Base Library Document Property Type
+    /// </summary>
+    public enum BaseLibraryDocumentPropertyType
+    {
+        /// <summary>
+        /// HL7 Version
+        /// </summary>
+        HL7Version
+    }
+
+    /// <summary>
+    /// Base Table Type
+    /// </summary>
+    public enum BaseTableType
+    {
+        /// <summary>
+        /// Dynamic table attribute data for all tables
+        /// </summary>
+        /// <remarks>
+        /// This value is only used as an input: Returned values will always have a type of one of the other types.
+        /// </remarks>
+        All,
+        /// <summary>
+        /// Table has come from HL7 standard
+        /// </summary>
+        HL7,
+        /// <summary>
+        /// Table has been user made
+        /// </summary>
+        User,
+        /// <summary>
+        /// Table source is a local attachment of a Library document
+        /// </summary>
+        Local,
+        /// <summary>
+        /// Table source is the PreLoaded HL7 Library
+        /// </summary>
+        PreLoaded
+    }
+
+    /// <summary>
+    /// Connector Error Type
+    /// </summary>
+    public enum ConnectorErrorType
+    {
+        /// <summary>
+        /// Fatal connector error
+        /// </summary>
+        Fatal = 0,
+
+        /// <summary>
+        /// Non fatal connector error
+        /// </summary>
+        NonFatal,
+
+        /// <summary>
+        /// Connector warning
+        /// </summary>
+        Warning
+    }
+
+    /// <summary>
+    /// Execute Select Query Type
+    /// </summary>
+    public enum ExecuteSelectQueryType
+    {
+        /// <summary>
+        /// Select Query results as DataSet
+        /// </summary>
+        DataSet,
+        /// <summary>
+        /// Select Query results as DataReader
+        /// </summary>
+        DataReader
+    }
+
+    /// <summary>
+    /// File Selection Type
+    /// </summary>
+    public enum FileSelectionType
+    {
+        /// <summary>
+        /// Select one file
+        /// </summary>
+        Single,
+        /// <summary>
+        /// Select multiple file
+        /// </summary>
+        Multiple,
+        /// <summary>
+        /// Select folder
+        /// </summary>
+        Folder
+    }
+
+    /// <summary>
+    /// Log Type
+    /// </summary>
+    public enum LogType
+    {
+        /// <summary>
+        /// Debug Log
+        /// </summary>
+        Debug,
+        /// <summary>
+        /// Information Log
+        /// </summary>
+        Info,
+        /// <summary>
+        /// Warning Log
+        /// </summary>
+        Warning,
+        /// <summary>
+        /// Error Log
+        /// </summary>
+        Error
+    }
+}

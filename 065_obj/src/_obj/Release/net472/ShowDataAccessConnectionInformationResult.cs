@@ -1,0 +1,9 @@
+namespace Almevan.Connectors
+{
+	public class ShowDataAccessConnectionInformationResult
+	{
+		public ShowDataAccessConnectionInformationResult()
+		{
+		}
+	}
+}

@@ -1,0 +1,9 @@
+namespace Almevan.Connectors
+{
+	public class ShowDataImporterConfigurationResult
+	{
+		public ShowDataImporterConfigurationResult()
+		{
+		}
+	}
+}

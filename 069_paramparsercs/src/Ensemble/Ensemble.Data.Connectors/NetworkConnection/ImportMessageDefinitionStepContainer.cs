@@ -1,0 +1,12 @@
+namespace Almevan.Connectors.Ensemble
+{
+    #region Enum
+
+    public enum ImportMessageDefinitionStepType
+    {
+        Opening,
+        SegmentName,
+        Closing
+    }
+    #endregion
+}

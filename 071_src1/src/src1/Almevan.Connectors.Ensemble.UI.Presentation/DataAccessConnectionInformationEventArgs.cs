@@ -1,0 +1,16 @@
+using System;
+
+namespace Almevan.Connectors.Ensemble.UI.Presentation
+{
+    public class DataAccessConnectionInformationEventArgs : EventArgs
+    {
+        public DataAccessConnectionInformationEventArgs()
+        {
+        }
+        public DataAccessConnectionInformationEventArgs(DataAccessConnectionInformationModel dataAccessConnectionInformation)
+        {
+            DataAccessConnectionInformation = dataAccessConnectionInformation;
+        }
+        public DataAccessConnectionInformationModel DataAccessConnectionInformation { get; set; }
+    }
+}

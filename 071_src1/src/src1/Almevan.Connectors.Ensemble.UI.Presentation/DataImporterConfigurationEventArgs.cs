@@ -1,0 +1,16 @@
+using System;
+
+namespace Almevan.Connectors.Ensemble.UI.Presentation
+{
+    public class DataImporterConfigurationEventArgs : EventArgs
+    {
+        public DataImporterConfigurationEventArgs()
+        {
+        }
+        public DataImporterConfigurationEventArgs(DataImporterConfigurationModel dataImporterConfiguration)
+        {
+            DataImporterConfiguration = dataImporterConfiguration;
+        }
+        public DataImporterConfigurationModel DataImporterConfiguration { get; set; }
+    }
+}

@@ -1,0 +1,49 @@
+using Almevan.Shared;
+using Almevan.Shared.UI.Presentation;
+using System;
+using System.Resources;
+namespace Almevan.Connectors.Mirth.UI.Presentation
+{
+	public class MapperControlPresenter : PresenterBase
+	{
+		private IMapperControlView _view;
+		private ResourceManager _resourceManager;
+		public void RegisterView(IMapperControlView view, ResourceManager resourceManager)
+		{
+			try
+			{
+				base.RegisterView(view, resourceManager);
+				if (base.IsViewRegistered)
+				{
+					this._view = view;
+					this._resourceManager = resourceManager;
+				}
+			}
+			catch (Exception ex)
+			{
+				base.ManageException(ErrorType.GeneralError, ex);
+			}
+		}
+		public void UnregisterView()
+		{
+			try
+			{
+				IMapperControlView view = this._view;
+			}
+			catch
+			{
+			}
+		}
+		public void DisplayData(StepMapperModel step)
+		{
+			try
+			{
+				this._view.Step = step;
+			}
+			catch (Exception ex)
+			{
+				base.ManageException(ErrorType.GeneralError, ex);
+			}
+		}
+	}
+}

@@ -1,0 +1,7 @@
+namespace Almevan.Connectors.Mirth.UI.Presentation
+{
+    public interface IConnectorChannelWriterControlView : Almevan.Shared.UI.Presentation.IBaseView
+    {
+        ConnectorChannelWriterModel Connector { get; set; }
+    }
+}

@@ -1,0 +1,8 @@
+namespace Almevan.Connectors.Mirth.UI.Presentation
+{
+    public interface IConnectorLLPListenerControlView : Almevan.Shared.UI.Presentation.IBaseView
+    {
+        ConnectorLLPListenerModel Connector { get; set; }
+    }
+    
+}

@@ -1,0 +1,7 @@
+namespace Almevan.Connectors.Mirth.UI.Presentation
+{
+    public interface IChannelSummaryControlView : Almevan.Shared.UI.Presentation.IBaseView
+    {
+        ChannelModel Channel { get; set; }
+    }
+}

@@ -1,0 +1,8 @@
+namespace Almevan.Connectors.Mirth.UI.Presentation
+{
+    public enum MirthExceptionType
+    {
+        Other,        
+        Sql        
+    }
+}

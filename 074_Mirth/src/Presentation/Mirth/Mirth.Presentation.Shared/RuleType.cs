@@ -1,0 +1,9 @@
+namespace Almevan.Connectors.Mirth.UI.Presentation
+{
+    public enum RuleType
+    {
+        ExternalScript,
+        RuleBuilder,
+        JavaScript
+    }
+}

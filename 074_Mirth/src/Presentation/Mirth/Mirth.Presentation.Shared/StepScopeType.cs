@@ -1,0 +1,11 @@
+namespace Almevan.Connectors.Mirth.UI.Presentation
+{
+    public enum StepScopeType
+    {
+        ConnectorMap,
+        ChannelMap,        
+        GlobalChannelMap,
+        GlobalMap,
+        ResponseMap
+    }
+}

@@ -1,0 +1,15 @@
+namespace Almevan.Connectors.Mirth.UI.Presentation
+{
+    public enum ChannelPropertyType
+    {
+        ClearGlobalChannelMap,               
+        DontStoreFiltered,
+        EncryptData,        
+        ErrorMessagesOnly,
+        InitialState,
+        MaxMessageAge,
+        StoreMessages,
+        Synchronous,
+        Transactional
+    }
+}

@@ -1,0 +1,21 @@
+namespace Almevan.Connectors.Mirth.UI.Presentation
+{
+     public enum EntryPropertyType
+    {
+        Other,
+        DefaultValue,
+        Equals,
+        Field,        
+        IsGlobal,        
+        Mapping,        
+        Name,        
+        OriginalField,
+        RegularExpressions,
+        Result,
+        Script,
+        Source,
+        Values,
+        Variable,
+        XsltTemplate       
+    }
+}

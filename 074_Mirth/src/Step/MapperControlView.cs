@@ -1,0 +1,7 @@
+namespace Almevan.Connectors.Mirth.UI.Presentation
+{
+    public interface IMapperControlView : Almevan.Shared.UI.Presentation.IBaseView
+    {
+        StepMapperModel Step { get; set; }
+    }
+}

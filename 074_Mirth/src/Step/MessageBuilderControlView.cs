@@ -1,0 +1,7 @@
+namespace Almevan.Connectors.Mirth.UI.Presentation
+{
+    public interface IMessageBuilderControlView : Almevan.Shared.UI.Presentation.IBaseView
+    {
+        StepMessageBuilderModel Step { get; set; }
+    }
+}

@@ -1,0 +1,18 @@
+using System;
+using Shared = Almevan.Shared;
+
+namespace Almevan.Connectors.Mirth.UI.Presentation
+{
+    public interface ITransformerControlView : Almevan.Shared.UI.Presentation.IBaseView
+    {
+        event EventHandler<Shared.ObjectEventArgs> SelectedStepChanged;
+
+        TransformerModel Transformer { get; set; }
+
+        JavascriptControlPresenter ShowJavascriptControl();
+        ExternalScriptControlPresenter ShowExternalScriptControl();
+        MapperControlPresenter ShowMapperControl();
+        MessageBuilderControlPresenter ShowMessageBuilderControl();
+        XSLTStepControlPresenter ShowXSLTStepControl();
+    }
+}

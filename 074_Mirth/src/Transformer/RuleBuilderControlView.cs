@@ -1,0 +1,7 @@
+namespace Almevan.Connectors.Mirth.UI.Presentation
+{
+    public interface IRuleBuilderControlView : Almevan.Shared.UI.Presentation.IBaseView
+    {
+        RuleRuleBuilderModel Rule { get; set; }
+    }
+}
