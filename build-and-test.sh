@@ -1,0 +1,26 @@
+#!/usr/bin/env bash
+# Builds Almevan.sln and runs the xunit tests under Mono (inside Xvfb for the forms).
+# Prints "N passed, N failed" and exits non-zero on a failed build or test.
+set -uo pipefail
+cd "$(dirname "$0")"
+
+dotnet build Almevan.sln -nologo -v q || { echo "0 passed, 1 failed"; exit 1; }
+
+runner="$HOME/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe"
+result="$(mktemp -d)/results.xml"
+xvfb-run -a mono "$runner" tests/Almevan.Tests/bin/Almevan.Tests.dll -noshadow -xml "$result"
+status=$?
+
+if [ -f "$result" ]; then
+    python3 - "$result" <<'PY'
+import sys, xml.etree.ElementTree as ET
+root = ET.parse(sys.argv[1]).getroot()
+passed = sum(int(a.get("passed", 0)) for a in root.iter("assembly"))
+failed = sum(int(a.get("failed", 0)) + int(a.get("errors", 0)) for a in root.iter("assembly"))
+print("%d passed, %d failed" % (passed, failed))
+PY
+else
+    echo "0 passed, 1 failed"
+    status=1
+fi
+exit $status
