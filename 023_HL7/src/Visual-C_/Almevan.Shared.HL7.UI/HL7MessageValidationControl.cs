@@ -14,7 +14,6 @@ using Telerik.WinControls.Data;
 
 using Almevan.Shared.HL7.UI.Presentation;
 using Almevan.Shared.HL7.UI.Services;
-using Almevan.Shared.Resources;
 using Almevan.Shared.Util;
 using Almevan.Shared.UI.Presentation;
 using Almevan.Shared.HL7.UI.Resources;

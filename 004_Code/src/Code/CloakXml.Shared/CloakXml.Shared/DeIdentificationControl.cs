@@ -4,7 +4,6 @@ using Almevan.Cloak.Common.Presentation;
 using Almevan.CloakXml.Shared.Presentation;
 using Almevan.CloakXml.Shared.Resources;
 using Almevan.Shared;
-using Almevan.Shared.Resources;
 using Almevan.Shared.UI;
 using Almevan.Shared.UI.Presentation;
 using Almevan.Shared.UI.Util;
