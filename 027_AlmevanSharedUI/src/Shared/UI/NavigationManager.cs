@@ -5,6 +5,7 @@ using Almevan.ServerAdapter;
 using Almevan.Shared.UI.Util;
 using System.Drawing;
 using Almevan.Shared.Util;
+using Almevan.Shared.UI.Resources;
 
 namespace Almevan.Shared.UI
 {

@@ -1,3 +1,5 @@
+using Almevan.Connectors.Iguana.UI.Resources;
+
 namespace Almevan.Connectors.Iguana.UI
 {
     using System;
