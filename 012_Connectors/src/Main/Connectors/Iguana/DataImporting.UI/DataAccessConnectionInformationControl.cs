@@ -1,5 +1,3 @@
-using Almevan.Connectors.Iguana.UI.Resources;
-
 namespace Almevan.Connectors.Iguana.UI
 {
     using System;
