@@ -1,0 +1,47 @@
+// Stands in for Telerik WinControls (no registry serves it): the visual element with text, image, fill and border settings.
+using System.Drawing;
+using System.Windows.Forms;
+
+namespace Telerik.WinControls.UI
+{
+    /// <summary>
+    /// The base of UI items.
+    /// </summary>
+    public class UIItemBase : RadItem
+    {
+    }
+
+    /// <summary>
+    /// An element with text and image and their placement, a fill and a border; its owner draws it.
+    /// </summary>
+    public class LightVisualElement : UIItemBase
+    {
+        public Image Image
+        {
+            get { return (Image)GetValue(ImageProperty); }
+            set { SetValue(ImageProperty, value); }
+        }
+
+        public ContentAlignment ImageAlignment { get; set; } = ContentAlignment.MiddleLeft;
+        public ContentAlignment TextAlignment { get; set; } = ContentAlignment.MiddleLeft;
+        public TextImageRelation TextImageRelation { get; set; } = TextImageRelation.ImageBeforeText;
+        public ImageLayout ImageLayout { get; set; }
+        public bool TextWrap { get; set; }
+        public bool DrawFill { get; set; }
+        public bool DrawBorder { get; set; }
+        public bool DrawText { get; set; } = true;
+        public GradientStyles GradientStyle { get; set; }
+        public GradientStyles BorderGradientStyle { get; set; }
+        public BorderBoxStyle BorderBoxStyle { get; set; }
+        public Color BorderColor { get; set; }
+        public float BorderWidth { get; set; } = 1f;
+        public float BorderTopWidth { get; set; } = 1f;
+        public float BorderBottomWidth { get; set; } = 1f;
+        public float BorderLeftWidth { get; set; } = 1f;
+        public float BorderRightWidth { get; set; } = 1f;
+        public Color BackColor2 { get; set; }
+        public int NumberOfColors { get; set; } = 1;
+        public bool ShouldHandleMouseInput { get; set; } = true;
+        public bool NotifyParentOnMouseInput { get; set; } = true;
+    }
+}
