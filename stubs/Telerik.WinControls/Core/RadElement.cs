@@ -251,6 +251,9 @@ namespace Telerik.WinControls
         /// <summary>The size the element asked for at its last measure.</summary>
         public SizeF DesiredSize { get; protected set; }
 
+        /// <summary>The bounds of the element in the control (set by the designer for root elements).</summary>
+        public Rectangle ControlBounds { get; set; }
+
         /// <summary>The bounds given at the last arrange.</summary>
         public Rectangle Bounds { get; set; }
 

@@ -24,6 +24,12 @@ namespace Telerik.WinControls.UI
         /// <summary>The row shown.</summary>
         public GridViewRowInfo RowInfo { get; internal set; }
 
+        /// <summary>The row shown.</summary>
+        public GridViewRowInfo Data
+        {
+            get { return RowInfo; }
+        }
+
         /// <summary>The grid.</summary>
         public RadGridView GridControl { get; internal set; }
 

@@ -19,6 +19,7 @@ namespace Telerik.WinControls.UI
         public static RadProperty WidthProperty = RadProperty.Register("Width", typeof(int), typeof(GridViewColumn), 100);
 
         private string _name = string.Empty;
+        private string _fieldName = string.Empty;
         private string _headerText;
         private int _width = 100;
         private int _minWidth = 20;
@@ -64,6 +65,13 @@ namespace Telerik.WinControls.UI
         {
             get { return _name; }
             set { SetField(ref _name, value ?? string.Empty, "Name"); }
+        }
+
+        /// <summary>The data item property the column shows.</summary>
+        public string FieldName
+        {
+            get { return _fieldName; }
+            set { SetField(ref _fieldName, value ?? string.Empty, "FieldName"); }
         }
 
         /// <summary>The header text (the name when not set).</summary>
@@ -164,6 +172,7 @@ namespace Telerik.WinControls.UI
         public bool DisableHTMLRendering { get; set; } = true;
         public bool WrapText { get; set; }
         public int RowSpan { get; set; }
+        public bool StretchVertically { get; set; } = true;
         public object Tag { get; set; }
 
         /// <summary>The template that holds the column.</summary>
@@ -172,7 +181,7 @@ namespace Telerik.WinControls.UI
         /// <summary>The position of the column in its template.</summary>
         public int Index
         {
-            get { return OwnerTemplate != null ? OwnerTemplate.Columns.IndexOf(this) : -1; }
+            get { return OwnerTemplate != null ? OwnerTemplate.Columns.IndexOf(this as GridViewDataColumn) : -1; }
         }
 
         /// <summary>Whether the current cell of the grid is in this column.</summary>
@@ -182,6 +191,14 @@ namespace Telerik.WinControls.UI
             {
                 RadGridView grid = OwnerTemplate != null ? OwnerTemplate.Owner : null;
                 return grid != null && grid.CurrentColumn == this;
+            }
+            set
+            {
+                RadGridView grid = OwnerTemplate != null ? OwnerTemplate.Owner : null;
+                if (grid != null && value)
+                {
+                    grid.CurrentColumn = this;
+                }
             }
         }
 

@@ -8,7 +8,7 @@ namespace Telerik.WinControls.UI
     /// <summary>
     /// The columns of a template, by index or name; changes are shown by the owning grid.
     /// </summary>
-    public class GridViewColumnCollection : Collection<GridViewColumn>
+    public class GridViewColumnCollection : Collection<GridViewDataColumn>
     {
         private readonly GridViewTemplate _owner;
 
@@ -29,7 +29,7 @@ namespace Telerik.WinControls.UI
             get
             {
                 int index = IndexOf(name);
-                return index >= 0 ? this[index] as GridViewDataColumn : null;
+                return index >= 0 ? this[index] : null;
             }
         }
 
@@ -67,12 +67,12 @@ namespace Telerik.WinControls.UI
         }
 
         /// <summary>Adds several columns.</summary>
-        public void AddRange(IEnumerable<GridViewColumn> columns)
+        public void AddRange(IEnumerable<GridViewDataColumn> columns)
         {
             _owner.SuspendColumnNotifications();
             try
             {
-                foreach (GridViewColumn column in columns)
+                foreach (GridViewDataColumn column in columns)
                 {
                     Add(column);
                 }
@@ -124,7 +124,7 @@ namespace Telerik.WinControls.UI
         /// <summary>Moves a column to another position.</summary>
         public void Move(int oldIndex, int newIndex)
         {
-            GridViewColumn column = this[oldIndex];
+            GridViewDataColumn column = this[oldIndex];
             _owner.SuspendColumnNotifications();
             try
             {
@@ -137,21 +137,21 @@ namespace Telerik.WinControls.UI
             }
         }
 
-        public GridViewColumn[] ToArray()
+        public GridViewDataColumn[] ToArray()
         {
-            GridViewColumn[] result = new GridViewColumn[Count];
+            GridViewDataColumn[] result = new GridViewDataColumn[Count];
             CopyTo(result, 0);
             return result;
         }
 
-        protected override void InsertItem(int index, GridViewColumn item)
+        protected override void InsertItem(int index, GridViewDataColumn item)
         {
             item.OwnerTemplate = _owner;
             base.InsertItem(index, item);
             _owner.OnColumnsChanged();
         }
 
-        protected override void SetItem(int index, GridViewColumn item)
+        protected override void SetItem(int index, GridViewDataColumn item)
         {
             this[index].OwnerTemplate = null;
             item.OwnerTemplate = _owner;

@@ -9,7 +9,6 @@ namespace Telerik.WinControls.UI
     /// </summary>
     public class GridViewDataColumn : GridViewColumn
     {
-        private string _fieldName = string.Empty;
         private string _formatString = string.Empty;
 
         public GridViewDataColumn()
@@ -19,20 +18,13 @@ namespace Telerik.WinControls.UI
         public GridViewDataColumn(string fieldName)
             : base(fieldName)
         {
-            _fieldName = fieldName ?? string.Empty;
+            FieldName = fieldName;
         }
 
         public GridViewDataColumn(string uniqueName, string fieldName)
             : base(uniqueName)
         {
-            _fieldName = fieldName ?? string.Empty;
-        }
-
-        /// <summary>The data item property shown.</summary>
-        public string FieldName
-        {
-            get { return _fieldName; }
-            set { SetField(ref _fieldName, value ?? string.Empty, "FieldName"); }
+            FieldName = fieldName;
         }
 
         /// <summary>The format of the shown value (a .NET format string such as "{0:d}" or "d").</summary>
@@ -53,7 +45,7 @@ namespace Telerik.WinControls.UI
 
         internal override string BindingName
         {
-            get { return string.IsNullOrEmpty(_fieldName) ? Name : _fieldName; }
+            get { return string.IsNullOrEmpty(FieldName) ? Name : FieldName; }
         }
     }
 

@@ -310,21 +310,6 @@ namespace Telerik.WinControls.UI
     public delegate void CurrentRowChangingEventHandler(object sender, CurrentRowChangingEventArgs e);
 
     /// <summary>
-    /// A column width changed.
-    /// </summary>
-    public class ColumnWidthChangedEventArgs : EventArgs
-    {
-        public ColumnWidthChangedEventArgs(int columnIndex)
-        {
-            ColumnIndex = columnIndex;
-        }
-
-        public int ColumnIndex { get; private set; }
-    }
-
-    public delegate void ColumnWidthChangedEventHandler(object sender, ColumnWidthChangedEventArgs e);
-
-    /// <summary>
     /// Asks for the editor of a cell about to be edited.
     /// </summary>
     public class EditorRequiredEventArgs : EventArgs

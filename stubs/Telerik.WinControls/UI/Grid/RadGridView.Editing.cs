@@ -359,7 +359,7 @@ namespace Telerik.WinControls.UI
                 return;
             }
             var visible = Columns.Where(entry => entry.IsVisible).ToList();
-            int position = visible.IndexOf(CurrentColumn) + (forward ? 1 : -1);
+            int position = visible.IndexOf(CurrentColumn as GridViewDataColumn) + (forward ? 1 : -1);
             int rowIndex = GetViewRowIndex(_currentRow);
             if (position >= visible.Count)
             {

@@ -311,7 +311,7 @@ namespace Telerik.WinControls.UI
             {
                 _syncingView = false;
             }
-            OnColumnWidthChanged(this, new ColumnWidthChangedEventArgs(column.Index));
+            OnColumnWidthChanged(this, new System.Windows.Forms.ColumnWidthChangedEventArgs(column.Index));
         }
 
         private void View_ColumnDisplayIndexChanged(object sender, DataGridViewColumnEventArgs e)

@@ -106,7 +106,7 @@ namespace Telerik.WinControls.UI
         public event EditorRequiredEventHandler EditorRequired;
         public event GridViewCustomSortingEventHandler CustomSorting;
         public event GroupSummaryEvaluateEventHandler GroupSummaryEvaluate;
-        public event ColumnWidthChangedEventHandler ColumnWidthChanged;
+        public event System.Windows.Forms.ColumnWidthChangedEventHandler ColumnWidthChanged;
         public event GridViewCollectionChangedEventHandler RowsChanged;
         public event GridViewCollectionChangedEventHandler FilterChanged;
         public event GridViewCollectionChangedEventHandler SortChanged;
@@ -621,6 +621,16 @@ namespace Telerik.WinControls.UI
             return new DeferToken(this);
         }
 
+        /// <summary>Closes an update batch; with performUpdate the rows are worked out again.</summary>
+        public void EndUpdate(bool performUpdate)
+        {
+            EndUpdate();
+            if (performUpdate && !IsUpdating)
+            {
+                RefreshTemplate();
+            }
+        }
+
         /// <summary>Sizes every column to its content.</summary>
         public void BestFitColumns()
         {
@@ -745,7 +755,7 @@ namespace Telerik.WinControls.UI
             EditorRequired?.Invoke(sender, e);
         }
 
-        protected virtual void OnColumnWidthChanged(object sender, ColumnWidthChangedEventArgs e)
+        protected virtual void OnColumnWidthChanged(object sender, System.Windows.Forms.ColumnWidthChangedEventArgs e)
         {
             ColumnWidthChanged?.Invoke(sender, e);
         }
