@@ -98,6 +98,12 @@ namespace Telerik.WinControls
         {
         }
 
+        /// <summary>A child element of the root element (index 0 is the control's main element).</summary>
+        public RadElement GetChildAt(int index)
+        {
+            return index >= 0 && index < RootElement.Children.Count ? RootElement.Children[index] : null;
+        }
+
         /// <summary>Opens an update batch: the control does not repaint until the matching EndUpdate.</summary>
         public virtual void BeginUpdate()
         {

@@ -9,6 +9,8 @@ namespace Telerik.WinControls.UI
     /// </summary>
     public class UIItemBase : RadItem
     {
+        public bool DrawFill { get; set; }
+        public bool DrawBorder { get; set; }
     }
 
     /// <summary>
@@ -27,8 +29,6 @@ namespace Telerik.WinControls.UI
         public TextImageRelation TextImageRelation { get; set; } = TextImageRelation.ImageBeforeText;
         public ImageLayout ImageLayout { get; set; }
         public bool TextWrap { get; set; }
-        public bool DrawFill { get; set; }
-        public bool DrawBorder { get; set; }
         public bool DrawText { get; set; } = true;
         public GradientStyles GradientStyle { get; set; }
         public GradientStyles BorderGradientStyle { get; set; }

@@ -167,6 +167,13 @@ namespace Telerik.WinControls.UI
             get { return _template.Rows; }
         }
 
+        /// <summary>The data rows shown, in order.</summary>
+        [Browsable(false)]
+        public GridViewChildRowCollection ChildRows
+        {
+            get { return _template.ChildRows; }
+        }
+
         /// <summary>The row groups (empty when not grouped).</summary>
         [Browsable(false)]
         public List<DataGroup> Groups

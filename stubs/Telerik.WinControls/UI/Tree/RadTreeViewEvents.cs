@@ -262,5 +262,24 @@ namespace Telerik.WinControls.UI
             get { return _tree.TreeViewControl.ItemHeight; }
             set { _tree.TreeViewControl.ItemHeight = Math.Max(1, value); }
         }
+
+        /// <summary>The extra space between nodes.</summary>
+        public int NodeSpacing
+        {
+            get { return _tree.SpacingBetweenNodes; }
+            set { _tree.SpacingBetweenNodes = value; }
+        }
+
+        public int TreeIndent
+        {
+            get { return _tree.TreeIndent; }
+            set { _tree.TreeIndent = value; }
+        }
+
+        public bool AllowArbitraryItemHeight
+        {
+            get { return _tree.AllowArbitraryItemHeight; }
+            set { _tree.AllowArbitraryItemHeight = value; }
+        }
     }
 }
