@@ -29,6 +29,18 @@ namespace Telerik.WinControls.UI
             CollectionChanged?.Invoke(this, new NotifyCollectionChangedEventArgs(action, rows, -1));
         }
 
+        /// <summary>Adds a row (hides the params overload for row arguments).</summary>
+        public new void Add(GridViewRowInfo row)
+        {
+            base.Add(row);
+        }
+
+        /// <summary>Inserts a row (hides the params overload for row arguments).</summary>
+        public new void Insert(int index, GridViewRowInfo row)
+        {
+            base.Insert(index, row);
+        }
+
         /// <summary>Adds a row with the values in column order.</summary>
         public GridViewRowInfo Add(params object[] values)
         {

@@ -140,7 +140,17 @@ namespace Telerik.WinControls.UI
                 control.Font = _view.Font;
                 control.KeyDown += EditorControl_KeyDown;
                 control.Leave += EditorControl_Leave;
-                _view.Controls.Add(control);
+                control.BindingContext = new BindingContext();
+                bool syncing = _syncingView;
+                _syncingView = true;
+                try
+                {
+                    _view.Controls.Add(control);
+                }
+                finally
+                {
+                    _syncingView = syncing;
+                }
                 control.BringToFront();
                 control.Focus();
                 TextBox textBox = control as TextBox;

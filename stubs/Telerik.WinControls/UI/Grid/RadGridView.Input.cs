@@ -342,6 +342,10 @@ namespace Telerik.WinControls.UI
 
         private void UpdateScrollBarVisibility()
         {
+            if (_view == null || _vScrollBar == null)
+            {
+                return;
+            }
             ElementVisibility vertical = _view.VerticalScrollVisible ? ElementVisibility.Visible : ElementVisibility.Collapsed;
             ElementVisibility horizontal = _view.HorizontalScrollVisible ? ElementVisibility.Visible : ElementVisibility.Collapsed;
             _vScrollBar.SetDesiredWidth(_view.VerticalScrollWidth);

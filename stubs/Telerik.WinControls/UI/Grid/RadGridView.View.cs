@@ -180,7 +180,10 @@ namespace Telerik.WinControls.UI
             protected override void OnLayout(LayoutEventArgs e)
             {
                 base.OnLayout(e);
-                _owner.UpdateScrollBarVisibility();
+                if (_owner != null)
+                {
+                    _owner.UpdateScrollBarVisibility();
+                }
             }
 
             protected override void OnGotFocus(EventArgs e)
@@ -417,11 +420,14 @@ namespace Telerik.WinControls.UI
             {
                 _view.InvalidateRow(index);
             }
-            foreach (GridHeaderCellElement header in _headerCells.Values)
+            if (_headerCells.Count > 0)
             {
-                header.SetContent();
+                foreach (GridHeaderCellElement header in _headerCells.Values)
+                {
+                    header.SetContent();
+                }
+                _view.Invalidate(new Rectangle(0, 0, _view.Width, _view.ColumnHeadersHeight));
             }
-            _view.Invalidate(_view.GetColumnDisplayRectangle(-1, false));
         }
 
         /// <summary>Whether a row passes the template's filters (and so shows).</summary>
