@@ -147,18 +147,19 @@ namespace Telerik.WinControls
         }
 
         /// <summary>Shows the tool tip for a part of the control, asking the handlers for its text.</summary>
-        protected void ShowToolTipFor(object item, string defaultText, Point location)
+        protected void ShowToolTipFor(object item, string defaultText, Control target)
         {
             ToolTip toolTip = Behavior.ToolTip;
             ToolTipTextNeededEventArgs args = new ToolTipTextNeededEventArgs(toolTip, defaultText) { Item = item };
             OnToolTipTextNeeded(item ?? this, args);
+            target = target ?? this;
             if (string.IsNullOrEmpty(args.ToolTipText))
             {
-                toolTip.Hide(this);
+                toolTip.SetToolTip(target, null);
             }
-            else if (toolTip.GetToolTip(this) != args.ToolTipText)
+            else if (toolTip.GetToolTip(target) != args.ToolTipText)
             {
-                toolTip.SetToolTip(this, args.ToolTipText);
+                toolTip.SetToolTip(target, args.ToolTipText);
             }
         }
 

@@ -197,7 +197,7 @@ namespace Telerik.WinControls.UI
 
         private void TextBox_MouseHover(object sender, EventArgs e)
         {
-            ShowToolTipFor(_element, _element.ToolTipText, PointToClient(Cursor.Position));
+            ShowToolTipFor(_element, _element.ToolTipText, _element.TextBoxItem);
         }
 
         /// <summary>Shows the tool tip on the inner text box too.</summary>

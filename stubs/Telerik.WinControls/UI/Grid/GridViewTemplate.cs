@@ -28,6 +28,7 @@ namespace Telerik.WinControls.UI
         private readonly GridViewSynchronizationService _synchronizationService;
         private readonly GridViewInfo _masterViewInfo;
         private List<GridViewRowInfo> _viewRows = new List<GridViewRowInfo>();
+        private Dictionary<GridViewRowInfo, int> _viewIndex = new Dictionary<GridViewRowInfo, int>();
         private object _dataSource;
         private string _dataMember = string.Empty;
         private IList _boundList;
@@ -567,6 +568,18 @@ namespace Telerik.WinControls.UI
                 rows = InsertGroupRows(rows);
             }
             _viewRows = rows;
+            _viewIndex = new Dictionary<GridViewRowInfo, int>(rows.Count);
+            for (int i = 0; i < rows.Count; i++)
+            {
+                _viewIndex[rows[i]] = i;
+            }
+        }
+
+        /// <summary>The position of a row among the rows shown (-1 when hidden).</summary>
+        internal int GetViewIndex(GridViewRowInfo row)
+        {
+            int index;
+            return row != null && _viewIndex.TryGetValue(row, out index) ? index : -1;
         }
 
         private int CompareRows(GridViewRowInfo left, GridViewRowInfo right, List<SortDescriptor> sorts)

@@ -206,6 +206,7 @@ namespace Telerik.WinControls.UI
         private void SyncViewSettings()
         {
             _view.RowHeadersVisible = _template.ShowRowHeaderColumn;
+            _view.ColumnHeadersHeight = Math.Max(4, MasterView.TableHeaderRow.Height);
             _view.ColumnHeadersVisible = _template.ShowColumnHeaders;
             _view.MultiSelect = _template.MultiSelect;
             _view.AllowUserToOrderColumns = _template.AllowColumnReorder;
@@ -378,7 +379,7 @@ namespace Telerik.WinControls.UI
                     _view.RowCount = count;
                 }
                 _view.ClearSelection();
-                int index = current != null ? _template.ViewRows.IndexOf(current) : -1;
+                int index = current != null ? _template.GetViewIndex(current) : -1;
                 if (index >= 0 && currentColumn != null && currentColumn.Index >= 0 && currentColumn.Index < _view.ColumnCount && _view.Columns[currentColumn.Index].Visible)
                 {
                     _view.CurrentCell = _view.Rows[index].Cells[currentColumn.Index];
@@ -389,7 +390,7 @@ namespace Telerik.WinControls.UI
                 }
                 foreach (GridViewRowInfo row in selected)
                 {
-                    int selectedIndex = _template.ViewRows.IndexOf(row);
+                    int selectedIndex = _template.GetViewIndex(row);
                     if (selectedIndex >= 0)
                     {
                         _view.Rows[selectedIndex].Selected = true;
@@ -415,7 +416,7 @@ namespace Telerik.WinControls.UI
         /// <summary>Repaints the row of a row info.</summary>
         internal void InvalidateRowInfo(GridViewRowInfo row)
         {
-            int index = _template.ViewRows.IndexOf(row);
+            int index = _template.GetViewIndex(row);
             if (index >= 0 && index < _view.RowCount)
             {
                 _view.InvalidateRow(index);
@@ -433,13 +434,13 @@ namespace Telerik.WinControls.UI
         /// <summary>Whether a row passes the template's filters (and so shows).</summary>
         internal bool IsShown(GridViewRowInfo row)
         {
-            return _template.ViewRows.Contains(row);
+            return _template.GetViewIndex(row) >= 0;
         }
 
         /// <summary>The index of a row among the rows shown (-1 when hidden).</summary>
         internal int GetViewRowIndex(GridViewRowInfo row)
         {
-            return _template.ViewRows.IndexOf(row);
+            return _template.GetViewIndex(row);
         }
 
         private GridViewRowInfo GetViewRow(int index)
@@ -686,6 +687,13 @@ namespace Telerik.WinControls.UI
         {
             DataGridView.HitTestInfo hit = _view.HitTest(point.X - _view.Left, point.Y - _view.Top);
             return GetViewRow(hit.RowIndex);
+        }
+
+        /// <summary>The row element under a point of the grid.</summary>
+        internal GridRowElement GetRowElementAtPoint(Point point)
+        {
+            GridViewRowInfo row = GetRowAtPoint(point);
+            return row != null ? GetRowElement(row) : null;
         }
 
         /// <summary>What a dragged row would be dropped on at a point: a data row element, or the table.</summary>

@@ -842,6 +842,14 @@ namespace Telerik.WinControls.UI
         internal void OnTemplateDataBound(ListChangedType type)
         {
             RefreshView();
+            if (type == ListChangedType.Reset && _currentRow == null && _deferCount == 0 && !IsUpdating)
+            {
+                GridViewRowInfo first = _template.ViewRows.FirstOrDefault(entry => !(entry is GridViewGroupRowInfo));
+                if (first != null)
+                {
+                    SetCurrent(first, FirstVisibleColumn(), true);
+                }
+            }
             OnDataBindingComplete(this, new GridViewBindingCompleteEventArgs(type));
         }
 

@@ -129,10 +129,16 @@ namespace Telerik.WinControls.UI
             get { return MasterTemplate; }
         }
 
-        /// <summary>The row under a point of the grid.</summary>
-        public GridViewRowInfo GetRowAtPoint(Point point)
+        /// <summary>The grid's element.</summary>
+        public RadGridViewElement GridViewElement
         {
-            return GridControl != null ? GridControl.GetRowAtPoint(point) : null;
+            get { return GridControl != null ? GridControl.GridViewElement : null; }
+        }
+
+        /// <summary>The row element under a point of the grid (null when none).</summary>
+        public GridRowElement GetRowAtPoint(Point point)
+        {
+            return GridControl != null ? GridControl.GetRowElementAtPoint(point) : null;
         }
 
         /// <summary>The element under a point of the grid.</summary>

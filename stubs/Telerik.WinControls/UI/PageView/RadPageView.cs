@@ -231,6 +231,52 @@ namespace Telerik.WinControls.UI
 
         #endregion
 
+        #region Controls
+
+        /// <summary>Pages added to Controls (as the designer does) become pages of the view.</summary>
+        protected override Control.ControlCollection CreateControlsInstance()
+        {
+            return new PageViewControlCollection(this);
+        }
+
+        private sealed class PageViewControlCollection : Control.ControlCollection
+        {
+            private readonly RadPageView _owner;
+
+            public PageViewControlCollection(RadPageView owner)
+                : base(owner)
+            {
+                _owner = owner;
+            }
+
+            public override void Add(Control value)
+            {
+                RadPageViewPage page = value as RadPageViewPage;
+                if (page != null && _owner._pages != null)
+                {
+                    if (!_owner._pages.Contains(page))
+                    {
+                        _owner._pages.Add(page);
+                    }
+                    return;
+                }
+                base.Add(value);
+            }
+
+            public override void Remove(Control value)
+            {
+                RadPageViewPage page = value as RadPageViewPage;
+                if (page != null && _owner._pages != null && _owner._pages.Contains(page))
+                {
+                    _owner._pages.Remove(page);
+                    return;
+                }
+                base.Remove(value);
+            }
+        }
+
+        #endregion
+
         #region Events
 
         public event EventHandler SelectedPageChanged;

@@ -18,6 +18,7 @@ namespace Telerik.WinControls.UI
         private readonly RadTreeNodeCollection _nodes;
         private ToggleState _checkState;
         private Image _image;
+        private string _toolTipText;
 
         #endregion
 
@@ -71,8 +72,12 @@ namespace Telerik.WinControls.UI
 
         public string ToolTipText
         {
-            get { return _node.ToolTipText; }
-            set { _node.ToolTipText = value; }
+            get { return _toolTipText; }
+            set
+            {
+                _toolTipText = value;
+                _node.ToolTipText = value;
+            }
         }
 
         /// <summary>The child nodes.</summary>

@@ -932,7 +932,15 @@ namespace Telerik.WinControls.UI
             }
             TreeNodeElement element;
             _nodeElements.TryGetValue(node, out element);
-            ShowToolTipFor(element ?? new TreeNodeElement(node), node.ToolTipText, PointToClient(Cursor.Position));
+            element = element ?? new TreeNodeElement(node);
+            if (!ShowNodeToolTips)
+            {
+                ShowToolTipFor(element, node.ToolTipText, _tree);
+                return;
+            }
+            ToolTipTextNeededEventArgs args = new ToolTipTextNeededEventArgs(Behavior.ToolTip, node.ToolTipText) { Item = element };
+            OnToolTipTextNeeded(element, args);
+            node.TreeNode.ToolTipText = args.ToolTipText;
         }
 
         private void Tree_BeforeLabelEdit(object sender, NodeLabelEditEventArgs e)
