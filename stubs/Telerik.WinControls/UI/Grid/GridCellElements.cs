@@ -76,18 +76,13 @@ namespace Telerik.WinControls.UI
             get { return ColumnInfo != null ? ColumnInfo.Index : -1; }
         }
 
-        /// <summary>The index of the cell's row among the shown rows (-1 for the header).</summary>
+        /// <summary>The index of the cell's row in the grid's rows (-1 for the header).</summary>
         public int RowIndex
         {
             get
             {
                 GridViewRowInfo row = RowInfo;
-                if (row == null || row is GridViewTableHeaderRowInfo)
-                {
-                    return -1;
-                }
-                RadGridView grid = GridControl;
-                return grid != null ? grid.GetViewRowIndex(row) : row.Index;
+                return row == null || row is GridViewTableHeaderRowInfo ? -1 : row.Index;
             }
         }
 

@@ -28,14 +28,10 @@ namespace Telerik.WinControls.UI
         /// <summary>The editor open on the cell, if any.</summary>
         public BaseInputEditor ActiveEditor { get; private set; }
 
-        /// <summary>The index of the row among the rows shown.</summary>
+        /// <summary>The index of the row in the grid's rows.</summary>
         public int RowIndex
         {
-            get
-            {
-                RadGridView grid = Row != null ? Row.Grid : null;
-                return grid != null ? grid.GetViewRowIndex(Row) : (Row != null ? Row.Index : -1);
-            }
+            get { return Row != null ? Row.Index : -1; }
         }
 
         /// <summary>The index of the column.</summary>

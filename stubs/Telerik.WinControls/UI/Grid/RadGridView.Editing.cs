@@ -36,9 +36,6 @@ namespace Telerik.WinControls.UI
             get { return _activeEditor != null; }
         }
 
-        /// <summary>Commits the editor's value on each change (not only when the edit ends).</summary>
-        public bool AutoCommitOnValueChanged { get; set; }
-
         #endregion
 
         #region Editing
@@ -78,7 +75,7 @@ namespace Telerik.WinControls.UI
             }
             GridViewRowInfo row = _currentRow;
             GridViewColumn column = CurrentColumn;
-            if (!CanEdit(row, column) || column is GridViewCheckBoxColumn)
+            if (!CanEdit(row, column))
             {
                 return false;
             }
@@ -131,7 +128,7 @@ namespace Telerik.WinControls.UI
             _activeEditor = editor;
             editor.ValueChanged += ActiveEditor_ValueChanged;
 
-            Control control = editor.HostedControl;
+            Control control = editor is RadCheckBoxEditor ? null : editor.HostedControl;
             if (control != null)
             {
                 int viewRow = GetViewRowIndex(row);
@@ -174,12 +171,6 @@ namespace Telerik.WinControls.UI
         private void ActiveEditor_ValueChanged(object sender, EventArgs e)
         {
             OnValueChanged(sender, e);
-            if (AutoCommitOnValueChanged && _activeEditor != null && _editRow != null)
-            {
-                object value = _activeEditor.Value;
-                object oldValue = _editRow.Cells[_editColumn].Value;
-                CommitValue(_editRow, _editColumn, value, oldValue, _activeEditor);
-            }
         }
 
         /// <summary>Commits the open editor's value (after CellValidating) and closes it.</summary>
@@ -247,7 +238,7 @@ namespace Telerik.WinControls.UI
             }
             editor.ValueChanged -= ActiveEditor_ValueChanged;
             Control control = editor.HostedControl;
-            if (control != null)
+            if (control != null && control.Parent == _view)
             {
                 control.KeyDown -= EditorControl_KeyDown;
                 control.Leave -= EditorControl_Leave;

@@ -544,35 +544,33 @@ namespace Telerik.WinControls.UI
             column.SortOrder = next;
         }
 
+        /// <summary>A click on a check box cell: opens its check box editor, toggles it and commits.</summary>
         private void ToggleCheckBoxCell(GridViewRowInfo row, GridViewCheckBoxColumn column)
         {
             if (!CanEdit(row, column))
             {
                 return;
             }
-            object oldValue = row.Cells[column].Value;
-            bool isChecked = oldValue is bool ? (bool)oldValue : oldValue is ToggleState && (ToggleState)oldValue == ToggleState.On;
-            GridViewCellCancelEventArgs begin = new GridViewCellCancelEventArgs(row, column, null);
-            OnCellBeginEdit(this, begin);
-            if (begin.Cancel)
+            if (_currentRow != row || CurrentColumn != column)
+            {
+                SetCurrent(row, column, true);
+            }
+            if (!BeginEdit())
             {
                 return;
             }
-            RadCheckBoxEditor editor = new RadCheckBoxEditor();
-            editor.Initialize(GetCellElement(row, column), isChecked);
-            editor.Value = isChecked ? ToggleState.Off : ToggleState.On;
-            ValueChangingEventArgs changing = new ValueChangingEventArgs(!isChecked, isChecked);
-            ValueChanging?.Invoke(editor, changing);
-            if (changing.Cancel)
+            RadCheckBoxEditor editor = _activeEditor as RadCheckBoxEditor;
+            if (editor != null)
             {
-                return;
+                editor.Value = (ToggleState)editor.Value == ToggleState.On ? ToggleState.Off : ToggleState.On;
             }
-            CommitValue(row, column, !isChecked, oldValue, editor);
-            OnValueChanged(editor, EventArgs.Empty);
-            OnCellEndEdit(this, new GridViewCellEventArgs(row, column, null));
+            EndEdit();
         }
 
-        /// <summary>Sets the value of a cell after CellValidating, and raises CellValueChanged and CellValidated.</summary>
+        /// <summary>
+        /// Sets the value of a cell after CellValidating, and raises CellValueChanged and CellValidated
+        /// (from the edit manager, still in edit mode, when an editor commits).
+        /// </summary>
         private bool CommitValue(GridViewRowInfo row, GridViewColumn column, object value, object oldValue, IInputEditor editor)
         {
             CellValidatingEventArgs validating = new CellValidatingEventArgs(row, column, value, oldValue, editor);
@@ -587,7 +585,7 @@ namespace Telerik.WinControls.UI
                 row.Cells[column].Value = value;
                 OnCellValueChanged(this, new GridViewCellEventArgs(row, column, editor));
             }
-            OnCellValidated(this, new CellValidatedEventArgs(row, column, value));
+            OnCellValidated(editor != null ? (object)_gridViewElement.EditorManager : this, new CellValidatedEventArgs(row, column, value));
             return true;
         }
 

@@ -116,7 +116,6 @@ namespace Telerik.WinControls.UI
         public event GridViewRowCancelEventHandler UserDeletingRow;
         public event GridViewRowEventHandler UserDeletedRow;
         public event EventHandler ValueChanged;
-        public event ValueChangingEventHandler ValueChanging;
 
         #endregion
 
@@ -230,13 +229,13 @@ namespace Telerik.WinControls.UI
         }
 
         /// <summary>
-        /// The number of rows shown; in virtual mode, setting it makes that many rows whose values
+        /// The number of rows; in virtual mode, setting it makes that many rows whose values
         /// CellValueNeeded gives.
         /// </summary>
         [Browsable(false)]
         public int RowCount
         {
-            get { return _template.ChildRows.Count; }
+            get { return _template.Rows.Count; }
             set
             {
                 if (!VirtualMode)
