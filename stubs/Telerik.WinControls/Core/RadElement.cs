@@ -144,7 +144,6 @@ namespace Telerik.WinControls
         {
             RadPropertyChanged?.Invoke(this, e);
             NotifyTreeOwner();
-            Invalidate();
         }
 
         /// <summary>Tells the owning control that the element (or its children) changed.</summary>
@@ -155,6 +154,10 @@ namespace Telerik.WinControls
             if (owner != null)
             {
                 owner.OnElementChanged(this);
+            }
+            else if (tree != null && tree.Control != null && !tree.Control.IsDisposed)
+            {
+                tree.Control.Invalidate();
             }
         }
 
@@ -358,7 +361,16 @@ namespace Telerik.WinControls
         public void Invalidate()
         {
             RadElementTree tree = ElementTree;
-            if (tree != null && tree.Control != null && !tree.Control.IsDisposed)
+            if (tree == null || tree.Control == null || tree.Control.IsDisposed)
+            {
+                return;
+            }
+            IElementTreeOwner owner = tree.Control as IElementTreeOwner;
+            if (owner != null)
+            {
+                owner.OnElementInvalidated(this);
+            }
+            else
             {
                 tree.Control.Invalidate();
             }

@@ -60,7 +60,11 @@ namespace Telerik.WinControls
     /// </summary>
     internal interface IElementTreeOwner
     {
+        /// <summary>A property of the element (or its children) changed.</summary>
         void OnElementChanged(RadElement element);
+
+        /// <summary>The element asks to be repainted.</summary>
+        void OnElementInvalidated(RadElement element);
     }
 
     /// <summary>

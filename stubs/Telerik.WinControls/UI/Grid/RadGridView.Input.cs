@@ -17,6 +17,7 @@ namespace Telerik.WinControls.UI
         #region Fields
 
         private bool _cellWasCurrentOnMouseDown;
+        private GridCellElement _hoveredElement;
         private bool _rowDragActive;
 
         #endregion
@@ -123,7 +124,16 @@ namespace Telerik.WinControls.UI
             {
                 return;
             }
-            OnRowFormatting(this, new RowFormattingEventArgs(GetRowElement(row)));
+            bool formatting = _formatting;
+            _formatting = true;
+            try
+            {
+                OnRowFormatting(this, new RowFormattingEventArgs(GetRowElement(row)));
+            }
+            finally
+            {
+                _formatting = formatting;
+            }
         }
 
         private void View_CellFormatting(object sender, DataGridViewCellFormattingEventArgs e)
@@ -139,9 +149,23 @@ namespace Telerik.WinControls.UI
             }
             GridViewColumn column = Columns[e.ColumnIndex];
             GridCellElement element = GetCellElement(row, column);
-            string shown = e.Value != null ? Convert.ToString(e.Value, CultureInfo.CurrentCulture) : string.Empty;
-            element.Text = shown;
-            OnCellFormatting(this, new CellFormattingEventArgs(element));
+            string shown = e.Value != null && !(e.Value is Image) ? Convert.ToString(e.Value, CultureInfo.CurrentCulture) : string.Empty;
+            bool formatting = _formatting;
+            _formatting = true;
+            try
+            {
+                element.Text = shown;
+                OnCellFormatting(this, new CellFormattingEventArgs(element));
+            }
+            finally
+            {
+                _formatting = formatting;
+            }
+            if (column is GridViewImageColumn)
+            {
+                e.Value = element.Image ?? e.Value as Image;
+                e.FormattingApplied = true;
+            }
 
             GridRowElement rowElement = GetRowElement(row);
             ApplyStyle(e.CellStyle, rowElement);
@@ -427,19 +451,44 @@ namespace Telerik.WinControls.UI
             return new MouseEventArgs(e.Button, e.Clicks, e.X + _view.Left, e.Y + _view.Top, e.Delta);
         }
 
+        /// <summary>The mouse moved over a cell: tells the cell elements it left and entered, and raises CellMouseMove.</summary>
         private void View_CellMouseMove(object sender, DataGridViewCellMouseEventArgs e)
         {
-            if (CellMouseMove == null || e.ColumnIndex < 0 || e.ColumnIndex >= Columns.Count)
+            if (e.ColumnIndex < 0 || e.ColumnIndex >= Columns.Count)
             {
+                SetHoveredElement(null);
                 return;
             }
             GridViewRowInfo row = e.RowIndex < 0 ? MasterView.TableHeaderRow : GetViewRow(e.RowIndex);
             if (row == null)
             {
+                SetHoveredElement(null);
                 return;
             }
+            GridCellElement element = GetCellElement(row, Columns[e.ColumnIndex]);
             Rectangle bounds = _view.GetCellDisplayRectangle(e.ColumnIndex, e.RowIndex, false);
-            CellMouseMove(GetCellElement(row, Columns[e.ColumnIndex]), new MouseEventArgs(e.Button, e.Clicks, bounds.Left + e.X + _view.Left, bounds.Top + e.Y + _view.Top, e.Delta));
+            MouseEventArgs args = new MouseEventArgs(e.Button, e.Clicks, bounds.Left + e.X + _view.Left, bounds.Top + e.Y + _view.Top, e.Delta);
+            SetHoveredElement(element);
+            element.OnMouseMove(args);
+            CellMouseMove?.Invoke(element, args);
+        }
+
+        private void SetHoveredElement(GridCellElement element)
+        {
+            if (_hoveredElement == element)
+            {
+                return;
+            }
+            GridCellElement old = _hoveredElement;
+            _hoveredElement = element;
+            if (old != null)
+            {
+                old.OnMouseLeave(EventArgs.Empty);
+            }
+            if (element != null)
+            {
+                element.OnMouseEnter(EventArgs.Empty);
+            }
         }
 
         private void View_CellMouseDown(object sender, DataGridViewCellMouseEventArgs e)

@@ -101,6 +101,7 @@ namespace Telerik.WinControls.UI
             protected override void OnMouseLeave(EventArgs e)
             {
                 base.OnMouseLeave(e);
+                _owner.SetHoveredElement(null);
                 _owner.OnMouseLeave(e);
             }
 
@@ -372,6 +373,7 @@ namespace Telerik.WinControls.UI
             {
                 _cellElements.Clear();
                 _rowElements.Clear();
+                _hoveredElement = null;
                 int count = _template.ViewRows.Count;
                 if (_view.RowCount != count)
                 {

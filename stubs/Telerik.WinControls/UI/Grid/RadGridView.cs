@@ -36,6 +36,7 @@ namespace Telerik.WinControls.UI
         private bool _columnsDirty;
         private int _deferCount;
         private bool _bottomStripDirty;
+        private bool _formatting;
         private ViewDefinition _viewDefinition;
 
         #endregion
@@ -924,7 +925,8 @@ namespace Telerik.WinControls.UI
 
         void IElementTreeOwner.OnElementChanged(RadElement element)
         {
-            if (_bottomStripDirty)
+            ((IElementTreeOwner)this).OnElementInvalidated(element);
+            if (_bottomStripDirty || !IsInBottomPanel(element))
             {
                 return;
             }
@@ -937,6 +939,47 @@ namespace Telerik.WinControls.UI
             {
                 RebuildBottomStrip();
             }
+        }
+
+        /// <summary>Repaints the part of the view an element shows (not while the view is formatting cells).</summary>
+        void IElementTreeOwner.OnElementInvalidated(RadElement element)
+        {
+            if (_formatting || _view == null || _view.IsDisposed)
+            {
+                return;
+            }
+            GridCellElement cell = element as GridCellElement;
+            if (cell != null && cell.ColumnInfo != null && cell.RowInfo != null)
+            {
+                int column = cell.ColumnInfo.Index;
+                int row = cell.RowInfo is GridViewTableHeaderRowInfo ? -1 : GetViewRowIndex(cell.RowInfo);
+                if (column >= 0 && column < _view.ColumnCount && row >= -1 && row < _view.RowCount)
+                {
+                    _view.InvalidateCell(column, row);
+                }
+                return;
+            }
+            if (!IsInBottomPanel(element))
+            {
+                _view.Invalidate();
+            }
+        }
+
+        /// <summary>Whether an element is (in) one of the elements added beside the table.</summary>
+        private bool IsInBottomPanel(RadElement element)
+        {
+            for (RadElement current = element; current != null; current = current.Parent)
+            {
+                if (current == _tableElement)
+                {
+                    return false;
+                }
+                if (current.Parent == _gridViewElement.Panel || current == _gridViewElement.Panel)
+                {
+                    return true;
+                }
+            }
+            return false;
         }
 
         /// <summary>
