@@ -240,7 +240,7 @@ namespace Telerik.WinControls
         public bool StretchVertically { get; set; } = true;
         public Padding Margin { get; set; }
         public Padding Padding { get; set; }
-        public Size Size { get; set; }
+        public virtual Size Size { get; set; }
         public Size MinSize { get; set; }
         public Size MaxSize { get; set; }
         public ContentAlignment Alignment { get; set; }

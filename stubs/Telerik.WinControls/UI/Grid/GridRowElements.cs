@@ -68,6 +68,17 @@ namespace Telerik.WinControls.UI
         {
             get { return GridControl != null ? GridControl.GetRowBounds(RowInfo) : Bounds; }
         }
+
+        /// <summary>The size of the row on screen.</summary>
+        public override Size Size
+        {
+            get
+            {
+                Rectangle bounds = ControlBoundingRectangle;
+                return bounds.IsEmpty ? base.Size : bounds.Size;
+            }
+            set { base.Size = value; }
+        }
     }
 
     /// <summary>

@@ -651,7 +651,15 @@ namespace Telerik.WinControls.UI
                 : mode == BestFitColumnMode.AllCells ? DataGridViewAutoSizeColumnMode.AllCells : DataGridViewAutoSizeColumnMode.DisplayedCells;
             foreach (DataGridViewColumn column in _view.Columns)
             {
-                if (column.Visible)
+                if (!column.Visible)
+                {
+                    continue;
+                }
+                if (column.InheritedAutoSizeMode == DataGridViewAutoSizeColumnMode.Fill)
+                {
+                    column.FillWeight = Math.Max(1, column.GetPreferredWidth(autoSize, true));
+                }
+                else
                 {
                     _view.AutoResizeColumn(column.Index, autoSize);
                 }

@@ -50,7 +50,7 @@ namespace Telerik.WinControls.UI
         public object DragInstance { get; private set; }
         public object HitTarget { get; private set; }
 
-        /// <summary>The drop point in the coordinates of the target control.</summary>
+        /// <summary>The drop point, relative to the target row (or to the grid for the table).</summary>
         public Point DropLocation { get; private set; }
 
         public bool Handled { get; set; }
@@ -155,6 +155,12 @@ namespace Telerik.WinControls.UI
             }
             location = grid.PointToClient(screenPoint);
             target = grid.GetDropTarget(location);
+            GridRowElement row = target as GridRowElement;
+            if (row != null)
+            {
+                Rectangle bounds = row.ControlBoundingRectangle;
+                location = new Point(location.X - bounds.Left, location.Y - bounds.Top);
+            }
         }
 
         private static Control FindGrid(Control parent, Point screenPoint)
