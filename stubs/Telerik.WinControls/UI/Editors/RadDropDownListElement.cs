@@ -263,6 +263,8 @@ namespace Telerik.WinControls.UI
             {
                 return;
             }
+            object previousValue = SelectedValue;
+            string previousText = _comboBox.Text;
             PropertyDescriptorCollection properties = ListBindingHelper.GetListItemProperties(_dataSource);
             PropertyDescriptor display = string.IsNullOrEmpty(_displayMember) ? null : properties.Find(_displayMember, true);
             PropertyDescriptor value = string.IsNullOrEmpty(_valueMember) ? null : properties.Find(_valueMember, true);
@@ -272,6 +274,19 @@ namespace Telerik.WinControls.UI
                 return new RadListDataItem(Convert.ToString(shown), value != null && entry != null ? value.GetValue(entry) : entry) { DataBoundItem = entry };
             }).ToList());
             SyncComboBox();
+            RadListDataItem previous = FindItemByValue(previousValue) ?? (string.IsNullOrEmpty(previousText) ? null : FindItemByValue(previousText));
+            if (previous != null)
+            {
+                _syncCount++;
+                try
+                {
+                    _comboBox.SelectedItem = previous;
+                }
+                finally
+                {
+                    _syncCount--;
+                }
+            }
         }
 
         private void Items_CollectionChanged(object sender, EventArgs e)

@@ -60,7 +60,7 @@ namespace Telerik.WinControls.UI.Export
         protected List<GridViewRowInfo> ExportedRows()
         {
             IEnumerable<GridViewRowInfo> rows = HiddenRowOption == HiddenOption.DoNotExport ? _grid.MasterTemplate.ChildRows : _grid.Rows;
-            return rows.Where(entry => !(entry is GridViewGroupRowInfo)).ToList();
+            return rows.Where(entry => entry.IsDataRow).ToList();
         }
 
         /// <summary>The text a cell shows.</summary>

@@ -92,7 +92,7 @@ namespace Telerik.WinControls.UI
             get
             {
                 GridViewRowInfo row = RowInfo;
-                if (row == null || ColumnInfo == null || row is GridViewTableHeaderRowInfo || row is GridViewGroupRowInfo)
+                if (row == null || ColumnInfo == null || !row.IsDataRow)
                 {
                     return null;
                 }
@@ -101,7 +101,7 @@ namespace Telerik.WinControls.UI
             set
             {
                 GridViewRowInfo row = RowInfo;
-                if (row != null && ColumnInfo != null && !(row is GridViewTableHeaderRowInfo) && !(row is GridViewGroupRowInfo))
+                if (row != null && ColumnInfo != null && row.IsDataRow)
                 {
                     row.Cells[ColumnInfo].Value = value;
                 }

@@ -116,6 +116,14 @@ namespace Telerik.WinControls.UI
     /// </summary>
     public class GridSummaryRowElement : GridRowElement
     {
+        public GridSummaryRowElement()
+        {
+        }
+
+        internal GridSummaryRowElement(RadGridView grid, GridViewRowInfo row)
+            : base(grid, row)
+        {
+        }
     }
 
     /// <summary>

@@ -134,6 +134,12 @@ namespace Telerik.WinControls.UI
             get { return new GridViewChildRowCollection(new List<GridViewRowInfo>()); }
         }
 
+        /// <summary>Whether the row holds data (not a group header or summary row).</summary>
+        internal bool IsDataRow
+        {
+            get { return !(this is GridViewGroupRowInfo) && !(this is GridViewSummaryRowInfo) && !(this is GridViewTableHeaderRowInfo); }
+        }
+
         internal RadGridView Grid
         {
             get { return ViewTemplate != null ? ViewTemplate.Owner : null; }
@@ -323,6 +329,9 @@ namespace Telerik.WinControls.UI
             : base(viewInfo)
         {
         }
+
+        /// <summary>The summary items the row shows.</summary>
+        public GridViewSummaryRowItem SummaryRowItem { get; internal set; }
     }
 
     /// <summary>

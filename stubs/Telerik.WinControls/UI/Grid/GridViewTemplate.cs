@@ -131,7 +131,7 @@ namespace Telerik.WinControls.UI
         /// <summary>The data rows shown, in order.</summary>
         public GridViewChildRowCollection ChildRows
         {
-            get { return new GridViewChildRowCollection(_viewRows.Where(entry => !(entry is GridViewGroupRowInfo)).ToList()); }
+            get { return new GridViewChildRowCollection(_viewRows.Where(entry => entry.IsDataRow).ToList()); }
         }
 
         /// <summary>The groups of the view (empty when not grouped).</summary>
@@ -566,6 +566,10 @@ namespace Telerik.WinControls.UI
             if (grouped)
             {
                 rows = InsertGroupRows(rows);
+            }
+            for (int i = _summaryRowsTop.Count - 1; i >= 0; i--)
+            {
+                rows.Insert(0, new GridViewSummaryRowInfo(_masterViewInfo) { SummaryRowItem = _summaryRowsTop[i] });
             }
             _viewRows = rows;
             _viewIndex = new Dictionary<GridViewRowInfo, int>(rows.Count);

@@ -42,7 +42,7 @@ namespace Telerik.WinControls.UI
 
         private bool CanEdit(GridViewRowInfo row, GridViewColumn column)
         {
-            if (row == null || column == null || row is GridViewGroupRowInfo || row is GridViewTableHeaderRowInfo)
+            if (row == null || column == null || !row.IsDataRow)
             {
                 return false;
             }
@@ -248,6 +248,10 @@ namespace Telerik.WinControls.UI
                 {
                     _view.Focus();
                 }
+            }
+            if (IsHandleCreated && !IsDisposed)
+            {
+                BeginInvoke(new Action(editor.Dispose));
             }
             _view.Invalidate();
         }

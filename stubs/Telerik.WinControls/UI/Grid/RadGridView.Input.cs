@@ -61,6 +61,12 @@ namespace Telerik.WinControls.UI
                 e.Value = null;
                 return;
             }
+            GridViewSummaryRowInfo summaryRow = row as GridViewSummaryRowInfo;
+            if (summaryRow != null)
+            {
+                e.Value = SummaryText(summaryRow, column);
+                return;
+            }
             object value;
             if (VirtualMode)
             {
@@ -73,6 +79,25 @@ namespace Telerik.WinControls.UI
                 value = row.Cells[column].Value;
             }
             e.Value = ToDisplayValue(column, value);
+        }
+
+        /// <summary>The text of a summary row under a column: its summary item evaluated over the rows shown.</summary>
+        private string SummaryText(GridViewSummaryRowInfo row, GridViewColumn column)
+        {
+            GridViewSummaryItem item = row.SummaryRowItem != null ? row.SummaryRowItem.FirstOrDefault(entry => entry.Name == column.Name) : null;
+            if (item == null)
+            {
+                return null;
+            }
+            object value = item.Evaluate(_template.ChildRows);
+            try
+            {
+                return string.Format(CultureInfo.CurrentCulture, string.IsNullOrEmpty(item.FormatString) ? "{0}" : item.FormatString, value);
+            }
+            catch (FormatException)
+            {
+                return Convert.ToString(value, CultureInfo.CurrentCulture);
+            }
         }
 
         private static object ToDisplayValue(GridViewColumn column, object value)
@@ -120,7 +145,7 @@ namespace Telerik.WinControls.UI
         private void View_RowPrePaint(object sender, DataGridViewRowPrePaintEventArgs e)
         {
             GridViewRowInfo row = GetViewRow(e.RowIndex);
-            if (row == null || row is GridViewGroupRowInfo)
+            if (row == null || !row.IsDataRow)
             {
                 return;
             }
@@ -143,7 +168,7 @@ namespace Telerik.WinControls.UI
                 return;
             }
             GridViewRowInfo row = e.RowIndex < 0 ? MasterView.TableHeaderRow : GetViewRow(e.RowIndex);
-            if (row == null || row is GridViewGroupRowInfo)
+            if (row == null || !row.IsDataRow)
             {
                 return;
             }
@@ -168,6 +193,11 @@ namespace Telerik.WinControls.UI
             }
 
             GridRowElement rowElement = GetRowElement(row);
+            if (row is GridViewSummaryRowInfo)
+            {
+                e.CellStyle.Font = new Font(_view.Font, FontStyle.Bold);
+                e.CellStyle.BackColor = SystemColors.ControlLight;
+            }
             ApplyStyle(e.CellStyle, rowElement);
             ApplyStyle(e.CellStyle, element);
             e.CellStyle.Alignment = ToCellAlignment(element.TextAlignment);
@@ -232,6 +262,17 @@ namespace Telerik.WinControls.UI
             GridViewRowInfo row = GetViewRow(e.RowIndex);
             if (row is GridViewGroupRowInfo)
             {
+                e.Handled = true;
+                return;
+            }
+            if (row is GridViewSummaryRowInfo && (column is GridViewCheckBoxColumn || column is GridViewImageColumn))
+            {
+                e.PaintBackground(e.CellBounds, false);
+                string text = SummaryText((GridViewSummaryRowInfo)row, column);
+                if (!string.IsNullOrEmpty(text))
+                {
+                    TextRenderer.DrawText(e.Graphics, text, e.CellStyle.Font ?? _view.Font, e.CellBounds, e.CellStyle.ForeColor, TextFormatFlags.VerticalCenter | TextFormatFlags.Left);
+                }
                 e.Handled = true;
                 return;
             }
@@ -507,7 +548,7 @@ namespace Telerik.WinControls.UI
                 return;
             }
             GridViewRowInfo row = GetViewRow(e.RowIndex);
-            if (row != null && !(row is GridViewGroupRowInfo) && !IsRowSelected(row))
+            if (row != null && row.IsDataRow && !IsRowSelected(row))
             {
                 SetCurrent(row, column, true);
             }
@@ -526,7 +567,7 @@ namespace Telerik.WinControls.UI
                 return;
             }
             GridViewRowInfo row = GetViewRow(e.RowIndex);
-            if (row == null || row is GridViewGroupRowInfo)
+            if (row == null || !row.IsDataRow)
             {
                 return;
             }
@@ -548,7 +589,7 @@ namespace Telerik.WinControls.UI
                 return;
             }
             GridViewRowInfo row = e.RowIndex < 0 ? MasterView.TableHeaderRow : GetViewRow(e.RowIndex);
-            if (row == null || row is GridViewGroupRowInfo)
+            if (row == null || !row.IsDataRow)
             {
                 return;
             }

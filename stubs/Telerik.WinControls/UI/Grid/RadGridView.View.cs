@@ -64,6 +64,23 @@ namespace Telerik.WinControls.UI
                 get { return VerticalScrollBar.Width; }
             }
 
+            /// <summary>
+            /// Scrolls back to the top when all rows fit but an earlier scroll (made while the view was
+            /// small) left an offset behind (seen on Mono).
+            /// </summary>
+            public void ResetStaleScroll()
+            {
+                if (!VerticalScrollBar.Visible && VerticalScrollingOffset != 0)
+                {
+                    VerticalScrollBar.Value = VerticalScrollBar.Minimum;
+                    if (VerticalScrollingOffset != 0 && RowCount > 0)
+                    {
+                        FirstDisplayedScrollingRowIndex = 0;
+                    }
+                    Invalidate();
+                }
+            }
+
             protected override void OnMouseDown(MouseEventArgs e)
             {
                 _owner.OnViewMouseDown(e);
@@ -183,6 +200,7 @@ namespace Telerik.WinControls.UI
                 base.OnLayout(e);
                 if (_owner != null)
                 {
+                    ResetStaleScroll();
                     _owner.UpdateScrollBarVisibility();
                 }
             }
@@ -412,6 +430,7 @@ namespace Telerik.WinControls.UI
             {
                 header.SetContent();
             }
+            _view.ResetStaleScroll();
             _view.Invalidate();
         }
 
@@ -525,6 +544,15 @@ namespace Telerik.WinControls.UI
             {
                 _lastCurrentColumn = Columns[cell.ColumnIndex];
             }
+            if (row is GridViewSummaryRowInfo && IsHandleCreated)
+            {
+                GridViewRowInfo next = _template.ViewRows.FirstOrDefault(entry => entry.IsDataRow);
+                GridViewColumn column = CurrentColumn;
+                if (next != null)
+                {
+                    BeginInvoke(new Action(() => SetCurrent(next, column, true)));
+                }
+            }
             if (row == _currentRow)
             {
                 return;
@@ -548,7 +576,9 @@ namespace Telerik.WinControls.UI
             GridRowElement element;
             if (!_rowElements.TryGetValue(row, out element))
             {
-                element = row is GridViewGroupRowInfo ? new GridGroupHeaderRowElement(this, row) : (GridRowElement)new GridDataRowElement(this, row);
+                element = row is GridViewGroupRowInfo ? new GridGroupHeaderRowElement(this, row)
+                    : row is GridViewSummaryRowInfo ? new GridSummaryRowElement(this, row)
+                    : (GridRowElement)new GridDataRowElement(this, row);
                 element.AllowDrag = _template.AllowRowReorder;
                 element.AllowDrop = _template.AllowRowReorder;
                 element.ElementTree = ElementTree;
@@ -580,6 +610,10 @@ namespace Telerik.WinControls.UI
                 else if (row is GridViewGroupRowInfo)
                 {
                     element = new GridGroupContentCellElement(column, rowElement);
+                }
+                else if (row is GridViewSummaryRowInfo)
+                {
+                    element = new GridSummaryCellElement(column, rowElement);
                 }
                 else if (column is GridViewImageColumn)
                 {

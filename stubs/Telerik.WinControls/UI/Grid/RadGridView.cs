@@ -592,7 +592,7 @@ namespace Telerik.WinControls.UI
                 IList<GridViewRowInfo> viewRows = _template.ViewRows;
                 foreach (DataGridViewRow row in _view.SelectedRows)
                 {
-                    if (row.Index >= 0 && row.Index < viewRows.Count && !(viewRows[row.Index] is GridViewGroupRowInfo))
+                    if (row.Index >= 0 && row.Index < viewRows.Count && viewRows[row.Index].IsDataRow)
                     {
                         rows.Add(viewRows[row.Index]);
                     }
@@ -852,7 +852,7 @@ namespace Telerik.WinControls.UI
             RefreshView();
             if (type == ListChangedType.Reset && _currentRow == null && _deferCount == 0 && !IsUpdating)
             {
-                GridViewRowInfo first = _template.ViewRows.FirstOrDefault(entry => !(entry is GridViewGroupRowInfo));
+                GridViewRowInfo first = _template.ViewRows.FirstOrDefault(entry => entry.IsDataRow);
                 if (first != null)
                 {
                     SetCurrent(first, FirstVisibleColumn(), true);
