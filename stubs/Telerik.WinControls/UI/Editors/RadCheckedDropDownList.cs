@@ -50,7 +50,8 @@ namespace Telerik.WinControls.UI
         public RadCheckedDropDownList()
         {
             _textBox = new TextBox { ReadOnly = true, Dock = DockStyle.Fill, BackColor = SystemColors.Window };
-            _button = new Button { Dock = DockStyle.Right, Width = 18, Text = "\u25BE", FlatStyle = FlatStyle.Flat, TabStop = false };
+            _button = new Button { Dock = DockStyle.Right, Width = 18, FlatStyle = FlatStyle.Flat, TabStop = false };
+            _button.Paint += (sender, e) => ControlPaint.DrawComboButton(e.Graphics, _button.ClientRectangle, ButtonState.Flat);
             _button.Click += (sender, e) => ShowDropDown();
             _textBox.Click += (sender, e) => ShowDropDown();
             Controls.Add(_textBox);
