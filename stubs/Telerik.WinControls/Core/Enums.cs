@@ -19,8 +19,7 @@ namespace Telerik.WinControls
         None = 0,
         Local = 1,
         Style = 2,
-        Animation = 4,
-        All = 7
+        All = 3
     }
 
     /// <summary>
@@ -28,13 +27,7 @@ namespace Telerik.WinControls
     /// </summary>
     public enum GradientStyles
     {
-        Solid,
-        Linear,
-        Radial,
-        Glass,
-        OfficeGlass,
-        Gel,
-        Vista
+        Solid
     }
 
     /// <summary>
@@ -43,8 +36,7 @@ namespace Telerik.WinControls
     public enum BorderBoxStyle
     {
         SingleBorder,
-        FourBorders,
-        OuterInnerBorders
+        FourBorders
     }
 
     /// <summary>

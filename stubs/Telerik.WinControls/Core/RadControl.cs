@@ -84,7 +84,6 @@ namespace Telerik.WinControls
         }
 
         public bool EnableGestures { get; set; }
-        public bool EnableAnalytics { get; set; }
 
         #endregion
 

@@ -249,7 +249,6 @@ namespace Telerik.WinControls
         public Orientation TextOrientation { get; set; }
         public bool AutoSize { get; set; } = true;
         public bool Capture { get; set; }
-        public bool IsMouseOver { get; internal set; }
 
         /// <summary>The size the element asked for at its last measure.</summary>
         public SizeF DesiredSize { get; protected set; }
@@ -352,11 +351,6 @@ namespace Telerik.WinControls
             Invalidate();
         }
 
-        public void InvalidateArrange()
-        {
-            Invalidate();
-        }
-
         /// <summary>Asks the owning control to repaint.</summary>
         public void Invalidate()
         {
@@ -403,7 +397,6 @@ namespace Telerik.WinControls
 
         protected internal virtual void OnMouseMove(MouseEventArgs e)
         {
-            IsMouseOver = true;
             MouseMove?.Invoke(this, e);
         }
 
@@ -424,7 +417,6 @@ namespace Telerik.WinControls
 
         protected internal virtual void OnMouseLeave(EventArgs e)
         {
-            IsMouseOver = false;
             MouseLeave?.Invoke(this, e);
         }
 

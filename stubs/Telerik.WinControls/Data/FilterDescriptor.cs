@@ -185,9 +185,6 @@ namespace Telerik.WinControls.Data
         /// <summary>How the filters are joined.</summary>
         public FilterLogicalOperator LogicalOperator { get; set; }
 
-        /// <summary>Negates the result.</summary>
-        public bool NotOperator { get; set; }
-
         public override object Clone()
         {
             CompositeFilterDescriptor clone = new CompositeFilterDescriptor
@@ -195,7 +192,6 @@ namespace Telerik.WinControls.Data
                 PropertyName = PropertyName,
                 Operator = Operator,
                 LogicalOperator = LogicalOperator,
-                NotOperator = NotOperator,
                 IsFilterEditor = IsFilterEditor
             };
             foreach (FilterDescriptor descriptor in _filterDescriptors)
@@ -226,7 +222,7 @@ namespace Telerik.WinControls.Data
             {
                 result = true;
             }
-            return NotOperator ? !result : result;
+            return result;
         }
     }
 

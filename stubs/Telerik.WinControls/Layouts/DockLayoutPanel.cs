@@ -18,19 +18,6 @@ namespace Telerik.WinControls.Layouts
     public class DockLayoutPanel : LayoutPanel
     {
         public static RadProperty DockProperty = RadProperty.Register("Dock", typeof(Dock), typeof(DockLayoutPanel), Dock.Left);
-
-        /// <summary>Whether the last child fills what is left.</summary>
-        public bool LastChildFill { get; set; } = true;
-
-        public static Dock GetDock(RadElement element)
-        {
-            return (Dock)element.GetValue(DockProperty);
-        }
-
-        public static void SetDock(RadElement element, Dock dock)
-        {
-            element.SetValue(DockProperty, dock);
-        }
     }
 
     /// <summary>

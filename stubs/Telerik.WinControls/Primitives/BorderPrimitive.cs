@@ -1,5 +1,4 @@
-// Stands in for Telerik WinControls (no registry serves it): the border and fill primitives of elements.
-using System.Drawing;
+// Stands in for Telerik WinControls (no registry serves it): the border and line primitives of elements.
 
 namespace Telerik.WinControls.Primitives
 {
@@ -17,21 +16,6 @@ namespace Telerik.WinControls.Primitives
             set { SetValue(BoxStyleProperty, value); }
         }
 
-        public float Width { get; set; } = 1f;
-        public Color TopColor { get; set; }
-        public Color BottomColor { get; set; }
-        public Color LeftColor { get; set; }
-        public Color RightColor { get; set; }
-        public GradientStyles GradientStyle { get; set; }
-    }
-
-    /// <summary>
-    /// The fill of an element.
-    /// </summary>
-    public class FillPrimitive : RadElement
-    {
-        public GradientStyles GradientStyle { get; set; }
-        public Color BackColor2 { get; set; }
     }
 
     /// <summary>
@@ -39,6 +23,5 @@ namespace Telerik.WinControls.Primitives
     /// </summary>
     public class LinePrimitive : RadElement
     {
-        public int LineWidth { get; set; } = 1;
     }
 }

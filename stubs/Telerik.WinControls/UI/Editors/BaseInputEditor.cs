@@ -12,30 +12,11 @@ namespace Telerik.WinControls.UI
     {
         object Value { get; set; }
         event EventHandler ValueChanged;
-        event ValueChangingEventHandler ValueChanging;
         void Initialize(object owner, object value);
         void BeginEdit();
         bool EndEdit();
         bool Validate();
-        bool IsModified { get; }
     }
-
-    /// <summary>
-    /// A change about to be made to an editor's value.
-    /// </summary>
-    public class ValueChangingEventArgs : CancelEventArgs
-    {
-        public ValueChangingEventArgs(object newValue, object oldValue)
-        {
-            NewValue = newValue;
-            OldValue = oldValue;
-        }
-
-        public object NewValue { get; set; }
-        public object OldValue { get; private set; }
-    }
-
-    public delegate void ValueChangingEventHandler(object sender, ValueChangingEventArgs e);
 
     /// <summary>
     /// An element that shows a Windows Forms control.
@@ -54,7 +35,6 @@ namespace Telerik.WinControls.UI
         #region Fields
 
         private RadElement _editorElement;
-        private object _originalValue;
         private int _suppressCount;
 
         #endregion
@@ -62,8 +42,6 @@ namespace Telerik.WinControls.UI
         #region Events
 
         public event EventHandler ValueChanged;
-
-        public event ValueChangingEventHandler ValueChanging;
 
         #endregion
 
@@ -94,15 +72,6 @@ namespace Telerik.WinControls.UI
         {
             get { return typeof(string); }
         }
-
-        /// <summary>Whether the value differs from the one given at Initialize.</summary>
-        public virtual bool IsModified
-        {
-            get { return !Equals(_originalValue, Value); }
-        }
-
-        /// <summary>Whether an edit is open.</summary>
-        public bool IsInBeginEditMode { get; private set; }
 
         /// <summary>The Windows Forms control the user edits in.</summary>
         public Control HostedControl
@@ -139,17 +108,14 @@ namespace Telerik.WinControls.UI
             {
                 _suppressCount--;
             }
-            _originalValue = Value;
         }
 
         public virtual void BeginEdit()
         {
-            IsInBeginEditMode = true;
         }
 
         public virtual bool EndEdit()
         {
-            IsInBeginEditMode = false;
             return true;
         }
 
@@ -158,7 +124,7 @@ namespace Telerik.WinControls.UI
             return true;
         }
 
-        /// <summary>Raises ValueChanging, then ValueChanged unless cancelled.</summary>
+        /// <summary>Raises ValueChanged (not while Initialize sets the starting value).</summary>
         protected void OnValueChanged()
         {
             if (_suppressCount > 0)
@@ -166,18 +132,6 @@ namespace Telerik.WinControls.UI
                 return;
             }
             ValueChanged?.Invoke(this, EventArgs.Empty);
-        }
-
-        /// <summary>Asks ValueChanging handlers; true when the change may go ahead.</summary>
-        protected bool OnValueChanging(object newValue, object oldValue)
-        {
-            if (_suppressCount > 0 || ValueChanging == null)
-            {
-                return true;
-            }
-            ValueChangingEventArgs args = new ValueChangingEventArgs(newValue, oldValue);
-            ValueChanging(this, args);
-            return !args.Cancel;
         }
 
         public void Dispose()

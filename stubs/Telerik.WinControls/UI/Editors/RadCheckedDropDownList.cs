@@ -206,11 +206,6 @@ namespace Telerik.WinControls.UI
             _dropDown.Show(this, new Point(0, Height));
         }
 
-        public void CloseDropDown()
-        {
-            _dropDown.Close();
-        }
-
         protected override void Dispose(bool disposing)
         {
             if (disposing)

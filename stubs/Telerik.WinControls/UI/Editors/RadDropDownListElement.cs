@@ -204,12 +204,6 @@ namespace Telerik.WinControls.UI
             set { _comboBox.DropDownWidth = Math.Max(1, value); }
         }
 
-        public int DropDownHeight
-        {
-            get { return _comboBox.DropDownHeight; }
-            set { _comboBox.DropDownHeight = Math.Max(1, value); }
-        }
-
         public override Font Font
         {
             get { return _comboBox.Font; }
@@ -220,11 +214,6 @@ namespace Telerik.WinControls.UI
             }
         }
 
-        public bool IsPopupOpen
-        {
-            get { return _comboBox.DroppedDown; }
-        }
-
         #endregion
 
         #region Methods
@@ -232,11 +221,6 @@ namespace Telerik.WinControls.UI
         public void ShowPopup()
         {
             _comboBox.DroppedDown = true;
-        }
-
-        public void ClosePopup()
-        {
-            _comboBox.DroppedDown = false;
         }
 
         /// <summary>The item whose value (or text) equals a value.</summary>
@@ -404,11 +388,7 @@ namespace Telerik.WinControls.UI
     /// </summary>
     public enum RadPopupCloseReason
     {
-        Mouse,
-        Keyboard,
-        CloseCalled,
-        AppFocusChange,
-        ParentClosed
+        CloseCalled
     }
 
     /// <summary>

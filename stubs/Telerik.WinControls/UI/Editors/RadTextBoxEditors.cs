@@ -195,8 +195,7 @@ namespace Telerik.WinControls.UI
     public enum SizingMode
     {
         None,
-        RightBottom,
-        UpDownAndRightBottom
+        RightBottom
     }
 
     /// <summary>

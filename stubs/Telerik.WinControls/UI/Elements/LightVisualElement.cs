@@ -28,7 +28,6 @@ namespace Telerik.WinControls.UI
         public ContentAlignment TextAlignment { get; set; } = ContentAlignment.MiddleLeft;
         public TextImageRelation TextImageRelation { get; set; } = TextImageRelation.ImageBeforeText;
         public ImageLayout ImageLayout { get; set; }
-        public bool TextWrap { get; set; }
         public bool DrawText { get; set; } = true;
         public GradientStyles GradientStyle { get; set; }
         public GradientStyles BorderGradientStyle { get; set; }
@@ -36,12 +35,5 @@ namespace Telerik.WinControls.UI
         public Color BorderColor { get; set; }
         public float BorderWidth { get; set; } = 1f;
         public float BorderTopWidth { get; set; } = 1f;
-        public float BorderBottomWidth { get; set; } = 1f;
-        public float BorderLeftWidth { get; set; } = 1f;
-        public float BorderRightWidth { get; set; } = 1f;
-        public Color BackColor2 { get; set; }
-        public int NumberOfColors { get; set; } = 1;
-        public bool ShouldHandleMouseInput { get; set; } = true;
-        public bool NotifyParentOnMouseInput { get; set; } = true;
     }
 }

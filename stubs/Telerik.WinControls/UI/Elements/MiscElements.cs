@@ -77,8 +77,6 @@ namespace Telerik.WinControls.UI
             set { }
         }
 
-        public int SmallChange { get; set; } = 1;
-        public int LargeChange { get; set; } = 10;
 
         internal void RaiseValueChanged(ScrollEventArgs e)
         {
@@ -101,7 +99,6 @@ namespace Telerik.WinControls.UI
     public class StackLayoutElement : LightVisualElement
     {
         public Orientation Orientation { get; set; } = Orientation.Horizontal;
-        public int ElementSpacing { get; set; }
     }
 
     /// <summary>

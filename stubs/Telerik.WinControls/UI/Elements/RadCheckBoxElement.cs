@@ -91,11 +91,6 @@ namespace Telerik.WinControls.UI
             set { ToggleState = value ? ToggleState.On : ToggleState.Off; }
         }
 
-        public bool IsThreeState { get; set; }
-
-        /// <summary>The check mark.</summary>
-        public RadCheckmark CheckMarkPrimitive { get; } = new RadCheckmark();
-
         protected override SizeF MeasureOverride(SizeF availableSize)
         {
             return new SizeF(Math.Min(13, availableSize.Width), Math.Min(13, availableSize.Height));

@@ -71,22 +71,10 @@ namespace Telerik.WinControls.UI
             set { _element.TextBoxItem.PasswordChar = value; }
         }
 
-        public bool UseSystemPasswordChar
-        {
-            get { return _element.TextBoxItem.UseSystemPasswordChar; }
-            set { _element.TextBoxItem.UseSystemPasswordChar = value; }
-        }
-
         public ScrollBars ScrollBars
         {
             get { return _element.TextBoxItem.ScrollBars; }
             set { _element.TextBoxItem.ScrollBars = value; }
-        }
-
-        public bool AcceptsReturn
-        {
-            get { return _element.TextBoxItem.AcceptsReturn; }
-            set { _element.TextBoxItem.AcceptsReturn = value; }
         }
 
         public bool WordWrap
@@ -166,11 +154,6 @@ namespace Telerik.WinControls.UI
         public void Clear()
         {
             _element.TextBoxItem.Clear();
-        }
-
-        public void AppendText(string text)
-        {
-            _element.TextBoxItem.AppendText(text);
         }
 
         protected override void OnGotFocus(EventArgs e)
@@ -278,16 +261,6 @@ namespace Telerik.WinControls.UI
     /// </summary>
     public class RadPanel : RadControl
     {
-        public RadPanel()
-        {
-            PanelElement = new LightVisualElement();
-            RootElement.Children.Add(PanelElement);
-        }
-
-        /// <summary>The element of the panel.</summary>
-        [Browsable(false)]
-        public LightVisualElement PanelElement { get; private set; }
-
         public BorderStyle BorderStyle
         {
             get { return base.BorderStyle; }

@@ -40,11 +40,9 @@ namespace Telerik.WinControls.UI.Export
         {
             _grid = grid;
             HiddenRowOption = HiddenOption.DoNotExport;
-            HiddenColumnOption = HiddenOption.DoNotExport;
         }
 
         public HiddenOption HiddenRowOption { get; set; }
-        public HiddenOption HiddenColumnOption { get; set; }
 
         /// <summary>Writes the file.</summary>
         public abstract void RunExport(string fileName);
@@ -52,7 +50,7 @@ namespace Telerik.WinControls.UI.Export
         /// <summary>The columns exported.</summary>
         protected List<GridViewDataColumn> ExportedColumns()
         {
-            return _grid.Columns.Where(entry => entry.IsVisible || HiddenColumnOption != HiddenOption.DoNotExport)
+            return _grid.Columns.Where(entry => entry.IsVisible)
                 .Where(entry => !(entry is GridViewImageColumn)).ToList();
         }
 
@@ -137,8 +135,6 @@ namespace Telerik.WinControls.UI.Export
         }
 
         public ExcelMaxRows SheetMaxRows { get; set; } = ExcelMaxRows._65536;
-        public string SheetName { get; set; } = "Sheet1";
-        public bool ExportVisualSettings { get; set; }
 
         public override void RunExport(string fileName)
         {
@@ -157,7 +153,7 @@ namespace Telerik.WinControls.UI.Export
                 for (int start = 0; start == 0 || start < rows.Count; start += limit - 1)
                 {
                     writer.WriteStartElement("Worksheet", ss);
-                    writer.WriteAttributeString("Name", ss, sheet == 0 ? SheetName : SheetName + " (" + (sheet + 1) + ")");
+                    writer.WriteAttributeString("Name", ss, "Sheet" + (sheet + 1));
                     writer.WriteStartElement("Table", ss);
                     WriteRow(writer, ss, columns.Select(entry => entry.HeaderText));
                     foreach (GridViewRowInfo row in rows.Skip(start).Take(limit - 1))
@@ -205,8 +201,6 @@ namespace Telerik.WinControls.UI.Export
         {
         }
 
-        public string PageTitle { get; set; }
-
         public override void RunExport(string fileName)
         {
             List<GridViewDataColumn> columns = ExportedColumns();
@@ -223,11 +217,6 @@ namespace Telerik.WinControls.UI.Export
             {
                 StringBuilder content = new StringBuilder();
                 float y = PageHeight - Margin;
-                if (!string.IsNullOrEmpty(PageTitle) && pages.Count == 0)
-                {
-                    AppendText(content, Margin, y, PageTitle, 11f);
-                    y -= LineHeight * 2;
-                }
                 AppendRow(content, lines[0], widths, y, true);
                 y -= LineHeight;
                 foreach (string[] line in lines.Skip(start).Take(linesPerPage))

@@ -185,18 +185,6 @@ namespace Telerik.WinControls.UI
             get { return _grid.GetVisualRows(); }
         }
 
-        public int RowHeight
-        {
-            get { return _grid.RowTemplateHeight; }
-            set { _grid.RowTemplateHeight = value; }
-        }
-
-        public int TableHeaderHeight
-        {
-            get { return _grid.MasterView.TableHeaderRow.Height; }
-            set { _grid.MasterView.TableHeaderRow.Height = value; }
-        }
-
         public void BeginUpdate()
         {
             _updateCount++;
@@ -233,10 +221,5 @@ namespace Telerik.WinControls.UI
             _grid.RefreshView();
         }
 
-        /// <summary>Scrolls a row into view.</summary>
-        public void ScrollToRow(GridViewRowInfo row)
-        {
-            row.EnsureVisible();
-        }
     }
 }

@@ -44,7 +44,6 @@ namespace Telerik.WinControls.UI
         /// <summary>Whether the cell can be edited (in addition to its column and grid).</summary>
         public bool ReadOnly { get; set; }
 
-        public string ErrorText { get; set; }
         public object Tag { get; set; }
 
         /// <summary>Makes the cell's row and column current and commits an open edit there.</summary>
@@ -55,12 +54,6 @@ namespace Telerik.WinControls.UI
             {
                 grid.EndEdit();
             }
-        }
-
-        /// <summary>Repaints the cell.</summary>
-        public void InvalidateCell()
-        {
-            RowInfo.InvalidateRow();
         }
     }
 

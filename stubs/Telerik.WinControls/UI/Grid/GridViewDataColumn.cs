@@ -70,11 +70,6 @@ namespace Telerik.WinControls.UI
 
         /// <summary>The longest text the editor accepts; 0 means no limit.</summary>
         public int MaxLength { get; set; }
-
-        /// <summary>How the editor's text is cased.</summary>
-        public CharacterCasing CharacterCasing { get; set; }
-
-        public bool AcceptsReturn { get; set; }
     }
 
     /// <summary>

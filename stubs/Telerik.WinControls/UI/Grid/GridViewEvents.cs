@@ -289,23 +289,6 @@ namespace Telerik.WinControls.UI
     public delegate void CurrentRowChangedEventHandler(object sender, CurrentRowChangedEventArgs e);
 
     /// <summary>
-    /// The current row is about to change.
-    /// </summary>
-    public class CurrentRowChangingEventArgs : CancelEventArgs
-    {
-        public CurrentRowChangingEventArgs(GridViewRowInfo currentRow, GridViewRowInfo newRow)
-        {
-            CurrentRow = currentRow;
-            NewRow = newRow;
-        }
-
-        public GridViewRowInfo CurrentRow { get; private set; }
-        public GridViewRowInfo NewRow { get; private set; }
-    }
-
-    public delegate void CurrentRowChangingEventHandler(object sender, CurrentRowChangingEventArgs e);
-
-    /// <summary>
     /// Asks for the editor of a cell about to be edited.
     /// </summary>
     public class EditorRequiredEventArgs : EventArgs

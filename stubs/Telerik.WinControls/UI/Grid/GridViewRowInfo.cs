@@ -122,9 +122,7 @@ namespace Telerik.WinControls.UI
 
         public bool IsExpanded { get; set; }
         public int Height { get; set; } = 24;
-        public int MinHeight { get; set; }
         public object Tag { get; set; }
-        public string ErrorText { get; set; }
         public bool AllowDrag { get; set; } = true;
         public bool AllowDrop { get; set; } = true;
 
@@ -332,17 +330,6 @@ namespace Telerik.WinControls.UI
 
         /// <summary>The summary items the row shows.</summary>
         public GridViewSummaryRowItem SummaryRowItem { get; internal set; }
-    }
-
-    /// <summary>
-    /// The row where the user types a new row.
-    /// </summary>
-    public class GridViewNewRowInfo : GridViewRowInfo
-    {
-        public GridViewNewRowInfo(GridViewInfo viewInfo)
-            : base(viewInfo)
-        {
-        }
     }
 
     /// <summary>

@@ -41,10 +41,7 @@ namespace Telerik.WinControls.UI
     /// </summary>
     public enum KnownEvents
     {
-        RE_OnPropertyChanged,
-        CurrentChanged,
-        RowsChanged,
-        ColumnsChanged
+        RE_OnPropertyChanged
     }
 
     /// <summary>
@@ -53,10 +50,7 @@ namespace Telerik.WinControls.UI
     public enum GridUINotifyAction
     {
         DataChanged,
-        RowHeightChanged,
-        ColumnWidthChanged,
-        Reset,
-        StateChanged
+        Reset
     }
 
     /// <summary>

@@ -24,7 +24,6 @@ namespace Telerik.WinControls.UI
         private readonly GroupDescriptorCollection _groupDescriptors = new GroupDescriptorCollection();
         private readonly FilterDescriptorCollection _filterDescriptors = new FilterDescriptorCollection();
         private readonly List<GridViewSummaryRowItem> _summaryRowsTop = new List<GridViewSummaryRowItem>();
-        private readonly List<GridViewSummaryRowItem> _summaryRowsBottom = new List<GridViewSummaryRowItem>();
         private readonly GridViewSynchronizationService _synchronizationService;
         private readonly GridViewInfo _masterViewInfo;
         private List<GridViewRowInfo> _viewRows = new List<GridViewRowInfo>();
@@ -65,7 +64,6 @@ namespace Telerik.WinControls.UI
             EnableGrouping = true;
             ShowColumnHeaders = true;
             ShowRowHeaderColumn = true;
-            ShowGroupedColumns = false;
         }
 
         #endregion
@@ -103,11 +101,6 @@ namespace Telerik.WinControls.UI
         public List<GridViewSummaryRowItem> SummaryRowsTop
         {
             get { return _summaryRowsTop; }
-        }
-
-        public List<GridViewSummaryRowItem> SummaryRowsBottom
-        {
-            get { return _summaryRowsBottom; }
         }
 
         /// <summary>Delivers template events to the registered listeners.</summary>
@@ -174,14 +167,11 @@ namespace Telerik.WinControls.UI
         public bool EnableCustomSorting { get; set; }
         public bool EnableGrouping { get; set; }
         public bool EnableFiltering { get; set; }
-        public bool EnableCustomFiltering { get; set; }
         public bool ShowFilteringRow { get; set; }
         public bool ShowHeaderCellButtons { get; set; }
         public bool ShowColumnHeaders { get; set; }
         public bool ShowRowHeaderColumn { get; set; }
-        public bool ShowGroupedColumns { get; set; }
         public bool ShowParentGroupSummaries { get; set; }
-        public bool ShowTotals { get; set; }
         public bool MultiSelect { get; set; }
         public bool ReadOnly { get; set; }
         public GridViewAutoSizeColumnsMode AutoSizeColumnsMode { get; set; }

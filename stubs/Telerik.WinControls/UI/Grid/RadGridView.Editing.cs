@@ -61,7 +61,7 @@ namespace Telerik.WinControls.UI
 
         private void BeginEditWithText(string text)
         {
-            if (!IsInEditMode && BeginEditMode != RadGridViewBeginEditMode.BeginEditOnF2 && BeginEditMode != RadGridViewBeginEditMode.BeginEditProgrammatically)
+            if (!IsInEditMode)
             {
                 BeginEditCore(text);
             }
@@ -346,7 +346,7 @@ namespace Telerik.WinControls.UI
             {
                 MoveToNextCell(true);
             }
-            else if (EnterKeyMode == RadGridViewEnterKeyMode.EnterMovesToNextRow || EnterKeyMode == RadGridViewEnterKeyMode.EnterMovesToLastAddedRow)
+            else if (EnterKeyMode == RadGridViewEnterKeyMode.EnterMovesToNextRow)
             {
                 int index = _currentRow != null ? GetViewRowIndex(_currentRow) : -1;
                 GridViewRowInfo next = GetViewRow(index + 1);

@@ -348,7 +348,6 @@ namespace Telerik.WinControls.UI
             }
             EndEdit();
             UpdateCurrentRow();
-            CurrentCellChanged?.Invoke(this, EventArgs.Empty);
         }
 
         private void View_SelectionChanged(object sender, EventArgs e)
@@ -576,7 +575,7 @@ namespace Telerik.WinControls.UI
             {
                 ToggleCheckBoxCell(row, (GridViewCheckBoxColumn)column);
             }
-            else if (_cellWasCurrentOnMouseDown && BeginEditMode != RadGridViewBeginEditMode.BeginEditProgrammatically)
+            else if (_cellWasCurrentOnMouseDown)
             {
                 BeginEdit();
             }
@@ -594,7 +593,7 @@ namespace Telerik.WinControls.UI
                 return;
             }
             OnCellDoubleClick(this, new GridViewCellEventArgs(row, Columns[e.ColumnIndex], ActiveEditor));
-            if (e.RowIndex >= 0 && !IsInEditMode && !(Columns[e.ColumnIndex] is GridViewCheckBoxColumn) && BeginEditMode != RadGridViewBeginEditMode.BeginEditProgrammatically)
+            if (e.RowIndex >= 0 && !IsInEditMode && !(Columns[e.ColumnIndex] is GridViewCheckBoxColumn))
             {
                 BeginEdit();
             }

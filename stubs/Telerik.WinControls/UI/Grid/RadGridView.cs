@@ -101,8 +101,6 @@ namespace Telerik.WinControls.UI
         public event GridViewCellValueEventHandler CellValueNeeded;
         public event GridViewCellValueEventHandler CellValuePushed;
         public event CurrentRowChangedEventHandler CurrentRowChanged;
-        public event CurrentRowChangingEventHandler CurrentRowChanging;
-        public event EventHandler CurrentCellChanged;
         public event EventHandler SelectionChanged;
         public event EditorRequiredEventHandler EditorRequired;
         public event GridViewCustomSortingEventHandler CustomSorting;
@@ -110,7 +108,6 @@ namespace Telerik.WinControls.UI
         public event System.Windows.Forms.ColumnWidthChangedEventHandler ColumnWidthChanged;
         public event GridViewCollectionChangedEventHandler RowsChanged;
         public event GridViewCollectionChangedEventHandler FilterChanged;
-        public event GridViewCollectionChangedEventHandler SortChanged;
         public event GridViewCollectionChangedEventHandler GroupByChanged;
         public event GridViewBindingCompleteEventHandler DataBindingComplete;
         public event ContextMenuOpeningEventHandler ContextMenuOpening;
@@ -215,11 +212,6 @@ namespace Telerik.WinControls.UI
         public List<GridViewSummaryRowItem> SummaryRowsTop
         {
             get { return _template.SummaryRowsTop; }
-        }
-
-        public List<GridViewSummaryRowItem> SummaryRowsBottom
-        {
-            get { return _template.SummaryRowsBottom; }
         }
 
         /// <summary>The layout of the columns (column groups); kept for the callers, the view shows plain columns.</summary>
@@ -462,26 +454,10 @@ namespace Telerik.WinControls.UI
         public bool AutoSizeRows { get; set; }
         public bool ShowNoDataText { get; set; } = true;
         public bool ShowRowErrors { get; set; } = true;
-        public bool ShowCellErrors { get; set; } = true;
         public bool StandardTab { get; set; }
-        public bool UseScrollbarsInHierarchy { get; set; }
-        public bool AddNewRowPosition { get; set; }
 
         /// <summary>What Enter does in a cell.</summary>
         public RadGridViewEnterKeyMode EnterKeyMode { get; set; }
-
-        /// <summary>What starts an edit.</summary>
-        public RadGridViewBeginEditMode BeginEditMode { get; set; } = RadGridViewBeginEditMode.BeginEditOnKeystrokeOrF2;
-
-        /// <summary>Whether the user selects rows or cells.</summary>
-        public GridViewSelectionMode SelectionMode { get; set; } = GridViewSelectionMode.FullRowSelect;
-
-        /// <summary>The height of the data rows.</summary>
-        public int RowTemplateHeight
-        {
-            get { return _view.RowTemplate.Height; }
-            set { _view.RowTemplate.Height = Math.Max(1, value); }
-        }
 
         public override bool AllowDrop
         {
@@ -602,21 +578,6 @@ namespace Telerik.WinControls.UI
             }
         }
 
-        /// <summary>The selected cells.</summary>
-        [Browsable(false)]
-        public List<GridViewCellInfo> SelectedCells
-        {
-            get
-            {
-                List<GridViewCellInfo> cells = new List<GridViewCellInfo>();
-                foreach (GridViewRowInfo row in SelectedRows)
-                {
-                    cells.AddRange(row.Cells);
-                }
-                return cells;
-            }
-        }
-
         #endregion
 
         #region Methods: public
@@ -682,12 +643,6 @@ namespace Telerik.WinControls.UI
         public int DisplayedColumnCount(bool includePartialColumns)
         {
             return _view.DisplayedColumnCount(includePartialColumns);
-        }
-
-        /// <summary>The number of rows shown (wholly, or also partly).</summary>
-        public int DisplayedRowCount(bool includePartialRow)
-        {
-            return _view.DisplayedRowCount(includePartialRow);
         }
 
         /// <summary>Works out the rows shown again and repaints.</summary>
@@ -869,11 +824,7 @@ namespace Telerik.WinControls.UI
             {
                 FilterChanged?.Invoke(this, args);
             }
-            else if (descriptors == _template.SortDescriptors)
-            {
-                SortChanged?.Invoke(this, args);
-            }
-            else
+            else if (descriptors == _template.GroupDescriptors)
             {
                 GroupByChanged?.Invoke(this, args);
             }
@@ -1066,28 +1017,7 @@ namespace Telerik.WinControls.UI
     {
         None,
         EnterMovesToNextCell,
-        EnterMovesToNextRow,
-        EnterMovesToLastAddedRow
-    }
-
-    /// <summary>
-    /// What starts a cell edit.
-    /// </summary>
-    public enum RadGridViewBeginEditMode
-    {
-        BeginEditOnKeystroke,
-        BeginEditOnKeystrokeOrF2,
-        BeginEditOnF2,
-        BeginEditProgrammatically
-    }
-
-    /// <summary>
-    /// Whether the user selects whole rows or cells.
-    /// </summary>
-    public enum GridViewSelectionMode
-    {
-        FullRowSelect,
-        CellSelect
+        EnterMovesToNextRow
     }
 
     /// <summary>
@@ -1099,8 +1029,6 @@ namespace Telerik.WinControls.UI
         AllCells,
         DisplayedCells,
         DisplayedDataCells,
-        HeaderCells,
-        SummaryRowCells,
-        FilterCells
+        HeaderCells
     }
 }

@@ -76,12 +76,6 @@ namespace Telerik.WinControls.UI
         public event EventHandler<RadDragOverEventArgs> PreviewDragOver;
         public event EventHandler<RadDropEventArgs> PreviewDragDrop;
 
-        /// <summary>Whether a drag is under way.</summary>
-        public bool IsDragging
-        {
-            get { return _dragInstance != null; }
-        }
-
         /// <summary>Starts dragging an element (a GridDataRowElement) if PreviewDragStart allows it.</summary>
         public void Start(object dragInstance)
         {

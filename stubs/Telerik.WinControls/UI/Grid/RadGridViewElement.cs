@@ -56,14 +56,6 @@ namespace Telerik.WinControls.UI
             return _services.TryGetValue(typeof(T), out service) ? (T)service : null;
         }
 
-        /// <summary>Registers a service.</summary>
-        public void RegisterService(object service)
-        {
-            if (service != null)
-            {
-                _services[service.GetType()] = service;
-            }
-        }
     }
 
     /// <summary>
@@ -103,10 +95,6 @@ namespace Telerik.WinControls.UI
             return _grid.CancelEdit();
         }
 
-        public void CloseEditor()
-        {
-            _grid.EndEdit();
-        }
     }
 
     /// <summary>
@@ -123,12 +111,6 @@ namespace Telerik.WinControls.UI
             get { return GridControl != null ? GridControl.MasterTemplate : null; }
         }
 
-        /// <summary>The template of the grid.</summary>
-        public GridViewTemplate RootTemplate
-        {
-            get { return MasterTemplate; }
-        }
-
         /// <summary>The grid's element.</summary>
         public RadGridViewElement GridViewElement
         {
@@ -141,24 +123,13 @@ namespace Telerik.WinControls.UI
             return GridControl != null ? GridControl.GetRowElementAtPoint(point) : null;
         }
 
-        /// <summary>The element under a point of the grid.</summary>
-        public RadElement GetCellAtPoint(Point point)
-        {
-            return GridControl != null ? GridControl.ElementTree.GetElementAtPoint(point) : null;
-        }
-
         /// <summary>Handles a mouse press; true when handled (the grid then does nothing more).</summary>
         public virtual bool OnMouseDown(MouseEventArgs e)
         {
-            return e.Button == MouseButtons.Left ? OnMouseDownLeft(e) : e.Button == MouseButtons.Right && OnMouseDownRight(e);
+            return e.Button == MouseButtons.Left && OnMouseDownLeft(e);
         }
 
         protected virtual bool OnMouseDownLeft(MouseEventArgs e)
-        {
-            return false;
-        }
-
-        protected virtual bool OnMouseDownRight(MouseEventArgs e)
         {
             return false;
         }
@@ -169,16 +140,6 @@ namespace Telerik.WinControls.UI
         }
 
         public virtual bool OnMouseMove(MouseEventArgs e)
-        {
-            return false;
-        }
-
-        public virtual bool OnMouseDoubleClick(MouseEventArgs e)
-        {
-            return false;
-        }
-
-        public virtual bool ProcessKey(KeyEventArgs keys)
         {
             return false;
         }

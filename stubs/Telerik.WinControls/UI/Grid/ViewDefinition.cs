@@ -77,11 +77,8 @@ namespace Telerik.WinControls.UI
         public GridViewColumnGroupRow()
         {
             Columns = new List<GridViewColumn>();
-            ColumnNames = new List<string>();
         }
 
         public List<GridViewColumn> Columns { get; private set; }
-        public List<string> ColumnNames { get; private set; }
-        public int MinHeight { get; set; }
     }
 }

@@ -14,10 +14,7 @@ namespace Telerik.WinControls.UI
     public enum PageViewMode
     {
         Strip,
-        Stack,
-        Outlook,
-        ExplorerBar,
-        Backstage
+        Stack
     }
 
     /// <summary>
@@ -48,7 +45,6 @@ namespace Telerik.WinControls.UI
     public enum StackViewItemSelectionMode
     {
         Standard,
-        ContentWithSelected,
         ContentAfterSelected
     }
 
@@ -118,13 +114,6 @@ namespace Telerik.WinControls.UI
 
         /// <summary>The size of the page's item (tab).</summary>
         public SizeF ItemSize { get; set; }
-
-        public string Description { get; set; }
-        public Image Image { get; set; }
-        public bool IsContentVisible
-        {
-            get { return Owner != null && Owner.SelectedPage == this; }
-        }
     }
 
     /// <summary>
@@ -137,12 +126,6 @@ namespace Telerik.WinControls.UI
         internal RadPageViewPageCollection(RadPageView owner)
         {
             _owner = owner;
-        }
-
-        /// <summary>The page with a name (null when none).</summary>
-        public RadPageViewPage this[string name]
-        {
-            get { return this.FirstOrDefault(entry => entry.Name == name); }
         }
 
         protected override void InsertItem(int index, RadPageViewPage item)
@@ -176,32 +159,6 @@ namespace Telerik.WinControls.UI
     }
 
     /// <summary>
-    /// The page selected in a page view changed.
-    /// </summary>
-    public class RadPageViewEventArgs : EventArgs
-    {
-        public RadPageViewEventArgs(RadPageViewPage page)
-        {
-            Page = page;
-        }
-
-        public RadPageViewPage Page { get; private set; }
-    }
-
-    /// <summary>
-    /// The selected page is about to change.
-    /// </summary>
-    public class RadPageViewCancelEventArgs : CancelEventArgs
-    {
-        public RadPageViewCancelEventArgs(RadPageViewPage page)
-        {
-            Page = page;
-        }
-
-        public RadPageViewPage Page { get; private set; }
-    }
-
-    /// <summary>
     /// Pages shown one at a time: in Strip mode as tabs on top, in Stack mode as tabs on the left
     /// (the stack position), each holding a page's controls.
     /// </summary>
@@ -223,7 +180,6 @@ namespace Telerik.WinControls.UI
         {
             _tabControl = new TabControl { Dock = DockStyle.Fill };
             _tabControl.SelectedIndexChanged += TabControl_SelectedIndexChanged;
-            _tabControl.Selecting += TabControl_Selecting;
             Controls.Add(_tabControl);
             _pages = new RadPageViewPageCollection(this);
             _viewElement = CreateViewElement(_viewMode);
@@ -280,9 +236,6 @@ namespace Telerik.WinControls.UI
         #region Events
 
         public event EventHandler SelectedPageChanged;
-        public event EventHandler<RadPageViewCancelEventArgs> SelectedPageChanging;
-        public event EventHandler<RadPageViewEventArgs> PageAdded;
-        public event EventHandler<RadPageViewEventArgs> PageRemoved;
 
         #endregion
 
@@ -378,7 +331,6 @@ namespace Telerik.WinControls.UI
                 _syncing = false;
             }
             ApplyViewElement();
-            PageAdded?.Invoke(this, new RadPageViewEventArgs(page));
             if (_tabControl.TabPages.Count == 1)
             {
                 SelectedPageChanged?.Invoke(this, EventArgs.Empty);
@@ -396,19 +348,6 @@ namespace Telerik.WinControls.UI
                 _tabControl.TabPages.Remove(tab);
                 tab.Dispose();
             }
-            PageRemoved?.Invoke(this, new RadPageViewEventArgs(page));
-        }
-
-        private void TabControl_Selecting(object sender, TabControlCancelEventArgs e)
-        {
-            if (_syncing || SelectedPageChanging == null)
-            {
-                return;
-            }
-            RadPageViewPage page = _pages.FirstOrDefault(entry => entry.TabPage == e.TabPage);
-            RadPageViewCancelEventArgs args = new RadPageViewCancelEventArgs(page);
-            SelectedPageChanging(this, args);
-            e.Cancel = args.Cancel;
         }
 
         private void TabControl_SelectedIndexChanged(object sender, EventArgs e)
@@ -525,18 +464,6 @@ namespace Telerik.WinControls.UI
         }
 
         public StripViewButtons StripButtons { get; set; } = StripViewButtons.Auto;
-        public StripViewAlignment StripAlignment { get; set; }
-    }
-
-    /// <summary>
-    /// Where the strip is.
-    /// </summary>
-    public enum StripViewAlignment
-    {
-        Top,
-        Bottom,
-        Left,
-        Right
     }
 
     /// <summary>

@@ -284,16 +284,6 @@ namespace Telerik.WinControls.UI
         public bool Enabled { get; set; } = true;
         public bool Visible { get; set; } = true;
 
-        public RadTreeNode NextNode
-        {
-            get { return FromTreeNode(_node.NextNode); }
-        }
-
-        public RadTreeNode PrevNode
-        {
-            get { return FromTreeNode(_node.PrevNode); }
-        }
-
         public RadTreeNode NextVisibleNode
         {
             get { return FromTreeNode(_node.NextVisibleNode); }
@@ -307,11 +297,6 @@ namespace Telerik.WinControls.UI
         public RadTreeNode FirstNode
         {
             get { return _nodes.Count > 0 ? _nodes[0] : null; }
-        }
-
-        public RadTreeNode LastNode
-        {
-            get { return _nodes.Count > 0 ? _nodes[_nodes.Count - 1] : null; }
         }
 
         public string FullPath

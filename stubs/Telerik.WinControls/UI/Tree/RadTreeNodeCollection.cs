@@ -46,17 +46,6 @@ namespace Telerik.WinControls.UI
             }
         }
 
-        /// <summary>The node with a name (null when none).</summary>
-        public RadTreeNode this[string name]
-        {
-            get { return this.FirstOrDefault(entry => string.Equals(entry.Name, name, StringComparison.Ordinal)); }
-        }
-
-        public bool Contains(string name)
-        {
-            return this[name] != null;
-        }
-
         protected override void InsertItem(int index, RadTreeNode item)
         {
             if (item.Parent != null && item.Parent != _owner)

@@ -182,7 +182,6 @@ namespace Telerik.WinControls.UI
         #region Events
 
         public event RadTreeViewEventHandler SelectedNodeChanged;
-        public event RadTreeViewCancelEventHandler SelectedNodeChanging;
         public event TreeViewEventHandler NodeMouseDoubleClick;
         public event TreeViewEventHandler NodeMouseClick;
         public event RadTreeViewCancelEventHandler NodeExpandedChanging;
@@ -296,18 +295,6 @@ namespace Telerik.WinControls.UI
         {
             get { return _tree.ShowRootLines; }
             set { _tree.ShowRootLines = value; }
-        }
-
-        public bool ShowLines
-        {
-            get { return _tree.ShowLines; }
-            set { _tree.ShowLines = value; }
-        }
-
-        public bool ShowExpandCollapse
-        {
-            get { return _tree.ShowPlusMinus; }
-            set { _tree.ShowPlusMinus = value; }
         }
 
         public bool HideSelection
@@ -743,9 +730,6 @@ namespace Telerik.WinControls.UI
                 e.Cancel = true;
                 return;
             }
-            RadTreeViewCancelEventArgs args = new RadTreeViewCancelEventArgs(node);
-            SelectedNodeChanging?.Invoke(this, args);
-            e.Cancel = args.Cancel;
         }
 
         private void Tree_AfterSelect(object sender, TreeViewEventArgs e)

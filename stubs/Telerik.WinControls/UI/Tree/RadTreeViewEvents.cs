@@ -243,11 +243,7 @@ namespace Telerik.WinControls.UI
             Reset,
             Resume,
             StateChange,
-            ExpandedChanged,
-            ItemAdded,
-            ItemRemoved,
-            ItemEdited,
-            SortChanged
+            ItemAdded
         }
 
         /// <summary>Formats the nodes again and repaints.</summary>
