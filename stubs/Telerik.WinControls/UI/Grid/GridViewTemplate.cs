@@ -541,7 +541,7 @@ namespace Telerik.WinControls.UI
             {
                 sorts.AddRange(_sortDescriptors);
             }
-            if (sorts.Count > 0 || EnableCustomSorting)
+            if (sorts.Count > 0)
             {
                 List<KeyValuePair<int, GridViewRowInfo>> indexed = rows.Select((row, index) => new KeyValuePair<int, GridViewRowInfo>(index, row)).ToList();
                 indexed.Sort((left, right) =>
