@@ -73,7 +73,7 @@ namespace Telerik.WinControls.UI
                     RadGridView grid = Grid;
                     if (grid != null)
                     {
-                        grid.RefreshView();
+                        grid.RefreshTemplate();
                     }
                 }
             }

@@ -830,7 +830,8 @@ namespace Telerik.WinControls.UI
             }
         }
 
-        private void RefreshTemplate()
+        /// <summary>Works out the rows shown again (filters, sorting, grouping, hidden rows) and shows them.</summary>
+        internal void RefreshTemplate()
         {
             _template.RebuildView();
             RefreshView();
