@@ -1,6 +1,7 @@
 using System;
 using System.ComponentModel;
 using System.Xml;
+using Almevan.Shared.Entity;
 
 namespace Almevan.Shared
 {

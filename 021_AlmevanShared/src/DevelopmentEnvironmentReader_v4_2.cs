@@ -1,5 +1,6 @@
 using Almevan.Shared.Util;
 using System.Xml;
+using Almevan.Shared.Entity;
 
 namespace Almevan.Shared
 {

@@ -2,6 +2,7 @@ using Almevan.Shared.Util;
 using System;
 using System.Linq;
 using System.Xml;
+using Almevan.Shared.Entity;
 
 namespace Almevan.Shared
 {

@@ -10,6 +10,8 @@ namespace Almevan.Shared
         [EnumMember]
         Creation = 1,
         [EnumMember]
-        Deletion = 2
+        Deletion = 2,
+        [EnumMember]
+        NewShareCreated
     }
 }

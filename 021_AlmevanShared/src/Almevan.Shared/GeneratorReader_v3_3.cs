@@ -5,6 +5,7 @@ using Almevan.MetaGenerator.Model;
 using System.Linq;
 using System.Windows.Forms;
 using System;
+using Almevan.Shared.Entity;
 
 namespace Almevan.Shared {
     public class GeneratorReader_v3_3 : IGeneratorReader {

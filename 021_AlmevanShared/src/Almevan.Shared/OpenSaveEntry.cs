@@ -5,6 +5,7 @@ using System.Linq;
 using System.Text;
 using Almevan.Shared.Resources;
 using Almevan.Shared.Util;
+using Almevan.Shared.Entity;
 
 namespace Almevan.Shared
 {

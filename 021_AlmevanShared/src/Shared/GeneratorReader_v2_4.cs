@@ -3,6 +3,7 @@ using System.Windows.Forms;
 using System.Xml;
 using Almevan.Shared.Resources;
 using Almevan.Shared.Util;
+using Almevan.Shared.Entity;
 
 namespace Almevan.Shared
 {

@@ -4,6 +4,7 @@ using System.Linq;
 using Almevan.Shared.Util;
 using System.Xml;
 using System.Xml.Serialization;
+using Almevan.Shared.Entity;
 
 namespace Almevan.Shared
 {

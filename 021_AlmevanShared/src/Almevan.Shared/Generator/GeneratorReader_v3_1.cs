@@ -3,6 +3,7 @@ namespace Almevan.Shared
     using Almevan.Shared.Util;
     using System;
     using System.Xml;
+    using Almevan.Shared.Entity;
 
     public class GeneratorReader_v3_1 : IGeneratorReader
     {

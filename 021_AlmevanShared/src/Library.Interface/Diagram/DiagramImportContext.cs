@@ -4,6 +4,26 @@ namespace Almevan.Shared
   {
     In,
     InterfaceEngine,
-    Out
+    Out,
+    AfterLocation,
+    Application,
+    BeforeLocation,
+    Cell,
+    Device,
+    Diagram,
+    Down,
+    EigrpStars,
+    EigrpTriangles,
+    Endpoint,
+    InsertDiagramItemIn,
+    InsertDiagramItemOut,
+    IntegrationEngine,
+    Left,
+    NewItem,
+    Right,
+    SubLocation,
+    System,
+    SystemA,
+    SystemB
   }
 }

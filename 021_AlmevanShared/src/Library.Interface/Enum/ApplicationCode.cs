@@ -21,6 +21,11 @@ namespace Almevan.Shared
         ValidateLive,
         WebReference,
         MessageCompare,
-        MessageMaker
+        MessageMaker,
+        Conformance_Editor,
+        HL7MessagePlayer,
+        HL7MessageReplayer,
+        PRISM_FUL,
+        WorkgroupConsole
     }
 }

@@ -11,5 +11,13 @@ namespace Almevan.Shared
     PhoneNumberRegex,
     DateTimeRegex,
     CustomRegex,
+    BasicRegex,
+    CcsfRegex,
+    Dataset,
+    MappingRule,
+    Record,
+    RegexExpression,
+    Script,
+    Value
   }
 }

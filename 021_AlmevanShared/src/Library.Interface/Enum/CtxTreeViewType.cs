@@ -8,6 +8,10 @@ namespace Almevan.Shared
         AfterCollapse,
         Expand,
         AfterExpand,
-        None
+        None,
+        BeforeCollapse,
+        BeforeExpand,
+        Click,
+        Unknown
     }
 }

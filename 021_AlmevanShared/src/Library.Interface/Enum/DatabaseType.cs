@@ -8,6 +8,16 @@ namespace Almevan.Shared
         OleDb,
         Odbc,
         OdbcDSN,
-        PostgreSQL
+        PostgreSQL,
+        MSAccess,
+        MSSQL,
+        MicrosoftSQLServer,
+        MicrosoftSqlServer,
+        MsSql,
+        ODBC,
+        SQLServer,
+        Sql,
+        SqlServer,
+        Undefined
     }
 }

@@ -7,6 +7,14 @@ namespace Almevan.Shared
     HL7v3_0,
     SOAP,
     REST_XML,
-    REST_JSON
+    REST_JSON,
+    ADT,
+    ORM,
+    ORU,
+    RAS,
+    RDE,
+    Uml,
+    Undefined,
+    Unknown
   }
 }

@@ -8,6 +8,26 @@ namespace Almevan.Shared
         Hour,
         Day,
         Month,
-        Year
+        Year,
+        Days,
+        HOUR,
+        HOURS,
+        Hours,
+        HoursMin,
+        MONTH,
+        Millisenconds,
+        Minutes,
+        Nanosecond,
+        Nanoseconds,
+        NoChange,
+        None,
+        Null,
+        SECOND,
+        Seconds,
+        StableYear,
+        Undefined,
+        Weeks,
+        YEARS,
+        Years
     }
 }

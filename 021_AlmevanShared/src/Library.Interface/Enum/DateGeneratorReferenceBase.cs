@@ -5,6 +5,21 @@ namespace Almevan.Shared
         Now,
         ActualValue,
         SpecificDate,
-        Variable
+        Variable,
+        Current,
+        CurrentDate,
+        CurrentDateTime,
+        EnteredDate,
+        InputDate,
+        NOW,
+        None,
+        Original,
+        PreviousValue,
+        RANDOMDATE,
+        Random,
+        RandomSeedPlusNumericKey,
+        SamplePattern,
+        Self,
+        SystemDateAndTime
     }
 }

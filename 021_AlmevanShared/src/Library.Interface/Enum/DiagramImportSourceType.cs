@@ -6,5 +6,9 @@ namespace Almevan.Shared
         ExcelFile,
         Messages,
         Connector,
+        Connection,
+        File,
+        LiveData,
+        MessageFile
     }
 }

@@ -7,6 +7,12 @@ namespace Almevan.Shared
     DateAsc,
     DateDesc,
     TypeAsc,
-    TypeDesc
+    TypeDesc,
+    DateModifiedAscending,
+    DateModifiedDescending,
+    NameAlphabetically,
+    NameReverseAlphabetically,
+    TypeAlphabetically,
+    TypeReverseAlphabetically
   }
 }

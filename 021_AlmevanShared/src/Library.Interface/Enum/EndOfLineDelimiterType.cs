@@ -6,6 +6,16 @@ namespace Almevan.Shared
         N,
         RN,
         NR,
-        UseOriginal
+        UseOriginal,
+        CARRIAGE_RETURN,
+        CR,
+        CarriageReturn,
+        Cr,
+        CrLf,
+        Default,
+        DoubleCarriageReturn,
+        LF,
+        None,
+        SegmentDelimiter
     }
 }

@@ -3,6 +3,8 @@ namespace Almevan.Shared
     public enum FindPatternType
     {
         Exclude,
-        Include
+        Include,
+        Regular,
+        RegularExpressions
     }
 }

@@ -3,6 +3,10 @@ namespace Almevan.Shared
     public enum ManageLibrarySelectionType
     {
         Library,
-        Folder
+        Folder,
+        FOLDER,
+        Folders,
+        LIBRARY,
+        None
     }
 }

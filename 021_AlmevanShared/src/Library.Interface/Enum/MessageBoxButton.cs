@@ -14,5 +14,14 @@ namespace Almevan.Shared
         DiscardOverwriteSaveAs,
         AllFirstOnlyCancel,
         YesNoWithoutHighlight,
+        AbortYesNo,
+        AllFirstCancel,
+        CancelRetry,
+        CancelYesNo,
+        NoYesCancel,
+        Ok,
+        OkCancel,
+        SaveOverwriteSaveAs,
+        YesNoDontSave
     }
 }

@@ -3,6 +3,28 @@ namespace Almevan.Shared
     public enum OpenDialogType
     {
         Simple,
-        Multiple
+        Multiple,
+        AvailableLocations,
+        BrowseFileToSave,
+        Default,
+        ExistingFile,
+        File,
+        FromLocalMachineOnly,
+        Generic,
+        Library,
+        LibraryAndLocalFile,
+        LibraryOnly,
+        Local,
+        MultipleFiles,
+        Open,
+        OpenDocument,
+        OpenFile,
+        OpenLocalFile,
+        OpenModel,
+        SelectFiles,
+        SelectLibraryEntry,
+        SelectOneFile,
+        Single,
+        Standard
     }
 }

@@ -4,6 +4,8 @@ namespace Almevan.Shared
     {
         Enum,
         Value,
-        DisplayName
+        DisplayName,
+        Description,
+        IgnoreCase
     }
 }

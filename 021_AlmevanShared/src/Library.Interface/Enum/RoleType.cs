@@ -10,6 +10,10 @@ namespace Almevan.Shared
         [EnumMember]
         Manager = 1,
         [EnumMember]
-        Contributor = 2
+        Contributor = 2,
+        [EnumMember]
+        Administrator,
+        [EnumMember]
+        Reader
     }
 }

@@ -4,6 +4,8 @@ namespace Almevan.Shared
     {
         Minor,
         Major,
-        None
+        None,
+        MinorVersion,
+        New
     }
 }

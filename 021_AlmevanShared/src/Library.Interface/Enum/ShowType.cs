@@ -4,6 +4,11 @@ namespace Almevan.Shared
     {
         None,
         Subset,
-        All
+        All,
+        Partial,
+        SHOW_ALL,
+        SHOW_PARTIAL,
+        ShowAll,
+        Top10
     }
 }

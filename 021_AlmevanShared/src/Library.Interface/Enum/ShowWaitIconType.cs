@@ -4,6 +4,7 @@ namespace Almevan.Shared
   {
     Custom,
     Loading,
-    Saving
+    Saving,
+    Generating
   }
 }

@@ -5,6 +5,15 @@ namespace Almevan.Shared
     InitialFileStructure,
     CustomizedSize,
     MessageCount,
-    NoSplit
+    NoSplit,
+    FileStructure,
+    MaximumFileSize,
+    NumberMessagePerFile,
+    OneFolderPerFilter,
+    OneFolderPerTriggerAndAllInOneFile,
+    OneMessagePerFile,
+    SplitByMessageCount,
+    SplitByMessageLogFile,
+    SplitBySize
   }
 }

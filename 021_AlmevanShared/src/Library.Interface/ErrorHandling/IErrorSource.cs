@@ -11,6 +11,14 @@ namespace Almevan.Shared
         SearchAndFilterDataOrderInfo,
         SearchAndFilterDataDistributionInfo,
         MessageGapAnalysisGoToDifference,
-        CloakXmlMultipleIds
+        CloakXmlMultipleIds,
+        GapAnalysisFiltersSelector,
+        GapAnalysis_DesignateSendingApplication,
+        GapAnalysis_FiltersSelection,
+        GapAnalysis_HideColumn,
+        GapAnalysis_SelectItemsToCompare,
+        HL7AddField,
+        HL7DataFilter,
+        HL7DataOrder
     }
 }

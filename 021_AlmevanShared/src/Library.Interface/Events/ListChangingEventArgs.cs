@@ -6,7 +6,11 @@ namespace Almevan.Shared
     {
         Add,
         Clear,
-        Remove
+        Remove,
+        AddingItems,
+        ItemsAdded,
+        ItemsRemoved,
+        RemovingItems
     }
 
     public delegate void ListChangingEventHandler(Object sender, ListChangingEventArgs e);

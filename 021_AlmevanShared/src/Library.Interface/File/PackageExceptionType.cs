@@ -7,6 +7,14 @@ namespace Almevan.Shared
         CannotFindDocument,
         InvalidDocument,
         UnhandledVersion,
-        Other
+        Other,
+        BadPackageType,
+        FilePathNull,
+        GetDocumentFromDatabaseFailed,
+        InvalidPackage,
+        Public,
+        UnableToExportToLocalFolder,
+        Undefined,
+        Unknown
     }
 }

@@ -4,6 +4,10 @@ namespace Almevan.Shared
   {
     UseOriginal,
     New,
-    Copy
+    Copy,
+    GenerateNewId,
+    NewId,
+    ToggleObjectIdCreation,
+    UseSameId
   }
 }

@@ -4,6 +4,16 @@ namespace Almevan.Shared
     {
         None,
         And,
-        Or
+        Or,
+        AND,
+        EMPTY,
+        EmptyOperator,
+        NA,
+        NONE,
+        Not,
+        Nothing,
+        OR,
+        Undefined,
+        Unknown
     }
 }

@@ -7,6 +7,17 @@ namespace Almevan.Shared
         CheckBox,
         TableEntries,
         Date,
-        Link
+        Link,
+        Boolean,
+        Common,
+        Format,
+        HeaderLeft,
+        LOV,
+        List,
+        Selection,
+        Single,
+        StaticList,
+        Table,
+        Url
     }
 }

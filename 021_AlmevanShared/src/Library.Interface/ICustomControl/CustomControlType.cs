@@ -5,6 +5,14 @@ namespace Almevan.Shared
     Grid,
     Image,
     Text,
-    List
+    List,
+    Column,
+    Format,
+    GridControl,
+    Picture,
+    Tab,
+    Table,
+    TextControl,
+    TextLabel
   }
 }

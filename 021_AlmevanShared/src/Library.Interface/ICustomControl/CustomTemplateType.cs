@@ -4,6 +4,11 @@ namespace Almevan.Shared
     {
         NA,
         SpecificationDefinition,
-        TableLibrary
+        TableLibrary,
+        Column,
+        ConformanceProfile,
+        HL7Profile,
+        Profile,
+        Specification
     }
 }

@@ -4,6 +4,14 @@ namespace Almevan.Shared
     {
         None,
         Full,
-        Single
+        Single,
+        Checked,
+        Indeterminate,
+        MarkedForChild,
+        NotSelected,
+        Partial,
+        Selected,
+        Uncheked,
+        Unselected
     }
 }

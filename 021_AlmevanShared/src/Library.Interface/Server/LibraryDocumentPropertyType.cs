@@ -3,5 +3,8 @@ namespace Almevan.Shared
     public enum LibraryDocumentPropertyType
     {
         HL7Version,
+        NONE,
+        Version,
+        VersionId
     }
 }

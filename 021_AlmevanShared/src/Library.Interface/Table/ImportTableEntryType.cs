@@ -4,6 +4,8 @@ namespace Almevan.Shared.Table
     {
         Excel,
         SQL,
-        Text
+        Text,
+        Data,
+        TableEntry
     }
 }

@@ -2,6 +2,12 @@ namespace Almevan.Shared.Table
 {
     public enum TableCustomControlType
     {
-        TableCustomControls
+        TableCustomControls,
+        ControlTable,
+        CustomValues,
+        ProcessingId,
+        TableEntriesGrid,
+        Tables,
+        ValueGrid
     }
 }

@@ -6,6 +6,15 @@ namespace Almevan.Shared.Table
         HL7,
         User,
         Local,
-        PreLoaded
+        PreLoaded,
+        EXTERNAL_URL,
+        External,
+        GlobalPreLoaded,
+        HL7Standard,
+        Hl7,
+        ICD,
+        LocalUser,
+        USER,
+        UserDefined
     }
 }

@@ -2,6 +2,7 @@ namespace Almevan.Shared
 {
     public enum VersionLevel
     {
-        Major, Minor, Build, Revision
+        Major, Minor, Build, Revision,
+        AnyVersion
     }
 }

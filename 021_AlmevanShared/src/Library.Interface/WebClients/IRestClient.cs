@@ -6,6 +6,7 @@ namespace Almevan.Shared
         Post,
         Put,
         Patch,
-        Delete
+        Delete,
+        GET
     }
 }

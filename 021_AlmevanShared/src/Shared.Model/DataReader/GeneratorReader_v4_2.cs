@@ -5,6 +5,7 @@ using System.Xml;
 
 using Almevan.Shared.Reader;
 using Almevan.Shared.Util;
+using Almevan.Shared.Entity;
 
 namespace Almevan.Shared
 {

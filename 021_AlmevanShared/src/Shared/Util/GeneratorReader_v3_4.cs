@@ -1,5 +1,6 @@
 using System;
 using System.Xml;
+using Almevan.Shared.Entity;
 
 namespace Almevan.Shared
 {

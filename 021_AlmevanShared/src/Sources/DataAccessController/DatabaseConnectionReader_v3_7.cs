@@ -1,6 +1,7 @@
 using System.Xml;
 
 using Almevan.Shared.Util;
+using Almevan.Shared.Entity.DeIdentification;
 
 namespace Almevan.Shared
 {

@@ -5,6 +5,7 @@ using System.Resources;
 using System.Windows.Forms;
 
 using Almevan.Shared.Util;
+using Almevan.Shared.Entity;
 
 namespace Almevan.Shared.UI.Presentation
 {

@@ -9,6 +9,7 @@ using Almevan.Shared.Util;
 using Almevan.Test.BusinessObject.Resources;
 using Almevan.Test.BusinessObject.Util;
 using AlmevanProperty = Almevan.Shared.Generator;
+using Almevan.Shared.Entity;
     
 namespace Almevan.Test.BusinessObject
 {

@@ -7,6 +7,7 @@ using Almevan.Shared.HL7;
 using Almevan.Shared.Reader;
 using Almevan.Shared.Util;
 using System.Xml;
+using Almevan.Shared.Entity;
 
 namespace Almevan.Test.BusinessObject
 {

@@ -18,6 +18,7 @@ using Almevan.Shared.Xml.UI.Presentation;
 using Almevan.Shared.Json;
 using Almevan.Shared.Xml;
 using Almevan.Test.BusinessObject;
+using Almevan.Shared.Entity;
 
 namespace Almevan.Test.Shared.Presentation {
     public partial class ScenarioEditorControlPresenter : PresenterBase {

@@ -8,6 +8,7 @@ using Almevan.Report.ScenarioSuite;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Almevan.Shared.Entity;
 
 namespace Almevan.Test.Shared.Presentation.Command.ExecuteTest
 {

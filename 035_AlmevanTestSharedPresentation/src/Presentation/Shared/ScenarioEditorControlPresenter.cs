@@ -15,6 +15,7 @@ namespace Almevan.Test.Shared.Presentation {
     using Almevan.Shared.Util;
     using Almevan.ServerAdapter;
     using Almevan.Server.Interface;
+    using Almevan.Shared.Entity;
 
     public partial class ScenarioEditorControlPresenter : PresenterBase {
 

@@ -4,6 +4,7 @@ using System.Xml;
 using Almevan.Shared.Util;
 
 using Microsoft.Win32;
+using Almevan.Shared.Entity;
 
 namespace Almevan.Shared
 {

@@ -1,6 +1,7 @@
 using Almevan.Shared.Util;
 using System;
 using System.Xml;
+using Almevan.Shared.Entity;
 
 namespace Almevan.Shared
 {

@@ -1,5 +1,6 @@
 using System.Xml;
 using Almevan.Shared.Util;
+using Almevan.Shared.Entity;
 
 namespace Almevan.Shared
 {

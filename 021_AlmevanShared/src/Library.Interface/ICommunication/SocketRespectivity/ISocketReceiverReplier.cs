@@ -16,12 +16,17 @@ namespace Almevan.Shared
     {
         Connected,
         Disconnected,
+        Open
     }
 
     public enum SocketReceiverErrorType
     {
         Timeout,
         Cancel,
-        Exception
+        Exception,
+        ReceiveOperationCanceled,
+        SocketReceiverPortAlreadyUsed,
+        SocketReceiverStopped,
+        SocketReceiverTimeout
     }
 }

@@ -3,6 +3,8 @@ namespace Almevan.Shared
     public enum ImportExtraContentEntryType
     {
         Excel,
-        SQL
+        SQL,
+        None,
+        SQLQuery
     }
 }

@@ -5,7 +5,11 @@ namespace Almevan.Shared
         NoChange,
         Change,
         Deleted,
-        Added
+        Added,
+        DestinationAdded,
+        Match,
+        Replace,
+        SourceAdded
     }
 
     enum DiffStatus

@@ -4,6 +4,14 @@ namespace Almevan.Shared
     {
         Never,
         Always,
-        Once
+        Once,
+        AfterClose,
+        Close,
+        Disabled,
+        Disposed,
+        EndOfSessionOnly,
+        OnDispose,
+        Periodically,
+        Yield
     }
 }

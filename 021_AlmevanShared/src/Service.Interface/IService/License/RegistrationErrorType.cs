@@ -11,6 +11,9 @@ namespace Almevan.Shared
         EnterKeyManually,
         UnauthorizedConnector,
         UpgradeExpired,
+        ConsentRequired,
+        ContactServerFailed,
+        LICENSE_INVALID
     }
 
     public enum LicenseType

@@ -4,6 +4,7 @@ using System.Linq;
 using System.Xml;
 using System.Xml.Serialization;
 using Almevan.Shared.Util;
+using Almevan.Shared.Entity;
 
 namespace Almevan.Shared
 {

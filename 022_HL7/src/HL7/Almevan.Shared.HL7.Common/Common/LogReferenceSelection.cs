@@ -5,6 +5,7 @@ using System.Xml.Schema;
 using System.Xml.Serialization;
 using Almevan.Shared.Data.Connection;
 using Almevan.Shared.Util;
+using Almevan.Shared.Entity;
 
 namespace Almevan.Shared.HL7
 {

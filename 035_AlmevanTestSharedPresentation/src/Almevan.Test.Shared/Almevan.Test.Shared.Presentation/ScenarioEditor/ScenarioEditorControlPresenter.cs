@@ -13,6 +13,7 @@ using Almevan.Shared.Util;
 using Almevan.Shared.HL7.UI.Presentation;
 using Almevan.Test.BusinessObject;
 using Almevan.Test.BusinessObject.Util;
+using Almevan.Shared.Entity;
 
 namespace Almevan.Test.Shared.Presentation
 {

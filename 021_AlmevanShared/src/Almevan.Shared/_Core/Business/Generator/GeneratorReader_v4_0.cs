@@ -3,6 +3,7 @@ namespace Almevan.Shared {
     using System.Xml;
 
     using Almevan.Shared.Util;
+    using Almevan.Shared.Entity;
 
     public class GeneratorReader_v4_0 : IGeneratorReader {
 

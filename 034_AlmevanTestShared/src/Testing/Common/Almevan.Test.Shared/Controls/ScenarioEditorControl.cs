@@ -17,6 +17,7 @@ using Almevan.Shared.Xml.UI.Presentation;
 using Almevan.Test.BusinessObject;
 using Almevan.Test.Shared.Presentation;
 using Almevan.Test.Shared.Resources;
+using Almevan.Shared.Entity;
 
 namespace Almevan.Test.Shared
 {

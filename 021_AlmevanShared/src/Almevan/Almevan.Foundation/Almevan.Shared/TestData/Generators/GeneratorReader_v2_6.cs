@@ -1,6 +1,7 @@
 using System;
 using System.Xml;
 using Almevan.Shared.Util;
+using Almevan.Shared.Entity;
 
 namespace Almevan.Shared
 {

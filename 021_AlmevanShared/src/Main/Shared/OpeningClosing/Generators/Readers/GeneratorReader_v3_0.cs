@@ -5,6 +5,7 @@ namespace Almevan.Shared
 	using Almevan.Shared.Extensions;
 	using Almevan.Shared.Util;
 	using Almevan.Shared.Util.Database;
+	using Almevan.Shared.Entity;
 
 	public class GeneratorReader_v3_0 : IGeneratorReader
 	{

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using Almevan.Shared.UI.Presentation;
 using Almevan.Shared.Util;
+using Almevan.Shared.Entity;
 
 namespace Almevan.Shared.HL7.UI.Presentation
 {

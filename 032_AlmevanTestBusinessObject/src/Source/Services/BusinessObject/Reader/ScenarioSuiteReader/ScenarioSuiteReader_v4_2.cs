@@ -14,6 +14,7 @@ namespace Almevan.Test.BusinessObject
 	using Almevan.Shared.HL7;
 	using Almevan.Shared.HL7.MessageTree;
 	using Almevan.Shared.Reader;
+	using Almevan.Shared.Entity;
 
 	#endregion " Directives "
 

@@ -25,6 +25,7 @@ using Almevan.Test.Shared.Presentation.Resources;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using HL7Message = Almevan.Shared.HL7.Message.Message;
+using Almevan.Shared.Entity;
 
 namespace Almevan.Test.Shared.Presentation
 {
