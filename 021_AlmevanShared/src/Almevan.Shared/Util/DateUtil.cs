@@ -5,7 +5,7 @@ using System.Globalization;
 using System.Linq;
 
 namespace Almevan.Shared.Util {
-	public class DateUtil {
+	public static class DateUtil {
 		/// <summary>
 		/// Gets a list of digits that should be in a valid date.
 		/// </summary>
@@ -1945,7 +1945,7 @@ namespace Almevan.Shared.Util {
 			return false;
 		}
 
-		public static DateTime TryParseWithStandardFormat(String value) {
+		public static DateTime TryParseWithStandardFormat(this String value) {
 			try {
 				if (!String.IsNullOrEmpty(value) && value.Length >= 21 && value.Length <= 22) {
 

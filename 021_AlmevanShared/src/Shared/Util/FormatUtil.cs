@@ -10,7 +10,7 @@ namespace Almevan.Shared.Util
 	/// <summary>
 	/// Format Utility class for shared components.
 	/// </summary>
-	public class FormatUtil
+	public static class FormatUtil
 	{
 		#region Methods
 
@@ -33,7 +33,7 @@ namespace Almevan.Shared.Util
 		/// </summary>
 		/// <param name="value">The original value.</param>
 		/// <returns>The converted value in int.</returns>
-		public static int TryParseInt(object value)
+		public static int TryParseInt(this object value)
 		{
 			return TryParseInt(value, 0);
 		}
@@ -44,7 +44,7 @@ namespace Almevan.Shared.Util
 		/// <param name="value">The value.</param>
 		/// <param name="defaultValue">The default value.</param>
 		/// <returns>The converted value in int.</returns>
-		public static int TryParseInt(object value, int defaultValue)
+		public static int TryParseInt(this object value, int defaultValue)
 		{
 			var strValue = value is string ? value as string : (value != null ? value.ToString() : null);
 			if (!string.IsNullOrEmpty(strValue))
@@ -61,7 +61,7 @@ namespace Almevan.Shared.Util
 		/// </summary>
 		/// <param name="value">The value.</param>
 		/// <returns>The converted value in int? .</returns>
-		public static int? TryParseNullableInt(object value)
+		public static int? TryParseNullableInt(this object value)
 		{
 			return TryParseNullableInt(value, null);
 		}
@@ -72,7 +72,7 @@ namespace Almevan.Shared.Util
 		/// <param name="value">The value.</param>
 		/// <param name="defaultValue">The default value.</param>
 		/// <returns>The converted value in int?.</returns>
-		public static int? TryParseNullableInt(object value, int? defaultValue)
+		public static int? TryParseNullableInt(this object value, int? defaultValue)
 		{
 			var strValue = value != null ? value.ToString() : null;
 			if (!string.IsNullOrEmpty(strValue))
@@ -88,7 +88,7 @@ namespace Almevan.Shared.Util
 		/// </summary>
 		/// <param name="value">The value.</param>
 		/// <returns>The converted value in double.</returns>
-		public static double TryParseDouble(object value)
+		public static double TryParseDouble(this object value)
 		{
 			return TryParseDouble(value, 0);
 		}
@@ -99,7 +99,7 @@ namespace Almevan.Shared.Util
 		/// <param name="value">The value.</param>
 		/// <param name="defaultValue">The default value.</param>
 		/// <returns>The converted value in double.</returns>
-		public static double TryParseDouble(object value, double defaultValue)
+		public static double TryParseDouble(this object value, double defaultValue)
 		{
 			var strValue = value is string ? value as string : (value != null ? value.ToString() : null);
 			if (!string.IsNullOrEmpty(strValue))
@@ -117,7 +117,7 @@ namespace Almevan.Shared.Util
 		/// </summary>
 		/// <param name="value">The value.</param>
 		/// <returns>The converted value in bool.</returns>
-		public static bool TryParseBool(object value)
+		public static bool TryParseBool(this object value)
 		{
 			return TryParseBool(value, false);
 		}
@@ -128,7 +128,7 @@ namespace Almevan.Shared.Util
 		/// <param name="value">The value.</param>
 		/// <param name="defaultValue">The default value.</param>
 		/// <returns>The converted value in bool.</returns>
-		public static bool TryParseBool(object value, bool defaultValue)
+		public static bool TryParseBool(this object value, bool defaultValue)
 		{
 			var strValue = value is string ? value as string : (value != null ? value.ToString() : null);
 			if (!string.IsNullOrEmpty(strValue))
@@ -145,7 +145,7 @@ namespace Almevan.Shared.Util
 		/// </summary>
 		/// <param name="value">The value.</param>
 		/// <returns>The converted value in DateTime.</returns>
-		public static DateTime TryParseDateTime(object value)
+		public static DateTime TryParseDateTime(this object value)
 		{
 			return TryParseDateTime(value, (HashSet<string>)null, DateTime.MinValue);
 		}
@@ -156,7 +156,7 @@ namespace Almevan.Shared.Util
         /// <param name="value">Value to try to parse</param>
         /// <param name="defaultValue">Default datetime if no parse has been made</param>
         /// <returns>Either the valid and correct datetime of the given string or a default value</returns>
-        public static DateTime TryParseDateTime(object value, DateTime defaultValue)
+        public static DateTime TryParseDateTime(this object value, DateTime defaultValue)
         {
             return TryParseDateTime(value, (HashSet<string>)null, defaultValue);
         }
@@ -168,7 +168,7 @@ namespace Almevan.Shared.Util
 		/// <param name="value">The value.</param>
 		/// <param name="format">The format.</param>
 		/// <returns>The converted value in DateTime.</returns>
-		public static DateTime TryParseDateTime(object value, string format)
+		public static DateTime TryParseDateTime(this object value, string format)
 		{
 			return TryParseDateTime(value, format, DateTime.MinValue);
 		}
@@ -180,7 +180,7 @@ namespace Almevan.Shared.Util
 		/// <param name="format">The format.</param>
 		/// <param name="defaultValue">The default value.</param>
 		/// <returns>The converted value in DateTime.</returns>
-		public static DateTime TryParseDateTime(object value, string format, DateTime defaultValue)
+		public static DateTime TryParseDateTime(this object value, string format, DateTime defaultValue)
 		{
 			return TryParseDateTime(value, new HashSet<string>{format}, defaultValue);
 		}
@@ -192,7 +192,7 @@ namespace Almevan.Shared.Util
 		/// <param name="formats">List of desired formats.</param>
 		/// <param name="defaultValue">The default value.</param>
 		/// <returns>The converted value in DateTime.</returns>
-		public static DateTime TryParseDateTime(object value, HashSet<string> formats, DateTime defaultValue)
+		public static DateTime TryParseDateTime(this object value, HashSet<string> formats, DateTime defaultValue)
 		{
 			DateTime convertedValue;
 			var strValue = value is string ? value as string : (value != null ? value.ToString() : null);
@@ -232,7 +232,7 @@ namespace Almevan.Shared.Util
 		/// </summary>
 		/// <param name="value">The value.</param>
 		/// <returns>The converted value as a long.</returns>
-		public static long TryParseLong(object value)
+		public static long TryParseLong(this object value)
 		{
 			return TryParseLong(value, 0);
 		}
@@ -243,7 +243,7 @@ namespace Almevan.Shared.Util
 		/// <param name="value">The value.</param>
 		/// <param name="defaultValue">The default value.</param>
 		/// <returns>The converted value as a long.</returns>
-		public static long TryParseLong(object value, long defaultValue)
+		public static long TryParseLong(this object value, long defaultValue)
 		{
 			var strValue = value is string ? value as string : (value != null ? value.ToString() : null);
 			if (!string.IsNullOrEmpty(strValue))

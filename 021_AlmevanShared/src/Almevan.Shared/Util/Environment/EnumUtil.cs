@@ -96,13 +96,13 @@ namespace Almevan.Shared.Util
         }
 
         [MethodImpl(MethodImplOptions.Synchronized)]
-        public static T TryParse<T>(string value, T defaultValue)
+        public static T TryParse<T>(this string value, T defaultValue)
         {
             return TryParse(value, defaultValue, ParseEnumType.Enum);
         }
 
         [MethodImpl(MethodImplOptions.Synchronized)]
-        public static T TryParse<T>(string value, T defaultValue, ParseEnumType parseEnumType)
+        public static T TryParse<T>(this string value, T defaultValue, ParseEnumType parseEnumType)
         {
             if (string.IsNullOrEmpty(value))
             {
@@ -167,7 +167,7 @@ namespace Almevan.Shared.Util
         /// <param name="options">current options</param>
         /// <param name="flagToCheck">flag to check</param>
         /// <returns>true if flag in options is turned on otherwise false.</returns>
-        public static bool IsFlagEnabled<T>(T options, T flagToCheck)
+        public static bool IsFlagEnabled<T>(this T options, T flagToCheck)
         where T : struct
         {
             return (((int)(object)options & (int)(object)flagToCheck) == (int)(object)flagToCheck);
@@ -181,7 +181,7 @@ namespace Almevan.Shared.Util
         /// <param name="options">the current bit-masked Flag</param>
         /// <param name="flagToSet">The flag to add to the options</param>
         /// <returns>the new bit-masked flag set to T</returns>
-        public static T SetFlagEnabled<T>(T options, T flagToSet)
+        public static T SetFlagEnabled<T>(this T options, T flagToSet)
         where T : struct
         {
             if (EnumUtil.IsFlagEnabled<T>(options, flagToSet))
@@ -198,7 +198,7 @@ namespace Almevan.Shared.Util
         /// <param name="options">the current bit-masked Flag</param>
         /// <param name="flagToSet">The flag to remove from the options</param>
         /// <returns>the new bit-masked flag without flag</returns>
-        public static T SetFlagDisabled<T>(T options, T flagToSet)
+        public static T SetFlagDisabled<T>(this T options, T flagToSet)
         where T : struct
         {
             if (EnumUtil.IsFlagEnabled<T>(options, flagToSet))

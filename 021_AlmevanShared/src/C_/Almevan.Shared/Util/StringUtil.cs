@@ -22,7 +22,7 @@ namespace Almevan.Shared.Util
         /// <param name="splitCharacter">Character at which to split the input string. Cannot be the escape character</param>
         /// <param name="escapeCharacter">Character that denotes that the split character should be escaped (kept) within a sub-string.</param>
         /// <returns>Returns the split string, if the escape character(s) are found in the middle of a split, the sub string will contain the espace character(s)</returns>
-        public static string[] GetSplitStringWithEscapeCharacter(string inputString, char splitCharacter, char escapeCharacter)
+        public static string[] GetSplitStringWithEscapeCharacter(this string inputString, char splitCharacter, char escapeCharacter)
         {
             if (inputString == null)
             {
