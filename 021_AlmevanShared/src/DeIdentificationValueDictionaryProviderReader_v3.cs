@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using Almevan.Shared.Entity.DeIdentification;
-using EncryptionService;
 
 namespace Almevan.Shared
 {
@@ -43,7 +42,7 @@ namespace Almevan.Shared
 								{
 									var salt = binaryReader.ReadString();
 									string val = binaryReader.ReadString();
-									identifier.ProcessedValues.Add(EncryptionService.AES128Encryption.DecryptData(val, salt));
+									identifier.ProcessedValues.Add(new AES128Encryption().DecryptData(val, salt));
 								}
 							}
 
@@ -81,7 +80,7 @@ namespace Almevan.Shared
 							{
 								var salt = binaryReader.ReadString();
 								string val = binaryReader.ReadString();
-								correspondances.Add(EncryptionService.AES128Encryption.DecryptData(val, salt), binaryReader.ReadInt32());
+								correspondances.Add(new AES128Encryption().DecryptData(val, salt), binaryReader.ReadInt32());
 							}
 
 							dictionary.Correspondances.Add(name, correspondances);

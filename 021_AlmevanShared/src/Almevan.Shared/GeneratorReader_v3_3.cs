@@ -1,7 +1,6 @@
 using System.Xml;
 
 using Almevan.Shared.Util;
-using Almevan.MetaGenerator.Model;
 using System.Linq;
 using System.Windows.Forms;
 using System;

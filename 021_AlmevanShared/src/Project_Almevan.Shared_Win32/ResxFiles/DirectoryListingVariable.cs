@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using System.Xml;
-using Almevan.Shared.Files;
 using Almevan.Shared.Util;
 
 namespace Almevan.Shared

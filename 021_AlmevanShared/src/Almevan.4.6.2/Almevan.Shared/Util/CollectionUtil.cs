@@ -18,7 +18,7 @@ namespace Almevan.Shared.Util
             return valuesList;
         }
 
-        public static Dictionary<TKey, TValue> GetDictionary<TKey, TValue, TElement>(IEnumerable<TElement> elements, Func<TElement, TKey> keyGetter, Func<TElement, TValue> valueGetter)
+        public static Dictionary<TKey, TValue> GetDictionary<TKey, TValue, TElement>(this IEnumerable<TElement> elements, Func<TElement, TKey> keyGetter, Func<TElement, TValue> valueGetter)
         {
             var dictionary = new Dictionary<TKey, TValue>();
             foreach (TElement element in elements)

@@ -74,8 +74,8 @@ namespace Almevan.Shared.Entity.DeIdentification
 
                             foreach (var c in kp.Value)
                             {
-                                var iv = EncryptionService.AES128Encryption.GenerateIV();
-                                var encryptedValue = EncryptionService.AES128Encryption.EncryptData(c.Key, iv);
+                                var iv = new AES128Encryption().GenerateIV();
+                                var encryptedValue = new AES128Encryption().EncryptData(c.Key, iv);
 
                                 writer.Write(iv);
                                 writer.Write(encryptedValue);
@@ -125,8 +125,8 @@ namespace Almevan.Shared.Entity.DeIdentification
 
                                 foreach (var value in item.ProcessedValues)
                                 {
-                                    var iv = EncryptionService.AES128Encryption.GenerateIV();
-                                    var encryptedValue = EncryptionService.AES128Encryption.EncryptData(value, iv);
+                                    var iv = new AES128Encryption().GenerateIV();
+                                    var encryptedValue = new AES128Encryption().EncryptData(value, iv);
 
                                     writer.Write(iv);
                                     writer.Write(encryptedValue);

@@ -8,8 +8,6 @@ using System.Web;
 using System.Web.Services;
 using System.Web.SessionState;
 using System.Windows.Forms;
-using Almevan.Shared.DataContracts;
-using Almevan.Shared.DataContracts.Databases;
 using Almevan.Shared.Resources;
 using log4net;
 

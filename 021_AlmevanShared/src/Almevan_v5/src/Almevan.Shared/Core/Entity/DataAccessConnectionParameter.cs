@@ -1,4 +1,3 @@
-using Almevan.Shared.Properties;
 using System.Xml;
 using System.Xml.Schema;
 using System.Xml.Serialization;

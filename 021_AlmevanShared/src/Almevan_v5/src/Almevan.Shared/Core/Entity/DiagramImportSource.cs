@@ -1,4 +1,3 @@
-using Almevan.Shared.Properties;
 using System;
 using System.Xml;
 using System.Xml.Schema;

@@ -2,9 +2,7 @@ namespace Almevan.Shared
 {
 	using System;
 	using System.Xml;
-	using Almevan.Shared.Extensions;
 	using Almevan.Shared.Util;
-	using Almevan.Shared.Util.Database;
 
 	public class GeneratorReader_v3_0 : IGeneratorReader
 	{
