@@ -3,8 +3,9 @@ using System.Linq;
 using System.Xml;
 using System.Xml.Schema;
 using System.Xml.Serialization;
+using Almevan.Shared.Util;
 
-namespace Almevan.Shared.Util
+namespace Almevan.Shared
 {
     /// <summary>
     /// Licensed module (e.g. 1 = XML), as listed in the licence file and sent back by the licence service.
