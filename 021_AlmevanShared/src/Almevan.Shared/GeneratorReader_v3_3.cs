@@ -4,6 +4,7 @@ using Almevan.Shared.Util;
 using System.Linq;
 using System.Windows.Forms;
 using System;
+using Almevan.Shared.Entity;
 
 namespace Almevan.Shared {
     public class GeneratorReader_v3_3 : IGeneratorReader {

@@ -3,6 +3,7 @@ namespace Almevan.Shared
 	using System;
 	using System.Xml;
 	using Almevan.Shared.Util;
+	using Almevan.Shared.Entity;
 
 	public class GeneratorReader_v3_0 : IGeneratorReader
 	{
