@@ -113,6 +113,29 @@ namespace Almevan.Shared
             };
         }
 
+        /// <summary>
+        /// Gets whether the other template has the same name, type and custom controls.
+        /// </summary>
+        public bool Compare(CustomTemplate obj)
+        {
+            if (obj == null) return false;
+            if (Name != obj.Name || Type != obj.Type) return false;
+            if (ContainsCustomControl != obj.ContainsCustomControl) return false;
+            if (ContainsCustomControl)
+            {
+                if (CustomControls.Count != obj.CustomControls.Count) return false;
+                foreach (var pair in CustomControls)
+                {
+                    CustomControl other;
+                    if (!obj.CustomControls.TryGetValue(pair.Key, out other) || pair.Value == null || !pair.Value.Compare(other))
+                    {
+                        return false;
+                    }
+                }
+            }
+            return true;
+        }
+
         private void CopyProperties(CustomTemplate copy)
         {
             if (copy != null)

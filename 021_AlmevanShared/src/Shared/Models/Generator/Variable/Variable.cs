@@ -1,5 +1,7 @@
 using Almevan.Shared.Util;
+using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Xml;
 using System.Xml.Schema;
 using System.Xml.Serialization;
@@ -16,6 +18,13 @@ namespace Almevan.Shared
 
         public const string XML_ATTRIBUTE_ID = "Id";
         public const string XML_ATTRIBUTE_TYPE = "Type";
+        public const string XML_ELEMENT_STRING = "string";
+        public const string XML_ELEMENT_CHAR = "char";
+        public const string XML_ELEMENT_BOOL = "bool";
+        public const string XML_ELEMENT_INT = "int";
+        public const string XML_ELEMENT_LONG = "long";
+        public const string XML_ELEMENT_DOUBLE = "double";
+        public const string XML_ELEMENT_DATE_TIME = "DateTime";
 
         #endregion
 
@@ -125,6 +134,25 @@ namespace Almevan.Shared
         public virtual void ListPossibleValues(Generator generator, GeneratorContext generatorContext, VariableContext variableContext)
         {
             Instantiate(generator, generatorContext, variableContext);
+        }
+
+        /// <summary>
+        /// Writes a simple value (sequence value …) as an element named after its type, as the generator readers read it back.
+        /// </summary>
+        protected void WriteObject(XmlWriter writer, Type type, object value)
+        {
+            if (value == null)
+            {
+                return;
+            }
+
+            if (type == typeof(char)) { writer.WriteElementString(XML_ELEMENT_CHAR, value.ToString()); }
+            else if (type == typeof(bool)) { writer.WriteElementString(XML_ELEMENT_BOOL, value.ToString()); }
+            else if (type == typeof(int)) { writer.WriteElementString(XML_ELEMENT_INT, ((int)value).ToString(CultureInfo.InvariantCulture)); }
+            else if (type == typeof(long)) { writer.WriteElementString(XML_ELEMENT_LONG, ((long)value).ToString(CultureInfo.InvariantCulture)); }
+            else if (type == typeof(double)) { writer.WriteElementString(XML_ELEMENT_DOUBLE, ((double)value).ToString("R", CultureInfo.InvariantCulture)); }
+            else if (type == typeof(DateTime)) { writer.WriteElementString(XML_ELEMENT_DATE_TIME, XmlConvert.ToString((DateTime)value, XmlDateTimeSerializationMode.RoundtripKind)); }
+            else { writer.WriteElementString(XML_ELEMENT_STRING, Convert.ToString(value, CultureInfo.InvariantCulture)); }
         }
 
         protected virtual void CopyProperties(Variable variable, ObjectIdCreationType createId)
