@@ -506,7 +506,7 @@ namespace Almevan.Shared.HL7.UI
 
 		public void InitializeLibraryResources()
 		{
-			trvReferenceLibrary.ImageList = DocumentPackageTypeUtil.CreateDocumentPackageTypeImageList();
+			trvReferenceLibrary.ImageList = DocumentPackageTypeIconUtil.CreateDocumentPackageTypeImageList();
 		}
 
 		public void CloseMessageGapAnalysisOption()

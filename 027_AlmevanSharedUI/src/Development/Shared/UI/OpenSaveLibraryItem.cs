@@ -382,7 +382,7 @@ namespace Almevan.Shared.UI
         #region Methods
         public void InitializeLibraryResources()
         {
-            trvLibrary.ImageList = DocumentPackageTypeUtil.CreateDocumentPackageTypeImageList();
+            trvLibrary.ImageList = DocumentPackageTypeIconUtil.CreateDocumentPackageTypeImageList();
         }
 
         public void AbortOpenSaveLibraryItem()

@@ -3,7 +3,7 @@ using Almevan.Shared.UI.Resources;
 
 namespace Almevan.Shared.UI
 {
-	public static class DocumentPackageTypeUtil
+	public static class DocumentPackageTypeIconUtil
 	{
 		public static System.Drawing.Image GetIcon16(this DocumentPackageType type)
 		{
