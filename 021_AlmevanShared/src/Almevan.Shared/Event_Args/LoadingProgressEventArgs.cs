@@ -1,0 +1,30 @@
+using System;
+
+namespace Almevan.Shared {
+
+    /// <summary>
+    /// Progress of a loading: the index of the current element, the total count, and whether it finished.
+    /// </summary>
+    public class LoadingProgressEventArgs : EventArgs {
+
+        public LoadingProgressEventArgs(int indexCurrentElement, int totalElement)
+            : this(indexCurrentElement, totalElement, false) {
+        }
+
+        public LoadingProgressEventArgs(int indexCurrentElement, int totalElement, bool finished) {
+            IndexCurrentElement = indexCurrentElement;
+            TotalElement = totalElement;
+            Finished = finished;
+        }
+
+        public LoadingProgressEventArgs(object currentElementObject, int indexCurrentElement, int totalElement)
+            : this(indexCurrentElement, totalElement, false) {
+            CurrentElementObject = currentElementObject;
+        }
+
+        public object CurrentElementObject { get; private set; }
+        public int IndexCurrentElement { get; private set; }
+        public int TotalElement { get; private set; }
+        public bool Finished { get; private set; }
+    }
+}
