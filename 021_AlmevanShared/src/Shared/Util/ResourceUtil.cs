@@ -7,7 +7,7 @@ namespace Almevan.Shared.Util
     /// <summary>
     /// Exposes functionalities to work with resources (*.resx and embedded files).
     /// </summary>
-    public class ResourceUtil
+    public static class ResourceUtil
     {
         #region Constants
 
@@ -23,7 +23,7 @@ namespace Almevan.Shared.Util
         /// <param name="resourceManager"></param>
         /// <param name="resourceName"></param>
         /// <returns>The resource, or a message naming the missing resource.</returns>
-        public static string GetResource(ResourceManager resourceManager, string resourceName)
+        public static string GetResource(this ResourceManager resourceManager, string resourceName)
         {
             string result = resourceManager.GetString(resourceName);
 
@@ -33,6 +33,14 @@ namespace Almevan.Shared.Util
             }
 
             return result;
+        }
+
+        /// <summary>
+        /// Get resource by its name, formatted with the arguments.
+        /// </summary>
+        public static string GetResource(this ResourceManager resourceManager, string resourceName, params object[] args)
+        {
+            return string.Format(GetResource(resourceManager, resourceName), args);
         }
 
         /// <summary>
