@@ -20,7 +20,7 @@ namespace Almevan.Shared.Service
 		{
 			List<TableMetadata> tables = new List<TableMetadata>();
 
-			ExcelFile file = _excelUtil.GetExcelFile(sourceFile);
+			ExcelFileValues file = _excelUtil.GetExcelFile(sourceFile);
 			foreach (ExcelWorksheet worksheet in file.Worksheets)
 			{
 				TableMetadata table = CreateTableMetadataFromWorksheet(worksheet, importConfigurations);
@@ -122,7 +122,7 @@ namespace Almevan.Shared.Service
 			int startRowIndex = importInfoConfigurations.First().StartRowIndex;
 
 			return importInfoConfigurations
-				.ToDictionary(x => x.ColumnName, x => worksheet.GetValues(x.ColumnIndex, startRowIndex));
+				.ToDictionary(x => x.ColumnName, x => worksheet.GetValues(x.ColumnIndex, startRowIndex, 0));
 		}
 	}
 }

@@ -2088,7 +2088,7 @@ namespace Almevan.Shared.Util {
 			return _localAndStandardDateFormat;
 		}
 
-		public static HashSet<string> GetUnstructuredDataDateFormats(DateTimeVariable dateTimeVariable, UnstructuredDataVariable unstructuredDataVariable) {
+		public static HashSet<string> GetUnstructuredDataDateFormats(this DateTimeVariable dateTimeVariable, UnstructuredDataVariable unstructuredDataVariable) {
 			var formats = new HashSet<string>();
 			if (unstructuredDataVariable?.CustomDateTimeFormat != null) {
 				foreach (var entry in unstructuredDataVariable.CustomDateTimeFormat.Entries.Where(x => x.Enabled)) {

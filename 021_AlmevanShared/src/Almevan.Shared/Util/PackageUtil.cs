@@ -6,7 +6,7 @@ using Almevan.Shared.Resources;
 
 namespace Almevan.Shared.Util
 {
-    public class PackageUtil
+    public static class PackageUtil
     {
         public static Package OpenPackage(string path, FileMode fileMode)
         {
@@ -29,12 +29,12 @@ namespace Almevan.Shared.Util
             return package;
         }
 
-        public static PackagePart GetPartFromPackage(Package package, Uri partUri)
+        public static PackagePart GetPartFromPackage(this Package package, Uri partUri)
         {
             return GetPartFromPackage(package, partUri, true);
         }
 
-        public static PackagePart GetPartFromPackage(Package package, Uri partUri, bool stopOnError)
+        public static PackagePart GetPartFromPackage(this Package package, Uri partUri, bool stopOnError)
         {
             PackagePart packagePart = null;
             if (package != null && partUri != null)
@@ -53,7 +53,7 @@ namespace Almevan.Shared.Util
             return packagePart;
         }
 
-        public static PackagePart CreatePackagePart(Package package, string uri, object obj)
+        public static PackagePart CreatePackagePart(this Package package, string uri, object obj)
         {
             PackagePart packagePart = null;
             using (Stream stream = StreamUtil.GetStream(obj))
@@ -63,7 +63,7 @@ namespace Almevan.Shared.Util
             return packagePart;
         }
 
-        public static PackagePart CreatePackagePart(Package package, string uri, Stream stream)
+        public static PackagePart CreatePackagePart(this Package package, string uri, Stream stream)
         {
             PackagePart packagePart = null;
             try

@@ -6,7 +6,7 @@ namespace Almevan.Shared.Util
     using System.Xml;
     using System.Xml.Serialization;
 
-    public class StreamUtil
+    public static class StreamUtil
     {
         [MethodImpl(MethodImplOptions.Synchronized)]
         public static void SaveToFile(String pathDestination, Stream stream)
@@ -75,7 +75,7 @@ namespace Almevan.Shared.Util
             return null;
         }
 
-        public static Stream ReadStream(XmlReader reader, Int32 length)
+        public static Stream ReadStream(this XmlReader reader, Int32 length)
         {
             MemoryStream memStream = null;
 
@@ -123,12 +123,12 @@ namespace Almevan.Shared.Util
             }
         }
 
-        public static T GetObjectFromStream<T>(Stream stream)
+        public static T GetObjectFromStream<T>(this Stream stream)
         {
 			return GetObjectFromStream<T>(stream, false);
         }
 
-        public static T GetObjectFromStream<T>(Stream stream, bool detectRootName)
+        public static T GetObjectFromStream<T>(this Stream stream, bool detectRootName)
         {
 			T value = default(T);
 			

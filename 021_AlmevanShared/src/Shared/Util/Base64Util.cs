@@ -10,12 +10,12 @@ namespace Almevan.Shared.Util
     {
         #region Public methods
 
-        public static string EncodeToBase64(string value)
+        public static string EncodeToBase64(this string value)
         {
             return value == null ? null : Convert.ToBase64String(Encoding.UTF8.GetBytes(value));
         }
 
-        public static string DecodeFromBase64(string base64)
+        public static string DecodeFromBase64(this string base64)
         {
             return base64 == null ? null : Encoding.UTF8.GetString(Convert.FromBase64String(base64));
         }

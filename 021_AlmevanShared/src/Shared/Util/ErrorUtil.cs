@@ -65,7 +65,7 @@ namespace Almevan.Shared.Util
         /// <summary>
         /// Logs an exception as an error.
         /// </summary>
-        public static void LogError(Exception exception)
+        public static void LogError(this Exception exception)
         {
             _log.Error(exception != null ? exception.Message : null, exception);
         }

@@ -239,7 +239,7 @@ namespace Almevan.Shared.Util
         /// <summary>
         /// Writes the custom properties as attributes, leaving out the forbidden names and the invalid ones.
         /// </summary>
-        public static void SetCustomProperties(XmlWriter writer, Dictionary<string, string> customProperties, HashSet<string> forbiddenNames)
+        public static void SetCustomProperties(this XmlWriter writer, Dictionary<string, string> customProperties, HashSet<string> forbiddenNames)
         {
             if (customProperties != null)
             {
@@ -309,7 +309,7 @@ namespace Almevan.Shared.Util
         /// <summary>
         /// Returns the attributes of the current element, except the excluded names and the namespace declarations.
         /// </summary>
-        public static Dictionary<string, string> GetCustomProperties(XmlReader reader, HashSet<string> excludedNames)
+        public static Dictionary<string, string> GetCustomProperties(this XmlReader reader, HashSet<string> excludedNames)
         {
             Dictionary<string, string> result = new Dictionary<string, string>();
             if (reader.MoveToFirstAttribute())
@@ -330,7 +330,7 @@ namespace Almevan.Shared.Util
         /// <summary>
         /// Returns all the attributes of the current element.
         /// </summary>
-        public static XmlAttributeValues GetAttributeValues(XmlReader reader)
+        public static XmlAttributeValues GetAttributeValues(this XmlReader reader)
         {
             XmlAttributeValues result = new XmlAttributeValues();
             foreach (KeyValuePair<string, string> attribute in GetCustomProperties(reader, null))
@@ -463,7 +463,7 @@ namespace Almevan.Shared.Util
         /// <summary>
         /// Removes the characters that XML does not allow.
         /// </summary>
-        public static string SanitizeXmlString(string value)
+        public static string SanitizeXmlString(this string value)
         {
             if (string.IsNullOrEmpty(value))
             {
@@ -496,7 +496,7 @@ namespace Almevan.Shared.Util
         /// <summary>
         /// Removes the characters that XML does not allow and those UTF-8 cannot encode (lone surrogates).
         /// </summary>
-        public static string SanitizeForUTF8(string value)
+        public static string SanitizeForUTF8(this string value)
         {
             return SanitizeXmlString(value);
         }

@@ -33,7 +33,7 @@ namespace Almevan.Shared.Util
             return dictionary;
         }
 
-        public static bool CompareSimilar(List<List<string>> valuesList, List<List<string>> otherValuesList)
+        public static bool CompareSimilar(this List<List<string>> valuesList, List<List<string>> otherValuesList)
         {
             bool atLeastOneMatch = false;
             if (valuesList != null && otherValuesList != null)
@@ -110,6 +110,15 @@ namespace Almevan.Shared.Util
         public static bool IsNullOrEmpty(this ICollection values)
         {
             return values == null || values.Count == 0;
+        }
+
+        /// <summary>
+        /// Returns the value of the key, or the default value when the dictionary does not hold the key.
+        /// </summary>
+        public static TValue GetValueOrDefault<TKey, TValue>(this IDictionary<TKey, TValue> dictionary, TKey key, TValue defaultValue = default(TValue))
+        {
+            TValue value;
+            return dictionary != null && key != null && dictionary.TryGetValue(key, out value) ? value : defaultValue;
         }
     }
 }

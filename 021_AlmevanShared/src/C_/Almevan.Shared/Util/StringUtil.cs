@@ -103,6 +103,14 @@ namespace Almevan.Shared.Util
             return string.IsNullOrEmpty(value) || value.Equals("\"\"") || value.Equals("''''");
         }
 
+        /// <summary>
+        /// Determines if a string is null or empty.
+        /// </summary>
+        public static bool IsNullOrEmpty(this string value)
+        {
+            return string.IsNullOrEmpty(value);
+        }
+
         public static string Replace(this string input, string oldValue, string newValue, StringComparison option)
         {
             return Replace(input, oldValue, newValue, option, false);
@@ -330,7 +338,7 @@ namespace Almevan.Shared.Util
             }
         }
 
-        public static string ReplaceFirstOccurrence(string input, string oldValue, string newValue)
+        public static string ReplaceFirstOccurrence(this string input, string oldValue, string newValue)
         {
             if (!string.IsNullOrEmpty(input) && !string.IsNullOrEmpty(oldValue))
             {
@@ -345,7 +353,7 @@ namespace Almevan.Shared.Util
             return input;
         }
 
-        public static string ReplaceLastOccurrence(string input, string oldValue, string newValue)
+        public static string ReplaceLastOccurrence(this string input, string oldValue, string newValue)
         {
             if (!string.IsNullOrEmpty(input) && !string.IsNullOrEmpty(oldValue))
             {
@@ -652,7 +660,7 @@ namespace Almevan.Shared.Util
         /// <param name="fuzzyMatch">Fuzzy match case, use Jaro Winkler distance to determine if both string are similar</param>
         /// <param name="trimValues">Trim space characters (' ') before comparing values</param>
         /// <returns>True if both string pass all given conditions, otherwise returns false.</returns>
-        public static bool Compare(string obj1, string obj2, bool ignoreCase, bool fuzzyMatch, bool trimValues)
+        public static bool Compare(this string obj1, string obj2, bool ignoreCase, bool fuzzyMatch, bool trimValues)
         {
             if (trimValues)
             {
@@ -685,7 +693,7 @@ namespace Almevan.Shared.Util
         /// <param name="ignoreCase">Ignore case comparison</param>
         /// <param name="fuzzyMatch">Fuzzy match case, use Jaro Winkler distance to determine if both string are similar</param>
         /// <returns>True if both string pass all given conditions, otherwise returns false.</returns>
-        public static bool Compare(string obj1, string obj2, bool ignoreCase, bool fuzzyMatch)
+        public static bool Compare(this string obj1, string obj2, bool ignoreCase, bool fuzzyMatch)
         {
             if (!fuzzyMatch)
             {
@@ -710,7 +718,7 @@ namespace Almevan.Shared.Util
         /// <param name="obj1">object 1</param>
         /// <param name="obj2">object 2</param>
         /// <returns>true if object 1 and object 2 compare</returns>
-        public static bool CompareIgnoreCase(string obj1, string obj2)
+        public static bool CompareIgnoreCase(this string obj1, string obj2)
         {
             if (obj1 == null && obj2 == null)
             {
@@ -973,7 +981,7 @@ namespace Almevan.Shared.Util
         /// </summary>
         /// <param name="value">line value</param>
         /// <returns>number of lines</returns>
-        public static int LineCount(string value)
+        public static int LineCount(this string value)
         {
             int start = -1;
             int count = -1;
