@@ -20,7 +20,7 @@ namespace Almevan.Shared
             {
                 if (string.IsNullOrEmpty(_licenseFilePath))
                 {
-                    _licenseFilePath = Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + string.Format(LICENSE_FILE_PATH, ApplicationContext.Instance.ApplicationCodeValue);
+                    _licenseFilePath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), string.Format(LICENSE_FILE_PATH, ApplicationContext.Instance.ApplicationCodeValue).TrimStart('\\').Replace('\\', Path.DirectorySeparatorChar));
                 }
                 return _licenseFilePath;
             }
