@@ -39,7 +39,8 @@ namespace Almevan.Shared.Util
 
         static ErrorUtil()
         {
-            if (!LogManager.GetRepository().Configured)
+            // The log4net section of the application configuration, when the application has one
+            if (!LogManager.GetRepository().Configured && System.Configuration.ConfigurationManager.GetSection("log4net") != null)
             {
                 XmlConfigurator.Configure();
             }
