@@ -122,7 +122,7 @@ namespace Almevan.Shared.Service
 			int startRowIndex = importInfoConfigurations.First().StartRowIndex;
 
 			return importInfoConfigurations
-				.ToDictionary(x => x.ColumnName, x => worksheet.GetValues(x.ColumnIndex, startRowIndex, -1));
+				.ToDictionary(x => x.ColumnName, x => worksheet.GetValues(x.ColumnIndex, startRowIndex, 0));
 		}
 	}
 }

@@ -39,7 +39,8 @@ namespace Almevan.Shared.Util
 
         static ErrorUtil()
         {
-            if (!LogManager.GetRepository().Configured)
+            // The log4net section of the application configuration, when the application has one
+            if (!LogManager.GetRepository().Configured && System.Configuration.ConfigurationManager.GetSection("log4net") != null)
             {
                 XmlConfigurator.Configure();
             }
@@ -65,7 +66,7 @@ namespace Almevan.Shared.Util
         /// <summary>
         /// Logs an exception as an error.
         /// </summary>
-        public static void LogError(Exception exception)
+        public static void LogError(this Exception exception)
         {
             _log.Error(exception != null ? exception.Message : null, exception);
         }
