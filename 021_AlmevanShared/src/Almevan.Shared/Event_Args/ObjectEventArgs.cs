@@ -7,6 +7,11 @@ namespace Almevan.Shared
     /// </summary>
     public class ObjectEventArgs : EventArgs
     {
+        /// <summary>
+        /// Arguments without an object.
+        /// </summary>
+        public static new readonly ObjectEventArgs Empty = new ObjectEventArgs(null);
+
         public ObjectEventArgs(object obj)
         {
             Object = obj;

@@ -1,0 +1,97 @@
+using Almevan.Shared.Util;
+using System.Xml;
+using System.Xml.Schema;
+using System.Xml.Serialization;
+
+namespace Almevan.Shared
+{
+    /// <summary>
+    /// A permission given to a user or group on a folder of the library server: its role.
+    /// </summary>
+    public class PermissionEntry : IXmlSerializable
+    {
+        #region CONSTANTS
+
+        public const string XML_ATTRIBUTE_ID = "Id";
+        public const string XML_ATTRIBUTE_ROLE = "Role";
+
+        #endregion
+
+
+        #region CONSTRUCTORS
+
+        public PermissionEntry()
+        {
+        }
+
+        public PermissionEntry(IMember member, RoleType role)
+        {
+            Id = RandomUtil.GetGUID();
+            Member = member;
+            Role = role;
+        }
+
+        #endregion
+
+
+        #region PROPERTIES
+
+        public string Id { get; set; }
+
+        public RoleType Role { get; set; }
+
+        public IMember Member { get; set; }
+
+        public bool IsUser
+        {
+            get { return Member is User; }
+        }
+
+        public bool IsGroup
+        {
+            get { return Member is Group; }
+        }
+
+        #endregion
+
+
+        #region IXmlSerializable Members
+
+        public XmlSchema GetSchema()
+        {
+            return null;
+        }
+
+        public void ReadXml(XmlReader reader)
+        {
+            if (reader.MoveToContent() == XmlNodeType.Element)
+            {
+                bool isEmpty = reader.IsEmptyElement;
+                Id = reader[XML_ATTRIBUTE_ID];
+                Role = EnumUtil.TryParse(reader[XML_ATTRIBUTE_ROLE], RoleType.Reader);
+                reader.ReadStartElement();
+                if (!isEmpty)
+                {
+                    while (reader.MoveToContent() == XmlNodeType.Element)
+                    {
+                        IMember member = Group.ReadMember(reader);
+                        if (member != null)
+                        {
+                            Member = member;
+                        }
+                    }
+                    reader.ReadEndElement();
+                }
+            }
+        }
+
+        public void WriteXml(XmlWriter writer)
+        {
+            writer.WriteAttributeString(XML_ATTRIBUTE_ID, Id);
+            writer.WriteAttributeString(XML_ATTRIBUTE_ROLE, Role.ToString());
+            Group.WriteMember(writer, Member);
+        }
+
+        #endregion
+    }
+}
