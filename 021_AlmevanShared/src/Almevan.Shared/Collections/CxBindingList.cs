@@ -60,6 +60,32 @@ namespace Almevan.Shared
             }
         }
 
+        /// <summary>
+        /// Replaces the items by the given ones, raising one ListChanged reset at the end.
+        /// </summary>
+        public void ResetList(IEnumerable<T> items)
+        {
+            List<T> newItems = items != null ? items.ToList() : new List<T>();
+            bool raiseListChangedEvents = RaiseListChangedEvents;
+            RaiseListChangedEvents = false;
+            try
+            {
+                Clear();
+                foreach (T item in newItems)
+                {
+                    Add(item);
+                }
+            }
+            finally
+            {
+                RaiseListChangedEvents = raiseListChangedEvents;
+            }
+            if (raiseListChangedEvents)
+            {
+                ResetBindings();
+            }
+        }
+
         protected override void InsertItem(int index, T item)
         {
             IList items = new List<T> { item };

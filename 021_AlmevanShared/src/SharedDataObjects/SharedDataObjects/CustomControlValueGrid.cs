@@ -1,15 +1,18 @@
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.Linq;
 using System.Xml;
+using Almevan.Shared.Table;
 using Almevan.Shared.Util;
 using Newtonsoft.Json;
 
 namespace Almevan.Shared
 {
     /// <summary>
-    /// Value of a custom control grid: its rows, and how they were imported.
+    /// Value of a custom control grid: its rows, and how they were imported; the columns come from the
+    /// grid control of the template. A change of the rows raises PropertyChanged.
     /// </summary>
-    public class CustomControlValueGrid : ICustomControlValue
+    public class CustomControlValueGrid : ICustomControlValue, ICustomColumnModel, INotifyPropertyChanged
     {
         #region Constants
 
@@ -23,7 +26,14 @@ namespace Almevan.Shared
 
         #region Fields
 
-        private List<CustomControlValueGridEntry> _entries;
+        private CxBindingList<CustomControlValueGridEntry> _entries;
+        private List<CustomColumn> _customColumns;
+
+        #endregion
+
+        #region Events
+
+        public event PropertyChangedEventHandler PropertyChanged;
 
         #endregion
 
@@ -43,7 +53,7 @@ namespace Almevan.Shared
                 Name = copy.Name;
                 if (copy.ContainsEntry)
                 {
-                    Entries = copy.Entries.Select(p => new CustomControlValueGridEntry(p)).ToList();
+                    Entries.AddRange(copy.Entries.Select(p => new CustomControlValueGridEntry(p)));
                 }
                 if (copy.ImportExtraContentInfos != null)
                 {
@@ -65,18 +75,49 @@ namespace Almevan.Shared
         }
 
         [JsonProperty]
-        public List<CustomControlValueGridEntry> Entries
+        public CxBindingList<CustomControlValueGridEntry> Entries
         {
             get
             {
                 if (_entries == null)
                 {
-                    _entries = new List<CustomControlValueGridEntry>();
+                    _entries = new CxBindingList<CustomControlValueGridEntry>();
+                    _entries.ListChanged += Entries_ListChanged;
                 }
                 return _entries;
             }
-            set { _entries = value; }
         }
+
+        /// <summary>
+        /// The columns of the grid (from the grid control of the template).
+        /// </summary>
+        public List<CustomColumn> CustomColumns
+        {
+            get
+            {
+                if (_customColumns == null)
+                {
+                    _customColumns = new List<CustomColumn>();
+                }
+                return _customColumns;
+            }
+            set { _customColumns = value; }
+        }
+
+        public List<CustomColumn> VisibleCustomColumns
+        {
+            get { return CustomColumns.Where(c => c.Visible).OrderBy(c => c.Sequence).ToList(); }
+        }
+
+        public List<ICustomColumnEntryModel> CustomColumnsEntries
+        {
+            get { return Entries.Cast<ICustomColumnEntryModel>().ToList(); }
+        }
+
+        /// <summary>
+        /// The table library of the tables the columns refer to.
+        /// </summary>
+        public TableLibrary TableLibrary { get; set; }
 
         public bool ContainsEntry
         {
@@ -94,7 +135,7 @@ namespace Almevan.Shared
         public object Value
         {
             get { return Entries; }
-            set { Entries = value as List<CustomControlValueGridEntry>; }
+            set { Entries.ResetList(value as IEnumerable<CustomControlValueGridEntry> ?? new List<CustomControlValueGridEntry>()); }
         }
 
         public bool ContainsData
@@ -105,6 +146,11 @@ namespace Almevan.Shared
         #endregion
 
         #region Methods
+
+        private void Entries_ListChanged(object sender, ListChangedEventArgs e)
+        {
+            PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(Entries)));
+        }
 
         public void WriteXml(XmlWriter writer)
         {

@@ -6,7 +6,7 @@ namespace Almevan.Shared
     /// <summary>
     /// A row of a custom control grid value: the value of each custom column by column name.
     /// </summary>
-    public class CustomControlValueGridEntry
+    public class CustomControlValueGridEntry : ICustomColumnEntryModel
     {
         #region Fields
 

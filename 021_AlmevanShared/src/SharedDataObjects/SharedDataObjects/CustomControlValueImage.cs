@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using System.Xml;
 using Newtonsoft.Json;
@@ -14,6 +15,21 @@ namespace Almevan.Shared
         public const string XML_ATTRIBUTE_TYPE = "Type";
         public const string XML_ATTRIBUTE_IMAGE = "Image";
         public const string XML_ATTRIBUTE_NAME = "Name";
+
+        #endregion
+
+        #region Fields
+
+        private Stream _fileStream;
+
+        #endregion
+
+        #region Events
+
+        /// <summary>
+        /// Raised when the image changed.
+        /// </summary>
+        public event EventHandler<DataChangedEventArgs> Data_Changed;
 
         #endregion
 
@@ -61,7 +77,19 @@ namespace Almevan.Shared
         public string FileName { get; set; }
 
         [JsonIgnore]
-        public Stream FileStream { get; set; }
+        public Stream FileStream
+        {
+            get { return _fileStream; }
+            set
+            {
+                if (_fileStream != value)
+                {
+                    Stream oldValue = _fileStream;
+                    _fileStream = value;
+                    Data_Changed?.Invoke(this, new DataChangedEventArgs(this, nameof(FileStream), oldValue, value));
+                }
+            }
+        }
 
         public CustomControlType Type
         {

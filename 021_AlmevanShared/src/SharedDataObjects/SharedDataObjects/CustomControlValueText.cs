@@ -1,3 +1,4 @@
+using System;
 using System.Xml;
 using Newtonsoft.Json;
 
@@ -16,6 +17,21 @@ namespace Almevan.Shared
 
         #endregion
 
+        #region Fields
+
+        private string _text;
+
+        #endregion
+
+        #region Events
+
+        /// <summary>
+        /// Raised when the text changed.
+        /// </summary>
+        public event EventHandler<DataChangedEventArgs> Data_Changed;
+
+        #endregion
+
         #region Constructors
 
         public CustomControlValueText() { }
@@ -30,7 +46,7 @@ namespace Almevan.Shared
             if (copy != null)
             {
                 Name = copy.Name;
-                Text = copy.Text;
+                _text = copy._text;
             }
         }
 
@@ -42,7 +58,19 @@ namespace Almevan.Shared
         public string Name { get; set; }
 
         [JsonProperty]
-        public string Text { get; set; }
+        public string Text
+        {
+            get { return _text; }
+            set
+            {
+                if (_text != value)
+                {
+                    string oldValue = _text;
+                    _text = value;
+                    Data_Changed?.Invoke(this, new DataChangedEventArgs(this, nameof(Text), oldValue, value));
+                }
+            }
+        }
 
         public CustomControlType Type
         {
