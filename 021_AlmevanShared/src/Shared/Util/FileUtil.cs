@@ -38,7 +38,7 @@ namespace Almevan.Shared.Util
 		public static string GetRealPath(string path, bool forCreation)
 		{
 			// Evaluate path here. this function should return non null and non empty path.
-			if (path.Contains(':') || path.StartsWith("\\\\"))
+			if (path.Contains(':') || path.StartsWith("\\\\") || (Path.DirectorySeparatorChar == '/' && Path.IsPathRooted(path)))
 			{
 				if (File.Exists(path)) return path;
 				if (Directory.Exists(path)) return path;
@@ -66,7 +66,7 @@ namespace Almevan.Shared.Util
 			{
                 // The path is not an UNC path, we are writing on the computer so we're relative to current directory.
                 // A simple example would be that the user merely specified a filename, which is ALWAYS relative everywhere.
-			    if (path.Contains(':'))
+			    if (path.Contains(':') || (Path.DirectorySeparatorChar == '/' && Path.IsPathRooted(path)))
 			        return path;
 
 				// Else return path appended to application directory.
