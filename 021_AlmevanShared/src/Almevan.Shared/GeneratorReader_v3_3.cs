@@ -1,10 +1,10 @@
 using System.Xml;
 
 using Almevan.Shared.Util;
-using Almevan.MetaGenerator.Model;
 using System.Linq;
 using System.Windows.Forms;
 using System;
+using Almevan.Shared.Entity;
 
 namespace Almevan.Shared {
     public class GeneratorReader_v3_3 : IGeneratorReader {
