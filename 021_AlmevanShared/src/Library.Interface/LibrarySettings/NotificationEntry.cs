@@ -13,6 +13,7 @@ namespace Almevan.Shared
         #region CONSTANTS
 
         public const string XML_ATTRIBUTE_ID = "Id";
+        public const string XML_ATTRIBUTE_APPLY_RECURSIVELY = "ApplyRecursively";
         public const string XML_ATTRIBUTE_ALERT = "Alert";
 
         #endregion
@@ -42,6 +43,11 @@ namespace Almevan.Shared
 
         public IMember Member { get; set; }
 
+        /// <summary>
+        /// Whether the entry applies to the sub folders too.
+        /// </summary>
+        public bool ApplyRecursively { get; set; }
+
         public bool IsUser
         {
             get { return Member is User; }
@@ -68,6 +74,7 @@ namespace Almevan.Shared
             {
                 bool isEmpty = reader.IsEmptyElement;
                 Id = reader[XML_ATTRIBUTE_ID];
+                ApplyRecursively = FormatUtil.TryParseBool(reader[XML_ATTRIBUTE_APPLY_RECURSIVELY]);
                 Alert = EnumUtil.TryParse(reader[XML_ATTRIBUTE_ALERT], AlertType.Modification);
                 reader.ReadStartElement();
                 if (!isEmpty)
@@ -88,6 +95,7 @@ namespace Almevan.Shared
         public void WriteXml(XmlWriter writer)
         {
             writer.WriteAttributeString(XML_ATTRIBUTE_ID, Id);
+            writer.WriteAttributeString(XML_ATTRIBUTE_APPLY_RECURSIVELY, ApplyRecursively.ToString());
             writer.WriteAttributeString(XML_ATTRIBUTE_ALERT, Alert.ToString());
             Group.WriteMember(writer, Member);
         }
