@@ -17,12 +17,16 @@ namespace Almevan.Shared {
             Finished = finished;
         }
 
-        public LoadingProgressEventArgs(object currentElementObject, int indexCurrentElement, int totalElement)
+        public LoadingProgressEventArgs(object currentElement, int indexCurrentElement, int totalElement)
             : this(indexCurrentElement, totalElement, false) {
-            CurrentElementObject = currentElementObject;
+            CurrentElement = currentElement;
         }
 
-        public object CurrentElementObject { get; private set; }
+        /// <summary>
+        /// The element loaded (a message …), when the loading gives it.
+        /// </summary>
+        public object CurrentElement { get; private set; }
+        public object CurrentElementObject { get { return CurrentElement; } }
         public int IndexCurrentElement { get; private set; }
         public int TotalElement { get; private set; }
         public bool Finished { get; private set; }
