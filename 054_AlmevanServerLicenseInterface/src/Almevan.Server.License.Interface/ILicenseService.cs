@@ -45,6 +45,16 @@ namespace Almevan.Server.License.Interface
         [EnumMember()]
         UnauthorizedConnector,
         [EnumMember()]
-        UpgradeExpired
+        UpgradeExpired,
+        [EnumMember()]
+        GeneralError,
+        [EnumMember()]
+        DatabaseError,
+        [EnumMember()]
+        CommunicationError,
+        [EnumMember()]
+        LicenseContactMaximumReached,
+        [EnumMember()]
+        UnidentifiableDevice
     }
 }

@@ -67,12 +67,42 @@ public interface IUtilityService
     [FaultContractAttribute(typeof(Almevan.Server.Utility.Interface.ServerFault), Action="Almevan.Server.Utility.Interface/IUtilityService/SendDiagnosticServerFaultFault", Name="ServerFault", Namespace="http://schemas.datacontract.org/2004/07/Almevan.Server.Utility.Interface")]
     [XmlSerializerFormatAttribute()]
     SendDiagnosticResponse SendDiagnostic(SendDiagnosticRequest request);
+
+    [OperationContractAttribute(Action="Almevan.Server.Utility.Interface/IUtilityService/CheckForUpdate", ReplyAction="Almevan.Server.Utility.Interface/IUtilityService/CheckForUpdateResponse")]
+    [FaultContractAttribute(typeof(Almevan.Server.Utility.Interface.ServerFault), Action="Almevan.Server.Utility.Interface/IUtilityService/CheckForUpdateServerFaultFault", Name="ServerFault", Namespace="http://schemas.datacontract.org/2004/07/Almevan.Server.Utility.Interface")]
+    [XmlSerializerFormatAttribute()]
+    Almevan.Server.Utility.Interface.CheckForUpdateResult CheckForUpdate(Almevan.Server.Utility.Interface.CheckForUpdateParam param);
+
+    [OperationContractAttribute(Action="Almevan.Server.Utility.Interface/IUtilityService/ReportEvent", ReplyAction="Almevan.Server.Utility.Interface/IUtilityService/ReportEventResponse")]
+    [FaultContractAttribute(typeof(Almevan.Server.Utility.Interface.ServerFault), Action="Almevan.Server.Utility.Interface/IUtilityService/ReportEventServerFaultFault", Name="ServerFault", Namespace="http://schemas.datacontract.org/2004/07/Almevan.Server.Utility.Interface")]
+    [XmlSerializerFormatAttribute()]
+    void ReportEvent(Almevan.Server.Utility.Interface.ReportEventParam param);
+
+    [OperationContractAttribute(Action="Almevan.Server.Utility.Interface/IUtilityService/ReportError", ReplyAction="Almevan.Server.Utility.Interface/IUtilityService/ReportErrorResponse")]
+    [FaultContractAttribute(typeof(Almevan.Server.Utility.Interface.ServerFault), Action="Almevan.Server.Utility.Interface/IUtilityService/ReportErrorServerFaultFault", Name="ServerFault", Namespace="http://schemas.datacontract.org/2004/07/Almevan.Server.Utility.Interface")]
+    [XmlSerializerFormatAttribute()]
+    void ReportError(Almevan.Server.Utility.Interface.ReportErrorParam param);
+
+    [OperationContractAttribute(Action="Almevan.Server.Utility.Interface/IUtilityService/SendFeedback", ReplyAction="Almevan.Server.Utility.Interface/IUtilityService/SendFeedbackResponse")]
+    [FaultContractAttribute(typeof(Almevan.Server.Utility.Interface.ServerFault), Action="Almevan.Server.Utility.Interface/IUtilityService/SendFeedbackServerFaultFault", Name="ServerFault", Namespace="http://schemas.datacontract.org/2004/07/Almevan.Server.Utility.Interface")]
+    [XmlSerializerFormatAttribute()]
+    void SendFeedback(Almevan.Server.Utility.Interface.SendFeedbackParam param);
+
+    [OperationContractAttribute(Action="Almevan.Server.Utility.Interface/IUtilityService/GetDidYouKnow", ReplyAction="Almevan.Server.Utility.Interface/IUtilityService/GetDidYouKnowResponse")]
+    [FaultContractAttribute(typeof(Almevan.Server.Utility.Interface.ServerFault), Action="Almevan.Server.Utility.Interface/IUtilityService/GetDidYouKnowServerFaultFault", Name="ServerFault", Namespace="http://schemas.datacontract.org/2004/07/Almevan.Server.Utility.Interface")]
+    [XmlSerializerFormatAttribute()]
+    Almevan.Server.Utility.Interface.GetDidYouKnowResult GetDidYouKnow(Almevan.Server.Utility.Interface.GetDidYouKnowParam param);
+
+    [OperationContractAttribute(Action="Almevan.Server.Utility.Interface/IUtilityService/AcknowledgeDidYouKnow", ReplyAction="Almevan.Server.Utility.Interface/IUtilityService/AcknowledgeDidYouKnowResponse")]
+    [FaultContractAttribute(typeof(Almevan.Server.Utility.Interface.ServerFault), Action="Almevan.Server.Utility.Interface/IUtilityService/AcknowledgeDidYouKnowServerFaultFault", Name="ServerFault", Namespace="http://schemas.datacontract.org/2004/07/Almevan.Server.Utility.Interface")]
+    [XmlSerializerFormatAttribute()]
+    Almevan.Server.Utility.Interface.AcknowledgeDidYouKnowResult AcknowledgeDidYouKnow(Almevan.Server.Utility.Interface.AcknowledgeDidYouKnowParam param);
 }
 
 [Serializable]
 [GeneratedCode("svcutil", "3.0.4506.2152")]
 [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://schemas.datacontract.org/2004/07/Almevan.Server.Utility.Interface")]
-public enum ServerExceptionType
+internal enum ServerExceptionType
 {
     
     /// <remarks/>
@@ -98,6 +128,8 @@ namespace Almevan.Server.Utility.Interface
         Other = 0,
         [System.Runtime.Serialization.EnumMember]
         Redirect = 1,
+        [System.Runtime.Serialization.EnumMember]
+        CommunicationError = 2,
     }
 }
 

@@ -1887,8 +1887,8 @@ namespace Almevan.ServerAdapter
 							ErrorUtil.LogError(String.Format("Contact server error : {0} ({1}, {2}, {3}, {4})", ex.Detail.ErrorType, callContext.ApplicationCode, callContext.MachineId, callContext.Username, callContext.Version));
 							return true;
 						}
-						else if (ex.Detail.ErrorType == Server.License.Interface.ServerExceptionType.RedirectContact
-							|| ex.Detail.ErrorType == Server.License.Interface.ServerExceptionType.UnauthorizedConnectors)
+						else if (ex.Detail.ErrorType == Server.License.Interface.ServerExceptionType.Redirect
+							|| ex.Detail.ErrorType == Server.License.Interface.ServerExceptionType.UnauthorizedConnector)
 						{
 							throw new LicenseServerAdapterException(ex.Detail.Message, ex.Detail.StackTrace, ex.Detail.ErrorType, ex.Detail.RedirectUrl, ex.Detail.NewLicenseKey, ex.Detail.LatestVersionAvailable, ex.Detail.UnauthorizedConnectors);
 						}
