@@ -14,6 +14,8 @@ using Resource = Almevan.ServerAdapter.Resources.Resource;
 using CallContext = Almevan.Server.Interface.CallContext;
 using ServerFault = Almevan.Server.Interface.ServerFault;
 using ServerExceptionType = Almevan.Server.Interface.ServerExceptionType;
+using ReportEventParam = Almevan.Server.Utility.Interface.ReportEventParam;
+using ResourceUtil = Almevan.Shared.Util.ResourceUtil;
 
 namespace Almevan.ServerAdapter
 {
