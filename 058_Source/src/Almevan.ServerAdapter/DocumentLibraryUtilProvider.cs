@@ -107,7 +107,7 @@ namespace Almevan.ServerAdapter
 
                 if (libFolder != null)
                 {
-                    e.OpenSaveEntry = new OpenSaveEntry(null, new LibraryFileInfo(libFolder));
+                    e.OpenSaveEntry = new OpenSaveEntry(null, new LibraryFileInfo(libFolder, null));
                 }
             }
         }

@@ -60,7 +60,7 @@ namespace Almevan.ServerAdapter.HL7
                 return libraryDocument;
             }
 
-            return DocumentLibraryHL7Util.ImportDocument(library, saveEntry.LibraryFile.LibraryFolder, saveEntry.LocalFile, true, out document);
+            return ImportDocument(library, saveEntry.LibraryFile.LibraryFolder, saveEntry.LocalFile, true, out document);
         }
 
         /// <inheritdoc/>
