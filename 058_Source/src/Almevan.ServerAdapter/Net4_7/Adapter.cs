@@ -81,7 +81,7 @@ namespace Almevan.ServerAdapter
 
 		public static String DefaultLocalLibraryPath
 		{
-			get { return Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + APP_SETTINGS_LIBRARY_PATH_DEFAULT_VALUE; }
+			get { return Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + APP_SETTINGS_LIBRARY_PATH_DEFAULT_VALUE.Replace('\\', Path.DirectorySeparatorChar); }
 		}
 
 		public AdapterInfo Info
@@ -921,7 +921,7 @@ namespace Almevan.ServerAdapter
 				}
 				else
 				{
-					String path = libraryDocument.IsShortcut ? libraryDocument.ShortcutPath : String.Format("{0}\\{1}\\{2}", FileUtil.GetRealPath(LocalLibraryDirectoryPath), rootName, name);
+					String path = libraryDocument.IsShortcut ? libraryDocument.ShortcutPath : Path.Combine(FileUtil.GetRealPath(LocalLibraryDirectoryPath), rootName, name);
 					if (libraryDocument.IsShortcut)
 					{
 						if (!File.Exists(path))
@@ -1031,7 +1031,7 @@ namespace Almevan.ServerAdapter
 				}
 				else
 				{
-					var path = libraryDocument.IsShortcut ? libraryDocument.ShortcutPath : String.Format("{0}\\{1}\\{2}", FileUtil.GetRealPath(LocalLibraryDirectoryPath), libraryDocument.RootName, libraryDocument.Name);
+					var path = libraryDocument.IsShortcut ? libraryDocument.ShortcutPath : Path.Combine(FileUtil.GetRealPath(LocalLibraryDirectoryPath), libraryDocument.RootName, libraryDocument.Name);
 					var isExistingDocument = File.Exists(path);
 
 					if (documentPackage != null && documentPackage.Stream != null)
@@ -1091,7 +1091,7 @@ namespace Almevan.ServerAdapter
 				}
 				else
 				{
-					String path = String.Format("{0}\\{1}\\{2}", FileUtil.GetRealPath(LocalLibraryDirectoryPath), rootName, name);
+					String path = Path.Combine(FileUtil.GetRealPath(LocalLibraryDirectoryPath), rootName, name);
 					if (!String.IsNullOrEmpty(path) && File.Exists(path))
 					{
 						FileUtil.DeleteFile(path);
@@ -1133,7 +1133,7 @@ namespace Almevan.ServerAdapter
 				}
 				else
 				{
-					String completePath = String.Format("{0}\\{1}", FileUtil.GetRealPath(LocalLibraryDirectoryPath), path);
+					String completePath = Path.Combine(FileUtil.GetRealPath(LocalLibraryDirectoryPath), path);
 					if (!String.IsNullOrEmpty(completePath) && !Directory.Exists(completePath))
 					{
 						Directory.CreateDirectory(completePath);
@@ -1173,8 +1173,8 @@ namespace Almevan.ServerAdapter
 				}
 				else
 				{
-					String path = String.Format("{0}\\{1}", FileUtil.GetRealPath(LocalLibraryDirectoryPath), folderName);
-					String renamePath = String.Format("{0}\\{1}", FileUtil.GetRealPath(LocalLibraryDirectoryPath), newFolderName);
+					String path = Path.Combine(FileUtil.GetRealPath(LocalLibraryDirectoryPath), folderName);
+					String renamePath = Path.Combine(FileUtil.GetRealPath(LocalLibraryDirectoryPath), newFolderName);
 					if (!String.IsNullOrEmpty(path) && Directory.Exists(path))
 					{
 						if (Directory.Exists(renamePath))
@@ -1226,8 +1226,8 @@ namespace Almevan.ServerAdapter
 				}
 				else
 				{
-					String path = String.Format("{0}\\{1}", FileUtil.GetRealPath(LocalLibraryDirectoryPath), folderName);
-					String newPath = String.Format("{0}\\{1}", FileUtil.GetRealPath(LocalLibraryDirectoryPath), newFolderName);
+					String path = Path.Combine(FileUtil.GetRealPath(LocalLibraryDirectoryPath), folderName);
+					String newPath = Path.Combine(FileUtil.GetRealPath(LocalLibraryDirectoryPath), newFolderName);
 					if (Directory.Exists(path))
 					{
 						if (Directory.Exists(newPath))
@@ -1278,7 +1278,7 @@ namespace Almevan.ServerAdapter
 				}
 				else
 				{
-					String path = String.Format("{0}\\{1}", FileUtil.GetRealPath(LocalLibraryDirectoryPath), folderPath);
+					String path = Path.Combine(FileUtil.GetRealPath(LocalLibraryDirectoryPath), folderPath);
 					if (!String.IsNullOrEmpty(path) && Directory.Exists(path))
 					{
 						Directory.Delete(path, true);
@@ -1532,9 +1532,9 @@ namespace Almevan.ServerAdapter
 				}
 				else
 				{
-					string sourcePath = String.Format("{0}\\{1}\\{2}", FileUtil.GetRealPath(LocalLibraryDirectoryPath), rootName, name);
-					string destinationFolderPath = String.Format("{0}\\{1}", FileUtil.GetRealPath(LocalLibraryDirectoryPath), rootNameDestination);
-					string completeDestinationPath = String.Format("{0}\\{1}", destinationFolderPath, nameDestination);
+					string sourcePath = Path.Combine(FileUtil.GetRealPath(LocalLibraryDirectoryPath), rootName, name);
+					string destinationFolderPath = Path.Combine(FileUtil.GetRealPath(LocalLibraryDirectoryPath), rootNameDestination);
+					string completeDestinationPath = Path.Combine(destinationFolderPath, nameDestination);
 					if (File.Exists(sourcePath))
 					{
 						if (!Directory.Exists(destinationFolderPath))
@@ -1609,9 +1609,9 @@ namespace Almevan.ServerAdapter
 				}
 				else
 				{
-					string sourcePath = String.Format("{0}\\{1}\\{2}", FileUtil.GetRealPath(LocalLibraryDirectoryPath), rootName, name);
-					string destinationFolderPath = String.Format("{0}\\{1}", FileUtil.GetRealPath(LocalLibraryDirectoryPath), rootNameDestination);
-					string completeDestinationPath = String.Format("{0}\\{1}", destinationFolderPath, newName);
+					string sourcePath = Path.Combine(FileUtil.GetRealPath(LocalLibraryDirectoryPath), rootName, name);
+					string destinationFolderPath = Path.Combine(FileUtil.GetRealPath(LocalLibraryDirectoryPath), rootNameDestination);
+					string completeDestinationPath = Path.Combine(destinationFolderPath, newName);
 
 					if (File.Exists(sourcePath))
 					{
