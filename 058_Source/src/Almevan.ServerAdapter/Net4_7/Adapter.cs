@@ -16,6 +16,7 @@ using ServerFault = Almevan.Server.Interface.ServerFault;
 using ServerExceptionType = Almevan.Server.Interface.ServerExceptionType;
 using ReportEventParam = Almevan.Server.Utility.Interface.ReportEventParam;
 using ResourceUtil = Almevan.Shared.Util.ResourceUtil;
+using EncryptedValue = Almevan.Shared.Entity.DeIdentification.EncryptedValue;
 
 namespace Almevan.ServerAdapter
 {
