@@ -14,6 +14,9 @@ using Resource = Almevan.ServerAdapter.Resources.Resource;
 using CallContext = Almevan.Server.Interface.CallContext;
 using ServerFault = Almevan.Server.Interface.ServerFault;
 using ServerExceptionType = Almevan.Server.Interface.ServerExceptionType;
+using ReportEventParam = Almevan.Server.Utility.Interface.ReportEventParam;
+using ResourceUtil = Almevan.Shared.Util.ResourceUtil;
+using EncryptedValue = Almevan.Shared.Entity.DeIdentification.EncryptedValue;
 
 namespace Almevan.ServerAdapter
 {
@@ -79,7 +82,7 @@ namespace Almevan.ServerAdapter
 
 		public static String DefaultLocalLibraryPath
 		{
-			get { return Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + APP_SETTINGS_LIBRARY_PATH_DEFAULT_VALUE; }
+			get { return Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + APP_SETTINGS_LIBRARY_PATH_DEFAULT_VALUE.Replace('\\', Path.DirectorySeparatorChar); }
 		}
 
 		public AdapterInfo Info
@@ -919,7 +922,7 @@ namespace Almevan.ServerAdapter
 				}
 				else
 				{
-					String path = libraryDocument.IsShortcut ? libraryDocument.ShortcutPath : String.Format("{0}\\{1}\\{2}", FileUtil.GetRealPath(LocalLibraryDirectoryPath), rootName, name);
+					String path = libraryDocument.IsShortcut ? libraryDocument.ShortcutPath : Path.Combine(FileUtil.GetRealPath(LocalLibraryDirectoryPath), rootName, name);
 					if (libraryDocument.IsShortcut)
 					{
 						if (!File.Exists(path))
@@ -1029,7 +1032,7 @@ namespace Almevan.ServerAdapter
 				}
 				else
 				{
-					var path = libraryDocument.IsShortcut ? libraryDocument.ShortcutPath : String.Format("{0}\\{1}\\{2}", FileUtil.GetRealPath(LocalLibraryDirectoryPath), libraryDocument.RootName, libraryDocument.Name);
+					var path = libraryDocument.IsShortcut ? libraryDocument.ShortcutPath : Path.Combine(FileUtil.GetRealPath(LocalLibraryDirectoryPath), libraryDocument.RootName, libraryDocument.Name);
 					var isExistingDocument = File.Exists(path);
 
 					if (documentPackage != null && documentPackage.Stream != null)
@@ -1089,7 +1092,7 @@ namespace Almevan.ServerAdapter
 				}
 				else
 				{
-					String path = String.Format("{0}\\{1}\\{2}", FileUtil.GetRealPath(LocalLibraryDirectoryPath), rootName, name);
+					String path = Path.Combine(FileUtil.GetRealPath(LocalLibraryDirectoryPath), rootName, name);
 					if (!String.IsNullOrEmpty(path) && File.Exists(path))
 					{
 						FileUtil.DeleteFile(path);
@@ -1131,7 +1134,7 @@ namespace Almevan.ServerAdapter
 				}
 				else
 				{
-					String completePath = String.Format("{0}\\{1}", FileUtil.GetRealPath(LocalLibraryDirectoryPath), path);
+					String completePath = Path.Combine(FileUtil.GetRealPath(LocalLibraryDirectoryPath), path);
 					if (!String.IsNullOrEmpty(completePath) && !Directory.Exists(completePath))
 					{
 						Directory.CreateDirectory(completePath);
@@ -1171,8 +1174,8 @@ namespace Almevan.ServerAdapter
 				}
 				else
 				{
-					String path = String.Format("{0}\\{1}", FileUtil.GetRealPath(LocalLibraryDirectoryPath), folderName);
-					String renamePath = String.Format("{0}\\{1}", FileUtil.GetRealPath(LocalLibraryDirectoryPath), newFolderName);
+					String path = Path.Combine(FileUtil.GetRealPath(LocalLibraryDirectoryPath), folderName);
+					String renamePath = Path.Combine(FileUtil.GetRealPath(LocalLibraryDirectoryPath), newFolderName);
 					if (!String.IsNullOrEmpty(path) && Directory.Exists(path))
 					{
 						if (Directory.Exists(renamePath))
@@ -1224,8 +1227,8 @@ namespace Almevan.ServerAdapter
 				}
 				else
 				{
-					String path = String.Format("{0}\\{1}", FileUtil.GetRealPath(LocalLibraryDirectoryPath), folderName);
-					String newPath = String.Format("{0}\\{1}", FileUtil.GetRealPath(LocalLibraryDirectoryPath), newFolderName);
+					String path = Path.Combine(FileUtil.GetRealPath(LocalLibraryDirectoryPath), folderName);
+					String newPath = Path.Combine(FileUtil.GetRealPath(LocalLibraryDirectoryPath), newFolderName);
 					if (Directory.Exists(path))
 					{
 						if (Directory.Exists(newPath))
@@ -1276,7 +1279,7 @@ namespace Almevan.ServerAdapter
 				}
 				else
 				{
-					String path = String.Format("{0}\\{1}", FileUtil.GetRealPath(LocalLibraryDirectoryPath), folderPath);
+					String path = Path.Combine(FileUtil.GetRealPath(LocalLibraryDirectoryPath), folderPath);
 					if (!String.IsNullOrEmpty(path) && Directory.Exists(path))
 					{
 						Directory.Delete(path, true);
@@ -1530,9 +1533,9 @@ namespace Almevan.ServerAdapter
 				}
 				else
 				{
-					string sourcePath = String.Format("{0}\\{1}\\{2}", FileUtil.GetRealPath(LocalLibraryDirectoryPath), rootName, name);
-					string destinationFolderPath = String.Format("{0}\\{1}", FileUtil.GetRealPath(LocalLibraryDirectoryPath), rootNameDestination);
-					string completeDestinationPath = String.Format("{0}\\{1}", destinationFolderPath, nameDestination);
+					string sourcePath = Path.Combine(FileUtil.GetRealPath(LocalLibraryDirectoryPath), rootName, name);
+					string destinationFolderPath = Path.Combine(FileUtil.GetRealPath(LocalLibraryDirectoryPath), rootNameDestination);
+					string completeDestinationPath = Path.Combine(destinationFolderPath, nameDestination);
 					if (File.Exists(sourcePath))
 					{
 						if (!Directory.Exists(destinationFolderPath))
@@ -1607,9 +1610,9 @@ namespace Almevan.ServerAdapter
 				}
 				else
 				{
-					string sourcePath = String.Format("{0}\\{1}\\{2}", FileUtil.GetRealPath(LocalLibraryDirectoryPath), rootName, name);
-					string destinationFolderPath = String.Format("{0}\\{1}", FileUtil.GetRealPath(LocalLibraryDirectoryPath), rootNameDestination);
-					string completeDestinationPath = String.Format("{0}\\{1}", destinationFolderPath, newName);
+					string sourcePath = Path.Combine(FileUtil.GetRealPath(LocalLibraryDirectoryPath), rootName, name);
+					string destinationFolderPath = Path.Combine(FileUtil.GetRealPath(LocalLibraryDirectoryPath), rootNameDestination);
+					string completeDestinationPath = Path.Combine(destinationFolderPath, newName);
 
 					if (File.Exists(sourcePath))
 					{
@@ -1887,8 +1890,8 @@ namespace Almevan.ServerAdapter
 							ErrorUtil.LogError(String.Format("Contact server error : {0} ({1}, {2}, {3}, {4})", ex.Detail.ErrorType, callContext.ApplicationCode, callContext.MachineId, callContext.Username, callContext.Version));
 							return true;
 						}
-						else if (ex.Detail.ErrorType == Server.License.Interface.ServerExceptionType.RedirectContact
-							|| ex.Detail.ErrorType == Server.License.Interface.ServerExceptionType.UnauthorizedConnectors)
+						else if (ex.Detail.ErrorType == Server.License.Interface.ServerExceptionType.Redirect
+							|| ex.Detail.ErrorType == Server.License.Interface.ServerExceptionType.UnauthorizedConnector)
 						{
 							throw new LicenseServerAdapterException(ex.Detail.Message, ex.Detail.StackTrace, ex.Detail.ErrorType, ex.Detail.RedirectUrl, ex.Detail.NewLicenseKey, ex.Detail.LatestVersionAvailable, ex.Detail.UnauthorizedConnectors);
 						}
