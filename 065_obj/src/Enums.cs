@@ -57,7 +57,31 @@ namespace Almevan.Connectors
         /// <summary>
         /// PostgreSQL Datasource
         /// </summary>
-        PostgreSQL
+        PostgreSQL,
+        /// <summary>
+        /// MSSQL
+        /// </summary>
+        MSSQL,
+        /// <summary>
+        /// Ms Access
+        /// </summary>
+        MsAccess,
+        /// <summary>
+        /// My Sql
+        /// </summary>
+        MySql,
+        /// <summary>
+        /// Other
+        /// </summary>
+        Other,
+        /// <summary>
+        /// Postgre Sql
+        /// </summary>
+        PostgreSql,
+        /// <summary>
+        /// Sql Server
+        /// </summary>
+        SqlServer
     };
 
     /// <summary>
@@ -140,7 +164,163 @@ namespace Almevan.Connectors
         /// <summary>
         /// Timeout item property type
         /// </summary>
-        Timeout
+        Timeout,
+        /// <summary>
+        /// Ack Code
+        /// </summary>
+        AckCode,
+        /// <summary>
+        /// Ack Message
+        /// </summary>
+        AckMessage,
+        /// <summary>
+        /// Alert Code
+        /// </summary>
+        AlertCode,
+        /// <summary>
+        /// Assigned Number
+        /// </summary>
+        AssignedNumber,
+        /// <summary>
+        /// Cert File Path
+        /// </summary>
+        CertFilePath,
+        /// <summary>
+        /// Channel Id
+        /// </summary>
+        ChannelId,
+        /// <summary>
+        /// Channel Name
+        /// </summary>
+        ChannelName,
+        /// <summary>
+        /// Database Protocol
+        /// </summary>
+        DatabaseProtocol,
+        /// <summary>
+        /// File Extension
+        /// </summary>
+        FileExtension,
+        /// <summary>
+        /// File Filter
+        /// </summary>
+        FileFilter,
+        /// <summary>
+        /// File Name
+        /// </summary>
+        FileName,
+        /// <summary>
+        /// Filler Order Number
+        /// </summary>
+        FillerOrderNumber,
+        /// <summary>
+        /// Filler Sub Id
+        /// </summary>
+        FillerSubId,
+        /// <summary>
+        /// Host Name
+        /// </summary>
+        HostName,
+        /// <summary>
+        /// Ip
+        /// </summary>
+        Ip,
+        /// <summary>
+        /// Key File Path
+        /// </summary>
+        KeyFilePath,
+        /// <summary>
+        /// Listener Host
+        /// </summary>
+        ListenerHost,
+        /// <summary>
+        /// Location
+        /// </summary>
+        Location,
+        /// <summary>
+        /// Message Type
+        /// </summary>
+        MessageType,
+        /// <summary>
+        /// NTEName
+        /// </summary>
+        NTEName,
+        /// <summary>
+        /// Network Port
+        /// </summary>
+        NetworkPort,
+        /// <summary>
+        /// OBRId
+        /// </summary>
+        OBRId,
+        /// <summary>
+        /// OBRName
+        /// </summary>
+        OBRName,
+        /// <summary>
+        /// OBXId
+        /// </summary>
+        OBXId,
+        /// <summary>
+        /// Observation Value
+        /// </summary>
+        ObservationValue,
+        /// <summary>
+        /// Order Code
+        /// </summary>
+        OrderCode,
+        /// <summary>
+        /// Order Status
+        /// </summary>
+        OrderStatus,
+        /// <summary>
+        /// Output Path
+        /// </summary>
+        OutputPath,
+        /// <summary>
+        /// Parameter
+        /// </summary>
+        Parameter,
+        /// <summary>
+        /// Placer Order Number
+        /// </summary>
+        PlacerOrderNumber,
+        /// <summary>
+        /// Receive Timeout
+        /// </summary>
+        ReceiveTimeout,
+        /// <summary>
+        /// Security
+        /// </summary>
+        Security,
+        /// <summary>
+        /// Segment Name
+        /// </summary>
+        SegmentName,
+        /// <summary>
+        /// Service
+        /// </summary>
+        Service,
+        /// <summary>
+        /// Service Code
+        /// </summary>
+        ServiceCode,
+        /// <summary>
+        /// Service Name
+        /// </summary>
+        ServiceName,
+        /// <summary>
+        /// Trigger Event
+        /// </summary>
+        TriggerEvent,
+        /// <summary>
+        /// Unknown
+        /// </summary>
+        Unknown,
+        /// <summary>
+        /// User Name
+        /// </summary>
+        UserName
     };
 
     /// <summary>
@@ -215,7 +395,183 @@ namespace Almevan.Connectors
         /// <summary>
         /// EDIT Translator item type
         /// </summary>
-        Translator
+        Translator,
+        /// <summary>
+        /// AIG
+        /// </summary>
+        AIG,
+        /// <summary>
+        /// AIL
+        /// </summary>
+        AIL,
+        /// <summary>
+        /// AL1
+        /// </summary>
+        AL1,
+        /// <summary>
+        /// BLG
+        /// </summary>
+        BLG,
+        /// <summary>
+        /// Channel Private
+        /// </summary>
+        ChannelPrivate,
+        /// <summary>
+        /// Channel Reader
+        /// </summary>
+        ChannelReader,
+        /// <summary>
+        /// Connector
+        /// </summary>
+        Connector,
+        /// <summary>
+        /// DICOMDispatcher
+        /// </summary>
+        DICOMDispatcher,
+        /// <summary>
+        /// Database Receiver
+        /// </summary>
+        DatabaseReceiver,
+        /// <summary>
+        /// Database Dispatcher
+        /// </summary>
+        Database_Dispatcher,
+        /// <summary>
+        /// ERR
+        /// </summary>
+        ERR,
+        /// <summary>
+        /// EVN
+        /// </summary>
+        EVN,
+        /// <summary>
+        /// FT1
+        /// </summary>
+        FT1,
+        /// <summary>
+        /// File Receiver
+        /// </summary>
+        FileReceiver,
+        /// <summary>
+        /// Filesystem
+        /// </summary>
+        Filesystem,
+        /// <summary>
+        /// Ftp Receiver
+        /// </summary>
+        FtpReceiver,
+        /// <summary>
+        /// Http Connector
+        /// </summary>
+        HttpConnector,
+        /// <summary>
+        /// Http Receiver
+        /// </summary>
+        HttpReceiver,
+        /// <summary>
+        /// Ip Address
+        /// </summary>
+        IpAddress,
+        /// <summary>
+        /// Java Script Dispatcher
+        /// </summary>
+        JavaScriptDispatcher,
+        /// <summary>
+        /// Java Script Receiver
+        /// </summary>
+        JavaScriptReceiver,
+        /// <summary>
+        /// Jms Dispatcher
+        /// </summary>
+        JmsDispatcher,
+        /// <summary>
+        /// LLPListener
+        /// </summary>
+        LLPListener,
+        /// <summary>
+        /// Lower Layer Protocol Receiver
+        /// </summary>
+        LowerLayerProtocolReceiver,
+        /// <summary>
+        /// MSA
+        /// </summary>
+        MSA,
+        /// <summary>
+        /// MSH
+        /// </summary>
+        MSH,
+        /// <summary>
+        /// Mirth Connect
+        /// </summary>
+        MirthConnect,
+        /// <summary>
+        /// NK1
+        /// </summary>
+        NK1,
+        /// <summary>
+        /// NTE
+        /// </summary>
+        NTE,
+        /// <summary>
+        /// None
+        /// </summary>
+        None,
+        /// <summary>
+        /// OBR
+        /// </summary>
+        OBR,
+        /// <summary>
+        /// OBX
+        /// </summary>
+        OBX,
+        /// <summary>
+        /// ORC
+        /// </summary>
+        ORC,
+        /// <summary>
+        /// PID
+        /// </summary>
+        PID,
+        /// <summary>
+        /// PV1
+        /// </summary>
+        PV1,
+        /// <summary>
+        /// Queue
+        /// </summary>
+        Queue,
+        /// <summary>
+        /// TCP DISPATCHER MLLP OUTPUT
+        /// </summary>
+        TCP_DISPATCHER_MLLP_OUTPUT,
+        /// <summary>
+        /// TCP DISPATCHER OUTPUT
+        /// </summary>
+        TCP_DISPATCHER_OUTPUT,
+        /// <summary>
+        /// Tcp Ip
+        /// </summary>
+        TcpIp,
+        /// <summary>
+        /// Tcp Receiver
+        /// </summary>
+        TcpReceiver,
+        /// <summary>
+        /// VMRECEIVER
+        /// </summary>
+        VMRECEIVER,
+        /// <summary>
+        /// VM DISPATCHER
+        /// </summary>
+        VM_DISPATCHER,
+        /// <summary>
+        /// WEBSERVICESENDER
+        /// </summary>
+        WEBSERVICESENDER,
+        /// <summary>
+        /// Web Service Receiver
+        /// </summary>
+        WebServiceReceiver
     }
 
     /// <summary>
@@ -247,7 +603,31 @@ namespace Almevan.Connectors
         /// <summary>
         /// REST segment type with JSON content
         /// </summary>
-        REST_JSON
+        REST_JSON,
+        /// <summary>
+        /// ADT
+        /// </summary>
+        ADT,
+        /// <summary>
+        /// ORM
+        /// </summary>
+        ORM,
+        /// <summary>
+        /// ORU
+        /// </summary>
+        ORU,
+        /// <summary>
+        /// RAS
+        /// </summary>
+        RAS,
+        /// <summary>
+        /// RDE
+        /// </summary>
+        RDE,
+        /// <summary>
+        /// Unknown
+        /// </summary>
+        Unknown
     }
 
     /// <summary>
@@ -270,7 +650,19 @@ namespace Almevan.Connectors
         /// <summary>
         /// Connector source
         /// </summary>
-        Connector
+        Connector,
+        /// <summary>
+        /// Connection
+        /// </summary>
+        Connection,
+        /// <summary>
+        /// File
+        /// </summary>
+        File,
+        /// <summary>
+        /// Live Data
+        /// </summary>
+        LiveData
     }
 
     /// <summary>
@@ -373,7 +765,103 @@ namespace Almevan.Connectors
         /// <summary>
         /// Message Generation settings file
         /// </summary>
-        MessageGeneratorSettings
+        MessageGeneratorSettings,
+        /// <summary>
+        /// FIELD EXTRACTION
+        /// </summary>
+        FIELD_EXTRACTION,
+        /// <summary>
+        /// FIELD EXTRACTION QUERY
+        /// </summary>
+        FIELD_EXTRACTION_QUERY,
+        /// <summary>
+        /// FIELD EXTRACTION QUERY TEMPLATE
+        /// </summary>
+        FIELD_EXTRACTION_QUERY_TEMPLATE,
+        /// <summary>
+        /// GROUP MESSAGE
+        /// </summary>
+        GROUP_MESSAGE,
+        /// <summary>
+        /// HL7 SCRIPT
+        /// </summary>
+        HL7_SCRIPT,
+        /// <summary>
+        /// HL7 SCRIPT MODULE
+        /// </summary>
+        HL7_SCRIPT_MODULE,
+        /// <summary>
+        /// HL7 SCRIPT TEST EXECUTION
+        /// </summary>
+        HL7_SCRIPT_TEST_EXECUTION,
+        /// <summary>
+        /// HL7 SCRIPT TEST PLAN
+        /// </summary>
+        HL7_SCRIPT_TEST_PLAN,
+        /// <summary>
+        /// HL7 STANDARD PARSER
+        /// </summary>
+        HL7_STANDARD_PARSER,
+        /// <summary>
+        /// HL7 SWIM LANE DIAGRAM
+        /// </summary>
+        HL7_SWIM_LANE_DIAGRAM,
+        /// <summary>
+        /// HL7 SYSTEM INFO
+        /// </summary>
+        HL7_SYSTEM_INFO,
+        /// <summary>
+        /// HL7 VIEW
+        /// </summary>
+        HL7_VIEW,
+        /// <summary>
+        /// LIBRARY FOLDER PACKAGE
+        /// </summary>
+        LIBRARY_FOLDER_PACKAGE,
+        /// <summary>
+        /// LIBRARY FOLDER PACKAGE LIST
+        /// </summary>
+        LIBRARY_FOLDER_PACKAGE_LIST,
+        /// <summary>
+        /// MAPPING RULE
+        /// </summary>
+        MAPPING_RULE,
+        /// <summary>
+        /// MODELING
+        /// </summary>
+        MODELING,
+        /// <summary>
+        /// REGEX
+        /// </summary>
+        REGEX,
+        /// <summary>
+        /// SYNTAX PARSER
+        /// </summary>
+        SYNTAX_PARSER,
+        /// <summary>
+        /// TABLE
+        /// </summary>
+        TABLE,
+        /// <summary>
+        /// TESTING MESSAGE
+        /// </summary>
+        TESTING_MESSAGE,
+        /// <summary>
+        /// TESTING PROFILE
+        /// </summary>
+        TESTING_PROFILE,
+        /// <summary>
+        /// TESTING PROFILE PACKAGE
+        /// </summary>
+        TESTING_PROFILE_PACKAGE,
+        /// <summary>
+        /// UNKNOWN
+        /// </summary>
+        UNKNOWN,
+        /// <summary>
+        /// VALIDATION QUERY
+        /// </summary>
+        VALIDATION_QUERY
     }
 
     /// <summary>
@@ -392,7 +880,55 @@ namespace Almevan.Connectors
         /// <summary>
         /// External system which receives data
         /// </summary>
-        Out
+        Out,
+        /// <summary>
+        /// After Location
+        /// </summary>
+        AfterLocation,
+        /// <summary>
+        /// Application
+        /// </summary>
+        Application,
+        /// <summary>
+        /// Before Location
+        /// </summary>
+        BeforeLocation,
+        /// <summary>
+        /// Channel
+        /// </summary>
+        Channel,
+        /// <summary>
+        /// Child
+        /// </summary>
+        Child,
+        /// <summary>
+        /// Destination
+        /// </summary>
+        Destination,
+        /// <summary>
+        /// Endpoint
+        /// </summary>
+        Endpoint,
+        /// <summary>
+        /// Receiver
+        /// </summary>
+        Receiver,
+        /// <summary>
+        /// Server
+        /// </summary>
+        Server,
+        /// <summary>
+        /// Source
+        /// </summary>
+        Source,
+        /// <summary>
+        /// Sub Location
+        /// </summary>
+        SubLocation,
+        /// <summary>
+        /// System
+        /// </summary>
+        System
     }
 
     /// <summary>
@@ -403,7 +939,11 @@ namespace Almevan.Connectors
         /// <summary>
         /// HL7 Version
         /// </summary>
-        HL7Version
+        HL7Version,
+        /// <summary>
+        /// NONE
+        /// </summary>
+        NONE
     }
 
     /// <summary>
@@ -433,7 +973,27 @@ namespace Almevan.Connectors
         /// <summary>
         /// Table source is the PreLoaded HL7 Library
         /// </summary>
-        PreLoaded
+        PreLoaded,
+        /// <summary>
+        /// EXTERNAL URL
+        /// </summary>
+        EXTERNAL_URL,
+        /// <summary>
+        /// ICD
+        /// </summary>
+        ICD,
+        /// <summary>
+        /// USER
+        /// </summary>
+        USER,
+        /// <summary>
+        /// Undefined
+        /// </summary>
+        Undefined,
+        /// <summary>
+        /// Z
+        /// </summary>
+        Z
     }
 
     /// <summary>

@@ -15,7 +15,7 @@ namespace Almevan.Connectors.Util
                 {
                     switch (baseCustomControlValue.Value.Type)
                     {
-                        case BaseCustomControlType.GridControl:
+                        case BaseCustomControlType.Grid:
                             CustomControlValueGrid customControlValueGrid = new CustomControlValueGrid();
                             customControlValueGrid.Name = baseCustomControlValue.Value.Name;
 
@@ -33,7 +33,7 @@ namespace Almevan.Connectors.Util
 
                             customControlValues.Values.Add(baseCustomControlValue.Key, customControlValueGrid);
                             break;
-                        case BaseCustomControlType.TextControl:
+                        case BaseCustomControlType.Text:
                             customControlValues.Values.Add(
                                 baseCustomControlValue.Key,
                                 new CustomControlValueText

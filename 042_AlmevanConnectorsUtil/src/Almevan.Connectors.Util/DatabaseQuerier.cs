@@ -56,7 +56,7 @@ namespace Almevan.Connectors.Util
                 {
                     dbConnection = dbConnector.ConnectToDatabase();
 
-                    if (e.Type == ExecuteSelectQueryType.Result)
+                    if (e.Type == ExecuteSelectQueryType.DataSet)
                     {
                         e.Result = Almevan.Shared.Util.DatabaseUtil.ExecuteSelectQueries(dbConnection, e.Query);
                     }
@@ -82,7 +82,7 @@ namespace Almevan.Connectors.Util
                 {
                     try
                     {
-                        if (dbConnection != null && e.Type == ExecuteSelectQueryType.Result)
+                        if (dbConnection != null && e.Type == ExecuteSelectQueryType.DataSet)
                         {
                             dbConnector.CloseConnection(dbConnection);
                         }

@@ -2,6 +2,6 @@ namespace Almevan.Connectors.HL7
 {
     public enum BaseSpecificationFilterType
     {
-        Message, Segment, DataType, Table
+        Message, Segment, DataType, Table, Entity, Field, MessageStructId, Simple, SpecificationSource, TableValue, Validation_Table
     }
 }

@@ -3,8 +3,8 @@ namespace Almevan.Connectors.HL7.Util
     using System;
     using System.Collections.Generic;
     using System.Linq;
-    using Shared.HL7;
-    using Shared.HL7.Comparison;
+    using Almevan.Shared.HL7;
+    using Almevan.Shared.HL7.Comparison;
     using Almevan.Connectors.Util;
 
     /// <summary>

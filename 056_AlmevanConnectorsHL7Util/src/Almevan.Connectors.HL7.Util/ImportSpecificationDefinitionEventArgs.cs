@@ -1,7 +1,7 @@
 namespace Almevan.Connectors.HL7.Util
 {
     using System;
-    using Shared.HL7.Specification;
+    using Almevan.Shared.HL7.Specification;
 
     /// <summary>
     /// Provides arguments for import specification definition events.

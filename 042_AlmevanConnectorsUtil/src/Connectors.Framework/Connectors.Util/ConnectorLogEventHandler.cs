@@ -24,7 +24,7 @@ namespace Almevan.Connectors.Util
 					case LogType.Info:
 						ErrorUtil.LogInfo(e.Message);
 						break;
-					case LogType.Warn:
+					case LogType.Warning:
 						ErrorUtil.LogWarn(e.Message);
 						break;
 					case LogType.Error:
