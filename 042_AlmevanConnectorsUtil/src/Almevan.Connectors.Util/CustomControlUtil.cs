@@ -73,7 +73,7 @@ namespace Almevan.Connectors.Util
                 {
                     switch (customControlValue.Value.Type)
                     {
-                        case CustomControlType.GridControl:
+                        case CustomControlType.Grid:
                             BaseCustomControlValueGrid baseCustomControlValueGrid = new BaseCustomControlValueGrid();
                             baseCustomControlValueGrid.Name = customControlValue.Value.Name;
 
@@ -93,7 +93,7 @@ namespace Almevan.Connectors.Util
 
                             baseCustomControlValues.Values.Add(customControlValue.Key, baseCustomControlValueGrid);
                             break;
-                        case CustomControlType.TextControl:
+                        case CustomControlType.Text:
                             baseCustomControlValues.Values.Add(
                                 customControlValue.Key,
                                 new BaseCustomControlValueText

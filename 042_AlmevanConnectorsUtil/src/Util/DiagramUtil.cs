@@ -4,6 +4,7 @@ using System.Linq;
 using System.Windows.Forms;
 using Almevan.Connectors;
 using Almevan.Shared;
+using ApplicationContext = Almevan.Shared.ApplicationContext;
 
 namespace Almevan.Connectors.Util
 {
