@@ -6,6 +6,8 @@ namespace Almevan.Test.BusinessObject
 		Directory,
 		FTP,
 		SFTP,
-		FTPS
+		FTPS,
+		SingleFile,
+		NotSet
 	}
 }

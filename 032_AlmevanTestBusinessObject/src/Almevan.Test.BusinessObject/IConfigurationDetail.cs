@@ -1,5 +1,3 @@
-using Almevan.Test.BusinessObject.Entity.Parameter;
-
 namespace Almevan.Test.BusinessObject
 {
 	public interface IConfigurationDetail

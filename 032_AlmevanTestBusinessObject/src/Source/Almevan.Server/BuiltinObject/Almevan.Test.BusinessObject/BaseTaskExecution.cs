@@ -463,7 +463,7 @@ namespace Almevan.Test.BusinessObject
                             results.Add(x.MessageIdentifier.GetMessageID(), x.Differences);
                         }
                     };
-                    HL7MessageComparator.CompareMessagesListsByFields(expectedIMessages, testIMessages, messageComparisonConfiguration, resultAction);
+                    HL7MessageComparator.CompareMessagesListsByFields(expectedIMessages, testIMessages, messageComparisonConfiguration, resultAction, null);
                 }
                 else
                 {
@@ -474,7 +474,7 @@ namespace Almevan.Test.BusinessObject
                             results.Add((x.ProgessionIndex + 1).ToString(), x.Differences);
                         }
                     };
-                    HL7MessageComparator.CompareMessagesListsByPosition(expectedIMessages, testIMessages, messageComparisonConfiguration, resultAction);
+                    HL7MessageComparator.CompareMessagesListsByPosition(expectedIMessages, testIMessages, messageComparisonConfiguration, resultAction, null);
                 }
             }
             catch (Exception exception)
@@ -491,7 +491,7 @@ namespace Almevan.Test.BusinessObject
             Almevan.Shared.Xml.Message xmlMessage = null;
             try
             {
-                xmlMessage = XmlMessageReader.ReadMessageFromString(executionTask.Result, true);
+                xmlMessage = Almevan.Shared.Xml.XmlMessageReader.ReadMessageFromString(executionTask.Result, true);
             }
             catch (Exception exception)
             {
@@ -523,7 +523,7 @@ namespace Almevan.Test.BusinessObject
                     {
                         var dataFilters = xmlValidations.Select(entry => entry.ToDataFilter()).ToList();
                         List<Almevan.Shared.Xml.DataFilterResult> filterValidationResults = null;
-                        if (!XmlMessageFilter.ValidateMessage(message, dataFilters, ref filterValidationResults))
+                        if (!XmlMessageFilter.ValidateMessage(message, dataFilters, out filterValidationResults))
                         {
                             if (!errorsAdded)
                             {
@@ -558,7 +558,7 @@ namespace Almevan.Test.BusinessObject
                     foreach (var message in messages)
                     {
                         var tempPath = FileUtil.GetTempFilePath(RandomUtil.GetGUID());
-                        XmlMessageWriter.WriteMessage(tempPath, message.GetMessageObject(), false, true);
+                        Almevan.Shared.Xml.XmlMessageWriter.WriteMessage(tempPath, message.GetMessageObject(), false, true);
                         var validationErrors = new List<XmlMessageValidationError>();
                         if (!specificationDefinitionValidator.Validate(tempPath, specificationDefinitionXml, ref validationErrors) && validationErrors.Count > 0)
                         {

@@ -12,7 +12,6 @@ namespace Almevan.Test.BusinessObject
 	using Almevan.Shared.Xml;
 	using Almevan.Shared.Util;
 	using Almevan.Shared.HL7;
-	using Almevan.Shared.HL7.MessageTree;
 	using Almevan.Shared.Reader;
 
 	#endregion " Directives "
