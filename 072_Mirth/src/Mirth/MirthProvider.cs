@@ -252,32 +252,32 @@ namespace Almevan.Connectors.Mirth
             return template.ToString();
         }
 
-        public override Almevan.Connectors.HL7.DiagramImporterResult GetDiagram(Almevan.Connectors.HL7.DiagramImporterParam param)
+        public override Almevan.Connectors.DiagramImporterResult GetDiagram(Almevan.Connectors.DiagramImporterParam param)
         {
             try
             {
-                Almevan.Connectors.HL7.BaseDiagram diagram = null;
-                List<Almevan.Connectors.HL7.BaseInsertDiagramItem> insert = new List<Almevan.Connectors.HL7.BaseInsertDiagramItem>();
+                Almevan.Connectors.BaseDiagram diagram = null;
+                List<Almevan.Connectors.BaseInsertDiagramItem> insert = new List<Almevan.Connectors.BaseInsertDiagramItem>();
 
                 if (param != null && param.DataAccessConnection != null)
                 {
-                    diagram = new Almevan.Connectors.HL7.BaseDiagram()
+                    diagram = new Almevan.Connectors.BaseDiagram()
                     {
-                        RootItem = new Almevan.Connectors.HL7.BaseDiagramItem(),
+                        RootItem = new Almevan.Connectors.BaseDiagramItem(),
                     };
 
                     DataAccessConnectionInformationModel dataAccessConnectionInformationModel = new DataAccessConnectionInformationModel(param.DataAccessConnection);
-                    Almevan.Connectors.HL7.BaseDiagramImportSource importSource = new Almevan.Connectors.HL7.BaseDiagramImportSource(param.DataAccessConnection);
+                    Almevan.Connectors.BaseDiagramImportSource importSource = new Almevan.Connectors.BaseDiagramImportSource(param.DataAccessConnection);
                     diagram.ImportSourceManager.AddImportSource(importSource);
 
-                    Almevan.Connectors.HL7.BaseDiagramItemIcon icon = new Almevan.Connectors.HL7.BaseDiagramItemIcon(Almevan.Shared.Util.ResourceUtil.GetResource(Resource.ResourceManager,"lblConnectorName"), UI.Properties.Resource.MirthConnect)
+                    Almevan.Connectors.BaseDiagramItemIcon icon = new Almevan.Connectors.BaseDiagramItemIcon(Almevan.Shared.Util.ResourceUtil.GetResource(Resource.ResourceManager,"lblConnectorName"), UI.Properties.Resource.MirthConnect)
                     {
                         Id = "E77FA438-D07C-4d75-BA81-417B65D814E9",
                     };
                     diagram.IconManager.AddIcon(icon);
 
                     Config.DiagramItemUid hl7SystemUid = new Config.DiagramItemUid(dataAccessConnectionInformationModel.Id, String.Empty, String.Empty);
-                    Almevan.Connectors.HL7.BaseDiagramItem hl7System = new Almevan.Connectors.HL7.BaseDiagramItem(dataAccessConnectionInformationModel.Name, dataAccessConnectionInformationModel.Name)
+                    Almevan.Connectors.BaseDiagramItem hl7System = new Almevan.Connectors.BaseDiagramItem(dataAccessConnectionInformationModel.Name, dataAccessConnectionInformationModel.Name)
                     {
                         Uid = hl7SystemUid.GetUid(),
                         IconId = icon.Id,
@@ -290,9 +290,9 @@ namespace Almevan.Connectors.Mirth
                     hl7System.Vendor = this.Vendor;
 
                     diagram.RootItem.AddItem(hl7System);
-                    insert.Add(new Almevan.Connectors.HL7.BaseInsertDiagramItem(hl7System, Almevan.Connectors.HL7.BaseInsertDiagramItemType.Cell));
+                    insert.Add(new Almevan.Connectors.BaseInsertDiagramItem(hl7System, Almevan.Connectors.BaseInsertDiagramItemType.Cell));
 
-                    Almevan.Connectors.HL7.BaseDataflowSegmentItem outboundDataflowSegmentItem = new Almevan.Connectors.HL7.BaseDataflowSegmentItem(hl7System.Id, Almevan.Connectors.HL7.BaseDataflowSegmentItemType.Application);
+                    Almevan.Connectors.BaseDataflowSegmentItem outboundDataflowSegmentItem = new Almevan.Connectors.BaseDataflowSegmentItem(hl7System.Id, Almevan.Connectors.BaseDataflowSegmentItemType.Application);
                     List<Channel> channels = GetChannels(param.DataAccessConnection);
                     Int32 sourceDiagramItemLocationCount = 0;
                     Int32 destinationDiagramItemLocationCount = 0;
@@ -303,7 +303,7 @@ namespace Almevan.Connectors.Mirth
                         {
                             Stream channelStream = Almevan.Shared.Util.StreamUtil.GetStream(channel);
 
-                            Almevan.Connectors.HL7.BaseDataflowSegmentItem inboundDataflowSegmentItem = null;
+                            Almevan.Connectors.BaseDataflowSegmentItem inboundDataflowSegmentItem = null;
 
                             Connector sourceConnector = new Connector();
                             sourceConnector = channel.GetSourceConnector();
@@ -313,13 +313,13 @@ namespace Almevan.Connectors.Mirth
 
                                 Config.DiagramItemUid sourceLegacyApplicationUid = new Config.DiagramItemUid(dataAccessConnectionInformationModel.Id, channel.Id, "1");
                                 String sourceLegacyApplicationName = String.Format(Almevan.Shared.Util.ResourceUtil.GetResource(Resource.ResourceManager,"lblGetDiagram_SourceName"), channel.Name);
-                                Almevan.Connectors.HL7.BaseDiagramItem sourceLegacyApplication = diagram.RootItem.GetDiagramItemByUid(sourceLegacyApplicationUid.GetUid());
+                                Almevan.Connectors.BaseDiagramItem sourceLegacyApplication = diagram.RootItem.GetDiagramItemByUid(sourceLegacyApplicationUid.GetUid());
                                 if (sourceLegacyApplication == null)
                                 {
-                                    sourceLegacyApplication = new Almevan.Connectors.HL7.BaseDiagramItem(sourceLegacyApplicationName, sourceLegacyApplicationName)
+                                    sourceLegacyApplication = new Almevan.Connectors.BaseDiagramItem(sourceLegacyApplicationName, sourceLegacyApplicationName)
                                     {
                                         Uid = sourceLegacyApplicationUid.GetUid(),
-                                        IconId = Almevan.Connectors.HL7.BaseDiagramItemIcon.HL7System.Id,
+                                        IconId = Almevan.Connectors.BaseDiagramItemIcon.HL7System.Id,
                                     };
 
                                     sourceLegacyApplication.Location = Almevan.Shared.UI.Util.DiagramItemUtil.GetDiagramItemInsertLocation(sourceDiagramItemLocationCount++, Almevan.Shared.InsertDiagramItemType.EigrpStars);
@@ -327,10 +327,10 @@ namespace Almevan.Connectors.Mirth
                                     sourceLegacyApplication.ImportContext.ImportSourceId = importSource.Id;
                                     sourceLegacyApplication.ImportContext.SetContent(sourceConnectorStream);
                                     diagram.RootItem.AddItem(sourceLegacyApplication);
-                                    insert.Add(new Almevan.Connectors.HL7.BaseInsertDiagramItem(sourceLegacyApplication, Almevan.Connectors.HL7.BaseInsertDiagramItemType.EigrpStars));
+                                    insert.Add(new Almevan.Connectors.BaseInsertDiagramItem(sourceLegacyApplication, Almevan.Connectors.BaseInsertDiagramItemType.EigrpStars));
                                 }
 
-                                inboundDataflowSegmentItem = new Almevan.Connectors.HL7.BaseDataflowSegmentItem(sourceLegacyApplication.Id, GetType(sourceConnector.GetProperty(ConnectorPropertyType.Transport)));
+                                inboundDataflowSegmentItem = new Almevan.Connectors.BaseDataflowSegmentItem(sourceLegacyApplication.Id, GetType(sourceConnector.GetProperty(ConnectorPropertyType.Transport)));
                                 SetDataflowSegmentItemProperties(inboundDataflowSegmentItem, sourceConnector, inboundDataflowSegmentItem.Type, ConnectorOrientation.Left, dataAccessConnectionInformationModel.DataSourceOrServer);
                                 sourceLegacyApplication.SetIpAddressIfEmpty(inboundDataflowSegmentItem);
                             }
@@ -346,13 +346,13 @@ namespace Almevan.Connectors.Mirth
 
                                     Config.DiagramItemUid destinationLegacyApplicationUid = new Config.DiagramItemUid(dataAccessConnectionInformationModel.Id, channel.Id, (destinationIndex + 2).ToString());
                                     String destinationLegacyApplicationName = String.Format(Almevan.Shared.Util.ResourceUtil.GetResource(Resource.ResourceManager, "lblGetDiagram_DestinationName"), channel.Name, destinationConnector.Name);
-                                    Almevan.Connectors.HL7.BaseDiagramItem destinationLegacyApplication = diagram.RootItem.GetDiagramItemByUid(destinationLegacyApplicationUid.GetUid());
+                                    Almevan.Connectors.BaseDiagramItem destinationLegacyApplication = diagram.RootItem.GetDiagramItemByUid(destinationLegacyApplicationUid.GetUid());
                                     if (destinationLegacyApplication == null)
                                     {
-                                        destinationLegacyApplication = new Almevan.Connectors.HL7.BaseDiagramItem(destinationLegacyApplicationName, destinationLegacyApplicationName)
+                                        destinationLegacyApplication = new Almevan.Connectors.BaseDiagramItem(destinationLegacyApplicationName, destinationLegacyApplicationName)
                                         {
                                             Uid = destinationLegacyApplicationUid.GetUid(),
-                                            IconId = Almevan.Connectors.HL7.BaseDiagramItemIcon.HL7System.Id,
+                                            IconId = Almevan.Connectors.BaseDiagramItemIcon.HL7System.Id,
                                         };
 
                                         destinationLegacyApplication.Location = Almevan.Shared.UI.Util.DiagramItemUtil.GetDiagramItemInsertLocation(destinationDiagramItemLocationCount++, Almevan.Shared.InsertDiagramItemType.EigrpTriangles);
@@ -360,38 +360,38 @@ namespace Almevan.Connectors.Mirth
                                         destinationLegacyApplication.ImportContext.ImportSourceId = importSource.Id;
                                         destinationLegacyApplication.ImportContext.SetContent(destinationConnectorStream);
                                         diagram.RootItem.AddItem(destinationLegacyApplication);
-                                        insert.Add(new Almevan.Connectors.HL7.BaseInsertDiagramItem(destinationLegacyApplication, Almevan.Connectors.HL7.BaseInsertDiagramItemType.EigrpTriangles));
+                                        insert.Add(new Almevan.Connectors.BaseInsertDiagramItem(destinationLegacyApplication, Almevan.Connectors.BaseInsertDiagramItemType.EigrpTriangles));
                                     }
 
                                     Config.DataflowSegmentItemUid outboundDataflowSegmentItemUidTemp = new Config.DataflowSegmentItemUid(dataAccessConnectionInformationModel.Id, channel.Id, (destinationIndex + 1).ToString(), "2", "2");
-                                    Almevan.Connectors.HL7.BaseDataflowSegmentItem inboundDataflowSegmentItemTemp = new Almevan.Connectors.HL7.BaseDataflowSegmentItem(destinationLegacyApplication.Id, GetType(destinationConnector.GetProperty(ConnectorPropertyType.Transport))) { Uid = outboundDataflowSegmentItemUidTemp.GetUid() };
+                                    Almevan.Connectors.BaseDataflowSegmentItem inboundDataflowSegmentItemTemp = new Almevan.Connectors.BaseDataflowSegmentItem(destinationLegacyApplication.Id, GetType(destinationConnector.GetProperty(ConnectorPropertyType.Transport))) { Uid = outboundDataflowSegmentItemUidTemp.GetUid() };
                                     SetDataflowSegmentItemProperties(inboundDataflowSegmentItemTemp, destinationConnector, inboundDataflowSegmentItemTemp.Type, ConnectorOrientation.Right, dataAccessConnectionInformationModel.DataSourceOrServer);
                                     destinationLegacyApplication.SetIpAddressIfEmpty(inboundDataflowSegmentItemTemp);
 
                                     Config.DataflowUid dataflowUid = new Config.DataflowUid(dataAccessConnectionInformationModel.Id, channel.Id, (destinationIndex + 1).ToString());
                                     String dataflowName = String.Format(Almevan.Shared.Util.ResourceUtil.GetResource(Resource.ResourceManager, "lblGetDiagram_DataflowName"), channel.Name, destinationIndex + 1);
-                                    Almevan.Connectors.HL7.BaseDataflow dataflow = new Almevan.Connectors.HL7.BaseDataflow(dataflowName, dataflowName) { Uid = dataflowUid.GetUid() };
+                                    Almevan.Connectors.BaseDataflow dataflow = new Almevan.Connectors.BaseDataflow(dataflowName, dataflowName) { Uid = dataflowUid.GetUid() };
 
                                     Config.DataflowSegmentUid outboundDataflowSegmentUid = new Config.DataflowSegmentUid(dataAccessConnectionInformationModel.Id, channel.Id, (destinationIndex + 1).ToString(), "1");
                                     Config.DataflowSegmentItemUid outboundDataflowSegmentItemUid1 = new Config.DataflowSegmentItemUid(dataAccessConnectionInformationModel.Id, channel.Id, (destinationIndex + 1).ToString(), "1", "1");
-                                    Almevan.Connectors.HL7.BaseDataflowSegmentItem outboundDataflowSegmentItem1 = new Almevan.Connectors.HL7.BaseDataflowSegmentItem(inboundDataflowSegmentItem) { Uid = outboundDataflowSegmentItemUid1.GetUid() };
+                                    Almevan.Connectors.BaseDataflowSegmentItem outboundDataflowSegmentItem1 = new Almevan.Connectors.BaseDataflowSegmentItem(inboundDataflowSegmentItem) { Uid = outboundDataflowSegmentItemUid1.GetUid() };
                                     Config.DataflowSegmentItemUid outboundDataflowSegmentItemUid2 = new Config.DataflowSegmentItemUid(dataAccessConnectionInformationModel.Id, channel.Id, (destinationIndex + 1).ToString(), "1", "2");
-                                    Almevan.Connectors.HL7.BaseDataflowSegmentItem outboundDataflowSegmentItem2 = new Almevan.Connectors.HL7.BaseDataflowSegmentItem(outboundDataflowSegmentItem) { Uid = outboundDataflowSegmentItemUid2.GetUid() };
+                                    Almevan.Connectors.BaseDataflowSegmentItem outboundDataflowSegmentItem2 = new Almevan.Connectors.BaseDataflowSegmentItem(outboundDataflowSegmentItem) { Uid = outboundDataflowSegmentItemUid2.GetUid() };
                                     if (sourceConnector != null)
                                     {
                                         outboundDataflowSegmentItem2.Type = inboundDataflowSegmentItem.Type;
                                         SetDataflowSegmentItemProperties(outboundDataflowSegmentItem2, sourceConnector, outboundDataflowSegmentItem2.Type, ConnectorOrientation.Left, dataAccessConnectionInformationModel.DataSourceOrServer);
                                     }
-                                    Almevan.Connectors.HL7.BaseDataflowSegment outboundDataflowSegment = new Almevan.Connectors.HL7.BaseDataflowSegment(outboundDataflowSegmentItem1, outboundDataflowSegmentItem2) { Uid = outboundDataflowSegmentUid.GetUid() };
+                                    Almevan.Connectors.BaseDataflowSegment outboundDataflowSegment = new Almevan.Connectors.BaseDataflowSegment(outboundDataflowSegmentItem1, outboundDataflowSegmentItem2) { Uid = outboundDataflowSegmentUid.GetUid() };
                                     outboundDataflowSegment.ImportContext.ImportSourceId = importSource.Id;
                                     outboundDataflowSegment.ImportContext.SetContent(channelStream);
 
                                     Config.DataflowSegmentUid inboundDataflowSegmentUid = new Config.DataflowSegmentUid(dataAccessConnectionInformationModel.Id, channel.Id, (destinationIndex + 1).ToString(), "2");
                                     Config.DataflowSegmentItemUid inboundDataflowSegmentItemUid1 = new Config.DataflowSegmentItemUid(dataAccessConnectionInformationModel.Id, channel.Id, (destinationIndex + 1).ToString(), "2", "1");
-                                    Almevan.Connectors.HL7.BaseDataflowSegmentItem inboundDataflowSegmentItem1 = new Almevan.Connectors.HL7.BaseDataflowSegmentItem(outboundDataflowSegmentItem) { Uid = inboundDataflowSegmentItemUid1.GetUid() };
+                                    Almevan.Connectors.BaseDataflowSegmentItem inboundDataflowSegmentItem1 = new Almevan.Connectors.BaseDataflowSegmentItem(outboundDataflowSegmentItem) { Uid = inboundDataflowSegmentItemUid1.GetUid() };
                                     inboundDataflowSegmentItem1.Type = inboundDataflowSegmentItemTemp.Type;
                                     SetDataflowSegmentItemProperties(inboundDataflowSegmentItem1, destinationConnector, inboundDataflowSegmentItem1.Type, ConnectorOrientation.Right, dataAccessConnectionInformationModel.DataSourceOrServer);
-                                    Almevan.Connectors.HL7.BaseDataflowSegment inboundDataflowSegment = new Almevan.Connectors.HL7.BaseDataflowSegment(inboundDataflowSegmentItem1, inboundDataflowSegmentItemTemp) { Uid = inboundDataflowSegmentUid.GetUid() };
+                                    Almevan.Connectors.BaseDataflowSegment inboundDataflowSegment = new Almevan.Connectors.BaseDataflowSegment(inboundDataflowSegmentItem1, inboundDataflowSegmentItemTemp) { Uid = inboundDataflowSegmentUid.GetUid() };
                                     inboundDataflowSegment.ImportContext.ImportSourceId = importSource.Id;
                                     inboundDataflowSegment.ImportContext.SetContent(channelStream);
 
@@ -405,7 +405,7 @@ namespace Almevan.Connectors.Mirth
                     }
                 }
 
-                return new Almevan.Connectors.HL7.DiagramImporterResult(diagram, insert);
+                return new Almevan.Connectors.DiagramImporterResult(diagram, insert);
             }
             catch (MirthException)
             {
@@ -435,41 +435,41 @@ namespace Almevan.Connectors.Mirth
             }
         }
 
-        private void SetDataflowSegmentItemProperties(Almevan.Connectors.HL7.BaseDataflowSegmentItem item, Connector connector, Almevan.Connectors.HL7.BaseDataflowSegmentItemType type, ConnectorOrientation orientation, String localhostIpAddress)
+        private void SetDataflowSegmentItemProperties(Almevan.Connectors.BaseDataflowSegmentItem item, Connector connector, Almevan.Connectors.BaseDataflowSegmentItemType type, ConnectorOrientation orientation, String localhostIpAddress)
         {
             switch (type)
             {
-                case Almevan.Connectors.HL7.BaseDataflowSegmentItemType.File:
+                case Almevan.Connectors.BaseDataflowSegmentItemType.File:
                     {
                         var scheme = connector.GetProperty(ConnectorPropertyType.Scheme);
-                        item.SetProperty(Almevan.Connectors.HL7.BaseDataflowSegmentItemPropertyType.File_Path, connector.GetProperty(ConnectorPropertyType.Host));
-                        item.SetProperty(Almevan.Connectors.HL7.BaseDataflowSegmentItemPropertyType.File_FileNamePattern, connector.GetProperty(ConnectorPropertyType.FileMask));
-                        item.SetProperty(Almevan.Connectors.HL7.BaseDataflowSegmentItemPropertyType.File_Recursively, connector.GetProperty(ConnectorPropertyType.ProcessSubdirectories));
+                        item.SetProperty(Almevan.Connectors.BaseDataflowSegmentItemPropertyType.File_Path, connector.GetProperty(ConnectorPropertyType.Host));
+                        item.SetProperty(Almevan.Connectors.BaseDataflowSegmentItemPropertyType.File_FileNamePattern, connector.GetProperty(ConnectorPropertyType.FileMask));
+                        item.SetProperty(Almevan.Connectors.BaseDataflowSegmentItemPropertyType.File_Recursively, connector.GetProperty(ConnectorPropertyType.ProcessSubdirectories));
 
                         if (scheme == "ftp")
                         {
-                            item.Type = Almevan.Connectors.HL7.BaseDataflowSegmentItemType.Ftp;
-                            item.SetProperty(Almevan.Connectors.HL7.BaseDataflowSegmentItemPropertyType.Username, connector.GetProperty(ConnectorPropertyType.Username));
-                            item.SetProperty(Almevan.Connectors.HL7.BaseDataflowSegmentItemPropertyType.Password, connector.GetProperty(ConnectorPropertyType.Password));
+                            item.Type = Almevan.Connectors.BaseDataflowSegmentItemType.Ftp;
+                            item.SetProperty(Almevan.Connectors.BaseDataflowSegmentItemPropertyType.Username, connector.GetProperty(ConnectorPropertyType.Username));
+                            item.SetProperty(Almevan.Connectors.BaseDataflowSegmentItemPropertyType.Password, connector.GetProperty(ConnectorPropertyType.Password));
                         }
                     }
                     break;
-                case Almevan.Connectors.HL7.BaseDataflowSegmentItemType.WebService:
+                case Almevan.Connectors.BaseDataflowSegmentItemType.WebService:
                     {
-                        item.SetProperty(Almevan.Connectors.HL7.BaseDataflowSegmentItemPropertyType.Uri, connector.GetProperty(ConnectorPropertyType.Name));
-                        item.SetProperty(Almevan.Connectors.HL7.BaseDataflowSegmentItemPropertyType.Host, connector.GetProperty(ConnectorPropertyType.Host));
-                        item.SetProperty(Almevan.Connectors.HL7.BaseDataflowSegmentItemPropertyType.Port, connector.GetProperty(orientation == ConnectorOrientation.Left ? ConnectorPropertyType.Port : ConnectorPropertyType.ServicePort));
-                        item.SetProperty(Almevan.Connectors.HL7.BaseDataflowSegmentItemPropertyType.Method, connector.GetProperty(ConnectorPropertyType.Method));
-                        item.SetProperty(Almevan.Connectors.HL7.BaseDataflowSegmentItemPropertyType.Username, connector.GetProperty(ConnectorPropertyType.Username));
-                        item.SetProperty(Almevan.Connectors.HL7.BaseDataflowSegmentItemPropertyType.Password, connector.GetProperty(ConnectorPropertyType.Password));
+                        item.SetProperty(Almevan.Connectors.BaseDataflowSegmentItemPropertyType.Uri, connector.GetProperty(ConnectorPropertyType.Name));
+                        item.SetProperty(Almevan.Connectors.BaseDataflowSegmentItemPropertyType.Host, connector.GetProperty(ConnectorPropertyType.Host));
+                        item.SetProperty(Almevan.Connectors.BaseDataflowSegmentItemPropertyType.Port, connector.GetProperty(orientation == ConnectorOrientation.Left ? ConnectorPropertyType.Port : ConnectorPropertyType.ServicePort));
+                        item.SetProperty(Almevan.Connectors.BaseDataflowSegmentItemPropertyType.Method, connector.GetProperty(ConnectorPropertyType.Method));
+                        item.SetProperty(Almevan.Connectors.BaseDataflowSegmentItemPropertyType.Username, connector.GetProperty(ConnectorPropertyType.Username));
+                        item.SetProperty(Almevan.Connectors.BaseDataflowSegmentItemPropertyType.Password, connector.GetProperty(ConnectorPropertyType.Password));
                     }
                     break;
-                case Almevan.Connectors.HL7.BaseDataflowSegmentItemType.JavaScript:
+                case Almevan.Connectors.BaseDataflowSegmentItemType.JavaScript:
                     {
-                        item.SetProperty(Almevan.Connectors.HL7.BaseDataflowSegmentItemPropertyType.Host, connector.GetProperty(ConnectorPropertyType.Host));
+                        item.SetProperty(Almevan.Connectors.BaseDataflowSegmentItemPropertyType.Host, connector.GetProperty(ConnectorPropertyType.Host));
                     }
                     break;
-                case Almevan.Connectors.HL7.BaseDataflowSegmentItemType.Hl7:
+                case Almevan.Connectors.BaseDataflowSegmentItemType.Hl7:
                     {
                         String host = connector.GetProperty(ConnectorPropertyType.Host);
 
@@ -478,12 +478,12 @@ namespace Almevan.Connectors.Mirth
                             host = localhostIpAddress;
                         }
 
-                        item.SetProperty(Almevan.Connectors.HL7.BaseDataflowSegmentItemPropertyType.Host, host);
-                        item.SetProperty(Almevan.Connectors.HL7.BaseDataflowSegmentItemPropertyType.Port, connector.GetProperty(ConnectorPropertyType.Port));
-                        item.SetProperty(Almevan.Connectors.HL7.BaseDataflowSegmentItemPropertyType.Hl7_ServerSocketConnectTimeOut, connector.GetProperty(ConnectorPropertyType.ResponseTimeout));
+                        item.SetProperty(Almevan.Connectors.BaseDataflowSegmentItemPropertyType.Host, host);
+                        item.SetProperty(Almevan.Connectors.BaseDataflowSegmentItemPropertyType.Port, connector.GetProperty(ConnectorPropertyType.Port));
+                        item.SetProperty(Almevan.Connectors.BaseDataflowSegmentItemPropertyType.Hl7_ServerSocketConnectTimeOut, connector.GetProperty(ConnectorPropertyType.ResponseTimeout));
                     }
                     break;
-                case Almevan.Connectors.HL7.BaseDataflowSegmentItemType.Http:
+                case Almevan.Connectors.BaseDataflowSegmentItemType.Http:
                     {
                         String host = connector.GetProperty(ConnectorPropertyType.Host);
                         String port = connector.GetProperty(ConnectorPropertyType.Port);
@@ -501,11 +501,11 @@ namespace Almevan.Connectors.Mirth
                             host = localhostIpAddress;
                         }
 
-                        item.SetProperty(Almevan.Connectors.HL7.BaseDataflowSegmentItemPropertyType.Host, host);
-                        item.SetProperty(Almevan.Connectors.HL7.BaseDataflowSegmentItemPropertyType.Port, port);
+                        item.SetProperty(Almevan.Connectors.BaseDataflowSegmentItemPropertyType.Host, host);
+                        item.SetProperty(Almevan.Connectors.BaseDataflowSegmentItemPropertyType.Port, port);
                     }
                     break;
-                case Almevan.Connectors.HL7.BaseDataflowSegmentItemType.Minlp:
+                case Almevan.Connectors.BaseDataflowSegmentItemType.Minlp:
                     {
                         String host = connector.GetProperty(ConnectorPropertyType.Host);
 
@@ -514,20 +514,20 @@ namespace Almevan.Connectors.Mirth
                             host = localhostIpAddress;
                         }
 
-                        item.SetProperty(Almevan.Connectors.HL7.BaseDataflowSegmentItemPropertyType.Host, host);
-                        item.SetProperty(Almevan.Connectors.HL7.BaseDataflowSegmentItemPropertyType.Port, connector.GetProperty(ConnectorPropertyType.Port));
+                        item.SetProperty(Almevan.Connectors.BaseDataflowSegmentItemPropertyType.Host, host);
+                        item.SetProperty(Almevan.Connectors.BaseDataflowSegmentItemPropertyType.Port, connector.GetProperty(ConnectorPropertyType.Port));
                     }
                     break;
-                case Almevan.Connectors.HL7.BaseDataflowSegmentItemType.Database:
+                case Almevan.Connectors.BaseDataflowSegmentItemType.Database:
                     {
-                        item.SetProperty(Almevan.Connectors.HL7.BaseDataflowSegmentItemPropertyType.Uri, GetDatabaseUrl(connector.GetProperty(ConnectorPropertyType.DatabaseReader_Url)));
-                        item.SetProperty(Almevan.Connectors.HL7.BaseDataflowSegmentItemPropertyType.Database_Type, GetDatabaseType(connector.GetProperty(ConnectorPropertyType.DatabaseReader_Driver)));
-                        item.SetProperty(Almevan.Connectors.HL7.BaseDataflowSegmentItemPropertyType.Database_DatabaseName, connector.GetProperty(ConnectorPropertyType.DatabaseReader_Username));
-                        item.SetProperty(Almevan.Connectors.HL7.BaseDataflowSegmentItemPropertyType.Username, connector.GetProperty(ConnectorPropertyType.Username));
-                        item.SetProperty(Almevan.Connectors.HL7.BaseDataflowSegmentItemPropertyType.Password, connector.GetProperty(ConnectorPropertyType.Password));
+                        item.SetProperty(Almevan.Connectors.BaseDataflowSegmentItemPropertyType.Uri, GetDatabaseUrl(connector.GetProperty(ConnectorPropertyType.DatabaseReader_Url)));
+                        item.SetProperty(Almevan.Connectors.BaseDataflowSegmentItemPropertyType.Database_Type, GetDatabaseType(connector.GetProperty(ConnectorPropertyType.DatabaseReader_Driver)));
+                        item.SetProperty(Almevan.Connectors.BaseDataflowSegmentItemPropertyType.Database_DatabaseName, connector.GetProperty(ConnectorPropertyType.DatabaseReader_Username));
+                        item.SetProperty(Almevan.Connectors.BaseDataflowSegmentItemPropertyType.Username, connector.GetProperty(ConnectorPropertyType.Username));
+                        item.SetProperty(Almevan.Connectors.BaseDataflowSegmentItemPropertyType.Password, connector.GetProperty(ConnectorPropertyType.Password));
                     }
                     break;
-                case Almevan.Connectors.HL7.BaseDataflowSegmentItemType.Jvm:
+                case Almevan.Connectors.BaseDataflowSegmentItemType.Jvm:
                     {
                         String host = connector.GetProperty(ConnectorPropertyType.Host);
 
@@ -536,7 +536,7 @@ namespace Almevan.Connectors.Mirth
                             host = localhostIpAddress;
                         }
 
-                        item.SetProperty(Almevan.Connectors.HL7.BaseDataflowSegmentItemPropertyType.Host, host);
+                        item.SetProperty(Almevan.Connectors.BaseDataflowSegmentItemPropertyType.Host, host);
                     }
                     break;
                 default:
@@ -556,15 +556,15 @@ namespace Almevan.Connectors.Mirth
                 {
                     foreach (Connector destinationConnector in new List<Connector>(destinationConnectors))
                     {
-                        Almevan.Connectors.HL7.BaseDataflowSegmentItem destinationDataflowSegmentItem = new Almevan.Connectors.HL7.BaseDataflowSegmentItem();
+                        Almevan.Connectors.BaseDataflowSegmentItem destinationDataflowSegmentItem = new Almevan.Connectors.BaseDataflowSegmentItem();
 
                         destinationDataflowSegmentItem.Type = GetType(destinationConnector.GetProperty(ConnectorPropertyType.Transport));
 
-                        if (destinationDataflowSegmentItem.Type == Almevan.Connectors.HL7.BaseDataflowSegmentItemType.Jvm)
+                        if (destinationDataflowSegmentItem.Type == Almevan.Connectors.BaseDataflowSegmentItemType.Jvm)
                         {
                             SetDataflowSegmentItemProperties(destinationDataflowSegmentItem, destinationConnector, destinationDataflowSegmentItem.Type, ConnectorOrientation.Right, localhostIpAddress);
 
-                            String destinationId = destinationDataflowSegmentItem.GetProperty<String>(Almevan.Connectors.HL7.BaseDataflowSegmentItemPropertyType.Host);
+                            String destinationId = destinationDataflowSegmentItem.GetProperty<String>(Almevan.Connectors.BaseDataflowSegmentItemPropertyType.Host);
                             Channel destinationChannel = allChannels.FirstOrDefault(p => p.Id == destinationId);
                             List<Connector> jvmDestinationConnectors = destinationChannel == null ? null : destinationChannel.GetDestinationConnectors();
                             if (jvmDestinationConnectors != null)
@@ -598,43 +598,43 @@ namespace Almevan.Connectors.Mirth
             return channelDestinationConnectors;
         }
 
-        private Almevan.Connectors.HL7.BaseDataflowSegmentItemType GetType(String mirthType)
+        private Almevan.Connectors.BaseDataflowSegmentItemType GetType(String mirthType)
         {
             switch (mirthType)
             {
                 case "TCP Sender":
                 case "TCP Listener":
-                    return Almevan.Connectors.HL7.BaseDataflowSegmentItemType.Minlp;
+                    return Almevan.Connectors.BaseDataflowSegmentItemType.Minlp;
 
                 case "LLP Sender":
                 case "LLP Listener":
-                    return Almevan.Connectors.HL7.BaseDataflowSegmentItemType.Hl7;
+                    return Almevan.Connectors.BaseDataflowSegmentItemType.Hl7;
 
                 case "HTTP Sender":
                 case "HTTP Listener":
-                    return Almevan.Connectors.HL7.BaseDataflowSegmentItemType.Http;
+                    return Almevan.Connectors.BaseDataflowSegmentItemType.Http;
 
                 case "File Reader":
                 case "File Writer":
-                    return Almevan.Connectors.HL7.BaseDataflowSegmentItemType.File;
+                    return Almevan.Connectors.BaseDataflowSegmentItemType.File;
 
                 case "Database Reader":
                 case "Database Writer":
-                    return Almevan.Connectors.HL7.BaseDataflowSegmentItemType.Database;
+                    return Almevan.Connectors.BaseDataflowSegmentItemType.Database;
 
                 case "Web Service Receiver":
                 case "Web Service Sender":
-                    return Almevan.Connectors.HL7.BaseDataflowSegmentItemType.WebService;
+                    return Almevan.Connectors.BaseDataflowSegmentItemType.WebService;
 
                 case "JavaScript Reader":
                 case "JavaScript Writer":
-                    return Almevan.Connectors.HL7.BaseDataflowSegmentItemType.JavaScript;
+                    return Almevan.Connectors.BaseDataflowSegmentItemType.JavaScript;
 
                 case "Channel Writer":
-                    return Almevan.Connectors.HL7.BaseDataflowSegmentItemType.Jvm;
+                    return Almevan.Connectors.BaseDataflowSegmentItemType.Jvm;
 
                 default:
-                    return Almevan.Connectors.HL7.BaseDataflowSegmentItemType.Ci;
+                    return Almevan.Connectors.BaseDataflowSegmentItemType.Ci;
             }
         }
 
@@ -649,27 +649,27 @@ namespace Almevan.Connectors.Mirth
             return String.Empty;
         }
 
-        private Almevan.Connectors.HL7.BaseDatabaseType GetDatabaseType(String driver)
+        private Almevan.Connectors.BaseDatabaseType GetDatabaseType(String driver)
         {
             switch (driver)
             {
                 case "net.sourceforge.jtds.jdbc.Driver":
-                    return Almevan.Connectors.HL7.BaseDatabaseType.Ids;
+                    return Almevan.Connectors.BaseDatabaseType.Ids;
 
                 case "sun.jdbc.JdbcOdbcDriver":
-                    return Almevan.Connectors.HL7.BaseDatabaseType.Odbc;
+                    return Almevan.Connectors.BaseDatabaseType.Odbc;
 
                 case "com.mysql.jdbc.Driver":
-                    return Almevan.Connectors.HL7.BaseDatabaseType.MySql;
+                    return Almevan.Connectors.BaseDatabaseType.MySql;
 
                 case "oracle.jdbc.driver.OracleDriver":
-                    return Almevan.Connectors.HL7.BaseDatabaseType.Oracle;
+                    return Almevan.Connectors.BaseDatabaseType.Oracle;
 
                 case "org.postgresql.Driver":
-                    return Almevan.Connectors.HL7.BaseDatabaseType.PostgreSql;
+                    return Almevan.Connectors.BaseDatabaseType.PostgreSql;
 
                 default:
-                    return Almevan.Connectors.HL7.BaseDatabaseType.Odbc;
+                    return Almevan.Connectors.BaseDatabaseType.Odbc;
             }
         }
 
@@ -689,11 +689,11 @@ namespace Almevan.Connectors.Mirth
                     {
                         Connector sourceConnector = channel.GetSourceConnector();
 
-                        if (sourceConnector != null && GetType(sourceConnector.GetProperty(ConnectorPropertyType.Transport)) == Almevan.Connectors.HL7.BaseDataflowSegmentItemType.Hl7)
+                        if (sourceConnector != null && GetType(sourceConnector.GetProperty(ConnectorPropertyType.Transport)) == Almevan.Connectors.BaseDataflowSegmentItemType.Hl7)
                         {
                             Config.NetworkConnectionImportUid networkConnectionImportUid = new Config.NetworkConnectionImportUid(param.DataAccessConnection.Id, channel.Id);
-                            Almevan.Connectors.HL7.BaseNetworkConnectionImport networkConnectionImport = new Almevan.Connectors.HL7.BaseNetworkConnectionImport(param.DataAccessConnection.Id, networkConnectionImportUid.GetUid());
-                            Almevan.Connectors.HL7.BaseConnectorNetworkConnection networkConnection = new Almevan.Connectors.HL7.BaseConnectorNetworkConnection();
+                            Almevan.Connectors.BaseNetworkConnectionImport networkConnectionImport = new Almevan.Connectors.BaseNetworkConnectionImport(param.DataAccessConnection.Id, networkConnectionImportUid.GetUid());
+                            Almevan.Connectors.BaseConnectorNetworkConnection networkConnection = new Almevan.Connectors.BaseConnectorNetworkConnection();
                             networkConnection.ImportInformation = networkConnectionImport;
 
                             networkConnection.Name = channel.Name;

@@ -312,17 +312,17 @@ namespace Almevan.Connectors.Mirth.UI
         private System.Windows.Forms.TextBox txtChannelName;
         private System.Windows.Forms.TextBox txtDescription;
         private System.Windows.Forms.LinkLabel lnkSetDataTypes;
-        private Shared.UI.CxComboBox cboInitialState;
-        private Shared.UI.CxCheckBox ckEncryptMessages;
-        private Shared.UI.CxCheckBox ckStoreMessageData;
-        private Shared.UI.CxCheckBox ckDontStoreFilteredMessages;
-        private Shared.UI.CxCheckBox ckWithErrorsOnly;
-        private Shared.UI.CxCheckBox ckEnabled;
-        private Shared.UI.CxCheckBox ckUseTransactionalEndpoints;
-        private Shared.UI.CxCheckBox ckSynchronizeChannel;
-        private Shared.UI.CxCheckBox ckClearGlobalChannelMapOnDeploy;
-        private Shared.UI.CxRadioButton rbStoreIndefinitely;
-        private Shared.UI.CxRadioButton rbPruneMessages;
-        private Shared.UI.LabeledTextBoxControl txtPruneMessagesDays;
+        private Almevan.Shared.UI.CxComboBox cboInitialState;
+        private Almevan.Shared.UI.CxCheckBox ckEncryptMessages;
+        private Almevan.Shared.UI.CxCheckBox ckStoreMessageData;
+        private Almevan.Shared.UI.CxCheckBox ckDontStoreFilteredMessages;
+        private Almevan.Shared.UI.CxCheckBox ckWithErrorsOnly;
+        private Almevan.Shared.UI.CxCheckBox ckEnabled;
+        private Almevan.Shared.UI.CxCheckBox ckUseTransactionalEndpoints;
+        private Almevan.Shared.UI.CxCheckBox ckSynchronizeChannel;
+        private Almevan.Shared.UI.CxCheckBox ckClearGlobalChannelMapOnDeploy;
+        private Almevan.Shared.UI.CxRadioButton rbStoreIndefinitely;
+        private Almevan.Shared.UI.CxRadioButton rbPruneMessages;
+        private Almevan.Shared.UI.LabeledTextBoxControl txtPruneMessagesDays;
     }
 }

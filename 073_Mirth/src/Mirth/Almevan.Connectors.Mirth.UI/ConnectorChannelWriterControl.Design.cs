@@ -170,7 +170,7 @@ namespace Almevan.Connectors.Mirth.UI
         private System.Windows.Forms.Label lblWaitForChannelResponse;
         private System.Windows.Forms.Label lblTemplate;
         private YesNoControl yesNoWaitForChannelResponse;
-        private Shared.UI.CxComboBox cboChannelName;
+        private Almevan.Shared.UI.CxComboBox cboChannelName;
         private System.Windows.Forms.TextBox txtTemplate;
     }
 }

@@ -67,7 +67,7 @@ namespace Almevan.Connectors.Mirth.UI
         #endregion Properties
 
         #region UI
-        private void grdFilters_RowSelectionChanged(object sender, Shared.UI.Presentation.RowSelectionChangedEventArgs e)
+        private void grdFilters_RowSelectionChanged(object sender, Almevan.Shared.UI.Presentation.RowSelectionChangedEventArgs e)
         {
             try
             {

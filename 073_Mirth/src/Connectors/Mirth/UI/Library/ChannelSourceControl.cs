@@ -39,7 +39,7 @@ namespace Almevan.Connectors.Mirth.UI
             }
             catch (Exception ex)
             {
-                Shared.Util.ErrorUtil.LogError(ex);
+                Almevan.Shared.Util.ErrorUtil.LogError(ex);
             }
         }
 
