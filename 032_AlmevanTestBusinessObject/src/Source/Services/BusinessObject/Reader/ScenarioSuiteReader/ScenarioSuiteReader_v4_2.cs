@@ -13,6 +13,7 @@ namespace Almevan.Test.BusinessObject
 	using Almevan.Shared.Util;
 	using Almevan.Shared.HL7;
 	using Almevan.Shared.Reader;
+	using Almevan.Shared.Entity;
 
 	#endregion " Directives "
 
