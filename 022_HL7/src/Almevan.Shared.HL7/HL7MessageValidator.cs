@@ -607,12 +607,12 @@ namespace Almevan.Shared.HL7
         {
             if (location != null)
             {
-                if ((location.FieldPosition > 0) || (segmentDefinition.FieldReferences[location.FieldPosition].Usage == FieldLinkUsage.R && segmentLink.Usage == FieldLinkUsage.R))
+                if ((location.FieldPosition > 0) || (segmentDefinition.FieldReferences[location.FieldPosition].Usage == UsageType.R && segmentLink.Usage == UsageType.R))
                 {
                     for (int i = location.FieldPosition; i < segmentDefinition.FieldReferences.Count; i++)
                     {
                         FieldLink fieldLink = segmentDefinition.FieldReferences[i];
-                        if (!fieldLink.Ignored && fieldLink.Usage == FieldLinkUsage.R)
+                        if (!fieldLink.Ignored && fieldLink.Usage == UsageType.R)
                         {
                             string summaryFieldRequiredNotPresent = ResourceUtil.GetResource(Resources.Resource.ResourceManager, "lblHL7MessageValidationFieldRequiredNotPresent");
                             string messageFieldRequiredNotPresent = ResourceUtil.GetResource(Resources.Resource.ResourceManager, "msgHL7MessageValidationFieldRequiredNotPresent");
@@ -632,12 +632,12 @@ namespace Almevan.Shared.HL7
         {
             if (location != null)
             {
-                if ((location.ComponentPosition > 0) || (fieldDefinition.FieldReferences[location.ComponentPosition].Usage == FieldLinkUsage.R && fieldLink.Usage == FieldLinkUsage.R))
+                if ((location.ComponentPosition > 0) || (fieldDefinition.FieldReferences[location.ComponentPosition].Usage == UsageType.R && fieldLink.Usage == UsageType.R))
                 {
                     for (int indexComponent = location.ComponentPosition; indexComponent < fieldDefinition.FieldReferences.Count; indexComponent++)
                     {
                         FieldLink componentLink = fieldDefinition.FieldReferences[indexComponent];
-                        if (!componentLink.Ignored && componentLink.Usage == FieldLinkUsage.R)
+                        if (!componentLink.Ignored && componentLink.Usage == UsageType.R)
                         {
                             string summaryComponentRequiredNotPresent = ResourceUtil.GetResource(Resources.Resource.ResourceManager, "lblHL7MessageValidationComponentRequiredNotPresent");
                             string messageComponentRequiredNotPresent = ResourceUtil.GetResource(Resources.Resource.ResourceManager, "msgHL7MessageValidationComponentRequiredNotPresent");
@@ -658,12 +658,12 @@ namespace Almevan.Shared.HL7
         {
             if (location != null)
             {
-                if ((location.SubComponentPosition > 0) || (componentDefinition.FieldReferences[location.SubComponentPosition].Usage == FieldLinkUsage.R && componentLink.Usage == FieldLinkUsage.R))
+                if ((location.SubComponentPosition > 0) || (componentDefinition.FieldReferences[location.SubComponentPosition].Usage == UsageType.R && componentLink.Usage == UsageType.R))
                 {
                     for (int indexSubComponent = location.SubComponentPosition; indexSubComponent < componentDefinition.FieldReferences.Count; indexSubComponent++)
                     {
                         FieldLink subComponentLink = componentDefinition.FieldReferences[indexSubComponent];
-                        if (!subComponentLink.Ignored && subComponentLink.Usage == FieldLinkUsage.R)
+                        if (!subComponentLink.Ignored && subComponentLink.Usage == UsageType.R)
                         {
                             string summarySubComponentRequiredNotPresent = ResourceUtil.GetResource(Resources.Resource.ResourceManager, "lblHL7MessageValidationSubComponentRequiredNotPresent");
                             string messageSubComponentRequiredNotPresent = ResourceUtil.GetResource(Resources.Resource.ResourceManager, "msgHL7MessageValidationSubComponentRequiredNotPresent");
@@ -839,7 +839,7 @@ namespace Almevan.Shared.HL7
 
                 if (string.IsNullOrEmpty(value) || value == "\"\"")
                 {
-                    if (fieldLink.Usage == FieldLinkUsage.R)
+                    if (fieldLink.Usage == UsageType.R)
                     {
                         string summaryValueRequired = ResourceUtil.GetResource(Resources.Resource.ResourceManager, "lblHL7MessageValidationFieldRequiredButEmpty");
                         string messageValueRequired = ResourceUtil.GetResource(Resources.Resource.ResourceManager, "msgHL7MessageValidationFieldRequiredButEmpty");

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Almevan.Shared.Entity.DeIdentification;
 using Almevan.Shared.HL7.Message;
 
 namespace Almevan.Shared.HL7

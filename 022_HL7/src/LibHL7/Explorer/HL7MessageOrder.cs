@@ -45,7 +45,7 @@ namespace Almevan.Shared.HL7
                     int firstOrderComponent = filteredDataOrderList[0].Component;
                     int firstOrderSubComponent = filteredDataOrderList[0].SubComponent;
 
-                    if (filteredDataOrderList[0].OrderType == DataOrderType.Asc)
+                    if (filteredDataOrderList[0].OrderType == LogDataOrderType.Ascending)
                     {
                         tmpOrderedMessageList = messageList.OrderBy(m => GetFilteredContent(m, firstOrderSegment, firstOrderField, firstOrderComponent, firstOrderSubComponent));
                     }
@@ -60,7 +60,7 @@ namespace Almevan.Shared.HL7
                         var filterField = dataOrder.Field;
                         var filterComponent = dataOrder.Component;
                         var filterSubComponent = dataOrder.SubComponent;
-                        if (filteredDataOrderList[i].OrderType == DataOrderType.Asc)
+                        if (filteredDataOrderList[i].OrderType == LogDataOrderType.Ascending)
                         {
                             tmpOrderedMessageList = tmpOrderedMessageList.ThenBy(m => GetFilteredContent(m, filterSegment, filterField, filterComponent, filterSubComponent));
                         }

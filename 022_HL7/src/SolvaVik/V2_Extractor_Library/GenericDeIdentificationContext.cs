@@ -13,7 +13,7 @@ namespace Almevan.Shared.HL7
 		/// <summary>
 		/// Contains the values of the processed fields for identical replacements.
 		/// </summary>
-		public override PersistentDictionary<DeIdentificationFieldGroupIdentifierBase, DeIdentificationValueDictionary> ProcessedElements
+		public override PersistentDictionary<DeIdentificationFieldGroupIdentifierBase, Almevan.Shared.Entity.DeIdentification.DeIdentificationValueDictionary> ProcessedElements
 		{
 			get
 			{

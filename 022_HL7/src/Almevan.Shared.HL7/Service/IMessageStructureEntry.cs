@@ -1,0 +1,6 @@
+namespace Almevan.Shared.HL7.Service
+{
+    public interface IMessageStructureEntry
+    {
+    }
+}

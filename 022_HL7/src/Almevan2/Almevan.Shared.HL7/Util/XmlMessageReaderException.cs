@@ -1,0 +1,6 @@
+namespace Almevan.Shared.HL7.Message
+{
+    public class XmlMessageReaderException : System.Exception
+    {
+    }
+}

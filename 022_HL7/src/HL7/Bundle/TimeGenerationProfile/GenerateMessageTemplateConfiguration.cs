@@ -1,0 +1,6 @@
+namespace Almevan.Shared.HL7.MessageTemplateConfiguration
+{
+    public class GenerateMessageTemplateConfiguration
+    {
+    }
+}

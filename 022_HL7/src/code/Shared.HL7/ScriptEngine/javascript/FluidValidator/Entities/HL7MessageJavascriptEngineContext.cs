@@ -1,0 +1,6 @@
+namespace Almevan.Shared.HL7.Entity.JavascriptEngine
+{
+    public class HL7MessageJavascriptEngineContext
+    {
+    }
+}
