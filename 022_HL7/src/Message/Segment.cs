@@ -121,6 +121,14 @@ namespace Almevan.Shared.HL7.Message
         }
 
         /// <summary>
+        /// Gets the given repetition (1-based) of the field at the given position (1-based); null when there is none.
+        /// </summary>
+        public Field GetFieldById(int id, int repetition)
+        {
+            return repetition > 0 ? GetFieldById(id).ElementAtOrDefault(repetition - 1) : null;
+        }
+
+        /// <summary>
         /// Gets the first repetition of the field at the given position (1-based).
         /// </summary>
         public Field GetFirstFieldById(int id)
