@@ -91,7 +91,7 @@ namespace Almevan.Report.MessageComparison
 				}
 
 				this._document.Add(PDFUtil.CreateGrid(resultsTable));
-				this._document.Add(Chunk.NEWLINE);
+				this._document.Add(Chunk.Newline);
 			}
 			catch (Exception ex)
 			{
@@ -176,7 +176,7 @@ namespace Almevan.Report.MessageComparison
 
 		private void InitializeResults()
 		{
-			this._document.Add(Chunk.NEWLINE);
+			this._document.Add(Chunk.Newline);
 			this._document.Add(PDFUtil.CreateTitle1(ResourceUtil.GetResource(Resources.Resource.ResourceManager, "lblMessageComparisonReportResults")));
 			this._document.Add(PDFUtil.CreateTitle2(ResourceUtil.GetResource(Resources.Resource.ResourceManager, "lblMessageComparisonReportDifferentMessages")));
 		}
@@ -202,7 +202,7 @@ namespace Almevan.Report.MessageComparison
 						this._document.Add(PDFUtil.CreateList(args.LeftUnmatchedMessageIdentifiers));
 					}
 
-					this._document.Add(Chunk.NEWLINE);
+					this._document.Add(Chunk.Newline);
 				}
 
 				if (args.Statistics.UnmatchedMessageCount2 > 0)
@@ -247,12 +247,12 @@ namespace Almevan.Report.MessageComparison
 				string warningLabel = ResourceUtil.GetResource(Resources.Resource.ResourceManager, "lblMessageComparisonReportWarningLabel");
 				string limitReachedWarningMessage = string.Format(ResourceUtil.GetResource(Resources.Resource.ResourceManager, "lblMessageComparisonReportLimitReachedWarning"), args.LimitReachedArguments.CurrentMessage, args.LimitReachedArguments.MessageCount);
 
-				this._document.Add(Chunk.NEWLINE);
+				this._document.Add(Chunk.Newline);
 				this._document.Add(PDFUtil.CreateWarning(warningLabel, limitReachedWarningMessage));
 			}
 
 			// Statistics
-			this._document.Add(Chunk.NEWLINE);
+			this._document.Add(Chunk.Newline);
 			this._document.Add(PDFUtil.CreateTitle2(ResourceUtil.GetResource(Resources.Resource.ResourceManager, "lblMessageComparisonReportStatistics")));
 
 			this._document.Add(PDFUtil.CreateParagraph(
@@ -269,7 +269,7 @@ namespace Almevan.Report.MessageComparison
 				args.Statistics.TotalUnmatchedMessageCount.ToString()));
 
 			// Compared Data Access
-			this._document.Add(Chunk.NEWLINE);
+			this._document.Add(Chunk.Newline);
 			this._document.Add(PDFUtil.CreateTitle2(ResourceUtil.GetResource(Resources.Resource.ResourceManager, "lblMessageComparisonReportMessagesSource")));
 
 			if (args.ReferenceDataAccessConnection != null)
@@ -299,7 +299,7 @@ namespace Almevan.Report.MessageComparison
 			}
 
 			// Configuration
-			this._document.Add(Chunk.NEWLINE);
+			this._document.Add(Chunk.Newline);
 			this._document.Add(PDFUtil.CreateTitle1(ResourceUtil.GetResource(Resources.Resource.ResourceManager, "lblMessageComparisonReportConfigurationSummary")));
 
 			// Message ID
@@ -318,7 +318,7 @@ namespace Almevan.Report.MessageComparison
 			{
 				this._document.Add(
 					CreateHL7MessageComparisonIdentificationTable(args.Configuration.MessageComparisonIdentification.Fields, args.SpecificationDefinition));
-				this._document.Add(Chunk.NEWLINE);
+				this._document.Add(Chunk.Newline);
 			}
 
 			// Filters
@@ -488,7 +488,7 @@ namespace Almevan.Report.MessageComparison
 			{
 				base.OnStartPage(writer, document);
 				document.Add(PagesHeaderSection());
-				document.Add(Chunk.NEWLINE);
+				document.Add(Chunk.Newline);
 			}
 		}
 	}

@@ -201,7 +201,7 @@ namespace Almevan.Report.Util
         {
             iTextSharp.text.Paragraph paragraph = CreateParagraph();
 
-            paragraph.Add(new iTextSharp.text.Phrase(label + " ", new iTextSharp.text.Font(iTextSharp.text.Font.FontFamily.HELVETICA, 8, iTextSharp.text.Font.BOLD)));
+            paragraph.Add(new iTextSharp.text.Phrase(label + " ", new iTextSharp.text.Font(iTextSharp.text.Font.HELVETICA, 8, iTextSharp.text.Font.BOLD)));
             paragraph.Add(CreateText(text));
 
             return paragraph;
@@ -210,8 +210,8 @@ namespace Almevan.Report.Util
         public static iTextSharp.text.Phrase CreateLine(string label, string text)
         {
             iTextSharp.text.Phrase line = new iTextSharp.text.Phrase();
-            line.Add(new iTextSharp.text.Chunk(label, new iTextSharp.text.Font(iTextSharp.text.Font.FontFamily.HELVETICA, 8, iTextSharp.text.Font.BOLD)));
-            line.Add(new iTextSharp.text.Chunk(text, new iTextSharp.text.Font(iTextSharp.text.Font.FontFamily.HELVETICA, 8, iTextSharp.text.Font.NORMAL)));
+            line.Add(new iTextSharp.text.Chunk(label, new iTextSharp.text.Font(iTextSharp.text.Font.HELVETICA, 8, iTextSharp.text.Font.BOLD)));
+            line.Add(new iTextSharp.text.Chunk(text, new iTextSharp.text.Font(iTextSharp.text.Font.HELVETICA, 8, iTextSharp.text.Font.NORMAL)));
             line.Add(new iTextSharp.text.Chunk("\n"));
 
             return line;
@@ -221,8 +221,8 @@ namespace Almevan.Report.Util
         {
             iTextSharp.text.Paragraph paragraph = CreateParagraph();
 
-            paragraph.Add(new iTextSharp.text.Phrase(label + " ", new iTextSharp.text.Font(iTextSharp.text.Font.FontFamily.HELVETICA, 10, iTextSharp.text.Font.BOLD, ORANGE)));
-            paragraph.Add(new iTextSharp.text.Phrase(text, new iTextSharp.text.Font(iTextSharp.text.Font.FontFamily.HELVETICA, 10, iTextSharp.text.Font.NORMAL, ORANGE)));
+            paragraph.Add(new iTextSharp.text.Phrase(label + " ", new iTextSharp.text.Font(iTextSharp.text.Font.HELVETICA, 10, iTextSharp.text.Font.BOLD, ORANGE)));
+            paragraph.Add(new iTextSharp.text.Phrase(text, new iTextSharp.text.Font(iTextSharp.text.Font.HELVETICA, 10, iTextSharp.text.Font.NORMAL, ORANGE)));
 
             return paragraph;
         }
@@ -242,12 +242,12 @@ namespace Almevan.Report.Util
 
         public static iTextSharp.text.Phrase CreateText(string text)
         {
-            return new iTextSharp.text.Phrase(text, new iTextSharp.text.Font(iTextSharp.text.Font.FontFamily.HELVETICA, 8, iTextSharp.text.Font.NORMAL));
+            return new iTextSharp.text.Phrase(text, new iTextSharp.text.Font(iTextSharp.text.Font.HELVETICA, 8, iTextSharp.text.Font.NORMAL));
         }
 
         public static iTextSharp.text.Phrase CreateBoldText(string text)
         {
-            return new iTextSharp.text.Phrase(text, new iTextSharp.text.Font(iTextSharp.text.Font.FontFamily.HELVETICA, 8, iTextSharp.text.Font.BOLD));
+            return new iTextSharp.text.Phrase(text, new iTextSharp.text.Font(iTextSharp.text.Font.HELVETICA, 8, iTextSharp.text.Font.BOLD));
         }
 
         #endregion texts
@@ -261,7 +261,7 @@ namespace Almevan.Report.Util
             foreach (string item in items)
             {
                 iTextSharp.text.ListItem listItem = new iTextSharp.text.ListItem(
-                    new iTextSharp.text.Phrase(item, new iTextSharp.text.Font(iTextSharp.text.Font.FontFamily.HELVETICA, 8, iTextSharp.text.Font.ITALIC))
+                    new iTextSharp.text.Phrase(item, new iTextSharp.text.Font(iTextSharp.text.Font.HELVETICA, 8, iTextSharp.text.Font.ITALIC))
                 );
 
                 list.Add(listItem);
@@ -493,7 +493,7 @@ namespace Almevan.Report.Util
 
             return new iTextSharp.text.pdf.PdfPCell(new iTextSharp.text.Phrase(
                  text ?? string.Empty,
-                 new iTextSharp.text.Font(iTextSharp.text.Font.FontFamily.HELVETICA, 8, font)
+                 new iTextSharp.text.Font(iTextSharp.text.Font.HELVETICA, 8, font)
             ))
             {
                 BackgroundColor = PDFUtil.LIGHT_GRAY,
@@ -521,10 +521,10 @@ namespace Almevan.Report.Util
 
             return new iTextSharp.text.pdf.PdfPCell(new iTextSharp.text.Phrase(
                  text,
-                 new iTextSharp.text.Font(iTextSharp.text.Font.FontFamily.HELVETICA, 6, font)
+                 new iTextSharp.text.Font(iTextSharp.text.Font.HELVETICA, 6, font)
             ))
             {
-                BackgroundColor = (colorSwitch) ? iTextSharp.text.BaseColor.WHITE : PDFUtil.CLEAR_GRAY,
+                BackgroundColor = (colorSwitch) ? iTextSharp.text.BaseColor.White : PDFUtil.CLEAR_GRAY,
                 PaddingLeft = PDFUtil.PADDING,
                 PaddingRight = PDFUtil.PADDING
             };

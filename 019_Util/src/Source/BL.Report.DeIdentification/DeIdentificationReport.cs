@@ -38,7 +38,7 @@ namespace Almevan.Report.DeIdentification
             title.AppendLine(ResourceUtil.GetResource(Resources.Resource.ResourceManager, "DeIdProcessSummaryTitle"));
             title.AppendLine(ResourceUtil.GetResource(Resources.Resource.ResourceManager, "ProtectedHealthInformationTitle"));
 
-            document.Add(Chunk.NEWLINE);
+            document.Add(Chunk.Newline);
             document.Add(PDFUtil.CreateTitle1(title.ToString()));
 
             String applicationDisplayNameAndVersion = String.Format("{0} - {1}", ApplicationContext.Instance.ApplicationDisplayName, ApplicationContext.Instance.ApplicationVersion);
@@ -54,7 +54,7 @@ namespace Almevan.Report.DeIdentification
 
             document.Add(PDFUtil.CreateParagraph(ResourceUtil.GetResource(Resources.Resource.ResourceManager, "SpecificationFileLabel"), specificationName));
 
-            document.Add(Chunk.NEWLINE);
+            document.Add(Chunk.Newline);
         }
 
         protected static void AddStatisticsToDocument(int totalMessageCount, int distinctIDCount, List<List<String>> statistics, ref Document document)
@@ -69,7 +69,7 @@ namespace Almevan.Report.DeIdentification
                 document.Add(StatisticsSection(statistics));
             }
 
-            document.Add(Chunk.NEWLINE);
+            document.Add(Chunk.Newline);
         }
 
         protected static void AddFileSummaryToDocument(String fileStructure, DataAccessConnection dataAccessConnection, List<String> initialFiles, List<String> destinationFiles, ref Document document)
@@ -100,7 +100,7 @@ namespace Almevan.Report.DeIdentification
                 document.Add(FilesReportSection(destinationFilesLabel, destinationFiles));
             }
             
-            document.Add(Chunk.NEWLINE);
+            document.Add(Chunk.Newline);
         }
 
         protected static void AddConfigurationSummaryToDocument(String deIdentificationFilename, String deIdentificationFieldHeader, List<String> ids, List<KeyValuePair<String, Generator>> dataTypeGenerators, List<KeyValuePair<String, Generator>> fieldGenerators, TableLibrary tableLibrary, ref Document document)
@@ -111,13 +111,13 @@ namespace Almevan.Report.DeIdentification
             {
                 document.Add(PDFUtil.CreateParagraph(ResourceUtil.GetResource(Resources.Resource.ResourceManager, "DeIdentificationFileLabel"),
                                               deIdentificationFilename));
-                document.Add(Chunk.NEWLINE);
+                document.Add(Chunk.Newline);
             }
 
             if (ids != null)
             {
                 document.Add(IDSection(deIdentificationFieldHeader, ids));
-                document.Add(Chunk.NEWLINE);
+                document.Add(Chunk.Newline);
             }
 
             if (dataTypeGenerators != null)
@@ -126,7 +126,7 @@ namespace Almevan.Report.DeIdentification
                 String generatorDescription = ResourceUtil.GetResource(Resources.Resource.ResourceManager, "DeIdentificationDataTypesSection_Description");
                 String generatorHeader = ResourceUtil.GetResource(Resources.Resource.ResourceManager, "DataTypeHeader");
                 document.Add(GeneratorsSection(generatorTitle, generatorDescription, generatorHeader, dataTypeGenerators, tableLibrary));
-                document.Add(Chunk.NEWLINE);
+                document.Add(Chunk.Newline);
             }
 
             if (fieldGenerators != null)
@@ -134,7 +134,7 @@ namespace Almevan.Report.DeIdentification
                 String generatorTitle = ResourceUtil.GetResource(Resources.Resource.ResourceManager, "DeIdentificationFieldsSection_Title");
                 String generatorDescription = ResourceUtil.GetResource(Resources.Resource.ResourceManager, "DeIdentificationFieldsSection_Description");
                 document.Add(GeneratorsSection(generatorTitle, generatorDescription, deIdentificationFieldHeader, fieldGenerators, tableLibrary));
-                document.Add(Chunk.NEWLINE);
+                document.Add(Chunk.Newline);
             }
         }
 
@@ -697,12 +697,12 @@ namespace Almevan.Report.DeIdentification
                 if (document.PageNumber == 1)
                 {
                     document.Add(DeIdentificationReport.FirstPageHeaderSection());
-                    document.Add(Chunk.NEWLINE);
+                    document.Add(Chunk.Newline);
                 }
                 else
                 {
                     document.Add(DeIdentificationReport.PagesHeaderSection());
-                    document.Add(Chunk.NEWLINE);
+                    document.Add(Chunk.Newline);
                 }
             }
         }

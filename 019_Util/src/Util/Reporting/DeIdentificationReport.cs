@@ -58,11 +58,11 @@ namespace Almevan.Report.DeIdentification
                     {
                         if (statistics.IndexOf(row) == 0)
                         {
-                            tableStatistics.AddMergedText(cell, new Font(Font.FontFamily.HELVETICA, TableHeaderFontSize, Font.BOLD, new BaseColor(255, 255, 255)));
+                            tableStatistics.AddMergedText(cell, new Font(Font.HELVETICA, TableHeaderFontSize, Font.BOLD, new BaseColor(255, 255, 255)));
                         }
                         else
                         {
-                            tableStatistics.AddMergedText(cell, new Font(Font.FontFamily.HELVETICA, TableBodyFontSize));
+                            tableStatistics.AddMergedText(cell, new Font(Font.HELVETICA, TableBodyFontSize));
                         }
                     }
                 }
@@ -120,11 +120,11 @@ namespace Almevan.Report.DeIdentification
                     {
                         if (initialFilesList.IndexOf(row) == 0)
                         {
-                            tableInitialFiles.AddMergedText(cell, new Font(Font.FontFamily.HELVETICA, TableHeaderFontSize, Font.BOLD, new BaseColor(255, 255, 255)));
+                            tableInitialFiles.AddMergedText(cell, new Font(Font.HELVETICA, TableHeaderFontSize, Font.BOLD, new BaseColor(255, 255, 255)));
                         }
                         else
                         {
-                            tableInitialFiles.AddMergedText(cell, new Font(Font.FontFamily.HELVETICA, TableBodyFontSize));
+                            tableInitialFiles.AddMergedText(cell, new Font(Font.HELVETICA, TableBodyFontSize));
                         }
                     }
                 }
@@ -156,11 +156,11 @@ namespace Almevan.Report.DeIdentification
                     {
                         if (resultFilesList.IndexOf(row) == 0)
                         {
-                            tableResultFiles.AddMergedText(cell, new Font(Font.FontFamily.HELVETICA, TableHeaderFontSize, Font.BOLD, new BaseColor(255, 255, 255)));
+                            tableResultFiles.AddMergedText(cell, new Font(Font.HELVETICA, TableHeaderFontSize, Font.BOLD, new BaseColor(255, 255, 255)));
                         }
                         else
                         {
-                            tableResultFiles.AddMergedText(cell, new Font(Font.FontFamily.HELVETICA, TableBodyFontSize));
+                            tableResultFiles.AddMergedText(cell, new Font(Font.HELVETICA, TableBodyFontSize));
                         }
                     }
                 }
@@ -255,11 +255,11 @@ namespace Almevan.Report.DeIdentification
                     {
                         if (deIdentificationIdList.IndexOf(row) == 0)
                         {
-                            tableId.AddMergedText(cell, new Font(Font.FontFamily.HELVETICA, TableHeaderFontSize, Font.BOLD, new BaseColor(255, 255, 255)));
+                            tableId.AddMergedText(cell, new Font(Font.HELVETICA, TableHeaderFontSize, Font.BOLD, new BaseColor(255, 255, 255)));
                         }
                         else
                         {
-                            tableId.AddMergedText(cell, new Font(Font.FontFamily.HELVETICA, TableBodyFontSize));
+                            tableId.AddMergedText(cell, new Font(Font.HELVETICA, TableBodyFontSize));
                         }
                     }
                 }
