@@ -456,7 +456,7 @@ namespace Almevan.Test.BusinessObject
                 if (hl7MessageComparisonIdentification != null && hl7MessageComparisonIdentification.ContainsField)
                 {
                     hl7MessageComparisonIdentification.ConsiderIdAsNumeric = true;
-                    Action<Shared.HL7.Comparison.MessageComparisonResult> resultAction = (x) =>
+                    Action<Almevan.Shared.HL7.Comparison.MessageComparisonResult> resultAction = (x) =>
                     {
                         if (x.Differences != null && x.Differences.Any())
                         {
@@ -467,7 +467,7 @@ namespace Almevan.Test.BusinessObject
                 }
                 else
                 {
-                    Action<Shared.HL7.Comparison.MessageComparisonResult> resultAction = (x) =>
+                    Action<Almevan.Shared.HL7.Comparison.MessageComparisonResult> resultAction = (x) =>
                     {
                         if (x.Differences != null && x.Differences.Any())
                         {
