@@ -81,7 +81,11 @@ namespace Almevan.Connectors
         /// <summary>
         /// Sql Server
         /// </summary>
-        SqlServer
+        SqlServer,
+        /// <summary>
+        /// Ids
+        /// </summary>
+        Ids
     };
 
     /// <summary>
@@ -320,7 +324,35 @@ namespace Almevan.Connectors
         /// <summary>
         /// User Name
         /// </summary>
-        UserName
+        UserName,
+        /// <summary>
+        /// Database Database Name
+        /// </summary>
+        Database_DatabaseName,
+        /// <summary>
+        /// Database Type
+        /// </summary>
+        Database_Type,
+        /// <summary>
+        /// File File Name Pattern
+        /// </summary>
+        File_FileNamePattern,
+        /// <summary>
+        /// File Path
+        /// </summary>
+        File_Path,
+        /// <summary>
+        /// File Recursively
+        /// </summary>
+        File_Recursively,
+        /// <summary>
+        /// Hl7 Server Socket Connect Time Out
+        /// </summary>
+        Hl7_ServerSocketConnectTimeOut,
+        /// <summary>
+        /// Uri
+        /// </summary>
+        Uri
     };
 
     /// <summary>
@@ -571,7 +603,35 @@ namespace Almevan.Connectors
         /// <summary>
         /// Web Service Receiver
         /// </summary>
-        WebServiceReceiver
+        WebServiceReceiver,
+        /// <summary>
+        /// Application
+        /// </summary>
+        Application,
+        /// <summary>
+        /// Ci
+        /// </summary>
+        Ci,
+        /// <summary>
+        /// Ftp
+        /// </summary>
+        Ftp,
+        /// <summary>
+        /// Hl7
+        /// </summary>
+        Hl7,
+        /// <summary>
+        /// Http
+        /// </summary>
+        Http,
+        /// <summary>
+        /// Jvm
+        /// </summary>
+        Jvm,
+        /// <summary>
+        /// Minlp
+        /// </summary>
+        Minlp
     }
 
     /// <summary>
@@ -928,7 +988,19 @@ namespace Almevan.Connectors
         /// <summary>
         /// System
         /// </summary>
-        System
+        System,
+        /// <summary>
+        /// Cell
+        /// </summary>
+        Cell,
+        /// <summary>
+        /// Eigrp Stars
+        /// </summary>
+        EigrpStars,
+        /// <summary>
+        /// Eigrp Triangles
+        /// </summary>
+        EigrpTriangles
     }
 
     /// <summary>

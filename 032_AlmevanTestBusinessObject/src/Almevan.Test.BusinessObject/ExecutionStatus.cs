@@ -9,7 +9,12 @@ namespace Almevan.Test.BusinessObject
 		Skipped,
 		Stopped,
 		ExecutionFailed,
-		ValidationFailed
+		ValidationFailed,
+		Error,
+		NA,
+		None,
+		OK,
+		SystemError
 	}
 
 }

@@ -8,6 +8,8 @@ namespace Almevan.Test.BusinessObject
 		SFTP,
 		FTPS,
 		SingleFile,
-		NotSet
+		NotSet,
+		OldestMatching,
+		Specific
 	}
 }

@@ -5,6 +5,13 @@ namespace Almevan.Test.BusinessObject
 		Get,
 		Post,
 		Rest,
-		Soap
+		Soap,
+		Http,
+		HttpGet,
+		HttpPost,
+		Https,
+		RestApi,
+		SOAP,
+		SoapApi
 	}
 }
