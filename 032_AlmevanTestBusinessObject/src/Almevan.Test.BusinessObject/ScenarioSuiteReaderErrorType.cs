@@ -6,6 +6,7 @@ namespace Almevan.Test.BusinessObject
 
 		InvalidFormat,
 
-		#endregion Enumeration Values
+		#endregion Enumeration Values,
+		XmlFormat
 	}
 }
