@@ -5,8 +5,8 @@ namespace Almevan.Test.BusinessObject
 		#region Enumeration Values
 
 		InvalidFormat,
-
-		#endregion Enumeration Values,
 		XmlFormat
+
+		#endregion Enumeration Values
 	}
 }
