@@ -17,14 +17,14 @@ namespace Almevan.Shared.HL7
     {
         public MessageFlowGroupIdentifier()
         {
-            Identifiers = new List<MessageFlowIdentifier>();
+            Identifiers = new List<MessageIdentifier>();
         }
-        public List<MessageFlowIdentifier> Identifiers { get; set; }
+        public List<MessageIdentifier> Identifiers { get; set; }
         public bool ContainsIdentifier
         {
             get { return Identifiers != null && Identifiers.Count > 0; }
         }
-        public void AddAndUpdateRelativeValue(MessageFlowIdentifier identifier, int indexOfField, string value)
+        public void AddAndUpdateRelativeValue(MessageIdentifier identifier, int indexOfField, string value)
         {
             if (Identifiers != null)
             {
@@ -141,7 +141,7 @@ namespace Almevan.Shared.HL7
             if (Identifiers != null)
             {
                 int ret = 0;
-                foreach (MessageFlowIdentifier iden in Identifiers)
+                foreach (MessageIdentifier iden in Identifiers)
                 {
                     if (iden != null)
                     {

@@ -1,6 +1,20 @@
+using System;
+
 namespace Almevan.Shared.HL7
 {
-    public class HL7MessageReaderException : System.Exception
+    /// <summary>
+    /// Error while reading HL7 (ER7) messages.
+    /// </summary>
+    public class HL7MessageReaderException : Exception
     {
+        public HL7MessageReaderException(string message, Exception innerException, params object[] sources) : base(message, innerException)
+        {
+            Sources = sources;
+        }
+
+        /// <summary>
+        /// Gets what was being processed when the error occurred (file, stream, document, node, element, content…).
+        /// </summary>
+        public object[] Sources { get; private set; }
     }
 }

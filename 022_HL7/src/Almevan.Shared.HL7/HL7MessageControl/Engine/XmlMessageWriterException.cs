@@ -1,6 +1,20 @@
-namespace Almevan.Shared.HL7.Specification
+using System;
+
+namespace Almevan.Shared.HL7
 {
-    public class XmlMessageWriterException : System.Exception
+    /// <summary>
+    /// Error while writing HL7 messages in their XML form.
+    /// </summary>
+    public class XmlMessageWriterException : Exception
     {
+        public XmlMessageWriterException(string message, Exception innerException, params object[] sources) : base(message, innerException)
+        {
+            Sources = sources;
+        }
+
+        /// <summary>
+        /// Gets what was being processed when the error occurred (file, stream, document, node, element, content…).
+        /// </summary>
+        public object[] Sources { get; private set; }
     }
 }

@@ -133,7 +133,7 @@ namespace Almevan.Shared.HL7
 						}
 					}
 
-					if (!Util.CollectionUtil.CompareSimilar(thisList, otherList))
+					if (!Almevan.Shared.Util.CollectionUtil.CompareSimilar(thisList, otherList))
 					{
 						return false;
 					}

@@ -1,6 +1,0 @@
-namespace Almevan.Shared.HL7
-{
-    public class MessageFlowIdentifier
-    {
-    }
-}
