@@ -1,5 +1,3 @@
-using Almevan.Shared.Formatter.Schematron;
-
 namespace Almevan.Shared.Xml
 {
     public class Annotation

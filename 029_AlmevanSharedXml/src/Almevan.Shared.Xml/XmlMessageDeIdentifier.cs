@@ -168,7 +168,7 @@ namespace Almevan.Shared.Xml
         {
             XmlMessageDeIdentifier deIdentifier = new XmlMessageDeIdentifier();
             bool addToProcessedElements = false;
-            return deIdentifier.GenerateNewValue(settingsEntry, xPathNavigator, namespaceManager, null, null, new GenericDeIdentificationContext(), new Dictionary<string, KeyValuePair<DeIdentificationFieldBase, object>>(), new DeIdentificationValueDictionary(), ref addToProcessedElements);
+            return deIdentifier.GenerateNewValue(settingsEntry, xPathNavigator, namespaceManager, null, null, new GenericDeIdentificationContext(), new Dictionary<string, KeyValuePair<DeIdentificationFieldBase, object>>(), new Almevan.Shared.Entity.DeIdentification.DeIdentificationValueDictionary(), ref addToProcessedElements);
         }
 
 
@@ -180,13 +180,13 @@ namespace Almevan.Shared.Xml
             {
                 DeIdentificationFieldIdentifierElement.SetXPath(elementsToProcess, xPathNavigator, namespaceManager);
 
-                DeIdentificationValueDictionary valuesDictionary = null;
+                Almevan.Shared.Entity.DeIdentification.DeIdentificationValueDictionary valuesDictionary = null;
                 bool addDictionaryToContext = false;
 
-                KeyValuePair<KeyValuePair<DeIdentificationFieldGroupIdentifierBase, FilePosition>, DeIdentificationValueDictionary>? similarGroupIdentifier = null;
+                KeyValuePair<KeyValuePair<DeIdentificationFieldGroupIdentifierBase, FilePosition>, Almevan.Shared.Entity.DeIdentification.DeIdentificationValueDictionary>? similarGroupIdentifier = null;
                 if (groupIdentifier.Identifiers.Count == 0)
                 {
-                    valuesDictionary = new DeIdentificationValueDictionary();
+                    valuesDictionary = new Almevan.Shared.Entity.DeIdentification.DeIdentificationValueDictionary();
                     addDictionaryToContext = true;
                 }
                 else if (!context.ProcessedElements.ContainsKey(groupIdentifier))
@@ -203,7 +203,7 @@ namespace Almevan.Shared.Xml
                     }
                     else
                     {
-                        valuesDictionary = new DeIdentificationValueDictionary();
+                        valuesDictionary = new Almevan.Shared.Entity.DeIdentification.DeIdentificationValueDictionary();
                     }
                 }
                 else
@@ -297,7 +297,7 @@ namespace Almevan.Shared.Xml
         }
 
 
-        private string GenerateNewValue(DeIdentificationFieldBase settingsEntry, XPathNavigator xPathNavigator, XmlNamespaceManager namespaceManager, string originalValue, string processedValue, GenericDeIdentificationContext context, Dictionary<string, KeyValuePair<DeIdentificationFieldBase, object>> deIdentifiedElements, DeIdentificationValueDictionary variableValues, ref bool addToProcessedElements)
+        private string GenerateNewValue(DeIdentificationFieldBase settingsEntry, XPathNavigator xPathNavigator, XmlNamespaceManager namespaceManager, string originalValue, string processedValue, GenericDeIdentificationContext context, Dictionary<string, KeyValuePair<DeIdentificationFieldBase, object>> deIdentifiedElements, Almevan.Shared.Entity.DeIdentification.DeIdentificationValueDictionary variableValues, ref bool addToProcessedElements)
         {
             if (settingsEntry != null)
             {

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Almevan.Line.Business.Core.Subsystems.EncryptionService;
 using System.IO;
 using System.Linq;
 

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.IO;
-using Almevan.Line.Business.Core.Subsystems.EncryptionService;
 
 namespace Almevan.Shared.Xml
 {

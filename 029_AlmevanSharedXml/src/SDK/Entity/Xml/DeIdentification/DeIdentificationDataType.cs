@@ -3,11 +3,9 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Xml;
 using System.Xml.Serialization;
-using Almevan.Shared.Enums;
 using Almevan.Shared.Util;
 using Almevan.Shared.Entity.DeIdentification;
 using System.Xml.XPath;
-using Almevan.Shared.Util.Comparer;
 
 namespace Almevan.Shared.Xml
 {

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Xml;
 using System.Xml.Serialization;
-using Almevan.Shared.Enums;
 using Almevan.Shared.Util;
 using Almevan.Shared.Entity.DeIdentification;
 using System.Xml.XPath;

@@ -5,7 +5,7 @@ namespace Almevan.Shared.Xml
 {
     public class DeIdentificationContext : GenericDeIdentificationContext
     {
-        public override PersistentDictionary<DeIdentificationFieldGroupIdentifierBase, DeIdentificationValueDictionary> ProcessedElements
+        public override PersistentDictionary<DeIdentificationFieldGroupIdentifierBase, Almevan.Shared.Entity.DeIdentification.DeIdentificationValueDictionary> ProcessedElements
         {
             get
             {
@@ -13,7 +13,7 @@ namespace Almevan.Shared.Xml
                 {
                     _processedElements = new GenericPersistentDictionary(XmlPersistentDictionary.GetDefaultPath(),
                                                                          PersistentDictionarySaveFrequency.OnDispose,
-                                                                         new DeIdentificationValueDictionaryProvider());
+                                                                         new Almevan.Shared.Entity.DeIdentification.DeIdentificationValueDictionaryProvider());
                 }
                 return _processedElements;
             }
