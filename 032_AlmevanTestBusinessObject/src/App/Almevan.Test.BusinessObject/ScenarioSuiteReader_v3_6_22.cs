@@ -436,8 +436,8 @@ namespace Almevan.Test.BusinessObject
                 result.Id = reader[XML_ATTRIBUTE_ID];
                 result.WaitBeforeStart = FormatUtil.TryParseInt(reader[XML_ATTRIBUTE_WAIT_BEFORE_START]);
                 result.WaitAfterEnd = FormatUtil.TryParseInt(reader[XML_ATTRIBUTE_WAIT_AFTER_END]);
-                result.StartTime = TryParseWithStandardFormat(reader[XML_ATTRIBUTE_START_TIME]);
-                result.EndTime = TryParseWithStandardFormat(reader[XML_ATTRIBUTE_END_TIME]);
+                result.StartTime = DateUtil.TryParseWithStandardFormat(reader[XML_ATTRIBUTE_START_TIME]);
+                result.EndTime = DateUtil.TryParseWithStandardFormat(reader[XML_ATTRIBUTE_END_TIME]);
                 result.Verdict = EnumUtil.TryParse(reader[XML_ATTRIBUTE_VERDICT], ExecutionStatus.NotStarted);
 
                 reader.ReadStartElement();
@@ -473,8 +473,8 @@ namespace Almevan.Test.BusinessObject
                 result.LoopIteration = FormatUtil.TryParseInt(reader[XML_ATTRIBUTE_LOOP_ITERATION]);
                 result.WaitBeforeStart = FormatUtil.TryParseInt(reader[XML_ATTRIBUTE_WAIT_BEFORE_START]);
                 result.WaitAfterEnd = FormatUtil.TryParseInt(reader[XML_ATTRIBUTE_WAIT_AFTER_END]);
-                result.StartTime = TryParseWithStandardFormat(reader[XML_ATTRIBUTE_START_TIME]);
-                result.EndTime = TryParseWithStandardFormat(reader[XML_ATTRIBUTE_END_TIME]);
+                result.StartTime = DateUtil.TryParseWithStandardFormat(reader[XML_ATTRIBUTE_START_TIME]);
+                result.EndTime = DateUtil.TryParseWithStandardFormat(reader[XML_ATTRIBUTE_END_TIME]);
                 result.Verdict = EnumUtil.TryParse(reader[XML_ATTRIBUTE_VERDICT], ExecutionStatus.NotStarted);
 
                 reader.ReadStartElement();
@@ -510,8 +510,8 @@ namespace Almevan.Test.BusinessObject
                 result.LoopIteration = FormatUtil.TryParseInt(reader[XML_ATTRIBUTE_LOOP_ITERATION]);
                 result.WaitBeforeStart = FormatUtil.TryParseInt(reader[XML_ATTRIBUTE_WAIT_BEFORE_START]);
                 result.WaitAfterEnd = FormatUtil.TryParseInt(reader[XML_ATTRIBUTE_WAIT_AFTER_END]);
-                result.StartTime = TryParseWithStandardFormat(reader[XML_ATTRIBUTE_START_TIME]);
-                result.EndTime = TryParseWithStandardFormat(reader[XML_ATTRIBUTE_END_TIME]);
+                result.StartTime = DateUtil.TryParseWithStandardFormat(reader[XML_ATTRIBUTE_START_TIME]);
+                result.EndTime = DateUtil.TryParseWithStandardFormat(reader[XML_ATTRIBUTE_END_TIME]);
                 result.Verdict = EnumUtil.TryParse(reader[XML_ATTRIBUTE_VERDICT], ExecutionStatus.NotStarted);
 
                 reader.ReadStartElement();
@@ -1140,8 +1140,8 @@ namespace Almevan.Test.BusinessObject
             result.WaitAfterEnd = FormatUtil.TryParseInt(reader[XML_ATTRIBUTE_WAIT_AFTER_END]);
             result.LogsFilePath = reader[XML_ATTRIBUTE_LOGS_FILE_PATH];
             result.LogsFileAppend = FormatUtil.TryParseBool(reader[XML_ATTRIBUTE_LOGS_FILE_APPEND]);
-            result.StartTime = TryParseWithStandardFormat(reader[XML_ATTRIBUTE_START_TIME]);
-            result.EndTime = TryParseWithStandardFormat(reader[XML_ATTRIBUTE_END_TIME]);
+            result.StartTime = DateUtil.TryParseWithStandardFormat(reader[XML_ATTRIBUTE_START_TIME]);
+            result.EndTime = DateUtil.TryParseWithStandardFormat(reader[XML_ATTRIBUTE_END_TIME]);
             result.Verdict = EnumUtil.TryParse(reader[XML_ATTRIBUTE_VERDICT], ExecutionStatus.NotStarted);
             result.ValidationType = EnumUtil.TryParse(reader[XML_ATTRIBUTE_VALIDATION_TYPE], ValidationType.Default);
             result.SpecificationId = reader[XML_ATTRIBUTE_SPECIFICATION_ID];
