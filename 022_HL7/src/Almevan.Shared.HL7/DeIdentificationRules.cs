@@ -4,8 +4,6 @@ namespace Almevan.Shared.HL7 {
     using System.ComponentModel;
     using System.Xml.Schema;
     using System.Xml.Serialization;
-    using Almevan.Shared.Extensions;
-    using Almevan.Utilities.Exceptions;
 
     public partial class DeIdentificationRules : IXmlSerializable {
         private static DeIdentificationRules CreateDefaultDeIdentificationRulesV21() {

@@ -1,4 +1,3 @@
-using Almevan.Shared.SpecificationGenerators.BaseGenerator;
 using Almevan.Shared.Util;
 using System.Xml;
 

@@ -1,5 +1,4 @@
 using System.Xml;
-using Almevan.Shared.SpecificationGenerators.BaseGenerator;
 using Almevan.Shared.Util;
 
 namespace Almevan.Shared.HL7

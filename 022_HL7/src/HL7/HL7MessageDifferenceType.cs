@@ -15,6 +15,9 @@ namespace Almevan.Shared.HL7
         SubComponentPresence = 10,
         SubComponentValue = 11,
         SubComponentValuePosition = 12,
-        SubComponentValueFormat = 13
+        SubComponentValueFormat = 13,
+        FieldValueInDifferentLocation,
+        ComponentValueInDifferentLocation,
+        SubComponentValueInDifferentLocation
     }
 }

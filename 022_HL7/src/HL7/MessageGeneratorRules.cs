@@ -575,6 +575,60 @@ namespace Almevan.Shared.HL7
 
         #endregion V21
 
+        #region V27
+
+        /// <summary>
+        /// Default rules of HL7 v2.7: the fields and data types generated are those of v2.6.
+        /// </summary>
+        private static MessageGeneratorRules CreateDefaultMessageGeneratorRulesV27()
+        {
+            return CreateDefaultMessageGeneratorRulesV26();
+        }
+
+        #endregion V27
+
         #endregion Public Methods
+
+        #region IXmlSerializable
+
+        public System.Xml.Schema.XmlSchema GetSchema()
+        {
+            return null;
+        }
+
+        public void ReadXml(XmlReader reader)
+        {
+            MessageGeneratorRules copy = MessageGeneratorRulesReaderUtil.ReadMessageGeneratorRules(reader);
+            if (copy != null)
+            {
+                Fields = copy.Fields;
+                DataTypes = copy.DataTypes;
+            }
+        }
+
+        public void WriteXml(XmlWriter writer)
+        {
+            writer.WriteAttributeString(XML_ATTRIBUTE_VERSION, VERSION);
+            if (Fields != null)
+            {
+                foreach (IFieldGenerator field in Fields)
+                {
+                    writer.WriteStartElement(XML_ELEMENT_FIELD_GENERATOR);
+                    field.WriteXml(writer);
+                    writer.WriteEndElement();
+                }
+            }
+            if (DataTypes != null)
+            {
+                foreach (IDataTypeGenerator dataType in DataTypes)
+                {
+                    writer.WriteStartElement(XML_ELEMENT_DATA_TYPE_GENERATOR);
+                    dataType.WriteXml(writer);
+                    writer.WriteEndElement();
+                }
+            }
+        }
+
+        #endregion IXmlSerializable
     }
 }

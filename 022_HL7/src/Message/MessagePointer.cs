@@ -1,4 +1,3 @@
-using Almevan.Shared.HL7.Serialize;
 using System.Collections.Generic;
 
 namespace Almevan.Shared.HL7.Message

@@ -27,7 +27,7 @@ namespace Almevan.Shared.HL7.Comparison
 
                     foreach (FieldLinkFilter fieldLinkFilter in copy.FieldLinkFilters)
                     {
-                        FieldLinkFilters.Add(new FieldLinkFilter(fieldLinkFilter));
+                        FieldLinkFilters.Add(new FieldLinkFilter(fieldLinkFilter, 0));
                     }
                 }
             }

@@ -1,4 +1,3 @@
-using Almevan.Shared.VariableGeneration;
 using System;
 using System.Collections.Generic;
 using System.Xml.Schema;

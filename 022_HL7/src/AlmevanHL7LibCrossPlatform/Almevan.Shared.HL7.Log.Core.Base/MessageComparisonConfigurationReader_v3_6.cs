@@ -7,6 +7,9 @@ namespace Almevan.Shared.HL7
     {
         #region Constants
 
+        private const string XML_ATTRIBUTE_IGNORE_EMPTY_FIELDS = "IgnoreEmptyFields";
+        private const string XML_ATTRIBUTE_CASE_SENSITIVE_COMPARISON = "CaseSensitiveComparison";
+        private const string XML_ATTRIBUTE_COMPARE_MESSAGE_BY = "CompareMessageBy";
         private const string XML_ATTRIBUTE_SEGMENT = "Segment";
         private const string XML_ATTRIBUTE_FIELD = "Field";
         private const string XML_ATTRIBUTE_COMPONENT = "Component";
@@ -22,12 +25,53 @@ namespace Almevan.Shared.HL7
         private const string XML_ATTRIBUTE_CLOSING_PARENTHESES = "ClosingParentheses";
 
         private const string XML_ELEMENT_CONSIDER_ID_AS_NUMERIC = "ConsiderIdAsNumeric";
+        private const string XML_ELEMENT_REFERENCE_SPECIFICATION_PATH = "ReferenceSpecificationPath";
+        private const string XML_ELEMENT_MESSAGE_COMPARISON_IDENTIFICATION = "MessageComparisonIdentification";
+        private const string XML_ELEMENT_MESSAGE_COMPARISON_FILTER = "MessageComparisonFilter";
         private const string XML_ELEMENT_MESSAGE_COMPARISON_IDENTIFICATION_FIELD = "Field";
         private const string XML_ELEMENT_MESSAGE_COMPARISON_FILTER_ENTRY = "Field";
 
         #endregion
 
         #region Read Configuration 
+
+        public MessageComparisonConfiguration ReadMessageComparisonConfiguration(XmlReader reader)
+        {
+            MessageComparisonConfiguration result = new MessageComparisonConfiguration();
+            if (reader.MoveToContent() == XmlNodeType.Element)
+            {
+                bool isEmptyElement = reader.IsEmptyElement;
+
+                result.IgnoreEmptyFields = FormatUtil.TryParseBool(reader[XML_ATTRIBUTE_IGNORE_EMPTY_FIELDS], false);
+                result.CaseSensitiveComparison = FormatUtil.TryParseBool(reader[XML_ATTRIBUTE_CASE_SENSITIVE_COMPARISON], true);
+                result.CompareMessageBy = EnumUtil.TryParse(reader[XML_ATTRIBUTE_COMPARE_MESSAGE_BY], CompareMessageByType.Position);
+
+                reader.ReadStartElement();
+                if (!isEmptyElement)
+                {
+                    while (reader.MoveToContent() == XmlNodeType.Element)
+                    {
+                        switch (reader.LocalName)
+                        {
+                            case XML_ELEMENT_REFERENCE_SPECIFICATION_PATH:
+                                result.ReferenceSpecificationPath = reader.ReadElementString();
+                                break;
+                            case XML_ELEMENT_MESSAGE_COMPARISON_IDENTIFICATION:
+                                result.MessageComparisonIdentification = ReadMessageComparisonIdentification(reader);
+                                break;
+                            case XML_ELEMENT_MESSAGE_COMPARISON_FILTER:
+                                result.MessageComparisonFilter = ReadMessageComparisonFilter(reader);
+                                break;
+                            default:
+                                reader.Skip();
+                                break;
+                        }
+                    }
+                    reader.ReadEndElement();
+                }
+            }
+            return result;
+        }
 
         public HL7MessageComparisonIdentification ReadMessageComparisonIdentification(XmlReader reader)
         {

@@ -3,6 +3,7 @@ namespace Almevan.Shared.HL7.MessageTemplateConfiguration
     public enum ElementsToGenerate
     {
         Required,
-        All
+        All,
+        AllMandatory
     }
 }

@@ -1,3 +1,4 @@
+using System.Xml;
 using Almevan.Shared.Util;
 
 namespace Almevan.Shared.HL7
@@ -6,8 +7,19 @@ namespace Almevan.Shared.HL7
     /// A filter on the value of an element (segment, field, component or sub-component) of HL7 messages.
     /// Filters are combined with their operator and parentheses.
     /// </summary>
-    public class DataFilter
+    public class DataFilter : FilterBase
     {
+        #region Serialization
+
+        public const string XML_ATTRIBUTE_SEGMENT = "Segment";
+        public const string XML_ATTRIBUTE_FIELD = "Field";
+        public const string XML_ATTRIBUTE_FIELD_REPETITION = "FieldRepetition";
+        public const string XML_ATTRIBUTE_COMPONENT = "Component";
+        public const string XML_ATTRIBUTE_SUB_COMPONENT = "SubComponent";
+        public const string XML_ATTRIBUTE_DESCRIPTION = "Description";
+
+        #endregion
+
         #region Constructors
 
         public DataFilter()
@@ -16,32 +28,12 @@ namespace Almevan.Shared.HL7
 
         public DataFilter(DataFilter copy)
         {
-            if (copy != null)
-            {
-                Enabled = copy.Enabled;
-                Segment = copy.Segment;
-                Field = copy.Field;
-                FieldRepetition = copy.FieldRepetition;
-                Component = copy.Component;
-                SubComponent = copy.SubComponent;
-                IsType = copy.IsType;
-                OperationType = copy.OperationType;
-                Criteria = copy.Criteria;
-                OperatorType = copy.OperatorType;
-                OpeningParentheses = copy.OpeningParentheses;
-                ClosingParentheses = copy.ClosingParentheses;
-                Description = copy.Description;
-            }
+            CopyProperties(copy);
         }
 
         #endregion
 
         #region Properties
-
-        /// <summary>
-        /// True when the filter is applied on messages.
-        /// </summary>
-        public bool Enabled { get; set; }
 
         /// <summary>
         /// The segment of the element filtered.
@@ -69,53 +61,58 @@ namespace Almevan.Shared.HL7
         public int SubComponent { get; set; }
 
         /// <summary>
-        /// The Is Type condition.
+        /// The Operation Type condition (stored by its name in <see cref="FilterBase.OperationTypeValue"/>).
         /// </summary>
-        public FilterIsType IsType { get; set; }
-
-        /// <summary>
-        /// The Operation Type condition.
-        /// </summary>
-        public FilterOperationType OperationType { get; set; }
-
-        /// <summary>
-        /// The operation type as its name, as it is stored in files.
-        /// </summary>
-        public string OperationTypeValue
+        public FilterOperationType OperationType
         {
-            get { return OperationType.ToString(); }
-            set { OperationType = EnumUtil.TryParse(value, default(FilterOperationType)); }
+            get { return EnumUtil.TryParse(OperationTypeValue, default(FilterOperationType)); }
+            set { OperationTypeValue = value.ToString(); }
         }
-
-        /// <summary>
-        /// The criteria that, with <see cref="IsType"/> and <see cref="OperationType"/>, makes the condition.
-        /// </summary>
-        public string Criteria { get; set; }
-
-        /// <summary>
-        /// The operator between this filter and the previous one.
-        /// </summary>
-        public OperatorType OperatorType { get; set; }
-
-        /// <summary>
-        /// The scopes opened before this filter.
-        /// </summary>
-        public string OpeningParentheses { get; set; }
-
-        /// <summary>
-        /// The scopes closed after this filter.
-        /// </summary>
-        public string ClosingParentheses { get; set; }
 
         public string Description { get; set; }
 
-        /// <summary>
-        /// Gets whether the filter uses the settings of the advanced mode (parentheses or the Or operator), so that
-        /// it cannot be evaluated on its own.
-        /// </summary>
-        public bool ContainsAdvancedSettings
+        #endregion
+
+        #region Methods
+
+        public override FilterBase Copy()
         {
-            get { return !string.IsNullOrEmpty(OpeningParentheses) || !string.IsNullOrEmpty(ClosingParentheses) || OperatorType == OperatorType.Or; }
+            return new DataFilter(this);
+        }
+
+        private void CopyProperties(DataFilter copy)
+        {
+            if (copy != null)
+            {
+                base.CopyProperties(copy);
+                Segment = copy.Segment;
+                Field = copy.Field;
+                FieldRepetition = copy.FieldRepetition;
+                Component = copy.Component;
+                SubComponent = copy.SubComponent;
+                Description = copy.Description;
+            }
+        }
+
+        #endregion
+
+        #region IXmlSerializable
+
+        public override void ReadXml(XmlReader reader)
+        {
+            CopyProperties(LogFilterSelectorPreferenceReaderUtil.ReadDataFilter(reader));
+        }
+
+        public override void WriteXml(XmlWriter writer)
+        {
+            WriteXmlAttributes(writer);
+            writer.WriteAttributeString(XML_ATTRIBUTE_SEGMENT, Segment ?? string.Empty);
+            writer.WriteAttributeString(XML_ATTRIBUTE_FIELD, Field.ToString());
+            writer.WriteAttributeString(XML_ATTRIBUTE_FIELD_REPETITION, FieldRepetition.ToString());
+            writer.WriteAttributeString(XML_ATTRIBUTE_COMPONENT, Component.ToString());
+            writer.WriteAttributeString(XML_ATTRIBUTE_SUB_COMPONENT, SubComponent.ToString());
+            if (!string.IsNullOrEmpty(Description))
+                writer.WriteAttributeString(XML_ATTRIBUTE_DESCRIPTION, Description);
         }
 
         #endregion

@@ -12,6 +12,7 @@ namespace Almevan.Shared.HL7.Specification
         CE,
         X,
         W,
-        B
+        B,
+        NONE
     }
 }

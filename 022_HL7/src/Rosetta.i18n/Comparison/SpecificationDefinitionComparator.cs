@@ -3,10 +3,8 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text.RegularExpressions;
 using Almevan.Shared.Comparison;
-using Almevan.Shared.Comparison.FilterExtension;
 using Almevan.Shared.HL7.Comparison;
 using Almevan.Shared.HL7.Specification;
-using Almevan.Shared.HL7.Specification.Extension;
 using Almevan.Shared.Table;
 using Almevan.Shared.Util;
 

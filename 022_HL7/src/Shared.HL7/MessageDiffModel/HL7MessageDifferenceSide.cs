@@ -11,7 +11,10 @@ namespace Almevan.Shared.HL7
 	public enum CompareMessageByType
 	{
 		Position = 0,
-		Field = 1
+		Field = 1,
+		Fields,
+		MessageIdentifier,
+		MessageStreamPosition
 	}
 
 	[Flags]

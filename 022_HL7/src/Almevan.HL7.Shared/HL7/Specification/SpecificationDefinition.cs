@@ -1913,7 +1913,7 @@ namespace Almevan.Shared.HL7.Specification
         {
             Dictionary<string, string> renamedTables = new Dictionary<string, string>();
             ImportElementMode importMode = specificationFilter.ImportMode;
-            SpecificationDefinitionComparator comparator = new SpecificationDefinitionComparator(currentLibraryDocument, this, specificationFilter.LibraryDocument, specificationFilter.SpecificationDefinition);
+            SpecificationDefinitionComparator comparator = new SpecificationDefinitionComparator(currentLibraryDocument, this, specificationFilter.LibraryDocument, specificationFilter.SpecificationDefinition, null);
 
             foreach (KeyValuePair<string, SimpleTableFilter> pair in specificationFilter.Tables)
             {
@@ -1979,7 +1979,7 @@ namespace Almevan.Shared.HL7.Specification
             Dictionary<string, string> result = new Dictionary<string, string>();
             SpecificationDefinition sourceSpecification = specificationFilter.SpecificationDefinition;
             ImportElementMode importMode = specificationFilter.ImportMode;
-            SpecificationDefinitionComparator comparator = new SpecificationDefinitionComparator(currentLibraryDocument, this, specificationFilter.LibraryDocument, sourceSpecification);
+            SpecificationDefinitionComparator comparator = new SpecificationDefinitionComparator(currentLibraryDocument, this, specificationFilter.LibraryDocument, sourceSpecification, null);
 
             // Order by usage so that dependencies are processed first.
             // Technically, we need to process finals, then non finals.
@@ -2063,7 +2063,7 @@ namespace Almevan.Shared.HL7.Specification
             Dictionary<string, string> renamedSegments = new Dictionary<string, string>();
             SpecificationDefinition sourceSpecification = specificationFilter.SpecificationDefinition;
             ImportElementMode importMode = specificationFilter.ImportMode;
-            SpecificationDefinitionComparator comparator = new SpecificationDefinitionComparator(currentLibraryDocument, this, specificationFilter.LibraryDocument, sourceSpecification);
+            SpecificationDefinitionComparator comparator = new SpecificationDefinitionComparator(currentLibraryDocument, this, specificationFilter.LibraryDocument, sourceSpecification, null);
 
             foreach (KeyValuePair<string, SimpleSegmentFilter> pair in specificationFilter.Segments)
             {
@@ -2142,7 +2142,7 @@ namespace Almevan.Shared.HL7.Specification
             Dictionary<string, string> renamedMessages = new Dictionary<string, string>();
             SpecificationDefinition sourceSpecification = specificationFilter.SpecificationDefinition;
             ImportElementMode importMode = specificationFilter.ImportMode;
-            SpecificationDefinitionComparator comparator = new SpecificationDefinitionComparator(currentLibraryDocument, this, specificationFilter.LibraryDocument, sourceSpecification);
+            SpecificationDefinitionComparator comparator = new SpecificationDefinitionComparator(currentLibraryDocument, this, specificationFilter.LibraryDocument, sourceSpecification, null);
 
             // Now that the segments's names are updated, it's safe to process the message since they only contain references to segments (and not name).
 

@@ -1,11 +1,8 @@
-using Almevan.HL7.Serialization;
-using Almevan.HL7.Serialization.Xml;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Xml.Serialization;
-using Almevan.HL7.MappingEngine.MessageModel;
 
 namespace Almevan.Shared.HL7
 {

@@ -1,9 +1,6 @@
 using System.Collections.Generic;
 using System.IO;
-using Almevan.Shared.Common.Extensions;
 using Almevan.Shared.Util;
-using Almevan.Shared.Util.Enum;
-using Almevan.Shared.Util.Extensions;
 
 namespace Almevan.Shared.HL7
 {

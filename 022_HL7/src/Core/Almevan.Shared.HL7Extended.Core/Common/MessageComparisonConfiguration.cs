@@ -1,8 +1,6 @@
 using System.Xml;
 using System.Xml.Schema;
 using System.Xml.Serialization;
-using Almevan.Shared.Common.Exceptions;
-using Almevan.Shared.HL7.Common.Exceptions;
 using Almevan.Shared.Util;
 
 namespace Almevan.Shared.HL7

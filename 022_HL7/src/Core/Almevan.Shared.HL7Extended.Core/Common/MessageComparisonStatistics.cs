@@ -1,7 +1,6 @@
 using Almevan.Shared.HL7.Comparison;
 using Almevan.Shared.HL7.Message;
 using Almevan.Shared.Util;
-using Almevan.Shared.Util.Extensions;
 
 namespace Almevan.Shared.HL7
 {

@@ -1,6 +1,5 @@
 using Almevan.Shared.HL7.Comparison;
 using Almevan.Shared.HL7.Message;
-using Almevan.Shared.Util.Extensions;
 
 namespace Almevan.Shared.HL7
 {

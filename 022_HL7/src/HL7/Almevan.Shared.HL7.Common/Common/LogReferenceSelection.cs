@@ -3,7 +3,6 @@ using System.Linq;
 using System.Xml;
 using System.Xml.Schema;
 using System.Xml.Serialization;
-using Almevan.Shared.Data.Connection;
 using Almevan.Shared.Util;
 using Almevan.Shared.Entity;
 

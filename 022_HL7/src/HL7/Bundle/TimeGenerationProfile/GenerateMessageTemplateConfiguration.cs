@@ -25,10 +25,10 @@ namespace Almevan.Shared.HL7.MessageTemplateConfiguration
 
         public GenerateMessageTemplateConfiguration()
         {
-            SegmentsToGenerate = ElementsToGenerate.Required;
-            FieldsToGenerate = ElementsToGenerate.Required;
-            ComponentsToGenerate = ElementsToGenerate.Required;
-            SubComponentsToGenerate = ElementsToGenerate.Required;
+            SegmentsToGenerate = ElementsToGenerate.AllMandatory;
+            FieldsToGenerate = ElementsToGenerate.AllMandatory;
+            ComponentsToGenerate = ElementsToGenerate.AllMandatory;
+            SubComponentsToGenerate = ElementsToGenerate.AllMandatory;
             DateTimeGeneratorConfiguration = new DateTimeGeneratorConfiguration();
             StringGeneratorConfiguration = new StringGeneratorConfiguration();
             TableGeneratorConfiguration = new TableGeneratorConfiguration();

@@ -2,7 +2,6 @@ using Jurassic;
 using Jurassic.Library;
 using Almevan.Shared.Adapters;
 using Almevan.Shared.HL7.Adapters;
-using Almevan.Shared.HL7.Entity.Context;
 
 namespace Almevan.Shared.HL7.Entity.JavascriptEngine
 {

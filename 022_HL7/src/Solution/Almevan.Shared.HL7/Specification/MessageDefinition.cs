@@ -7,7 +7,6 @@ using System.Xml.Serialization;
 using Almevan.Shared.Comparison;
 using Almevan.Shared.HL7.Message;
 using Almevan.Shared.Resources;
-using Almevan.Shared.Scripting;
 using Almevan.Shared.Util;
 
 namespace Almevan.Shared.HL7.Specification

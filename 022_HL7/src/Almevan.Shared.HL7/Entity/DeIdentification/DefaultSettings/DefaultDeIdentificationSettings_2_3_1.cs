@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Almevan.Shared.HL7.Entity.DeIdentification.Generic;
 
 namespace Almevan.Shared.HL7.Entity.DeIdentification.DefaultSettings
 {

@@ -1,11 +1,8 @@
 using System.Xml;
 using System.Xml.Schema;
 using System.Xml.Serialization;
-using Almevan.Shared.Common.Exceptions;
-using Almevan.Shared.HL7.Common.Exceptions;
 using Almevan.Shared.HL7.Specification;
 using Almevan.Shared.Util;
-using Almevan.Shared.Util.Extensions;
 
 namespace Almevan.Shared.HL7
 {

@@ -8,7 +8,6 @@ using Almevan.Shared.HL7.Util;
 using Almevan.Shared.Util;
 using System.IO;
 using System.Linq;
-using Almevan.Shared.Extensions;
 
 namespace Almevan.Shared.HL7.Commands.DeIdentifyHL7
 {

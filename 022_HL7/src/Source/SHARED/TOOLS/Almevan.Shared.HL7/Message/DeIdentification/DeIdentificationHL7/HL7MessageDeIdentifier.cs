@@ -4,14 +4,10 @@ using System.Globalization;
 using System.Linq;
 using Almevan.Shared.Entity.DeIdentification;
 using Almevan.Shared.Entity.JavascriptEngine;
-using Almevan.Shared.Entity.Loader;
-using Almevan.Shared.Generator.Configuration;
-using Almevan.Shared.Generator.Configuration.Variable;
 using Almevan.Shared.HL7.Entity.DeIdentification;
 using Almevan.Shared.HL7.Entity.JavascriptEngine;
 using Almevan.Shared.HL7.Message;
 using Almevan.Shared.HL7.Specification;
-using Almevan.Shared.Service.Generator;
 using Almevan.Shared.Service.JavascriptEngine;
 using Almevan.Shared.Util;
 

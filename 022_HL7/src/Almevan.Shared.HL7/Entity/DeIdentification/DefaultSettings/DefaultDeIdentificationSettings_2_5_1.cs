@@ -1,0 +1,13 @@
+namespace Almevan.Shared.HL7.Entity.DeIdentification.DefaultSettings
+{
+    /// <summary>
+    /// Default de-identification settings of HL7 v2.5.1: the identifying fields to replace are those of v2.6.
+    /// </summary>
+    public static class DefaultDeIdentificationSettings_2_5_1
+    {
+        public static DeIdentificationSettings CreateDefaultSettings()
+        {
+            return DefaultDeIdentificationSettings_2_6.CreateDefaultSettings();
+        }
+    }
+}
