@@ -1,4 +1,5 @@
 using System.Xml;
+using Almevan.Shared.Entity.DeIdentification;
 
 namespace Almevan.Shared.HL7
 {

@@ -7,6 +7,8 @@ namespace Almevan.Shared.HL7.Specification
         Time,
         Numeric,
         NumericNonNegative,
-        String
+        String,
+        Datetime,
+        Sequence
     }
 }

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using Almevan.Shared.Entity.DeIdentification;
 
 namespace Almevan.Shared.HL7
 {

@@ -1,4 +1,5 @@
 using System;
+using Almevan.Shared.Entity.DeIdentification;
 
 namespace Almevan.Shared.HL7
 {

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.IO;
+using Almevan.Shared.Entity.DeIdentification;
 
 namespace Almevan.Shared.HL7
 {

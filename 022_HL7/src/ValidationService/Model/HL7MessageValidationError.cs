@@ -127,8 +127,8 @@ namespace Almevan.Shared.HL7
 			{
 				switch(ValidationError.CurrentElement)
 				{
-					case Field field:
-						return HL7MessageWriter.WriteField(field, ValidationError.MessageObject.FieldDelimiter, ValidationError.MessageObject.CharacterEncoding);
+					case Field @field:
+						return HL7MessageWriter.WriteField(@field, ValidationError.MessageObject.FieldDelimiter, ValidationError.MessageObject.CharacterEncoding);
 					case Component component:
 						return HL7MessageWriter.WriteComponent(component, ValidationError.MessageObject.CharacterEncoding);
 					case SubComponent subComponent:

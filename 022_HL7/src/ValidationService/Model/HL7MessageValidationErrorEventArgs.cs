@@ -8,7 +8,7 @@ namespace Almevan.Shared.HL7
 	{
 		public static string GetDisplayName(this ValidationErrorType validationErrorType)
 		{
-			return Util.ResourceUtil.GetResource(Resources.Resource.ResourceManager, $"lblValidationErrorType_{validationErrorType}");
+			return Shared.Util.ResourceUtil.GetResource(Resources.Resource.ResourceManager, $"lblValidationErrorType_{validationErrorType}");
 		}
 	}
 

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.IO;
 using Almevan.Shared.Util;
+using Almevan.Shared.Entity.DeIdentification;
 
 namespace Almevan.Shared.HL7
 {

@@ -495,7 +495,7 @@ namespace Almevan.Shared.HL7
                 }
 
                 variableValues.ResetVariableUsage();
-                Util.DataAccess.LoadedValues.ResetRowIndexForLoadedEntries();
+                LoadedValues.ResetRowIndexForLoadedEntries();
 
                 foreach (var deIdentificationFieldIdentifier in elementsToProcess)
                 {
