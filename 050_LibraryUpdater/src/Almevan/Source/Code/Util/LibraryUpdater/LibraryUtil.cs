@@ -26,11 +26,11 @@ namespace Almevan.LibraryUpdater
 
                 try
                 {
-                    string libraryFilePath = String.Format("{0}\\{1}", pathSource, "library.cxl");
+                    string libraryFilePath = Path.Combine(pathSource, "library.cxl");
 
                     if (!File.Exists(libraryFilePath))
                     {
-                        libraryFilePath = String.Format("{0}\\{1}", pathSource, "library.xml");
+                        libraryFilePath = Path.Combine(pathSource, "library.xml");
                     }
 
                     if (File.Exists(libraryFilePath))
@@ -53,7 +53,7 @@ namespace Almevan.LibraryUpdater
                     Console.WriteLine("Error loading Library file: {0}", ex.Message);
                 }
 
-                pathSource = Path.GetDirectoryName(pathSource);
+                pathSource = pathSource.TrimEnd(Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar);
                 var directory = new DirectoryInfo(pathSource);
                 var folders = directory.GetDirectories();
 
@@ -64,8 +64,8 @@ namespace Almevan.LibraryUpdater
 
                 try
                 {
-                    pathDestination = Path.GetDirectoryName(pathDestination);
-                    string libraryFilePath = String.Format("{0}\\{1}", pathDestination, "library.cxl");
+                    pathDestination = pathDestination.TrimEnd(Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar);
+                    string libraryFilePath = Path.Combine(pathDestination, "library.cxl");
 
                     MemoryStream stream = new MemoryStream();
                     Almevan.Shared.Util.LibraryUtil.SaveLibraryXml(stream, library);
@@ -115,10 +115,10 @@ namespace Almevan.LibraryUpdater
                     {
                         if (Regex.Match(subFolder.Name, "^[^.].*").Success)
                         {
-                            string pathSpecification = String.Format("{0}\\{1}.{2}", subFolder.FullName, subFolder.Name, DocumentPackageTypeUtil.GetDefaultExtension(DocumentPackageType.SpecificationDefinition));
+                            string pathSpecification = Path.Combine(subFolder.FullName, String.Format("{0}.{1}", subFolder.Name, DocumentPackageTypeUtil.GetDefaultExtension(DocumentPackageType.SpecificationDefinition)));
 
                             FileInfo filespecificationInfo = new FileInfo(pathSpecification);
-                            FileInfo fileCrxSpecificationInfo = new FileInfo(String.Format("{0}\\{1}.{2}", subFolder.FullName, subFolder.Name, "crx"));
+                            FileInfo fileCrxSpecificationInfo = new FileInfo(Path.Combine(subFolder.FullName, String.Format("{0}.{1}", subFolder.Name, "crx")));
                             if (filespecificationInfo.Exists)
                             {
                                 AddSpecification(library, filespecificationInfo.FullName, filespecificationInfo.Name, specificationNames, libraryFolder);

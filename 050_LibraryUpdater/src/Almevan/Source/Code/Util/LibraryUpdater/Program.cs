@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 
 namespace Almevan.LibraryUpdater
 {
@@ -8,7 +9,7 @@ namespace Almevan.LibraryUpdater
 
         public static void Main(string[] args)
         {
-            string pathSource = Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + APP_SETTINGS_LIBRARY_PATH_DEFAULT_VALUE;
+            string pathSource = Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + APP_SETTINGS_LIBRARY_PATH_DEFAULT_VALUE.Replace('\\', Path.DirectorySeparatorChar);
             string pathDestination = pathSource;
 
             if (args != null && args.Length > 0)
