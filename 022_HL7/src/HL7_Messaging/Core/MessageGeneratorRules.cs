@@ -14,7 +14,7 @@ namespace Almevan.Shared.HL7 {
               {
                 Id = "d9eabba0-72a1-402d-9a15-bd307c01b9ef",
                 ValueType = GeneratorValueType.None,
-                Variables = (System.Collections.Generic.IList<Variable>) new System.Collections.Generic.List<Variable>()
+                Variables = new System.Collections.Generic.List<Variable>()
                 {
                   (Variable) new DateTimeVariable()
                   {
@@ -43,7 +43,7 @@ namespace Almevan.Shared.HL7 {
               {
                 Id = "fb52450c-a05a-491a-8285-a05968b83650",
                 ValueType = GeneratorValueType.None,
-                Variables = (System.Collections.Generic.IList<Variable>) new System.Collections.Generic.List<Variable>()
+                Variables = new System.Collections.Generic.List<Variable>()
                 {
                   (Variable) new StringVariable()
                   {
@@ -69,7 +69,7 @@ namespace Almevan.Shared.HL7 {
               {
                 Id = "19d3b5f3-5101-443a-ab05-efdeb96de496",
                 ValueType = GeneratorValueType.None,
-                Variables = (System.Collections.Generic.IList<Variable>) new System.Collections.Generic.List<Variable>()
+                Variables = new System.Collections.Generic.List<Variable>()
                 {
                   (Variable) new StaticVariable() { Id = "c0821cda-77bb-4dc6-8331-1dfa4c4da65a", ValueContent = "D" }
                 }
@@ -85,7 +85,7 @@ namespace Almevan.Shared.HL7 {
               {
                 Id = "744b405f-4250-4068-b834-857239120263",
                 ValueType = GeneratorValueType.None,
-                Variables = (System.Collections.Generic.IList<Variable>) new System.Collections.Generic.List<Variable>()
+                Variables = new System.Collections.Generic.List<Variable>()
                 {
                   (Variable) new StaticVariable() { Id = "7d2230d7-927a-4134-a8fd-0ce72642f9cd", ValueContent = "2.5.1" }
                 }
@@ -101,7 +101,7 @@ namespace Almevan.Shared.HL7 {
               {
                 Id = "f55c3ed4-6d75-4cde-9572-df47d72a0028",
                 ValueType = GeneratorValueType.None,
-                Variables = (System.Collections.Generic.IList<Variable>) new System.Collections.Generic.List<Variable>()
+                Variables = new System.Collections.Generic.List<Variable>()
                 {
                   (Variable) new StringVariable()
                   {
@@ -127,7 +127,7 @@ namespace Almevan.Shared.HL7 {
               {
                 Id = "d061cb2f-90d2-47bf-a027-0565fb455d12",
                 ValueType = GeneratorValueType.None,
-                Variables = (System.Collections.Generic.IList<Variable>) new System.Collections.Generic.List<Variable>()
+                Variables = new System.Collections.Generic.List<Variable>()
                 {
                   (Variable) new DateTimeVariable()
                   {
@@ -156,7 +156,7 @@ namespace Almevan.Shared.HL7 {
               {
                 Id = "da4f56b7-50fa-4ba4-bdfb-712471ab7e83",
                 ValueType = GeneratorValueType.None,
-                Variables = (System.Collections.Generic.IList<Variable>) new System.Collections.Generic.List<Variable>()
+                Variables = new System.Collections.Generic.List<Variable>()
                 {
                   (Variable) new TableVariable()
                   {
@@ -181,7 +181,7 @@ namespace Almevan.Shared.HL7 {
             Generator = new Generator() { Id = "445d5a82-0d99-4af6-8ec9-eadccb3846a1",
               Name = string.Empty,
               Format = string.Empty, ValueType = GeneratorValueType.None,
-              Variables = (System.Collections.Generic.IList<Variable>) new System.Collections.Generic.List<Variable>()
+              Variables = new System.Collections.Generic.List<Variable>()
               {
                 (Variable) new ExcelFileVariable()
                 {
@@ -202,7 +202,7 @@ namespace Almevan.Shared.HL7 {
               Name = string.Empty,
               Format = string.Empty,
               ValueType = GeneratorValueType.None,
-              Variables = (System.Collections.Generic.IList<Variable>) new System.Collections.Generic.List<Variable>()
+              Variables = new System.Collections.Generic.List<Variable>()
               {
                 (Variable) new ExcelFileVariable()
                 {
@@ -230,7 +230,7 @@ namespace Almevan.Shared.HL7 {
               Name = string.Empty,
               Format = string.Empty,
               ValueType = GeneratorValueType.None,
-              Variables = (System.Collections.Generic.IList<Variable>) new System.Collections.Generic.List<Variable>()
+              Variables = new System.Collections.Generic.List<Variable>()
               {
                 (Variable) new ExcelFileVariable()
                 {
@@ -258,7 +258,7 @@ namespace Almevan.Shared.HL7 {
               Name = string.Empty,
               Format = string.Empty,
               ValueType = GeneratorValueType.None,
-              Variables = (System.Collections.Generic.IList<Variable>) new System.Collections.Generic.List<Variable>()
+              Variables = new System.Collections.Generic.List<Variable>()
               {
                 (Variable) new ExcelFileVariable()
                 {
@@ -286,7 +286,7 @@ namespace Almevan.Shared.HL7 {
               Name = string.Empty,
               Format = string.Empty,
               ValueType = GeneratorValueType.None,
-              Variables = (System.Collections.Generic.IList<Variable>) new System.Collections.Generic.List<Variable>()
+              Variables = new System.Collections.Generic.List<Variable>()
               {
                 (Variable) new ExcelFileVariable()
                 {
@@ -314,7 +314,7 @@ namespace Almevan.Shared.HL7 {
               Name = string.Empty,
               Format = string.Empty,
               ValueType = GeneratorValueType.None,
-              Variables = (System.Collections.Generic.IList<Variable>) new System.Collections.Generic.List<Variable>()
+              Variables = new System.Collections.Generic.List<Variable>()
               {
                 (Variable) new StringVariable()
                 {
@@ -341,7 +341,7 @@ namespace Almevan.Shared.HL7 {
               Name = string.Empty,
               Format = string.Empty,
               ValueType = GeneratorValueType.None,
-              Variables = (System.Collections.Generic.IList<Variable>) new System.Collections.Generic.List<Variable>()
+              Variables = new System.Collections.Generic.List<Variable>()
               {
                 (Variable) new ExcelFileVariable()
                 {
@@ -369,7 +369,7 @@ namespace Almevan.Shared.HL7 {
               Name = string.Empty,
               Format = string.Empty,
               ValueType = GeneratorValueType.None,
-              Variables = (System.Collections.Generic.IList<Variable>) new System.Collections.Generic.List<Variable>()
+              Variables = new System.Collections.Generic.List<Variable>()
               {
                 (Variable) new ExcelFileVariable()
                 {
@@ -397,7 +397,7 @@ namespace Almevan.Shared.HL7 {
               Name = string.Empty,
               Format = "{0}{1}",
               ValueType = GeneratorValueType.None,
-              Variables = (System.Collections.Generic.IList<Variable>) new System.Collections.Generic.List<Variable>()
+              Variables = new System.Collections.Generic.List<Variable>()
               {
                 (Variable) new StaticVariable() { Id = "f3c9ac1a-cbeb-4d10-a831-540f7f5f88d0", ValueContent = "555" },
                 (Variable) new StringVariable()

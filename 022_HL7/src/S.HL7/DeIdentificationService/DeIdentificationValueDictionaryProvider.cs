@@ -109,7 +109,7 @@ namespace Almevan.Shared.HL7
 						writer.Write(groupIdentifier.Identifiers != null ? groupIdentifier.Identifiers.Count : 0);
 						if (groupIdentifier.Identifiers != null)
 						{
-							foreach (var identifier in groupIdentifier.Identifiers)
+							foreach (DeIdentificationFieldIdentifier identifier in groupIdentifier.Identifiers)
 							{
 								writer.Write(identifier.Segment);
 								writer.Write(identifier.Field);
