@@ -9,6 +9,13 @@ namespace Almevan.Shared.HL7.Specification
         NumericNonNegative,
         String,
         Datetime,
-        Sequence
+        Sequence,
+        Composite,
+        ID,
+        NM,
+        Other,
+        SI,
+        ST,
+        TS
     }
 }

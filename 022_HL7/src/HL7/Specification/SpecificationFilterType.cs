@@ -5,6 +5,10 @@ namespace Almevan.Shared.HL7
         Message,
         Segment,
         DataType,
-        Table
+        Table,
+        Elements,
+        Field,
+        Trigger,
+        TriggerEvent
     }
 }

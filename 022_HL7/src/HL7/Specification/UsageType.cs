@@ -13,6 +13,20 @@ namespace Almevan.Shared.HL7.Specification
         X,
         W,
         B,
-        NONE
+        NONE,
+        ConditionalOptional,
+        ConditionalRequired,
+        NotSupported,
+        NotUsed,
+        OPTIONAL,
+        Optional,
+        Q,
+        REQ,
+        Required,
+        RequiredButEmpty,
+        Supported,
+        UNKNOWN,
+        Undefined,
+        WillNotBeValued
     }
 }
