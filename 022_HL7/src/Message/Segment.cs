@@ -245,6 +245,42 @@ namespace Almevan.Shared.HL7.Message
         }
 
         /// <summary>
+        /// Sets the value of the element at the given position: the given repetition (1-based, 0 for the first) of the field,
+        /// and the component and sub-component (1-based, 0 or less for the whole field or component). Missing components and
+        /// sub-components are added empty up to the position.
+        /// </summary>
+        public void ChangeElementValue(int field, int fieldRepetition, int component, int subComponent, string newValue)
+        {
+            Field tField = GetFieldById(field, fieldRepetition > 0 ? fieldRepetition : 1);
+            if (tField == null)
+                return;
+
+            if (component <= 0)
+            {
+                tField.Components = null;
+                tField.Value = newValue;
+                return;
+            }
+
+            tField.GetComponentFromPosition(1, true);
+            while (tField.Components.Count < component)
+                tField.AddComponent(new Component(string.Format("{0}.{1}", tField.Name, tField.Components.Count + 1)));
+            Component tComponent = tField.Components[component - 1];
+
+            if (subComponent <= 0)
+            {
+                tComponent.SubComponents = null;
+                tComponent.Value = newValue;
+                return;
+            }
+
+            tComponent.GetSubComponentFromPosition(1, true);
+            while (tComponent.SubComponents.Count < subComponent)
+                tComponent.SubComponents.Add(new SubComponent(string.Format("{0}.{1}", tComponent.Name, tComponent.SubComponents.Count + 1)));
+            tComponent.SubComponents[subComponent - 1].Value = newValue;
+        }
+
+        /// <summary>
         /// Gets the ER7 content of the segment with its fields.
         /// </summary>
         public string GetChildrenValues(string fieldDelimiter, string characterEncoding)
