@@ -1,14 +1,12 @@
 using System;
 
-namespace Almevan.Shared.Util
+namespace Almevan.Shared
 {
     /// <summary>
-    /// Error while reading or writing a document package, with its kind.
+    /// An error while reading or writing a document package, with its kind (Type).
     /// </summary>
     public class PackageException : Exception
     {
-        #region Constructors / Initializations
-
         public PackageException(string message, PackageExceptionType type)
             : base(message)
         {
@@ -21,12 +19,6 @@ namespace Almevan.Shared.Util
             Type = type;
         }
 
-        #endregion
-
-        #region Properties
-
         public PackageExceptionType Type { get; private set; }
-
-        #endregion
     }
 }
