@@ -168,7 +168,7 @@ namespace Almevan.Shared.Xml
         {
             XmlMessageDeIdentifier deIdentifier = new XmlMessageDeIdentifier();
             bool addToProcessedElements = false;
-            return deIdentifier.GenerateNewValue(settingsEntry, xPathNavigator, namespaceManager, null, null, new GenericDeIdentificationContext(), new Dictionary<string, KeyValuePair<DeIdentificationFieldBase, object>>(), new Almevan.Shared.Entity.DeIdentification.DeIdentificationValueDictionary(), ref addToProcessedElements);
+            return deIdentifier.GenerateNewValue(settingsEntry, xPathNavigator, namespaceManager, null, null, new GenericDeIdentificationContext(), new Dictionary<string, KeyValuePair<DeIdentificationFieldBase, object>>(), new DeIdentificationValueDictionary(), ref addToProcessedElements);
         }
 
 
@@ -180,13 +180,13 @@ namespace Almevan.Shared.Xml
             {
                 DeIdentificationFieldIdentifierElement.SetXPath(elementsToProcess, xPathNavigator, namespaceManager);
 
-                Almevan.Shared.Entity.DeIdentification.DeIdentificationValueDictionary valuesDictionary = null;
+                DeIdentificationValueDictionary valuesDictionary = null;
                 bool addDictionaryToContext = false;
 
-                KeyValuePair<KeyValuePair<DeIdentificationFieldGroupIdentifierBase, FilePosition>, Almevan.Shared.Entity.DeIdentification.DeIdentificationValueDictionary>? similarGroupIdentifier = null;
+                KeyValuePair<KeyValuePair<DeIdentificationFieldGroupIdentifierBase, FilePosition>, DeIdentificationValueDictionary>? similarGroupIdentifier = null;
                 if (groupIdentifier.Identifiers.Count == 0)
                 {
-                    valuesDictionary = new Almevan.Shared.Entity.DeIdentification.DeIdentificationValueDictionary();
+                    valuesDictionary = new DeIdentificationValueDictionary();
                     addDictionaryToContext = true;
                 }
                 else if (!context.ProcessedElements.ContainsKey(groupIdentifier))
@@ -203,7 +203,7 @@ namespace Almevan.Shared.Xml
                     }
                     else
                     {
-                        valuesDictionary = new Almevan.Shared.Entity.DeIdentification.DeIdentificationValueDictionary();
+                        valuesDictionary = new DeIdentificationValueDictionary();
                     }
                 }
                 else
@@ -297,7 +297,7 @@ namespace Almevan.Shared.Xml
         }
 
 
-        private string GenerateNewValue(DeIdentificationFieldBase settingsEntry, XPathNavigator xPathNavigator, XmlNamespaceManager namespaceManager, string originalValue, string processedValue, GenericDeIdentificationContext context, Dictionary<string, KeyValuePair<DeIdentificationFieldBase, object>> deIdentifiedElements, Almevan.Shared.Entity.DeIdentification.DeIdentificationValueDictionary variableValues, ref bool addToProcessedElements)
+        private string GenerateNewValue(DeIdentificationFieldBase settingsEntry, XPathNavigator xPathNavigator, XmlNamespaceManager namespaceManager, string originalValue, string processedValue, GenericDeIdentificationContext context, Dictionary<string, KeyValuePair<DeIdentificationFieldBase, object>> deIdentifiedElements, DeIdentificationValueDictionary variableValues, ref bool addToProcessedElements)
         {
             if (settingsEntry != null)
             {
@@ -322,7 +322,7 @@ namespace Almevan.Shared.Xml
                 object[] argumentList = new object[argumentCount];
                 for (int argIndex = 0; argIndex < argumentCount; argIndex++)
                 {
-                    FormatArgument formatArgument = formatArguments.Count > argIndex ? formatArguments[argIndex] : new FormatArgument(argIndex, 0);
+                    FormatArgument formatArgument = formatArguments.Count > argIndex ? formatArguments[argIndex] : new FormatArgument(argIndex, 0, string.Empty);
                     Variable variable = generatorEntryList.Count > argIndex ? generatorEntryList[argIndex] : null;
                     if (variable != null)
                     {
@@ -384,8 +384,8 @@ namespace Almevan.Shared.Xml
                                         if (entry.Value.Key.Generator.IsGeneratorWithPossibleDateOutput)
                                         {
                                             HashSet<string> originalDateFormatsToTry = DateUtil.GetUnstructuredDataDateFormats(entry.Value.Key.Generator.Variables.FirstOrDefault(p => p.Type == VariableType.DateTime) as DateTimeVariable, unstructuredDataVariable);
-                                            DateTime originalDateTimeUsedForGeneration = FormatUtil.TryParseDateTime(entry.Key, originalDateFormatsToTry);
-                                            DateTime newDateTimeUsedForGeneration = FormatUtil.TryParseDateTime(entry.Value.Value, originalDateFormatsToTry);
+                                            DateTime originalDateTimeUsedForGeneration = FormatUtil.TryParseDateTime(entry.Key, originalDateFormatsToTry, DateTime.MinValue);
+                                            DateTime newDateTimeUsedForGeneration = FormatUtil.TryParseDateTime(entry.Value.Value, originalDateFormatsToTry, DateTime.MinValue);
                                             if (originalDateTimeUsedForGeneration != DateTime.MinValue && newDateTimeUsedForGeneration != DateTime.MinValue)
                                             {
                                                 foreach (string dateFormat in originalDateFormatsToTry)

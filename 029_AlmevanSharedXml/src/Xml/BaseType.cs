@@ -13,6 +13,11 @@ namespace Almevan.Shared.Xml
         /// <summary>
         ///     THe base type is an extension.
         /// </summary>
-        Extension = 1
+        Extension = 1,
+
+        /// <summary>
+        ///     The base type is a restriction on restrictions.
+        /// </summary>
+        RestrictionOnRestrictions = 2
     }
 }

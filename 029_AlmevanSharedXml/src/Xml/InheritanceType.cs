@@ -33,6 +33,11 @@ namespace Almevan.Shared.Xml
         /// <summary>
         ///     Derived restriction.
         /// </summary>
-        DerivedRestriction = 5
+        DerivedRestriction = 5,
+
+        /// <summary>
+        ///     No inheritance.
+        /// </summary>
+        NoInheritance = 6
     }
 }

@@ -13,6 +13,11 @@ namespace Almevan.Shared.Xml
         /// <summary>
         ///     Item.
         /// </summary>
-        Item = 1
+        Item = 1,
+
+        /// <summary>
+        ///     Element name.
+        /// </summary>
+        ElementName = 2
     }
 }

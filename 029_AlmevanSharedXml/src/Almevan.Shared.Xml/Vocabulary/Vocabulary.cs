@@ -72,7 +72,7 @@ namespace Almevan.Shared.Xml {
 
         public void WriteXml(XmlWriter writer) {
             if (ContainsRestriction) {
-                Util.XmlUtil.WriteXmlSerializableEnumerable(writer, XML_ELEMENT_RESTRICTION, Restrictions);
+                Almevan.Shared.Util.XmlUtil.WriteXmlSerializableEnumerable(writer, XML_ELEMENT_RESTRICTION, Restrictions);
             }
         }
         #endregion

@@ -151,7 +151,7 @@ namespace Almevan.Shared.Xml {
             }
 
             if (ContainsValue) {
-                Util.XmlUtil.WriteXmlSerializableEnumerable(writer, XML_ELEMENT_VALUE, Values);
+                Almevan.Shared.Util.XmlUtil.WriteXmlSerializableEnumerable(writer, XML_ELEMENT_VALUE, Values);
             }
         }
 

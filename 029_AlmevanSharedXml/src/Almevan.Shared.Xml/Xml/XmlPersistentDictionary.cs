@@ -1,3 +1,5 @@
+using Almevan.Shared.Entity.DeIdentification;
+
 namespace Almevan.Shared.Xml
 {
     public class XmlPersistentDictionary : PersistentDictionary<DeIdentificationFieldGroupIdentifier, DeIdentificationValueDictionary> {

@@ -147,7 +147,7 @@ Source files     : The documents to De-Identify (can also be folders).
             return new GenericPersistentDictionary(
                 dictionaryPath,
                 dictionarySaveFrequency,
-                new Almevan.Shared.Entity.DeIdentification.DeIdentificationValueDictionaryProvider()
+                new DeIdentificationValueDictionaryProvider()
             );
         }
 

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Almevan.Line.Business.Core.Subsystems.EncryptionService;
 using System.IO;
 using System.Linq;
 

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.IO;
+using Almevan.Line.Business.Core.Subsystems.EncryptionService;
 
 namespace Almevan.Shared.Xml
 {

@@ -68,7 +68,7 @@ namespace Almevan.Shared.Xml.Util
 			{
 				using (Package package = Package.Open(stream, FileMode.Open, FileAccess.Read))
 				{
-					PackagePart packagePart = package.GetPartFromPackage(PackageUtil.GetValidUri("/packageInfo.xml"));
+					PackagePart packagePart = PackageUtil.GetPartFromPackage(package, PackageUtil.GetValidUri("/packageInfo.xml"));
 					var packageInfo = packagePart != null ? StreamUtil.GetObjectFromStream<PackageInfo>(packagePart.GetStream()) : null;
 
 					if (packageInfo == null || packageInfo.PackageType != PackageType.SpecificationDefinition)
@@ -76,9 +76,9 @@ namespace Almevan.Shared.Xml.Util
 						throw new PackageException("Package not a SpecificationDefinitionXml", PackageExceptionType.BadPackageType);
 					}
 
-					string xmlVersion = packageInfo.GetVersion("1.0");
+					packageInfo.GetVersion("1.0");
 
-					packagePart = package.GetPartFromPackage(PackageUtil.GetValidUri(@"/specificationDefinition.xml"));
+					packagePart = PackageUtil.GetPartFromPackage(package, PackageUtil.GetValidUri(@"/specificationDefinition.xml"));
 					specificationDefinitionXml = packagePart != null ? StreamUtil.GetObjectFromStream<SpecificationDefinitionXml>(packagePart.GetStream(), true) : null;
 
 					if (specificationDefinitionXml != null)
@@ -87,7 +87,7 @@ namespace Almevan.Shared.Xml.Util
 						{
 							foreach (var specificationSchemaReference in specificationDefinitionXml.Schemas)
 							{
-								packagePart = package.GetPartFromPackage(PackageUtil.GetValidUri(string.Format("{0}.xml", specificationSchemaReference.Path)));
+								packagePart = PackageUtil.GetPartFromPackage(package, PackageUtil.GetValidUri(string.Format("{0}.xml", specificationSchemaReference.Path)));
 								specificationSchemaReference.SpecificationSchema = packagePart != null ? StreamUtil.GetObjectFromStream<SpecificationSchema>(packagePart.GetStream()) : null;
 							}
 
@@ -98,7 +98,7 @@ namespace Almevan.Shared.Xml.Util
 						{
 							for (var i = 0; i < specificationDefinitionXml.SchematronLibrary.Schematrons.Count; i++ )
 							{
-								packagePart = package.GetPartFromPackage(PackageUtil.GetValidUri(string.Format("schematrons/{0}.sch", specificationDefinitionXml.SchematronLibrary.Schematrons[i].Id)));
+								packagePart = PackageUtil.GetPartFromPackage(package, PackageUtil.GetValidUri(string.Format("schematrons/{0}.sch", specificationDefinitionXml.SchematronLibrary.Schematrons[i].Id)));
 								specificationDefinitionXml.SchematronLibrary.Schematrons[i] = packagePart != null ? StreamUtil.GetObjectFromStream<Schematron>(packagePart.GetStream()) : null;
 							}
 						}
@@ -129,15 +129,15 @@ namespace Almevan.Shared.Xml.Util
 					{
 						
 						PackageInfo packageInfo = new PackageInfo(PackageType.SpecificationDefinition);
-						package.CreatePackagePart("/packageInfo.xml", packageInfo);
+						PackageUtil.CreatePackagePart(package, "/packageInfo.xml", packageInfo);
 
-						package.CreatePackagePart("/specificationDefinition.xml", specificationDefinition);
+						PackageUtil.CreatePackagePart(package, "/specificationDefinition.xml", specificationDefinition);
 
 						if (specificationDefinition.ContainsSchema)
 						{
 							foreach (var specificationSchemaReference in specificationDefinition.Schemas)
 							{
-								package.CreatePackagePart(string.Format("{0}.xml", specificationSchemaReference.Path), specificationSchemaReference.SpecificationSchema);
+								PackageUtil.CreatePackagePart(package, string.Format("{0}.xml", specificationSchemaReference.Path), specificationSchemaReference.SpecificationSchema);
 							}
 						}
 
@@ -146,7 +146,7 @@ namespace Almevan.Shared.Xml.Util
 
 							foreach (var schematron in specificationDefinition.SchematronLibrary.Schematrons)
 							{
-								package.CreatePackagePart(string.Format("schematrons/{0}.sch", schematron.Id), schematron);
+								PackageUtil.CreatePackagePart(package, string.Format("schematrons/{0}.sch", schematron.Id), schematron);
 							}
 						}
 					}

@@ -70,7 +70,7 @@ namespace Almevan.Shared.Xml
 
         public static DeIdentificationSettings CreateDefaultDeIdentificationSettingsCDA()
         {
-            return DefaultSettings.DefaultDeIdentificationSettings_CDA.CreateDefaultSettings();
+            return Entity.DeIdentification.DefaultSettings.DefaultDeIdentificationSettings_CDA.CreateDefaultSettings();
         }
 
         public DeIdentificationSettings Clone(bool includeGeneratedField)

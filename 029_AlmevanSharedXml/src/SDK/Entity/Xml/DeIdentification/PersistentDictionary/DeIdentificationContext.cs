@@ -5,7 +5,7 @@ namespace Almevan.Shared.Xml
 {
     public class DeIdentificationContext : GenericDeIdentificationContext
     {
-        public override PersistentDictionary<DeIdentificationFieldGroupIdentifierBase, Almevan.Shared.Entity.DeIdentification.DeIdentificationValueDictionary> ProcessedElements
+        public override PersistentDictionary<DeIdentificationFieldGroupIdentifierBase, DeIdentificationValueDictionary> ProcessedElements
         {
             get
             {
@@ -13,7 +13,7 @@ namespace Almevan.Shared.Xml
                 {
                     _processedElements = new GenericPersistentDictionary(XmlPersistentDictionary.GetDefaultPath(),
                                                                          PersistentDictionarySaveFrequency.OnDispose,
-                                                                         new Almevan.Shared.Entity.DeIdentification.DeIdentificationValueDictionaryProvider());
+                                                                         new DeIdentificationValueDictionaryProvider());
                 }
                 return _processedElements;
             }
