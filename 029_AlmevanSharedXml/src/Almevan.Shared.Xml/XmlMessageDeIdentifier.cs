@@ -93,8 +93,8 @@ namespace Almevan.Shared.Xml
                         {
                             // Search the Path in both the Un-Modified working document and the working copy, so we can map each subset of elements from each version
                             unModifiedNavigator.MoveToRoot();
-                            List<XPathNavigator> unModifiedSubset = CollectionUtil.GetListFromEnumerator(unModifiedNavigator.Select(XPathUtil.NormalizeXPath(field.XPath), unModifiedNamespaceManager).GetEnumerator());
-                            List<XPathNavigator> workingSubset = CollectionUtil.GetListFromEnumerator(workingNavigator.Select(XPathUtil.NormalizeXPath(field.XPath), unModifiedNamespaceManager).GetEnumerator());
+                            List<XPathNavigator> unModifiedSubset = CollectionUtil.GetListFromEnumerator<XPathNavigator>(unModifiedNavigator.Select(XPathUtil.NormalizeXPath(field.XPath), unModifiedNamespaceManager).GetEnumerator());
+                            List<XPathNavigator> workingSubset = CollectionUtil.GetListFromEnumerator<XPathNavigator>(workingNavigator.Select(XPathUtil.NormalizeXPath(field.XPath), unModifiedNamespaceManager).GetEnumerator());
 
                             if (unModifiedSubset.Count == workingSubset.Count)
                             {
