@@ -156,7 +156,7 @@ namespace Almevan.Report.MessageComparison
 			this._document.Open();
 		}
 
-		private static IElement PagesHeaderSection()
+		private static iTextSharp.text.IElement PagesHeaderSection()
 		{
 			var headerTable = PDFUtil.CreateAlignmentTable(1);
 
@@ -364,7 +364,7 @@ namespace Almevan.Report.MessageComparison
 				GetMaximumDifferenceCountSettingValue(args.Configuration)));
 		}
 
-		private static IElement CreateFilesSection(string label, List<string> values)
+		private static iTextSharp.text.IElement CreateFilesSection(string label, List<string> values)
 		{
 			var summary = PDFUtil.CreateAlignmentTable(new float[] { 98, 490 });
 
@@ -380,7 +380,7 @@ namespace Almevan.Report.MessageComparison
 			return summary;
 		}
 
-		private static IElement CreateHL7MessageComparisonFilterTable(List<HL7MessageComparisonFilterEntry> filters, SpecificationDefinition specificationDefinition)
+		private static iTextSharp.text.IElement CreateHL7MessageComparisonFilterTable(List<HL7MessageComparisonFilterEntry> filters, SpecificationDefinition specificationDefinition)
 		{
 			var table = new TableData(true);
 			table.RelativeWidths = new List<float> { 49, 147, 147, 147 };
@@ -405,7 +405,7 @@ namespace Almevan.Report.MessageComparison
 			return PDFUtil.CreateGrid(table);
 		}
 
-		private static IElement CreateHL7MessageComparisonIdentificationTable(List<HL7MessageComparisonIdentificationField> identificationFields, SpecificationDefinition specificationDefinition)
+		private static iTextSharp.text.IElement CreateHL7MessageComparisonIdentificationTable(List<HL7MessageComparisonIdentificationField> identificationFields, SpecificationDefinition specificationDefinition)
 		{
 			var table = new TableData(true);
 			table.RelativeWidths = new List<float> { 49, 147, 147, 147 };

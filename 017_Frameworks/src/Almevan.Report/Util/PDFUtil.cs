@@ -399,7 +399,7 @@ namespace Almevan.Report.Util
 
         #region custom
 
-        public static IElement CreateDataAccessConnectionSection(string label, DataAccessConnection dataAccessConnection)
+        public static iTextSharp.text.IElement CreateDataAccessConnectionSection(string label, DataAccessConnection dataAccessConnection)
         {
             iTextSharp.text.pdf.PdfPTable table = PDFUtil.CreateAlignmentTable(new float[] { PDFUtil.WIDTH_2, PDFUtil.WIDTH_10 });
 

@@ -138,7 +138,7 @@ namespace Almevan.Report.DeIdentification
             }
         }
 
-        private static IElement FirstPageHeaderSection()
+        private static iTextSharp.text.IElement FirstPageHeaderSection()
         {
             PdfPTable table;
 
@@ -171,7 +171,7 @@ namespace Almevan.Report.DeIdentification
             return table;
         }
 
-        private static IElement PagesHeaderSection()
+        private static iTextSharp.text.IElement PagesHeaderSection()
         {
             PdfPTable table = PDFUtil.CreateAlignmentTable(1);
             using (MemoryStream memoryStream = new MemoryStream())
@@ -186,12 +186,12 @@ namespace Almevan.Report.DeIdentification
             return table;
         }
 
-        private static IElement StatisticsSection(List<List<String>> data)
+        private static iTextSharp.text.IElement StatisticsSection(List<List<String>> data)
         {
             return PDFUtil.CreateGrid(ResourceUtil.GetResource(Resources.Resource.ResourceManager, "StatisticsGridTitle"), new[] { 196f, 196f }, data);
         }
 
-        private static IElement FilesReportSection(String label, List<String> files)
+        private static iTextSharp.text.IElement FilesReportSection(String label, List<String> files)
         {
             PdfPTable filesReportSection = PDFUtil.CreateAlignmentTable(new float[] { 98f, 490f });
 
@@ -207,7 +207,7 @@ namespace Almevan.Report.DeIdentification
             return filesReportSection;
         }
 
-        private static IElement IDSection(String header, List<String> ids)
+        private static iTextSharp.text.IElement IDSection(String header, List<String> ids)
         {
             TableData table = new TableData(true);
             table.Title = ResourceUtil.GetResource(Resources.Resource.ResourceManager, "IDGridTitle");
@@ -226,7 +226,7 @@ namespace Almevan.Report.DeIdentification
             return PDFUtil.CreateGrid(table);
         }
 
-        private static IElement GeneratorsSection(String title, String description, String generatorHeader, List<KeyValuePair<String, Generator>> generators, TableLibrary tableLibrary)
+        private static iTextSharp.text.IElement GeneratorsSection(String title, String description, String generatorHeader, List<KeyValuePair<String, Generator>> generators, TableLibrary tableLibrary)
         {
             TableData table = new TableData(false);
             table.Title = title;
