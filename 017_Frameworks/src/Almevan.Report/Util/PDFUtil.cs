@@ -81,12 +81,12 @@ namespace Almevan.Report.Util
         {
             string baseDirectory = Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData);
             PDFUtil.MYRIADPRO_LIGHT = BaseFont.CreateFont(
-                string.Format(@"{0}\Caristix\Common\Report\PDF\MYRIADPRO-LIGHT.otf", baseDirectory),
+                Path.Combine(baseDirectory, "Caristix", "Common", "Report", "PDF", "MYRIADPRO-LIGHT.otf"),
                 BaseFont.CP1252,
                 true
             );
             PDFUtil.MYRIADPRO_SEMIBOLD = BaseFont.CreateFont(
-                string.Format(@"{0}\Caristix\Common\Report\PDF\MYRIADPRO-SEMIBOLD.otf", baseDirectory), 
+                Path.Combine(baseDirectory, "Caristix", "Common", "Report", "PDF", "MYRIADPRO-SEMIBOLD.otf"), 
                 BaseFont.CP1252, 
                 true
             );
