@@ -1,6 +1,5 @@
 using Almevan.Report.Resources;
 using Almevan.Shared;
-using Almevan.Shared.Exception;
 using Almevan.Shared.Util;
 using iTextSharp.text;
 using iTextSharp.text.pdf;
