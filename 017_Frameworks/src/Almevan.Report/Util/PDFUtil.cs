@@ -1,6 +1,5 @@
 using Almevan.Report.Resources;
 using Almevan.Shared;
-using Almevan.Shared.Exception;
 using Almevan.Shared.Util;
 using iTextSharp.text;
 using iTextSharp.text.pdf;
@@ -81,12 +80,12 @@ namespace Almevan.Report.Util
         {
             string baseDirectory = Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData);
             PDFUtil.MYRIADPRO_LIGHT = BaseFont.CreateFont(
-                string.Format(@"{0}\Caristix\Common\Report\PDF\MYRIADPRO-LIGHT.otf", baseDirectory),
+                Path.Combine(baseDirectory, "Caristix", "Common", "Report", "PDF", "MYRIADPRO-LIGHT.otf"),
                 BaseFont.CP1252,
                 true
             );
             PDFUtil.MYRIADPRO_SEMIBOLD = BaseFont.CreateFont(
-                string.Format(@"{0}\Caristix\Common\Report\PDF\MYRIADPRO-SEMIBOLD.otf", baseDirectory), 
+                Path.Combine(baseDirectory, "Caristix", "Common", "Report", "PDF", "MYRIADPRO-SEMIBOLD.otf"), 
                 BaseFont.CP1252, 
                 true
             );
@@ -399,7 +398,7 @@ namespace Almevan.Report.Util
 
         #region custom
 
-        public static IElement CreateDataAccessConnectionSection(string label, DataAccessConnection dataAccessConnection)
+        public static iTextSharp.text.IElement CreateDataAccessConnectionSection(string label, DataAccessConnection dataAccessConnection)
         {
             iTextSharp.text.pdf.PdfPTable table = PDFUtil.CreateAlignmentTable(new float[] { PDFUtil.WIDTH_2, PDFUtil.WIDTH_10 });
 
