@@ -6,6 +6,10 @@ namespace Almevan.Test.BusinessObject
 		Directory,
 		FTP,
 		SFTP,
-		FTPS
+		FTPS,
+		SingleFile,
+		NotSet,
+		OldestMatching,
+		Specific
 	}
 }

@@ -7,6 +7,15 @@ namespace Almevan.Shared.HL7.Specification
         Time,
         Numeric,
         NumericNonNegative,
-        String
+        String,
+        Datetime,
+        Sequence,
+        Composite,
+        ID,
+        NM,
+        Other,
+        SI,
+        ST,
+        TS
     }
 }
