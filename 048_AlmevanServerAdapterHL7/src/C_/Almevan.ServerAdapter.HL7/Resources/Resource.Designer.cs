@@ -1,4 +1,7 @@
 namespace Almevan.ServerAdapter.HL7.Resources {
+    using System;
+    
+    
     /// <summary>
     ///   A strongly-typed resource class, for looking up localized strings, etc.
     /// </summary>
@@ -9,7 +12,7 @@ namespace Almevan.ServerAdapter.HL7.Resources {
     [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Resources.Tools.StronglyTypedResourceBuilder", "15.0.0.0")]
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
     [global::System.Runtime.CompilerServices.CompilerGeneratedAttribute()]
-    internal class Resource {
+    public class Resource {
         
         private static global::System.Resources.ResourceManager resourceMan;
         
@@ -23,7 +26,7 @@ namespace Almevan.ServerAdapter.HL7.Resources {
         ///   Returns the cached ResourceManager instance used by this class.
         /// </summary>
         [global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Advanced)]
-        internal static global::System.Resources.ResourceManager ResourceManager {
+        public static global::System.Resources.ResourceManager ResourceManager {
             get {
                 if (object.ReferenceEquals(resourceMan, null)) {
                     global::System.Resources.ResourceManager temp = new global::System.Resources.ResourceManager("Almevan.ServerAdapter.HL7.Resources.Resource", typeof(Resource).Assembly);
@@ -38,7 +41,7 @@ namespace Almevan.ServerAdapter.HL7.Resources {
         ///   resource lookups using this strongly typed resource class.
         /// </summary>
         [global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Advanced)]
-        internal static global::System.Globalization.CultureInfo Culture {
+        public static global::System.Globalization.CultureInfo Culture {
             get {
                 return resourceCulture;
             }
@@ -48,135 +51,135 @@ namespace Almevan.ServerAdapter.HL7.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Other error: {0}, {1}..
+        ///   Looks up a localized string similar to The specification definition '{0}' cannot be deleted from the library: {1}.
         /// </summary>
-        internal static string lblDeleteSpecificationDefinition_ServerAdapterException_OtherError {
+        public static string lblDeleteSpecificationDefinition_ServerAdapterException_OtherError {
             get {
                 return ResourceManager.GetString("lblDeleteSpecificationDefinition_ServerAdapterException_OtherError", resourceCulture);
             }
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Server adapter exception unauthorized: {0}..
+        ///   Looks up a localized string similar to You are not authorized to delete the specification definition '{0}'..
         /// </summary>
-        internal static string lblDeleteSpecificationDefinition_ServerAdapterException_Unauthorized {
+        public static string lblDeleteSpecificationDefinition_ServerAdapterException_Unauthorized {
             get {
                 return ResourceManager.GetString("lblDeleteSpecificationDefinition_ServerAdapterException_Unauthorized", resourceCulture);
             }
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Package exception: {0}, {1}..
+        ///   Looks up a localized string similar to The version '{0}' of the specification definition cannot be read: {1}.
         /// </summary>
-        internal static string lblGetSpecificationDefinition_PackageException {
-            get {
-                return ResourceManager.GetString("lblGetSpecificationDefinition_PackageException", resourceCulture);
-            }
-        }
-        
-        /// <summary>
-        ///   Looks up a localized string similar to Element not found: {0}..
-        /// </summary>
-        internal static string lblGetSpecificationDefinition_ServerAdapterException_ElementNotFound {
-            get {
-                return ResourceManager.GetString("lblGetSpecificationDefinition_ServerAdapterException_ElementNotFound", resourceCulture);
-            }
-        }
-        
-        /// <summary>
-        ///   Looks up a localized string similar to Other error: {0}, {1}..
-        /// </summary>
-        internal static string lblGetSpecificationDefinition_ServerAdapterException_OtherError {
-            get {
-                return ResourceManager.GetString("lblGetSpecificationDefinition_ServerAdapterException_OtherError", resourceCulture);
-            }
-        }
-        
-        /// <summary>
-        ///   Looks up a localized string similar to Server adapter exception unauthorized: {0}..
-        /// </summary>
-        internal static string lblGetSpecificationDefinition_ServerAdapterException_Unauthorized {
-            get {
-                return ResourceManager.GetString("lblGetSpecificationDefinition_ServerAdapterException_Unauthorized", resourceCulture);
-            }
-        }
-        
-        /// <summary>
-        ///   Looks up a localized string similar to Package exception: {0}, {1}..
-        /// </summary>
-        internal static string lblGetSpecificSpecificationDefinitionVersion_PackageException {
+        public static string lblGetSpecificSpecificationDefinitionVersion_PackageException {
             get {
                 return ResourceManager.GetString("lblGetSpecificSpecificationDefinitionVersion_PackageException", resourceCulture);
             }
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Other error: {0}, {1}..
+        ///   Looks up a localized string similar to The version '{0}' of the specification definition cannot be retrieved from the library: {1}.
         /// </summary>
-        internal static string lblGetSpecificSpecificationDefinitionVersion_ServerAdapterException_OtherError {
+        public static string lblGetSpecificSpecificationDefinitionVersion_ServerAdapterException_OtherError {
             get {
                 return ResourceManager.GetString("lblGetSpecificSpecificationDefinitionVersion_ServerAdapterException_OtherError", resourceCulture);
             }
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Server adapter exception unauthorized: {0}..
+        ///   Looks up a localized string similar to You are not authorized to open the version '{0}' of the specification definition..
         /// </summary>
-        internal static string lblGetSpecificSpecificationDefinitionVersion_ServerAdapterException_Unauthorized {
+        public static string lblGetSpecificSpecificationDefinitionVersion_ServerAdapterException_Unauthorized {
             get {
                 return ResourceManager.GetString("lblGetSpecificSpecificationDefinitionVersion_ServerAdapterException_Unauthorized", resourceCulture);
             }
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Package exception: {0}, {1}..
+        ///   Looks up a localized string similar to The specification definition '{0}' cannot be read: {1}.
         /// </summary>
-        internal static string lblImportSpecificationDefinition_PackageException {
+        public static string lblGetSpecificationDefinition_PackageException {
+            get {
+                return ResourceManager.GetString("lblGetSpecificationDefinition_PackageException", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The specification definition '{0}' cannot be found in the library..
+        /// </summary>
+        public static string lblGetSpecificationDefinition_ServerAdapterException_ElementNotFound {
+            get {
+                return ResourceManager.GetString("lblGetSpecificationDefinition_ServerAdapterException_ElementNotFound", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The specification definition '{0}' cannot be retrieved from the library: {1}.
+        /// </summary>
+        public static string lblGetSpecificationDefinition_ServerAdapterException_OtherError {
+            get {
+                return ResourceManager.GetString("lblGetSpecificationDefinition_ServerAdapterException_OtherError", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to You are not authorized to open the specification definition '{0}'..
+        /// </summary>
+        public static string lblGetSpecificationDefinition_ServerAdapterException_Unauthorized {
+            get {
+                return ResourceManager.GetString("lblGetSpecificationDefinition_ServerAdapterException_Unauthorized", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The file '{0}' cannot be imported as a specification definition: {1}.
+        /// </summary>
+        public static string lblImportSpecificationDefinition_PackageException {
             get {
                 return ResourceManager.GetString("lblImportSpecificationDefinition_PackageException", resourceCulture);
             }
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Server adapter exception: {0}..
+        ///   Looks up a localized string similar to The file '{0}' cannot be imported in the library..
         /// </summary>
-        internal static string lblImportSpecificationDefinition_ServerAdapterException {
+        public static string lblImportSpecificationDefinition_ServerAdapterException {
             get {
                 return ResourceManager.GetString("lblImportSpecificationDefinition_ServerAdapterException", resourceCulture);
             }
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Other error: {0}, {1}..
+        ///   Looks up a localized string similar to The specification definition '{0}' cannot be moved: {1}.
         /// </summary>
-        internal static string lblMoveSpecificationDefinition_ServerAdapterException_OtherError {
+        public static string lblMoveSpecificationDefinition_ServerAdapterException_OtherError {
             get {
                 return ResourceManager.GetString("lblMoveSpecificationDefinition_ServerAdapterException_OtherError", resourceCulture);
             }
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Server adapter exception unauthorized: {0}..
+        ///   Looks up a localized string similar to You are not authorized to move the specification definition '{0}'..
         /// </summary>
-        internal static string lblMoveSpecificationDefinition_ServerAdapterException_Unauthorized {
+        public static string lblMoveSpecificationDefinition_ServerAdapterException_Unauthorized {
             get {
                 return ResourceManager.GetString("lblMoveSpecificationDefinition_ServerAdapterException_Unauthorized", resourceCulture);
             }
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Other error: {0}, {1}..
+        ///   Looks up a localized string similar to The specification definition '{0}' cannot be saved in the library: {1}.
         /// </summary>
-        internal static string lblSaveSpecificationDefinition_ServerAdapterException_OtherError {
+        public static string lblSaveSpecificationDefinition_ServerAdapterException_OtherError {
             get {
                 return ResourceManager.GetString("lblSaveSpecificationDefinition_ServerAdapterException_OtherError", resourceCulture);
             }
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Server adapter exception unauthorized: {0}..
+        ///   Looks up a localized string similar to You are not authorized to save the specification definition '{0}'..
         /// </summary>
-        internal static string lblSaveSpecificationDefinition_ServerAdapterException_Unauthorized {
+        public static string lblSaveSpecificationDefinition_ServerAdapterException_Unauthorized {
             get {
                 return ResourceManager.GetString("lblSaveSpecificationDefinition_ServerAdapterException_Unauthorized", resourceCulture);
             }
@@ -185,7 +188,7 @@ namespace Almevan.ServerAdapter.HL7.Resources {
         /// <summary>
         ///   Looks up a localized string similar to {0} (version {1}){2}.
         /// </summary>
-        internal static string namNewSpecificationDefinitionFromVersion {
+        public static string namNewSpecificationDefinitionFromVersion {
             get {
                 return ResourceManager.GetString("namNewSpecificationDefinitionFromVersion", resourceCulture);
             }
