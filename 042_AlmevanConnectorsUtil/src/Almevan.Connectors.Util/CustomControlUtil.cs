@@ -15,7 +15,7 @@ namespace Almevan.Connectors.Util
                 {
                     switch (baseCustomControlValue.Value.Type)
                     {
-                        case BaseCustomControlType.GridControl:
+                        case BaseCustomControlType.Grid:
                             CustomControlValueGrid customControlValueGrid = new CustomControlValueGrid();
                             customControlValueGrid.Name = baseCustomControlValue.Value.Name;
 
@@ -33,7 +33,7 @@ namespace Almevan.Connectors.Util
 
                             customControlValues.Values.Add(baseCustomControlValue.Key, customControlValueGrid);
                             break;
-                        case BaseCustomControlType.TextControl:
+                        case BaseCustomControlType.Text:
                             customControlValues.Values.Add(
                                 baseCustomControlValue.Key,
                                 new CustomControlValueText
@@ -73,7 +73,7 @@ namespace Almevan.Connectors.Util
                 {
                     switch (customControlValue.Value.Type)
                     {
-                        case CustomControlType.GridControl:
+                        case CustomControlType.Grid:
                             BaseCustomControlValueGrid baseCustomControlValueGrid = new BaseCustomControlValueGrid();
                             baseCustomControlValueGrid.Name = customControlValue.Value.Name;
 
@@ -93,7 +93,7 @@ namespace Almevan.Connectors.Util
 
                             baseCustomControlValues.Values.Add(customControlValue.Key, baseCustomControlValueGrid);
                             break;
-                        case CustomControlType.TextControl:
+                        case CustomControlType.Text:
                             baseCustomControlValues.Values.Add(
                                 customControlValue.Key,
                                 new BaseCustomControlValueText
