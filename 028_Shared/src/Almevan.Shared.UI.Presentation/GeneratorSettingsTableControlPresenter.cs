@@ -9,7 +9,6 @@ using System.Windows.Forms;
 using Almevan.Server.Interface;
 using Almevan.ServerAdapter;
 using Almevan.Shared.Table;
-using Almevan.Shared.Table.Excel;
 using Almevan.Shared.Util;
 using Crypto = System.Security.Cryptography;
 

@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Collections.Generic;
 using System.Text;
-using Almevan.Server.Interface.Util;
 
 namespace Almevan.Shared.UI.Presentation
 {

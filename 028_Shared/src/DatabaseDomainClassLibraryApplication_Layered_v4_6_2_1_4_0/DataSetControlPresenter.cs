@@ -1,5 +1,4 @@
 using System;
-using Almevan.Server.Interface.Util;
 
 namespace Almevan.Shared.UI.Presentation
 {

@@ -1,5 +1,4 @@
 using System;
-using Almevan.Server.Interface.Util;
 using Almevan.Shared.Util;
 using System.Data.Common;
 using System.Data;

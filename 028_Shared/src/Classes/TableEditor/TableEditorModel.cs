@@ -3,9 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
-using Almevan.Util;
 using Almevan.Shared.Table;
-using Almevan.Shared.Interface;
 
 namespace Almevan.Shared.UI.Presentation
 {

@@ -6,15 +6,9 @@ using System.Linq;
 using System.Text;
 using System.Threading;
 using Almevan.Shared.Entity;
-using Almevan.Shared.Entity.Configuration;
-using Almevan.Shared.Entity.ConnectorsUtil.Extensions;
 using Almevan.Shared.Entity.JavascriptEngine;
-using Almevan.Shared.Entity.Library.HL7;
-using Almevan.Shared.Entity.Resources;
-using Almevan.Shared.Entity.Security;
 using Almevan.Shared.Service;
 using Almevan.Shared.Service.JavascriptEngine;
-using Almevan.Shared.Service.Resources;
 using Almevan.Shared.Util;
 
 namespace Almevan.Shared.UI.Presentation

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Resources;
 using Almevan.Shared.Table;
 using Almevan.Shared.Util;
-using Almevan.Shared.UI.Common;
 using System.ComponentModel;
 using System.Data;
 

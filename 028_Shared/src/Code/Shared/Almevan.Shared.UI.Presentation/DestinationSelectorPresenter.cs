@@ -3,8 +3,6 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using System.Resources;
 
-using Almevan.Server.Data;
-using Almevan.Server.Data.Connectors;
 using Almevan.ServerAdapter;
 using Almevan.Shared.Util;
 using InformationMessage=Almevan.Shared.UI.Presentation.InformationMessage;

@@ -2,9 +2,7 @@ using System;
 using System.Resources;
 using System.ComponentModel;
 
-using Almevan.Server.Data;
 using Almevan.Server.Interface;
-using Almevan.Server.Common.Exceptions;
 using Almevan.ServerAdapter;
 
 namespace Almevan.Shared.UI.Presentation

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Windows.Forms;
 using System.Resources;
 
-using Almevan.Server.Data;
 using Almevan.ServerAdapter;
 using Almevan.Shared.Util;
 using InformationMessage = Almevan.Shared.UI.Presentation.InformationMessage;

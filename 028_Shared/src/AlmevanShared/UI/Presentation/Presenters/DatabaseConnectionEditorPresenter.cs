@@ -4,8 +4,6 @@ using System.Data.Common;
 using System.Linq;
 using System.Resources;
 using Almevan.Shared.Resources;
-using Almevan.Shared.UI.Model;
-using Almevan.Shared.UI.Presentation.View;
 using Almevan.Shared.Util;
 
 namespace Almevan.Shared.UI.Presentation

@@ -1,8 +1,6 @@
 using System;
 using System.ComponentModel;
 using System.Resources;
-using Almevan.Shared.UI.Model;
-using Almevan.Shared.UI.Presentation.View;
 using Almevan.Shared.Util;
 
 namespace Almevan.Shared.UI.Presentation

@@ -2,11 +2,8 @@ using System;
 using System.ComponentModel;
 using System.Linq;
 using System.Resources;
-using Almevan.Server.Interface.Tasks.DocumentLibrary;
 using Almevan.ServerAdapter;
 using Almevan.Shared.Resources;
-using Almevan.Shared.UI.Model;
-using Almevan.Shared.UI.Presentation.View;
 using Almevan.Shared.Util;
 
 namespace Almevan.Shared.UI.Presentation

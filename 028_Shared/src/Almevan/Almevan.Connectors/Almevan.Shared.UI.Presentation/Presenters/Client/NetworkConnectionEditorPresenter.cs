@@ -3,7 +3,6 @@ using System.Linq;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using System.Resources;
-using Almevan.Shared.UI.Util;
 using Almevan.Shared.Util;
 using Almevan.Connectors.Util;
 

@@ -1,4 +1,3 @@
-using Almevan.Shared.UI.Presentation.Properties;
 using Almevan.Shared.Util;
 using System;
 using System.ComponentModel;

@@ -1,5 +1,4 @@
 using Almevan.Shared.Service;
-using Almevan.Shared.UI.Presentation.Properties;
 using Almevan.Shared.Util;
 using System;
 using System.Collections.Generic;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
 using System.Windows.Forms;
-using Almevan.Shared.UI.Presentation.Properties;
 using Almevan.Shared.Util;
 
 namespace Almevan.Shared.UI.Presentation {

@@ -1,6 +1,4 @@
 using Almevan.Shared.Service;
-using Almevan.Shared.Type;
-using Almevan.Shared.UI.Presentation.Properties;
 using Almevan.Shared.Util;
 using System;
 

@@ -1,6 +1,5 @@
 using Almevan.Server.Interface;
 using Almevan.ServerAdapter;
-using Almevan.Shared.UI.Presentation.Properties;
 using Almevan.Shared.Util;
 using System;
 using System.Windows.Forms;

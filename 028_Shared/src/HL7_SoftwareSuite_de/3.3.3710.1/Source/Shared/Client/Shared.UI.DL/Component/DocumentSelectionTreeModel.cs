@@ -6,7 +6,6 @@ using System.Text;
 using System.Windows.Forms;
 using System.Collections.Generic;
 
-using Almevan.Shared.Components.Crossing;
 using Almevan.Shared.Resources;
 using Almevan.Shared.Util;
 using Almevan.Shared.UI.Presentation.Util;

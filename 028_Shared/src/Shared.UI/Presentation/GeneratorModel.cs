@@ -1,0 +1,8 @@
+using System;
+
+namespace Almevan.Shared.UI.Presentation
+{
+    public class GeneratorModel
+    {
+    }
+}
