@@ -348,7 +348,7 @@ namespace Almevan.Shared.UI.Presentation
           {
             string fullPath = _view.GeneratorSettings.GetInstantiatedPath(_view.GeneratorSettings.FilePath);
 
-            ExcelFileValues.ResetLoadedEntries(fullPath);
+            ExcelFileValues.ResetLoadedEntries(new string[] { fullPath });
 
             _tableLibraryValues = null;
 

@@ -106,7 +106,7 @@ namespace Almevan.Shared.UI.Presentation
             try
             {
                 DataAccessConnectionEditorModel databaseConnectionProperties = new DataAccessConnectionEditorModel(new CommonSettings(ApplicationContext.Instance.CommonSettings).DataAccessConnections, string.Empty, false);
-                IDataAccessConnectionEditorView databaseConnectionPropertiesView = _view.ShowDataAccessConnectionEditor(databaseConnectionProperties);
+                DataAccessConnectionEditorPresenter databaseConnectionPropertiesView = _view.ShowDataAccessConnectionEditor(databaseConnectionProperties);
                 databaseConnectionPropertiesView.DataAccessConnectionEditor_DataChanged += DataAccessConnectionEditorPresenter_DataAccessConnectionEditor_DataChanged;
             }
             catch (Exception ex)

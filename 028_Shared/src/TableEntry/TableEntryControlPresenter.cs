@@ -109,8 +109,8 @@ namespace Almevan.Shared.UI.Presentation
                     var selectedItem = e.SelectedItem as TableEntryModel;
                     if (selectedItem != null && !selectedItem.CreationHandled)
                     {
-                        selectedItem.Description = GetResource(_resourceManager, $"namNewTableEntryDescription");
-                        selectedItem.Value = GetResource(_resourceManager, $"namNewTableEntryValue");
+                        selectedItem.Description = ResourceUtil.GetResource(_resourceManager, $"namNewTableEntryDescription");
+                        selectedItem.Value = ResourceUtil.GetResource(_resourceManager, $"namNewTableEntryValue");
                         selectedItem.CreationHandled = true;
                     }
                 }
@@ -157,8 +157,8 @@ namespace Almevan.Shared.UI.Presentation
                     var delete = true;
                     if (_view.Table.TableEntries.Count > 1)
                     {
-                        var title = GetResource(_resourceManager, $"ttlTableEntryControlDeleteAllEntries");
-                        var text = GetResource(_resourceManager, $"lblTableEntryControlDeleteAllEntries");
+                        var title = ResourceUtil.GetResource(_resourceManager, $"ttlTableEntryControlDeleteAllEntries");
+                        var text = ResourceUtil.GetResource(_resourceManager, $"lblTableEntryControlDeleteAllEntries");
                         delete = _view.ShowQuestion(new QuestionMessage(title, text, MessageBoxButton.YesNo)) == System.Windows.Forms.DialogResult.Yes;
                     }
                     if (delete)

@@ -64,9 +64,9 @@ namespace Almevan.Shared.UI.Presentation
             try
             {
                 _view.Table = data;
-                var descriptionText = GetResource(_resourceManager, "lblTableImportColumnMapping_Description");
-                var valueText = GetResource(_resourceManager, "lblTableImportColumnMapping_Value");
-                var commentText = GetResource(_resourceManager, "lblTableImportColumnMapping_Comment");
+                var descriptionText = ResourceUtil.GetResource(_resourceManager, "lblTableImportColumnMapping_Description");
+                var valueText = ResourceUtil.GetResource(_resourceManager, "lblTableImportColumnMapping_Value");
+                var commentText = ResourceUtil.GetResource(_resourceManager, "lblTableImportColumnMapping_Comment");
                 var columnMapping = new TableImportExcelColumnMappingModel();
                 columnMapping.Entries.Add(new TableImportExcelColumnMappingEntryModel(descriptionText, descriptionText, string.Empty, 1));
                 columnMapping.Entries.Add(new TableImportExcelColumnMappingEntryModel(valueText, valueText, string.Empty, 1));
@@ -105,27 +105,27 @@ namespace Almevan.Shared.UI.Presentation
                 {
                     if (_excelFile == null)
                     {
-                        var titleError = GetResource(_resourceManager, "ttlTableImportExcelControlNoFileSelected");
-                        var textError = GetResource(_resourceManager, "lblTableImportExcelControlNoFileSelected");
+                        var titleError = ResourceUtil.GetResource(_resourceManager, "ttlTableImportExcelControlNoFileSelected");
+                        var textError = ResourceUtil.GetResource(_resourceManager, "lblTableImportExcelControlNoFileSelected");
                         _view.ShowError(new ErrorMessage(ErrorType.User, titleError, textError, null));
                         return result;
                     }
 
                     if (_excelFile.Worksheets == null || _excelFile.Worksheets.Count == 0)
                     {
-                        var titleError = GetResource(_resourceManager, "ttlTableImportExcelControlFileNotExcelOrEmpty");
-                        var textError = GetResource(_resourceManager, "lblTableImportExcelControlFileNotExcelOrEmpty");
+                        var titleError = ResourceUtil.GetResource(_resourceManager, "ttlTableImportExcelControlFileNotExcelOrEmpty");
+                        var textError = ResourceUtil.GetResource(_resourceManager, "lblTableImportExcelControlFileNotExcelOrEmpty");
                         _view.ShowError(new ErrorMessage(ErrorType.User, titleError, textError, null));
                         return result;
                     }
-                    var waitText = GetResource(_resourceManager, "msgTableImportExcelControlImporting");
+                    var waitText = ResourceUtil.GetResource(_resourceManager, "msgTableImportExcelControlImporting");
                     _view.ShowWaitIcon(waitText);
                     var columns = new Dictionary<string, List<string>>();
                     var valueToRemove = new List<string>();
                     var maxLines = 0;
-                    var descriptionText = GetResource(_resourceManager, "lblTableImportColumnMapping_Description");
-                    var valueText = GetResource(_resourceManager, "lblTableImportColumnMapping_Value");
-                    var commentText = GetResource(_resourceManager, "lblTableImportColumnMapping_Comment");
+                    var descriptionText = ResourceUtil.GetResource(_resourceManager, "lblTableImportColumnMapping_Description");
+                    var valueText = ResourceUtil.GetResource(_resourceManager, "lblTableImportColumnMapping_Value");
+                    var commentText = ResourceUtil.GetResource(_resourceManager, "lblTableImportColumnMapping_Comment");
                     foreach (var columnMapping in _view.TableImportExcelColumnMapping.Entries)
                     {
                         var worksheet = _excelFile.Worksheets.Where(w => w.Name == columnMapping.Worksheet).FirstOrDefault();
@@ -171,8 +171,8 @@ namespace Almevan.Shared.UI.Presentation
                             if (missingValues.Count > 0)
                             {
                                 _view.HideWaitIcon();
-                                var textCustomColumnPossibleValues = GetResource(_resourceManager, "ttlTableImportExcelControlValueNotInPossibleValues");
-                                var textValueNotInPossibleValues = string.Format(GetResource(_resourceManager, "lblTableImportExcelControlValueNotInPossibleValues"), customColumn.Name);
+                                var textCustomColumnPossibleValues = ResourceUtil.GetResource(_resourceManager, "ttlTableImportExcelControlValueNotInPossibleValues");
+                                var textValueNotInPossibleValues = string.Format(ResourceUtil.GetResource(_resourceManager, "lblTableImportExcelControlValueNotInPossibleValues"), customColumn.Name);
                                 if (_view.ShowQuestion(new QuestionMessage(textCustomColumnPossibleValues, textValueNotInPossibleValues, MessageBoxButton.OKCancel)) != DialogResult.OK)
                                     return result;
                                 else
@@ -237,7 +237,7 @@ namespace Almevan.Shared.UI.Presentation
                 _excelFile = null;
                 if (!string.IsNullOrEmpty(_view.PathSource) && File.Exists(FileUtil.GetRealPath(_view.PathSource, true)))
                 {
-                    var waitText = GetResource(_resourceManager, "lblTableImportExcelControlLoadingFile");
+                    var waitText = ResourceUtil.GetResource(_resourceManager, "lblTableImportExcelControlLoadingFile");
                     _view.ShowWaitIcon(waitText);
                     _excelFile = ExcelUtil.GetExcelFile(_view.PathSource);
                     if (_excelFile.Worksheets != null)
@@ -263,7 +263,7 @@ namespace Almevan.Shared.UI.Presentation
             catch (PackageException pEx)
             {
                 _view.HideWaitIcon();
-                var title = GetResource(_resourceManager, "ttlTableImportExcelControlview_PathSource_ChangedError");
+                var title = ResourceUtil.GetResource(_resourceManager, "ttlTableImportExcelControlview_PathSource_ChangedError");
                 _view.ShowError(new ErrorMessage(ErrorType.User, title, pEx.Message, null));
             }
             catch (Exception ex)
@@ -276,9 +276,9 @@ namespace Almevan.Shared.UI.Presentation
         {
             try
             {
-                var filter = GetResource(_resourceManager, "fltOpenExcelFileDialog");
-                var title = GetResource(_resourceManager, "ttlOpenExcelFileDialog");
-                var filterIndex = GetResource(_resourceManager, "ffrOpenExcelFileDialog");
+                var filter = ResourceUtil.GetResource(_resourceManager, "fltOpenExcelFileDialog");
+                var title = ResourceUtil.GetResource(_resourceManager, "ttlOpenExcelFileDialog");
+                var filterIndex = ResourceUtil.GetResource(_resourceManager, "ffrOpenExcelFileDialog");
                 var path = _view.ShowOpenDialog(title, filter, filterIndex, OpenDialogType.Open);
                 if (path != null && !string.IsNullOrEmpty(path.LocalFullName))
                 {

@@ -5,6 +5,7 @@ using System.Linq;
 using System.Windows.Forms;
 using Almevan.Connectors;
 using Almevan.Connectors.Util;
+using ResourceUtil = Almevan.Shared.Util.ResourceUtil;
 using Almevan.Server.Interface;
 using Almevan.Shared.Util;
 

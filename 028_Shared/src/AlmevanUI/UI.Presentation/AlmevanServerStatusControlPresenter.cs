@@ -176,7 +176,7 @@ namespace Almevan.Shared.UI.Presentation
             }
             catch (Exception ex)
             {
-                Util.ErrorUtil.LogError(ex);
+                Almevan.Shared.Util.ErrorUtil.LogError(ex);
             }
         }
         #endregion

@@ -680,7 +680,7 @@ namespace Almevan.Shared.UI.Presentation
             string namNewTablePrefixId = ResourceUtil.GetResource(_resourceManager, "namNewTablePrefixId");
             string tableId = _view.TableEditorData.GetNewTableId(namNewTablePrefixId);
 
-            Table table = new Table
+            Almevan.Shared.Table.Table table = new Almevan.Shared.Table.Table
             {
                 Id = tableId,
                 Name = namNewTableName,

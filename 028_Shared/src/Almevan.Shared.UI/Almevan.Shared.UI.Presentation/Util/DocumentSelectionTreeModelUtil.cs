@@ -53,7 +53,7 @@ namespace Almevan.Shared.UI.Presentation.Util
             object packageObject = null;
 
             var newDoc = DocumentLibraryUtil.Instance.ImportDocument(libraryTree.Library, fileFolderTag.LibraryFolder,
-                fileInfo, true, ref packageObject);
+                fileInfo, true, out packageObject);
 
             if (newDoc == null) //operation failed
             {

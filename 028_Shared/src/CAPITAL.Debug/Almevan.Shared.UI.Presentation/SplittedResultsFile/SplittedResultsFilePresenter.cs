@@ -107,8 +107,8 @@ namespace Almevan.Shared.UI.Presentation
 					OpenSaveLibraryItemModel options = new OpenSaveLibraryItemModel()
 					{
 						Title = title,
-						Filter = Packaging.DocumentPackageType.SegFile,
-						FileName = DocumentPackageTypeUtil.GetNewFileName(Packaging.DocumentPackageType.SegFile),
+						Filter = DocumentPackageType.SegFile,
+						FileName = DocumentPackageTypeUtil.GetNewFileName(DocumentPackageType.SegFile),
 						ShowFileOverwritePrompt = false
 					};
 					SaveDialogResult result = ((IBaseView)_view).ShowSaveDialog(options);

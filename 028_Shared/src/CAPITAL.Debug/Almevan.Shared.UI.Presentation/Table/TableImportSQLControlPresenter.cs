@@ -214,7 +214,7 @@ namespace Almevan.Shared.UI.Presentation
 										string title = ResourceUtil.GetResource(_resourceManager, "ttlTableImportSQLControlValueNotInPossibleValues");
 										string message = String.Format(ResourceUtil.GetResource(_resourceManager, "lblTableImportSQLControlValueNotInPossibleValues"), customColumn.Name);
 
-										if (_view.ShowQuestion(new QuestionMessage(title, message, Almevan.Shared.UI.Common.MessageBoxButton.OkCancel))
+										if (_view.ShowQuestion(new QuestionMessage(title, message, MessageBoxButton.OkCancel))
 										    != System.Windows.Forms.DialogResult.OK)
 										{
 											// The user said no, so we interrupt the import.

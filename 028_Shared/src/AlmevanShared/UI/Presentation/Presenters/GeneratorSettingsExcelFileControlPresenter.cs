@@ -213,7 +213,7 @@ namespace Almevan.Shared.UI.Presentation
             {
                 // Show the open dialog
                 string title = ResourceUtil.GetResource(_resourceManager, "ttlOpenExcelFileDialog");
-                OpenDialogResult result = _view.ShowOpenDialog(title, DocumentPackageType.Excel);
+                OpenDialogResult result = _view.ShowOpenDialog(title, DocumentPackageType.Excel, OpenDialogType.LibraryAndLocalFile);
 
                 // Set the model
                 if (result != null && !String.IsNullOrEmpty(result.LocalFullName) && _view.GeneratorSettings != null)

@@ -5,6 +5,8 @@ using System.Windows.Forms;
 using System.Resources;
 using Almevan.Shared.Util;
 using Almevan.Connectors.Util;
+using ResourceUtil = Almevan.Shared.Util.ResourceUtil;
+using NetworkUtil = Almevan.Connectors.Util.NetworkUtil;
 
 namespace Almevan.Shared.UI.Presentation
 {
@@ -107,7 +109,7 @@ namespace Almevan.Shared.UI.Presentation
         {
             try
             {
-                IImportNetworkConnectionView importNetworkConnectionView = _view.ShowImportNetworkConnection();
+                ImportNetworkConnectionPresenter importNetworkConnectionView = _view.ShowImportNetworkConnection();
 
                 importNetworkConnectionView.Closed += new EventHandler<ImportNetworkConnectionClosedEventArgs>(ImportNetworkConnectionPresenter_Closed);
             }
