@@ -1,8 +1,144 @@
-using System;
+using System.Collections.Generic;
+using System.ComponentModel;
 
 namespace Almevan.Shared.UI.Presentation
 {
-    public class GeneratorModel
+    /// <summary>
+    /// Model of a generator in the generator settings: it edits a copy of the generator and notifies each change.
+    /// </summary>
+    public class GeneratorModel : INotifyPropertyChanged
     {
+        #region Constants
+
+        public const string PROPERTY_NAME = "Name";
+        public const string PROPERTY_FORMAT = "Format";
+        public const string PROPERTY_VALUE_TYPE = "ValueType";
+        public const string PROPERTY_PREPROCESSORS = "Preprocessors";
+        public const string PROPERTY_PRECONDITION = "Precondition";
+
+        #endregion
+
+        #region Variables
+
+        private readonly Generator _generator;
+
+        #endregion
+
+        #region Constructors
+
+        /// <summary>
+        /// Initializes a new instance of the <see cref="GeneratorModel"/> class.
+        /// </summary>
+        /// <param name="generator">The generator edited.</param>
+        public GeneratorModel(Generator generator)
+        {
+            _generator = generator ?? new Generator();
+        }
+
+        #endregion
+
+        #region Properties
+
+        public string Name
+        {
+            get { return _generator.Name; }
+            set
+            {
+                if (value != _generator.Name)
+                {
+                    _generator.Name = value;
+                    OnPropertyChanged(PROPERTY_NAME);
+                }
+            }
+        }
+
+        public string Format
+        {
+            get { return _generator.Format; }
+            set
+            {
+                if (value != _generator.Format)
+                {
+                    _generator.Format = value;
+                    OnPropertyChanged(PROPERTY_FORMAT);
+                }
+            }
+        }
+
+        public GeneratorValueType ValueType
+        {
+            get { return _generator.ValueType; }
+            set
+            {
+                if (value != _generator.ValueType)
+                {
+                    _generator.ValueType = value;
+                    OnPropertyChanged(PROPERTY_VALUE_TYPE);
+                }
+            }
+        }
+
+        public List<Variable> Variables
+        {
+            get { return _generator.Variables; }
+        }
+
+        public List<GeneratorPreprocessor> Preprocessors
+        {
+            get { return _generator.Preprocessors; }
+            set
+            {
+                _generator.Preprocessors = value;
+                OnPropertyChanged(PROPERTY_PREPROCESSORS);
+            }
+        }
+
+        public bool ContainsPreprocessor
+        {
+            get { return _generator.ContainsPreprocessor; }
+        }
+
+        public JsScript Precondition
+        {
+            get { return _generator.Precondition; }
+            set
+            {
+                _generator.Precondition = value;
+                OnPropertyChanged(PROPERTY_PRECONDITION);
+            }
+        }
+
+        public bool ContainsPrecondition
+        {
+            get { return _generator.ContainsPrecondition; }
+        }
+
+        #endregion
+
+        #region Events
+
+        public event PropertyChangedEventHandler PropertyChanged;
+
+        #endregion
+
+        #region Methods
+
+        /// <summary>
+        /// Gets the generator as edited.
+        /// </summary>
+        public Generator GetObjectFromModel()
+        {
+            return _generator;
+        }
+
+        private void OnPropertyChanged(string propertyName)
+        {
+            if (PropertyChanged != null)
+            {
+                PropertyChanged(this, new PropertyChangedEventArgs(propertyName));
+            }
+        }
+
+        #endregion
     }
 }
