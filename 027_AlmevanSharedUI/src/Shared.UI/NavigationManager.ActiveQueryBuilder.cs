@@ -20,7 +20,7 @@ namespace Almevan.Shared.UI
 
 		#region Query Builder SubControls
 
-		internal DataSetControlPresenter ShowDataSetControl(QueryBuilder view)
+		public DataSetControlPresenter ShowDataSetControl(QueryBuilder view)
 		{
 			DataSetControlPresenter presenter = new DataSetControlPresenter();
 			DataSetControl control = new DataSetControl(presenter);

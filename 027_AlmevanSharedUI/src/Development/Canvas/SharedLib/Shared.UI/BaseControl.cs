@@ -844,7 +844,7 @@ namespace Almevan.Shared.UI
 
         #endregion
 
-        private void InitializeComponent()
+        protected void InitializeComponent()
         {
             this.SuspendLayout();
             // 
