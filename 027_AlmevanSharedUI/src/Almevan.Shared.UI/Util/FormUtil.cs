@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
-using Almevan.Shared.Model.RecordField;
 using Almevan.Shared.UI.Presentation;
 using Almevan.Shared.UI.Resources;
 using Almevan.Shared.Util;

@@ -6,9 +6,6 @@ using System.Windows.Forms;
 using Almevan.Shared.UI.Presentation;
 using Almevan.Shared.Util;
 using Almevan.Shared.UI.Resources;
-using Almevan.Shared.ServerAdapter.Data;
-using Almevan.Shared.ServerAdapter.Xdi;
-using Almevan.Shared.ServerAdapter.Seems;
 
 namespace Almevan.Shared.UI
 {

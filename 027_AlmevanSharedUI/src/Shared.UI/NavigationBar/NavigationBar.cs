@@ -10,7 +10,7 @@ namespace Almevan.Shared.UI
         #region Breadcrumb_Clicked
 
         [Category("Action")]
-        public event System.EventHandler<Almevan.Shared.UI.ObjectEventArgs> Breadcrumb_Clicked;
+        public event System.EventHandler<Almevan.Shared.ObjectEventArgs> Breadcrumb_Clicked;
         #endregion
         #region LinkClicked
 

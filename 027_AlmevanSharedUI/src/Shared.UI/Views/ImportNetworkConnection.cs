@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
-using Almevan.Shared.Connectors.Helpers;
 using Almevan.Shared.UI.Presentation;
 using Telerik.WinControls;
 using Telerik.WinControls.UI;

@@ -716,7 +716,7 @@ namespace Almevan.Shared.UI
             this.breadcrumb.Padding = new System.Windows.Forms.Padding(1);
             this.breadcrumb.Size = new System.Drawing.Size(387, 21);
             this.breadcrumb.TabIndex = 1;
-            this.breadcrumb.Breadcrumb_Clicked += new System.EventHandler<Almevan.Shared.UI.ObjectEventArgs>(this.breadcrumb_Breadcrumb_Clicked);
+            this.breadcrumb.Breadcrumb_Clicked += new System.EventHandler<Almevan.Shared.ObjectEventArgs>(this.breadcrumb_Breadcrumb_Clicked);
             // 
             // panTreeView
             // 

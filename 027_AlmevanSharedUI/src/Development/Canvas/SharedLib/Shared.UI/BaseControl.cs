@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
 using Almevan.Shared;
-using Almevan.Shared.UI.Controls;
-using Almevan.Shared.UI.Controls.ActionDialog;
 using Almevan.Shared.UI.Presentation;
 using Almevan.Shared.UI.Util;
 
