@@ -126,6 +126,11 @@ namespace Almevan.Shared.UI
             set { _queryEnabled = value; UpdateEnabled(); }
         }
 
+        /// <summary>
+        /// Gets/sets whether the query is written to its binding when the query box is left rather than at each change.
+        /// </summary>
+        public bool PropertyChangedOnValidation { get; set; }
+
         #endregion
 
         #region Methods
@@ -177,6 +182,7 @@ namespace Almevan.Shared.UI
             btnOpenQueryBuilder.LinkClicked += BtnOpenQueryBuilder_LinkClicked;
             txtQuery.Actions_Needed += TxtQuery_Actions_Needed;
             txtQuery.TextChanged += TxtQuery_TextChanged;
+            txtQuery.Validated += TxtQuery_Validated;
             UpdateEnabled();
         }
 
@@ -206,7 +212,18 @@ namespace Almevan.Shared.UI
 
         private void TxtQuery_TextChanged(object sender, EventArgs e)
         {
-            WriteBinding("Query");
+            if (!PropertyChangedOnValidation)
+            {
+                WriteBinding("Query");
+            }
+        }
+
+        private void TxtQuery_Validated(object sender, EventArgs e)
+        {
+            if (PropertyChangedOnValidation)
+            {
+                WriteBinding("Query");
+            }
         }
 
         private void BtnEditDatabaseConnection_Click(object sender, EventArgs e)

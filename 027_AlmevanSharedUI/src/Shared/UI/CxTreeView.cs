@@ -93,7 +93,7 @@ namespace Almevan.Shared.UI
                 var cxNode = e.Parent as CxTreeNode;
                 if (cxNode != null && cxNode.BaseNode.ContainsNode)
                 {
-                    foreach (var childNode in cxNode.BaseNode.Nodes)
+                    foreach (BaseNode childNode in cxNode.BaseNode.Nodes)
                     {
                         e.Nodes.Add(new CxTreeNode(childNode));
                     }

@@ -1,0 +1,204 @@
+namespace Almevan.Shared.UI
+{
+    using System;
+    using System.Drawing;
+    using System.Threading;
+    using System.Windows.Forms;
+
+    /// <summary>
+    /// Small borderless dialog with a running bar and a message, shown by <see cref="Almevan.Shared.UI.Util.WaitUtil"/>
+    /// on its own thread while the application works; it closes itself once <see cref="CloseWaitIcon"/> is set.
+    /// </summary>
+    public class WaitIcon : BaseForm
+    {
+        #region Private Fields
+
+        public volatile bool CloseWaitIcon;
+
+        private volatile bool _suspend;
+
+        #endregion
+
+        #region Controls
+
+        private Label lblMessage;
+
+        private ProgressBar pgrWait;
+
+        private Button btnCancel;
+
+        private TableLayoutPanel tlpMain;
+
+        #endregion
+
+        #region Event
+
+        public event EventHandler<EventArgs> Cancel_Clicked;
+
+        #endregion
+
+        #region Constructor
+
+        public WaitIcon()
+        {
+            try
+            {
+                CloseWaitIcon = false;
+                InitializeControls();
+                FormClosed += View_FormClosed;
+                Thread closingThread = new Thread(ThreadUpdate);
+                closingThread.IsBackground = true;
+                closingThread.Start();
+            }
+            catch
+            { }
+        }
+
+        #endregion
+
+        #region Properties
+
+        /// <summary>
+        /// Gets or sets whether the cancel button is shown.
+        /// </summary>
+        public bool CancelEnabled
+        {
+            get
+            {
+                return btnCancel.Visible;
+            }
+            set
+            {
+                btnCancel.Visible = value;
+            }
+        }
+
+        /// <summary>
+        /// Gets or sets whether the icon is hidden for a while (a dialog of the application is shown).
+        /// </summary>
+        public bool Suspend
+        {
+            get
+            {
+                return _suspend;
+            }
+            set
+            {
+                _suspend = value;
+                Visible = !value;
+            }
+        }
+
+        #endregion
+
+        #region Public Methods
+
+        /// <summary>
+        /// Show another message.
+        /// </summary>
+        /// <param name="message">the message</param>
+        /// <param name="fromOtherThread">true when called from a thread other than the icon's</param>
+        public void UpdateText(string message, bool fromOtherThread)
+        {
+            try
+            {
+                if (fromOtherThread && InvokeRequired)
+                {
+                    Invoke(new Action<string, bool>(UpdateText), message, false);
+                    return;
+                }
+                lblMessage.Text = message;
+            }
+            catch
+            { }
+        }
+
+        #endregion
+
+        #region Private Methods
+
+        private void ThreadUpdate()
+        {
+            try
+            {
+                while (!CloseWaitIcon)
+                {
+                    Thread.Sleep(20);
+                }
+                CloseForm();
+            }
+            catch
+            { }
+        }
+
+        private void CloseForm()
+        {
+            try
+            {
+                if (InvokeRequired)
+                {
+                    Invoke(new Action(CloseForm));
+                    return;
+                }
+                Close();
+                Dispose();
+            }
+            catch
+            {
+                CloseWaitIcon = true;
+            }
+        }
+
+        private void View_FormClosed(object sender, EventArgs e)
+        {
+            CloseWaitIcon = true;
+        }
+
+        private void btnCancel_Click(object sender, EventArgs e)
+        {
+            Cancel_Clicked?.Invoke(sender, e);
+        }
+
+        private void InitializeControls()
+        {
+            lblMessage = new Label { AutoSize = true, Dock = DockStyle.Fill, Name = "lblMessage", TextAlign = ContentAlignment.MiddleCenter };
+            pgrWait = new ProgressBar { Dock = DockStyle.Fill, Name = "pgrWait", Style = ProgressBarStyle.Marquee, MarqueeAnimationSpeed = 30 };
+            btnCancel = new Button { Anchor = AnchorStyles.None, Name = "btnCancel", Text = "Cancel", Visible = false, Size = new Size(75, 23) };
+            btnCancel.Click += btnCancel_Click;
+            tlpMain = new TableLayoutPanel { Dock = DockStyle.Fill, ColumnCount = 1, RowCount = 3, Name = "tlpMain", Padding = new Padding(10) };
+            tlpMain.Controls.Add(pgrWait, 0, 0);
+            tlpMain.Controls.Add(lblMessage, 0, 1);
+            tlpMain.Controls.Add(btnCancel, 0, 2);
+
+            AutoScaleMode = AutoScaleMode.None;
+            BackColor = Color.FromArgb(245, 250, 255);
+            ClientSize = new Size(300, 110);
+            ControlBox = false;
+            Controls.Add(tlpMain);
+            FormBorderStyle = FormBorderStyle.None;
+            MaximizeBox = false;
+            MinimizeBox = false;
+            Name = "WaitIcon";
+            ShowIcon = false;
+            ShowInTaskbar = false;
+            StartPosition = FormStartPosition.CenterScreen;
+        }
+
+        #endregion
+
+        protected override void Dispose(bool disposing)
+        {
+            try
+            {
+                if (disposing)
+                {
+                    FormClosed -= View_FormClosed;
+                    btnCancel.Click -= btnCancel_Click;
+                }
+                base.Dispose(disposing);
+            }
+            catch
+            { }
+        }
+    }
+}
