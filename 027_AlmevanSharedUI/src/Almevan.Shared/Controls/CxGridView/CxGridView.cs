@@ -1963,7 +1963,7 @@ namespace Almevan.Shared.UI
                     Type = OpenSaveLibraryItemType.Excel
                 };
 
-                var saveResult = parentForm.ShowSaveDialog(model);
+                var saveResult = FormUtil.ShowSaveDialog(parentForm, model);
 
                 if (saveResult == null ||
                     saveResult.SaveEntry == null ||
@@ -1982,7 +1982,7 @@ namespace Almevan.Shared.UI
                 {
                     title = ResourceUtil.GetResource(Resource.ResourceManager, "ttlCxGridView_TargetFileInUse");
                     string lbl = ResourceUtil.GetResource(Resource.ResourceManager, "lblCxGridView_TargetFileInUse");
-                    var retCode = parentForm.ShowQuestion(new QuestionMessage(title, lbl, MessageBoxButton.RetryCancel));
+                    var retCode = FormUtil.ShowQuestion(parentForm, new QuestionMessage(title, lbl, MessageBoxButton.RetryCancel));
                     if (retCode == DialogResult.Cancel)
                     {
                         return;
@@ -2017,7 +2017,7 @@ namespace Almevan.Shared.UI
                     default:
                         title = ResourceUtil.GetResource(Resource.ResourceManager, "ttlCxGridView_ExportUnsupportedFormat");
                         string lbl = ResourceUtil.GetResource(Resource.ResourceManager, "lblCxGridView_ExportUnsupportedFormat");
-                        parentForm.ShowWarning(new WarningMessage(title, lbl));
+                        FormUtil.ShowWarning(parentForm, new WarningMessage(title, lbl));
                         break;
 
                 }
@@ -2038,7 +2038,7 @@ namespace Almevan.Shared.UI
                 string title = ResourceUtil.GetResource(Resource.ResourceManager, "ttlCxGridView_ExportError");
                 string lbl = ResourceUtil.GetResource(Resource.ResourceManager, "lblCxGridView_ExportError");
 
-                parentForm.ShowError(new ErrorMessage(ErrorType.Error, title, lbl, null));
+                FormUtil.ShowError(parentForm, new ErrorMessage(ErrorType.Error, title, lbl, null));
             }
         }
 

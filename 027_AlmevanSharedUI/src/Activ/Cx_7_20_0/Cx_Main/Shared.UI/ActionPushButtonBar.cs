@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Collections.Specialized;
 using System.Drawing;
 using System.Windows.Forms;
@@ -18,6 +19,8 @@ namespace Almevan.Shared.UI
         private StringCollection _buttonTexts;
         private int _selectionIndex = -1;
         private Color _borderColor = Color.DarkGray;
+        private List<string> _buttonDescriptions;
+        private readonly ToolTip _toolTip = new ToolTip();
         #endregion
 
         #region Events
@@ -123,6 +126,40 @@ namespace Almevan.Shared.UI
 
         #region Methods
 
+        /// <summary>
+        /// Add a button at the end of the bar.
+        /// </summary>
+        public void Add(string text)
+        {
+            if (_buttonTexts == null)
+            {
+                _buttonTexts = new StringCollection();
+            }
+            _buttonTexts.Add(text);
+            UpdateButtons();
+        }
+
+        /// <summary>
+        /// Change the text of a button.
+        /// </summary>
+        public void SetButtonText(int index, string text)
+        {
+            if (_buttonTexts != null && index >= 0 && index < _buttonTexts.Count)
+            {
+                _buttonTexts[index] = text;
+                UpdateButtons();
+            }
+        }
+
+        /// <summary>
+        /// Give the buttons their descriptions, shown as their tool tips (in button order).
+        /// </summary>
+        public void SetButtonDescriptions(List<string> descriptions)
+        {
+            _buttonDescriptions = descriptions;
+            UpdateButtons();
+        }
+
         private void UpdateButtons()
         {
             _flpButtons.SuspendLayout();
@@ -146,6 +183,10 @@ namespace Almevan.Shared.UI
                     Margin = new Padding(1)
                 };
                 button.FlatAppearance.BorderColor = _borderColor;
+                if (_buttonDescriptions != null && i < _buttonDescriptions.Count)
+                {
+                    _toolTip.SetToolTip(button, _buttonDescriptions[i]);
+                }
                 button.MouseDown += Button_MouseDown;
                 button.DragEnter += Button_DragEnter;
                 button.DragDrop += Button_DragDrop;

@@ -101,7 +101,7 @@ namespace Almevan.Shared.UI.Util {
       }
     }
 
-    public static void PaintControlBorder(Control control, Color color) {
+    public static void PaintControlBorder(this Control control, Color color) {
       if (control != null) {
         try {
           using (var graphics = Graphics.FromHdc(GetDCEx(control.Handle, IntPtr.Zero, 0x00000400 | 0x00000002 | 0x00000001)))
@@ -118,7 +118,7 @@ namespace Almevan.Shared.UI.Util {
       }
     }
 
-    public static void ShowSpecificScrollBar(Control control, ScrollBarType scroolBarType, bool displayScrollBar) {
+    public static void ShowSpecificScrollBar(this Control control, ScrollBarType scroolBarType, bool displayScrollBar) {
       if (control != null) {
         try {
           switch (scroolBarType) {
