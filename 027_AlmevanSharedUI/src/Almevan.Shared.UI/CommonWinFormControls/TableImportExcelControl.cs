@@ -98,7 +98,7 @@ namespace Almevan.Shared.UI
             }
             catch (Exception ex)
             {
-                Util.ErrorUtil.LogError(ex);
+                Shared.Util.ErrorUtil.LogError(ex);
             }
         }
 
@@ -136,7 +136,7 @@ namespace Almevan.Shared.UI
             }
             catch (Exception ex)
             {
-                Util.ErrorUtil.LogError(ex);
+                Shared.Util.ErrorUtil.LogError(ex);
             }
             grdColumnMapping.CellValueChanged += grdColumnMapping_CellValueChanged;
         }
@@ -157,7 +157,7 @@ namespace Almevan.Shared.UI
             }
             catch (Exception ex)
             {
-                Util.ErrorUtil.LogError(ex);
+                Shared.Util.ErrorUtil.LogError(ex);
             }
         }
 

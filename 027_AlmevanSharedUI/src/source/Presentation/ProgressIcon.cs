@@ -223,7 +223,7 @@ namespace Almevan.Shared.UI
                     this.Invoke(new DelegateUpdateStatus(UpdateStatus), new object[] { message, currentElement, totalElement });
                     return;
                 }
-                if (ApplicationContext.Instance.ApplicationIsActivated() && !this.Focused)
+                if (Almevan.Shared.ApplicationContext.Instance.ApplicationIsActivated() && !this.Focused)
                 {
                     TopMost = true;
                     this.BringToFront();

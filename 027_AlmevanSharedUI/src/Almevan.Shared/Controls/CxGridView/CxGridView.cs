@@ -61,7 +61,7 @@ namespace Almevan.Shared.UI
             _bottomPanel.AddClick += BottomPanel_AddClick;
             _bottomPanel.ImportClick += BottomPanel_ImportClick;
             this.GridViewElement.Panel.Children.Insert(1, _bottomPanel);
-            _bottomPanel.SetValue(DockLayoutPanel.DockProperty, Dock.Bottom);
+            _bottomPanel.SetValue(DockLayoutPanel.DockProperty, Telerik.WinControls.Layouts.Dock.Bottom);
 
             _columnVisibilityEventListener = new CxGridViewEventListener(GridViewColumn.IsVisibleProperty);
             _columnVisibilityEventListener.PropertyChanged += ColumnVisibilityEventListener_PropertyChanged;

@@ -596,12 +596,12 @@ namespace Almevan.Shared.UI
             ComponentResourceManager resources = new ComponentResourceManager(typeof(OpenSaveLibraryItem));
             this.trvLibrary = new Almevan.Shared.UI.CtxTreeView();
             this.ctxMenu = new System.Windows.Forms.ContextMenuStrip(this.components);
-            this.btnCancel = new System.Windows.Forms.Button();
-            this.btnOk = new System.Windows.Forms.Button();
+            this.btnCancel = new Button();
+            this.btnOk = new Button();
             this.lblFileName = new System.Windows.Forms.Label();
             this.breadcrumb = new Almevan.Shared.UI.Breadcrumb();
             this.panTreeView = new System.Windows.Forms.Panel();
-            this.btnBrowseLocal = new System.Windows.Forms.LinkLabel();
+            this.btnBrowseLocal = new LinkLabel();
             this.pbActions = new System.Windows.Forms.PictureBox();
             this.cboFilters = new Almevan.Shared.UI.CxComboBox();
             this.tableLayoutPanel1 = new System.Windows.Forms.TableLayoutPanel();

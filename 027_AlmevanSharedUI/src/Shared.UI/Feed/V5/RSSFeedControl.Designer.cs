@@ -33,8 +33,8 @@ namespace Almevan.Shared.UI
             this.tabRSSFeed = new TabControl();
             this.tabRSSFeedPage = new TabPage();
             this.panItems = new System.Windows.Forms.Panel();
-            this.picWaitIcon = new System.Windows.Forms.PictureBox();
-            this.picRefresh = new System.Windows.Forms.PictureBox();
+            this.picWaitIcon = new PictureBox();
+            this.picRefresh = new PictureBox();
             this.tabRSSFeed.SuspendLayout();
             this.tabRSSFeedPage.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)(this.picWaitIcon)).BeginInit();

@@ -26,7 +26,7 @@ namespace Almevan.Shared.UI
         {
             this.lblDescription = new Almevan.Shared.UI.MultipartLabel();
             this.lblName = new System.Windows.Forms.Label();
-            this.picStatus = new System.Windows.Forms.PictureBox();
+            this.picStatus = new PictureBox();
             ((System.ComponentModel.ISupportInitialize)(this.picStatus)).BeginInit();
             this.SuspendLayout();
             // 

@@ -1,3 +1,5 @@
+using Almevan.Shared.UI.Presentation;
+
 namespace Almevan.Shared.UI
 {
   partial class GeneratorSettingsControl
