@@ -465,7 +465,7 @@ namespace Almevan.Shared.UI.Util {
     /// </summary>
     /// <param name="control">The parent control.</param>
     /// <param name="eventHandler">The event handler.</param>
-    public static void AddRecursiveMouseEnterHandler(Control control, EventHandler eventHandler) 
+    public static void AddRecursiveMouseEnterHandler(this Control control, EventHandler eventHandler) 
     {
       control.MouseEnter += eventHandler;
       if (control.Controls.Count > 0) 
@@ -480,7 +480,7 @@ namespace Almevan.Shared.UI.Util {
     /// </summary>
     /// <param name="control">The parent control.</param>
     /// <param name="eventHandler">The event handler.</param>
-    public static void RemoveRecursiveMouseEnterHandler(Control control, EventHandler eventHandler) 
+    public static void RemoveRecursiveMouseEnterHandler(this Control control, EventHandler eventHandler) 
     {
       control.MouseEnter -= eventHandler;
       if (control.Controls.Count > 0) 
