@@ -23,7 +23,6 @@ namespace Almevan.Shared
         public const string XML_ATTRIBUTE_DATABASE_TYPE = "DatabaseType";
         public const string XML_ELEMENT_CONNECTION_STRING = "ConnectionString";
 
-        private const string KEY_PROVIDER = "Provider";
         private const string KEY_DATA_SOURCE = "Data Source";
         private const string KEY_SERVER = "Server";
 
@@ -56,8 +55,8 @@ namespace Almevan.Shared
         }
 
         /// <summary>
-        /// Creates a connection from key/value pairs (key1, value1, key2, value2 …); a connection
-        /// string with a Provider is an OLE DB connection string.
+        /// Creates a connection from key/value pairs (key1, value1, key2, value2 …), of the default
+        /// database type, as the readers of the older connections do.
         /// </summary>
         public DatabaseConnection(string name, string[] keyValues)
         {
@@ -73,10 +72,6 @@ namespace Almevan.Shared
                     if (!string.IsNullOrEmpty(keyValues[i + 1]))
                     {
                         connectionString.AppendFormat("{0}={1};", keyValues[i], keyValues[i + 1]);
-                        if (string.Equals(keyValues[i], KEY_PROVIDER, StringComparison.OrdinalIgnoreCase))
-                        {
-                            DatabaseType = DatabaseType.OleDb;
-                        }
                     }
                 }
             }
