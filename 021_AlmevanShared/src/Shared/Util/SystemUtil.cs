@@ -13,6 +13,7 @@ namespace Almevan.Shared.Util
         #region Constants
 
         private const string ODBC_DRIVERS_KEY = @"SOFTWARE\ODBC\ODBCINST.INI\ODBC Drivers";
+        private const string ODBC_DATA_SOURCES_KEY = @"SOFTWARE\ODBC\ODBC.INI\ODBC Data Sources";
 
         #endregion
 
@@ -58,6 +59,28 @@ namespace Almevan.Shared.Util
                 if (key != null)
                 {
                     result.AddRange(key.GetValueNames());
+                }
+            }
+            return result;
+        }
+
+        /// <summary>
+        /// Returns the ODBC data sources of the user and of the system (none where there is no ODBC registry).
+        /// </summary>
+        public static List<ODBCDataSource> GetAllODBCDataSources()
+        {
+            List<ODBCDataSource> result = new List<ODBCDataSource>();
+            foreach (RegistryKey root in new[] { Registry.CurrentUser, Registry.LocalMachine })
+            {
+                using (RegistryKey key = root.OpenSubKey(ODBC_DATA_SOURCES_KEY))
+                {
+                    if (key != null)
+                    {
+                        foreach (string name in key.GetValueNames())
+                        {
+                            result.Add(new ODBCDataSource(name, key.GetValue(name) as string));
+                        }
+                    }
                 }
             }
             return result;
