@@ -120,5 +120,13 @@ namespace Almevan.Shared.Util
             TValue value;
             return dictionary != null && key != null && dictionary.TryGetValue(key, out value) ? value : defaultValue;
         }
+
+        /// <summary>
+        /// Returns the entries of the dictionary as a list of key/value pairs (e.g. a data source with Key and Value members).
+        /// </summary>
+        public static List<KeyValuePair<TKey, TValue>> ToKVPs<TKey, TValue>(this IDictionary<TKey, TValue> dictionary)
+        {
+            return dictionary != null ? dictionary.ToList() : new List<KeyValuePair<TKey, TValue>>();
+        }
     }
 }
