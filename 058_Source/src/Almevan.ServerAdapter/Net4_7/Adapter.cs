@@ -282,7 +282,7 @@ namespace Almevan.ServerAdapter
 
 		public String LocalLibraryDirectoryPath
 		{
-			get { return FileUtil.GetDirectoryFromFilePath(LocalLibraryPath); }
+			get { return Path.GetDirectoryName(LocalLibraryPath); }
 		}
 		#endregion
 
