@@ -28,7 +28,7 @@ namespace Almevan.Test.BusinessObject
             return GetKeyValuePairs(EnumUtil.GetAll<ExecutionStatus>().Except(types).ToArray());
         }
 
-        public static Boolean IsFailedStatus(ExecutionStatus executionStatus)
+        public static Boolean IsFailedStatus(this ExecutionStatus executionStatus)
         {
             return executionStatus == ExecutionStatus.ExecutionFailed ||
                    executionStatus == ExecutionStatus.ValidationFailed ||

@@ -58,6 +58,7 @@ namespace Almevan.Test.BusinessObject
 		Validation,
 		WebsocketTask,
 		Ws_Request,
-		XMLOutboundTask
+		XMLOutboundTask,
+		Other
 	}
 }

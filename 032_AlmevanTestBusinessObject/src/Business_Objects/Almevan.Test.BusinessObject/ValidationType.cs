@@ -29,6 +29,7 @@ namespace Almevan.Test.BusinessObject
 		Success,
 		ValidationCheckList,
 		XMLValidation,
-		XmlValidation
+		XmlValidation,
+		HL7Validation
 	}
 }
