@@ -7,6 +7,7 @@ using System.Xml.Schema;
 using System.Xml.Serialization;
 
 using Almevan.Shared.Resources;
+using Almevan.Shared.UI.Resources;
 
 namespace Almevan.Shared
 {

@@ -8,6 +8,7 @@ using System.Collections.Generic;
 
 using Almevan.Shared.Components.Crossing;
 using Almevan.Shared.Resources;
+using Almevan.Shared.UI.Resources;
 using Almevan.Shared.Util;
 using Almevan.Shared.UI.Presentation.Util;
 using Almevan.ServerAdapter;
