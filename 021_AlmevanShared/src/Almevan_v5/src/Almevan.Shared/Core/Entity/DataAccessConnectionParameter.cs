@@ -1,4 +1,3 @@
-using Almevan.Shared.Properties;
 using System.Xml;
 using System.Xml.Schema;
 using System.Xml.Serialization;
@@ -13,7 +12,7 @@ namespace Almevan.Shared
         public const string XML_ATTRIBUTE_CONTAINS_SENSIBLE_INFORMATION = "ContainsSensibleInformation";
 
         public DataAccessConnectionParameter() { }
-        public DataAccessConnectionParameter(string name, string value, bool isRequired, bool containsSensibleInformation)
+        public DataAccessConnectionParameter(string name, string value, bool isRequired = true, bool containsSensibleInformation = false)
         {
             Name = name;
             Value = value;
