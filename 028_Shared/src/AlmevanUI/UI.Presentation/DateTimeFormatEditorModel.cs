@@ -1,8 +1,40 @@
-using System;
-
+using Almevan.Shared.Entity;
 namespace Almevan.Shared.UI.Presentation
 {
+    /// <summary>
+    /// Model of the date/time format editor: the custom date/time formats edited.
+    /// </summary>
     public class DateTimeFormatEditorModel
     {
+        #region Variables
+
+        private readonly CustomDateTimeFormat _customDateTimeFormat;
+
+        #endregion
+
+        #region Constructors
+
+        /// <summary>
+        /// Initializes a new instance of the <see cref="DateTimeFormatEditorModel"/> class on a copy of the formats.
+        /// </summary>
+        /// <param name="customDateTimeFormat">The custom date/time formats.</param>
+        public DateTimeFormatEditorModel(CustomDateTimeFormat customDateTimeFormat)
+        {
+            _customDateTimeFormat = customDateTimeFormat != null ? new CustomDateTimeFormat(customDateTimeFormat) : new CustomDateTimeFormat();
+        }
+
+        #endregion
+
+        #region Methods
+
+        /// <summary>
+        /// Gets the custom date/time formats as edited.
+        /// </summary>
+        public CustomDateTimeFormat GetObjectFromModel()
+        {
+            return new CustomDateTimeFormat(_customDateTimeFormat);
+        }
+
+        #endregion
     }
 }
