@@ -1,8 +1,36 @@
-using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Linq;
 
 namespace Almevan.Shared.UI.Presentation
 {
+    /// <summary>
+    /// Model of the document version manager: the versions of a library document and whether they can be compared.
+    /// </summary>
     public class ManageDocumentVersionModel
     {
+        #region Constructors
+
+        /// <summary>
+        /// Initializes a new instance of the <see cref="ManageDocumentVersionModel"/> class.
+        /// </summary>
+        /// <param name="documentVersions">The versions of the document.</param>
+        /// <param name="compareEnabled">if set to <c>true</c> the versions can be compared.</param>
+        public ManageDocumentVersionModel(List<DocumentVersion> documentVersions, bool compareEnabled)
+        {
+            CompareEnabled = compareEnabled;
+            DocumentVersions = new BindingList<DocumentVersionModel>(
+                (documentVersions ?? new List<DocumentVersion>()).Select(entry => new DocumentVersionModel(entry)).ToList());
+        }
+
+        #endregion
+
+        #region Properties
+
+        public bool CompareEnabled { get; private set; }
+
+        public BindingList<DocumentVersionModel> DocumentVersions { get; private set; }
+
+        #endregion
     }
 }
