@@ -1,8 +1,45 @@
-using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Linq;
+using Almevan.Shared.Entity;
 
 namespace Almevan.Shared.UI.Presentation
 {
+    /// <summary>
+    /// Model of the development environment editor: copies of the environments.
+    /// </summary>
     public class EnvironmentEditorControlModel
     {
+        #region Constructors
+
+        /// <summary>
+        /// Initializes a new instance of the <see cref="EnvironmentEditorControlModel"/> class.
+        /// </summary>
+        /// <param name="environments">The development environments.</param>
+        public EnvironmentEditorControlModel(IEnumerable<DevelopmentEnvironment> environments)
+        {
+            Environments = new BindingList<DevelopmentEnvironmentModel>(
+                (environments ?? Enumerable.Empty<DevelopmentEnvironment>()).Select(entry => new DevelopmentEnvironmentModel(entry)).ToList());
+        }
+
+        #endregion
+
+        #region Properties
+
+        public BindingList<DevelopmentEnvironmentModel> Environments { get; private set; }
+
+        #endregion
+
+        #region Methods
+
+        /// <summary>
+        /// Gets the environments as edited.
+        /// </summary>
+        public IEnumerable<DevelopmentEnvironment> GetObjectFromModel()
+        {
+            return Environments.Select(entry => entry.GetObjectFromModel()).ToList();
+        }
+
+        #endregion
     }
 }
