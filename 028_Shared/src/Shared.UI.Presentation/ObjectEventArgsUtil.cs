@@ -1,0 +1,21 @@
+namespace Almevan.Shared.UI.Presentation
+{
+    /// <summary>
+    /// Helpers on <see cref="ObjectEventArgs"/>.
+    /// </summary>
+    public static class ObjectEventArgsUtil
+    {
+        #region Methods
+
+        /// <summary>
+        /// Determines whether the event carries no object.
+        /// </summary>
+        /// <param name="e">The event arguments.</param>
+        public static bool IsNullOrEmpty(ObjectEventArgs e)
+        {
+            return e == null || e.Object == null;
+        }
+
+        #endregion
+    }
+}
