@@ -1,8 +1,0 @@
-using System;
-
-namespace Almevan.Shared.UI.Presentation
-{
-    public class ServerCommitEntryModel
-    {
-    }
-}
