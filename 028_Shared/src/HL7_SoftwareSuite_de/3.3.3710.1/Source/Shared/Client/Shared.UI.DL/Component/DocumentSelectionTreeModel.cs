@@ -7,6 +7,7 @@ using System.Windows.Forms;
 using System.Collections.Generic;
 
 using Almevan.Shared.Resources;
+using Almevan.Shared.UI.Resources;
 using Almevan.Shared.Util;
 using Almevan.Shared.UI.Presentation.Util;
 using Almevan.ServerAdapter;
