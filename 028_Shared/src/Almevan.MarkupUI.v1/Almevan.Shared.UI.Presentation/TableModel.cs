@@ -820,10 +820,10 @@ namespace Almevan.Shared.UI.Presentation
             if (!string.IsNullOrEmpty(id))
             {
                 List<TreeNode> nodes = new List<TreeNode>();
-                nodes.AddRange(HL7TableMainNode.Nodes.GetEnumerator().GetListFromEnumerator<TreeNode>());
-                nodes.AddRange(UserTableMainNode.Nodes.GetEnumerator().GetListFromEnumerator<TreeNode>());
-                nodes.AddRange(LocalTableMainNode.Nodes.GetEnumerator().GetListFromEnumerator<TreeNode>());
-                nodes.AddRange(PreLoadedTableMainNode.Nodes.GetEnumerator().GetListFromEnumerator<TreeNode>());
+                nodes.AddRange(CollectionUtil.GetListFromEnumerator<TreeNode>(HL7TableMainNode.Nodes.GetEnumerator()));
+                nodes.AddRange(CollectionUtil.GetListFromEnumerator<TreeNode>(UserTableMainNode.Nodes.GetEnumerator()));
+                nodes.AddRange(CollectionUtil.GetListFromEnumerator<TreeNode>(LocalTableMainNode.Nodes.GetEnumerator()));
+                nodes.AddRange(CollectionUtil.GetListFromEnumerator<TreeNode>(PreLoadedTableMainNode.Nodes.GetEnumerator()));
 
                 tableNode = (from TreeNode t in nodes 
                             where t.Tag != null &&

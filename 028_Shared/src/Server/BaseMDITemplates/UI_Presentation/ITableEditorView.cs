@@ -5,7 +5,9 @@ namespace Almevan.Shared.UI.Presentation
 {
     public enum TabDetail
     {
-        Configuration
+        Configuration,
+        TableDetail,
+        DataDetail
     }
 
     public interface ITableEditorView : IBaseView
