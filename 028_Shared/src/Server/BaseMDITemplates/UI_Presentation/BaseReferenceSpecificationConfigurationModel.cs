@@ -1,8 +1,85 @@
-using System;
+using System.ComponentModel;
 
 namespace Almevan.Shared.UI.Presentation
 {
-    public class BaseReferenceSpecificationConfigurationModel
+    /// <summary>
+    /// Base of the option models that name a reference specification: whether one is used and which library document it is,
+    /// kept in the application settings.
+    /// </summary>
+    public class BaseReferenceSpecificationConfigurationModel : INotifyPropertyChanged
     {
+        #region Constants
+
+        public const string PROPERTY_USE_REFERENCE_SPECIFICATION = "UseReferenceSpecification";
+        public const string PROPERTY_REFERENCE_SPECIFICATION_ID = "ReferenceSpecificationId";
+
+        #endregion
+
+        #region Variables
+
+        protected readonly AppSettings _appSettings;
+
+        #endregion
+
+        #region Constructors
+
+        /// <summary>
+        /// Initializes a new instance of the <see cref="BaseReferenceSpecificationConfigurationModel"/> class.
+        /// </summary>
+        /// <param name="appSettings">The settings edited.</param>
+        public BaseReferenceSpecificationConfigurationModel(AppSettings appSettings)
+        {
+            _appSettings = appSettings;
+        }
+
+        #endregion
+
+        #region Properties
+
+        public bool UseReferenceSpecification
+        {
+            get { return _appSettings.GetAppSettingsEntry<bool>(AppSettingType.UseReferenceSpecification, false); }
+            set
+            {
+                if (value != UseReferenceSpecification)
+                {
+                    _appSettings.SetAppSettingsEntry(AppSettingType.UseReferenceSpecification, value);
+                    OnPropertyChanged(PROPERTY_USE_REFERENCE_SPECIFICATION);
+                }
+            }
+        }
+
+        public string ReferenceSpecificationId
+        {
+            get { return _appSettings.GetAppSettingsEntry<string>(AppSettingType.ReferenceSpecificationId, string.Empty); }
+            set
+            {
+                if (value != ReferenceSpecificationId)
+                {
+                    _appSettings.SetAppSettingsEntry(AppSettingType.ReferenceSpecificationId, value);
+                    OnPropertyChanged(PROPERTY_REFERENCE_SPECIFICATION_ID);
+                }
+            }
+        }
+
+        #endregion
+
+        #region Events
+
+        public event PropertyChangedEventHandler PropertyChanged;
+
+        #endregion
+
+        #region Methods
+
+        protected void OnPropertyChanged(string propertyName)
+        {
+            if (PropertyChanged != null)
+            {
+                PropertyChanged(this, new PropertyChangedEventArgs(propertyName));
+            }
+        }
+
+        #endregion
     }
 }
