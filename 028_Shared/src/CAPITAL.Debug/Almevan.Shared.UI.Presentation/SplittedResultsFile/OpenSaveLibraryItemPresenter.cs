@@ -191,7 +191,7 @@ namespace Almevan.Shared.UI.Presentation
             if (_data.ShowFileOverwritePrompt && folder.LibraryDocuments.Any(document => string.Equals(document.Name, fileName, StringComparison.OrdinalIgnoreCase)))
             {
                 QuestionMessage question = new QuestionMessage(ResourceUtil.GetResource(_resourceManager, "ttlOpenSaveLibraryItemControl_DocumentAlreadyExistsQuestion"),
-                                                               string.Format(ResourceUtil.GetResource(_resourceManager, "lblOpenSaveLibraryItemControl_DocumentAlreadyExistsQuestion"), fileName),
+                                                               string.Format(ResourceUtil.GetResource(_resourceManager, "lblOpenSaveLibraryItemControl_DocumentAlreadyExistsQuestion"), fileName, folder.Name),
                                                                MessageBoxButton.YesNo);
                 if (_view.ShowQuestion(question) != DialogResult.Yes)
                 {
