@@ -85,7 +85,7 @@ namespace Almevan.Shared.UI.Util
         protected override void OnRenderOverflowButtonBackground(ToolStripItemRenderEventArgs e)
         {
             e.Graphics.Clear(BrandedColor.Green);
-            this.DrawItemImage(new ToolStripItemImageRenderEventArgs(e.Graphics, e.Item, Almevan.Shared.Resources.ResourceBranding.ArrowDown, new Rectangle(0, 0, 17, 21)));
+            this.DrawItemImage(new ToolStripItemImageRenderEventArgs(e.Graphics, e.Item, ResourceBranding.ArrowDown, new Rectangle(0, 0, 17, 21)));
         }
 
     }
