@@ -63,6 +63,11 @@ namespace Almevan.Shared.UI
             }
         }
 
+        /// <summary>
+        /// Gets/sets whether the segment and field repetitions are offered (message maker).
+        /// </summary>
+        public bool ShowSegmentAndFieldRepetition { get; set; }
+
         #endregion
 
         #region Methods
