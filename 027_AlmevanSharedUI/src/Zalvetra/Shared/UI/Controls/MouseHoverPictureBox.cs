@@ -11,7 +11,7 @@ namespace Almevan.Shared.UI
         #region Member Variables
         private Image _imageHovered;
         private Image _imageNormal;
-        private bool _hovered;
+        private bool _showsHoveredImage;
         #endregion
 
         #region Properties
@@ -28,26 +28,10 @@ namespace Almevan.Shared.UI
             set
             {
                 _imageHovered = value;
-                if (_hovered && value != null)
+                if (_showsHoveredImage)
                 {
-                    base.Image = value;
+                    Image = value ?? _imageNormal;
                 }
-            }
-        }
-
-        /// <summary>
-        /// Gets/sets the normal image.
-        /// </summary>
-        public new Image Image
-        {
-            get
-            {
-                return _imageNormal;
-            }
-            set
-            {
-                _imageNormal = value;
-                base.Image = _hovered && _imageHovered != null ? _imageHovered : value;
             }
         }
 
@@ -57,18 +41,25 @@ namespace Almevan.Shared.UI
 
         protected override void OnMouseEnter(EventArgs e)
         {
-            _hovered = true;
-            if (_imageHovered != null)
+            if (_imageHovered != null && !_showsHoveredImage)
             {
-                base.Image = _imageHovered;
+                _imageNormal = Image;
+                _showsHoveredImage = true;
+                Image = _imageHovered;
             }
             base.OnMouseEnter(e);
         }
 
         protected override void OnMouseLeave(EventArgs e)
         {
-            _hovered = false;
-            base.Image = _imageNormal;
+            if (_showsHoveredImage)
+            {
+                _showsHoveredImage = false;
+                if (Image == _imageHovered)
+                {
+                    Image = _imageNormal;
+                }
+            }
             base.OnMouseLeave(e);
         }
 
