@@ -27,6 +27,12 @@ namespace Almevan.Shared.UI
             }
             set
             {
+                if (_showsHoveredImage && Image != _imageHovered)
+                {
+                    // The normal image was changed while the hovered one was shown
+                    _imageNormal = Image;
+                }
+
                 _imageHovered = value;
                 if (_showsHoveredImage)
                 {
