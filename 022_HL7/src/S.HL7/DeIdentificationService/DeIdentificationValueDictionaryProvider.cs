@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using Almevan.Shared.Entity.DeIdentification;
 
 namespace Almevan.Shared.HL7
 {
@@ -109,7 +108,7 @@ namespace Almevan.Shared.HL7
 						writer.Write(groupIdentifier.Identifiers != null ? groupIdentifier.Identifiers.Count : 0);
 						if (groupIdentifier.Identifiers != null)
 						{
-							foreach (DeIdentificationFieldIdentifier identifier in groupIdentifier.Identifiers)
+							foreach (var identifier in groupIdentifier.Identifiers)
 							{
 								writer.Write(identifier.Segment);
 								writer.Write(identifier.Field);

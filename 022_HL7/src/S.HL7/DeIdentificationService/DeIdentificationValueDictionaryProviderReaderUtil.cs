@@ -1,5 +1,4 @@
 using System;
-using Almevan.Shared.Entity.DeIdentification;
 
 namespace Almevan.Shared.HL7
 {

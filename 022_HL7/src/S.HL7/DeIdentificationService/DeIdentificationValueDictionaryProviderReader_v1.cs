@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.IO;
-using Almevan.Shared.Entity.DeIdentification;
 
 namespace Almevan.Shared.HL7
 {
@@ -20,10 +19,10 @@ namespace Almevan.Shared.HL7
 					{
 						DeIdentificationFieldIdentifier identifier = new DeIdentificationFieldIdentifier();
 						identifier.DeIdentificationField = new DeIdentificationField();
-						((DeIdentificationField)identifier.DeIdentificationField).Segment = reader.ReadString();
-						((DeIdentificationField)identifier.DeIdentificationField).Field = reader.ReadInt32();
-						((DeIdentificationField)identifier.DeIdentificationField).Component = reader.ReadInt32();
-						((DeIdentificationField)identifier.DeIdentificationField).SubComponent = reader.ReadInt32();
+						identifier.DeIdentificationField.Segment = reader.ReadString();
+						identifier.DeIdentificationField.Field = reader.ReadInt32();
+						identifier.DeIdentificationField.Component = reader.ReadInt32();
+						identifier.DeIdentificationField.SubComponent = reader.ReadInt32();
 
 						int processedValueCount = reader.ReadInt32();
 						if (processedValueCount > 0)

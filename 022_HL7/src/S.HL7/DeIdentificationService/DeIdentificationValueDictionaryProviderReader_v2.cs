@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.IO;
-using Almevan.Shared.Entity.DeIdentification;
 
 namespace Almevan.Shared.HL7
 {

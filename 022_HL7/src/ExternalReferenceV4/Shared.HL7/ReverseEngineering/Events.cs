@@ -31,9 +31,9 @@ namespace Almevan.Shared.HL7
 
     public class ReverseEngineeringProgressEventArgs : LoadingProgressEventArgs
     {
-        public ReverseEngineeringProgressEventArgs() : base() { }
+        public ReverseEngineeringProgressEventArgs() : base(0, 0) { }
 
-        public ReverseEngineeringProgressEventArgs(ReverseEngineeringStep step) : base()
+        public ReverseEngineeringProgressEventArgs(ReverseEngineeringStep step) : base(0, 0)
         {
             Step = step;
         }
@@ -50,9 +50,11 @@ namespace Almevan.Shared.HL7
             StepNames = stepNames;
         }
 
-        public ReverseEngineeringProgressEventArgs(ReverseEngineeringStep step, string currentElement, int indexCurrentElement, int totalElement, int indexCurrentSubElement, int totalSubElement) : base(currentElement, indexCurrentElement, totalElement, indexCurrentSubElement, totalSubElement)
+        public ReverseEngineeringProgressEventArgs(ReverseEngineeringStep step, string currentElement, int indexCurrentElement, int totalElement, int indexCurrentSubElement, int totalSubElement) : base(currentElement, indexCurrentElement, totalElement)
         {
             Step = step;
+            IndexCurrentSubElement = indexCurrentSubElement;
+            TotalSubElement = totalSubElement;
         }
 
         public ReverseEngineeringProgressEventArgs(ReverseEngineeringStep step, int indexCurrentElement, int totalElement, bool finished, bool interactionNeeded) : base(indexCurrentElement, totalElement, finished)
@@ -65,6 +67,16 @@ namespace Almevan.Shared.HL7
         public List<string> StepNames { get; set; }
         public ReverseEngineeringStep Step { get; set; }
         public bool InteractionNeeded { get; set; }
+
+        /// <summary>
+        /// Index of the current sub-element (of the current element) processed.
+        /// </summary>
+        public int IndexCurrentSubElement { get; set; }
+
+        /// <summary>
+        /// Count of the sub-elements of the current element.
+        /// </summary>
+        public int TotalSubElement { get; set; }
     }
 
     public class ReverseEngineeringQuestionEventArgs : EventArgs

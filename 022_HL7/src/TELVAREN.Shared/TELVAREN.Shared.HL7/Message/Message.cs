@@ -1042,7 +1042,7 @@ namespace Almevan.Shared.HL7.Message
                             continue;
 
                         string tValue = HL7MessageWriter.WriteSegment(segment, this.FieldDelimiter, this.CharacterEncoding);
-                        if (tValue.Compare(refValue))
+                        if (tValue.Compare(refValue, false, false))
                             return segment;
                     }
                 }
@@ -1071,7 +1071,7 @@ namespace Almevan.Shared.HL7.Message
                                 foreach (var field in fields)
                                 {
                                     string tValue = HL7MessageWriter.WriteField(field, this.FieldDelimiter, this.CharacterEncoding);
-                                    if (tValue.Compare(refValue))
+                                    if (tValue.Compare(refValue, false, false))
                                         return field;
                                 }
                             }
@@ -1107,7 +1107,7 @@ namespace Almevan.Shared.HL7.Message
                                     if (component != null)
                                     {
                                         string tValue = HL7MessageWriter.WriteComponent(component, this.CharacterEncoding);
-                                        if (tValue.Compare(refValue))
+                                        if (tValue.Compare(refValue, false, false))
                                             return component;
                                     }
                                 }
@@ -1144,7 +1144,7 @@ namespace Almevan.Shared.HL7.Message
                                     if (component != null)
                                     {
                                         var subComponent = component.GetSubComponent(refSubComponentPosition);
-                                        if (subComponent != null && subComponent.Value.Compare(referenceSubComponent.Value))
+                                        if (subComponent != null && subComponent.Value.Compare(referenceSubComponent.Value, false, false))
                                             return subComponent;
                                     }
                                 }
