@@ -5,6 +5,7 @@ namespace Almevan.Test.BusinessObject
 		#region Enumeration Values
 
 		InvalidFormat,
+		XmlFormat
 
 		#endregion Enumeration Values
 	}
