@@ -19,7 +19,7 @@ namespace Almevan.Shared.UI.Presentation
         /// Initializes a new instance of the <see cref="NetworkConnectionModel"/> class on a new connection with the default values.
         /// </summary>
         public NetworkConnectionModel()
-            : this(new NetworkConnection(ConnectorNetworkConnection.IP_DEFAULT_VALUE, ConnectorNetworkConnection.PORT_DEFAULT_VALUE, ConnectorNetworkConnection.TIMEOUT_DEFAULT_VALUE))
+            : this(new NetworkConnection())
         {
         }
 
