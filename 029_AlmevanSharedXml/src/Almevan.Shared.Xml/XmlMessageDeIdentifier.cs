@@ -93,8 +93,8 @@ namespace Almevan.Shared.Xml
                         {
                             // Search the Path in both the Un-Modified working document and the working copy, so we can map each subset of elements from each version
                             unModifiedNavigator.MoveToRoot();
-                            List<XPathNavigator> unModifiedSubset = CollectionUtil.GetListFromEnumerator(unModifiedNavigator.Select(XPathUtil.NormalizeXPath(field.XPath), unModifiedNamespaceManager).GetEnumerator());
-                            List<XPathNavigator> workingSubset = CollectionUtil.GetListFromEnumerator(workingNavigator.Select(XPathUtil.NormalizeXPath(field.XPath), unModifiedNamespaceManager).GetEnumerator());
+                            List<XPathNavigator> unModifiedSubset = CollectionUtil.GetListFromEnumerator<XPathNavigator>(unModifiedNavigator.Select(XPathUtil.NormalizeXPath(field.XPath), unModifiedNamespaceManager).GetEnumerator());
+                            List<XPathNavigator> workingSubset = CollectionUtil.GetListFromEnumerator<XPathNavigator>(workingNavigator.Select(XPathUtil.NormalizeXPath(field.XPath), unModifiedNamespaceManager).GetEnumerator());
 
                             if (unModifiedSubset.Count == workingSubset.Count)
                             {
@@ -322,7 +322,7 @@ namespace Almevan.Shared.Xml
                 object[] argumentList = new object[argumentCount];
                 for (int argIndex = 0; argIndex < argumentCount; argIndex++)
                 {
-                    FormatArgument formatArgument = formatArguments.Count > argIndex ? formatArguments[argIndex] : new FormatArgument(argIndex, 0);
+                    FormatArgument formatArgument = formatArguments.Count > argIndex ? formatArguments[argIndex] : new FormatArgument(argIndex, 0, string.Empty);
                     Variable variable = generatorEntryList.Count > argIndex ? generatorEntryList[argIndex] : null;
                     if (variable != null)
                     {
@@ -384,8 +384,8 @@ namespace Almevan.Shared.Xml
                                         if (entry.Value.Key.Generator.IsGeneratorWithPossibleDateOutput)
                                         {
                                             HashSet<string> originalDateFormatsToTry = DateUtil.GetUnstructuredDataDateFormats(entry.Value.Key.Generator.Variables.FirstOrDefault(p => p.Type == VariableType.DateTime) as DateTimeVariable, unstructuredDataVariable);
-                                            DateTime originalDateTimeUsedForGeneration = FormatUtil.TryParseDateTime(entry.Key, originalDateFormatsToTry);
-                                            DateTime newDateTimeUsedForGeneration = FormatUtil.TryParseDateTime(entry.Value.Value, originalDateFormatsToTry);
+                                            DateTime originalDateTimeUsedForGeneration = FormatUtil.TryParseDateTime(entry.Key, originalDateFormatsToTry, DateTime.MinValue);
+                                            DateTime newDateTimeUsedForGeneration = FormatUtil.TryParseDateTime(entry.Value.Value, originalDateFormatsToTry, DateTime.MinValue);
                                             if (originalDateTimeUsedForGeneration != DateTime.MinValue && newDateTimeUsedForGeneration != DateTime.MinValue)
                                             {
                                                 foreach (string dateFormat in originalDateFormatsToTry)

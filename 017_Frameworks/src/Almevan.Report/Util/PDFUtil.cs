@@ -1,6 +1,5 @@
 using Almevan.Report.Resources;
 using Almevan.Shared;
-using Almevan.Shared.Exception;
 using Almevan.Shared.Util;
 using iTextSharp.text;
 using iTextSharp.text.pdf;
@@ -81,12 +80,12 @@ namespace Almevan.Report.Util
         {
             string baseDirectory = Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData);
             PDFUtil.MYRIADPRO_LIGHT = BaseFont.CreateFont(
-                string.Format(@"{0}\Caristix\Common\Report\PDF\MYRIADPRO-LIGHT.otf", baseDirectory),
+                Path.Combine(baseDirectory, "Caristix", "Common", "Report", "PDF", "MYRIADPRO-LIGHT.otf"),
                 BaseFont.CP1252,
                 true
             );
             PDFUtil.MYRIADPRO_SEMIBOLD = BaseFont.CreateFont(
-                string.Format(@"{0}\Caristix\Common\Report\PDF\MYRIADPRO-SEMIBOLD.otf", baseDirectory), 
+                Path.Combine(baseDirectory, "Caristix", "Common", "Report", "PDF", "MYRIADPRO-SEMIBOLD.otf"), 
                 BaseFont.CP1252, 
                 true
             );
@@ -201,7 +200,7 @@ namespace Almevan.Report.Util
         {
             iTextSharp.text.Paragraph paragraph = CreateParagraph();
 
-            paragraph.Add(new iTextSharp.text.Phrase(label + " ", new iTextSharp.text.Font(iTextSharp.text.Font.FontFamily.HELVETICA, 8, iTextSharp.text.Font.BOLD)));
+            paragraph.Add(new iTextSharp.text.Phrase(label + " ", new iTextSharp.text.Font(iTextSharp.text.Font.HELVETICA, 8, iTextSharp.text.Font.BOLD)));
             paragraph.Add(CreateText(text));
 
             return paragraph;
@@ -210,8 +209,8 @@ namespace Almevan.Report.Util
         public static iTextSharp.text.Phrase CreateLine(string label, string text)
         {
             iTextSharp.text.Phrase line = new iTextSharp.text.Phrase();
-            line.Add(new iTextSharp.text.Chunk(label, new iTextSharp.text.Font(iTextSharp.text.Font.FontFamily.HELVETICA, 8, iTextSharp.text.Font.BOLD)));
-            line.Add(new iTextSharp.text.Chunk(text, new iTextSharp.text.Font(iTextSharp.text.Font.FontFamily.HELVETICA, 8, iTextSharp.text.Font.NORMAL)));
+            line.Add(new iTextSharp.text.Chunk(label, new iTextSharp.text.Font(iTextSharp.text.Font.HELVETICA, 8, iTextSharp.text.Font.BOLD)));
+            line.Add(new iTextSharp.text.Chunk(text, new iTextSharp.text.Font(iTextSharp.text.Font.HELVETICA, 8, iTextSharp.text.Font.NORMAL)));
             line.Add(new iTextSharp.text.Chunk("\n"));
 
             return line;
@@ -221,8 +220,8 @@ namespace Almevan.Report.Util
         {
             iTextSharp.text.Paragraph paragraph = CreateParagraph();
 
-            paragraph.Add(new iTextSharp.text.Phrase(label + " ", new iTextSharp.text.Font(iTextSharp.text.Font.FontFamily.HELVETICA, 10, iTextSharp.text.Font.BOLD, ORANGE)));
-            paragraph.Add(new iTextSharp.text.Phrase(text, new iTextSharp.text.Font(iTextSharp.text.Font.FontFamily.HELVETICA, 10, iTextSharp.text.Font.NORMAL, ORANGE)));
+            paragraph.Add(new iTextSharp.text.Phrase(label + " ", new iTextSharp.text.Font(iTextSharp.text.Font.HELVETICA, 10, iTextSharp.text.Font.BOLD, ORANGE)));
+            paragraph.Add(new iTextSharp.text.Phrase(text, new iTextSharp.text.Font(iTextSharp.text.Font.HELVETICA, 10, iTextSharp.text.Font.NORMAL, ORANGE)));
 
             return paragraph;
         }
@@ -242,12 +241,12 @@ namespace Almevan.Report.Util
 
         public static iTextSharp.text.Phrase CreateText(string text)
         {
-            return new iTextSharp.text.Phrase(text, new iTextSharp.text.Font(iTextSharp.text.Font.FontFamily.HELVETICA, 8, iTextSharp.text.Font.NORMAL));
+            return new iTextSharp.text.Phrase(text, new iTextSharp.text.Font(iTextSharp.text.Font.HELVETICA, 8, iTextSharp.text.Font.NORMAL));
         }
 
         public static iTextSharp.text.Phrase CreateBoldText(string text)
         {
-            return new iTextSharp.text.Phrase(text, new iTextSharp.text.Font(iTextSharp.text.Font.FontFamily.HELVETICA, 8, iTextSharp.text.Font.BOLD));
+            return new iTextSharp.text.Phrase(text, new iTextSharp.text.Font(iTextSharp.text.Font.HELVETICA, 8, iTextSharp.text.Font.BOLD));
         }
 
         #endregion texts
@@ -261,7 +260,7 @@ namespace Almevan.Report.Util
             foreach (string item in items)
             {
                 iTextSharp.text.ListItem listItem = new iTextSharp.text.ListItem(
-                    new iTextSharp.text.Phrase(item, new iTextSharp.text.Font(iTextSharp.text.Font.FontFamily.HELVETICA, 8, iTextSharp.text.Font.ITALIC))
+                    new iTextSharp.text.Phrase(item, new iTextSharp.text.Font(iTextSharp.text.Font.HELVETICA, 8, iTextSharp.text.Font.ITALIC))
                 );
 
                 list.Add(listItem);
@@ -399,7 +398,7 @@ namespace Almevan.Report.Util
 
         #region custom
 
-        public static IElement CreateDataAccessConnectionSection(string label, DataAccessConnection dataAccessConnection)
+        public static iTextSharp.text.IElement CreateDataAccessConnectionSection(string label, DataAccessConnection dataAccessConnection)
         {
             iTextSharp.text.pdf.PdfPTable table = PDFUtil.CreateAlignmentTable(new float[] { PDFUtil.WIDTH_2, PDFUtil.WIDTH_10 });
 
@@ -493,7 +492,7 @@ namespace Almevan.Report.Util
 
             return new iTextSharp.text.pdf.PdfPCell(new iTextSharp.text.Phrase(
                  text ?? string.Empty,
-                 new iTextSharp.text.Font(iTextSharp.text.Font.FontFamily.HELVETICA, 8, font)
+                 new iTextSharp.text.Font(iTextSharp.text.Font.HELVETICA, 8, font)
             ))
             {
                 BackgroundColor = PDFUtil.LIGHT_GRAY,
@@ -521,10 +520,10 @@ namespace Almevan.Report.Util
 
             return new iTextSharp.text.pdf.PdfPCell(new iTextSharp.text.Phrase(
                  text,
-                 new iTextSharp.text.Font(iTextSharp.text.Font.FontFamily.HELVETICA, 6, font)
+                 new iTextSharp.text.Font(iTextSharp.text.Font.HELVETICA, 6, font)
             ))
             {
-                BackgroundColor = (colorSwitch) ? iTextSharp.text.BaseColor.WHITE : PDFUtil.CLEAR_GRAY,
+                BackgroundColor = (colorSwitch) ? iTextSharp.text.BaseColor.White : PDFUtil.CLEAR_GRAY,
                 PaddingLeft = PDFUtil.PADDING,
                 PaddingRight = PDFUtil.PADDING
             };

@@ -12,6 +12,21 @@ namespace Almevan.Shared.HL7.Specification
         CE,
         X,
         W,
-        B
+        B,
+        NONE,
+        ConditionalOptional,
+        ConditionalRequired,
+        NotSupported,
+        NotUsed,
+        OPTIONAL,
+        Optional,
+        Q,
+        REQ,
+        Required,
+        RequiredButEmpty,
+        Supported,
+        UNKNOWN,
+        Undefined,
+        WillNotBeValued
     }
 }
