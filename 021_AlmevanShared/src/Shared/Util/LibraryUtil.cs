@@ -196,6 +196,29 @@ namespace Almevan.Shared.Util
             }
         }
 
+        /// <summary>
+        /// Updates the size and last modified date of the library documents from their files on disk:
+        /// the shortcut's file, or the document's file in the folder of the local library (libraryPath, null for a server library).
+        /// </summary>
+        public static void UpdateFileInfo(string libraryPath, Library library)
+        {
+            if (library == null)
+            {
+                return;
+            }
+            string directory = !string.IsNullOrEmpty(libraryPath) ? Path.GetDirectoryName(libraryPath) : null;
+            foreach (LibraryDocument document in library.GetAllLibraryDocuments())
+            {
+                string path = document.IsShortcut ? document.ShortcutPath : directory != null ? Path.Combine(directory, document.RootName, document.Name) : null;
+                if (!string.IsNullOrEmpty(path) && File.Exists(path))
+                {
+                    FileInfo fileInfo = new FileInfo(path);
+                    document.Size = fileInfo.Length;
+                    document.LastModifiedDate = fileInfo.LastWriteTime;
+                }
+            }
+        }
+
         #endregion
 
         #region Temporary folders
