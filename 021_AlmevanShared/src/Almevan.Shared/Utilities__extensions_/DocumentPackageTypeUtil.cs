@@ -73,6 +73,7 @@ namespace Almevan.Shared
             { DocumentPackageType.CSV, new[] { "csv" } },
             { DocumentPackageType.Csv, new[] { "csv" } },
             { DocumentPackageType.Zip, new[] { "zip" } },
+            { DocumentPackageType.SegFile, new[] { "seg" } },
         };
 
         #endregion

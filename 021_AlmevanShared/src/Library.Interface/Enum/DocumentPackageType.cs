@@ -148,6 +148,7 @@ namespace Almevan.Shared
         XmlMessageDeId,
         XmlReferenceDefinition,
         XmlSearchAndFilterSettings,
-        XmlSpecification
+        XmlSpecification,
+        SegFile
     }
 }

@@ -132,6 +132,14 @@ namespace Almevan.Shared
             }
         }
 
+        /// <summary>
+        /// Path of the folder from its root folder (root/folder/.../name), as LibraryFolder.GetRootNameAndName writes it.
+        /// </summary>
+        public string GetFullFolderPath()
+        {
+            return Parent != null ? Parent.GetFullFolderPath() + "/" + Name : Name;
+        }
+
         public override string ToString()
         {
             return Name;

@@ -55,6 +55,11 @@ namespace Almevan.Shared
 
         public User Owner { get; set; }
 
+        /// <summary>
+        /// The library (folders and documents) these settings are of; not written with the settings.
+        /// </summary>
+        public Library Library { get; set; }
+
         public List<User> Managers
         {
             get

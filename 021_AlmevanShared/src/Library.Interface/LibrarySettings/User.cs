@@ -84,6 +84,14 @@ namespace Almevan.Shared
             return string.Format("{0} {1}", FirstName, LastName).Trim();
         }
 
+        /// <summary>
+        /// Whether the given user is this user (same user name, whatever the case).
+        /// </summary>
+        public bool IsSameUser(User user)
+        {
+            return user != null && string.Equals(UserId, user.UserId, StringComparison.OrdinalIgnoreCase);
+        }
+
         public int CompareTo(object obj)
         {
             IMember other = obj as IMember;

@@ -128,5 +128,19 @@ namespace Almevan.Shared.Util
         {
             return dictionary != null ? dictionary.ToList() : new List<KeyValuePair<TKey, TValue>>();
         }
+
+        /// <summary>
+        /// Adds the entries of the other dictionary to the dictionary; a key it already holds takes the other's value.
+        /// </summary>
+        public static void MergeWith<TKey, TValue>(this IDictionary<TKey, TValue> dictionary, IDictionary<TKey, TValue> other)
+        {
+            if (dictionary != null && other != null)
+            {
+                foreach (KeyValuePair<TKey, TValue> entry in other)
+                {
+                    dictionary[entry.Key] = entry.Value;
+                }
+            }
+        }
     }
 }

@@ -72,6 +72,22 @@ namespace Almevan.Shared
         #region METHODS
 
         /// <summary>
+        /// Minimum limitation to set when the limitation is turned on (the default one) or off (0)
+        /// </summary>
+        public int GetDefaultLimitationMin(bool useLimitation)
+        {
+            return useLimitation ? DefaultLimitationMin : 0;
+        }
+
+        /// <summary>
+        /// Maximum limitation to set when the limitation is turned on (the default one) or off (0)
+        /// </summary>
+        public int GetDefaultLimitationMax(bool useLimitation)
+        {
+            return useLimitation ? DefaultLimitationMax : 0;
+        }
+
+        /// <summary>
         /// Creates a new variable of the given type with its default values
         /// </summary>
         public static Variable GetDefaultInstance(VariableType type)
