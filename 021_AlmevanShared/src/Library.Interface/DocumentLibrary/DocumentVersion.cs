@@ -1,3 +1,5 @@
+using Almevan.Shared.Util;
+using System;
 using System.Xml;
 using System.Xml.Schema;
 using System.Xml.Serialization;
@@ -5,7 +7,7 @@ using System.Xml.Serialization;
 namespace Almevan.Shared
 {
     /// <summary>
-    /// A version of a library document on the library server: its name, version and the path of its content.
+    /// A version of a library document on the library server: its name, version, the path of its content, who committed it, when and with what comment.
     /// </summary>
     public class DocumentVersion : IXmlSerializable
     {
@@ -14,6 +16,9 @@ namespace Almevan.Shared
         public const string XML_ATTRIBUTE_NAME = "Name";
         public const string XML_ATTRIBUTE_VERSION = "Version";
         public const string XML_ATTRIBUTE_PATH = "Path";
+        public const string XML_ATTRIBUTE_CONTRIBUTOR = "Contributor";
+        public const string XML_ATTRIBUTE_DATE = "Date";
+        public const string XML_ATTRIBUTE_COMMIT_COMMENT = "CommitComment";
 
         #endregion
 
@@ -25,6 +30,21 @@ namespace Almevan.Shared
         public string Version { get; set; }
 
         public string Path { get; set; }
+
+        /// <summary>
+        /// The user who committed the version.
+        /// </summary>
+        public string Contributor { get; set; }
+
+        /// <summary>
+        /// When the version was committed.
+        /// </summary>
+        public DateTime Date { get; set; }
+
+        /// <summary>
+        /// The comment given with the commit.
+        /// </summary>
+        public string CommitComment { get; set; }
 
         #endregion
 
@@ -54,6 +74,9 @@ namespace Almevan.Shared
                 Name = reader[XML_ATTRIBUTE_NAME];
                 Version = reader[XML_ATTRIBUTE_VERSION];
                 Path = reader[XML_ATTRIBUTE_PATH];
+                Contributor = reader[XML_ATTRIBUTE_CONTRIBUTOR];
+                Date = DateUtil.TryParseWithStandardFormat(reader[XML_ATTRIBUTE_DATE]);
+                CommitComment = reader[XML_ATTRIBUTE_COMMIT_COMMENT];
                 reader.ReadStartElement();
                 if (!isEmpty)
                 {
@@ -71,6 +94,9 @@ namespace Almevan.Shared
             writer.WriteAttributeString(XML_ATTRIBUTE_NAME, Name);
             writer.WriteAttributeString(XML_ATTRIBUTE_VERSION, Version);
             writer.WriteAttributeString(XML_ATTRIBUTE_PATH, Path);
+            writer.WriteAttributeString(XML_ATTRIBUTE_CONTRIBUTOR, Contributor);
+            writer.WriteAttributeString(XML_ATTRIBUTE_DATE, Date.ToString(DateUtil.StandardFormat));
+            writer.WriteAttributeString(XML_ATTRIBUTE_COMMIT_COMMENT, CommitComment);
         }
 
         #endregion

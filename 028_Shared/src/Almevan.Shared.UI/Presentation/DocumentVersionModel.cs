@@ -1,3 +1,5 @@
+using System;
+
 namespace Almevan.Shared.UI.Presentation
 {
     /// <summary>
@@ -34,6 +36,21 @@ namespace Almevan.Shared.UI.Presentation
         public string Version
         {
             get { return _documentVersion.Version; }
+        }
+
+        public string Contributor
+        {
+            get { return _documentVersion.Contributor; }
+        }
+
+        public DateTime Date
+        {
+            get { return _documentVersion.Date; }
+        }
+
+        public string CommitComment
+        {
+            get { return _documentVersion.CommitComment; }
         }
 
         #endregion
