@@ -3,9 +3,10 @@ using System.Linq;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using System.Resources;
-using Almevan.Shared.UI.Util;
 using Almevan.Shared.Util;
 using Almevan.Connectors.Util;
+using ResourceUtil = Almevan.Shared.Util.ResourceUtil;
+using NetworkUtil = Almevan.Connectors.Util.NetworkUtil;
 
 namespace Almevan.Shared.UI.Presentation
 {
@@ -108,7 +109,7 @@ namespace Almevan.Shared.UI.Presentation
         {
             try
             {
-                IImportNetworkConnectionView importNetworkConnectionView = _view.ShowImportNetworkConnection();
+                ImportNetworkConnectionPresenter importNetworkConnectionView = _view.ShowImportNetworkConnection();
 
                 importNetworkConnectionView.Closed += new EventHandler<ImportNetworkConnectionClosedEventArgs>(ImportNetworkConnectionPresenter_Closed);
             }
