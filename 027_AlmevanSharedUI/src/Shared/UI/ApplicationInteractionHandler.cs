@@ -1,5 +1,6 @@
 using System.Windows.Forms;
 using Almevan.ServerAdapter;
+using Almevan.Shared.Util;
 
 namespace Almevan.Shared.UI
 {
