@@ -32,6 +32,25 @@ namespace Telerik.WinControls.Data
             _groupNames.Add(propertyName, direction);
         }
 
+        /// <summary>
+        /// Groups by the properties of the expression ("Name ASC, Other DESC", ascending when the direction is left out),
+        /// with the given group header format.
+        /// </summary>
+        public GroupDescriptor(string expression, string format)
+            : this()
+        {
+            Format = format;
+            foreach (string entry in (expression ?? string.Empty).Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries))
+            {
+                string[] parts = entry.Trim().Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+                if (parts.Length > 0)
+                {
+                    bool descending = parts.Length > 1 && string.Equals(parts[parts.Length - 1], "DESC", StringComparison.OrdinalIgnoreCase);
+                    _groupNames.Add(parts[0], descending ? ListSortDirection.Descending : ListSortDirection.Ascending);
+                }
+            }
+        }
+
         /// <summary>The properties grouped on, with their sort directions.</summary>
         public SortDescriptorCollection GroupNames
         {

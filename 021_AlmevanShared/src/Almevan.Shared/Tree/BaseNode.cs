@@ -1,3 +1,4 @@
+using System;
 using System.Collections;
 using System.Collections.Generic;
 
@@ -52,7 +53,27 @@ namespace Almevan.Shared
 
         #endregion
 
+        #region Events
+
+        /// <summary>
+        /// Raised when the node is to be selected in the views showing it.
+        /// </summary>
+        public event EventHandler SelectRequested;
+
+        #endregion
+
         #region Methods
+
+        /// <summary>
+        /// Selects the node in the views showing it.
+        /// </summary>
+        public void Select()
+        {
+            if (SelectRequested != null)
+            {
+                SelectRequested(this, EventArgs.Empty);
+            }
+        }
 
         /// <summary>
         /// Adds a child node.

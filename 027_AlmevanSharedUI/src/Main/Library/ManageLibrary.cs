@@ -1293,8 +1293,8 @@ namespace Almevan.Shared.UI
                 var Role = grdUserPermissions.Columns[COLUMN_ROLE] as GridViewComboBoxColumn;
                 if (Role != null)
                 {
-                    Role.DisplayMember = nameof(KeyValuePair<string, PermissionEntryModel.RoleEnum>.Key);
-                    Role.ValueMember = nameof(KeyValuePair<string, PermissionEntryModel.RoleEnum>.Value);
+                    Role.DisplayMember = nameof(KeyValuePair<string, RoleType>.Key);
+                    Role.ValueMember = nameof(KeyValuePair<string, RoleType>.Value);
                     Role.DataSource = ManageLibraryModel.Roles;
                 }
 
@@ -1309,8 +1309,8 @@ namespace Almevan.Shared.UI
                 var Alert = grdUserNotifications.Columns[COLUMN_ALERT] as GridViewComboBoxColumn;
                 if (Alert != null)
                 {
-                    Alert.DisplayMember = nameof(KeyValuePair<string, NotificationEntryModel.AlertEnum>.Key);
-                    Alert.ValueMember = nameof(KeyValuePair<string, NotificationEntryModel.AlertEnum>.Value);
+                    Alert.DisplayMember = nameof(KeyValuePair<string, AlertType>.Key);
+                    Alert.ValueMember = nameof(KeyValuePair<string, AlertType>.Value);
                     Alert.DataSource = ManageLibraryModel.Alerts;
                 }
 
@@ -1341,8 +1341,8 @@ namespace Almevan.Shared.UI
                 Role = grdGroupPermissions.Columns[COLUMN_ROLE] as GridViewComboBoxColumn;
                 if (Role != null)
                 {
-                    Role.DisplayMember = nameof(KeyValuePair<string, PermissionEntryModel.RoleEnum>.Key);
-                    Role.ValueMember = nameof(KeyValuePair<string, PermissionEntryModel.RoleEnum>.Value);
+                    Role.DisplayMember = nameof(KeyValuePair<string, RoleType>.Key);
+                    Role.ValueMember = nameof(KeyValuePair<string, RoleType>.Value);
                     Role.DataSource = ManageLibraryModel.Roles;
                 }
 
@@ -1357,8 +1357,8 @@ namespace Almevan.Shared.UI
                 Alert = grdGroupNotifications.Columns[COLUMN_ALERT] as GridViewComboBoxColumn;
                 if (Alert != null)
                 {
-                    Alert.DisplayMember = nameof(KeyValuePair<string, NotificationEntryModel.AlertEnum>.Key);
-                    Alert.ValueMember = nameof(KeyValuePair<string, NotificationEntryModel.AlertEnum>.Value);
+                    Alert.DisplayMember = nameof(KeyValuePair<string, AlertType>.Key);
+                    Alert.ValueMember = nameof(KeyValuePair<string, AlertType>.Value);
                     Alert.DataSource = ManageLibraryModel.Alerts;
                 }
 
@@ -1409,16 +1409,16 @@ namespace Almevan.Shared.UI
                 var Alert = grdNotifications.Columns[COLUMN_ALERT] as GridViewComboBoxColumn;
                 if (Alert != null)
                 {
-                    Alert.DisplayMember = nameof(KeyValuePair<string, NotificationEntryModel.AlertEnum>.Key);
-                    Alert.ValueMember = nameof(KeyValuePair<string, NotificationEntryModel.AlertEnum>.Value);
+                    Alert.DisplayMember = nameof(KeyValuePair<string, AlertType>.Key);
+                    Alert.ValueMember = nameof(KeyValuePair<string, AlertType>.Value);
                     Alert.DataSource = ManageLibraryModel.Alerts;
                 }
 
                 var Role = grdPermissions.Columns[COLUMN_ROLE] as GridViewComboBoxColumn;
                 if (Role != null)
                 {
-                    Role.DisplayMember = nameof(KeyValuePair<string, PermissionEntryModel.RoleEnum>.Key);
-                    Role.ValueMember = nameof(KeyValuePair<string, PermissionEntryModel.RoleEnum>.Value);
+                    Role.DisplayMember = nameof(KeyValuePair<string, RoleType>.Key);
+                    Role.ValueMember = nameof(KeyValuePair<string, RoleType>.Value);
                     Role.DataSource = ManageLibraryModel.Roles;
                 }
 

@@ -17,6 +17,10 @@ namespace Almevan.Shared.UI
             : base(baseNode != null ? baseNode.Text : string.Empty)
         {
             BaseNode = baseNode;
+            if (baseNode != null)
+            {
+                baseNode.SelectRequested += BaseNode_SelectRequested;
+            }
         }
 
         #endregion
@@ -37,7 +41,20 @@ namespace Almevan.Shared.UI
         /// </summary>
         public void UnbindBaseNode()
         {
+            if (BaseNode != null)
+            {
+                BaseNode.SelectRequested -= BaseNode_SelectRequested;
+            }
             BaseNode = null;
+        }
+
+        /// <summary>
+        /// Make the node the current one of its tree when its base node is selected.
+        /// </summary>
+        private void BaseNode_SelectRequested(object sender, System.EventArgs e)
+        {
+            EnsureVisible();
+            Current = true;
         }
 
         #endregion

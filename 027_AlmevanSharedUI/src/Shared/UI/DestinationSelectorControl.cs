@@ -62,7 +62,8 @@ namespace Almevan.Shared.UI
             get
             {
                 var destination = DestinationType.None;
-                if (rbReceiving.Checked) { destination = DestinationType.Receiving; }
+                if (rbSending.Checked) { destination = DestinationType.Sending; }
+                else if (rbReceiving.Checked) { destination = DestinationType.Receiving; }
                 else if (rbBoth.Checked)
                 { destination = cbDuplicateMesssage.Checked ? DestinationType.DuplicatedToBothSystems : DestinationType.Both; }
                 return destination;

@@ -121,6 +121,22 @@ namespace Almevan.Shared.UI.Presentation
             get { return Folders.Select(folder => new KeyValuePair<string, FolderSettings>(folder.Name, folder)).ToList(); }
         }
 
+        /// <summary>
+        /// Gets the roles as offered in the lists: display name and role.
+        /// </summary>
+        public List<KeyValuePair<string, RoleType>> Roles
+        {
+            get { return GetDisplayList<RoleType>("lblRoleTypeDisplayName_"); }
+        }
+
+        /// <summary>
+        /// Gets the alerts as offered in the lists: display name and alert.
+        /// </summary>
+        public List<KeyValuePair<string, AlertType>> Alerts
+        {
+            get { return GetDisplayList<AlertType>("lblAlertTypeDisplayName_"); }
+        }
+
         public BindingList<MemberEntryModel> CurrentUserMembership { get; private set; }
 
         public BindingList<PermissionEntryModel> CurrentUserPermissions { get; private set; }
@@ -230,40 +246,40 @@ namespace Almevan.Shared.UI.Presentation
             return result;
         }
 
-        public void ResetCurrentUserMembership(UserEntryModel userEntry)
+        public void ResetCurrentUserMembership(User user)
         {
-            ResetMembership(CurrentUserMembership, userEntry != null ? userEntry.GetObjectFromModel() : null);
+            ResetMembership(CurrentUserMembership, user);
         }
 
-        public void ResetCurrentUserPermissions(UserEntryModel userEntry)
+        public void ResetCurrentUserPermissions(User user)
         {
-            ResetPermissions(CurrentUserPermissions, folder => folder.Permissions.Where(entry => userEntry != null && Equals(entry.Member, userEntry.GetObjectFromModel())));
+            ResetPermissions(CurrentUserPermissions, folder => folder.Permissions.Where(entry => user != null && Equals(entry.Member, user)));
         }
 
-        public void ResetCurrenUserNotifications(UserEntryModel userEntry)
+        public void ResetCurrenUserNotifications(User user)
         {
-            ResetNotifications(CurrentUserNotifications, folder => folder.Notifications.Where(entry => userEntry != null && Equals(entry.Member, userEntry.GetObjectFromModel())));
+            ResetNotifications(CurrentUserNotifications, folder => folder.Notifications.Where(entry => user != null && Equals(entry.Member, user)));
         }
 
-        public void ResetCurrentGroupMembers(GroupEntryModel groupEntry)
+        public void ResetCurrentGroupMembers(Group group)
         {
-            Reset(CurrentGroupMembers, groupEntry == null ? Enumerable.Empty<MemberEntryModel>()
-                : groupEntry.GetObjectFromModel().Members.Select(member => new MemberEntryModel(member, groupEntry.GetObjectFromModel(), IsReadOnly)), GroupMemberEntry_Changing);
+            Reset(CurrentGroupMembers, group == null ? Enumerable.Empty<MemberEntryModel>()
+                : group.Members.Select(member => new MemberEntryModel(member, group, IsReadOnly)), GroupMemberEntry_Changing);
         }
 
-        public void ResetCurrentGroupMembership(GroupEntryModel groupEntry)
+        public void ResetCurrentGroupMembership(Group group)
         {
-            ResetMembership(CurrentGroupMembership, groupEntry != null ? groupEntry.GetObjectFromModel() : null);
+            ResetMembership(CurrentGroupMembership, group);
         }
 
-        public void ResetCurrentGroupPermissions(GroupEntryModel groupEntry)
+        public void ResetCurrentGroupPermissions(Group group)
         {
-            ResetPermissions(CurrentGroupPermissions, folder => folder.Permissions.Where(entry => groupEntry != null && Equals(entry.Member, groupEntry.GetObjectFromModel())));
+            ResetPermissions(CurrentGroupPermissions, folder => folder.Permissions.Where(entry => group != null && Equals(entry.Member, group)));
         }
 
-        public void ResetCurrentGroupNotifications(GroupEntryModel groupEntry)
+        public void ResetCurrentGroupNotifications(Group group)
         {
-            ResetNotifications(CurrentGroupNotifications, folder => folder.Notifications.Where(entry => groupEntry != null && Equals(entry.Member, groupEntry.GetObjectFromModel())));
+            ResetNotifications(CurrentGroupNotifications, folder => folder.Notifications.Where(entry => group != null && Equals(entry.Member, group)));
         }
 
         public void ResetCurrentFolerPermissions(FolderSettings folder)
@@ -292,6 +308,17 @@ namespace Almevan.Shared.UI.Presentation
             }
 
             return _library;
+        }
+
+        /// <summary>
+        /// Lists the values of an enumeration with their display name: the resource "prefix" + value name where
+        /// the resource manager holds it, else the value name.
+        /// </summary>
+        private List<KeyValuePair<string, TEnum>> GetDisplayList<TEnum>(string resourcePrefix)
+        {
+            return Enum.GetValues(typeof(TEnum)).Cast<TEnum>()
+                       .Select(value => new KeyValuePair<string, TEnum>((ResourceManager != null ? ResourceManager.GetString(resourcePrefix + value) : null) ?? value.ToString(), value))
+                       .ToList();
         }
 
         private void AddFolders(IEnumerable<FolderSettings> folders)

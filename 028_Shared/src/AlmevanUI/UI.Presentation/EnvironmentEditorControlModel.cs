@@ -6,10 +6,16 @@ using Almevan.Shared.Entity;
 namespace Almevan.Shared.UI.Presentation
 {
     /// <summary>
-    /// Model of the development environment editor: copies of the environments.
+    /// Model of the development environment editor: copies of the environments; a change of the list is notified.
     /// </summary>
-    public class EnvironmentEditorControlModel
+    public class EnvironmentEditorControlModel : INotifyPropertyChanged
     {
+        #region Constants
+
+        public const string PROPERTY_ENVIRONMENTS = "Environments";
+
+        #endregion
+
         #region Constructors
 
         /// <summary>
@@ -20,6 +26,7 @@ namespace Almevan.Shared.UI.Presentation
         {
             Environments = new BindingList<DevelopmentEnvironmentModel>(
                 (environments ?? Enumerable.Empty<DevelopmentEnvironment>()).Select(entry => new DevelopmentEnvironmentModel(entry)).ToList());
+            Environments.ListChanged += Environments_ListChanged;
         }
 
         #endregion
@@ -27,6 +34,12 @@ namespace Almevan.Shared.UI.Presentation
         #region Properties
 
         public BindingList<DevelopmentEnvironmentModel> Environments { get; private set; }
+
+        #endregion
+
+        #region Events
+
+        public event PropertyChangedEventHandler PropertyChanged;
 
         #endregion
 
@@ -38,6 +51,19 @@ namespace Almevan.Shared.UI.Presentation
         public IEnumerable<DevelopmentEnvironment> GetObjectFromModel()
         {
             return Environments.Select(entry => entry.GetObjectFromModel()).ToList();
+        }
+
+        private void Environments_ListChanged(object sender, ListChangedEventArgs e)
+        {
+            OnPropertyChanged(PROPERTY_ENVIRONMENTS);
+        }
+
+        private void OnPropertyChanged(string propertyName)
+        {
+            if (PropertyChanged != null)
+            {
+                PropertyChanged(this, new PropertyChangedEventArgs(propertyName));
+            }
         }
 
         #endregion

@@ -1,3 +1,5 @@
+using Almevan.Shared.Util;
+
 namespace Almevan.Shared.UI.Presentation
 {
     /// <summary>
@@ -78,6 +80,62 @@ namespace Almevan.Shared.UI.Presentation
         {
             get { return _variable.IncludeSpecialCharacterList; }
             set { if (!IsReadOnly && value != _variable.IncludeSpecialCharacterList) { _variable.IncludeSpecialCharacterList = value; OnPropertyChanged(PROPERTY_INCLUDE_SPECIAL_CHARACTER_LIST); } }
+        }
+
+        #endregion
+
+        #region Methods
+
+        /// <summary>
+        /// Tells whether the text is a valid minimum; if not, the tooltip says why.
+        /// </summary>
+        public bool LimitationMinConstraint(string text, out string tooltip)
+        {
+            long testValue;
+            tooltip = null;
+
+            if (!long.TryParse(text, out testValue))
+            {
+                tooltip = ResourceUtil.GetResource(global::Almevan.Shared.UI.Presentation.Resources.Resource.ResourceManager, "lblGeneratorSettingsConstraint_IntegerValueNeeded");
+                return false;
+            }
+
+            if (testValue < 0)
+            {
+                tooltip = ResourceUtil.GetResource(global::Almevan.Shared.UI.Presentation.Resources.Resource.ResourceManager, "lblGeneratorSettingsConstraint_MinLessThanZero");
+                return false;
+            }
+
+            return true;
+        }
+
+        /// <summary>
+        /// Tells whether the text is a valid maximum; if not, the tooltip says why.
+        /// </summary>
+        public bool LimitationMaxConstraint(string text, out string tooltip)
+        {
+            long testValue;
+            tooltip = null;
+
+            if (!long.TryParse(text, out testValue))
+            {
+                tooltip = ResourceUtil.GetResource(global::Almevan.Shared.UI.Presentation.Resources.Resource.ResourceManager, "lblGeneratorSettingsConstraint_IntegerValueNeeded");
+                return false;
+            }
+
+            if (testValue < 0)
+            {
+                tooltip = ResourceUtil.GetResource(global::Almevan.Shared.UI.Presentation.Resources.Resource.ResourceManager, "lblGeneratorSettingsConstraint_MaxLessThanZero");
+                return false;
+            }
+
+            if (testValue < LimitationMin)
+            {
+                tooltip = ResourceUtil.GetResource(global::Almevan.Shared.UI.Presentation.Resources.Resource.ResourceManager, "lblGeneratorSettingsConstraint_MaxLessThanMin");
+                return false;
+            }
+
+            return true;
         }
 
         #endregion

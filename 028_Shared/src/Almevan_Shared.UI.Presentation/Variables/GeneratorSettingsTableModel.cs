@@ -1,3 +1,4 @@
+using Almevan.Shared.Util;
 using System.Collections.Generic;
 using System.Linq;
 
@@ -107,6 +108,58 @@ namespace Almevan.Shared.UI.Presentation
         public string GetInstantiatedPath(string path)
         {
             return Generator.ReplaceGeneratorValues(path, _generators.Select(entry => entry.GetObjectFromModel()).ToList());
+        }
+
+        /// <summary>
+        /// Tells whether the text is a valid minimum; if not, the tooltip says why.
+        /// </summary>
+        public bool LimitationMinConstraint(string text, out string tooltip)
+        {
+            long testValue;
+            tooltip = null;
+
+            if (!long.TryParse(text, out testValue))
+            {
+                tooltip = ResourceUtil.GetResource(global::Almevan.Shared.UI.Presentation.Resources.Resource.ResourceManager, "lblGeneratorSettingsConstraint_IntegerValueNeeded");
+                return false;
+            }
+
+            if (testValue < 0)
+            {
+                tooltip = ResourceUtil.GetResource(global::Almevan.Shared.UI.Presentation.Resources.Resource.ResourceManager, "lblGeneratorSettingsConstraint_MinLessThanZero");
+                return false;
+            }
+
+            return true;
+        }
+
+        /// <summary>
+        /// Tells whether the text is a valid maximum; if not, the tooltip says why.
+        /// </summary>
+        public bool LimitationMaxConstraint(string text, out string tooltip)
+        {
+            long testValue;
+            tooltip = null;
+
+            if (!long.TryParse(text, out testValue))
+            {
+                tooltip = ResourceUtil.GetResource(global::Almevan.Shared.UI.Presentation.Resources.Resource.ResourceManager, "lblGeneratorSettingsConstraint_IntegerValueNeeded");
+                return false;
+            }
+
+            if (testValue < 0)
+            {
+                tooltip = ResourceUtil.GetResource(global::Almevan.Shared.UI.Presentation.Resources.Resource.ResourceManager, "lblGeneratorSettingsConstraint_MaxLessThanZero");
+                return false;
+            }
+
+            if (testValue < _variable.LimitationMin)
+            {
+                tooltip = ResourceUtil.GetResource(global::Almevan.Shared.UI.Presentation.Resources.Resource.ResourceManager, "lblGeneratorSettingsConstraint_MaxLessThanMin");
+                return false;
+            }
+
+            return true;
         }
 
         #endregion

@@ -1,3 +1,5 @@
+using Almevan.Shared.Util;
+
 namespace Almevan.Shared.UI.Presentation
 {
     /// <summary>
@@ -62,6 +64,182 @@ namespace Almevan.Shared.UI.Presentation
                 OnPropertyChanged(PROPERTY_LIBRARY_FILE_PATH);
                 OnPropertyChanged(PROPERTY_FILE_PATH);
             }
+        }
+
+        /// <summary>
+        /// Tells whether the text is a valid minimum row index (empty when unset); if not, the tooltip says why.
+        /// </summary>
+        public bool MinRowConstraint(string text, out string tooltip)
+        {
+            int testValue;
+            tooltip = null;
+
+            if (string.IsNullOrEmpty(text))
+            {
+                return true;
+            }
+
+            if (!int.TryParse(text, out testValue))
+            {
+                tooltip = ResourceUtil.GetResource(global::Almevan.Shared.UI.Presentation.Resources.Resource.ResourceManager, "lblGeneratorSettingsConstraint_IntegerValueNeeded");
+                return false;
+            }
+
+            if (testValue < 0)
+            {
+                tooltip = ResourceUtil.GetResource(global::Almevan.Shared.UI.Presentation.Resources.Resource.ResourceManager, "lblGeneratorSettingsConstraint_MinLessThanZero");
+                return false;
+            }
+
+            return true;
+        }
+
+        /// <summary>
+        /// Tells whether the text is a valid maximum row index (empty when unset); if not, the tooltip says why.
+        /// </summary>
+        public bool MaxRowConstraint(string text, out string tooltip)
+        {
+            int testValue;
+            tooltip = null;
+
+            if (string.IsNullOrEmpty(text))
+            {
+                return true;
+            }
+
+            if (!int.TryParse(text, out testValue))
+            {
+                tooltip = ResourceUtil.GetResource(global::Almevan.Shared.UI.Presentation.Resources.Resource.ResourceManager, "lblGeneratorSettingsConstraint_IntegerValueNeeded");
+                return false;
+            }
+
+            if (testValue < 0)
+            {
+                tooltip = ResourceUtil.GetResource(global::Almevan.Shared.UI.Presentation.Resources.Resource.ResourceManager, "lblGeneratorSettingsConstraint_MaxLessThanZero");
+                return false;
+            }
+
+            if (testValue < _variable.MinRow)
+            {
+                tooltip = ResourceUtil.GetResource(global::Almevan.Shared.UI.Presentation.Resources.Resource.ResourceManager, "lblGeneratorSettingsConstraint_MaxLessThanMin");
+                return false;
+            }
+
+            return true;
+        }
+
+        /// <summary>
+        /// Tells whether the text is a valid minimum; if not, the tooltip says why.
+        /// </summary>
+        public bool LimitationMinConstraint(string text, out string tooltip)
+        {
+            long testValue;
+            tooltip = null;
+
+            if (!long.TryParse(text, out testValue))
+            {
+                tooltip = ResourceUtil.GetResource(global::Almevan.Shared.UI.Presentation.Resources.Resource.ResourceManager, "lblGeneratorSettingsConstraint_IntegerValueNeeded");
+                return false;
+            }
+
+            if (testValue < 0)
+            {
+                tooltip = ResourceUtil.GetResource(global::Almevan.Shared.UI.Presentation.Resources.Resource.ResourceManager, "lblGeneratorSettingsConstraint_MinLessThanZero");
+                return false;
+            }
+
+            return true;
+        }
+
+        /// <summary>
+        /// Tells whether the text is a valid maximum; if not, the tooltip says why.
+        /// </summary>
+        public bool LimitationMaxConstraint(string text, out string tooltip)
+        {
+            long testValue;
+            tooltip = null;
+
+            if (!long.TryParse(text, out testValue))
+            {
+                tooltip = ResourceUtil.GetResource(global::Almevan.Shared.UI.Presentation.Resources.Resource.ResourceManager, "lblGeneratorSettingsConstraint_IntegerValueNeeded");
+                return false;
+            }
+
+            if (testValue < 0)
+            {
+                tooltip = ResourceUtil.GetResource(global::Almevan.Shared.UI.Presentation.Resources.Resource.ResourceManager, "lblGeneratorSettingsConstraint_MaxLessThanZero");
+                return false;
+            }
+
+            if (testValue < _variable.LimitationMin)
+            {
+                tooltip = ResourceUtil.GetResource(global::Almevan.Shared.UI.Presentation.Resources.Resource.ResourceManager, "lblGeneratorSettingsConstraint_MaxLessThanMin");
+                return false;
+            }
+
+            return true;
+        }
+
+        /// <summary>
+        /// Tells whether the text is a valid minimum position index (empty when unset); if not, the tooltip says why.
+        /// </summary>
+        public bool MinPositionConstraint(string text, out string tooltip)
+        {
+            int testValue;
+            tooltip = null;
+
+            if (string.IsNullOrEmpty(text))
+            {
+                return true;
+            }
+
+            if (!int.TryParse(text, out testValue))
+            {
+                tooltip = ResourceUtil.GetResource(global::Almevan.Shared.UI.Presentation.Resources.Resource.ResourceManager, "lblGeneratorSettingsConstraint_IntegerValueNeeded");
+                return false;
+            }
+
+            if (testValue < 0)
+            {
+                tooltip = ResourceUtil.GetResource(global::Almevan.Shared.UI.Presentation.Resources.Resource.ResourceManager, "lblGeneratorSettingsConstraint_MinLessThanZero");
+                return false;
+            }
+
+            return true;
+        }
+
+        /// <summary>
+        /// Tells whether the text is a valid maximum position index (empty when unset); if not, the tooltip says why.
+        /// </summary>
+        public bool MaxPositionConstraint(string text, out string tooltip)
+        {
+            int testValue;
+            tooltip = null;
+
+            if (string.IsNullOrEmpty(text))
+            {
+                return true;
+            }
+
+            if (!int.TryParse(text, out testValue))
+            {
+                tooltip = ResourceUtil.GetResource(global::Almevan.Shared.UI.Presentation.Resources.Resource.ResourceManager, "lblGeneratorSettingsConstraint_IntegerValueNeeded");
+                return false;
+            }
+
+            if (testValue < 0)
+            {
+                tooltip = ResourceUtil.GetResource(global::Almevan.Shared.UI.Presentation.Resources.Resource.ResourceManager, "lblGeneratorSettingsConstraint_MaxLessThanZero");
+                return false;
+            }
+
+            if (testValue < _variable.MinPosition)
+            {
+                tooltip = ResourceUtil.GetResource(global::Almevan.Shared.UI.Presentation.Resources.Resource.ResourceManager, "lblGeneratorSettingsConstraint_MaxLessThanMin");
+                return false;
+            }
+
+            return true;
         }
 
         #endregion

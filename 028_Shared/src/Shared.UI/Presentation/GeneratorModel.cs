@@ -1,5 +1,7 @@
+using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using Almevan.Shared.Util;
 
 namespace Almevan.Shared.UI.Presentation
 {
@@ -129,6 +131,32 @@ namespace Almevan.Shared.UI.Presentation
         public Generator GetObjectFromModel()
         {
             return _generator;
+        }
+
+        /// <summary>
+        /// Tells whether the text is a valid format of the generator: a composite format whose
+        /// indexes stand for its variables (empty for the default one); if not, the tooltip says why.
+        /// </summary>
+        public bool FormatConstraint(string text, out string tooltip)
+        {
+            tooltip = null;
+
+            if (string.IsNullOrEmpty(text))
+            {
+                return true;
+            }
+
+            try
+            {
+                string.Format(text, new object[Variables.Count]);
+            }
+            catch (FormatException exception)
+            {
+                tooltip = string.Format(ResourceUtil.GetResource(global::Almevan.Shared.UI.Presentation.Resources.Resource.ResourceManager, "lblGeneratorSettingsConstraintFormatInvalid"), PROPERTY_FORMAT, exception.Message);
+                return false;
+            }
+
+            return true;
         }
 
         private void OnPropertyChanged(string propertyName)

@@ -7,7 +7,7 @@ namespace Almevan.Shared.Util
 {
     public static class CollectionUtil
     {
-        public static List<T> GetListFromEnumerator<T>(IEnumerator enumerator)
+        public static List<T> GetListFromEnumerator<T>(this IEnumerator enumerator)
         {
             List<T> valuesList = new List<T>();
             enumerator.Reset();

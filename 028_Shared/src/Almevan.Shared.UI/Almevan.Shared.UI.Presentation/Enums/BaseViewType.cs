@@ -7,5 +7,13 @@ namespace Almevan.Shared.UI.Presentation
     {
         Form = 0,
         Control = 1,
+        /// <summary>
+        /// A user control: same as <see cref="Control"/>
+        /// </summary>
+        UserControl = Control,
+        /// <summary>
+        /// A form of a client program: same as <see cref="Form"/> (a top-level view, the licence is checked)
+        /// </summary>
+        ClientOnly = Form,
     }
 }

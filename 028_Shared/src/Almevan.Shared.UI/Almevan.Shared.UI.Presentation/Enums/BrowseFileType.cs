@@ -7,5 +7,6 @@ namespace Almevan.Shared.UI.Presentation
     {
         File = 0,
         Folder = 1,
+        None = 2,
     }
 }

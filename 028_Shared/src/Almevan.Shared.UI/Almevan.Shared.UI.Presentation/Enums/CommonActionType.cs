@@ -11,5 +11,14 @@ namespace Almevan.Shared.UI.Presentation
         Refresh = 3,
         Add = 4,
         Import = 5,
+        Browse = 6,
+        /// <summary>
+        /// Same action as <see cref="Browse"/>
+        /// </summary>
+        Browsing = Browse,
+        /// <summary>
+        /// Same action as <see cref="Browse"/>
+        /// </summary>
+        BROWSE = Browse,
     }
 }

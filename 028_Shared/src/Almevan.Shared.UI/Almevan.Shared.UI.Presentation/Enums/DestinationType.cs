@@ -9,5 +9,7 @@ namespace Almevan.Shared.UI.Presentation
         Receiving = 1,
         Both = 2,
         Same = 3,
+        None = 4,
+        DuplicatedToBothSystems = 5,
     }
 }

@@ -8,5 +8,8 @@ namespace Almevan.Shared.UI.Presentation
         None = 0,
         Data = 1,
         Header = 2,
+        Row = 3,
+        Cell = 4,
+        RightHeader = 5,
     }
 }

@@ -9,14 +9,20 @@ namespace Almevan.Shared.UI.Presentation
     public enum ScrollBarType
     {
         Vertical,
-        Horizontal
+        Horizontal,
+        /// <summary>
+        /// The Win32 value (1) of the vertical scroll bar
+        /// </summary>
+        SB_VERT = 1
     }
 
     public enum OpenSaveLibraryItemType
     {
         Open,
         Save,
-        SelectDestinationFolder
+        SelectDestinationFolder,
+        SelectFolder = SelectDestinationFolder,
+        Excel
     }
 
     public enum TreeNodeDropPosition
@@ -24,7 +30,9 @@ namespace Almevan.Shared.UI.Presentation
         None,
         BeforeNode,
         AfterNode,
-        AsChildNode
+        AsChildNode,
+        InNode = AsChildNode,
+        NoDrop = None
     }
 
     public enum ProgressTrackerStepStatus

@@ -5,9 +5,23 @@ namespace Almevan.Shared.UI.Presentation
 {
     /// <summary>
     /// Model of the variable filter pattern editor: whether the patterns include or exclude, and the patterns.
+    /// A change of the type is announced first and may be refused; a change of the entries is notified.
     /// </summary>
-    public class VariableFilterPatternEditorModel
+    public class VariableFilterPatternEditorModel : INotifyPropertyChanging, INotifyPropertyChanged
     {
+        #region Constants
+
+        public const string PROPERTY_VARIABLE_FILTER_PATTERN_TYPE = "VariableFilterPatternType";
+        public const string PROPERTY_ENTRIES = "Entries";
+
+        #endregion
+
+        #region Variables
+
+        private VariableFilterPatternType _variableFilterPatternType;
+
+        #endregion
+
         #region Constructors
 
         /// <summary>
@@ -25,16 +39,39 @@ namespace Almevan.Shared.UI.Presentation
         public VariableFilterPatternEditorModel(VariableFilterPattern variableFilterPattern)
         {
             variableFilterPattern = variableFilterPattern ?? new VariableFilterPattern();
-            VariableFilterPatternType = variableFilterPattern.Type;
+            _variableFilterPatternType = variableFilterPattern.Type;
             Entries = new BindingList<VariableFilterPatternEntryModel>(
                 variableFilterPattern.Entries.Select(entry => new VariableFilterPatternEntryModel(entry)).ToList());
+            Entries.ListChanged += Entries_ListChanged;
         }
 
         #endregion
 
         #region Properties
 
-        public VariableFilterPatternType VariableFilterPatternType { get; set; }
+        public VariableFilterPatternType VariableFilterPatternType
+        {
+            get { return _variableFilterPatternType; }
+            set
+            {
+                if (value == _variableFilterPatternType)
+                {
+                    return;
+                }
+
+                DataChangingEventArgs changing = new DataChangingEventArgs(this, PROPERTY_VARIABLE_FILTER_PATTERN_TYPE, _variableFilterPatternType, value);
+                if (PropertyChanging != null)
+                {
+                    PropertyChanging(this, changing);
+                }
+
+                if (!changing.Cancel)
+                {
+                    _variableFilterPatternType = value;
+                    OnPropertyChanged(PROPERTY_VARIABLE_FILTER_PATTERN_TYPE);
+                }
+            }
+        }
 
         public BindingList<VariableFilterPatternEntryModel> Entries { get; private set; }
 
@@ -42,6 +79,14 @@ namespace Almevan.Shared.UI.Presentation
         {
             get { return Entries.Count > 0; }
         }
+
+        #endregion
+
+        #region Events
+
+        public event PropertyChangingEventHandler PropertyChanging;
+
+        public event PropertyChangedEventHandler PropertyChanged;
 
         #endregion
 
@@ -56,6 +101,19 @@ namespace Almevan.Shared.UI.Presentation
             result.Entries.AddRange(Entries.Select(entry => entry.GetObjectFromModel()));
 
             return result;
+        }
+
+        private void Entries_ListChanged(object sender, ListChangedEventArgs e)
+        {
+            OnPropertyChanged(PROPERTY_ENTRIES);
+        }
+
+        private void OnPropertyChanged(string propertyName)
+        {
+            if (PropertyChanged != null)
+            {
+                PropertyChanged(this, new PropertyChangedEventArgs(propertyName));
+            }
         }
 
         #endregion

@@ -9,7 +9,7 @@ namespace Almevan.Shared.UI.Presentation
     {
         #region Variables
 
-        private readonly ICustomControl _customControl;
+        private ICustomControl _customControl;
 
         #endregion
 
@@ -58,9 +58,13 @@ namespace Almevan.Shared.UI.Presentation
             set { SetValue("Printed", _customControl.Printed, value, v => _customControl.Printed = v); }
         }
 
+        /// <summary>
+        /// Gets or sets the type of the control; a new type puts a control of that type in its place, with the same sequence, group, name, visibility and printing.
+        /// </summary>
         public CustomControlType Type
         {
             get { return _customControl.Type; }
+            set { SetValue("Type", _customControl.Type, value, v => _customControl = CreateCustomControl(v, _customControl)); }
         }
 
         #endregion
@@ -81,6 +85,35 @@ namespace Almevan.Shared.UI.Presentation
         public ICustomControl GetObjectFromModel()
         {
             return _customControl;
+        }
+
+        /// <summary>
+        /// Creates a control of the type with the common values of the given one; a type that has no control class keeps the given one.
+        /// </summary>
+        private static ICustomControl CreateCustomControl(CustomControlType type, ICustomControl source)
+        {
+            ICustomControl result;
+            switch (type)
+            {
+                case CustomControlType.Grid:
+                    result = new CustomControlGrid();
+                    break;
+                case CustomControlType.Image:
+                    result = new CustomControlImage();
+                    break;
+                case CustomControlType.Text:
+                    result = new CustomControlText();
+                    break;
+                default:
+                    return source;
+            }
+
+            result.Sequence = source.Sequence;
+            result.Group = source.Group;
+            result.Name = source.Name;
+            result.Visible = source.Visible;
+            result.Printed = source.Printed;
+            return result;
         }
 
         private void SetValue<T>(string propertyName, T oldValue, T newValue, Action<T> setter)
