@@ -1,4 +1,6 @@
+using System.ComponentModel;
 using Almevan.Shared.Entity;
+
 namespace Almevan.Shared.UI.Presentation
 {
     /// <summary>
@@ -21,7 +23,26 @@ namespace Almevan.Shared.UI.Presentation
         public DateTimeFormatEditorModel(CustomDateTimeFormat customDateTimeFormat)
         {
             _customDateTimeFormat = customDateTimeFormat != null ? new CustomDateTimeFormat(customDateTimeFormat) : new CustomDateTimeFormat();
+            Entries = new BindingList<CustomDateTimeFormatEntry>(_customDateTimeFormat.Entries);
         }
+
+        #endregion
+
+        #region Properties
+
+        /// <summary>
+        /// Gets or sets whether only the custom formats are used to read dates (else they come before the usual ones).
+        /// </summary>
+        public bool OnlyUseCustomEntries
+        {
+            get { return _customDateTimeFormat.OnlyUseCustomEntries; }
+            set { _customDateTimeFormat.OnlyUseCustomEntries = value; }
+        }
+
+        /// <summary>
+        /// Gets the custom formats (each one enabled or not); adding or removing one changes the formats edited.
+        /// </summary>
+        public BindingList<CustomDateTimeFormatEntry> Entries { get; private set; }
 
         #endregion
 
