@@ -9,7 +9,6 @@ using System.Windows.Forms;
 using Almevan.Server.Interface;
 using Almevan.ServerAdapter;
 using Almevan.Shared.Table;
-using Almevan.Shared.Table.Excel;
 using Almevan.Shared.Util;
 using Crypto = System.Security.Cryptography;
 
@@ -349,7 +348,7 @@ namespace Almevan.Shared.UI.Presentation
           {
             string fullPath = _view.GeneratorSettings.GetInstantiatedPath(_view.GeneratorSettings.FilePath);
 
-            ExcelFileValues.ResetLoadedEntries(fullPath);
+            ExcelFileValues.ResetLoadedEntries(new string[] { fullPath });
 
             _tableLibraryValues = null;
 

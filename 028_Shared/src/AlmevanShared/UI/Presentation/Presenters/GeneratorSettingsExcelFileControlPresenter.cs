@@ -2,11 +2,8 @@ using System;
 using System.ComponentModel;
 using System.Linq;
 using System.Resources;
-using Almevan.Server.Interface.Tasks.DocumentLibrary;
 using Almevan.ServerAdapter;
 using Almevan.Shared.Resources;
-using Almevan.Shared.UI.Model;
-using Almevan.Shared.UI.Presentation.View;
 using Almevan.Shared.Util;
 
 namespace Almevan.Shared.UI.Presentation
@@ -216,7 +213,7 @@ namespace Almevan.Shared.UI.Presentation
             {
                 // Show the open dialog
                 string title = ResourceUtil.GetResource(_resourceManager, "ttlOpenExcelFileDialog");
-                OpenDialogResult result = _view.ShowOpenDialog(title, DocumentPackageType.Excel);
+                OpenDialogResult result = _view.ShowOpenDialog(title, DocumentPackageType.Excel, OpenDialogType.LibraryAndLocalFile);
 
                 // Set the model
                 if (result != null && !String.IsNullOrEmpty(result.LocalFullName) && _view.GeneratorSettings != null)
