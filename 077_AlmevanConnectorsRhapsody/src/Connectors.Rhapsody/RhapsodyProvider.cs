@@ -17,7 +17,7 @@ using Almevan.Shared.Util;
 
 namespace Almevan.Connectors.Rhapsody
 {
-    public class RhapsodyProvider : BaseConnectorProvider, ISpecificationDefinitionExporterConnector, ISpecificationDefinitionImporterConnector
+    public class RhapsodyProvider : Almevan.Connectors.HL7.BaseConnectorProvider, ISpecificationDefinitionExporterConnector, ISpecificationDefinitionImporterConnector
     {
         public RhapsodyProvider()
         {

@@ -207,7 +207,7 @@ namespace Almevan.Connectors.Rhapsody.ConformanceProfile
                         baseFieldLink.Length = lengthInt;
                     }
 
-                    var usageList = CollectionUtil.GetListFromEnumerator(Enum.GetValues(typeof(BaseUsageType)).GetEnumerator()).Select(p => p.ToString());
+                    var usageList = CollectionUtil.GetListFromEnumerator<object>(Enum.GetValues(typeof(BaseUsageType)).GetEnumerator()).Select(p => p.ToString());
                     baseFieldLink.Usage = !string.IsNullOrEmpty(subComponent.Usage) && usageList.Contains(subComponent.Usage) ?
                         (BaseUsageType) Enum.Parse(typeof (BaseUsageType), subComponent.Usage) : BaseUsageType.N;
 
@@ -296,7 +296,7 @@ namespace Almevan.Connectors.Rhapsody.ConformanceProfile
                             component.SubComponents = subComponents;
                         }
                     }
-                    else if (!component.Datatype.IsPossibleDataType())
+                    else if (!DefinitionUtil.IsPossibleDataType(component.Datatype))
                     {
                         component.Datatype = DefinitionUtil.GetDataType(componentFieldDefinition.BasicType);
                     }

@@ -252,7 +252,7 @@ namespace Almevan.Connectors.Rhapsody.ConformanceProfile
 
                   
 
-                    var usageTypes = CollectionUtil.GetListFromEnumerator(Enum.GetValues(typeof(BaseUsageType)).GetEnumerator()).Select(p => p.ToString());
+                    var usageTypes = CollectionUtil.GetListFromEnumerator<object>(Enum.GetValues(typeof(BaseUsageType)).GetEnumerator()).Select(p => p.ToString());
 
                     fl.Usage = !string.IsNullOrEmpty(f.Usage) && usageTypes.Contains(f.Usage) ? (BaseUsageType)Enum.Parse(typeof(BaseUsageType), f.Usage) : BaseUsageType.O;
 
@@ -464,7 +464,7 @@ namespace Almevan.Connectors.Rhapsody.ConformanceProfile
                 sl.Max = this.Segment.Max;
                 sl.Min = this.Segment.Min;
 
-                var usageTypes = CollectionUtil.GetListFromEnumerator(Enum.GetValues(typeof(BaseUsageType)).GetEnumerator()).Select(p => p.ToString());
+                var usageTypes = CollectionUtil.GetListFromEnumerator<object>(Enum.GetValues(typeof(BaseUsageType)).GetEnumerator()).Select(p => p.ToString());
 
                 sl.Usage = !String.IsNullOrEmpty(Segment.Usage) && usageTypes.Contains(Segment.Usage) ? (BaseUsageType)Enum.Parse(typeof(BaseUsageType), Segment.Usage) : BaseUsageType.O;
                 result.SegmentReference = sl;
@@ -487,7 +487,7 @@ namespace Almevan.Connectors.Rhapsody.ConformanceProfile
                 sgl.Max = this.SegGroup.Max;
                 sgl.Min = this.SegGroup.Min;
 
-                var usageTypes = CollectionUtil.GetListFromEnumerator(Enum.GetValues(typeof(BaseUsageType)).GetEnumerator()).Select(p => p.ToString());
+                var usageTypes = CollectionUtil.GetListFromEnumerator<object>(Enum.GetValues(typeof(BaseUsageType)).GetEnumerator()).Select(p => p.ToString());
                 sgl.Usage = !String.IsNullOrEmpty(SegGroup.Usage) && usageTypes.Contains(SegGroup.Usage) ? (BaseUsageType)Enum.Parse(typeof(BaseUsageType), SegGroup.Usage) : BaseUsageType.O;
 
 
