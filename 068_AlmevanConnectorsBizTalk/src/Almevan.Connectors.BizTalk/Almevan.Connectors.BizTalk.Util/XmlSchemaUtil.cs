@@ -147,11 +147,11 @@ namespace Almevan.Connectors.BizTalk.Util
             }
             return complexType;
         }
-        public static XmlQualifiedName GetQualifiedName(string baseType, string baseTypeNamespace)
+        public static XmlQualifiedName GetQualifiedName(string baseType, string baseTypeNamespace = null)
         {
             return new XmlQualifiedName(baseType, !string.IsNullOrEmpty(baseTypeNamespace)? baseTypeNamespace : SCHEMA_BASE_NAMESPACE);
         }
-        public static XmlSchemaSimpleTypeRestriction AddSimpleTypeRestriction(XmlSchemaSimpleType simpleType, string baseType, string baseTypeNamespace)
+        public static XmlSchemaSimpleTypeRestriction AddSimpleTypeRestriction(XmlSchemaSimpleType simpleType, string baseType, string baseTypeNamespace = null)
         {
             XmlSchemaSimpleTypeRestriction restriction = new XmlSchemaSimpleTypeRestriction ();
             if (!string.IsNullOrEmpty(baseType))

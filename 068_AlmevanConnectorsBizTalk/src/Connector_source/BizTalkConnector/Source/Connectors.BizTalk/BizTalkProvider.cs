@@ -10,24 +10,17 @@ using System.Xml.Schema;
 using Almevan.Connectors.BizTalk.Util;
 using Almevan.Connectors.HL7;
 using Almevan.Connectors.BizTalk.Resources;
-using Almevan.Connectors.BizTalk.UI.Presentation.Tools;
-using Almevan.Connectors.BizTalk.UI.Windows.SettingsForms;
-using Almevan.Connectors.BizTalk.UI.Presentation.NodeBase;
 using Almevan.Connectors.BizTalk.UI.Presentation;
-using Almevan.Connectors.BizTalk.UI.Windows.ActionForms;
-using Almevan.Connectors.BizTalk.UI.Windows.DiffForms;
-using Almevan.Connectors.BizTalk.UI.Windows.NodeForms;
-using Almevan.Connectors.BizTalk.UI.Windows.ViewSpecificationDefinitionForms;
-using Almevan.Connectors.BizTalk.UI.Windows.ViewStatisticForms;
 using Almevan.Connectors.Util;
 using Almevan.Shared;
-using Almevan.Shared.Network;
 using Almevan.Shared.UI.Util;
 using Almevan.Shared.Util;
+using FileUtil = Almevan.Shared.Util.FileUtil;
+using ResourceUtil = Almevan.Shared.Util.ResourceUtil;
 
 namespace Almevan.Connectors.BizTalk
 {
-    public class BizTalkProvider : BaseConnectorProvider, ISpecificationDefinitionExporterConnector, ISpecificationDefinitionImporterConnector
+    public class BizTalkProvider : Almevan.Connectors.HL7.BaseConnectorProvider, ISpecificationDefinitionExporterConnector, ISpecificationDefinitionImporterConnector
     {
         private const String TRIGGER_EVENT_ROOT_REFERENCE = "{0}_{1}_GLO_DEF";
         private const String SEGMENT_ROOT_ELEMENT = "HL7DefinedSegments";
