@@ -116,7 +116,7 @@ namespace Almevan.Connectors.Ensemble.UI
         }
         #endregion
 
-        private Shared.UI.CxComboBox cbxDatabaseConnection;
+        private Almevan.Shared.UI.CxComboBox cbxDatabaseConnection;
         private System.Windows.Forms.Label lblDatabaseConnection;
         private Almevan.Shared.UI.LinkLabel btnOpenDatabaseConnectionEditor;
     }

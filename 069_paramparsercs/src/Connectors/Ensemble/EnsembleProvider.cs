@@ -15,10 +15,15 @@ using Almevan.Shared;
 using Almevan.Shared.UI.Util;
 using Almevan.Shared.Util;
 using Res = Almevan.Connectors.Ensemble.Resources.Resource;
+using DataAccessConnectionInformationEventArgs = Almevan.Connectors.Ensemble.UI.Presentation.DataAccessConnectionInformationEventArgs;
+using DataImporterConfigurationEventArgs = Almevan.Connectors.Ensemble.UI.Presentation.DataImporterConfigurationEventArgs;
+using DatabaseUtil = Almevan.Connectors.Util.DatabaseUtil;
+using NetworkUtil = Almevan.Shared.Util.NetworkUtil;
+using ResourceUtil = Almevan.Shared.Util.ResourceUtil;
 
 namespace Almevan.Connectors.Ensemble
 {
-    public class EnsembleProvider : BaseConnectorProvider, IConnector, IDataAccessConnector, IDataImporterConnector, IDiagramImporterConnector, INetworkConnectionConnector, ISpecificationDefinitionExporterConnector, ISpecificationDefinitionImporterConnector
+    public class EnsembleProvider : Almevan.Connectors.HL7.BaseConnectorProvider, IConnector, IDataAccessConnector, IDataImporterConnector, IDiagramImporterConnector, INetworkConnectionConnector, ISpecificationDefinitionExporterConnector, ISpecificationDefinitionImporterConnector
     {
         //----Fields
         public const string PARAMETER_DATABASE_CONNECTION_NAME = "DatabaseConnectionName";
@@ -589,7 +594,7 @@ namespace Almevan.Connectors.Ensemble
                 string fileDialogFilterFolder = ResourceUtil.GetResource(Res.ResourceManager, "ffrImportSpecification");
 
                 //----Step 1: Open File
-                OpenDialogResult openResult = FormUtil.ShowLocalOpenDialog(param.CallerForm, fileDialogTitle, fileDialogFilter, fileDialogFilterFolder);
+                OpenDialogResult openResult = FormUtil.ShowLocalOpenDialog(param.CallerForm, fileDialogTitle, fileDialogFilter, fileDialogFilterFolder, OpenDialogType.Simple);
                 List<OpenSaveEntry> openSaveEntries = openResult == null ? null : openResult.OpenEntries;
                 if (openSaveEntries != null)
                 {

@@ -5,6 +5,8 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Text.RegularExpressions;
+using DatabaseUtil = Almevan.Connectors.Util.DatabaseUtil;
+using ResourceUtil = Almevan.Shared.Util.ResourceUtil;
 
 namespace Almevan.Connectors.Ensemble.Util
 {
