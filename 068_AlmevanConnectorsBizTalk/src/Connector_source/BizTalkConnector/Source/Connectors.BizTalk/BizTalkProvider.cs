@@ -26,7 +26,7 @@ namespace Almevan.Connectors.BizTalk
         private const String SEGMENT_ROOT_ELEMENT = "HL7DefinedSegments";
         private const String DATA_TYPE_ROOT_ELEMENT = "HL7DefinedDataTypes";
         private const String TABLE_ROOT_ELEMENT = "HL7DefinedTables";
-        private const String RESULT_TRIGGER_EVENT_FILE_NAME = @"{0}\{1}.xsd";
+        private const String RESULT_TRIGGER_EVENT_FILE_NAME = "{0}/{1}.xsd";
         private const String RESULT_SEGMENT_FILE_NAME = @"segments_{0}.xsd";
         private const String RESULT_DATA_TYPE_FILE_NAME = @"datatypes_{0}.xsd";
         private const String RESULT_TABLE_FILE_NAME = @"tablevalues_{0}.xsd";
@@ -157,7 +157,7 @@ namespace Almevan.Connectors.BizTalk
                         }
                         GenerateSegmentGroupOrSegments(rootSequence, segmentGroupOrSegmentReferences, specificationDefinition, simpleSpecificationFilter, importSegmentNamespace, new Dictionary<String, int>());
 
-                        FileInfo fileInfo = new FileInfo(String.Format(@"{0}\{1}", folderPathDestination, resultTriggerEventFileName));
+                        FileInfo fileInfo = new FileInfo(Path.Combine(folderPathDestination, resultTriggerEventFileName));
                         if (fileInfo.Directory != null && !fileInfo.Directory.Exists)
                         {
                             fileInfo.Directory.Create();
@@ -345,7 +345,7 @@ namespace Almevan.Connectors.BizTalk
                     rootSequence.Items.Add(element);
                 }
 
-                using (XmlTextWriter writer = new XmlTextWriter(String.Format(@"{0}\{1}", folderPathDestination, resultSegmentFileName), Encoding.UTF8))
+                using (XmlTextWriter writer = new XmlTextWriter(Path.Combine(folderPathDestination, resultSegmentFileName), Encoding.UTF8))
                 {
                     writer.Formatting = Formatting.Indented;
                     schema.Write(writer);
@@ -501,7 +501,7 @@ namespace Almevan.Connectors.BizTalk
                     rootSequence.Items.Add(element);
                 }
 
-                using (XmlTextWriter writer = new XmlTextWriter(String.Format(@"{0}\{1}", folderPathDestination, resultDataTypeFileName), Encoding.UTF8))
+                using (XmlTextWriter writer = new XmlTextWriter(Path.Combine(folderPathDestination, resultDataTypeFileName), Encoding.UTF8))
                 {
                     writer.Formatting = Formatting.Indented;
                     schema.Write(writer);
@@ -562,7 +562,7 @@ namespace Almevan.Connectors.BizTalk
                     rootSequence.Items.Add(element);
                 }
 
-                using (XmlTextWriter writer = new XmlTextWriter(String.Format(@"{0}\{1}", folderPathDestination, resultTableFileName), Encoding.UTF8))
+                using (XmlTextWriter writer = new XmlTextWriter(Path.Combine(folderPathDestination, resultTableFileName), Encoding.UTF8))
                 {
                     writer.Formatting = Formatting.Indented;
                     schema.Write(writer);

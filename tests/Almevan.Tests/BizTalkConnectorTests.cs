@@ -1,0 +1,42 @@
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Xml.Linq;
+using Almevan.Connectors;
+using Almevan.Connectors.BizTalk;
+using Almevan.Connectors.HL7;
+using Xunit;
+
+namespace Almevan.Tests
+{
+    public class BizTalkConnectorTests
+    {
+        [Fact]
+        public void ExportSpecificationDefinition_WritesTableSchema()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+            Directory.CreateDirectory(folder);
+            try
+            {
+                var specification = new BaseSpecificationDefinition { HL7Version = "2.5" };
+                specification.AddTable(new BaseTableMetadata
+                {
+                    Id = "0001",
+                    Table = new BaseTable { Id = "0001", Entries = new List<BaseTableEntry> { new BaseTableEntry { Value = "F" }, new BaseTableEntry { Value = "M" } } }
+                });
+
+                new BizTalkProvider().ExportSpecificationDefinition(new SpecificationDefinitionExporterParam { FolderPathDestination = folder, Name = "profile", SpecificationDefinition = specification });
+
+                string tableSchema = Path.Combine(folder, "tablevalues_25.xsd");
+                Assert.True(File.Exists(tableSchema));
+                XNamespace xs = "http://www.w3.org/2001/XMLSchema";
+                XElement simpleType = XDocument.Load(tableSchema).Descendants(xs + "simpleType").Single(e => (string)e.Attribute("name") == "Table_0001");
+                Assert.Equal(new[] { "F", "M" }, simpleType.Descendants(xs + "enumeration").Select(e => (string)e.Attribute("value")).ToArray());
+            }
+            finally
+            {
+                Directory.Delete(folder, true);
+            }
+        }
+    }
+}
