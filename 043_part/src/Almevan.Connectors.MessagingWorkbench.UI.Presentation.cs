@@ -36,6 +36,6 @@ namespace Almevan.Connectors.MessagingWorkbench.UI.Presentation
         /// <summary>
         /// Gets or sets the connector
         /// </summary>
-        public Almevan.Connectors.MessagingWorkbench.IConnector Connector { get; set; }
+        public Almevan.Connectors.IConnector Connector { get; set; }
     }
 }

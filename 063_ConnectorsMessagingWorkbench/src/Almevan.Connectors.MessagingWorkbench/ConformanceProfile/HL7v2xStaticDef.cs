@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Almevan.Connectors.HL7;
-using Almevan.Connectors.MessagingWorkbench.Util;
+using Almevan.Connectors.Rhapsody.Util;
 using Almevan.Shared.Util;
 
 using System.Xml;

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using System.Xml.Serialization;
 
 using Almevan.Connectors.HL7;
-using Almevan.Connectors.MessagingWorkbench.Util;
+using Almevan.Connectors.Rhapsody.Util;
 
 namespace Almevan.Connectors.MessagingWorkbench.ConformanceProfile
 {    

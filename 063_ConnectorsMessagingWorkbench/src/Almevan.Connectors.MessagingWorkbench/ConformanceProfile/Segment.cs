@@ -7,7 +7,7 @@ using System.Xml.Serialization;
 
 using Almevan.Shared;
 using Almevan.Connectors.HL7;
-using Almevan.Connectors.MessagingWorkbench.Util;
+using Almevan.Connectors.Rhapsody.Util;
 using Almevan.Shared.Util;
 
 namespace Almevan.Connectors.MessagingWorkbench.ConformanceProfile

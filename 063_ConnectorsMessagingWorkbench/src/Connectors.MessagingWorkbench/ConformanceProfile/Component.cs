@@ -1,5 +1,5 @@
 using Almevan.Connectors.HL7;
-using Almevan.Connectors.MessagingWorkbench.Util;
+using Almevan.Connectors.Rhapsody.Util;
 using Almevan.Shared.Util;
 using System;
 using System.Collections.Generic;

@@ -83,7 +83,7 @@ namespace Almevan.Connectors.MessagingWorkbench.ConformanceProfile
                 segmentLink.Max = Segment.Max;
                 segmentLink.Min = Segment.Min;
 
-                var baseUsageTypes = CollectionUtil.GetListFromEnumerator(Enum.GetValues(typeof(BaseUsageType)).GetEnumerator()).Select(p => p.ToString());
+                var baseUsageTypes = CollectionUtil.GetListFromEnumerator<object>(Enum.GetValues(typeof(BaseUsageType)).GetEnumerator()).Select(p => p.ToString());
 
                 segmentLink.Usage = !string.IsNullOrEmpty(Segment.Usage) && baseUsageTypes.Contains(Segment.Usage) ?
                     (BaseUsageType)Enum.Parse(typeof(BaseUsageType), Segment.Usage) : BaseUsageType.Conditional;
@@ -107,7 +107,7 @@ namespace Almevan.Connectors.MessagingWorkbench.ConformanceProfile
                 segmentGroupLink.Max = SegGroup.Max;
                 segmentGroupLink.Min = SegGroup.Min;
 
-                var baseUsageTypes = CollectionUtil.GetListFromEnumerator(Enum.GetValues(typeof(BaseUsageType)).GetEnumerator()).Select(p => p.ToString());
+                var baseUsageTypes = CollectionUtil.GetListFromEnumerator<object>(Enum.GetValues(typeof(BaseUsageType)).GetEnumerator()).Select(p => p.ToString());
 
                 segmentGroupLink.Usage = !string.IsNullOrEmpty(SegGroup.Usage) && baseUsageTypes.Contains(SegGroup.Usage) ? 
                     (BaseUsageType)Enum.Parse(typeof(BaseUsageType), SegGroup.Usage) : BaseUsageType.Conditional;

@@ -1,7 +1,7 @@
 namespace Almevan.Connectors.MessagingWorkbench.ConformanceProfile
 {
     using Almevan.Connectors.HL7;
-    using Almevan.Connectors.MessagingWorkbench.Util;
+    using Almevan.Connectors.Rhapsody.Util;
     using Almevan.Shared.Util;
     using System;
     using System.Xml;
