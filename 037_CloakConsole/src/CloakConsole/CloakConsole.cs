@@ -5,6 +5,7 @@ using System.IO;
 using System.Linq;
 using Almevan.ServerAdapter.HL7;
 using Almevan.Shared;
+using Almevan.Shared.Entity.DeIdentification;
 using Almevan.Shared.HL7;
 using Almevan.Shared.HL7.Message;
 using Almevan.Shared.HL7.Specification;
@@ -492,7 +493,7 @@ namespace Almevan.Cloak.Console
                         }
 
                         var deIdentificationContext = DeIdentificationContext;
-                        using (var persistentDictionary = deIdentificationContext.ProcessedElements = new HL7PersistentDictionary(persistentInformationDictionaryFilePath, persistentInformationDictionarySaveFrequency, new DeIdentificationValueDictionaryProvider()))
+                        using (var persistentDictionary = deIdentificationContext.ProcessedElements = new GenericPersistentDictionary(persistentInformationDictionaryFilePath, persistentInformationDictionarySaveFrequency, new DeIdentificationValueDictionaryProvider()))
                         {
 
                             foreach (var fileMessage in FileMessages)

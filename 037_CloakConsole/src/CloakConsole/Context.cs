@@ -12,7 +12,7 @@ namespace Almevan.Cloak.Console
     {
         #region Constants
 
-        private const string APP_SETTINGS_RESULT_PATH_DEFAULT_VALUE = @"\result.txt";
+        private const string APP_SETTINGS_RESULT_PATH_DEFAULT_VALUE = "result.txt";
 
         #endregion
 
@@ -109,10 +109,10 @@ namespace Almevan.Cloak.Console
             {
                 if (string.IsNullOrEmpty(_deIdentificationResultPath))
                 {
-                    _deIdentificationResultPath = Environment.CurrentDirectory + APP_SETTINGS_RESULT_PATH_DEFAULT_VALUE;
+                    _deIdentificationResultPath = Path.Combine(Environment.CurrentDirectory, APP_SETTINGS_RESULT_PATH_DEFAULT_VALUE);
                 }
 
-                var deIdentificationResultDirectory = FileUtil.GetDirectoryFromFilePath(_deIdentificationResultPath);
+                var deIdentificationResultDirectory = Path.GetDirectoryName(Path.GetFullPath(_deIdentificationResultPath));
                 if (!File.Exists(_deIdentificationResultPath) && !Directory.Exists(deIdentificationResultDirectory))
                 {
                     Directory.CreateDirectory(deIdentificationResultDirectory);
