@@ -8,6 +8,8 @@ using System.Text.RegularExpressions;
 
 namespace Almevan.Report.Util
 {
+    using Table = DocumentFormat.OpenXml.Wordprocessing.Table;
+
     public class DocumentUtil
     {
         /// <summary>

@@ -79,16 +79,15 @@ namespace Almevan.Report.Util
         public static void Initialize()
         {
             string baseDirectory = Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData);
-            PDFUtil.MYRIADPRO_LIGHT = BaseFont.CreateFont(
-                Path.Combine(baseDirectory, "Caristix", "Common", "Report", "PDF", "MYRIADPRO-LIGHT.otf"),
-                BaseFont.CP1252,
-                true
-            );
-            PDFUtil.MYRIADPRO_SEMIBOLD = BaseFont.CreateFont(
-                Path.Combine(baseDirectory, "Caristix", "Common", "Report", "PDF", "MYRIADPRO-SEMIBOLD.otf"), 
-                BaseFont.CP1252, 
-                true
-            );
+            string lightFontPath = Path.Combine(baseDirectory, "Caristix", "Common", "Report", "PDF", "MYRIADPRO-LIGHT.otf");
+            string semiboldFontPath = Path.Combine(baseDirectory, "Caristix", "Common", "Report", "PDF", "MYRIADPRO-SEMIBOLD.otf");
+            // The Myriad Pro fonts are not shipped: the PDF library's built-in Helvetica stands in when they are absent.
+            PDFUtil.MYRIADPRO_LIGHT = File.Exists(lightFontPath)
+                ? BaseFont.CreateFont(lightFontPath, BaseFont.CP1252, true)
+                : BaseFont.CreateFont(BaseFont.HELVETICA, BaseFont.CP1252, false);
+            PDFUtil.MYRIADPRO_SEMIBOLD = File.Exists(semiboldFontPath)
+                ? BaseFont.CreateFont(semiboldFontPath, BaseFont.CP1252, true)
+                : BaseFont.CreateFont(BaseFont.HELVETICA_BOLD, BaseFont.CP1252, false);
 
             PDFUtil.CLEAR_GRAY = new BaseColor(Color.FromArgb(228, 227, 223));
             PDFUtil.LIGHT_GRAY = new BaseColor(Color.FromArgb(208, 202, 194));
