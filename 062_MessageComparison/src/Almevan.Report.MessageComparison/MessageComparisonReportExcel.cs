@@ -333,7 +333,7 @@ namespace Almevan.Report.MessageComparison
             string filterExcludeText = ResourceUtil.GetResource(Resources.Resource.ResourceManager, "lblMessageComparisonReportFilterTypeExclude");
             string filterIncludeText = ResourceUtil.GetResource(Resources.Resource.ResourceManager, "lblMessageComparisonReportFilterTypeInclude");
 
-            string filterTypeText = args.Configuration.MessageComparisonFilter.Type == HL7MessageComparisonFilterType.Exclusion
+            string filterTypeText = args.Configuration.MessageComparisonFilter.Type == HL7MessageComparisonFilterType.Exclude
                                     ? filterExcludeText
                                     : filterIncludeText;
             string filtersLabel = string.Format(ResourceUtil.GetResource(Resources.Resource.ResourceManager, "lblMessageComparisonReportFilters"), filterTypeText);

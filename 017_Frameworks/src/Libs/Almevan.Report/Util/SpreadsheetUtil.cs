@@ -182,7 +182,7 @@ namespace Almevan.Report.Util
 		#endregion
 
 		#region CreateRow
-		public static Row CreateRow(Worksheet worksheet, uint rowIndex, double? height) {
+		public static Row CreateRow(Worksheet worksheet, uint rowIndex, double? height = null) {
 			// Get the sheetData cell table.
 			var sheetData = worksheet.Elements<SheetData>().FirstOrDefault();
 
