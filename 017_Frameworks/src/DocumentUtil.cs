@@ -10,7 +10,7 @@ namespace Almevan.Report.Util
 {
     using Table = DocumentFormat.OpenXml.Wordprocessing.Table;
 
-    public class DocumentUtil
+    public static class DocumentUtil
     {
         /// <summary>
         /// Creates the page spacing.
@@ -313,7 +313,7 @@ namespace Almevan.Report.Util
         /// <param name="bookmarkRef">The bookmark reference.</param>
         /// <param name="exact">if set to <c>true</c> [exact].</param>
         /// <returns></returns>
-        public static Paragraph FindBookmarkedParagraph(OpenXmlElement body, string bookmarkRef, bool exact)
+        public static Paragraph FindBookmarkedParagraph(this OpenXmlElement body, string bookmarkRef, bool exact)
         {
             if (body != null && !string.IsNullOrEmpty(bookmarkRef))
             {
@@ -338,7 +338,7 @@ namespace Almevan.Report.Util
         /// <param name="exact">if set to <c>true</c> [exact].</param>
         /// <param name="searchOthersParagraph">if set to <c>true</c> [search others paragraph].</param>
         /// <returns></returns>
-        public static Dictionary<string, List<Paragraph>> FindBookmarkedParagraph(OpenXmlElement body, List<string> bookmarkRefs, bool exact, bool searchOthersParagraph)
+        public static Dictionary<string, List<Paragraph>> FindBookmarkedParagraph(this OpenXmlElement body, List<string> bookmarkRefs, bool exact, bool searchOthersParagraph)
         {
             Dictionary<string, List<Paragraph>> result = new Dictionary<string, List<Paragraph>>();
 
@@ -418,7 +418,7 @@ namespace Almevan.Report.Util
         /// <param name="bookmarkRef">The bookmark reference.</param>
         /// <param name="exact">if set to <c>true</c> [exact].</param>
         /// <returns></returns>
-        public static Dictionary<string, Table> FindBookmarkedTable(OpenXmlElement body, string bookmarkRef, bool exact)
+        public static Dictionary<string, Table> FindBookmarkedTable(this OpenXmlElement body, string bookmarkRef, bool exact)
         {
             Dictionary<string, Table> result = new Dictionary<string, Table>();
 
@@ -441,7 +441,7 @@ namespace Almevan.Report.Util
         /// <param name="dictionaryParagraphs">The dictionary paragraphs.</param>
         /// <param name="bookmarkRef">The bookmark reference.</param>
         /// <returns></returns>
-        public static List<Paragraph> FindSpecificBookmarkedParagraph(Dictionary<string, List<Paragraph>> dictionaryParagraphs, string bookmarkRef)
+        public static List<Paragraph> FindSpecificBookmarkedParagraph(this Dictionary<string, List<Paragraph>> dictionaryParagraphs, string bookmarkRef)
         {
             if (dictionaryParagraphs != null && dictionaryParagraphs.Count > 0 && !string.IsNullOrEmpty(bookmarkRef) && dictionaryParagraphs.ContainsKey(bookmarkRef))
             {
@@ -459,7 +459,7 @@ namespace Almevan.Report.Util
         /// <param name="sequenceColumnIndex">Index of the sequence column.</param>
         /// <param name="sequence">The sequence.</param>
         /// <returns></returns>
-        public static TableRow FindBookmarkedTable(Dictionary<string, Table> dictionaryTables, string bookmarkRef, int sequenceColumnIndex, int sequence)
+        public static TableRow FindBookmarkedTable(this Dictionary<string, Table> dictionaryTables, string bookmarkRef, int sequenceColumnIndex, int sequence)
         {
             if (dictionaryTables != null && dictionaryTables.ContainsKey(bookmarkRef) && !string.IsNullOrEmpty(bookmarkRef) && sequenceColumnIndex >= 0 && sequence >= 0)
             {
@@ -476,7 +476,7 @@ namespace Almevan.Report.Util
         /// <param name="bookmarkRef">The bookmark reference.</param>
         /// <param name="startIndex">The start index.</param>
         /// <returns></returns>
-        public static List<TableRow> FindBookmarkedTable(Dictionary<string, Table> dictionaryTables, string bookmarkRef, int startIndex)
+        public static List<TableRow> FindBookmarkedTable(this Dictionary<string, Table> dictionaryTables, string bookmarkRef, int startIndex)
         {
             if (dictionaryTables != null && dictionaryTables.ContainsKey(bookmarkRef) && !string.IsNullOrEmpty(bookmarkRef) && startIndex >= 0)
             {
@@ -501,7 +501,7 @@ namespace Almevan.Report.Util
         /// <param name="table">The table.</param>
         /// <param name="startColumn">The start column.</param>
         /// <returns></returns>
-        public static List<string> GetColumnName(Table table, int startColumn)
+        public static List<string> GetColumnName(this Table table, int startColumn)
         {
             List<string> result = new List<string>();
 
@@ -543,7 +543,7 @@ namespace Almevan.Report.Util
         /// <param name="sequenceColumnIndex">Index of the sequence column.</param>
         /// <param name="processedSequences">The processed sequences.</param>
         /// <returns></returns>
-        public static List<TableRow> FindRemainingBookmarkedTable(Dictionary<string, Table> dictionaryTables, string bookmarkRef, int sequenceColumnIndex, List<int> processedSequences)
+        public static List<TableRow> FindRemainingBookmarkedTable(this Dictionary<string, Table> dictionaryTables, string bookmarkRef, int sequenceColumnIndex, List<int> processedSequences)
         {
             if (dictionaryTables != null && dictionaryTables.ContainsKey(bookmarkRef) && !string.IsNullOrEmpty(bookmarkRef) && sequenceColumnIndex >= 0 && processedSequences != null && processedSequences.Count > 0)
             {
@@ -576,7 +576,7 @@ namespace Almevan.Report.Util
         /// <param name="tableRow">The table row.</param>
         /// <param name="columnIndex">Index of the column.</param>
         /// <returns></returns>
-        public static string GetTableCellValue(TableRow tableRow, int columnIndex)
+        public static string GetTableCellValue(this TableRow tableRow, int columnIndex)
         {
             List<TableCell> tableCells = tableRow == null ? new List<TableCell>() : tableRow.Where(c => c is TableCell).Select(c => c as TableCell).ToList();
 
@@ -593,7 +593,7 @@ namespace Almevan.Report.Util
         /// </summary>
         /// <param name="listParagraph">The list paragraph.</param>
         /// <returns></returns>
-        public static string GetParagraphContent(List<Paragraph> listParagraph)
+        public static string GetParagraphContent(this List<Paragraph> listParagraph)
         {
             StringBuilder wordParagraph = new StringBuilder();
 

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Almevan.Public.API;
 using Almevan.Report.ConformanceProfile.Resources;
 using Almevan.Report.Util;
 using Almevan.Shared;
@@ -648,7 +647,7 @@ namespace Almevan.Report.ConformanceProfile
                     rowCounter += 2;
                     if (tablePair.Value.Table?.Entries != null)
                     {
-                        Table table = tablePair.Value.Table;
+                        var table = tablePair.Value.Table;
                         SpreadsheetUtil.UpdateValue(document, sheet, rowCounter + 2, 1, valueResource, HEADER_LEFT_STYLE, CellValues.SharedString);
                         SpreadsheetUtil.UpdateValue(document, sheet, rowCounter + 2, 2, descriptionResource, HEADER_CENTER_STYLE, CellValues.SharedString);
                         SpreadsheetUtil.UpdateValue(document, sheet, rowCounter + 2, 3, commentResource, (customColumns.Count > 0) ? HEADER_CENTER_STYLE : HEADER_RIGHT_STYLE, CellValues.SharedString);

@@ -17,7 +17,7 @@ using XDR = DocumentFormat.OpenXml.Drawing.Spreadsheet;
 
 namespace Almevan.Report.Util
 {
-	public class SpreadsheetUtil
+	public static class SpreadsheetUtil
 	{
 		private const int CELL_CONTENT_LIMIT = 32767;
 
@@ -62,7 +62,7 @@ namespace Almevan.Report.Util
 			return AddWorksheet(document, sheetName, true);
 		}
 		
-		public static Worksheet AddWorksheet(SpreadsheetDocument document, string sheetName, bool visible) {
+		public static Worksheet AddWorksheet(this SpreadsheetDocument document, string sheetName, bool visible) {
 			return AddWorksheet(document, sheetName, visible, new Worksheet(new SheetData()));
 		}
 
@@ -148,7 +148,7 @@ namespace Almevan.Report.Util
 		#endregion
 
 		#region GetWorksheet
-		public static Worksheet GetWorksheet(SpreadsheetDocument document, string sheetName) {
+		public static Worksheet GetWorksheet(this SpreadsheetDocument document, string sheetName) {
             if(document == null || document.WorkbookPart == null || document.WorkbookPart.Workbook == null) {
 				return null;
 			}
@@ -166,7 +166,7 @@ namespace Almevan.Report.Util
 		#endregion
 
 		#region CreateColumn
-		public static Column CreateColumn(Worksheet worksheet, int min, int max, double width) {
+		public static Column CreateColumn(this Worksheet worksheet, int min, int max, double width) {
 			var columns = worksheet.Elements<Columns>().FirstOrDefault();
 			if(columns == null) {
 				var sheetData = worksheet.GetFirstChild<SheetData>();
@@ -182,7 +182,7 @@ namespace Almevan.Report.Util
 		#endregion
 
 		#region CreateRow
-		public static Row CreateRow(Worksheet worksheet, uint rowIndex, double? height = null) {
+		public static Row CreateRow(this Worksheet worksheet, uint rowIndex, double? height = null) {
 			// Get the sheetData cell table.
 			var sheetData = worksheet.Elements<SheetData>().FirstOrDefault();
 
@@ -204,7 +204,7 @@ namespace Almevan.Report.Util
 		#endregion
 
 		#region CreateCell
-		public static string CreateCell(SpreadsheetDocument document, Worksheet worksheet, Row row, int rowIndex, int columnIndex, string value, uint styleIndex, CellValues cellValueType) {
+		public static string CreateCell(this SpreadsheetDocument document, Worksheet worksheet, Row row, int rowIndex, int columnIndex, string value, uint styleIndex, CellValues cellValueType) {
 			return CreateCell(document, worksheet, row, rowIndex, columnIndex, value, null, styleIndex, cellValueType);
 		}
 
@@ -221,7 +221,7 @@ namespace Almevan.Report.Util
 		#endregion
 
 		#region UpdateValue
-		public static string UpdateValue(SpreadsheetDocument document, Worksheet worksheet, int rowIndex, int columnIndex, string value, uint styleIndex, CellValues cellValueType) {
+		public static string UpdateValue(this SpreadsheetDocument document, Worksheet worksheet, int rowIndex, int columnIndex, string value, uint styleIndex, CellValues cellValueType) {
 			var cellName = GetCellAddress(rowIndex, columnIndex);
 
 			// If the cell already exists, update its value. Otherwise create a new cell.
@@ -310,7 +310,7 @@ namespace Almevan.Report.Util
 		#endregion
 		
 		#region MergeCells
-		public static void MergeCells(Worksheet worksheet, int rowIndex, int startColumnIndex, int endColumnIndex) {
+		public static void MergeCells(this Worksheet worksheet, int rowIndex, int startColumnIndex, int endColumnIndex) {
 			for(var ixCol = startColumnIndex; ixCol <= endColumnIndex; ixCol++) {
 				InsertCellInWorksheet(worksheet, GetCellAddress(rowIndex, startColumnIndex));
 			}

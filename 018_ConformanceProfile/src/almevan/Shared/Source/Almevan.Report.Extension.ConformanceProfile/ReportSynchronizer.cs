@@ -12,6 +12,7 @@ namespace Almevan.Report.ConformanceProfile
 
     using DocumentFormat.OpenXml;
     using DocumentFormat.OpenXml.Wordprocessing;
+    using Table = DocumentFormat.OpenXml.Wordprocessing.Table;
 
     /// <summary>
     /// Report synchronizer.
