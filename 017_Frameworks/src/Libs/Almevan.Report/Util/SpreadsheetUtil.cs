@@ -221,7 +221,7 @@ namespace Almevan.Report.Util
 		#endregion
 
 		#region UpdateValue
-		public static string UpdateValue(this SpreadsheetDocument document, Worksheet worksheet, int rowIndex, int columnIndex, string value, uint styleIndex, CellValues cellValueType) {
+		public static string UpdateValue(this SpreadsheetDocument document, Worksheet worksheet, int rowIndex, int columnIndex, string value, uint styleIndex, CellValues cellValueType = CellValues.String) {
 			var cellName = GetCellAddress(rowIndex, columnIndex);
 
 			// If the cell already exists, update its value. Otherwise create a new cell.
