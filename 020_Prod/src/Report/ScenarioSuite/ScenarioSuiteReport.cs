@@ -966,8 +966,8 @@ namespace Almevan.Report.ScenarioSuite
                                 parts.AppendLine(String.Format(ResourceUtil.GetResource(Resources.Resource.ResourceManager, "lblScenarioSuiteReport_Validation_ExpectedMessageCount"), taskExecution.ExpectedMessageCount), CELL_TEXT_TASK_FORMAT);
                                 String segmentDelimiter = ApplicationContext.Instance.AppSettings.GetAppSettingsEntry<String>(AppSettingType.EndOfLineDelimiter);
                                 Int32 receivedMessageCount = HL7MessageReader.CountMessageInString(taskExecution.Result, segmentDelimiter);
-                                UInt32 format = taskExecution.ExpectedMessageCount != receivedMessageCount ? CELL_TEXT_TASK_RED_FORMAT : CELL_TEXT_TASK_FORMAT;
-                                parts.AppendLine(String.Format(ResourceUtil.GetResource(Resources.Resource.ResourceManager, "lblScenarioSuiteReport_Validation_ReceivedMessageCount"), receivedMessageCount), format);
+                                UInt32 messageCountFormat = taskExecution.ExpectedMessageCount != receivedMessageCount ? CELL_TEXT_TASK_RED_FORMAT : CELL_TEXT_TASK_FORMAT;
+                                parts.AppendLine(String.Format(ResourceUtil.GetResource(Resources.Resource.ResourceManager, "lblScenarioSuiteReport_Validation_ReceivedMessageCount"), receivedMessageCount), messageCountFormat);
                             }
 
                             if (taskExecution.ContainsValidation)
