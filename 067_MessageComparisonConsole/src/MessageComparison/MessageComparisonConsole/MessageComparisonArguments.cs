@@ -33,7 +33,7 @@ namespace Almevan.MessageComparison
             {
                 MessagePath1 = ValidateFilePath(args.ElementAtOrDefault(0), true),
                 MessagePath2 = ValidateFilePath(args.ElementAtOrDefault(1), true),
-                ReportPath = @".\message-comparison report.pdf",
+                ReportPath = Path.Combine(".", "message-comparison report.pdf"),
                 ReportType = DocumentPackageType.PDF
             };
 

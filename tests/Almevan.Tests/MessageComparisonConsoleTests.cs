@@ -1,0 +1,45 @@
+using System;
+using System.IO;
+using System.Text;
+using iTextSharp.text.pdf;
+using Xunit;
+
+namespace Almevan.Tests
+{
+    public class MessageComparisonConsoleTests
+    {
+        [Fact]
+        public void Main_WritesThePdfReportOfTheDifferencesBetweenTwoLogs()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "AlmevanMessageComparisonConsole_" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            string log1 = Path.Combine(folder, "reference.hl7");
+            string log2 = Path.Combine(folder, "compared.hl7");
+            string reportPath = Path.Combine(folder, "report.pdf");
+            File.WriteAllText(log1, "MSH|^~\\&|LAB|HOSP|EHR|HOSP|20240101120000||ADT^A01|1|P|2.5\rPID|1||12345||SMITH^JOHN\r");
+            File.WriteAllText(log2, "MSH|^~\\&|LAB|HOSP|EHR|HOSP|20240101120000||ADT^A01|1|P|2.5\rPID|1||12345||SMYTHE^JOHN\r");
+            try
+            {
+                Almevan.MessageComparison.Console.Program.Main(new[] { log1, log2, "-r", reportPath, "-rc", "Nightly feed check" });
+
+                var pdfReader = new PdfReader(reportPath);
+                try
+                {
+                    string summaryPage = Encoding.GetEncoding(1252).GetString(pdfReader.GetPageContent(1));
+                    string resultsPage = Encoding.GetEncoding(1252).GetString(pdfReader.GetPageContent(pdfReader.NumberOfPages));
+                    Assert.Contains("Nightly feed check", summaryPage);
+                    Assert.Contains("(SMITH)", resultsPage);
+                    Assert.Contains("(SMYTHE)", resultsPage);
+                }
+                finally
+                {
+                    pdfReader.Close();
+                }
+            }
+            finally
+            {
+                Directory.Delete(folder, true);
+            }
+        }
+    }
+}
