@@ -266,13 +266,13 @@ namespace Almevan.Cloak.Console
                                 switch (args[i + 1])
                                 {
                                     case "Initial":
-                                        Context.Instance.DeIdentificationResultType = SplitResultsOptions.SplitByMessageLogFile;
+                                        Context.Instance.DeIdentificationResultType = SplitResultsOptions.InitialFileStructure;
                                         break;
                                     case "Size":
-                                        Context.Instance.DeIdentificationResultType = SplitResultsOptions.SplitBySize;
+                                        Context.Instance.DeIdentificationResultType = SplitResultsOptions.CustomizedSize;
                                         break;
                                     case "Count":
-                                        Context.Instance.DeIdentificationResultType = SplitResultsOptions.SplitByMessageCount;
+                                        Context.Instance.DeIdentificationResultType = SplitResultsOptions.MessageCount;
                                         break;
                                     case "NoSplit":
                                     default:
@@ -280,7 +280,7 @@ namespace Almevan.Cloak.Console
                                         break;
                                 }
 
-                                if (Context.Instance.DeIdentificationResultType == SplitResultsOptions.SplitBySize || Context.Instance.DeIdentificationResultType == SplitResultsOptions.SplitByMessageCount)
+                                if (Context.Instance.DeIdentificationResultType == SplitResultsOptions.CustomizedSize || Context.Instance.DeIdentificationResultType == SplitResultsOptions.MessageCount)
                                 {
                                     if (args.Length > i + 2)
                                     {
