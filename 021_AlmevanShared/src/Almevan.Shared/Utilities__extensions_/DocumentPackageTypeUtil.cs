@@ -10,7 +10,7 @@ namespace Almevan.Shared
     /// File extensions, dialog filters, names and display names of the document package types.
     /// Extensions are given without the dot, except the alternate extensions (compared to FileInfo.Extension).
     /// </summary>
-    public static class DocumentPackageTypeUtil
+    public static partial class DocumentPackageTypeUtil
     {
         #region Constants
 

@@ -506,7 +506,7 @@ namespace Almevan.Shared.HL7.UI
 
 		public void InitializeLibraryResources()
 		{
-			trvReferenceLibrary.ImageList = DocumentPackageTypeIconUtil.CreateDocumentPackageTypeImageList();
+			trvReferenceLibrary.ImageList = DocumentPackageTypeUtil.CreateDocumentPackageTypeImageList();
 		}
 
 		public void CloseMessageGapAnalysisOption()

@@ -316,7 +316,7 @@ namespace Almevan.Shared.UI
                 this.chkDisableVersioning.CheckedChanged += chkDisableVersioning_CheckedChanged;
 
                 //Here we don't make a data binding bacause we need a special logic to show short cut
-                pbFileType.Image = DocumentPackageTypeIconUtil.GetIcon16(CurrentServerCommitModel.Type, CurrentServerCommitModel.IsShortcut);
+                pbFileType.Image = DocumentPackageTypeUtil.GetIcon16(CurrentServerCommitModel.Type, CurrentServerCommitModel.IsShortcut);
             }
         }
         #endregion View Events

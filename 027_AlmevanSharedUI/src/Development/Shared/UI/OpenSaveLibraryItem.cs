@@ -382,7 +382,7 @@ namespace Almevan.Shared.UI
         #region Methods
         public void InitializeLibraryResources()
         {
-            trvLibrary.ImageList = DocumentPackageTypeIconUtil.CreateDocumentPackageTypeImageList();
+            trvLibrary.ImageList = DocumentPackageTypeUtil.CreateDocumentPackageTypeImageList();
         }
 
         public void AbortOpenSaveLibraryItem()

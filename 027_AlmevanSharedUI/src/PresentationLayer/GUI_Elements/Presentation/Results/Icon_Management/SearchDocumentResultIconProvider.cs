@@ -26,7 +26,7 @@ namespace Almevan.Shared.UI
 
             if (docResultEntry != null)
             {
-                icon = DocumentPackageTypeIconUtil.GetIcon32(docResultEntry.DocumentPackageType, docResultEntry.IsShortcut);
+                icon = DocumentPackageTypeUtil.GetIcon32(docResultEntry.DocumentPackageType, docResultEntry.IsShortcut);
             }
 
             return icon;

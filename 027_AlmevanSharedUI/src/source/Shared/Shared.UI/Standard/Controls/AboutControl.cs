@@ -71,7 +71,7 @@ namespace Almevan.Shared.UI
 
                 lblType.Visible = visible;
                 lblTypeValue.Visible = visible;
-                pbType.Image = DocumentPackageTypeIconUtil.GetIcon32(value, IsShortcut);
+                pbType.Image = DocumentPackageTypeUtil.GetIcon32(value, IsShortcut);
                 lblTypeValue.Text = IsShortcut ? ResourceUtil.GetResource(Resource.ResourceManager, "lblAboutControl_Shortcut") : Almevan.Shared.DocumentPackageTypeUtil.GetDisplayName(value);
             }
 

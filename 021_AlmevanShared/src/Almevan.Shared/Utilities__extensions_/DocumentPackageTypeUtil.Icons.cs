@@ -1,9 +1,9 @@
 using System.Windows.Forms;
 using Almevan.Shared.UI.Resources;
 
-namespace Almevan.Shared.UI
+namespace Almevan.Shared
 {
-	public static class DocumentPackageTypeIconUtil
+	public static partial class DocumentPackageTypeUtil
 	{
 		public static System.Drawing.Image GetIcon16(this DocumentPackageType type)
 		{
