@@ -382,7 +382,7 @@ namespace Almevan.Shared.UI
         #region Methods
         public void InitializeLibraryResources()
         {
-            trvLibrary.ImageList = DocumentPackageTypeIconUtil.CreateDocumentPackageTypeImageList();
+            trvLibrary.ImageList = DocumentPackageTypeUtil.CreateDocumentPackageTypeImageList();
         }
 
         public void AbortOpenSaveLibraryItem()
@@ -596,12 +596,12 @@ namespace Almevan.Shared.UI
             ComponentResourceManager resources = new ComponentResourceManager(typeof(OpenSaveLibraryItem));
             this.trvLibrary = new Almevan.Shared.UI.CtxTreeView();
             this.ctxMenu = new System.Windows.Forms.ContextMenuStrip(this.components);
-            this.btnCancel = new System.Windows.Forms.Button();
-            this.btnOk = new System.Windows.Forms.Button();
+            this.btnCancel = new Button();
+            this.btnOk = new Button();
             this.lblFileName = new System.Windows.Forms.Label();
             this.breadcrumb = new Almevan.Shared.UI.Breadcrumb();
             this.panTreeView = new System.Windows.Forms.Panel();
-            this.btnBrowseLocal = new System.Windows.Forms.LinkLabel();
+            this.btnBrowseLocal = new LinkLabel();
             this.pbActions = new System.Windows.Forms.PictureBox();
             this.cboFilters = new Almevan.Shared.UI.CxComboBox();
             this.tableLayoutPanel1 = new System.Windows.Forms.TableLayoutPanel();
@@ -716,7 +716,7 @@ namespace Almevan.Shared.UI
             this.breadcrumb.Padding = new System.Windows.Forms.Padding(1);
             this.breadcrumb.Size = new System.Drawing.Size(387, 21);
             this.breadcrumb.TabIndex = 1;
-            this.breadcrumb.Breadcrumb_Clicked += new System.EventHandler<Almevan.Shared.UI.ObjectEventArgs>(this.breadcrumb_Breadcrumb_Clicked);
+            this.breadcrumb.Breadcrumb_Clicked += new System.EventHandler<Almevan.Shared.ObjectEventArgs>(this.breadcrumb_Breadcrumb_Clicked);
             // 
             // panTreeView
             // 

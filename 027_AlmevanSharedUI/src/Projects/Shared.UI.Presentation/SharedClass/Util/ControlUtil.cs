@@ -101,7 +101,7 @@ namespace Almevan.Shared.UI.Util {
       }
     }
 
-    public static void PaintControlBorder(Control control, Color color) {
+    public static void PaintControlBorder(this Control control, Color color) {
       if (control != null) {
         try {
           using (var graphics = Graphics.FromHdc(GetDCEx(control.Handle, IntPtr.Zero, 0x00000400 | 0x00000002 | 0x00000001)))
@@ -118,7 +118,7 @@ namespace Almevan.Shared.UI.Util {
       }
     }
 
-    public static void ShowSpecificScrollBar(Control control, ScrollBarType scroolBarType, bool displayScrollBar) {
+    public static void ShowSpecificScrollBar(this Control control, ScrollBarType scroolBarType, bool displayScrollBar) {
       if (control != null) {
         try {
           switch (scroolBarType) {
@@ -465,7 +465,7 @@ namespace Almevan.Shared.UI.Util {
     /// </summary>
     /// <param name="control">The parent control.</param>
     /// <param name="eventHandler">The event handler.</param>
-    public static void AddRecursiveMouseEnterHandler(Control control, EventHandler eventHandler) 
+    public static void AddRecursiveMouseEnterHandler(this Control control, EventHandler eventHandler) 
     {
       control.MouseEnter += eventHandler;
       if (control.Controls.Count > 0) 
@@ -480,7 +480,7 @@ namespace Almevan.Shared.UI.Util {
     /// </summary>
     /// <param name="control">The parent control.</param>
     /// <param name="eventHandler">The event handler.</param>
-    public static void RemoveRecursiveMouseEnterHandler(Control control, EventHandler eventHandler) 
+    public static void RemoveRecursiveMouseEnterHandler(this Control control, EventHandler eventHandler) 
     {
       control.MouseEnter -= eventHandler;
       if (control.Controls.Count > 0) 
