@@ -1,0 +1,142 @@
+using System;
+using System.Resources;
+using System.Collections.Generic;
+using System.Linq;
+using Almevan.Shared;
+using Almevan.Shared.UI.Presentation;
+
+namespace Almevan.Shared.Xml.UI.Presentation
+{
+    /// <summary>
+    /// Presenter of the XML search and filter control: filters the messages of files with XPath criteria and reports the values of fields.
+    /// </summary>
+    public class MessageFilterControlPresenter : PresenterBase
+    {
+        #region Members
+
+        private IMessageFilterControlView _view;
+        private ResourceManager _resourceManager;
+        private SpecificationDefinitionXml _specificationDefinition;
+        private DataFilterControlPresenter _dataFilterPresenter;
+        private ReportFieldControlPresenter _reportFieldPresenter;
+        private MessageListControlPresenter _messageListPresenter;
+        private ReportControlPresenter _reportPresenter;
+
+        #endregion
+
+        #region Public methods
+
+        /// <summary>
+        /// Registers the view of the presenter.
+        /// </summary>
+        public void RegisterView(IMessageFilterControlView view, ResourceManager resourceManager)
+        {
+            try
+            {
+                base.RegisterView(view, resourceManager);
+
+                if (IsViewRegistered)
+                {
+                    _view = view;
+                    _resourceManager = resourceManager;
+                    _view.Refresh_Clicked += View_Refresh_Clicked;
+                    _view.DataFilterModeBasic_Clicked += View_DataFilterModeBasic_Clicked;
+                    _view.DataFilterModeAdvanced_Clicked += View_DataFilterModeAdvanced_Clicked;
+                    _view.DeleteFile_Clicked += View_DeleteFile_Clicked;
+                    _view.DeleteAllFiles_Clicked += View_DeleteAllFiles_Clicked;
+                    _dataFilterPresenter = _view.ShowDataFilter();
+                    _reportFieldPresenter = _view.ShowReportField();
+                    _messageListPresenter = _view.ShowMessageList();
+                    _reportPresenter = _view.ShowReport();
+                }
+            }
+            catch (Exception ex)
+            {
+                ManageException(ErrorType.ErrorTechnical, ex);
+            }
+        }
+
+        /// <summary>
+        /// Unregisters the view of the presenter.
+        /// </summary>
+        public void UnregisterView()
+        {
+            if (_view != null)
+            {
+                _view.Refresh_Clicked -= View_Refresh_Clicked;
+                _view.DataFilterModeBasic_Clicked -= View_DataFilterModeBasic_Clicked;
+                _view.DataFilterModeAdvanced_Clicked -= View_DataFilterModeAdvanced_Clicked;
+                _view.DeleteFile_Clicked -= View_DeleteFile_Clicked;
+                _view.DeleteAllFiles_Clicked -= View_DeleteAllFiles_Clicked;
+            }
+
+            _view = null;
+        }
+
+        /// <summary>
+        /// Shows the files to filter, with the profile the XPaths come from.
+        /// </summary>
+        public void DisplayData(List<OpenSaveEntry> files, SpecificationDefinitionXml specificationDefinition)
+        {
+            _specificationDefinition = specificationDefinition;
+            _view.MessageFilter = new MessageFilterModel(files);
+            _dataFilterPresenter.DisplayData(specificationDefinition, new List<DataFilter>());
+            _reportFieldPresenter.DisplayData(specificationDefinition, new List<ReportField>());
+            _messageListPresenter.UpdateSpecificationDefinition(specificationDefinition);
+        }
+
+        /// <summary>
+        /// Filters the messages of the files and shows the matching ones and the report of their fields; returns the results.
+        /// </summary>
+        public List<MessageFilterResult> ApplyFilters()
+        {
+            List<IMessage> messages = _view.MessageFilter.Files.Select(entry => (IMessage)new MessagePointer { OpenSourceEntry = entry }).ToList();
+            List<DataFilter> dataFilters = _dataFilterPresenter.GetDataFilters();
+            List<MessageFilterResult> results = dataFilters.Count > 0
+                ? XmlMessageFilter.FilterMessages(dataFilters, messages, false)
+                : messages.Select(message => new MessageFilterResult(message)).ToList();
+
+            _messageListPresenter.DisplayData(results.Select(result => result.Message).ToList(), results.Select(result => new IMessageWithSpecialParts(result.Message, result.Elements, StringPartType.SpecialType1)).ToList());
+            List<ReportField> reportFields = _reportFieldPresenter.GetReportFields();
+            _reportPresenter.DisplayData(reportFields, XmlMessageReport.ExtractReportValues(reportFields, results.Select(result => result.Message.GetMessagePointer()).ToList()));
+            _view.DisplayedMessageCount = string.Format("{0} / {1}", results.Count, messages.Count);
+
+            return results;
+        }
+
+        private void View_Refresh_Clicked(object sender, EventArgs e)
+        {
+            try
+            {
+                ApplyFilters();
+            }
+            catch (Exception ex)
+            {
+                ManageException(ErrorType.ErrorTechnical, ex);
+            }
+        }
+
+        private void View_DataFilterModeBasic_Clicked(object sender, EventArgs e)
+        {
+            _dataFilterPresenter.ChangeDataFilterMode(false);
+            _view.AdvancedDataFilteringMode = false;
+        }
+
+        private void View_DataFilterModeAdvanced_Clicked(object sender, EventArgs e)
+        {
+            _dataFilterPresenter.ChangeDataFilterMode(true);
+            _view.AdvancedDataFilteringMode = true;
+        }
+
+        private void View_DeleteFile_Clicked(object sender, ObjectEventArgs e)
+        {
+            _view.MessageFilter.Files.Remove(e.Object as OpenSaveEntry);
+        }
+
+        private void View_DeleteAllFiles_Clicked(object sender, EventArgs e)
+        {
+            _view.MessageFilter.Files.Clear();
+        }
+        #endregion
+    }
+}
