@@ -1,0 +1,125 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Runtime.Remoting.Messaging;
+using RemotingMessage = System.Runtime.Remoting.Messaging.IMessage;
+using System.Runtime.Remoting.Proxies;
+using Almevan.Shared;
+using Almevan.Shared.Xml;
+using Almevan.Shared.Xml.UI.Presentation;
+using Xunit;
+
+namespace Almevan.Tests
+{
+    /// <summary>
+    /// The XML de-identification job of the XML module: a CDA document de-identified with fields added in the settings grid.
+    /// </summary>
+    public class XmlDeIdentifierTests
+    {
+        private const string CDA = "<ClinicalDocument xmlns=\"urn:hl7-org:v3\"><recordTarget><patientRole><id extension=\"123456\" root=\"1.2.3\"/>"
+            + "<patient><name><given>Jane</given><family>Doe</family></name><birthTime value=\"19800102\"/></patient></patientRole></recordTarget></ClinicalDocument>";
+
+        [Fact]
+        public void DeIdentify_FieldsAddedAsRows_ReplaceThePatientIdAndNameAndMarkTheParts()
+        {
+            string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".xml");
+            File.WriteAllText(path, CDA);
+
+            try
+            {
+                var beforeView = FakeView.Create<IMessageListControlView>();
+                var before = new MessageListControlPresenter();
+                before.RegisterView(beforeView, null);
+                var after = new MessageListControlPresenter();
+                after.RegisterView(FakeView.Create<IMessageListControlView>(), null);
+                var settingsView = FakeView.Create<IDeIdentificationSettingsControlView>();
+                var settings = new DeIdentificationSettingsControlPresenter();
+                settings.RegisterView(settingsView, null);
+
+                var presenter = new DeIdentifierControlPresenter();
+                presenter.RegisterView(FakeView.Create<IDeIdentifierControlView>(new Dictionary<string, object>
+                {
+                    { "ShowDeIdentificationSettings", settings },
+                    { "ShowMessageListBefore", before },
+                    { "ShowMessageListAfter", after },
+                }), null);
+
+                presenter.StartNewDeIdentificationSettings(false);
+                settingsView.DeIdentificationSettings.Fields.Add(new DeIdentificationFieldModel(Field("//*[local-name()='patientRole']/*[local-name()='id']/@extension", true, false)));
+                settingsView.DeIdentificationSettings.Fields.Add(new DeIdentificationFieldModel(Field("//*[local-name()='patient']/*[local-name()='name']/*", false, true)));
+                presenter.OpenMessages(new List<OpenSaveEntry> { new OpenSaveEntry(path) });
+                List<MessageDeIdentificationResult> results = presenter.DeIdentify();
+
+                MessageDeIdentificationResult result = Assert.Single(results);
+                string deIdentified = result.Message.GetXmlDocument().OuterXml;
+                Assert.DoesNotContain("Jane", deIdentified);
+                Assert.DoesNotContain("Doe", deIdentified);
+                Assert.Contains("19800102", deIdentified);
+                Assert.DoesNotContain("123456", deIdentified);
+                Assert.Contains("ClinicalDocument", deIdentified);
+
+                Assert.Single(after.GetDisplayedMessages());
+                Assert.True(Assert.Single(beforeView.MessageList.MessagesWithSpecialParts).ContainsSpecialParts);
+            }
+            finally
+            {
+                File.Delete(path);
+            }
+        }
+
+        /// <summary>A de-identification field replacing the value at an XPath with 9 random digits or letters.</summary>
+        private static DeIdentificationField Field(string xPath, bool digits, bool letters)
+        {
+            return new DeIdentificationField
+            {
+                Enabled = true,
+                Name = xPath,
+                XPath = xPath,
+                Generator = new Generator
+                {
+                    Format = string.Empty,
+                    ValueType = GeneratorValueType.STRING,
+                    Variables = new List<Variable>
+                    {
+                        new StringVariable { LimitationMin = 9, LimitationMax = 9, IncludeDigit = digits, IncludeUppercaseLetter = letters, IncludeLowercaseLetter = false, IncludeSpecialCharacter = false, AllowNull = false }
+                    }
+                }
+            };
+        }
+
+        /// <summary>A view of the XML module: properties keep what is set, the Show methods return the given presenters.</summary>
+        private class FakeView : RealProxy
+        {
+            private readonly Dictionary<string, object> _values;
+
+            private FakeView(Type type, Dictionary<string, object> values) : base(type)
+            {
+                _values = values;
+            }
+
+            public static T Create<T>(Dictionary<string, object> values = null)
+            {
+                return (T)new FakeView(typeof(T), values ?? new Dictionary<string, object>()).GetTransparentProxy();
+            }
+
+            public override RemotingMessage Invoke(RemotingMessage message)
+            {
+                var call = (IMethodCallMessage)message;
+                var method = (System.Reflection.MethodInfo)call.MethodBase;
+                object result = null;
+
+                if (method.Name.StartsWith("set_"))
+                {
+                    _values[method.Name.Substring(4)] = call.Args[0];
+                }
+                else if (!_values.TryGetValue(method.Name.StartsWith("get_") ? method.Name.Substring(4) : method.Name, out result)
+                         && method.ReturnType.IsValueType && method.ReturnType != typeof(void))
+                {
+                    result = Activator.CreateInstance(method.ReturnType);
+                }
+
+                return new ReturnMessage(result, null, 0, call.LogicalCallContext, call);
+            }
+        }
+    }
+}
