@@ -4,7 +4,6 @@ using System.Linq;
 using System.Windows.Forms;
 using Almevan.Shared.Json.Entities;
 using Almevan.Shared.Json.UI.Presentation;
-using Almevan.Shared.Json.UI.Presentation.EventArgs;
 using Almevan.Shared.UI;
 using Almevan.Shared.UI.Presentation;
 using Almevan.Shared.UI.Resources;

@@ -1,5 +1,4 @@
 using Almevan.Shared.Json.UI.Presentation;
-using Almevan.Shared.Json.UI.Presentation.EventArgs;
 using Almevan.Shared.UI;
 using Almevan.Shared.UI.Util;
 

@@ -1,5 +1,4 @@
-using Almevan.Shared.Core.Presentation.EventArgs;
-using Almevan.Shared.Json.UI.Presentation.EventArgs;
+using Almevan.Shared.Json.UI.Presentation;
 using Almevan.Shared.Json.Utils;
 using Almevan.Shared.UI.Resources;
 using Almevan.Shared.Util;
