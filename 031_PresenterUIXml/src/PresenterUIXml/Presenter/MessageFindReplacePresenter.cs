@@ -14,6 +14,20 @@ namespace Almevan.Shared.Xml.UI.Presentation
         private IMessageFindReplaceView _view;
         private ResourceManager _resourceManager;
 
+        private readonly MessageFindReplaceModel _data;
+
+        #endregion
+
+        #region Constructors
+
+        /// <summary>
+        /// Initializes a new instance of the <see cref="MessageFindReplacePresenter"/> class with the text to find and to replace.
+        /// </summary>
+        public MessageFindReplacePresenter(MessageFindReplaceModel data)
+        {
+            _data = data;
+        }
+
         #endregion
 
         #region Public methods
@@ -31,6 +45,7 @@ namespace Almevan.Shared.Xml.UI.Presentation
                 {
                     _view = view;
                     _resourceManager = resourceManager;
+                    _view.MessageFindReplaceModel = _data;
                 }
             }
             catch (Exception ex)
@@ -47,14 +62,6 @@ namespace Almevan.Shared.Xml.UI.Presentation
             _view = null;
         }
 
-        /// <summary>
-        /// Shows the text to find and to replace.
-        /// </summary>
-        public void DisplayData(MessageFindReplaceModel data, bool replaceEnabled)
-        {
-            _view.MessageFindReplaceModel = data;
-            _view.ReplaceEnabled = replaceEnabled;
-        }
         #endregion
     }
 }
