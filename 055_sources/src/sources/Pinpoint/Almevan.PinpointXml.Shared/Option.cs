@@ -97,7 +97,7 @@ namespace Almevan.PinpointXml.Shared
 
         public ReferenceSpecificationConfigurationControlPresenter ShowReferenceSpecificationConfiguration()
         {
-            return NavigationManager.Instance.ShowReferenceSpecificationConfiguration(this);
+            return Almevan.Shared.UI.NavigationManager.Instance.ShowReferenceSpecificationConfiguration(this);
         }
 
         public void AddReferenceSpecificationConfigurationControl(Control newControl)

@@ -1,0 +1,116 @@
+using System;
+using System.Collections.Generic;
+using System.Resources;
+using Almevan.Shared;
+using Almevan.Shared.UI.Presentation;
+using Almevan.Shared.Util;
+using Almevan.Shared.Xml.UI.Presentation;
+
+namespace Almevan.PinpointXml.Shared.Presentation
+{
+    /// <summary>
+    /// Presenter of the XML search and filter program: opens XML messages into its message filter and shows the options.
+    /// </summary>
+    public class SearchAndFilterControlPresenter : PresenterBase
+    {
+        #region Members
+
+        private ISearchAndFilterControlView _view;
+        private ResourceManager _resourceManager;
+        private MessageFilterControlPresenter _messageFilterPresenter;
+
+        #endregion
+
+        #region Public methods
+
+        /// <summary>
+        /// Registers the view and shows an empty message filter.
+        /// </summary>
+        public void RegisterView(ISearchAndFilterControlView view, ResourceManager resourceManager)
+        {
+            try
+            {
+                base.RegisterView(view, resourceManager);
+
+                if (IsViewRegistered)
+                {
+                    _view = view;
+                    _resourceManager = resourceManager;
+                    _view.New_Clicked += View_New_Clicked;
+                    _view.OpenMessage_Clicked += View_OpenMessage_Clicked;
+                    _view.OpenOptions_Clicked += View_OpenOptions_Clicked;
+
+                    _messageFilterPresenter = _view.ShowMessageFilter();
+                    _messageFilterPresenter.DisplayData(new List<OpenSaveEntry>(), null);
+                }
+            }
+            catch (Exception ex)
+            {
+                ManageException(ErrorType.ErrorTechnical, ex);
+            }
+        }
+
+        /// <summary>
+        /// Unregisters the view of the presenter.
+        /// </summary>
+        public void UnregisterView()
+        {
+            if (_view != null)
+            {
+                _view.New_Clicked -= View_New_Clicked;
+                _view.OpenMessage_Clicked -= View_OpenMessage_Clicked;
+                _view.OpenOptions_Clicked -= View_OpenOptions_Clicked;
+            }
+
+            _view = null;
+        }
+
+        #endregion
+
+        #region Event handlers
+
+        private void View_New_Clicked(object sender, EventArgs e)
+        {
+            try
+            {
+                _messageFilterPresenter.DisplayData(new List<OpenSaveEntry>(), null);
+            }
+            catch (Exception ex)
+            {
+                ManageException(ErrorType.ErrorTechnical, ex);
+            }
+        }
+
+        private void View_OpenMessage_Clicked(object sender, EventArgs e)
+        {
+            try
+            {
+                OpenDialogResult result = _view.ShowOpenDialog(ResourceUtil.GetResource(_resourceManager, "ttlSearchAndFilterControl_OpenMessage"), DocumentPackageType.XmlMessage, OpenDialogType.Multiple);
+
+                if (result != null && result.OpenEntries != null && result.OpenEntries.Count > 0)
+                {
+                    _messageFilterPresenter.DisplayData(result.OpenEntries, null);
+                    _messageFilterPresenter.ApplyFilters();
+                }
+            }
+            catch (Exception ex)
+            {
+                ManageException(ErrorType.ErrorTechnical, ex);
+            }
+        }
+
+        private void View_OpenOptions_Clicked(object sender, EventArgs e)
+        {
+            try
+            {
+                _view.ShowOption();
+            }
+            catch (Exception ex)
+            {
+                ManageException(ErrorType.ErrorTechnical, ex);
+            }
+        }
+
+        #endregion
+    }
+}
