@@ -19,5 +19,22 @@ namespace Almevan.Shared.Xml.UI.Presentation
         }
 
         #endregion
+
+        #region Properties
+
+        /// <summary>
+        /// The XPath of the message field whose value the variable takes.
+        /// </summary>
+        public string XPath
+        {
+            get { return _variable.XPath; }
+            set
+            {
+                _variable.XPath = value;
+                OnPropertyChanged(nameof(XPath));
+            }
+        }
+
+        #endregion
     }
 }

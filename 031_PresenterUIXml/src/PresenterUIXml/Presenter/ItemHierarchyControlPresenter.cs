@@ -1,5 +1,6 @@
 using System;
 using System.Resources;
+using Almevan.Shared;
 using Almevan.Shared.UI.Presentation;
 
 namespace Almevan.Shared.Xml.UI.Presentation
@@ -31,6 +32,7 @@ namespace Almevan.Shared.Xml.UI.Presentation
                 {
                     _view = view;
                     _resourceManager = resourceManager;
+                    _view.Close_Clicked += View_Close_Clicked;
                 }
             }
             catch (Exception ex)
@@ -44,6 +46,11 @@ namespace Almevan.Shared.Xml.UI.Presentation
         /// </summary>
         public void UnregisterView()
         {
+            if (_view != null)
+            {
+                _view.Close_Clicked -= View_Close_Clicked;
+            }
+
             _view = null;
         }
 
@@ -53,6 +60,11 @@ namespace Almevan.Shared.Xml.UI.Presentation
         public void DisplayData(ItemHierarchyModel data)
         {
             _view.ItemHierarchy = data;
+        }
+
+        private void View_Close_Clicked(object sender, ObjectEventArgs e)
+        {
+            _view.CloseForm();
         }
         #endregion
     }
