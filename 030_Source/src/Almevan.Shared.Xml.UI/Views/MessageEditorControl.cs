@@ -1,0 +1,135 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Windows.Forms;
+using Almevan.Shared.UI;
+using Almevan.Shared.UI.Presentation;
+using Almevan.Shared.Xml.UI.Presentation;
+
+namespace Almevan.Shared.Xml.UI
+{
+    /// <summary>
+    /// The XML message editor: the messages, their validation against a profile and the selected element.
+    /// </summary>
+    public class MessageEditorControl : GenericDialogControl, IMessageEditorControlView
+    {
+        #region Private Variables
+
+        private readonly MessageEditorControlPresenter _presenter;
+        private SplitContainer sptMain;
+        private Label lblSpecificationName;
+
+        #endregion
+
+        #region Constructors
+
+        public MessageEditorControl(MessageEditorControlPresenter presenter)
+        {
+            _presenter = presenter;
+            InitializeComponent();
+            _presenter.RegisterView(this, Resources.Resource.ResourceManager);
+        }
+
+        #endregion
+
+        #region Events
+
+        public event EventHandler<CancelEventArgs> ParentForm_Closing;
+        public event EventHandler<RecentFilesNeededEventArgs> RecentFiles_Needed;
+        public event EventHandler<ObjectEventArgs> RecentFile_Clicked;
+        public event EventHandler<EventArgs> New_Clicked;
+        public event EventHandler<EventArgs> Open_Clicked;
+        public event EventHandler<EventArgs> Save_Clicked;
+        public event EventHandler<EventArgs> SaveAs_Clicked;
+        public event EventHandler<ActionsNeededEventArgs> Actions_Needed;
+        public event EventHandler<EventArgs> BrowseProfile_Clicked;
+        public event EventHandler<ObjectEventArgs> ViewType_Clicked;
+        public event EventHandler<EventArgs> AddAttribute_Clicked;
+        public event EventHandler<ObjectEventArgs> DeleteAttribute_Clicked;
+        public event EventHandler<EventArgs> DeleteAttributes_Clicked;
+        public event EventHandler<PropertyChangingEventArgs> MessageElement_PropertyChanging;
+        public event EventHandler<PropertyChangedEventArgs> MessageElement_PropertyChanged;
+
+        #endregion
+
+        #region Public Properties
+
+        public SpecificationDefinitionXml SpecificationDefinition { get; set; }
+
+        public string SpecificationName
+        {
+            get { return lblSpecificationName.Text; }
+            set { lblSpecificationName.Text = value; }
+        }
+
+        public MessageElementModel MessageElement { get; set; }
+
+        public bool FileManagementAvailable { get; set; }
+
+        public bool ProfileManagementAvailable { get; set; }
+
+        public List<string> Variables { get; set; }
+
+        public MessageListControlPresenter ShowMessageList()
+        {
+            return NavigationManager.Instance.ShowMessageList(this);
+        }
+
+        public MessageValidationControlPresenter ShowMessageValidation()
+        {
+            return NavigationManager.Instance.ShowMessageValidation(this);
+        }
+
+        public ProfileEditorControlPresenter ShowProfileEditor()
+        {
+            return NavigationManager.Instance.ShowProfileEditor(TopForm, false);
+        }
+
+        #endregion
+
+        #region Internal Methods
+
+        internal void AddMessageListControl(MessageListControl control)
+        {
+            sptMain.Panel1.Controls.Clear();
+            control.Dock = DockStyle.Fill;
+            sptMain.Panel1.Controls.Add(control);
+        }
+
+        internal void AddMessageValidationControl(MessageValidationControl control)
+        {
+            sptMain.Panel2.Controls.Clear();
+            control.Dock = DockStyle.Fill;
+            sptMain.Panel2.Controls.Add(control);
+        }
+
+        #endregion
+
+        #region Private Methods
+
+        private void InitializeComponent()
+        {
+            sptMain = new SplitContainer { Dock = DockStyle.Fill, Orientation = Orientation.Horizontal, Name = "sptMain" };
+            lblSpecificationName = new Label { Dock = DockStyle.Top, Height = 24, Name = "lblSpecificationName" };
+            Controls.Add(sptMain);
+            Controls.Add(lblSpecificationName);
+            Name = "MessageEditorControl";
+        }
+
+        #endregion
+
+        #region IDisposable
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+            {
+                _presenter?.UnregisterView();
+            }
+
+            base.Dispose(disposing);
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,168 @@
+using System;
+using System.ComponentModel;
+using System.Windows.Forms;
+using Almevan.Shared.UI;
+using Almevan.Shared.Util;
+using Almevan.Shared.Xml.UI.Presentation;
+
+namespace Almevan.Shared.Xml.UI
+{
+    /// <summary>
+    /// Detail of the entity selected in the XML profile or item editor: its name and kind, and its attributes.
+    /// </summary>
+    public class SpecificationDefinitionDetailControl : BaseControl, ISpecificationDefinitionDetailControlView
+    {
+        #region Private Variables
+
+        private readonly SpecificationDefinitionDetailControlPresenter _presenter;
+        private SpecificationDefinitionDetailModel _specificationDefinitionDetail;
+        private AttributeEntriesModel _attributeEntries;
+        private bool _isReadOnly;
+        private Label lblEntity;
+        private DataGridView grdAttributes;
+        private FlowLayoutPanel flpAttributeActions;
+        private System.Windows.Forms.Button btnAddAttribute;
+        private System.Windows.Forms.Button btnDeleteAttributes;
+        private System.Windows.Forms.Button btnViewHierarchy;
+
+        #endregion
+
+        #region Constructors
+
+        public SpecificationDefinitionDetailControl(SpecificationDefinitionDetailControlPresenter presenter)
+        {
+            _presenter = presenter;
+            InitializeComponent();
+            _presenter.RegisterView(this, Resources.Resource.ResourceManager);
+        }
+
+        #endregion
+
+        #region Events
+
+        public event EventHandler<EventArgs> AddAttribute_Clicked;
+        public event EventHandler<ObjectEventArgs> DeleteAttribute_Clicked;
+        public event EventHandler<EventArgs> DeleteAttributes_Clicked;
+        public event EventHandler<ObjectEventArgs> ViewType_Clicked;
+        public event EventHandler<ObjectEventArgs> ViewHierarchy_Clicked;
+        public event EventHandler<PropertyChangingEventArgs> SpecificationDefinitionDetail_PropertyChanging;
+        public event EventHandler<PropertyChangedEventArgs> SpecificationDefinitionDetail_PropertyChanged;
+        public event EventHandler<PropertyChangingEventArgs> AttributeEntries_PropertyChanging;
+        public event EventHandler<PropertyChangedEventArgs> AttributeEntries_PropertyChanged;
+
+        #endregion
+
+        #region Public Properties
+
+        public SpecificationDefinitionDetailModel SpecificationDefinitionDetail
+        {
+            get { return _specificationDefinitionDetail; }
+            set
+            {
+                _specificationDefinitionDetail = value;
+                lblEntity.Text = value != null && value.Entity != null ? string.Format("{0} ({1})", GetName(value.Entity), value.Entity.GetType().Name) : string.Empty;
+                btnViewHierarchy.Enabled = value != null && value.Entity is Item;
+            }
+        }
+
+        public AttributeEntriesModel AttributeEntries
+        {
+            get { return _attributeEntries; }
+            set
+            {
+                _attributeEntries = value;
+                grdAttributes.DataSource = value != null ? new BindingSource { DataSource = value.Entries } : null;
+            }
+        }
+
+        public bool IsReadOnly
+        {
+            get { return _isReadOnly; }
+            set
+            {
+                _isReadOnly = value;
+                grdAttributes.ReadOnly = value;
+                flpAttributeActions.Enabled = !value;
+            }
+        }
+
+        public ItemHierarchyControlPresenter ShowItemHierarchy()
+        {
+            return NavigationManager.Instance.ShowItemHierarchy(TopForm);
+        }
+
+        #endregion
+
+        #region Private Methods
+
+        private static string GetName(object entity)
+        {
+            return entity is Item ? ((Item)entity).Name
+                : entity is Element ? ((Element)entity).Name
+                : entity is Attribute ? ((Attribute)entity).Name
+                : string.Empty;
+        }
+
+        private void btnAddAttribute_Click(object sender, EventArgs e)
+        {
+            AddAttribute_Clicked?.Invoke(this, e);
+        }
+
+        private void btnDeleteAttributes_Click(object sender, EventArgs e)
+        {
+            if (grdAttributes.CurrentRow != null && grdAttributes.CurrentRow.DataBoundItem != null)
+            {
+                DeleteAttribute_Clicked?.Invoke(this, new ObjectEventArgs(grdAttributes.CurrentRow.DataBoundItem));
+            }
+        }
+
+        private void btnViewHierarchy_Click(object sender, EventArgs e)
+        {
+            try
+            {
+                ViewHierarchy_Clicked?.Invoke(this, new ObjectEventArgs(_specificationDefinitionDetail != null ? _specificationDefinitionDetail.Entity : null));
+            }
+            catch (Exception ex)
+            {
+                ErrorUtil.LogError(ex);
+            }
+        }
+
+        private void InitializeComponent()
+        {
+            lblEntity = new Label { Dock = DockStyle.Top, Height = 24, Name = "lblEntity" };
+            grdAttributes = new DataGridView { Dock = DockStyle.Fill, Name = "grdAttributes", AllowUserToAddRows = false, AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.Fill };
+            btnAddAttribute = new System.Windows.Forms.Button { Name = "btnAddAttribute", Text = "Add attribute", AutoSize = true };
+            btnDeleteAttributes = new System.Windows.Forms.Button { Name = "btnDeleteAttributes", Text = "Delete attribute", AutoSize = true };
+            btnViewHierarchy = new System.Windows.Forms.Button { Name = "btnViewHierarchy", Text = "View hierarchy", AutoSize = true };
+            flpAttributeActions = new FlowLayoutPanel { Dock = DockStyle.Bottom, AutoSize = true, Name = "flpAttributeActions" };
+            flpAttributeActions.Controls.AddRange(new Control[] { btnAddAttribute, btnDeleteAttributes, btnViewHierarchy });
+            btnAddAttribute.Click += btnAddAttribute_Click;
+            btnDeleteAttributes.Click += btnDeleteAttributes_Click;
+            btnViewHierarchy.Click += btnViewHierarchy_Click;
+            Controls.Add(grdAttributes);
+            Controls.Add(flpAttributeActions);
+            Controls.Add(lblEntity);
+            Name = "SpecificationDefinitionDetailControl";
+        }
+
+        #endregion
+
+        #region IDisposable
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+            {
+                btnAddAttribute.Click -= btnAddAttribute_Click;
+                btnDeleteAttributes.Click -= btnDeleteAttributes_Click;
+                btnViewHierarchy.Click -= btnViewHierarchy_Click;
+                _presenter?.UnregisterView();
+            }
+
+            base.Dispose(disposing);
+        }
+
+        #endregion
+    }
+}
