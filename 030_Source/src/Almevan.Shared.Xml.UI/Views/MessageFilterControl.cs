@@ -1,6 +1,7 @@
 using System;
 using System.Windows.Forms;
 using Almevan.Shared.UI;
+using Almevan.Shared.UI.Presentation;
 using Almevan.Shared.Xml.UI.Presentation;
 
 namespace Almevan.Shared.Xml.UI

@@ -433,6 +433,28 @@ namespace Almevan.Shared.Xml.UI
         /// Required method for Designer support - do not modify 
         /// the contents of this method with the code editor.
         /// </summary>
+        /// <summary>
+        /// Fills the choices of the AND/OR, IS and OPERATOR columns.
+        /// </summary>
+        private void InitializeDisplay()
+        {
+            SetComboBoxColumnDataSource(COLUMN_OPERATOR_TYPE, OperatorTypeUtil.GetKeyValuePairs());
+            SetComboBoxColumnDataSource(COLUMN_IS_TYPE, FilterIsTypeUtil.GetKeyValuePairs());
+            SetComboBoxColumnDataSource(COLUMN_OPERATION_TYPE, FilterOperationTypeUtil.GetKeyValuePairs());
+        }
+
+        private void SetComboBoxColumnDataSource(string columnName, object dataSource)
+        {
+            var column = grdDataFilters.Columns[columnName] as Telerik.WinControls.UI.GridViewComboBoxColumn;
+
+            if (column != null)
+            {
+                column.DisplayMember = "Key";
+                column.ValueMember = "Value";
+                column.DataSource = dataSource;
+            }
+        }
+
         private void InitializeComponent()
         {
             this.components = new System.ComponentModel.Container();

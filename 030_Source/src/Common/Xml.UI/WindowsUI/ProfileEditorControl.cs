@@ -596,7 +596,7 @@ namespace Almevan.Shared.Xml.UI
             this.ctxMenuActions.Renderer = MenuRenderer.Instance;
 
             this.trvSpecificationDefinition.ImageList = new ImageList();
-            this.trvSpecificationDefinition.ImageList.Images.Add(SpecificationSchemaEntityType.ElementGroup.ToString(), global::Almevan.Shared.Xml.UI.Properties.Resources.ElementGroupReference);
+            this.trvSpecificationDefinition.ImageList.Images.Add(SpecificationSchemaEntityType.ElementGroupReference.ToString(), global::Almevan.Shared.Xml.UI.Properties.Resources.ElementGroupReference);
             this.trvSpecificationDefinition.ImageList.Images.Add(SpecificationSchemaEntityType.Choice.ToString(), global::Almevan.Shared.Xml.UI.Properties.Resources.Choice);
             this.trvSpecificationDefinition.ImageList.Images.Add(SpecificationSchemaEntityType.Sequence.ToString(), global::Almevan.Shared.Xml.UI.Properties.Resources.Sequence);
             this.trvSpecificationDefinition.ImageList.Images.Add(SpecificationSchemaEntityType.Element.ToString(), global::Almevan.Shared.Xml.UI.Properties.Resources.Element);

@@ -108,7 +108,7 @@ namespace Almevan.Shared.Xml.UI
         private void InitializeDisplay()
         {
             trvItemHierarchy.ImageList = new ImageList();
-            trvItemHierarchy.ImageList.Images.Add(SpecificationSchemaEntityType.ElementGroupRef.ToString(), Properties.Resources.ElementGroupReference);
+            trvItemHierarchy.ImageList.Images.Add(SpecificationSchemaEntityType.ElementGroupReference.ToString(), Properties.Resources.ElementGroupReference);
             trvItemHierarchy.ImageList.Images.Add(SpecificationSchemaEntityType.Choice.ToString(), Properties.Resources.Choice);
             trvItemHierarchy.ImageList.Images.Add(SpecificationSchemaEntityType.Sequence.ToString(), Properties.Resources.Sequence);
             trvItemHierarchy.ImageList.Images.Add(SpecificationSchemaEntityType.Element.ToString(), Properties.Resources.Element);
