@@ -102,7 +102,7 @@ namespace Almevan.Shared.Json.UI
             this.baseJsonEditor.ReadOnly = false;
             this.baseJsonEditor.Size = new System.Drawing.Size(289, 216);
             this.baseJsonEditor.TabIndex = 0;
-            this.baseJsonEditor.Actions_Needed += new System.EventHandler<Almevan.Shared.Json.UI.Presentation.EventArgs.JsonActionsNeededEventArgs>(this.baseJsonEditor_Actions_Needed);
+            this.baseJsonEditor.Actions_Needed += new System.EventHandler<Almevan.Shared.Json.UI.Presentation.JsonActionsNeededEventArgs>(this.baseJsonEditor_Actions_Needed);
             this.baseJsonEditor.JsonChanged += new System.EventHandler(this.baseJsonEditor_JsonChanged);
             // 
             // btnOptions
@@ -152,7 +152,7 @@ namespace Almevan.Shared.Json.UI
             this.compareToJsonEditor.ReadOnly = false;
             this.compareToJsonEditor.Size = new System.Drawing.Size(291, 216);
             this.compareToJsonEditor.TabIndex = 0;
-            this.compareToJsonEditor.Actions_Needed += new System.EventHandler<Almevan.Shared.Json.UI.Presentation.EventArgs.JsonActionsNeededEventArgs>(this.compareToJsonEditor_Actions_Needed);
+            this.compareToJsonEditor.Actions_Needed += new System.EventHandler<Almevan.Shared.Json.UI.Presentation.JsonActionsNeededEventArgs>(this.compareToJsonEditor_Actions_Needed);
             this.compareToJsonEditor.JsonChanged += new System.EventHandler(this.compareToJsonEditor_JsonChanged);
             // 
             // btnRefresh

@@ -36,7 +36,7 @@ namespace Almevan.Shared.Json.UI
 			this.jsonEditorControl.ReadOnly = true;
 			this.jsonEditorControl.Size = new System.Drawing.Size(600, 246);
 			this.jsonEditorControl.TabIndex = 0;
-			this.jsonEditorControl.Actions_Needed += new System.EventHandler<Almevan.Shared.Json.UI.Presentation.EventArgs.JsonActionsNeededEventArgs>(this.jsonEditorControl_Actions_Needed);
+			this.jsonEditorControl.Actions_Needed += new System.EventHandler<Almevan.Shared.Json.UI.Presentation.JsonActionsNeededEventArgs>(this.jsonEditorControl_Actions_Needed);
 			// 
 			// JsonEvaluationControl
 			// 

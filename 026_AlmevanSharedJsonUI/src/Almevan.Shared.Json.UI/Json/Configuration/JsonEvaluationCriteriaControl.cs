@@ -63,7 +63,7 @@ namespace Almevan.Shared.Json.UI
             {
                 var title = ResourceUtil.GetResource(Resources.Resource.ResourceManager, "ttlJsonEvaluationControlDeleteAllCriteria");
                 var text = ResourceUtil.GetResource(Resources.Resource.ResourceManager, "lblJsonEvaluationControlDeleteAllCriteria");
-                if (ShowQuestion(new QuestionMessage(title, text, Presentation.MessageBoxButton.YesNo)) == System.Windows.Forms.DialogResult.Yes)
+                if (ShowQuestion(new QuestionMessage(title, text, MessageBoxButton.YesNo)) == System.Windows.Forms.DialogResult.Yes)
                 {
                     _data.Criteria.Clear();
                 }

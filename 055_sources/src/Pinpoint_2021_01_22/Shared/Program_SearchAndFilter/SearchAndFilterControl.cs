@@ -45,11 +45,11 @@ namespace Almevan.PinpointXml.Shared
         var recentMessagesNeeded = new RecentFilesNeededEventArgs();
         OnRecentMessages_Needed(recentMessagesNeeded);
         MenuUtil.UpdateRecentFiles(mnuMenuFileRecentMessage, recentMessagesNeeded.RecentFiles,
-                                                    mnuMenuFileRecentMessage_Click);
+                                                    mnuMenuFileRecentMessage_Click, null, null);
         var recentSearchAndFilterSettingsNeeded = new RecentFilesNeededEventArgs();
         OnRecentSearchAndFilterSettings_Needed(recentSearchAndFilterSettingsNeeded);
         MenuUtil.UpdateRecentFiles(mnuMenuFileRecentSearchAndFilterSettings, recentSearchAndFilterSettingsNeeded.RecentFiles,
-                                                    mnuMenuFileRecentSearchAndFilterSettings_Click);
+                                                    mnuMenuFileRecentSearchAndFilterSettings_Click, null, null);
       }
       catch (Exception ex)
       {
