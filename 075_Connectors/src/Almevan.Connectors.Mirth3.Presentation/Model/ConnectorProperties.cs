@@ -1,4 +1,3 @@
-using Almevan.Connectors.Mirth3.UI.Util;
 using Almevan.Shared.Util;
 using System;
 using System.Collections.Generic;

@@ -13,6 +13,8 @@ namespace Almevan.Connectors.Mirth3.UI.Presentation
     using Almevan.Connectors.Shared.UI.Presentation;
     using Almevan.Connectors.Shared.UI.Presentation.Util;
     using Almevan.Connectors.Util;
+    using ResourceUtil = Almevan.Connectors.Util.ResourceUtil;
+    using DatabaseUtil = Almevan.Connectors.Util.DatabaseUtil;
 
     public class Context
     {

@@ -7,6 +7,8 @@ using System.Xml;
 using Almevan.Connectors.Mirth3.Resources;
 using Almevan.Connectors.Util;
 using Almevan.Shared.Util;
+using ResourceUtil = Almevan.Connectors.Util.ResourceUtil;
+using DatabaseUtil = Almevan.Connectors.Util.DatabaseUtil;
 
 namespace Almevan.Connectors.Mirth3.Util
 {

@@ -6,6 +6,9 @@ using System.Linq;
 using Almevan.Connectors.Mirth3.UI.Presentation;
 using Almevan.Connectors.Util;
 using Almevan.Shared.Util;
+using ResourceUtil = Almevan.Connectors.Util.ResourceUtil;
+using DatabaseUtil = Almevan.Connectors.Util.DatabaseUtil;
+using NetworkUtil = Almevan.Shared.Util.NetworkUtil;
 using Almevan.Connectors.Mirth3.Util;
 using Almevan.Connectors.Mirth3.UI.Properties;
 using Almevan.Shared;
@@ -15,9 +18,11 @@ using Almevan.Connectors.HL7;
 using Res = Almevan.Connectors.Mirth3.Resources.Resource;
 using ConnectorResult = Almevan.Connectors.HL7.SpecificationDefinitionExporterResult;
 using ConnectorParameter = Almevan.Connectors.HL7.SpecificationDefinitionExporterParam;
+using DataImporterConfigurationEventArgs = Almevan.Connectors.Mirth3.UI.Presentation.DataImporterConfigurationEventArgs;
+using DataAccessConnectionInformationEventArgs = Almevan.Connectors.Mirth3.UI.Presentation.DataAccessConnectionInformationEventArgs;
 
 namespace Almevan.Connectors.Mirth3 {
-    public class Mirth3Provider : BaseConnectorProvider {
+    public class Mirth3Provider : Almevan.Connectors.HL7.BaseConnectorProvider {
 
         #region Fields
 
@@ -785,7 +790,7 @@ namespace Almevan.Connectors.Mirth3 {
             if (!string.IsNullOrEmpty(folderPathDestination) && Directory.Exists(folderPathDestination) && specificationDefinition != null) {
                 var connector = new Connector();
                 GenerateSteps(connector, specificationDefinition, simpleSpecificationFilter);
-                XmlUtil.Serialize<Transformer>(string.Format("{0}\\{1}.xml", folderPathDestination, name), connector.Transformer, null, true);
+                XmlUtil.Serialize<Transformer>(Path.Combine(folderPathDestination, string.Format("{0}.xml", name)), connector.Transformer, null, true);
             }
         }
 

@@ -1,6 +1,4 @@
-using Almevan.Shared.IO;
 using Almevan.Shared.Util;
-using Almevan.Shared.Util.DocUtils;
 
 namespace Almevan.Connectors.Mirth3
 {
