@@ -30,7 +30,9 @@ namespace Almevan.Connectors.Mirth.UI.Presentation
     public enum ConnectorOrientation
     {
         In,
-        Out
+        Out,
+        Left,
+        Right
     }
 
     public enum FileMethodType

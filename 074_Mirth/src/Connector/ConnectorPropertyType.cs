@@ -179,7 +179,19 @@ namespace Almevan.Connectors.Mirth.UI.Presentation
         UseServerSettings,       
         UseStrictLLP,
         ValidateConnections,
-        WaitForEndOfMessageCharacter
+        WaitForEndOfMessageCharacter,
+        Transport,
+        ResponseTimeout,
+        WaitForChannelResponse,
+        ServicePort,
+        ProcessSubdirectories,
+        Name,
+        Method,
+        FileMask,
+        DatabaseReader_Username,
+        DatabaseReader_Url,
+        DatabaseReader_Driver,
+        ChannelName
     }    
 
     public enum ConnectorStatusType

@@ -5,7 +5,7 @@ namespace Almevan.Connectors.Mirth.UI.Presentation
 {
     public interface IFilterControlView : Almevan.Shared.UI.Presentation.IBaseView
     {
-        event EventHandler<Shared.ObjectEventArgs> SelectedRuleChanged;
+        event EventHandler<Almevan.Shared.ObjectEventArgs> SelectedRuleChanged;
 
         FilterModel Filter { get; set; }
         JavascriptControlPresenter ShowJavascriptControl();

@@ -5,7 +5,7 @@ namespace Almevan.Connectors.Mirth.UI.Presentation
 {
     public interface ITransformerControlView : Almevan.Shared.UI.Presentation.IBaseView
     {
-        event EventHandler<Shared.ObjectEventArgs> SelectedStepChanged;
+        event EventHandler<Almevan.Shared.ObjectEventArgs> SelectedStepChanged;
 
         TransformerModel Transformer { get; set; }
 

@@ -2,7 +2,6 @@ using System;
 using System.Xml.Serialization;
 using System.Collections.Generic;
 
-using Almevan.Shared.ServiceLocation;
 using Almevan.Shared.Util;
 using System.Xml;
 using Almevan.Connectors;

@@ -4,7 +4,6 @@ using System.Xml.Serialization;
 using System.Collections.Generic;
 
 using Almevan.Shared;
-using Almevan.Shared.ServiceLocation;
 using Almevan.Shared.Util;
 using System.Xml;
 using Almevan.Connectors;

@@ -93,7 +93,7 @@ namespace Almevan.Connectors.Mirth.UI
             this.ckWithErrorsOnly.DataBindings.Clear();
             this.rbStoreIndefinitely.DataBindings.Clear();
             this.rbPruneMessages.DataBindings.Clear();
-            this.txtPruneMessagesDays.ClearAllBinding();
+            this.txtPruneMessagesDays.DataBindings.Clear();
             this.txtDescription.DataBindings.Clear();
             this.ckEnabled.DataBindings.Clear();
             this.ckUseTransactionalEndpoints.DataBindings.Clear();
@@ -113,7 +113,7 @@ namespace Almevan.Connectors.Mirth.UI
                 this.ckWithErrorsOnly.DataBindings.Add("Checked", this.Channel, ChannelModel.PROPERTY_STORE_MESSAGES_WITH_ERRORS_ONLY, false, DataSourceUpdateMode.OnValidation);
                 this.rbStoreIndefinitely.DataBindings.Add("Checked", this.Channel, ChannelModel.PROPERTY_STORE_MESSAGES_INDEFINITELY_SELECTED, false, DataSourceUpdateMode.OnValidation);
                 this.rbPruneMessages.DataBindings.Add("Checked", this.Channel, ChannelModel.PROPERTY_STORE_MESSAGES_MAX_AGE_SELECTED, false, DataSourceUpdateMode.OnValidation);
-                this.txtPruneMessagesDays.AddValueDataBinding(this.Channel, ChannelModel.PROPERTY_STORED_MESSAGES_MAX_AGE);
+                this.txtPruneMessagesDays.DataBindings.Add("Value", this.Channel, ChannelModel.PROPERTY_STORED_MESSAGES_MAX_AGE, false, DataSourceUpdateMode.OnValidation);
                 this.txtDescription.DataBindings.Add("Text", this.Channel, ChannelModel.PROPERTY_DESCRIPTION, false, DataSourceUpdateMode.OnValidation);
                 this.ckEnabled.DataBindings.Add("Checked", this.Channel, ChannelModel.PROPERTY_ENABLED, false, DataSourceUpdateMode.OnValidation);
                 this.ckUseTransactionalEndpoints.DataBindings.Add("Checked", this.Channel, ChannelModel.PROPERTY_USE_TRANSACTIONAL_ENDPOINTS,  false, DataSourceUpdateMode.OnValidation);

@@ -7,6 +7,7 @@ namespace Almevan.Connectors.Mirth.UI
     using Almevan.Shared;
     using Almevan.Shared.UI;
     using Almevan.Shared.Util;
+    using OperatorTypeUtil = Almevan.Connectors.Mirth.UI.Presentation.OperatorTypeUtil;
   
 
     public partial class FilterControl : GenericDialogControl, IFilterControlView

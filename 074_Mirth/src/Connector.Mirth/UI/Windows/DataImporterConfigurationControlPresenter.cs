@@ -6,6 +6,8 @@ using System.Resources;
 using Almevan.Shared;
 using Almevan.Shared.UI.Presentation;
 using Almevan.Shared.Util;
+using ResourceUtil = Almevan.Connectors.Util.ResourceUtil;
+using DatabaseUtil = Almevan.Connectors.Util.DatabaseUtil;
 using Almevan.Connectors.Util;
 
 namespace Almevan.Connectors.Mirth.UI.Presentation

@@ -94,7 +94,7 @@ namespace Almevan.Connectors.Mirth.UI.Presentation
                     _view.DataAccessConnectionInformation.DatabaseConnectionName, 
                     false);
 
-                IDatabaseConnectionEditorView databaseConnectionEditorView = _view.ShowDatabaseConnectionEditor(editorModel);
+                var databaseConnectionEditorView = _view.ShowDatabaseConnectionEditor(editorModel);
 
                 databaseConnectionEditorView.DatabaseConnectionEditor_DataChanged += DatabaseConnectionEditorPresenter_DatabaseConnectionEditor_DataChanged;
             }

@@ -100,7 +100,7 @@ namespace Almevan.Connectors.Mirth.UI.Presentation
                     String windowTitle = String.Format(ResourceUtil.GetResource(_resourceManager, "lblChannelDestinationControlFilterTitle"),
                         _view.Channel.Name, _view.SelectedConnector.Name);
 
-                    IChannelDestinationsFilterControlView filterControlView = _view.ShowFilterControl(windowTitle);
+                    var filterControlView = _view.ShowFilterControl(windowTitle);
                     filterControlView.DisplayData(_view.SelectedConnector.Filter);
                 }
             }
@@ -119,7 +119,7 @@ namespace Almevan.Connectors.Mirth.UI.Presentation
                     String windowTitle = String.Format(ResourceUtil.GetResource(_resourceManager, "lblChannelDestinationControlTransformerTitle"),
                         _view.Channel.Name, _view.SelectedConnector.Name);
 
-                    IChannelDestinationsTransformerControlView transformerControlView = _view.ShowTransformerControl(windowTitle);
+                    var transformerControlView = _view.ShowTransformerControl(windowTitle);
                     transformerControlView.DisplayData(_view.SelectedConnector.Transformer);
                 }
             }
@@ -134,11 +134,11 @@ namespace Almevan.Connectors.Mirth.UI.Presentation
             switch (connector.ConnectorType)
             {
                 case ConnectorType.ChannelWriter:
-                    IConnectorChannelWriterControlView dcbView = _view.ShowConnectorChannelWriterControl();
+                    var dcbView = _view.ShowConnectorChannelWriterControl();
                     dcbView.DisplayData(connector as ConnectorChannelWriterModel);
                     break;
                 case ConnectorType.FileWriter:
-                    IConnectorFileWriterControlView dcfwView = _view.ShowConnectorFileWriterControl();
+                    var dcfwView = _view.ShowConnectorFileWriterControl();
                     dcfwView.DisplayData(connector as ConnectorFileWriterModel);
                     break;
             }

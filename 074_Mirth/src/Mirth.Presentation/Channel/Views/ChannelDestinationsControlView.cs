@@ -5,7 +5,7 @@ namespace Almevan.Connectors.Mirth.UI.Presentation
 {
     public interface IChannelDestinationsControlView : Almevan.Shared.UI.Presentation.IBaseView 
     {
-        event EventHandler<Shared.ObjectEventArgs> ConnectorsSelectionChanged;
+        event EventHandler<Almevan.Shared.ObjectEventArgs> ConnectorsSelectionChanged;
         event EventHandler FilterTaskClick;
         event EventHandler TransformerTaskClick;
 

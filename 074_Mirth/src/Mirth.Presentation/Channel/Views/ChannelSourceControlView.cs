@@ -4,7 +4,7 @@ namespace Almevan.Connectors.Mirth.UI.Presentation
 {
    public interface IChannelSourceControlView : Almevan.Shared.UI.Presentation.IBaseView
     {
-       event EventHandler<Shared.ObjectEventArgs> ConnectorTypeSelectionChanged;
+       event EventHandler<Almevan.Shared.ObjectEventArgs> ConnectorTypeSelectionChanged;
        event EventHandler FilterTaskClick;
        event EventHandler TransformerTaskClick;
 

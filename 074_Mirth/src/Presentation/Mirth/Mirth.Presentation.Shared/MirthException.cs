@@ -3,6 +3,8 @@ namespace Almevan.Connectors.Mirth.UI.Presentation
     public enum MirthExceptionType
     {
         Other,        
-        Sql        
+        Sql,
+        Database,
+        Internal
     }
 }

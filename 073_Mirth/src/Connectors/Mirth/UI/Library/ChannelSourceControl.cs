@@ -17,7 +17,7 @@ namespace Almevan.Connectors.Mirth.UI
         private Panel panConnectorType;
         private ChannelTasks channelTasks;
 
-        public event EventHandler<Shared.ObjectEventArgs> ConnectorTypeSelectionChanged;
+        public event EventHandler<Almevan.Shared.ObjectEventArgs> ConnectorTypeSelectionChanged;
         public event EventHandler FilterTaskClick;
         public event EventHandler TransformerTaskClick;
 
@@ -45,7 +45,7 @@ namespace Almevan.Connectors.Mirth.UI
 
         private void cboConnectorType_SelectionChangeCommitted(object sender, EventArgs e)
         {
-            OnConnectorTypeSelectionChanged(this, new Shared.ObjectEventArgs(cboConnectorType.SelectedValue));
+            OnConnectorTypeSelectionChanged(this, new Almevan.Shared.ObjectEventArgs(cboConnectorType.SelectedValue));
         }
 
         public ChannelModel Channel
@@ -109,7 +109,7 @@ namespace Almevan.Connectors.Mirth.UI
             }
         }
 
-        private void OnConnectorTypeSelectionChanged(object sender, Shared.ObjectEventArgs e)
+        private void OnConnectorTypeSelectionChanged(object sender, Almevan.Shared.ObjectEventArgs e)
         {
             if (ConnectorTypeSelectionChanged != null)
             {

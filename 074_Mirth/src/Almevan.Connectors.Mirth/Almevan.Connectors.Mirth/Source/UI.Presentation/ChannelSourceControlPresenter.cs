@@ -63,7 +63,7 @@ namespace Almevan.Connectors.Mirth.UI.Presentation
 			try
 			{
 				string taskName = string.Format(ResourceUtil.GetResource(this._resourceManager, "lblChannelSourceControlFilterTitle"), this._view.Channel.Name);
-				IFilterControlView filterControlView = this._view.ShowFilterControl(taskName);
+				var filterControlView = this._view.ShowFilterControl(taskName);
 				filterControlView.DisplayData(this._view.Channel.SourceConnector.Filter);
 			}
 			catch (Exception ex)
@@ -76,7 +76,7 @@ namespace Almevan.Connectors.Mirth.UI.Presentation
 			try
 			{
 				string taskName = string.Format(ResourceUtil.GetResource(this._resourceManager, "lblChannelSourceControlTransformerTitle"), this._view.Channel.Name);
-				ITransformerControlView transformerControlView = this._view.ShowTransformerControl(taskName);
+				var transformerControlView = this._view.ShowTransformerControl(taskName);
 				transformerControlView.DisplayData(this._view.Channel.SourceConnector.Transformer);
 			}
 			catch (Exception ex)
@@ -92,13 +92,13 @@ namespace Almevan.Connectors.Mirth.UI.Presentation
 				{
 				case ConnectorType.FileReader:
 				{
-					IConnectorFileReaderControlView connectorFileReaderControlView = this._view.ShowConnectorFileReaderControl();
+					var connectorFileReaderControlView = this._view.ShowConnectorFileReaderControl();
 					connectorFileReaderControlView.DisplayData(this._view.Channel.SourceConnector as ConnectorFileReaderModel);
 					return;
 				}
 				case ConnectorType.LLPListener:
 				{
-					IConnectorLLPListenerControlView connectorLLPListenerControlView = this._view.ShowConnectorLLPListenerControl();
+					var connectorLLPListenerControlView = this._view.ShowConnectorLLPListenerControl();
 					connectorLLPListenerControlView.DisplayData(this._view.Channel.SourceConnector as ConnectorLLPListenerModel);
 					return;
 				}

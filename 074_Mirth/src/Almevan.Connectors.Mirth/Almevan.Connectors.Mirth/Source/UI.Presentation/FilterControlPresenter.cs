@@ -87,17 +87,17 @@ namespace Almevan.Connectors.Mirth.UI.Presentation
 		}
 		private void ShowExternalScriptRule(RuleExternalScriptModel rule)
 		{
-			IExternalScriptControlView externalScriptControlView = this._view.ShowShowExternalScriptControl();
+			var externalScriptControlView = this._view.ShowShowExternalScriptControl();
 			externalScriptControlView.DisplayData(rule);
 		}
 		private void ShowJavascriptRule(RuleJavaScriptModel rule)
 		{
-			IJavascriptControlView javascriptControlView = this._view.ShowJavascriptControl();
+			var javascriptControlView = this._view.ShowJavascriptControl();
 			javascriptControlView.DisplayData(rule);
 		}
 		private void ShowRuleBuilderRule(RuleRuleBuilderModel rule)
 		{
-			IRuleBuilderControlView ruleBuilderControlView = this._view.ShowRuleBuilderControl();
+			var ruleBuilderControlView = this._view.ShowRuleBuilderControl();
 			ruleBuilderControlView.DisplayData(rule);
 		}
 	}

@@ -93,27 +93,27 @@ namespace Almevan.Connectors.Mirth.UI.Presentation
 		}
 		private void ShowExternalScriptStep(StepExternalScriptModel step)
 		{
-			IExternalScriptControlView externalScriptControlView = this._view.ShowExternalScriptControl();
+			var externalScriptControlView = this._view.ShowExternalScriptControl();
 			externalScriptControlView.DisplayData(step);
 		}
 		private void ShowJavascriptStep(StepJavaScriptModel step)
 		{
-			IJavascriptControlView javascriptControlView = this._view.ShowJavascriptControl();
+			var javascriptControlView = this._view.ShowJavascriptControl();
 			javascriptControlView.DisplayData(step);
 		}
 		private void ShowMapperStep(StepMapperModel step)
 		{
-			IMapperControlView mapperControlView = this._view.ShowMapperControl();
+			var mapperControlView = this._view.ShowMapperControl();
 			mapperControlView.DisplayData(step);
 		}
 		private void ShowJMessageBuilderStep(StepMessageBuilderModel step)
 		{
-			IMessageBuilderControlView messageBuilderControlView = this._view.ShowMessageBuilderControl();
+			var messageBuilderControlView = this._view.ShowMessageBuilderControl();
 			messageBuilderControlView.DisplayData(step);
 		}
 		private void ShowXSLTStepStep(StepXSLTStepModel step)
 		{
-			IXSLTStepControlView xSLTStepControlView = this._view.ShowXSLTStepControl();
+			var xSLTStepControlView = this._view.ShowXSLTStepControl();
 			xSLTStepControlView.DisplayData(step);
 		}
 	}

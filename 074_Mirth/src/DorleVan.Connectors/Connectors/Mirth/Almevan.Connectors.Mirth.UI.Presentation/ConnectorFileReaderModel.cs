@@ -1,4 +1,3 @@
-using Almevan.Connectors.UI.Presentation;
 using System;
 using System.Collections.Generic;
 

@@ -1,6 +1,8 @@
 using Almevan.Connectors.Mirth.UI.Presentation.Resources;
 using Almevan.Connectors.Util;
 using Almevan.Shared.Util;
+using ResourceUtil = Almevan.Connectors.Util.ResourceUtil;
+using DatabaseUtil = Almevan.Connectors.Util.DatabaseUtil;
 using System;
 using System.Collections.Generic;
 using System.Data;
