@@ -74,6 +74,36 @@ namespace Almevan.Connectors.Mirth.UI
         {
             return Almevan.Shared.UI.NavigationManager.Instance.ShowDatabaseConnectionEditor(owner, data);
         }
+
+        /// <summary>
+        /// Shows the JavaScript of a filter rule inside the filter control.
+        /// </summary>
+        public JavascriptControlPresenter ShowJavascriptControl(FilterControl filterControl)
+        {
+            var presenter = new JavascriptControlPresenter();
+            filterControl.AddRuleControl(new JavascriptControl(presenter));
+            return presenter;
+        }
+
+        /// <summary>
+        /// Shows the external script of a filter rule inside the filter control.
+        /// </summary>
+        public ExternalScriptControlPresenter ShowExternalScriptControl(FilterControl filterControl)
+        {
+            var presenter = new ExternalScriptControlPresenter();
+            filterControl.AddRuleControl(new ExternalScriptControl(presenter));
+            return presenter;
+        }
+
+        /// <summary>
+        /// Shows a rule builder rule inside the filter control.
+        /// </summary>
+        public RuleBuilderControlPresenter ShowRuleBuilderControl(FilterControl filterControl)
+        {
+            var presenter = new RuleBuilderControlPresenter();
+            filterControl.AddRuleControl(new RuleBuilderControl(presenter));
+            return presenter;
+        }
         #endregion
     }
 }
