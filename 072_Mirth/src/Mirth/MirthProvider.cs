@@ -749,7 +749,7 @@ namespace Almevan.Connectors.Mirth
 
                 GenerateSteps(connector, specificationDefinition, simpleSpecificationFilter);
 
-                Almevan.Shared.Util.XmlUtil.Serialize<Transformer>(String.Format("{0}\\{1}.xml", folderPathDestination, name), connector.Transformer, null, true);
+                Almevan.Shared.Util.XmlUtil.Serialize<Transformer>(Path.Combine(folderPathDestination, String.Format("{0}.xml", name)), connector.Transformer, null, true);
             }
         }
 

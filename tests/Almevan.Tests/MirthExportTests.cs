@@ -1,0 +1,37 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Xml.Linq;
+using Almevan.Connectors.HL7;
+using Almevan.Connectors.Mirth;
+using Xunit;
+
+namespace Almevan.Tests
+{
+    public class MirthExportTests
+    {
+        [Fact]
+        public void ExportSpecificationDefinition_WritesTransformerFileInTheChosenFolder()
+        {
+            var definition = new BaseSpecificationDefinition();
+            var segment = new BaseSegmentDefinition { Name = "MSH" };
+            segment.FieldReferences.Add(new BaseFieldLink { Name = "Field Separator", DataType = "ST" });
+            definition.AddSegment(segment);
+            definition.AddField(new BaseFieldDefinition { DataType = "ST", Name = "String" });
+
+            string folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            try
+            {
+                new MirthProvider().ExportSpecificationDefinition(new SpecificationDefinitionExporterParam { FolderPathDestination = folder, Name = "ACK", SpecificationDefinition = definition });
+
+                string[] variables = XDocument.Load(Path.Combine(folder, "ACK.xml")).Descendants("step").Select(step => (string)step.Element("name")).ToArray();
+                Assert.Equal(new[] { "MSH_1_1_Field_Separator" }, variables);
+            }
+            finally
+            {
+                Directory.Delete(folder, true);
+            }
+        }
+    }
+}
