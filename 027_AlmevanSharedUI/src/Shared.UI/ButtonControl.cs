@@ -3,6 +3,7 @@ namespace Almevan.Shared.UI
     public enum ButtonStyle : int 
     {
                 Normal,
-                Highlight
+                Highlight,
+                Primary
     }
 }

@@ -192,8 +192,8 @@ namespace Almevan.ApplicationUpdater
 
                     var uri = new Uri(_entriesToUpdate[_currentUpdateIndex].UpdateUrl);
                     var fileInfo = new FileInfo(uri.LocalPath);
-                    _entriesToUpdate[_currentUpdateIndex].DownloadPath = string.Format("{0}Almevan Application Updater\\{1}{2}", Path.GetTempPath(), fileInfo.Name.Replace(fileInfo.Extension, string.Empty), fileInfo.Extension);
-                    FileUtil.CreateDirectoryIfNotExists(_entriesToUpdate[_currentUpdateIndex].DownloadPath);
+                    _entriesToUpdate[_currentUpdateIndex].DownloadPath = Path.Combine(Path.GetTempPath(), "Almevan Application Updater", string.Format("{0}{1}", fileInfo.Name.Replace(fileInfo.Extension, string.Empty), fileInfo.Extension));
+                    Directory.CreateDirectory(Path.GetDirectoryName(_entriesToUpdate[_currentUpdateIndex].DownloadPath));
 
                     _webClient.DownloadFileAsync(uri, _entriesToUpdate[_currentUpdateIndex].DownloadPath);
                     _timer.Start();

@@ -12,7 +12,7 @@ namespace Almevan.ApplicationUpdater
     public class Context
     {
         #region Fields
-        private const string CONTEXT_FILE_PATH = "\\au.ctx";
+        private const string CONTEXT_FILE_PATH = "au.ctx";
         private static readonly object padlock = new object();
         private static Context _instance;
         private Dictionary<string, string> _lastCheckVersions = null;
@@ -34,7 +34,7 @@ namespace Almevan.ApplicationUpdater
 
         private string LastCheckVersionFilePath
         {
-            get { return $"{ApplicationContext.Instance.AppFilePath}{CONTEXT_FILE_PATH}"; }
+            get { return Path.Combine(ApplicationContext.Instance.AppFilePath, CONTEXT_FILE_PATH); }
         }
 
         private Dictionary<string, string> LastCheckVersions

@@ -19,7 +19,7 @@ namespace Almevan.ApplicationUpdater
         /// </summary>
         public static void CheckForUpdate()
         {
-            var startupArgs = ApplicationContext.Instance.StartApplicationArgs;
+            var startupArgs = Almevan.Shared.ApplicationContext.Instance.StartApplicationArgs;
 
             // Checks if it has sufficient information.
             if (startupArgs != null && startupArgs.Length > 1)
