@@ -1,6 +1,6 @@
 using System;
 using System.Windows.Forms;
-using Almevan.Cloak.Common.Presentation;
+using Almevan.Shared.HL7.UI.Presentation;
 using Almevan.Cloak.Common.Resources;
 using Almevan.Shared.UI;
 

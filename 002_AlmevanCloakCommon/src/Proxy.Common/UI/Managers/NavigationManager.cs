@@ -1,5 +1,10 @@
 using System.Windows.Forms;
 using Almevan.Cloak.Common.Presentation;
+using Almevan.Shared;
+using WebServiceStatisticsPresenter = Almevan.Shared.HL7.UI.Presentation.WebServiceStatisticsPresenter;
+using WebServiceStatisticsModel = Almevan.Shared.HL7.UI.Presentation.WebServiceStatisticsModel;
+using ManageWebServiceLicensePresenter = Almevan.Shared.HL7.UI.Presentation.ManageWebServiceLicensePresenter;
+using ManageWebServiceLicense = Almevan.Shared.HL7.UI.ManageWebServiceLicense;
 
 namespace Almevan.Cloak.Common
 {

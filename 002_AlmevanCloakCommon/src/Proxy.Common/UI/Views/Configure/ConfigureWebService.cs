@@ -1,6 +1,7 @@
 using System;
 using System.Windows.Forms;
 using Almevan.Cloak.Common.Presentation;
+using Almevan.Shared;
 using Almevan.Shared.UI;
 using Almevan.Shared.UI.Resources;
 
