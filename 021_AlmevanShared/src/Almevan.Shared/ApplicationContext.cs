@@ -27,10 +27,10 @@ namespace Almevan.Shared
 
         #region Constants
 
-        private const string BASE_PATH = "\\Almevan";
-        private const string COMMON_FILE_PATH = "\\Common";
-        private const string APP_FILE_PATH = "\\Almevan {0}";
-        private const string TEMP_FOLDER_PATH = "\\Temp";
+        private const string BASE_PATH = "/Almevan";
+        private const string COMMON_FILE_PATH = "/Common";
+        private const string APP_FILE_PATH = "/Almevan {0}";
+        private const string TEMP_FOLDER_PATH = "/Temp";
 
         #endregion
 

@@ -400,15 +400,15 @@ namespace Almevan.Shared.Util
 		/// <returns></returns>
 		public static string GetDirectoryFromFilePath(string filePath)
 		{
-			if (string.IsNullOrEmpty(filePath)) return "\\";
+			if (string.IsNullOrEmpty(filePath)) return Path.DirectorySeparatorChar.ToString();
 			int index;
 
-			var output = filePath.Replace("/", "\\");
+			var output = filePath.Replace(Path.AltDirectorySeparatorChar, Path.DirectorySeparatorChar);
 
-			index = output.LastIndexOf("\\");
+			index = output.LastIndexOf(Path.DirectorySeparatorChar);
 			// No directory path found.
 			if (index <= 0)
-				return "\\";
+				return Path.DirectorySeparatorChar.ToString();
 
 			return output.Substring(0, index + 1);
 		}
