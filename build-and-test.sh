@@ -6,9 +6,10 @@ cd "$(dirname "$0")"
 
 dotnet build Almevan.sln -nologo -v q || { echo "0 passed, 1 failed"; exit 1; }
 
-runner="$HOME/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe"
+# The runner runs from the tests' folder, so that it is the program whose Connectors/ folder ConnectorUtil scans.
+cp -u "$HOME"/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/* tests/Almevan.Tests/bin/
 result="$(mktemp -d)/results.xml"
-xvfb-run -a mono "$runner" tests/Almevan.Tests/bin/Almevan.Tests.dll -noshadow -xml "$result"
+xvfb-run -a mono tests/Almevan.Tests/bin/xunit.console.exe tests/Almevan.Tests/bin/Almevan.Tests.dll -noshadow -xml "$result"
 status=$?
 
 if [ -f "$result" ]; then

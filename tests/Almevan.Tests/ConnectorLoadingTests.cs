@@ -15,8 +15,6 @@ namespace Almevan.Tests
         [Fact]
         public void LoadConnectors_ReportsNoError()
         {
-            InstallBuiltConnectors();
-
             List<LogEventArgs> errors = new List<LogEventArgs>();
             EventHandler<LogEventArgs> handler = (sender, e) => { if (e.LogType == LogType.Error) errors.Add(e); };
             ConnectorUtil.Log += handler;
@@ -29,6 +27,11 @@ namespace Almevan.Tests
                 {
                     Assert.NotEmpty(entry.Value);
                 }
+                List<string> loaded = connectors.Values.SelectMany(p => p).Select(p => p.Assembly.GetName().Name).Distinct().ToList();
+                foreach (string plugIn in new[] { "Mirth", "Mirth3", "Rhapsody", "BizTalk", "Ensemble", "MessagingWorkbench" })
+                {
+                    Assert.Contains("Almevan.Connectors." + plugIn, loaded);
+                }
                 Assert.True(connectors.ContainsKey(typeof(ISpecificationDefinitionImporterConnector)));
                 Assert.Contains("Almevan.Connectors.MessagingWorkbench.MessagingWorkbenchProvider",
                     connectors[typeof(ISpecificationDefinitionImporterConnector)].Select(t => t.FullName));
@@ -36,36 +39,6 @@ namespace Almevan.Tests
             finally
             {
                 ConnectorUtil.Log -= handler;
-            }
-        }
-
-        /// <summary>
-        /// ConnectorUtil scans Application.StartupPath/Connectors, the folder of the program that runs; under the
-        /// xunit console runner that is the runner's own folder. The plug-ins built into bin/Connectors are put there
-        /// as an installation puts them beside the program (replaced by rename, so a run that has them loaded is not disturbed).
-        /// </summary>
-        private static void InstallBuiltConnectors()
-        {
-            string builtFolder = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "..", "bin", "Connectors"));
-            string startupFolder = Path.Combine(Application.StartupPath, "Connectors");
-            Directory.CreateDirectory(startupFolder);
-
-            foreach (FileInfo plugIn in new DirectoryInfo(builtFolder).GetFiles("Almevan.Connectors.*.dll"))
-            {
-                FileInfo installed = new FileInfo(Path.Combine(startupFolder, plugIn.Name));
-                if (!installed.Exists || installed.Length != plugIn.Length || installed.LastWriteTimeUtc != plugIn.LastWriteTimeUtc)
-                {
-                    string temporary = installed.FullName + "." + Guid.NewGuid().ToString("N");
-                    plugIn.CopyTo(temporary);
-                    if (installed.Exists)
-                    {
-                        File.Replace(temporary, installed.FullName, null);
-                    }
-                    else
-                    {
-                        File.Move(temporary, installed.FullName);
-                    }
-                }
             }
         }
     }
