@@ -13,6 +13,10 @@ namespace Almevan.Shared.Util
     /// </summary>
     public static class StringUtil
     {
+        public const string STRING_EMPTY = "";
+        public const string CARRIAGE_RETURN_CHARACTER_LINUX = "\r";
+        public const string NEW_LINE_CHARACTER_LINUX = "\n";
+
         /// <summary>
         /// Splits a string into sub-strings and considers an escape character to allow the use of the split character within the string.
         /// The result of this function can be slightly different from inputString.Split(splitCharacter) if the inputString.Split(splitCharacter).Length > 1 and

@@ -10,30 +10,23 @@ using System.Xml.Schema;
 using Almevan.Connectors.BizTalk.Util;
 using Almevan.Connectors.HL7;
 using Almevan.Connectors.BizTalk.Resources;
-using Almevan.Connectors.BizTalk.UI.Presentation.Tools;
-using Almevan.Connectors.BizTalk.UI.Windows.SettingsForms;
-using Almevan.Connectors.BizTalk.UI.Presentation.NodeBase;
 using Almevan.Connectors.BizTalk.UI.Presentation;
-using Almevan.Connectors.BizTalk.UI.Windows.ActionForms;
-using Almevan.Connectors.BizTalk.UI.Windows.DiffForms;
-using Almevan.Connectors.BizTalk.UI.Windows.NodeForms;
-using Almevan.Connectors.BizTalk.UI.Windows.ViewSpecificationDefinitionForms;
-using Almevan.Connectors.BizTalk.UI.Windows.ViewStatisticForms;
 using Almevan.Connectors.Util;
 using Almevan.Shared;
-using Almevan.Shared.Network;
 using Almevan.Shared.UI.Util;
 using Almevan.Shared.Util;
+using FileUtil = Almevan.Shared.Util.FileUtil;
+using ResourceUtil = Almevan.Shared.Util.ResourceUtil;
 
 namespace Almevan.Connectors.BizTalk
 {
-    public class BizTalkProvider : BaseConnectorProvider, ISpecificationDefinitionExporterConnector, ISpecificationDefinitionImporterConnector
+    public class BizTalkProvider : Almevan.Connectors.HL7.BaseConnectorProvider, ISpecificationDefinitionExporterConnector, ISpecificationDefinitionImporterConnector
     {
         private const String TRIGGER_EVENT_ROOT_REFERENCE = "{0}_{1}_GLO_DEF";
         private const String SEGMENT_ROOT_ELEMENT = "HL7DefinedSegments";
         private const String DATA_TYPE_ROOT_ELEMENT = "HL7DefinedDataTypes";
         private const String TABLE_ROOT_ELEMENT = "HL7DefinedTables";
-        private const String RESULT_TRIGGER_EVENT_FILE_NAME = @"{0}\{1}.xsd";
+        private const String RESULT_TRIGGER_EVENT_FILE_NAME = "{0}/{1}.xsd";
         private const String RESULT_SEGMENT_FILE_NAME = @"segments_{0}.xsd";
         private const String RESULT_DATA_TYPE_FILE_NAME = @"datatypes_{0}.xsd";
         private const String RESULT_TABLE_FILE_NAME = @"tablevalues_{0}.xsd";
@@ -164,7 +157,7 @@ namespace Almevan.Connectors.BizTalk
                         }
                         GenerateSegmentGroupOrSegments(rootSequence, segmentGroupOrSegmentReferences, specificationDefinition, simpleSpecificationFilter, importSegmentNamespace, new Dictionary<String, int>());
 
-                        FileInfo fileInfo = new FileInfo(String.Format(@"{0}\{1}", folderPathDestination, resultTriggerEventFileName));
+                        FileInfo fileInfo = new FileInfo(Path.Combine(folderPathDestination, resultTriggerEventFileName));
                         if (fileInfo.Directory != null && !fileInfo.Directory.Exists)
                         {
                             fileInfo.Directory.Create();
@@ -352,7 +345,7 @@ namespace Almevan.Connectors.BizTalk
                     rootSequence.Items.Add(element);
                 }
 
-                using (XmlTextWriter writer = new XmlTextWriter(String.Format(@"{0}\{1}", folderPathDestination, resultSegmentFileName), Encoding.UTF8))
+                using (XmlTextWriter writer = new XmlTextWriter(Path.Combine(folderPathDestination, resultSegmentFileName), Encoding.UTF8))
                 {
                     writer.Formatting = Formatting.Indented;
                     schema.Write(writer);
@@ -508,7 +501,7 @@ namespace Almevan.Connectors.BizTalk
                     rootSequence.Items.Add(element);
                 }
 
-                using (XmlTextWriter writer = new XmlTextWriter(String.Format(@"{0}\{1}", folderPathDestination, resultDataTypeFileName), Encoding.UTF8))
+                using (XmlTextWriter writer = new XmlTextWriter(Path.Combine(folderPathDestination, resultDataTypeFileName), Encoding.UTF8))
                 {
                     writer.Formatting = Formatting.Indented;
                     schema.Write(writer);
@@ -569,7 +562,7 @@ namespace Almevan.Connectors.BizTalk
                     rootSequence.Items.Add(element);
                 }
 
-                using (XmlTextWriter writer = new XmlTextWriter(String.Format(@"{0}\{1}", folderPathDestination, resultTableFileName), Encoding.UTF8))
+                using (XmlTextWriter writer = new XmlTextWriter(Path.Combine(folderPathDestination, resultTableFileName), Encoding.UTF8))
                 {
                     writer.Formatting = Formatting.Indented;
                     schema.Write(writer);
