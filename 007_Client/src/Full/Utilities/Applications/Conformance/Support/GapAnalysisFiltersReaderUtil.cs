@@ -3,7 +3,7 @@ using System.ComponentModel;
 using System.Linq;
 using System.Xml;
 
-namespace Almevan.Conformance.Shared.Support
+namespace Almevan.Conformance.Shared.Presentation
 {
 	/// <summary>
 	/// Class used to facilitate interpreting 

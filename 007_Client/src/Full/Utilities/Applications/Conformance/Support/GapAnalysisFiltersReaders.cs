@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Xml;
 
-namespace Almevan.Conformance.Shared.Support
+namespace Almevan.Conformance.Shared.Presentation
 {
 	public class GapAnalysisDifferenceFiltersReader_Legacy : IGapAnalysisFiltersReader
 	{
