@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Almevan.Shared;
 using Almevan.Shared.HL7.Specification;
-using Almevan.Shared.HL7.UI.Models;
 
 namespace Almevan.Conformance.Shared.Presentation
 {

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Resources;
 using System.Xml;
-using Almevan.Conformance.Shared.Presentation.Properties;
 using Almevan.ServerAdapter;
 using Almevan.ServerAdapter.HL7;
 using Almevan.Shared;

@@ -3,10 +3,8 @@ using Almevan.Shared.UI.Presentation;
 using Almevan.Shared.HL7.Specification;
 using Almevan.Shared;
 using Almevan.Shared.UI;
-using Almevan.Shared.UI.StatusBar.Presentation;
 using System.Collections.Generic;
 using Almevan.ServerAdapter;
-using Almevan.Shared.UI.SpecificationView;
 using Almevan.Pinpoint.Shared.Presentation;
 using System.IO;
 using Almevan.Shared.Util;
@@ -14,12 +12,9 @@ using Almevan.Shared.HL7;
 using Almevan.Shared.HL7.UI.Presentation;
 using System.Windows.Forms;
 using Almevan.ServerAdapter.HL7;
-using Almevan.Shared.HL7.Query;
 using Almevan.Connectors.HL7;
 using Almevan.Shared.HL7.UI;
 using Almevan.Connectors;
-using Almevan.ServerAdapter.HL7.Mediator.DisplayNode;
-using Almevan.Shared.HL7.UI.Specification;
 using Almevan.Connectors.HL7.Util;
 
 namespace Almevan.Conformance.Shared.Presentation

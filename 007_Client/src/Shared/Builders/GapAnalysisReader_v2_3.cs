@@ -1,13 +1,11 @@
 namespace Almevan.Conformance.Shared.Presentation
 {
-	using Almevan.Conformance.Shared.Presentation.Properties;
 	using Almevan.ServerAdapter;
 	using Almevan.ServerAdapter.HL7;
 	using Almevan.Shared;
 	using Almevan.Shared.Comparison;
 	using Almevan.Shared.HL7;
 	using Almevan.Shared.HL7.UI.Presentation;
-	using Almevan.Shared.UI.Presentation.Comparison;
 	using Almevan.Shared.Util;
 	using System;
 	using System.Collections.Generic;

@@ -12,7 +12,6 @@ namespace Almevan.Conformance.Shared.Presentation
     using Almevan.Shared.HL7;
     using Almevan.Shared.Util;
 
-    using Almevan.Conformance.Shared.Persister;
     using Almevan.Connectors;
     using Almevan.Connectors.HL7;
     using Almevan.Connectors.HL7.Util;
@@ -20,7 +19,6 @@ namespace Almevan.Conformance.Shared.Presentation
     using Almevan.Shared.HL7.UI.Presentation;
     using Almevan.Shared.HL7.UI.Presentation.Util;
 
-    using Almevan.Conformance.Shared.Presentation.Model;
 
 
     /// <summary>

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Resources;
-using Almevan.Conformance.Shared.Model;
-using Almevan.Conformance.Shared.Service;
 using Almevan.Shared;
 using Almevan.Shared.HL7;
 using Almevan.Shared.HL7.Specification;

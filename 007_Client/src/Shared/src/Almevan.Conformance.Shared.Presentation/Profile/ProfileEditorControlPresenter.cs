@@ -9,10 +9,8 @@ using Almevan.Shared.HL7.Specification;
 using Almevan.Shared.HL7.UI.Presentation.Util;
 using Almevan.Shared.Util;
 using Almevan.ServerAdapter;
-using Almevan.ServerAdapter.AuditTrail;
 using Almevan.ServerAdapter.HL7;
 using Almevan.Shared.UI.Presentation;
-using Almevan.Shared.UI.Presentation.Event;
 
 using ResourceManager = System.Resources.ResourceManager;
 

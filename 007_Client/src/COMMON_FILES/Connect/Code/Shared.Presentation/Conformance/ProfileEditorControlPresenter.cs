@@ -14,9 +14,7 @@ using Almevan.Shared.HL7.UI;
 using Almevan.Shared.HL7.UI.Presentation;
 using Almevan.Shared.HL7.UI.Presentation.Util;
 using Almevan.Shared.HL7.Specification;
-using Almevan.Shared.HL7.Validation;
 using Almevan.Shared.Table;
-using Almevan.Shared.HL7.Parse;
 using Almevan.Shared.HL7.Comparison;
 
 #endregion

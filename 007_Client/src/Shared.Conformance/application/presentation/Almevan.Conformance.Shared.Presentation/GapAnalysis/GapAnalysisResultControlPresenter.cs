@@ -1,33 +1,15 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Almevan.Report.GapAnalysis.Presentation.Model;
-using Almevan.Report.GapAnalysis.Presentation.View;
 using Almevan.Shared;
-using Almevan.Shared.Callback;
-using Almevan.Shared.Collections;
-using Almevan.Shared.Command;
-using Almevan.Shared.Comparison.Model;
-using Almevan.Shared.Filter.Model;
 using Almevan.Shared.HL7;
-using Almevan.Shared.HL7.Common;
 using Almevan.Shared.HL7.Comparison;
 using Almevan.Shared.HL7.Specification;
-using Almevan.Shared.HL7.UI.Presentation.Base.Model;
-using Almevan.Shared.HL7.UI.Presentation.Model;
 using Almevan.Shared.UI.Presentation;
 using Almevan.Shared.Util;
-using Almevan.Shared.View;
 using Almevan.Connectors.HL7;
 using Almevan.Shared.Resources;
-using Almevan.Shared.HL7.UI.Presentation.Specification.Model;
-using Almevan.Shared.HL7.UI.Presentation.Common.Presenter;
-using Almevan.Shared.IO;
-using Almevan.ServerAdapter.Comparison;
-using Almevan.Conformance.Shared.Presentation.Util;
-using Almevan.Shared.Databind;
 using Almevan.Shared.Comparison;
-using Almevan.Shared.HL7.UI.Presentation.Common.Model;
 using Comparison = Almevan.Shared.HL7.Comparison;
 
 namespace Almevan.Conformance.Shared.Presentation
