@@ -455,7 +455,7 @@ namespace Almevan.Conformance.Shared.Presentation
 			return new FieldTreeTag(fieldLink, fieldDefinition, fieldType);
 		}
 
-		public Table.TableLibrary TableLibrary
+		public Almevan.Shared.Table.TableLibrary TableLibrary
 		{
 			get
 			{
