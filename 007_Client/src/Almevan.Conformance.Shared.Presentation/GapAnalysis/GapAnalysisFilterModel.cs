@@ -73,14 +73,53 @@ namespace Almevan.Conformance.Shared.Presentation
         /// </summary>
         public CustomTemplate CustomTemplate { get; set; }
 
-        public HashSet<DifferenceAttributeType> MessageAttributes => GapAnalysisFilter.MessageAttributes;
-        public HashSet<DifferenceAttributeType> SegmentGroupLinkAttributes => GapAnalysisFilter.SegmentGroupLinkAttributes;
-        public HashSet<DifferenceAttributeType> SegmentAttributes => GapAnalysisFilter.SegmentAttributes;
-        public HashSet<DifferenceAttributeType> SegmentLinkAttributes => GapAnalysisFilter.SegmentLinkAttributes;
-        public HashSet<DifferenceAttributeType> DataTypeAttributes => GapAnalysisFilter.DataTypeAttributes;
-        public HashSet<DifferenceAttributeType> FieldLinkAttributes => GapAnalysisFilter.FieldLinkAttributes;
-        public HashSet<DifferenceAttributeType> TableAttributes => GapAnalysisFilter.TableAttributes;
-        public HashSet<DifferenceAttributeType> TableEntryAttributes => GapAnalysisFilter.TableEntryAttributes;
+        public HashSet<DifferenceAttributeType> MessageAttributes
+        {
+            get { return GapAnalysisFilter.MessageAttributes; }
+            set { GapAnalysisFilter.MessageAttributes = value; }
+        }
+
+        public HashSet<DifferenceAttributeType> SegmentGroupLinkAttributes
+        {
+            get { return GapAnalysisFilter.SegmentGroupLinkAttributes; }
+            set { GapAnalysisFilter.SegmentGroupLinkAttributes = value; }
+        }
+
+        public HashSet<DifferenceAttributeType> SegmentAttributes
+        {
+            get { return GapAnalysisFilter.SegmentAttributes; }
+            set { GapAnalysisFilter.SegmentAttributes = value; }
+        }
+
+        public HashSet<DifferenceAttributeType> SegmentLinkAttributes
+        {
+            get { return GapAnalysisFilter.SegmentLinkAttributes; }
+            set { GapAnalysisFilter.SegmentLinkAttributes = value; }
+        }
+
+        public HashSet<DifferenceAttributeType> DataTypeAttributes
+        {
+            get { return GapAnalysisFilter.DataTypeAttributes; }
+            set { GapAnalysisFilter.DataTypeAttributes = value; }
+        }
+
+        public HashSet<DifferenceAttributeType> FieldLinkAttributes
+        {
+            get { return GapAnalysisFilter.FieldLinkAttributes; }
+            set { GapAnalysisFilter.FieldLinkAttributes = value; }
+        }
+
+        public HashSet<DifferenceAttributeType> TableAttributes
+        {
+            get { return GapAnalysisFilter.TableAttributes; }
+            set { GapAnalysisFilter.TableAttributes = value; }
+        }
+
+        public HashSet<DifferenceAttributeType> TableEntryAttributes
+        {
+            get { return GapAnalysisFilter.TableEntryAttributes; }
+            set { GapAnalysisFilter.TableEntryAttributes = value; }
+        }
 
         /// <summary>
         /// The selected messages, by message structure.

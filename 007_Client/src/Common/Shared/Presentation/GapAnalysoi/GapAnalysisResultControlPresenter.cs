@@ -395,8 +395,8 @@ namespace Almevan.Conformance.Shared.Presentation {
                 var entry = filters.Entries[i];
                 if (entry.Filter is GapAnalysisDifferenceFilterEntry) {
                     var filterEntry = entry.Filter as GapAnalysisDifferenceFilterEntry;
-                    var a = filterEntry.GapAnalysisSide == GapAnalysisDifferenceFilterEntry.GapAnalysisSideType.Left ? leftEntry : rightEntry;
-                    var b = filterEntry.GapAnalysisSide == GapAnalysisDifferenceFilterEntry.GapAnalysisSideType.Left ? rightEntry : leftEntry;
+                    var a = filterEntry.GapAnalysisSide == GapAnalysisSide.Left ? leftEntry : rightEntry;
+                    var b = filterEntry.GapAnalysisSide == GapAnalysisSide.Left ? rightEntry : leftEntry;
                     match = ValidateComparisonEntry(a, b, filterEntry);
                     if (filters.OperatorType == OperatorType.OR && match) break;
                     if (filters.OperatorType == OperatorType.AND && !match) break;
