@@ -1,0 +1,13 @@
+using System;
+using System.Collections.Generic;
+using Almevan.Shared.UI.Presentation;
+
+namespace Almevan.Shared.HL7.UI.Presentation
+{
+    /// <summary>
+    /// Event arguments: UpdateDocumentPackageEventArgs.
+    /// </summary>
+    public class UpdateDocumentPackageEventArgs : EventArgs
+    {
+    }
+}
