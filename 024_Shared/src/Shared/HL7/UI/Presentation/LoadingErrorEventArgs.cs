@@ -1,13 +1,20 @@
 using System;
-using System.Collections.Generic;
-using Almevan.Shared.UI.Presentation;
 
 namespace Almevan.Shared.HL7.UI.Presentation
 {
     /// <summary>
-    /// Event arguments: LoadingErrorEventArgs.
+    /// Event arguments of a failed loading of messages.
     /// </summary>
     public class LoadingErrorEventArgs : EventArgs
     {
+        public LoadingErrorEventArgs(Exception exception)
+        {
+            Exception = exception;
+        }
+
+        /// <summary>
+        /// Gets the error of the loading.
+        /// </summary>
+        public Exception Exception { get; private set; }
     }
 }

@@ -1,13 +1,79 @@
 using System;
 using System.Collections.Generic;
-using Almevan.Shared.UI.Presentation;
+using System.ComponentModel;
+using System.Linq;
+using Almevan.Shared.HL7.Message;
+using Almevan.Shared.HL7.Specification;
 
 namespace Almevan.Shared.HL7.UI.Presentation
 {
     /// <summary>
-    /// Model: LogDataFilterModel.
+    /// Model of the data filter panel: the filters of the user and the messages they apply to.
     /// </summary>
     public class LogDataFilterModel
     {
+        #region Constructors
+
+        public LogDataFilterModel()
+        {
+            DataFilters = new BindingList<LogDataFilterEntryModel>();
+        }
+
+        #endregion
+
+        #region Properties
+
+        /// <summary>
+        /// Gets the filters of the user.
+        /// </summary>
+        public BindingList<LogDataFilterEntryModel> DataFilters { get; set; }
+
+        /// <summary>
+        /// Gets a value indicating whether there is at least one filter.
+        /// </summary>
+        public bool ContainsDataFilters
+        {
+            get { return DataFilters != null && DataFilters.Count > 0; }
+        }
+
+        /// <summary>
+        /// Gets a value indicating whether there are messages to filter.
+        /// </summary>
+        public bool ContainsMessages
+        {
+            get { return LowMemoryUsageModeEnabled ? MessagePointers != null && MessagePointers.Count > 0 : Messages != null && Messages.Count > 0; }
+        }
+
+        public SpecificationDefinition SpecificationDefinition { get; set; }
+
+        public HashSet<string> SegmentNames { get; set; }
+
+        public bool LowMemoryUsageModeEnabled { get; set; }
+
+        public List<Message.Message> Messages { get; set; }
+
+        public List<MessagePointer> MessagePointers { get; set; }
+
+        public Dictionary<string, List<MessageSegmentPair>> Segments { get; set; }
+
+        public Dictionary<string, List<MessageSegmentPointerPair>> SegmentPointers { get; set; }
+
+        /// <summary>
+        /// Gets or sets the messages kept by the filters.
+        /// </summary>
+        public List<Message.Message> SelectedMessages { get; set; }
+
+        /// <summary>
+        /// Gets or sets the message pointers kept by the filters (low memory usage mode).
+        /// </summary>
+        public List<MessagePointer> SelectedMessagePointers { get; set; }
+
+        /// <summary>
+        /// Gets or sets the elements found for each selected message.
+        /// </summary>
+        public List<List<object>> Elements { get; set; }
+
+        #endregion
+
     }
 }

@@ -1,13 +1,57 @@
 using System;
 using System.Collections.Generic;
-using Almevan.Shared.UI.Presentation;
+using Almevan.Shared.HL7.Message;
 
 namespace Almevan.Shared.HL7.UI.Presentation
 {
     /// <summary>
-    /// Model: LogFilterSelectionModel.
+    /// Log selection of the search-and-filter panels: the loaded log, kept whole, and the data filter applied to it.
     /// </summary>
-    public class LogFilterSelectionModel
+    public class LogFilterSelectionModel : LogReferenceSelectionModel
     {
+        #region Constructors
+
+        public LogFilterSelectionModel()
+        {
+        }
+
+        public LogFilterSelectionModel(LogReferenceSelectionType selectionType)
+            : base(selectionType)
+        {
+        }
+
+        #endregion
+
+        #region Properties
+
+        /// <summary>
+        /// Gets or sets a value indicating whether the log tab cannot be selected.
+        /// </summary>
+        public bool DisableLogTabSelection { get; set; }
+
+        /// <summary>
+        /// Gets a value indicating whether the messages come from a data access connection rather than files.
+        /// </summary>
+        public bool IsDatabaseSelection
+        {
+            get { return SelectionType == LogReferenceSelectionType.DatabaseOrFile && DataAccessConnection != null; }
+        }
+
+        /// <summary>
+        /// Gets or sets the data filter of the log.
+        /// </summary>
+        public LogDataFilterModel LogDataFilter { get; set; }
+
+        /// <summary>
+        /// Gets or sets all the messages of the log, before the message/segment filter.
+        /// </summary>
+        public List<Message.Message> OriginalMessages { get; set; }
+
+        /// <summary>
+        /// Gets or sets all the message pointers of the log, before the message/segment filter.
+        /// </summary>
+        public List<MessagePointer> OriginalMessagePointers { get; set; }
+
+        #endregion
     }
 }

@@ -1,13 +1,17 @@
 using System;
-using System.Collections.Generic;
-using Almevan.Shared.UI.Presentation;
 
 namespace Almevan.Shared.HL7.UI.Presentation
 {
     /// <summary>
-    /// Event arguments: LogMessageListSelectionEventArgs.
+    /// Event arguments of a selection in the message list: the message element selected.
     /// </summary>
     public class LogMessageListSelectionEventArgs : EventArgs
     {
+        public LogMessageListSelectionEventArgs(MessageSelectionArgs messageSelection)
+        {
+            MessageSelection = messageSelection;
+        }
+
+        public MessageSelectionArgs MessageSelection { get; private set; }
     }
 }

@@ -1,13 +1,17 @@
 using System;
-using System.Collections.Generic;
-using Almevan.Shared.UI.Presentation;
 
 namespace Almevan.Shared.HL7.UI.Presentation
 {
     /// <summary>
-    /// Event arguments: LogReferenceSelectionEventArgs.
+    /// Event arguments carrying a log reference selection.
     /// </summary>
     public class LogReferenceSelectionEventArgs : EventArgs
     {
+        public LogReferenceSelectionEventArgs(LogReferenceSelectionModel logReferenceSelection)
+        {
+            LogReferenceSelection = logReferenceSelection;
+        }
+
+        public LogReferenceSelectionModel LogReferenceSelection { get; private set; }
     }
 }
