@@ -1,13 +1,17 @@
 using System;
-using System.Collections.Generic;
-using Almevan.Shared.UI.Presentation;
 
 namespace Almevan.Shared.HL7.UI.Presentation.Util
 {
     /// <summary>
-    /// Event arguments: HL7MessageSenderEntryEventArgs.
+    /// Event arguments of a change of the entry being sent.
     /// </summary>
     public class HL7MessageSenderEntryEventArgs : EventArgs
     {
+        public HL7MessageSenderEntryEventArgs(HL7MessageSenderEntry entry)
+        {
+            Entry = entry;
+        }
+
+        public HL7MessageSenderEntry Entry { get; private set; }
     }
 }

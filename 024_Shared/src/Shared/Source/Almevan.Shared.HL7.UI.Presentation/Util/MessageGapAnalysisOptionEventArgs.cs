@@ -1,13 +1,17 @@
 using System;
-using System.Collections.Generic;
-using Almevan.Shared.UI.Presentation;
 
 namespace Almevan.Shared.HL7.UI.Presentation.Util
 {
     /// <summary>
-    /// Event arguments: MessageGapAnalysisOptionEventArgs.
+    /// Event arguments carrying the message gap analysis options.
     /// </summary>
     public class MessageGapAnalysisOptionEventArgs : EventArgs
     {
+        public MessageGapAnalysisOptionEventArgs(MessageGapAnalysisConfigModel config)
+        {
+            Config = config;
+        }
+
+        public MessageGapAnalysisConfigModel Config { get; private set; }
     }
 }

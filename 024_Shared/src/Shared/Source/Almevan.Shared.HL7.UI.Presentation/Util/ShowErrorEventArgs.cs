@@ -1,13 +1,17 @@
 using System;
-using System.Collections.Generic;
-using Almevan.Shared.UI.Presentation;
 
 namespace Almevan.Shared.HL7.UI.Presentation.Util
 {
     /// <summary>
-    /// Event arguments: ShowErrorEventArgs.
+    /// Event arguments of an error to show to the user.
     /// </summary>
     public class ShowErrorEventArgs : EventArgs
     {
+        public ShowErrorEventArgs(ErrorMessage errorMessage)
+        {
+            ErrorMessage = errorMessage;
+        }
+
+        public ErrorMessage ErrorMessage { get; private set; }
     }
 }
