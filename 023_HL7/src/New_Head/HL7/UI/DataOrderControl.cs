@@ -68,7 +68,7 @@ namespace Almevan.Shared.HL7.UI {
             try {
                 RadDropDownListEditor dropDownEditor = e.ActiveEditor as RadDropDownListEditor;
                 if (dropDownEditor != null) {
-                    DataOrderEntryModel entry = e.Row.DataBoundItem as DataOrderEntryModel;
+                    LogDataOrderEntryModel entry = e.Row.DataBoundItem as LogDataOrderEntryModel;
                     RadDropDownListEditorElement dropDownElement = dropDownEditor.EditorElement as RadDropDownListEditorElement;
                     if (entry != null && dropDownElement != null) {
                         switch (e.Column.Name) {
@@ -79,7 +79,7 @@ namespace Almevan.Shared.HL7.UI {
                                         segmentNames.Add(segment);
                                     }
                                 }
-                                foreach (DataOrderEntryModel item in DataOrder.Entries) {
+                                foreach (LogDataOrderEntryModel item in DataOrder.Entries) {
                                     string segment = item.Segment.ToUpper();
                                     if (HL7Util.IsValidSegment(segment)) {
                                         segmentNames.Add(segment);

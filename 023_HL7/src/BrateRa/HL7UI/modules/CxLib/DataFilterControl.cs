@@ -272,8 +272,8 @@ namespace Almevan.Shared.HL7.UI {
 
       private void grdDataFilters_CellBeginEdit(object sender, GridViewCellCancelEventArgs e) {
          try {
-            if (e.Column.Name == COLUMN_OPERATOR_TYPE && e.Row.DataBoundItem is DataFilterEntryModel) {
-               e.Cancel = DataFilter.Entries.IndexOf((DataFilterEntryModel)e.Row.DataBoundItem) == 0;
+            if (e.Column.Name == COLUMN_OPERATOR_TYPE && e.Row.DataBoundItem is LogDataFilterEntryModel) {
+               e.Cancel = DataFilter.Entries.IndexOf((LogDataFilterEntryModel)e.Row.DataBoundItem) == 0;
             }
          } catch (Exception ex) { ErrorUtil.LogError(ex); }
       }
@@ -290,7 +290,7 @@ namespace Almevan.Shared.HL7.UI {
             GridDataCellElement currentCell = grdDataFilters.CurrentCell;
             GridViewRowInfo row = currentCell?.RowInfo;
             GridViewColumn col = currentCell?.ColumnInfo;
-            var dataFilterEntry = row?.DataBoundItem as DataFilterEntryModel;
+            var dataFilterEntry = row?.DataBoundItem as LogDataFilterEntryModel;
 
             string columnName = col?.Name ?? string.Empty;
             if (dataFilterEntry != null && columnName == COLUMN_CRITERIA && dataFilterEntry.OperationType == FilterOperationType.InTable) {
@@ -318,7 +318,7 @@ namespace Almevan.Shared.HL7.UI {
          try {
             var drop = e.ActiveEditor as RadDropDownListEditor;
             if (drop != null) {
-               DataFilterEntryModel dataFilterEntry = e.Row.DataBoundItem as DataFilterEntryModel;
+               LogDataFilterEntryModel dataFilterEntry = e.Row.DataBoundItem as LogDataFilterEntryModel;
                var editorElement = drop.EditorElement as RadDropDownListEditorElement;
                if (dataFilterEntry != null && editorElement != null) {
 
@@ -332,7 +332,7 @@ namespace Almevan.Shared.HL7.UI {
                            }
                         }
 
-                        foreach (DataFilterEntryModel entry in DataFilter.Entries) {
+                        foreach (LogDataFilterEntryModel entry in DataFilter.Entries) {
                            string segment = entry.Segment.ToUpper();
                            if (HL7Util.IsValidSegment(segment)) {
                               segmentsNames.Add(segment);

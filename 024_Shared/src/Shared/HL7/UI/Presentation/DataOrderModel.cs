@@ -1,13 +1,51 @@
 using System;
 using System.Collections.Generic;
-using Almevan.Shared.UI.Presentation;
+using System.ComponentModel;
+using Almevan.Shared.HL7.Specification;
 
 namespace Almevan.Shared.HL7.UI.Presentation
 {
     /// <summary>
-    /// Model: DataOrderModel.
+    /// Model of the data order panel of the message editor: the order rows, and the specification and segments they refer to.
     /// </summary>
     public class DataOrderModel
     {
+        #region Events
+
+        /// <summary>
+        /// Occurs when a row is added, removed or changed.
+        /// </summary>
+        public event EventHandler<ListChangedEventArgs> Entries_Changed;
+
+        #endregion
+
+        #region Constructors
+
+        public DataOrderModel()
+        {
+            Entries = new BindingList<LogDataOrderEntryModel>();
+            Entries.ListChanged += Entries_ListChanged;
+        }
+
+        #endregion
+
+        #region Properties
+
+        public BindingList<LogDataOrderEntryModel> Entries { get; private set; }
+
+        public SpecificationDefinition SpecificationDefinition { get; set; }
+
+        public HashSet<string> SegmentNames { get; set; }
+
+        #endregion
+
+        #region Methods
+
+        private void Entries_ListChanged(object sender, ListChangedEventArgs e)
+        {
+            Entries_Changed?.Invoke(this, e);
+        }
+
+        #endregion
     }
 }

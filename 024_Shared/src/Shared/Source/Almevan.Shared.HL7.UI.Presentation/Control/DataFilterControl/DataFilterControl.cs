@@ -2,7 +2,6 @@ using System;
 using System.Windows.Forms;
 using System.ComponentModel;
 
-using Almevan.Shared.Common.HL7.Filters;
 using Almevan.Shared.UI.Presentation;
 using Almevan.Shared.Util;
 

@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Windows.Forms;
 
-using Almevan.Shared.HL7.Common.Filters;
 using Almevan.Shared.UI.Presentation;
 using Almevan.Shared.Util;
 
