@@ -910,7 +910,7 @@ namespace Almevan.Shared.HL7.UI.Presentation
         {
             try
             {
-                Almevan.Shared.HL7.UI.Presentation.HL7MessageValidationError selectedValidationError = _view.SelectedValidationError;
+                Almevan.Shared.HL7.HL7MessageValidationError selectedValidationError = _view.SelectedValidationError;
                 string messageProgress = ResourceUtil.GetResource(_resourceManager, "msgValidatingHL7MessageLog");
 
                 if (_view.HL7MessageValidation != null && _view.HL7MessageValidation.Messages != null && _view.HL7MessageValidation.ReferenceSpecificationDefinition != null)
@@ -1140,10 +1140,10 @@ namespace Almevan.Shared.HL7.UI.Presentation
                 }
                 else
                 {
-                    Almevan.Shared.HL7.UI.Presentation.HL7MessageValidationError validationError = null;
+                    Almevan.Shared.HL7.HL7MessageValidationError validationError = null;
                     if (error != null)
                     {
-                        validationError = _view.HL7MessageValidation.ValidationErrors.FirstOrDefault((Almevan.Shared.HL7.UI.Presentation.HL7MessageValidationError entry) => error.ValidationError != null && entry.ValidationError.MessageObject == error.ValidationError.MessageObject && (entry.ValidationError.Location != null && entry.ValidationError.Location.Equals(error.ValidationError.Location)));
+                        validationError = _view.HL7MessageValidation.ValidationErrors.FirstOrDefault((Almevan.Shared.HL7.HL7MessageValidationError entry) => error.ValidationError != null && entry.ValidationError.MessageObject == error.ValidationError.MessageObject && (entry.ValidationError.Location != null && entry.ValidationError.Location.Equals(error.ValidationError.Location)));
                     }
                     _view.SetSelection(validationError);
                 }
@@ -1202,7 +1202,7 @@ namespace Almevan.Shared.HL7.UI.Presentation
                 else
                 {
                     int id = 1;
-                    List<Almevan.Shared.HL7.UI.Presentation.HL7MessageValidationError> errors = validationErrors?.Select((HL7MessageValidationErrorEventArgs entry) => new Almevan.Shared.HL7.UI.Presentation.HL7MessageValidationError(id++, entry))?.ToList() ?? new List<Almevan.Shared.HL7.UI.Presentation.HL7MessageValidationError>();
+                    List<Almevan.Shared.HL7.HL7MessageValidationError> errors = validationErrors?.Select((HL7MessageValidationErrorEventArgs entry) => new Almevan.Shared.HL7.HL7MessageValidationError(id++, entry))?.ToList() ?? new List<Almevan.Shared.HL7.HL7MessageValidationError>();
                     if (_view.ShowType == ShowType.Partial)
                     {
                         errors = errors.Take(NUMBER_OF_VALIDATION_TO_DISPLAY).ToList();

@@ -1,13 +1,42 @@
 using System;
-using System.Collections.Generic;
-using Almevan.Shared.UI.Presentation;
 
 namespace Almevan.Shared.HL7.UI.Presentation
 {
     /// <summary>
-    /// Model: HL7MessageValidationModel.
+    /// Log selection of the HL7 message validation: the loaded log and the validation errors of its messages.
     /// </summary>
-    public class HL7MessageValidationModel
+    public class HL7MessageValidationModel : LogReferenceSelectionModel
     {
+        #region Constructors
+
+        public HL7MessageValidationModel(LogReferenceSelectionType selectionType)
+            : base(selectionType)
+        {
+            ValidationErrors = new CxBindingList<HL7MessageValidationError>();
+        }
+
+        #endregion
+
+        #region Properties
+
+        /// <summary>
+        /// Gets the validation errors of the messages.
+        /// </summary>
+        public CxBindingList<HL7MessageValidationError> ValidationErrors { get; private set; }
+
+        /// <summary>
+        /// Gets or sets the number of messages validated.
+        /// </summary>
+        public int TotalMessageQuantity { get; set; }
+
+        /// <summary>
+        /// Gets the name of the reference specification document.
+        /// </summary>
+        public string ReferenceLibraryDocumentName
+        {
+            get { return ReferenceLibraryDocument != null ? ReferenceLibraryDocument.Name : string.Empty; }
+        }
+
+        #endregion
     }
 }
