@@ -80,5 +80,23 @@ namespace Almevan.Shared.HL7.UI.Presentation
         public int TotalMessageQuantityInFiles { get; set; }
 
         #endregion
+
+        #region Methods
+
+        /// <summary>
+        /// Two file models are equal when they name the same file.
+        /// </summary>
+        public override bool Equals(object obj)
+        {
+            var other = obj as FileModel;
+            return other != null && string.Equals(DisplayFullName, other.DisplayFullName, StringComparison.OrdinalIgnoreCase);
+        }
+
+        public override int GetHashCode()
+        {
+            return DisplayFullName.ToUpperInvariant().GetHashCode();
+        }
+
+        #endregion
     }
 }
