@@ -1,13 +1,18 @@
 using System;
 using System.Collections.Generic;
-using Almevan.Shared.UI.Presentation;
 
 namespace Almevan.Shared.HL7.UI.Presentation
 {
     /// <summary>
-    /// Event arguments: MessageTreeSelectionListEventArgs.
+    /// Event arguments of the elements selected in a message tree.
     /// </summary>
     public class MessageTreeSelectionListEventArgs : EventArgs
     {
+        public MessageTreeSelectionListEventArgs(List<MessageTreeSelectionEventArgs> selectionList)
+        {
+            SelectionList = selectionList;
+        }
+
+        public List<MessageTreeSelectionEventArgs> SelectionList { get; private set; }
     }
 }
