@@ -1,13 +1,20 @@
 using System;
-using System.Collections.Generic;
 using Almevan.Shared.UI.Presentation;
 
 namespace Almevan.Shared.HL7.UI.Presentation
 {
     /// <summary>
-    /// Model: ReferenceSpecificationConfigurationModel.
+    /// Options of an HL7 tool that reads messages with a reference specification, kept in the application settings.
     /// </summary>
-    public class ReferenceSpecificationConfigurationModel
+    public class ReferenceSpecificationConfigurationModel : BaseReferenceSpecificationConfigurationModel
     {
+        #region Constructors
+
+        public ReferenceSpecificationConfigurationModel(AppSettings appSettings)
+            : base(appSettings)
+        {
+        }
+
+        #endregion
     }
 }
