@@ -1,8 +1,6 @@
 using Almevan.Shared.HL7.Message;
 using Almevan.Shared.HL7.Specification;
-using Almevan.Shared.HL7.UI.Presentation.Properties;
 using Almevan.Shared.HL7.UI.Presentation.Util;
-using Almevan.Shared.ObjectFactory;
 using Almevan.Shared.UI.Presentation;
 using Almevan.Shared.UI.Presentation.Util;
 using Almevan.Shared.UI.Util;

@@ -4,15 +4,11 @@ using System.Linq;
 using System.Resources;
 using System.ServiceModel;
 using System.Windows.Forms;
-using Almevan.Report.DeIdentification;
 using Almevan.Server.Interface;
-using Almevan.Shared.HL7.MessageValidation;
 using Almevan.Shared.HL7.Specification;
 using Almevan.Shared.HL7.UI.Presentation;
 using Almevan.Shared.HL7.WebService.Interface;
-using Almevan.Shared.OID;
 using Almevan.Shared.UI.Presentation;
-using Almevan.Shared.UI.UserControls;
 
 using Almevan.Shared;
 using Almevan.Shared.Util;

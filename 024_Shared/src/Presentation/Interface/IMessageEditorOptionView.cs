@@ -1,5 +1,4 @@
 using System;
-using Almevan.Shared.HL7.Options;
 using Almevan.Shared.UI.Presentation;
 using System.ComponentModel;
 

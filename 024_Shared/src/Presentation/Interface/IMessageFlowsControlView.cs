@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Almevan.Shared.HL7.Schema;
 using Almevan.Shared.HL7.Specification;
 using Almevan.Shared.UI.Presentation;
 

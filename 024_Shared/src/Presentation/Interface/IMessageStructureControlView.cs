@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
-using Almevan.Shared.HL7.Schema;
 using Almevan.Shared.UI.Presentation;
 using System.ComponentModel;
 

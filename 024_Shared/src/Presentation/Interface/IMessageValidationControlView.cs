@@ -1,5 +1,4 @@
 using System;
-using Almevan.Shared.HL7.Schema;
 using Almevan.Shared.UI.Presentation;
 
 namespace Almevan.Shared.HL7.UI.Presentation

@@ -7,7 +7,6 @@ using System.Linq;
 using System.Resources;
 using System.Threading;
 using System.Windows.Forms;
-using Almevan.Report.MessageComparison;
 using Almevan.ServerAdapter;
 using Almevan.Shared;
 using Almevan.Shared.HL7.Specification;

@@ -4,8 +4,6 @@ using System.Linq;
 using System.Resources;
 using System.Windows.Forms;
 using System.Text;
-using Almevan.Shared.ErrorMessageProcess;
-using Almevan.Shared.FrameworkExtension;
 using Almevan.Shared.HL7.Message;
 using Almevan.Shared.HL7.Specification;
 using Almevan.Shared.HL7.Util;

@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Resources;
 using Almevan.Shared.HL7.Message;
-using Almevan.Shared.Properties;
 using Almevan.Shared.UI.Presentation;
 using Almevan.Shared.Util;
 using System.Windows.Forms;

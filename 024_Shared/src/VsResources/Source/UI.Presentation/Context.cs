@@ -4,13 +4,10 @@ namespace Almevan.Shared.HL7.UI.Presentation
 
     
     using Almevan.Shared;
-    using Almevan.Report.MessageComparison;
-    using Almevan.Shared.HL7.Service.DeIdentification;
     using Almevan.Shared.HL7.Specification;
     using Almevan.Shared.HL7.WebService;
     using Almevan.Shared.HL7.Message;
     using Almevan.Shared.HL7.MessageTemplateConfiguration;
-    using Almevan.Server.Interface.Dto.Shared;
     using Almevan.ServerAdapter.HL7;
 
     #endregion

@@ -12,7 +12,6 @@ using Almevan.Shared.UI.Presentation;
 using Almevan.ServerAdapter;
 using Almevan.ServerAdapter.HL7;
 using Almevan.Shared.Util;
-using Almevan.Shared.Util.Trace;
 
 using DllUtil = Almevan.Shared.UI.Presentation.Util;
 

@@ -7,7 +7,6 @@ using System.Threading;
 
 using Almevan.Shared.Resources;
 using Almevan.Shared.Util;
-using Almevan.Shared.Util.Trace;
 
 using Resource = Almevan.Shared.Resources.Resource;
 

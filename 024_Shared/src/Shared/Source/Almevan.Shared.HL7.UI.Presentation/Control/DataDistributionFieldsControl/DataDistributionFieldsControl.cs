@@ -1,6 +1,5 @@
 using System;
 
-using Almevan.Shared.Common.HL7.Filters;
 using Almevan.Shared.UI.Presentation;
 
 namespace Almevan.Shared.HL7.UI.Presentation

@@ -4,9 +4,7 @@ using System;
 using System.ComponentModel;
 using System.Windows.Forms;
 
-using Almevan.Shared.Settings;
 using Almevan.Shared.UI.Presentation;
-using Almevan.Shared.HL7.Util.DeIdentification;
 
 using Resource = Almevan.Shared.HL7.UI.Presentation.Resources.Resource;
 #endregion

@@ -3,16 +3,11 @@
 using System;
 using System.Windows.Forms;
 
-using Almevan.Shared.Common.HL7.Communications;
-using Almevan.Shared.Common.HL7.Model;
-using Almevan.Shared.Common.Util;
-using Almevan.Shared.HL7.Log;
 using Almevan.Shared.Util;
 using Almevan.Shared.UI.Presentation;
 
 using Resource = Almevan.Shared.HL7.UI.Presentation.Resources.Resource;
 using Almevan.Shared.UI.Presentation.Resources;
-using Almevan.Shared.Util.Trace;
 
 #endregion
 

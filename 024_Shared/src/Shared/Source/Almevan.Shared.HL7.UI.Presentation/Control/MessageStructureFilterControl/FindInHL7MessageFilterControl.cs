@@ -5,7 +5,6 @@ using System;
 using Almevan.Shared.HL7.UI.Presentation.Resources;
 using Almevan.Shared.UI.Presentation;
 using Almevan.Shared.Util;
-using Almevan.Shared.Util.Trace;
 
 #endregion
 

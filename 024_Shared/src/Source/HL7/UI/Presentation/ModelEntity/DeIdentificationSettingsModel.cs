@@ -5,8 +5,6 @@ using System.Linq;
 using Almevan.Shared.Entity.DeIdentification;
 using Almevan.Shared.HL7.Specification;
 using Almevan.Shared.HL7.Message;
-using Almevan.Shared.Resource;
-using Almevan.Shared.UI.Conditional;
 using Almevan.Shared.UI.Presentation;
 
 namespace Almevan.Shared.HL7.UI.Presentation
