@@ -1,13 +1,22 @@
 using System;
 using System.Collections.Generic;
-using Almevan.Shared.UI.Presentation;
 
 namespace Almevan.Shared.HL7.UI.Presentation
 {
     /// <summary>
-    /// Model: LogDataDistributionEntryModel.
+    /// One line of the data distribution: the values of the elements, how many messages have them and the percentage.
     /// </summary>
     public class LogDataDistributionEntryModel
     {
+        public LogDataDistributionEntryModel()
+        {
+            Values = new List<string>();
+        }
+
+        public List<string> Values { get; private set; }
+
+        public int Count { get; set; }
+
+        public double Percent { get; set; }
     }
 }

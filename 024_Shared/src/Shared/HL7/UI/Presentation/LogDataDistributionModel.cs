@@ -1,13 +1,41 @@
 using System;
 using System.Collections.Generic;
-using Almevan.Shared.UI.Presentation;
 
 namespace Almevan.Shared.HL7.UI.Presentation
 {
     /// <summary>
-    /// Model: LogDataDistributionModel.
+    /// Data distribution of a log: the elements counted, the count of each combination of their values, and the
+    /// value the user focuses on.
     /// </summary>
     public class LogDataDistributionModel
     {
+        public LogDataDistributionModel()
+        {
+            Fields = new List<DataDistributionFieldModel>();
+            Dictionary = new Dictionary<DataDistributionEntry, int>();
+            Entries = new List<DataDistributionEntry>();
+        }
+
+        public List<DataDistributionFieldModel> Fields { get; set; }
+
+        /// <summary>
+        /// Gets or sets the number of messages of each combination of values.
+        /// </summary>
+        public Dictionary<DataDistributionEntry, int> Dictionary { get; set; }
+
+        /// <summary>
+        /// Gets or sets the combination of values of each message.
+        /// </summary>
+        public List<DataDistributionEntry> Entries { get; set; }
+
+        /// <summary>
+        /// Gets or sets the value the user focuses on.
+        /// </summary>
+        public string Content { get; set; }
+
+        /// <summary>
+        /// Gets or sets the number of messages counted.
+        /// </summary>
+        public int TotalCount { get; set; }
     }
 }
