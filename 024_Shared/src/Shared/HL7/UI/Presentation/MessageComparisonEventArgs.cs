@@ -1,13 +1,17 @@
 using System;
-using System.Collections.Generic;
-using Almevan.Shared.UI.Presentation;
 
 namespace Almevan.Shared.HL7.UI.Presentation
 {
     /// <summary>
-    /// Event arguments: MessageComparisonEventArgs.
+    /// Event arguments of a message comparison (a message sent and the response received).
     /// </summary>
     public class MessageComparisonEventArgs : EventArgs
     {
+        public MessageComparisonEventArgs(HL7MessageComparisonEntry hl7MessageComparisonEntry)
+        {
+            HL7MessageComparisonEntry = hl7MessageComparisonEntry;
+        }
+
+        public HL7MessageComparisonEntry HL7MessageComparisonEntry { get; private set; }
     }
 }
