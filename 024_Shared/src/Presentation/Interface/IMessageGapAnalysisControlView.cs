@@ -64,6 +64,6 @@ namespace Almevan.Shared.HL7.UI.Presentation
 
     public enum MessageComparisonOptionsSection
     {
-        ReferenceProfile, MessageComparisonIdentifier, Filter, Settings
+        None, ReferenceProfile, MessageComparisonIdentifier, Filter, Settings
     }
 }

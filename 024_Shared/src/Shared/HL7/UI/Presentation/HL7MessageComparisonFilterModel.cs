@@ -1,13 +1,78 @@
 using System;
-using System.Collections.Generic;
-using Almevan.Shared.UI.Presentation;
+using System.ComponentModel;
+using System.Linq;
 
 namespace Almevan.Shared.HL7.UI.Presentation
 {
     /// <summary>
-    /// Model: HL7MessageComparisonFilterModel.
+    /// The filter of the elements compared by the message gap analysis: the entries, and whether they are
+    /// excluded from or the only ones included in the comparison.
     /// </summary>
     public class HL7MessageComparisonFilterModel
     {
+        public HL7MessageComparisonFilterModel()
+        {
+            Entries = new BindingList<HL7MessageComparisonFilterEntryModel>();
+        }
+
+        public HL7MessageComparisonFilterModel(HL7MessageComparisonFilter filter)
+            : this()
+        {
+            if (filter != null)
+            {
+                HL7MessageComparisonFilterType = filter.Type;
+                foreach (var entry in filter.Fields)
+                {
+                    Entries.Add(new HL7MessageComparisonFilterEntryModel(entry));
+                }
+            }
+        }
+
+        public BindingList<HL7MessageComparisonFilterEntryModel> Entries { get; private set; }
+
+        public HL7MessageComparisonFilterType HL7MessageComparisonFilterType { get; set; }
+
+        /// <summary>
+        /// Gets or sets a value indicating whether only the entries are compared.
+        /// </summary>
+        public bool HL7MessageComparisonFilterTypeIncludeSelected
+        {
+            get { return HL7MessageComparisonFilterType == HL7MessageComparisonFilterType.Include; }
+            set { HL7MessageComparisonFilterType = value ? HL7MessageComparisonFilterType.Include : HL7MessageComparisonFilterType.Exclude; }
+        }
+
+        public bool ContainsEntry
+        {
+            get { return Entries.Count > 0; }
+        }
+
+        /// <summary>
+        /// Gets a value indicating whether an entry uses the settings of the advanced mode.
+        /// </summary>
+        public bool ContainsAdvancedSettings
+        {
+            get { return Entries.Any(entry => entry.ContainsAdvancedSettings); }
+        }
+
+        /// <summary>
+        /// Removes the settings of the advanced mode from all the entries.
+        /// </summary>
+        public void ResetAdvancedSettings()
+        {
+            foreach (var entry in Entries)
+            {
+                entry.ResetAdvancedSettings();
+            }
+        }
+
+        /// <summary>
+        /// Gets the filter this model stands for.
+        /// </summary>
+        public HL7MessageComparisonFilter GetObjectFromModel()
+        {
+            var filter = new HL7MessageComparisonFilter { Type = HL7MessageComparisonFilterType };
+            filter.Fields = Entries.Select(entry => entry.GetObjectFromModel()).ToList();
+            return filter;
+        }
     }
 }
