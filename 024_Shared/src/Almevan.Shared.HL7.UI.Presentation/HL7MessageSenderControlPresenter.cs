@@ -328,7 +328,7 @@ namespace Almevan.Shared.HL7.UI.Presentation
         {
             try
             {
-                UpdateMessageSendingStatus(new LoadingProgressEventArgs { Finished = true });
+                UpdateMessageSendingStatus(new LoadingProgressEventArgs(0, 0, true));
             }
             catch (Exception ex)
             {

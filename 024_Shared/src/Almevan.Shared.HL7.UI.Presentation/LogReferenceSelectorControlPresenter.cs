@@ -9,8 +9,10 @@ using Almevan.Connectors.Util;
 using Almevan.Server.Interface;
 using Almevan.Shared.UI.Presentation;
 using Almevan.Shared.Util;
+using ResourceUtil = Almevan.Shared.Util.ResourceUtil;
 using Almevan.ServerAdapter;
 using Almevan.ServerAdapter.HL7;
+using Adapter = Almevan.ServerAdapter.HL7.Adapter;
 using Almevan.Shared;
 using Almevan.Shared.HL7.UI.Presentation.Util;
 

@@ -6,6 +6,7 @@ using Almevan.Shared.HL7.Message;
 using Almevan.Shared.HL7.UI.Presentation.Resources;
 using Almevan.Shared.UI.Presentation;
 using Almevan.Shared.Util;
+using ResourceUtil = Almevan.Shared.Util.ResourceUtil;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;

@@ -1,5 +1,6 @@
 using Almevan.ServerAdapter;
 using Almevan.ServerAdapter.HL7;
+using Adapter = Almevan.ServerAdapter.HL7.Adapter;
 using Almevan.Shared;
 using Almevan.Shared.HL7.Specification;
 using Almevan.Shared.HL7.Util;

@@ -14,6 +14,7 @@ using Almevan.Shared;
 using Almevan.Shared.Util;
 using Almevan.ServerAdapter;
 using Almevan.ServerAdapter.HL7;
+using Adapter = Almevan.ServerAdapter.HL7.Adapter;
 
 namespace Almevan.Shared.HL7.UI.Presentation
 {

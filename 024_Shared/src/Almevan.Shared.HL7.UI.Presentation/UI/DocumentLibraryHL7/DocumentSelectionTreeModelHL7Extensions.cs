@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using Almevan.ServerAdapter;
 using Almevan.ServerAdapter.HL7;
+using Adapter = Almevan.ServerAdapter.HL7.Adapter;
 using Almevan.Shared.Util;
 
 namespace Almevan.Shared.HL7.UI.Presentation.Util

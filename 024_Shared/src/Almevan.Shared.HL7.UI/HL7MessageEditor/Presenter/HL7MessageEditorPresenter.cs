@@ -11,6 +11,7 @@ using Almevan.Shared.UI.Presentation;
 using Almevan.Shared.Util;
 using Almevan.Shared;
 using Almevan.ServerAdapter.HL7;
+using Adapter = Almevan.ServerAdapter.HL7.Adapter;
 using Almevan.ServerAdapter;
 
 namespace Almevan.Shared.HL7.UI.Presentation

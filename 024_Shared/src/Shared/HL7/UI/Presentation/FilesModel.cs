@@ -8,6 +8,12 @@ namespace Almevan.Shared.HL7.UI.Presentation
     /// </summary>
     public class FilesModel
     {
+        #region Members
+
+        private BindingList<FileModel> _files;
+
+        #endregion
+
         #region Events
 
         public event EventHandler<EventArgs> DataChanged;
@@ -19,14 +25,28 @@ namespace Almevan.Shared.HL7.UI.Presentation
         public FilesModel()
         {
             Files = new BindingList<FileModel>();
-            Files.ListChanged += Files_ListChanged;
         }
 
         #endregion
 
         #region Properties
 
-        public BindingList<FileModel> Files { get; private set; }
+        /// <summary>
+        /// Gets or sets the files; a change of the list or of a file raises DataChanged.
+        /// </summary>
+        public BindingList<FileModel> Files
+        {
+            get { return _files; }
+            set
+            {
+                if (_files != null)
+                {
+                    _files.ListChanged -= Files_ListChanged;
+                }
+                _files = value ?? new BindingList<FileModel>();
+                _files.ListChanged += Files_ListChanged;
+            }
+        }
 
         #endregion
 

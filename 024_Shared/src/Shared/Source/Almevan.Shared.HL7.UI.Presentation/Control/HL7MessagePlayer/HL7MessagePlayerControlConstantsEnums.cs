@@ -11,6 +11,7 @@ namespace Almevan.Shared.HL7.UI.Presentation
     {
         Waiting,
         Activated,
+        PointerActivated,
         Disabled
     }
 
