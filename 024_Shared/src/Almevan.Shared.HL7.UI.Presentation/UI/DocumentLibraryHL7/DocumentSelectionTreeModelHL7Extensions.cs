@@ -11,7 +11,7 @@ namespace Almevan.Shared.HL7.UI.Presentation.Util
 {
     public static class DocumentSelectionTreeModelHL7Extensions
     {
-        public static bool IsSpecificationNode(TreeNode currentNode)
+        public static bool IsSpecificationNode(this TreeNode currentNode)
         {
             return currentNode != null && currentNode.Tag is SpecificationTreeTag;
         }
@@ -195,7 +195,7 @@ namespace Almevan.Shared.HL7.UI.Presentation.Util
         /// </summary>
         public static TreeNode GetSpecificationNodeById(this DocumentSelectionTreeModel treeModel, string specificationId)
         {
-            return GetSpecificationById(treeModel, CollectionUtil.GetListFromEnumerator(treeModel.RootNodes.GetEnumerator()), specificationId);
+            return GetSpecificationById(treeModel, CollectionUtil.GetListFromEnumerator<TreeNode>(treeModel.RootNodes.GetEnumerator()), specificationId);
         }
 
         private static TreeNode GetSpecificationById(this DocumentSelectionTreeModel treeModel, List<TreeNode> nodes, string specificationId)
@@ -211,7 +211,7 @@ namespace Almevan.Shared.HL7.UI.Presentation.Util
                 }
                 else if (DocumentSelectionTreeModel.IsFolderNode(node))
                 {
-                    TreeNode specNode = treeModel.GetSpecificationById(CollectionUtil.GetListFromEnumerator(node.Nodes.GetEnumerator()), specificationId);
+                    TreeNode specNode = treeModel.GetSpecificationById(CollectionUtil.GetListFromEnumerator<TreeNode>(node.Nodes.GetEnumerator()), specificationId);
                     if (specNode != null)
                     {
                         return specNode;
