@@ -11,7 +11,7 @@ namespace Almevan.Shared.UI
         #region Member Variables
         private Image _imageHovered;
         private Image _imageNormal;
-        private bool _hovered;
+        private bool _showsHoveredImage;
         #endregion
 
         #region Properties
@@ -27,27 +27,17 @@ namespace Almevan.Shared.UI
             }
             set
             {
-                _imageHovered = value;
-                if (_hovered && value != null)
+                if (_showsHoveredImage && Image != _imageHovered)
                 {
-                    base.Image = value;
+                    // The normal image was changed while the hovered one was shown
+                    _imageNormal = Image;
                 }
-            }
-        }
 
-        /// <summary>
-        /// Gets/sets the normal image.
-        /// </summary>
-        public new Image Image
-        {
-            get
-            {
-                return _imageNormal;
-            }
-            set
-            {
-                _imageNormal = value;
-                base.Image = _hovered && _imageHovered != null ? _imageHovered : value;
+                _imageHovered = value;
+                if (_showsHoveredImage)
+                {
+                    Image = value ?? _imageNormal;
+                }
             }
         }
 
@@ -57,18 +47,25 @@ namespace Almevan.Shared.UI
 
         protected override void OnMouseEnter(EventArgs e)
         {
-            _hovered = true;
-            if (_imageHovered != null)
+            if (_imageHovered != null && !_showsHoveredImage)
             {
-                base.Image = _imageHovered;
+                _imageNormal = Image;
+                _showsHoveredImage = true;
+                Image = _imageHovered;
             }
             base.OnMouseEnter(e);
         }
 
         protected override void OnMouseLeave(EventArgs e)
         {
-            _hovered = false;
-            base.Image = _imageNormal;
+            if (_showsHoveredImage)
+            {
+                _showsHoveredImage = false;
+                if (Image == _imageHovered)
+                {
+                    Image = _imageNormal;
+                }
+            }
             base.OnMouseLeave(e);
         }
 
