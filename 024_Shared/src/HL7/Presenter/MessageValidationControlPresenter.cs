@@ -11,6 +11,7 @@ using System.Windows.Forms;
 
 namespace Almevan.Shared.HL7.UI.Presentation
 {
+    using Message = Almevan.Shared.HL7.Message.Message;
     public class MessageValidationControlPresenter : PresenterBase
     {
         #region Members

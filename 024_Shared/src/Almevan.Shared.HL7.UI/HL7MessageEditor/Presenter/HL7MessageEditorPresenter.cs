@@ -16,6 +16,7 @@ using Almevan.ServerAdapter;
 
 namespace Almevan.Shared.HL7.UI.Presentation
 {
+    using Message = Almevan.Shared.HL7.Message.Message;
     #region public class HL7MessageEditorPresenter : PresenterBase
     /// <summary>
     /// HL7 message edition Presenter

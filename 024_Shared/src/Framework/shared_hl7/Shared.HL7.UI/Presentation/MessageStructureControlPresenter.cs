@@ -7,6 +7,7 @@ namespace Almevan.Shared.HL7.UI.Presentation
     using System.Resources;
 
     using Almevan.Shared.HL7.Message;
+    using Message = Almevan.Shared.HL7.Message;
     using Almevan.Shared.HL7.Specification;
     using Almevan.Shared.Table;
     using Almevan.Shared.UI.Presentation;
