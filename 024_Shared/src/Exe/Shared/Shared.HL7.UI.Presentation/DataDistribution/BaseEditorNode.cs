@@ -18,6 +18,11 @@ namespace Almevan.Shared.HL7.UI.Presentation
         public abstract object Link { get; }
         public abstract object Object { get; }
         public abstract string Value { get; }
+
+        /// <summary>
+        /// Gets or sets the text shown when the mouse is over the node.
+        /// </summary>
+        public string ToolTipText { get; set; }
         #endregion
 
         #region - Methods -

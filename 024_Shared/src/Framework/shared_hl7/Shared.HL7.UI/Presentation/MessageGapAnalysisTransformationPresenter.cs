@@ -183,7 +183,7 @@ namespace Almevan.Shared.HL7.UI.Presentation
             {
                 if (ToolTipUtil.IsToolTipVisible(ToolTipType.MessageGapAnalysisGoToDifference))
                 {
-                    this._view.ShowToolTip(ToolTipType.MessageGapAnalysisGoToDifference, Util.ResourceUtil.GetResource(this._resourceManager, "lblMessageGapAnalysisTransformationToolTipType_MessageGapAnalysisGoToDifference"));
+                    this._view.ShowToolTip(ToolTipType.MessageGapAnalysisGoToDifference, Almevan.Shared.Util.ResourceUtil.GetResource(this._resourceManager, "lblMessageGapAnalysisTransformationToolTipType_MessageGapAnalysisGoToDifference"));
                 }
             }
             catch (Exception ex)

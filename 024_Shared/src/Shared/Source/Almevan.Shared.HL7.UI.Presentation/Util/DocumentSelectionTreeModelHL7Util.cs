@@ -77,7 +77,7 @@ namespace Almevan.Shared.HL7.UI.Presentation.Util
             Library library = libraryTree.Library;
             LibraryFolder libraryFolder = (parentFolderNode.Tag as FolderTreeTag).LibraryFolder;
 
-            int id = library.GetNextId();
+            var id = library.GetNextId();
 
             LibraryDocument libraryDocument = new LibraryDocument(id, fileInfo.Name, DocumentPackageType.Specification, libraryFolder, false)
                                                 {
