@@ -661,7 +661,7 @@ namespace Almevan.Shared.HL7.UI.Presentation
                         _editingMessageIndex = pageOffset + messageSelectionArgs.MessageIndex;
                         string message = HL7MessageWriter.WriteHL7Message(messageSelectionArgs.Message);
                         string hL7SpecificationId = (_view.HL7MessageValidation.ReferenceLibraryDocument != null) ? _view.HL7MessageValidation.ReferenceLibraryDocument.Id : string.Empty;
-                        HL7MessageEditorModel model = new HL7MessageEditorModel(messageSelectionArgs.Message.Name, message, hL7SpecificationId, isAutocompleteEnabled: false);
+                        HL7MessageEditorModel model = new HL7MessageEditorModel(messageSelectionArgs.Message.Name, message, hL7SpecificationId, false);
 
                         var editorPresenter = _view.ShowHL7MessageEditor(model);
                         editorPresenter.HL7Message_DataChanged += new EventHandler<HL7MessageEditorEventArgs>(HL7MessageEditorPresenter_HL7Message_DataChanged);

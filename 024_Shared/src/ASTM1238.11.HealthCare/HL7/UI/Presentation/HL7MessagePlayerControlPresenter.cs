@@ -782,7 +782,7 @@ namespace Almevan.Shared.HL7.UI.Presentation
                     _view.SetPlaylistReadOnly(true);
                     _view.StartTimer();
 
-                    var networkConnect = new NetworkConnection( _hL7MessagePlayer.Options.DestinationAddress, FormatUtil.TryParseInt( _hL7MessagePlayer.Options.DestinationPort ) );
+                    var networkConnect = new NetworkConnection( _hL7MessagePlayer.Options.DestinationAddress, FormatUtil.TryParseInt( _hL7MessagePlayer.Options.DestinationPort ), NetworkConnection.TIMEOUT_DEFAULT_VALUE );
 
                     _messageSender = new HL7MessageSender();
                     _messageSender.Message_Sent += MessageSender_Message_Sent;
@@ -791,7 +791,7 @@ namespace Almevan.Shared.HL7.UI.Presentation
                     _messageSender.Error += MessageSender_Error;
 
                     _messageSender.StartSending( _hL7MessagePlayer.Files.Select( 
-                        p => new HL7MessageSenderEntry( p ) ).ToList(), 
+                        p => new HL7MessageSenderEntry( p, null ) ).ToList(), 
                         networkConnect, 
                         5, 
                         true,

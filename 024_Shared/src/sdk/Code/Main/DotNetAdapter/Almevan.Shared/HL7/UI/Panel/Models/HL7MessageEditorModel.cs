@@ -62,7 +62,7 @@ namespace Almevan.Shared.HL7.UI.Presentation
             if (messageFile != null)
             {
                 var messages = HL7MessageReader.LoadMessagesFromFile(messageFile.UsableFullName, string.Empty,
-                     string.Empty, string.Empty, true);
+                     string.Empty, string.Empty, true, null);
                 Message = (HL7MessageWriter.WriteHL7Message(messages, ServerAdapter.HL7.Adapter.Instance.Specifications));
             }
 
