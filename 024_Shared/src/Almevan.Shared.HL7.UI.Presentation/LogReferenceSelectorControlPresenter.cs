@@ -774,7 +774,7 @@ namespace Almevan.Shared.HL7.UI.Presentation
             {
                 var title = ResourceUtil.GetResource(_resourceManager, "ttlOpenHL7MessageLogDialog");
 
-                OpenDialogResult result = _view.ShowOpenDialog(title, (new DocumentPackageType[] { DocumentPackageType.HL7XmlMessageLog, DocumentPackageType.Csv }).ToHashSet());
+                OpenDialogResult result = _view.ShowOpenDialog(title, (new DocumentPackageType[] { DocumentPackageType.HL7XmlMessageLog, DocumentPackageType.Csv }).ToHashSet(), OpenDialogType.Multiple);
                 if (result != null && result.OpenEntries != null)
                 {
                     AddFileToList(result.OpenEntries);

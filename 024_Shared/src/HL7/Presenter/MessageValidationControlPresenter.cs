@@ -101,8 +101,8 @@ namespace Almevan.Shared.HL7.UI.Presentation
 
                 MessageDefinition messageDefinition = specificationDefinition != null && message != null ? specificationDefinition.GetMessage(message.MsgStructID) : null;
                 SegmentDefinition segmentDefinition = specificationDefinition != null && segmentObject != null ? specificationDefinition.GetSegment(segmentObject.Name) : null;
-                FieldLink fieldLink = specificationDefinition != null && fieldPosition > 0 ? specificationDefinition.GetFieldLink(segment, fieldPosition) : null;
-                FieldLink componentLink = specificationDefinition != null && componentPosition > 0 ? specificationDefinition.GetFieldLink(segment, fieldPosition, componentPosition) : null;
+                FieldLink fieldLink = specificationDefinition != null && fieldPosition > 0 ? specificationDefinition.GetFieldLink(segment, fieldPosition, null, null) : null;
+                FieldLink componentLink = specificationDefinition != null && componentPosition > 0 ? specificationDefinition.GetFieldLink(segment, fieldPosition, componentPosition, null) : null;
                 FieldLink subComponentLink = specificationDefinition != null && subComponentPosition > 0 ? specificationDefinition.GetFieldLink(segment, fieldPosition, componentPosition, subComponentPosition) : null;
                 FieldDefinition fieldDefinition = specificationDefinition != null && fieldLink != null ? specificationDefinition.GetField(fieldLink.DataType) : null;
                 FieldDefinition componentDefinition = specificationDefinition != null && componentLink != null ? specificationDefinition.GetField(componentLink.DataType) : null;

@@ -934,7 +934,7 @@ namespace Almevan.Shared.HL7.UI.Presentation
 
                 ProgressUtil.Cancel_Clicked += cancelClickedHandler;
 
-                using (IFileWriter fileWriter = FileWriterFactory.GetFileWriter(splitResult.SplitResultsOption, splitResult.FileName, splitResult.CustomizedSize, splitResult.MessageCount, configuration.FileEncoding))
+                using (IFileWriter fileWriter = FileWriterFactory.GetFileWriter(splitResult.SplitResultsOption, splitResult.FileName, splitResult.CustomizedSize, splitResult.MessageCount, EncodingUtil.GetEncoding(configuration.FileEncoding, "utf-8")))
                 {
                     int progress = 0;
 

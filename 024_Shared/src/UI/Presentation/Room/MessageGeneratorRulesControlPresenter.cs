@@ -249,7 +249,7 @@ namespace Almevan.Shared.HL7.UI.Presentation
             {
                 this.CheckDuplicatedRules();
 
-                return _view.MessageGeneratorRules.ToMessageGeneratorRules(onlyEnabled: true);
+                return _view.MessageGeneratorRules.ToMessageGeneratorRules(true);
             }
             catch (GenericException e)
             {
