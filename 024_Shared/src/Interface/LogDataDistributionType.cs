@@ -4,6 +4,8 @@ namespace Almevan.Shared.HL7.UI.Presentation
     {
         DataDistributionChart = 0,
         DataDistributionTable = 1,
-        Report = 2
+        Report = 2,
+        Chart = DataDistributionChart,
+        Table = DataDistributionTable
     }
 }

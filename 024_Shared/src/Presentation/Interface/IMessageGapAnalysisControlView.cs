@@ -64,6 +64,7 @@ namespace Almevan.Shared.HL7.UI.Presentation
 
     public enum MessageComparisonOptionsSection
     {
-        None, ReferenceProfile, MessageComparisonIdentifier, Filter, Settings
+        None, ReferenceProfile, MessageComparisonIdentifier, Filter, Settings,
+        Reference = ReferenceProfile, Comparison = MessageComparisonIdentifier
     }
 }

@@ -34,6 +34,7 @@ namespace Almevan.Shared.HL7.UI.Presentation
     public enum TabMessageGenerationRules
     {
         Field,
-        DataType
+        DataType,
+        TAB_FIELDS = Field
     }
 }

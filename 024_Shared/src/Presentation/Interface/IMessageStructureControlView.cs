@@ -25,6 +25,10 @@ namespace Almevan.Shared.HL7.UI.Presentation
         MessageContent,
         MissingElement,
         RequiredElement,
-        NonRequiredElement
+        NonRequiredElement,
+        ShowContent = MessageContent,
+        ShowEmpty = MissingElement,
+        ShowRequired = RequiredElement,
+        ShowOptional = NonRequiredElement
     }
 }

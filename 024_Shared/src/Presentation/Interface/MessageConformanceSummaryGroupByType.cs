@@ -9,6 +9,10 @@ namespace Almevan.Shared.HL7.UI.Presentation
         TriggerEvent,
         [Description("Message Code")]
         MessageCode,
-        Segment
+        Segment,
+        GroupByErrorType,
+        GroupByMessage,
+        GroupByMessageCode = MessageCode,
+        GroupBySegment = Segment
     }
 }

@@ -8,5 +8,6 @@ namespace Almevan.Shared.HL7.UI.Presentation
 
         [Description("Data Type")]
         DataType,
+        Fields = Field,
     }
 }

@@ -58,6 +58,22 @@ namespace Almevan.Shared.HL7.UI.Presentation
         }
 
         /// <summary>
+        /// Stops listening to the view.
+        /// </summary>
+        public void UnregisterView()
+        {
+            if (_view != null)
+            {
+                _view.SearchAndFilterSettings_DragDrop -= View_SearchAndFilterSettings_DragDrop;
+                _view.DataFilters_Changed -= View_DataFilters_Changed;
+                _view.AddDataFilter_Clicked -= View_AddDataFilter_Clicked;
+                _view.CheckAllDataFilters_Clicked -= View_CheckAllDataFilters_Clicked;
+                _view.DeleteDataFilter_Clicked -= View_DeleteDataFilter_Clicked;
+                _view.DeleteAllDataFilters_Clicked -= View_DeleteAllDataFilters_Clicked;
+            }
+        }
+
+        /// <summary>
         /// Adds filters to the panel.
         /// </summary>
         /// <param name="dataFilters">Filters to add, or null.</param>

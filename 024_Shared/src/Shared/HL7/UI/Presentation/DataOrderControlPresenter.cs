@@ -58,6 +58,22 @@ namespace Almevan.Shared.HL7.UI.Presentation
         }
 
         /// <summary>
+        /// Stops listening to the view.
+        /// </summary>
+        public void UnregisterView()
+        {
+            if (_view != null)
+            {
+                _view.SearchAndFilterSettings_DragDrop -= View_SearchAndFilterSettings_DragDrop;
+                _view.DataOrders_Changed -= View_DataOrders_Changed;
+                _view.AddDataOrder_Clicked -= View_AddDataOrder_Clicked;
+                _view.CheckAllDataOrders_Clicked -= View_CheckAllDataOrders_Clicked;
+                _view.DeleteDataOrder_Clicked -= View_DeleteDataOrder_Clicked;
+                _view.DeleteAllDataOrders_Clicked -= View_DeleteAllDataOrders_Clicked;
+            }
+        }
+
+        /// <summary>
         /// Adds orders to the panel.
         /// </summary>
         /// <param name="dataOrders">Orders to add, or null.</param>

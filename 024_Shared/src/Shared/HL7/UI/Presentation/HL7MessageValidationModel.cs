@@ -38,5 +38,22 @@ namespace Almevan.Shared.HL7.UI.Presentation
         }
 
         #endregion
+
+        #region Methods
+
+        /// <summary>
+        /// Forgets the log and its validation errors.
+        /// </summary>
+        public void Clear()
+        {
+            StopLoading();
+            ResetMessagesAndMessagePointers();
+            FileMessages = new System.Collections.Generic.Dictionary<OpenSaveEntry, System.Collections.Generic.List<string>>();
+            MessageQuantityPerFile = new System.Collections.Generic.Dictionary<string, int>();
+            TotalMessageQuantity = 0;
+            ValidationErrors.Clear();
+        }
+
+        #endregion
     }
 }

@@ -37,5 +37,15 @@ namespace Almevan.Shared.HL7.UI.Presentation
         /// Gets or sets the number of messages counted.
         /// </summary>
         public int TotalCount { get; set; }
+
+        /// <summary>
+        /// Gets or sets the number of messages of the log.
+        /// </summary>
+        public int NumberOfMessage { get; set; }
+
+        /// <summary>
+        /// Gets or sets a value indicating whether the description of the elements is shown.
+        /// </summary>
+        public bool DescriptionEnabled { get; set; }
     }
 }

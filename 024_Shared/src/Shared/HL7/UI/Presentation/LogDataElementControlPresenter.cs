@@ -99,6 +99,33 @@ namespace Almevan.Shared.HL7.UI.Presentation
             }
         }
 
+        /// <summary>
+        /// Stops listening to the view.
+        /// </summary>
+        public void UnregisterView()
+        {
+            if (_view != null)
+            {
+                _view.DeIdentificationSettings_DragDrop -= View_DeIdentificationSettings_DragDrop;
+                _view.Field_Add_Clicked -= View_Field_Add_Clicked;
+                _view.Field_Data_Changed -= View_Data_Changed;
+                _view.Field_CheckAll_Clicked -= View_Field_CheckAll_Clicked;
+                _view.Field_Delete_Clicked -= View_Field_Delete_Clicked;
+                _view.Field_DeleteAll_Clicked -= View_Field_DeleteAll_Clicked;
+                _view.DataType_Data_Changed -= View_Data_Changed;
+                _view.DataType_CheckAll_Clicked -= View_DataType_CheckAll_Clicked;
+                _view.DataType_Delete_Clicked -= View_DataType_Delete_Clicked;
+                _view.DataType_DeleteAll_Clicked -= View_DataType_DeleteAll_Clicked;
+                _view.TabDeIdentificationSettings_SelectionChanged -= View_Selection_Changed;
+                _view.Field_SelectionChanged -= View_Row_SelectionChanged;
+                _view.DataType_SelectionChanged -= View_Row_SelectionChanged;
+                _view.Preview_Clicked -= View_Preview_Clicked;
+                _view.DeIdentify_Clicked -= View_DeIdentify_Clicked;
+                _view.HL7MessageDeIdentifier_LoadingCancel_Clicked -= View_LoadingCancel_Clicked;
+                _view.SetReferenceProfile_Clicked -= View_SetReferenceProfile_Clicked;
+            }
+        }
+
         #endregion
 
         #region Public methods

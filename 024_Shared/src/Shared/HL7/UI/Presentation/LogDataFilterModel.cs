@@ -12,6 +12,21 @@ namespace Almevan.Shared.HL7.UI.Presentation
     /// </summary>
     public class LogDataFilterModel
     {
+        #region Events
+
+        /// <summary>
+        /// Occurs when a filter is added, removed or changed.
+        /// </summary>
+        public event EventHandler<EventArgs> DataChanged;
+
+        #endregion
+
+        #region Members
+
+        private BindingList<LogDataFilterEntryModel> _dataFilters;
+
+        #endregion
+
         #region Constructors
 
         public LogDataFilterModel()
@@ -21,12 +36,33 @@ namespace Almevan.Shared.HL7.UI.Presentation
 
         #endregion
 
+        #region Methods
+
+        private void DataFilters_ListChanged(object sender, ListChangedEventArgs e)
+        {
+            DataChanged?.Invoke(this, EventArgs.Empty);
+        }
+
+        #endregion
+
         #region Properties
 
         /// <summary>
         /// Gets the filters of the user.
         /// </summary>
-        public BindingList<LogDataFilterEntryModel> DataFilters { get; set; }
+        public BindingList<LogDataFilterEntryModel> DataFilters
+        {
+            get { return _dataFilters; }
+            private set
+            {
+                if (_dataFilters != null)
+                {
+                    _dataFilters.ListChanged -= DataFilters_ListChanged;
+                }
+                _dataFilters = value;
+                _dataFilters.ListChanged += DataFilters_ListChanged;
+            }
+        }
 
         /// <summary>
         /// Gets a value indicating whether there is at least one filter.

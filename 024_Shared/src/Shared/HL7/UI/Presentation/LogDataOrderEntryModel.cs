@@ -62,6 +62,11 @@ namespace Almevan.Shared.HL7.UI.Presentation
 
         public int Position { get; set; }
 
+        public string SegmentValue
+        {
+            get { return Segment; }
+        }
+
         public int FieldValue
         {
             get { return ToPosition(Field); }

@@ -12,6 +12,21 @@ namespace Almevan.Shared.HL7.UI.Presentation
     /// </summary>
     public class LogDataOrderModel
     {
+        #region Events
+
+        /// <summary>
+        /// Occurs when a order is added, removed or changed.
+        /// </summary>
+        public event EventHandler<EventArgs> DataChanged;
+
+        #endregion
+
+        #region Members
+
+        private BindingList<LogDataOrderEntryModel> _dataOrders;
+
+        #endregion
+
         #region Constructors
 
         public LogDataOrderModel()
@@ -21,12 +36,33 @@ namespace Almevan.Shared.HL7.UI.Presentation
 
         #endregion
 
+        #region Methods
+
+        private void DataOrders_ListChanged(object sender, ListChangedEventArgs e)
+        {
+            DataChanged?.Invoke(this, EventArgs.Empty);
+        }
+
+        #endregion
+
         #region Properties
 
         /// <summary>
         /// Gets the orders of the user.
         /// </summary>
-        public BindingList<LogDataOrderEntryModel> DataOrders { get; private set; }
+        public BindingList<LogDataOrderEntryModel> DataOrders
+        {
+            get { return _dataOrders; }
+            private set
+            {
+                if (_dataOrders != null)
+                {
+                    _dataOrders.ListChanged -= DataOrders_ListChanged;
+                }
+                _dataOrders = value;
+                _dataOrders.ListChanged += DataOrders_ListChanged;
+            }
+        }
 
         /// <summary>
         /// Gets a value indicating whether there is at least one order.

@@ -49,6 +49,14 @@ namespace Almevan.Shared.HL7.UI.Presentation
         }
 
         /// <summary>
+        /// Gets the end of the licence.
+        /// </summary>
+        public DateTime LimitDate
+        {
+            get { return _serverLicense.LimitDate; }
+        }
+
+        /// <summary>
         /// Gets the end of the licence as shown to the user.
         /// </summary>
         public string LimitDateDisplayValue

@@ -1,4 +1,5 @@
 using System;
+using System.ComponentModel;
 
 namespace Almevan.Shared.HL7.UI.Presentation
 {
@@ -6,11 +7,18 @@ namespace Almevan.Shared.HL7.UI.Presentation
     /// Model of the options dialog of the HL7 tools: a copy of the application settings, edited by the option
     /// panels and kept only when the user accepts it.
     /// </summary>
-    public class MessageEditorOptionModel
+    public class MessageEditorOptionModel : INotifyPropertyChanged
     {
+        #region Events
+
+        public event PropertyChangedEventHandler PropertyChanged;
+
+        #endregion
+
         #region Members
 
         private readonly AppSettings _appSettings;
+        private bool _isDirty;
 
         #endregion
 
@@ -32,7 +40,15 @@ namespace Almevan.Shared.HL7.UI.Presentation
         /// <summary>
         /// Gets or sets a value indicating whether an option was changed in the dialog.
         /// </summary>
-        public bool IsDirty { get; set; }
+        public bool IsDirty
+        {
+            get { return _isDirty; }
+            set
+            {
+                _isDirty = value;
+                PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(IsDirty)));
+            }
+        }
 
         #endregion
 

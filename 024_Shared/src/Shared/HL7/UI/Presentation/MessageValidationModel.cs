@@ -10,6 +10,15 @@ namespace Almevan.Shared.HL7.UI.Presentation
     /// </summary>
     public class MessageValidationModel
     {
+        #region Events
+
+        /// <summary>
+        /// Occurs when the errors shown change.
+        /// </summary>
+        public event EventHandler<ListChangedEventArgs> Errors_Changed;
+
+        #endregion
+
         #region Constants
 
         /// <summary>
@@ -60,6 +69,7 @@ namespace Almevan.Shared.HL7.UI.Presentation
             }
             DisplayedErrors.RaiseListChangedEvents = true;
             DisplayedErrors.ResetBindings();
+            Errors_Changed?.Invoke(this, new ListChangedEventArgs(ListChangedType.Reset, -1));
         }
 
         #endregion
