@@ -1,13 +1,128 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
+using System.Resources;
 using Almevan.Shared.UI.Presentation;
 
 namespace Almevan.Shared.HL7.UI.Presentation
 {
     /// <summary>
-    /// Presenter: FileSelectorControlPresenter.
+    /// Presenter of a file selector of the message gap analysis: the log of one side, chosen with the HL7 reference
+    /// selector or dropped on the control.
     /// </summary>
     public class FileSelectorControlPresenter : PresenterBase
     {
+        #region Members
+
+        private IFileSelectorControlView _view;
+        private ResourceManager _resourceManager;
+        private readonly string _hintLabel;
+
+        #endregion
+
+        #region Events
+
+        /// <summary>
+        /// Occurs when another log is selected.
+        /// </summary>
+        public event EventHandler<LogReferenceSelectionEventArgs> LogReferenceSelection_Changed;
+
+        #endregion
+
+        #region Constructors
+
+        public FileSelectorControlPresenter(string hintLabel)
+        {
+            _hintLabel = hintLabel;
+        }
+
+        #endregion
+
+        #region Properties
+
+        /// <summary>
+        /// Gets the log selected.
+        /// </summary>
+        public LogReferenceSelectionModel LogReferenceSelection
+        {
+            get { return _view != null ? _view.LogReferenceSelection : null; }
+        }
+
+        #endregion
+
+        #region Methods
+
+        public void RegisterView(IFileSelectorControlView view, ResourceManager resourceManager)
+        {
+            try
+            {
+                base.RegisterView(view, resourceManager);
+                if (IsViewRegistered)
+                {
+                    _view = view;
+                    _resourceManager = resourceManager;
+                    _view.Hint = _hintLabel;
+                    _view.LogReferenceSelection = new LogReferenceSelectionModel(LogReferenceSelectionType.File);
+                    _view.PathEmpty = true;
+                    _view.Browse_Clicked += View_Browse_Clicked;
+                    _view.Drag_Drop += View_Drag_Drop;
+                }
+            }
+            catch (Exception ex)
+            {
+                ManageException(ErrorType.Functionnal, ex);
+            }
+        }
+
+        private void SetSelection(LogReferenceSelectionModel selection)
+        {
+            _view.LogReferenceSelection = selection;
+            var files = selection != null && selection.FileMessages != null ? selection.FileMessages.Keys.Select(file => file.DisplayFullName).ToList() : new List<string>();
+            _view.PathEmpty = files.Count == 0;
+            _view.PathText = string.Join("; ", files);
+            LogReferenceSelection_Changed?.Invoke(this, new LogReferenceSelectionEventArgs(selection));
+        }
+
+        #endregion
+
+        #region Event handlers
+
+        private void View_Browse_Clicked(object sender, EventArgs e)
+        {
+            try
+            {
+                HL7ReferenceSelectorPresenter presenter = _view.ShowHL7ReferenceSelector(new LogReferenceSelectionModel(_view.LogReferenceSelection));
+                presenter.Reference_Selected += ReferenceSelector_Reference_Selected;
+            }
+            catch (Exception ex)
+            {
+                ManageException(ErrorType.Functionnal, ex);
+            }
+        }
+
+        private void ReferenceSelector_Reference_Selected(object sender, LogReferenceSelectionEventArgs e)
+        {
+            var presenter = sender as HL7ReferenceSelectorPresenter;
+            if (presenter != null)
+            {
+                presenter.Reference_Selected -= ReferenceSelector_Reference_Selected;
+            }
+            if (e != null && e.LogReferenceSelection != null)
+            {
+                SetSelection(e.LogReferenceSelection);
+            }
+        }
+
+        private void View_Drag_Drop(object sender, LibraryDragDropEventArgs e)
+        {
+            if (e != null && e.ContainsOpenEntry)
+            {
+                var selection = new LogReferenceSelectionModel(_view.LogReferenceSelection);
+                selection.SetFileMessages(e.OpenEntries);
+                SetSelection(selection);
+            }
+        }
+
+        #endregion
     }
 }

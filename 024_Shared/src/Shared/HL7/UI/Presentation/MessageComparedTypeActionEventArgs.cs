@@ -1,13 +1,20 @@
 using System;
-using System.Collections.Generic;
-using Almevan.Shared.UI.Presentation;
 
 namespace Almevan.Shared.HL7.UI.Presentation
 {
     /// <summary>
-    /// Event arguments: MessageComparedTypeActionEventArgs.
+    /// Event arguments of an action on a kind of compared messages (show next, show previous, hide).
     /// </summary>
     public class MessageComparedTypeActionEventArgs : EventArgs
     {
+        public MessageComparedTypeActionEventArgs(MessageComparedType messageComparedType, MessageComparedTypeAction action)
+        {
+            MessageComparedType = messageComparedType;
+            Action = action;
+        }
+
+        public MessageComparedType MessageComparedType { get; private set; }
+
+        public MessageComparedTypeAction Action { get; private set; }
     }
 }
