@@ -57,6 +57,11 @@ namespace Almevan.Shared.HL7.UI
         public event EventHandler<NumeredTextBoxSelectionEventArgs> SelectionChanged;
         public event EventHandler<EventArgs> LoadMessage_Clicked;
 
+        /// <summary>
+        /// Occurs when the text is scrolled; gives the first character shown.
+        /// </summary>
+        public new event EventHandler<ScrollEventArgs> Scroll;
+
         #endregion
 
         #region Constructors
@@ -93,7 +98,7 @@ namespace Almevan.Shared.HL7.UI
             _txtMessages.TextChanged += TxtMessages_TextChanged;
             _txtMessages.MouseUp += TxtMessages_MouseUp;
             _txtMessages.KeyDown += TxtMessages_KeyDown;
-            _txtMessages.VScroll += (sender, e) => OnScroll(new ScrollEventArgs(ScrollEventType.ThumbPosition, ScrollPosition));
+            _txtMessages.VScroll += (sender, e) => Scroll?.Invoke(this, new ScrollEventArgs(ScrollEventType.ThumbPosition, ScrollPosition));
             _txtMessages.AllowDrop = true;
             _txtMessages.DragEnter += TxtMessages_DragEnter;
             _txtMessages.DragDrop += TxtMessages_DragDrop;
