@@ -21,6 +21,7 @@ namespace Almevan.Shared.HL7.UI
 
         private HL7MessageSenderControlPresenter _presenter;
         private HL7MessageSenderModel _hl7MessageSender;
+        private bool _handleClose;
 
         #endregion
 

@@ -86,7 +86,11 @@ namespace Almevan.Shared.HL7.UI.Presentation
             }
         }
 
-        public void UnregisterView()
+        /// <summary>
+        /// Stops listening to the view and to the panels.
+        /// </summary>
+        /// <param name="unregisterPanels">True to also unregister the panels from their views.</param>
+        public void UnregisterView(bool unregisterPanels)
         {
             if (_view != null)
             {
@@ -100,17 +104,26 @@ namespace Almevan.Shared.HL7.UI.Presentation
             if (_segmentFilterPresenter != null)
             {
                 _segmentFilterPresenter.Filter_SelectionChanged -= SegmentFilterPresenter_Filter_SelectionChanged;
-                _segmentFilterPresenter.UnregisterView();
+                if (unregisterPanels)
+                {
+                    _segmentFilterPresenter.UnregisterView();
+                }
             }
             if (_dataFilterPresenter != null)
             {
                 _dataFilterPresenter.Filter_SelectionChanged -= DataFilterPresenter_Filter_SelectionChanged;
-                _dataFilterPresenter.UnregisterView();
+                if (unregisterPanels)
+                {
+                    _dataFilterPresenter.UnregisterView();
+                }
             }
             if (_dataOrderPresenter != null)
             {
                 _dataOrderPresenter.Order_SelectionChanged -= DataOrderPresenter_Order_SelectionChanged;
-                _dataOrderPresenter.UnregisterView();
+                if (unregisterPanels)
+                {
+                    _dataOrderPresenter.UnregisterView();
+                }
             }
             if (_messageListPresenter != null)
             {

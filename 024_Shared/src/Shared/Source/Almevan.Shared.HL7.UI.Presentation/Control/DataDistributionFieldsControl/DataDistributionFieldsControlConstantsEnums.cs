@@ -3,6 +3,7 @@ namespace Almevan.Shared.HL7.UI.Presentation
     public enum DataFilteringMode
     {
         Basic,
-        Advanced
+        Advanced,
+        SemiGuided = Basic
     }
 }
