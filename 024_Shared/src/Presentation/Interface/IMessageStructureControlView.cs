@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
-using Almevan.Shared.HL7.Schema;
 using Almevan.Shared.UI.Presentation;
 using System.ComponentModel;
 
@@ -26,6 +25,10 @@ namespace Almevan.Shared.HL7.UI.Presentation
         MessageContent,
         MissingElement,
         RequiredElement,
-        NonRequiredElement
+        NonRequiredElement,
+        ShowContent = MessageContent,
+        ShowEmpty = MissingElement,
+        ShowRequired = RequiredElement,
+        ShowOptional = NonRequiredElement
     }
 }
