@@ -1,0 +1,99 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using Almevan.Shared;
+using Almevan.Test.BusinessObject;
+
+namespace Almevan.Test.Shared.Presentation
+{
+    /// <summary>
+    /// Base of the validation detail models: the validations of a task, read from its definition or from its execution.
+    /// </summary>
+    public abstract class BaseValidationDetailModel : INotifyPropertyChanging, INotifyPropertyChanged
+    {
+        #region Constants
+
+        public const string PROPERTY_VALIDATION_DETAIL_TYPE = "ValidationDetailType";
+        public const string PROPERTY_SPECIFICATION_ID = "SpecificationId";
+
+        #endregion
+
+        #region Properties
+
+        /// <summary>
+        /// Whether the validations may be changed.
+        /// </summary>
+        public bool IsReadOnly { get; set; }
+
+        public abstract ValidationType ValidationDetailType { get; set; }
+
+        public abstract TestElementType TaskType { get; }
+
+        public abstract String SpecificationId { get; set; }
+
+        public abstract Boolean ContainsActiveValidation { get; }
+
+        public abstract List<BasicValidation> BasicValidations { get; }
+
+        public abstract List<CheckListValidation> CheckListValidations { get; }
+
+        public abstract List<DataSetValidation> DataSetValidations { get; }
+
+        public abstract List<HL7Validation> HL7Validations { get; }
+
+        public abstract List<XMLValidation> XMLValidations { get; }
+
+        public abstract List<JsonPathValidation> JsonPathValidations { get; }
+
+        public abstract MessageConformanceValidation MessageConformanceValidation { get; }
+
+        public abstract MessageComparisonValidation MessageComparisonValidation { get; }
+
+        public abstract JsonComparisonValidation JsonComparisonValidation { get; }
+
+        public abstract HttpRequestResultValidation HttpRequestResultValidation { get; }
+
+        public abstract JavascriptValidation JavascriptValidation { get; }
+
+        public abstract String Result { get; }
+
+        #endregion
+
+        #region Events
+
+        public event PropertyChangingEventHandler PropertyChanging;
+
+        public event PropertyChangedEventHandler PropertyChanged;
+
+        #endregion
+
+        #region Methods
+
+        /// <summary>
+        /// Announces a change; returns false when a listener refuses it.
+        /// </summary>
+        protected bool OnPropertyChanging(string propertyName, object oldValue, object newValue)
+        {
+            DataChangingEventArgs changing = new DataChangingEventArgs(this, propertyName, oldValue, newValue);
+            if (PropertyChanging != null)
+            {
+                PropertyChanging(this, changing);
+            }
+
+            return !changing.Cancel;
+        }
+
+        /// <summary>
+        /// Notifies the listeners that a property changed.
+        /// </summary>
+        protected void OnPropertyChanged(string propertyName)
+        {
+            if (PropertyChanged != null)
+            {
+                PropertyChanged(this, new PropertyChangedEventArgs(propertyName));
+            }
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,79 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using Almevan.Test.BusinessObject;
+
+namespace Almevan.Test.Shared.Presentation
+{
+    /// <summary>
+    /// Model of the execution results of a scenario suite element.
+    /// </summary>
+    public class ExecutionDetailModel : INotifyPropertyChanged
+    {
+        #region Constructors
+
+        /// <summary>
+        /// Initializes a new instance of the <see cref="ExecutionDetailModel"/> class.
+        /// </summary>
+        public ExecutionDetailModel(ScenarioSuiteDefinition element)
+        {
+            Element = element;
+        }
+
+        /// <summary>
+        /// Initializes a new instance of the <see cref="ExecutionDetailModel"/> class.
+        /// </summary>
+        public ExecutionDetailModel(ScenarioDefinition element)
+        {
+            Element = element;
+        }
+
+        /// <summary>
+        /// Initializes a new instance of the <see cref="ExecutionDetailModel"/> class.
+        /// </summary>
+        public ExecutionDetailModel(ActionDefinition element)
+        {
+            Element = element;
+        }
+
+        /// <summary>
+        /// Initializes a new instance of the <see cref="ExecutionDetailModel"/> class.
+        /// </summary>
+        public ExecutionDetailModel(BaseTaskDefinition element)
+        {
+            Element = element;
+        }
+
+        #endregion
+
+        #region Properties
+
+        /// <summary>
+        /// The scenario suite, scenario, action or task whose execution is shown.
+        /// </summary>
+        public object Element { get; private set; }
+
+        #endregion
+
+        #region Events
+
+        public event PropertyChangedEventHandler PropertyChanged;
+
+        #endregion
+
+        #region Methods
+
+        /// <summary>
+        /// Notifies the listeners that a property changed.
+        /// </summary>
+        protected void OnPropertyChanged(string propertyName)
+        {
+            if (PropertyChanged != null)
+            {
+                PropertyChanged(this, new PropertyChangedEventArgs(propertyName));
+            }
+        }
+
+        #endregion
+    }
+}

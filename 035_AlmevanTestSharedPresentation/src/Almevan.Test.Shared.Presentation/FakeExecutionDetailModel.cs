@@ -1,0 +1,56 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using Almevan.Test.BusinessObject;
+
+namespace Almevan.Test.Shared.Presentation
+{
+    /// <summary>
+    /// Model of the fake execution of a task.
+    /// </summary>
+    public class FakeExecutionDetailModel : INotifyPropertyChanged
+    {
+        #region Constructors
+
+        /// <summary>
+        /// Initializes a new instance of the <see cref="FakeExecutionDetailModel"/> class.
+        /// </summary>
+        public FakeExecutionDetailModel(BaseTaskDefinition task)
+        {
+            Task = task;
+        }
+
+        #endregion
+
+        #region Properties
+
+        /// <summary>
+        /// The task whose fake execution is edited.
+        /// </summary>
+        public BaseTaskDefinition Task { get; private set; }
+
+
+        #endregion
+
+        #region Events
+
+        public event PropertyChangedEventHandler PropertyChanged;
+
+        #endregion
+
+        #region Methods
+
+        /// <summary>
+        /// Notifies the listeners that a property changed.
+        /// </summary>
+        protected void OnPropertyChanged(string propertyName)
+        {
+            if (PropertyChanged != null)
+            {
+                PropertyChanged(this, new PropertyChangedEventArgs(propertyName));
+            }
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,62 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using Almevan.Test.BusinessObject;
+
+namespace Almevan.Test.Shared.Presentation
+{
+    /// <summary>
+    /// Model of the generators (variables) of a scenario suite.
+    /// </summary>
+    public class GeneratorsDetailModel : INotifyPropertyChanged
+    {
+        #region Constructors
+
+        /// <summary>
+        /// Initializes a new instance of the <see cref="GeneratorsDetailModel"/> class.
+        /// </summary>
+        public GeneratorsDetailModel(ScenarioSuiteDefinition scenarioSuite, bool isReadOnly)
+        {
+            ScenarioSuite = scenarioSuite;
+            IsReadOnly = isReadOnly;
+        }
+
+        #endregion
+
+        #region Properties
+
+        /// <summary>
+        /// The scenario suite whose variables and tasks are used.
+        /// </summary>
+        public ScenarioSuiteDefinition ScenarioSuite { get; private set; }
+
+        /// <summary>
+        /// Whether the data may be changed.
+        /// </summary>
+        public bool IsReadOnly { get; set; }
+
+
+        #endregion
+
+        #region Events
+
+        public event PropertyChangedEventHandler PropertyChanged;
+
+        #endregion
+
+        #region Methods
+
+        /// <summary>
+        /// Notifies the listeners that a property changed.
+        /// </summary>
+        protected void OnPropertyChanged(string propertyName)
+        {
+            if (PropertyChanged != null)
+            {
+                PropertyChanged(this, new PropertyChangedEventArgs(propertyName));
+            }
+        }
+
+        #endregion
+    }
+}

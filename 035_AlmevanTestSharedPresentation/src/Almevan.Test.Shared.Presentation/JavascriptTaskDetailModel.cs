@@ -1,0 +1,66 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using Almevan.Test.BusinessObject;
+
+namespace Almevan.Test.Shared.Presentation
+{
+    /// <summary>
+    /// Model of the javascript task detail.
+    /// </summary>
+    public class JavascriptTaskDetailModel : INotifyPropertyChanged
+    {
+        #region Constructors
+
+        /// <summary>
+        /// Initializes a new instance of the <see cref="JavascriptTaskDetailModel"/> class.
+        /// </summary>
+        public JavascriptTaskDetailModel(JavascriptTaskDefinition task, ScenarioSuiteDefinition scenarioSuite)
+        {
+            Task = task;
+            ScenarioSuite = scenarioSuite;
+        }
+
+        #endregion
+
+        #region Properties
+
+        /// <summary>
+        /// The task edited through this model.
+        /// </summary>
+        public JavascriptTaskDefinition Task { get; private set; }
+
+        /// <summary>
+        /// The scenario suite the task belongs to.
+        /// </summary>
+        public ScenarioSuiteDefinition ScenarioSuite { get; private set; }
+
+        /// <summary>
+        /// Whether the task may be changed.
+        /// </summary>
+        public bool IsReadOnly { get; set; }
+
+        #endregion
+
+        #region Events
+
+        public event PropertyChangedEventHandler PropertyChanged;
+
+        #endregion
+
+        #region Methods
+
+        /// <summary>
+        /// Notifies the listeners that a property changed.
+        /// </summary>
+        protected void OnPropertyChanged(string propertyName)
+        {
+            if (PropertyChanged != null)
+            {
+                PropertyChanged(this, new PropertyChangedEventArgs(propertyName));
+            }
+        }
+
+        #endregion
+    }
+}

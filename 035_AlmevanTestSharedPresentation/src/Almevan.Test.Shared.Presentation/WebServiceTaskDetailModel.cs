@@ -1,0 +1,67 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using Almevan.Test.BusinessObject;
+
+namespace Almevan.Test.Shared.Presentation
+{
+    /// <summary>
+    /// Model of the web service task detail.
+    /// </summary>
+    public class WebServiceTaskDetailModel : INotifyPropertyChanged
+    {
+        #region Constructors
+
+        /// <summary>
+        /// Initializes a new instance of the <see cref="WebServiceTaskDetailModel"/> class.
+        /// </summary>
+        public WebServiceTaskDetailModel(WebServiceTaskDefinition task, bool isReadOnly, ScenarioSuiteDefinition scenarioSuite)
+        {
+            Task = task;
+            IsReadOnly = isReadOnly;
+            ScenarioSuite = scenarioSuite;
+        }
+
+        #endregion
+
+        #region Properties
+
+        /// <summary>
+        /// The task edited through this model.
+        /// </summary>
+        public WebServiceTaskDefinition Task { get; private set; }
+
+        /// <summary>
+        /// The scenario suite the task belongs to.
+        /// </summary>
+        public ScenarioSuiteDefinition ScenarioSuite { get; private set; }
+
+        /// <summary>
+        /// Whether the task may be changed.
+        /// </summary>
+        public bool IsReadOnly { get; set; }
+
+        #endregion
+
+        #region Events
+
+        public event PropertyChangedEventHandler PropertyChanged;
+
+        #endregion
+
+        #region Methods
+
+        /// <summary>
+        /// Notifies the listeners that a property changed.
+        /// </summary>
+        protected void OnPropertyChanged(string propertyName)
+        {
+            if (PropertyChanged != null)
+            {
+                PropertyChanged(this, new PropertyChangedEventArgs(propertyName));
+            }
+        }
+
+        #endregion
+    }
+}
