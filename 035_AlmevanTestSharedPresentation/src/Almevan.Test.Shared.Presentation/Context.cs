@@ -1,5 +1,4 @@
 using System;
-using Almevan.Test.BusinessObject.Execution;
 using Almevan.Test.Shared.Presentation;
 
 namespace Almevan.Test.Shared.Presentation

@@ -33,7 +33,7 @@ namespace Almevan.Test.Shared.Presentation
 
         HL7MessageEditorPresenter ShowHL7MessageEditor(HL7MessageEditorModel data);
 
-        MessageEditorControlPresenter ShowXMLMessageEditor();
+        Almevan.Shared.Xml.UI.Presentation.MessageEditorControlPresenter ShowXMLMessageEditor();
 
         #endregion
     }

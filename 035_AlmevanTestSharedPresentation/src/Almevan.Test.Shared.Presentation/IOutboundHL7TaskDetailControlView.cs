@@ -44,7 +44,7 @@ namespace Almevan.Test.Shared.Presentation
         void ShowMessageFreeText();
 
 
-        MessageEditorControlPresenter ShowMessageEditorXml();
+        Almevan.Shared.Xml.UI.Presentation.MessageEditorControlPresenter ShowMessageEditorXml();
     
         TestCriteriaEditorPresenter ShowCriteriaEditor(TestCriteriaEditorModel data);
 

@@ -50,7 +50,7 @@ namespace Almevan.Test.Shared.Presentation
 
 		ScenarioEditorTabPage SelectedTabDetail { get; set; }
 
-		List<Almevan.Shared.DevelopmentEnvironment> Environments { get; set; }
+		List<Almevan.Shared.Entity.DevelopmentEnvironment> Environments { get; set; }
 
         #endregion
 

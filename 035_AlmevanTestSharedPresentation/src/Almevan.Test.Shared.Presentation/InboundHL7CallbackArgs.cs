@@ -1,5 +1,4 @@
 using Almevan.Test.BusinessObject;
-using Almevan.Test.BusinessObject.Execution;
 using Almevan.Shared.HL7;
 
 namespace Almevan.Test.Shared.Presentation

@@ -267,7 +267,7 @@ namespace Almevan.Test.Shared.Presentation {
             }
         }
 
-        private void CreateOutboundTasksUsingMessages(TreeNode actionNode, Message message) {
+        private void CreateOutboundTasksUsingMessages(TreeNode actionNode, Almevan.Shared.HL7.Message.Message message) {
             var action = actionNode.Tag as ActionDefinition;
 
             var name = ResourceUtil.GetResource(_resourceManager, "lblNewOutboundTaskNameUsingMessages") + message.Name;
@@ -280,7 +280,7 @@ namespace Almevan.Test.Shared.Presentation {
             actionNode.Nodes.Add(childNode);
         }
 
-        private void CreateInboundTasksUsingMessages(TreeNode actionNode, Message message) {
+        private void CreateInboundTasksUsingMessages(TreeNode actionNode, Almevan.Shared.HL7.Message.Message message) {
             var action = actionNode.Tag as ActionDefinition;
 
             var name = ResourceUtil.GetResource(_resourceManager, "lblNewInboundTaskNameUsingMessages") + message.Name;

@@ -11,33 +11,23 @@ using Almevan.Shared.Util;
 using Almevan.Shared.UI;
 using Almevan.Test.BusinessObject;
 using Almevan.Test.BusinessObject.Util;
-using Almevan.Test.Shared.PresentationObject;
-using Almevan.Test.Shared.PresentationObject.Util;
 using Almevan.Report.ScenarioSuite;
 using Almevan.Shared.HL7;
 using Almevan.Shared.HL7.Message;
 
 using Almevan.Shared.Xml;
-using Xsd2Xml = Almevan.Shared.Xml.XsdToSampleDocument;
 using Almevan.Shared.HL7.Util;
 using Almevan.Shared.HL7.Specification;
 using Almevan.ServerAdapter;
-using Almevan.Report.ScenarioSuite.Document;
-using Almevan.Shared.ApplicationLog;
 using System.Threading;
 using System.Windows.Forms;
-using Almevan.ServerAdapter.Util;
 using Almevan.ServerAdapter.HL7;
-using Almevan.Server.Interface.Test;
 using Almevan.Shared.HL7.UI.Presentation;
 using Almevan.Server.Interface;
-using Almevan.Shared.MappingTable;
-using Almevan.Shared.UI.Page;
 using Almevan.Shared.Json;
 using Almevan.Shared.Xml.UI.Presentation;
 using Almevan.Shared.Json.UI.Presentation;
 using Task = System.Threading.Tasks.Task;
-using static Almevan.Test.BusinessObject.Util.DevelopmentEnvironmentUtil;
 
 namespace Almevan.Test.Shared.Presentation
 {
