@@ -41,6 +41,60 @@ namespace Almevan.Test.Shared.Presentation
         /// </summary>
         public bool IsReadOnly { get; set; }
 
+        /// <summary>
+        /// Gets or sets the UseLibrary.
+        /// </summary>
+        public bool UseLibrary
+        {
+            get { return Task.UseLibrary; }
+            set
+            {
+                if (IsReadOnly || Equals(value, UseLibrary))
+                {
+                    return;
+                }
+
+                Task.UseLibrary = value;
+                OnPropertyChanged(nameof(UseLibrary));
+            }
+        }
+
+        /// <summary>
+        /// Gets or sets the Filename.
+        /// </summary>
+        public string Filename
+        {
+            get { return Task.Filename; }
+            set
+            {
+                if (IsReadOnly || Equals(value, Filename))
+                {
+                    return;
+                }
+
+                Task.Filename = value;
+                OnPropertyChanged(nameof(Filename));
+            }
+        }
+
+        /// <summary>
+        /// Gets or sets the DirectoryPath.
+        /// </summary>
+        public string DirectoryPath
+        {
+            get { return Task.DirectoryPath; }
+            set
+            {
+                if (IsReadOnly || Equals(value, DirectoryPath))
+                {
+                    return;
+                }
+
+                Task.DirectoryPath = value;
+                OnPropertyChanged(nameof(DirectoryPath));
+            }
+        }
+
         #endregion
 
         #region Events
@@ -50,6 +104,14 @@ namespace Almevan.Test.Shared.Presentation
         #endregion
 
         #region Methods
+
+        /// <summary>
+        /// Returns the task holding the edited values.
+        /// </summary>
+        public FileReaderTaskDefinition GetObjectFromModel()
+        {
+            return Task;
+        }
 
         /// <summary>
         /// Notifies the listeners that a property changed.

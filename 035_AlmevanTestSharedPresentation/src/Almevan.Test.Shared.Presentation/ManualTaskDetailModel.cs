@@ -41,6 +41,42 @@ namespace Almevan.Test.Shared.Presentation
         /// </summary>
         public bool IsReadOnly { get; set; }
 
+        /// <summary>
+        /// Gets or sets the Instruction.
+        /// </summary>
+        public string Instruction
+        {
+            get { return Task.Instruction; }
+            set
+            {
+                if (IsReadOnly || Equals(value, Instruction))
+                {
+                    return;
+                }
+
+                Task.Instruction = value;
+                OnPropertyChanged(nameof(Instruction));
+            }
+        }
+
+        /// <summary>
+        /// Gets or sets the SpecificationId.
+        /// </summary>
+        public string SpecificationId
+        {
+            get { return Task.SpecificationId; }
+            set
+            {
+                if (IsReadOnly || Equals(value, SpecificationId))
+                {
+                    return;
+                }
+
+                Task.SpecificationId = value;
+                OnPropertyChanged(nameof(SpecificationId));
+            }
+        }
+
         #endregion
 
         #region Events
@@ -50,6 +86,14 @@ namespace Almevan.Test.Shared.Presentation
         #endregion
 
         #region Methods
+
+        /// <summary>
+        /// Returns the task holding the edited values.
+        /// </summary>
+        public ManualTaskDefinition GetObjectFromModel()
+        {
+            return Task;
+        }
 
         /// <summary>
         /// Notifies the listeners that a property changed.

@@ -2,6 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using Almevan.Test.BusinessObject;
+using Almevan.Shared.HL7.Specification;
+using Almevan.Shared;
+using Almevan.Shared.Xml;
 
 namespace Almevan.Test.Shared.Presentation
 {
@@ -41,6 +44,174 @@ namespace Almevan.Test.Shared.Presentation
         /// </summary>
         public bool IsReadOnly { get; set; }
 
+        /// <summary>
+        /// The outbound message task (the task itself).
+        /// </summary>
+        public OutboundMessageTaskDefinition OutboundHL7 => Task;
+
+        /// <summary>
+        /// The message sent by the task.
+        /// </summary>
+        public string Message
+        {
+            get { return Task.Packet; }
+            set
+            {
+                if (IsReadOnly || Equals(value, Message))
+                {
+                    return;
+                }
+
+                Task.Packet = value;
+                OnPropertyChanged(nameof(Message));
+            }
+        }
+
+        /// <summary>
+        /// The network connection used when not the default one.
+        /// </summary>
+        public string SelectedConnection
+        {
+            get { return Task.NetworkConnectionId; }
+            set
+            {
+                if (IsReadOnly || Equals(value, SelectedConnection))
+                {
+                    return;
+                }
+
+                Task.NetworkConnectionId = value;
+                OnPropertyChanged(nameof(SelectedConnection));
+            }
+        }
+
+        /// <summary>
+        /// Gets or sets the UseDefaultConnection.
+        /// </summary>
+        public bool UseDefaultConnection
+        {
+            get { return Task.UseDefaultConnection; }
+            set
+            {
+                if (IsReadOnly || Equals(value, UseDefaultConnection))
+                {
+                    return;
+                }
+
+                Task.UseDefaultConnection = value;
+                OnPropertyChanged(nameof(UseDefaultConnection));
+            }
+        }
+
+        /// <summary>
+        /// Gets or sets the UseXmlFormat.
+        /// </summary>
+        public bool UseXmlFormat
+        {
+            get { return Task.UseXmlFormat; }
+            set
+            {
+                if (IsReadOnly || Equals(value, UseXmlFormat))
+                {
+                    return;
+                }
+
+                Task.UseXmlFormat = value;
+                OnPropertyChanged(nameof(UseXmlFormat));
+            }
+        }
+
+        /// <summary>
+        /// Whether the message is ER7 (the opposite of XML).
+        /// </summary>
+        public bool UseER7Format
+        {
+            get { return !Task.UseXmlFormat; }
+            set
+            {
+                if (IsReadOnly || Equals(value, UseER7Format))
+                {
+                    return;
+                }
+
+                Task.UseXmlFormat = !value;
+                OnPropertyChanged(nameof(UseER7Format));
+            }
+        }
+
+        /// <summary>
+        /// Gets or sets the SpecificationId.
+        /// </summary>
+        public string SpecificationId
+        {
+            get { return Task.SpecificationId; }
+            set
+            {
+                if (IsReadOnly || Equals(value, SpecificationId))
+                {
+                    return;
+                }
+
+                Task.SpecificationId = value;
+                OnPropertyChanged(nameof(SpecificationId));
+            }
+        }
+
+        /// <summary>
+        /// Gets or sets the LogsFilePath.
+        /// </summary>
+        public string LogsFilePath
+        {
+            get { return Task.LogsFilePath; }
+            set
+            {
+                if (IsReadOnly || Equals(value, LogsFilePath))
+                {
+                    return;
+                }
+
+                Task.LogsFilePath = value;
+                OnPropertyChanged(nameof(LogsFilePath));
+            }
+        }
+
+        /// <summary>
+        /// The HL7 v2 specification of the task, read from the library.
+        /// </summary>
+        public SpecificationDefinition SpecificationDefinition
+        {
+            get
+            {
+                LibraryDocument document;
+                return SpecificationLibraryUtil.GetSpecificationDefinition(SpecificationId, out document);
+            }
+        }
+
+        /// <summary>
+        /// The library document of the HL7 v2 specification of the task.
+        /// </summary>
+        public LibraryDocument SpecificationDocument
+        {
+            get
+            {
+                LibraryDocument document;
+                SpecificationLibraryUtil.GetSpecificationDefinition(SpecificationId, out document);
+                return document;
+            }
+        }
+
+        /// <summary>
+        /// The XML specification of the task, read from the library.
+        /// </summary>
+        public SpecificationDefinitionXml SpecificationDefinitionXml
+        {
+            get
+            {
+                LibraryDocument document;
+                return SpecificationLibraryUtil.GetSpecificationDefinitionXml(SpecificationId, out document);
+            }
+        }
+
         #endregion
 
         #region Events
@@ -50,6 +221,14 @@ namespace Almevan.Test.Shared.Presentation
         #endregion
 
         #region Methods
+
+        /// <summary>
+        /// Returns the task holding the edited values.
+        /// </summary>
+        public OutboundMessageTaskDefinition GetObjectFromModel()
+        {
+            return Task;
+        }
 
         /// <summary>
         /// Notifies the listeners that a property changed.
