@@ -10,6 +10,7 @@ using Almevan.Test.BusinessObject;
 using System;
 using System.Collections.Generic;
 using System.Resources;
+using XmlMessageReader = Almevan.Shared.Xml.XmlMessageReader;
 
 namespace Almevan.Test.Shared.Presentation
 {

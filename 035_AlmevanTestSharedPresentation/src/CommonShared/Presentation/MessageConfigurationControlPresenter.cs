@@ -13,9 +13,13 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
 using System.Windows.Forms;
+using ApplicationContext = Almevan.Shared.ApplicationContext;
 using System.Resources;
 using Almevan.Shared;
 using System.Text.RegularExpressions;
+using MessageEditorControlPresenter = Almevan.Shared.Xml.UI.Presentation.MessageEditorControlPresenter;
+using XmlMessageWriter = Almevan.Shared.Xml.XmlMessageWriter;
+using XmlMessageReader = Almevan.Shared.Xml.XmlMessageReader;
 using Message = Almevan.Shared.HL7.Message.Message;
 using XmlMessage = Almevan.Shared.Xml.Message;
 

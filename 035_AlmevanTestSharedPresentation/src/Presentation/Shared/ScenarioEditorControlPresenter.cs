@@ -16,6 +16,7 @@ namespace Almevan.Test.Shared.Presentation {
     using Almevan.ServerAdapter;
     using Almevan.Server.Interface;
     using Almevan.Shared.Entity;
+    using Message = Almevan.Shared.HL7.Message.Message;
 
     public partial class ScenarioEditorControlPresenter : PresenterBase {
 
@@ -267,7 +268,7 @@ namespace Almevan.Test.Shared.Presentation {
             }
         }
 
-        private void CreateOutboundTasksUsingMessages(TreeNode actionNode, Almevan.Shared.HL7.Message.Message message) {
+        private void CreateOutboundTasksUsingMessages(TreeNode actionNode, Message message) {
             var action = actionNode.Tag as ActionDefinition;
 
             var name = ResourceUtil.GetResource(_resourceManager, "lblNewOutboundTaskNameUsingMessages") + message.Name;
@@ -280,7 +281,7 @@ namespace Almevan.Test.Shared.Presentation {
             actionNode.Nodes.Add(childNode);
         }
 
-        private void CreateInboundTasksUsingMessages(TreeNode actionNode, Almevan.Shared.HL7.Message.Message message) {
+        private void CreateInboundTasksUsingMessages(TreeNode actionNode, Message message) {
             var action = actionNode.Tag as ActionDefinition;
 
             var name = ResourceUtil.GetResource(_resourceManager, "lblNewInboundTaskNameUsingMessages") + message.Name;

@@ -6,6 +6,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
+using ApplicationContext = Almevan.Shared.ApplicationContext;
 using Almevan.ServerAdapter;
 using Almevan.Shared;
 using Almevan.Shared.UI.Presentation;

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Resources;
 using System.Windows.Forms;
+using ApplicationContext = Almevan.Shared.ApplicationContext;
 using Almevan.Shared;
 using Almevan.Shared.HL7;
 using Almevan.Shared.Json;

@@ -20,6 +20,9 @@ namespace Almevan.Test.Shared.Presentation
     using Almevan.Shared.Util;
     using Almevan.Shared.Xml;
     using Almevan.Shared.Xml.UI.Presentation;
+    using MessageEditorControlPresenter = Almevan.Shared.Xml.UI.Presentation.MessageEditorControlPresenter;
+    using XmlMessageWriter = Almevan.Shared.Xml.XmlMessageWriter;
+    using XmlMessageReader = Almevan.Shared.Xml.XmlMessageReader;
 
     using Message = Almevan.Shared.HL7.Message.Message;
     using XmlMessage = Almevan.Shared.Xml.Message;

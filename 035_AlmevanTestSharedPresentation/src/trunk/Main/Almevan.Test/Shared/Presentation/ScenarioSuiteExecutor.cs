@@ -7,6 +7,7 @@ using System.Text;
 using System.Text.RegularExpressions;
 using System.Threading;
 using System.Windows.Forms;
+using ApplicationContext = Almevan.Shared.ApplicationContext;
 using Almevan.ServerAdapter;
 using Almevan.Shared;
 using Almevan.Shared.Entity.JavascriptEngine;
@@ -26,6 +27,7 @@ using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using HL7Message = Almevan.Shared.HL7.Message.Message;
 using Almevan.Shared.Entity;
+using XmlMessageReader = Almevan.Shared.Xml.XmlMessageReader;
 
 namespace Almevan.Test.Shared.Presentation
 {

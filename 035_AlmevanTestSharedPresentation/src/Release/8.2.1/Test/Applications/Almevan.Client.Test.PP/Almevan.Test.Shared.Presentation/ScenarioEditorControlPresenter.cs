@@ -27,6 +27,7 @@ using Almevan.Server.Interface;
 using Almevan.Shared.Json;
 using Almevan.Shared.Xml.UI.Presentation;
 using Almevan.Shared.Json.UI.Presentation;
+using Adapter = Almevan.ServerAdapter.Adapter;
 using Task = System.Threading.Tasks.Task;
 
 namespace Almevan.Test.Shared.Presentation
