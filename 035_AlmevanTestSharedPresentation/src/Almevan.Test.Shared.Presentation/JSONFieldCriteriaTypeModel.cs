@@ -6,10 +6,17 @@ using Almevan.Test.BusinessObject;
 namespace Almevan.Test.Shared.Presentation
 {
     /// <summary>
-    /// Model of the JSON field criteria type.
+    /// Model of the JSON field criteria type (a JSON path read in a task's message).
     /// </summary>
     public class JSONFieldCriteriaTypeModel : INotifyPropertyChanged
     {
+        #region Members
+
+        private string _taskPath;
+        private string _jsonPath;
+
+        #endregion
+
         #region Constructors
 
         /// <summary>
@@ -18,7 +25,7 @@ namespace Almevan.Test.Shared.Presentation
         public JSONFieldCriteriaTypeModel(bool isReadOnly, ScenarioSuiteDefinition scenarioSuite)
         {
             IsReadOnly = isReadOnly;
-            ScenarioSuiteDefinition = scenarioSuite;
+            ScenarioSuite = scenarioSuite;
         }
 
         #endregion
@@ -26,15 +33,50 @@ namespace Almevan.Test.Shared.Presentation
         #region Properties
 
         /// <summary>
-        /// Whether the data may be changed.
+        /// Whether the criteria may be changed.
         /// </summary>
         public bool IsReadOnly { get; set; }
 
         /// <summary>
         /// The scenario suite of the criteria.
         /// </summary>
-        public ScenarioSuiteDefinition ScenarioSuiteDefinition { get; private set; }
+        public ScenarioSuiteDefinition ScenarioSuite { get; private set; }
 
+        /// <summary>
+        /// The path (scenario, action, task) of the task the criteria reads.
+        /// </summary>
+        public string TaskPath
+        {
+            get { return _taskPath; }
+            set
+            {
+                if (IsReadOnly || Equals(value, _taskPath))
+                {
+                    return;
+                }
+
+                _taskPath = value;
+                OnPropertyChanged(nameof(TaskPath));
+            }
+        }
+
+        /// <summary>
+        /// The JSON path read.
+        /// </summary>
+        public string JsonPath
+        {
+            get { return _jsonPath; }
+            set
+            {
+                if (IsReadOnly || Equals(value, _jsonPath))
+                {
+                    return;
+                }
+
+                _jsonPath = value;
+                OnPropertyChanged(nameof(JsonPath));
+            }
+        }
 
         #endregion
 

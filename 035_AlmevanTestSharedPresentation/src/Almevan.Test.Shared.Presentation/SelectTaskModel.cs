@@ -6,10 +6,22 @@ using Almevan.Test.BusinessObject;
 namespace Almevan.Test.Shared.Presentation
 {
     /// <summary>
-    /// Model of the task selection of a scenario suite.
+    /// Model of the selection of a task of a scenario suite.
     /// </summary>
     public class SelectTaskModel : INotifyPropertyChanged
     {
+        #region Constants
+
+        public const string PROPERTY_TASK_PATH = "TaskPath";
+
+        #endregion
+
+        #region Members
+
+        private string _taskPath;
+
+        #endregion
+
         #region Constructors
 
         /// <summary>
@@ -25,10 +37,32 @@ namespace Almevan.Test.Shared.Presentation
         #region Properties
 
         /// <summary>
-        /// The scenario suite whose variables and tasks are used.
+        /// The scenario suite whose tasks are offered.
         /// </summary>
         public ScenarioSuiteDefinition ScenarioSuite { get; private set; }
 
+        /// <summary>
+        /// The selected task.
+        /// </summary>
+        public BaseTaskDefinition SelectedTask { get; set; }
+
+        /// <summary>
+        /// The path (scenario, action, task) of the selected task.
+        /// </summary>
+        public string TaskPath
+        {
+            get { return _taskPath; }
+            set
+            {
+                if (Equals(value, _taskPath))
+                {
+                    return;
+                }
+
+                _taskPath = value;
+                OnPropertyChanged(PROPERTY_TASK_PATH);
+            }
+        }
 
         #endregion
 

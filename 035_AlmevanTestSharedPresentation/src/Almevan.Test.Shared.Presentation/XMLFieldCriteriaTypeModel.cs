@@ -6,10 +6,18 @@ using Almevan.Test.BusinessObject;
 namespace Almevan.Test.Shared.Presentation
 {
     /// <summary>
-    /// Model of the XML field criteria type.
+    /// Model of the XML field criteria type (an XPath read in a task's message).
     /// </summary>
     public class XMLFieldCriteriaTypeModel : INotifyPropertyChanged
     {
+        #region Members
+
+        private string _referenceSpecificationId;
+        private string _taskPath;
+        private string _xPath;
+
+        #endregion
+
         #region Constructors
 
         /// <summary>
@@ -18,8 +26,8 @@ namespace Almevan.Test.Shared.Presentation
         public XMLFieldCriteriaTypeModel(bool isReadOnly, ScenarioSuiteDefinition scenarioSuite, string referenceSpecificationId)
         {
             IsReadOnly = isReadOnly;
-            ScenarioSuiteDefinition = scenarioSuite;
-            ReferenceSpecificationId = referenceSpecificationId;
+            ScenarioSuite = scenarioSuite;
+            _referenceSpecificationId = referenceSpecificationId;
         }
 
         #endregion
@@ -27,20 +35,68 @@ namespace Almevan.Test.Shared.Presentation
         #region Properties
 
         /// <summary>
-        /// Whether the data may be changed.
+        /// Whether the criteria may be changed.
         /// </summary>
         public bool IsReadOnly { get; set; }
 
         /// <summary>
         /// The scenario suite of the criteria.
         /// </summary>
-        public ScenarioSuiteDefinition ScenarioSuiteDefinition { get; private set; }
+        public ScenarioSuiteDefinition ScenarioSuite { get; private set; }
+
+        /// <summary>
+        /// The path (scenario, action, task) of the task the criteria reads.
+        /// </summary>
+        public string TaskPath
+        {
+            get { return _taskPath; }
+            set
+            {
+                if (IsReadOnly || Equals(value, _taskPath))
+                {
+                    return;
+                }
+
+                _taskPath = value;
+                OnPropertyChanged(nameof(TaskPath));
+            }
+        }
+
+        /// <summary>
+        /// The XPath read.
+        /// </summary>
+        public string XPath
+        {
+            get { return _xPath; }
+            set
+            {
+                if (IsReadOnly || Equals(value, _xPath))
+                {
+                    return;
+                }
+
+                _xPath = value;
+                OnPropertyChanged(nameof(XPath));
+            }
+        }
 
         /// <summary>
         /// The reference specification of the criteria.
         /// </summary>
-        public string ReferenceSpecificationId { get; private set; }
+        public string ReferenceSpecificationId
+        {
+            get { return _referenceSpecificationId; }
+            set
+            {
+                if (IsReadOnly || Equals(value, _referenceSpecificationId))
+                {
+                    return;
+                }
 
+                _referenceSpecificationId = value;
+                OnPropertyChanged(nameof(ReferenceSpecificationId));
+            }
+        }
 
         #endregion
 
