@@ -1,7 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Linq;
 using Almevan.Shared;
+using Almevan.Shared.HL7.Specification;
+using Almevan.Shared.Xml;
 using Almevan.Test.BusinessObject;
 
 namespace Almevan.Test.Shared.Presentation
@@ -18,12 +21,45 @@ namespace Almevan.Test.Shared.Presentation
 
         #endregion
 
+        #region Members
+
+        private SpecificationDefinitionXml _specificationDefinitionXml;
+        private bool _specificationLoaded;
+
+        #endregion
+
         #region Properties
 
         /// <summary>
         /// Whether the validations may be changed.
         /// </summary>
         public bool IsReadOnly { get; set; }
+
+        /// <summary>
+        /// Whether an enabled XML validation exists.
+        /// </summary>
+        public bool ContainsActiveXMLValidation
+        {
+            get { return XMLValidations != null && XMLValidations.Any(entry => entry.Enabled); }
+        }
+
+        /// <summary>
+        /// The XML specification of the task, read from the library once.
+        /// </summary>
+        public SpecificationDefinitionXml SpecificationDefinitionXml
+        {
+            get
+            {
+                if (!_specificationLoaded)
+                {
+                    LibraryDocument document;
+                    _specificationDefinitionXml = SpecificationLibraryUtil.GetSpecificationDefinitionXml(SpecificationId, out document);
+                    _specificationLoaded = true;
+                }
+
+                return _specificationDefinitionXml;
+            }
+        }
 
         public abstract ValidationType ValidationDetailType { get; set; }
 
@@ -68,6 +104,16 @@ namespace Almevan.Test.Shared.Presentation
         #endregion
 
         #region Methods
+
+        /// <summary>
+        /// Forgets the specification read, after the specification of the task changed.
+        /// </summary>
+        protected void ResetSpecification()
+        {
+            _specificationDefinitionXml = null;
+            _specificationLoaded = false;
+            OnPropertyChanged(nameof(SpecificationDefinitionXml));
+        }
 
         /// <summary>
         /// Announces a change; returns false when a listener refuses it.
