@@ -47,6 +47,14 @@ namespace Almevan.Test.Shared.Presentation
         #region Methods
 
         /// <summary>
+        /// Returns the element holding the edited configuration, as the type asked (null when of another type).
+        /// </summary>
+        public T GetObjectFromModel<T>() where T : class
+        {
+            return ConfigurationDetail as T;
+        }
+
+        /// <summary>
         /// Notifies the listeners that a property changed.
         /// </summary>
         protected void OnPropertyChanged(string propertyName)

@@ -62,6 +62,29 @@ namespace Almevan.Test.Shared.Presentation
         /// </summary>
         public bool IsReadOnly { get; set; }
 
+        /// <summary>
+        /// The documents attached to the element.
+        /// </summary>
+        public List<ScenarioSuiteDocument> Documents
+        {
+            get
+            {
+                switch (Element)
+                {
+                    case ScenarioSuiteDefinition scenarioSuite:
+                        return scenarioSuite.Documents;
+                    case ScenarioDefinition scenario:
+                        return scenario.Documents;
+                    case ActionDefinition action:
+                        return action.Documents;
+                    case BaseTaskDefinition task:
+                        return task.Documents;
+                    default:
+                        return null;
+                }
+            }
+        }
+
         #endregion
 
         #region Events
@@ -71,6 +94,14 @@ namespace Almevan.Test.Shared.Presentation
         #endregion
 
         #region Methods
+
+        /// <summary>
+        /// Returns the documented element.
+        /// </summary>
+        public object GetObjectFromModel()
+        {
+            return Element;
+        }
 
         /// <summary>
         /// Notifies the listeners that a property changed.

@@ -1,6 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using Almevan.Shared;
+using Almevan.Shared.HL7.Specification;
+using Almevan.Shared.Xml;
 using Almevan.Test.BusinessObject;
 
 namespace Almevan.Test.Shared.Presentation
@@ -62,6 +65,22 @@ namespace Almevan.Test.Shared.Presentation
         #endregion
 
         #region Methods
+
+        /// <summary>
+        /// Reads the HL7 v2 specification of a library id.
+        /// </summary>
+        public void GetSpecificationDefinition(string specificationId, out LibraryDocument document, out SpecificationDefinition specificationDefinition)
+        {
+            specificationDefinition = SpecificationLibraryUtil.GetSpecificationDefinition(specificationId, out document);
+        }
+
+        /// <summary>
+        /// Reads the XML specification of a library id.
+        /// </summary>
+        public void GetSpecificationDefinitionXml(string specificationId, out LibraryDocument document, out SpecificationDefinitionXml specificationDefinition)
+        {
+            specificationDefinition = SpecificationLibraryUtil.GetSpecificationDefinitionXml(specificationId, out document);
+        }
 
         /// <summary>
         /// Notifies the listeners that a property changed.

@@ -29,6 +29,16 @@ namespace Almevan.Test.Shared.Presentation
         /// </summary>
         public BaseTaskDefinition Task { get; private set; }
 
+        /// <summary>
+        /// The scenario suite the task belongs to.
+        /// </summary>
+        public ScenarioSuiteDefinition ScenarioSuite { get; set; }
+
+        /// <summary>
+        /// Whether the fake execution may be changed.
+        /// </summary>
+        public bool IsReadOnly { get; set; }
+
 
         #endregion
 
@@ -39,6 +49,14 @@ namespace Almevan.Test.Shared.Presentation
         #endregion
 
         #region Methods
+
+        /// <summary>
+        /// Returns the task holding the edited values.
+        /// </summary>
+        public BaseTaskDefinition GetObjectFromModel()
+        {
+            return Task;
+        }
 
         /// <summary>
         /// Notifies the listeners that a property changed.

@@ -58,6 +58,14 @@ namespace Almevan.Test.Shared.Presentation
         #region Methods
 
         /// <summary>
+        /// Returns the task holding the edited values.
+        /// </summary>
+        public InboundMessageTaskDefinition GetObjectFromModel()
+        {
+            return Task;
+        }
+
+        /// <summary>
         /// Notifies the listeners that a property changed.
         /// </summary>
         protected void OnPropertyChanged(string propertyName)

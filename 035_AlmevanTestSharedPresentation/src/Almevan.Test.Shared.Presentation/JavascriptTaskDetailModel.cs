@@ -51,6 +51,14 @@ namespace Almevan.Test.Shared.Presentation
         #region Methods
 
         /// <summary>
+        /// Returns the task holding the edited values.
+        /// </summary>
+        public JavascriptTaskDefinition GetObjectFromModel()
+        {
+            return Task;
+        }
+
+        /// <summary>
         /// Notifies the listeners that a property changed.
         /// </summary>
         protected void OnPropertyChanged(string propertyName)

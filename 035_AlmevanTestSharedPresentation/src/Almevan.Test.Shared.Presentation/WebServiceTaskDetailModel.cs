@@ -2,11 +2,13 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using Almevan.Test.BusinessObject;
+using System.Linq;
+using Almevan.Shared;
 
 namespace Almevan.Test.Shared.Presentation
 {
     /// <summary>
-    /// Model of the web service task detail.
+    /// Model of the web service (SOAP, REST) task detail.
     /// </summary>
     public class WebServiceTaskDetailModel : INotifyPropertyChanged
     {
@@ -20,6 +22,8 @@ namespace Almevan.Test.Shared.Presentation
             Task = task;
             IsReadOnly = isReadOnly;
             ScenarioSuite = scenarioSuite;
+            Headers = new BindingList<WebServiceHeaderEntryModel>(task.Headers.Select(entry => new WebServiceHeaderEntryModel(entry)).ToList());
+            Parameters = new BindingList<WebServiceQueryParam>(task.QueryParams);
         }
 
         #endregion
@@ -41,6 +45,183 @@ namespace Almevan.Test.Shared.Presentation
         /// </summary>
         public bool IsReadOnly { get; set; }
 
+        /// <summary>
+        /// Gets or sets the WebServiceType.
+        /// </summary>
+        public WebServiceType WebServiceType
+        {
+            get { return Task.WebServiceType; }
+            set
+            {
+                if (IsReadOnly || Equals(value, WebServiceType))
+                {
+                    return;
+                }
+
+                Task.WebServiceType = value;
+                OnPropertyChanged(nameof(WebServiceType));
+            }
+        }
+
+        /// <summary>
+        /// Gets or sets the UseDefaultConnection.
+        /// </summary>
+        public bool UseDefaultConnection
+        {
+            get { return Task.UseDefaultConnection; }
+            set
+            {
+                if (IsReadOnly || Equals(value, UseDefaultConnection))
+                {
+                    return;
+                }
+
+                Task.UseDefaultConnection = value;
+                OnPropertyChanged(nameof(UseDefaultConnection));
+            }
+        }
+
+        /// <summary>
+        /// Gets or sets the NetworkConnectionId.
+        /// </summary>
+        public string NetworkConnectionId
+        {
+            get { return Task.NetworkConnectionId; }
+            set
+            {
+                if (IsReadOnly || Equals(value, NetworkConnectionId))
+                {
+                    return;
+                }
+
+                Task.NetworkConnectionId = value;
+                OnPropertyChanged(nameof(NetworkConnectionId));
+            }
+        }
+
+        /// <summary>
+        /// The address of the web service.
+        /// </summary>
+        public string WebServiceUrl
+        {
+            get { return Task.Uri; }
+            set
+            {
+                if (IsReadOnly || Equals(value, WebServiceUrl))
+                {
+                    return;
+                }
+
+                Task.Uri = value;
+                OnPropertyChanged(nameof(WebServiceUrl));
+            }
+        }
+
+        /// <summary>
+        /// The address of the web service.
+        /// </summary>
+        public string Uri
+        {
+            get { return Task.Uri; }
+            set
+            {
+                if (IsReadOnly || Equals(value, Uri))
+                {
+                    return;
+                }
+
+                Task.Uri = value;
+                OnPropertyChanged(nameof(Uri));
+            }
+        }
+
+        /// <summary>
+        /// Gets or sets the HttpMethod.
+        /// </summary>
+        public HttpMethodType HttpMethod
+        {
+            get { return Task.HttpMethod; }
+            set
+            {
+                if (IsReadOnly || Equals(value, HttpMethod))
+                {
+                    return;
+                }
+
+                Task.HttpMethod = value;
+                OnPropertyChanged(nameof(HttpMethod));
+            }
+        }
+
+        /// <summary>
+        /// Gets or sets the Request.
+        /// </summary>
+        public string Request
+        {
+            get { return Task.Request; }
+            set
+            {
+                if (IsReadOnly || Equals(value, Request))
+                {
+                    return;
+                }
+
+                Task.Request = value;
+                OnPropertyChanged(nameof(Request));
+            }
+        }
+
+        /// <summary>
+        /// Gets or sets the SpecificationId.
+        /// </summary>
+        public string SpecificationId
+        {
+            get { return Task.SpecificationId; }
+            set
+            {
+                if (IsReadOnly || Equals(value, SpecificationId))
+                {
+                    return;
+                }
+
+                Task.SpecificationId = value;
+                OnPropertyChanged(nameof(SpecificationId));
+            }
+        }
+
+        /// <summary>
+        /// Gets or sets the LogsFilePath.
+        /// </summary>
+        public string LogsFilePath
+        {
+            get { return Task.LogsFilePath; }
+            set
+            {
+                if (IsReadOnly || Equals(value, LogsFilePath))
+                {
+                    return;
+                }
+
+                Task.LogsFilePath = value;
+                OnPropertyChanged(nameof(LogsFilePath));
+            }
+        }
+
+        /// <summary>
+        /// The time (milliseconds) allowed to read the description (WSDL) of the web service.
+        /// </summary>
+        public int Timeout { get; set; } = 100000;
+
+        /// <summary>
+        /// The HTTP headers sent.
+        /// </summary>
+        public BindingList<WebServiceHeaderEntryModel> Headers { get; private set; }
+
+        /// <summary>
+        /// The query parameters sent.
+        /// </summary>
+        public BindingList<WebServiceQueryParam> Parameters { get; private set; }
+
         #endregion
 
         #region Events
@@ -50,6 +231,16 @@ namespace Almevan.Test.Shared.Presentation
         #endregion
 
         #region Methods
+
+        /// <summary>
+        /// Returns the task holding the edited values (headers included).
+        /// </summary>
+        public WebServiceTaskDefinition GetObjectFromModel()
+        {
+            Task.Headers.Clear();
+            Task.Headers.AddRange(Headers.Select(entry => entry.Header));
+            return Task;
+        }
 
         /// <summary>
         /// Notifies the listeners that a property changed.

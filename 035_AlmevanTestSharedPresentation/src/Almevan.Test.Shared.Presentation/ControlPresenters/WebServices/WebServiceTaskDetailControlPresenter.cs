@@ -27,7 +27,7 @@ namespace Almevan.Test.Shared.Presentation
 
         private ResourceManager _resourceManager = null;
 
-        private ParameterEntry _parameterEntry = null;
+        private WebServiceQueryParam _parameterEntry = null;
 
         private NumeredTextBoxSelectionEventArgs _textSelectionArgs = null;
 
@@ -271,7 +271,7 @@ namespace Almevan.Test.Shared.Presentation
         {
             try
             {
-                _view.WebServiceTaskDetail.Parameters.Add(new ParameterEntry() { Enabled = true, Key = $"Name", Value = $"Value" });
+                _view.WebServiceTaskDetail.Parameters.Add(new WebServiceQueryParam() { Enabled = true, Key = $"Name", Value = $"Value" });
             }
             catch (Exception ex)
             {
@@ -355,7 +355,7 @@ namespace Almevan.Test.Shared.Presentation
             try
             {
                 _textSelectionArgs = e.MenuEntry.Value as NumeredTextBoxSelectionEventArgs;
-                _parameterEntry = e.MenuEntry.Value as ParameterEntry;
+                _parameterEntry = e.MenuEntry.Value as WebServiceQueryParam;
 
                 if (_textSelectionArgs != null || _parameterEntry != null)
                 {
@@ -378,7 +378,7 @@ namespace Almevan.Test.Shared.Presentation
             try
             {
                 _textSelectionArgs = e.MenuEntry.Value as NumeredTextBoxSelectionEventArgs;
-                _parameterEntry = e.MenuEntry.Value as ParameterEntry;
+                _parameterEntry = e.MenuEntry.Value as WebServiceQueryParam;
 
                 if (_textSelectionArgs != null || _parameterEntry != null)
                 {
