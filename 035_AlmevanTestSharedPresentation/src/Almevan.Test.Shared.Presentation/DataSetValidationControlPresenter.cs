@@ -1,4 +1,5 @@
 using System;
+using System.ComponentModel;
 using System.Resources;
 using Almevan.Shared;
 using Almevan.Shared.UI.Presentation;
@@ -17,6 +18,15 @@ namespace Almevan.Test.Shared.Presentation
 
         #endregion
 
+        #region Events
+
+        /// <summary>
+        /// Raised when the validations of the task changed.
+        /// </summary>
+        public event EventHandler<EventArgs> DataChanged;
+
+        #endregion
+
         #region Methods
 
         /// <summary>
@@ -29,10 +39,58 @@ namespace Almevan.Test.Shared.Presentation
                 base.RegisterView(view, resourceManager);
                 _view = view;
                 _resourceManager = resourceManager;
+                _view.DataSetValidationDetail_PropertyChanged += View_DataSetValidationDetail_PropertyChanged;
             }
             catch (Exception ex)
             {
                 base.ManageException(ErrorType.Blocking, ex);
+            }
+        }
+
+        /// <summary>
+        /// Stops listening to the view.
+        /// </summary>
+        public void UnregisterView()
+        {
+            if (_view != null)
+            {
+                _view.DataSetValidationDetail_PropertyChanged -= View_DataSetValidationDetail_PropertyChanged;
+            }
+        }
+
+        /// <summary>
+        /// Shows the validations of a task.
+        /// </summary>
+        public void DisplayData(BaseValidationDetailModel data)
+        {
+            try
+            {
+                _view.DataSetValidationDetail = new DataSetValidationModel();
+                _view.ValidationDetail = data;
+            }
+            catch (Exception ex)
+            {
+                base.ManageException(ErrorType.Blocking, ex);
+            }
+        }
+
+        private void View_DataSetValidationDetail_PropertyChanged(object sender, PropertyChangedEventArgs e)
+        {
+            try
+            {
+                OnDataChanged();
+            }
+            catch (Exception ex)
+            {
+                base.ManageException(ErrorType.Blocking, ex);
+            }
+        }
+
+        private void OnDataChanged()
+        {
+            if (DataChanged != null)
+            {
+                DataChanged(this, EventArgs.Empty);
             }
         }
 

@@ -1,7 +1,9 @@
 using System;
+using System.ComponentModel;
 using System.Resources;
 using Almevan.Shared;
 using Almevan.Shared.UI.Presentation;
+using Almevan.Shared.HL7.UI.Presentation;
 
 namespace Almevan.Test.Shared.Presentation
 {
@@ -17,6 +19,20 @@ namespace Almevan.Test.Shared.Presentation
 
         #endregion
 
+        #region Events
+
+        /// <summary>
+        /// Raised when the validations of the task changed.
+        /// </summary>
+        public event EventHandler<EventArgs> DataChanged;
+
+        /// <summary>
+        /// Raised to show the profile (specification) of a message of the list.
+        /// </summary>
+        public event EventHandler<LogMessageListSelectionEventArgs> ShowProfileDefinition_Clicked;
+
+        #endregion
+
         #region Methods
 
         /// <summary>
@@ -29,10 +45,58 @@ namespace Almevan.Test.Shared.Presentation
                 base.RegisterView(view, resourceManager);
                 _view = view;
                 _resourceManager = resourceManager;
+                _view.ER7Validation_PropertyChanged += View_ER7Validation_PropertyChanged;
             }
             catch (Exception ex)
             {
                 base.ManageException(ErrorType.Blocking, ex);
+            }
+        }
+
+        /// <summary>
+        /// Stops listening to the view.
+        /// </summary>
+        public void UnregisterView()
+        {
+            if (_view != null)
+            {
+                _view.ER7Validation_PropertyChanged -= View_ER7Validation_PropertyChanged;
+            }
+        }
+
+        /// <summary>
+        /// Shows the validations of a task.
+        /// </summary>
+        public void DisplayData(BaseValidationDetailModel data)
+        {
+            try
+            {
+                _view.ER7Validation = new ER7ValidationModel();
+                _view.ValidationDetail = data;
+            }
+            catch (Exception ex)
+            {
+                base.ManageException(ErrorType.Blocking, ex);
+            }
+        }
+
+        private void View_ER7Validation_PropertyChanged(object sender, PropertyChangedEventArgs e)
+        {
+            try
+            {
+                OnDataChanged();
+            }
+            catch (Exception ex)
+            {
+                base.ManageException(ErrorType.Blocking, ex);
+            }
+        }
+
+        private void OnDataChanged()
+        {
+            if (DataChanged != null)
+            {
+                DataChanged(this, EventArgs.Empty);
             }
         }
 

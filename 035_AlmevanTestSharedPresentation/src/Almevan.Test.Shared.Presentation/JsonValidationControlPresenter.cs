@@ -1,4 +1,5 @@
 using System;
+using System.ComponentModel;
 using System.Resources;
 using Almevan.Shared;
 using Almevan.Shared.UI.Presentation;
@@ -14,6 +15,15 @@ namespace Almevan.Test.Shared.Presentation
 
         private IJsonValidationControlView _view;
         private ResourceManager _resourceManager;
+
+        #endregion
+
+        #region Events
+
+        /// <summary>
+        /// Raised when the validations of the task changed.
+        /// </summary>
+        public event EventHandler<EventArgs> DataChanged;
 
         #endregion
 
@@ -33,6 +43,39 @@ namespace Almevan.Test.Shared.Presentation
             catch (Exception ex)
             {
                 base.ManageException(ErrorType.Blocking, ex);
+            }
+        }
+
+        /// <summary>
+        /// Stops listening to the view.
+        /// </summary>
+        public void UnregisterView()
+        {
+            if (_view != null)
+            {
+            }
+        }
+
+        /// <summary>
+        /// Shows the validations of a task.
+        /// </summary>
+        public void DisplayData(BaseValidationDetailModel data)
+        {
+            try
+            {
+                _view.ValidationDetail = data;
+            }
+            catch (Exception ex)
+            {
+                base.ManageException(ErrorType.Blocking, ex);
+            }
+        }
+
+        private void OnDataChanged()
+        {
+            if (DataChanged != null)
+            {
+                DataChanged(this, EventArgs.Empty);
             }
         }
 
