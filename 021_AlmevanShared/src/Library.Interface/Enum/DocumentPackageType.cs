@@ -149,6 +149,7 @@ namespace Almevan.Shared
         XmlReferenceDefinition,
         XmlSearchAndFilterSettings,
         XmlSpecification,
-        SegFile
+        SegFile,
+        ExecutionReport
     }
 }

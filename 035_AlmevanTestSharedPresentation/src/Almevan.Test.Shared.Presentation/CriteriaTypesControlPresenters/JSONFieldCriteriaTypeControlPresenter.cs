@@ -3,6 +3,7 @@ using Almevan.Shared.UI.Presentation;
 using System;
 using System.Resources;
 using System.Text.RegularExpressions;
+using Almevan.Shared.Entity.FunctionCaller;
 
 namespace Almevan.Test.Shared.Presentation
 {

@@ -11,6 +11,7 @@ using System;
 using System.Collections.Generic;
 using System.Resources;
 using XmlMessageReader = Almevan.Shared.Xml.XmlMessageReader;
+using IMessage = Almevan.Shared.Xml.IMessage;
 
 namespace Almevan.Test.Shared.Presentation
 {

@@ -284,8 +284,8 @@ namespace Almevan.Test.Shared.Presentation
 						_view.ShowLoadingIcon();
 						GeneratorSettingsHL7FieldProvider provider = new GeneratorSettingsHL7FieldProvider()
 						{
-							LibraryDocument = ServerAdapter.DocumentLibraryUtil.GetLibraryDocumentById(Context.Instance.ReferenceSpecificationId),
-							SpecificationDefinition = Context.Instance.GetReferenceSpecification()
+							LibraryDocument = ServerAdapter.DocumentLibraryUtil.GetLibraryDocumentById(Almevan.Shared.HL7.UI.Presentation.Context.Instance.ReferenceSpecificationId),
+							SpecificationDefinition = Almevan.Shared.HL7.UI.Presentation.Context.Instance.GetReferenceSpecification()
 						};
 						_view.HideLoadingIcon();
 

@@ -175,7 +175,7 @@ namespace Almevan.Test.Shared.Presentation {
             _view.ScenarioSuiteTree.ProcessScenarioSuite(sourceScenarioParentNode, scenarioSuite);
 
             // Keep the dragged node selected
-            _view.SelectedSuiteSourceNode = _view.ScenarioSuiteTree.FindNodeInTree(sourceScenario);
+            _view.SelectedSuiteSourceNode = _view.ScenarioSuiteTree.FindNodeInTree<ScenarioDefinition>(sourceScenario);
 
             // Set Scenario Suite as updated
             SetScenarioSuiteChangeStatus(true);
@@ -245,7 +245,7 @@ namespace Almevan.Test.Shared.Presentation {
             _view.ScenarioSuiteTree.ProcessScenario(targetParentNode, targetScenarioParent);
 
             // Keep the dragged node selected
-            _view.SelectedSuiteSourceNode = _view.ScenarioSuiteTree.FindNodeInTree(sourceAction);
+            _view.SelectedSuiteSourceNode = _view.ScenarioSuiteTree.FindNodeInTree<ActionDefinition>(sourceAction);
 
             SetScenarioSuiteChangeStatus(true);
         }
@@ -315,7 +315,7 @@ namespace Almevan.Test.Shared.Presentation {
             _view.ScenarioSuiteTree.ProcessAction(targetParentNode, targetActionParent);
 
             // Keep the dragged node selected
-            _view.SelectedSuiteSourceNode = _view.ScenarioSuiteTree.FindNodeInTree(sourceTask);
+            _view.SelectedSuiteSourceNode = _view.ScenarioSuiteTree.FindNodeInTree<BaseTaskDefinition>(sourceTask);
 
             SetScenarioSuiteChangeStatus(true);
         }

@@ -3,7 +3,7 @@ using System.Linq;
 using System.Resources;
 using System.Windows.Forms;
 using Almevan.Shared;
-
+using Almevan.Shared.Entity;
 using Almevan.Shared.UI.Presentation;
 using Almevan.Shared.Util;
 using Almevan.Test.BusinessObject;

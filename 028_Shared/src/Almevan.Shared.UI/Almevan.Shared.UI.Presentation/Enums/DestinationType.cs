@@ -11,5 +11,8 @@ namespace Almevan.Shared.UI.Presentation
         Same = 3,
         None = 4,
         DuplicatedToBothSystems = 5,
+        HL7SendNode = 6,
+        HL7ReceiveNode = 7,
+        BothWaySending = 8,
     }
 }

@@ -26,6 +26,7 @@ using Almevan.Test.Shared.Presentation.Resources;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using HL7Message = Almevan.Shared.HL7.Message.Message;
+using Almevan.Shared.Entity.FunctionCaller;
 using Almevan.Shared.Entity;
 using XmlMessageReader = Almevan.Shared.Xml.XmlMessageReader;
 
@@ -349,11 +350,11 @@ namespace Almevan.Test.Shared.Presentation
                         if (openSaveEntry != null && openSaveEntry.LocalExists)
                         {
                             fileEntry.FileName = openSaveEntry.LocalFullName;
-                            hl7Messages.AddRange(HL7MessageReader.LoadMessagesFromFile(openSaveEntry.LocalFullName));
+                            hl7Messages.AddRange(HL7MessageReader.LoadMessagesFromFile(openSaveEntry.LocalFullName, string.Empty, string.Empty, string.Empty, true, null));
                         }
                     }
 
-                    return HL7MessageWriter.WriteHL7Message(hl7Messages);
+                    return HL7MessageWriter.WriteHL7Message(hl7Messages, null);
                 }
             }
             catch (Exception ex)
@@ -2536,7 +2537,7 @@ namespace Almevan.Test.Shared.Presentation
                         {
                             var generatorName = generator.Name.TrimEnd('}');
 
-                            if (taskLineage.TaskDefinition.GetMatchesArgs(generatorName).Count > 0)
+                            if (taskLineage.TaskDefinition.GetMatchesArgs(generatorName, false).Count > 0)
                             {
                                 generators.Add(generator.Name);
                             }
