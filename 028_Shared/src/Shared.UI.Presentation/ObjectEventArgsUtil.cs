@@ -11,7 +11,16 @@ namespace Almevan.Shared.UI.Presentation
         /// Determines whether the event carries no object.
         /// </summary>
         /// <param name="e">The event arguments.</param>
-        public static bool IsNullOrEmpty(ObjectEventArgs e)
+        public static bool IsNullOrEmpty(this ObjectEventArgs e)
+        {
+            return e == null || e.Object == null;
+        }
+
+        /// <summary>
+        /// Determines whether the typed event carries no object.
+        /// </summary>
+        /// <param name="e">The event arguments.</param>
+        public static bool IsNullOrEmpty<T>(this ObjectEventArgs<T> e)
         {
             return e == null || e.Object == null;
         }

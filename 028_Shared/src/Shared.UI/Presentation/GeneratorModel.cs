@@ -29,6 +29,14 @@ namespace Almevan.Shared.UI.Presentation
         #region Constructors
 
         /// <summary>
+        /// Initializes a new instance of the <see cref="GeneratorModel"/> class on a new generator.
+        /// </summary>
+        public GeneratorModel()
+            : this(new Generator())
+        {
+        }
+
+        /// <summary>
         /// Initializes a new instance of the <see cref="GeneratorModel"/> class.
         /// </summary>
         /// <param name="generator">The generator edited.</param>
