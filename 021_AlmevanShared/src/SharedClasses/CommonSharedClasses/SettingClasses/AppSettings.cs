@@ -23,6 +23,26 @@ namespace Almevan.Shared
 
         #endregion
 
+        #region Constructors
+
+        /// <summary>
+        /// Initializes a new instance of the <see cref="AppSettings"/> class with no setting.
+        /// </summary>
+        public AppSettings()
+        {
+        }
+
+        /// <summary>
+        /// Initializes a new instance of the <see cref="AppSettings"/> class with a copy of the settings of another (edited apart, e.g. by an options dialog).
+        /// </summary>
+        public AppSettings(AppSettings copy)
+        {
+            FilePath = copy.FilePath;
+            Settings = copy.Settings.Select(entry => new Setting(entry)).ToList();
+        }
+
+        #endregion
+
         #region Properties
 
         /// <summary>

@@ -22,7 +22,8 @@ namespace Almevan.Shared.UI.Presentation
         Save,
         SelectDestinationFolder,
         SelectFolder = SelectDestinationFolder,
-        Excel
+        Excel,
+        Local
     }
 
     public enum TreeNodeDropPosition
