@@ -17,6 +17,7 @@ using Almevan.Shared.Xml.UI.Presentation;
 
 using Almevan.Test.Shared.Presentation;
 using Almevan.Test.Shared.Resources;
+using MessageEditorControlPresenter = Almevan.Shared.Xml.UI.Presentation.MessageEditorControlPresenter;
 
 namespace Almevan.Test.Shared
 {

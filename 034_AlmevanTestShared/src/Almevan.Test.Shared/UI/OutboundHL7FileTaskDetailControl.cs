@@ -21,6 +21,7 @@ using Almevan.Test.Shared.Presentation;
 using Almevan.Test.Shared.Resources;
 
 using Telerik.WinControls.UI;
+using MessageEditorControlPresenter = Almevan.Shared.Xml.UI.Presentation.MessageEditorControlPresenter;
 
 
 namespace Almevan.Test.Shared

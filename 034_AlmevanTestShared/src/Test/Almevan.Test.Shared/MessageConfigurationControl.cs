@@ -13,6 +13,7 @@ using Almevan.Shared.Xml.UI;
 using Almevan.Shared.Xml.UI.Presentation;
 using Almevan.Test.Shared.Presentation;
 using Almevan.Test.Shared.Resources;
+using MessageEditorControlPresenter = Almevan.Shared.Xml.UI.Presentation.MessageEditorControlPresenter;
 
 using PictureBox = Almevan.Shared.UI.PictureBox;
 

@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using Almevan.Shared.UI;
-using Almevan.Shared.UI.Tools;
 
 namespace Almevan.Test.Shared
 {

@@ -1,5 +1,4 @@
 using Almevan.Shared.UI;
-using Almevan.Shared.UI.Tools;
 using Almevan.Test.BusinessObject;
 using Almevan.Test.Shared.Presentation;
 using Almevan.Test.Shared.Resources;
