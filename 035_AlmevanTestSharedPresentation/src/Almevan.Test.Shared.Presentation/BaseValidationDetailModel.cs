@@ -44,6 +44,30 @@ namespace Almevan.Test.Shared.Presentation
         }
 
         /// <summary>
+        /// Whether the message conformance validation is enabled.
+        /// </summary>
+        public bool ContainsActiveMessageConformanceValidation
+        {
+            get { return MessageConformanceValidation != null && MessageConformanceValidation.Enabled; }
+        }
+
+        /// <summary>
+        /// Whether an enabled JSON path validation exists.
+        /// </summary>
+        public bool ContainsActiveJsonPathValidation
+        {
+            get { return JsonPathValidations != null && JsonPathValidations.Any(entry => entry.Enabled); }
+        }
+
+        /// <summary>
+        /// Whether the JSON comparison validation is enabled.
+        /// </summary>
+        public bool ContainsActiveJsonComparisonValidation
+        {
+            get { return JsonComparisonValidation != null && JsonComparisonValidation.Enabled; }
+        }
+
+        /// <summary>
         /// The XML specification of the task, read from the library once.
         /// </summary>
         public SpecificationDefinitionXml SpecificationDefinitionXml

@@ -13,6 +13,12 @@ namespace Almevan.Test.Shared.Presentation
     /// </summary>
     public class OutboundHL7TaskDetailModel : INotifyPropertyChanged
     {
+        #region Members
+
+        private bool _logsEnabled;
+
+        #endregion
+
         #region Constructors
 
         /// <summary>
@@ -21,6 +27,7 @@ namespace Almevan.Test.Shared.Presentation
         public OutboundHL7TaskDetailModel(OutboundMessageTaskDefinition task, bool isReadOnly, ScenarioSuiteDefinition scenarioSuite)
         {
             Task = task;
+            _logsEnabled = !string.IsNullOrEmpty(task.LogsFilePath);
             IsReadOnly = isReadOnly;
             ScenarioSuite = scenarioSuite;
         }
@@ -211,6 +218,214 @@ namespace Almevan.Test.Shared.Presentation
                 return SpecificationLibraryUtil.GetSpecificationDefinitionXml(SpecificationId, out document);
             }
         }
+
+        /// <summary>
+        /// The encoding of the messages of the task.
+        /// </summary>
+        public string Encoding
+        {
+            get { return Task.Encoding; }
+            set
+            {
+                if (IsReadOnly || Equals(value, Encoding))
+                {
+                    return;
+                }
+
+                Task.Encoding = value;
+                OnPropertyChanged(nameof(Encoding));
+            }
+        }
+
+        /// <summary>
+        /// The minimum wait (ms) before the task starts.
+        /// </summary>
+        public int MinWaitBeforeStart
+        {
+            get { return Task.MinWaitBeforeStart; }
+            set
+            {
+                if (IsReadOnly || Equals(value, MinWaitBeforeStart))
+                {
+                    return;
+                }
+
+                Task.MinWaitBeforeStart = value;
+                OnPropertyChanged(nameof(MinWaitBeforeStart));
+            }
+        }
+
+        /// <summary>
+        /// The maximum wait (ms) before the task starts.
+        /// </summary>
+        public int MaxWaitBeforeStart
+        {
+            get { return Task.MaxWaitBeforeStart; }
+            set
+            {
+                if (IsReadOnly || Equals(value, MaxWaitBeforeStart))
+                {
+                    return;
+                }
+
+                Task.MaxWaitBeforeStart = value;
+                OnPropertyChanged(nameof(MaxWaitBeforeStart));
+            }
+        }
+
+        /// <summary>
+        /// The minimum wait (ms) after the task ends.
+        /// </summary>
+        public int MinWaitAfterEnd
+        {
+            get { return Task.MinWaitAfterEnd; }
+            set
+            {
+                if (IsReadOnly || Equals(value, MinWaitAfterEnd))
+                {
+                    return;
+                }
+
+                Task.MinWaitAfterEnd = value;
+                OnPropertyChanged(nameof(MinWaitAfterEnd));
+            }
+        }
+
+        /// <summary>
+        /// The maximum wait (ms) after the task ends.
+        /// </summary>
+        public int MaxWaitAfterEnd
+        {
+            get { return Task.MaxWaitAfterEnd; }
+            set
+            {
+                if (IsReadOnly || Equals(value, MaxWaitAfterEnd))
+                {
+                    return;
+                }
+
+                Task.MaxWaitAfterEnd = value;
+                OnPropertyChanged(nameof(MaxWaitAfterEnd));
+            }
+        }
+
+        /// <summary>
+        /// Whether the logs are appended to the logs file.
+        /// </summary>
+        public bool LogsFileAppend
+        {
+            get { return Task.LogsFileAppend; }
+            set
+            {
+                if (IsReadOnly || Equals(value, LogsFileAppend))
+                {
+                    return;
+                }
+
+                Task.LogsFileAppend = value;
+                OnPropertyChanged(nameof(LogsFileAppend));
+            }
+        }
+
+        /// <summary>
+        /// The encoding of the logs file.
+        /// </summary>
+        public string LogsFileEncoding
+        {
+            get { return Task.LogsFileEncoding; }
+            set
+            {
+                if (IsReadOnly || Equals(value, LogsFileEncoding))
+                {
+                    return;
+                }
+
+                Task.LogsFileEncoding = value;
+                OnPropertyChanged(nameof(LogsFileEncoding));
+            }
+        }
+
+        /// <summary>
+        /// Whether the task writes logs (a logs file is set); disabling clears the logs file.
+        /// </summary>
+        public bool LogsEnabled
+        {
+            get { return _logsEnabled; }
+            set
+            {
+                if (IsReadOnly || value == _logsEnabled)
+                {
+                    return;
+                }
+
+                _logsEnabled = value;
+                if (!value)
+                {
+                    Task.LogsFilePath = null;
+                }
+
+                OnPropertyChanged(nameof(LogsEnabled));
+            }
+        }
+
+        /// <summary>
+        /// The number of connection attempts.
+        /// </summary>
+        public int ConnectionAttempts
+        {
+            get { return Task.ConnectionAttempts; }
+            set
+            {
+                if (IsReadOnly || Equals(value, ConnectionAttempts))
+                {
+                    return;
+                }
+
+                Task.ConnectionAttempts = value;
+                OnPropertyChanged(nameof(ConnectionAttempts));
+            }
+        }
+
+        /// <summary>
+        /// Whether the task waits for the response (acknowledgment).
+        /// </summary>
+        public bool WaitForResponse
+        {
+            get { return Task.WaitForResponse; }
+            set
+            {
+                if (IsReadOnly || Equals(value, WaitForResponse))
+                {
+                    return;
+                }
+
+                Task.WaitForResponse = value;
+                OnPropertyChanged(nameof(WaitForResponse));
+            }
+        }
+
+        /// <summary>
+        /// The delimiter written between segments.
+        /// </summary>
+        public EndOfLineDelimiterType SegmentDelimiter
+        {
+            get { return Task.SegmentDelimiter; }
+            set
+            {
+                if (IsReadOnly || Equals(value, SegmentDelimiter))
+                {
+                    return;
+                }
+
+                Task.SegmentDelimiter = value;
+                OnPropertyChanged(nameof(SegmentDelimiter));
+            }
+        }
+
+        /// <summary>
+        /// Whether a connection other than the default one is used.
+        /// </summary>
+        public bool CustomConnectionEnabled => !Task.UseDefaultConnection;
 
         #endregion
 

@@ -12,6 +12,12 @@ namespace Almevan.Test.Shared.Presentation
     /// </summary>
     public class WebServiceTaskDetailModel : INotifyPropertyChanged
     {
+        #region Members
+
+        private bool _logsEnabled;
+
+        #endregion
+
         #region Constructors
 
         /// <summary>
@@ -20,6 +26,7 @@ namespace Almevan.Test.Shared.Presentation
         public WebServiceTaskDetailModel(WebServiceTaskDefinition task, bool isReadOnly, ScenarioSuiteDefinition scenarioSuite)
         {
             Task = task;
+            _logsEnabled = !string.IsNullOrEmpty(task.LogsFilePath);
             IsReadOnly = isReadOnly;
             ScenarioSuite = scenarioSuite;
             Headers = new BindingList<WebServiceHeaderEntryModel>(task.Headers.Select(entry => new WebServiceHeaderEntryModel(entry)).ToList());
@@ -221,6 +228,185 @@ namespace Almevan.Test.Shared.Presentation
         /// The query parameters sent.
         /// </summary>
         public BindingList<WebServiceQueryParam> Parameters { get; private set; }
+
+        /// <summary>
+        /// The encoding of the messages of the task.
+        /// </summary>
+        public string Encoding
+        {
+            get { return Task.Encoding; }
+            set
+            {
+                if (IsReadOnly || Equals(value, Encoding))
+                {
+                    return;
+                }
+
+                Task.Encoding = value;
+                OnPropertyChanged(nameof(Encoding));
+            }
+        }
+
+        /// <summary>
+        /// The minimum wait (ms) before the task starts.
+        /// </summary>
+        public int MinWaitBeforeStart
+        {
+            get { return Task.MinWaitBeforeStart; }
+            set
+            {
+                if (IsReadOnly || Equals(value, MinWaitBeforeStart))
+                {
+                    return;
+                }
+
+                Task.MinWaitBeforeStart = value;
+                OnPropertyChanged(nameof(MinWaitBeforeStart));
+            }
+        }
+
+        /// <summary>
+        /// The maximum wait (ms) before the task starts.
+        /// </summary>
+        public int MaxWaitBeforeStart
+        {
+            get { return Task.MaxWaitBeforeStart; }
+            set
+            {
+                if (IsReadOnly || Equals(value, MaxWaitBeforeStart))
+                {
+                    return;
+                }
+
+                Task.MaxWaitBeforeStart = value;
+                OnPropertyChanged(nameof(MaxWaitBeforeStart));
+            }
+        }
+
+        /// <summary>
+        /// The minimum wait (ms) after the task ends.
+        /// </summary>
+        public int MinWaitAfterEnd
+        {
+            get { return Task.MinWaitAfterEnd; }
+            set
+            {
+                if (IsReadOnly || Equals(value, MinWaitAfterEnd))
+                {
+                    return;
+                }
+
+                Task.MinWaitAfterEnd = value;
+                OnPropertyChanged(nameof(MinWaitAfterEnd));
+            }
+        }
+
+        /// <summary>
+        /// The maximum wait (ms) after the task ends.
+        /// </summary>
+        public int MaxWaitAfterEnd
+        {
+            get { return Task.MaxWaitAfterEnd; }
+            set
+            {
+                if (IsReadOnly || Equals(value, MaxWaitAfterEnd))
+                {
+                    return;
+                }
+
+                Task.MaxWaitAfterEnd = value;
+                OnPropertyChanged(nameof(MaxWaitAfterEnd));
+            }
+        }
+
+        /// <summary>
+        /// Whether the logs are appended to the logs file.
+        /// </summary>
+        public bool LogsFileAppend
+        {
+            get { return Task.LogsFileAppend; }
+            set
+            {
+                if (IsReadOnly || Equals(value, LogsFileAppend))
+                {
+                    return;
+                }
+
+                Task.LogsFileAppend = value;
+                OnPropertyChanged(nameof(LogsFileAppend));
+            }
+        }
+
+        /// <summary>
+        /// The encoding of the logs file.
+        /// </summary>
+        public string LogsFileEncoding
+        {
+            get { return Task.LogsFileEncoding; }
+            set
+            {
+                if (IsReadOnly || Equals(value, LogsFileEncoding))
+                {
+                    return;
+                }
+
+                Task.LogsFileEncoding = value;
+                OnPropertyChanged(nameof(LogsFileEncoding));
+            }
+        }
+
+        /// <summary>
+        /// Whether the task writes logs (a logs file is set); disabling clears the logs file.
+        /// </summary>
+        public bool LogsEnabled
+        {
+            get { return _logsEnabled; }
+            set
+            {
+                if (IsReadOnly || value == _logsEnabled)
+                {
+                    return;
+                }
+
+                _logsEnabled = value;
+                if (!value)
+                {
+                    Task.LogsFilePath = null;
+                }
+
+                OnPropertyChanged(nameof(LogsEnabled));
+            }
+        }
+
+        /// <summary>
+        /// The SOAP action called.
+        /// </summary>
+        public string SOAPAction
+        {
+            get { return Task.SOAPAction; }
+            set
+            {
+                if (IsReadOnly || Equals(value, SOAPAction))
+                {
+                    return;
+                }
+
+                Task.SOAPAction = value;
+                OnPropertyChanged(nameof(SOAPAction));
+            }
+        }
+
+        /// <summary>
+        /// The host and port of the web service address (empty when the address is not a valid URI).
+        /// </summary>
+        public string HostNameAndPort
+        {
+            get
+            {
+                System.Uri uri;
+                return System.Uri.TryCreate(Task.Uri, UriKind.Absolute, out uri) ? uri.Authority : string.Empty;
+            }
+        }
 
         #endregion
 

@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using Almevan.Shared;
+using Almevan.Shared.Xml;
 using Almevan.Test.BusinessObject;
 
 namespace Almevan.Test.Shared.Presentation
@@ -95,6 +97,18 @@ namespace Almevan.Test.Shared.Presentation
 
                 _referenceSpecificationId = value;
                 OnPropertyChanged(nameof(ReferenceSpecificationId));
+            }
+        }
+
+        /// <summary>
+        /// The XML specification of the reference specification, read from the library.
+        /// </summary>
+        public SpecificationDefinitionXml SpecificationDefinition
+        {
+            get
+            {
+                LibraryDocument document;
+                return SpecificationLibraryUtil.GetSpecificationDefinitionXml(ReferenceSpecificationId, out document);
             }
         }
 
