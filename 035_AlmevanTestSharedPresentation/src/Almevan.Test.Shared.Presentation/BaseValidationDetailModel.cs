@@ -52,6 +52,22 @@ namespace Almevan.Test.Shared.Presentation
         }
 
         /// <summary>
+        /// Whether the message comparison validation is enabled.
+        /// </summary>
+        public bool ContainsActiveMessageComparisonValidation
+        {
+            get { return MessageComparisonValidation != null && MessageComparisonValidation.Enabled; }
+        }
+
+        /// <summary>
+        /// Whether an enabled HL7 v2 (ER7) validation exists.
+        /// </summary>
+        public bool ContainsActiveHL7Validation
+        {
+            get { return HL7Validations != null && HL7Validations.Any(entry => entry.Enabled); }
+        }
+
+        /// <summary>
         /// Whether an enabled JSON path validation exists.
         /// </summary>
         public bool ContainsActiveJsonPathValidation

@@ -16,9 +16,16 @@ namespace Almevan.Test.Shared.Presentation
         #region Constants
 
         public const string PROPERTY_REFERENCE_SPECIFICATION_ID = "ReferenceSpecificationId";
+        public const string PROPERTY_TASK_PATH = "TaskPath";
+        public const string PROPERTY_USE_ACK = "UseAck";
         public const string PROPERTY_SEGMENT = "Segment";
         public const string PROPERTY_FIELD = "Field";
         public const string PROPERTY_COMPONENT = "Component";
+
+        /// <summary>
+        /// The text shown for a position not specified (value -1).
+        /// </summary>
+        public const string DISPLAYVALUE_NOT_SPECIFIED = "";
 
         #endregion
 

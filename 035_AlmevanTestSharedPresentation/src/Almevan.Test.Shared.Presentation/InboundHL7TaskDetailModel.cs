@@ -221,6 +221,24 @@ namespace Almevan.Test.Shared.Presentation
             }
         }
 
+        /// <summary>
+        /// Whether a custom response is sent instead of the default acknowledgment.
+        /// </summary>
+        public bool UseCustomResponse
+        {
+            get { return Task.UseCustomResponse; }
+            set
+            {
+                if (IsReadOnly || Equals(value, UseCustomResponse))
+                {
+                    return;
+                }
+
+                Task.UseCustomResponse = value;
+                OnPropertyChanged(nameof(UseCustomResponse));
+            }
+        }
+
         #endregion
 
         #region Events

@@ -40,6 +40,78 @@ namespace Almevan.Test.Shared.Presentation
         /// </summary>
         public bool IsReadOnly { get; set; }
 
+        /// <summary>
+        /// The minimum wait (ms) before the task starts.
+        /// </summary>
+        public int MinWaitBeforeStart
+        {
+            get { return Task.MinWaitBeforeStart; }
+            set
+            {
+                if (IsReadOnly || Equals(value, MinWaitBeforeStart))
+                {
+                    return;
+                }
+
+                Task.MinWaitBeforeStart = value;
+                OnPropertyChanged(nameof(MinWaitBeforeStart));
+            }
+        }
+
+        /// <summary>
+        /// The maximum wait (ms) before the task starts.
+        /// </summary>
+        public int MaxWaitBeforeStart
+        {
+            get { return Task.MaxWaitBeforeStart; }
+            set
+            {
+                if (IsReadOnly || Equals(value, MaxWaitBeforeStart))
+                {
+                    return;
+                }
+
+                Task.MaxWaitBeforeStart = value;
+                OnPropertyChanged(nameof(MaxWaitBeforeStart));
+            }
+        }
+
+        /// <summary>
+        /// The minimum wait (ms) after the task ends.
+        /// </summary>
+        public int MinWaitAfterEnd
+        {
+            get { return Task.MinWaitAfterEnd; }
+            set
+            {
+                if (IsReadOnly || Equals(value, MinWaitAfterEnd))
+                {
+                    return;
+                }
+
+                Task.MinWaitAfterEnd = value;
+                OnPropertyChanged(nameof(MinWaitAfterEnd));
+            }
+        }
+
+        /// <summary>
+        /// The maximum wait (ms) after the task ends.
+        /// </summary>
+        public int MaxWaitAfterEnd
+        {
+            get { return Task.MaxWaitAfterEnd; }
+            set
+            {
+                if (IsReadOnly || Equals(value, MaxWaitAfterEnd))
+                {
+                    return;
+                }
+
+                Task.MaxWaitAfterEnd = value;
+                OnPropertyChanged(nameof(MaxWaitAfterEnd));
+            }
+        }
+
         #endregion
 
         #region Events
