@@ -65,7 +65,7 @@ namespace Almevan.Test.Shared.Presentation
         {
             try
             {
-                _view.BasicValidationDetail = new BasicValidationModel();
+                _view.BasicValidationDetail = new BasicValidationModel(data.BasicValidations, data.Result);
                 _view.ValidationDetail = data;
             }
             catch (Exception ex)

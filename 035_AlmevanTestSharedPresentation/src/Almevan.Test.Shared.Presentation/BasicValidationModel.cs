@@ -6,7 +6,7 @@ using Almevan.Test.BusinessObject;
 namespace Almevan.Test.Shared.Presentation
 {
     /// <summary>
-    /// Model of BasicValidation
+    /// The basic validations of a task, as shown in the basic validation grid.
     /// </summary>
     public class BasicValidationModel : INotifyPropertyChanged
     {
@@ -15,14 +15,25 @@ namespace Almevan.Test.Shared.Presentation
         /// <summary>
         /// Initializes a new instance of the <see cref="BasicValidationModel"/> class.
         /// </summary>
-        public BasicValidationModel()
+        public BasicValidationModel(List<BasicValidation> validations, string result)
         {
+            Entries = new BindingList<BasicValidation>(validations ?? new List<BasicValidation>());
+            Result = result;
         }
 
         #endregion
 
         #region Properties
 
+        /// <summary>
+        /// The basic validations (edited in place).
+        /// </summary>
+        public BindingList<BasicValidation> Entries { get; private set; }
+
+        /// <summary>
+        /// The result of the last execution of the validations.
+        /// </summary>
+        public string Result { get; private set; }
 
         #endregion
 

@@ -65,7 +65,7 @@ namespace Almevan.Test.Shared.Presentation
         {
             try
             {
-                _view.DataSetValidationDetail = new DataSetValidationModel();
+                _view.DataSetValidationDetail = new DataSetValidationModel(data.DataSetValidations);
                 _view.ValidationDetail = data;
             }
             catch (Exception ex)

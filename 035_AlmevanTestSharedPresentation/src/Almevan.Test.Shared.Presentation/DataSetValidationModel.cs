@@ -6,7 +6,7 @@ using Almevan.Test.BusinessObject;
 namespace Almevan.Test.Shared.Presentation
 {
     /// <summary>
-    /// Model of DataSetValidation
+    /// The data set validations of a task, as shown in the data set validation grid.
     /// </summary>
     public class DataSetValidationModel : INotifyPropertyChanged
     {
@@ -15,14 +15,19 @@ namespace Almevan.Test.Shared.Presentation
         /// <summary>
         /// Initializes a new instance of the <see cref="DataSetValidationModel"/> class.
         /// </summary>
-        public DataSetValidationModel()
+        public DataSetValidationModel(List<DataSetValidation> validations)
         {
+            Validations = new BindingList<DataSetValidation>(validations ?? new List<DataSetValidation>());
         }
 
         #endregion
 
         #region Properties
 
+        /// <summary>
+        /// The data set validations (edited in place).
+        /// </summary>
+        public BindingList<DataSetValidation> Validations { get; private set; }
 
         #endregion
 
