@@ -5,6 +5,7 @@ using System.IO;
 using System.Linq;
 using Almevan.ServerAdapter.HL7;
 using Almevan.Shared;
+using Almevan.Shared.Entity.DeIdentification;
 using Almevan.Shared.HL7;
 using Almevan.Shared.HL7.Message;
 using Almevan.Shared.HL7.Specification;
@@ -265,13 +266,13 @@ namespace Almevan.Cloak.Console
                                 switch (args[i + 1])
                                 {
                                     case "Initial":
-                                        Context.Instance.DeIdentificationResultType = SplitResultsOptions.SplitByMessageLogFile;
+                                        Context.Instance.DeIdentificationResultType = SplitResultsOptions.InitialFileStructure;
                                         break;
                                     case "Size":
-                                        Context.Instance.DeIdentificationResultType = SplitResultsOptions.SplitBySize;
+                                        Context.Instance.DeIdentificationResultType = SplitResultsOptions.CustomizedSize;
                                         break;
                                     case "Count":
-                                        Context.Instance.DeIdentificationResultType = SplitResultsOptions.SplitByMessageCount;
+                                        Context.Instance.DeIdentificationResultType = SplitResultsOptions.MessageCount;
                                         break;
                                     case "NoSplit":
                                     default:
@@ -279,7 +280,7 @@ namespace Almevan.Cloak.Console
                                         break;
                                 }
 
-                                if (Context.Instance.DeIdentificationResultType == SplitResultsOptions.SplitBySize || Context.Instance.DeIdentificationResultType == SplitResultsOptions.SplitByMessageCount)
+                                if (Context.Instance.DeIdentificationResultType == SplitResultsOptions.CustomizedSize || Context.Instance.DeIdentificationResultType == SplitResultsOptions.MessageCount)
                                 {
                                     if (args.Length > i + 2)
                                     {
@@ -492,7 +493,7 @@ namespace Almevan.Cloak.Console
                         }
 
                         var deIdentificationContext = DeIdentificationContext;
-                        using (var persistentDictionary = deIdentificationContext.ProcessedElements = new HL7PersistentDictionary(persistentInformationDictionaryFilePath, persistentInformationDictionarySaveFrequency, new DeIdentificationValueDictionaryProvider()))
+                        using (var persistentDictionary = deIdentificationContext.ProcessedElements = new GenericPersistentDictionary(persistentInformationDictionaryFilePath, persistentInformationDictionarySaveFrequency, new DeIdentificationValueDictionaryProvider()))
                         {
 
                             foreach (var fileMessage in FileMessages)
