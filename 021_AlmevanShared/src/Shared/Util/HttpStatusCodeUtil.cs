@@ -35,6 +35,14 @@ namespace Almevan.Shared.Util
         }
 
         /// <summary>
+        /// Returns the display name of a status ("200 - OK"), as the keys of <see cref="GetDisplayValues"/>.
+        /// </summary>
+        public static string GetDisplayValue(this HttpStatusCode statusCode)
+        {
+            return string.Format("{0} - {1}", (int)statusCode, statusCode);
+        }
+
+        /// <summary>
         /// Returns the statuses by display name ("200 - OK"), in code order.
         /// </summary>
         public static Dictionary<string, HttpStatusCode> GetDisplayValues()
@@ -42,7 +50,7 @@ namespace Almevan.Shared.Util
             Dictionary<string, HttpStatusCode> result = new Dictionary<string, HttpStatusCode>();
             foreach (HttpStatusCode statusCode in Enum.GetValues(typeof(HttpStatusCode)).Cast<HttpStatusCode>().Distinct().OrderBy(p => (int)p))
             {
-                result[string.Format("{0} - {1}", (int)statusCode, statusCode)] = statusCode;
+                result[statusCode.GetDisplayValue()] = statusCode;
             }
             return result;
         }
