@@ -967,7 +967,7 @@ namespace Almevan.Test.Shared.Presentation
                     try
                     {
                         _view.ShowLoadingIcon();
-                        er7Messages = HL7MessageReader.LoadMessagesFromFile(file.UsableFullName, string.Empty, string.Empty, string.Empty, true);
+                        er7Messages = HL7MessageReader.LoadMessagesFromFile(file.UsableFullName, string.Empty, string.Empty, string.Empty, true, null);
                     }
                     finally
                     {
