@@ -16,6 +16,7 @@ namespace Almevan.Test.Shared.Presentation {
     using Almevan.ServerAdapter;
     using Almevan.Server.Interface;
     using Almevan.Shared.Entity;
+    using Message = Almevan.Shared.HL7.Message.Message;
 
     public partial class ScenarioEditorControlPresenter : PresenterBase {
 

@@ -4,8 +4,6 @@ using System.Linq;
 using System.Resources;
 using System.Windows.Forms;
 using System.Text;
-using Almevan.Shared.ErrorMessageProcess;
-using Almevan.Shared.FrameworkExtension;
 using Almevan.Shared.HL7.Message;
 using Almevan.Shared.HL7.Specification;
 using Almevan.Shared.HL7.Util;
@@ -13,10 +11,12 @@ using Almevan.Shared.UI.Presentation;
 using Almevan.Shared.Util;
 using Almevan.Shared;
 using Almevan.ServerAdapter.HL7;
+using Adapter = Almevan.ServerAdapter.HL7.Adapter;
 using Almevan.ServerAdapter;
 
 namespace Almevan.Shared.HL7.UI.Presentation
 {
+    using Message = Almevan.Shared.HL7.Message.Message;
     #region public class HL7MessageEditorPresenter : PresenterBase
     /// <summary>
     /// HL7 message edition Presenter

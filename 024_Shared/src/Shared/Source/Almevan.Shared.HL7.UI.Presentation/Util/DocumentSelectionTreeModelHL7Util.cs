@@ -12,7 +12,6 @@ using Almevan.Shared.UI.Presentation;
 using Almevan.ServerAdapter;
 using Almevan.ServerAdapter.HL7;
 using Almevan.Shared.Util;
-using Almevan.Shared.Util.Trace;
 
 using DllUtil = Almevan.Shared.UI.Presentation.Util;
 
@@ -78,7 +77,7 @@ namespace Almevan.Shared.HL7.UI.Presentation.Util
             Library library = libraryTree.Library;
             LibraryFolder libraryFolder = (parentFolderNode.Tag as FolderTreeTag).LibraryFolder;
 
-            int id = library.GetNextId();
+            var id = library.GetNextId();
 
             LibraryDocument libraryDocument = new LibraryDocument(id, fileInfo.Name, DocumentPackageType.Specification, libraryFolder, false)
                                                 {

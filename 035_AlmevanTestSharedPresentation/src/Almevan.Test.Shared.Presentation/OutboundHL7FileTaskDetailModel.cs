@@ -1,0 +1,443 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using Almevan.Test.BusinessObject;
+using Almevan.Shared;
+
+namespace Almevan.Test.Shared.Presentation
+{
+    /// <summary>
+    /// Model of the outbound HL7 file task detail.
+    /// </summary>
+    public class OutboundHL7FileTaskDetailModel : INotifyPropertyChanged
+    {
+        #region Members
+
+        private bool _logsEnabled;
+
+        #endregion
+
+        #region Constructors
+
+        /// <summary>
+        /// Initializes a new instance of the <see cref="OutboundHL7FileTaskDetailModel"/> class.
+        /// </summary>
+        public OutboundHL7FileTaskDetailModel(OutboundMessageTaskDefinition task, bool isReadOnly, ScenarioSuiteDefinition scenarioSuite)
+        {
+            Task = task;
+            _logsEnabled = !string.IsNullOrEmpty(task.LogsFilePath);
+            IsReadOnly = isReadOnly;
+            ScenarioSuite = scenarioSuite;
+        }
+
+        #endregion
+
+        #region Properties
+
+        /// <summary>
+        /// The task edited through this model.
+        /// </summary>
+        public OutboundMessageTaskDefinition Task { get; private set; }
+
+        /// <summary>
+        /// The scenario suite the task belongs to.
+        /// </summary>
+        public ScenarioSuiteDefinition ScenarioSuite { get; private set; }
+
+        /// <summary>
+        /// Whether the task may be changed.
+        /// </summary>
+        public bool IsReadOnly { get; set; }
+
+        /// <summary>
+        /// The outbound message task (the task itself).
+        /// </summary>
+        public OutboundMessageTaskDefinition OutboundHL7 => Task;
+
+        /// <summary>
+        /// The local file sent.
+        /// </summary>
+        public string FilePath
+        {
+            get { return Task.FilePath; }
+            set
+            {
+                if (IsReadOnly || Equals(value, FilePath))
+                {
+                    return;
+                }
+
+                Task.FilePath = value;
+                OnPropertyChanged(nameof(FilePath));
+            }
+        }
+
+        /// <summary>
+        /// The library file sent.
+        /// </summary>
+        public string LibraryFilePath
+        {
+            get { return Task.LibraryFilePath; }
+            set
+            {
+                if (IsReadOnly || Equals(value, LibraryFilePath))
+                {
+                    return;
+                }
+
+                Task.LibraryFilePath = value;
+                OnPropertyChanged(nameof(LibraryFilePath));
+            }
+        }
+
+        /// <summary>
+        /// The network connection used when not the default one.
+        /// </summary>
+        public string SelectedConnection
+        {
+            get { return Task.NetworkConnectionId; }
+            set
+            {
+                if (IsReadOnly || Equals(value, SelectedConnection))
+                {
+                    return;
+                }
+
+                Task.NetworkConnectionId = value;
+                OnPropertyChanged(nameof(SelectedConnection));
+            }
+        }
+
+        /// <summary>
+        /// Gets or sets the UseDefaultConnection.
+        /// </summary>
+        public bool UseDefaultConnection
+        {
+            get { return Task.UseDefaultConnection; }
+            set
+            {
+                if (IsReadOnly || Equals(value, UseDefaultConnection))
+                {
+                    return;
+                }
+
+                Task.UseDefaultConnection = value;
+                OnPropertyChanged(nameof(UseDefaultConnection));
+            }
+        }
+
+        /// <summary>
+        /// Gets or sets the UseXmlFormat.
+        /// </summary>
+        public bool UseXmlFormat
+        {
+            get { return Task.UseXmlFormat; }
+            set
+            {
+                if (IsReadOnly || Equals(value, UseXmlFormat))
+                {
+                    return;
+                }
+
+                Task.UseXmlFormat = value;
+                OnPropertyChanged(nameof(UseXmlFormat));
+            }
+        }
+
+        /// <summary>
+        /// Gets or sets the LogsFilePath.
+        /// </summary>
+        public string LogsFilePath
+        {
+            get { return Task.LogsFilePath; }
+            set
+            {
+                if (IsReadOnly || Equals(value, LogsFilePath))
+                {
+                    return;
+                }
+
+                Task.LogsFilePath = value;
+                OnPropertyChanged(nameof(LogsFilePath));
+            }
+        }
+
+        /// <summary>
+        /// The encoding of the messages of the task.
+        /// </summary>
+        public string Encoding
+        {
+            get { return Task.Encoding; }
+            set
+            {
+                if (IsReadOnly || Equals(value, Encoding))
+                {
+                    return;
+                }
+
+                Task.Encoding = value;
+                OnPropertyChanged(nameof(Encoding));
+            }
+        }
+
+        /// <summary>
+        /// The minimum wait (ms) before the task starts.
+        /// </summary>
+        public int MinWaitBeforeStart
+        {
+            get { return Task.MinWaitBeforeStart; }
+            set
+            {
+                if (IsReadOnly || Equals(value, MinWaitBeforeStart))
+                {
+                    return;
+                }
+
+                Task.MinWaitBeforeStart = value;
+                OnPropertyChanged(nameof(MinWaitBeforeStart));
+            }
+        }
+
+        /// <summary>
+        /// The maximum wait (ms) before the task starts.
+        /// </summary>
+        public int MaxWaitBeforeStart
+        {
+            get { return Task.MaxWaitBeforeStart; }
+            set
+            {
+                if (IsReadOnly || Equals(value, MaxWaitBeforeStart))
+                {
+                    return;
+                }
+
+                Task.MaxWaitBeforeStart = value;
+                OnPropertyChanged(nameof(MaxWaitBeforeStart));
+            }
+        }
+
+        /// <summary>
+        /// The minimum wait (ms) after the task ends.
+        /// </summary>
+        public int MinWaitAfterEnd
+        {
+            get { return Task.MinWaitAfterEnd; }
+            set
+            {
+                if (IsReadOnly || Equals(value, MinWaitAfterEnd))
+                {
+                    return;
+                }
+
+                Task.MinWaitAfterEnd = value;
+                OnPropertyChanged(nameof(MinWaitAfterEnd));
+            }
+        }
+
+        /// <summary>
+        /// The maximum wait (ms) after the task ends.
+        /// </summary>
+        public int MaxWaitAfterEnd
+        {
+            get { return Task.MaxWaitAfterEnd; }
+            set
+            {
+                if (IsReadOnly || Equals(value, MaxWaitAfterEnd))
+                {
+                    return;
+                }
+
+                Task.MaxWaitAfterEnd = value;
+                OnPropertyChanged(nameof(MaxWaitAfterEnd));
+            }
+        }
+
+        /// <summary>
+        /// Whether the logs are appended to the logs file.
+        /// </summary>
+        public bool LogsFileAppend
+        {
+            get { return Task.LogsFileAppend; }
+            set
+            {
+                if (IsReadOnly || Equals(value, LogsFileAppend))
+                {
+                    return;
+                }
+
+                Task.LogsFileAppend = value;
+                OnPropertyChanged(nameof(LogsFileAppend));
+            }
+        }
+
+        /// <summary>
+        /// The encoding of the logs file.
+        /// </summary>
+        public string LogsFileEncoding
+        {
+            get { return Task.LogsFileEncoding; }
+            set
+            {
+                if (IsReadOnly || Equals(value, LogsFileEncoding))
+                {
+                    return;
+                }
+
+                Task.LogsFileEncoding = value;
+                OnPropertyChanged(nameof(LogsFileEncoding));
+            }
+        }
+
+        /// <summary>
+        /// Whether the task writes logs (a logs file is set); disabling clears the logs file.
+        /// </summary>
+        public bool LogsEnabled
+        {
+            get { return _logsEnabled; }
+            set
+            {
+                if (IsReadOnly || value == _logsEnabled)
+                {
+                    return;
+                }
+
+                _logsEnabled = value;
+                if (!value)
+                {
+                    Task.LogsFilePath = null;
+                }
+
+                OnPropertyChanged(nameof(LogsEnabled));
+            }
+        }
+
+        /// <summary>
+        /// The number of connection attempts.
+        /// </summary>
+        public int ConnectionAttempts
+        {
+            get { return Task.ConnectionAttempts; }
+            set
+            {
+                if (IsReadOnly || Equals(value, ConnectionAttempts))
+                {
+                    return;
+                }
+
+                Task.ConnectionAttempts = value;
+                OnPropertyChanged(nameof(ConnectionAttempts));
+            }
+        }
+
+        /// <summary>
+        /// Whether the task waits for the response (acknowledgment).
+        /// </summary>
+        public bool WaitForResponse
+        {
+            get { return Task.WaitForResponse; }
+            set
+            {
+                if (IsReadOnly || Equals(value, WaitForResponse))
+                {
+                    return;
+                }
+
+                Task.WaitForResponse = value;
+                OnPropertyChanged(nameof(WaitForResponse));
+            }
+        }
+
+        /// <summary>
+        /// The delimiter written between segments.
+        /// </summary>
+        public EndOfLineDelimiterType SegmentDelimiter
+        {
+            get { return Task.SegmentDelimiter; }
+            set
+            {
+                if (IsReadOnly || Equals(value, SegmentDelimiter))
+                {
+                    return;
+                }
+
+                Task.SegmentDelimiter = value;
+                OnPropertyChanged(nameof(SegmentDelimiter));
+            }
+        }
+
+        /// <summary>
+        /// Whether a connection other than the default one is used.
+        /// </summary>
+        public bool CustomConnectionEnabled => !Task.UseDefaultConnection;
+
+        /// <summary>
+        /// Whether the file is ER7 (the opposite of XML).
+        /// </summary>
+        public bool UseER7Format
+        {
+            get { return !Task.UseXmlFormat; }
+            set
+            {
+                if (IsReadOnly || Equals(value, UseER7Format))
+                {
+                    return;
+                }
+
+                Task.UseXmlFormat = !value;
+                OnPropertyChanged(nameof(UseER7Format));
+            }
+        }
+
+        /// <summary>
+        /// The file sent, as shown: the library file, else the local file.
+        /// </summary>
+        public string DisplayFilePath => string.IsNullOrEmpty(Task.LibraryFilePath) ? Task.FilePath : Task.LibraryFilePath;
+
+        #endregion
+
+        #region Events
+
+        public event PropertyChangedEventHandler PropertyChanged;
+
+        #endregion
+
+        #region Methods
+
+        /// <summary>
+        /// Returns the task holding the edited values.
+        /// </summary>
+        public OutboundMessageTaskDefinition GetObjectFromModel()
+        {
+            return Task;
+        }
+
+        /// <summary>
+        /// Sets the file sent: a library file or else a local file.
+        /// </summary>
+        public void SetFilePath(string localFullName, string libraryFullName)
+        {
+            if (IsReadOnly)
+            {
+                return;
+            }
+
+            Task.LibraryFilePath = libraryFullName;
+            Task.FilePath = string.IsNullOrEmpty(libraryFullName) ? localFullName : null;
+            OnPropertyChanged(nameof(FilePath));
+            OnPropertyChanged(nameof(LibraryFilePath));
+        }
+
+        /// <summary>
+        /// Notifies the listeners that a property changed.
+        /// </summary>
+        protected void OnPropertyChanged(string propertyName)
+        {
+            if (PropertyChanged != null)
+            {
+                PropertyChanged(this, new PropertyChangedEventArgs(propertyName));
+            }
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,444 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using Almevan.Test.BusinessObject;
+using System.Linq;
+using Almevan.Shared;
+
+namespace Almevan.Test.Shared.Presentation
+{
+    /// <summary>
+    /// Model of the web service (SOAP, REST) task detail.
+    /// </summary>
+    public class WebServiceTaskDetailModel : INotifyPropertyChanged
+    {
+        #region Members
+
+        private bool _logsEnabled;
+
+        #endregion
+
+        #region Constructors
+
+        /// <summary>
+        /// Initializes a new instance of the <see cref="WebServiceTaskDetailModel"/> class.
+        /// </summary>
+        public WebServiceTaskDetailModel(WebServiceTaskDefinition task, bool isReadOnly, ScenarioSuiteDefinition scenarioSuite)
+        {
+            Task = task;
+            _logsEnabled = !string.IsNullOrEmpty(task.LogsFilePath);
+            IsReadOnly = isReadOnly;
+            ScenarioSuite = scenarioSuite;
+            Headers = new BindingList<WebServiceHeaderEntryModel>(task.Headers.Select(entry => new WebServiceHeaderEntryModel(entry)).ToList());
+            Parameters = new BindingList<WebServiceQueryParam>(task.QueryParams);
+        }
+
+        #endregion
+
+        #region Properties
+
+        /// <summary>
+        /// The task edited through this model.
+        /// </summary>
+        public WebServiceTaskDefinition Task { get; private set; }
+
+        /// <summary>
+        /// The scenario suite the task belongs to.
+        /// </summary>
+        public ScenarioSuiteDefinition ScenarioSuite { get; private set; }
+
+        /// <summary>
+        /// Whether the task may be changed.
+        /// </summary>
+        public bool IsReadOnly { get; set; }
+
+        /// <summary>
+        /// Gets or sets the WebServiceType.
+        /// </summary>
+        public WebServiceType WebServiceType
+        {
+            get { return Task.WebServiceType; }
+            set
+            {
+                if (IsReadOnly || Equals(value, WebServiceType))
+                {
+                    return;
+                }
+
+                Task.WebServiceType = value;
+                OnPropertyChanged(nameof(WebServiceType));
+            }
+        }
+
+        /// <summary>
+        /// Gets or sets the UseDefaultConnection.
+        /// </summary>
+        public bool UseDefaultConnection
+        {
+            get { return Task.UseDefaultConnection; }
+            set
+            {
+                if (IsReadOnly || Equals(value, UseDefaultConnection))
+                {
+                    return;
+                }
+
+                Task.UseDefaultConnection = value;
+                OnPropertyChanged(nameof(UseDefaultConnection));
+            }
+        }
+
+        /// <summary>
+        /// Gets or sets the NetworkConnectionId.
+        /// </summary>
+        public string NetworkConnectionId
+        {
+            get { return Task.NetworkConnectionId; }
+            set
+            {
+                if (IsReadOnly || Equals(value, NetworkConnectionId))
+                {
+                    return;
+                }
+
+                Task.NetworkConnectionId = value;
+                OnPropertyChanged(nameof(NetworkConnectionId));
+            }
+        }
+
+        /// <summary>
+        /// The address of the web service.
+        /// </summary>
+        public string WebServiceUrl
+        {
+            get { return Task.Uri; }
+            set
+            {
+                if (IsReadOnly || Equals(value, WebServiceUrl))
+                {
+                    return;
+                }
+
+                Task.Uri = value;
+                OnPropertyChanged(nameof(WebServiceUrl));
+            }
+        }
+
+        /// <summary>
+        /// The address of the web service.
+        /// </summary>
+        public string Uri
+        {
+            get { return Task.Uri; }
+            set
+            {
+                if (IsReadOnly || Equals(value, Uri))
+                {
+                    return;
+                }
+
+                Task.Uri = value;
+                OnPropertyChanged(nameof(Uri));
+            }
+        }
+
+        /// <summary>
+        /// Gets or sets the HttpMethod.
+        /// </summary>
+        public HttpMethodType HttpMethod
+        {
+            get { return Task.HttpMethod; }
+            set
+            {
+                if (IsReadOnly || Equals(value, HttpMethod))
+                {
+                    return;
+                }
+
+                Task.HttpMethod = value;
+                OnPropertyChanged(nameof(HttpMethod));
+            }
+        }
+
+        /// <summary>
+        /// Gets or sets the Request.
+        /// </summary>
+        public string Request
+        {
+            get { return Task.Request; }
+            set
+            {
+                if (IsReadOnly || Equals(value, Request))
+                {
+                    return;
+                }
+
+                Task.Request = value;
+                OnPropertyChanged(nameof(Request));
+            }
+        }
+
+        /// <summary>
+        /// Gets or sets the SpecificationId.
+        /// </summary>
+        public string SpecificationId
+        {
+            get { return Task.SpecificationId; }
+            set
+            {
+                if (IsReadOnly || Equals(value, SpecificationId))
+                {
+                    return;
+                }
+
+                Task.SpecificationId = value;
+                OnPropertyChanged(nameof(SpecificationId));
+            }
+        }
+
+        /// <summary>
+        /// Gets or sets the LogsFilePath.
+        /// </summary>
+        public string LogsFilePath
+        {
+            get { return Task.LogsFilePath; }
+            set
+            {
+                if (IsReadOnly || Equals(value, LogsFilePath))
+                {
+                    return;
+                }
+
+                Task.LogsFilePath = value;
+                OnPropertyChanged(nameof(LogsFilePath));
+            }
+        }
+
+        /// <summary>
+        /// The time (milliseconds) allowed to read the description (WSDL) of the web service.
+        /// </summary>
+        public int Timeout { get; set; } = 100000;
+
+        /// <summary>
+        /// The HTTP headers sent.
+        /// </summary>
+        public BindingList<WebServiceHeaderEntryModel> Headers { get; private set; }
+
+        /// <summary>
+        /// The query parameters sent.
+        /// </summary>
+        public BindingList<WebServiceQueryParam> Parameters { get; private set; }
+
+        /// <summary>
+        /// The encoding of the messages of the task.
+        /// </summary>
+        public string Encoding
+        {
+            get { return Task.Encoding; }
+            set
+            {
+                if (IsReadOnly || Equals(value, Encoding))
+                {
+                    return;
+                }
+
+                Task.Encoding = value;
+                OnPropertyChanged(nameof(Encoding));
+            }
+        }
+
+        /// <summary>
+        /// The minimum wait (ms) before the task starts.
+        /// </summary>
+        public int MinWaitBeforeStart
+        {
+            get { return Task.MinWaitBeforeStart; }
+            set
+            {
+                if (IsReadOnly || Equals(value, MinWaitBeforeStart))
+                {
+                    return;
+                }
+
+                Task.MinWaitBeforeStart = value;
+                OnPropertyChanged(nameof(MinWaitBeforeStart));
+            }
+        }
+
+        /// <summary>
+        /// The maximum wait (ms) before the task starts.
+        /// </summary>
+        public int MaxWaitBeforeStart
+        {
+            get { return Task.MaxWaitBeforeStart; }
+            set
+            {
+                if (IsReadOnly || Equals(value, MaxWaitBeforeStart))
+                {
+                    return;
+                }
+
+                Task.MaxWaitBeforeStart = value;
+                OnPropertyChanged(nameof(MaxWaitBeforeStart));
+            }
+        }
+
+        /// <summary>
+        /// The minimum wait (ms) after the task ends.
+        /// </summary>
+        public int MinWaitAfterEnd
+        {
+            get { return Task.MinWaitAfterEnd; }
+            set
+            {
+                if (IsReadOnly || Equals(value, MinWaitAfterEnd))
+                {
+                    return;
+                }
+
+                Task.MinWaitAfterEnd = value;
+                OnPropertyChanged(nameof(MinWaitAfterEnd));
+            }
+        }
+
+        /// <summary>
+        /// The maximum wait (ms) after the task ends.
+        /// </summary>
+        public int MaxWaitAfterEnd
+        {
+            get { return Task.MaxWaitAfterEnd; }
+            set
+            {
+                if (IsReadOnly || Equals(value, MaxWaitAfterEnd))
+                {
+                    return;
+                }
+
+                Task.MaxWaitAfterEnd = value;
+                OnPropertyChanged(nameof(MaxWaitAfterEnd));
+            }
+        }
+
+        /// <summary>
+        /// Whether the logs are appended to the logs file.
+        /// </summary>
+        public bool LogsFileAppend
+        {
+            get { return Task.LogsFileAppend; }
+            set
+            {
+                if (IsReadOnly || Equals(value, LogsFileAppend))
+                {
+                    return;
+                }
+
+                Task.LogsFileAppend = value;
+                OnPropertyChanged(nameof(LogsFileAppend));
+            }
+        }
+
+        /// <summary>
+        /// The encoding of the logs file.
+        /// </summary>
+        public string LogsFileEncoding
+        {
+            get { return Task.LogsFileEncoding; }
+            set
+            {
+                if (IsReadOnly || Equals(value, LogsFileEncoding))
+                {
+                    return;
+                }
+
+                Task.LogsFileEncoding = value;
+                OnPropertyChanged(nameof(LogsFileEncoding));
+            }
+        }
+
+        /// <summary>
+        /// Whether the task writes logs (a logs file is set); disabling clears the logs file.
+        /// </summary>
+        public bool LogsEnabled
+        {
+            get { return _logsEnabled; }
+            set
+            {
+                if (IsReadOnly || value == _logsEnabled)
+                {
+                    return;
+                }
+
+                _logsEnabled = value;
+                if (!value)
+                {
+                    Task.LogsFilePath = null;
+                }
+
+                OnPropertyChanged(nameof(LogsEnabled));
+            }
+        }
+
+        /// <summary>
+        /// The SOAP action called.
+        /// </summary>
+        public string SOAPAction
+        {
+            get { return Task.SOAPAction; }
+            set
+            {
+                if (IsReadOnly || Equals(value, SOAPAction))
+                {
+                    return;
+                }
+
+                Task.SOAPAction = value;
+                OnPropertyChanged(nameof(SOAPAction));
+            }
+        }
+
+        /// <summary>
+        /// The host and port of the web service address (empty when the address is not a valid URI).
+        /// </summary>
+        public string HostNameAndPort
+        {
+            get
+            {
+                System.Uri uri;
+                return System.Uri.TryCreate(Task.Uri, UriKind.Absolute, out uri) ? uri.Authority : string.Empty;
+            }
+        }
+
+        #endregion
+
+        #region Events
+
+        public event PropertyChangedEventHandler PropertyChanged;
+
+        #endregion
+
+        #region Methods
+
+        /// <summary>
+        /// Returns the task holding the edited values (headers included).
+        /// </summary>
+        public WebServiceTaskDefinition GetObjectFromModel()
+        {
+            Task.Headers.Clear();
+            Task.Headers.AddRange(Headers.Select(entry => entry.Header));
+            return Task;
+        }
+
+        /// <summary>
+        /// Notifies the listeners that a property changed.
+        /// </summary>
+        protected void OnPropertyChanged(string propertyName)
+        {
+            if (PropertyChanged != null)
+            {
+                PropertyChanged(this, new PropertyChangedEventArgs(propertyName));
+            }
+        }
+
+        #endregion
+    }
+}
