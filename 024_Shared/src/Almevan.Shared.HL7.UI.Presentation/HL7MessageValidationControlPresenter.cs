@@ -1094,7 +1094,7 @@ namespace Almevan.Shared.HL7.UI.Presentation
             {
                 if (index == 0 && total > 0)
                 {
-                    ((IBaseView)_view).ShowProgressIcon(string.Format(messageProgress, 1, total), total, determinated: true, cancellable: true);
+                    ((IBaseView)_view).ShowProgressIcon(string.Format(messageProgress, 1, total), total, true);
                 }
                 else if (index < total)
                 {
@@ -1168,7 +1168,7 @@ namespace Almevan.Shared.HL7.UI.Presentation
                     string text = string.Format(ResourceUtil.GetResource(_resourceManager, "msgLoadingHL7MessageLog"), progress.IndexCurrentElement, (progress.TotalElement < int.MaxValue) ? progress.TotalElement.ToString() : unknownNumber);
                     if (progress.IndexCurrentElement <= 1 && !progress.Finished)
                     {
-                        ((IBaseView)_view).ShowProgressIcon(text, progress.TotalElement, determinated: true, cancellable: true);
+                        ((IBaseView)_view).ShowProgressIcon(text, progress.TotalElement, true);
                     }
                     else if (progress.IndexCurrentElement < progress.TotalElement)
                     {

@@ -16,6 +16,15 @@ namespace Almevan.Shared.UI.Presentation
             return e == null || e.Object == null;
         }
 
+        /// <summary>
+        /// Determines whether the typed event carries no object.
+        /// </summary>
+        /// <param name="e">The event arguments.</param>
+        public static bool IsNullOrEmpty<T>(this ObjectEventArgs<T> e)
+        {
+            return e == null || e.Object == null;
+        }
+
         #endregion
     }
 }

@@ -100,6 +100,11 @@ namespace Almevan.Shared.UI.Presentation
             get { return _generator.ContainsPreprocessor; }
         }
 
+        public bool ContainsVariable
+        {
+            get { return _generator.ContainsVariable; }
+        }
+
         public JsScript Precondition
         {
             get { return _generator.Precondition; }

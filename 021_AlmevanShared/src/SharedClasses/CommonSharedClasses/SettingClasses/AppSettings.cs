@@ -23,6 +23,29 @@ namespace Almevan.Shared
 
         #endregion
 
+        #region Constructors
+
+        public AppSettings()
+        {
+        }
+
+        /// <summary>
+        /// Copy constructor: a copy of each setting of the given settings, to be edited without touching them.
+        /// </summary>
+        public AppSettings(AppSettings copy)
+        {
+            if (copy != null)
+            {
+                FilePath = copy.FilePath;
+                if (copy._settings != null)
+                {
+                    _settings = copy._settings.Select(p => new Setting(p)).ToList();
+                }
+            }
+        }
+
+        #endregion
+
         #region Properties
 
         /// <summary>

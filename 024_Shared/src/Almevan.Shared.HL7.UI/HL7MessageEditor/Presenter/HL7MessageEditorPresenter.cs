@@ -1023,7 +1023,7 @@ namespace Almevan.Shared.HL7.UI.Presentation
 
                 if (editorSegmentNode.Segment == null && editorSegmentNode.SegmentLink != null && messageNode != null && messageNode.MessageDefinition != null)
                 {
-                    string contentToAdd = HL7MessageWriter.WriteSegment(editorSegmentNode.SegmentLink.CreateMessageTemplateSegment(messageNode.MessageDefinition, specificationDefinition, Context.Instance.GenerateMessageTemplateConfiguration), messageNode.Message.FieldDelimiter, messageNode.Message.CharacterEncoding);
+                    string contentToAdd = HL7MessageWriter.WriteSegment(SpecificationDefinitionUtil.CreateMessageTemplateSegment(editorSegmentNode.SegmentLink, messageNode.MessageDefinition, specificationDefinition, Context.Instance.GenerateMessageTemplateConfiguration), messageNode.Message.FieldDelimiter, messageNode.Message.CharacterEncoding);
                     contentToAdd = (contentToAdd.Length > 3 ? contentToAdd.Substring(3) : contentToAdd);
                     InsertNewContent(editorSegmentNode, contentToAdd);
                 }

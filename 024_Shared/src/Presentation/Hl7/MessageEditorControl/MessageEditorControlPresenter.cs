@@ -1652,7 +1652,7 @@ namespace Almevan.Shared.HL7.UI.Presentation
             // Load the first dropped search and filter settings file
             if (e.ContainsOpenEntry)
             {
-                OpenSaveEntry openEntry = e.OpenEntries.FirstOrDefault(entry => entry.DocumentPackageType == MessageType.LogFilterSelectorPreference);
+                OpenSaveEntry openEntry = e.OpenEntries.FirstOrDefault(entry => entry.DocumentPackageType == MessageType.SearchAndFilterSettings);
                 if (openEntry != null)
                 {
                     OpenSearchAndFilterSettings(openEntry);

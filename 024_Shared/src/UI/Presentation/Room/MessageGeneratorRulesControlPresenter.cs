@@ -100,7 +100,7 @@ namespace Almevan.Shared.HL7.UI.Presentation
         {
             try
             {
-                _view.ShowLoadingIcon(showSplashScreen: true);
+                _view.ShowLoadingIcon(true);
 
                 var message = MessageGeneratorRulesModel.FromMessageGeneratorRules(rules);
 
@@ -740,7 +740,7 @@ namespace Almevan.Shared.HL7.UI.Presentation
                         if (_view.SelectedFieldGenerator != null && _view.SelectedFieldGenerator.Generator.ContainsVariable)
                         {
                             this.ShowGeneratorSettingsControl();
-                            _generatorSettingsPresenter.DisplayData(_view.SelectedFieldGenerator.Generator, fieldProvider, excludedVariableTypes, showFieldSettings: true, restoreSettings: false, generateExampleThreadDelegate: null);
+                            _generatorSettingsPresenter.DisplayData(_view.SelectedFieldGenerator.Generator, fieldProvider, EnumUtil.GetAll<VariableType>().Except(excludedVariableTypes).ToList(), true, false, null);
                         }
 
                         break;
@@ -750,7 +750,7 @@ namespace Almevan.Shared.HL7.UI.Presentation
                         if (_view.SelectedDataTypeGenerator != null && _view.SelectedDataTypeGenerator.Generator.ContainsVariable)
                         {
                             this.ShowGeneratorSettingsControl();
-                            _generatorSettingsPresenter.DisplayData(_view.SelectedDataTypeGenerator.Generator, fieldProvider, excludedVariableTypes, showFieldSettings: false, restoreSettings: false, generateExampleThreadDelegate: null);
+                            _generatorSettingsPresenter.DisplayData(_view.SelectedDataTypeGenerator.Generator, fieldProvider, EnumUtil.GetAll<VariableType>().Except(excludedVariableTypes).ToList(), false, false, null);
                         }
 
                         break;

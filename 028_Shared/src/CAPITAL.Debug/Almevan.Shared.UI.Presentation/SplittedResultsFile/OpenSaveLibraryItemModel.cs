@@ -56,6 +56,11 @@ namespace Almevan.Shared.UI.Presentation
         public LibraryFolder SelectedLibraryFolder { get; set; }
 
         /// <summary>
+        /// Gets or sets the library document selected when the dialog opens.
+        /// </summary>
+        public LibraryDocument SelectedLibraryDocument { get; set; }
+
+        /// <summary>
         /// Gets the files selected in the dialog.
         /// </summary>
         public List<OpenSaveEntry> SelectedFiles

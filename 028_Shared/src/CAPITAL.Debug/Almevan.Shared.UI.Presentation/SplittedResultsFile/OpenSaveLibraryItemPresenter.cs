@@ -84,6 +84,15 @@ namespace Almevan.Shared.UI.Presentation
                     }
                 }
 
+                if (data.SelectedLibraryDocument != null)
+                {
+                    TreeNode documentNode = DocumentSelectionTreeModel.GetElementById(_view.DocumentSelectionTree.RootNodes, data.SelectedLibraryDocument.Id);
+                    if (documentNode != null)
+                    {
+                        _view.SelectedNode = documentNode;
+                    }
+                }
+
                 UpdateSelection();
             }
             catch (Exception ex)

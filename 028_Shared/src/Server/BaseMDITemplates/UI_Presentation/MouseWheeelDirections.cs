@@ -22,7 +22,11 @@ namespace Almevan.Shared.UI.Presentation
         Save,
         SelectDestinationFolder,
         SelectFolder = SelectDestinationFolder,
-        Excel
+        Excel,
+        /// <summary>
+        /// Opens a document of the library only (no local file).
+        /// </summary>
+        LibraryOnly
     }
 
     public enum TreeNodeDropPosition

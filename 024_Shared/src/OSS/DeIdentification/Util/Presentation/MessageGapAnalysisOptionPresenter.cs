@@ -393,7 +393,7 @@ namespace Almevan.Shared.HL7.UI.Presentation {
                 string title = ResourceUtil.GetResource(_resourceManager, "ttlMessageGapAnalysisOption_IncludeNothingWarning");
                 string label = ResourceUtil.GetResource(_resourceManager, "lblMessageGapAnalysisOption_IncludeNothingWarning");
                 _view.ShowWarning(new WarningMessage(title, label));
-                _view.Filter.HL7MessageComparisonFilterType = HL7MessageComparisonFilterType.Balanced;
+                _view.Filter.HL7MessageComparisonFilterType = HL7MessageComparisonFilterType.Exclude;
             }
         }
     }

@@ -515,7 +515,7 @@ namespace Almevan.Shared.HL7.UI.Presentation
                 SpecificationDefinition = _view.DeIdentificationSettings.SpecificationDefinition,
                 BaseSegmentList = new HashSet<string>(_view.SegmentList ?? new List<string>())
             };
-            _generatorSettingsPresenter.DisplayData(new GeneratorModel(generator), fieldProvider, new List<VariableType>(), false, true, null);
+            _generatorSettingsPresenter.DisplayData(new GeneratorModel(generator), fieldProvider, EnumUtil.GetAll<VariableType>(), false, true, null);
         }
 
         #endregion

@@ -12,6 +12,7 @@ namespace Almevan.Shared
         public const string XML_ATTRIBUTE_CONTAINS_SENSIBLE_INFORMATION = "ContainsSensibleInformation";
 
         public DataAccessConnectionParameter() { }
+        public DataAccessConnectionParameter(string name) : this(name, null) { }
         public DataAccessConnectionParameter(string name, string value, bool isRequired = true, bool containsSensibleInformation = false)
         {
             Name = name;
