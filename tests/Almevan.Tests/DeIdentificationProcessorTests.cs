@@ -1,0 +1,56 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using Almevan.Shared;
+using Almevan.Shared.HL7;
+using Almevan.Shared.HL7.UI.Presentation;
+using Almevan.Shared.HL7.UI.Presentation.Util;
+using Almevan.Shared.UI.Presentation;
+using Xunit;
+
+namespace Almevan.Tests
+{
+    public class DeIdentificationProcessorTests
+    {
+        [Fact]
+        public void StartDeIdentification_WritesEveryMessageOfTheLogWithTheRuleApplied()
+        {
+            string root = Path.Combine(Path.GetTempPath(), "AlmevanDeIdentification_" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(root);
+            string logPath = Path.Combine(root, "adt.hl7");
+            string resultPath = Path.Combine(root, "adt_deid.hl7");
+            File.WriteAllText(logPath,
+                "MSH|^~\\&|LAB|HOSP|EHR|HOSP|20240101120000||ADT^A01|1|P|2.5\rPID|1||123||DOE^JOHN\r\n" +
+                "MSH|^~\\&|LAB|HOSP|EHR|HOSP|20240101120500||ADT^A08|2|P|2.5\rPID|1||456||ROE^JANE\r\n");
+            try
+            {
+                var logSelection = new LogReferenceSelectionModel(LogReferenceSelectionType.File);
+                logSelection.SetFileMessages(new List<OpenSaveEntry> { new OpenSaveEntry(new FileInfo(logPath)) });
+                var rule = new DeIdentificationField("PID", 5, 0, string.Empty, null, new List<Variable> { new StaticVariable { ValueContent = "ANONYMOUS" } }, null);
+                var settings = new DeIdentificationSettingsModel(new List<DeIdentificationField> { rule }, null);
+                var splitResult = new SplittedResultsFileModel { FileName = new OpenSaveEntry(new FileInfo(resultPath)) };
+
+                var processor = new DeIdentificationProcessor();
+                DeIdentificationFinishedEventArgs finished = null;
+                var errors = new List<ShowErrorEventArgs>();
+                processor.Finished += (sender, e) => finished = e;
+                processor.Error += (sender, e) => errors.Add(e);
+                processor.StartDeIdentification(logSelection, settings, splitResult);
+
+                Assert.Empty(errors);
+                Assert.NotNull(finished);
+                Assert.Equal(2, finished.DeIdentifiedMessageCount);
+                string result = string.Concat(finished.ResultFiles.Select(File.ReadAllText));
+                Assert.Contains("PID|1||123||ANONYMOUS", result);
+                Assert.Contains("PID|1||456||ANONYMOUS", result);
+                Assert.DoesNotContain("DOE", result);
+                Assert.DoesNotContain("ROE", result);
+            }
+            finally
+            {
+                Directory.Delete(root, true);
+            }
+        }
+    }
+}
