@@ -11,6 +11,7 @@ using Almevan.Shared.UI.Presentation.Util;
 using Almevan.Shared.UI.Util;
 using Almevan.Shared.Util;
 using Telerik.WinControls.UI;
+using Telerik.WinControls;
 
 namespace Almevan.Shared.HL7.UI
 {

@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
-using Almevan.Shared.Connection;
 
 #region Using Telerik
 using Telerik.WinControls.UI;
@@ -13,7 +12,6 @@ using Telerik.WinControls.Data;
 #endregion
 
 using Almevan.Shared.HL7.UI.Presentation;
-using Almevan.Shared.HL7.UI.Services;
 using Almevan.Shared.Util;
 using Almevan.Shared.UI.Presentation;
 using Almevan.Shared.HL7.UI.Resources;
