@@ -52,9 +52,9 @@ namespace Almevan.Shared.HL7.UI.Presentation
                     _view.Options_Clicked += View_Options_Clicked;
                     _view.Page_SelectionChanged += View_Page_SelectionChanged;
 
-                    _fileSelectorControlPresenter1 = _view.ShowFileSelectorControl1(ResourceUtil.GetResource(_resourceManager, "lblMessageGapAnalysisControl_LeftFilesHint"));
+                    _fileSelectorControlPresenter1 = _view.ShowFileSelectorControl1(ResourceUtil.GetResource(_resourceManager, "lblAddComparedMessagesHint"));
                     _fileSelectorControlPresenter1.LogReferenceSelection_Changed += FileSelectorControlPresenter1_LogReferenceSelection_Changed;
-                    _fileSelectorControlPresenter2 = _view.ShowFileSelectorControl2(ResourceUtil.GetResource(_resourceManager, "lblMessageGapAnalysisControl_RightFilesHint"));
+                    _fileSelectorControlPresenter2 = _view.ShowFileSelectorControl2(ResourceUtil.GetResource(_resourceManager, "lblAddComparedMessagesHint"));
                     _fileSelectorControlPresenter2.LogReferenceSelection_Changed += FileSelectorControlPresenter2_LogReferenceSelection_Changed;
 
                     _view.CreateReportEnabled = false;
