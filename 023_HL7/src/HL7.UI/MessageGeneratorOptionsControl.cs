@@ -123,7 +123,7 @@ namespace Almevan.Shared.HL7.UI
         /// </summary>
         public ReferenceSpecificationConfigurationControlPresenter ShowReferenceSpecificationConfigurationControl()
         {
-            return NavigationManager.Instance.ShowReferenceSpecificationConfiguration(this);
+            return Almevan.Shared.UI.NavigationManager.Instance.ShowReferenceSpecificationConfiguration(this);
         }
 
         /// <summary>

@@ -3,6 +3,10 @@ namespace Almevan.Shared.UI
     public enum ButtonStyle : int 
     {
                 Normal,
-                Highlight
+                Highlight,
+                Default = Normal,
+                DialogBox = Normal,
+                Primary = Highlight,
+                Confirm = Highlight
     }
 }

@@ -371,7 +371,7 @@ namespace Almevan.Shared.HL7.UI
         }
         public NetworkConnectionEditorPresenter ShowNetworkConnectionEditor()
         {
-            return NavigationManager.Instance.ShowNetworkConnectionEditor(TopForm, ApplicationContext.Instance.DefaultOutboundNetworkConnectionId);
+            return Almevan.Shared.UI.NavigationManager.Instance.ShowNetworkConnectionEditor(TopForm, ApplicationContext.Instance.DefaultOutboundNetworkConnectionId);
         }
 
         #endregion

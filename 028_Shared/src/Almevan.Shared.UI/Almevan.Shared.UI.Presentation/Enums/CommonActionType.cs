@@ -7,6 +7,10 @@ namespace Almevan.Shared.UI.Presentation
     {
         Change = 0,
         Edit = 1,
+        /// <summary>
+        /// Same action as <see cref="Edit"/>
+        /// </summary>
+        EDIT = Edit,
         BrowseFolder = 2,
         Refresh = 3,
         Add = 4,

@@ -11,5 +11,6 @@ namespace Almevan.Shared.UI.Presentation
         Row = 3,
         Cell = 4,
         RightHeader = 5,
+        RightClick = 6,
     }
 }

@@ -1,6 +1,7 @@
 using System.Drawing;
 
 using Almevan.Shared.HL7.UI.Resources;
+using ResourceBranding = Almevan.Shared.UI.Resources.ResourceBranding;
 
 namespace Almevan.Shared.HL7.UI
 {

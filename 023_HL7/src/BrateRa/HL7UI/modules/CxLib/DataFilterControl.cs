@@ -344,7 +344,7 @@ namespace Almevan.Shared.HL7.UI {
                      case COLUMN_FIELD:
                         editorElement.DisplayMember = "Key";
                         editorElement.ValueMember = "Value";
-                        editorElement.DataSource = SpecificationDefinitionUtil.GetPossibleField(DataFilter.SpecificationDefinition, dataFilterEntry.SegmentValue, fillFromDefinition: true);
+                        editorElement.DataSource = SpecificationDefinitionUtil.GetPossibleField(DataFilter.SpecificationDefinition, dataFilterEntry.SegmentValue);
                         break;
                      case COLUMN_COMPONENT:
                         editorElement.DisplayMember = "Key";

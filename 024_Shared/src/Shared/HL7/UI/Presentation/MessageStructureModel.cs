@@ -88,6 +88,30 @@ namespace Almevan.Shared.HL7.UI.Presentation
             }
         }
 
+        /// <summary>
+        /// Gets the tree of the messages with their specification (empty elements shown unless hidden).
+        /// </summary>
+        public List<EditorMessageTreeNode> GetMessagesRepresentation()
+        {
+            return HL7MessageTreeModel.GetMessagesRepresentation(Messages ?? new List<Message.Message>(), SpecificationDefinition, !HideMissingElements, UsageTypeToHide);
+        }
+
+        /// <summary>
+        /// Gets the tree of one message with the specification.
+        /// </summary>
+        public EditorMessageTreeNode GetMessageRepresentation(Message.Message message)
+        {
+            return HL7MessageTreeModel.GetMessageRepresentation(message, SpecificationDefinition, !HideMissingElements, UsageTypeToHide);
+        }
+
+        /// <summary>
+        /// Creates the sub-nodes of a node when it is expanded.
+        /// </summary>
+        public void ProcessSubNodes(BaseNode node)
+        {
+            HL7MessageTreeModel.ProcessSubNodes(node, SpecificationDefinition, !HideMissingElements, UsageTypeToHide);
+        }
+
         private void OnPropertyChanged(string propertyName)
         {
             PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
