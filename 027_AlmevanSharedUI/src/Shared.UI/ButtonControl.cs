@@ -4,9 +4,9 @@ namespace Almevan.Shared.UI
     {
                 Normal,
                 Highlight,
+                Primary,
                 Default = Normal,
                 DialogBox = Normal,
-                Primary = Highlight,
                 Confirm = Highlight
     }
 }
