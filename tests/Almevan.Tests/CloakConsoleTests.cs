@@ -4,6 +4,7 @@ using Xunit;
 
 namespace Almevan.Tests
 {
+    [Collection("De-identification (one temporary dictionary per application)")]
     public class CloakConsoleTests
     {
         [Fact]

@@ -11,6 +11,7 @@ using Xunit;
 
 namespace Almevan.Tests
 {
+    [Collection("De-identification (one temporary dictionary per application)")]
     public class DeIdentificationProcessorTests
     {
         [Fact]

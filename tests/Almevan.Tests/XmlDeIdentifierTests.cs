@@ -14,6 +14,7 @@ namespace Almevan.Tests
     /// <summary>
     /// The XML de-identification job of the XML module: a CDA document de-identified with fields added in the settings grid.
     /// </summary>
+    [Collection("De-identification (one temporary dictionary per application)")]
     public class XmlDeIdentifierTests
     {
         private const string CDA = "<ClinicalDocument xmlns=\"urn:hl7-org:v3\"><recordTarget><patientRole><id extension=\"123456\" root=\"1.2.3\"/>"
