@@ -4,6 +4,9 @@ namespace Almevan.Shared.UI
     {
                 Normal,
                 Highlight,
-                Primary
+                Primary,
+                Default = Normal,
+                DialogBox = Normal,
+                Confirm = Highlight
     }
 }

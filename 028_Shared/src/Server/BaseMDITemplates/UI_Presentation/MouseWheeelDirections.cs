@@ -23,7 +23,11 @@ namespace Almevan.Shared.UI.Presentation
         SelectDestinationFolder,
         SelectFolder = SelectDestinationFolder,
         Excel,
-        Local
+        Local,
+        /// <summary>
+        /// Opens a document of the library only (no local file).
+        /// </summary>
+        LibraryOnly
     }
 
     public enum TreeNodeDropPosition
