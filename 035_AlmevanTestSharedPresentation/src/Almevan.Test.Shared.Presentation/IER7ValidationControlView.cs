@@ -29,7 +29,7 @@ namespace Almevan.Test.Shared.Presentation
 
         Almevan.Shared.HL7.UI.Presentation.MessageValidationControlPresenter ShowMessageConformanceControl();
 
-        Almevan.Shared.HL7.UI.Presentation.MessageGapAnalysisControlPresenter ShowMessageComparisonControl(Almevan.Shared.HL7.UI.Presentation.MessageGapAnalysisModel data);
+        Almevan.Shared.HL7.UI.Presentation.MessageGapAnalysisControlPresenter ShowMessageComparisonControl(Almevan.Shared.HL7.UI.Presentation.MessageGapAnalysisConfigModel data);
 
         Almevan.Shared.HL7.UI.Presentation.LogMessageListControlPresenter ShowMessageListControl(bool isReadOnly);
 

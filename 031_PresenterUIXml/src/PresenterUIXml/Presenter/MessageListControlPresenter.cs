@@ -1,6 +1,7 @@
 using System;
 using System.Resources;
 using System.Collections.Generic;
+using System.Linq;
 using Almevan.Shared.UI.Presentation;
 
 namespace Almevan.Shared.Xml.UI.Presentation
@@ -34,6 +35,7 @@ namespace Almevan.Shared.Xml.UI.Presentation
                     _resourceManager = resourceManager;
                     _view.LoadMessage_Clicked += View_LoadMessage_Clicked;
                     _view.Messages_DragDrop += View_Messages_DragDrop;
+                    _view.Actions_Needed += View_Actions_Needed;
                 }
             }
             catch (Exception ex)
@@ -51,6 +53,7 @@ namespace Almevan.Shared.Xml.UI.Presentation
             {
                 _view.LoadMessage_Clicked -= View_LoadMessage_Clicked;
                 _view.Messages_DragDrop -= View_Messages_DragDrop;
+                _view.Actions_Needed -= View_Actions_Needed;
             }
 
             _view = null;
@@ -73,6 +76,43 @@ namespace Almevan.Shared.Xml.UI.Presentation
         {
             _view.MessageList = new MessageListModel(messages, messagesWithSpecialParts);
             _view.RefreshDisplayedMessages();
+        }
+
+        /// <summary>
+        /// Raised when the list needs the actions of its context menu.
+        /// </summary>
+        public event EventHandler<MessageListActionsNeededEventArgs> Actions_Needed;
+
+        /// <summary>
+        /// Shows one message.
+        /// </summary>
+        public void DisplayData(IMessage message)
+        {
+            DisplayData(new List<IMessage> { message }, null);
+        }
+
+        /// <summary>
+        /// Shows messages with their highlighted parts.
+        /// </summary>
+        public void DisplayData(List<IMessageWithSpecialParts> messagesWithSpecialParts)
+        {
+            DisplayData(messagesWithSpecialParts.Select(entry => entry.IMessage).ToList(), messagesWithSpecialParts);
+        }
+
+        /// <summary>
+        /// Returns the identifiers of the expanded nodes.
+        /// </summary>
+        public Dictionary<string, List<string>> GetExpandedNodes()
+        {
+            return _view.GetExpandedNodes();
+        }
+
+        /// <summary>
+        /// Expands the nodes of the given identifiers.
+        /// </summary>
+        public void ExpandNodes(Dictionary<string, List<string>> nodeToExpandDictionary)
+        {
+            _view.ExpandNodes(nodeToExpandDictionary);
         }
 
         /// <summary>
@@ -99,6 +139,11 @@ namespace Almevan.Shared.Xml.UI.Presentation
         private void View_Messages_DragDrop(object sender, LibraryDragDropEventArgs e)
         {
             Messages_DragDrop?.Invoke(this, e);
+        }
+
+        private void View_Actions_Needed(object sender, MessageListActionsNeededEventArgs e)
+        {
+            Actions_Needed?.Invoke(this, e);
         }
         #endregion
     }

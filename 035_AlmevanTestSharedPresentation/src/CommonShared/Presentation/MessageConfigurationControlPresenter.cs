@@ -257,7 +257,7 @@ namespace Almevan.Test.Shared.Presentation
                     presenter.Message_Selected -= new EventHandler<SelectMessageEventArgs>(SelectMessagePresenter_Message_Selected);
                 }
 
-                if (e != null && !string.IsNullOrEmpty(e.GeneratedMessageContent))
+                if (e != null && !string.IsNullOrEmpty(e.GeneratedMessageText))
                 {
                     List<Message> messages = null;
                     if (e.GeneratedMessage != null)

@@ -105,6 +105,14 @@ namespace Almevan.Shared.HL7.UI.Presentation
             }
         }
 
+        /// <summary>
+        /// Gets the messages displayed (null when none are loaded in memory).
+        /// </summary>
+        public List<Message.Message> Messages
+        {
+            get { return _data != null ? _data.Messages : null; }
+        }
+
         #endregion
 
         #region Methods

@@ -352,7 +352,7 @@ namespace Almevan.Test.Shared.Presentation
                     presenter.Message_Selected -= SelectMessagePresenter_Message_Selected;
                 }
 
-                if (e != null && e.SpecificationDefinition != null && string.IsNullOrEmpty(e.GeneratedMessageContent) == false && _view.OutboundHL7TaskDetail != null && _view.OutboundHL7TaskDetail.OutboundHL7 != null)
+                if (e != null && e.SpecificationDefinition != null && string.IsNullOrEmpty(e.GeneratedMessageText) == false && _view.OutboundHL7TaskDetail != null && _view.OutboundHL7TaskDetail.OutboundHL7 != null)
                 {
                     List<Message> messages = null;
 

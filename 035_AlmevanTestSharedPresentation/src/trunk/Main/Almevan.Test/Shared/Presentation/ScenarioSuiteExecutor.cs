@@ -1576,8 +1576,8 @@ namespace Almevan.Test.Shared.Presentation
                     (
                         script: taskExecution.JsScript.Script,
                         context: new TaskExecutionJavascriptEngineContext(taskExecution),
-                        successCallback: callback => taskExecution.Result = callback,
-                        errorCallback: ErrorUtil.LogError
+                        callback: callback => taskExecution.Result = callback,
+                        log: ErrorUtil.LogError
                     );
                 }
 
@@ -2860,8 +2860,8 @@ namespace Almevan.Test.Shared.Presentation
             (
                 script: script,
                 context: new TaskExecutionJavascriptEngineContext(taskExecution),
-                successCallback: callback => callbackAction(taskLineage, taskExecution, callback),
-                errorCallback: error =>
+                callback: callback => callbackAction(taskLineage, taskExecution, callback),
+                log: error =>
                                {
                                     taskExecution.Error = error;
                                     taskExecution.Verdict = ExecutionStatus.Error;
