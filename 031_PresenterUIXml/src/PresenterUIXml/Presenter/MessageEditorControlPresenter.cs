@@ -1,6 +1,8 @@
 using System;
 using System.Resources;
 using System.Collections.Generic;
+using System.ComponentModel;
+using System.Linq;
 using Almevan.Shared.UI.Presentation;
 
 namespace Almevan.Shared.Xml.UI.Presentation
@@ -34,6 +36,7 @@ namespace Almevan.Shared.Xml.UI.Presentation
                 {
                     _view = view;
                     _resourceManager = resourceManager;
+                    _view.ParentForm_Closing += View_ParentForm_Closing;
                 }
             }
             catch (Exception ex)
@@ -47,7 +50,61 @@ namespace Almevan.Shared.Xml.UI.Presentation
         /// </summary>
         public void UnregisterView()
         {
+            if (_view != null)
+            {
+                _view.ParentForm_Closing -= View_ParentForm_Closing;
+            }
+
             _view = null;
+        }
+
+        /// <summary>
+        /// Raised when the editor is closed, with the edited message.
+        /// </summary>
+        public event EventHandler<ObjectEventArgs> Closed;
+
+        /// <summary>
+        /// Shows a message, with the variables that can be inserted in its values.
+        /// </summary>
+        public void DisplayData(IMessage message, List<string> variables)
+        {
+            _view.Variables = variables;
+            DisplayData(message != null ? new List<IMessage> { message } : new List<IMessage>(), _view.SpecificationDefinition);
+        }
+
+        /// <summary>
+        /// Opens the message of a file, with the variables that can be inserted in its values.
+        /// </summary>
+        public void OpenFile(OpenSaveEntry openEntry, List<string> variables)
+        {
+            DisplayData(XmlMessageReader.ReadMessageFromPath(openEntry.LocalFullName), variables);
+        }
+
+        /// <summary>
+        /// Returns the identifiers of the expanded nodes of the message list.
+        /// </summary>
+        public Dictionary<string, List<string>> GetExpandedNodes()
+        {
+            return _messageListPresenter != null ? _messageListPresenter.GetExpandedNodes() : null;
+        }
+
+        /// <summary>
+        /// Expands the nodes of the given identifiers in the message list.
+        /// </summary>
+        public void ExpandNodes(Dictionary<string, List<string>> nodeToExpandDictionary)
+        {
+            if (_messageListPresenter != null)
+            {
+                _messageListPresenter.ExpandNodes(nodeToExpandDictionary);
+            }
+        }
+
+        /// <summary>
+        /// Returns the selected message elements of the message list.
+        /// </summary>
+        public List<MessageElement> GetSelectedMessageElements()
+        {
+            return _messageListPresenter != null ? _messageListPresenter.GetSelectedMessageElements() : new List<MessageElement>();
         }
 
         /// <summary>
@@ -70,6 +127,12 @@ namespace Almevan.Shared.Xml.UI.Presentation
             {
                 _messageValidationPresenter.ValidateMessages(messages, specificationDefinition);
             }
+        }
+
+        private void View_ParentForm_Closing(object sender, CancelEventArgs e)
+        {
+            IMessage message = _messageListPresenter != null ? _messageListPresenter.GetDisplayedMessages().FirstOrDefault() : null;
+            Closed?.Invoke(this, new ObjectEventArgs(message));
         }
         #endregion
     }

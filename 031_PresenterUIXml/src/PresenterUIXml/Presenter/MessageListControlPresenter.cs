@@ -116,6 +116,14 @@ namespace Almevan.Shared.Xml.UI.Presentation
         }
 
         /// <summary>
+        /// Returns the message elements of the selected nodes.
+        /// </summary>
+        public List<MessageElement> GetSelectedMessageElements()
+        {
+            return _view.SelectedNodes.Select(node => node.Tag as MessageElement).Where(element => element != null).ToList();
+        }
+
+        /// <summary>
         /// Returns the messages shown.
         /// </summary>
         public List<IMessage> GetDisplayedMessages()
