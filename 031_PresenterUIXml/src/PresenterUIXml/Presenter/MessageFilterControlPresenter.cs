@@ -104,6 +104,41 @@ namespace Almevan.Shared.Xml.UI.Presentation
             return results;
         }
 
+        /// <summary>
+        /// Creates a data filter for each message element that none of the existing filters targets yet:
+        /// the element must contain its value, or must not be empty when it has none.
+        /// </summary>
+        /// <param name="messageElements">The selected message elements.</param>
+        /// <param name="existingDataFilters">The data filters already defined.</param>
+        /// <param name="newDataFilter">The filter (created or existing) of the last element, to be selected.</param>
+        /// <returns>The created data filters.</returns>
+        public static List<DataFilter> CreateDataFiltersFromMessageElements(List<MessageElement> messageElements, List<DataFilter> existingDataFilters, out DataFilter newDataFilter)
+        {
+            List<DataFilter> newDataFilters = new List<DataFilter>();
+            newDataFilter = null;
+
+            foreach (MessageElement messageElement in messageElements)
+            {
+                DataFilter dataFilter = existingDataFilters.Concat(newDataFilters).FirstOrDefault(entry => entry.XPath == messageElement.XPath);
+
+                if (dataFilter == null)
+                {
+                    dataFilter = new DataFilter
+                    {
+                        Enabled = true,
+                        XPath = messageElement.XPath,
+                        OperationType = string.IsNullOrEmpty(messageElement.Value) ? FilterOperationType.IsNotEmpty : FilterOperationType.Contains,
+                        Criteria = messageElement.Value
+                    };
+                    newDataFilters.Add(dataFilter);
+                }
+
+                newDataFilter = dataFilter;
+            }
+
+            return newDataFilters;
+        }
+
         private void View_Refresh_Clicked(object sender, EventArgs e)
         {
             try
