@@ -100,6 +100,17 @@ namespace Almevan.Shared.Xml.UI.Presentation
         }
 
         /// <summary>
+        /// Selects the given message elements in the message list.
+        /// </summary>
+        public void SelectMessageElements(List<MessageElement> messageElements)
+        {
+            if (_messageListPresenter != null)
+            {
+                _messageListPresenter.SelectMessageElements(messageElements);
+            }
+        }
+
+        /// <summary>
         /// Returns the selected message elements of the message list.
         /// </summary>
         public List<MessageElement> GetSelectedMessageElements()

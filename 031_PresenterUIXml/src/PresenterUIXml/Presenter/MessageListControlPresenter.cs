@@ -124,6 +124,50 @@ namespace Almevan.Shared.Xml.UI.Presentation
         }
 
         /// <summary>
+        /// Selects the nodes of the given message elements (matched by XPath) among the loaded nodes.
+        /// </summary>
+        public void SelectMessageElements(List<MessageElement> messageElements)
+        {
+            if (messageElements != null)
+            {
+                HashSet<string> xPaths = new HashSet<string>(messageElements.Select(element => element.XPath));
+                foreach (BaseNode node in GetLoadedNodes(_view.RootNodes).Where(node => node.Tag is MessageElement && xPaths.Contains(((MessageElement)node.Tag).XPath)))
+                {
+                    node.Select();
+                }
+            }
+        }
+
+        /// <summary>
+        /// Selects the node of an XPath, after expanding the path to it in every message when asked.
+        /// </summary>
+        public void SelectNodeFromXPath(string xPath, bool expandNode, bool selectNode)
+        {
+            if (expandNode)
+            {
+                Dictionary<string, List<string>> nodeToExpandDictionary = new Dictionary<string, List<string>>();
+                for (int index = 0; index < _view.RootNodes.Count; index++)
+                {
+                    Message message = _view.RootNodes[index].Tag as Message;
+                    string messageKey = message != null && message.MessagePointer != null && message.MessagePointer.OpenSourceEntry != null
+                        ? message.MessagePointer.OpenSourceEntry.DisplayFullName
+                        : index.ToString();
+                    nodeToExpandDictionary[messageKey] = new List<string> { xPath };
+                }
+                _view.ExpandNodes(nodeToExpandDictionary);
+            }
+
+            if (selectNode)
+            {
+                BaseNode node = GetLoadedNodes(_view.RootNodes).FirstOrDefault(entry => entry.Tag is MessageElement && ((MessageElement)entry.Tag).XPath == xPath);
+                if (node != null)
+                {
+                    node.Select();
+                }
+            }
+        }
+
+        /// <summary>
         /// Returns the messages shown.
         /// </summary>
         public List<IMessage> GetDisplayedMessages()
@@ -147,6 +191,18 @@ namespace Almevan.Shared.Xml.UI.Presentation
         private void View_Messages_DragDrop(object sender, LibraryDragDropEventArgs e)
         {
             Messages_DragDrop?.Invoke(this, e);
+        }
+
+        private static IEnumerable<BaseNode> GetLoadedNodes(IEnumerable<BaseNode> nodes)
+        {
+            foreach (BaseNode node in nodes ?? Enumerable.Empty<BaseNode>())
+            {
+                yield return node;
+                foreach (BaseNode childNode in GetLoadedNodes(node.Nodes.OfType<BaseNode>()))
+                {
+                    yield return childNode;
+                }
+            }
         }
 
         private void View_Actions_Needed(object sender, MessageListActionsNeededEventArgs e)
