@@ -5,6 +5,8 @@ namespace Almevan.Shared.UI
                 Normal,
                 Highlight,
                 Primary,
+                Secondary,
+                Member,
                 Default = Normal,
                 DialogBox = Normal,
                 Confirm = Highlight

@@ -55,5 +55,32 @@ namespace Almevan.Shared.UI
       _buddy = otherControl;
       otherControl._buddy = this; 
     }
+
+    /// <summary>
+    /// Highlights the given range of text with the given background color
+    /// </summary>
+    /// <param name="start">The index of the first character to highlight</param>
+    /// <param name="length">The number of characters to highlight</param>
+    /// <param name="color">The background color of the highlight</param>
+    public void HighlightText(int start, int length, System.Drawing.Color color)
+    {
+      int selectionStart = SelectionStart;
+      int selectionLength = SelectionLength;
+      Select(start, length);
+      SelectionBackColor = color;
+      Select(selectionStart, selectionLength);
+    }
+
+    /// <summary>
+    /// Removes every highlight from the text
+    /// </summary>
+    public void ResetHighlight()
+    {
+      int selectionStart = SelectionStart;
+      int selectionLength = SelectionLength;
+      SelectAll();
+      SelectionBackColor = BackColor;
+      Select(selectionStart, selectionLength);
+    }
   }
 }
