@@ -14,6 +14,10 @@ namespace Almevan.CloakXml.Shared.Presentation
     using Almevan.Shared.Xml;
     using Almevan.Shared.Xml.UI.Presentation;
     using Almevan.ServerAdapter;
+    using ApplicationContext = Almevan.Shared.ApplicationContext;
+    using ConfigureWebServiceEventArgs = Almevan.Shared.HL7.UI.Presentation.ConfigureWebServiceEventArgs;
+    using GetStatisticsResult = Almevan.Shared.HL7.WebService.Interface.GetStatisticsResult;
+    using WebServiceStatisticsModel = Almevan.Shared.HL7.UI.Presentation.WebServiceStatisticsModel;
 
     /// <summary>
     /// De-Identification control presenter.

@@ -4,6 +4,9 @@ using Almevan.Shared.UI.Presentation;
 using Almevan.Shared.Xml.UI.Presentation;
 using System;
 using System.ComponentModel;
+using ManageWebServiceLicensePresenter = Almevan.Shared.HL7.UI.Presentation.ManageWebServiceLicensePresenter;
+using WebServiceStatisticsModel = Almevan.Shared.HL7.UI.Presentation.WebServiceStatisticsModel;
+using WebServiceStatisticsPresenter = Almevan.Shared.HL7.UI.Presentation.WebServiceStatisticsPresenter;
 
 namespace Almevan.CloakXml.Shared.Presentation
 {

@@ -7,6 +7,8 @@ using Almevan.Shared.Util;
 using System.Windows.Forms;
 using Almevan.Shared.Xml.UI.Presentation;
 using Almevan.Shared;
+using ApplicationContext = Almevan.Shared.ApplicationContext;
+using ReferenceSpecificationConfigurationModel = Almevan.Shared.HL7.UI.Presentation.ReferenceSpecificationConfigurationModel;
 
 namespace Almevan.CloakXml.Shared.Presentation
 {
@@ -149,7 +151,7 @@ namespace Almevan.CloakXml.Shared.Presentation
                 string title = ResourceUtil.GetResource(_resourceManager, "ttlPersistDeIdentificationContextDialog");
                 string filterFormatResource = ResourceUtil.GetResource(_resourceManager, "ffrPersistDeIdentificationContextDialog");
 
-                OpenDialogResult result = _view.ShowLocalOpenDialog(title, filter, filterFormatResource);
+                OpenDialogResult result = _view.ShowLocalOpenDialog(title, filter, filterFormatResource, OpenDialogType.Simple);
 
                 if (result != null && !string.IsNullOrEmpty(result.LocalFullName)
                     && File.Exists(result.LocalFullName))
