@@ -10,6 +10,9 @@ using Almevan.Shared.UI.Util;
 using Almevan.Shared.Util;
 using Almevan.Shared.Xml.UI;
 using Almevan.Shared.Xml.UI.Presentation;
+using ManageWebServiceLicensePresenter = Almevan.Shared.HL7.UI.Presentation.ManageWebServiceLicensePresenter;
+using WebServiceStatisticsModel = Almevan.Shared.HL7.UI.Presentation.WebServiceStatisticsModel;
+using WebServiceStatisticsPresenter = Almevan.Shared.HL7.UI.Presentation.WebServiceStatisticsPresenter;
 
 namespace Almevan.CloakXml.Shared
 {
