@@ -22,6 +22,7 @@ namespace Almevan.Connectors.Iguana.UI.Presentation
         ISO88598,
         ISO88599,
         ShiftJIS,
-        UTF8
+        UTF8,
+        DoNotProcess
     }
 }
