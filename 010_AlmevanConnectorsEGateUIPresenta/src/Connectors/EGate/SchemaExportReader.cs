@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using Almevan.Connectors.EGate.UI.Presentation.Registry;
 using Almevan.Shared.Util;
 
 namespace Almevan.Connectors.EGate.UI.Presentation

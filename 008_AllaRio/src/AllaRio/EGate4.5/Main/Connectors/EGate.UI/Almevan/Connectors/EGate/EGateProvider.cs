@@ -219,7 +219,7 @@ namespace Almevan.Connectors.EGate
         {
             STCUtil.ExtractMessages_Finished -= STCUtil_ExtractMessages_Finished;
 
-            if (!_stopImportDataAsync && e != null && e.Status == ExtractMesagesStatus.Success && e.ContainsExtractedMessageFile)
+            if (!_stopImportDataAsync && e != null && e.Status == ExtractMesagesStatus.Succeeded && e.ContainsExtractedMessageFile)
             {
                 foreach (var fileInfo in e.ExtractedMessageFiles)
                 {
