@@ -2,6 +2,7 @@ using System;
 using System.ComponentModel;
 using System.Resources;
 using System.Windows.Forms;
+using Almevan.Shared;
 using Almevan.Shared.UI.Presentation;
 
 namespace Almevan.Connectors.EGate.UI.Presentation

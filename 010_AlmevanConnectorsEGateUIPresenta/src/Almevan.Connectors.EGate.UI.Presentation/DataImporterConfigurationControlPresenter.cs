@@ -1,6 +1,7 @@
 using System;
 using System.ComponentModel;
 using System.Resources;
+using Almevan.Shared;
 using Almevan.Shared.UI.Presentation;
 
 namespace Almevan.Connectors.EGate.UI.Presentation

@@ -1,5 +1,6 @@
 using System;
 using System.Resources;
+using Almevan.Shared;
 using Almevan.Shared.UI.Presentation;
 
 namespace Almevan.Connectors.EGate.UI.Presentation

@@ -11,7 +11,7 @@ namespace Almevan.Connectors.EGate
 {
     #region EGateProvider class
 
-    public class EGateProvider : BaseConnectorProvider, IConnector, IDataAccessConnector, IDataImporterConnector, ISpecificationDefinitionImporterConnector
+    public class EGateProvider : Almevan.Connectors.HL7.BaseConnectorProvider, IConnector, IDataAccessConnector, IDataImporterConnector, ISpecificationDefinitionImporterConnector
     {
         #region Constants
 
@@ -94,20 +94,20 @@ namespace Almevan.Connectors.EGate
                 // Documentation: In the GetDataAccessConnection method, using dataAccessConnection.Remove(*) before using dataAccessConnection.CreateParameterIfNotExist(*) or dataAccessConnection.Set(*) or dataAccessConnection.CreateArgumentIfNotExist(*) or dataAccessConnection.SetValue(*) can be very useful because setting an item sequence number is cumbersome. In this case, calling the Remove method is not mandatory but can keep the item list consistent (without gap in the sequence number).
                 dataAccessConnection.RemoveOtherParameters(PARAMETER_WORKING_PATH, PARAMETER_REGISTRY_HOST, PARAMETER_SCHEMA_NAME, PARAMETER_USERNAME, PARAMETER_PASSWORD);
 
-                dataAccessConnection.CreateParameterIfNotExist(PARAMETER_WORKING_PATH, true);
-                dataAccessConnection.CreateParameterIfNotExist(PARAMETER_REGISTRY_HOST, true);
-                dataAccessConnection.CreateParameterIfNotExist(PARAMETER_SCHEMA_NAME, true);
-                dataAccessConnection.CreateParameterIfNotExist(PARAMETER_USERNAME, true);
+                dataAccessConnection.CreateParameterIfNotExist(PARAMETER_WORKING_PATH, true, false);
+                dataAccessConnection.CreateParameterIfNotExist(PARAMETER_REGISTRY_HOST, true, false);
+                dataAccessConnection.CreateParameterIfNotExist(PARAMETER_SCHEMA_NAME, true, false);
+                dataAccessConnection.CreateParameterIfNotExist(PARAMETER_USERNAME, true, false);
                 dataAccessConnection.CreateParameterIfNotExist(PARAMETER_PASSWORD, true, true);
                 if (string.IsNullOrEmpty(dataAccessConnection.GetParameterValue(PARAMETER_WORKING_PATH)))
                 {
-                    dataAccessConnection.SetParameterValue(PARAMETER_WORKING_PATH, STCUtil.SearchWorkingDirectory(), true);
+                    dataAccessConnection.SetParameterValue(PARAMETER_WORKING_PATH, STCUtil.SearchWorkingDirectory(), true, false);
                 }
                 if (string.IsNullOrEmpty(dataAccessConnection.GetParameterValue(PARAMETER_REGISTRY_HOST)))
                 {
-                    dataAccessConnection.SetParameterValue(PARAMETER_REGISTRY_HOST, DEFAULT_VALUE_REGISTRY_HOST, true);
-                    dataAccessConnection.SetParameterValue(PARAMETER_SCHEMA_NAME, DEFAULT_VALUE_SCHEMA_NAME, true);
-                    dataAccessConnection.SetParameterValue(PARAMETER_USERNAME, DEFAULT_VALUE_REGISTRY_USERNAME, true);
+                    dataAccessConnection.SetParameterValue(PARAMETER_REGISTRY_HOST, DEFAULT_VALUE_REGISTRY_HOST, true, false);
+                    dataAccessConnection.SetParameterValue(PARAMETER_SCHEMA_NAME, DEFAULT_VALUE_SCHEMA_NAME, true, false);
+                    dataAccessConnection.SetParameterValue(PARAMETER_USERNAME, DEFAULT_VALUE_REGISTRY_USERNAME, true, false);
                     dataAccessConnection.SetParameterValue(PARAMETER_PASSWORD, DEFAULT_VALUE_REGISTRY_PASSWORD, true, true);
                 }
             }
@@ -162,13 +162,13 @@ namespace Almevan.Connectors.EGate
                 // Documentation: In the GetDataAccessConnectionArguments method, using dataAccessConnection.Remove(*) before using dataAccessConnection.CreateParameterIfNotExist(*) or dataAccessConnection.Set(*) or dataAccessConnection.CreateArgumentIfNotExist(*) or dataAccessConnection.SetValue(*) can be very useful because setting an item sequence number is cumbersome. In this case, calling the Remove method is not mandatory but can keep the item list consistent (without gap in the sequence number).
                 dataAccessConnection.RemoveOtherArguments(ARGUMENT_IQ_LOGICAL_NAME, ARGUMENT_PUBLISHER_LOGICAL_NAME, ARGUMENT_MESSAGE_LOGICAL_NAME, ARGUMENT_START_DATE, ARGUMENT_END_DATE, ARGUMENT_ARCHIVED_MESSAGES_ONLY, ARGUMENT_LIVE_MESSAGES_ONLY);
 
-                dataAccessConnection.CreateArgumentIfNotExist(ARGUMENT_IQ_LOGICAL_NAME, true);
-                dataAccessConnection.CreateArgumentIfNotExist(ARGUMENT_PUBLISHER_LOGICAL_NAME, true);
-                dataAccessConnection.CreateArgumentIfNotExist(ARGUMENT_MESSAGE_LOGICAL_NAME, true);
-                dataAccessConnection.CreateArgumentIfNotExist(ARGUMENT_START_DATE);
-                dataAccessConnection.CreateArgumentIfNotExist(ARGUMENT_END_DATE);
-                dataAccessConnection.CreateArgumentIfNotExist(ARGUMENT_ARCHIVED_MESSAGES_ONLY);
-                dataAccessConnection.CreateArgumentIfNotExist(ARGUMENT_LIVE_MESSAGES_ONLY);
+                dataAccessConnection.CreateArgumentIfNotExist(ARGUMENT_IQ_LOGICAL_NAME, true, false);
+                dataAccessConnection.CreateArgumentIfNotExist(ARGUMENT_PUBLISHER_LOGICAL_NAME, true, false);
+                dataAccessConnection.CreateArgumentIfNotExist(ARGUMENT_MESSAGE_LOGICAL_NAME, true, false);
+                dataAccessConnection.CreateArgumentIfNotExist(ARGUMENT_START_DATE, false, false);
+                dataAccessConnection.CreateArgumentIfNotExist(ARGUMENT_END_DATE, false, false);
+                dataAccessConnection.CreateArgumentIfNotExist(ARGUMENT_ARCHIVED_MESSAGES_ONLY, false, false);
+                dataAccessConnection.CreateArgumentIfNotExist(ARGUMENT_LIVE_MESSAGES_ONLY, false, false);
             }
 
             return new GetDataAccessConnectionArgumentsResult(param.DataAccessConnection);
