@@ -4,7 +4,6 @@ using System.Windows.Forms;
 
 using Almevan.Connectors.Iguana.UI.Presentation;
 using Almevan.Shared.UI;
-using Almevan.Shared.UI.Presentation.Services;
 using Telerik.WinControls;
 
 namespace Almevan.Connectors.Iguana.UI

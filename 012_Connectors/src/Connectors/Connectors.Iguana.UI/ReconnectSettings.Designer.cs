@@ -163,11 +163,11 @@ namespace Almevan.Connectors.Iguana.UI
         #endregion
 
         private System.Windows.Forms.ComboBox cboReconnect;
-        private Shared.UI.LabeledTextBoxControl txtTime;
+        private Almevan.Shared.UI.LabeledTextBoxControl txtTime;
         private System.Windows.Forms.TableLayoutPanel tlpMain;
         private System.Windows.Forms.Label lblReconnectToDB;
         private System.Windows.Forms.Label lblInterval;
-        private Shared.UI.LabeledTextBoxControl txtInterval;
+        private Almevan.Shared.UI.LabeledTextBoxControl txtInterval;
         private System.Windows.Forms.Panel panel1;
     }
 }

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
-using Almevan.Shared.UI.Binding;
 using Almevan.Shared.Util;
 using ChannelPropertyType = Almevan.Connectors.Iguana.UI.Presentation.ChannelPropertyType;
 

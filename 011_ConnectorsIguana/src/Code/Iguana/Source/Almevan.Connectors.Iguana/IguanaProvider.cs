@@ -12,10 +12,12 @@ using System.IO;
 using System.Linq;
 using System.Text;
 using System.Web;
+using DataAccessConnectionInformationEventArgs = Almevan.Connectors.Iguana.UI.Presentation.DataAccessConnectionInformationEventArgs;
+using DataImporterConfigurationEventArgs = Almevan.Connectors.Iguana.UI.Presentation.DataImporterConfigurationEventArgs;
 
 namespace Almevan.Connectors.Iguana
 {
-    public class IguanaProvider : BaseConnectorProvider, IDataAccessConnector, IDataImporterConnector,
+    public class IguanaProvider : Almevan.Connectors.HL7.BaseConnectorProvider, IDataAccessConnector, IDataImporterConnector,
                                  IDiagramExporterConnector, IDiagramImporterConnector,
                                  INetworkConnectionConnector, ISpecificationDefinitionExporterConnector, ISpecificationDefinitionImporterConnector
     {
