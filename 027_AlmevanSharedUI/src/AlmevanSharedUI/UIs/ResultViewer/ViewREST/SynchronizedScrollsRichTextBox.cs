@@ -59,9 +59,9 @@ namespace Almevan.Shared.UI
     /// <summary>
     /// Highlights the given range of text with the given background color
     /// </summary>
-    /// <param name="start">The index of the first highlighted character</param>
-    /// <param name="length">The number of highlighted characters</param>
-    /// <param name="color">The highlight color</param>
+    /// <param name="start">The index of the first character to highlight</param>
+    /// <param name="length">The number of characters to highlight</param>
+    /// <param name="color">The background color of the highlight</param>
     public void HighlightText(int start, int length, System.Drawing.Color color)
     {
       int selectionStart = SelectionStart;
