@@ -1,4 +1,5 @@
 using Almevan.Shared;
+using Almevan.Shared.UI.Presentation;
 
 namespace Almevan.Pinpoint.Shared.Presentation
 {

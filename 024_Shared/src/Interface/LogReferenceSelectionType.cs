@@ -10,6 +10,7 @@ namespace Almevan.Shared.HL7.UI.Presentation
         SpecificationVsFile,
         SpecificationVsSpecificationOrFile,
         SpecificationVsFileOrSpecification,
-        MessagesVsMessages
+        MessagesVsMessages,
+        xml
     }    
 }

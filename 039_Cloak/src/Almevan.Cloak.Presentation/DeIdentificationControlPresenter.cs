@@ -1,4 +1,7 @@
 using Almevan.Cloak.Common.Presentation;
+using ConfigureWebServicePresenter = Almevan.Cloak.Common.Presentation.ConfigureWebServicePresenter;
+using Adapter = Almevan.ServerAdapter.HL7.Adapter;
+using Context = Almevan.Shared.HL7.UI.Presentation.Context;
 using Almevan.Cloak.WebService.Interface;
 using Almevan.ServerAdapter;
 using Almevan.ServerAdapter.HL7;

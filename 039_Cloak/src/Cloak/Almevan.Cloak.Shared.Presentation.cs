@@ -6,6 +6,7 @@ using Almevan.Shared.HL7.UI.Presentation;
 using Almevan.Shared.UI.Presentation;
 using Almevan.ServerAdapter.HL7;
 using Almevan.Cloak.Common.Presentation;
+using ConfigureWebServicePresenter = Almevan.Cloak.Common.Presentation.ConfigureWebServicePresenter;
 
 namespace Almevan.Cloak.Shared.Presentation
 {

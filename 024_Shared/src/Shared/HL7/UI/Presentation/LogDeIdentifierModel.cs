@@ -32,6 +32,11 @@ namespace Almevan.Shared.HL7.UI.Presentation
         /// </summary>
         public int TotalMessageQuantity { get; set; }
 
+        /// <summary>
+        /// Gets or sets the number of messages loaded when only a preview of the log is loaded.
+        /// </summary>
+        public int LoadPreviewQuantity { get; set; }
+
         #endregion
     }
 }
