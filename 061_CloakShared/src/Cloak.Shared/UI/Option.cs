@@ -5,6 +5,8 @@ using System;
 using System.ComponentModel;
 using System.Linq;
 using System.Windows.Forms;
+using TabControl = Almevan.Shared.UI.TabControl;
+using TabPage = Almevan.Shared.UI.TabPage;
 
 namespace Almevan.Cloak.Shared
 {
