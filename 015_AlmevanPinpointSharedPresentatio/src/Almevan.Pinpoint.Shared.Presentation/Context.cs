@@ -1,5 +1,4 @@
 using Almevan.Shared;
-using Almevan.Shared.UI.Presentation;
 
 namespace Almevan.Pinpoint.Shared.Presentation
 {

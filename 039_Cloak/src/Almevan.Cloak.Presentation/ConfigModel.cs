@@ -3,10 +3,10 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using Almevan.Shared;
 
-namespace Almevan.Shared.UI.Presentation
+namespace Almevan.Cloak.Shared.Presentation
 {
     /// <summary>
-    /// Model of the preferences shown in a product's Option dialog, read from and written to the application settings.
+    /// Model of the preferences shown in the Cloak Option dialog, read from and written to the application settings.
     /// The dialog binds its check boxes to the properties and listens to <see cref="PropertyChanged"/>.
     /// </summary>
     public class ConfigModel : INotifyPropertyChanged
@@ -71,24 +71,6 @@ namespace Almevan.Shared.UI.Presentation
         {
             get { return _appSettings.GetAppSettingsEntry<bool>(AppSettingType.ShowDidYouKnow, true); }
             set { SetEntry(AppSettingType.ShowDidYouKnow, ShowDidYouKnow, value, nameof(ShowDidYouKnow)); }
-        }
-
-        /// <summary>
-        /// Gets or sets whether to display the element count.
-        /// </summary>
-        public bool DisplayElementCount
-        {
-            get { return _appSettings.GetAppSettingsEntry<bool>(AppSettingType.DisplayElementCount, true); }
-            set { SetEntry(AppSettingType.DisplayElementCount, DisplayElementCount, value, nameof(DisplayElementCount)); }
-        }
-
-        /// <summary>
-        /// Gets or sets whether to display the element percentage.
-        /// </summary>
-        public bool DisplayElementPercentage
-        {
-            get { return _appSettings.GetAppSettingsEntry<bool>(AppSettingType.DisplayElementPercentage, true); }
-            set { SetEntry(AppSettingType.DisplayElementPercentage, DisplayElementPercentage, value, nameof(DisplayElementPercentage)); }
         }
 
         /// <summary>
