@@ -8,7 +8,7 @@ namespace Almevan.Test.Shared.Presentation
     /// <summary>
     /// Model of the command line task detail.
     /// </summary>
-    public class CommandLineTaskDetailModel : INotifyPropertyChanged
+    public class CommandLineTaskDetailModel : BaseTaskDetailModel<CommandLineTaskDefinition>
     {
         #region Members
 
@@ -22,31 +22,14 @@ namespace Almevan.Test.Shared.Presentation
         /// Initializes a new instance of the <see cref="CommandLineTaskDetailModel"/> class.
         /// </summary>
         public CommandLineTaskDetailModel(CommandLineTaskDefinition task, bool isReadOnly, ScenarioSuiteDefinition scenarioSuite)
+            : base(task, isReadOnly, scenarioSuite)
         {
-            Task = task;
             _logsEnabled = !string.IsNullOrEmpty(task.LogsFilePath);
-            IsReadOnly = isReadOnly;
-            ScenarioSuite = scenarioSuite;
         }
 
         #endregion
 
         #region Properties
-
-        /// <summary>
-        /// The task edited through this model.
-        /// </summary>
-        public CommandLineTaskDefinition Task { get; private set; }
-
-        /// <summary>
-        /// The scenario suite the task belongs to.
-        /// </summary>
-        public ScenarioSuiteDefinition ScenarioSuite { get; private set; }
-
-        /// <summary>
-        /// Whether the task may be changed.
-        /// </summary>
-        public bool IsReadOnly { get; set; }
 
         /// <summary>
         /// The encoding of the messages of the task.
@@ -63,78 +46,6 @@ namespace Almevan.Test.Shared.Presentation
 
                 Task.Encoding = value;
                 OnPropertyChanged(nameof(Encoding));
-            }
-        }
-
-        /// <summary>
-        /// The minimum wait (ms) before the task starts.
-        /// </summary>
-        public int MinWaitBeforeStart
-        {
-            get { return Task.MinWaitBeforeStart; }
-            set
-            {
-                if (IsReadOnly || Equals(value, MinWaitBeforeStart))
-                {
-                    return;
-                }
-
-                Task.MinWaitBeforeStart = value;
-                OnPropertyChanged(nameof(MinWaitBeforeStart));
-            }
-        }
-
-        /// <summary>
-        /// The maximum wait (ms) before the task starts.
-        /// </summary>
-        public int MaxWaitBeforeStart
-        {
-            get { return Task.MaxWaitBeforeStart; }
-            set
-            {
-                if (IsReadOnly || Equals(value, MaxWaitBeforeStart))
-                {
-                    return;
-                }
-
-                Task.MaxWaitBeforeStart = value;
-                OnPropertyChanged(nameof(MaxWaitBeforeStart));
-            }
-        }
-
-        /// <summary>
-        /// The minimum wait (ms) after the task ends.
-        /// </summary>
-        public int MinWaitAfterEnd
-        {
-            get { return Task.MinWaitAfterEnd; }
-            set
-            {
-                if (IsReadOnly || Equals(value, MinWaitAfterEnd))
-                {
-                    return;
-                }
-
-                Task.MinWaitAfterEnd = value;
-                OnPropertyChanged(nameof(MinWaitAfterEnd));
-            }
-        }
-
-        /// <summary>
-        /// The maximum wait (ms) after the task ends.
-        /// </summary>
-        public int MaxWaitAfterEnd
-        {
-            get { return Task.MaxWaitAfterEnd; }
-            set
-            {
-                if (IsReadOnly || Equals(value, MaxWaitAfterEnd))
-                {
-                    return;
-                }
-
-                Task.MaxWaitAfterEnd = value;
-                OnPropertyChanged(nameof(MaxWaitAfterEnd));
             }
         }
 
@@ -212,35 +123,6 @@ namespace Almevan.Test.Shared.Presentation
 
                 Task.LogsFilePath = value;
                 OnPropertyChanged(nameof(LogsFilePath));
-            }
-        }
-
-        #endregion
-
-        #region Events
-
-        public event PropertyChangedEventHandler PropertyChanged;
-
-        #endregion
-
-        #region Methods
-
-        /// <summary>
-        /// Returns the task holding the edited values.
-        /// </summary>
-        public CommandLineTaskDefinition GetObjectFromModel()
-        {
-            return Task;
-        }
-
-        /// <summary>
-        /// Notifies the listeners that a property changed.
-        /// </summary>
-        protected void OnPropertyChanged(string propertyName)
-        {
-            if (PropertyChanged != null)
-            {
-                PropertyChanged(this, new PropertyChangedEventArgs(propertyName));
             }
         }
 

@@ -8,7 +8,7 @@ namespace Almevan.Test.Shared.Presentation
     /// <summary>
     /// Model of the HL7 file reader task detail.
     /// </summary>
-    public class HL7FileReaderTaskDetailModel : INotifyPropertyChanged
+    public class HL7FileReaderTaskDetailModel : BaseTaskDetailModel<FileReaderTaskDefinition>
     {
         #region Constructors
 
@@ -16,30 +16,13 @@ namespace Almevan.Test.Shared.Presentation
         /// Initializes a new instance of the <see cref="HL7FileReaderTaskDetailModel"/> class.
         /// </summary>
         public HL7FileReaderTaskDetailModel(FileReaderTaskDefinition task, bool isReadOnly, ScenarioSuiteDefinition scenarioSuite)
+            : base(task, isReadOnly, scenarioSuite)
         {
-            Task = task;
-            IsReadOnly = isReadOnly;
-            ScenarioSuite = scenarioSuite;
         }
 
         #endregion
 
         #region Properties
-
-        /// <summary>
-        /// The task edited through this model.
-        /// </summary>
-        public FileReaderTaskDefinition Task { get; private set; }
-
-        /// <summary>
-        /// The scenario suite the task belongs to.
-        /// </summary>
-        public ScenarioSuiteDefinition ScenarioSuite { get; private set; }
-
-        /// <summary>
-        /// Whether the task may be changed.
-        /// </summary>
-        public bool IsReadOnly { get; set; }
 
         /// <summary>
         /// Gets or sets the UseLibrary.
@@ -110,107 +93,6 @@ namespace Almevan.Test.Shared.Presentation
 
                 Task.Encoding = value;
                 OnPropertyChanged(nameof(Encoding));
-            }
-        }
-
-        /// <summary>
-        /// The minimum wait (ms) before the task starts.
-        /// </summary>
-        public int MinWaitBeforeStart
-        {
-            get { return Task.MinWaitBeforeStart; }
-            set
-            {
-                if (IsReadOnly || Equals(value, MinWaitBeforeStart))
-                {
-                    return;
-                }
-
-                Task.MinWaitBeforeStart = value;
-                OnPropertyChanged(nameof(MinWaitBeforeStart));
-            }
-        }
-
-        /// <summary>
-        /// The maximum wait (ms) before the task starts.
-        /// </summary>
-        public int MaxWaitBeforeStart
-        {
-            get { return Task.MaxWaitBeforeStart; }
-            set
-            {
-                if (IsReadOnly || Equals(value, MaxWaitBeforeStart))
-                {
-                    return;
-                }
-
-                Task.MaxWaitBeforeStart = value;
-                OnPropertyChanged(nameof(MaxWaitBeforeStart));
-            }
-        }
-
-        /// <summary>
-        /// The minimum wait (ms) after the task ends.
-        /// </summary>
-        public int MinWaitAfterEnd
-        {
-            get { return Task.MinWaitAfterEnd; }
-            set
-            {
-                if (IsReadOnly || Equals(value, MinWaitAfterEnd))
-                {
-                    return;
-                }
-
-                Task.MinWaitAfterEnd = value;
-                OnPropertyChanged(nameof(MinWaitAfterEnd));
-            }
-        }
-
-        /// <summary>
-        /// The maximum wait (ms) after the task ends.
-        /// </summary>
-        public int MaxWaitAfterEnd
-        {
-            get { return Task.MaxWaitAfterEnd; }
-            set
-            {
-                if (IsReadOnly || Equals(value, MaxWaitAfterEnd))
-                {
-                    return;
-                }
-
-                Task.MaxWaitAfterEnd = value;
-                OnPropertyChanged(nameof(MaxWaitAfterEnd));
-            }
-        }
-
-        #endregion
-
-        #region Events
-
-        public event PropertyChangedEventHandler PropertyChanged;
-
-        #endregion
-
-        #region Methods
-
-        /// <summary>
-        /// Returns the task holding the edited values.
-        /// </summary>
-        public FileReaderTaskDefinition GetObjectFromModel()
-        {
-            return Task;
-        }
-
-        /// <summary>
-        /// Notifies the listeners that a property changed.
-        /// </summary>
-        protected void OnPropertyChanged(string propertyName)
-        {
-            if (PropertyChanged != null)
-            {
-                PropertyChanged(this, new PropertyChangedEventArgs(propertyName));
             }
         }
 

@@ -8,7 +8,7 @@ namespace Almevan.Test.Shared.Presentation
     /// <summary>
     /// Model of the inbound HL7 message task detail.
     /// </summary>
-    public class InboundHL7TaskDetailModel : INotifyPropertyChanging, INotifyPropertyChanged
+    public class InboundHL7TaskDetailModel : BaseTaskDetailModel<InboundMessageTaskDefinition>, INotifyPropertyChanging
     {
         #region Members
 
@@ -22,12 +22,10 @@ namespace Almevan.Test.Shared.Presentation
         /// Initializes a new instance of the <see cref="InboundHL7TaskDetailModel"/> class.
         /// </summary>
         public InboundHL7TaskDetailModel(InboundMessageTaskDefinition task, ActionDefinition action, ScenarioSuiteDefinition scenarioSuite, bool isReadOnly)
+            : base(task, isReadOnly, scenarioSuite)
         {
-            Task = task;
             _logsEnabled = !string.IsNullOrEmpty(task.LogsFilePath);
             Action = action;
-            ScenarioSuite = scenarioSuite;
-            IsReadOnly = isReadOnly;
         }
 
         #endregion
@@ -35,24 +33,9 @@ namespace Almevan.Test.Shared.Presentation
         #region Properties
 
         /// <summary>
-        /// The task edited through this model.
-        /// </summary>
-        public InboundMessageTaskDefinition Task { get; private set; }
-
-        /// <summary>
         /// The action the task belongs to.
         /// </summary>
         public ActionDefinition Action { get; private set; }
-
-        /// <summary>
-        /// The scenario suite the task belongs to.
-        /// </summary>
-        public ScenarioSuiteDefinition ScenarioSuite { get; private set; }
-
-        /// <summary>
-        /// Whether the task may be changed.
-        /// </summary>
-        public bool IsReadOnly { get; set; }
 
         /// <summary>
         /// The encoding of the messages of the task.
@@ -69,78 +52,6 @@ namespace Almevan.Test.Shared.Presentation
 
                 Task.Encoding = value;
                 OnPropertyChanged(nameof(Encoding));
-            }
-        }
-
-        /// <summary>
-        /// The minimum wait (ms) before the task starts.
-        /// </summary>
-        public int MinWaitBeforeStart
-        {
-            get { return Task.MinWaitBeforeStart; }
-            set
-            {
-                if (IsReadOnly || Equals(value, MinWaitBeforeStart))
-                {
-                    return;
-                }
-
-                Task.MinWaitBeforeStart = value;
-                OnPropertyChanged(nameof(MinWaitBeforeStart));
-            }
-        }
-
-        /// <summary>
-        /// The maximum wait (ms) before the task starts.
-        /// </summary>
-        public int MaxWaitBeforeStart
-        {
-            get { return Task.MaxWaitBeforeStart; }
-            set
-            {
-                if (IsReadOnly || Equals(value, MaxWaitBeforeStart))
-                {
-                    return;
-                }
-
-                Task.MaxWaitBeforeStart = value;
-                OnPropertyChanged(nameof(MaxWaitBeforeStart));
-            }
-        }
-
-        /// <summary>
-        /// The minimum wait (ms) after the task ends.
-        /// </summary>
-        public int MinWaitAfterEnd
-        {
-            get { return Task.MinWaitAfterEnd; }
-            set
-            {
-                if (IsReadOnly || Equals(value, MinWaitAfterEnd))
-                {
-                    return;
-                }
-
-                Task.MinWaitAfterEnd = value;
-                OnPropertyChanged(nameof(MinWaitAfterEnd));
-            }
-        }
-
-        /// <summary>
-        /// The maximum wait (ms) after the task ends.
-        /// </summary>
-        public int MaxWaitAfterEnd
-        {
-            get { return Task.MaxWaitAfterEnd; }
-            set
-            {
-                if (IsReadOnly || Equals(value, MaxWaitAfterEnd))
-                {
-                    return;
-                }
-
-                Task.MaxWaitAfterEnd = value;
-                OnPropertyChanged(nameof(MaxWaitAfterEnd));
             }
         }
 
@@ -244,31 +155,6 @@ namespace Almevan.Test.Shared.Presentation
         #region Events
 
         public event PropertyChangingEventHandler PropertyChanging;
-
-        public event PropertyChangedEventHandler PropertyChanged;
-
-        #endregion
-
-        #region Methods
-
-        /// <summary>
-        /// Returns the task holding the edited values.
-        /// </summary>
-        public InboundMessageTaskDefinition GetObjectFromModel()
-        {
-            return Task;
-        }
-
-        /// <summary>
-        /// Notifies the listeners that a property changed.
-        /// </summary>
-        protected void OnPropertyChanged(string propertyName)
-        {
-            if (PropertyChanged != null)
-            {
-                PropertyChanged(this, new PropertyChangedEventArgs(propertyName));
-            }
-        }
 
         #endregion
     }

@@ -9,7 +9,7 @@ namespace Almevan.Test.Shared.Presentation
     /// <summary>
     /// Model of the outbound HL7 file task detail.
     /// </summary>
-    public class OutboundHL7FileTaskDetailModel : INotifyPropertyChanged
+    public class OutboundHL7FileTaskDetailModel : BaseTaskDetailModel<OutboundMessageTaskDefinition>
     {
         #region Members
 
@@ -23,31 +23,14 @@ namespace Almevan.Test.Shared.Presentation
         /// Initializes a new instance of the <see cref="OutboundHL7FileTaskDetailModel"/> class.
         /// </summary>
         public OutboundHL7FileTaskDetailModel(OutboundMessageTaskDefinition task, bool isReadOnly, ScenarioSuiteDefinition scenarioSuite)
+            : base(task, isReadOnly, scenarioSuite)
         {
-            Task = task;
             _logsEnabled = !string.IsNullOrEmpty(task.LogsFilePath);
-            IsReadOnly = isReadOnly;
-            ScenarioSuite = scenarioSuite;
         }
 
         #endregion
 
         #region Properties
-
-        /// <summary>
-        /// The task edited through this model.
-        /// </summary>
-        public OutboundMessageTaskDefinition Task { get; private set; }
-
-        /// <summary>
-        /// The scenario suite the task belongs to.
-        /// </summary>
-        public ScenarioSuiteDefinition ScenarioSuite { get; private set; }
-
-        /// <summary>
-        /// Whether the task may be changed.
-        /// </summary>
-        public bool IsReadOnly { get; set; }
 
         /// <summary>
         /// The outbound message task (the task itself).
@@ -177,78 +160,6 @@ namespace Almevan.Test.Shared.Presentation
 
                 Task.Encoding = value;
                 OnPropertyChanged(nameof(Encoding));
-            }
-        }
-
-        /// <summary>
-        /// The minimum wait (ms) before the task starts.
-        /// </summary>
-        public int MinWaitBeforeStart
-        {
-            get { return Task.MinWaitBeforeStart; }
-            set
-            {
-                if (IsReadOnly || Equals(value, MinWaitBeforeStart))
-                {
-                    return;
-                }
-
-                Task.MinWaitBeforeStart = value;
-                OnPropertyChanged(nameof(MinWaitBeforeStart));
-            }
-        }
-
-        /// <summary>
-        /// The maximum wait (ms) before the task starts.
-        /// </summary>
-        public int MaxWaitBeforeStart
-        {
-            get { return Task.MaxWaitBeforeStart; }
-            set
-            {
-                if (IsReadOnly || Equals(value, MaxWaitBeforeStart))
-                {
-                    return;
-                }
-
-                Task.MaxWaitBeforeStart = value;
-                OnPropertyChanged(nameof(MaxWaitBeforeStart));
-            }
-        }
-
-        /// <summary>
-        /// The minimum wait (ms) after the task ends.
-        /// </summary>
-        public int MinWaitAfterEnd
-        {
-            get { return Task.MinWaitAfterEnd; }
-            set
-            {
-                if (IsReadOnly || Equals(value, MinWaitAfterEnd))
-                {
-                    return;
-                }
-
-                Task.MinWaitAfterEnd = value;
-                OnPropertyChanged(nameof(MinWaitAfterEnd));
-            }
-        }
-
-        /// <summary>
-        /// The maximum wait (ms) after the task ends.
-        /// </summary>
-        public int MaxWaitAfterEnd
-        {
-            get { return Task.MaxWaitAfterEnd; }
-            set
-            {
-                if (IsReadOnly || Equals(value, MaxWaitAfterEnd))
-                {
-                    return;
-                }
-
-                Task.MaxWaitAfterEnd = value;
-                OnPropertyChanged(nameof(MaxWaitAfterEnd));
             }
         }
 
@@ -395,21 +306,7 @@ namespace Almevan.Test.Shared.Presentation
 
         #endregion
 
-        #region Events
-
-        public event PropertyChangedEventHandler PropertyChanged;
-
-        #endregion
-
-        #region Methods
-
-        /// <summary>
-        /// Returns the task holding the edited values.
-        /// </summary>
-        public OutboundMessageTaskDefinition GetObjectFromModel()
-        {
-            return Task;
-        }
+                #region Methods
 
         /// <summary>
         /// Sets the file sent: a library file or else a local file.
@@ -425,17 +322,6 @@ namespace Almevan.Test.Shared.Presentation
             Task.FilePath = string.IsNullOrEmpty(libraryFullName) ? localFullName : null;
             OnPropertyChanged(nameof(FilePath));
             OnPropertyChanged(nameof(LibraryFilePath));
-        }
-
-        /// <summary>
-        /// Notifies the listeners that a property changed.
-        /// </summary>
-        protected void OnPropertyChanged(string propertyName)
-        {
-            if (PropertyChanged != null)
-            {
-                PropertyChanged(this, new PropertyChangedEventArgs(propertyName));
-            }
         }
 
         #endregion

@@ -10,7 +10,7 @@ namespace Almevan.Test.Shared.Presentation
     /// <summary>
     /// Model of the web service (SOAP, REST) task detail.
     /// </summary>
-    public class WebServiceTaskDetailModel : INotifyPropertyChanged
+    public class WebServiceTaskDetailModel : BaseTaskDetailModel<WebServiceTaskDefinition>
     {
         #region Members
 
@@ -24,11 +24,9 @@ namespace Almevan.Test.Shared.Presentation
         /// Initializes a new instance of the <see cref="WebServiceTaskDetailModel"/> class.
         /// </summary>
         public WebServiceTaskDetailModel(WebServiceTaskDefinition task, bool isReadOnly, ScenarioSuiteDefinition scenarioSuite)
+            : base(task, isReadOnly, scenarioSuite)
         {
-            Task = task;
             _logsEnabled = !string.IsNullOrEmpty(task.LogsFilePath);
-            IsReadOnly = isReadOnly;
-            ScenarioSuite = scenarioSuite;
             Headers = new BindingList<WebServiceHeaderEntryModel>(task.Headers.Select(entry => new WebServiceHeaderEntryModel(entry)).ToList());
             Parameters = new BindingList<WebServiceQueryParam>(task.QueryParams);
         }
@@ -36,21 +34,6 @@ namespace Almevan.Test.Shared.Presentation
         #endregion
 
         #region Properties
-
-        /// <summary>
-        /// The task edited through this model.
-        /// </summary>
-        public WebServiceTaskDefinition Task { get; private set; }
-
-        /// <summary>
-        /// The scenario suite the task belongs to.
-        /// </summary>
-        public ScenarioSuiteDefinition ScenarioSuite { get; private set; }
-
-        /// <summary>
-        /// Whether the task may be changed.
-        /// </summary>
-        public bool IsReadOnly { get; set; }
 
         /// <summary>
         /// Gets or sets the WebServiceType.
@@ -248,78 +231,6 @@ namespace Almevan.Test.Shared.Presentation
         }
 
         /// <summary>
-        /// The minimum wait (ms) before the task starts.
-        /// </summary>
-        public int MinWaitBeforeStart
-        {
-            get { return Task.MinWaitBeforeStart; }
-            set
-            {
-                if (IsReadOnly || Equals(value, MinWaitBeforeStart))
-                {
-                    return;
-                }
-
-                Task.MinWaitBeforeStart = value;
-                OnPropertyChanged(nameof(MinWaitBeforeStart));
-            }
-        }
-
-        /// <summary>
-        /// The maximum wait (ms) before the task starts.
-        /// </summary>
-        public int MaxWaitBeforeStart
-        {
-            get { return Task.MaxWaitBeforeStart; }
-            set
-            {
-                if (IsReadOnly || Equals(value, MaxWaitBeforeStart))
-                {
-                    return;
-                }
-
-                Task.MaxWaitBeforeStart = value;
-                OnPropertyChanged(nameof(MaxWaitBeforeStart));
-            }
-        }
-
-        /// <summary>
-        /// The minimum wait (ms) after the task ends.
-        /// </summary>
-        public int MinWaitAfterEnd
-        {
-            get { return Task.MinWaitAfterEnd; }
-            set
-            {
-                if (IsReadOnly || Equals(value, MinWaitAfterEnd))
-                {
-                    return;
-                }
-
-                Task.MinWaitAfterEnd = value;
-                OnPropertyChanged(nameof(MinWaitAfterEnd));
-            }
-        }
-
-        /// <summary>
-        /// The maximum wait (ms) after the task ends.
-        /// </summary>
-        public int MaxWaitAfterEnd
-        {
-            get { return Task.MaxWaitAfterEnd; }
-            set
-            {
-                if (IsReadOnly || Equals(value, MaxWaitAfterEnd))
-                {
-                    return;
-                }
-
-                Task.MaxWaitAfterEnd = value;
-                OnPropertyChanged(nameof(MaxWaitAfterEnd));
-            }
-        }
-
-        /// <summary>
         /// Whether the logs are appended to the logs file.
         /// </summary>
         public bool LogsFileAppend
@@ -405,37 +316,6 @@ namespace Almevan.Test.Shared.Presentation
             {
                 System.Uri uri;
                 return System.Uri.TryCreate(Task.Uri, UriKind.Absolute, out uri) ? uri.Authority : string.Empty;
-            }
-        }
-
-        #endregion
-
-        #region Events
-
-        public event PropertyChangedEventHandler PropertyChanged;
-
-        #endregion
-
-        #region Methods
-
-        /// <summary>
-        /// Returns the task holding the edited values (headers included).
-        /// </summary>
-        public WebServiceTaskDefinition GetObjectFromModel()
-        {
-            Task.Headers.Clear();
-            Task.Headers.AddRange(Headers.Select(entry => entry.Header));
-            return Task;
-        }
-
-        /// <summary>
-        /// Notifies the listeners that a property changed.
-        /// </summary>
-        protected void OnPropertyChanged(string propertyName)
-        {
-            if (PropertyChanged != null)
-            {
-                PropertyChanged(this, new PropertyChangedEventArgs(propertyName));
             }
         }
 
