@@ -1,7 +1,3 @@
-using System;
-using System.ComponentModel;
-using System.Drawing;
-using System.Windows.Forms;
 using Almevan.Shared.UI.Presentation;
 using Almevan.Shared.UI.Resources;
 
@@ -10,94 +6,16 @@ namespace Almevan.Shared.UI
     /// <summary>
     /// Settings of the Static generator: it has none to edit; the control says what the generator does.
     /// </summary>
-    public class GeneratorSettingsStaticControl : BaseControl, IGeneratorSettingsStaticControlView
+    public class GeneratorSettingsStaticControl : GeneratorSettingsDescriptionControl<GeneratorSettingsStaticModel, StaticVariable>, IGeneratorSettingsStaticControlView
     {
-        #region Member Variables
-        private readonly GeneratorSettingsStaticControlPresenter _presenter;
-        private GeneratorSettingsStaticModel _generatorSettings;
-        private Label lblDescription;
-        #endregion
-
-        #region Events
-
-        public event EventHandler<PropertyChangedEventArgs> GeneratorSettings_PropertyChanged;
-
-        #endregion
-
         #region Constructor
 
         public GeneratorSettingsStaticControl(GeneratorSettingsStaticControlPresenter presenter)
+            : base(presenter.UnregisterView, "Generates the static value of the variable, the same in every message.")
         {
-            _presenter = presenter;
-            lblDescription = new Label { Dock = DockStyle.Top, AutoSize = true, Padding = new Padding(3), Name = "lblDescription", Text = "Generates the static value of the variable, the same in every message." };
-            BackColor = Color.White;
-            Controls.Add(lblDescription);
-            Name = "GeneratorSettingsStaticControl";
-            _presenter.RegisterView(this, Resource.ResourceManager);
+            presenter.RegisterView(this, Resource.ResourceManager);
         }
 
         #endregion
-
-        #region Properties
-
-        public GeneratorSettingsStaticModel GeneratorSettings
-        {
-            get
-            {
-                return _generatorSettings;
-            }
-            set
-            {
-                if (_generatorSettings != null)
-                {
-                    _generatorSettings.PropertyChanged -= GeneratorSettings_PropertyChangedHandler;
-                }
-
-                _generatorSettings = value;
-                ResetBinding();
-
-                if (_generatorSettings != null)
-                {
-                    _generatorSettings.PropertyChanged += GeneratorSettings_PropertyChangedHandler;
-                }
-            }
-        }
-
-        #endregion
-
-        #region Methods
-
-        public void ResetBinding()
-        {
-            Enabled = _generatorSettings == null || !_generatorSettings.IsReadOnly;
-        }
-
-        #endregion
-
-        #region Event Handlers
-
-        private void GeneratorSettings_PropertyChangedHandler(object sender, PropertyChangedEventArgs e)
-        {
-            GeneratorSettings_PropertyChanged?.Invoke(sender, e);
-        }
-
-        #endregion
-
-        protected override void Dispose(bool disposing)
-        {
-            try
-            {
-                if (disposing)
-                {
-                    if (_generatorSettings != null)
-                    {
-                        _generatorSettings.PropertyChanged -= GeneratorSettings_PropertyChangedHandler;
-                    }
-                    _presenter?.UnregisterView();
-                }
-                base.Dispose(disposing);
-            }
-            catch { }
-        }
     }
 }
