@@ -247,7 +247,7 @@ namespace Almevan.Pinpoint.Shared.Presentation
         {
             try
             {
-                ShowServerLogin(isOpening: true).Server_LoggedIn += ServerLoginPresenter_Server_LoggedIn;
+                ShowServerLogin(librarySelection: true).Server_LoggedIn += ServerLoginPresenter_Server_LoggedIn;
             }
             catch (Exception ex)
             {
@@ -528,7 +528,7 @@ namespace Almevan.Pinpoint.Shared.Presentation
                     string message = string.Format(ResourceUtil.GetResource(_resourceManager, "msgLoadingHL7MessageLog"), progress.IndexCurrentElement, progress.TotalElement < Int32.MaxValue ? progress.TotalElement.ToString() : unknownMessageNumber);
                     if (progress.IndexCurrentElement <= 1 && false == progress.Finished)
                     {
-                        _view.ShowProgressIcon(message: message, maximum: progress.TotalElement, marqueeMode: true, animationVisible: true);
+                        _view.ShowProgressIcon(message, progress.TotalElement);
                     }
                     else if (progress.IndexCurrentElement < progress.TotalElement)
                     {
@@ -1068,7 +1068,7 @@ namespace Almevan.Pinpoint.Shared.Presentation
                 string part4 = ResourceUtil.GetResource(_resourceManager, "msgFilterAndOrderToolTipPart4");
                 string part5 = ResourceUtil.GetResource(_resourceManager, "msgFilterAndOrderToolTipPart5");
                 string part6 = ResourceUtil.GetResource(_resourceManager, "msgFilterAndOrderToolTipPart6");
-                ShowInformationBox(ToolTipType.HL7DataFilter, new StringPart(part1), new StringPart(part2), new StringPart(part4), new StringPart(part5), new StringPart(part6));
+                ShowInformationBox(ToolTipType.HL7DataFilter, new StringPart(part1, StringPartType.NotSpecial), new StringPart(part2, StringPartType.NotSpecial), new StringPart(part4, StringPartType.NotSpecial), new StringPart(part5, StringPartType.NotSpecial), new StringPart(part6, StringPartType.NotSpecial));
             }
         }
 
@@ -1081,7 +1081,7 @@ namespace Almevan.Pinpoint.Shared.Presentation
                 string part3 = ResourceUtil.GetResource(_resourceManager, "msgFilterAndOrderToolTipPart3");
                 string part4 = ResourceUtil.GetResource(_resourceManager, "msgFilterAndOrderToolTipPart4");
                 string part6 = ResourceUtil.GetResource(_resourceManager, "msgFilterAndOrderToolTipPart6");
-                ShowInformationBox(ToolTipType.HL7DataOrder, new StringPart(part1), new StringPart(part3), new StringPart(part4), new StringPart(part6));
+                ShowInformationBox(ToolTipType.HL7DataOrder, new StringPart(part1, StringPartType.NotSpecial), new StringPart(part3, StringPartType.NotSpecial), new StringPart(part4, StringPartType.NotSpecial), new StringPart(part6, StringPartType.NotSpecial));
             }
         }
 
@@ -1091,7 +1091,7 @@ namespace Almevan.Pinpoint.Shared.Presentation
             if (ToolTipUtil.IsToolTipVisible(ToolTipType.HL7AddField))
             {
                 string part1 = ResourceUtil.GetResource(_resourceManager, "msgAddFieldToolTipPart1");
-                ShowInformationBox(ToolTipType.HL7AddField, new StringPart(part1));
+                ShowInformationBox(ToolTipType.HL7AddField, new StringPart(part1, StringPartType.NotSpecial));
             }
         }
 

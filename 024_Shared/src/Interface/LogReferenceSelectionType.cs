@@ -11,6 +11,8 @@ namespace Almevan.Shared.HL7.UI.Presentation
         SpecificationVsSpecificationOrFile,
         SpecificationVsFileOrSpecification,
         MessagesVsMessages,
-        xml
+        xml,
+        OpenedFiles,
+        CurrentLog
     }    
 }

@@ -52,6 +52,46 @@ namespace Almevan.Shared.HL7.UI.Presentation
         /// </summary>
         public List<MessagePointer> OriginalMessagePointers { get; set; }
 
+        /// <summary>
+        /// Gets or sets the message/segment filter of the log.
+        /// </summary>
+        public LogMessageSegmentFilterModel LogMessageSegmentFilter { get; set; }
+
+        /// <summary>
+        /// Gets or sets the data order of the log.
+        /// </summary>
+        public LogDataOrderModel LogDataOrder { get; set; }
+
+        /// <summary>
+        /// Gets the number of messages of the log, before any filter.
+        /// </summary>
+        public int TotalMessageQuantity
+        {
+            get
+            {
+                if (LowMemoryUsageModeEnabled)
+                {
+                    return OriginalMessagePointers != null ? OriginalMessagePointers.Count : 0;
+                }
+                return OriginalMessages != null ? OriginalMessages.Count : 0;
+            }
+        }
+
+        /// <summary>
+        /// Gets or sets a value indicating whether the data distribution and its fields are shown.
+        /// </summary>
+        public bool DisplayRetrieveSelectionDataDistribution { get; set; }
+
+        /// <summary>
+        /// Gets or sets a value indicating whether the messages are loaded in the background, with progress steps.
+        /// </summary>
+        public bool LazyLoad { get; set; }
+
+        /// <summary>
+        /// Gets or sets a value indicating whether the user may paste messages in the list.
+        /// </summary>
+        public bool PasteEnabled { get; set; }
+
         #endregion
     }
 }

@@ -3,6 +3,8 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Resources;
 using Almevan.Shared.HL7.Message;
+using Almevan.Shared.HL7.Util;
+using Almevan.Shared.Util;
 using Almevan.Shared.UI.Presentation;
 
 namespace Almevan.Shared.HL7.UI.Presentation
@@ -45,6 +47,31 @@ namespace Almevan.Shared.HL7.UI.Presentation
 
         public event EventHandler<EventArgs> SaveResult_Done;
 
+        /// <summary>
+        /// Occurs at each step of the loading of the messages of the log.
+        /// </summary>
+        public event EventHandler<LoadingProgressEventArgs> Loading_Step;
+
+        /// <summary>
+        /// Occurs when the result of the filters can be saved, or no longer.
+        /// </summary>
+        public event EventHandler<EnabledChangedEventArgs> SaveResultEnabled_Changed;
+
+        /// <summary>
+        /// Occurs when the user adds a data filter.
+        /// </summary>
+        public event EventHandler<EventArgs> AddFilter_Clicked;
+
+        /// <summary>
+        /// Occurs when the user adds a data order.
+        /// </summary>
+        public event EventHandler<EventArgs> AddOrder_Clicked;
+
+        /// <summary>
+        /// Occurs when the user adds a data distribution field.
+        /// </summary>
+        public event EventHandler<EventArgs> AddField_Clicked;
+
         #endregion
 
         #region Methods
@@ -71,6 +98,9 @@ namespace Almevan.Shared.HL7.UI.Presentation
                     _messageListPresenter.LoadMessage_Clicked += MessageListPresenter_LoadMessage_Clicked;
                     _messageListPresenter.ShowProfileDefinition_Clicked += MessageListPresenter_ShowProfileDefinition_Clicked;
                     _messageListPresenter.SaveResult_Done += MessageListPresenter_SaveResult_Done;
+                    _segmentFilterPresenter.ReloadLog_Required += SegmentFilterPresenter_ReloadLog_Required;
+                    _dataFilterPresenter.AddFilter_Clicked += DataFilterPresenter_AddFilter_Clicked;
+                    _dataOrderPresenter.AddOrder_Clicked += DataOrderPresenter_AddOrder_Clicked;
 
                     _view.ApplyChanges_Clicked += View_ApplyChanges_Clicked;
                     _view.Previous_Clicked += View_Previous_Clicked;
@@ -78,6 +108,8 @@ namespace Almevan.Shared.HL7.UI.Presentation
                     _view.Cancel_Clicked += View_Cancel_Clicked;
                     _view.BasicFilteringMode_Clicked += View_BasicFilteringMode_Clicked;
                     _view.AdvancedFilteringMode_Clicked += View_AdvancedFilteringMode_Clicked;
+                    _view.ImportSearchAndFilterRules_Clicked += View_ImportSearchAndFilterRules_Clicked;
+                    _view.ExportSearchAndFilterRules_Clicked += View_ExportSearchAndFilterRules_Clicked;
                 }
             }
             catch (Exception ex)
@@ -100,10 +132,14 @@ namespace Almevan.Shared.HL7.UI.Presentation
                 _view.Cancel_Clicked -= View_Cancel_Clicked;
                 _view.BasicFilteringMode_Clicked -= View_BasicFilteringMode_Clicked;
                 _view.AdvancedFilteringMode_Clicked -= View_AdvancedFilteringMode_Clicked;
+                _view.ImportSearchAndFilterRules_Clicked -= View_ImportSearchAndFilterRules_Clicked;
+                _view.ExportSearchAndFilterRules_Clicked -= View_ExportSearchAndFilterRules_Clicked;
+                StopLoading(_view.LogFilterSelection);
             }
             if (_segmentFilterPresenter != null)
             {
                 _segmentFilterPresenter.Filter_SelectionChanged -= SegmentFilterPresenter_Filter_SelectionChanged;
+                _segmentFilterPresenter.ReloadLog_Required -= SegmentFilterPresenter_ReloadLog_Required;
                 if (unregisterPanels)
                 {
                     _segmentFilterPresenter.UnregisterView();
@@ -112,6 +148,7 @@ namespace Almevan.Shared.HL7.UI.Presentation
             if (_dataFilterPresenter != null)
             {
                 _dataFilterPresenter.Filter_SelectionChanged -= DataFilterPresenter_Filter_SelectionChanged;
+                _dataFilterPresenter.AddFilter_Clicked -= DataFilterPresenter_AddFilter_Clicked;
                 if (unregisterPanels)
                 {
                     _dataFilterPresenter.UnregisterView();
@@ -120,6 +157,7 @@ namespace Almevan.Shared.HL7.UI.Presentation
             if (_dataOrderPresenter != null)
             {
                 _dataOrderPresenter.Order_SelectionChanged -= DataOrderPresenter_Order_SelectionChanged;
+                _dataOrderPresenter.AddOrder_Clicked -= DataOrderPresenter_AddOrder_Clicked;
                 if (unregisterPanels)
                 {
                     _dataOrderPresenter.UnregisterView();
@@ -162,11 +200,10 @@ namespace Almevan.Shared.HL7.UI.Presentation
                 _view.LogOrderEnabled = !logFilterSelection.LowMemoryUsageModeEnabled;
 
                 _dataFilterPresenter.DisplayData(logFilterSelection.LogDataFilter);
-                _dataOrderPresenter.DisplayData(new LogDataOrderModel
-                {
-                    SpecificationDefinition = logFilterSelection.ReferenceSpecificationDefinition,
-                    LowMemoryUsageModeEnabled = logFilterSelection.LowMemoryUsageModeEnabled
-                });
+                LogDataOrderModel order = logFilterSelection.LogDataOrder ?? new LogDataOrderModel();
+                order.SpecificationDefinition = logFilterSelection.ReferenceSpecificationDefinition;
+                order.LowMemoryUsageModeEnabled = logFilterSelection.LowMemoryUsageModeEnabled;
+                _dataOrderPresenter.DisplayData(order);
                 _segmentFilterPresenter.DisplayData(new LogMessageSegmentFilterModel { SpecificationDefinition = logFilterSelection.ReferenceSpecificationDefinition }, logFilterSelection);
             }
             catch (Exception ex)
@@ -181,6 +218,355 @@ namespace Almevan.Shared.HL7.UI.Presentation
         public void SaveResult()
         {
             _messageListPresenter.SaveResult();
+        }
+
+        /// <summary>
+        /// Shows a log in the panels; its messages are loaded first when they are not loaded yet.
+        /// </summary>
+        /// <param name="logFilterSelection">Log to show.</param>
+        /// <param name="useSelectionFilters">True to filter with the data filter and order of the log; false to keep
+        /// the data filter and order of the panels and apply them to the log.</param>
+        public void DisplayData(LogFilterSelectionModel logFilterSelection, bool useSelectionFilters)
+        {
+            try
+            {
+                if (!useSelectionFilters)
+                {
+                    logFilterSelection.LogDataFilter = _dataFilterPresenter.GetData() ?? logFilterSelection.LogDataFilter;
+                    logFilterSelection.LogDataOrder = _dataOrderPresenter.GetData() ?? logFilterSelection.LogDataOrder;
+                }
+                _view.LogFilterSelection = logFilterSelection;
+                _view.ShowDataDistribution = logFilterSelection.DisplayRetrieveSelectionDataDistribution;
+
+                if (!logFilterSelection.IsLoaded && logFilterSelection.FileMessages != null && logFilterSelection.FileMessages.Count > 0)
+                {
+                    LoadMessages(logFilterSelection);
+                }
+                else
+                {
+                    DisplayData(logFilterSelection);
+                }
+            }
+            catch (Exception ex)
+            {
+                ManageException(ErrorType.Functionnal, ex);
+            }
+        }
+
+        /// <summary>
+        /// Shows the files of a log in the file list without loading their messages; the user loads them with Refresh.
+        /// </summary>
+        /// <param name="logFilterSelection">Log whose files are shown.</param>
+        public void RefreshFileList(LogFilterSelectionModel logFilterSelection)
+        {
+            try
+            {
+                StopLoading(_view.LogFilterSelection);
+                logFilterSelection.LogDataFilter = _dataFilterPresenter.GetData() ?? logFilterSelection.LogDataFilter;
+                logFilterSelection.LogDataOrder = _dataOrderPresenter.GetData() ?? logFilterSelection.LogDataOrder;
+                _view.LogFilterSelection = logFilterSelection;
+                _segmentFilterPresenter.UpdateFileList(logFilterSelection);
+            }
+            catch (Exception ex)
+            {
+                ManageException(ErrorType.Functionnal, ex);
+            }
+        }
+
+        /// <summary>
+        /// Stops the loading of the messages; the messages read so far are shown.
+        /// </summary>
+        public void CancelLoading()
+        {
+            if (_view != null && _view.LogFilterSelection != null)
+            {
+                _view.LogFilterSelection.StopLoading();
+            }
+        }
+
+        /// <summary>
+        /// Forgets the messages of the log, and its files if asked, and empties the panels.
+        /// </summary>
+        /// <param name="clearFiles">True to also forget the files of the log.</param>
+        public void ClearMessages(bool clearFiles)
+        {
+            try
+            {
+                var selection = _view.LogFilterSelection;
+                if (selection == null)
+                {
+                    return;
+                }
+                StopLoading(selection);
+                selection.ResetMessagesAndMessagePointers();
+                selection.OriginalMessages = new List<Message.Message>();
+                selection.OriginalMessagePointers = new List<MessagePointer>();
+                if (clearFiles)
+                {
+                    selection.FileMessages = new Dictionary<OpenSaveEntry, List<string>>();
+                    selection.MessageQuantityPerFile = new Dictionary<string, int>();
+                }
+                DisplayData(selection);
+            }
+            catch (Exception ex)
+            {
+                ManageException(ErrorType.Functionnal, ex);
+            }
+        }
+
+        /// <summary>
+        /// Removes the data filters and the data orders of the panels.
+        /// </summary>
+        public void ClearDataFilterDataSortDataDistributionField()
+        {
+            try
+            {
+                var order = _dataOrderPresenter.GetData();
+                if (order != null)
+                {
+                    order.ResetDataOrders(new List<LogDataOrderEntryModel>());
+                }
+                var filter = _dataFilterPresenter.GetData();
+                if (filter != null)
+                {
+                    filter.DataFilters.Clear();
+                    _dataFilterPresenter.DisplayData(filter);
+                }
+            }
+            catch (Exception ex)
+            {
+                ManageException(ErrorType.Functionnal, ex);
+            }
+        }
+
+        /// <summary>
+        /// Asks the user for a search-and-filter settings file and applies it.
+        /// </summary>
+        public void OpenSearchAndFilterSettings()
+        {
+            try
+            {
+                string title = ResourceUtil.GetResource(_resourceManager, "ttlLogFilterSelectorControlOpenSearchAndFilterSettings");
+                OpenDialogResult result = _view.ShowOpenDialog(title, DocumentPackageType.SearchAndFilterSettings, OpenDialogType.OpenFile);
+                if (result != null && result.OpenEntries != null && result.OpenEntries.Count > 0)
+                {
+                    OpenSearchAndFilterSettings(result.OpenEntries[0]);
+                }
+            }
+            catch (Exception ex)
+            {
+                ManageException(ErrorType.Functionnal, ex);
+            }
+        }
+
+        /// <summary>
+        /// Applies the data filters and orders of a search-and-filter settings file to the log.
+        /// </summary>
+        /// <param name="openEntry">Settings file.</param>
+        public void OpenSearchAndFilterSettings(OpenSaveEntry openEntry)
+        {
+            try
+            {
+                LogFilterSelectorPreferenceUtil.UnknownVersionReading += LogFilterSelectorPreferenceUtil_UnknownVersionReading;
+                LogFilterSelectorPreference preference = LogFilterSelectorPreferenceUtil.LoadLogFilterSelectorPreference(openEntry.UsableFullName);
+                if (preference == null)
+                {
+                    return;
+                }
+
+                RecentlyOpenedFiles.AddRecentFile(DocumentPackageType.SearchAndFilterSettings, openEntry, ServerAdapter.Adapter.Instance.CurrentLibraryPath);
+
+                var order = _dataOrderPresenter.GetData() ?? new LogDataOrderModel();
+                order.ResetDataOrders(preference.DataOrders.Select(dataOrder => new LogDataOrderEntryModel(dataOrder)).ToList());
+                var filter = _dataFilterPresenter.GetData() ?? new LogDataFilterModel();
+                filter.DataFilters.Clear();
+                foreach (var dataFilter in preference.DataFilters)
+                {
+                    filter.DataFilters.Add(new LogDataFilterEntryModel(dataFilter));
+                }
+
+                var selection = _view.LogFilterSelection;
+                if (selection != null)
+                {
+                    selection.LogDataOrder = order;
+                    selection.LogDataFilter = filter;
+                    _dataFilterPresenter.UpdateFilter(selection, true);
+                }
+                else
+                {
+                    _dataFilterPresenter.DisplayData(filter);
+                }
+            }
+            catch (Exception ex)
+            {
+                ManageException(ErrorType.User, ex);
+            }
+            finally
+            {
+                LogFilterSelectorPreferenceUtil.UnknownVersionReading -= LogFilterSelectorPreferenceUtil_UnknownVersionReading;
+            }
+        }
+
+        /// <summary>
+        /// Saves the message and segment selection, the data filters and the data orders in a search-and-filter
+        /// settings file chosen by the user.
+        /// </summary>
+        public void SaveSearchAndFilterSettings()
+        {
+            try
+            {
+                string title = ResourceUtil.GetResource(_resourceManager, "ttlLogFilterSelectorControlSaveSearchAndFilterSettings");
+                SaveDialogResult result = _view.ShowSaveDialog(title, DocumentPackageType.SearchAndFilterSettings);
+                if (result == null || result.SaveEntry == null)
+                {
+                    return;
+                }
+
+                var preference = new LogFilterSelectorPreference();
+                var segmentFilter = _segmentFilterPresenter.GetData();
+                if (segmentFilter != null)
+                {
+                    if (segmentFilter.SelectedMessages != null)
+                    {
+                        preference.SelectedMessages.AddRange(segmentFilter.SelectedMessages.Keys);
+                    }
+                    if (segmentFilter.SelectedSegments != null)
+                    {
+                        preference.SelectedSegments.AddRange(segmentFilter.SelectedSegments.Keys);
+                    }
+                }
+                var filter = _dataFilterPresenter.GetData();
+                if (filter != null)
+                {
+                    preference.DataFilters.AddRange(filter.DataFilters.Select(entry => entry.GetObjectFromModel()));
+                }
+                var order = _dataOrderPresenter.GetData();
+                if (order != null)
+                {
+                    preference.DataOrders.AddRange(order.DataOrders.Select(entry => entry.GetObjectFromModel()));
+                }
+
+                LogFilterSelectorPreferenceUtil.SaveLogFilterSelectorPreference(result.SaveEntry.UsableFullName, preference);
+                RecentlyOpenedFiles.AddRecentFile(DocumentPackageType.SearchAndFilterSettings, result.SaveEntry, ServerAdapter.Adapter.Instance.CurrentLibraryPath);
+            }
+            catch (Exception ex)
+            {
+                ManageException(ErrorType.User, ex);
+            }
+        }
+
+        /// <summary>
+        /// Shows the find dialog over the messages of the list.
+        /// </summary>
+        /// <param name="focus">True to bring the message list forward first.</param>
+        public void ShowFind(bool focus)
+        {
+            if (focus)
+            {
+                _view.ShowTabMessagePage();
+            }
+            _messageListPresenter.ShowFindReplace(false);
+        }
+
+        /// <summary>
+        /// Shows the replace dialog over the messages of the list.
+        /// </summary>
+        /// <param name="focus">True to bring the message list forward first.</param>
+        public void ShowReplace(bool focus)
+        {
+            if (focus)
+            {
+                _view.ShowTabMessagePage();
+            }
+            _messageListPresenter.ShowFindReplace(true);
+        }
+
+        #endregion
+
+        #region Loading
+
+        /// <summary>
+        /// Loads the messages of the files of a log, in the background with progress steps when the log asks for
+        /// it, then shows them.
+        /// </summary>
+        private void LoadMessages(LogFilterSelectionModel selection)
+        {
+            StopLoading(selection);
+            selection.OriginalMessages = null;
+            selection.OriginalMessagePointers = null;
+            if (selection.LazyLoad)
+            {
+                selection.Loading_Progress += Selection_Loading_Progress;
+                selection.Loading_Error += Selection_Loading_Error;
+                selection.StartLoading();
+            }
+            else
+            {
+                selection.LoadMessages();
+                int count = selection.LowMemoryUsageModeEnabled ? selection.MessagePointers.Count : selection.Messages.Count;
+                Loading_Step?.Invoke(this, new LoadingProgressEventArgs(count, count, true));
+                DisplayData(selection);
+            }
+        }
+
+        /// <summary>
+        /// Stops the loading of a log and no longer listens to it.
+        /// </summary>
+        private void StopLoading(LogFilterSelectionModel selection)
+        {
+            if (selection != null)
+            {
+                selection.Loading_Progress -= Selection_Loading_Progress;
+                selection.Loading_Error -= Selection_Loading_Error;
+                selection.StopLoading();
+            }
+        }
+
+        private void Selection_Loading_Progress(object sender, LoadingProgressEventArgs e)
+        {
+            try
+            {
+                Loading_Step?.Invoke(this, e);
+                var selection = sender as LogFilterSelectionModel;
+                if (e.Finished && selection != null)
+                {
+                    selection.Loading_Progress -= Selection_Loading_Progress;
+                    selection.Loading_Error -= Selection_Loading_Error;
+                    if (_view != null && _view.LogFilterSelection == selection)
+                    {
+                        DisplayData(selection);
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                ManageException(ErrorType.Functionnal, ex);
+            }
+        }
+
+        private void Selection_Loading_Error(object sender, LoadingErrorEventArgs e)
+        {
+            var selection = sender as LogFilterSelectionModel;
+            if (selection != null)
+            {
+                selection.Loading_Progress -= Selection_Loading_Progress;
+                selection.Loading_Error -= Selection_Loading_Error;
+            }
+            Loading_Step?.Invoke(this, new LoadingProgressEventArgs(0, 0, true));
+            string title = ResourceUtil.GetResource(_resourceManager, "ttlLogFilterSelectorControl_LogReferenceSelection_Loading_Error");
+            _view.ShowError(new ErrorMessage(ErrorType.Error, title, e.Exception != null ? e.Exception.Message : title));
+        }
+
+        private void LogFilterSelectorPreferenceUtil_UnknownVersionReading(object sender, System.ComponentModel.CancelEventArgs e)
+        {
+            string title = ResourceUtil.GetResource(_resourceManager, "ttlLogFilterSelectorControlLogFilterSelectorPreferenceUnknownVersionReading");
+            string message = ResourceUtil.GetResource(_resourceManager, "lblLogFilterSelectorControlLogFilterSelectorPreferenceUnknownVersionReading");
+            _view.ShowWarning(new WarningMessage(title, message));
+        }
+
+        private void OnSaveResultEnabled_Changed(bool enabled)
+        {
+            SaveResultEnabled_Changed?.Invoke(this, new EnabledChangedEventArgs(enabled));
         }
 
         #endregion
@@ -200,6 +586,7 @@ namespace Almevan.Shared.HL7.UI.Presentation
                 {
                     return;
                 }
+                selection.LogMessageSegmentFilter = segmentFilter;
                 if (!selection.LowMemoryUsageModeEnabled)
                 {
                     selection.Messages = segmentFilter.SelectedMessagesList;
@@ -260,6 +647,7 @@ namespace Almevan.Shared.HL7.UI.Presentation
                 {
                     return;
                 }
+                selection.LogDataOrder = order;
                 var partTypes = new List<StringPartType> { StringPartType.Message, StringPartType.Unknown, StringPartType.Header, StringPartType.Footer };
                 int total = selection.SelectionType == LogReferenceSelectionType.DatabaseOrFile ? int.MaxValue : selection.TotalMessageQuantityInFiles;
                 if (!order.LowMemoryUsageModeEnabled)
@@ -268,6 +656,7 @@ namespace Almevan.Shared.HL7.UI.Presentation
                     _messageListPresenter.DisplayData(new LogMessageListModel(selection.ReferenceLibraryDocument, selection.ReferenceSpecificationDefinition, messages,
                         HL7MessageReader.GetSegmentsInMessageList(messages), order.Elements, partTypes, true, selection.IsEmptySource));
                     _view.UpdateSelectedMessageNumber(messages.Count, total);
+                    OnSaveResultEnabled_Changed(messages.Count > 0);
                 }
                 else
                 {
@@ -275,6 +664,7 @@ namespace Almevan.Shared.HL7.UI.Presentation
                     _messageListPresenter.DisplayData(new LogMessageListModel(selection.ReferenceLibraryDocument, selection.ReferenceSpecificationDefinition, pointers,
                         HL7MessageReader.GetSegmentsInMessageList(pointers), order.Elements, partTypes, selection.IsEmptySource));
                     _view.UpdateSelectedMessageNumber(pointers.Count, total);
+                    OnSaveResultEnabled_Changed(pointers.Count > 0);
                 }
                 FilterSelection_Changed?.Invoke(this, new LogFilterSelectionEventArgs(selection));
             }
@@ -287,6 +677,46 @@ namespace Almevan.Shared.HL7.UI.Presentation
         #endregion
 
         #region View and message list events
+
+        /// <summary>
+        /// The files of the log changed, or the user asked to reload them: the messages are loaded again.
+        /// </summary>
+        private void SegmentFilterPresenter_ReloadLog_Required(object sender, EventArgs e)
+        {
+            try
+            {
+                var selection = _view.LogFilterSelection;
+                if (selection != null)
+                {
+                    selection.ResetMessagesAndMessagePointers();
+                    LoadMessages(selection);
+                }
+            }
+            catch (Exception ex)
+            {
+                ManageException(ErrorType.Functionnal, ex);
+            }
+        }
+
+        private void DataFilterPresenter_AddFilter_Clicked(object sender, ObjectEventArgs e)
+        {
+            AddFilter_Clicked?.Invoke(this, e);
+        }
+
+        private void DataOrderPresenter_AddOrder_Clicked(object sender, EventArgs e)
+        {
+            AddOrder_Clicked?.Invoke(this, e);
+        }
+
+        private void View_ImportSearchAndFilterRules_Clicked(object sender, EventArgs e)
+        {
+            OpenSearchAndFilterSettings();
+        }
+
+        private void View_ExportSearchAndFilterRules_Clicked(object sender, EventArgs e)
+        {
+            SaveSearchAndFilterSettings();
+        }
 
         private void View_ApplyChanges_Clicked(object sender, EventArgs e)
         {

@@ -514,6 +514,124 @@ namespace Almevan.Shared.HL7.UI.Presentation
 
         #endregion
 
+        #region Find and replace
+
+        /// <summary>
+        /// Shows the find/replace dialog over the text of the list.
+        /// </summary>
+        /// <param name="replaceSelected">True to open the dialog on its replace part.</param>
+        public void ShowFindReplace(bool replaceSelected)
+        {
+            try
+            {
+                var data = new FindInHL7MessageFilterModel(null, _data != null ? _data.SpecificationDefinition : null, _data != null ? _data.SegmentNames : new HashSet<string>());
+                HL7FindReplacePresenter presenter = _view.ShowHL7FindReplace(false, !_view.TextReadOnly, replaceSelected, _view.SelectedText, data);
+                if (presenter != null)
+                {
+                    presenter.FindNext -= FindReplacePresenter_FindNext;
+                    presenter.Replace -= FindReplacePresenter_Replace;
+                    presenter.ReplaceAll -= FindReplacePresenter_ReplaceAll;
+                    presenter.FindNext += FindReplacePresenter_FindNext;
+                    presenter.Replace += FindReplacePresenter_Replace;
+                    presenter.ReplaceAll += FindReplacePresenter_ReplaceAll;
+                }
+            }
+            catch (Exception ex)
+            {
+                ManageException(ErrorType.Functionnal, ex);
+            }
+        }
+
+        /// <summary>
+        /// Finds the occurrences of the searched text in the displayed text.
+        /// </summary>
+        private List<System.Text.RegularExpressions.Match> FindMatches(FindReplaceEventArgs e)
+        {
+            string text = _view.Messages ?? string.Empty;
+            if (e == null || string.IsNullOrEmpty(e.FindWhat))
+            {
+                return new List<System.Text.RegularExpressions.Match>();
+            }
+            var regex = new System.Text.RegularExpressions.Regex(e.UseRegex ? e.FindWhat : System.Text.RegularExpressions.Regex.Escape(e.FindWhat),
+                e.CaseSensitive ? System.Text.RegularExpressions.RegexOptions.None : System.Text.RegularExpressions.RegexOptions.IgnoreCase);
+            return regex.Matches(text).Cast<System.Text.RegularExpressions.Match>().Where(match => match.Length > 0).ToList();
+        }
+
+        /// <summary>
+        /// Selects the next occurrence after the selection (or before it when searching up), going round the text.
+        /// </summary>
+        private void FindReplacePresenter_FindNext(object sender, FindReplaceEventArgs e)
+        {
+            try
+            {
+                var matches = FindMatches(e);
+                var presenter = sender as FindReplacePresenter;
+                if (presenter != null)
+                {
+                    presenter.SetOccurrences(matches.Count);
+                }
+                if (matches.Count == 0)
+                {
+                    return;
+                }
+                System.Text.RegularExpressions.Match next = e.SearchUp
+                    ? (matches.LastOrDefault(match => match.Index < _view.SelectionStart) ?? matches.Last())
+                    : (matches.FirstOrDefault(match => match.Index >= _view.SelectionEnd) ?? matches.First());
+                _view.SelectText(next.Index, next.Index + next.Length, next.Index);
+            }
+            catch (Exception ex)
+            {
+                ManageException(ErrorType.User, ex);
+            }
+        }
+
+        /// <summary>
+        /// Replaces the selected occurrence, then selects the next one.
+        /// </summary>
+        private void FindReplacePresenter_Replace(object sender, FindReplaceEventArgs e)
+        {
+            try
+            {
+                var selected = FindMatches(e).FirstOrDefault(match => match.Index == _view.SelectionStart && match.Index + match.Length == _view.SelectionEnd);
+                if (selected != null)
+                {
+                    _view.ReplaceText(selected.Index, selected.Index + selected.Length, e.UseRegex ? selected.Result(e.ReplaceBy ?? string.Empty) : e.ReplaceBy ?? string.Empty);
+                }
+                FindReplacePresenter_FindNext(sender, e);
+            }
+            catch (Exception ex)
+            {
+                ManageException(ErrorType.User, ex);
+            }
+        }
+
+        /// <summary>
+        /// Replaces all the occurrences, from the last one so that the positions of the others stay right.
+        /// </summary>
+        private void FindReplacePresenter_ReplaceAll(object sender, FindReplaceEventArgs e)
+        {
+            try
+            {
+                var matches = FindMatches(e);
+                for (int index = matches.Count - 1; index >= 0; index--)
+                {
+                    var match = matches[index];
+                    _view.ReplaceText(match.Index, match.Index + match.Length, e.UseRegex ? match.Result(e.ReplaceBy ?? string.Empty) : e.ReplaceBy ?? string.Empty);
+                }
+                var presenter = sender as FindReplacePresenter;
+                if (presenter != null)
+                {
+                    presenter.SetOccurrences(matches.Count);
+                }
+            }
+            catch (Exception ex)
+            {
+                ManageException(ErrorType.User, ex);
+            }
+        }
+
+        #endregion
+
         #region View events
 
         private void View_ShowAll_Clicked(object sender, EventArgs e)

@@ -17,6 +17,11 @@ namespace Almevan.Shared.HL7.UI.Presentation
 
         private BackgroundWorker _loadingWorker;
 
+        /// <summary>
+        /// Display names of the files whose messages were loaded last, or null when none are loaded.
+        /// </summary>
+        private HashSet<string> _loadedFileNames;
+
         #endregion
 
         #region Events
@@ -244,6 +249,18 @@ namespace Almevan.Shared.HL7.UI.Presentation
             get { return _loadingWorker != null && _loadingWorker.IsBusy; }
         }
 
+        /// <summary>
+        /// Gets a value indicating whether the messages of the current files are loaded.
+        /// </summary>
+        public bool IsLoaded
+        {
+            get
+            {
+                return _loadedFileNames != null && !IsLoading && FileMessages != null
+                    && _loadedFileNames.SetEquals(FileMessages.Keys.Select(file => file.DisplayFullName));
+            }
+        }
+
         #endregion
 
         #region Methods
@@ -276,6 +293,7 @@ namespace Almevan.Shared.HL7.UI.Presentation
             MessagePointers = null;
             Segments = null;
             SegmentPointers = null;
+            _loadedFileNames = null;
         }
 
         /// <summary>
@@ -304,6 +322,16 @@ namespace Almevan.Shared.HL7.UI.Presentation
             {
                 _loadingWorker.CancelAsync();
             }
+        }
+
+        /// <summary>
+        /// Loads the messages of the files in the calling thread.
+        /// </summary>
+        public void LoadMessages()
+        {
+            StopLoading();
+            ResetMessagesAndMessagePointers();
+            LoadMessages(null);
         }
 
         /// <summary>
@@ -369,6 +397,7 @@ namespace Almevan.Shared.HL7.UI.Presentation
                 Segments = MessageSegmentPair.ExtractSegmentFromMessage(messages);
             }
             IsEmptySource = files.Count == 0 && DataAccessConnection == null;
+            _loadedFileNames = new HashSet<string>(files.Select(file => file.DisplayFullName));
             ProcessedDataAccessConnection = DataAccessConnection;
         }
 
