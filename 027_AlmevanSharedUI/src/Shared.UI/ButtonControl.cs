@@ -7,6 +7,7 @@ namespace Almevan.Shared.UI
                 Primary,
                 Secondary,
                 Member,
+                Fill,
                 Default = Normal,
                 DialogBox = Normal,
                 Confirm = Highlight

@@ -2,7 +2,6 @@ using Almevan.Pinpoint.Presentation;
 using Almevan.Pinpoint.Resources;
 using Almevan.Pinpoint.Shared;
 using Almevan.Pinpoint.Shared.Presentation;
-using Almevan.Pinpoint.Util;
 using Almevan.Shared;
 using Almevan.Shared.UI;
 using Almevan.Shared.UI.Presentation;

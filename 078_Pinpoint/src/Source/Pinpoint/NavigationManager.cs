@@ -2,7 +2,6 @@ using Almevan.Pinpoint.Presentation;
 using Almevan.Pinpoint.Shared;
 using Almevan.Pinpoint.Shared.Presentation;
 using Almevan.Shared;
-using Almevan.Shared.ExceptionHandling;
 using Almevan.Shared.UI;
 using Almevan.Shared.UI.Presentation;
 

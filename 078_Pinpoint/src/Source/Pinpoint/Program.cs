@@ -1,11 +1,5 @@
 using Almevan.Pinpoint.Presentation;
-using Almevan.Pinpoint.Shared.Presentation.Util;
-using Almevan.Pinpoint.Shared.Util;
-using Almevan.Pinpoint.UI;
-using Almevan.Pinpoint.Util;
 using Almevan.Shared;
-using Almevan.Shared.ExceptionHandling;
-using Almevan.Shared.Services;
 using Almevan.Shared.UI;
 using Almevan.Shared.UI.Presentation;
 using Almevan.Shared.UI.Util;

@@ -13,6 +13,15 @@ namespace Almevan.Shared.HL7.UI.Presentation
     /// </summary>
     public class LogReferenceSelectionModel
     {
+        #region Constants
+
+        /// <summary>
+        /// Name of the <see cref="LowMemoryUsageModeEnabled"/> property, for bindings.
+        /// </summary>
+        public const string PROPERTY_LOW_MEMORY_USAGE_MODE_ENABLED = "LowMemoryUsageModeEnabled";
+
+        #endregion
+
         #region Members
 
         private BackgroundWorker _loadingWorker;

@@ -34,6 +34,7 @@ namespace Almevan.Pinpoint.Shared
         private SearchAndFilterControlPresenter _presenter;
         private LogFilterSelectionModel _logFilterReference;
         private bool _isFilterChanged;
+        private bool _handleClose;
 
         /// <summary>
         /// Required designer variable
