@@ -94,6 +94,7 @@ namespace Almevan.Shared.HL7.UI
             _chkLowMemoryUsageMode.CheckedChanged += (sender, e) => Log_LowMemoryUsageModeChanged?.Invoke(this, EventArgs.Empty);
             _clbMessages.ItemCheck += (sender, e) => RaiseAfterCheck(() => Message_SelectionChanged?.Invoke(this, EventArgs.Empty));
             _clbSegments.ItemCheck += (sender, e) => RaiseAfterCheck(() => Segment_SelectionChanged?.Invoke(this, EventArgs.Empty));
+            Files = new FilesModel();
 
             _presenter.RegisterView(this, Resources.Resource.ResourceManager);
         }

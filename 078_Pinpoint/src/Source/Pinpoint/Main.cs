@@ -32,7 +32,7 @@ namespace Almevan.Pinpoint
             this._presenter = presenter;
             this.InitializeComponent();
 
-            this.Activated += this.View_Activated;
+            this.Shown += this.View_Activated;
         }
 
         #endregion
@@ -59,7 +59,7 @@ namespace Almevan.Pinpoint
 
         private void View_Activated(object sender, EventArgs e)
         {
-            this.Activated -= this.View_Activated;
+            this.Shown -= this.View_Activated;
 
             this._presenter.RegisterView(this, Almevan.Pinpoint.Resources.Resource.ResourceManager);
         }

@@ -3011,11 +3011,7 @@ namespace Almevan.Shared.UI
                 {
                     if ((int)m.LParam == (int)PInvoke.UiaRootObjectId)
                     {
-                        m.Result = System.Windows.Automation.Provider.AutomationInteropProvider.ReturnRawElementProvider(
-                            Handle,
-                            m.WParam,
-                            m.LParam,
-                            new CxGridViewProvider(this));
+                        m.Result = ReturnRawElementProvider(m);
                         return;
                     }
                 }
@@ -3023,6 +3019,19 @@ namespace Almevan.Shared.UI
                 base.WndProc(ref m);
             }
             catch { }
+        }
+
+        /// <summary>
+        /// Gives the UI Automation provider of the grid; apart from WndProc so that WndProc runs where UI Automation is absent (Mono).
+        /// </summary>
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        private IntPtr ReturnRawElementProvider(Message m)
+        {
+            return System.Windows.Automation.Provider.AutomationInteropProvider.ReturnRawElementProvider(
+                Handle,
+                m.WParam,
+                m.LParam,
+                new CxGridViewProvider(this));
         }
 
         #endregion

@@ -24,6 +24,11 @@ namespace Almevan.Shared.HL7.UI.Presentation
         private LogDataFilterControlPresenter _dataFilterPresenter;
         private LogDataOrderControlPresenter _dataOrderPresenter;
 
+        /// <summary>
+        /// True while a log is being shown in the panels: the files it adds to the file list need no reload.
+        /// </summary>
+        private bool _displaying;
+
         #endregion
 
         #region Events
@@ -180,6 +185,7 @@ namespace Almevan.Shared.HL7.UI.Presentation
         {
             try
             {
+                _displaying = true;
                 if (logFilterSelection.OriginalMessages == null)
                 {
                     logFilterSelection.OriginalMessages = logFilterSelection.Messages;
@@ -209,6 +215,10 @@ namespace Almevan.Shared.HL7.UI.Presentation
             catch (Exception ex)
             {
                 ManageException(ErrorType.Functionnal, ex);
+            }
+            finally
+            {
+                _displaying = false;
             }
         }
 
@@ -265,11 +275,16 @@ namespace Almevan.Shared.HL7.UI.Presentation
                 logFilterSelection.LogDataFilter = _dataFilterPresenter.GetData() ?? logFilterSelection.LogDataFilter;
                 logFilterSelection.LogDataOrder = _dataOrderPresenter.GetData() ?? logFilterSelection.LogDataOrder;
                 _view.LogFilterSelection = logFilterSelection;
+                _displaying = true;
                 _segmentFilterPresenter.UpdateFileList(logFilterSelection);
             }
             catch (Exception ex)
             {
                 ManageException(ErrorType.Functionnal, ex);
+            }
+            finally
+            {
+                _displaying = false;
             }
         }
 
@@ -686,7 +701,7 @@ namespace Almevan.Shared.HL7.UI.Presentation
             try
             {
                 var selection = _view.LogFilterSelection;
-                if (selection != null)
+                if (selection != null && !_displaying)
                 {
                     selection.ResetMessagesAndMessagePointers();
                     LoadMessages(selection);

@@ -339,6 +339,7 @@ namespace Almevan.Shared.HL7.UI.Presentation
         public void LoadMessages()
         {
             StopLoading();
+            _loadingWorker = null;
             ResetMessagesAndMessagePointers();
             LoadMessages(null);
         }
@@ -395,6 +396,12 @@ namespace Almevan.Shared.HL7.UI.Presentation
                 }
             }
 
+            if (worker != null && worker != _loadingWorker)
+            {
+                // A newer loading replaced this one.
+                return;
+            }
+
             if (LowMemoryUsageModeEnabled)
             {
                 MessagePointers = messagePointers;
@@ -417,11 +424,19 @@ namespace Almevan.Shared.HL7.UI.Presentation
 
         private void LoadingWorker_ProgressChanged(object sender, ProgressChangedEventArgs e)
         {
+            if (sender != _loadingWorker)
+            {
+                return;
+            }
             OnLoadingProgress(e.UserState as LoadingProgressEventArgs);
         }
 
         private void LoadingWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
+            if (sender != _loadingWorker)
+            {
+                return;
+            }
             if (e.Error != null)
             {
                 OnLoadingError(new LoadingErrorEventArgs(e.Error));

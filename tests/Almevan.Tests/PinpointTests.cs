@@ -1,0 +1,189 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using System.Windows.Forms;
+using Almevan.Shared;
+using Almevan.Shared.HL7;
+using Almevan.Shared.HL7.UI;
+using Almevan.Shared.HL7.UI.Presentation;
+using Almevan.Shared.HL7.Util;
+using Almevan.Shared.UI;
+using Xunit;
+using ApplicationContext = Almevan.Shared.ApplicationContext;
+using Timer = System.Windows.Forms.Timer;
+
+namespace Almevan.Tests
+{
+    /// <summary>
+    /// Almevan Pinpoint: the program start, and the search-and-filter job (P2) behind its licence check.
+    /// </summary>
+    [Collection(PinpointFormsCollection.Name)]
+    public class PinpointTests
+    {
+        private const string LOG =
+            "MSH|^~\\&|ADT|HOSP|LAB|HOSP|20240101120000||ADT^A01|1|P|2.5\r" +
+            "PID|1||1001||SMITH^JOHN||19700101|M\r" +
+            "\r\n" +
+            "MSH|^~\\&|ADT|HOSP|LAB|HOSP|20240101120100||ADT^A08|2|P|2.5\r" +
+            "PID|1||1002||DOE^JANE||19800101|F\r" +
+            "\r\n" +
+            "MSH|^~\\&|ADT|HOSP|LAB|HOSP|20240101120200||ADT^A03|3|P|2.5\r" +
+            "PID|1||1003||SMITH^ANNA||19900101|F\r" +
+            "\r\n";
+
+        [Fact]
+        public void Pinpoint_WithoutLicence_StopsAtRegistrationAndCloses()
+        {
+            ApplicationContext.Instance.ApplicationCode = ApplicationCode.Pinpoint;
+            Almevan.Pinpoint.Main form = Almevan.Pinpoint.NavigationManager.Instance.ShowMain();
+
+            bool registrationShown = false;
+            bool searchAndFilterShown = true;
+            using (var timer = new Timer { Interval = 200 })
+            {
+                timer.Tick += (sender, e) =>
+                {
+                    Registration registration = Application.OpenForms.OfType<Registration>().FirstOrDefault();
+                    if (registration != null)
+                    {
+                        registrationShown = true;
+                        searchAndFilterShown = Descendants(form).OfType<Almevan.Pinpoint.Shared.SearchAndFilterControl>().Any();
+                        registration.Close();
+                    }
+                };
+                timer.Start();
+                Application.Run(form);
+            }
+
+            Assert.True(registrationShown);
+            Assert.True(form.IsDisposed);
+            Assert.False(searchAndFilterShown);
+        }
+
+        [Fact]
+        public void SearchAndFilter_LogFileWithFilterRules_KeepsTheMatchingMessages()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "pinpoint-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            string logPath = Path.Combine(folder, "adt.hl7");
+            string rulesPath = Path.Combine(folder, "smith.cxf");
+            File.WriteAllText(logPath, LOG);
+            var rules = new LogFilterSelectorPreference();
+            rules.DataFilters.Add(new DataFilter { Enabled = true, Segment = "PID", Field = 5, Component = 1, IsType = FilterIsType.AllValues, OperationType = FilterOperationType.Equal, Criteria = "SMITH" });
+            LogFilterSelectorPreferenceUtil.SaveLogFilterSelectorPreference(rulesPath, rules);
+
+            SynchronizationContext previousContext = SynchronizationContext.Current;
+            var context = new PumpedSynchronizationContext();
+            var form = new Form();
+            try
+            {
+                // The panel as Pinpoint's NavigationManager shows it, and the log selection as SearchAndFilterControlPresenter sets it.
+                var presenter = new LogFilterSelectorControlPresenter();
+                var control = new LogFilterSelectorControl(presenter) { SaveResultVisible = true, ShowDataDistribution = true, Dock = DockStyle.Fill };
+                form.Controls.Add(control);
+                form.Show();
+                // The controls created from here on keep this context (they put the Windows Forms one back by default).
+                WindowsFormsSynchronizationContext.AutoInstall = false;
+                SynchronizationContext.SetSynchronizationContext(context);
+
+                var selection = new LogFilterSelectionModel(LogReferenceSelectionType.OpenedFiles)
+                {
+                    MessageBeginningDelimiterRegex = Context.Instance.MessageBeginningDelimiterRegex,
+                    MessageEndingDelimiterRegex = Context.Instance.MessageEndingDelimiterRegex,
+                    SegmentEndingDelimiterRegex = Context.Instance.SegmentEndingDelimiterRegex,
+                    DisplayRetrieveSelectionDataDistribution = true,
+                    LazyLoad = true,
+                    LowMemoryUsageModeVisible = true,
+                    PasteEnabled = true
+                };
+                LogFilterSelectionModel shown = null;
+                var steps = new List<LoadingProgressEventArgs>();
+                presenter.FilterSelection_Changed += (sender, e) => shown = e.LogFilterSelection;
+                presenter.Loading_Step += (sender, e) => steps.Add(e);
+                presenter.DisplayData(selection, false);
+
+                // File > Open: the log is loaded in the background, then shown whole.
+                OpenSaveEntry log = Almevan.ServerAdapter.DocumentLibraryUtil.GetOpenSaveEntryFromFileName(logPath);
+                selection.LowMemoryUsageModeEnabled = HL7MessageReader.ShouldUseLargeFileModeForFiles(new[] { log.LocalFullName });
+                selection.FileMessages = new Dictionary<OpenSaveEntry, List<string>> { { log, new List<string>() } };
+                shown = null;
+                presenter.DisplayData(selection, false);
+                context.PumpUntil(() => shown != null && shown.TotalMessageQuantity == 3);
+                Assert.Equal(3, shown.LogDataOrder.SelectedMessages.Count);
+                Assert.Contains(steps, step => step.Finished);
+
+                // File > Open search and filter rules: only the messages the rules keep are listed.
+                shown = null;
+                presenter.OpenSearchAndFilterSettings(Almevan.ServerAdapter.DocumentLibraryUtil.GetOpenSaveEntryFromFileName(rulesPath));
+                context.PumpUntil(() => shown != null);
+
+                Assert.True(shown.LogDataFilter.ContainsDataFilters);
+                Assert.Equal(new[] { "1001", "1003" }, shown.LogDataOrder.SelectedMessages.Select(message => HL7MessageWriter.WriteHL7Message(message).Split('\r')[1].Split('|')[3]).ToArray());
+            }
+            finally
+            {
+                form.Dispose();
+                WindowsFormsSynchronizationContext.AutoInstall = true;
+                SynchronizationContext.SetSynchronizationContext(previousContext);
+                Directory.Delete(folder, true);
+            }
+        }
+
+        private static IEnumerable<Control> Descendants(Control parent)
+        {
+            foreach (Control child in parent.Controls)
+            {
+                yield return child;
+                foreach (Control descendant in Descendants(child))
+                {
+                    yield return descendant;
+                }
+            }
+        }
+
+        /// <summary>
+        /// The synchronization context of the test's thread: what the background loading posts back runs on that
+        /// thread while the test pumps, as it runs on the form's thread in the program.
+        /// </summary>
+        private class PumpedSynchronizationContext : SynchronizationContext
+        {
+            private readonly System.Collections.Concurrent.ConcurrentQueue<Tuple<SendOrPostCallback, object>> _posted = new System.Collections.Concurrent.ConcurrentQueue<Tuple<SendOrPostCallback, object>>();
+
+            public override void Post(SendOrPostCallback callback, object state)
+            {
+                _posted.Enqueue(Tuple.Create(callback, state));
+            }
+
+            /// <summary>
+            /// Runs the posted callbacks and the message loop until the condition holds (at most 20 seconds).
+            /// </summary>
+            public void PumpUntil(Func<bool> condition)
+            {
+                var watch = Stopwatch.StartNew();
+                while (!condition() && watch.Elapsed < TimeSpan.FromSeconds(20))
+                {
+                    Tuple<SendOrPostCallback, object> posted;
+                    while (_posted.TryDequeue(out posted))
+                    {
+                        posted.Item1(posted.Item2);
+                    }
+                    Application.DoEvents();
+                    Thread.Sleep(20);
+                }
+                Assert.True(condition());
+            }
+        }
+    }
+
+    /// <summary>
+    /// The Pinpoint tests run its forms' message loop: alone, not beside other tests.
+    /// </summary>
+    [CollectionDefinition(Name, DisableParallelization = true)]
+    public class PinpointFormsCollection
+    {
+        public const string Name = "Pinpoint forms";
+    }
+}
