@@ -687,16 +687,19 @@ namespace Almevan.Shared.HL7
                         }
                         break;
                     case FilterOperationType.Regex:
+                        // The pattern keeps its case (\D is not \d); the match ignores the case when asked.
+                        var pattern = caseSensitive ? filterCriteria : new HL7FieldMarkerService().ReplaceHL7FieldMarkers(filter.Criteria ?? string.Empty, message);
+                        var options = caseSensitive ? RegexOptions.None : RegexOptions.IgnoreCase;
                         if (filter.IsType == FilterIsType.AllValues)
                         {
-                            if (Regex.Match(validationValue, filterCriteria).Success)
+                            if (Regex.Match(validationValue, pattern, options).Success)
                             {
                                 validatedMessage = true;
                             }
                         }
                         else
                         {
-                            if (!Regex.Match(validationValue, filterCriteria).Success)
+                            if (!Regex.Match(validationValue, pattern, options).Success)
                             {
                                 validatedMessage = true;
                             }

@@ -1,0 +1,29 @@
+using System.Collections.Generic;
+using System.Linq;
+using Almevan.Shared;
+using Almevan.Shared.HL7;
+using Xunit;
+using Message = Almevan.Shared.HL7.Message.Message;
+
+namespace Almevan.Tests
+{
+    /// <summary>
+    /// The data filter rules of the search and filter (Pinpoint P2, Workgroup W13).
+    /// </summary>
+    public class HL7MessageFilterTests
+    {
+        [Fact]
+        public void FilterMessages_RegexNotCaseSensitive_KeepsTheMeaningOfUpperCaseClasses()
+        {
+            var messages = new[] { "SMITH^JOHN", "12345^X", "DOE^JANE" }
+                .Select((name, index) => Message.CreateMessageFromString("MSH|^~\\&|ADT|HOSP|LAB|HOSP|20240101120000||ADT^A01|" + index + "|P|2.5\rPID|1||100" + index + "||" + name + "\r"))
+                .ToList();
+            var nonDigits = new DataFilter { Enabled = true, Segment = "PID", Field = 5, Component = 1, IsType = FilterIsType.AllValues, OperationType = FilterOperationType.Regex, Criteria = "^\\D+$" };
+            List<List<object>> elements;
+
+            List<Message> kept = HL7MessageFilter.FilterMessages(new List<DataFilter> { nonDigits }, messages, null, false, out elements);
+
+            Assert.Equal(new[] { messages[0], messages[2] }, kept);
+        }
+    }
+}
