@@ -1,0 +1,62 @@
+using System.Linq;
+using System.Windows.Forms;
+using Almevan.Shared;
+using Almevan.Shared.UI;
+using Xunit;
+using ApplicationContext = Almevan.Shared.ApplicationContext;
+
+namespace Almevan.Tests
+{
+    /// <summary>
+    /// The programs started as Program starts them, with no licence: each stops at its registration step.
+    /// </summary>
+    [Collection(FormsCollection.Name)]
+    public class ProgramStartTests
+    {
+        [Fact]
+        public void MessagePlayer_WithoutLicence_StopsAtRegistrationAndCloses()
+        {
+            ApplicationContext.Instance.ApplicationCode = ApplicationCode.MessagePlayer;
+            var form = new Almevan.MessagePlayer.Main(new Almevan.MessagePlayer.Presentation.MainPresenter());
+
+            Assert.True(RunUntilRegistrationCancelled(form));
+            Assert.True(form.IsDisposed);
+            Assert.Empty(form.Controls.OfType<Almevan.Shared.HL7.UI.HL7MessagePlayerControl>());
+        }
+
+        [Fact]
+        public void MessageMaker_WithoutLicence_StopsAtRegistrationAndCloses()
+        {
+            ApplicationContext.Instance.ApplicationCode = ApplicationCode.MessageMaker;
+            var form = new Almevan.MessageMaker.Main(new Almevan.MessageMaker.Presentation.MainPresenter());
+
+            Assert.True(RunUntilRegistrationCancelled(form));
+            Assert.True(form.IsDisposed);
+            Assert.Empty(form.Controls.OfType<Almevan.Shared.HL7.UI.MessageGeneratorControl>());
+        }
+
+        /// <summary>
+        /// Runs the main form as Program does; the user cancels the registration dialog when it opens.
+        /// Returns whether the dialog opened.
+        /// </summary>
+        private static bool RunUntilRegistrationCancelled(Form form)
+        {
+            bool registrationShown = false;
+            using (var timer = new Timer { Interval = 200 })
+            {
+                timer.Tick += (sender, e) =>
+                {
+                    Registration registration = Application.OpenForms.OfType<Registration>().FirstOrDefault();
+                    if (registration != null)
+                    {
+                        registrationShown = true;
+                        registration.Close();
+                    }
+                };
+                timer.Start();
+                Application.Run(form);
+            }
+            return registrationShown;
+        }
+    }
+}
