@@ -1,0 +1,121 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using Almevan.Shared;
+using Almevan.Shared.Commands;
+using Almevan.Shared.HL7;
+using Almevan.Shared.HL7.Commands.ConvertXMLToHL7;
+using Almevan.Shared.HL7.Commands.DeIdentifyHL7;
+using Almevan.Shared.HL7.Commands.SearchAndFilterHL7;
+using Almevan.Shared.HL7.Util;
+using Almevan.Shared.Service;
+using Almevan.Shared.Util;
+using Almevan.Shared.Xml.Commands.DeIdentifyXml;
+using Xunit;
+
+namespace Almevan.Tests
+{
+    /// <summary>
+    /// WorkgroupConsole's commands that write result files, run through the command dispatcher as the console runs them.
+    /// </summary>
+    [Collection("De-identification (one temporary dictionary per application)")]
+    public class WorkgroupConsoleCommandTests : IDisposable
+    {
+        private const string ADT_1 = "MSH|^~\\&|LAB|HOSP|EHR|HOSP|20240101120000||ADT^A01|MSG0001|P|2.5\rPID|1||123||DOE^JOHN\r";
+        private const string ADT_2 = "MSH|^~\\&|LAB|HOSP|EHR|HOSP|20240101120500||ADT^A08|MSG0002|P|2.5\rPID|1||456||ROE^JANE\r";
+
+        private readonly string _root = Path.Combine(Path.GetTempPath(), "AlmevanConsole_" + Guid.NewGuid().ToString("N"));
+
+        public WorkgroupConsoleCommandTests()
+        {
+            Directory.CreateDirectory(Path.Combine(_root, "source"));
+        }
+
+        public void Dispose()
+        {
+            Directory.Delete(_root, true);
+        }
+
+        [Fact]
+        public void ConvertXmlToHL7_SplitByMessageCount_WritesOneMessagePerResultFile()
+        {
+            foreach (string id in new[] { "MSG0001", "MSG0002" })
+            {
+                File.WriteAllText(Path.Combine(_root, "source", id + ".xml"),
+                    "<ADT_A01><MSH><MSH.1>|</MSH.1><MSH.2>^~\\&amp;</MSH.2><MSH.3><HD.1>LAB</HD.1></MSH.3><MSH.9><MSG.1>ADT</MSG.1><MSG.2>A01</MSG.2></MSH.9>"
+                    + "<MSH.10>" + id + "</MSH.10><MSH.12><VID.1>2.5</VID.1></MSH.12></MSH><PID><PID.1>1</PID.1><PID.5><XPN.1><FN.1>DOE</FN.1></XPN.1><XPN.2>JOHN</XPN.2></PID.5></PID></ADT_A01>");
+            }
+
+            Dispatch("Convert-XML-To-HL7", Path.Combine(_root, "source"), "-r", Path.Combine(_root, "result.txt"), "-rt", "MessageCount", "1");
+
+            string[] results = { File.ReadAllText(Path.Combine(_root, "result_1.txt")), File.ReadAllText(Path.Combine(_root, "result_2.txt")) };
+            Assert.Single(results, r => r.StartsWith("MSH|^~\\&|LAB||||||ADT^A01|MSG0001||2.5\rPID|1||||DOE^JOHN\r"));
+            Assert.Single(results, r => r.Contains("|MSG0002|"));
+            Assert.False(File.Exists(Path.Combine(_root, "result_3.txt")));
+        }
+
+        [Fact]
+        public void DeIdentifyHL7_InitialFileStructure_WritesEachSourceFileDeIdentifiedUnderItsName()
+        {
+            File.WriteAllText(Path.Combine(_root, "source", "adt.hl7"), ADT_1 + "\n" + ADT_2);
+            string rules = Path.Combine(_root, "rules.cxd");
+            XmlUtil.Serialize(rules, new DeIdentificationSettings
+            {
+                Fields = new List<DeIdentificationField> { new DeIdentificationField("PID", 5, 0, string.Empty, null, new List<Variable> { new StaticVariable { ValueContent = "ANONYMOUS" } }, null) }
+            });
+
+            Dispatch("De-Identify-HL7", Path.Combine(_root, "source"), "-de", rules, "-r", Path.Combine(_root, "results"), "-rt", "InitialFileStructure");
+
+            string result = File.ReadAllText(Path.Combine(_root, "results", "adt.hl7"));
+            Assert.Contains("|MSG0001|P|2.5\rPID|1||123||ANONYMOUS\r", result);
+            Assert.Contains("|MSG0002|P|2.5\rPID|1||456||ANONYMOUS\r", result);
+            Assert.DoesNotContain("DOE", result);
+        }
+
+        [Fact]
+        public void SearchAndFilterHL7_WritesOnlyTheMessagesMatchingTheDataFilter()
+        {
+            File.WriteAllText(Path.Combine(_root, "source", "adt.hl7"), ADT_1 + "\n" + ADT_2);
+            string rules = Path.Combine(_root, "rules.cxf");
+            var preference = new LogFilterSelectorPreference();
+            preference.DataFilters.Add(new DataFilter { Enabled = true, IsType = FilterIsType.AllValues, OperationType = FilterOperationType.Equal, Criteria = "ROE", Segment = "PID", Field = 5, FieldRepetition = -1, Component = 1, SubComponent = -1 });
+            LogFilterSelectorPreferenceUtil.SaveLogFilterSelectorPreference(rules, preference);
+
+            Dispatch("Search-And-Filter-HL7", Path.Combine(_root, "source", "adt.hl7"), "-sfr", rules, "-r", Path.Combine(_root, "result.txt"));
+
+            string result = File.ReadAllText(Path.Combine(_root, "result.txt"));
+            Assert.Contains("|MSG0002|", result);
+            Assert.DoesNotContain("|MSG0001|", result);
+        }
+
+        [Fact]
+        public void DeIdentifyXml_WritesEachDocumentDeIdentifiedInTheResultsFolder()
+        {
+            File.WriteAllText(Path.Combine(_root, "source", "cda.xml"),
+                "<ClinicalDocument xmlns=\"urn:hl7-org:v3\"><recordTarget><patientRole><id extension=\"123456\" root=\"1.2.3\"/>"
+                + "<patient><name><given>Jane</given><family>Doe</family></name></patient></patientRole></recordTarget></ClinicalDocument>");
+            string rules = Path.Combine(_root, "rules.cxdx");
+            var settings = new Almevan.Shared.Xml.DeIdentificationSettings();
+            settings.Fields.Add(new Almevan.Shared.Xml.DeIdentificationField("//*[local-name()='patient']/*[local-name()='name']/*[local-name()='family']", string.Empty, null, new List<Variable> { new StaticVariable { ValueContent = "ANONYMOUS" } }));
+            XmlUtil.Serialize(rules, settings);
+
+            Dispatch("De-Identify-Xml", Path.Combine(_root, "source"), "-de", rules, "-r", Path.Combine(_root, "results"));
+
+            string result = File.ReadAllText(Path.Combine(_root, "results", "cda.xml"));
+            Assert.Contains("ANONYMOUS", result);
+            Assert.DoesNotContain("Doe", result);
+            Assert.Contains("123456", result);
+        }
+
+        /// <summary>
+        /// Runs the command line through the dispatcher with the commands of the console.
+        /// </summary>
+        private static void Dispatch(params string[] args)
+        {
+            var dispatcher = new CommandDispatcherService(log4net.LogManager.GetLogger(typeof(WorkgroupConsoleCommandTests)));
+            dispatcher.WithCommands(new List<ICommand> { new ConvertXMLToHL7Command(), new DeIdentifyHL7Command(), new DeIdentifyXmlCommand(), new SearchAndFilterHL7Command() });
+            dispatcher.DispatchCommand(args);
+        }
+    }
+}
