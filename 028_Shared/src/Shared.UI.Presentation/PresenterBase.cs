@@ -81,10 +81,11 @@ namespace Almevan.Shared.UI.Presentation
       /// </summary>
       /// <param name="view">The view.</param>
       /// <param name="resourceManager">The resource manager.</param>
-      protected void RegisterView(IBaseView view, System.Resources.ResourceManager resourceManager)
+      protected bool RegisterView(IBaseView view, System.Resources.ResourceManager resourceManager)
       {
          _view = view;
          _resourceManager = resourceManager;
+         return true;
       }
 
       protected bool RegisterView(IBaseView view, System.Resources.ResourceManager resourceManager, bool validateLicense)

@@ -133,7 +133,7 @@ namespace Almevan.Cloak.Presentation
                     }
                     else
                     {
-                        _deIdentificationPresenter.StartNewDeIdentificationRules();
+                        _deIdentificationPresenter.StartNewDeIdentificationSettings();
                     }
                 }
             }
@@ -158,7 +158,7 @@ namespace Almevan.Cloak.Presentation
                     }
                     else
                     {
-                        _deIdentificationPresenter.StartNewDeIdentificationRules();
+                        _deIdentificationPresenter.StartNewDeIdentificationSettings();
                     }
 
                     _deIdentificationPresenter.OpenLog(new OpenSaveEntry(path));
@@ -179,7 +179,7 @@ namespace Almevan.Cloak.Presentation
         {
             OpenSaveEntry result = null;
 
-            var deIdentificationRulesPath = Context.Instance.DeIdentificationRulesPath;
+            var deIdentificationRulesPath = Almevan.Shared.HL7.UI.Presentation.Context.Instance.DeIdentificationSettingsPath;
             if (!string.IsNullOrEmpty(deIdentificationRulesPath))
             {
                 if (File.Exists(deIdentificationRulesPath))
