@@ -7,6 +7,12 @@ namespace Almevan.Shared {
     /// </summary>
     public class LoadingProgressEventArgs : EventArgs {
 
+        /// <summary>
+        /// A progress with no element yet (derived event args set their own step).
+        /// </summary>
+        public LoadingProgressEventArgs() {
+        }
+
         public LoadingProgressEventArgs(int indexCurrentElement, int totalElement)
             : this(indexCurrentElement, totalElement, false) {
         }
