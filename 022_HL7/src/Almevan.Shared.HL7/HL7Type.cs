@@ -44,6 +44,22 @@ namespace Almevan.Shared.HL7
         /// <summary>
         /// DataTypeComponent type.
         /// </summary>
-        DataTypeComponent
+        DataTypeComponent,
+        /// <summary>
+        /// Segment type (image key of the segment nodes).
+        /// </summary>
+        SEGMENT,
+        /// <summary>
+        /// Field type (image key of the field nodes).
+        /// </summary>
+        FIELD,
+        /// <summary>
+        /// Component type (image key of the component nodes).
+        /// </summary>
+        COMPONENT,
+        /// <summary>
+        /// SubComponent type (image key of the sub-component nodes).
+        /// </summary>
+        SUBCOMPONENT
     }
 }

@@ -16,6 +16,27 @@ namespace Almevan.Shared.HL7
         AdvancedFieldAnalysis,
         Canceled,
         Finished,
-        CollectMessageFlows
+        CollectMessageFlows,
+        ReverseEngineeringProcess,
+        INITIALIZATION,
+        REVERSEENGINEERINGOPTIONS,
+        SEGMENTANALYSIS,
+        FIELDANALYSIS,
+        DATATYPEANALYSIS,
+        MESSAGEFLOWSANALYSIS,
+        REVERSEENGINEERINGDONE,
+        SelectLogSource,
+        SelectLogMessages,
+        SelectDistribution,
+        ApplicationIdentification,
+        SpecificationConstruction,
+        Export,
+        ControlCharacter,
+        ConstructMessagesModel,
+        CollectAllMessages,
+        AddingSegments,
+        CollectNodeMessageFlows,
+        DataTypeAnalysis,
+        ProbabilisticFieldAnalysis
     }
 }

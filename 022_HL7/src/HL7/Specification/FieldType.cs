@@ -4,6 +4,13 @@ namespace Almevan.Shared.HL7.Specification
     {
         Field,
         Component,
-        SubComponent
+        SubComponent,
+        DataType,
+        SubField,
+        SegmentField,
+        ReferencedField,
+        MAIN_FIELD = Field,
+        REGULAR_FIELD = Component,
+        SUB_FIELD = SubComponent
     }
 }

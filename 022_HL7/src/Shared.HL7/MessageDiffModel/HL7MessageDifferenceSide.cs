@@ -25,7 +25,15 @@ namespace Almevan.Shared.HL7
 		ShowAllFilterElements = 4,
 		CompareIgnoreCase = 8,
 		UseStrictUsageComparison = 16,
-		UseFuzzyMatching = 32
+		UseFuzzyMatching = 32,
+		IgnoreInvalidTriggerEvents = 64,
+		CompareNote = 128,
+		AssumeNotUnderstoodEqualsCompare = 256,
+		Unknown = None,
+		CompareItemsByPosition = CompareFieldByPosition,
+		ComparisonGlobal = CompareFieldByPosition,
+		NoPositionDifferenceAnalysis = CompareFieldByPosition,
+		DisplayNoWantedAttributes = ShowAllFilterElements
 	}
 
 	public enum HL7MessageComparisonFilterType
@@ -39,6 +47,15 @@ namespace Almevan.Shared.HL7
 		Both = 0,
 		Specification1 = 1,
 		Specification2 = 2,
-		None = 3
+		None = 3,
+		Unknown = 4,
+		Unspecified = 5,
+		Generic = 6,
+		Conformance = 7,
+		RoutingInterface = 8,
+		Bidirectional = Both,
+		NotApplicable = Both,
+		LeftToRight = Specification1,
+		RightToLeft = Specification2
 	}
 }

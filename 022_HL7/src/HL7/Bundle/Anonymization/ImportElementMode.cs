@@ -16,6 +16,14 @@ namespace Almevan.Shared.HL7
         /// <summary>
         /// Import only missing element
         /// </summary>
-        ImportMissing
+        ImportMissing,
+        /// <summary>
+        /// Create the elements (nothing exists yet)
+        /// </summary>
+        Create,
+        /// <summary>
+        /// No import mode chosen
+        /// </summary>
+        Undefined
     }
 }

@@ -47,6 +47,10 @@ namespace Almevan.Shared.UI.Presentation
         InProgress,
         Succeeded,
         Failed,
-        Skipped
+        Skipped,
+        Warning,
+        InteractionNeeded,
+        Success = Succeeded,
+        Ended = Succeeded
     }
 }
