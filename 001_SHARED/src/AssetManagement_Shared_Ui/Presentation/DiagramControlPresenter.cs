@@ -14,6 +14,9 @@ using Almevan.Connectors.Util;
 using Almevan.Report.Util;
 using Almevan.ServerAdapter;
 using System.Drawing.Imaging;
+using ResourceUtil = Almevan.Shared.Util.ResourceUtil;
+using FileUtil = Almevan.Shared.Util.FileUtil;
+using DiagramUtil = Almevan.Connectors.Util.DiagramUtil;
 
 namespace Almevan.AssetManagement.Shared.Presentation
 {

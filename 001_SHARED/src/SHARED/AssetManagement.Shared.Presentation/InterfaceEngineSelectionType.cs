@@ -4,6 +4,7 @@ namespace Almevan.AssetManagement.Shared.Presentation
     {
         Messages,
         ExcelFile,
-        InterfaceEngine
+        InterfaceEngine,
+        Log = Messages
     }
 }

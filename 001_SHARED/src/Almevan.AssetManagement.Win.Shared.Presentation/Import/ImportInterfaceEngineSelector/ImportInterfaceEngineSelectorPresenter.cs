@@ -8,6 +8,8 @@ using Almevan.Shared;
 using Almevan.Shared.HL7.UI.Presentation;
 using Almevan.Shared.UI.Presentation;
 using Almevan.Shared.Util;
+using ResourceUtil = Almevan.Shared.Util.ResourceUtil;
+using DiagramUtil = Almevan.Connectors.Util.DiagramUtil;
 
 namespace Almevan.AssetManagement.Shared.Presentation
 {

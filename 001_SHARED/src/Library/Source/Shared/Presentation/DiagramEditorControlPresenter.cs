@@ -14,6 +14,8 @@ using System.ComponentModel;
 using System.IO;
 using System.Linq;
 using System.Resources;
+using ResourceUtil = Almevan.Shared.Util.ResourceUtil;
+using LibraryUtil = Almevan.Shared.Util.LibraryUtil;
 
 namespace Almevan.AssetManagement.Shared.Presentation
 {
@@ -689,9 +691,9 @@ namespace Almevan.AssetManagement.Shared.Presentation
                 _stopProcess = false;
                 if (logReferenceSelection != null)
                 {
-                    if ((logReferenceSelection.SelectionType == LogReferenceSelectionType.Routing && logReferenceSelection.DataAccessConnection != null) || (logReferenceSelection.SelectionType != LogReferenceSelectionType.Routing && logReferenceSelection.FileMessages != null))
+                    if ((logReferenceSelection.SelectionType == LogReferenceSelectionType.DatabaseOrFile && logReferenceSelection.DataAccessConnection != null) || (logReferenceSelection.SelectionType != LogReferenceSelectionType.DatabaseOrFile && logReferenceSelection.FileMessages != null))
                     {
-                        _totalMessageCount = logReferenceSelection.SelectionType == LogReferenceSelectionType.Routing ? int.MaxValue : logReferenceSelection.TotalMessageQuantityInFiles;
+                        _totalMessageCount = logReferenceSelection.SelectionType == LogReferenceSelectionType.DatabaseOrFile ? int.MaxValue : logReferenceSelection.TotalMessageQuantityInFiles;
                         _diagram = new Almevan.Shared.Diagram
                         {
                             RootItem = new DiagramItem()
@@ -702,7 +704,7 @@ namespace Almevan.AssetManagement.Shared.Presentation
                         DataImporterUtil.ImportDataAsync_EntryRead -= DataImporterUtil_ImportData_EntryRead;
                         DataImporterUtil.ImportDataAsync_Finished -= DataImporterUtil_ImportData_Finished;
                         UpdateMessageLoadingStatus(new LoadingProgressEventArgs(0, _totalMessageCount));
-                        if (logReferenceSelection.SelectionType == LogReferenceSelectionType.Routing)
+                        if (logReferenceSelection.SelectionType == LogReferenceSelectionType.DatabaseOrFile)
                         {
                             _importSource = new DiagramImportSource(logReferenceSelection.DataAccessConnection);
                             _diagram.ImportSourceManager.AddImportSource(_importSource);
