@@ -1,0 +1,219 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Resources;
+using System.Windows.Forms;
+using Almevan.AssetManagement.Shared.Presentation;
+using Almevan.Shared;
+using Almevan.Shared.UI.Presentation;
+using Xunit;
+
+namespace Almevan.Tests
+{
+    /// <summary>
+    /// W23, design an interface diagram: the diagram editor as the Workgroup program drives it.
+    /// </summary>
+    public class DiagramEditorTests : IDisposable
+    {
+        /// <summary>The texts the editor shows (a missing one shows its key).</summary>
+        private static readonly ResourceManager Resources = new ResourceManager("Almevan.Shared.UI.Presentation.Resources.Resource", typeof(PresenterBase).Assembly);
+
+        private readonly string _folder = Path.Combine(Path.GetTempPath(), "almevan-diagram-" + Guid.NewGuid().ToString("N"));
+
+        public DiagramEditorTests()
+        {
+            Directory.CreateDirectory(_folder);
+        }
+
+        public void Dispose()
+        {
+            Directory.Delete(_folder, true);
+        }
+
+        [Fact]
+        public void DrawTwoSystemsAndADataflow_SaveAndOpen_GivesTheSameDiagram()
+        {
+            var editorView = new EditorView(Path.Combine(_folder, "interfaces.diagram"));
+            var editor = new DiagramEditorControlPresenter();
+            editor.RegisterView(editorView, Resources);
+            editor.StartNewDiagram();
+            var canvas = editorView.Canvas;
+
+            // Two systems dropped from the Drawings toolbox, then renamed in place.
+            var lab = canvas.DropSystem("Lab");
+            var his = canvas.DropSystem("HIS");
+
+            // "New dataflow" from the Lab, a click on the HIS, Enter: the name asked is kept.
+            canvas.RaiseNewDataflow(lab);
+            canvas.RaiseAddToDataflow(his);
+            canvas.PerformAction("lblDiagramControl_MenuEntry_SaveDataflow");
+
+            Assert.True(editorView.Changed);
+            editorView.RaiseSave();
+            Assert.False(editorView.Changed);
+
+            var reader = new EditorView(editorView.File);
+            var readerPresenter = new DiagramEditorControlPresenter();
+            readerPresenter.RegisterView(reader, Resources);
+            readerPresenter.OpenDiagram(new OpenSaveEntry(editorView.File));
+
+            var diagram = reader.Canvas.Diagram;
+            Assert.Equal(new[] { "HIS", "Lab" }, diagram.RootItem.Items.Select(p => p.Name).OrderBy(p => p));
+            var dataflow = Assert.Single(diagram.Dataflows);
+            Assert.Equal("Lab to HIS", dataflow.Name);
+            var segment = Assert.Single(dataflow.Segments);
+            Assert.Equal(lab.Id, segment.Item1.Id);
+            Assert.Equal(his.Id, segment.Item2.Id);
+            Assert.Empty(editorView.Errors.Concat(canvas.Errors).Concat(reader.Errors));
+        }
+
+        /// <summary>The diagram editor window: saves to a fixed file, remembers whether the diagram changed.</summary>
+        private class EditorView : FakeBaseView, IDiagramEditorControlView, IBaseView
+        {
+            public readonly string File;
+            public CanvasView Canvas;
+            public bool Changed;
+
+            public EditorView(string file)
+            {
+                File = file;
+            }
+
+            public event EventHandler<CancelEventArgs> ParentForm_Closing;
+            public event EventHandler<RecentFilesNeededEventArgs> RecentDiagrams_Needed;
+            public event EventHandler<ObjectEventArgs> RecentDiagram_Clicked;
+            public event EventHandler<EventArgs> StartNew_Clicked;
+            public event EventHandler<EventArgs> Open_Clicked;
+            public event EventHandler<EventArgs> Save_Clicked;
+            public event EventHandler<EventArgs> SaveAs_Clicked;
+            public event EventHandler<ActionsNeededEventArgs> Actions_Needed;
+            public event EventHandler<ActionsNeededEventArgs> ToolsConvertInterfaceEngine_Needed;
+            public event EventHandler<EventArgs> ImportDiagram_Clicked;
+            public event EventHandler<EventArgs> LoadingCancel_Clicked;
+
+            public void RaiseSave()
+            {
+                Save_Clicked(this, EventArgs.Empty);
+            }
+
+            public DiagramControlPresenter ShowDiagramControl()
+            {
+                var presenter = new DiagramControlPresenter();
+                Canvas = new CanvasView();
+                presenter.RegisterView(Canvas, Resources);
+                return presenter;
+            }
+
+            public new SaveDialogResult ShowSaveDialog(OpenSaveLibraryItemModel data) { return new SaveDialogResult(new OpenSaveEntry(File)); }
+            public new void UpdateFileNameHeader(string fileName) { }
+            public new void UpdateChangeStatus(bool isChanged) { Changed = isChanged; }
+            public new void ShowSavingIcon() { }
+            public new void HideSavingIcon() { }
+
+            public ImportInterfaceEngineSelectorPresenter ShowImportDataflowSelector() { throw new NotSupportedException(); }
+            public ImportDiagramSelectorPresenter ShowImportDiagramSelector(InterfaceEngineSelectionType selectionType, TableViewModel tableView) { throw new NotSupportedException(); }
+            public InterfaceEngineConnectionSelectorPresenter ShowInterfaceEngineConnectionSelector(InterfaceEngineConnectionSelectorModel data) { throw new NotSupportedException(); }
+            public void UnstackControl() { throw new NotSupportedException(); }
+        }
+
+        /// <summary>The drawing canvas: forwards the changes of the diagram as the diagram control does, keeps the dataflow being drawn.</summary>
+        private class CanvasView : FakeBaseView, IDiagramControlView, IBaseView
+        {
+            private DiagramModel _diagram;
+
+            public event EventHandler<PropertyChangingEventArgs> DiagramItem_PropertyChanging;
+            public event EventHandler<PropertyChangedEventArgs> DiagramItem_PropertyChanged;
+            public event EventHandler<ObjectEventArgs> Diagram_Item_Added;
+            public event EventHandler<ObjectEventArgs> DiagramItem_DoubleClick;
+            public event EventHandler<ObjectEventArgs> Move_DiagramItems;
+            public event EventHandler<InsertItemInDataflowEventArgs> Insert_DiagramItem;
+            public event EventHandler<AddDataflowEventArgs> DiagramItem_AddDataflow_BeforeClick;
+            public event EventHandler<AddDataflowEventArgs> DiagramItem_AddDataflow_Clicked;
+            public event EventHandler<CreateDataflowEventArgs> Diagram_CreateDataflow_Clicked;
+            public event EventHandler<ObjectEventArgs> Diagram_NewDataflow_Clicked;
+            public event EventHandler<ObjectEventArgs> Diagram_JoinDataflow_Clicked;
+            public event EventHandler<EventArgs> Drawings_Dataflow_MouseEnter;
+            public event EventHandler<EventArgs> Drawings_Dataflow_MouseLeave;
+            public event EventHandler<ObjectEventArgs> DataflowSegment_MouseHover;
+            public event EventHandler<EventArgs> DataflowSegment_MouseLeave;
+            public event EventHandler<ObjectEventArgs> DataflowSegmentItem_MouseHover;
+            public event EventHandler<EventArgs> DataflowSegmentItem_MouseLeave;
+            public event EventHandler<DiagramActionsNeededEventArgs> Actions_Needed;
+            public event EventHandler<ObjectEventArgs> NavigationBar_Breadcrumb_Clicked;
+            public event EventHandler<EventArgs> OpenTableView_Clicked;
+
+            public DiagramModel Diagram
+            {
+                get { return _diagram; }
+                set
+                {
+                    _diagram = value;
+                    _diagram.PropertyChanging += (sender, e) => DiagramItem_PropertyChanging(sender, e);
+                    _diagram.PropertyChanged += (sender, e) => DiagramItem_PropertyChanged(sender, e);
+                }
+            }
+
+            public DataflowModel SelectedDataflow { get; private set; }
+            public List<DiagramItemModel> SelectedDiagramItemsModels { get { return new List<DiagramItemModel>(); } }
+            public bool DataflowEditionMode { get; private set; }
+
+            public DiagramItemModel DropSystem(string name)
+            {
+                var item = new DiagramItemModel();
+                Diagram_Item_Added(this, new ObjectEventArgs(item));
+                item.Name = name;
+                return item;
+            }
+
+            public void RaiseNewDataflow(DiagramItemModel item)
+            {
+                Diagram_NewDataflow_Clicked(this, new ObjectEventArgs(item));
+            }
+
+            public void RaiseAddToDataflow(DiagramItemModel item)
+            {
+                var args = new AddDataflowEventArgs(SelectedDataflow, item);
+                DiagramItem_AddDataflow_BeforeClick(this, args);
+                Assert.False(args.Cancel);
+                DiagramItem_AddDataflow_Clicked(this, args);
+            }
+
+            public void PerformAction(string resourceKey)
+            {
+                var args = new DiagramActionsNeededEventArgs((List<DataflowModel>)null);
+                Actions_Needed(this, args);
+                args.Actions.Single(p => p.DisplayName.Contains(resourceKey)).PerformAction();
+            }
+
+            public new SimpleTextEntryDialogResult ShowSimpleTextEntry(SimpleTextEntryArgs args) { return new SimpleTextEntryDialogResult(DialogResult.OK, "Lab to HIS"); }
+
+            public void StartNewDataflow(DiagramItemModel diagramItem, DataflowModel dataflow) { SelectedDataflow = dataflow; DataflowEditionMode = true; }
+            public void SaveDataflow() { DataflowEditionMode = false; }
+            public void CancelDataflow() { DataflowEditionMode = false; SelectedDataflow = null; }
+            public void AddDiagramItem(DiagramItemModel diagramItem, bool fromAddDevice) { }
+            public void AddDataflow(DataflowModel dataflow) { }
+            public void RefreshDataflow(DataflowModel dataflow) { }
+            public void RenameDiagramItem(DiagramItemModel diagramItem) { }
+            public void BrowseInGroup(DiagramItemModel diagram) { _diagram.CurrentDiagramGroup = diagram; }
+
+            public ExportInterfaceSelectorPresenter ShowExportDataflowSelector(ExportInterfaceSelectorModel data) { throw new NotSupportedException(); }
+            public DataflowSegmentInformationPresenter ShowDataflowSegmentInformation(DataflowSegmentInformationModel data) { throw new NotSupportedException(); }
+            public EditDataflowSegmentPresenter ShowEditDataflowSegment(DataflowSegmentInformationModel data) { throw new NotSupportedException(); }
+            public DataflowSegmentItemInformationPresenter ShowDataflowSegmentItemInformation(DataflowSegmentItemInformationModel data) { throw new NotSupportedException(); }
+            public EditDataflowSegmentItemPresenter ShowEditDataflowSegmentItem(DataflowSegmentItemInformationModel data) { throw new NotSupportedException(); }
+            public void Reset() { throw new NotSupportedException(); }
+            public void RemoveDiagramItem(DiagramItemModel diagramItem) { throw new NotSupportedException(); }
+            public void RemoveDataflow(DataflowModel dataflow) { throw new NotSupportedException(); }
+            public void SetSelectedDataflow(DataflowModel dataflow) { throw new NotSupportedException(); }
+            public Rectangle GetAvailableSpace(Size neededSize) { throw new NotSupportedException(); }
+            public Rectangle GetAvailableSpace(DiagramItemModel itemModel, DiagramItemModel groupModel, bool pasteAction) { throw new NotSupportedException(); }
+            public void MoveDiagramItemInGroup(DiagramItemModel itemModel, Point location, DiagramItemModel groupModel, bool fromCut) { throw new NotSupportedException(); }
+            public void ManageCanCreateDataflow(bool canCreateDataflow) { throw new NotSupportedException(); }
+            public TableViewControlPresenter ShowTableView(TableViewModel tableView) { throw new NotSupportedException(); }
+            public Image GetImage() { throw new NotSupportedException(); }
+        }
+    }
+}
