@@ -61,6 +61,25 @@ namespace Almevan.Shared
         }
 
         /// <summary>
+        /// Adds the items: with one ListChanged reset at the end when <paramref name="resetBindings"/> is set
+        /// (the list is loaded anew), else with one ItemAdded per item (rows added to a bound list).
+        /// </summary>
+        public void AddRange(IEnumerable<T> items, bool resetBindings)
+        {
+            if (resetBindings)
+            {
+                AddRange(items);
+            }
+            else if (items != null)
+            {
+                foreach (T item in items.ToList())
+                {
+                    Add(item);
+                }
+            }
+        }
+
+        /// <summary>
         /// Replaces the items by the given ones, raising one ListChanged reset at the end.
         /// </summary>
         public void ResetList(IEnumerable<T> items)
