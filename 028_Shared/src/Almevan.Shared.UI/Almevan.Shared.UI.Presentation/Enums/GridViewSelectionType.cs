@@ -12,5 +12,9 @@ namespace Almevan.Shared.UI.Presentation
         Cell = 4,
         RightHeader = 5,
         RightClick = 6,
+        /// <summary>
+        /// Right click on a cell of a data row (the grid raises it as <see cref="Row"/> with the column name).
+        /// </summary>
+        CellRight = Row,
     }
 }
