@@ -6,7 +6,7 @@ using Almevan.Test.BusinessObject.Resources;
 
 namespace Almevan.Test.BusinessObject
 {
-    public static class ExecutionStatusUtil
+    public static partial class ExecutionStatusUtil
     {
         public static String GetDisplayName(this ExecutionStatus executionStatus)
         {

@@ -204,7 +204,7 @@ namespace Almevan.Test.Shared
             return NavigationManager.Instance.ShowMessageValidationControl(this);
         }
 
-        public MessageGapAnalysisControlPresenter ShowMessageComparisonControl(Almevan.Shared.HL7.UI.Presentation.MessageGapAnalysisModel data)
+        public MessageGapAnalysisControlPresenter ShowMessageComparisonControl(Almevan.Shared.HL7.UI.Presentation.MessageGapAnalysisConfigModel data)
         {
             return NavigationManager.Instance.ShowMessageGapAnalysisControl(this, data);
         }

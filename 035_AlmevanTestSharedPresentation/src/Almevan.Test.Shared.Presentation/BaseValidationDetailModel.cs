@@ -36,6 +36,22 @@ namespace Almevan.Test.Shared.Presentation
         public bool IsReadOnly { get; set; }
 
         /// <summary>
+        /// Whether an enabled basic validation exists.
+        /// </summary>
+        public bool ContainsActiveBasicValidation
+        {
+            get { return BasicValidations != null && BasicValidations.Any(entry => entry.Enabled); }
+        }
+
+        /// <summary>
+        /// Whether an enabled data set validation exists.
+        /// </summary>
+        public bool ContainsActiveDataSetValidations
+        {
+            get { return DataSetValidations != null && DataSetValidations.Any(entry => entry.Enabled); }
+        }
+
+        /// <summary>
         /// Whether an enabled XML validation exists.
         /// </summary>
         public bool ContainsActiveXMLValidation

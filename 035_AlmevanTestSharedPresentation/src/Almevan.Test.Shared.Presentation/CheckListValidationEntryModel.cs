@@ -23,6 +23,18 @@ namespace Almevan.Test.Shared.Presentation
 
         #region Properties
 
+        /// <summary>
+        /// The statuses the user can give to a check list entry.
+        /// </summary>
+        public static List<ExecutionStatus> AvailableStatus
+        {
+            get { return new List<ExecutionStatus> { ExecutionStatus.Succeeded, ExecutionStatus.ValidationFailed, ExecutionStatus.Skipped }; }
+        }
+
+        /// <summary>
+        /// The status given to the entry; null while not checked.
+        /// </summary>
+        public ExecutionStatus? Status { get; set; }
 
         #endregion
 

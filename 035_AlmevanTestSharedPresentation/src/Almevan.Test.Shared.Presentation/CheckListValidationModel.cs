@@ -23,6 +23,10 @@ namespace Almevan.Test.Shared.Presentation
 
         #region Properties
 
+        /// <summary>
+        /// The entries of the check list.
+        /// </summary>
+        public System.ComponentModel.BindingList<CheckListValidationEntryModel> Entries { get; } = new System.ComponentModel.BindingList<CheckListValidationEntryModel>();
 
         #endregion
 

@@ -56,6 +56,37 @@ namespace Almevan.Test.Shared.Presentation
         /// </summary>
         public object Element { get; private set; }
 
+        /// <summary>
+        /// The executions of the element.
+        /// </summary>
+        public System.Collections.IList Executions
+        {
+            get
+            {
+                switch (Element)
+                {
+                    case ScenarioSuiteDefinition suite:
+                        return suite.ScenarioSuiteExecutions;
+                    case ScenarioDefinition scenario:
+                        return scenario.ScenarioExecutions;
+                    case ActionDefinition action:
+                        return action.ActionExecutions;
+                    case BaseTaskDefinition task:
+                        return task.TaskExecutions;
+                    default:
+                        return null;
+                }
+            }
+        }
+
+        /// <summary>
+        /// The type of the task whose executions are shown; null for a suite, scenario or action.
+        /// </summary>
+        public TestElementType? TaskDefinitionType
+        {
+            get { return (Element as BaseTaskDefinition)?.Type; }
+        }
+
         #endregion
 
         #region Events

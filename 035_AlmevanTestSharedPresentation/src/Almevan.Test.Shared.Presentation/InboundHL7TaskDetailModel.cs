@@ -133,6 +133,14 @@ namespace Almevan.Test.Shared.Presentation
         }
 
         /// <summary>
+        /// Whether the task can send a custom response: only an inbound HL7 v2 task answers with a response.
+        /// </summary>
+        public bool CustomResponseAllowed
+        {
+            get { return Task.Type == TestElementType.InboundHL7Task; }
+        }
+
+        /// <summary>
         /// Whether a custom response is sent instead of the default acknowledgment.
         /// </summary>
         public bool UseCustomResponse

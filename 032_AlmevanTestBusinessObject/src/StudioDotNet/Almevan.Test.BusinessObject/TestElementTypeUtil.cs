@@ -3,7 +3,7 @@ using Almevan.Test.BusinessObject.Resources;
 
 namespace Almevan.Test.BusinessObject
 {
-    public static class TestElementTypeUtil
+    public static partial class TestElementTypeUtil
     {
         public static string GetDisplayName(this TestElementType type)
         {

@@ -216,7 +216,7 @@ namespace Almevan.Test.Shared
         {
             MessageEditorControlPresenter presenter = null;
 
-            presenter = Almevan.Shared.Xml.UI.NavigationManager.Instance.ShowMessageEditor(this.TopForm, useSessionVersion: false, useSessionVersionMode: true);
+            presenter = Almevan.Shared.Xml.UI.NavigationManager.Instance.ShowMessageEditor(this.TopForm, false, true);
 
             return presenter;
         }

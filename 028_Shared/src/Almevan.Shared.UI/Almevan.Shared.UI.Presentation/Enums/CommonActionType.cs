@@ -24,5 +24,11 @@ namespace Almevan.Shared.UI.Presentation
         /// Same action as <see cref="Browse"/>
         /// </summary>
         BROWSE = Browse,
+        Save = 7,
+        MoreNavigation = 8,
+        Images = 9,
+        Find = 10,
+        MoreHorizontal = 11,
+        BrowseMin = 12,
     }
 }

@@ -172,6 +172,11 @@ namespace Almevan.Test.Shared
             OnDeleteValidation_Clicked(new ObjectEventArgs (e.Row.DataBoundItem));
         }
 
+        private void grdValidations_EditorRequired(object sender, EditorRequiredEventArgs e)
+        {
+            // The criteria of a data set validation is free text: the grid's default editor is kept for every column.
+        }
+
         #endregion
 
         #region Paging
@@ -374,6 +379,39 @@ namespace Almevan.Test.Shared
         #endregion
 
 
+
+        #region Display
+
+        private void InitializeDisplay()
+        {
+            pagResults.Visible = false;
+
+            GridViewComboBoxColumn operatorColumn = grdValidations.Columns[COLUMN_OPERATOR_TYPE] as GridViewComboBoxColumn;
+            if (operatorColumn != null)
+            {
+                operatorColumn.DisplayMember = "Key";
+                operatorColumn.ValueMember = "Value";
+                operatorColumn.DataSource = OperatorTypeUtil.GetKeyValuePairs().ToList();
+            }
+
+            GridViewComboBoxColumn isTypeColumn = grdValidations.Columns[COLUMN_IS_TYPE] as GridViewComboBoxColumn;
+            if (isTypeColumn != null)
+            {
+                isTypeColumn.DisplayMember = "Key";
+                isTypeColumn.ValueMember = "Value";
+                isTypeColumn.DataSource = FilterIsTypeUtil.GetKeyValuePairs();
+            }
+
+            GridViewComboBoxColumn operationColumn = grdValidations.Columns[COLUMN_OPERATION_TYPE] as GridViewComboBoxColumn;
+            if (operationColumn != null)
+            {
+                operationColumn.DisplayMember = "Key";
+                operationColumn.ValueMember = "Value";
+                operationColumn.DataSource = FilterOperationTypeUtil.GetKeyValuePairs();
+            }
+        }
+
+        #endregion
 
         #region Binding methods
 

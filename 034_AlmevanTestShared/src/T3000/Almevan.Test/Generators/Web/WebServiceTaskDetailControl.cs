@@ -378,7 +378,7 @@ namespace Almevan.Test.Shared
                 txtLogsFilePath.DataBindings.Add("Text", WebServiceTaskDetail, "LogsFilePath", false, DataSourceUpdateMode.OnPropertyChanged);
                 ckLogFileAppend.DataBindings.Add("Checked", WebServiceTaskDetail, "LogsFileAppend", false, DataSourceUpdateMode.OnPropertyChanged);
 
-                chkLogsEnabled.DataBindings.Add(new NegateBinding("Enabled", WebServiceTaskDetail, "IsReadOnly"));
+                chkLogsEnabled.DataBindings.Add(new NegateBinding("Enabled", WebServiceTaskDetail, "IsReadOnly", DataSourceUpdateMode.Never));
                 txtLogsFilePath.DataBindings.Add("ReadOnly", WebServiceTaskDetail, "IsReadOnly", false, DataSourceUpdateMode.Never);
 
                 AddHostBinding();
@@ -397,7 +397,7 @@ namespace Almevan.Test.Shared
             if (WebServiceTaskDetail != null)
             {
                 cboNetworkConnection.DataBindings.Add("SelectedValue", WebServiceTaskDetail, "NetworkConnectionId", false, DataSourceUpdateMode.OnPropertyChanged);
-                cboNetworkConnection.DataBindings.Add(new NegateBinding("Enabled", WebServiceTaskDetail, "UseDefaultConnection"));
+                cboNetworkConnection.DataBindings.Add(new NegateBinding("Enabled", WebServiceTaskDetail, "UseDefaultConnection", DataSourceUpdateMode.Never));
             }
         }
 

@@ -28,6 +28,7 @@ namespace Almevan.Test.Shared
         private ScenarioEditorControlPresenter _presenter;
         private TreeViewModel _scenarioSuiteTree;
         private List<DevelopmentEnvironment> _environments;
+        private bool _handleClose;
         #endregion Private Fields
 
         #region Events
