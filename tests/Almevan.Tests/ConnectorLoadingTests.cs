@@ -28,7 +28,7 @@ namespace Almevan.Tests
                     Assert.NotEmpty(entry.Value);
                 }
                 List<string> loaded = connectors.Values.SelectMany(p => p).Select(p => p.Assembly.GetName().Name).Distinct().ToList();
-                foreach (string plugIn in new[] { "Mirth", "Mirth3", "Rhapsody", "BizTalk", "Ensemble", "MessagingWorkbench", "EGate" })
+                foreach (string plugIn in new[] { "Mirth", "Mirth3", "Rhapsody", "BizTalk", "Ensemble", "MessagingWorkbench", "EGate", "Iguana" })
                 {
                     Assert.Contains("Almevan.Connectors." + plugIn, loaded);
                 }

@@ -290,7 +290,7 @@ namespace Almevan.Connectors.Iguana.UI.Presentation
          {
             if ((value != this.ReplaceMessageDelimiter))
             {
-               this._channel.FromFile.SrcMessageDelimiter = ((!value) ? MessageDelimiterType.CR : MessageDelimiterType.NL);
+               this._channel.FromFile.SrcMessageDelimiter = ((!value) ? MessageDelimiterType.None : MessageDelimiterType.NL);
                base.OnPropertyChanged(ChannelFileSourceModel.PROPERTY_REPLACE_MESSAGE_DELIMITER);
             }
          }

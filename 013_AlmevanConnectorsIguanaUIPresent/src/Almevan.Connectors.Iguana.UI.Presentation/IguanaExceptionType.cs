@@ -5,6 +5,8 @@ namespace Almevan.Connectors.Iguana.UI.Presentation
         Other,
         Unauthorized,
         UnreachableServer,
-        InvalidFormat
+        InvalidFormat,
+        CannotReadData,
+        CannotComplyWithOperation
     }
 }

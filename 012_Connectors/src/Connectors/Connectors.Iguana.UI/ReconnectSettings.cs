@@ -26,11 +26,11 @@ namespace Almevan.Connectors.Iguana.UI
         {
             try
             {
-                lblInterval.Visible = MaxReconnectsType == MaxReconnectsType.MaxReconnects ||
-                                      MaxReconnectsType == MaxReconnectsType.Unlimited;
-                txtInterval.Visible = MaxReconnectsType == MaxReconnectsType.MaxReconnects ||
-                                      MaxReconnectsType == MaxReconnectsType.Unlimited;
-                txtTime.Visible = MaxReconnectsType == MaxReconnectsType.MaxReconnects;
+                lblInterval.Visible = MaxReconnectsType == MaxReconnectsType.Yes_With_Limit ||
+                                      MaxReconnectsType == MaxReconnectsType.Yes_Unlimited;
+                txtInterval.Visible = MaxReconnectsType == MaxReconnectsType.Yes_With_Limit ||
+                                      MaxReconnectsType == MaxReconnectsType.Yes_Unlimited;
+                txtTime.Visible = MaxReconnectsType == MaxReconnectsType.Yes_With_Limit;
             }
             catch (Exception ex)
             {

@@ -181,7 +181,22 @@ namespace Almevan.Connectors.Iguana.UI.Presentation
         SrcUseSsl,
         SrcWorkingDirectory,
         Tablename,
-        Username
+        Username,
+        Msh8,
+        ReconnectToDb,
+        ReconnectToDbTime,
+        ReconnectToDbDelay,
+        ReconnectToServer,
+        ReconnectToServerTime,
+        ReconnectToServerDelay,
+        LocalServiceReconnect,
+        LocalServiceReconnectTime,
+        LocalServiceReconnectDelay,
+        RetryNonFatalErrors,
+        RetryMatching,
+        RetrySeconds,
+        RetryTimes,
+        SkipMessageOrStopChannel
 
     }
 

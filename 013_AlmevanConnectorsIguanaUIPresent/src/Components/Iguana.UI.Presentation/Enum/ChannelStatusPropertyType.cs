@@ -33,5 +33,6 @@ namespace Almevan.Connectors.Iguana.UI.Presentation
         RemoteChannelName,
         SSLCertificate,
         SSLPrivateKey,
+        InProcessEndPointName,
     }
 }

@@ -12,6 +12,8 @@ using System.IO;
 using System.Linq;
 using System.Text;
 using System.Web;
+using NetworkUtil = Almevan.Shared.Util.NetworkUtil;
+using ResourceUtil = Almevan.Shared.Util.ResourceUtil;
 using DataAccessConnectionInformationEventArgs = Almevan.Connectors.Iguana.UI.Presentation.DataAccessConnectionInformationEventArgs;
 using DataImporterConfigurationEventArgs = Almevan.Connectors.Iguana.UI.Presentation.DataImporterConfigurationEventArgs;
 
@@ -378,7 +380,7 @@ namespace Almevan.Connectors.Iguana
                                 }
                             }
 
-                            if (channel.Source.FromType == FromChannelType.InProcess &&
+                            if (channel.Source.FromType == FromChannelType.FromTranslator &&
                                 !string.IsNullOrEmpty(channel.Source.FromTranslator.MainContent) &&
                                 !string.IsNullOrEmpty(channel.Source.MapperId))
                             {
@@ -388,7 +390,7 @@ namespace Almevan.Connectors.Iguana
                             }
 
                             if (channel.UseMessageFilter && 
-                                channel.Filter.FilterType == FilterType.MappedTransform && 
+                                channel.Filter.FilterType == FilterType.Translator && 
                                 !string.IsNullOrEmpty(channel.Filter.MainContent) &&
                                 !string.IsNullOrEmpty(channel.Filter.MapperId))
                             {
@@ -397,7 +399,7 @@ namespace Almevan.Connectors.Iguana
                                 IguanaApiUtil.CreateMilestone(url, username, password, "InitialMilestone", channel.Filter.MapperId);
                             }
 
-                            if (channel.Destination.ToType == ToChannelType.Translator &&
+                            if (channel.Destination.ToType == ToChannelType.ToTranslator &&
                                 !string.IsNullOrEmpty(channel.Destination.ToTranslator.MainContent) &&
                                 !string.IsNullOrEmpty(channel.Destination.MapperId))
                             {
@@ -448,7 +450,7 @@ namespace Almevan.Connectors.Iguana
                     {
                         options.Add(new KeyValuePair<string, string>("SrcEscape", source.LLPListener.SrcEscape ? "on" : "off"));
                         options.Add(new KeyValuePair<string, string>("SrcEscapeMethod", EscapeCharacterMethodTypeUtil.GetValue(source.LLPListener.SrcEscapeMethod)));
-                        if (source.LLPListener.SrcEscapeMethod == EscapeCharacterMethodType.Character)
+                        if (source.LLPListener.SrcEscapeMethod == EscapeCharacterMethodType.Specific)
                         {
                             options.Add(new KeyValuePair<string, string>("SrcEscapeChar", source.LLPListener.SrcEscapeChar));
                         }
@@ -473,7 +475,7 @@ namespace Almevan.Connectors.Iguana
                     }
                     options.Add(new KeyValuePair<string, string>("SrcIpV6Supported", source.LLPListener.SrcIpV6Supported ? "on" : "off"));
                     options.Add(new KeyValuePair<string, string>("SrcAckStyle", AckStyleTypeUtil.GetValue(source.LLPListener.SrcAckStyle)));
-                    if (source.LLPListener.SrcAckStyle == AckStyleType.SourceMessageContentDependent)
+                    if (source.LLPListener.SrcAckStyle == AckStyleType.LegacyVMD)
                     {
                         options.Add(new KeyValuePair<string, string>("SrcAckVmdPath", source.LLPListener.SrcAckVmdPath));
                     }
@@ -490,7 +492,7 @@ namespace Almevan.Connectors.Iguana
                         }
                     }
                     break;
-                case FromChannelType.Database:
+                case FromChannelType.FromDatabase:
                     options.Add(new KeyValuePair<string, string>("SrcDatabaseApi", DatabaseAPIUtil.GetValue(source.FromDatabase.SrcDatabaseApi)));
                     options.Add(new KeyValuePair<string, string>("SrcDataSource", source.FromDatabase.SrcDataSource));
                     options.Add(new KeyValuePair<string, string>("SrcDatabaseUserName", source.FromDatabase.SrcDatabaseUserName));
@@ -504,37 +506,37 @@ namespace Almevan.Connectors.Iguana
                         options.Add(new KeyValuePair<string, string>("SrcOrderDescending", OrderDirectionTypeUtil.GetValue(source.FromDatabase.SrcOrderDescending)));
                     }
                     options.Add(new KeyValuePair<string, string>("SrcMaxReconnectsChoiceBox", MaxReconnectsTypeUtil.GetValue(source.FromDatabase.SrcMaxReconnectsChoiceBox)));
-                    if (source.FromDatabase.SrcMaxReconnectsChoiceBox == MaxReconnectsType.NumberOfTimes)
+                    if (source.FromDatabase.SrcMaxReconnectsChoiceBox == MaxReconnectsType.Yes_With_Limit)
                     {
                         options.Add(new KeyValuePair<string, string>("SrcMaxReconnects", source.FromDatabase.SrcMaxReconnects.ToString()));
                     }
                     options.Add(new KeyValuePair<string, string>("SrcReconnectInterval", source.FromDatabase.SrcReconnectInterval.ToString()));
                     options.Add(new KeyValuePair<string, string>("SrcDatabaseTimeout", source.FromDatabase.SrcDatabaseTimeout.ToString()));
                     break;
-                case FromChannelType.File:
+                case FromChannelType.FromFile:
                     if (source.FromFile.SrcUseFtp)
                     {
                         options.Add(new KeyValuePair<string, string>("SrcUseFtp", source.FromFile.SrcUseFtp ? "on" : "off"));
                         options.Add(new KeyValuePair<string, string>("SrcFtpProtocol", FTPProtocolTypeUtil.GetValue(source.FromFile.SrcFtpProtocol)));
-                        if (source.FromFile.SrcFtpProtocol == FTPProtocolType.SecureShellFtpSftp)
+                        if (source.FromFile.SrcFtpProtocol == FTPProtocolType.SFTP)
                         {
                             options.Add(new KeyValuePair<string, string>("SrcFtpSecureShellPasswordAuthentication", AuthenticationTypeUtil.GetValue(source.FromFile.SrcFtpSecureShellPasswordAuthentication)));
                         }
                         options.Add(new KeyValuePair<string, string>("SrcFtpServer", source.FromFile.SrcFtpServer));
                         options.Add(new KeyValuePair<string, string>("SrcFtpPort", source.FromFile.SrcFtpPort.ToString()));
                         options.Add(new KeyValuePair<string, string>("SrcFtpUsername", source.FromFile.SrcFtpUsername));
-                        if (source.FromFile.SrcFtpProtocol != FTPProtocolType.SecureShellFtpSftp || source.FromFile.SrcFtpSecureShellPasswordAuthentication != AuthenticationType.PublicKey)
+                        if (source.FromFile.SrcFtpProtocol != FTPProtocolType.SFTP || source.FromFile.SrcFtpSecureShellPasswordAuthentication != AuthenticationType.PrivatePublicKey)
                         {
                             options.Add(new KeyValuePair<string, string>("SrcFtpPassword", source.FromFile.SrcFtpPassword));
                         }
                         options.Add(new KeyValuePair<string, string>("SrcFtpPath", source.FromFile.SrcFtpPath));
-                        if (source.FromFile.SrcFtpProtocol == FTPProtocolType.SecureShellFtpSftp && source.FromFile.SrcFtpSecureShellVerifyHostFingerprint)
+                        if (source.FromFile.SrcFtpProtocol == FTPProtocolType.SFTP && source.FromFile.SrcFtpSecureShellVerifyHostFingerprint)
                         {
                             options.Add(new KeyValuePair<string, string>("SrcFtpSecureShellVerifyHostFingerprint", source.FromFile.SrcFtpSecureShellVerifyHostFingerprint ? "on" : "off"));
                             options.Add(new KeyValuePair<string, string>("SrcFtpSecureShellHostFingerprint", source.FromFile.SrcFtpSecureShellHostFingerprint));
                         }
 
-                        if (source.FromFile.SrcFtpProtocol == FTPProtocolType.FtpOverSslTls)
+                        if (source.FromFile.SrcFtpProtocol == FTPProtocolType.FTPS)
                         {
                             options.Add(new KeyValuePair<string, string>("SrcFtpSslCertificateKeyFile", source.FromFile.SrcFtpSslCertificateKeyFile));
                             options.Add(new KeyValuePair<string, string>("SrcFtpSslPrivateKeyFile", source.FromFile.SrcFtpSslPrivateKeyFile));
@@ -546,23 +548,23 @@ namespace Almevan.Connectors.Iguana
                             options.Add(new KeyValuePair<string, string>("SrcFtpSslCertificateAuthorityFile", source.FromFile.SrcFtpSslCertificateAuthorityFile));
                         }
 
-                        if (source.FromFile.SrcFtpProtocol == FTPProtocolType.SecureShellFtpSftp || source.FromFile.SrcFtpSecureShellPasswordAuthentication == AuthenticationType.PublicKey)
+                        if (source.FromFile.SrcFtpProtocol == FTPProtocolType.SFTP || source.FromFile.SrcFtpSecureShellPasswordAuthentication == AuthenticationType.PrivatePublicKey)
                         {
                             options.Add(new KeyValuePair<string, string>("SrcFtpSecureShellPrivateKeyFile", source.FromFile.SrcFtpSecureShellPrivateKeyFile));
                             options.Add(new KeyValuePair<string, string>("SrcFtpSecureShellPublicKeyFile", source.FromFile.SrcFtpSecureShellPublicKeyFile));
                         }
 
                         options.Add(new KeyValuePair<string, string>("SrcFtpMaxReconnectsChoiceBox", MaxReconnectsTypeUtil.GetValue(source.FromFile.SrcFtpMaxReconnectsChoiceBox)));
-                        if (source.FromFile.SrcFtpMaxReconnectsChoiceBox != MaxReconnectsType.Infinite)
+                        if (source.FromFile.SrcFtpMaxReconnectsChoiceBox != MaxReconnectsType.Yes_Unlimited)
                         {
-                            if (source.FromFile.SrcFtpMaxReconnectsChoiceBox == MaxReconnectsType.NumberOfTimes)
+                            if (source.FromFile.SrcFtpMaxReconnectsChoiceBox == MaxReconnectsType.Yes_With_Limit)
                             {
                                 options.Add(new KeyValuePair<string, string>("SrcFtpMaxReconnects", source.FromFile.SrcFtpMaxReconnects.ToString()));
                             }
                             options.Add(new KeyValuePair<string, string>("SrcFtpReconnectInterval", source.FromFile.SrcFtpReconnectInterval.ToString()));
                         }
                         options.Add(new KeyValuePair<string, string>("SrcFtpDeleteAfterDownload", ActionAfterDownloadTypeUtil.GetValue(source.FromFile.SrcFtpDeleteAfterDownload)));
-                        if (source.FromFile.SrcFtpDeleteAfterDownload == ActionAfterDownloadType.Custom)
+                        if (source.FromFile.SrcFtpDeleteAfterDownload == ActionAfterDownloadType.Move)
                         {
                             options.Add(new KeyValuePair<string, string>("SrcFtpRemoteDownloadedDir", source.FromFile.SrcFtpRemoteDownloadedDir));
                         }
@@ -572,13 +574,13 @@ namespace Almevan.Connectors.Iguana
                     options.Add(new KeyValuePair<string, string>("SrcExtension", !string.IsNullOrEmpty(source.FromFile.SrcExtension) ? source.FromFile.SrcExtension.TrimStart('*', '.') : string.Empty));
                     options.Add(new KeyValuePair<string, string>("SrcMinimumFileAge", source.FromFile.SrcMinimumFileAge.ToString()));
                     options.Add(new KeyValuePair<string, string>("SrcArchiveProcessedFiles", ActionAfterProcessTypeUtil.GetValue(source.FromFile.SrcArchiveProcessedFiles)));
-                    if (source.FromFile.SrcArchiveProcessedFiles == ActionAfterProcessType.Custom)
+                    if (source.FromFile.SrcArchiveProcessedFiles == ActionAfterProcessType.Move)
                     {
                         options.Add(new KeyValuePair<string, string>("SrcErrorDirectory", source.FromFile.SrcErrorDirectory));
                         options.Add(new KeyValuePair<string, string>("SrcProcessedDirectory", source.FromFile.SrcProcessedDirectory));
                     }
                     options.Add(new KeyValuePair<string, string>("SrcFileFormat", FileFormatTypeUtil.GetValue(source.FromFile.SrcFileFormat)));
-                    if (source.FromFile.SrcFileFormat == FileFormatType.Custom)
+                    if (source.FromFile.SrcFileFormat == FileFormatType.CustomHeader)
                     {
                         options.Add(new KeyValuePair<string, string>("SrcCustomHeader", source.FromFile.SrcCustomHeader));
                     }
@@ -588,13 +590,13 @@ namespace Almevan.Connectors.Iguana
                     options.Add(new KeyValuePair<string, string>("SrcEncoding", FileEncodingTypeUtil.GetValue(source.FromFile.SrcEncoding)));
                     options.Add(new KeyValuePair<string, string>("SrcEndOfFile", source.FromFile.SrcEndOfFile));
                     break;
-                case FromChannelType.Plugin:
+                case FromChannelType.FromPlugin:
                     options.Add(new KeyValuePair<string, string>("SrcAutoRun", source.FromPlugin.SrcAutoRun ? "on" : "off"));
                     if (source.FromPlugin.SrcAutoRun)
                     {
                         options.Add(new KeyValuePair<string, string>("SrcExecutablePath", source.FromPlugin.SrcExecutablePath));
                         options.Add(new KeyValuePair<string, string>("SrcUseDefaultWorkingDirectory", WorkingDirectoryTypeUtil.GetValue(source.FromPlugin.SrcUseDefaultWorkingDirectory)));
-                        if (source.FromPlugin.SrcUseDefaultWorkingDirectory == WorkingDirectoryType.Set)
+                        if (source.FromPlugin.SrcUseDefaultWorkingDirectory == WorkingDirectoryType.Alternate)
                         {
                             options.Add(new KeyValuePair<string, string>("SrcWorkingDirectory", source.FromPlugin.SrcWorkingDirectory));
                         }
@@ -605,22 +607,22 @@ namespace Almevan.Connectors.Iguana
                     options.Add(new KeyValuePair<string, string>("SrcPollTime", source.FromPlugin.SrcPollTime.ToString()));
                     options.Add(new KeyValuePair<string, string>("SrcRpcTimeOut", source.FromPlugin.SrcRpcTimeOut.ToString()));
                     break;
-                case FromChannelType.HTTPS:
+                case FromChannelType.FromHTTPS:
                     options.Add(new KeyValuePair<string, string>("SrcFromHttpType", HttpTypeUtil.GetValue(source.FromHTTPS.SrcFromHttpType)));
-                    if (source.FromHTTPS.SrcFromHttpType == HttpType.MapperHttp)
+                    if (source.FromHTTPS.SrcFromHttpType == HttpType.Translator)
                     {
                         options.Add(new KeyValuePair<string, string>("SrcMapperUrlPath", source.FromHTTPS.SrcMapperUrlPath));
                     }
                     options.Add(new KeyValuePair<string, string>("SrcUseMostRecent", source.FromHTTPS.SrcUseMostRecent.ToString().ToLower()));
                     options.Add(new KeyValuePair<string, string>("Milestone", source.FromHTTPS.Milestone));
                     break;
-                case FromChannelType.LocalChannel:
+                case FromChannelType.FromChannel:
                     foreach (string channelId in source.FromChannel.ChannelIds)
                     {
                         options.Add(new KeyValuePair<string, string>(string.Format("use_channel_{0}", channelId), "true"));
                     }
                     break;
-                case FromChannelType.InProcess:
+                case FromChannelType.FromTranslator:
                     break;
             }
 
@@ -633,10 +635,10 @@ namespace Almevan.Connectors.Iguana
 
             switch (destination.ToType)
             {
-                case ToChannelType.Translator:
+                case ToChannelType.ToTranslator:
                     options.Add(new KeyValuePair<string, string>("DstUseMostRecent", destination.ToTranslator.DstUseMostRecent ? "on" : "off"));
                     break;
-                case ToChannelType.Database:
+                case ToChannelType.ToDatabase:
                     options.Add(new KeyValuePair<string, string>("DstDatabaseApi", DatabaseAPIUtil.GetValue(destination.ToDatabase.DstDatabaseApi)));
                     options.Add(new KeyValuePair<string, string>("DstDataSource", destination.ToDatabase.DstDataSource));
                     options.Add(new KeyValuePair<string, string>("DstDatabaseUserName", destination.ToDatabase.DstDatabaseUserName));
@@ -653,9 +655,9 @@ namespace Almevan.Connectors.Iguana
                     options.Add(new KeyValuePair<string, string>("DstActionOnParseError", ActionOnParseErrorTypeUtil.GetValue(destination.ToDatabase.DstActionOnParseError)));
                     options.Add(new KeyValuePair<string, string>("DstInsertSorted", DataInsertionOrderTypeUtil.GetValue(destination.ToDatabase.DstInsertSorted)));
                     options.Add(new KeyValuePair<string, string>("DstMaxReconnectsChoiceBox", MaxReconnectsTypeUtil.GetValue(destination.ToDatabase.DstMaxReconnectsChoiceBox)));
-                    if (destination.ToDatabase.DstMaxReconnectsChoiceBox != MaxReconnectsType.Infinite)
+                    if (destination.ToDatabase.DstMaxReconnectsChoiceBox != MaxReconnectsType.Yes_Unlimited)
                     {
-                        if (destination.ToDatabase.DstMaxReconnectsChoiceBox == MaxReconnectsType.NumberOfTimes)
+                        if (destination.ToDatabase.DstMaxReconnectsChoiceBox == MaxReconnectsType.Yes_With_Limit)
                         {
                             options.Add(new KeyValuePair<string, string>("DstMaxReconnects", destination.ToDatabase.DstMaxReconnects.ToString()));
                         }
@@ -670,7 +672,7 @@ namespace Almevan.Connectors.Iguana
                     {
                         options.Add(new KeyValuePair<string, string>("DstEscape", destination.LLPClient.DstEscape ? "on" : "off"));
                         options.Add(new KeyValuePair<string, string>("DstEscapeMethod", EscapeCharacterMethodTypeUtil.GetValue(destination.LLPClient.DstEscapeMethod)));
-                        if (destination.LLPClient.DstEscapeMethod == EscapeCharacterMethodType.Character)
+                        if (destination.LLPClient.DstEscapeMethod == EscapeCharacterMethodType.Specific)
                         {
                             options.Add(new KeyValuePair<string, string>("DstEscapeChar", destination.LLPClient.DstEscapeChar));
                         }
@@ -686,7 +688,7 @@ namespace Almevan.Connectors.Iguana
                         options.Add(new KeyValuePair<string, string>("DstWaitForAck", destination.LLPClient.DstWaitForAck ? "on" : "off"));
                         options.Add(new KeyValuePair<string, string>("DstAckTimeout", destination.LLPClient.DstAckTimeout.ToString()));
                         options.Add(new KeyValuePair<string, string>("DstAckVerificationType", AckVerificationTypeUtil.GetValue(destination.LLPClient.DstAckVerificationType)));
-                        if (destination.LLPClient.DstAckVerificationType != AckVerificationType.AnyAckIsValid)
+                        if (destination.LLPClient.DstAckVerificationType != AckVerificationType.AnyAckMessage)
                         {
                             options.Add(new KeyValuePair<string, string>("DstAckVmdPath", destination.LLPClient.DstAckVmdPath));
                         }
@@ -695,7 +697,7 @@ namespace Almevan.Connectors.Iguana
                         if (destination.LLPClient.DstRetryOnAckTimeout || destination.LLPClient.DstRetryOnAckVerificationFailed)
                         {
                             options.Add(new KeyValuePair<string, string>("DstUnlimitedNumberOfRetries", RetryTypeUtil.GetValue(destination.LLPClient.DstUnlimitedNumberOfRetries)));
-                            if (destination.LLPClient.DstUnlimitedNumberOfRetries == RetryType.Limited)
+                            if (destination.LLPClient.DstUnlimitedNumberOfRetries == RetryType.Specific)
                             {
                                 options.Add(new KeyValuePair<string, string>("DstNumberOfRetries", destination.LLPClient.DstNumberOfRetries.ToString()));
                             }
@@ -708,14 +710,14 @@ namespace Almevan.Connectors.Iguana
                         options.Add(new KeyValuePair<string, string>("DstAckErrorHandling", AckErrorHandlingTypeUtil.GetValue(destination.LLPClient.DstAckErrorHandling)));
                     }
                     options.Add(new KeyValuePair<string, string>("DstPersistentConnectionChoiceBox", PersistentConnectionTypeUtil.GetValue(destination.LLPClient.DstPersistentConnectionChoiceBox)));
-                    if (destination.LLPClient.DstPersistentConnectionChoiceBox == PersistentConnectionType.WhenUsedByOtherChannels)
+                    if (destination.LLPClient.DstPersistentConnectionChoiceBox == PersistentConnectionType.NoDisconnectTimeout)
                     {
                         options.Add(new KeyValuePair<string, string>("DstConnectionTimeout", destination.LLPClient.DstConnectionTimeout.ToString()));
                     }
                     options.Add(new KeyValuePair<string, string>("DstMaxReconnectsChoiceBox", MaxReconnectsTypeUtil.GetValue(destination.LLPClient.DstMaxReconnectsChoiceBox)));
-                    if (destination.LLPClient.DstMaxReconnectsChoiceBox != MaxReconnectsType.Infinite)
+                    if (destination.LLPClient.DstMaxReconnectsChoiceBox != MaxReconnectsType.Yes_Unlimited)
                     {
-                        if (destination.LLPClient.DstMaxReconnectsChoiceBox == MaxReconnectsType.NumberOfTimes)
+                        if (destination.LLPClient.DstMaxReconnectsChoiceBox == MaxReconnectsType.Yes_With_Limit)
                         {
                             options.Add(new KeyValuePair<string, string>("DstMaxReconnects", destination.LLPClient.DstMaxReconnects.ToString()));
                         }
@@ -733,21 +735,21 @@ namespace Almevan.Connectors.Iguana
                         }
                     }
                     break;
-                case ToChannelType.File:
+                case ToChannelType.ToFile:
                     options.Add(new KeyValuePair<string, string>("DstOutputDirectory", destination.ToFile.DstOutputDirectory));
                     options.Add(new KeyValuePair<string, string>("DstWriteToSeparateFile", MessageDestinationTypeUtil.GetValue(destination.ToFile.DstWriteToSeparateFile)));
                     switch (destination.ToFile.DstWriteToSeparateFile)
                     {
-                        case MessageDestinationType.One:
+                        case MessageDestinationType.SingleFile:
                             options.Add(new KeyValuePair<string, string>("DstSingleOutputFilename", destination.ToFile.DstSingleOutputFilename));
                             break;
-                        case MessageDestinationType.Multiple:
+                        case MessageDestinationType.SeparateFiles:
                             options.Add(new KeyValuePair<string, string>("DstFileIdType", FileIDTypeUtil.GetValue(destination.ToFile.DstFileIdType)));
-                            if (destination.ToFile.DstFileIdType == FileIDType.FilterIdPlusNumber)
+                            if (destination.ToFile.DstFileIdType == FileIDType.PaddedIntegerIndex)
                             {
                                 options.Add(new KeyValuePair<string, string>("DstCountOfPaddedDigit", destination.ToFile.DstCountOfPaddedDigit.ToString()));
                             }
-                            if (destination.ToFile.DstFileIdType == FileIDType.FilterId || destination.ToFile.DstFileIdType == FileIDType.FilterIdPlusNumber)
+                            if (destination.ToFile.DstFileIdType == FileIDType.IntegerIndex || destination.ToFile.DstFileIdType == FileIDType.PaddedIntegerIndex)
                             {
                                 options.Add(new KeyValuePair<string, string>("DstNextFileIndex", destination.ToFile.DstNextFileIndex.ToString()));
                             }
@@ -760,7 +762,7 @@ namespace Almevan.Connectors.Iguana
                     {
                         options.Add(new KeyValuePair<string, string>("DstEscape", destination.ToFile.DstEscape ? "on" : "off"));
                         options.Add(new KeyValuePair<string, string>("DstEscapeMethod", EscapeCharacterMethodTypeUtil.GetValue(destination.ToFile.DstEscapeMethod)));
-                        if (destination.ToFile.DstEscapeMethod == EscapeCharacterMethodType.Character)
+                        if (destination.ToFile.DstEscapeMethod == EscapeCharacterMethodType.Specific)
                         {
                             options.Add(new KeyValuePair<string, string>("DstEscapeChar", destination.ToFile.DstEscapeChar));
                         }
@@ -770,14 +772,14 @@ namespace Almevan.Connectors.Iguana
                     {
                         options.Add(new KeyValuePair<string, string>("DstUseFtp", destination.ToFile.DstUseFtp ? "on" : "off"));
                         options.Add(new KeyValuePair<string, string>("DstFtpProtocol", FTPProtocolTypeUtil.GetValue(destination.ToFile.DstFtpProtocol)));
-                        if (destination.ToFile.DstFtpProtocol == FTPProtocolType.SecureShellFtpSftp)
+                        if (destination.ToFile.DstFtpProtocol == FTPProtocolType.SFTP)
                         {
                             options.Add(new KeyValuePair<string, string>("DstFtpSecureShellPasswordAuthentication", AuthenticationTypeUtil.GetValue(destination.ToFile.DstFtpSecureShellPasswordAuthentication)));
                         }
                         options.Add(new KeyValuePair<string, string>("DstFtpServer", destination.ToFile.DstFtpServer));
                         options.Add(new KeyValuePair<string, string>("DstFtpPort", destination.ToFile.DstFtpPort.ToString()));
                         options.Add(new KeyValuePair<string, string>("DstFtpUsername", destination.ToFile.DstFtpUsername));
-                        if (destination.ToFile.DstFtpProtocol != FTPProtocolType.SecureShellFtpSftp || destination.ToFile.DstFtpSecureShellPasswordAuthentication != AuthenticationType.PublicKey)
+                        if (destination.ToFile.DstFtpProtocol != FTPProtocolType.SFTP || destination.ToFile.DstFtpSecureShellPasswordAuthentication != AuthenticationType.PrivatePublicKey)
                         {
                             options.Add(new KeyValuePair<string, string>("DstFtpPassword", destination.ToFile.DstFtpPassword));
                         }
@@ -788,19 +790,19 @@ namespace Almevan.Connectors.Iguana
                             options.Add(new KeyValuePair<string, string>("DstFtpSecureShellHostFingerprint", destination.ToFile.DstFtpSecureShellHostFingerprint));
                         }
 
-                        if (destination.ToFile.DstFtpProtocol == FTPProtocolType.FtpOverSslTls)
+                        if (destination.ToFile.DstFtpProtocol == FTPProtocolType.FTPS)
                         {
                             options.Add(new KeyValuePair<string, string>("DstFtpSslCertificateKeyFile", destination.ToFile.DstFtpSslCertificateKeyFile));
                             options.Add(new KeyValuePair<string, string>("DstFtpSslPrivateKeyFile", destination.ToFile.DstFtpSslPrivateKeyFile));
                         }
 
-                        if (destination.ToFile.DstFtpProtocol == FTPProtocolType.FtpOverSslTls && destination.ToFile.DstFtpSslVerifyPeer)
+                        if (destination.ToFile.DstFtpProtocol == FTPProtocolType.FTPS && destination.ToFile.DstFtpSslVerifyPeer)
                         {
                             options.Add(new KeyValuePair<string, string>("DstFtpSslVerifyPeer", destination.ToFile.DstFtpSslVerifyPeer ? "on" : "off"));
                             options.Add(new KeyValuePair<string, string>("DstFtpSslCertificateAuthorityFile", destination.ToFile.DstFtpSslCertificateAuthorityFile));
                         }
 
-                        if (destination.ToFile.DstFtpProtocol == FTPProtocolType.SecureShellFtpSftp && destination.ToFile.DstFtpSecureShellPasswordAuthentication == AuthenticationType.PublicKey)
+                        if (destination.ToFile.DstFtpProtocol == FTPProtocolType.SFTP && destination.ToFile.DstFtpSecureShellPasswordAuthentication == AuthenticationType.PrivatePublicKey)
                         {
                             options.Add(new KeyValuePair<string, string>("DstFtpSecureShellPrivateKeyFile", destination.ToFile.DstFtpSecureShellPrivateKeyFile));
                             options.Add(new KeyValuePair<string, string>("DstFtpSecureShellPublicKeyFile", destination.ToFile.DstFtpSecureShellPublicKeyFile));
@@ -808,11 +810,11 @@ namespace Almevan.Connectors.Iguana
 
                         options.Add(new KeyValuePair<string, string>("DstFtpUseRemoteTempFile", destination.ToFile.DstFtpUseRemoteTempFile ? "on" : "off"));
                         options.Add(new KeyValuePair<string, string>("DstFtpMaxReconnectsChoiceBox", MaxReconnectsTypeUtil.GetValue(destination.ToFile.DstFtpMaxReconnectsChoiceBox)));
-                        if (destination.ToFile.DstFtpMaxReconnectsChoiceBox == MaxReconnectsType.NumberOfTimes)
+                        if (destination.ToFile.DstFtpMaxReconnectsChoiceBox == MaxReconnectsType.Yes_With_Limit)
                         {
                             options.Add(new KeyValuePair<string, string>("DstFtpMaxReconnects", destination.ToFile.DstFtpMaxReconnects.ToString()));
                         }
-                        if (destination.ToFile.DstFtpMaxReconnectsChoiceBox != MaxReconnectsType.Infinite)
+                        if (destination.ToFile.DstFtpMaxReconnectsChoiceBox != MaxReconnectsType.Yes_Unlimited)
                         {
                             options.Add(new KeyValuePair<string, string>("DstFtpReconnectInterval", destination.ToFile.DstFtpReconnectInterval.ToString()));
                         }
@@ -820,13 +822,13 @@ namespace Almevan.Connectors.Iguana
                         options.Add(new KeyValuePair<string, string>("DstFtpOverride", FTPOverrideTypeUtil.GetValue(destination.ToFile.DstFtpOverride)));
                     }
                     break;
-                case ToChannelType.Plugin:
+                case ToChannelType.ToPlugin:
                     if (destination.ToPlugin.DstAutoRun)
                     {
                         options.Add(new KeyValuePair<string, string>("DstAutoRun", destination.ToPlugin.DstAutoRun ? "on" : "off"));
                         options.Add(new KeyValuePair<string, string>("DstExecutablePath", destination.ToPlugin.DstExecutablePath));
                         options.Add(new KeyValuePair<string, string>("DstUseDefaultWorkingDirectory", WorkingDirectoryTypeUtil.GetValue(destination.ToPlugin.DstUseDefaultWorkingDirectory)));
-                        if (destination.ToPlugin.DstUseDefaultWorkingDirectory == WorkingDirectoryType.Set)
+                        if (destination.ToPlugin.DstUseDefaultWorkingDirectory == WorkingDirectoryType.Alternate)
                         {
                             options.Add(new KeyValuePair<string, string>("DstWorkingDirectory", destination.ToPlugin.DstWorkingDirectory));
                         }
@@ -850,9 +852,9 @@ namespace Almevan.Connectors.Iguana
                         }
                         options.Add(new KeyValuePair<string, string>("CustomFields", destination.ToPlugin.CustomFields));
                         options.Add(new KeyValuePair<string, string>("DestMaxReconnectsChoiceBox", MaxReconnectsTypeUtil.GetValue(destination.ToPlugin.DestMaxReconnectsChoiceBox)));
-                        if (destination.ToPlugin.DestMaxReconnectsChoiceBox != MaxReconnectsType.Infinite)
+                        if (destination.ToPlugin.DestMaxReconnectsChoiceBox != MaxReconnectsType.Yes_Unlimited)
                         {
-                            if (destination.ToPlugin.DestMaxReconnectsChoiceBox == MaxReconnectsType.NumberOfTimes)
+                            if (destination.ToPlugin.DestMaxReconnectsChoiceBox == MaxReconnectsType.Yes_With_Limit)
                             {
                                 options.Add(new KeyValuePair<string, string>("DestMaxReconnects", destination.ToPlugin.DestMaxReconnects.ToString()));
                             }
@@ -860,7 +862,7 @@ namespace Almevan.Connectors.Iguana
                         }
                     }
                     break;
-                case ToChannelType.HTTPS:
+                case ToChannelType.ToHTTPS:
                     options.Add(new KeyValuePair<string, string>("DstRemoteHost", destination.ToHTTPS.DstRemoteHost));
                     options.Add(new KeyValuePair<string, string>("DstRemotePort", destination.ToHTTPS.DstRemotePort.ToString()));
                     options.Add(new KeyValuePair<string, string>("DstRemoteChannelName", destination.ToHTTPS.DstRemoteChannelName));
@@ -873,7 +875,7 @@ namespace Almevan.Connectors.Iguana
                         options.Add(new KeyValuePair<string, string>("DstSslCertificateAuthorityFile", destination.ToHTTPS.DstSslCertificateAuthorityFile));
                     }
                     break;
-                case ToChannelType.LocalChannel:
+                case ToChannelType.ToChannel:
                     foreach (string toChannelId in destination.ToChannel.ChannelIds)
                     {
                         options.Add(new KeyValuePair<string, string>(string.Format("use_to_channel_{0}", toChannelId), "true"));
@@ -893,28 +895,28 @@ namespace Almevan.Connectors.Iguana
                 case FromChannelType.LLPListener:
                     channelSource.LLPListener.SrcPort = FormatUtil.TryParseInt(sourceDataflowSegmentItem.GetProperty<string>(BaseDataflowSegmentItemPropertyType.NetworkPort), 8888);
                     break;
-                case FromChannelType.Database:
+                case FromChannelType.FromDatabase:
                     channelSource.FromDatabase.SrcDatabaseApi = IguanaApiUtil.GetDatabaseApi(sourceDataflowSegmentItem.GetProperty<BaseDatabaseType>(BaseDataflowSegmentItemPropertyType.DatabaseProtocol));
                     channelSource.FromDatabase.SrcDataSource = sourceDataflowSegmentItem.GetProperty<string>(BaseDataflowSegmentItemPropertyType.ServiceName);
                     channelSource.FromDatabase.SrcDatabaseUserName = sourceDataflowSegmentItem.GetProperty<string>(BaseDataflowSegmentItemPropertyType.UserName);
                     channelSource.FromDatabase.SrcDatabasePassword = sourceDataflowSegmentItem.GetProperty<string>(BaseDataflowSegmentItemPropertyType.Security);
                     channelSource.FromDatabase.SrcGeneratorVmdPath = sourceDataflowSegmentItem.GetProperty<string>(BaseDataflowSegmentItemPropertyType.Location);
                     break;
-                case FromChannelType.File:
+                case FromChannelType.FromFile:
                     channelSource.FromFile.SrcDirectory = sourceDataflowSegmentItem.GetProperty<string>(BaseDataflowSegmentItemPropertyType.Directory);
                     string extension = sourceDataflowSegmentItem.GetProperty<string>(BaseDataflowSegmentItemPropertyType.FileExtension);
                     channelSource.FromFile.SrcExtension = !string.IsNullOrEmpty(extension) ? extension.TrimStart('*', '.') : extension;
                     break;
-                case FromChannelType.Plugin:
+                case FromChannelType.FromPlugin:
                     channelSource.FromPlugin.SrcExecutablePath = sourceDataflowSegmentItem.GetProperty<string>(BaseDataflowSegmentItemPropertyType.Location);
                     channelSource.FromPlugin.SrcProgramParameters = sourceDataflowSegmentItem.GetProperty<string>(BaseDataflowSegmentItemPropertyType.Parameter);
                     break;
-                case FromChannelType.HTTPS:
+                case FromChannelType.FromHTTPS:
                     channelSource.FromHTTPS.SrcMapperUrlPath = sourceDataflowSegmentItem.GetProperty<string>(BaseDataflowSegmentItemPropertyType.ServiceName);
                     break;
-                case FromChannelType.LocalChannel:
+                case FromChannelType.FromChannel:
                     break;
-                case FromChannelType.InProcess:
+                case FromChannelType.FromTranslator:
                     break;
             }
             return channelSource;
@@ -926,7 +928,7 @@ namespace Almevan.Connectors.Iguana
             channelDestination.ToType = IguanaApiUtil.GetToChannelType(destinationDataflowSegmentItem.Type);
             switch (channelDestination.ToType)
             {
-                case ToChannelType.Database:
+                case ToChannelType.ToDatabase:
                     channelDestination.ToDatabase.DstDatabaseApi = IguanaApiUtil.GetDatabaseApi(destinationDataflowSegmentItem.GetProperty<BaseDatabaseType>(BaseDataflowSegmentItemPropertyType.DatabaseProtocol));
                     channelDestination.ToDatabase.DstDataSource = destinationDataflowSegmentItem.GetProperty<string>(BaseDataflowSegmentItemPropertyType.ServiceName);
                     channelDestination.ToDatabase.DstDatabaseUserName = destinationDataflowSegmentItem.GetProperty<string>(BaseDataflowSegmentItemPropertyType.UserName);
@@ -937,23 +939,23 @@ namespace Almevan.Connectors.Iguana
                     channelDestination.LLPClient.DstHostAddress = destinationDataflowSegmentItem.GetProperty<string>(BaseDataflowSegmentItemPropertyType.HostName);
                     channelDestination.LLPClient.DstHostPort = FormatUtil.TryParseInt(destinationDataflowSegmentItem.GetProperty<string>(BaseDataflowSegmentItemPropertyType.NetworkPort));
                     break;
-                case ToChannelType.File:
+                case ToChannelType.ToFile:
                     channelDestination.ToFile.DstOutputDirectory = destinationDataflowSegmentItem.GetProperty<string>(BaseDataflowSegmentItemPropertyType.Directory);
                     channelDestination.ToFile.DstSingleOutputFilename = destinationDataflowSegmentItem.GetProperty<string>(BaseDataflowSegmentItemPropertyType.FileName);
                     break;
-                case ToChannelType.Plugin:
+                case ToChannelType.ToPlugin:
                     channelDestination.ToPlugin.DstExecutablePath = destinationDataflowSegmentItem.GetProperty<string>(BaseDataflowSegmentItemPropertyType.Location);
                     channelDestination.ToPlugin.DstProgramParameters = destinationDataflowSegmentItem.GetProperty<string>(BaseDataflowSegmentItemPropertyType.Parameter);
                     break;
-                case ToChannelType.HTTPS:
+                case ToChannelType.ToHTTPS:
                     channelDestination.ToHTTPS.DstRemoteHost = destinationDataflowSegmentItem.GetProperty<string>(BaseDataflowSegmentItemPropertyType.HostName);
                     channelDestination.ToHTTPS.DstRemotePort = FormatUtil.TryParseInt(destinationDataflowSegmentItem.GetProperty<string>(BaseDataflowSegmentItemPropertyType.NetworkPort));
                     channelDestination.ToHTTPS.DstRemoteChannelName = destinationDataflowSegmentItem.GetProperty<string>(BaseDataflowSegmentItemPropertyType.ChannelName);
                     channelDestination.ToHTTPS.DstSslCertificateKeyFile = destinationDataflowSegmentItem.GetProperty<string>(BaseDataflowSegmentItemPropertyType.CertFilePath);
                     channelDestination.ToHTTPS.DstSslPrivateKeyFile = destinationDataflowSegmentItem.GetProperty<string>(BaseDataflowSegmentItemPropertyType.KeyFilePath);
                     break;
-                case ToChannelType.Translator:
-                case ToChannelType.LocalChannel:
+                case ToChannelType.ToTranslator:
+                case ToChannelType.ToChannel:
                     break;
             }
             return channelDestination;
@@ -1056,7 +1058,7 @@ namespace Almevan.Connectors.Iguana
                                 }
 
                                 DataflowSegmentItemUid destinationDataflowSegmentItemUid = new DataflowSegmentItemUid(dataAccessConnectionInformation.Id, channelDefinition.Guid, "2", "2");
-                                BaseDataflowSegmentItemType destinationDataflowSegmentItemType = IguanaApiUtil.GetEndPointType(EnumUtil.TryParse(channelDefinition.Destination.Name, ToChannelType.Translator));
+                                BaseDataflowSegmentItemType destinationDataflowSegmentItemType = IguanaApiUtil.GetEndPointType(EnumUtil.TryParse(channelDefinition.Destination.Name, ToChannelType.ToTranslator));
                                 BaseDataflowSegmentItem destinationEndPoint = new BaseDataflowSegmentItem(destinationDiagramItem.Id, destinationDataflowSegmentItemType) { Uid = destinationDataflowSegmentItemUid.GetUid() };
 
                                 DataflowUid dataflowUid = new DataflowUid(dataAccessConnectionInformation.Id, channelDefinition.Guid);
@@ -1151,8 +1153,8 @@ namespace Almevan.Connectors.Iguana
                                 Channel channel = new Channel();
                                 channel.Id = channelDefinition.Guid;
                                 channel.Name = channelDefinition.Name;
-                                channel.Source.FromType = EnumUtil.TryParse(channelDefinition.Source.Name, FromChannelType.InProcess);
-                                channel.Destination.ToType = EnumUtil.TryParse(channelDefinition.Destination.Name, ToChannelType.Translator);
+                                channel.Source.FromType = EnumUtil.TryParse(channelDefinition.Source.Name, FromChannelType.FromTranslator);
+                                channel.Destination.ToType = EnumUtil.TryParse(channelDefinition.Destination.Name, ToChannelType.ToTranslator);
                                 channel.Groups = !string.IsNullOrEmpty(channelDefinition.GroupList) ? channelDefinition.GroupList.Split(',').ToList() : null;
                                 channels.Add(channel);
                                 
@@ -1186,34 +1188,34 @@ namespace Almevan.Connectors.Iguana
             {
                 switch (channelEndPointStatus.FromChannelType)
                 {
-                    case FromChannelType.InProcess:
+                    case FromChannelType.FromTranslator:
                         sourceEndPoint.SetProperty(BaseDataflowSegmentItemPropertyType.ChannelName, channelEndPointStatus.GetProperty(ChannelStatusPropertyType.InProcessEndPointName));
                         break;
-                    case FromChannelType.Database:
-                        sourceEndPoint.SetProperty(BaseDataflowSegmentItemPropertyType.DatabaseProtocol, IguanaApiUtil.GetDatabaseType(channelEndPointStatus.GetProperty(ChannelStatusPropertyType.DatabaseDriver)));
-                        sourceEndPoint.SetProperty(BaseDataflowSegmentItemPropertyType.ServiceName, channelEndPointStatus.GetProperty(ChannelStatusPropertyType.Database));
-                        sourceEndPoint.SetProperty(BaseDataflowSegmentItemPropertyType.UserName, channelEndPointStatus.GetProperty(ChannelStatusPropertyType.Username));
-                        sourceEndPoint.SetProperty(BaseDataflowSegmentItemPropertyType.Location, channelEndPointStatus.GetProperty(ChannelStatusPropertyType.GeneratorVmd));
+                    case FromChannelType.FromDatabase:
+                        sourceEndPoint.SetProperty(BaseDataflowSegmentItemPropertyType.DatabaseProtocol, IguanaApiUtil.GetDatabaseType(channelEndPointStatus.GetProperty(ChannelStatusPropertyType.DatabaseAPI)));
+                        sourceEndPoint.SetProperty(BaseDataflowSegmentItemPropertyType.ServiceName, channelEndPointStatus.GetProperty(ChannelStatusPropertyType.DataSource));
+                        sourceEndPoint.SetProperty(BaseDataflowSegmentItemPropertyType.UserName, channelEndPointStatus.GetProperty(ChannelStatusPropertyType.DatabaseUsername));
+                        sourceEndPoint.SetProperty(BaseDataflowSegmentItemPropertyType.Location, channelEndPointStatus.GetProperty(ChannelStatusPropertyType.FullParserVMDPath));
                         break;
-                    case FromChannelType.File:
-                        sourceEndPoint.SetProperty(BaseDataflowSegmentItemPropertyType.Directory, channelEndPointStatus.GetProperty(ChannelStatusPropertyType.Directory));
-                        sourceEndPoint.SetProperty(BaseDataflowSegmentItemPropertyType.FileExtension, channelEndPointStatus.GetProperty(ChannelStatusPropertyType.Extension));
+                    case FromChannelType.FromFile:
+                        sourceEndPoint.SetProperty(BaseDataflowSegmentItemPropertyType.Directory, channelEndPointStatus.GetProperty(ChannelStatusPropertyType.SourceDirectory));
+                        sourceEndPoint.SetProperty(BaseDataflowSegmentItemPropertyType.FileExtension, channelEndPointStatus.GetProperty(ChannelStatusPropertyType.ExtensionOfFilesToRead));
                         break;
-                    case FromChannelType.Plugin:
-                        sourceEndPoint.SetProperty(BaseDataflowSegmentItemPropertyType.Location, channelEndPointStatus.GetProperty(ChannelStatusPropertyType.Executable));
-                        sourceEndPoint.SetProperty(BaseDataflowSegmentItemPropertyType.Parameter, channelEndPointStatus.GetProperty(ChannelStatusPropertyType.Parameters));
+                    case FromChannelType.FromPlugin:
+                        sourceEndPoint.SetProperty(BaseDataflowSegmentItemPropertyType.Location, channelEndPointStatus.GetProperty(ChannelStatusPropertyType.FullExecutablePath));
+                        sourceEndPoint.SetProperty(BaseDataflowSegmentItemPropertyType.Parameter, channelEndPointStatus.GetProperty(ChannelStatusPropertyType.ExecutableParameters));
                         break;
-                    case FromChannelType.LocalChannel:
-                        sourceEndPoint.SetProperty(BaseDataflowSegmentItemPropertyType.ChannelName, channelEndPointStatus.GetProperty(ChannelStatusPropertyType.ChannelIds));
+                    case FromChannelType.FromChannel:
+                        sourceEndPoint.SetProperty(BaseDataflowSegmentItemPropertyType.ChannelName, channelEndPointStatus.GetProperty(ChannelStatusPropertyType.SourceChannel));
                         break;
                     case FromChannelType.LLPListener:
                         sourceEndPoint.SetProperty(BaseDataflowSegmentItemPropertyType.HostName, localhostIpAddress);
                         sourceEndPoint.SetProperty(BaseDataflowSegmentItemPropertyType.NetworkPort, channelEndPointStatus.GetProperty(ChannelStatusPropertyType.Port));
-                        sourceEndPoint.SetProperty(BaseDataflowSegmentItemPropertyType.Timeout, channelEndPointStatus.GetProperty(ChannelStatusPropertyType.ConnectTimeout));
+                        sourceEndPoint.SetProperty(BaseDataflowSegmentItemPropertyType.Timeout, channelEndPointStatus.GetProperty(ChannelStatusPropertyType.ConnectionTimeout));
                         break;
-                    case FromChannelType.HTTPS:
+                    case FromChannelType.FromHTTPS:
                         sourceEndPoint.SetProperty(BaseDataflowSegmentItemPropertyType.ChannelName, channelEndPointStatus.GetProperty(ChannelStatusPropertyType.InProcessEndPointName));
-                        sourceEndPoint.SetProperty(BaseDataflowSegmentItemPropertyType.ServiceName, channelEndPointStatus.GetProperty(ChannelStatusPropertyType.WebServiceUrn));
+                        sourceEndPoint.SetProperty(BaseDataflowSegmentItemPropertyType.ServiceName, channelEndPointStatus.GetProperty(ChannelStatusPropertyType.UrlPath));
                         sourceEndPoint.SetProperty(BaseDataflowSegmentItemPropertyType.NetworkPort, channelEndPointStatus.GetProperty(ChannelStatusPropertyType.Port));
                         break;
                     default:
@@ -1229,7 +1231,7 @@ namespace Almevan.Connectors.Iguana
                 switch (channelEndPointStatus.ToChannelType)
                 {
                     case ToChannelType.LLPClient:
-                        string ipAddress = channelEndPointStatus.GetProperty(ChannelStatusPropertyType.RemoteAddress);
+                        string ipAddress = channelEndPointStatus.GetProperty(ChannelStatusPropertyType.Host);
                         if (NetworkUtil.IsLocalhostIpAddress(ipAddress))
                         {
                             ipAddress = localhostIpAddress;
@@ -1237,31 +1239,31 @@ namespace Almevan.Connectors.Iguana
                         destinationEndPoint.SetProperty(BaseDataflowSegmentItemPropertyType.HostName, ipAddress);
                         destinationEndPoint.SetProperty(BaseDataflowSegmentItemPropertyType.NetworkPort, channelEndPointStatus.GetProperty(ChannelStatusPropertyType.Port));
                         break;
-                    case ToChannelType.LocalChannel:
-                        destinationEndPoint.SetProperty(BaseDataflowSegmentItemPropertyType.ChannelName, channelEndPointStatus.GetProperty(ChannelStatusPropertyType.ChannelIds));
+                    case ToChannelType.ToChannel:
+                        destinationEndPoint.SetProperty(BaseDataflowSegmentItemPropertyType.ChannelName, channelEndPointStatus.GetProperty(ChannelStatusPropertyType.SourceChannel));
                         break;
-                    case ToChannelType.Database:
-                        destinationEndPoint.SetProperty(BaseDataflowSegmentItemPropertyType.DatabaseProtocol, IguanaApiUtil.GetDatabaseType(channelEndPointStatus.GetProperty(ChannelStatusPropertyType.DatabaseDriver)));
-                        destinationEndPoint.SetProperty(BaseDataflowSegmentItemPropertyType.ServiceName, channelEndPointStatus.GetProperty(ChannelStatusPropertyType.Database));
-                        destinationEndPoint.SetProperty(BaseDataflowSegmentItemPropertyType.UserName, channelEndPointStatus.GetProperty(ChannelStatusPropertyType.Username));
-                        destinationEndPoint.SetProperty(BaseDataflowSegmentItemPropertyType.Location, channelEndPointStatus.GetProperty(ChannelStatusPropertyType.GeneratorVmd));
+                    case ToChannelType.ToDatabase:
+                        destinationEndPoint.SetProperty(BaseDataflowSegmentItemPropertyType.DatabaseProtocol, IguanaApiUtil.GetDatabaseType(channelEndPointStatus.GetProperty(ChannelStatusPropertyType.DatabaseAPI)));
+                        destinationEndPoint.SetProperty(BaseDataflowSegmentItemPropertyType.ServiceName, channelEndPointStatus.GetProperty(ChannelStatusPropertyType.DataSource));
+                        destinationEndPoint.SetProperty(BaseDataflowSegmentItemPropertyType.UserName, channelEndPointStatus.GetProperty(ChannelStatusPropertyType.DatabaseUsername));
+                        destinationEndPoint.SetProperty(BaseDataflowSegmentItemPropertyType.Location, channelEndPointStatus.GetProperty(ChannelStatusPropertyType.FullParserVMDPath));
                         break;
-                    case ToChannelType.File:
-                        destinationEndPoint.SetProperty(BaseDataflowSegmentItemPropertyType.Directory, channelEndPointStatus.GetProperty(ChannelStatusPropertyType.OutputDirectory));
-                        destinationEndPoint.SetProperty(BaseDataflowSegmentItemPropertyType.FileName, channelEndPointStatus.GetProperty(ChannelStatusPropertyType.Filename));
+                    case ToChannelType.ToFile:
+                        destinationEndPoint.SetProperty(BaseDataflowSegmentItemPropertyType.Directory, channelEndPointStatus.GetProperty(ChannelStatusPropertyType.DestinationDirectory));
+                        destinationEndPoint.SetProperty(BaseDataflowSegmentItemPropertyType.FileName, channelEndPointStatus.GetProperty(ChannelStatusPropertyType.File));
                         break;
-                    case ToChannelType.HTTPS:
-                        destinationEndPoint.SetProperty(BaseDataflowSegmentItemPropertyType.HostName, channelEndPointStatus.GetProperty(ChannelStatusPropertyType.Url));
-                        destinationEndPoint.SetProperty(BaseDataflowSegmentItemPropertyType.NetworkPort, channelEndPointStatus.GetProperty(ChannelStatusPropertyType.RemotePort));
+                    case ToChannelType.ToHTTPS:
+                        destinationEndPoint.SetProperty(BaseDataflowSegmentItemPropertyType.HostName, channelEndPointStatus.GetProperty(ChannelStatusPropertyType.RemoteHttpsHostName));
+                        destinationEndPoint.SetProperty(BaseDataflowSegmentItemPropertyType.NetworkPort, channelEndPointStatus.GetProperty(ChannelStatusPropertyType.RemoteHostPort));
                         destinationEndPoint.SetProperty(BaseDataflowSegmentItemPropertyType.ChannelName, channelEndPointStatus.GetProperty(ChannelStatusPropertyType.RemoteChannelName));
-                        destinationEndPoint.SetProperty(BaseDataflowSegmentItemPropertyType.CertFilePath, channelEndPointStatus.GetProperty(ChannelStatusPropertyType.Host));
-                        destinationEndPoint.SetProperty(BaseDataflowSegmentItemPropertyType.KeyFilePath, channelEndPointStatus.GetProperty(ChannelStatusPropertyType.Path));
+                        destinationEndPoint.SetProperty(BaseDataflowSegmentItemPropertyType.CertFilePath, channelEndPointStatus.GetProperty(ChannelStatusPropertyType.SSLCertificate));
+                        destinationEndPoint.SetProperty(BaseDataflowSegmentItemPropertyType.KeyFilePath, channelEndPointStatus.GetProperty(ChannelStatusPropertyType.SSLPrivateKey));
                         break;
-                    case ToChannelType.Plugin:
-                        destinationEndPoint.SetProperty(BaseDataflowSegmentItemPropertyType.Location, channelEndPointStatus.GetProperty(ChannelStatusPropertyType.Executable));
-                        destinationEndPoint.SetProperty(BaseDataflowSegmentItemPropertyType.Parameter, channelEndPointStatus.GetProperty(ChannelStatusPropertyType.Parameters));
+                    case ToChannelType.ToPlugin:
+                        destinationEndPoint.SetProperty(BaseDataflowSegmentItemPropertyType.Location, channelEndPointStatus.GetProperty(ChannelStatusPropertyType.FullExecutablePath));
+                        destinationEndPoint.SetProperty(BaseDataflowSegmentItemPropertyType.Parameter, channelEndPointStatus.GetProperty(ChannelStatusPropertyType.ExecutableParameters));
                         break;
-                    case ToChannelType.Translator:
+                    case ToChannelType.ToTranslator:
                         destinationEndPoint.SetProperty(BaseDataflowSegmentItemPropertyType.ChannelName, channelEndPointStatus.GetProperty(ChannelStatusPropertyType.InProcessEndPointName));
                         break;
                 }
@@ -1305,7 +1307,7 @@ namespace Almevan.Connectors.Iguana
                                 networkConnection.Name = channelDefinition.Name;
                                 networkConnection.Ip = dataAccessConnectionInformation.Server;
                                 networkConnection.Port = FormatUtil.TryParseInt(channelStatusData.SourceEndPointStatus.GetProperty(ChannelStatusPropertyType.Port));
-                                networkConnection.Timeout = FormatUtil.TryParseInt(channelStatusData.SourceEndPointStatus.GetProperty(ChannelStatusPropertyType.ConnectTimeout)) / 1000;
+                                networkConnection.Timeout = FormatUtil.TryParseInt(channelStatusData.SourceEndPointStatus.GetProperty(ChannelStatusPropertyType.ConnectionTimeout)) / 1000;
                                 result.NetworkConnections.Add(networkConnection);
                             }
                         }
@@ -1373,7 +1375,7 @@ namespace Almevan.Connectors.Iguana
                 string filter = ResourceUtil.GetResource(Resource.ResourceManager, "fltImportSpecification");
                 string title = ResourceUtil.GetResource(Resource.ResourceManager, "ttlImportSpecification");
                 string fileFormat = ResourceUtil.GetResource(Resource.ResourceManager, "ffrImportSpecification");
-                OpenDialogResult openDialogResult = FormUtil.ShowLocalOpenDialog(param.CallerForm, title, filter, fileFormat);
+                OpenDialogResult openDialogResult = FormUtil.ShowLocalOpenDialog(param.CallerForm, title, filter, fileFormat, OpenDialogType.Simple);
                 List<OpenSaveEntry> openEntries = openDialogResult != null ? openDialogResult.OpenEntries : null;
                 if (openEntries != null)
                 {

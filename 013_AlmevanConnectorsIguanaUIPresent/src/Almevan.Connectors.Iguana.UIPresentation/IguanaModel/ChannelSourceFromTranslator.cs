@@ -1,0 +1,14 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Xml.Serialization;
+
+namespace Almevan.Connectors.Iguana.UI.Presentation
+{
+    /// <summary>
+    /// Settings of an Iguana "From Translator" channel source: the Lua code of its main module.
+    /// </summary>
+    public class ChannelSourceFromTranslator
+    {
+        public string MainContent { get; set; }
+    }
+}
