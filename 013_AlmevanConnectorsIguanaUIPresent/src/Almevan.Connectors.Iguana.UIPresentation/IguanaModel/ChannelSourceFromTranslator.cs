@@ -1,7 +1,3 @@
-using System.Collections.Generic;
-using System.Linq;
-using System.Xml.Serialization;
-
 namespace Almevan.Connectors.Iguana.UI.Presentation
 {
     /// <summary>
