@@ -9,6 +9,7 @@ namespace Almevan.Shared.UI
                 Member,
                 Default = Normal,
                 DialogBox = Normal,
+                Standard = Normal,
                 Confirm = Highlight
     }
 }

@@ -3011,11 +3011,7 @@ namespace Almevan.Shared.UI
                 {
                     if ((int)m.LParam == (int)PInvoke.UiaRootObjectId)
                     {
-                        m.Result = System.Windows.Automation.Provider.AutomationInteropProvider.ReturnRawElementProvider(
-                            Handle,
-                            m.WParam,
-                            m.LParam,
-                            new CxGridViewProvider(this));
+                        m.Result = ReturnRawElementProvider(m);
                         return;
                     }
                 }
@@ -3023,6 +3019,20 @@ namespace Almevan.Shared.UI
                 base.WndProc(ref m);
             }
             catch { }
+        }
+
+        /// <summary>
+        /// The UI Automation provider of the grid, in a method of its own so that WndProc compiles where the
+        /// UIAutomationProvider assembly is missing (Mono): the assembly is loaded only when a client asks for it.
+        /// </summary>
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        private IntPtr ReturnRawElementProvider(Message m)
+        {
+            return System.Windows.Automation.Provider.AutomationInteropProvider.ReturnRawElementProvider(
+                Handle,
+                m.WParam,
+                m.LParam,
+                new CxGridViewProvider(this));
         }
 
         #endregion
