@@ -2,6 +2,7 @@ using Almevan.AssetManagement.Shared.Presentation;
 using Almevan.AssetManagement.Shared.Resources;
 using Almevan.Shared;
 using Almevan.Shared.UI;
+using ResourceBranding = Almevan.Shared.UI.Resources.ResourceBranding;
 using Almevan.Shared.UI.Util;
 using Almevan.Shared.Util;
 using System;

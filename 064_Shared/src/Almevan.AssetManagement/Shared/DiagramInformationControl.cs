@@ -9,6 +9,7 @@ namespace Almevan.AssetManagement.Shared
     using Almevan.AssetManagement.Shared.Resources;
     using Almevan.Shared;
     using Almevan.Shared.UI;
+    using ResourceBranding = Almevan.Shared.UI.Resources.ResourceBranding;
     using Almevan.Shared.UI.Presentation;
     using Almevan.Shared.Util;
 

@@ -24,5 +24,6 @@ namespace Almevan.Shared.UI.Presentation
         /// Same action as <see cref="Browse"/>
         /// </summary>
         BROWSE = Browse,
+        Icon,
     }
 }

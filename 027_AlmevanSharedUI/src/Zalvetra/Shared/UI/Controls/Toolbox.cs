@@ -20,6 +20,18 @@ namespace Almevan.Shared.UI
 
         #endregion
 
+        #region Properties
+
+        /// <summary>
+        /// The colour of the middle of the skin, for the panels laid inside the toolbox.
+        /// </summary>
+        public Color CenterColor
+        {
+            get { return Color.FromArgb(247, 246, 242); }
+        }
+
+        #endregion
+
         #region Overrides
 
         protected override void OnPaintBackground(PaintEventArgs e)
