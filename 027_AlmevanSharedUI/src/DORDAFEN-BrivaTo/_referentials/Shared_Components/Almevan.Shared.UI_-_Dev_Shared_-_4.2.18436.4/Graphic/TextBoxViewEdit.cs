@@ -172,7 +172,8 @@ namespace Almevan.Shared.UI
                 base.BackColor = value;
                 if (_textBox != null)
                 {
-                    _textBox.BackColor = value;
+                    // A text box cannot be transparent: while edited, the text shows on the window colour
+                    _textBox.BackColor = value.A < 255 ? SystemColors.Window : value;
                 }
             }
         }
