@@ -18,8 +18,8 @@ namespace Almevan.Tests
     /// </summary>
     public class DiagramEditorTests : IDisposable
     {
-        /// <summary>The texts the editor shows (a missing one shows its key).</summary>
-        private static readonly ResourceManager Resources = new ResourceManager("Almevan.Shared.UI.Presentation.Resources.Resource", typeof(PresenterBase).Assembly);
+        /// <summary>The texts of the diagram editor's views.</summary>
+        private static readonly ResourceManager Resources = new ResourceManager("Almevan.AssetManagement.Shared.Resources.Resource", typeof(Almevan.AssetManagement.Shared.NavigationManager).Assembly);
 
         private readonly string _folder = Path.Combine(Path.GetTempPath(), "almevan-diagram-" + Guid.NewGuid().ToString("N"));
 
@@ -68,6 +68,83 @@ namespace Almevan.Tests
             Assert.Equal(lab.Id, segment.Item1.Id);
             Assert.Equal(his.Id, segment.Item2.Id);
             Assert.Empty(editorView.Errors.Concat(canvas.Errors).Concat(reader.Errors));
+        }
+
+        [Fact]
+        public void RenameASystemToTheNameOfAnother_IsRefusedWithAWarning()
+        {
+            var editorView = new EditorView(Path.Combine(_folder, "interfaces.diagram"));
+            var editor = new DiagramEditorControlPresenter();
+            editor.RegisterView(editorView, Resources);
+            editor.StartNewDiagram();
+            var lab = editorView.Canvas.DropSystem("Lab");
+            var his = editorView.Canvas.DropSystem("HIS");
+
+            his.Name = "Lab";
+
+            Assert.Equal("HIS", his.Name);
+            Assert.Single(editorView.Canvas.Warnings);
+        }
+
+        [Fact]
+        public void ImportSelection_UncheckingADataflow_LeavesOutTheSystemsOnlyItUses()
+        {
+            var imported = new Diagram { RootItem = new DiagramItem("Home", "Home") { Id = "root" } };
+            foreach (var name in new[] { "Lab", "Engine", "HIS" })
+            {
+                imported.RootItem.AddItem(new DiagramItem(name, name) { Id = name });
+            }
+            imported.AddDataflow(NewDataflow("Results", "Lab", "Engine"));
+            imported.AddDataflow(NewDataflow("Orders", "Engine", "HIS"));
+            var view = new TableView();
+            var presenter = new TableViewControlPresenter(new TableViewModel(imported, true));
+            presenter.RegisterView(view, Resources);
+
+            view.Dataflows.Entries.Single(p => p.DataflowName == "Orders").Enabled = false;
+            var selection = presenter.GetSelectedDiagram();
+
+            Assert.Equal(new[] { "Engine", "Lab" }, selection.RootItem.GetItems().Select(p => p.Name).OrderBy(p => p));
+            Assert.Equal("Results", Assert.Single(selection.GetDataflows()).Name);
+            Assert.False(view.DataflowSegments.Entries.Single(p => p.DataflowId == "Orders").Enabled);
+        }
+
+        private static Dataflow NewDataflow(string name, string sourceId, string destinationId)
+        {
+            var dataflow = new Dataflow(name, name) { Id = name };
+            dataflow.Segments.Add(new DataflowSegment(new DataflowSegmentItem(sourceId, DataflowSegmentItemType.Llp), new DataflowSegmentItem(destinationId, DataflowSegmentItemType.Llp)));
+            return dataflow;
+        }
+
+        /// <summary>The table view: passes on the changes of its rows as the table view control does.</summary>
+        private class TableView : FakeBaseView, ITableViewControlView, IBaseView
+        {
+            private TableViewDataflowModel _dataflows;
+            private TableViewDataflowSegmentModel _dataflowSegments;
+            private TableViewSystemModel _systems;
+
+            public event EventHandler<PropertyChangedEventArgs> Dataflow_PropertyChanged;
+            public event EventHandler<PropertyChangedEventArgs> DataflowSegment_PropertyChanged;
+            public event EventHandler<PropertyChangedEventArgs> System_PropertyChanged;
+
+            public bool IsSelectionVisible { get; set; }
+
+            public TableViewDataflowModel Dataflows
+            {
+                get { return _dataflows; }
+                set { _dataflows = value; _dataflows.PropertyChanged += (sender, e) => Dataflow_PropertyChanged?.Invoke(sender, e); }
+            }
+
+            public TableViewDataflowSegmentModel DataflowSegments
+            {
+                get { return _dataflowSegments; }
+                set { _dataflowSegments = value; _dataflowSegments.PropertyChanged += (sender, e) => DataflowSegment_PropertyChanged?.Invoke(sender, e); }
+            }
+
+            public TableViewSystemModel Systems
+            {
+                get { return _systems; }
+                set { _systems = value; _systems.PropertyChanged += (sender, e) => System_PropertyChanged?.Invoke(sender, e); }
+            }
         }
 
         /// <summary>The diagram editor window: saves to a fixed file, remembers whether the diagram changed.</summary>
@@ -185,9 +262,12 @@ namespace Almevan.Tests
             {
                 var args = new DiagramActionsNeededEventArgs((List<DataflowModel>)null);
                 Actions_Needed(this, args);
-                args.Actions.Single(p => p.DisplayName.Contains(resourceKey)).PerformAction();
+                args.Actions.Single(p => p.DisplayName == Resources.GetString(resourceKey)).PerformAction();
             }
 
+            public List<WarningMessage> Warnings = new List<WarningMessage>();
+
+            public new void ShowWarning(WarningMessage warningMessage) { Warnings.Add(warningMessage); }
             public new SimpleTextEntryDialogResult ShowSimpleTextEntry(SimpleTextEntryArgs args) { return new SimpleTextEntryDialogResult(DialogResult.OK, "Lab to HIS"); }
 
             public void StartNewDataflow(DiagramItemModel diagramItem, DataflowModel dataflow) { SelectedDataflow = dataflow; DataflowEditionMode = true; }
