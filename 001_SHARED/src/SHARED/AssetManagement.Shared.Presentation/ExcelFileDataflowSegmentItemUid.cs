@@ -5,24 +5,22 @@ namespace Almevan.AssetManagement.Shared.Presentation
     /// </summary>
     public class ExcelFileDataflowSegmentItemUid
     {
+        #region Fields
+
+        private readonly string _fileName;
+        private readonly string _dataflowName;
+        private readonly string _itemId;
+
+        #endregion
+
         #region Constructors
 
         public ExcelFileDataflowSegmentItemUid(string fileName, string dataflowName, string itemId)
         {
-            FileName = fileName;
-            DataflowName = dataflowName;
-            ItemId = itemId;
+            _fileName = fileName;
+            _dataflowName = dataflowName;
+            _itemId = itemId;
         }
-
-        #endregion
-
-        #region Properties
-
-        public string FileName { get; private set; }
-
-        public string DataflowName { get; private set; }
-
-        public string ItemId { get; private set; }
 
         #endregion
 
@@ -33,7 +31,7 @@ namespace Almevan.AssetManagement.Shared.Presentation
         /// </summary>
         public string GetUid()
         {
-            return string.Format("{0}=={1}=={2}", FileName, DataflowName, ItemId);
+            return string.Format("{0}=={1}=={2}", _fileName, _dataflowName, _itemId);
         }
 
         #endregion

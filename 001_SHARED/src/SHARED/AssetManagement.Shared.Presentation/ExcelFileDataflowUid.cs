@@ -5,21 +5,20 @@ namespace Almevan.AssetManagement.Shared.Presentation
     /// </summary>
     public class ExcelFileDataflowUid
     {
+        #region Fields
+
+        private readonly string _fileName;
+        private readonly string _dataflowName;
+
+        #endregion
+
         #region Constructors
 
         public ExcelFileDataflowUid(string fileName, string dataflowName)
         {
-            FileName = fileName;
-            DataflowName = dataflowName;
+            _fileName = fileName;
+            _dataflowName = dataflowName;
         }
-
-        #endregion
-
-        #region Properties
-
-        public string FileName { get; private set; }
-
-        public string DataflowName { get; private set; }
 
         #endregion
 
@@ -30,7 +29,7 @@ namespace Almevan.AssetManagement.Shared.Presentation
         /// </summary>
         public string GetUid()
         {
-            return string.Format("{0}=={1}", FileName, DataflowName);
+            return string.Format("{0}=={1}", _fileName, _dataflowName);
         }
 
         #endregion

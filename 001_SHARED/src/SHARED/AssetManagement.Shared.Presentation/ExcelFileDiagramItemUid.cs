@@ -5,21 +5,20 @@ namespace Almevan.AssetManagement.Shared.Presentation
     /// </summary>
     public class ExcelFileDiagramItemUid
     {
+        #region Fields
+
+        private readonly string _fileName;
+        private readonly string _itemName;
+
+        #endregion
+
         #region Constructors
 
         public ExcelFileDiagramItemUid(string fileName, string itemName)
         {
-            FileName = fileName;
-            ItemName = itemName;
+            _fileName = fileName;
+            _itemName = itemName;
         }
-
-        #endregion
-
-        #region Properties
-
-        public string FileName { get; private set; }
-
-        public string ItemName { get; private set; }
 
         #endregion
 
@@ -30,7 +29,7 @@ namespace Almevan.AssetManagement.Shared.Presentation
         /// </summary>
         public string GetUid()
         {
-            return string.Format("{0}=={1}", FileName, ItemName);
+            return string.Format("{0}=={1}", _fileName, _itemName);
         }
 
         #endregion
