@@ -8,6 +8,7 @@ using Xunit;
 
 namespace Almevan.Tests
 {
+    [Collection("Forms")]
     public class ApplicationUpdaterTests
     {
         [Fact]

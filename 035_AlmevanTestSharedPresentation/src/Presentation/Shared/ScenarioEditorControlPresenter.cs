@@ -373,17 +373,17 @@ namespace Almevan.Test.Shared.Presentation {
 
                 if (newTask == null) {
                     switch (newTaskType) {
-                        case TestElementType.OutboundMessageTask:
+                        case TestElementType.OutboundHL7Task:
                             newTask = new OutboundMessageTaskDefinition { UseDefaultConnection = true, ValidationType = ValidationType.MessageComparison };
                             newTask.Name = GetNewName(TestElementTypeUtil.GetDisplayName(newTaskType), action.Tasks.Select(p => p.Name).ToList());
                             break;
 
-                        case TestElementType.OutboundNetworkFileTask:
+                        case TestElementType.OutboundHL7FileTask:
                             newTask = new OutboundMessageTaskDefinition { UseDefaultConnection = true, UseFile = true, ValidationType = ValidationType.MessageComparison };
                             newTask.Name = GetNewName(TestElementTypeUtil.GetDisplayName(newTaskType), action.Tasks.Select(p => p.Name).ToList());
                             break;
 
-                        case TestElementType.SQLStatementTask:
+                        case TestElementType.SQLQueryTask:
                             newTask = new SQLQueryTaskDefinition { UseDefaultConnection = true, ValidationType = ValidationType.Error };
                             newTask.Name = GetNewName(TestElementTypeUtil.GetDisplayName(newTaskType), action.Tasks.Select(p => p.Name).ToList());
                             break;
@@ -394,7 +394,7 @@ namespace Almevan.Test.Shared.Presentation {
                             newTask.Name = GetNewName(TestElementTypeUtil.GetDisplayName(newTaskType), action.Tasks.Select(p => p.Name).ToList());
                             break;
 
-                        case TestElementType.InboundMessageTask:
+                        case TestElementType.InboundHL7Task:
                             String defaultInboundNetworkConnectionId = Context.Instance.Config.DefaultInboundNetworkConnectionId;
                             String availableInboundNetworkConnectionId = GetAvailableInboundNetworkConnectionId(action, defaultInboundNetworkConnectionId);
                             newTask = new InboundMessageTaskDefinition() { UseDefaultConnection = availableInboundNetworkConnectionId == defaultInboundNetworkConnectionId, NetworkConnectionId = availableInboundNetworkConnectionId != defaultInboundNetworkConnectionId ? availableInboundNetworkConnectionId : null, ValidationType = ValidationType.MessageComparison, ReceiverType = ReceiverType.Sync };
@@ -406,7 +406,7 @@ namespace Almevan.Test.Shared.Presentation {
                             newTask.Name = GetNewName(TestElementTypeUtil.GetDisplayName(newTaskType), action.Tasks.Select(p => p.Name).ToList());
                             break;
 
-                        case TestElementType.FileReaderTask:
+                        case TestElementType.HL7FileReaderTask:
                             newTask = new FileReaderTaskDefinition { ValidationType = ValidationType.MessageComparison };
                             newTask.Name = GetNewName(TestElementTypeUtil.GetDisplayName(newTaskType), action.Tasks.Select(p => p.Name).ToList());
                             break;

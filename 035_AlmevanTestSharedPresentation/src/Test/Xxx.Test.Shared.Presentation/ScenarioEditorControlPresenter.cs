@@ -226,15 +226,15 @@ namespace Almevan.Test.Shared.Presentation
                         case TestElementType.Action:
                             ManageActionActionsNeeded(e);
                             break;
-                        case TestElementType.Task_OutboundHL7:
-                        case TestElementType.Task_OutboundHL7File:
-                        case TestElementType.Task_InboundHL7:
-                        case TestElementType.Task_SQLQuery:
-                        case TestElementType.Task_Manual:
-                        case TestElementType.Task_CommandLine:
-                        case TestElementType.Task_HL7FileReader:
-                        case TestElementType.Task_WebService:
-                        case TestElementType.Task_Javascript:
+                        case TestElementType.OutboundHL7Task:
+                        case TestElementType.OutboundHL7FileTask:
+                        case TestElementType.InboundHL7Task:
+                        case TestElementType.SQLQueryTask:
+                        case TestElementType.ManualTask:
+                        case TestElementType.CommandLineTask:
+                        case TestElementType.HL7FileReaderTask:
+                        case TestElementType.WebServiceTask:
+                        case TestElementType.JavascriptTask:
                             ManageTaskActionsNeeded(e);
                             break;
                     }
@@ -609,7 +609,7 @@ namespace Almevan.Test.Shared.Presentation
         {
             try
             {
-                AddTask(e.MenuEntry.Value as TreeNode, TestElementType.Task_OutboundHL7);
+                AddTask(e.MenuEntry.Value as TreeNode, TestElementType.OutboundHL7Task);
             }
             catch (Exception ex)
             {
@@ -621,7 +621,7 @@ namespace Almevan.Test.Shared.Presentation
         {
             try
             {
-                AddTask(e.MenuEntry.Value as TreeNode, TestElementType.Task_OutboundHL7File);
+                AddTask(e.MenuEntry.Value as TreeNode, TestElementType.OutboundHL7FileTask);
             }
             catch (Exception ex)
             {
@@ -633,7 +633,7 @@ namespace Almevan.Test.Shared.Presentation
         {
             try
             {
-                AddTask(e.MenuEntry.Value as TreeNode, TestElementType.Task_InboundHL7);
+                AddTask(e.MenuEntry.Value as TreeNode, TestElementType.InboundHL7Task);
             }
             catch (Exception ex)
             {
@@ -645,7 +645,7 @@ namespace Almevan.Test.Shared.Presentation
         {
             try
             {
-                AddTask(e.MenuEntry.Value as TreeNode, TestElementType.Task_HL7FileReader);
+                AddTask(e.MenuEntry.Value as TreeNode, TestElementType.HL7FileReaderTask);
             }
             catch (Exception ex)
             {
@@ -657,7 +657,7 @@ namespace Almevan.Test.Shared.Presentation
         {
             try
             {
-                AddTask(e.MenuEntry.Value as TreeNode, TestElementType.Task_SQLQuery);
+                AddTask(e.MenuEntry.Value as TreeNode, TestElementType.SQLQueryTask);
             }
             catch (Exception ex)
             {
@@ -669,7 +669,7 @@ namespace Almevan.Test.Shared.Presentation
         {
             try
             {
-                AddTask(e.MenuEntry.Value as TreeNode, TestElementType.Task_WebService);
+                AddTask(e.MenuEntry.Value as TreeNode, TestElementType.WebServiceTask);
             }
             catch (Exception ex)
             {
@@ -681,7 +681,7 @@ namespace Almevan.Test.Shared.Presentation
         {
             try
             {
-                AddTask(e.MenuEntry.Value as TreeNode, TestElementType.Task_CommandLine);
+                AddTask(e.MenuEntry.Value as TreeNode, TestElementType.CommandLineTask);
             }
             catch (Exception ex)
             {
@@ -693,7 +693,7 @@ namespace Almevan.Test.Shared.Presentation
         {
             try
             {
-                AddTask(e.MenuEntry.Value as TreeNode, TestElementType.Task_Manual);
+                AddTask(e.MenuEntry.Value as TreeNode, TestElementType.ManualTask);
             }
             catch (Exception ex)
             {
@@ -705,7 +705,7 @@ namespace Almevan.Test.Shared.Presentation
         {
             try
             {
-                AddTask(e.MenuEntry.Value as TreeNode, TestElementType.Task_Javascript);
+                AddTask(e.MenuEntry.Value as TreeNode, TestElementType.JavascriptTask);
             }
             catch (Exception ex)
             {
@@ -723,7 +723,7 @@ namespace Almevan.Test.Shared.Presentation
                     var taskDef = node.Tag as BaseTaskDefinition;
                     if (taskDef != null)
                     {
-                        if (taskDef.Type == TestElementType.Task_OutboundHL7)
+                        if (taskDef.Type == TestElementType.OutboundHL7Task)
                         {
                             string title = ResourceUtil.GetResource(_resourceManager, "ttlExportTaskHL7Dialog");
                             string entryFilename = $"{taskDef.Name}.{DocumentPackageTypeUtil.GetDefaultExtension(DocumentPackageType.HL7)}";

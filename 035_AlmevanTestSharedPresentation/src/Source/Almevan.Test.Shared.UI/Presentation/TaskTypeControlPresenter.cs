@@ -418,10 +418,10 @@ namespace Almevan.Test.Shared.Presentation
 		#region UnregisterTaskDetailControlExcept
 		private void UnregisterTaskDetailControlExcept(TestElementType exception)
 		{
-			if (exception != TestElementType.OutboundMessageTask)
+			if (exception != TestElementType.OutboundHL7Task)
 				UnregisterOutboundHL7TaskDetailControl();
 
-			if (exception != TestElementType.OutboundFileTask)
+			if (exception != TestElementType.OutboundHL7FileTask)
 				UnregisterOutboundHL7FileTaskDetailControl();
 
             if (exception != TestElementType.SQLQueryTask)
@@ -430,13 +430,13 @@ namespace Almevan.Test.Shared.Presentation
 			if (exception != TestElementType.ManualTask)
 				UnregisterManualTaskDetailControl();
 
-			if (exception != TestElementType.InboundMessageTask)
+			if (exception != TestElementType.InboundHL7Task)
 				UnregisterInboundHL7TaskDetailControl();
 
 			if (exception != TestElementType.CommandLineTask)
 				UnregisterCommandLineTaskDetailControl();
 
-			if (exception != TestElementType.FileReaderTask)
+			if (exception != TestElementType.HL7FileReaderTask)
 				UnregisterHL7FileReaderTaskDetailControl();
 
 			if (exception != TestElementType.WebServiceTask)
@@ -458,7 +458,7 @@ namespace Almevan.Test.Shared.Presentation
 
 					switch (_view.Task.TaskType)
 					{
-						case TestElementType.OutboundMessageTask:
+						case TestElementType.OutboundHL7Task:
 						{
 							if (_outboundHL7TaskDetailControlPresenter == null)
 							{
@@ -470,7 +470,7 @@ namespace Almevan.Test.Shared.Presentation
                             _outboundHL7TaskDetailControlPresenter.DisplayData(new OutboundHL7TaskDetailModel(_view.Task.GetObjectFromModel<OutboundMessageTaskDefinition>(), _view.Task.IsReadOnly, _view.Task.ScenarioSuite));
 							break;
 						}
-						case TestElementType.OutboundFileTask:
+						case TestElementType.OutboundHL7FileTask:
 						{
 							if (_outboundHL7FileTaskDetailControlPresenter == null)
 							{
@@ -503,7 +503,7 @@ namespace Almevan.Test.Shared.Presentation
 							_manualTaskDetailControlPresenter.DisplayData(new ManualTaskDetailModel(_view.Task.GetObjectFromModel<ManualTaskDefinition>(), _view.Task.IsReadOnly, _view.Task.ScenarioSuite));
 							break;
 						}
-						case TestElementType.InboundMessageTask:
+						case TestElementType.InboundHL7Task:
 						{
 							if (_inboundHL7TaskDetailControlPresenter == null)
 							{
@@ -526,7 +526,7 @@ namespace Almevan.Test.Shared.Presentation
 							_commandLineTaskDetailControlPresenter.DisplayData(new CommandLineTaskDetailModel(_view.Task.GetObjectFromModel<CommandLineTaskDefinition>(), _view.Task.IsReadOnly, _view.Task.ScenarioSuite));
 							break;
 						}
-						case TestElementType.FileReaderTask:
+						case TestElementType.HL7FileReaderTask:
 						{
 							if (_hl7FileReaderTaskDetailControlPresenter == null)
 							{
