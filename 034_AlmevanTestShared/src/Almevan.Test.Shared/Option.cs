@@ -64,8 +64,8 @@ namespace Almevan.Test.Shared
             var btnResetHiddenTips = new LinkLabel { AutoSize = true, Text = ResourceUtil.GetResource(Resource.ResourceManager, "lblOption_ResetHiddenTips") };
             _flpReferenceSpecifications = new FlowLayoutPanel { Dock = DockStyle.Fill, FlowDirection = FlowDirection.TopDown, AutoScroll = true, WrapContents = false };
             var flpButtons = new FlowLayoutPanel { Dock = DockStyle.Bottom, FlowDirection = FlowDirection.RightToLeft, AutoSize = true };
-            var btnCancel = new Button { Text = ResourceUtil.GetResource(Resource.ResourceManager, "btnCancel"), DialogResult = DialogResult.Cancel };
-            var btnOk = new Button { Text = ResourceUtil.GetResource(Resource.ResourceManager, "btnOk"), DialogResult = DialogResult.OK };
+            var btnCancel = new Button { Text = ResourceUtil.GetResource(Resource.ResourceManager, "btnCancel") };
+            var btnOk = new Button { Text = ResourceUtil.GetResource(Resource.ResourceManager, "btnOk") };
 
             tlpMain.Controls.Add(new Label { AutoSize = true, Text = ResourceUtil.GetResource(Resource.ResourceManager, "lblOption_LogExecutionPath") }, 0, 0);
             tlpMain.Controls.Add(_txtLogExecutionPath, 1, 0);
@@ -81,7 +81,6 @@ namespace Almevan.Test.Shared
             Controls.Add(tlpMain);
             Controls.Add(flpButtons);
             AcceptButton = btnOk;
-            CancelButton = btnCancel;
 
             _txtLogExecutionPath.TextChanged += (sender, e) =>
             {
@@ -97,6 +96,8 @@ namespace Almevan.Test.Shared
                     _config.SslCertificateVerification = _chkSslCertificateVerification.Checked;
                 }
             };
+            btnOk.Click += (sender, e) => Quit_Clicked?.Invoke(this, new QuitClickedEventArgs(DialogResult.OK));
+            btnCancel.Click += (sender, e) => Quit_Clicked?.Invoke(this, new QuitClickedEventArgs(DialogResult.Cancel));
             btnBrowse.Click += (sender, e) => LogExecutionPathBrowse_Clicked?.Invoke(this, EventArgs.Empty);
             btnDatabaseConnections.Click += (sender, e) => OpenDatabaseConnectionEditor_Clicked?.Invoke(this, EventArgs.Empty);
             btnNetworkConnections.Click += (sender, e) => EditNetworkConnections_Clicked?.Invoke(this, new ObjectEventArgs(TestElementType.Hl7_Receive));
@@ -196,11 +197,13 @@ namespace Almevan.Test.Shared
             Config_PropertyChanged?.Invoke(this, e);
         }
 
+        /// <summary>
+        /// Closing the window asks the presenter, which closes it with <see cref="CloseOption"/> (after asking to save the changes).
+        /// </summary>
         private void Option_FormClosing(object sender, FormClosingEventArgs e)
         {
-            var args = new QuitClickedEventArgs(DialogResult == DialogResult.OK ? DialogResult.OK : DialogResult.Cancel);
-            Quit_Clicked?.Invoke(this, args);
-            e.Cancel = args.Cancel;
+            e.Cancel = true;
+            Quit_Clicked?.Invoke(this, new QuitClickedEventArgs(DialogResult.Abort));
         }
 
         #endregion
