@@ -8,7 +8,6 @@ using Xunit;
 
 namespace Almevan.Tests
 {
-    [Collection("Forms")]
     public class ApplicationUpdaterTests
     {
         [Fact]

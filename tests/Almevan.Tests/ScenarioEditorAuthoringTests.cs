@@ -16,7 +16,7 @@ namespace Almevan.Tests
     /// <summary>
     /// Authoring a scenario suite (job T1 of the Test tool) in the scenario editor, through its Action and File menus.
     /// </summary>
-    [Collection("Forms")]
+    [Collection(FormsCollection.Name)]
     public class ScenarioEditorAuthoringTests
     {
         private static readonly ResourceManager EditorResources = new ResourceManager("Almevan.Test.Shared.Resources.Resource", typeof(ScenarioEditorControl).Assembly);
