@@ -1,5 +1,6 @@
 using System.Windows.Forms;
 using Almevan.Connectors.Mirth.UI.Presentation;
+using Almevan.Shared.UI;
 using Almevan.Shared.UI.Presentation;
 
 namespace Almevan.Connectors.Mirth.UI
@@ -103,6 +104,113 @@ namespace Almevan.Connectors.Mirth.UI
             var presenter = new RuleBuilderControlPresenter();
             filterControl.AddRuleControl(new RuleBuilderControl(presenter));
             return presenter;
+        }
+        /// <summary>
+        /// Shows the settings of a file reader source connector inside the channel's source control.
+        /// </summary>
+        public ConnectorFileReaderControlPresenter ShowConnectorFileReaderControl(ChannelSourceControl channelSourceControl)
+        {
+            var presenter = new ConnectorFileReaderControlPresenter();
+            channelSourceControl.AddConnectorControl(new ConnectorFileReaderControl(presenter));
+            return presenter;
+        }
+
+        /// <summary>
+        /// Shows the settings of an LLP listener source connector inside the channel's source control.
+        /// </summary>
+        public ConnectorLLPListenerControlPresenter ShowConnectorLLPListenerControl(ChannelSourceControl channelSourceControl)
+        {
+            var presenter = new ConnectorLLPListenerControlPresenter();
+            channelSourceControl.AddConnectorControl(new ConnectorLLPListenerControl(presenter));
+            return presenter;
+        }
+
+        /// <summary>
+        /// Opens the rules of a connector's filter in a window of its own.
+        /// </summary>
+        public FilterControlPresenter ShowFilterControl(Form owner, string title)
+        {
+            var presenter = new FilterControlPresenter();
+            ShowDialogControl(owner, title, new FilterControl(presenter));
+            return presenter;
+        }
+
+        /// <summary>
+        /// Opens the steps of a connector's transformer in a window of its own.
+        /// </summary>
+        public TransformerControlPresenter ShowTransformerControl(Form owner, string title)
+        {
+            var presenter = new TransformerControlPresenter();
+            ShowDialogControl(owner, title, new TransformerControl(presenter));
+            return presenter;
+        }
+
+        /// <summary>
+        /// Shows the JavaScript of a transformer step inside the transformer control.
+        /// </summary>
+        public JavascriptControlPresenter ShowJavascriptControl(TransformerControl transformerControl)
+        {
+            var presenter = new JavascriptControlPresenter();
+            transformerControl.AddStepControl(new JavascriptControl(presenter));
+            return presenter;
+        }
+
+        /// <summary>
+        /// Shows the external script of a transformer step inside the transformer control.
+        /// </summary>
+        public ExternalScriptControlPresenter ShowExternalScriptControl(TransformerControl transformerControl)
+        {
+            var presenter = new ExternalScriptControlPresenter();
+            transformerControl.AddStepControl(new ExternalScriptControl(presenter));
+            return presenter;
+        }
+
+        /// <summary>
+        /// Shows a mapper step inside the transformer control.
+        /// </summary>
+        public MapperControlPresenter ShowMapperControl(TransformerControl transformerControl)
+        {
+            var presenter = new MapperControlPresenter();
+            transformerControl.AddStepControl(new MapperControl(presenter));
+            return presenter;
+        }
+
+        /// <summary>
+        /// Shows a message builder step inside the transformer control.
+        /// </summary>
+        public MessageBuilderControlPresenter ShowMessageBuilderControl(TransformerControl transformerControl)
+        {
+            var presenter = new MessageBuilderControlPresenter();
+            transformerControl.AddStepControl(new MessageBuilderControl(presenter));
+            return presenter;
+        }
+
+        /// <summary>
+        /// Shows an XSLT step inside the transformer control.
+        /// </summary>
+        public XSLTStepControlPresenter ShowXSLTStepControl(TransformerControl transformerControl)
+        {
+            var presenter = new XSLTStepControlPresenter();
+            transformerControl.AddStepControl(new XSLTStepControl(presenter));
+            return presenter;
+        }
+
+        private static void ShowDialogControl(Form owner, string title, Control control)
+        {
+            var dialog = new GenericDialog
+            {
+                Size = new System.Drawing.Size(800, 600)
+            };
+            dialog.UpdateHeaderText(title);
+            dialog.AddControl(control);
+            if (owner != null)
+            {
+                dialog.Show(owner);
+            }
+            else
+            {
+                dialog.Show();
+            }
         }
         #endregion
     }
