@@ -10,6 +10,7 @@ namespace Almevan.Shared.UI
                 Fill,
                 Default = Normal,
                 DialogBox = Normal,
+                Standard = Normal,
                 Confirm = Highlight
     }
 }

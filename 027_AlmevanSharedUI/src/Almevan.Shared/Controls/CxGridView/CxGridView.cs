@@ -3022,7 +3022,8 @@ namespace Almevan.Shared.UI
         }
 
         /// <summary>
-        /// Gives the UI Automation provider of the grid; apart from WndProc so that WndProc runs where UI Automation is absent (Mono).
+        /// The UI Automation provider of the grid, in a method of its own so that WndProc compiles where the
+        /// UIAutomationProvider assembly is missing (Mono): the assembly is loaded only when a client asks for it.
         /// </summary>
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private IntPtr ReturnRawElementProvider(Message m)
