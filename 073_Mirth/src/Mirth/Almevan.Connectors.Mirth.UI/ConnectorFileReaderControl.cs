@@ -34,7 +34,7 @@ namespace Almevan.Connectors.Mirth.UI
         private RadioButton rdoPollingTimeInterval;
         private RadioButton rdoPollingTimeTime;
         private TextBox txtPollingTimeFrequency;
-        private DateTimePicker dtpPollingTime;
+        private TextBox txtPollingTime;
         private YesNoControl yesNoDeleteFileAfterRead;
         private TextBox txtMoveToDirectory;
         private TextBox txtMoveToFilename;
@@ -133,7 +133,7 @@ namespace Almevan.Connectors.Mirth.UI
                 Bind(rdoPollingTimeInterval, "Checked", ConnectorFileReaderModel.PROPERTY_POLLING_TIME_INTERVAL_SELECTED);
                 Bind(rdoPollingTimeTime, "Checked", ConnectorFileReaderModel.PROPERTY_POLLING_TIME_TIME_SELECTED);
                 Bind(txtPollingTimeFrequency, "Text", ConnectorFileReaderModel.PROPERTY_POLLING_TIME_FREQUENCY);
-                Bind(dtpPollingTime, "Value", ConnectorFileReaderModel.PROPERTY_POLLING_TIME);
+                txtPollingTime.DataBindings.Add("Text", Connector, ConnectorFileReaderModel.PROPERTY_POLLING_TIME, true, DataSourceUpdateMode.OnValidation, null, "t");
                 BindYesNo(yesNoDeleteFileAfterRead, ConnectorFileReaderModel.PROPERTY_DELETE_FILE_AFTER_READ_YES_SELECTED, ConnectorFileReaderModel.PROPERTY_DELETE_FILE_AFTER_READ_NO_SELECTED);
                 Bind(txtMoveToDirectory, "Text", ConnectorFileReaderModel.PROPERTY_MOVE_TO_DIRECTORY);
                 Bind(txtMoveToFilename, "Text", ConnectorFileReaderModel.PROPERTY_MOVE_TO_FILENAME);
@@ -192,7 +192,7 @@ namespace Almevan.Connectors.Mirth.UI
             {
                 cboFileMethodType, txtDirectory, txtHostPrefix, txtHostSuffix, txtFilenameFilterPattern, chkUseFilenameFilterPatternRegex,
                 yesNoAnonymous, txtUsername, txtPassword, txtTimeout, yesNoSecureMode, yesNoPassiveMode, yesNoValidateConnection,
-                rdoPollingTimeInterval, rdoPollingTimeTime, txtPollingTimeFrequency, dtpPollingTime, yesNoDeleteFileAfterRead,
+                rdoPollingTimeInterval, rdoPollingTimeTime, txtPollingTimeFrequency, txtPollingTime, yesNoDeleteFileAfterRead,
                 txtMoveToDirectory, txtMoveToFilename, txtErrorMoveToDirectory, yesNoCheckFileAge, txtFileAge, cboSortFileType,
                 rdoFileTypeBinary, rdoFileTypeASCII, cboFileEncodingType, yesNoProcessBatchFiles
             };
@@ -220,7 +220,7 @@ namespace Almevan.Connectors.Mirth.UI
                 { ConnectorPropertyType.ValidateConnections, yesNoValidateConnection },
                 { ConnectorPropertyType.PollingType, rdoPollingTimeInterval },
                 { ConnectorPropertyType.PollingFrequency, txtPollingTimeFrequency },
-                { ConnectorPropertyType.PollingTime, dtpPollingTime },
+                { ConnectorPropertyType.PollingTime, txtPollingTime },
                 { ConnectorPropertyType.AutoDelete, yesNoDeleteFileAfterRead },
                 { ConnectorPropertyType.MoveToDirectory, txtMoveToDirectory },
                 { ConnectorPropertyType.MoveToPattern, txtMoveToFilename },
@@ -280,7 +280,7 @@ namespace Almevan.Connectors.Mirth.UI
             rdoPollingTimeInterval = new RadioButton { Name = "rdoPollingTimeInterval", AccessibleName = "rdoPollingTimeInterval", AutoSize = true, Text = "Interval" };
             rdoPollingTimeTime = new RadioButton { Name = "rdoPollingTimeTime", AccessibleName = "rdoPollingTimeTime", AutoSize = true, Text = "Time" };
             txtPollingTimeFrequency = NewTextBox("txtPollingTimeFrequency");
-            dtpPollingTime = new DateTimePicker { Name = "dtpPollingTime", AccessibleName = "dtpPollingTime", Format = DateTimePickerFormat.Time, ShowUpDown = true, Width = 120 };
+            txtPollingTime = NewTextBox("txtPollingTime");
             yesNoDeleteFileAfterRead = NewYesNoControl("yesNoDeleteFileAfterRead");
             txtMoveToDirectory = NewTextBox("txtMoveToDirectory");
             txtMoveToFilename = NewTextBox("txtMoveToFilename");
@@ -309,7 +309,7 @@ namespace Almevan.Connectors.Mirth.UI
             AddRow("Validate Connection:", yesNoValidateConnection);
             AddRow("Polling Type:", NewFlowPanel(rdoPollingTimeInterval, rdoPollingTimeTime));
             AddRow("Polling Frequency (ms):", txtPollingTimeFrequency);
-            AddRow("Polling Time (daily):", dtpPollingTime);
+            AddRow("Polling Time (daily):", txtPollingTime);
             AddRow("Delete File After Read:", yesNoDeleteFileAfterRead);
             AddRow("Move-to Directory:", txtMoveToDirectory);
             AddRow("Move-to File Name:", txtMoveToFilename);

@@ -397,13 +397,13 @@ namespace Almevan.Connectors.Mirth.UI.Presentation
         {
             get
             {
-                return _connector.FileReader.PollingType == PollingType.Time;
+                return _connector.FileReader.PollingType == PollingType.Interval;
             }
             set
             {
                 if (value == true && value != PollingTimeIntervalSelected)
                 {
-                    _connector.FileReader.PollingType = PollingType.Time;
+                    _connector.FileReader.PollingType = PollingType.Interval;
                     OnPropertyChanged(PROPERTY_POLLING_TIME_TIME_SELECTED);
                     OnPropertyChanged(PROPERTY_POLLING_TIME_INTERVAL_SELECTED);
                 }
@@ -414,13 +414,13 @@ namespace Almevan.Connectors.Mirth.UI.Presentation
         {
             get
             {
-                return _connector.FileReader.PollingType == PollingType.Interval;
+                return _connector.FileReader.PollingType == PollingType.Time;
             }
             set
             {
                 if (value == true && value != PollingTimeTimeSelected)
                 {
-                    _connector.FileReader.PollingType = PollingType.Interval;
+                    _connector.FileReader.PollingType = PollingType.Time;
                     OnPropertyChanged(PROPERTY_POLLING_TIME_INTERVAL_SELECTED);
                     OnPropertyChanged(PROPERTY_POLLING_TIME_TIME_SELECTED);
                 }
