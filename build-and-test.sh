@@ -7,9 +7,10 @@ cd "$(dirname "$0")"
 dotnet build Almevan.sln -nologo -v q || { echo "0 passed, 1 failed"; exit 1; }
 
 # The runner runs from the tests' folder, so that it is the program whose Connectors/ folder ConnectorUtil scans.
+# The tests run one at a time: Mono's Windows Forms driver serves the forms of one thread at a time.
 cp -u "$HOME"/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/* tests/Almevan.Tests/bin/
 result="$(mktemp -d)/results.xml"
-xvfb-run -a mono tests/Almevan.Tests/bin/xunit.console.exe tests/Almevan.Tests/bin/Almevan.Tests.dll -noshadow -xml "$result"
+xvfb-run -a mono tests/Almevan.Tests/bin/xunit.console.exe tests/Almevan.Tests/bin/Almevan.Tests.dll -noshadow -parallel none -xml "$result"
 status=$?
 
 if [ -f "$result" ]; then
