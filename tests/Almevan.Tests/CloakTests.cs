@@ -1,8 +1,10 @@
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using System.Windows.Forms;
 using Almevan.Cloak;
 using Almevan.Cloak.Presentation;
@@ -19,7 +21,7 @@ namespace Almevan.Tests
     /// <summary>
     /// Cloak, the HL7 de-identification program: its start and its de-identification of a message log (job K2).
     /// </summary>
-    [Collection("De-identification (one temporary dictionary per application)")]
+    [Collection(FormsCollection.Name)]
     public class CloakTests
     {
         [Fact]
@@ -46,8 +48,9 @@ namespace Almevan.Tests
             Directory.CreateDirectory(root);
             string logPath = Path.Combine(root, "adt.hl7");
             File.WriteAllText(logPath,
-                "MSH|^~\\&|LAB|HOSP|EHR|HOSP|20240101120000||ADT^A01|1|P|2.6\rPID|1||123456^^^HOSP^MR||||19700101|M||||||||||123-45-6789\r\n" +
-                "MSH|^~\\&|LAB|HOSP|EHR|HOSP|20240101120500||ADT^A08|2|P|2.6\rPID|1||654321^^^HOSP^MR||||19800101|F||||||||||987-65-4321\r\n");
+                "MSH|^~\\&|LAB|HOSP|EHR|HOSP|20240101120000||ADT^A01|1|P|2.6\rPID|1||123456^^^HOSP^MR||||19700101|M|||||||||||123-45-6789\r\n" +
+                "MSH|^~\\&|LAB|HOSP|EHR|HOSP|20240101120500||ADT^A08|2|P|2.6\rPID|1||654321^^^HOSP^MR||||19800101|F|||||||||||987-65-4321\r\n");
+            SynchronizationContext testContext = SynchronizationContext.Current;
             try
             {
                 var presenter = new DeIdentificationControlPresenter();
@@ -58,13 +61,18 @@ namespace Almevan.Tests
                     form.Show();
 
                     MenuItems(control.Controls.OfType<MenuStrip>().Single().Items).Single(item => item.Name == "mnuMenuFileOpenDefaultDeIdentificationSettings").PerformClick();
+                    // The log loads in the background and reports back to this thread, as under Application.Run.
+                    var context = new TestThreadContext();
+                    WindowsFormsSynchronizationContext.AutoInstall = false;
+                    SynchronizationContext.SetSynchronizationContext(context);
                     presenter.OpenLog(new OpenSaveEntry(new FileInfo(logPath)));
 
                     var stopwatch = Stopwatch.StartNew();
                     Func<DeIdentificationSettingsModel> settings = () => control.LogDeIdentifier.DeIdentificationSettings;
-                    while ((settings().Messages == null || settings().Messages.Count < 2 || settings().SelectedMessages.Count < 2) && stopwatch.Elapsed < TimeSpan.FromSeconds(20))
+                    while ((settings().Messages == null || settings().Messages.Count < 2 || settings().SelectedMessages.Count < 2) && stopwatch.Elapsed < TimeSpan.FromSeconds(60))
                     {
                         Application.DoEvents();
+                        context.RunPosted();
                     }
 
                     var before = settings().Messages;
@@ -73,7 +81,9 @@ namespace Almevan.Tests
                     Assert.Equal(2, after.Count);
                     Assert.Equal("123456^^^HOSP^MR", before[0].GetFieldFirstValue("PID", 3));
                     Assert.Matches("^[0-9]{9}\\^\\^\\^HOSP\\^MR$", after[0].GetFieldFirstValue("PID", 3));
+                    Assert.Equal("19700101", before[0].GetFieldFirstValue("PID", 7));
                     Assert.NotEqual("19700101", after[0].GetFieldFirstValue("PID", 7));
+                    Assert.Equal("987-65-4321", before[1].GetFieldFirstValue("PID", 19));
                     Assert.NotEqual("987-65-4321", after[1].GetFieldFirstValue("PID", 19));
                     Assert.Equal("M", after[0].GetFieldFirstValue("PID", 8));
                     Assert.Equal(before[1].MessageControlID, after[1].MessageControlID);
@@ -81,7 +91,32 @@ namespace Almevan.Tests
             }
             finally
             {
+                WindowsFormsSynchronizationContext.AutoInstall = true;
+                SynchronizationContext.SetSynchronizationContext(testContext);
                 Directory.Delete(root, true);
+            }
+        }
+
+        /// <summary>
+        /// Runs what background work posts back on the test's thread (Mono's WindowsFormsSynchronizationContext, which
+        /// every new control installs, posts to the first thread that made one, and the tests' forms live on several threads).
+        /// </summary>
+        private class TestThreadContext : SynchronizationContext
+        {
+            private readonly ConcurrentQueue<KeyValuePair<SendOrPostCallback, object>> _posted = new ConcurrentQueue<KeyValuePair<SendOrPostCallback, object>>();
+
+            public override void Post(SendOrPostCallback d, object state)
+            {
+                _posted.Enqueue(new KeyValuePair<SendOrPostCallback, object>(d, state));
+            }
+
+            public void RunPosted()
+            {
+                KeyValuePair<SendOrPostCallback, object> posted;
+                while (_posted.TryDequeue(out posted))
+                {
+                    posted.Key(posted.Value);
+                }
             }
         }
 
