@@ -11,6 +11,7 @@ using Almevan.Shared.Util;
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
+using Adapter = Almevan.ServerAdapter.HL7.Adapter;
 
 namespace Almevan.Conformance.Shared.Presentation
 {

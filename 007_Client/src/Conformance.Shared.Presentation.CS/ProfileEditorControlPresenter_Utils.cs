@@ -23,6 +23,8 @@ namespace Almevan.Conformance.Shared.Presentation
     using Almevan.Report;
     using Almevan.ServerAdapter.HL7;
     using Almevan.ServerAdapter;
+    using ApplicationContext = Almevan.Shared.ApplicationContext;
+    using Adapter = Almevan.ServerAdapter.HL7.Adapter;
 
     public partial class ProfileEditorControlPresenter
     {

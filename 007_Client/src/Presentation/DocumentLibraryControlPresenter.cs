@@ -318,9 +318,9 @@ namespace Almevan.Conformance.Shared.Presentation
                 Adapter.Instance.ClearLibrary();
                 InitializeLibraryTree();
 
-                if (Context.Instance.DocumentLibraryRoot != null)
+                if (Almevan.Shared.UI.Presentation.Context.Instance.DocumentLibraryRoot != null)
                 {
-                    BrowseInFolder(Context.Instance.DocumentLibraryRoot);
+                    BrowseInFolder(Almevan.Shared.UI.Presentation.Context.Instance.DocumentLibraryRoot);
                 }
                 
                 if (id != null)
@@ -579,9 +579,9 @@ namespace Almevan.Conformance.Shared.Presentation
                 {
                     ApplyDefaultAction(_view.SelectedNode);
                 }
-                else if (e.KeyCode == Keys.Back && Context.Instance.DocumentLibraryRoot != null)
+                else if (e.KeyCode == Keys.Back && Almevan.Shared.UI.Presentation.Context.Instance.DocumentLibraryRoot != null)
                 {
-                    BrowseInFolder(Context.Instance.DocumentLibraryRoot.Parent);
+                    BrowseInFolder(Almevan.Shared.UI.Presentation.Context.Instance.DocumentLibraryRoot.Parent);
                 }
             }
             catch (Exception ex)

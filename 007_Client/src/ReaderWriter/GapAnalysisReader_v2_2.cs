@@ -12,6 +12,7 @@ using Almevan.ServerAdapter;
 using Almevan.ServerAdapter.HL7;
 
 using System.Resources;
+using Adapter = Almevan.ServerAdapter.HL7.Adapter;
 
 namespace Almevan.Conformance.Shared.Presentation
 {

@@ -10,6 +10,7 @@ using Almevan.Shared.HL7;
 using Almevan.Shared.HL7.UI.Presentation;
 using Almevan.Shared.UI.Presentation;
 using Almevan.Shared.Util;
+using Adapter = Almevan.ServerAdapter.HL7.Adapter;
 
 
 namespace Almevan.Conformance.Shared.Presentation

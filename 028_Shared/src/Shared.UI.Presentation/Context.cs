@@ -49,6 +49,37 @@ namespace Almevan.Shared.UI.Presentation
             get { return ApplicationContext.Instance.AppSettings.GetAppSettingsEntry<bool>(AppSettingType.CheckForUpdate, true); }
         }
 
+        /// <summary>
+        /// Gets or sets the "Remember my answer" choice of the delete confirmation, kept in the application settings.
+        /// </summary>
+        public bool RememberAnswerOnDelete
+        {
+            get { return ApplicationContext.Instance.AppSettings.GetAppSettingsEntry<bool>(AppSettingType.RememberAnswerOnDelete, false); }
+            set
+            {
+                ApplicationContext.Instance.AppSettings.SetAppSettingsEntry(AppSettingType.RememberAnswerOnDelete, value);
+                ApplicationContext.Instance.SaveAppSettings();
+            }
+        }
+
+        /// <summary>
+        /// Gets or sets the remembered answer of the delete confirmation, kept in the application settings.
+        /// </summary>
+        public bool AnswerOnDelete
+        {
+            get { return ApplicationContext.Instance.AppSettings.GetAppSettingsEntry<bool>(AppSettingType.AnswerOnDelete, false); }
+            set
+            {
+                ApplicationContext.Instance.AppSettings.SetAppSettingsEntry(AppSettingType.AnswerOnDelete, value);
+                ApplicationContext.Instance.SaveAppSettings();
+            }
+        }
+
+        /// <summary>
+        /// Gets or sets the library folder the document library currently browses (null for the whole library).
+        /// </summary>
+        public LibraryFolder DocumentLibraryRoot { get; set; }
+
         #endregion
     }
 }

@@ -11,6 +11,7 @@ using System.IO;
 using System.Linq;
 using System.Resources;
 using System.Xml;
+using Adapter = Almevan.ServerAdapter.HL7.Adapter;
 
 namespace Almevan.Conformance.Shared.Presentation
 {

@@ -23,6 +23,8 @@ using Almevan.Cloak.Shared.Presentation;
 using Almevan.CloakXml.Shared.Presentation;
 using Almevan.CloakXml;
 using Almevan.AssetManagement.Shared.Presentation;
+using ApplicationContext = Almevan.Shared.ApplicationContext;
+using Adapter = Almevan.ServerAdapter.HL7.Adapter;
 using Almevan.ServerAdapter.HL7;
 
 namespace Almevan.Conformance.Shared.Presentation

@@ -18,6 +18,7 @@ using Almevan.Shared.Util;
 using Almevan.Shared.Xml;
 using Almevan.Shared.Xml.UI.Presentation;
 using Almevan.Shared.Xml.Util;
+using Adapter = Almevan.ServerAdapter.HL7.Adapter;
 
 #endregion
 

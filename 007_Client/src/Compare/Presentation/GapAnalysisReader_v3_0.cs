@@ -12,6 +12,7 @@ using Almevan.ServerAdapter.HL7;
 using Almevan.Server.Interface;
 using Almevan.Shared.Util;
 using Almevan.Shared.Comparison;
+using Adapter = Almevan.ServerAdapter.HL7.Adapter;
 
 namespace Almevan.Conformance.Shared.Presentation
 {

@@ -6,6 +6,7 @@ using System.Windows.Forms;
 using Almevan.Shared;
 using Almevan.Shared.UI.Presentation;
 using Almevan.Shared.Util;
+using Message = Almevan.Shared.HL7.Message.Message;
 
 using Almevan.Shared.HL7;
 using Almevan.Shared.HL7.Message;
@@ -497,8 +498,8 @@ namespace Almevan.Conformance.Shared.Presentation {
                     _view.ReverseEngineering.SpecificationDescription = specificationDescription;
 
                     if (_view.ReverseEngineering.Library != null) {
-                        if (_view.ReverseEngineering.LibraryFolder == null && Context.Instance.DocumentLibraryRoot != null) {
-                            _view.ReverseEngineering.LibraryFolder = _view.ReverseEngineering.Library.GetFolder(Context.Instance.DocumentLibraryRoot.GetRootNameAndName(), true);
+                        if (_view.ReverseEngineering.LibraryFolder == null && Almevan.Shared.UI.Presentation.Context.Instance.DocumentLibraryRoot != null) {
+                            _view.ReverseEngineering.LibraryFolder = _view.ReverseEngineering.Library.GetFolder(Almevan.Shared.UI.Presentation.Context.Instance.DocumentLibraryRoot.GetRootNameAndName(), true);
                         }
                         if (_view.ReverseEngineering.LibraryFolder == null) {
                             var folder = _view.ReverseEngineering.Library.GetFolders().FirstOrDefault(p => !p.IsReadOnly);

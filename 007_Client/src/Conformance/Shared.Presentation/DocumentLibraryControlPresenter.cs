@@ -15,6 +15,8 @@ using Almevan.ServerAdapter.HL7;
 using Almevan.Connectors.HL7;
 using Almevan.Shared.HL7.UI;
 using Almevan.Connectors;
+using ApplicationContext = Almevan.Shared.ApplicationContext;
+using Adapter = Almevan.ServerAdapter.HL7.Adapter;
 using Almevan.Connectors.HL7.Util;
 
 namespace Almevan.Conformance.Shared.Presentation
@@ -179,7 +181,7 @@ namespace Almevan.Conformance.Shared.Presentation
                     if (DocumentSelectionTreeModel.IsFolderNode(nodeToSelect))
                     {
                         LibraryFolder folderToOpen = (nodeToSelect.Tag as FolderTreeTag).LibraryFolder;
-                        Context.Instance.DocumentLibraryRoot = folderToOpen;
+                        Almevan.Shared.UI.Presentation.Context.Instance.DocumentLibraryRoot = folderToOpen;
                         BrowseInFolder(folderToOpen);
                     }
                 }

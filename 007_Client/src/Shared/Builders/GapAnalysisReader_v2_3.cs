@@ -14,6 +14,7 @@ namespace Almevan.Conformance.Shared.Presentation
 	using System.Resources;
 	using System.Windows.Forms;
 	using System.Xml;
+	using Adapter = Almevan.ServerAdapter.HL7.Adapter;
 
 	public class GapAnalysisReader_v2_3 : IGapAnalysisReader
 	{

@@ -16,6 +16,7 @@ namespace Almevan.Conformance.Shared.Presentation
     using Almevan.Shared.Service.JavascriptEngine;
     using Almevan.Shared.UI.Presentation;
     using Almevan.Shared.Util;
+    using Component = Almevan.Shared.HL7.Message.Component;
     using FieldTreeTag = Almevan.Shared.HL7.UI.Presentation.FieldTreeTag;
 
     using Specification = Almevan.Shared.HL7.Specification.SpecificationDefinition;

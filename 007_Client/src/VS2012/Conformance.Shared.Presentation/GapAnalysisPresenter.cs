@@ -23,7 +23,10 @@ using Almevan.Shared.Util;
 using Almevan.Shared.HL7.Specification;
 using Almevan.Shared.Xml;
 using ApplicationContext = Almevan.Shared.ApplicationContext;
+using MessagePointer = Almevan.Shared.HL7.Message.MessagePointer;
+using Adapter = Almevan.ServerAdapter.HL7.Adapter;
 using Message = Almevan.Shared.HL7.Message.Message;
+using ReverseEngineering = Almevan.Shared.HL7.ReverseEngineering;
 
 namespace Almevan.Conformance.Shared.Presentation
 {

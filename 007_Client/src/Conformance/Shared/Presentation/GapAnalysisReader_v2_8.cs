@@ -13,6 +13,7 @@ using Almevan.ServerAdapter.HL7;
 using Almevan.Shared.Comparison;
 using Almevan.Shared.HL7.UI.Presentation;
 using System.Resources;
+using Adapter = Almevan.ServerAdapter.HL7.Adapter;
 
 namespace Almevan.Conformance.Shared.Presentation
 {

@@ -13,6 +13,7 @@ namespace Almevan.Conformance.Shared.Presentation
     using Almevan.Shared.Util;
 
     using Almevan.Connectors;
+    using ApplicationContext = Almevan.Shared.ApplicationContext;
     using Almevan.Connectors.HL7;
     using Almevan.Connectors.HL7.Util;
 

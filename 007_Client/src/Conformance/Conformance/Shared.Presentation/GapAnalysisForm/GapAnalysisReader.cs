@@ -10,6 +10,7 @@ using Almevan.Shared.Util;
 using Almevan.ServerAdapter;
 using Almevan.ServerAdapter.HL7;
 using System.Xml;
+using Adapter = Almevan.ServerAdapter.HL7.Adapter;
 
 namespace Almevan.Conformance.Shared.Presentation
 {

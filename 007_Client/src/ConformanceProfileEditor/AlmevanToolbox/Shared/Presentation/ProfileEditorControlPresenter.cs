@@ -6,6 +6,7 @@ using System.Windows.Forms;
 using Almevan.Shared;
 using Almevan.Shared.Util;
 using Almevan.Shared.Table;
+using ApplicationContext = Almevan.Shared.ApplicationContext;
 using Almevan.Shared.HL7.Specification;
 using Almevan.Shared.HL7.Util;
 using Almevan.Shared.HL7.UI.Presentation;

@@ -19,6 +19,7 @@ using Almevan.ServerAdapter.HL7;
 using Almevan.Shared.Util;
 using System.Xml.Serialization;
 using System.Linq.Expressions;
+using Adapter = Almevan.ServerAdapter.HL7.Adapter;
 
 namespace Almevan.Conformance.Shared.Presentation
 {

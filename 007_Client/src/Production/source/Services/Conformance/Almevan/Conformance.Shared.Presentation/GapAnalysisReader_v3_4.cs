@@ -12,6 +12,7 @@ using Almevan.Shared.HL7;
 using Almevan.Shared.HL7.Specification;
 using Almevan.Shared.HL7.UI.Presentation;
 using Almevan.Shared.Util;
+using Adapter = Almevan.ServerAdapter.HL7.Adapter;
 #endregion
 
 namespace Almevan.Conformance.Shared.Presentation
