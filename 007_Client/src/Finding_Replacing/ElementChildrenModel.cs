@@ -403,7 +403,7 @@ namespace Almevan.Conformance.Shared.Presentation
 
 			if (SpecificationDefinition != null && SpecificationDefinition.TableLibrary != null && SpecificationDefinition.Tables != null)
 			{
-				IEnumerable<Table.TableMetadata> tableMetaList = SpecificationDefinition.Tables.OrderBy(t => t.Key).Select(t => t.Value);
+				IEnumerable<Almevan.Shared.Table.TableMetadata> tableMetaList = SpecificationDefinition.Tables.OrderBy(t => t.Key).Select(t => t.Value);
 				tables.AddRange(tableMetaList.Select(p => new KeyValuePair<string, string>(valueOnly ? p.Id : p.Id + " - " + p.Name, p.Id)));
 			}
 

@@ -30,7 +30,7 @@ namespace Almevan.Conformance.Shared.Presentation
                 throw new XmlElementNotFoundException(GapAnalysisReader_v2_2.LOCAL_NAME_GAP_ANALYSIS_PROJECT, reader);
 
             var gapAnalysisVersion = reader[XML_ATTRIBUTE_VERSION];
-            if (Almevan.Shared.Version.Compare(gapAnalysisVersion, "3.4") > 0)
+            if (Almevan.Shared.HL7.Version.Compare(gapAnalysisVersion, "3.4") > 0)
                 gapAnalysisVersion = "vNext";
 
             switch (gapAnalysisVersion)

@@ -640,7 +640,7 @@ namespace Almevan.Shared.Util
         /// <param name="obj1">object 1</param>
         /// <param name="obj2">object 2</param>
         /// <returns>true if object 1 and object 2 compare</returns>
-        public static bool Compare(string obj1, string obj2)
+        public static bool Compare(this string obj1, string obj2)
         {
             if (obj1 == null && obj2 == null)
             {

@@ -19,7 +19,7 @@ namespace Almevan.Shared.HL7.UI.Presentation.Util
         /// <summary>
         /// Update tag node and displayed node with passed parameters
         /// </summary>
-        public static void UpdateSpecificationNode(TreeNode currentNode, SpecificationDefinition specificationDefinition)
+        public static void UpdateSpecificationNode(this TreeNode currentNode, SpecificationDefinition specificationDefinition)
         {
             LibraryDocument libraryDocument = currentNode.Tag is SpecificationTreeTag ? (currentNode.Tag as SpecificationTreeTag).LibraryDocument : null;
             UpdateSpecificationNode(currentNode, libraryDocument, specificationDefinition);
@@ -28,7 +28,7 @@ namespace Almevan.Shared.HL7.UI.Presentation.Util
         /// <summary>
         /// Update tag node and displayed node with passed parameters
         /// </summary>
-        public static void UpdateSpecificationNode(TreeNode currentNode, LibraryDocument libraryDocument, SpecificationDefinition specificationDefinition)
+        public static void UpdateSpecificationNode(this TreeNode currentNode, LibraryDocument libraryDocument, SpecificationDefinition specificationDefinition)
         {
             if (IsSpecificationNode(currentNode))
             {
@@ -42,7 +42,7 @@ namespace Almevan.Shared.HL7.UI.Presentation.Util
         /// <summary>
         /// Find specification node from passed node. Return first specification node found in the parents of the passed node or itself or null
         /// </summary>
-        public static TreeNode FindSpecificationNode(TreeNode currentNode)
+        public static TreeNode FindSpecificationNode(this TreeNode currentNode)
         {
             TreeNode specNode = null;
             if (currentNode != null)
@@ -61,7 +61,7 @@ namespace Almevan.Shared.HL7.UI.Presentation.Util
         /// <summary>
         /// Find parent specification node if exist and return specification definition of the node
         /// </summary>
-        public static SpecificationDefinition GetSpecificationDefinition(TreeNode currentNode)
+        public static SpecificationDefinition GetSpecificationDefinition(this TreeNode currentNode)
         {
             return GetSpecificationDefinition(currentNode, out _);
         }
@@ -69,7 +69,7 @@ namespace Almevan.Shared.HL7.UI.Presentation.Util
         /// <summary>
         /// Find parent specification node if exist and return specification definition of the node and isReadonly value
         /// </summary>
-        public static SpecificationDefinition GetSpecificationDefinition(TreeNode currentNode, out bool isReadOnly)
+        public static SpecificationDefinition GetSpecificationDefinition(this TreeNode currentNode, out bool isReadOnly)
         {
             return GetSpecificationDefinition(currentNode, out isReadOnly, out _, out _, out _);
         }
@@ -77,7 +77,7 @@ namespace Almevan.Shared.HL7.UI.Presentation.Util
         /// <summary>
         /// Find parent specification node if exist and return specification definition of the node and isReadonly value
         /// </summary>
-        public static SpecificationDefinition GetSpecificationDefinition(TreeNode currentNode, out bool isReadOnly, out bool isSaved, out bool isShortcut, out string lockOwner)
+        public static SpecificationDefinition GetSpecificationDefinition(this TreeNode currentNode, out bool isReadOnly, out bool isSaved, out bool isShortcut, out string lockOwner)
         {
             SpecificationDefinition specificationDefinition = null;
             isReadOnly = false;
@@ -105,7 +105,7 @@ namespace Almevan.Shared.HL7.UI.Presentation.Util
         /// <summary>
         /// Create a new specification
         /// </summary>
-        public static TreeNode CreateSpecificationNode(LibraryDocument libraryDocument, SpecificationDefinition specificationDefinition)
+        public static TreeNode CreateSpecificationNode(this LibraryDocument libraryDocument, SpecificationDefinition specificationDefinition)
         {
             SpecificationTreeTag tag = new SpecificationTreeTag(libraryDocument, specificationDefinition);
             return DocumentSelectionTreeModel.CreateLibraryEntryNode(libraryDocument, tag, null);
@@ -114,7 +114,7 @@ namespace Almevan.Shared.HL7.UI.Presentation.Util
         /// <summary>
         /// Update a specification node and its tag object
         /// </summary>
-        public static void UpdateLibraryDocument(TreeNode node, SpecificationTreeTag specificationTag, LibraryDocument libraryDocument, ref bool lockChanged)
+        public static void UpdateLibraryDocument(this TreeNode node, SpecificationTreeTag specificationTag, LibraryDocument libraryDocument, ref bool lockChanged)
         {
             bool isLockedByMe = specificationTag.LibraryDocument.IsLocked && Adapter.Instance.IsCurrentUser(specificationTag.LibraryDocument.LockOwner);
             if (libraryDocument != null && libraryDocument.IsSaved)

@@ -61,7 +61,7 @@ namespace Almevan.Conformance.Shared.Presentation
                     Message = ResourceUtil.GetResource(_resourceManager, "msgLibraryElementSelectorDataType")
                 };
                 string fieldNameTextFormat = ResourceUtil.GetResource(_resourceManager, "lblFieldNameTextFormat");
-                List<FieldDefinition> fieldDefinitions = specificationDefinition.Fields.Values.ToList().GetMissingBasicFieldDefinitions();
+                List<FieldDefinition> fieldDefinitions = SpecificationDefinitionUtil.GetMissingBasicFieldDefinitions(specificationDefinition.Fields.Values.ToList());
                 libraryElementSelectorModel.Elements.AddRange(fieldDefinitions.Select(entry => new KeyValuePair<string, object>(string.Format(fieldNameTextFormat, entry.DataType, entry.Name), entry)).OrderBy(entry => entry.Key));
                 return libraryElementSelectorModel;
             }

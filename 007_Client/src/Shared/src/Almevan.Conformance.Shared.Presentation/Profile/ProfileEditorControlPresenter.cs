@@ -13,6 +13,7 @@ using Almevan.ServerAdapter.HL7;
 using Almevan.Shared.UI.Presentation;
 
 using ResourceManager = System.Resources.ResourceManager;
+using FieldTreeTag = Almevan.Shared.HL7.UI.Presentation.FieldTreeTag;
 using Adapter = Almevan.ServerAdapter.HL7.Adapter;
 
 namespace Almevan.Conformance.Shared.Presentation

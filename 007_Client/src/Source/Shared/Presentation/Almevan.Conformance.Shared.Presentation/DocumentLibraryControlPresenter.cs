@@ -122,7 +122,7 @@ namespace Almevan.Conformance.Shared.Presentation
 
 									#endregion Specification, Profile and Value Set
 								}
-								else if (selectedNode.IsDocumentNode())
+								else if (DocumentSelectionTreeModel.IsDocumentNode(selectedNode))
 								{
 									#region Other Document
 
@@ -475,7 +475,7 @@ namespace Almevan.Conformance.Shared.Presentation
 				{
 					DocumentTreeTag documentTag = e.FileWatcherEntry.Entity as DocumentTreeTag;
 					TreeNode documentNode = _view.DocumentSelectionTree.GetElementById(documentTag.Id);
-					if (documentNode.IsDocumentNode())
+					if (DocumentSelectionTreeModel.IsDocumentNode(documentNode))
 					{
 						_fileWatcher.CloseWatcher(e.FileWatcherEntry.FullPath);
 						try

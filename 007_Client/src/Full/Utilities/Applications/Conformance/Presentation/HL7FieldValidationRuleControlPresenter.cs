@@ -174,7 +174,7 @@ namespace Almevan.Conformance.Shared.Presentation
 					//Yes we use two flags! The Context.Instance.DataFilterAdvancedMode that is used globally.
 
 					//Then the _view.BasicAdvancedMode that is only used to modify some aspects of the UI (not the objects along the way).
-					Context.Instance.DataFilterAdvancedMode = (mode == BasicAdvancedMode.Advanced);
+					Almevan.Shared.HL7.UI.Presentation.Context.Instance.DataFilterAdvancedMode = (mode == BasicAdvancedMode.Advanced);
 					_view.BasicAdvancedMode = mode;
 				}
 			}

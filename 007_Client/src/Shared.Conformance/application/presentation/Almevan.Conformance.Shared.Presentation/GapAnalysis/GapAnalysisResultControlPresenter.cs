@@ -10,6 +10,7 @@ using Almevan.Shared.Util;
 using Almevan.Connectors.HL7;
 using Almevan.Shared.Resources;
 using Almevan.Shared.Comparison;
+using DataTypeDefinition = Almevan.Shared.HL7.Specification.FieldDefinition;
 using Comparison = Almevan.Shared.HL7.Comparison;
 
 namespace Almevan.Conformance.Shared.Presentation

@@ -3,5 +3,6 @@ namespace Almevan.Conformance.Shared.Presentation
 	public enum SearchBoxContextMenuItemType
 	{
 		SearchAllFolders,
+		SearchCurrentFolder,
 	}
 }
