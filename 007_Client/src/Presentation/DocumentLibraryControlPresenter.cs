@@ -27,7 +27,7 @@ namespace Almevan.Conformance.Shared.Presentation
         {
             try
             {
-                if (CheckForOpenedDocument())
+                if (CheckForOpenedDocument(true))
                 {
                     CloseLibrary();
                     ShowServerLogin().Server_LoggedIn += new EventHandler<ServerLoginEventArgs>(ServerLoginPresenter_Server_LoggedIn);
@@ -43,7 +43,7 @@ namespace Almevan.Conformance.Shared.Presentation
         {
             try
             {
-                ManageLibraryPresenter managerLibraryPresenter = ShowManageLibrary(ManageLibrarySelectionType.None);
+                ManageLibraryPresenter managerLibraryPresenter = ShowManageLibrary(ManageLibrarySelectionType.None, null);
                 if (managerLibraryPresenter != null)
                 {
                     managerLibraryPresenter.SaveLibrary_Clicked += new EventHandler<SaveLibraryEventArgs>(ManageLibraryPresenter_SaveLibraryClicked);
@@ -59,7 +59,7 @@ namespace Almevan.Conformance.Shared.Presentation
         {
             try
             {
-                if (CheckForOpenedDocument())
+                if (CheckForOpenedDocument(true))
                 {
                     Close();
                 }
@@ -329,7 +329,7 @@ namespace Almevan.Conformance.Shared.Presentation
                 }
                 else if (folderId != null)
                 {
-                    _view.SelectedNode = _view.DocumentSelectionTree.GetFolder(folderId);
+                    _view.SelectedNode = _view.DocumentSelectionTree.GetFolder(folderId, true);
                 }
 
                 if (!string.IsNullOrEmpty(_view.SearchText))

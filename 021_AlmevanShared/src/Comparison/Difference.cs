@@ -10,8 +10,8 @@ namespace Almevan.Shared.Comparison
         public Difference(DifferenceAttributeType attribute, string referenceValue, string comparedValue)
         {
             Attribute = attribute;
-            ReferenceValue = referenceValue;
-            ComparedValue = comparedValue;
+            Value1 = referenceValue;
+            Value2 = comparedValue;
         }
 
         #endregion
@@ -20,9 +20,9 @@ namespace Almevan.Shared.Comparison
 
         public DifferenceAttributeType Attribute { get; private set; }
 
-        public string ReferenceValue { get; private set; }
+        public string Value1 { get; private set; }
 
-        public string ComparedValue { get; private set; }
+        public string Value2 { get; private set; }
 
         #endregion
     }

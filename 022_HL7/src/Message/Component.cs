@@ -85,6 +85,16 @@ namespace Almevan.Shared.HL7.Message
         #region Methods
 
         /// <summary>
+        /// Adds a sub-component at the end of the component.
+        /// </summary>
+        public void AddSubComponent(SubComponent subComponent)
+        {
+            if (SubComponents == null)
+                SubComponents = new List<SubComponent>();
+            SubComponents.Add(subComponent);
+        }
+
+        /// <summary>
         /// Gets the sub-component at the given position (1-based), null when the component has no such sub-component.
         /// </summary>
         public SubComponent GetSubComponent(int position)

@@ -1,6 +1,11 @@
 using System;
+using System.Windows.Forms;
+using Almevan.Report.ConformanceProfile;
 using Almevan.Shared;
+using Almevan.Shared.HL7.Specification;
+using Almevan.Shared.HL7.UI.Presentation.Util;
 using Almevan.Shared.UI.Presentation;
+using Almevan.Shared.Util;
 
 namespace Almevan.Conformance.Shared.Presentation
 {
@@ -27,6 +32,63 @@ namespace Almevan.Conformance.Shared.Presentation
             _view.DocumentSelectionTree.Clear();
             _view.DocumentSelectionTree.IsLibraryLoaded = false;
             OnCurrentLibrary_Changed();
+        }
+
+        #endregion
+
+        #region Report synchronization
+
+        /// <summary>
+        /// Brings back into its profile what the user edited in a Word report of it: the report names the profile
+        /// by its id; the profile is found in the library, synchronized with the report and saved.
+        /// </summary>
+        private void SynchronizeReport(string reportFileName)
+        {
+            ReportSynchronizer synchronizer;
+            try
+            {
+                synchronizer = new ReportSynchronizer(reportFileName);
+            }
+            catch (ReportSynchronizerException)
+            {
+                string ttl = ResourceUtil.GetResource(_resourceManager, "ttlOpenReportDialogCannotInvalidDocx");
+                string lbl = ResourceUtil.GetResource(_resourceManager, "lblOpenReportDialogCannotInvalidDocx");
+                _view.ShowWarning(new WarningMessage(ttl, lbl));
+                return;
+            }
+
+            string specificationId = synchronizer.SpecificationId;
+            TreeNode specificationNode = string.IsNullOrEmpty(specificationId) ? null : _view.DocumentSelectionTree.GetSpecificationNodeById(specificationId);
+            if (specificationNode == null)
+            {
+                string ttl = ResourceUtil.GetResource(_resourceManager, "ttlOpenReportDialogCannotFindSpecificationDefinition");
+                string lbl = string.Format(ResourceUtil.GetResource(_resourceManager, "lblOpenReportDialogCannotFindSpecificationDefinition"), specificationId);
+                _view.ShowWarning(new WarningMessage(ttl, lbl));
+                return;
+            }
+
+            LoadNode(specificationNode);
+            bool isReadOnly;
+            SpecificationDefinition specificationDefinition = specificationNode.GetSpecificationDefinition(out isReadOnly);
+            if (isReadOnly || IsReadOnly)
+            {
+                string ttl = ResourceUtil.GetResource(_resourceManager, "ttlOpenReportReadOnlySpecification");
+                string lbl = ResourceUtil.GetResource(_resourceManager, "lblOpenReportReadOnlySpecification");
+                _view.ShowWarning(new WarningMessage(ttl, lbl));
+                return;
+            }
+
+            _view.ShowWaitIcon(ResourceUtil.GetResource(_resourceManager, "msgLoadingReportSynchronizer"));
+            try
+            {
+                SpecificationDefinition synchronized = synchronizer.SynchronizeSpecificationWithReport(specificationDefinition);
+                DocumentSelectionTreeModelHL7Util.SaveSpecificationDefinition(_view.DocumentSelectionTree, specificationNode, synchronized);
+                _view.SelectedNode = specificationNode;
+            }
+            finally
+            {
+                _view.HideWaitIcon();
+            }
         }
 
         #endregion
@@ -135,6 +197,24 @@ namespace Almevan.Conformance.Shared.Presentation
                     _openedDocuments.Add(openEntry.LibraryFile.LibraryDocument.Id, presenter);
                 }
             }
+            presenter.SetFocus();
+        }
+
+        /// <summary>
+        /// Opens a gap analysis already set up (two versions of a document, or a version and the working copy).
+        /// When it compares with the working copy, the changes it makes to the library document are relayed like
+        /// those of a gap analysis opened from the library; versions are read only and only the closing is followed.
+        /// </summary>
+        private void OpenGapAnalysis(GapAnalysisModel model, bool updatesLibraryDocument)
+        {
+            GapAnalysisPresenter presenter = _view.ShowGapAnalysis(model);
+            if (updatesLibraryDocument)
+            {
+                presenter.UpdateLibraryDocumentStatus_Required += GapAnalysisPresenter_UpdateLibraryDocumentStatus_Required;
+                presenter.UpdateSpecification_Required += GapAnalysisPresenter_UpdateSpecification_Required;
+                presenter.UpdateDocumentPackage_Required += GapAnalysisPresenter_UpdateDocumentPackage_Required;
+            }
+            presenter.Closed += GapAnalysisPresenter_Closed;
             presenter.SetFocus();
         }
 

@@ -118,7 +118,7 @@ namespace Almevan.Conformance.Shared.Presentation
 
 									SpecificationTreeTag specificationNode = selectedNode.Tag as SpecificationTreeTag;
 									specificationNode.SpecificationDefinition = DocumentLibraryHL7Util.GetSpecificSpecificationDefinitionVersion(e.SelectedDocumentVersion);
-									_view.DocumentSelectionTree.SaveSpecificationDefinition(selectedNode, specificationNode.SpecificationDefinition);
+									DocumentSelectionTreeModelHL7Util.SaveSpecificationDefinition(_view.DocumentSelectionTree, selectedNode, specificationNode.SpecificationDefinition);
 
 									#endregion Specification, Profile and Value Set
 								}
