@@ -462,6 +462,7 @@ namespace Almevan.Conformance.Shared.Presentation
                 bool isDocumentChanged = false;
                 var rootNode = _view.DocumentSelectionTree.RootNodes[0];
                 isDocumentLocked = base.TryLockDocument(rootNode, out isDocumentChanged);
+                OnUpdateLibraryDocumentStatus_Required(rootNode, isDocumentChanged);
 
                 if (isDocumentChanged)
                 {
@@ -510,6 +511,7 @@ namespace Almevan.Conformance.Shared.Presentation
             if (_view.DocumentSelectionTree.RootNodes.Count > 0)
             {
                 base.UnlockDocument(_view.DocumentSelectionTree.RootNodes[0]);
+                OnUpdateLibraryDocumentStatus_Required(_view.DocumentSelectionTree.RootNodes[0], false);
             }
 
             _currentProfileFile = null;
