@@ -372,6 +372,14 @@ namespace Almevan.Shared
             return result;
         }
 
+        /// <summary>
+        /// Gets the names of the documents and sub folders of the folder.
+        /// </summary>
+        public List<string> GetAllChildrenNames()
+        {
+            return LibraryDocuments.Select(p => p.Name).Concat(LibraryFolders.Select(p => p.Name)).ToList();
+        }
+
         public List<SearchResultEntry> SearchDocuments(string search)
         {
             List<SearchResultEntry> result = new List<SearchResultEntry>();

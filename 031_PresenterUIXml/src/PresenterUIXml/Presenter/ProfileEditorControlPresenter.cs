@@ -4,6 +4,9 @@ using System.Collections.Generic;
 using System.Linq;
 using Almevan.Shared;
 using Almevan.Shared.UI.Presentation;
+using Almevan.Shared.Util;
+using Almevan.Shared.Xml.UI.Presentation.Resources;
+using XmlSpecificationDefinitionUtil = Almevan.Shared.Xml.Util.SpecificationDefinitionUtil;
 
 namespace Almevan.Shared.Xml.UI.Presentation
 {
@@ -65,6 +68,98 @@ namespace Almevan.Shared.Xml.UI.Presentation
         {
             _isReadOnly = isReadOnly;
             _view.SpecificationDefinitionModel = new SpecificationDefinitionModel(specificationDefinition);
+        }
+
+        /// <summary>
+        /// Starts a new, empty profile (not saved yet).
+        /// </summary>
+        public void StartNewProfile()
+        {
+            try
+            {
+                DisplayData(new SpecificationDefinitionXml(), false);
+            }
+            catch (Exception ex)
+            {
+                ManageException(ErrorType.ErrorTechnical, ex);
+            }
+        }
+
+        /// <summary>
+        /// Starts a new profile (not saved yet) holding the schema of an XSD file the user picks.
+        /// </summary>
+        public void StartNewProfileFromXmlSchema()
+        {
+            try
+            {
+                SpecificationDefinitionXml specificationDefinition = ImportSpecificationFromXsd(_view);
+                if (specificationDefinition != null)
+                {
+                    DisplayData(specificationDefinition, false);
+                }
+            }
+            catch (Exception ex)
+            {
+                ManageException(ErrorType.ErrorTechnical, ex);
+            }
+        }
+
+        /// <summary>
+        /// Opens a profile of the library or a local profile file; with no entry, asks the user for one.
+        /// </summary>
+        /// <param name="openEntry">The profile to open, or null.</param>
+        public void OpenExistingProfile(OpenSaveEntry openEntry)
+        {
+            try
+            {
+                if (openEntry == null)
+                {
+                    string title = ResourceUtil.GetResource(_resourceManager, "ttlMessageEditorControl_OpenProfile");
+                    OpenDialogResult result = _view.ShowOpenDialog(title, DocumentPackageType.ConformanceProfileXml, OpenDialogType.Simple);
+                    openEntry = result != null ? result.OpenEntry : null;
+                    if (openEntry == null)
+                    {
+                        return;
+                    }
+                }
+
+                if (openEntry.UseLibrary)
+                {
+                    LibraryUtil.DownloadLibraryDocument(openEntry);
+                }
+                if (!openEntry.LocalExists)
+                {
+                    return;
+                }
+
+                SpecificationDefinitionXml specificationDefinition = XmlSpecificationDefinitionUtil.LoadSpecificationDefinitionPackage(openEntry.LocalFullName);
+                if (specificationDefinition != null)
+                {
+                    bool isReadOnly = openEntry.UseLibrary && openEntry.LibraryFile.LibraryDocument != null && openEntry.LibraryFile.LibraryDocument.IsReadOnly;
+                    DisplayData(specificationDefinition, isReadOnly);
+                }
+            }
+            catch (Exception ex)
+            {
+                ManageException(ErrorType.ErrorTechnical, ex);
+            }
+        }
+
+        /// <summary>
+        /// Asks the user for an XSD file and returns a new profile holding its schema (null when cancelled).
+        /// </summary>
+        /// <param name="view">The view showing the dialog.</param>
+        public static SpecificationDefinitionXml ImportSpecificationFromXsd(IBaseView view)
+        {
+            string title = ResourceUtil.GetResource(Resource.ResourceManager, "ttlDocumentLibraryControl_ImportSpecificationFromXsd");
+            string filter = ResourceUtil.GetResource(Resource.ResourceManager, "fltXmlSchema");
+            string defaultExtension = ResourceUtil.GetResource(Resource.ResourceManager, "ffrXmlSchema");
+            OpenDialogResult result = view.ShowLocalOpenDialog(title, filter, defaultExtension, OpenDialogType.Simple);
+            if (result == null || string.IsNullOrEmpty(result.LocalFullName))
+            {
+                return null;
+            }
+            return XmlSchemaReader.ReadSpecificationDefinition(result.LocalFullName);
         }
 
         /// <summary>
