@@ -60,7 +60,7 @@ namespace Almevan.Tests
         public SaveDialogResult ShowSaveDialog(string title, string filter, string defaultExtension, string fileName) { throw new NotSupportedException(); }
         public SaveDialogResult ShowSaveDialog(OpenSaveLibraryItemModel data) { throw new NotSupportedException(); }
         public OpenDialogResult ShowSelectFolderDialog(string title) { throw new NotSupportedException(); }
-        public OpenDialogResult ShowLocalOpenDialog(string title, string filter, string defaultExtension, OpenDialogType type) { throw new NotSupportedException(); }
+        public virtual OpenDialogResult ShowLocalOpenDialog(string title, string filter, string defaultExtension, OpenDialogType type) { throw new NotSupportedException(); }
         public OpenDialogResult ShowLocalOpenDialog(OpenSaveLibraryItemModel data) { throw new NotSupportedException(); }
         public SaveDialogResult ShowLocalSaveDialog(string title, DocumentPackageType filter, string fileName) { throw new NotSupportedException(); }
         public SaveDialogResult ShowLocalSaveDialog(string title, string filter, string defaultExtension) { throw new NotSupportedException(); }
