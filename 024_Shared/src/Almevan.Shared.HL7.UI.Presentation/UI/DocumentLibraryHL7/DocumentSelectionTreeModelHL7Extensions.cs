@@ -222,14 +222,6 @@ namespace Almevan.Shared.HL7.UI.Presentation.Util
         }
 
         /// <summary>
-        /// Gets whether the node holds a library document (<see cref="DocumentSelectionTreeModel.IsDocumentNode"/>).
-        /// </summary>
-        public static bool IsDocumentNode(this TreeNode currentNode)
-        {
-            return DocumentSelectionTreeModel.IsDocumentNode(currentNode);
-        }
-
-        /// <summary>
         /// Saves the specification definition of a specification node in the library of the tree.
         /// </summary>
         public static bool SaveSpecificationDefinition(this DocumentSelectionTreeModel treeModel, TreeNode specificationNode, SpecificationDefinition specificationDefinition)
