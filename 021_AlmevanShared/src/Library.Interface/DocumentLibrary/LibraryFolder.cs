@@ -306,19 +306,6 @@ namespace Almevan.Shared
             return result;
         }
 
-        /// <summary>
-        /// Names of the folders and documents directly in this folder.
-        /// </summary>
-        public List<string> GetAllChildrenNames()
-        {
-            List<string> result = ContainsLibraryFolder ? LibraryFolders.Select(p => p.Name).ToList() : new List<string>();
-            if (ContainsLibraryDocument)
-            {
-                result.AddRange(LibraryDocuments.Select(p => p.Name));
-            }
-            return result;
-        }
-
         public List<LibraryDocument> GetAllLibraryDocuments()
         {
             List<LibraryDocument> result = ContainsLibraryDocument ? new List<LibraryDocument>(LibraryDocuments) : new List<LibraryDocument>();
