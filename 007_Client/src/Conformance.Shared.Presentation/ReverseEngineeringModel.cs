@@ -52,6 +52,29 @@ namespace Almevan.Conformance.Shared.Presentation
 
         public int CurrentSendingAndReceivingApplication { get; set; }
 
+        /// <summary>
+        /// The pairs of sending (MSH-3) and receiving (MSH-5) applications of the selected messages: with more than one,
+        /// the user picks the pairs to reverse engineer (one specification each).
+        /// </summary>
+        public HashSet<SendingAndReceivingApplication> SendingAndReceivingApplications
+        {
+            get
+            {
+                HashSet<SendingAndReceivingApplication> result = new HashSet<SendingAndReceivingApplication>();
+                if (Messages != null)
+                {
+                    foreach (Almevan.Shared.HL7.Message.Message message in Messages)
+                    {
+                        if (message != null && message.MSHSegment != null)
+                        {
+                            result.Add(new SendingAndReceivingApplication(message.SendingApplication, message.ReceivingApplication));
+                        }
+                    }
+                }
+                return result;
+            }
+        }
+
         public bool GenerateNewTableWithContent { get; set; }
 
         public bool OverrideFieldLength { get; set; }

@@ -241,7 +241,7 @@ namespace Almevan.Conformance.Shared.Presentation
                 if (presenter == null)
                 {
                     presenter = OpenMessageEditorXml();
-                    presenter.OpenFile(openEntry);
+                    presenter.OpenFile(openEntry, null);
                     if (openEntry != null && openEntry.UseLibrary && openEntry.LibraryFile.LibraryDocument != null)
                     {
                         _openedDocuments.Add(openEntry.LibraryFile.LibraryDocument.Id, presenter);

@@ -35,7 +35,7 @@ namespace Almevan.Conformance.Shared.Presentation
         {
             try
             {
-                SpecificationDefinitionXml specificationDefinition = ProfileEditorControlPresenter.ImportSpecificationFromXsd(_view);
+                SpecificationDefinitionXml specificationDefinition = Almevan.Shared.Xml.UI.Presentation.ProfileEditorControlPresenter.ImportSpecificationFromXsd(_view);
                 if (specificationDefinition != null)
                 {
                     this.AddSpecificationXml(specificationDefinition);
