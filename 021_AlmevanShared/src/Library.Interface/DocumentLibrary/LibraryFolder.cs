@@ -306,6 +306,19 @@ namespace Almevan.Shared
             return result;
         }
 
+        /// <summary>
+        /// Names of the folders and documents directly in this folder.
+        /// </summary>
+        public List<string> GetAllChildrenNames()
+        {
+            List<string> result = ContainsLibraryFolder ? LibraryFolders.Select(p => p.Name).ToList() : new List<string>();
+            if (ContainsLibraryDocument)
+            {
+                result.AddRange(LibraryDocuments.Select(p => p.Name));
+            }
+            return result;
+        }
+
         public List<LibraryDocument> GetAllLibraryDocuments()
         {
             List<LibraryDocument> result = ContainsLibraryDocument ? new List<LibraryDocument>(LibraryDocuments) : new List<LibraryDocument>();
@@ -370,14 +383,6 @@ namespace Almevan.Shared
                 i++;
             }
             return result;
-        }
-
-        /// <summary>
-        /// Gets the names of the documents and sub folders of the folder.
-        /// </summary>
-        public List<string> GetAllChildrenNames()
-        {
-            return LibraryDocuments.Select(p => p.Name).Concat(LibraryFolders.Select(p => p.Name)).ToList();
         }
 
         public List<SearchResultEntry> SearchDocuments(string search)

@@ -220,13 +220,5 @@ namespace Almevan.Shared.HL7.UI.Presentation.Util
             }
             return null;
         }
-
-        /// <summary>
-        /// Saves the specification definition of a specification node in the library of the tree.
-        /// </summary>
-        public static bool SaveSpecificationDefinition(this DocumentSelectionTreeModel treeModel, TreeNode specificationNode, SpecificationDefinition specificationDefinition)
-        {
-            return DocumentSelectionTreeModelHL7Util.SaveSpecificationDefinition(treeModel, specificationNode, specificationDefinition);
-        }
     }
 }
