@@ -1,4 +1,5 @@
 using System;
+using System.ComponentModel;
 using System.Resources;
 using System.Collections.Generic;
 using System.Linq;
@@ -24,6 +25,15 @@ namespace Almevan.Shared.Xml.UI.Presentation
 
         #endregion
 
+        #region Events
+
+        /// <summary>
+        /// Raised when the editor closes.
+        /// </summary>
+        public event EventHandler<EventArgs> Closed;
+
+        #endregion
+
         #region Public methods
 
         /// <summary>
@@ -40,6 +50,7 @@ namespace Almevan.Shared.Xml.UI.Presentation
                     _view = view;
                     _resourceManager = resourceManager;
                     _view.Element_SelectionChanged += View_Element_SelectionChanged;
+                    _view.ParentForm_Closing += View_ParentForm_Closing;
                 }
             }
             catch (Exception ex)
@@ -56,6 +67,7 @@ namespace Almevan.Shared.Xml.UI.Presentation
             if (_view != null)
             {
                 _view.Element_SelectionChanged -= View_Element_SelectionChanged;
+                _view.ParentForm_Closing -= View_ParentForm_Closing;
             }
 
             _view = null;
@@ -168,6 +180,14 @@ namespace Almevan.Shared.Xml.UI.Presentation
         public bool IsReadOnly()
         {
             return _isReadOnly;
+        }
+
+        private void View_ParentForm_Closing(object sender, CancelEventArgs e)
+        {
+            if (e == null || !e.Cancel)
+            {
+                Closed?.Invoke(this, EventArgs.Empty);
+            }
         }
 
         private void View_Element_SelectionChanged(object sender, EventArgs e)

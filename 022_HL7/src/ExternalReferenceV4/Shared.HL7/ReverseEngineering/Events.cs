@@ -63,6 +63,14 @@ namespace Almevan.Shared.HL7
             InteractionNeeded = interactionNeeded;
         }
 
+        /// <summary>
+        /// The name of the element being processed (the constructors take it as a string).
+        /// </summary>
+        public new string CurrentElement
+        {
+            get { return base.CurrentElement as string; }
+        }
+
         public string AddStep { get; set; }
         public List<string> StepNames { get; set; }
         public ReverseEngineeringStep Step { get; set; }
