@@ -27,7 +27,7 @@ namespace Almevan.Conformance.Shared.Presentation
         {
             try
             {
-                if (CheckForOpenedDocument())
+                if (CheckForOpenedDocument(true))
                 {
                     CloseLibrary();
                     ShowServerLogin().Server_LoggedIn += new EventHandler<ServerLoginEventArgs>(ServerLoginPresenter_Server_LoggedIn);
@@ -43,7 +43,7 @@ namespace Almevan.Conformance.Shared.Presentation
         {
             try
             {
-                ManageLibraryPresenter managerLibraryPresenter = ShowManageLibrary(ManageLibrarySelectionType.None);
+                ManageLibraryPresenter managerLibraryPresenter = ShowManageLibrary(ManageLibrarySelectionType.None, null);
                 if (managerLibraryPresenter != null)
                 {
                     managerLibraryPresenter.SaveLibrary_Clicked += new EventHandler<SaveLibraryEventArgs>(ManageLibraryPresenter_SaveLibraryClicked);
@@ -59,7 +59,7 @@ namespace Almevan.Conformance.Shared.Presentation
         {
             try
             {
-                if (CheckForOpenedDocument())
+                if (CheckForOpenedDocument(true))
                 {
                     Close();
                 }
@@ -318,9 +318,9 @@ namespace Almevan.Conformance.Shared.Presentation
                 Adapter.Instance.ClearLibrary();
                 InitializeLibraryTree();
 
-                if (Context.Instance.DocumentLibraryRoot != null)
+                if (Almevan.Shared.UI.Presentation.Context.Instance.DocumentLibraryRoot != null)
                 {
-                    BrowseInFolder(Context.Instance.DocumentLibraryRoot);
+                    BrowseInFolder(Almevan.Shared.UI.Presentation.Context.Instance.DocumentLibraryRoot);
                 }
                 
                 if (id != null)
@@ -329,7 +329,7 @@ namespace Almevan.Conformance.Shared.Presentation
                 }
                 else if (folderId != null)
                 {
-                    _view.SelectedNode = _view.DocumentSelectionTree.GetFolder(folderId);
+                    _view.SelectedNode = _view.DocumentSelectionTree.GetFolder(folderId, true);
                 }
 
                 if (!string.IsNullOrEmpty(_view.SearchText))
@@ -579,9 +579,9 @@ namespace Almevan.Conformance.Shared.Presentation
                 {
                     ApplyDefaultAction(_view.SelectedNode);
                 }
-                else if (e.KeyCode == Keys.Back && Context.Instance.DocumentLibraryRoot != null)
+                else if (e.KeyCode == Keys.Back && Almevan.Shared.UI.Presentation.Context.Instance.DocumentLibraryRoot != null)
                 {
-                    BrowseInFolder(Context.Instance.DocumentLibraryRoot.Parent);
+                    BrowseInFolder(Almevan.Shared.UI.Presentation.Context.Instance.DocumentLibraryRoot.Parent);
                 }
             }
             catch (Exception ex)

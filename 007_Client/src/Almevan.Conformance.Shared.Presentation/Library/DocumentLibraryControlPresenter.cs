@@ -23,6 +23,8 @@ using Almevan.Cloak.Shared.Presentation;
 using Almevan.CloakXml.Shared.Presentation;
 using Almevan.CloakXml;
 using Almevan.AssetManagement.Shared.Presentation;
+using ApplicationContext = Almevan.Shared.ApplicationContext;
+using Adapter = Almevan.ServerAdapter.HL7.Adapter;
 using Almevan.ServerAdapter.HL7;
 
 namespace Almevan.Conformance.Shared.Presentation
@@ -239,7 +241,7 @@ namespace Almevan.Conformance.Shared.Presentation
                 if (presenter == null)
                 {
                     presenter = OpenMessageEditorXml();
-                    presenter.OpenFile(openEntry);
+                    presenter.OpenFile(openEntry, null);
                     if (openEntry != null && openEntry.UseLibrary && openEntry.LibraryFile.LibraryDocument != null)
                     {
                         _openedDocuments.Add(openEntry.LibraryFile.LibraryDocument.Id, presenter);

@@ -18,6 +18,7 @@ using Almevan.Shared.Util;
 using Almevan.Shared.Xml;
 using Almevan.Shared.Xml.UI.Presentation;
 using Almevan.Shared.Xml.Util;
+using Adapter = Almevan.ServerAdapter.HL7.Adapter;
 
 #endregion
 
@@ -34,7 +35,7 @@ namespace Almevan.Conformance.Shared.Presentation
         {
             try
             {
-                SpecificationDefinitionXml specificationDefinition = ProfileEditorControlPresenter.ImportSpecificationFromXsd(_view);
+                SpecificationDefinitionXml specificationDefinition = Almevan.Shared.Xml.UI.Presentation.ProfileEditorControlPresenter.ImportSpecificationFromXsd(_view);
                 if (specificationDefinition != null)
                 {
                     this.AddSpecificationXml(specificationDefinition);
