@@ -23,6 +23,8 @@ namespace Almevan.Conformance.Shared.Presentation
     using Almevan.Report;
     using Almevan.ServerAdapter.HL7;
     using Almevan.ServerAdapter;
+    using ApplicationContext = Almevan.Shared.ApplicationContext;
+    using Adapter = Almevan.ServerAdapter.HL7.Adapter;
 
     public partial class ProfileEditorControlPresenter
     {
@@ -460,6 +462,7 @@ namespace Almevan.Conformance.Shared.Presentation
                 bool isDocumentChanged = false;
                 var rootNode = _view.DocumentSelectionTree.RootNodes[0];
                 isDocumentLocked = base.TryLockDocument(rootNode, out isDocumentChanged);
+                OnUpdateLibraryDocumentStatus_Required(rootNode, isDocumentChanged);
 
                 if (isDocumentChanged)
                 {
@@ -508,6 +511,7 @@ namespace Almevan.Conformance.Shared.Presentation
             if (_view.DocumentSelectionTree.RootNodes.Count > 0)
             {
                 base.UnlockDocument(_view.DocumentSelectionTree.RootNodes[0]);
+                OnUpdateLibraryDocumentStatus_Required(_view.DocumentSelectionTree.RootNodes[0], false);
             }
 
             _currentProfileFile = null;

@@ -13,6 +13,7 @@ namespace Almevan.Conformance.Shared.Presentation
     using Almevan.Shared.Util;
 
     using Almevan.Connectors;
+    using ApplicationContext = Almevan.Shared.ApplicationContext;
     using Almevan.Connectors.HL7;
     using Almevan.Connectors.HL7.Util;
 
@@ -147,6 +148,10 @@ namespace Almevan.Conformance.Shared.Presentation
         /// <param name="e">Arguments</param>
         protected delegate void ServerAdapter_ConnectionStatusChangedDelegate(object sender, EventArgs e);
 
+        /// <summary>
+        /// Delegate used to process the FileWatcher_UpdateFile event. 
+        /// </summary>
+        protected delegate void UpdateDocumentContentDelegate(FileWatcherEventArgs e);
         #endregion
     }
 }

@@ -6,6 +6,7 @@ using System.Windows.Forms;
 using Almevan.Shared;
 using Almevan.Shared.Util;
 using Almevan.Shared.Table;
+using ApplicationContext = Almevan.Shared.ApplicationContext;
 using Almevan.Shared.HL7.Specification;
 using Almevan.Shared.HL7.Util;
 using Almevan.Shared.HL7.UI.Presentation;
@@ -60,7 +61,7 @@ namespace Almevan.Conformance.Shared.Presentation
                     Message = ResourceUtil.GetResource(_resourceManager, "msgLibraryElementSelectorDataType")
                 };
                 string fieldNameTextFormat = ResourceUtil.GetResource(_resourceManager, "lblFieldNameTextFormat");
-                List<FieldDefinition> fieldDefinitions = specificationDefinition.Fields.Values.ToList().GetMissingBasicFieldDefinitions();
+                List<FieldDefinition> fieldDefinitions = SpecificationDefinitionUtil.GetMissingBasicFieldDefinitions(specificationDefinition.Fields.Values.ToList());
                 libraryElementSelectorModel.Elements.AddRange(fieldDefinitions.Select(entry => new KeyValuePair<string, object>(string.Format(fieldNameTextFormat, entry.DataType, entry.Name), entry)).OrderBy(entry => entry.Key));
                 return libraryElementSelectorModel;
             }
