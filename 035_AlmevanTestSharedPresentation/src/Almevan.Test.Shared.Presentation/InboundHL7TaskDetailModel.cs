@@ -133,11 +133,11 @@ namespace Almevan.Test.Shared.Presentation
         }
 
         /// <summary>
-        /// Whether the task can send a custom response: only an inbound HL7 v2 task answers with a response.
+        /// Whether the task can send a custom response: only the MLLP2 receiver answers the messages it receives.
         /// </summary>
         public bool CustomResponseAllowed
         {
-            get { return Task.Type == TestElementType.InboundHL7Task; }
+            get { return Task.ReceiverType == Almevan.Shared.HL7.ReceiverType.MLLP2; }
         }
 
         /// <summary>
