@@ -30,5 +30,6 @@ namespace Almevan.Shared.UI.Presentation
         Find = 10,
         MoreHorizontal = 11,
         BrowseMin = 12,
+        Icon = 13,
     }
 }
