@@ -7,8 +7,10 @@ namespace Almevan.Shared.UI
                 Primary,
                 Secondary,
                 Member,
+                Fill,
                 Default = Normal,
                 DialogBox = Normal,
+                Standard = Normal,
                 Confirm = Highlight
     }
 }
