@@ -61,6 +61,19 @@ namespace Almevan.AssetManagement.Shared
 
         #endregion
 
+        #region Load
+
+        /// <summary>
+        /// The editor opens on a new diagram (a diagram to open is loaded over it by the caller).
+        /// </summary>
+        protected override void OnLoad(EventArgs e)
+        {
+            base.OnLoad(e);
+            StartNew_Clicked?.Invoke(this, EventArgs.Empty);
+        }
+
+        #endregion
+
         #region Stacked controls
 
         /// <summary>
