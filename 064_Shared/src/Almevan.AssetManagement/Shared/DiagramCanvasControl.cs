@@ -262,11 +262,16 @@ namespace Almevan.AssetManagement.Shared
         }
 
         /// <summary>
-        /// The first item whose control is at a location of the parent of the canvas, other than the given ones.
+        /// The first item whose control is at a location of the diagram control holding the canvas, other than the given ones.
         /// </summary>
         public DiagramItemControl GetFirstDiagramItemAtLocation(Point location, List<DiagramItemModel> excludedItems)
         {
-            var point = new Point(location.X - Left, location.Y - Top);
+            Control owner = Parent;
+            while (owner != null && !(owner is DiagramControl))
+            {
+                owner = owner.Parent;
+            }
+            var point = owner != null ? PointToClient(owner.PointToScreen(location)) : location;
             return _itemControls.Values.FirstOrDefault(p => p.Bounds.Contains(point) && !excludedItems.Contains(p.ItemModel));
         }
 
