@@ -35,9 +35,9 @@ namespace Almevan.Conformance.Shared.Presentation
         #region Properties
 
         /// <summary>
-        /// The kind of field analysis of the data type step (FIELDANALYSIS: usage, repetitions and lengths only;
-        /// DATATYPEANALYSIS: also asks which data type to use where the values don't fit the reference one;
-        /// ProbabilisticFieldAnalysis: keeps the reference data types).
+        /// The kind of field analysis of the data type step: DATATYPEANALYSIS (advanced) also asks which data type to use
+        /// where the values don't fit the reference one; the others (FIELDANALYSIS, and ProbabilisticFieldAnalysis that gap
+        /// analysis uses) analyse usage, repetitions and lengths and keep the data types.
         /// </summary>
         public ReverseEngineeringStep FieldAnalysisType { get; set; }
 
@@ -140,6 +140,7 @@ namespace Almevan.Conformance.Shared.Presentation
         {
             try
             {
+                OnStep(new ReverseEngineeringProgressEventArgs(ReverseEngineeringStep.SpecificationConstruction, null, 1, 1));
                 var app = CurrentSendingAndReceivingApplication;
                 if (app != null)
                 {
@@ -165,7 +166,8 @@ namespace Almevan.Conformance.Shared.Presentation
                 GeneratedSpecificationDefinition = new SpecificationDefinition(ReferenceSpecificationDefinition);
                 GeneratedSpecificationDefinition.ReverseEngineeringSourceFiles = SourceFiles != null ? new List<OpenSaveEntry>(SourceFiles) : new List<OpenSaveEntry>();
 
-                OnStep(new ReverseEngineeringProgressEventArgs(ReverseEngineeringStep.INITIALIZATION, 1, 1, true, false));
+                int messageCount = LowMemoryUsageModeEnabled ? (MessagePointers != null ? MessagePointers.Count : 0) : (Messages != null ? Messages.Count : 0);
+                OnStep(new ReverseEngineeringProgressEventArgs(ReverseEngineeringStep.CollectAllMessages, messageCount, messageCount, true, false));
                 OnFinished(InitializationStep_Finished);
             }
             catch (Exception exception)
@@ -201,7 +203,7 @@ namespace Almevan.Conformance.Shared.Presentation
                     }
 
                     index++;
-                    OnStep(new ReverseEngineeringProgressEventArgs(ReverseEngineeringStep.SEGMENTANALYSIS, stepNames, structure.Key, index, total));
+                    OnStep(new ReverseEngineeringProgressEventArgs(ReverseEngineeringStep.ConstructMessagesModel, stepNames, structure.Key, index, total));
                     AnalyseMessageStructure(spec, structure.Key, structure.ToList());
                 }
 
@@ -221,7 +223,7 @@ namespace Almevan.Conformance.Shared.Presentation
                     }
 
                     index++;
-                    OnStep(new ReverseEngineeringProgressEventArgs(ReverseEngineeringStep.SEGMENTANALYSIS, stepNames, segmentName, index, total));
+                    OnStep(new ReverseEngineeringProgressEventArgs(ReverseEngineeringStep.AddingSegments, stepNames, segmentName, index, total));
                     if (spec.GetSegment(segmentName) == null)
                     {
                         spec.AddSegment(new SegmentDefinition { Name = segmentName, LongName = segmentName });
@@ -236,7 +238,7 @@ namespace Almevan.Conformance.Shared.Presentation
                     }
                 }
 
-                OnStep(new ReverseEngineeringProgressEventArgs(ReverseEngineeringStep.SEGMENTANALYSIS, index, total, true, false));
+                OnStep(new ReverseEngineeringProgressEventArgs(ReverseEngineeringStep.AddingSegments, index, total, true, false));
                 OnFinished(SegmentAnalysisStep_Finished);
             }
             catch (Exception exception)
@@ -254,7 +256,9 @@ namespace Almevan.Conformance.Shared.Presentation
             {
                 var spec = GeneratedSpecificationDefinition;
                 var segmentNames = GetSegmentNames();
-                int index = 0;
+                int structureCount = GetMessages().Select(m => m.MsgStructID).Where(id => !string.IsNullOrEmpty(id)).Distinct().Count();
+                int total = structureCount + segmentNames.Count;
+                int index = structureCount;
 
                 foreach (string segmentName in segmentNames)
                 {
@@ -279,12 +283,16 @@ namespace Almevan.Conformance.Shared.Presentation
                             return;
                         }
 
-                        OnStep(new ReverseEngineeringProgressEventArgs(FieldAnalysisType, segmentName, index, segmentNames.Count, position, fieldCount));
-                        AnalyseField(spec, segmentDefinition, position, occurrences, string.Format("{0}/{1}", index, segmentNames.Count));
+                        OnStep(new ReverseEngineeringProgressEventArgs(ReverseEngineeringStep.AddingSegments, segmentName, index, total, position, fieldCount));
+                        AnalyseField(spec, segmentDefinition, position, occurrences, index, total);
                     }
                 }
 
-                OnStep(new ReverseEngineeringProgressEventArgs(FieldAnalysisType, index, segmentNames.Count, true, false));
+                OnStep(new ReverseEngineeringProgressEventArgs(ReverseEngineeringStep.AddingSegments, index, total, true, false));
+                if (!CollectMessageFlows)
+                {
+                    OnStep(new ReverseEngineeringProgressEventArgs(ReverseEngineeringStep.Export, 1, 1, true, false));
+                }
                 OnFinished(DataTypeAnalysisStep_Finished);
             }
             catch (Exception exception)
@@ -316,7 +324,7 @@ namespace Almevan.Conformance.Shared.Presentation
                         }
 
                         index++;
-                        OnStep(new ReverseEngineeringProgressEventArgs(ReverseEngineeringStep.MESSAGEFLOWSANALYSIS, null, message.MsgStructID, index, messages.Count));
+                        OnStep(new ReverseEngineeringProgressEventArgs(ReverseEngineeringStep.CollectNodeMessageFlows, null, message.MsgStructID, index, messages.Count));
                         string key = GetFlowKey(message, identification);
                         if (key == null)
                         {
@@ -342,7 +350,8 @@ namespace Almevan.Conformance.Shared.Presentation
                     }
                 }
 
-                OnStep(new ReverseEngineeringProgressEventArgs(ReverseEngineeringStep.MESSAGEFLOWSANALYSIS, flows.Count, flows.Count, true, false));
+                OnStep(new ReverseEngineeringProgressEventArgs(ReverseEngineeringStep.CollectNodeMessageFlows, flows.Count, flows.Count, true, false));
+                OnStep(new ReverseEngineeringProgressEventArgs(ReverseEngineeringStep.Export, 1, 1, true, false));
                 OnFinished(MessageFlowsAnalysisStep_Finished);
             }
             catch (Exception exception)
@@ -417,7 +426,7 @@ namespace Almevan.Conformance.Shared.Presentation
         /// <summary>
         /// Analyses one field position of a segment over all its occurrences.
         /// </summary>
-        private void AnalyseField(SpecificationDefinition spec, SegmentDefinition segmentDefinition, int position, List<MessageElementPair> occurrences, string progress)
+        private void AnalyseField(SpecificationDefinition spec, SegmentDefinition segmentDefinition, int position, List<MessageElementPair> occurrences, int index, int total)
         {
             int present = 0;
             int maxRepetitions = 0;
@@ -473,9 +482,9 @@ namespace Almevan.Conformance.Shared.Presentation
                 link.Max = "1";
             }
 
-            if (FieldAnalysisType == ReverseEngineeringStep.DATATYPEANALYSIS)
+            if (FieldAnalysisType == ReverseEngineeringStep.DATATYPEANALYSIS || FieldAnalysisType == ReverseEngineeringStep.AdvancedFieldAnalysis)
             {
-                AnalyseDataType(spec, segmentDefinition, link, position, maxComponents, values, progress);
+                AnalyseDataType(spec, segmentDefinition, link, position, maxComponents, values, index, total);
             }
         }
 
@@ -483,7 +492,7 @@ namespace Almevan.Conformance.Shared.Presentation
         /// Where values hold more components than the field's data type defines, asks (ReverseEngineering_Question)
         /// which data type to use: an existing one, or a generated one with as many components as seen.
         /// </summary>
-        private void AnalyseDataType(SpecificationDefinition spec, SegmentDefinition segmentDefinition, FieldLink link, int position, int maxComponents, List<MessageElementPair> values, string progress)
+        private void AnalyseDataType(SpecificationDefinition spec, SegmentDefinition segmentDefinition, FieldLink link, int position, int maxComponents, List<MessageElementPair> values, int index, int total)
         {
             var baseDefinition = spec.GetField(link.DataType);
             int definedComponents = baseDefinition != null && baseDefinition.FieldReferences != null && baseDefinition.FieldReferences.Count > 0 ? baseDefinition.FieldReferences.Count : 1;
@@ -517,9 +526,9 @@ namespace Almevan.Conformance.Shared.Presentation
                 LinkUsage = link.Usage
             };
             var nonCompliant = values.Where(v => { var f = (Field)v.Element; return f.HasChildren && f.Components.Count > definedComponents; }).ToList();
-            var selection = new ReverseEngineeringDataTypeSelection(process, generated, nonCompliant, progress, LowMemoryUsageModeEnabled);
+            var selection = new ReverseEngineeringDataTypeSelection(process, generated, nonCompliant, string.Format("{0}/{1}", index, total), LowMemoryUsageModeEnabled);
 
-            OnStep(new ReverseEngineeringProgressEventArgs(FieldAnalysisType, 0, 0, false, true));
+            OnStep(new ReverseEngineeringProgressEventArgs(ReverseEngineeringStep.AddingSegments, index, total, false, true));
             var question = new ReverseEngineeringQuestionEventArgs(selection);
             ReverseEngineering_Question(this, question);
             var answer = question.DataTypeSelection;
