@@ -6,6 +6,7 @@ using Almevan.Shared;
 using Almevan.Shared.HL7;
 using Almevan.Shared.HL7.Message;
 using Almevan.Shared.HL7.Specification;
+using Almevan.Shared.Table;
 using Message = Almevan.Shared.HL7.Message.Message;
 
 namespace Almevan.Conformance.Shared.Presentation
@@ -482,6 +483,11 @@ namespace Almevan.Conformance.Shared.Presentation
                 link.Max = "1";
             }
 
+            if (GenerateNewTableWithContent && link.IsTableSet())
+            {
+                AddTableValues(spec, link.Table, values);
+            }
+
             if (FieldAnalysisType == ReverseEngineeringStep.DATATYPEANALYSIS || FieldAnalysisType == ReverseEngineeringStep.AdvancedFieldAnalysis)
             {
                 AnalyseDataType(spec, segmentDefinition, link, position, maxComponents, values, index, total);
@@ -550,6 +556,31 @@ namespace Almevan.Conformance.Shared.Presentation
                 answer.GeneratedFieldDefinition.DataType = spec.GetNewFieldDataType(link.DataType);
                 spec.AddField(answer.GeneratedFieldDefinition);
                 link.DataType = answer.GeneratedFieldDefinition.DataType;
+            }
+        }
+
+        /// <summary>
+        /// Adds to the field's table the coded values seen that it lacks (the table is created when the specification has none of that id).
+        /// </summary>
+        private static void AddTableValues(SpecificationDefinition spec, string tableId, List<MessageElementPair> values)
+        {
+            var tableMetadata = spec.GetOrCreateTableMetadataById(tableId);
+            if (tableMetadata == null)
+            {
+                return;
+            }
+
+            var table = tableMetadata.LoadOrCreateTable();
+            foreach (string value in values.Select(v => (Field)v.Element).Select(f => f.HasChildren ? (f.Components[0] != null ? f.Components[0].Value : null) : f.Value).Where(v => !string.IsNullOrEmpty(v)).Distinct())
+            {
+                if (!table.EntryExists(value, true))
+                {
+                    if (table.Entries == null)
+                    {
+                        table.Entries = new List<TableEntry>();
+                    }
+                    table.Entries.Add(new TableEntry(value, null, null));
+                }
             }
         }
 
