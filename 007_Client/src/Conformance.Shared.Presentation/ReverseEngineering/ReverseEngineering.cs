@@ -126,6 +126,14 @@ namespace Almevan.Conformance.Shared.Presentation
 
         #region Steps
 
+        /// <summary>
+        /// Whether the running step must stop: a stop was requested, or another step has been started since.
+        /// </summary>
+        private bool StopRequested
+        {
+            get { return _stopRequested || Thread.CurrentThread != _thread; }
+        }
+
         private void StartStep(ThreadStart step)
         {
             _stopRequested = false;
@@ -159,7 +167,7 @@ namespace Almevan.Conformance.Shared.Presentation
                     }
                 }
 
-                if (_stopRequested)
+                if (StopRequested)
                 {
                     return;
                 }
@@ -190,27 +198,28 @@ namespace Almevan.Conformance.Shared.Presentation
                 }
 
                 var spec = GeneratedSpecificationDefinition;
-                var messagesByStructure = GetMessages().GroupBy(m => m.MsgStructID).Where(g => !string.IsNullOrEmpty(g.Key)).ToList();
+                var messagesByStructure = GetMessageSegmentNames().GroupBy(m => m.Key, m => m.Value).Where(g => !string.IsNullOrEmpty(g.Key)).ToList();
                 var segmentNames = GetSegmentNames();
                 var stepNames = messagesByStructure.Select(g => g.Key).Concat(segmentNames).ToList();
                 int total = stepNames.Count;
                 int index = 0;
+                var usedMessageDefinitions = new List<MessageDefinition>();
 
                 foreach (var structure in messagesByStructure)
                 {
-                    if (_stopRequested)
+                    if (StopRequested)
                     {
                         return;
                     }
 
                     index++;
                     OnStep(new ReverseEngineeringProgressEventArgs(ReverseEngineeringStep.ConstructMessagesModel, stepNames, structure.Key, index, total));
-                    AnalyseMessageStructure(spec, structure.Key, structure.ToList());
+                    usedMessageDefinitions.Add(AnalyseMessageStructure(spec, structure.Key, structure.ToList()));
                 }
 
                 foreach (string key in spec.Messages.Keys.ToList())
                 {
-                    if (!messagesByStructure.Any(g => g.Key == key))
+                    if (!usedMessageDefinitions.Contains(spec.Messages[key]))
                     {
                         spec.RemoveMessage(key);
                     }
@@ -218,7 +227,7 @@ namespace Almevan.Conformance.Shared.Presentation
 
                 foreach (string segmentName in segmentNames)
                 {
-                    if (_stopRequested)
+                    if (StopRequested)
                     {
                         return;
                     }
@@ -257,13 +266,13 @@ namespace Almevan.Conformance.Shared.Presentation
             {
                 var spec = GeneratedSpecificationDefinition;
                 var segmentNames = GetSegmentNames();
-                int structureCount = GetMessages().Select(m => m.MsgStructID).Where(id => !string.IsNullOrEmpty(id)).Distinct().Count();
+                int structureCount = GetMessageSegmentNames().Select(m => m.Key).Where(id => !string.IsNullOrEmpty(id)).Distinct().Count();
                 int total = structureCount + segmentNames.Count;
                 int index = structureCount;
 
                 foreach (string segmentName in segmentNames)
                 {
-                    if (_stopRequested)
+                    if (StopRequested)
                     {
                         return;
                     }
@@ -279,7 +288,7 @@ namespace Almevan.Conformance.Shared.Presentation
                     int fieldCount = occurrences.Count > 0 ? occurrences.Max(o => ((Segment)o.Element).GetMaxFieldId()) : 0;
                     for (int position = 1; position <= fieldCount; position++)
                     {
-                        if (_stopRequested)
+                        if (StopRequested)
                         {
                             return;
                         }
@@ -315,17 +324,17 @@ namespace Almevan.Conformance.Shared.Presentation
                 var flows = new Dictionary<string, List<string>>();
                 if (identification != null && identification.ContainsIdentifier)
                 {
-                    var messages = GetMessages().ToList();
+                    int messageCount = LowMemoryUsageModeEnabled ? (MessagePointers != null ? MessagePointers.Count : 0) : (Messages != null ? Messages.Count : 0);
                     int index = 0;
-                    foreach (var message in messages)
+                    foreach (var message in GetMessages())
                     {
-                        if (_stopRequested)
+                        if (StopRequested)
                         {
                             return;
                         }
 
                         index++;
-                        OnStep(new ReverseEngineeringProgressEventArgs(ReverseEngineeringStep.CollectNodeMessageFlows, null, message.MsgStructID, index, messages.Count));
+                        OnStep(new ReverseEngineeringProgressEventArgs(ReverseEngineeringStep.CollectNodeMessageFlows, null, message.MsgStructID, index, messageCount));
                         string key = GetFlowKey(message, identification);
                         if (key == null)
                         {
@@ -366,19 +375,20 @@ namespace Almevan.Conformance.Shared.Presentation
         #region Analysis
 
         /// <summary>
-        /// Keeps in the message definition the segments its messages hold (adding those it lacks) and widens the
-        /// maximum of the segments seen repeated.
+        /// Keeps in the message definition (found by structure or trigger event, else created) the segments its messages
+        /// hold, adding those it lacks, and widens the maximum of the segments seen repeated; returns the definition.
         /// </summary>
-        private void AnalyseMessageStructure(SpecificationDefinition spec, string msgStructID, List<Message> messages)
+        private MessageDefinition AnalyseMessageStructure(SpecificationDefinition spec, string msgStructID, List<List<string>> messages)
         {
             var messageDefinition = spec.GetMessage(msgStructID);
             if (messageDefinition == null)
             {
+                string[] parts = msgStructID.Split('_');
                 messageDefinition = new MessageDefinition
                 {
                     MsgStructID = msgStructID,
-                    MsgType = messages[0].MessageType,
-                    EventType = messages[0].EventType
+                    MsgType = parts[0],
+                    EventType = parts.Length > 1 ? parts[1] : null
                 };
                 spec.AddMessage(messageDefinition);
             }
@@ -388,7 +398,7 @@ namespace Almevan.Conformance.Shared.Presentation
             var order = new List<string>();
             foreach (var message in messages)
             {
-                foreach (var group in message.Segments.Where(s => s != null).GroupBy(s => s.Name))
+                foreach (var group in message.GroupBy(name => name))
                 {
                     if (!presence.ContainsKey(group.Key))
                     {
@@ -422,6 +432,8 @@ namespace Almevan.Conformance.Shared.Presentation
                 link.Max = repetitions[segmentName] > 1 ? "*" : "1";
                 messageDefinition.GetOrCreateSegmentGroupOrSegmentReferences().Add(new SegmentGroupOrSegmentLink { SegmentReference = link });
             }
+
+            return messageDefinition;
         }
 
         /// <summary>
@@ -619,6 +631,18 @@ namespace Almevan.Conformance.Shared.Presentation
             return Messages ?? new List<Message>();
         }
 
+        /// <summary>
+        /// The structure (MsgStructID) of each message analysed, with the names of its segments in order.
+        /// </summary>
+        private IEnumerable<KeyValuePair<string, List<string>>> GetMessageSegmentNames()
+        {
+            if (LowMemoryUsageModeEnabled)
+            {
+                return (MessagePointers ?? new List<MessagePointer>()).Select(p => new KeyValuePair<string, List<string>>(p.Name, p.SegmentPointers.Select(s => s.Name).ToList()));
+            }
+            return (Messages ?? new List<Message>()).Select(m => new KeyValuePair<string, List<string>>(m.MsgStructID, m.Segments.Where(s => s != null).Select(s => s.Name).ToList()));
+        }
+
         private List<string> GetSegmentNames()
         {
             return LowMemoryUsageModeEnabled
@@ -663,7 +687,7 @@ namespace Almevan.Conformance.Shared.Presentation
 
         private void OnFinished(EventHandler handler)
         {
-            if (!_stopRequested && handler != null)
+            if (!StopRequested && handler != null)
             {
                 handler(this, EventArgs.Empty);
             }
@@ -681,7 +705,7 @@ namespace Almevan.Conformance.Shared.Presentation
 
         #region Fields
 
-        private Thread _thread;
+        private volatile Thread _thread;
         private volatile bool _stopRequested;
 
         #endregion
