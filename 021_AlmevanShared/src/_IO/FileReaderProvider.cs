@@ -23,13 +23,14 @@ namespace Almevan.Shared
         #region Methods
 
         /// <summary>
-        /// Reads the text of the source file between the start (included) and end (excluded) positions.
+        /// Reads the text of the source file between the start and end positions, both included (the readers' pointers
+        /// hold the position of the first and of the last character of a segment or message).
         /// </summary>
         [MethodImpl(MethodImplOptions.Synchronized)]
         public static string Read(OpenSaveEntry openSourceEntry, long startPosition, long endPosition)
         {
             string path = openSourceEntry != null ? openSourceEntry.UsableFullName : null;
-            if (string.IsNullOrEmpty(path) || endPosition <= startPosition || !File.Exists(path))
+            if (string.IsNullOrEmpty(path) || endPosition < startPosition || !File.Exists(path))
             {
                 return null;
             }
@@ -40,7 +41,7 @@ namespace Almevan.Shared
             byte[] preamble = encoding.GetPreamble();
             long offset = StartsWith(stream, preamble) ? preamble.Length : 0;
 
-            int length = (int)Math.Min(endPosition - startPosition, Math.Max(0, stream.Length - offset - startPosition));
+            int length = (int)Math.Min(endPosition - startPosition + 1, Math.Max(0, stream.Length - offset - startPosition));
             byte[] buffer = new byte[length];
             stream.Seek(offset + startPosition, SeekOrigin.Begin);
             int read = 0;
