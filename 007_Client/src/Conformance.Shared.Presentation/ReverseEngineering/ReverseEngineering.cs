@@ -508,18 +508,19 @@ namespace Almevan.Conformance.Shared.Presentation
 
         /// <summary>
         /// Where values hold more components than the field's data type defines, asks (ReverseEngineering_Question)
-        /// which data type to use: an existing one, or a generated one with as many components as seen.
+        /// which data type to use: an existing one, or the generated one (a new data type with as many components as seen).
         /// </summary>
         private void AnalyseDataType(SpecificationDefinition spec, SegmentDefinition segmentDefinition, FieldLink link, int position, int maxComponents, List<MessageElementPair> values, int index, int total)
         {
             var baseDefinition = spec.GetField(link.DataType);
             int definedComponents = baseDefinition != null && baseDefinition.FieldReferences != null && baseDefinition.FieldReferences.Count > 0 ? baseDefinition.FieldReferences.Count : 1;
-            if (maxComponents <= definedComponents || ReverseEngineering_Question == null)
+            if (maxComponents <= definedComponents || ReverseEngineering_Question == null || _dontAskAgain)
             {
                 return;
             }
 
-            var generated = baseDefinition != null ? new FieldDefinition(baseDefinition) : new FieldDefinition { DataType = link.DataType, Name = link.Name };
+            var generated = baseDefinition != null ? new FieldDefinition(baseDefinition) : new FieldDefinition { Name = link.Name };
+            generated.DataType = spec.GetNewFieldDataType(link.DataType);
             var components = generated.GetOrCreateFieldReferences();
             while (components.Count < maxComponents)
             {
@@ -545,6 +546,7 @@ namespace Almevan.Conformance.Shared.Presentation
             };
             var nonCompliant = values.Where(v => { var f = (Field)v.Element; return f.HasChildren && f.Components.Count > definedComponents; }).ToList();
             var selection = new ReverseEngineeringDataTypeSelection(process, generated, nonCompliant, string.Format("{0}/{1}", index, total), LowMemoryUsageModeEnabled);
+            selection.CurrentDataType = link.DataType;
 
             OnStep(new ReverseEngineeringProgressEventArgs(ReverseEngineeringStep.AddingSegments, index, total, false, true));
             var question = new ReverseEngineeringQuestionEventArgs(selection);
@@ -555,19 +557,15 @@ namespace Almevan.Conformance.Shared.Presentation
                 return;
             }
 
-            if (answer.SelectedFieldDefinition != null)
+            _dontAskAgain = answer.DontAskMeAgain;
+            var selected = answer.SelectedFieldDefinition ?? (answer.IsGenerated ? answer.GeneratedFieldDefinition : null);
+            if (selected != null)
             {
-                if (!spec.ContainsField(answer.SelectedFieldDefinition.DataType))
+                if (!spec.ContainsField(selected.DataType))
                 {
-                    spec.AddField(answer.SelectedFieldDefinition);
+                    spec.AddField(selected);
                 }
-                link.DataType = answer.SelectedFieldDefinition.DataType;
-            }
-            else if (answer.IsGenerated && answer.GeneratedFieldDefinition != null)
-            {
-                answer.GeneratedFieldDefinition.DataType = spec.GetNewFieldDataType(link.DataType);
-                spec.AddField(answer.GeneratedFieldDefinition);
-                link.DataType = answer.GeneratedFieldDefinition.DataType;
+                link.DataType = selected.DataType;
             }
         }
 
@@ -707,6 +705,11 @@ namespace Almevan.Conformance.Shared.Presentation
 
         private volatile Thread _thread;
         private volatile bool _stopRequested;
+
+        /// <summary>
+        /// Set when the user answered a data type question with "don't ask me again": the other data types are kept.
+        /// </summary>
+        private bool _dontAskAgain;
 
         #endregion
     }
