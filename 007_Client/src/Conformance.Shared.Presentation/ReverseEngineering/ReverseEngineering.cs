@@ -307,8 +307,11 @@ namespace Almevan.Conformance.Shared.Presentation
             }
             catch (Exception exception)
             {
+                if (DataTypeAnalysisStep_Error != null)
+                {
+                    DataTypeAnalysisStep_Error(this, EventArgs.Empty);
+                }
                 OnError(exception);
-                OnFinished(DataTypeAnalysisStep_Error);
             }
         }
 
