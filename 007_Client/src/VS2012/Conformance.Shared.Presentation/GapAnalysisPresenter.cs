@@ -1127,7 +1127,7 @@ namespace Almevan.Conformance.Shared.Presentation
                             elementTitle = ResourceUtil.GetResource(_resourceManager,
                                                                     "lblReverseEngineeringProgressElementInitializing");
                         }
-                        else if (!string.IsNullOrEmpty(e.CurrentElement))
+                        else if (!string.IsNullOrEmpty(e.CurrentElement as string))
                         {
                             elementTitle =
                                 string.Format(ResourceUtil.GetResource(_resourceManager, "lblReverseEngineeringProgressElementAnalyzing"), e.CurrentElement);

@@ -397,7 +397,7 @@ namespace Almevan.Conformance.Shared.Presentation
                         {
                             progressDescriptionDetail = ResourceUtil.GetResource(_resourceManager, "lblReverseEngineeringProgressElementCollecting");
                         }
-                        else if (!string.IsNullOrEmpty(e.CurrentElement))
+                        else if (!string.IsNullOrEmpty(e.CurrentElement as string))
                         {
                             progressDescriptionDetail = string.Format(ResourceUtil.GetResource(_resourceManager, "lblReverseEngineeringProgressElementAnalyzing"), e.CurrentElement);
                         }
