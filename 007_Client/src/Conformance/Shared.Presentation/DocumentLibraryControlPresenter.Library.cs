@@ -359,6 +359,46 @@ namespace Almevan.Conformance.Shared.Presentation
         }
 
         /// <summary>
+        /// Makes a new version of the selected server document: the user gives the version (minor or major) and a
+        /// comment, and the document is saved with them.
+        /// </summary>
+        private void CreateDocumentVersion()
+        {
+            TreeNode node = _view.SelectedNode;
+            if (DocumentSelectionTreeModel.IsLibraryEntryNode(node) && LoadNode(node))
+            {
+                LibraryEntryTreeTag tag = (LibraryEntryTreeTag)node.Tag;
+                ServerCommitModel model = new ServerCommitModel(new List<ServerCommitEntry> { new ServerCommitEntry(tag.LibraryDocument) }, true);
+                ShowServerCommit(model).ServerCommit_Closed += ServerCommitPresenter_ServerCommit_Closed;
+            }
+        }
+
+        private void ServerCommitPresenter_ServerCommit_Closed(object sender, ServerCommitEventArgs e)
+        {
+            try
+            {
+                ((ServerCommitPresenter)sender).ServerCommit_Closed -= ServerCommitPresenter_ServerCommit_Closed;
+                if (e != null && e.ServerCommit != null && !e.ServerCommit.Cancelled)
+                {
+                    foreach (ServerCommitEntryModel entryModel in e.ServerCommit.Entries)
+                    {
+                        ServerCommitEntry entry = entryModel.GetObjectFromModel();
+                        TreeNode node = _view.DocumentSelectionTree.GetElementById(entry.LibraryDocument.Id);
+                        if (node != null && node.Tag is LibraryEntryTreeTag tag)
+                        {
+                            DocumentLibraryUtil.SaveDocumentPackage(_view.DocumentSelectionTree.Library, entry.LibraryDocument, tag.DocumentPackage, entry);
+                        }
+                    }
+                    RefreshLibraryEntries();
+                }
+            }
+            catch (Exception ex)
+            {
+                ManageException(ErrorType.Error, ex);
+            }
+        }
+
+        /// <summary>
         /// Shows the settings of the selected folder, or of the library.
         /// </summary>
         private void Properties()
