@@ -186,7 +186,7 @@ namespace Almevan.Conformance.Shared.Presentation
           throw new GenericException(ttl, lbl);
         }
       }
-      else if (gapAnalysisModel.SelectionType == LogReferenceSelectionType.MessageBeginningAndEndingDelimiter)
+      else if (gapAnalysisModel.SelectionType == LogReferenceSelectionType.File)
       {
         if (!reader.ReadToFollowing(LOCAL_NAME_MESSAGE_BEGINNING_DELIMITER_REGEX))
         {

@@ -88,6 +88,15 @@ namespace Almevan.Shared.Xml.UI.Presentation
         /// <summary>
         /// Filters the messages of the files and shows the matching ones and the report of their fields; returns the results.
         /// </summary>
+        /// <summary>
+        /// Shows the data filters and report fields of search-and-filter settings in place of the current ones.
+        /// </summary>
+        public void DisplayFilters(List<DataFilter> dataFilters, List<ReportField> reportFields)
+        {
+            _dataFilterPresenter.DisplayData(_specificationDefinition, dataFilters);
+            _reportFieldPresenter.DisplayData(_specificationDefinition, reportFields);
+        }
+
         public List<MessageFilterResult> ApplyFilters()
         {
             List<IMessage> messages = _view.MessageFilter.Files.Select(entry => (IMessage)new MessagePointer { OpenSourceEntry = entry }).ToList();

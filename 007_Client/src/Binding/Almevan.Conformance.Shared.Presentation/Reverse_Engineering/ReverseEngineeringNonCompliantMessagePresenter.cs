@@ -133,9 +133,9 @@ namespace Almevan.Conformance.Shared.Presentation
                                             ? logMessageListModel.Messages.IndexOf(pair.Message)
                                             : logMessageListModel.MessagePointers.IndexOf(pair.MessagePointer);
                             if (index >= 0
-                                && logMessageListModel.ElementList.Count > index)
+                                && logMessageListModel.HighlightedElements.Count > index)
                             {
-                                logMessageListModel.ElementList[index].Add(pair.Element);
+                                logMessageListModel.HighlightedElements[index].Add(pair.Element);
                             }
                             else
                             {
@@ -147,7 +147,7 @@ namespace Almevan.Conformance.Shared.Presentation
                                 {
                                     logMessageListModel.MessagePointers.Add(pair.MessagePointer);
                                 }
-                                logMessageListModel.ElementList.Add(new List<object> { pair.Element });
+                                logMessageListModel.HighlightedElements.Add(new List<object> { pair.Element });
                             }
                         }
 

@@ -148,10 +148,6 @@ namespace Almevan.Conformance.Shared.Presentation
         /// <param name="e">Arguments</param>
         protected delegate void ServerAdapter_ConnectionStatusChangedDelegate(object sender, EventArgs e);
 
-        /// <summary>
-        /// Delegate used to process the FileWatcher_UpdateFile event. 
-        /// </summary>
-        protected delegate void UpdateDocumentContentDelegate(FileWatcherEventArgs e);
         #endregion
     }
 }

@@ -1,9 +1,11 @@
 using System;
 using System.Collections.Generic;
 using System.Resources;
+using System.Xml;
 using Almevan.Shared;
 using Almevan.Shared.UI.Presentation;
 using Almevan.Shared.Util;
+using Almevan.Shared.Xml;
 using Almevan.Shared.Xml.UI.Presentation;
 
 namespace Almevan.PinpointXml.Shared.Presentation
@@ -18,6 +20,15 @@ namespace Almevan.PinpointXml.Shared.Presentation
         private ISearchAndFilterControlView _view;
         private ResourceManager _resourceManager;
         private MessageFilterControlPresenter _messageFilterPresenter;
+
+        #endregion
+
+        #region Events
+
+        /// <summary>
+        /// Occurs when the view is closed.
+        /// </summary>
+        public event EventHandler<EventArgs> Closed;
 
         #endregion
 
@@ -63,6 +74,49 @@ namespace Almevan.PinpointXml.Shared.Presentation
             }
 
             _view = null;
+            Closed?.Invoke(this, EventArgs.Empty);
+        }
+
+        /// <summary>
+        /// Opens an XML message in the message filter and filters it.
+        /// </summary>
+        public void OpenMessage(OpenSaveEntry openEntry)
+        {
+            try
+            {
+                _messageFilterPresenter.DisplayData(new List<OpenSaveEntry> { openEntry }, null);
+                _messageFilterPresenter.ApplyFilters();
+            }
+            catch (Exception ex)
+            {
+                ManageException(ErrorType.ErrorTechnical, ex);
+            }
+        }
+
+        /// <summary>
+        /// Opens XML search-and-filter settings: their data filters and report fields replace those of the message filter.
+        /// </summary>
+        public void OpenSearchAndFilterSettingsXML(OpenSaveEntry openEntry)
+        {
+            try
+            {
+                MessageFilterPreference preference;
+                using (XmlReader reader = XmlReader.Create(openEntry.UsableFullName))
+                {
+                    reader.MoveToContent();
+                    preference = MessageFilterPreferenceReaderUtil.ReadMessageFilterPreference(reader);
+                }
+
+                if (preference != null)
+                {
+                    _messageFilterPresenter.DisplayFilters(preference.DataFilters, preference.ReportFields);
+                    _messageFilterPresenter.ApplyFilters();
+                }
+            }
+            catch (Exception ex)
+            {
+                ManageException(ErrorType.ErrorTechnical, ex);
+            }
         }
 
         #endregion

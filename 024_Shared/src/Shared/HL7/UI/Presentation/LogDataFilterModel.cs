@@ -38,6 +38,22 @@ namespace Almevan.Shared.HL7.UI.Presentation
 
         #region Methods
 
+        /// <summary>
+        /// Replaces the data filters by the given ones.
+        /// </summary>
+        /// <param name="dataFilters">New data filters; null leaves none.</param>
+        public void ResetDataFilters(List<LogDataFilterEntryModel> dataFilters)
+        {
+            DataFilters.Clear();
+            if (dataFilters != null)
+            {
+                foreach (LogDataFilterEntryModel dataFilter in dataFilters)
+                {
+                    DataFilters.Add(dataFilter);
+                }
+            }
+        }
+
         private void DataFilters_ListChanged(object sender, ListChangedEventArgs e)
         {
             DataChanged?.Invoke(this, EventArgs.Empty);

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
 using Almevan.Shared.HL7.Message;
 
 namespace Almevan.Shared.HL7.UI.Presentation
@@ -7,8 +8,17 @@ namespace Almevan.Shared.HL7.UI.Presentation
     /// <summary>
     /// Log selection of the search-and-filter panels: the loaded log, kept whole, and the data filter applied to it.
     /// </summary>
-    public class LogFilterSelectionModel : LogReferenceSelectionModel
+    public class LogFilterSelectionModel : LogReferenceSelectionModel, INotifyPropertyChanged
     {
+        #region Events
+
+        /// <summary>
+        /// Occurs when a property shown in a view changes.
+        /// </summary>
+        public event PropertyChangedEventHandler PropertyChanged;
+
+        #endregion
+
         #region Constructors
 
         public LogFilterSelectionModel()
@@ -20,9 +30,57 @@ namespace Almevan.Shared.HL7.UI.Presentation
         {
         }
 
+        /// <summary>
+        /// Creates an empty selection of the given type, with the titles of the selector.
+        /// </summary>
+        /// <param name="selectionType">What the user may select.</param>
+        /// <param name="title">Title of the selector.</param>
+        /// <param name="querySpecificationTitle">Title of the query side when it is a specification.</param>
+        /// <param name="queryFileTitle">Title of the query side when it is a log.</param>
+        public LogFilterSelectionModel(LogReferenceSelectionType selectionType, string title, string querySpecificationTitle, string queryFileTitle)
+            : base(selectionType)
+        {
+            Title = title;
+            QuerySpecificationTitle = querySpecificationTitle;
+            QueryFileTitle = queryFileTitle;
+        }
+
+        /// <summary>
+        /// Creates a copy of a selection (the loaded messages and the filters are shared).
+        /// </summary>
+        /// <param name="copy">Selection to copy.</param>
+        public LogFilterSelectionModel(LogFilterSelectionModel copy)
+            : base(copy)
+        {
+            if (copy != null)
+            {
+                QuerySpecificationTitle = copy.QuerySpecificationTitle;
+                QueryFileTitle = copy.QueryFileTitle;
+                DisableLogTabSelection = copy.DisableLogTabSelection;
+                LogDataFilter = copy.LogDataFilter;
+                OriginalMessages = copy.OriginalMessages;
+                OriginalMessagePointers = copy.OriginalMessagePointers;
+                LogMessageSegmentFilter = copy.LogMessageSegmentFilter;
+                LogDataOrder = copy.LogDataOrder;
+                DisplayRetrieveSelectionDataDistribution = copy.DisplayRetrieveSelectionDataDistribution;
+                LazyLoad = copy.LazyLoad;
+                PasteEnabled = copy.PasteEnabled;
+            }
+        }
+
         #endregion
 
         #region Properties
+
+        /// <summary>
+        /// Gets or sets the title of the query side when it is a specification.
+        /// </summary>
+        public string QuerySpecificationTitle { get; set; }
+
+        /// <summary>
+        /// Gets or sets the title of the query side when it is a log.
+        /// </summary>
+        public string QueryFileTitle { get; set; }
 
         /// <summary>
         /// Gets or sets a value indicating whether the log tab cannot be selected.
@@ -91,6 +149,19 @@ namespace Almevan.Shared.HL7.UI.Presentation
         /// Gets or sets a value indicating whether the user may paste messages in the list.
         /// </summary>
         public bool PasteEnabled { get; set; }
+
+        #endregion
+
+        #region Methods
+
+        /// <summary>
+        /// Raises <see cref="PropertyChanged"/> for a property.
+        /// </summary>
+        /// <param name="propertyName">Name of the property.</param>
+        protected void OnPropertyChanged(string propertyName)
+        {
+            PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
+        }
 
         #endregion
     }

@@ -1,4 +1,5 @@
 using System;
+using System.ComponentModel;
 using System.Collections.Generic;
 using System.Linq;
 using System.Resources;
@@ -38,11 +39,16 @@ namespace Almevan.Shared.HL7.UI.Presentation
         /// </summary>
         public event EventHandler<LogFilterSelectionEventArgs> FilterSelection_Changed;
 
-        public event EventHandler<EventArgs> Previous_Clicked;
+        public event EventHandler<LogFilterSelectionEventArgs> Previous_Clicked;
 
-        public event EventHandler<EventArgs> Next_Clicked;
+        public event EventHandler<LogFilterSelectionEventArgs> Next_Clicked;
 
         public event EventHandler<EventArgs> Cancel_Clicked;
+
+        /// <summary>
+        /// Occurs when the form holding the selector closes.
+        /// </summary>
+        public event EventHandler<EventArgs> Closed;
 
         public event EventHandler<LibraryDragDropEventArgs> Messages_DragDrop;
 
@@ -111,6 +117,7 @@ namespace Almevan.Shared.HL7.UI.Presentation
                     _view.Previous_Clicked += View_Previous_Clicked;
                     _view.Next_Clicked += View_Next_Clicked;
                     _view.Cancel_Clicked += View_Cancel_Clicked;
+                    _view.ParentForm_Closing += View_ParentForm_Closing;
                     _view.BasicFilteringMode_Clicked += View_BasicFilteringMode_Clicked;
                     _view.AdvancedFilteringMode_Clicked += View_AdvancedFilteringMode_Clicked;
                     _view.ImportSearchAndFilterRules_Clicked += View_ImportSearchAndFilterRules_Clicked;
@@ -135,6 +142,7 @@ namespace Almevan.Shared.HL7.UI.Presentation
                 _view.Previous_Clicked -= View_Previous_Clicked;
                 _view.Next_Clicked -= View_Next_Clicked;
                 _view.Cancel_Clicked -= View_Cancel_Clicked;
+                _view.ParentForm_Closing -= View_ParentForm_Closing;
                 _view.BasicFilteringMode_Clicked -= View_BasicFilteringMode_Clicked;
                 _view.AdvancedFilteringMode_Clicked -= View_AdvancedFilteringMode_Clicked;
                 _view.ImportSearchAndFilterRules_Clicked -= View_ImportSearchAndFilterRules_Clicked;
@@ -285,6 +293,36 @@ namespace Almevan.Shared.HL7.UI.Presentation
             finally
             {
                 _displaying = false;
+            }
+        }
+
+        /// <summary>
+        /// Shows or hides the navigation buttons of the selector.
+        /// </summary>
+        /// <param name="cancelVisible">True to show the cancel button.</param>
+        /// <param name="previousVisible">True to show the previous button.</param>
+        /// <param name="nextVisible">True to show the next button.</param>
+        public void SetNavigationVisibility(bool cancelVisible, bool previousVisible, bool nextVisible)
+        {
+            _view.CancelVisible = cancelVisible;
+            _view.PreviousVisible = previousVisible;
+            _view.NextVisible = nextVisible;
+        }
+
+        /// <summary>
+        /// Filters the log shown again with the data filter of the given selection, without reloading it.
+        /// </summary>
+        /// <param name="logFilterSelection">Log shown, holding the new data filter.</param>
+        public void UpdateDataFilter(LogFilterSelectionModel logFilterSelection)
+        {
+            try
+            {
+                _view.LogFilterSelection = logFilterSelection;
+                _dataFilterPresenter.UpdateFilter(logFilterSelection, true);
+            }
+            catch (Exception ex)
+            {
+                ManageException(ErrorType.Functionnal, ex);
             }
         }
 
@@ -750,12 +788,20 @@ namespace Almevan.Shared.HL7.UI.Presentation
 
         private void View_Previous_Clicked(object sender, EventArgs e)
         {
-            Previous_Clicked?.Invoke(this, e);
+            Previous_Clicked?.Invoke(this, new LogFilterSelectionEventArgs(_view.LogFilterSelection));
         }
 
         private void View_Next_Clicked(object sender, EventArgs e)
         {
-            Next_Clicked?.Invoke(this, e);
+            Next_Clicked?.Invoke(this, new LogFilterSelectionEventArgs(_view.LogFilterSelection));
+        }
+
+        private void View_ParentForm_Closing(object sender, CancelEventArgs e)
+        {
+            if (e == null || !e.Cancel)
+            {
+                Closed?.Invoke(this, EventArgs.Empty);
+            }
         }
 
         private void View_Cancel_Clicked(object sender, EventArgs e)

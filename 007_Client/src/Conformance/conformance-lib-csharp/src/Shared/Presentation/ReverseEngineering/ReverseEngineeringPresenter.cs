@@ -589,7 +589,7 @@ namespace Almevan.Conformance.Shared.Presentation
                         _logReferenceSelector.Previous_Clicked += LogReferenceSelectorControlPresenter_SpecificationDefinition_Previous_Clicked;
                         _logReferenceSelector.Next_Clicked += LogReferenceSelectorControlPresenter_SpecificationDefinition_Next_Clicked;
                         _logReferenceSelector.Cancel_Clicked += LogReferenceSelectorControlPresenter_Cancel_Clicked;
-                        model.SelectionType = LogReferenceSelectionType.NoSelection;
+                        model.SelectionType = LogReferenceSelectionType.Specification;
                         model.PreviousEnabled = true;
                         _logReferenceSelector.DisplayData(model);
                         break;

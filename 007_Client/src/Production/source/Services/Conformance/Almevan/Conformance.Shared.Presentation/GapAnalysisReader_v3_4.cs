@@ -106,7 +106,7 @@ namespace Almevan.Conformance.Shared.Presentation
                         }
                         else if (reader.LocalName == XML_ELEMENT_SELECTION_TYPE)
                         {
-                            gapAnalysisModel.SelectionType = EnumUtil.TryParse(reader.ReadElementString(), LogReferenceSelectionType.Log);
+                            gapAnalysisModel.SelectionType = EnumUtil.TryParse(reader.ReadElementString(), LogReferenceSelectionType.Specification);
                         }
                         else if (reader.LocalName == XML_ELEMENT_REFERENCE_LIBRARY_DOCUMENT)
                         {
@@ -210,7 +210,7 @@ namespace Almevan.Conformance.Shared.Presentation
             {
                 var isEmptyElement = reader.IsEmptyElement;
                 var id = reader[XML_ATTRIBUTE_ID];
-                if (!string.IsNullOrEmpty(id) && gapAnalysisModel.SelectionType == LogReferenceSelectionType.Log)
+                if (!string.IsNullOrEmpty(id) && gapAnalysisModel.SelectionType == LogReferenceSelectionType.Specification)
                 {
                     LibraryDocument libraryDocument;
                     SpecificationDefinition specificationDefinition;

@@ -1,6 +1,6 @@
 using System;
 
-namespace Almevan.Conformance.Shared.Presentation
+namespace Almevan.Shared.HL7
 {
     /// <summary>
     /// A pair of sending (MSH-3) and receiving (MSH-5) applications found in a log; reverse engineering

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
-using Almevan.Shared.HL7;
 
-namespace Almevan.Conformance.Shared.Presentation
+namespace Almevan.Shared.HL7
 {
     /// <summary>
     /// How reverse engineering groups the messages of a log into message flows: the fields whose values
