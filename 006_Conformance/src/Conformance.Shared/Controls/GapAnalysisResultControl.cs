@@ -5,7 +5,6 @@ using Almevan.Shared.HL7;
 using Almevan.Shared.HL7.Specification;
 using Almevan.Shared.HL7.UI.Presentation;
 using Almevan.Shared.UI;
-using Almevan.Shared.UI.Annotations;
 using Almevan.Shared.UI.Presentation;
 using Telerik.WinControls;
 using Telerik.WinControls.Data;
@@ -72,7 +71,7 @@ namespace Almevan.Conformance.Shared
         /// <param name="pictureBox">The picture box showing the expand/collapse image.</param>
         /// <param name="tlp">The table layout panel containing the clear filter button. Its visibility is updated based on filter selection.</param>
         /// <param name="filterSelected">Indicates whether any filter is currently applied. Determines the button visibility when expanded.</param>
-        private static void ManageExpandCollapseButton(RadPanel panel, PictureBox pictureBox, TableLayoutPanel tlp, bool filterSelected)
+        private static void ManageExpandCollapseButton(RadPanel panel, System.Windows.Forms.PictureBox pictureBox, TableLayoutPanel tlp, bool filterSelected)
         {
             if (IsPanelCollapsed(panel))
             {

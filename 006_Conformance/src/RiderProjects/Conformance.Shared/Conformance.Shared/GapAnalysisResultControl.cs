@@ -25,21 +25,11 @@ namespace Almevan.Conformance.Shared
 
         #region Routed events
 
-        public event EventHandler Filter_Clicked;
-        public event EventHandler Close_Clicked;
 
         #endregion
 
         #region Locally handled events
 
-        public event EventHandler<ObjectEventArgs> ExpandedPanel_Changed;
-        public event EventHandler<ObjectEventArgs> Difference_FilterClicked;
-        public event EventHandler<GapAnalysisModificationEventArgs> Modification_Requested;
-        public event EventHandler<GridViewActionsNeededEventArgs> TriggerEventTask_Actions_Needed;
-        public event EventHandler<GridViewActionsNeededEventArgs> SegmentTask_Actions_Needed;
-        public event EventHandler<GridViewActionsNeededEventArgs> FieldTask_Actions_Needed;
-        public event EventHandler<GridViewActionsNeededEventArgs> TableTask_Actions_Needed;
-        public event EventHandler<GapAnalysisResultActionsNeededEventArgs> TriggerEventEntry_Actions_Needed;
 
         #endregion
 

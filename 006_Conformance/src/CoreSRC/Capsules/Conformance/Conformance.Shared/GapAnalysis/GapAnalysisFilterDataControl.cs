@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using Almevan.Conformance.Shared.Presentation;
 using Almevan.Shared.UI;
 using Almevan.Shared.UI.Presentation;
-using Almevan.Shared.UI.Skin;
 using Almevan.Shared.Util;
 using Telerik.WinControls.Enumerations;
 using Telerik.WinControls.UI;

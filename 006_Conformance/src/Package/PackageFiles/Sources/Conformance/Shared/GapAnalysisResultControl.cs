@@ -240,7 +240,7 @@ namespace Almevan.Conformance.Shared
             return toolTip;
         }
 
-        private void ManageFilterButton(PictureBox pb, bool filterApplied)
+        private void ManageFilterButton(System.Windows.Forms.PictureBox pb, bool filterApplied)
         {
             pb.Image = filterApplied ? ResourceBranding.FilterFull : ResourceBranding.FilterEmpty;
         }

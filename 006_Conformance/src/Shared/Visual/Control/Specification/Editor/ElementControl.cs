@@ -16,7 +16,6 @@ using Telerik.WinControls;
 using Telerik.WinControls.UI;
 using Telerik.WinControls.UI.Data;
 using Almevan.Shared.UI.Presentation;
-using Almevan.Shared.HL7.UI.Util;
 
 namespace Almevan.Conformance.Shared {
     public class ElementControl : BaseControl, IElementControlView {
