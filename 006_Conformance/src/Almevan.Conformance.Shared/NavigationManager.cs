@@ -25,6 +25,9 @@ namespace Almevan.Conformance.Shared
 
         private Form _sendingSystemSpecificationDialog;
         private Form _logFilterSelectorDialog;
+        private Form _reverseEngineeringProgressDialog;
+        private Form _configureGapSettingsDialog;
+        private Form _configureFilterElementDialog;
 
         #endregion
 
@@ -95,6 +98,45 @@ namespace Almevan.Conformance.Shared
         public void CloseSendingSystemSpecificationDialog()
         {
             CloseDialog(ref _sendingSystemSpecificationDialog);
+        }
+
+        public ReverseEngineeringProgressControlPresenter ShowReverseEngineeringProgress(Form owner, string formTitle)
+        {
+            var presenter = new ReverseEngineeringProgressControlPresenter();
+            var control = new ReverseEngineeringProgress(presenter);
+            _reverseEngineeringProgressDialog = ShowDialog(owner, formTitle, control);
+            return presenter;
+        }
+
+        public void CloseReverseEngineeringProgress()
+        {
+            CloseDialog(ref _reverseEngineeringProgressDialog);
+        }
+
+        public ConfigureGapSettingsPresenter ShowConfigureGapSettingsDialog(Form owner, string formTitle)
+        {
+            var presenter = new ConfigureGapSettingsPresenter();
+            var control = new ConfigureGapSettings(presenter);
+            _configureGapSettingsDialog = ShowDialog(owner, formTitle, control);
+            return presenter;
+        }
+
+        public void CloseConfigureGapSettingsDialog()
+        {
+            CloseDialog(ref _configureGapSettingsDialog);
+        }
+
+        public ConfigureFilterElementPresenter ShowConfigureFilterElementDialog(Form owner, string formTitle)
+        {
+            var presenter = new ConfigureFilterElementPresenter();
+            var control = new ConfigureFilterElement(presenter);
+            _configureFilterElementDialog = ShowDialog(owner, formTitle, control);
+            return presenter;
+        }
+
+        public void CloseConfigureFilterElementDialog()
+        {
+            CloseDialog(ref _configureFilterElementDialog);
         }
 
         public LogFilterSelectorControlPresenter ShowLogFilterSelector(Form owner, string formTitle)

@@ -11,6 +11,8 @@ namespace Almevan.Shared.UI
                 Default = Normal,
                 DialogBox = Normal,
                 Standard = Normal,
-                Confirm = Highlight
+                Confirm = Highlight,
+                Dialog = DialogBox,
+                LittleDotNet = Normal
     }
 }

@@ -92,8 +92,8 @@ namespace Almevan.Conformance.Shared
             set
             {
                 _fieldDataDistributionMode = value;
-                btnShowForTriggerEventOnly.Visible = value == FieldDataDistributionMode.ShowForTriggerEventOnly;
-                btnShowForAllTriggerEvent.Visible = value == FieldDataDistributionMode.ShowForAllTriggerEvent;
+                btnShowForTriggerEventOnly.Visible = value == FieldDataDistributionMode.AllTriggerEvent;
+                btnShowForAllTriggerEvent.Visible = value == FieldDataDistributionMode.SpecificTriggerEvent;
             }
         }
 

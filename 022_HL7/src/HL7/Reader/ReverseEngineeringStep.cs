@@ -37,6 +37,8 @@ namespace Almevan.Shared.HL7
         AddingSegments,
         CollectNodeMessageFlows,
         DataTypeAnalysis,
-        ProbabilisticFieldAnalysis
+        ProbabilisticFieldAnalysis,
+        ReadMessages = FIELDANALYSIS,
+        ReadAndAnalyzeMessages = DATATYPEANALYSIS
     }
 }

@@ -29,6 +29,7 @@ namespace Almevan.Shared.HL7
 		IgnoreInvalidTriggerEvents = 64,
 		CompareNote = 128,
 		AssumeNotUnderstoodEqualsCompare = 256,
+		FieldSorting = 512,
 		Unknown = None,
 		CompareItemsByPosition = CompareFieldByPosition,
 		ComparisonGlobal = CompareFieldByPosition,

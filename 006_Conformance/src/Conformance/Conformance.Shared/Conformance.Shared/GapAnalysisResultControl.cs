@@ -121,7 +121,7 @@ private void grdSegmentTasks_SelectionChanged(object sender, EventArgs e)
 
     try
     {
-        this.HandleGridSelectionChanged(
+        HandleGridSelectionChanged(
             this.grdSegmentTasks,
             this.grdSegment1,
             this.grdSegment2);
@@ -222,7 +222,7 @@ private void grdField1_CellFormatting(object sender, CellFormattingEventArgs e)
 {
     try
     {
-        this.HandleFieldCellFormatting(
+        HandleFieldCellFormatting(
             e,
             this.GapAnalysisData.GapAnalysisDifferences1,
             this.GapAnalysisData.GapAnalysisOptions);
@@ -277,7 +277,7 @@ private void grdField1_ContextMenuOpening(object sender, ContextMenuOpeningEvent
     {
         if (e.ContextMenuProvider is GridHeaderCellElement)
         {
-            this.HideHeaderContextMenuOptions(
+            HideHeaderContextMenuOptions(
                 e.ContextMenu,
                 GapAnalysisData.SyncColumnsWithAttributes == false,
                 grdField1.Columns.Count(entry => entry.IsVisible == false && entry.VisibleInColumnChooser) > 0);
@@ -296,7 +296,7 @@ private void grdField1_SelectionChanged(object sender, EventArgs e)
 
     try
     {
-        this.HandleGridSelectionChanged(
+        HandleGridSelectionChanged(
             this.grdField1,
             this.grdField2,
             this.grdFieldTasks);
@@ -450,7 +450,7 @@ private void grdField2_CellFormatting(object sender, CellFormattingEventArgs e)
 {
     try
     {
-        this.HandleFieldCellFormatting(
+        HandleFieldCellFormatting(
             e,
             this.GapAnalysisData.GapAnalysisDifferences2,
             this.GapAnalysisData.GapAnalysisOptions);
@@ -505,7 +505,7 @@ private void grdField2_ContextMenuOpening(object sender, ContextMenuOpeningEvent
     {
         if (e.ContextMenuProvider is GridHeaderCellElement)
         {
-            this.HideHeaderContextMenuOptions(
+            HideHeaderContextMenuOptions(
                 e.ContextMenu,
                 GapAnalysisData.SyncColumnsWithAttributes == false,
                 grdField2.Columns.Count(entry => entry.IsVisible == false && entry.VisibleInColumnChooser) > 0);
@@ -524,7 +524,7 @@ private void grdField2_SelectionChanged(object sender, EventArgs e)
 
     try
     {
-        this.HandleGridSelectionChanged(
+        HandleGridSelectionChanged(
             this.grdField2,
             this.grdField1,
             this.grdFieldTasks);

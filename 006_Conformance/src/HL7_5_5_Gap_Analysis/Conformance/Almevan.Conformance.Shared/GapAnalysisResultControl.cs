@@ -71,7 +71,7 @@ namespace Almevan.Conformance.Shared
             if (GapAnalysisData != null)
             {
                 // Show the message in the filter tab warning
-                lblFilterMessages.Visible = (GapAnalysisData.SelectionType == LogReferenceSelectionType.GapAnalysisDifferences);
+                lblFilterMessages.Visible = (GapAnalysisData.SelectionType == LogReferenceSelectionType.File);
 
                 var referenceLibraryDocument = GapAnalysisData.ReferenceLibraryDocument;
                 var queryLibraryDocument = GapAnalysisData.QueryLibraryDocument;

@@ -13,6 +13,7 @@ using Almevan.Conformance.Shared.Presentation;
 using Almevan.Conformance.Shared.Resources;
 using Almevan.Shared.Xml.UI;
 using Almevan.Conformance.Shared.Properties;
+using Context = Almevan.Conformance.Shared.Presentation.Context;
 
 namespace Almevan.Conformance.Shared
 {

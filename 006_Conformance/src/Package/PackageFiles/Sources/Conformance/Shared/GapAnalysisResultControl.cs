@@ -11,6 +11,7 @@ using Almevan.Shared.UI.Resources;
 using Almevan.Shared.Util;
 using Telerik.WinControls;
 using Telerik.WinControls.UI;
+using Resource = Almevan.Conformance.Shared.Resources.Resource;
 
 namespace Almevan.Conformance.Shared
 {
