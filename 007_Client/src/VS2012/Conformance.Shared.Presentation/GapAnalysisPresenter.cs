@@ -26,6 +26,7 @@ using ApplicationContext = Almevan.Shared.ApplicationContext;
 using MessagePointer = Almevan.Shared.HL7.Message.MessagePointer;
 using Adapter = Almevan.ServerAdapter.HL7.Adapter;
 using Message = Almevan.Shared.HL7.Message.Message;
+using ReverseEngineering = Almevan.Shared.HL7.ReverseEngineering;
 
 namespace Almevan.Conformance.Shared.Presentation
 {

@@ -9,195 +9,102 @@ using Almevan.Shared.Table;
 namespace Almevan.Shared.HL7
 {
     /// <summary>
-    /// Builds a specification from HL7 message logs, step by step, each step on a thread of its own:
-    /// initialization (the selected messages), segment analysis (the messages and segments of the reference
-    /// specification that the log holds), data type analysis (usage, length and repetitions of the fields, tables
-    /// of the values found) and message flows analysis (the sequences of message types of the messages that
-    /// share an identifier).
+    /// The HL7 v2 reverse-engineering engine: builds a specification (the generated specification) from a reference
+    /// specification and the messages of a log. Each step runs on a worker thread and raises its Finished event:
+    /// initialization (messages of the current sending/receiving application), segment analysis (message structures
+    /// and the segments they hold), data type analysis (fields: usage, repetitions, lengths and data types) and
+    /// message flows analysis (messages grouped by the identification fields).
     /// </summary>
     public class ReverseEngineering
     {
-        #region Members
-
-        private Thread _thread;
-        private volatile bool _stopRequested;
-
-        #endregion
-
         #region Events
 
-        /// <summary>
-        /// Occurs when a step fails.
-        /// </summary>
         public event EventHandler<ReverseEngineeringErrorEventArgs> ReverseEngineering_Error;
-
-        /// <summary>
-        /// Occurs for each element processed by a step.
-        /// </summary>
         public event EventHandler<ReverseEngineeringProgressEventArgs> ReverseEngineering_Step;
-
-        /// <summary>
-        /// Occurs when the user must choose a data type.
-        /// </summary>
         public event EventHandler<ReverseEngineeringQuestionEventArgs> ReverseEngineering_Question;
-
-        /// <summary>
-        /// Occurs when the initialization step is finished.
-        /// </summary>
-        public event EventHandler<EventArgs> InitializationStep_Finished;
-
-        /// <summary>
-        /// Occurs when the segment analysis step is finished.
-        /// </summary>
-        public event EventHandler<EventArgs> SegmentAnalysisStep_Finished;
-
-        /// <summary>
-        /// Occurs when the data type analysis step is finished.
-        /// </summary>
-        public event EventHandler<EventArgs> DataTypeAnalysisStep_Finished;
-
-        /// <summary>
-        /// Occurs when the data type analysis step fails.
-        /// </summary>
-        public event EventHandler<EventArgs> DataTypeAnalysisStep_Error;
-
-        /// <summary>
-        /// Occurs when the message flows analysis step is finished.
-        /// </summary>
-        public event EventHandler<EventArgs> MessageFlowsAnalysisStep_Finished;
+        public event EventHandler InitializationStep_Finished;
+        public event EventHandler SegmentAnalysisStep_Finished;
+        public event EventHandler DataTypeAnalysisStep_Finished;
+        public event EventHandler DataTypeAnalysisStep_Error;
+        public event EventHandler MessageFlowsAnalysisStep_Finished;
 
         #endregion
 
         #region Properties
 
         /// <summary>
-        /// Gets or sets the specification the log is compared with; its definitions are copied into the generated one.
-        /// </summary>
-        public SpecificationDefinition ReferenceSpecificationDefinition { get; set; }
-
-        /// <summary>
-        /// Gets or sets the specification built from the log.
-        /// </summary>
-        public SpecificationDefinition GeneratedSpecificationDefinition { get; set; }
-
-        /// <summary>
-        /// Gets or sets the files of the log.
-        /// </summary>
-        public List<OpenSaveEntry> SourceFiles { get; set; }
-
-        /// <summary>
-        /// Gets or sets the messages of the log (normal mode).
-        /// </summary>
-        public List<Message.Message> Messages { get; set; }
-
-        /// <summary>
-        /// Gets or sets the segments of the log, by segment name (normal mode).
-        /// </summary>
-        public Dictionary<string, List<MessageSegmentPair>> Segments { get; set; }
-
-        /// <summary>
-        /// Gets or sets the segments of the log grouped for the analysis, by segment name (normal mode).
-        /// </summary>
-        public Dictionary<string, List<MessageSegmentPair>> SegmentGrouping { get; set; }
-
-        /// <summary>
-        /// Gets or sets the message pointers of the log (low memory usage mode).
-        /// </summary>
-        public List<MessagePointer> MessagePointers { get; set; }
-
-        /// <summary>
-        /// Gets or sets the segment pointers of the log, by segment name (low memory usage mode).
-        /// </summary>
-        public Dictionary<string, List<MessageSegmentPointerPair>> SegmentPointers { get; set; }
-
-        /// <summary>
-        /// Gets or sets the segment pointers of the log grouped for the analysis, by segment name (low memory usage mode).
-        /// </summary>
-        public Dictionary<string, List<MessageSegmentPointerPair>> SegmentPointerGrouping { get; set; }
-
-        /// <summary>
-        /// Gets or sets a value indicating whether the log is read through message pointers.
-        /// </summary>
-        public bool LowMemoryUsageModeEnabled { get; set; }
-
-        /// <summary>
-        /// Gets or sets the pair of sending and receiving applications whose messages are analysed; null for all messages.
-        /// </summary>
-        public SendingAndReceivingApplication CurrentSendingAndReceivingApplication { get; set; }
-
-        /// <summary>
-        /// Gets or sets the kind of field analysis.
+        /// The kind of field analysis of the data type step: DATATYPEANALYSIS (advanced) also asks which data type to use
+        /// where the values don't fit the reference one; the others (FIELDANALYSIS, and ProbabilisticFieldAnalysis that gap
+        /// analysis uses) analyse usage, repetitions and lengths and keep the data types.
         /// </summary>
         public ReverseEngineeringStep FieldAnalysisType { get; set; }
 
+        public SpecificationDefinition ReferenceSpecificationDefinition { get; set; }
+
+        public SpecificationDefinition GeneratedSpecificationDefinition { get; set; }
+
         /// <summary>
-        /// Gets or sets a value indicating whether the tables of the coded fields are made anew from the values of the log.
+        /// When set, the messages are read through <see cref="MessagePointers"/> and <see cref="SegmentPointers"/>.
         /// </summary>
+        public bool LowMemoryUsageModeEnabled { get; set; }
+
+        public List<OpenSaveEntry> SourceFiles { get; set; }
+
+        public List<Message.Message> Messages { get; set; }
+
+        public Dictionary<string, List<MessageSegmentPair>> Segments { get; set; }
+
+        public Dictionary<string, List<MessageSegmentPair>> SegmentGrouping { get; set; }
+
+        public List<MessagePointer> MessagePointers { get; set; }
+
+        public Dictionary<string, List<MessageSegmentPointerPair>> SegmentPointers { get; set; }
+
+        public Dictionary<string, List<MessageSegmentPointerPair>> SegmentPointerGrouping { get; set; }
+
+        /// <summary>
+        /// The application whose messages are analysed; null for all the messages.
+        /// </summary>
+        public SendingAndReceivingApplication CurrentSendingAndReceivingApplication { get; set; }
+
         public bool GenerateNewTableWithContent { get; set; }
 
-        /// <summary>
-        /// Gets or sets a value indicating whether the usage of the fields is taken from the log.
-        /// </summary>
-        public bool OverrideFieldUsage { get; set; }
-
-        /// <summary>
-        /// Gets or sets a value indicating whether the maximum repetitions of the fields are taken from the log.
-        /// </summary>
-        public bool OverrideFieldMax { get; set; }
-
-        /// <summary>
-        /// Gets or sets a value indicating whether the length of the fields is taken from the log.
-        /// </summary>
         public bool OverrideFieldLength { get; set; }
 
-        /// <summary>
-        /// Gets or sets a value indicating whether the message flows of the log are collected.
-        /// </summary>
+        public bool OverrideFieldUsage { get; set; }
+
+        public bool OverrideFieldMax { get; set; }
+
         public bool CollectMessageFlows { get; set; }
 
-        /// <summary>
-        /// Gets or sets the fields identifying the messages of one flow.
-        /// </summary>
         public MessageFlowIdentification MessageFlowIdentification { get; set; }
 
         #endregion
 
-        #region Public methods
+        #region Public Methods
 
-        /// <summary>
-        /// Starts the initialization step: the messages to analyse are selected and the generated specification is created.
-        /// </summary>
         public void StartInitializationStep()
         {
             StartStep(InitializationStep);
         }
 
-        /// <summary>
-        /// Starts the segment analysis step.
-        /// </summary>
         public void StartSegmentAnalysisStep()
         {
             StartStep(SegmentAnalysisStep);
         }
 
-        /// <summary>
-        /// Starts the data type analysis step.
-        /// </summary>
         public void StartDataTypeAnalysisStep()
         {
             StartStep(DataTypeAnalysisStep);
         }
 
-        /// <summary>
-        /// Starts the message flows analysis step.
-        /// </summary>
         public void StartMessageFlowsAnalysisStep()
         {
             StartStep(MessageFlowsAnalysisStep);
         }
 
         /// <summary>
-        /// Asks the running step to stop.
+        /// Asks the running step to stop; it ends without raising its Finished event.
         /// </summary>
         public void RequestStop()
         {
@@ -205,7 +112,7 @@ namespace Almevan.Shared.HL7
         }
 
         /// <summary>
-        /// Forgets the thread of the last step, once it is finished.
+        /// Forgets the worker thread of the step that ended, so the next step can start.
         /// </summary>
         public void ResetThread()
         {
@@ -216,6 +123,14 @@ namespace Almevan.Shared.HL7
 
         #region Steps
 
+        /// <summary>
+        /// Whether the running step must stop: a stop was requested, or another step has been started since.
+        /// </summary>
+        private bool StopRequested
+        {
+            get { return _stopRequested || Thread.CurrentThread != _thread; }
+        }
+
         private void StartStep(ThreadStart step)
         {
             _stopRequested = false;
@@ -224,157 +139,234 @@ namespace Almevan.Shared.HL7
             _thread.Start();
         }
 
+        /// <summary>
+        /// Keeps the messages of the current sending/receiving application and prepares the generated specification.
+        /// </summary>
         private void InitializationStep()
         {
             try
             {
-                if (CurrentSendingAndReceivingApplication != null)
+                OnStep(new ReverseEngineeringProgressEventArgs(ReverseEngineeringStep.SpecificationConstruction, null, 1, 1));
+                var app = CurrentSendingAndReceivingApplication;
+                if (app != null)
                 {
                     if (!LowMemoryUsageModeEnabled && Messages != null)
                     {
-                        Messages = Messages.Where(IsOfCurrentApplications).ToList();
+                        Messages = Messages.Where(m => m.SendingApplication == app.SendingApplication && m.ReceivingApplication == app.ReceivingApplication).ToList();
                         Segments = MessageSegmentPair.ExtractSegmentFromMessage(Messages);
                         SegmentGrouping = Segments;
                     }
                     else if (LowMemoryUsageModeEnabled && MessagePointers != null)
                     {
-                        MessagePointers = MessagePointers.Where(p => IsOfCurrentApplications(p.GetMessageObject())).ToList();
+                        MessagePointers = MessagePointers.Where(m => m.SendingApplication == app.SendingApplication && m.ReceivingApplication == app.ReceivingApplication).ToList();
                         SegmentPointers = MessageSegmentPointerPair.ExtractSegmentFromMessage(MessagePointers);
                         SegmentPointerGrouping = SegmentPointers;
                     }
                 }
 
-                GetGeneratedSpecificationDefinition();
-                OnReverseEngineering_Step(new ReverseEngineeringProgressEventArgs(ReverseEngineeringStep.INITIALIZATION, null, GetMessageCount(), GetMessageCount()));
-                OnStep_Finished(InitializationStep_Finished);
+                if (StopRequested)
+                {
+                    return;
+                }
+
+                GeneratedSpecificationDefinition = new SpecificationDefinition(ReferenceSpecificationDefinition);
+                GeneratedSpecificationDefinition.ReverseEngineeringSourceFiles = SourceFiles != null ? new List<OpenSaveEntry>(SourceFiles) : new List<OpenSaveEntry>();
+
+                int messageCount = LowMemoryUsageModeEnabled ? (MessagePointers != null ? MessagePointers.Count : 0) : (Messages != null ? Messages.Count : 0);
+                OnStep(new ReverseEngineeringProgressEventArgs(ReverseEngineeringStep.CollectAllMessages, messageCount, messageCount, true, false));
+                OnFinished(InitializationStep_Finished);
             }
             catch (Exception exception)
             {
-                OnReverseEngineering_Error(exception);
+                OnError(exception);
             }
         }
 
+        /// <summary>
+        /// Keeps the message structures seen, with the segments their messages hold, and the definitions of those segments.
+        /// </summary>
         private void SegmentAnalysisStep()
         {
             try
             {
-                SpecificationDefinition generated = GetGeneratedSpecificationDefinition();
-                int total = GetMessageCount();
-                for (int index = 0; index < total && !_stopRequested; index++)
+                if (GeneratedSpecificationDefinition == null)
                 {
-                    Message.Message message = GetMessage(index);
-                    if (message == null)
-                    {
-                        continue;
-                    }
-
-                    string msgStructID = message.MsgStructID;
-                    if (ReferenceSpecificationDefinition != null && !String.IsNullOrEmpty(msgStructID) && !generated.ContainsMessage(msgStructID)
-                        && ReferenceSpecificationDefinition.ContainsMessage(msgStructID))
-                    {
-                        generated.AddMessage(new MessageDefinition(ReferenceSpecificationDefinition.GetMessage(msgStructID)), ReferenceSpecificationDefinition);
-                    }
-
-                    foreach (string segmentName in message.GetSegmentNames())
-                    {
-                        if (ReferenceSpecificationDefinition != null && !generated.ContainsSegment(segmentName) && ReferenceSpecificationDefinition.ContainsSegment(segmentName))
-                        {
-                            generated.AddSegment(new SegmentDefinition(ReferenceSpecificationDefinition.GetSegment(segmentName)), ReferenceSpecificationDefinition);
-                        }
-                    }
-
-                    OnReverseEngineering_Step(new ReverseEngineeringProgressEventArgs(ReverseEngineeringStep.SEGMENTANALYSIS, null, msgStructID, index + 1, total));
+                    GeneratedSpecificationDefinition = new SpecificationDefinition(ReferenceSpecificationDefinition);
                 }
 
-                OnStep_Finished(SegmentAnalysisStep_Finished);
+                var spec = GeneratedSpecificationDefinition;
+                var messagesByStructure = GetMessageSegmentNames().GroupBy(m => m.Key, m => m.Value).Where(g => !string.IsNullOrEmpty(g.Key)).ToList();
+                var segmentNames = GetSegmentNames();
+                var stepNames = messagesByStructure.Select(g => g.Key).Concat(segmentNames).ToList();
+                int total = stepNames.Count;
+                int index = 0;
+                var usedMessageDefinitions = new List<MessageDefinition>();
+
+                foreach (var structure in messagesByStructure)
+                {
+                    if (StopRequested)
+                    {
+                        return;
+                    }
+
+                    index++;
+                    OnStep(new ReverseEngineeringProgressEventArgs(ReverseEngineeringStep.ConstructMessagesModel, stepNames, structure.Key, index, total));
+                    usedMessageDefinitions.Add(AnalyseMessageStructure(spec, structure.Key, structure.ToList()));
+                }
+
+                foreach (string key in spec.Messages.Keys.ToList())
+                {
+                    if (!usedMessageDefinitions.Contains(spec.Messages[key]))
+                    {
+                        spec.RemoveMessage(key);
+                    }
+                }
+
+                foreach (string segmentName in segmentNames)
+                {
+                    if (StopRequested)
+                    {
+                        return;
+                    }
+
+                    index++;
+                    OnStep(new ReverseEngineeringProgressEventArgs(ReverseEngineeringStep.AddingSegments, stepNames, segmentName, index, total));
+                    if (spec.GetSegment(segmentName) == null)
+                    {
+                        spec.AddSegment(new SegmentDefinition { Name = segmentName, LongName = segmentName });
+                    }
+                }
+
+                foreach (string key in spec.Segments.Keys.ToList())
+                {
+                    if (!segmentNames.Contains(key))
+                    {
+                        spec.RemoveSegment(key);
+                    }
+                }
+
+                OnStep(new ReverseEngineeringProgressEventArgs(ReverseEngineeringStep.AddingSegments, index, total, true, false));
+                OnFinished(SegmentAnalysisStep_Finished);
             }
             catch (Exception exception)
             {
-                OnReverseEngineering_Error(exception);
+                OnError(exception);
             }
         }
 
+        /// <summary>
+        /// Analyses the fields of each segment: usage, repetitions and lengths (when asked to override them) and data types.
+        /// </summary>
         private void DataTypeAnalysisStep()
         {
             try
             {
-                SpecificationDefinition generated = GetGeneratedSpecificationDefinition();
-                Dictionary<string, List<Segment>> segments = GetSegmentsByName();
-                int index = 0;
-                foreach (KeyValuePair<string, List<Segment>> entry in segments)
+                var spec = GeneratedSpecificationDefinition;
+                var segmentNames = GetSegmentNames();
+                int structureCount = GetMessageSegmentNames().Select(m => m.Key).Where(id => !string.IsNullOrEmpty(id)).Distinct().Count();
+                int total = structureCount + segmentNames.Count;
+                int index = structureCount;
+
+                foreach (string segmentName in segmentNames)
                 {
-                    if (_stopRequested)
+                    if (StopRequested)
                     {
-                        break;
+                        return;
                     }
 
                     index++;
-                    SegmentDefinition segmentDefinition = generated.GetSegment(entry.Key);
-                    if (segmentDefinition != null && segmentDefinition.FieldReferences != null)
-                    {
-                        for (int position = 1; position <= segmentDefinition.FieldReferences.Count; position++)
-                        {
-                            AnalyseField(generated, segmentDefinition.FieldReferences[position - 1], position, entry.Value);
-                        }
-                    }
-
-                    OnReverseEngineering_Step(new ReverseEngineeringProgressEventArgs(FieldAnalysisType, null, entry.Key, index, segments.Count));
-                }
-
-                OnStep_Finished(DataTypeAnalysisStep_Finished);
-            }
-            catch (Exception exception)
-            {
-                OnReverseEngineering_Error(exception);
-                OnStep_Finished(DataTypeAnalysisStep_Error);
-            }
-        }
-
-        private void MessageFlowsAnalysisStep()
-        {
-            try
-            {
-                SpecificationDefinition generated = GetGeneratedSpecificationDefinition();
-                var flows = new Dictionary<string, List<string>>();
-                int total = GetMessageCount();
-                for (int index = 0; index < total && !_stopRequested; index++)
-                {
-                    Message.Message message = GetMessage(index);
-                    if (message == null)
+                    var segmentDefinition = spec.GetSegment(segmentName);
+                    if (segmentDefinition == null)
                     {
                         continue;
                     }
 
-                    string identifier = GetFlowIdentifier(message);
-                    if (!String.IsNullOrEmpty(identifier))
+                    var occurrences = GetSegmentOccurrences(segmentName);
+                    int fieldCount = occurrences.Count > 0 ? occurrences.Max(o => ((Segment)o.Element).GetMaxFieldId()) : 0;
+                    for (int position = 1; position <= fieldCount; position++)
                     {
-                        List<string> messageTypes;
-                        if (!flows.TryGetValue(identifier, out messageTypes))
+                        if (StopRequested)
                         {
-                            messageTypes = new List<string>();
-                            flows.Add(identifier, messageTypes);
+                            return;
                         }
-                        messageTypes.Add(message.Name);
-                    }
 
-                    OnReverseEngineering_Step(new ReverseEngineeringProgressEventArgs(ReverseEngineeringStep.MESSAGEFLOWSANALYSIS, null, identifier, index + 1, total));
+                        OnStep(new ReverseEngineeringProgressEventArgs(ReverseEngineeringStep.AddingSegments, segmentName, index, total, position, fieldCount));
+                        AnalyseField(spec, segmentDefinition, position, occurrences, index, total);
+                    }
                 }
 
-                foreach (List<string> messageTypes in flows.Values)
+                OnStep(new ReverseEngineeringProgressEventArgs(ReverseEngineeringStep.AddingSegments, index, total, true, false));
+                if (!CollectMessageFlows)
                 {
-                    if (!generated.MessageFlows.Any(flow => flow.MessageTypes.SequenceEqual(messageTypes)))
-                    {
-                        var messageFlow = new MessageFlow();
-                        messageFlow.MessageTypes.AddRange(messageTypes);
-                        generated.MessageFlows.Add(messageFlow);
-                    }
+                    OnStep(new ReverseEngineeringProgressEventArgs(ReverseEngineeringStep.Export, 1, 1, true, false));
                 }
-
-                OnStep_Finished(MessageFlowsAnalysisStep_Finished);
+                OnFinished(DataTypeAnalysisStep_Finished);
             }
             catch (Exception exception)
             {
-                OnReverseEngineering_Error(exception);
+                if (DataTypeAnalysisStep_Error != null)
+                {
+                    DataTypeAnalysisStep_Error(this, EventArgs.Empty);
+                }
+                OnError(exception);
+            }
+        }
+
+        /// <summary>
+        /// Groups the messages into flows by the values of the identification fields, and keeps each distinct sequence
+        /// of message structures as a message flow of the generated specification.
+        /// </summary>
+        private void MessageFlowsAnalysisStep()
+        {
+            try
+            {
+                var identification = MessageFlowIdentification;
+                var flows = new Dictionary<string, List<string>>();
+                if (identification != null && identification.ContainsIdentifier)
+                {
+                    int messageCount = LowMemoryUsageModeEnabled ? (MessagePointers != null ? MessagePointers.Count : 0) : (Messages != null ? Messages.Count : 0);
+                    int index = 0;
+                    foreach (var message in GetMessages())
+                    {
+                        if (StopRequested)
+                        {
+                            return;
+                        }
+
+                        index++;
+                        OnStep(new ReverseEngineeringProgressEventArgs(ReverseEngineeringStep.CollectNodeMessageFlows, null, message.MsgStructID, index, messageCount));
+                        string key = GetFlowKey(message, identification);
+                        if (key == null)
+                        {
+                            continue;
+                        }
+
+                        List<string> flow;
+                        if (!flows.TryGetValue(key, out flow))
+                        {
+                            flow = new List<string>();
+                            flows.Add(key, flow);
+                        }
+                        flow.Add(message.MsgStructID);
+                    }
+                }
+
+                var spec = GeneratedSpecificationDefinition;
+                foreach (var flow in flows.Values)
+                {
+                    if (!spec.MessageFlows.Any(f => f.MessageTypes.SequenceEqual(flow)))
+                    {
+                        spec.MessageFlows.Add(new MessageFlow { MessageTypes = flow });
+                    }
+                }
+
+                OnStep(new ReverseEngineeringProgressEventArgs(ReverseEngineeringStep.CollectNodeMessageFlows, flows.Count, flows.Count, true, false));
+                OnStep(new ReverseEngineeringProgressEventArgs(ReverseEngineeringStep.Export, 1, 1, true, false));
+                OnFinished(MessageFlowsAnalysisStep_Finished);
+            }
+            catch (Exception exception)
+            {
+                OnError(exception);
             }
         }
 
@@ -383,186 +375,346 @@ namespace Almevan.Shared.HL7
         #region Analysis
 
         /// <summary>
-        /// Takes the usage, length, repetitions and table values of a field from the segments of the log.
+        /// Keeps in the message definition (found by structure or trigger event, else created) the segments its messages
+        /// hold, adding those it lacks, and widens the maximum of the segments seen repeated; returns the definition.
         /// </summary>
-        private void AnalyseField(SpecificationDefinition generated, FieldLink fieldLink, int position, List<Segment> segments)
+        private MessageDefinition AnalyseMessageStructure(SpecificationDefinition spec, string msgStructID, List<List<string>> messages)
         {
-            int presentCount = 0;
-            int maxLength = 0;
-            int maxRepetitions = 0;
-            var values = new Dictionary<string, int>();
-            foreach (Segment segment in segments)
+            var messageDefinition = spec.GetMessage(msgStructID);
+            if (messageDefinition == null)
             {
-                List<Field> repetitions = segment.GetFieldById(position).Where(f => !f.IsEmpty).ToList();
-                if (repetitions.Count > 0)
+                string[] parts = msgStructID.Split('_');
+                messageDefinition = new MessageDefinition
                 {
-                    presentCount++;
+                    MsgStructID = msgStructID,
+                    MsgType = parts[0],
+                    EventType = parts.Length > 1 ? parts[1] : null
+                };
+                spec.AddMessage(messageDefinition);
+            }
+
+            var presence = new Dictionary<string, int>();
+            var repetitions = new Dictionary<string, int>();
+            var order = new List<string>();
+            foreach (var message in messages)
+            {
+                foreach (var group in message.GroupBy(name => name))
+                {
+                    if (!presence.ContainsKey(group.Key))
+                    {
+                        presence[group.Key] = 0;
+                        repetitions[group.Key] = 0;
+                        order.Add(group.Key);
+                    }
+                    presence[group.Key]++;
+                    repetitions[group.Key] = Math.Max(repetitions[group.Key], group.Count());
                 }
-                maxRepetitions = Math.Max(maxRepetitions, repetitions.Count);
-                foreach (Field field in repetitions)
+            }
+
+            var links = messageDefinition.GetAllSegmentLink();
+            messageDefinition.RemoveNonUsedSegmentLink(links.Where(l => presence.ContainsKey(l.Name)).ToList());
+            foreach (var link in links.Where(l => presence.ContainsKey(l.Name)))
+            {
+                int max;
+                if (repetitions[link.Name] > 1 && int.TryParse(link.Max, out max) && max < repetitions[link.Name])
+                {
+                    link.Max = "*";
+                }
+            }
+
+            foreach (string segmentName in order.Where(n => !links.Any(l => l.Name == n)))
+            {
+                var link = new SegmentLink
+                {
+                    Name = segmentName,
+                    Usage = presence[segmentName] == messages.Count ? UsageType.R : UsageType.RE
+                };
+                link.Max = repetitions[segmentName] > 1 ? "*" : "1";
+                messageDefinition.GetOrCreateSegmentGroupOrSegmentReferences().Add(new SegmentGroupOrSegmentLink { SegmentReference = link });
+            }
+
+            return messageDefinition;
+        }
+
+        /// <summary>
+        /// Analyses one field position of a segment over all its occurrences.
+        /// </summary>
+        private void AnalyseField(SpecificationDefinition spec, SegmentDefinition segmentDefinition, int position, List<MessageElementPair> occurrences, int index, int total)
+        {
+            int present = 0;
+            int maxRepetitions = 0;
+            int maxLength = 0;
+            int maxComponents = 0;
+            var values = new List<MessageElementPair>();
+            foreach (var occurrence in occurrences)
+            {
+                var fields = ((Segment)occurrence.Element).GetFieldById(position).Where(f => !f.IsEmpty).ToList();
+                if (fields.Count > 0)
+                {
+                    present++;
+                }
+                maxRepetitions = Math.Max(maxRepetitions, fields.Count);
+                foreach (var field in fields)
                 {
                     maxLength = Math.Max(maxLength, field.GetTotalLength());
-                    string value = field.HasChildren ? (field.GetComponent(1) != null ? field.GetComponent(1).Value : null) : field.Value;
-                    if (!String.IsNullOrEmpty(value))
-                    {
-                        int count;
-                        values.TryGetValue(value, out count);
-                        values[value] = count + 1;
-                    }
+                    maxComponents = Math.Max(maxComponents, field.HasChildren ? field.Components.Count : 1);
+                    values.Add(new MessageElementPair(occurrence.Message, occurrence.MessagePointer, field));
                 }
+            }
+
+            var fieldLinks = segmentDefinition.GetOrCreateFieldReferences();
+            var link = segmentDefinition.GetFieldLinkByPosition(position - 1);
+            if (link == null)
+            {
+                while (fieldLinks.Count < position)
+                {
+                    fieldLinks.Add(new FieldLink { Name = string.Format("{0}.{1}", segmentDefinition.Name, fieldLinks.Count + 1), DataType = "ST", Usage = UsageType.O });
+                }
+                link = fieldLinks[position - 1];
+                link.Usage = present == occurrences.Count ? UsageType.R : present > 0 ? UsageType.RE : UsageType.O;
+                link.Length = maxLength;
+            }
+
+            if (OverrideFieldLength && maxLength > 0)
+            {
+                link.Length = maxLength;
             }
 
             if (OverrideFieldUsage)
             {
-                fieldLink.Usage = presentCount == segments.Count && presentCount > 0 ? UsageType.R : (presentCount > 0 ? UsageType.RE : UsageType.O);
+                link.Usage = present == occurrences.Count ? UsageType.R : present > 0 ? UsageType.RE : UsageType.X;
             }
-            if (OverrideFieldLength && maxLength > 0)
+
+            int min;
+            if (maxRepetitions > 1 && (OverrideFieldMax || (int.TryParse(link.Max, out min) && min < maxRepetitions)))
             {
-                fieldLink.Length = maxLength;
+                link.Max = "*";
             }
-            if (OverrideFieldMax && maxRepetitions > 0)
+            else if (OverrideFieldMax && maxRepetitions == 1 && !(int.TryParse(link.Min, out min) && min > 1))
             {
-                int min;
-                if (!int.TryParse(fieldLink.Min, out min) || min <= maxRepetitions)
-                {
-                    fieldLink.Max = maxRepetitions.ToString();
-                }
+                link.Max = "1";
             }
-            if (GenerateNewTableWithContent && !String.IsNullOrEmpty(fieldLink.Table) && values.Count > 0)
+
+            if (GenerateNewTableWithContent && link.IsTableSet())
             {
-                TableMetadata tableMetadata = generated.GetOrCreateTableMetadataById(fieldLink.Table);
-                Table.Table referenceTable = tableMetadata.Table;
-                var table = new Table.Table
-                {
-                    Id = fieldLink.Table,
-                    Name = referenceTable != null ? referenceTable.Name : fieldLink.Table,
-                    Type = referenceTable != null ? referenceTable.Type : default(TableType),
-                    Entries = new List<TableEntry>()
-                };
-                foreach (KeyValuePair<string, int> value in values.OrderBy(v => v.Key))
-                {
-                    TableEntry referenceEntry = referenceTable != null ? referenceTable.GetTableEntry(value.Key, true).FirstOrDefault() : null;
-                    table.Entries.Add(new TableEntry(value.Key, referenceEntry != null ? referenceEntry.Description : String.Empty, String.Empty) { Count = value.Value.ToString() });
-                }
-                tableMetadata.Table = table;
+                GenerateTable(spec, link.Table, values);
+            }
+
+            if (FieldAnalysisType == ReverseEngineeringStep.DATATYPEANALYSIS || FieldAnalysisType == ReverseEngineeringStep.AdvancedFieldAnalysis)
+            {
+                AnalyseDataType(spec, segmentDefinition, link, position, maxComponents, values, index, total);
             }
         }
 
         /// <summary>
-        /// The values of the identifying fields of a message, joined; empty when the message has none of them.
+        /// Where values hold more components than the field's data type defines, asks (ReverseEngineering_Question)
+        /// which data type to use: an existing one, or the generated one (a new data type with as many components as seen).
         /// </summary>
-        private string GetFlowIdentifier(Message.Message message)
+        private void AnalyseDataType(SpecificationDefinition spec, SegmentDefinition segmentDefinition, FieldLink link, int position, int maxComponents, List<MessageElementPair> values, int index, int total)
         {
-            MessageFlowIdentification identification = MessageFlowIdentification;
-            if (identification == null || !identification.ContainsIdentifier)
+            var baseDefinition = spec.GetField(link.DataType);
+            int definedComponents = baseDefinition != null && baseDefinition.FieldReferences != null && baseDefinition.FieldReferences.Count > 0 ? baseDefinition.FieldReferences.Count : 1;
+            if (maxComponents <= definedComponents || ReverseEngineering_Question == null || _dontAskAgain)
             {
-                return String.Empty;
+                return;
             }
 
-            var parts = new List<string>();
-            foreach (MessageFlowIdentificationField identifier in identification.Identifiers)
+            var generated = baseDefinition != null ? new FieldDefinition(baseDefinition) : new FieldDefinition { Name = link.Name };
+            generated.DataType = spec.GetNewFieldDataType(link.DataType);
+            var components = generated.GetOrCreateFieldReferences();
+            while (components.Count < maxComponents)
             {
-                Segment segment = message.GetAllSegment(identifier.Segment).FirstOrDefault();
-                string value = segment != null ? segment.GetElementValue(identifier.Field, identifier.Component, identifier.SubComponent, message.FieldDelimiter, message.CharacterEncoding) : null;
-                if (!String.IsNullOrEmpty(value) && identification.ConsiderIdAsNumeric)
+                components.Add(new FieldLink { Name = string.Format("{0}.{1}", generated.DataType, components.Count + 1), DataType = "ST", Usage = UsageType.O });
+            }
+
+            var process = new ReverseEngineeringProcess
+            {
+                ElementList = values,
+                BaseDefinition = baseDefinition,
+                ReferenceSpecificationDefinition = ReferenceSpecificationDefinition,
+                SpecificationDefinition = spec,
+                SegmentNames = new HashSet<string> { segmentDefinition.Name },
+                SegmentName = segmentDefinition.Name,
+                FieldIndex = position,
+                ElementName = link.Name,
+                ElementDescription = link.Description,
+                ElementPosition = string.Format("{0}.{1}", segmentDefinition.Name, position),
+                BaseLinkLength = link.Length,
+                LinkLength = link.Length,
+                BaseLinkUsage = link.Usage,
+                LinkUsage = link.Usage
+            };
+            var nonCompliant = values.Where(v => { var f = (Field)v.Element; return f.HasChildren && f.Components.Count > definedComponents; }).ToList();
+            var selection = new ReverseEngineeringDataTypeSelection(process, generated, nonCompliant, string.Format("{0}/{1}", index, total), LowMemoryUsageModeEnabled);
+            selection.CurrentDataType = link.DataType;
+
+            OnStep(new ReverseEngineeringProgressEventArgs(ReverseEngineeringStep.AddingSegments, index, total, false, true));
+            var question = new ReverseEngineeringQuestionEventArgs(selection);
+            ReverseEngineering_Question(this, question);
+            var answer = question.DataTypeSelection;
+            if (answer == null)
+            {
+                return;
+            }
+
+            _dontAskAgain = answer.DontAskMeAgain;
+            var selected = answer.SelectedFieldDefinition ?? (answer.IsGenerated ? answer.GeneratedFieldDefinition : null);
+            if (selected != null)
+            {
+                if (!spec.ContainsField(selected.DataType))
+                {
+                    spec.AddField(selected);
+                }
+                link.DataType = selected.DataType;
+            }
+        }
+
+        /// <summary>
+        /// Makes the field's table anew from the coded values of the log, with their counts (descriptions kept from the
+        /// table the specification had).
+        /// </summary>
+        private static void GenerateTable(SpecificationDefinition spec, string tableId, List<MessageElementPair> values)
+        {
+            var tableMetadata = spec.GetOrCreateTableMetadataById(tableId);
+            if (tableMetadata == null)
+            {
+                return;
+            }
+
+            var referenceTable = tableMetadata.Table;
+            var table = new Table.Table
+            {
+                Id = tableId,
+                Name = referenceTable != null ? referenceTable.Name : tableId,
+                Type = referenceTable != null ? referenceTable.Type : default(TableType),
+                Entries = new List<TableEntry>()
+            };
+            foreach (var group in values.Select(v => (Field)v.Element).Select(f => f.HasChildren ? (f.Components[0] != null ? f.Components[0].Value : null) : f.Value)
+                                        .Where(v => !string.IsNullOrEmpty(v)).GroupBy(v => v).OrderBy(g => g.Key))
+            {
+                var referenceEntries = referenceTable != null ? referenceTable.GetTableEntry(group.Key, true) : null;
+                var referenceEntry = referenceEntries != null ? referenceEntries.FirstOrDefault() : null;
+                table.Entries.Add(new TableEntry(group.Key, referenceEntry != null ? referenceEntry.Description : string.Empty, string.Empty) { Count = group.Count().ToString() });
+            }
+            tableMetadata.Table = table;
+        }
+
+        /// <summary>
+        /// The values of the identification fields of a message, joined; null when the message holds none of them.
+        /// </summary>
+        private static string GetFlowKey(Message.Message message, MessageFlowIdentification identification)
+        {
+            var values = new List<string>();
+            foreach (var identifier in identification.Identifiers)
+            {
+                var segment = message.Segments.FirstOrDefault(s => s != null && s.Name == identifier.Segment);
+                string value = segment != null ? segment.GetElementValue(identifier.Field, identifier.Component, identifier.SubComponent, message.FieldDelimiter, message.CharacterEncoding) : string.Empty;
+                if (identification.ConsiderIdAsNumeric && !string.IsNullOrEmpty(value))
                 {
                     value = value.TrimStart('0');
                 }
-                parts.Add(value ?? String.Empty);
+                values.Add(value ?? string.Empty);
             }
-            return parts.All(String.IsNullOrEmpty) ? String.Empty : String.Join("|", parts);
-        }
-
-        private bool IsOfCurrentApplications(Message.Message message)
-        {
-            return message != null && message.SendingApplication == CurrentSendingAndReceivingApplication.SendingApplication
-                && message.ReceivingApplication == CurrentSendingAndReceivingApplication.ReceivingApplication;
-        }
-
-        private SpecificationDefinition GetGeneratedSpecificationDefinition()
-        {
-            if (GeneratedSpecificationDefinition == null)
-            {
-                GeneratedSpecificationDefinition = new SpecificationDefinition();
-                if (ReferenceSpecificationDefinition != null)
-                {
-                    GeneratedSpecificationDefinition.HL7Version = ReferenceSpecificationDefinition.HL7Version;
-                    GeneratedSpecificationDefinition.CustomTemplateId = ReferenceSpecificationDefinition.CustomTemplateId;
-                }
-                if (SourceFiles != null && SourceFiles.Count > 0)
-                {
-                    GeneratedSpecificationDefinition.ReverseEngineeringSourceFiles = SourceFiles;
-                }
-            }
-            return GeneratedSpecificationDefinition;
-        }
-
-        private int GetMessageCount()
-        {
-            if (LowMemoryUsageModeEnabled)
-            {
-                return MessagePointers != null ? MessagePointers.Count : 0;
-            }
-            return Messages != null ? Messages.Count : 0;
-        }
-
-        private Message.Message GetMessage(int index)
-        {
-            return LowMemoryUsageModeEnabled ? MessagePointers[index].GetMessageObject() : Messages[index];
-        }
-
-        private Dictionary<string, List<Segment>> GetSegmentsByName()
-        {
-            var segments = new Dictionary<string, List<Segment>>();
-            if (!LowMemoryUsageModeEnabled)
-            {
-                Dictionary<string, List<MessageSegmentPair>> grouping = SegmentGrouping ?? Segments ?? MessageSegmentPair.ExtractSegmentFromMessage(Messages);
-                foreach (KeyValuePair<string, List<MessageSegmentPair>> entry in grouping)
-                {
-                    segments[entry.Key] = entry.Value.Select(pair => pair.Segment).ToList();
-                }
-            }
-            else
-            {
-                for (int index = 0; index < GetMessageCount(); index++)
-                {
-                    Message.Message message = GetMessage(index);
-                    foreach (Segment segment in message.Segments)
-                    {
-                        List<Segment> list;
-                        if (!segments.TryGetValue(segment.Name, out list))
-                        {
-                            list = new List<Segment>();
-                            segments.Add(segment.Name, list);
-                        }
-                        list.Add(segment);
-                    }
-                }
-            }
-            return segments;
+            return values.All(string.IsNullOrEmpty) ? null : string.Join("|", values);
         }
 
         #endregion
 
-        #region Event raisers
+        #region Messages
 
-        private void OnReverseEngineering_Step(ReverseEngineeringProgressEventArgs e)
+        /// <summary>
+        /// The messages analysed (read one at a time from their pointers in low memory usage mode).
+        /// </summary>
+        private IEnumerable<Message.Message> GetMessages()
         {
-            ReverseEngineering_Step?.Invoke(this, e);
-        }
-
-        private void OnReverseEngineering_Error(Exception exception)
-        {
-            ReverseEngineering_Error?.Invoke(this, new ReverseEngineeringErrorEventArgs(exception));
-        }
-
-        private void OnStep_Finished(EventHandler<EventArgs> handler)
-        {
-            if (!_stopRequested)
+            if (LowMemoryUsageModeEnabled)
             {
-                handler?.Invoke(this, EventArgs.Empty);
+                return (MessagePointers ?? new List<MessagePointer>()).Select(p => p.GetMessageObject()).Where(m => m != null);
+            }
+            return Messages ?? new List<Message.Message>();
+        }
+
+        /// <summary>
+        /// The structure (MsgStructID) of each message analysed, with the names of its segments in order.
+        /// </summary>
+        private IEnumerable<KeyValuePair<string, List<string>>> GetMessageSegmentNames()
+        {
+            if (LowMemoryUsageModeEnabled)
+            {
+                return (MessagePointers ?? new List<MessagePointer>()).Select(p => new KeyValuePair<string, List<string>>(p.Name, p.SegmentPointers.Select(s => s.Name).ToList()));
+            }
+            return (Messages ?? new List<Message.Message>()).Select(m => new KeyValuePair<string, List<string>>(m.MsgStructID, m.Segments.Where(s => s != null).Select(s => s.Name).ToList()));
+        }
+
+        private List<string> GetSegmentNames()
+        {
+            return LowMemoryUsageModeEnabled
+                ? (SegmentPointerGrouping ?? SegmentPointers ?? new Dictionary<string, List<MessageSegmentPointerPair>>()).Keys.ToList()
+                : (SegmentGrouping ?? Segments ?? new Dictionary<string, List<MessageSegmentPair>>()).Keys.ToList();
+        }
+
+        /// <summary>
+        /// The occurrences of a segment in the messages analysed, each with its message (or message pointer) and the segment as element.
+        /// </summary>
+        private List<MessageElementPair> GetSegmentOccurrences(string segmentName)
+        {
+            if (LowMemoryUsageModeEnabled)
+            {
+                var pointers = SegmentPointerGrouping ?? SegmentPointers;
+                List<MessageSegmentPointerPair> pairs;
+                if (pointers == null || !pointers.TryGetValue(segmentName, out pairs))
+                {
+                    return new List<MessageElementPair>();
+                }
+                return pairs.Select(p => new MessageElementPair(null, p.MessagePointer, p.SegmentPointer.GetSegmentObject())).Where(p => p.Element != null).ToList();
+            }
+
+            var segments = SegmentGrouping ?? Segments;
+            List<MessageSegmentPair> result;
+            return segments != null && segments.TryGetValue(segmentName, out result)
+                ? result.Select(p => new MessageElementPair(p.Message, p.Message != null ? p.Message.MessagePointer : null, p.Segment)).ToList()
+                : new List<MessageElementPair>();
+        }
+
+        #endregion
+
+        #region Raise Events
+
+        private void OnStep(ReverseEngineeringProgressEventArgs e)
+        {
+            if (ReverseEngineering_Step != null)
+            {
+                ReverseEngineering_Step(this, e);
             }
         }
+
+        private void OnFinished(EventHandler handler)
+        {
+            if (!StopRequested && handler != null)
+            {
+                handler(this, EventArgs.Empty);
+            }
+        }
+
+        private void OnError(Exception exception)
+        {
+            if (ReverseEngineering_Error != null)
+            {
+                ReverseEngineering_Error(this, new ReverseEngineeringErrorEventArgs(exception));
+            }
+        }
+
+        #endregion
+
+        #region Fields
+
+        private volatile Thread _thread;
+        private volatile bool _stopRequested;
+
+        /// <summary>
+        /// Set when the user answered a data type question with "don't ask me again": the other data types are kept.
+        /// </summary>
+        private bool _dontAskAgain;
 
         #endregion
     }
