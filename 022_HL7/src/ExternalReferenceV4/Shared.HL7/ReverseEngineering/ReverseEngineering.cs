@@ -39,8 +39,14 @@ namespace Almevan.Shared.HL7
         /// </summary>
         public ReverseEngineeringStep FieldAnalysisType { get; set; }
 
+        /// <summary>
+        /// The specification the log is compared with; the generated specification starts as its copy.
+        /// </summary>
         public SpecificationDefinition ReferenceSpecificationDefinition { get; set; }
 
+        /// <summary>
+        /// The specification built from the log.
+        /// </summary>
         public SpecificationDefinition GeneratedSpecificationDefinition { get; set; }
 
         /// <summary>
@@ -48,18 +54,39 @@ namespace Almevan.Shared.HL7
         /// </summary>
         public bool LowMemoryUsageModeEnabled { get; set; }
 
+        /// <summary>
+        /// The files of the log, kept in the generated specification.
+        /// </summary>
         public List<OpenSaveEntry> SourceFiles { get; set; }
 
+        /// <summary>
+        /// The messages of the log (normal mode).
+        /// </summary>
         public List<Message.Message> Messages { get; set; }
 
+        /// <summary>
+        /// The segments of the log by segment name (normal mode).
+        /// </summary>
         public Dictionary<string, List<MessageSegmentPair>> Segments { get; set; }
 
+        /// <summary>
+        /// The segments analysed by segment name (normal mode); Segments when not set.
+        /// </summary>
         public Dictionary<string, List<MessageSegmentPair>> SegmentGrouping { get; set; }
 
+        /// <summary>
+        /// The message pointers of the log (low memory usage mode).
+        /// </summary>
         public List<MessagePointer> MessagePointers { get; set; }
 
+        /// <summary>
+        /// The segment pointers of the log by segment name (low memory usage mode).
+        /// </summary>
         public Dictionary<string, List<MessageSegmentPointerPair>> SegmentPointers { get; set; }
 
+        /// <summary>
+        /// The segment pointers analysed by segment name (low memory usage mode); SegmentPointers when not set.
+        /// </summary>
         public Dictionary<string, List<MessageSegmentPointerPair>> SegmentPointerGrouping { get; set; }
 
         /// <summary>
@@ -67,16 +94,34 @@ namespace Almevan.Shared.HL7
         /// </summary>
         public SendingAndReceivingApplication CurrentSendingAndReceivingApplication { get; set; }
 
+        /// <summary>
+        /// Whether the tables of the coded fields are made anew from the values of the log.
+        /// </summary>
         public bool GenerateNewTableWithContent { get; set; }
 
+        /// <summary>
+        /// Whether the length of the fields is taken from the log.
+        /// </summary>
         public bool OverrideFieldLength { get; set; }
 
+        /// <summary>
+        /// Whether the usage of the fields is taken from the log.
+        /// </summary>
         public bool OverrideFieldUsage { get; set; }
 
+        /// <summary>
+        /// Whether the maximum repetitions of the fields are taken from the log.
+        /// </summary>
         public bool OverrideFieldMax { get; set; }
 
+        /// <summary>
+        /// Whether the message flows of the log are collected.
+        /// </summary>
         public bool CollectMessageFlows { get; set; }
 
+        /// <summary>
+        /// The fields whose values identify the messages of one flow.
+        /// </summary>
         public MessageFlowIdentification MessageFlowIdentification { get; set; }
 
         #endregion
