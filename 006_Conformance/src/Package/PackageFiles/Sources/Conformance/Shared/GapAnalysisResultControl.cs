@@ -11,6 +11,7 @@ using Almevan.Shared.UI.Resources;
 using Almevan.Shared.Util;
 using Telerik.WinControls;
 using Telerik.WinControls.UI;
+using Resource = Almevan.Conformance.Shared.Resources.Resource;
 
 namespace Almevan.Conformance.Shared
 {
@@ -240,7 +241,7 @@ namespace Almevan.Conformance.Shared
             return toolTip;
         }
 
-        private void ManageFilterButton(PictureBox pb, bool filterApplied)
+        private void ManageFilterButton(System.Windows.Forms.PictureBox pb, bool filterApplied)
         {
             pb.Image = filterApplied ? ResourceBranding.FilterFull : ResourceBranding.FilterEmpty;
         }
