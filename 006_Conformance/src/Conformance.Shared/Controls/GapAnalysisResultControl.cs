@@ -161,6 +161,37 @@ namespace Almevan.Conformance.Shared
             }
         }
 
+        /// <summary>
+        /// Formats a cell of a comparison grid: a value that differs, when that property is checked for differences,
+        /// is red and bold; a value with a tool tip is underlined; a cell left empty because the rows compare
+        /// different elements is greyed; any other cell keeps the grid's look.
+        /// </summary>
+        private static void ApplyConditionalFormatting(bool valueIsDifferent, bool propertyIsSelectedForDifferenceChecking, bool toolTipExists, bool isCellEmpty, GridCellElement cellElement)
+        {
+            cellElement.ResetValue(VisualElement.ForeColorProperty, ValueResetFlags.Local);
+            cellElement.ResetValue(VisualElement.FontProperty, ValueResetFlags.Local);
+            cellElement.ResetValue(VisualElement.BackColorProperty, ValueResetFlags.Local);
+
+            FontStyle fontStyle = FontStyle.Regular;
+            if (valueIsDifferent && propertyIsSelectedForDifferenceChecking)
+            {
+                cellElement.ForeColor = Almevan.Shared.UI.Util.BrandedColor.Red;
+                fontStyle |= FontStyle.Bold;
+            }
+            if (toolTipExists)
+            {
+                fontStyle |= FontStyle.Underline;
+            }
+            if (fontStyle != FontStyle.Regular)
+            {
+                cellElement.Font = new Font(cellElement.Font, fontStyle);
+            }
+            if (isCellEmpty)
+            {
+                cellElement.BackColor = Almevan.Shared.UI.Util.BrandedColor.LightGray;
+            }
+        }
+
         private static void HandleSegmentCellFormatting(CellFormattingEventArgs e, GapAnalysisDifferences gapAnalysisDifferences)
         {
             int dataRowIndex = e.Row.Index;
