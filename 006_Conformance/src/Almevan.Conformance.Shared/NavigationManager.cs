@@ -139,6 +139,14 @@ namespace Almevan.Conformance.Shared
             CloseDialog(ref _configureFilterElementDialog);
         }
 
+        public GapAnalysisFiltersSelectorControlPresenter ShowGapAnalysisFiltersSelector(Form owner, string formTitle)
+        {
+            var presenter = new GapAnalysisFiltersSelectorControlPresenter();
+            var control = new GapAnalysisFiltersSelectorControl(presenter);
+            ShowDialog(owner, formTitle, control);
+            return presenter;
+        }
+
         public LogFilterSelectorControlPresenter ShowLogFilterSelector(Form owner, string formTitle)
         {
             var presenter = new LogFilterSelectorControlPresenter();
