@@ -147,6 +147,14 @@ namespace Almevan.Conformance.Shared
             return presenter;
         }
 
+        public GapAnalysisFilterControlPresenter ShowGapAnalysisFilter(GapAnalysisResultControl master)
+        {
+            var presenter = new GapAnalysisFilterControlPresenter();
+            var control = new GapAnalysisFilterControl(presenter);
+            master.AddSpecificationFilter(control);
+            return presenter;
+        }
+
         public LogFilterSelectorControlPresenter ShowLogFilterSelector(Form owner, string formTitle)
         {
             var presenter = new LogFilterSelectorControlPresenter();
