@@ -155,6 +155,14 @@ namespace Almevan.Conformance.Shared
             return presenter;
         }
 
+        public GapAnalysisDifferenceFilterControlPresenter ShowGapAnalysisDifferenceFilter(Form owner, string formTitle)
+        {
+            var presenter = new GapAnalysisDifferenceFilterControlPresenter();
+            var control = new GapAnalysisDifferenceFilterControl(presenter);
+            ShowDialog(owner, formTitle, control);
+            return presenter;
+        }
+
         public LogFilterSelectorControlPresenter ShowLogFilterSelector(Form owner, string formTitle)
         {
             var presenter = new LogFilterSelectorControlPresenter();
