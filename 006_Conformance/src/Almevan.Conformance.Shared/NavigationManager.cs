@@ -265,6 +265,14 @@ namespace Almevan.Conformance.Shared
             return presenter;
         }
 
+        public LibraryElementSelectorPresenter ShowLibraryElementSelector(Form owner, LibraryElementSelectorModel data)
+        {
+            var presenter = new LibraryElementSelectorPresenter(data);
+            var view = new LibraryElementSelector(presenter);
+            view.ShowModal(owner);
+            return presenter;
+        }
+
         public OpenSaveLibraryItemPresenter ShowOpenSaveLibraryItemDialog(Form owner, string formTitle)
         {
             return Almevan.Shared.UI.NavigationManager.Instance.ShowOpenSaveLibraryItemDialog(owner, formTitle);
