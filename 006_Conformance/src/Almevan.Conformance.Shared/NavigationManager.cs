@@ -273,6 +273,27 @@ namespace Almevan.Conformance.Shared
             return presenter;
         }
 
+        public ProfileEditorControlPresenter ShowProfileEditor(Form owner, string formTitle)
+        {
+            var presenter = new ProfileEditorControlPresenter();
+            var control = new ProfileEditorControl(presenter);
+            ShowDialog(owner, formTitle, control);
+            return presenter;
+        }
+
+        public LibraryEditorPresenter ShowLibraryEditor(Form owner, bool modal)
+        {
+            var presenter = new LibraryEditorPresenter();
+            var control = new LibraryEditor(presenter);
+            Form dialog = ShowDialog(owner, null, control);
+            if (modal)
+            {
+                dialog.Hide();
+                dialog.ShowDialog(owner);
+            }
+            return presenter;
+        }
+
         public OpenSaveLibraryItemPresenter ShowOpenSaveLibraryItemDialog(Form owner, string formTitle)
         {
             return Almevan.Shared.UI.NavigationManager.Instance.ShowOpenSaveLibraryItemDialog(owner, formTitle);

@@ -1,0 +1,462 @@
+using System;
+using System.Collections.Generic;
+using System.Windows.Forms;
+using Almevan.Conformance.Shared.Presentation;
+using Almevan.Conformance.Shared.Resources;
+using Almevan.Shared;
+using Almevan.Shared.UI;
+using Almevan.Shared.UI.Presentation;
+using Almevan.Shared.HL7.UI.Presentation;
+using TabDetail = Almevan.Conformance.Shared.Presentation.TabDetail;
+
+namespace Almevan.Conformance.Shared
+{
+    /// <summary>
+    /// Segment and data type library editor: the segment and data type library trees, the element detail controls, a tool strip with its commands.
+    /// </summary>
+    public class LibraryEditor : GenericDialogControl, ILibraryEditorView
+    {
+        #region Members
+
+        private readonly LibraryEditorPresenter _presenter;
+        private readonly Dictionary<string, ToolStripButton> _buttons = new Dictionary<string, ToolStripButton>();
+        private readonly ToolStrip _toolStrip = new ToolStrip();
+        private readonly TreeView _treeView = new TreeView();
+        private readonly TreeView _secondTreeView = new TreeView();
+        private readonly FlowLayoutPanel _detailPanel = new FlowLayoutPanel();
+        private LibraryEditorModel _libraryEditorData;
+        private SegmentLibraryTreeModel _segmentLibraryTree;
+        private DataTypeLibraryTreeModel _dataTypeLibraryTree;
+        private TabLibrary _selectedTabLibrary;
+        private TabDetail _selectedTabDetail;
+        private bool _showSearchSegmentsResults;
+        private bool _showSearchDataTypesResults;
+
+        #endregion
+
+        #region Events
+
+        public event EventHandler<ImportElementEventArgs> ImportElement_Clicked;
+        public event EventHandler<EventArgs> Segment_AddSegment_Clicked;
+        public event EventHandler<EventArgs> Segment_AddField_Clicked;
+        public event EventHandler<EventArgs> Segment_AddComponent_Clicked;
+        public event EventHandler<EventArgs> Segment_AddSubComponent_Clicked;
+        public event EventHandler<EventArgs> Segment_Copy_Clicked;
+        public event EventHandler<EventArgs> Segment_Paste_Clicked;
+        public event EventHandler<EventArgs> Segment_Rename_Clicked;
+        public event EventHandler<EventArgs> Segment_Delete_Clicked;
+        public event EventHandler<EventArgs> DataType_AddField_Clicked;
+        public event EventHandler<EventArgs> DataType_AddComponent_Clicked;
+        public event EventHandler<EventArgs> DataType_AddSubComponent_Clicked;
+        public event EventHandler<EventArgs> DataType_Copy_Clicked;
+        public event EventHandler<EventArgs> DataType_Paste_Clicked;
+        public event EventHandler<EventArgs> DataType_Rename_Clicked;
+        public event EventHandler<EventArgs> DataType_Delete_Clicked;
+        public event EventHandler<TreeViewCancelEventArgs> Segment_BeforeExpand;
+        public event EventHandler<TreeViewCancelEventArgs> DataType_BefroreExpand;
+        public event EventHandler<TreeNodeMouseClickEventArgs> Segment_NodeMouseClicked;
+        public event EventHandler<TreeNodeMouseClickEventArgs> DataType_NodeMouseClicked;
+        public event EventHandler<NodeLabelEditEventArgs> Segment_AfterLabelEdit;
+        public event EventHandler<NodeLabelEditEventArgs> DataType_AfterLabelEdit;
+        public event EventHandler<EventArgs> TabLibrary_SelectedIndexChanged;
+        public event EventHandler<EventArgs> OpenTableEditor_Clicked;
+        public event EventHandler<EventArgs> OpenCustomTemplateEditor_Clicked;
+        public event EventHandler<EventArgs> Find_Clicked;
+        public event EventHandler<EventArgs> Replace_Clicked;
+        public event EventHandler<EventArgs> Ok_Clicked;
+        public event EventHandler<EventArgs> Cancel_Clicked;
+        public event EventHandler<EventArgs> Quit_Clicked;
+        public event EventHandler<EventArgs> Form_Closed;
+        public event EventHandler<EventArgs> SearchSegments_Closed;
+        public event EventHandler<SearchStringEventArgs> SearchSegments_Clicked;
+        public event EventHandler<EventArgs> SearchDataTypes_Closed;
+        public event EventHandler<SearchStringEventArgs> SearchDataTypes_Clicked;
+
+        #endregion
+
+        #region Constructors
+
+        public LibraryEditor(LibraryEditorPresenter presenter)
+        {
+            _presenter = presenter;
+            InitializeComponent();
+            _presenter.RegisterView(this, Resource.ResourceManager);
+        }
+
+        #endregion
+
+        #region Properties
+
+        public bool ImportElementEnabled
+        {
+            set { SetEnabled("ImportElement_Clicked", value); }
+        }
+
+        public bool Segment_AddSegmentEnabled
+        {
+            set { SetEnabled("Segment_AddSegment_Clicked", value); }
+        }
+
+        public bool Segment_AddFieldEnabled
+        {
+            set { SetEnabled("Segment_AddField_Clicked", value); }
+        }
+
+        public bool Segment_AddComponentEnabled
+        {
+            set { SetEnabled("Segment_AddComponent_Clicked", value); }
+        }
+
+        public bool Segment_AddSubComponentEnabled
+        {
+            set { SetEnabled("Segment_AddSubComponent_Clicked", value); }
+        }
+
+        public bool Segment_DataTableEnabled
+        {
+            set { SetEnabled("Segment_DataTable_Clicked", value); }
+        }
+
+        public bool Segment_OpenCustomTemplateEditorEnabled
+        {
+            set { SetEnabled("Segment_OpenCustomTemplateEditor_Clicked", value); }
+        }
+
+        public bool Segment_FindEnabled
+        {
+            set { SetEnabled("Segment_Find_Clicked", value); }
+        }
+
+        public bool Segment_ReplaceEnabled
+        {
+            set { SetEnabled("Segment_Replace_Clicked", value); }
+        }
+
+        public bool Segment_CopyEnabled
+        {
+            set { SetEnabled("Segment_Copy_Clicked", value); }
+        }
+
+        public bool Segment_PasteEnabled
+        {
+            set { SetEnabled("Segment_Paste_Clicked", value); }
+        }
+
+        public bool Segment_RenameEnabled
+        {
+            set { SetEnabled("Segment_Rename_Clicked", value); }
+        }
+
+        public bool Segment_DeleteEnabled
+        {
+            set { SetEnabled("Segment_Delete_Clicked", value); }
+        }
+
+        public bool DataType_AddFieldEnabled
+        {
+            set { SetEnabled("DataType_AddField_Clicked", value); }
+        }
+
+        public bool DataType_AddComponentEnabled
+        {
+            set { SetEnabled("DataType_AddComponent_Clicked", value); }
+        }
+
+        public bool DataType_AddSubComponentEnabled
+        {
+            set { SetEnabled("DataType_AddSubComponent_Clicked", value); }
+        }
+
+        public bool DataType_DataTableEnabled
+        {
+            set { SetEnabled("DataType_DataTable_Clicked", value); }
+        }
+
+        public bool DataType_OpenCustomTemplateEditorEnabled
+        {
+            set { SetEnabled("DataType_OpenCustomTemplateEditor_Clicked", value); }
+        }
+
+        public bool DataType_FindEnabled
+        {
+            set { SetEnabled("DataType_Find_Clicked", value); }
+        }
+
+        public bool DataType_ReplaceEnabled
+        {
+            set { SetEnabled("DataType_Replace_Clicked", value); }
+        }
+
+        public bool DataType_CopyEnabled
+        {
+            set { SetEnabled("DataType_Copy_Clicked", value); }
+        }
+
+        public bool DataType_PasteEnabled
+        {
+            set { SetEnabled("DataType_Paste_Clicked", value); }
+        }
+
+        public bool DataType_RenameEnabled
+        {
+            set { SetEnabled("DataType_Rename_Clicked", value); }
+        }
+
+        public bool DataType_DeleteEnabled
+        {
+            set { SetEnabled("DataType_Delete_Clicked", value); }
+        }
+
+        public LibraryEditorModel LibraryEditorData
+        {
+            get { return _libraryEditorData; }
+            set { _libraryEditorData = value; }
+        }
+
+        public SegmentLibraryTreeModel SegmentLibraryTree
+        {
+            get { return _segmentLibraryTree ?? (_segmentLibraryTree = new SegmentLibraryTreeModel(_treeView.Nodes)); }
+        }
+
+        public DataTypeLibraryTreeModel DataTypeLibraryTree
+        {
+            get { return _dataTypeLibraryTree ?? (_dataTypeLibraryTree = new DataTypeLibraryTreeModel(_secondTreeView.Nodes)); }
+        }
+
+        public TreeNode SelectedSegmentNode
+        {
+            get { return _treeView.SelectedNode; }
+            set { _treeView.SelectedNode = value; }
+        }
+
+        public TreeNode SelectedDataTypeNode
+        {
+            get { return _secondTreeView.SelectedNode; }
+            set { _secondTreeView.SelectedNode = value; }
+        }
+
+        public TabLibrary SelectedTabLibrary
+        {
+            get { return _selectedTabLibrary; }
+            set { _selectedTabLibrary = value; }
+        }
+
+        public TabDetail SelectedTabDetail
+        {
+            get { return _selectedTabDetail; }
+            set { _selectedTabDetail = value; }
+        }
+
+        public bool ShowSearchSegmentsResults
+        {
+            set { _showSearchSegmentsResults = value; }
+        }
+
+        public bool ShowSearchDataTypesResults
+        {
+            set { _showSearchDataTypesResults = value; }
+        }
+
+        #endregion
+
+        #region Methods
+
+        public void SuspendDisplay()
+        {
+            SuspendLayout();
+        }
+
+        public void ResumeDisplay()
+        {
+            ResumeLayout();
+        }
+
+        public void CloseLibraryEditor()
+        {
+            CloseForm();
+        }
+
+        public SpecificationFilterSelectorPresenter ShowSpecificationFilterSelector()
+        {
+            return new SpecificationFilterSelectorPresenter();
+        }
+
+        public LibraryElementSelectorPresenter ShowLibraryElementSelector(LibraryElementSelectorModel data)
+        {
+            return NavigationManager.Instance.ShowLibraryElementSelector(TopForm, data);
+        }
+
+        public CustomTemplateEditorPresenter ShowCustomTemplateEditor(CustomTemplateModel data)
+        {
+            return Almevan.Shared.UI.NavigationManager.Instance.ShowCustomTemplateEditor(TopForm, data);
+        }
+
+        public FindAndReplacePresenter ShowFindAndReplace(FindAndReplaceModel data)
+        {
+            var presenter = new FindAndReplacePresenter(data);
+            AddDetail(new FindAndReplace(presenter));
+            return presenter;
+        }
+
+        public void UpdateSpecificationNameHeader(string name, bool isReadOnly)
+        {
+            UpdateHeaderText(name);
+        }
+
+        public void HideConfigurationTabDetail()
+        {
+            _detailPanel.Controls.Clear();
+        }
+
+        public void ShowConfigurationTabDetail()
+        {
+            _detailPanel.Visible = true;
+        }
+
+        public void HideElementDetailControl()
+        {
+            _detailPanel.Controls.Clear();
+        }
+
+        public void HideElementChildrenControl()
+        {
+            _detailPanel.Controls.Clear();
+        }
+
+        public void HideElementTableDetailControl()
+        {
+            _detailPanel.Controls.Clear();
+        }
+
+        public ElementDetailControlPresenter ShowElementDetailControl(int position)
+        {
+            return new ElementDetailControlPresenter();
+        }
+
+        public ElementChildrenControlPresenter ShowElementChildrenControl(int position)
+        {
+            var presenter = new ElementChildrenControlPresenter();
+            AddDetail(new ElementChildrenControl(presenter));
+            return presenter;
+        }
+
+        public ElementTableDetailControlPresenter ShowElementTableDetailControl(int position)
+        {
+            return new ElementTableDetailControlPresenter();
+        }
+
+        public TableEditorPresenter ShowTableEditor()
+        {
+            return Almevan.Shared.UI.NavigationManager.Instance.ShowTableEditor(TopForm, null);
+        }
+
+        public void InitializeResources()
+        {
+            _detailPanel.Visible = true;
+        }
+
+        public SearchResultsControlPresenter ShowSearchSegments()
+        {
+            var presenter = new SearchResultsControlPresenter(100);
+            AddDetail(new SearchResultsControl(presenter));
+            return presenter;
+        }
+
+        public SearchResultsControlPresenter ShowSearchDataTypes()
+        {
+            var presenter = new SearchResultsControlPresenter(100);
+            AddDetail(new SearchResultsControl(presenter));
+            return presenter;
+        }
+
+        public void SearchSegmentsControl(Control control)
+        {
+            _detailPanel.Controls.Add(control);
+        }
+
+        public void SearchDataTypesControl(Control control)
+        {
+            _detailPanel.Controls.Add(control);
+        }
+
+        public void ResetSearchSegmentState()
+        {
+            _detailPanel.Controls.Clear();
+        }
+
+        public void ResetSearchDataTypeState()
+        {
+            _detailPanel.Controls.Clear();
+        }
+
+        public ImportFieldsControlPresenter ShowImportFields()
+        {
+            return new ImportFieldsControlPresenter();
+        }
+
+        private void SetEnabled(string eventName, bool enabled)
+        {
+            ToolStripButton button;
+            if (_buttons.TryGetValue(eventName, out button))
+            {
+                button.Enabled = enabled;
+            }
+        }
+
+        private void AddDetail(Control control)
+        {
+            _detailPanel.Controls.Add(control);
+        }
+
+        private void AddButton(string eventName, Action onClick)
+        {
+            var button = new ToolStripButton(eventName.Replace("_Clicked", string.Empty).Replace("_", " "));
+            button.Click += (sender, e) => onClick();
+            _buttons[eventName] = button;
+            _toolStrip.Items.Add(button);
+        }
+
+        private void InitializeComponent()
+        {
+            SuspendLayout();
+            _treeView.Dock = DockStyle.Left;
+            _treeView.Width = 250;
+            _treeView.HideSelection = false;
+            _secondTreeView.Dock = DockStyle.Left;
+            _secondTreeView.Width = 250;
+            _detailPanel.Dock = DockStyle.Fill;
+            _detailPanel.AutoScroll = true;
+            _toolStrip.Dock = DockStyle.Top;
+            AddButton("Segment_AddSegment_Clicked", () => { if (Segment_AddSegment_Clicked != null) Segment_AddSegment_Clicked(this, EventArgs.Empty); });
+            AddButton("Segment_AddField_Clicked", () => { if (Segment_AddField_Clicked != null) Segment_AddField_Clicked(this, EventArgs.Empty); });
+            AddButton("Segment_AddComponent_Clicked", () => { if (Segment_AddComponent_Clicked != null) Segment_AddComponent_Clicked(this, EventArgs.Empty); });
+            AddButton("Segment_AddSubComponent_Clicked", () => { if (Segment_AddSubComponent_Clicked != null) Segment_AddSubComponent_Clicked(this, EventArgs.Empty); });
+            AddButton("Segment_Copy_Clicked", () => { if (Segment_Copy_Clicked != null) Segment_Copy_Clicked(this, EventArgs.Empty); });
+            AddButton("Segment_Paste_Clicked", () => { if (Segment_Paste_Clicked != null) Segment_Paste_Clicked(this, EventArgs.Empty); });
+            AddButton("Segment_Rename_Clicked", () => { if (Segment_Rename_Clicked != null) Segment_Rename_Clicked(this, EventArgs.Empty); });
+            AddButton("Segment_Delete_Clicked", () => { if (Segment_Delete_Clicked != null) Segment_Delete_Clicked(this, EventArgs.Empty); });
+            AddButton("DataType_AddField_Clicked", () => { if (DataType_AddField_Clicked != null) DataType_AddField_Clicked(this, EventArgs.Empty); });
+            AddButton("DataType_AddComponent_Clicked", () => { if (DataType_AddComponent_Clicked != null) DataType_AddComponent_Clicked(this, EventArgs.Empty); });
+            AddButton("DataType_AddSubComponent_Clicked", () => { if (DataType_AddSubComponent_Clicked != null) DataType_AddSubComponent_Clicked(this, EventArgs.Empty); });
+            AddButton("DataType_Copy_Clicked", () => { if (DataType_Copy_Clicked != null) DataType_Copy_Clicked(this, EventArgs.Empty); });
+            AddButton("DataType_Paste_Clicked", () => { if (DataType_Paste_Clicked != null) DataType_Paste_Clicked(this, EventArgs.Empty); });
+            AddButton("DataType_Rename_Clicked", () => { if (DataType_Rename_Clicked != null) DataType_Rename_Clicked(this, EventArgs.Empty); });
+            AddButton("DataType_Delete_Clicked", () => { if (DataType_Delete_Clicked != null) DataType_Delete_Clicked(this, EventArgs.Empty); });
+            AddButton("OpenTableEditor_Clicked", () => { if (OpenTableEditor_Clicked != null) OpenTableEditor_Clicked(this, EventArgs.Empty); });
+            AddButton("OpenCustomTemplateEditor_Clicked", () => { if (OpenCustomTemplateEditor_Clicked != null) OpenCustomTemplateEditor_Clicked(this, EventArgs.Empty); });
+            AddButton("Find_Clicked", () => { if (Find_Clicked != null) Find_Clicked(this, EventArgs.Empty); });
+            AddButton("Replace_Clicked", () => { if (Replace_Clicked != null) Replace_Clicked(this, EventArgs.Empty); });
+            AddButton("Ok_Clicked", () => { if (Ok_Clicked != null) Ok_Clicked(this, EventArgs.Empty); });
+            AddButton("Cancel_Clicked", () => { if (Cancel_Clicked != null) Cancel_Clicked(this, EventArgs.Empty); });
+            AddButton("Quit_Clicked", () => { if (Quit_Clicked != null) Quit_Clicked(this, EventArgs.Empty); });
+            Controls.Add(_detailPanel);
+            Controls.Add(_secondTreeView);
+            Controls.Add(_treeView);
+            Controls.Add(_toolStrip);
+            Size = new System.Drawing.Size(900, 600);
+            ResumeLayout(false);
+        }
+
+        #endregion
+    }
+}

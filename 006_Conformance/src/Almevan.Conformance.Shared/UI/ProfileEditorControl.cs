@@ -1,0 +1,285 @@
+using System;
+using System.Collections.Generic;
+using System.Windows.Forms;
+using Almevan.Conformance.Shared.Presentation;
+using Almevan.Conformance.Shared.Resources;
+using Almevan.Shared;
+using Almevan.Shared.UI;
+using Almevan.Shared.UI.Presentation;
+using Almevan.Shared.HL7.UI.Presentation;
+
+namespace Almevan.Conformance.Shared
+{
+    /// <summary>
+    /// HL7 v2 profile editor: the specification tree on the left, the element detail controls on the right, a tool strip with its commands.
+    /// </summary>
+    public class ProfileEditorControl : GenericDialogControl, IProfileEditorControlView
+    {
+        #region Members
+
+        private readonly ProfileEditorControlPresenter _presenter;
+        private readonly Dictionary<string, ToolStripButton> _buttons = new Dictionary<string, ToolStripButton>();
+        private readonly ToolStrip _toolStrip = new ToolStrip();
+        private readonly TreeView _treeView = new TreeView();
+        private readonly TreeView _secondTreeView = new TreeView();
+        private readonly FlowLayoutPanel _detailPanel = new FlowLayoutPanel();
+        private SpecificationDefinitionTreeModel _specificationDefinitionTree;
+        private List<String> _recentFiles;
+        private DocumentSelectionTreeModel _documentSelectionTree;
+
+        #endregion
+
+        #region Events
+
+        public event EventHandler<EventArgs> New_Clicked;
+        public event EventHandler<EventArgs> Open_Clicked;
+        public event EventHandler<EventArgs> Save_Clicked;
+        public event EventHandler<EventArgs> SaveAs_Clicked;
+        public event EventHandler<EventArgs> RecentFiles_Needed;
+        public event EventHandler<ObjectEventArgs> RecentFile_Clicked;
+        public event EventHandler<ActionsNeededEventArgs> Actions_Needed;
+        public event EventHandler<DataObjectEventArgs> Item_Drag;
+        public event EventHandler<DataObjectEventArgs> Drag_Over;
+        public event EventHandler<DragEventArgs> Drag_Drop;
+        public event EventHandler<TreeViewCancelEventArgs> Specification_BeforeExpand;
+        public event EventHandler<TreeNodeMouseClickEventArgs> Specification_NodeMouseClick;
+        public event EventHandler<NodeLabelEditEventArgs> Specification_AfterLabelEdit;
+        public event EventHandler<DrawTreeNodeEventArgs> Specification_DrawNode;
+
+        #endregion
+
+        #region Constructors
+
+        public ProfileEditorControl(ProfileEditorControlPresenter presenter)
+        {
+            _presenter = presenter;
+            InitializeComponent();
+            _presenter.RegisterView(this, Resource.ResourceManager);
+        }
+
+        #endregion
+
+        #region Properties
+
+        public SpecificationDefinitionTreeModel SpecificationDefinitionTree
+        {
+            get { return _specificationDefinitionTree ?? (_specificationDefinitionTree = new SpecificationDefinitionTreeModel(_treeView.Nodes)); }
+        }
+
+        public List<String> RecentFiles
+        {
+            set { _recentFiles = value; }
+        }
+
+        public bool NewEnabled
+        {
+            set { SetEnabled("New_Clicked", value); }
+        }
+
+        public bool SaveEnabled
+        {
+            set { SetEnabled("Save_Clicked", value); }
+        }
+
+        public bool SaveAsEnabled
+        {
+            set { SetEnabled("SaveAs_Clicked", value); }
+        }
+
+        public bool RenameEnabled
+        {
+            set { SetEnabled("Rename_Clicked", value); }
+        }
+
+        public DocumentSelectionTreeModel DocumentSelectionTree
+        {
+            get { return _documentSelectionTree ?? (_documentSelectionTree = new DocumentSelectionTreeModel(_treeView.Nodes)); }
+        }
+
+        public List<TreeNode> SelectedNodes
+        {
+            get { return _treeView.SelectedNode != null ? new List<TreeNode> { _treeView.SelectedNode } : new List<TreeNode>(); }
+        }
+
+        public TreeNode SelectedNode
+        {
+            get { return _treeView.SelectedNode; }
+            set { _treeView.SelectedNode = value; }
+        }
+
+        #endregion
+
+        #region Methods
+
+        public ElementChildrenControlPresenter ShowElementChildrenControl(int position)
+        {
+            var presenter = new ElementChildrenControlPresenter();
+            AddDetail(new ElementChildrenControl(presenter));
+            return presenter;
+        }
+
+        public CustomDetailControlPresenter ShowCustomDetailControl(int position)
+        {
+            var presenter = new CustomDetailControlPresenter();
+            AddDetail(new CustomDetailControl(presenter));
+            return presenter;
+        }
+
+        public ElementTableDetailControlPresenter ShowElementTableDetailControl(int position)
+        {
+            return new ElementTableDetailControlPresenter();
+        }
+
+        public LibraryEditorPresenter ShowLibraryEditor()
+        {
+            return NavigationManager.Instance.ShowLibraryEditor(TopForm, false);
+        }
+
+        public TableEditorPresenter ShowTableEditor()
+        {
+            return Almevan.Shared.UI.NavigationManager.Instance.ShowTableEditor(TopForm, null);
+        }
+
+        public LibraryElementSelectorPresenter ShowLibraryElementSelector(LibraryElementSelectorModel data)
+        {
+            return NavigationManager.Instance.ShowLibraryElementSelector(TopForm, data);
+        }
+
+        public FindAndReplacePresenter ShowFindAndReplace(FindAndReplaceModel data)
+        {
+            var presenter = new FindAndReplacePresenter(data);
+            AddDetail(new FindAndReplace(presenter));
+            return presenter;
+        }
+
+        public ElementDetailControlPresenter ShowElementDetailControl(int position)
+        {
+            return new ElementDetailControlPresenter();
+        }
+
+        public MessageFlowsPresenter ShowMessageFlows()
+        {
+            return new MessageFlowsPresenter();
+        }
+
+        public ImportTablesFromFileSelectorControlPresenter ShowImportTablesFromFileSelector()
+        {
+            var presenter = new ImportTablesFromFileSelectorControlPresenter();
+            AddDetail(new ImportTablesFromFileSelectorControl(presenter));
+            return presenter;
+        }
+
+        public void SuspendDisplay()
+        {
+            SuspendLayout();
+        }
+
+        public void ResumeDisplay()
+        {
+            ResumeLayout();
+        }
+
+        public void HideElementChildrenControl()
+        {
+            _detailPanel.Controls.Clear();
+        }
+
+        public void HideCustomDetailControl()
+        {
+            _detailPanel.Controls.Clear();
+        }
+
+        public void HideElementTableDetailControl()
+        {
+            _detailPanel.Controls.Clear();
+        }
+
+        public void ShowConfigurationTab()
+        {
+            _detailPanel.Visible = true;
+        }
+
+        public void HideElementDetailControl()
+        {
+            _detailPanel.Controls.Clear();
+        }
+
+        public void HideConfigurationTab()
+        {
+            _detailPanel.Controls.Clear();
+        }
+
+        public void InitializeSpecificationResources()
+        {
+            _detailPanel.Visible = true;
+        }
+
+        public ManageDocumentVersionPresenter ShowManageDocumentVersion(ManageDocumentVersionModel data)
+        {
+            var presenter = new ManageDocumentVersionPresenter(data);
+            AddDetail(new ManageDocumentVersion(presenter));
+            return presenter;
+        }
+
+        public CustomTemplateSelectorPresenter ShowCustomTemplateSelector(CustomTemplateModel data)
+        {
+            return Almevan.Shared.UI.NavigationManager.Instance.ShowCustomTemplateSelector(TopForm, data);
+        }
+
+        public CustomTemplateEditorPresenter ShowCustomTemplateEditor(CustomTemplateModel data)
+        {
+            return Almevan.Shared.UI.NavigationManager.Instance.ShowCustomTemplateEditor(TopForm, data);
+        }
+
+        public SpecificationFilterSelectorPresenter ShowSpecificationFilterSelector()
+        {
+            return new SpecificationFilterSelectorPresenter();
+        }
+
+        private void SetEnabled(string eventName, bool enabled)
+        {
+            ToolStripButton button;
+            if (_buttons.TryGetValue(eventName, out button))
+            {
+                button.Enabled = enabled;
+            }
+        }
+
+        private void AddDetail(Control control)
+        {
+            _detailPanel.Controls.Add(control);
+        }
+
+        private void AddButton(string eventName, Action onClick)
+        {
+            var button = new ToolStripButton(eventName.Replace("_Clicked", string.Empty).Replace("_", " "));
+            button.Click += (sender, e) => onClick();
+            _buttons[eventName] = button;
+            _toolStrip.Items.Add(button);
+        }
+
+        private void InitializeComponent()
+        {
+            SuspendLayout();
+            _treeView.Dock = DockStyle.Left;
+            _treeView.Width = 250;
+            _treeView.HideSelection = false;
+            _secondTreeView.Dock = DockStyle.Left;
+            _secondTreeView.Width = 250;
+            _detailPanel.Dock = DockStyle.Fill;
+            _detailPanel.AutoScroll = true;
+            _toolStrip.Dock = DockStyle.Top;
+            AddButton("New_Clicked", () => { if (New_Clicked != null) New_Clicked(this, EventArgs.Empty); });
+            AddButton("Open_Clicked", () => { if (Open_Clicked != null) Open_Clicked(this, EventArgs.Empty); });
+            AddButton("Save_Clicked", () => { if (Save_Clicked != null) Save_Clicked(this, EventArgs.Empty); });
+            AddButton("SaveAs_Clicked", () => { if (SaveAs_Clicked != null) SaveAs_Clicked(this, EventArgs.Empty); });
+            Controls.Add(_detailPanel);
+            Controls.Add(_treeView);
+            Controls.Add(_toolStrip);
+            Size = new System.Drawing.Size(900, 600);
+            ResumeLayout(false);
+        }
+
+        #endregion
+    }
+}
