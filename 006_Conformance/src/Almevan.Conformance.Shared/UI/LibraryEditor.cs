@@ -342,7 +342,9 @@ namespace Almevan.Conformance.Shared
 
         public ElementTableDetailControlPresenter ShowElementTableDetailControl(int position)
         {
-            return new ElementTableDetailControlPresenter();
+            var presenter = new ElementTableDetailControlPresenter();
+            AddDetail(new ElementTableDetailControl(presenter));
+            return presenter;
         }
 
         public TableEditorPresenter ShowTableEditor()
