@@ -1,0 +1,328 @@
+using System;
+using System.Collections.Generic;
+using System.Windows.Forms;
+using Almevan.Conformance.Shared.Presentation;
+using Almevan.Conformance.Shared.Resources;
+using Almevan.Shared;
+using Almevan.Shared.UI;
+using Almevan.Shared.UI.Presentation;
+using Almevan.Shared.HL7.UI.Presentation;
+using DeIdentificationControlPresenter = Almevan.Cloak.Shared.Presentation.DeIdentificationControlPresenter;
+using SearchAndFilterControlPresenter = Almevan.Pinpoint.Shared.Presentation.SearchAndFilterControlPresenter;
+
+namespace Almevan.Conformance.Shared
+{
+    /// <summary>
+    /// The document library hub: the library tree on the left (the presenter's document selection tree), the editors it opens in the panel on the right, a tool strip with its commands.
+    /// </summary>
+    public class DocumentLibraryControl : BaseControl, IDocumentLibraryControlView
+    {
+        #region Members
+
+        private readonly DocumentLibraryControlPresenter _presenter;
+        private readonly Dictionary<string, ToolStripButton> _buttons = new Dictionary<string, ToolStripButton>();
+        private readonly ToolStrip _toolStrip = new ToolStrip();
+        private readonly TreeView _treeView = new TreeView();
+        private readonly TreeView _secondTreeView = new TreeView();
+        private readonly FlowLayoutPanel _detailPanel = new FlowLayoutPanel();
+        private bool _noLibraryVisible;
+        private string _searchText;
+        private string _searchNullText;
+        private Dictionary<String, Object> _searchBoxContextMenuItems;
+        private List<MenuEntry> _documentLibraryContextMenuEntries;
+        private List<KeyValuePair<string, object>> _breadcrumbPath;
+        private DocumentSelectionTreeModel _documentSelectionTree;
+
+        #endregion
+
+        #region Events
+
+        public event EventHandler<DataObjectEventArgs> Item_Drag;
+        public event EventHandler<DataObjectEventArgs> Drag_Over;
+        public event EventHandler<DragEventArgs> Drag_Drop;
+        public event EventHandler<TreeViewCancelEventArgs> Library_BeforeExpand;
+        public event EventHandler<TreeNodeMouseClickEventArgs> Library_NodeMouseClick;
+        public event EventHandler<NodeLabelEditEventArgs> Library_AfterLabelEdit;
+        public event EventHandler<DrawTreeNodeEventArgs> Library_DrawNode;
+        public event EventHandler<ObjectEventArgs> Library_NodeMouseDoubleClick;
+        public event EventHandler<EventArgs> Search_Closed;
+        public event EventHandler<SearchStringEventArgs> Search_Clicked;
+        public event EventHandler<TextBoxContextMenuItemClickedEventArgs> Search_ContextMenuItem_Clicked;
+        public event EventHandler<ActionsNeededEventArgs> DocumentLibrary_ContextMenu_Needed;
+        public event EventHandler<MenuEntryEventArgs> DocumentLibrary_MenuEntry_Clicked;
+        public event EventHandler<ObjectEventArgs> Breadcrumb_Clicked;
+        public event EventHandler<KeyEventArgs> Library_KeyDown;
+        public event EventHandler<EventArgs> OpenLibrary_Clicked;
+        public event EventHandler<EventArgs> NodeExpanded_Changed;
+        public event EventHandler<EventArgs> ChangeShortcutPath_Clicked;
+
+        #endregion
+
+        #region Constructors
+
+        public DocumentLibraryControl(DocumentLibraryControlPresenter presenter)
+        {
+            _presenter = presenter;
+            InitializeComponent();
+            _presenter.RegisterView(this, Resource.ResourceManager);
+        }
+
+        #endregion
+
+        #region Properties
+
+        public bool NoLibraryVisible
+        {
+            set { _noLibraryVisible = value; }
+        }
+
+        public string SearchText
+        {
+            get { return _searchText; }
+            set { _searchText = value; }
+        }
+
+        public string SearchNullText
+        {
+            set { _searchNullText = value; }
+        }
+
+        public Dictionary<String, Object> SearchBoxContextMenuItems
+        {
+            set { _searchBoxContextMenuItems = value; }
+        }
+
+        public List<MenuEntry> DocumentLibraryContextMenuEntries
+        {
+            set { _documentLibraryContextMenuEntries = value; }
+        }
+
+        public List<KeyValuePair<string, object>> BreadcrumbPath
+        {
+            set { _breadcrumbPath = value; }
+        }
+
+        public bool RenameEnabled
+        {
+            set { SetEnabled("Rename_Clicked", value); }
+        }
+
+        public DocumentSelectionTreeModel DocumentSelectionTree
+        {
+            get { return _documentSelectionTree ?? (_documentSelectionTree = new DocumentSelectionTreeModel(_treeView.Nodes)); }
+        }
+
+        public List<TreeNode> SelectedNodes
+        {
+            get { return _treeView.SelectedNode != null ? new List<TreeNode> { _treeView.SelectedNode } : new List<TreeNode>(); }
+        }
+
+        public TreeNode SelectedNode
+        {
+            get { return _treeView.SelectedNode; }
+            set { _treeView.SelectedNode = value; }
+        }
+
+        #endregion
+
+        #region Methods
+
+        public void HideAboutControl()
+        {
+            _detailPanel.Controls.Clear();
+        }
+
+        public void RefreshAboutControl(LibraryDocument libraryDocument)
+        {
+            _detailPanel.Visible = true;
+        }
+
+        public void RefreshAboutControl(LibraryFolder libraryFolder)
+        {
+            _detailPanel.Visible = true;
+        }
+
+        public ReverseEngineeringPresenter ShowReverseEngineering(ReverseEngineeringModel model)
+        {
+            return new ReverseEngineeringPresenter(model);
+        }
+
+        public GapAnalysisPresenter ShowGapAnalysis(OpenSaveEntry gapAnalysisFile)
+        {
+            var presenter = new GapAnalysisPresenter(gapAnalysisFile);
+            new GapAnalysis(presenter).Show(TopForm);
+            return presenter;
+        }
+
+        public GapAnalysisPresenter ShowGapAnalysis(GapAnalysisModel gapAnalysisModel)
+        {
+            var presenter = new GapAnalysisPresenter(gapAnalysisModel);
+            new GapAnalysis(presenter).Show(TopForm);
+            return presenter;
+        }
+
+        public SearchResultsControlPresenter ShowSearchResults()
+        {
+            var presenter = new SearchResultsControlPresenter(100);
+            AddDetail(new SearchResultsControl(presenter));
+            return presenter;
+        }
+
+        public ProfileEditorControlPresenter ShowProfileEditor(string title)
+        {
+            var presenter = new ProfileEditorControlPresenter();
+            _detailPanel.Controls.Clear();
+            AddDetail(new ProfileEditorControl(presenter));
+            return presenter;
+        }
+
+        public Almevan.Shared.Xml.UI.Presentation.ProfileEditorControlPresenter ShowProfileEditorXml()
+        {
+            return new Almevan.Shared.Xml.UI.Presentation.ProfileEditorControlPresenter();
+        }
+
+        public Almevan.Test.Shared.Presentation.ScenarioEditorControlPresenter ShowScenarioEditor(string title)
+        {
+            return new Almevan.Test.Shared.Presentation.ScenarioEditorControlPresenter();
+        }
+
+        public SearchAndFilterControlPresenter ShowSearchAndFilterControl(string title)
+        {
+            return new SearchAndFilterControlPresenter();
+        }
+
+        public PinpointXml.Shared.Presentation.SearchAndFilterControlPresenter ShowSearchAndFilterXml()
+        {
+            return new PinpointXml.Shared.Presentation.SearchAndFilterControlPresenter();
+        }
+
+        public DeIdentificationControlPresenter ShowDeIdentificationControl(string title)
+        {
+            return new DeIdentificationControlPresenter();
+        }
+
+        public CloakXml.Shared.Presentation.DeIdentificationControlPresenter ShowDeIdentificationXml()
+        {
+            return new CloakXml.Shared.Presentation.DeIdentificationControlPresenter();
+        }
+
+        public Almevan.Shared.Xml.UI.Presentation.MessageEditorControlPresenter ShowMessageEditorXml()
+        {
+            return new Almevan.Shared.Xml.UI.Presentation.MessageEditorControlPresenter();
+        }
+
+        public void HideSearchResults()
+        {
+            _detailPanel.Controls.Clear();
+        }
+
+        public Almevan.Shared.HL7.UI.Presentation.HL7MessageValidationPresenter ShowHL7MessageValidation()
+        {
+            return new Almevan.Shared.HL7.UI.Presentation.HL7MessageValidationPresenter();
+        }
+
+        public Almevan.Shared.HL7.UI.Presentation.HL7MessagePlayerControlPresenter ShowHL7MessagePlayer(string title)
+        {
+            return new Almevan.Shared.HL7.UI.Presentation.HL7MessagePlayerControlPresenter(new HL7MessagePlayerModel());
+        }
+
+        public Almevan.Shared.HL7.UI.Presentation.HL7MessageMakerPresenter ShowHL7MessageMaker()
+        {
+            return new Almevan.Shared.HL7.UI.Presentation.HL7MessageMakerPresenter(new HL7MessageMakerModel());
+        }
+
+        public Almevan.Shared.HL7.UI.Presentation.MessageEditorControlPresenter ShowHL7MessageEditor()
+        {
+            return new Almevan.Shared.HL7.UI.Presentation.MessageEditorControlPresenter();
+        }
+
+        public AssetManagement.Shared.Presentation.DiagramEditorControlPresenter ShowDiagramEditor()
+        {
+            return new AssetManagement.Shared.Presentation.DiagramEditorControlPresenter();
+        }
+
+        public Almevan.Shared.HL7.UI.Presentation.MessageGeneratorControlPresenter ShowHL7MessageGenerator()
+        {
+            return new Almevan.Shared.HL7.UI.Presentation.MessageGeneratorControlPresenter();
+        }
+
+        public void InitializeSpecificationResources()
+        {
+            _detailPanel.Visible = true;
+        }
+
+        public ManageDocumentVersionPresenter ShowManageDocumentVersion(ManageDocumentVersionModel data)
+        {
+            var presenter = new ManageDocumentVersionPresenter(data);
+            AddDetail(new ManageDocumentVersion(presenter));
+            return presenter;
+        }
+
+        public CustomTemplateSelectorPresenter ShowCustomTemplateSelector(CustomTemplateModel data)
+        {
+            return Almevan.Shared.UI.NavigationManager.Instance.ShowCustomTemplateSelector(TopForm, data);
+        }
+
+        public CustomTemplateEditorPresenter ShowCustomTemplateEditor(CustomTemplateModel data)
+        {
+            return Almevan.Shared.UI.NavigationManager.Instance.ShowCustomTemplateEditor(TopForm, data);
+        }
+
+        public SpecificationFilterSelectorPresenter ShowSpecificationFilterSelector()
+        {
+            return new SpecificationFilterSelectorPresenter();
+        }
+
+        private void SetEnabled(string eventName, bool enabled)
+        {
+            ToolStripButton button;
+            if (_buttons.TryGetValue(eventName, out button))
+            {
+                button.Enabled = enabled;
+            }
+        }
+
+        private void AddDetail(Control control)
+        {
+            _detailPanel.Controls.Add(control);
+        }
+
+        private void AddButton(string eventName, Action onClick)
+        {
+            var button = new ToolStripButton(eventName.Replace("_Clicked", string.Empty).Replace("_", " "));
+            button.Click += (sender, e) => onClick();
+            _buttons[eventName] = button;
+            _toolStrip.Items.Add(button);
+        }
+
+        private void InitializeComponent()
+        {
+            SuspendLayout();
+            _treeView.Dock = DockStyle.Left;
+            _treeView.Width = 250;
+            _treeView.HideSelection = false;
+            _secondTreeView.Dock = DockStyle.Left;
+            _secondTreeView.Width = 250;
+            _detailPanel.Dock = DockStyle.Fill;
+            _detailPanel.AutoScroll = true;
+            _toolStrip.Dock = DockStyle.Top;
+            _treeView.LabelEdit = true;
+            _treeView.BeforeExpand += (sender, e) => { if (Library_BeforeExpand != null) Library_BeforeExpand(this, e); };
+            _treeView.AfterExpand += (sender, e) => { if (NodeExpanded_Changed != null) NodeExpanded_Changed(this, EventArgs.Empty); };
+            _treeView.AfterCollapse += (sender, e) => { if (NodeExpanded_Changed != null) NodeExpanded_Changed(this, EventArgs.Empty); };
+            _treeView.NodeMouseClick += (sender, e) => { if (Library_NodeMouseClick != null) Library_NodeMouseClick(this, e); };
+            _treeView.NodeMouseDoubleClick += (sender, e) => { if (Library_NodeMouseDoubleClick != null) Library_NodeMouseDoubleClick(this, new ObjectEventArgs(e.Node)); };
+            _treeView.AfterLabelEdit += (sender, e) => { if (Library_AfterLabelEdit != null) Library_AfterLabelEdit(this, e); };
+            _treeView.KeyDown += (sender, e) => { if (Library_KeyDown != null) Library_KeyDown(this, e); };
+            AddButton("OpenLibrary_Clicked", () => { if (OpenLibrary_Clicked != null) OpenLibrary_Clicked(this, EventArgs.Empty); });
+            AddButton("ChangeShortcutPath_Clicked", () => { if (ChangeShortcutPath_Clicked != null) ChangeShortcutPath_Clicked(this, EventArgs.Empty); });
+            Controls.Add(_detailPanel);
+            Controls.Add(_treeView);
+            Controls.Add(_toolStrip);
+            Size = new System.Drawing.Size(900, 600);
+            ResumeLayout(false);
+        }
+
+        #endregion
+    }
+}
