@@ -19,6 +19,7 @@ using Almevan.ServerAdapter.HL7;
 using Almevan.Shared.Util;
 using System.Xml.Serialization;
 using System.Linq.Expressions;
+using Adapter = Almevan.ServerAdapter.HL7.Adapter;
 
 namespace Almevan.Conformance.Shared.Presentation
 {
@@ -117,11 +118,11 @@ namespace Almevan.Conformance.Shared.Presentation
 
 									SpecificationTreeTag specificationNode = selectedNode.Tag as SpecificationTreeTag;
 									specificationNode.SpecificationDefinition = DocumentLibraryHL7Util.GetSpecificSpecificationDefinitionVersion(e.SelectedDocumentVersion);
-									_view.DocumentSelectionTree.SaveSpecificationDefinition(selectedNode, specificationNode.SpecificationDefinition);
+									DocumentSelectionTreeModelHL7Util.SaveSpecificationDefinition(_view.DocumentSelectionTree, selectedNode, specificationNode.SpecificationDefinition);
 
 									#endregion Specification, Profile and Value Set
 								}
-								else if (selectedNode.IsDocumentNode())
+								else if (DocumentSelectionTreeModel.IsDocumentNode(selectedNode))
 								{
 									#region Other Document
 
@@ -474,7 +475,7 @@ namespace Almevan.Conformance.Shared.Presentation
 				{
 					DocumentTreeTag documentTag = e.FileWatcherEntry.Entity as DocumentTreeTag;
 					TreeNode documentNode = _view.DocumentSelectionTree.GetElementById(documentTag.Id);
-					if (documentNode.IsDocumentNode())
+					if (DocumentSelectionTreeModel.IsDocumentNode(documentNode))
 					{
 						_fileWatcher.CloseWatcher(e.FileWatcherEntry.FullPath);
 						try
