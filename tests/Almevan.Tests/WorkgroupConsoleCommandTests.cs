@@ -1,17 +1,24 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.IO.Compression;
 using System.Linq;
+using System.Xml.Linq;
 using Almevan.Shared;
 using Almevan.Shared.Commands;
 using Almevan.Shared.HL7;
+using Almevan.Shared.HL7.Commands.ConvertHL7ToXML;
 using Almevan.Shared.HL7.Commands.ConvertXMLToHL7;
 using Almevan.Shared.HL7.Commands.DeIdentifyHL7;
 using Almevan.Shared.HL7.Commands.SearchAndFilterHL7;
+using Almevan.Shared.HL7.Specification;
 using Almevan.Shared.HL7.Util;
 using Almevan.Shared.Service;
 using Almevan.Shared.Util;
 using Almevan.Shared.Xml.Commands.DeIdentifyXml;
+using Almevan.Test.BusinessObject;
+using Almevan.Test.BusinessObject.Util;
+using Almevan.Test.Shared.Presentation.Command.ExecuteTest;
 using Xunit;
 
 namespace Almevan.Tests
@@ -108,13 +115,58 @@ namespace Almevan.Tests
             Assert.Contains("123456", result);
         }
 
+        [Fact]
+        public void ConvertHL7ToXml_WritesOneXmlDocumentPerMessage()
+        {
+            File.WriteAllText(Path.Combine(_root, "source", "adt.hl7"), ADT_1 + "\n" + ADT_2);
+            string profile = Path.Combine(_root, "profile.cxp");
+            using (var stream = File.Create(profile))
+            {
+                SpecificationDefinitionUtil.SaveSpecificationDefinitionPackage(new SpecificationDefinition(), stream);
+            }
+
+            Dispatch("Convert-HL7-To-XML", Path.Combine(_root, "source"), "-cp", profile, "-r", Path.Combine(_root, "results"));
+
+            string first = File.ReadAllText(Path.Combine(_root, "results", "result_1.xml"));
+            Assert.Contains("<MSH.10>MSG0001</MSH.10>", first);
+            Assert.Contains("<PID.5><PID.5.1>DOE</PID.5.1><PID.5.2>JOHN</PID.5.2></PID.5>", first);
+            Assert.Contains("<MSH.10>MSG0002</MSH.10>", File.ReadAllText(Path.Combine(_root, "results", "result_2.xml")));
+            Assert.False(File.Exists(Path.Combine(_root, "results", "result_3.xml")));
+        }
+
+        [Fact]
+        public void ExecuteTest_RunsTheSuiteWithoutTheSkippedTaskAndCountsBothInTheExcelReport()
+        {
+            var action = new ActionDefinition { Name = "Action" };
+            action.Tasks.Add(new JavascriptTaskDefinition { Name = "Send", JsScript = new JsScript { Script = "callback('ADT^A01 sent');" } });
+            action.Tasks.Add(new JavascriptTaskDefinition { Name = "Skipped", JsScript = new JsScript { Script = "callback('skipped task ran');" } });
+            var scenario = new ScenarioDefinition { Name = "Scenario" };
+            scenario.Actions.Add(action);
+            var suite = new ScenarioSuiteDefinition { Name = "Suite" };
+            suite.Scenarios.Add(scenario);
+            string suitePath = Path.Combine(_root, "suite.cxs");
+            ScenarioSuiteUtil.SaveScenarioSuite(suitePath, suite);
+            string report = Path.Combine(_root, "report.xlsx");
+
+            Dispatch("Execute-Test", suitePath, "-r", "y", "-rp", report, "-skip", "Scenario/Action/Skipped");
+
+            XDocument summary;
+            using (var archive = new ZipArchive(File.OpenRead(report)))
+            {
+                summary = XDocument.Load(archive.GetEntry("xl/worksheets/sheet1.xml").Open());
+            }
+            // Summary row of the tasks: name, total, succeeded, failed, skipped.
+            XElement taskRow = summary.Descendants().Single(e => e.Name.LocalName == "row" && (string)e.Attribute("r") == "7");
+            Assert.Equal(new[] { "Task", "2", "1", "0", "1" }, taskRow.Descendants().Where(e => e.Name.LocalName == "v").Select(e => e.Value));
+        }
+
         /// <summary>
         /// Runs the command line through the dispatcher with the commands of the console.
         /// </summary>
         private static void Dispatch(params string[] args)
         {
             var dispatcher = new CommandDispatcherService(log4net.LogManager.GetLogger(typeof(WorkgroupConsoleCommandTests)));
-            dispatcher.WithCommands(new List<ICommand> { new ConvertXMLToHL7Command(), new DeIdentifyHL7Command(), new DeIdentifyXmlCommand(), new SearchAndFilterHL7Command() });
+            dispatcher.WithCommands(new List<ICommand> { new ConvertHL7ToXMLCommand(), new ConvertXMLToHL7Command(), new DeIdentifyHL7Command(), new DeIdentifyXmlCommand(), new ExecuteTestCommand(), new SearchAndFilterHL7Command() });
             dispatcher.DispatchCommand(args);
         }
     }
