@@ -15,7 +15,6 @@ using Almevan.Shared.HL7.Util;
 using Almevan.Workgroup.Resources;
 using Almevan.ServerAdapter;
 using Almevan.ServerAdapter.HL7;
-using Almevan.Shared.Presentation;
 using Almevan.Workgroup.Presentation;
 
 namespace Almevan.Workgroup

@@ -125,7 +125,7 @@ namespace Almevan.Shared.UI.Util
                             }
                         }
 
-                        ArgumentsReceived?.Invoke(this, new ArgumentsReceivedEventArgs(arguments.ToArray()));
+                        ArgumentsReceived?.Invoke(this, new ArgumentsReceivedEventArgs { Args = arguments.ToArray() });
                     }
                 }
                 catch (Exception ex)

@@ -1,4 +1,5 @@
 using Almevan.Conformance.Shared;
+using Almevan.Conformance.Shared.Presentation;
 using Almevan.Reader.Presentation;
 using Almevan.Shared;
 using System.Windows.Forms;
