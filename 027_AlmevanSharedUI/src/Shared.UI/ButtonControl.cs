@@ -11,6 +11,7 @@ namespace Almevan.Shared.UI
                 Default = Normal,
                 DialogBox = Normal,
                 Standard = Normal,
-                Confirm = Highlight
+                Confirm = Highlight,
+                Positive = Primary
     }
 }

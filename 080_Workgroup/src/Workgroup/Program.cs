@@ -15,6 +15,7 @@ using Almevan.Shared.HL7.Util;
 using Almevan.Workgroup.Resources;
 using Almevan.ServerAdapter;
 using Almevan.ServerAdapter.HL7;
+using Adapter = Almevan.ServerAdapter.Adapter;
 using Almevan.Workgroup.Presentation;
 
 namespace Almevan.Workgroup

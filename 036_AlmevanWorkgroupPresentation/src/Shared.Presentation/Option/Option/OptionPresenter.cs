@@ -3,6 +3,7 @@ using Almevan.Shared.UI.Presentation;
 using Almevan.Workgroup.Presentation;
 using System;
 using System.Resources;
+using Context = Almevan.Workgroup.Presentation.Context;
 
 namespace Almevan.Workgroup
 {
