@@ -11,6 +11,7 @@ using Almevan.Shared.UI;
 using Almevan.Shared.UI.Presentation;
 using Almevan.Shared.UI.Util;
 using Almevan.Shared.Util;
+using PictureBox = System.Windows.Forms.PictureBox;
 
 namespace Almevan.Conformance
 {

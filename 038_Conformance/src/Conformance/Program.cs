@@ -4,6 +4,7 @@ using Almevan.Conformance.Shared.Presentation;
 using Almevan.ServerAdapter;
 using Almevan.ServerAdapter.HL7;
 using Adapter = Almevan.ServerAdapter.Adapter;
+using ApplicationContext = Almevan.Shared.ApplicationContext;
 using Almevan.Shared;
 using Almevan.Shared.HL7.UI.Presentation;
 using Almevan.Shared.HL7.UI.Presentation.Util;

@@ -5,6 +5,7 @@ using System.Resources;
 using Almevan.Conformance.Shared.Presentation;
 using Almevan.Shared;
 using Almevan.Shared.UI.Presentation;
+using ApplicationContext = Almevan.Shared.ApplicationContext;
 
 namespace Almevan.Conformance.Presentation
 {
