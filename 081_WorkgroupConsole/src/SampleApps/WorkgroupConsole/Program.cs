@@ -1,6 +1,7 @@
 using Almevan.Conformance.Shared.Presentation.Command.MessageComparisonHL7;
 using Almevan.ServerAdapter;
 using Almevan.ServerAdapter.HL7;
+using Adapter = Almevan.ServerAdapter.Adapter;
 using Almevan.Shared;
 using Almevan.Shared.Commands;
 using Almevan.Shared.HL7;
