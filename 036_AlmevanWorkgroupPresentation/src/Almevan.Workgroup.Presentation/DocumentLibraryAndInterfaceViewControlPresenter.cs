@@ -201,7 +201,7 @@ namespace Almevan.Workgroup.Presentation
 
         public bool Close()
         {
-            Context.Instance.DocumentLibraryRoot = null;
+            Almevan.Shared.UI.Presentation.Context.Instance.DocumentLibraryRoot = null;
             return true;
         }
 

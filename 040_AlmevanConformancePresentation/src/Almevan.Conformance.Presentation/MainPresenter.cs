@@ -7,6 +7,7 @@ using System;
 using System.Diagnostics;
 using System.Resources;
 using System.Windows.Forms;
+using ApplicationContext = Almevan.Shared.ApplicationContext;
 
 namespace Almevan.Conformance.Presentation
 {
