@@ -37,14 +37,14 @@ namespace Almevan.Workgroup
         {
             base.OnLoad(e);
 
-            Activated += Main_Activated;
+            Shown += Main_Activated;
         }
         #endregion
 
         #region Event Handlers
         private void Main_Activated(object sender, EventArgs e)
         {
-            Activated -= Main_Activated;
+            Shown -= Main_Activated;
 
             _presenter.RegisterView(this, Resource.ResourceManager);
         }
