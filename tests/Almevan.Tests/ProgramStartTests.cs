@@ -35,6 +35,17 @@ namespace Almevan.Tests
             Assert.Empty(form.Controls.OfType<Almevan.Shared.HL7.UI.MessageGeneratorControl>());
         }
 
+        [Fact]
+        public void Test_WithoutLicence_StopsAtRegistrationAndCloses()
+        {
+            ApplicationContext.Instance.ApplicationCode = ApplicationCode.Test;
+            ApplicationContext.Instance.StartApplicationArgs = new string[0];
+            Form form = Almevan.Test.NavigationManager.Instance.ShowMain();
+
+            Assert.True(RunUntilRegistrationCancelled(form));
+            Assert.True(form.IsDisposed);
+        }
+
         /// <summary>
         /// Runs the main form as Program does; the user cancels the registration dialog when it opens.
         /// Returns whether the dialog opened.
