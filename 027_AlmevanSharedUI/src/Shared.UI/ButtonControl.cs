@@ -12,6 +12,8 @@ namespace Almevan.Shared.UI
                 DialogBox = Normal,
                 Standard = Normal,
                 Confirm = Highlight,
-                Positive = Primary
+                Positive = Primary,
+                Dialog = DialogBox,
+                LittleDotNet = Normal
     }
 }

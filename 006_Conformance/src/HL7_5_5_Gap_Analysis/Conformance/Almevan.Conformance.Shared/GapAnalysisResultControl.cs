@@ -2,14 +2,9 @@ using System;
 using System.Data;
 using System.Linq;
 using System.Windows.Forms;
-using Almevan.Conformance.Shared.Improvement;
 using Almevan.Conformance.Shared.Presentation;
 using Almevan.Shared;
 using Almevan.Shared.Comparison;
-using Almevan.Shared.ComparisonToolBox;
-using Almevan.Shared.Data;
-using Almevan.Shared.Extensions;
-using Almevan.Shared.HL7.Definitions;
 using Almevan.Shared.HL7.UI;
 using Almevan.Shared.HL7.UI.Presentation;
 using Almevan.Shared.UI;
@@ -76,7 +71,7 @@ namespace Almevan.Conformance.Shared
             if (GapAnalysisData != null)
             {
                 // Show the message in the filter tab warning
-                lblFilterMessages.Visible = (GapAnalysisData.SelectionType == LogReferenceSelectionType.GapAnalysisDifferences);
+                lblFilterMessages.Visible = (GapAnalysisData.SelectionType == LogReferenceSelectionType.File);
 
                 var referenceLibraryDocument = GapAnalysisData.ReferenceLibraryDocument;
                 var queryLibraryDocument = GapAnalysisData.QueryLibraryDocument;
