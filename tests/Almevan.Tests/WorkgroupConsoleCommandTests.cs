@@ -3,6 +3,8 @@ using System.Collections.Generic;
 using System.IO;
 using System.IO.Compression;
 using System.Linq;
+using System.Reflection;
+using System.Text;
 using System.Xml.Linq;
 using Almevan.Shared;
 using Almevan.Shared.Commands;
@@ -19,6 +21,7 @@ using Almevan.Shared.Xml.Commands.DeIdentifyXml;
 using Almevan.Test.BusinessObject;
 using Almevan.Test.BusinessObject.Util;
 using Almevan.Test.Shared.Presentation.Command.ExecuteTest;
+using iTextSharp.text.pdf;
 using Xunit;
 
 namespace Almevan.Tests
@@ -160,13 +163,67 @@ namespace Almevan.Tests
             Assert.Equal(new[] { "Task", "2", "1", "0", "1" }, taskRow.Descendants().Where(e => e.Name.LocalName == "v").Select(e => e.Value));
         }
 
+        [Fact]
+        public void MessageComparisonHL7_WritesThePdfReportOfTheDifferingField()
+        {
+            string log1 = Path.Combine(_root, "reference.hl7");
+            string log2 = Path.Combine(_root, "compared.hl7");
+            File.WriteAllText(log1, ADT_1);
+            File.WriteAllText(log2, ADT_1.Replace("DOE^JOHN", "DOUGH^JOHN"));
+            string report = Path.Combine(_root, "report.pdf");
+
+            Dispatch("Message-Comparison-HL7", log1, log2, "-r", report);
+
+            var pdfReader = new PdfReader(report);
+            try
+            {
+                string resultsPage = Encoding.GetEncoding(1252).GetString(pdfReader.GetPageContent(pdfReader.NumberOfPages));
+                Assert.Contains("(DOE)", resultsPage);
+                Assert.Contains("(DOUGH)", resultsPage);
+            }
+            finally
+            {
+                pdfReader.Close();
+            }
+        }
+
+        [Fact]
+        public void Main_WithoutLicence_StopsInValidateLicenseBeforeTheCommand()
+        {
+            File.WriteAllText(Path.Combine(_root, "source", "adt.hl7"), ADT_1);
+            string result = Path.Combine(_root, "result.txt");
+            var error = new StringWriter();
+            TextWriter standardError = Console.Error;
+            ApplicationCode applicationCode = ApplicationContext.Instance.ApplicationCode;
+            Console.SetError(error);
+            try
+            {
+                ConsoleProgram.GetMethod("Main", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { new[] { "Convert-XML-To-HL7", Path.Combine(_root, "source"), "-r", result } });
+            }
+            finally
+            {
+                Console.SetError(standardError);
+                // The console marks the process as one without windows; the other tests run as the GUI programs.
+                ApplicationContext.Instance.IsNotExecutable = false;
+                ApplicationContext.Instance.ApplicationCode = applicationCode;
+            }
+
+            Assert.StartsWith("The license key cannot be validated.", error.ToString());
+            Assert.False(File.Exists(result));
+        }
+
+        /// <summary>
+        /// The console's Program (internal to its executable).
+        /// </summary>
+        private static readonly Type ConsoleProgram = Assembly.Load("Almevan.Workgroup.Console").GetType("Almevan.Workgroup.Console.Program", true);
+
         /// <summary>
         /// Runs the command line through the dispatcher with the commands of the console.
         /// </summary>
         private static void Dispatch(params string[] args)
         {
             var dispatcher = new CommandDispatcherService(log4net.LogManager.GetLogger(typeof(WorkgroupConsoleCommandTests)));
-            dispatcher.WithCommands(new List<ICommand> { new ConvertHL7ToXMLCommand(), new ConvertXMLToHL7Command(), new DeIdentifyHL7Command(), new DeIdentifyXmlCommand(), new ExecuteTestCommand(), new SearchAndFilterHL7Command() });
+            dispatcher.WithCommands((IList<ICommand>)ConsoleProgram.GetField("_commands", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null));
             dispatcher.DispatchCommand(args);
         }
     }

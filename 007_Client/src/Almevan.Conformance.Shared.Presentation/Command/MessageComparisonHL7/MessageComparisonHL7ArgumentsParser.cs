@@ -60,6 +60,8 @@ namespace Almevan.Conformance.Shared.Presentation.Command.MessageComparisonHL7 {
 
                         var reportType = DocumentPackageTypeUtil.GetDocumentPackageTypeFromName(
                             messageComparisonHL7Arguments.ReportPath);
+                        // The file name gives the library's types (PDF, Spreadsheet); the report is built by Pdf and Excel.
+                        reportType = reportType == DocumentPackageType.PDF ? DocumentPackageType.Pdf : reportType == DocumentPackageType.Spreadsheet ? DocumentPackageType.Excel : reportType;
 
                         ValidateReportType(messageComparisonHL7Arguments.ReportPath, reportType);
 
