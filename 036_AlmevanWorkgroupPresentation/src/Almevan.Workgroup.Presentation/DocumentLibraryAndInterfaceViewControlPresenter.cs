@@ -391,7 +391,7 @@ namespace Almevan.Workgroup.Presentation
         {
             try
             {
-                _documentLibraryPresenter.OpenReverseEngineering(null);
+                _documentLibraryPresenter.OpenReverseEngineering((MenuEntryEventArgs)null);
             }
             catch (Exception ex)
             {

@@ -228,7 +228,7 @@ namespace Almevan.Conformance.Presentation
             {
                 if (_documentLibraryControlPresenter != null)
                 {
-                    _documentLibraryControlPresenter.OpenReverseEngineering(null);
+                    _documentLibraryControlPresenter.OpenReverseEngineering((MenuEntryEventArgs)null);
                 }
             }
             catch (Exception ex)
