@@ -139,6 +139,30 @@ namespace Almevan.Conformance.Shared
             CloseDialog(ref _configureFilterElementDialog);
         }
 
+        public GapAnalysisFiltersSelectorControlPresenter ShowGapAnalysisFiltersSelector(Form owner, string formTitle)
+        {
+            var presenter = new GapAnalysisFiltersSelectorControlPresenter();
+            var control = new GapAnalysisFiltersSelectorControl(presenter);
+            ShowDialog(owner, formTitle, control);
+            return presenter;
+        }
+
+        public GapAnalysisFilterControlPresenter ShowGapAnalysisFilter(GapAnalysisResultControl master)
+        {
+            var presenter = new GapAnalysisFilterControlPresenter();
+            var control = new GapAnalysisFilterControl(presenter);
+            master.AddSpecificationFilter(control);
+            return presenter;
+        }
+
+        public GapAnalysisDifferenceFilterControlPresenter ShowGapAnalysisDifferenceFilter(Form owner, string formTitle)
+        {
+            var presenter = new GapAnalysisDifferenceFilterControlPresenter();
+            var control = new GapAnalysisDifferenceFilterControl(presenter);
+            ShowDialog(owner, formTitle, control);
+            return presenter;
+        }
+
         public LogFilterSelectorControlPresenter ShowLogFilterSelector(Form owner, string formTitle)
         {
             var presenter = new LogFilterSelectorControlPresenter();
@@ -238,6 +262,35 @@ namespace Almevan.Conformance.Shared
             var presenter = new ReverseEngineeringDataTypeCreatorPresenter();
             var view = new ReverseEngineeringDataTypeCreator(presenter);
             view.Show(owner);
+            return presenter;
+        }
+
+        public LibraryElementSelectorPresenter ShowLibraryElementSelector(Form owner, LibraryElementSelectorModel data)
+        {
+            var presenter = new LibraryElementSelectorPresenter(data);
+            var view = new LibraryElementSelector(presenter);
+            view.ShowModal(owner);
+            return presenter;
+        }
+
+        public ProfileEditorControlPresenter ShowProfileEditor(Form owner, string formTitle)
+        {
+            var presenter = new ProfileEditorControlPresenter();
+            var control = new ProfileEditorControl(presenter);
+            ShowDialog(owner, formTitle, control);
+            return presenter;
+        }
+
+        public LibraryEditorPresenter ShowLibraryEditor(Form owner, bool modal)
+        {
+            var presenter = new LibraryEditorPresenter();
+            var control = new LibraryEditor(presenter);
+            Form dialog = ShowDialog(owner, null, control);
+            if (modal)
+            {
+                dialog.Hide();
+                dialog.ShowDialog(owner);
+            }
             return presenter;
         }
 
