@@ -46,6 +46,39 @@ namespace Almevan.Tests
             Assert.True(form.IsDisposed);
         }
 
+        [Fact]
+        public void Conformance_WithoutLicence_StopsAtRegistrationAndCloses()
+        {
+            ApplicationContext.Instance.ApplicationCode = ApplicationCode.Conformance_Editor;
+            ApplicationContext.Instance.StartApplicationArgs = new string[0];
+            Form form = Almevan.Conformance.NavigationManager.Instance.ShowMain();
+
+            Assert.True(RunUntilRegistrationCancelled(form));
+            Assert.True(form.IsDisposed);
+        }
+
+        [Fact]
+        public void Reader_WithoutLicence_StopsAtRegistrationAndCloses()
+        {
+            ApplicationContext.Instance.ApplicationCode = ApplicationCode.Reader;
+            ApplicationContext.Instance.StartApplicationArgs = new string[0];
+            Form form = Almevan.Reader.NavigationManager.Instance.ShowMain();
+
+            Assert.True(RunUntilRegistrationCancelled(form));
+            Assert.True(form.IsDisposed);
+        }
+
+        [Fact]
+        public void Workgroup_WithoutLicence_StopsAtRegistrationAndCloses()
+        {
+            ApplicationContext.Instance.ApplicationCode = ApplicationCode.Workgroup;
+            ApplicationContext.Instance.StartApplicationArgs = new string[0];
+            Form form = Almevan.Workgroup.NavigationManager.Instance.ShowMain();
+
+            Assert.True(RunUntilRegistrationCancelled(form));
+            Assert.True(form.IsDisposed);
+        }
+
         /// <summary>
         /// Runs the main form as Program does; the user cancels the registration dialog when it opens.
         /// Returns whether the dialog opened.
