@@ -1,17 +1,27 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.IO.Compression;
 using System.Linq;
+using System.Reflection;
+using System.Text;
+using System.Xml.Linq;
 using Almevan.Shared;
 using Almevan.Shared.Commands;
 using Almevan.Shared.HL7;
+using Almevan.Shared.HL7.Commands.ConvertHL7ToXML;
 using Almevan.Shared.HL7.Commands.ConvertXMLToHL7;
 using Almevan.Shared.HL7.Commands.DeIdentifyHL7;
 using Almevan.Shared.HL7.Commands.SearchAndFilterHL7;
+using Almevan.Shared.HL7.Specification;
 using Almevan.Shared.HL7.Util;
 using Almevan.Shared.Service;
 using Almevan.Shared.Util;
 using Almevan.Shared.Xml.Commands.DeIdentifyXml;
+using Almevan.Test.BusinessObject;
+using Almevan.Test.BusinessObject.Util;
+using Almevan.Test.Shared.Presentation.Command.ExecuteTest;
+using iTextSharp.text.pdf;
 using Xunit;
 
 namespace Almevan.Tests
@@ -108,13 +118,112 @@ namespace Almevan.Tests
             Assert.Contains("123456", result);
         }
 
+        [Fact]
+        public void ConvertHL7ToXml_WritesOneXmlDocumentPerMessage()
+        {
+            File.WriteAllText(Path.Combine(_root, "source", "adt.hl7"), ADT_1 + "\n" + ADT_2);
+            string profile = Path.Combine(_root, "profile.cxp");
+            using (var stream = File.Create(profile))
+            {
+                SpecificationDefinitionUtil.SaveSpecificationDefinitionPackage(new SpecificationDefinition(), stream);
+            }
+
+            Dispatch("Convert-HL7-To-XML", Path.Combine(_root, "source"), "-cp", profile, "-r", Path.Combine(_root, "results"));
+
+            string first = File.ReadAllText(Path.Combine(_root, "results", "result_1.xml"));
+            Assert.Contains("<MSH.10>MSG0001</MSH.10>", first);
+            Assert.Contains("<PID.5><PID.5.1>DOE</PID.5.1><PID.5.2>JOHN</PID.5.2></PID.5>", first);
+            Assert.Contains("<MSH.10>MSG0002</MSH.10>", File.ReadAllText(Path.Combine(_root, "results", "result_2.xml")));
+            Assert.False(File.Exists(Path.Combine(_root, "results", "result_3.xml")));
+        }
+
+        [Fact]
+        public void ExecuteTest_RunsTheSuiteWithoutTheSkippedTaskAndCountsBothInTheExcelReport()
+        {
+            var action = new ActionDefinition { Name = "Action" };
+            action.Tasks.Add(new JavascriptTaskDefinition { Name = "Send", JsScript = new JsScript { Script = "callback('ADT^A01 sent');" } });
+            action.Tasks.Add(new JavascriptTaskDefinition { Name = "Skipped", JsScript = new JsScript { Script = "callback('skipped task ran');" } });
+            var scenario = new ScenarioDefinition { Name = "Scenario" };
+            scenario.Actions.Add(action);
+            var suite = new ScenarioSuiteDefinition { Name = "Suite" };
+            suite.Scenarios.Add(scenario);
+            string suitePath = Path.Combine(_root, "suite.cxs");
+            ScenarioSuiteUtil.SaveScenarioSuite(suitePath, suite);
+            string report = Path.Combine(_root, "report.xlsx");
+
+            Dispatch("Execute-Test", suitePath, "-r", "y", "-rp", report, "-skip", "Scenario/Action/Skipped");
+
+            XDocument summary;
+            using (var archive = new ZipArchive(File.OpenRead(report)))
+            {
+                summary = XDocument.Load(archive.GetEntry("xl/worksheets/sheet1.xml").Open());
+            }
+            // Summary row of the tasks: name, total, succeeded, failed, skipped.
+            XElement taskRow = summary.Descendants().Single(e => e.Name.LocalName == "row" && (string)e.Attribute("r") == "7");
+            Assert.Equal(new[] { "Task", "2", "1", "0", "1" }, taskRow.Descendants().Where(e => e.Name.LocalName == "v").Select(e => e.Value));
+        }
+
+        [Fact]
+        public void MessageComparisonHL7_WritesThePdfReportOfTheDifferingField()
+        {
+            string log1 = Path.Combine(_root, "reference.hl7");
+            string log2 = Path.Combine(_root, "compared.hl7");
+            File.WriteAllText(log1, ADT_1);
+            File.WriteAllText(log2, ADT_1.Replace("DOE^JOHN", "DOUGH^JOHN"));
+            string report = Path.Combine(_root, "report.pdf");
+
+            Dispatch("Message-Comparison-HL7", log1, log2, "-r", report);
+
+            var pdfReader = new PdfReader(report);
+            try
+            {
+                string resultsPage = Encoding.GetEncoding(1252).GetString(pdfReader.GetPageContent(pdfReader.NumberOfPages));
+                Assert.Contains("(DOE)", resultsPage);
+                Assert.Contains("(DOUGH)", resultsPage);
+            }
+            finally
+            {
+                pdfReader.Close();
+            }
+        }
+
+        [Fact]
+        public void Main_WithoutLicence_StopsInValidateLicenseBeforeTheCommand()
+        {
+            File.WriteAllText(Path.Combine(_root, "source", "adt.hl7"), ADT_1);
+            string result = Path.Combine(_root, "result.txt");
+            var error = new StringWriter();
+            TextWriter standardError = Console.Error;
+            ApplicationCode applicationCode = ApplicationContext.Instance.ApplicationCode;
+            Console.SetError(error);
+            try
+            {
+                ConsoleProgram.GetMethod("Main", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { new[] { "Convert-XML-To-HL7", Path.Combine(_root, "source"), "-r", result } });
+            }
+            finally
+            {
+                Console.SetError(standardError);
+                // The console marks the process as one without windows; the other tests run as the GUI programs.
+                ApplicationContext.Instance.IsNotExecutable = false;
+                ApplicationContext.Instance.ApplicationCode = applicationCode;
+            }
+
+            Assert.StartsWith("The license key cannot be validated.", error.ToString());
+            Assert.False(File.Exists(result));
+        }
+
+        /// <summary>
+        /// The console's Program (internal to its executable).
+        /// </summary>
+        private static readonly Type ConsoleProgram = Assembly.Load("Almevan.Workgroup.Console").GetType("Almevan.Workgroup.Console.Program", true);
+
         /// <summary>
         /// Runs the command line through the dispatcher with the commands of the console.
         /// </summary>
         private static void Dispatch(params string[] args)
         {
             var dispatcher = new CommandDispatcherService(log4net.LogManager.GetLogger(typeof(WorkgroupConsoleCommandTests)));
-            dispatcher.WithCommands(new List<ICommand> { new ConvertXMLToHL7Command(), new DeIdentifyHL7Command(), new DeIdentifyXmlCommand(), new SearchAndFilterHL7Command() });
+            dispatcher.WithCommands((IList<ICommand>)ConsoleProgram.GetField("_commands", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null));
             dispatcher.DispatchCommand(args);
         }
     }

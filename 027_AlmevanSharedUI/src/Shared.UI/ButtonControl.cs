@@ -12,6 +12,7 @@ namespace Almevan.Shared.UI
                 DialogBox = Normal,
                 Standard = Normal,
                 Confirm = Highlight,
+                Positive = Primary,
                 Dialog = DialogBox,
                 LittleDotNet = Normal
     }

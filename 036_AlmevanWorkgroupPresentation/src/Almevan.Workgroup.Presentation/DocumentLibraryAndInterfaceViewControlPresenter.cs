@@ -201,7 +201,7 @@ namespace Almevan.Workgroup.Presentation
 
         public bool Close()
         {
-            Context.Instance.DocumentLibraryRoot = null;
+            Almevan.Shared.UI.Presentation.Context.Instance.DocumentLibraryRoot = null;
             return true;
         }
 
@@ -391,7 +391,7 @@ namespace Almevan.Workgroup.Presentation
         {
             try
             {
-                _documentLibraryPresenter.OpenReverseEngineering(null);
+                _documentLibraryPresenter.OpenReverseEngineering((MenuEntryEventArgs)null);
             }
             catch (Exception ex)
             {

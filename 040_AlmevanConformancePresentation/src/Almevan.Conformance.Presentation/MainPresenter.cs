@@ -7,6 +7,7 @@ using System;
 using System.Diagnostics;
 using System.Resources;
 using System.Windows.Forms;
+using ApplicationContext = Almevan.Shared.ApplicationContext;
 
 namespace Almevan.Conformance.Presentation
 {
@@ -227,7 +228,7 @@ namespace Almevan.Conformance.Presentation
             {
                 if (_documentLibraryControlPresenter != null)
                 {
-                    _documentLibraryControlPresenter.OpenReverseEngineering(null);
+                    _documentLibraryControlPresenter.OpenReverseEngineering((MenuEntryEventArgs)null);
                 }
             }
             catch (Exception ex)
