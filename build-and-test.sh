@@ -7,22 +7,23 @@ cd "$(dirname "$0")"
 dotnet build Almevan.sln -nologo -v q || { echo "0 passed, 1 failed"; exit 1; }
 
 # The runner runs from the tests' folder, so that it is the program whose Connectors/ folder ConnectorUtil scans.
-# The tests run one at a time: Mono's Windows Forms driver serves the forms of one thread at a time.
 cp -u "$HOME"/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/* tests/Almevan.Tests/bin/
-result="$(mktemp -d)/results.xml"
-xvfb-run -a mono tests/Almevan.Tests/bin/xunit.console.exe tests/Almevan.Tests/bin/Almevan.Tests.dll -noshadow -parallel none -xml "$result"
-status=$?
+# Each test class runs in a runner of its own: Mono's Windows Forms driver keeps the forms of the first thread that made one.
+results="$(mktemp -d)"
+status=0
+for class in $(grep -ho "public class [A-Za-z0-9]*Tests\b" tests/Almevan.Tests/*.cs | awk '{print $3}' | sort -u); do
+    timeout 120 xvfb-run -a mono tests/Almevan.Tests/bin/xunit.console.exe tests/Almevan.Tests/bin/Almevan.Tests.dll \
+        -noshadow -parallel none -class "Almevan.Tests.$class" -xml "$results/$class.xml" || { status=1; [ -f "$results/$class.xml" ] || echo "$class did not finish" > "$results/$class.failed"; }
+done
 
-if [ -f "$result" ]; then
-    python3 - "$result" <<'PY'
-import sys, xml.etree.ElementTree as ET
-root = ET.parse(sys.argv[1]).getroot()
-passed = sum(int(a.get("passed", 0)) for a in root.iter("assembly"))
-failed = sum(int(a.get("failed", 0)) + int(a.get("errors", 0)) for a in root.iter("assembly"))
+python3 - "$results" <<'PY'
+import sys, os, glob, xml.etree.ElementTree as ET
+passed = failed = 0
+for f in glob.glob(os.path.join(sys.argv[1], "*.xml")):
+    for a in ET.parse(f).getroot().iter("assembly"):
+        passed += int(a.get("passed", 0))
+        failed += int(a.get("failed", 0)) + int(a.get("errors", 0))
+failed += len(glob.glob(os.path.join(sys.argv[1], "*.failed")))
 print("%d passed, %d failed" % (passed, failed))
 PY
-else
-    echo "0 passed, 1 failed"
-    status=1
-fi
 exit $status

@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using System.Windows.Forms;
 using Almevan.Shared;
@@ -86,6 +87,8 @@ namespace Almevan.Tests
         private static bool RunUntilRegistrationCancelled(Form form)
         {
             bool registrationShown = false;
+            string timedOut = null;
+            DateTime end = DateTime.Now.AddSeconds(30);
             using (var timer = new Timer { Interval = 200 })
             {
                 timer.Tick += (sender, e) =>
@@ -96,10 +99,21 @@ namespace Almevan.Tests
                         registrationShown = true;
                         registration.Close();
                     }
+                    else if (DateTime.Now > end)
+                    {
+                        // No registration step: fail instead of waiting on whatever window is open.
+                        string open = string.Join(", ", Application.OpenForms.Cast<Form>().Select(f => f.GetType().Name + " '" + f.Text + "'"));
+                        foreach (Form other in Application.OpenForms.Cast<Form>().ToList())
+                        {
+                            other.Dispose();
+                        }
+                        timedOut = "No registration step; open windows: " + open;
+                    }
                 };
                 timer.Start();
                 Application.Run(form);
             }
+            Assert.True(timedOut == null, timedOut);
             return registrationShown;
         }
     }
