@@ -1,92 +1,32 @@
-using System;
-using System.Drawing;
-using System.Windows.Forms;
 using Almevan.Conformance.Shared.Presentation;
 using Almevan.Conformance.Shared.Resources;
-using Almevan.Shared;
 using Almevan.Shared.HL7;
-using Almevan.Shared.UI;
-using Button = Almevan.Shared.UI.Button;
 
 namespace Almevan.Conformance.Shared
 {
     /// <summary>
     /// Dialog of the filter elements: whether all the filter elements are shown.
     /// </summary>
-    public class ConfigureFilterElement : BaseControl, IConfigureFilterElementView
+    public class ConfigureFilterElement : GapAnalysisOptionControl, IConfigureFilterElementView
     {
         #region Members
 
         private readonly ConfigureFilterElementPresenter _presenter;
-        private GapAnalysisOptions _gapAnalysisOptions;
-        private CheckBox chkShowAllFilterElements;
-        private Button btnOk;
-        private Button btnCancel;
-
-        #endregion
-
-        #region Events
-
-        public event EventHandler<ObjectEventArgs> Ok_Clicked;
-        public event EventHandler<EventArgs> Cancel_Clicked;
 
         #endregion
 
         #region Constructors
 
         public ConfigureFilterElement(ConfigureFilterElementPresenter presenter)
+            : base(GapAnalysisOptions.ShowAllFilterElements, "Show all the filter elements")
         {
             _presenter = presenter;
-            InitializeComponent();
             _presenter.RegisterView(this, Resource.ResourceManager);
         }
 
         #endregion
 
-        #region Properties
-
-        /// <summary>
-        /// Gets or sets the options of the gap analysis; the check box shows and sets the show-all-filter-elements flag.
-        /// </summary>
-        public GapAnalysisOptions GapAnalysisOptions
-        {
-            get
-            {
-                return chkShowAllFilterElements.Checked ? _gapAnalysisOptions | GapAnalysisOptions.ShowAllFilterElements : _gapAnalysisOptions & ~GapAnalysisOptions.ShowAllFilterElements;
-            }
-            set
-            {
-                _gapAnalysisOptions = value;
-                chkShowAllFilterElements.Checked = (value & GapAnalysisOptions.ShowAllFilterElements) == GapAnalysisOptions.ShowAllFilterElements;
-            }
-        }
-
-        #endregion
-
         #region Methods
-
-        private void InitializeComponent()
-        {
-            chkShowAllFilterElements = new CheckBox { Text = "Show all the filter elements", AutoSize = true, Location = new Point(12, 12) };
-            btnOk = new Button { Text = "OK", Anchor = AnchorStyles.Bottom | AnchorStyles.Right, Location = new Point(134, 52), Size = new Size(75, 25) };
-            btnCancel = new Button { Text = "Cancel", Anchor = AnchorStyles.Bottom | AnchorStyles.Right, Location = new Point(215, 52), Size = new Size(75, 25) };
-            btnOk.Click += btnOk_Click;
-            btnCancel.Click += btnCancel_Click;
-            Controls.Add(chkShowAllFilterElements);
-            Controls.Add(btnOk);
-            Controls.Add(btnCancel);
-            Size = new Size(302, 89);
-        }
-
-        private void btnOk_Click(object sender, EventArgs e)
-        {
-            Ok_Clicked?.Invoke(this, new ObjectEventArgs(GapAnalysisOptions));
-        }
-
-        private void btnCancel_Click(object sender, EventArgs e)
-        {
-            Cancel_Clicked?.Invoke(this, e);
-        }
 
         protected override void Dispose(bool disposing)
         {

@@ -20,10 +20,8 @@ namespace Almevan.Conformance.Shared
         #region Members
 
         private readonly DocumentLibraryControlPresenter _presenter;
-        private readonly Dictionary<string, ToolStripButton> _buttons = new Dictionary<string, ToolStripButton>();
-        private readonly ToolStrip _toolStrip = new ToolStrip();
+        private readonly CommandToolStrip _toolStrip = new CommandToolStrip();
         private readonly TreeView _treeView = new TreeView();
-        private readonly TreeView _secondTreeView = new TreeView();
         private readonly FlowLayoutPanel _detailPanel = new FlowLayoutPanel();
         private bool _noLibraryVisible;
         private string _searchText;
@@ -104,7 +102,7 @@ namespace Almevan.Conformance.Shared
 
         public bool RenameEnabled
         {
-            set { SetEnabled("Rename_Clicked", value); }
+            set { _toolStrip.SetEnabled("Rename_Clicked", value); }
         }
 
         public DocumentSelectionTreeModel DocumentSelectionTree
@@ -273,26 +271,9 @@ namespace Almevan.Conformance.Shared
             return new SpecificationFilterSelectorPresenter();
         }
 
-        private void SetEnabled(string eventName, bool enabled)
-        {
-            ToolStripButton button;
-            if (_buttons.TryGetValue(eventName, out button))
-            {
-                button.Enabled = enabled;
-            }
-        }
-
         private void AddDetail(Control control)
         {
             _detailPanel.Controls.Add(control);
-        }
-
-        private void AddButton(string eventName, Action onClick)
-        {
-            var button = new ToolStripButton(eventName.Replace("_Clicked", string.Empty).Replace("_", " "));
-            button.Click += (sender, e) => onClick();
-            _buttons[eventName] = button;
-            _toolStrip.Items.Add(button);
         }
 
         private void InitializeComponent()
@@ -301,8 +282,6 @@ namespace Almevan.Conformance.Shared
             _treeView.Dock = DockStyle.Left;
             _treeView.Width = 250;
             _treeView.HideSelection = false;
-            _secondTreeView.Dock = DockStyle.Left;
-            _secondTreeView.Width = 250;
             _detailPanel.Dock = DockStyle.Fill;
             _detailPanel.AutoScroll = true;
             _toolStrip.Dock = DockStyle.Top;
@@ -314,8 +293,8 @@ namespace Almevan.Conformance.Shared
             _treeView.NodeMouseDoubleClick += (sender, e) => { if (Library_NodeMouseDoubleClick != null) Library_NodeMouseDoubleClick(this, new ObjectEventArgs(e.Node)); };
             _treeView.AfterLabelEdit += (sender, e) => { if (Library_AfterLabelEdit != null) Library_AfterLabelEdit(this, e); };
             _treeView.KeyDown += (sender, e) => { if (Library_KeyDown != null) Library_KeyDown(this, e); };
-            AddButton("OpenLibrary_Clicked", () => { if (OpenLibrary_Clicked != null) OpenLibrary_Clicked(this, EventArgs.Empty); });
-            AddButton("ChangeShortcutPath_Clicked", () => { if (ChangeShortcutPath_Clicked != null) ChangeShortcutPath_Clicked(this, EventArgs.Empty); });
+            _toolStrip.AddButton("OpenLibrary_Clicked", () => { if (OpenLibrary_Clicked != null) OpenLibrary_Clicked(this, EventArgs.Empty); });
+            _toolStrip.AddButton("ChangeShortcutPath_Clicked", () => { if (ChangeShortcutPath_Clicked != null) ChangeShortcutPath_Clicked(this, EventArgs.Empty); });
             Controls.Add(_detailPanel);
             Controls.Add(_treeView);
             Controls.Add(_toolStrip);

@@ -19,8 +19,7 @@ namespace Almevan.Conformance.Shared
         #region Members
 
         private readonly LibraryEditorPresenter _presenter;
-        private readonly Dictionary<string, ToolStripButton> _buttons = new Dictionary<string, ToolStripButton>();
-        private readonly ToolStrip _toolStrip = new ToolStrip();
+        private readonly CommandToolStrip _toolStrip = new CommandToolStrip();
         private readonly TreeView _treeView = new TreeView();
         private readonly TreeView _secondTreeView = new TreeView();
         private readonly FlowLayoutPanel _detailPanel = new FlowLayoutPanel();
@@ -89,122 +88,122 @@ namespace Almevan.Conformance.Shared
 
         public bool ImportElementEnabled
         {
-            set { SetEnabled("ImportElement_Clicked", value); }
+            set { _toolStrip.SetEnabled("ImportElement_Clicked", value); }
         }
 
         public bool Segment_AddSegmentEnabled
         {
-            set { SetEnabled("Segment_AddSegment_Clicked", value); }
+            set { _toolStrip.SetEnabled("Segment_AddSegment_Clicked", value); }
         }
 
         public bool Segment_AddFieldEnabled
         {
-            set { SetEnabled("Segment_AddField_Clicked", value); }
+            set { _toolStrip.SetEnabled("Segment_AddField_Clicked", value); }
         }
 
         public bool Segment_AddComponentEnabled
         {
-            set { SetEnabled("Segment_AddComponent_Clicked", value); }
+            set { _toolStrip.SetEnabled("Segment_AddComponent_Clicked", value); }
         }
 
         public bool Segment_AddSubComponentEnabled
         {
-            set { SetEnabled("Segment_AddSubComponent_Clicked", value); }
+            set { _toolStrip.SetEnabled("Segment_AddSubComponent_Clicked", value); }
         }
 
         public bool Segment_DataTableEnabled
         {
-            set { SetEnabled("Segment_DataTable_Clicked", value); }
+            set { _toolStrip.SetEnabled("Segment_DataTable_Clicked", value); }
         }
 
         public bool Segment_OpenCustomTemplateEditorEnabled
         {
-            set { SetEnabled("Segment_OpenCustomTemplateEditor_Clicked", value); }
+            set { _toolStrip.SetEnabled("Segment_OpenCustomTemplateEditor_Clicked", value); }
         }
 
         public bool Segment_FindEnabled
         {
-            set { SetEnabled("Segment_Find_Clicked", value); }
+            set { _toolStrip.SetEnabled("Segment_Find_Clicked", value); }
         }
 
         public bool Segment_ReplaceEnabled
         {
-            set { SetEnabled("Segment_Replace_Clicked", value); }
+            set { _toolStrip.SetEnabled("Segment_Replace_Clicked", value); }
         }
 
         public bool Segment_CopyEnabled
         {
-            set { SetEnabled("Segment_Copy_Clicked", value); }
+            set { _toolStrip.SetEnabled("Segment_Copy_Clicked", value); }
         }
 
         public bool Segment_PasteEnabled
         {
-            set { SetEnabled("Segment_Paste_Clicked", value); }
+            set { _toolStrip.SetEnabled("Segment_Paste_Clicked", value); }
         }
 
         public bool Segment_RenameEnabled
         {
-            set { SetEnabled("Segment_Rename_Clicked", value); }
+            set { _toolStrip.SetEnabled("Segment_Rename_Clicked", value); }
         }
 
         public bool Segment_DeleteEnabled
         {
-            set { SetEnabled("Segment_Delete_Clicked", value); }
+            set { _toolStrip.SetEnabled("Segment_Delete_Clicked", value); }
         }
 
         public bool DataType_AddFieldEnabled
         {
-            set { SetEnabled("DataType_AddField_Clicked", value); }
+            set { _toolStrip.SetEnabled("DataType_AddField_Clicked", value); }
         }
 
         public bool DataType_AddComponentEnabled
         {
-            set { SetEnabled("DataType_AddComponent_Clicked", value); }
+            set { _toolStrip.SetEnabled("DataType_AddComponent_Clicked", value); }
         }
 
         public bool DataType_AddSubComponentEnabled
         {
-            set { SetEnabled("DataType_AddSubComponent_Clicked", value); }
+            set { _toolStrip.SetEnabled("DataType_AddSubComponent_Clicked", value); }
         }
 
         public bool DataType_DataTableEnabled
         {
-            set { SetEnabled("DataType_DataTable_Clicked", value); }
+            set { _toolStrip.SetEnabled("DataType_DataTable_Clicked", value); }
         }
 
         public bool DataType_OpenCustomTemplateEditorEnabled
         {
-            set { SetEnabled("DataType_OpenCustomTemplateEditor_Clicked", value); }
+            set { _toolStrip.SetEnabled("DataType_OpenCustomTemplateEditor_Clicked", value); }
         }
 
         public bool DataType_FindEnabled
         {
-            set { SetEnabled("DataType_Find_Clicked", value); }
+            set { _toolStrip.SetEnabled("DataType_Find_Clicked", value); }
         }
 
         public bool DataType_ReplaceEnabled
         {
-            set { SetEnabled("DataType_Replace_Clicked", value); }
+            set { _toolStrip.SetEnabled("DataType_Replace_Clicked", value); }
         }
 
         public bool DataType_CopyEnabled
         {
-            set { SetEnabled("DataType_Copy_Clicked", value); }
+            set { _toolStrip.SetEnabled("DataType_Copy_Clicked", value); }
         }
 
         public bool DataType_PasteEnabled
         {
-            set { SetEnabled("DataType_Paste_Clicked", value); }
+            set { _toolStrip.SetEnabled("DataType_Paste_Clicked", value); }
         }
 
         public bool DataType_RenameEnabled
         {
-            set { SetEnabled("DataType_Rename_Clicked", value); }
+            set { _toolStrip.SetEnabled("DataType_Rename_Clicked", value); }
         }
 
         public bool DataType_DeleteEnabled
         {
-            set { SetEnabled("DataType_Delete_Clicked", value); }
+            set { _toolStrip.SetEnabled("DataType_Delete_Clicked", value); }
         }
 
         public LibraryEditorModel LibraryEditorData
@@ -396,26 +395,9 @@ namespace Almevan.Conformance.Shared
             return new ImportFieldsControlPresenter();
         }
 
-        private void SetEnabled(string eventName, bool enabled)
-        {
-            ToolStripButton button;
-            if (_buttons.TryGetValue(eventName, out button))
-            {
-                button.Enabled = enabled;
-            }
-        }
-
         private void AddDetail(Control control)
         {
             _detailPanel.Controls.Add(control);
-        }
-
-        private void AddButton(string eventName, Action onClick)
-        {
-            var button = new ToolStripButton(eventName.Replace("_Clicked", string.Empty).Replace("_", " "));
-            button.Click += (sender, e) => onClick();
-            _buttons[eventName] = button;
-            _toolStrip.Items.Add(button);
         }
 
         private void InitializeComponent()
@@ -429,28 +411,28 @@ namespace Almevan.Conformance.Shared
             _detailPanel.Dock = DockStyle.Fill;
             _detailPanel.AutoScroll = true;
             _toolStrip.Dock = DockStyle.Top;
-            AddButton("Segment_AddSegment_Clicked", () => { if (Segment_AddSegment_Clicked != null) Segment_AddSegment_Clicked(this, EventArgs.Empty); });
-            AddButton("Segment_AddField_Clicked", () => { if (Segment_AddField_Clicked != null) Segment_AddField_Clicked(this, EventArgs.Empty); });
-            AddButton("Segment_AddComponent_Clicked", () => { if (Segment_AddComponent_Clicked != null) Segment_AddComponent_Clicked(this, EventArgs.Empty); });
-            AddButton("Segment_AddSubComponent_Clicked", () => { if (Segment_AddSubComponent_Clicked != null) Segment_AddSubComponent_Clicked(this, EventArgs.Empty); });
-            AddButton("Segment_Copy_Clicked", () => { if (Segment_Copy_Clicked != null) Segment_Copy_Clicked(this, EventArgs.Empty); });
-            AddButton("Segment_Paste_Clicked", () => { if (Segment_Paste_Clicked != null) Segment_Paste_Clicked(this, EventArgs.Empty); });
-            AddButton("Segment_Rename_Clicked", () => { if (Segment_Rename_Clicked != null) Segment_Rename_Clicked(this, EventArgs.Empty); });
-            AddButton("Segment_Delete_Clicked", () => { if (Segment_Delete_Clicked != null) Segment_Delete_Clicked(this, EventArgs.Empty); });
-            AddButton("DataType_AddField_Clicked", () => { if (DataType_AddField_Clicked != null) DataType_AddField_Clicked(this, EventArgs.Empty); });
-            AddButton("DataType_AddComponent_Clicked", () => { if (DataType_AddComponent_Clicked != null) DataType_AddComponent_Clicked(this, EventArgs.Empty); });
-            AddButton("DataType_AddSubComponent_Clicked", () => { if (DataType_AddSubComponent_Clicked != null) DataType_AddSubComponent_Clicked(this, EventArgs.Empty); });
-            AddButton("DataType_Copy_Clicked", () => { if (DataType_Copy_Clicked != null) DataType_Copy_Clicked(this, EventArgs.Empty); });
-            AddButton("DataType_Paste_Clicked", () => { if (DataType_Paste_Clicked != null) DataType_Paste_Clicked(this, EventArgs.Empty); });
-            AddButton("DataType_Rename_Clicked", () => { if (DataType_Rename_Clicked != null) DataType_Rename_Clicked(this, EventArgs.Empty); });
-            AddButton("DataType_Delete_Clicked", () => { if (DataType_Delete_Clicked != null) DataType_Delete_Clicked(this, EventArgs.Empty); });
-            AddButton("OpenTableEditor_Clicked", () => { if (OpenTableEditor_Clicked != null) OpenTableEditor_Clicked(this, EventArgs.Empty); });
-            AddButton("OpenCustomTemplateEditor_Clicked", () => { if (OpenCustomTemplateEditor_Clicked != null) OpenCustomTemplateEditor_Clicked(this, EventArgs.Empty); });
-            AddButton("Find_Clicked", () => { if (Find_Clicked != null) Find_Clicked(this, EventArgs.Empty); });
-            AddButton("Replace_Clicked", () => { if (Replace_Clicked != null) Replace_Clicked(this, EventArgs.Empty); });
-            AddButton("Ok_Clicked", () => { if (Ok_Clicked != null) Ok_Clicked(this, EventArgs.Empty); });
-            AddButton("Cancel_Clicked", () => { if (Cancel_Clicked != null) Cancel_Clicked(this, EventArgs.Empty); });
-            AddButton("Quit_Clicked", () => { if (Quit_Clicked != null) Quit_Clicked(this, EventArgs.Empty); });
+            _toolStrip.AddButton("Segment_AddSegment_Clicked", () => { if (Segment_AddSegment_Clicked != null) Segment_AddSegment_Clicked(this, EventArgs.Empty); });
+            _toolStrip.AddButton("Segment_AddField_Clicked", () => { if (Segment_AddField_Clicked != null) Segment_AddField_Clicked(this, EventArgs.Empty); });
+            _toolStrip.AddButton("Segment_AddComponent_Clicked", () => { if (Segment_AddComponent_Clicked != null) Segment_AddComponent_Clicked(this, EventArgs.Empty); });
+            _toolStrip.AddButton("Segment_AddSubComponent_Clicked", () => { if (Segment_AddSubComponent_Clicked != null) Segment_AddSubComponent_Clicked(this, EventArgs.Empty); });
+            _toolStrip.AddButton("Segment_Copy_Clicked", () => { if (Segment_Copy_Clicked != null) Segment_Copy_Clicked(this, EventArgs.Empty); });
+            _toolStrip.AddButton("Segment_Paste_Clicked", () => { if (Segment_Paste_Clicked != null) Segment_Paste_Clicked(this, EventArgs.Empty); });
+            _toolStrip.AddButton("Segment_Rename_Clicked", () => { if (Segment_Rename_Clicked != null) Segment_Rename_Clicked(this, EventArgs.Empty); });
+            _toolStrip.AddButton("Segment_Delete_Clicked", () => { if (Segment_Delete_Clicked != null) Segment_Delete_Clicked(this, EventArgs.Empty); });
+            _toolStrip.AddButton("DataType_AddField_Clicked", () => { if (DataType_AddField_Clicked != null) DataType_AddField_Clicked(this, EventArgs.Empty); });
+            _toolStrip.AddButton("DataType_AddComponent_Clicked", () => { if (DataType_AddComponent_Clicked != null) DataType_AddComponent_Clicked(this, EventArgs.Empty); });
+            _toolStrip.AddButton("DataType_AddSubComponent_Clicked", () => { if (DataType_AddSubComponent_Clicked != null) DataType_AddSubComponent_Clicked(this, EventArgs.Empty); });
+            _toolStrip.AddButton("DataType_Copy_Clicked", () => { if (DataType_Copy_Clicked != null) DataType_Copy_Clicked(this, EventArgs.Empty); });
+            _toolStrip.AddButton("DataType_Paste_Clicked", () => { if (DataType_Paste_Clicked != null) DataType_Paste_Clicked(this, EventArgs.Empty); });
+            _toolStrip.AddButton("DataType_Rename_Clicked", () => { if (DataType_Rename_Clicked != null) DataType_Rename_Clicked(this, EventArgs.Empty); });
+            _toolStrip.AddButton("DataType_Delete_Clicked", () => { if (DataType_Delete_Clicked != null) DataType_Delete_Clicked(this, EventArgs.Empty); });
+            _toolStrip.AddButton("OpenTableEditor_Clicked", () => { if (OpenTableEditor_Clicked != null) OpenTableEditor_Clicked(this, EventArgs.Empty); });
+            _toolStrip.AddButton("OpenCustomTemplateEditor_Clicked", () => { if (OpenCustomTemplateEditor_Clicked != null) OpenCustomTemplateEditor_Clicked(this, EventArgs.Empty); });
+            _toolStrip.AddButton("Find_Clicked", () => { if (Find_Clicked != null) Find_Clicked(this, EventArgs.Empty); });
+            _toolStrip.AddButton("Replace_Clicked", () => { if (Replace_Clicked != null) Replace_Clicked(this, EventArgs.Empty); });
+            _toolStrip.AddButton("Ok_Clicked", () => { if (Ok_Clicked != null) Ok_Clicked(this, EventArgs.Empty); });
+            _toolStrip.AddButton("Cancel_Clicked", () => { if (Cancel_Clicked != null) Cancel_Clicked(this, EventArgs.Empty); });
+            _toolStrip.AddButton("Quit_Clicked", () => { if (Quit_Clicked != null) Quit_Clicked(this, EventArgs.Empty); });
             Controls.Add(_detailPanel);
             Controls.Add(_secondTreeView);
             Controls.Add(_treeView);

@@ -18,10 +18,8 @@ namespace Almevan.Conformance.Shared
         #region Members
 
         private readonly ProfileEditorControlPresenter _presenter;
-        private readonly Dictionary<string, ToolStripButton> _buttons = new Dictionary<string, ToolStripButton>();
-        private readonly ToolStrip _toolStrip = new ToolStrip();
+        private readonly CommandToolStrip _toolStrip = new CommandToolStrip();
         private readonly TreeView _treeView = new TreeView();
-        private readonly TreeView _secondTreeView = new TreeView();
         private readonly FlowLayoutPanel _detailPanel = new FlowLayoutPanel();
         private SpecificationDefinitionTreeModel _specificationDefinitionTree;
         private List<String> _recentFiles;
@@ -73,22 +71,22 @@ namespace Almevan.Conformance.Shared
 
         public bool NewEnabled
         {
-            set { SetEnabled("New_Clicked", value); }
+            set { _toolStrip.SetEnabled("New_Clicked", value); }
         }
 
         public bool SaveEnabled
         {
-            set { SetEnabled("Save_Clicked", value); }
+            set { _toolStrip.SetEnabled("Save_Clicked", value); }
         }
 
         public bool SaveAsEnabled
         {
-            set { SetEnabled("SaveAs_Clicked", value); }
+            set { _toolStrip.SetEnabled("SaveAs_Clicked", value); }
         }
 
         public bool RenameEnabled
         {
-            set { SetEnabled("Rename_Clicked", value); }
+            set { _toolStrip.SetEnabled("Rename_Clicked", value); }
         }
 
         public DocumentSelectionTreeModel DocumentSelectionTree
@@ -238,26 +236,9 @@ namespace Almevan.Conformance.Shared
             return new SpecificationFilterSelectorPresenter();
         }
 
-        private void SetEnabled(string eventName, bool enabled)
-        {
-            ToolStripButton button;
-            if (_buttons.TryGetValue(eventName, out button))
-            {
-                button.Enabled = enabled;
-            }
-        }
-
         private void AddDetail(Control control)
         {
             _detailPanel.Controls.Add(control);
-        }
-
-        private void AddButton(string eventName, Action onClick)
-        {
-            var button = new ToolStripButton(eventName.Replace("_Clicked", string.Empty).Replace("_", " "));
-            button.Click += (sender, e) => onClick();
-            _buttons[eventName] = button;
-            _toolStrip.Items.Add(button);
         }
 
         private void InitializeComponent()
@@ -266,15 +247,13 @@ namespace Almevan.Conformance.Shared
             _treeView.Dock = DockStyle.Left;
             _treeView.Width = 250;
             _treeView.HideSelection = false;
-            _secondTreeView.Dock = DockStyle.Left;
-            _secondTreeView.Width = 250;
             _detailPanel.Dock = DockStyle.Fill;
             _detailPanel.AutoScroll = true;
             _toolStrip.Dock = DockStyle.Top;
-            AddButton("New_Clicked", () => { if (New_Clicked != null) New_Clicked(this, EventArgs.Empty); });
-            AddButton("Open_Clicked", () => { if (Open_Clicked != null) Open_Clicked(this, EventArgs.Empty); });
-            AddButton("Save_Clicked", () => { if (Save_Clicked != null) Save_Clicked(this, EventArgs.Empty); });
-            AddButton("SaveAs_Clicked", () => { if (SaveAs_Clicked != null) SaveAs_Clicked(this, EventArgs.Empty); });
+            _toolStrip.AddButton("New_Clicked", () => { if (New_Clicked != null) New_Clicked(this, EventArgs.Empty); });
+            _toolStrip.AddButton("Open_Clicked", () => { if (Open_Clicked != null) Open_Clicked(this, EventArgs.Empty); });
+            _toolStrip.AddButton("Save_Clicked", () => { if (Save_Clicked != null) Save_Clicked(this, EventArgs.Empty); });
+            _toolStrip.AddButton("SaveAs_Clicked", () => { if (SaveAs_Clicked != null) SaveAs_Clicked(this, EventArgs.Empty); });
             Controls.Add(_detailPanel);
             Controls.Add(_treeView);
             Controls.Add(_toolStrip);

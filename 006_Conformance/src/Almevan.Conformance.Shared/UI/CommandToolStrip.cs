@@ -1,0 +1,45 @@
+using System;
+using System.Collections.Generic;
+using System.Windows.Forms;
+
+namespace Almevan.Conformance.Shared
+{
+    /// <summary>
+    /// Tool strip of a view's commands: one button per view event, enabled or greyed out by the event's name.
+    /// </summary>
+    public class CommandToolStrip : ToolStrip
+    {
+        #region Members
+
+        private readonly Dictionary<string, ToolStripButton> _buttons = new Dictionary<string, ToolStripButton>();
+
+        #endregion
+
+        #region Methods
+
+        /// <summary>
+        /// Adds the button of a view event ("Save_Clicked" shows "Save").
+        /// </summary>
+        public void AddButton(string eventName, Action onClick)
+        {
+            var button = new ToolStripButton(eventName.Replace("_Clicked", string.Empty).Replace("_", " "));
+            button.Click += (sender, e) => onClick();
+            _buttons[eventName] = button;
+            Items.Add(button);
+        }
+
+        /// <summary>
+        /// Enables or greys out the button of a view event, if the view has one.
+        /// </summary>
+        public void SetEnabled(string eventName, bool enabled)
+        {
+            ToolStripButton button;
+            if (_buttons.TryGetValue(eventName, out button))
+            {
+                button.Enabled = enabled;
+            }
+        }
+
+        #endregion
+    }
+}
