@@ -11,21 +11,10 @@ namespace Almevan.AssetManagement.Shared.Presentation
     /// Editable model of a dataflow: the path of a message from system to system, one segment per hop.
     /// While a dataflow is being drawn its last segment may be open (no second item yet).
     /// </summary>
-    public class DataflowModel : INotifyPropertyChanging, INotifyPropertyChanged
+    public class DataflowModel : DiagramElementModel
     {
-        #region Constants
-
-        public const string PROPERTY_NAME = "Name";
-        public const string PROPERTY_DISPLAY_NAME = "DisplayName";
-        public const string PROPERTY_DESCRIPTION = "Description";
-
-        #endregion
-
         #region Fields
 
-        private string _name;
-        private string _displayName;
-        private string _description;
         private List<DataflowSegment> _segments;
 
         #endregion
@@ -61,39 +50,8 @@ namespace Almevan.AssetManagement.Shared.Presentation
 
         #endregion
 
-        #region Events
-
-        public event PropertyChangingEventHandler PropertyChanging;
-
-        public event PropertyChangedEventHandler PropertyChanged;
-
-        #endregion
-
         #region Properties
 
-        public string Id { get; set; }
-
-        public string Uid { get; set; }
-
-        public string Name
-        {
-            get { return _name; }
-            set { SetValue(PROPERTY_NAME, _name, value, v => _name = v); }
-        }
-
-        public string DisplayName
-        {
-            get { return _displayName; }
-            set { SetValue(PROPERTY_DISPLAY_NAME, _displayName, value, v => _displayName = v); }
-        }
-
-        public string Description
-        {
-            get { return _description; }
-            set { SetValue(PROPERTY_DESCRIPTION, _description, value, v => _description = v); }
-        }
-
-        public DateTime LastModifiedDate { get; set; }
 
         public List<DataflowSegment> Segments
         {
@@ -304,29 +262,6 @@ namespace Almevan.AssetManagement.Shared.Presentation
             }
             var lastItem = lastSegment.Item2 ?? lastSegment.Item1;
             return lastItem != null ? lastItem.Id : null;
-        }
-
-        private void SetValue<T>(string propertyName, T oldValue, T newValue, Action<T> setter)
-        {
-            if (Equals(oldValue, newValue))
-            {
-                return;
-            }
-
-            var changing = new DataChangingEventArgs(this, propertyName, oldValue, newValue);
-            if (PropertyChanging != null)
-            {
-                PropertyChanging(this, changing);
-            }
-
-            if (!changing.Cancel)
-            {
-                setter(newValue);
-                if (PropertyChanged != null)
-                {
-                    PropertyChanged(this, new PropertyChangedEventArgs(propertyName));
-                }
-            }
         }
 
         #endregion

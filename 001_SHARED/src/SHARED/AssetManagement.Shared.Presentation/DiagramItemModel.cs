@@ -13,13 +13,10 @@ namespace Almevan.AssetManagement.Shared.Presentation
     /// Editable model of a diagram item (a system, device or interface engine) or of a group of items.
     /// A change is first announced with a <see cref="DataChangingEventArgs"/> (a handler may refuse it), then made and notified.
     /// </summary>
-    public class DiagramItemModel : INotifyPropertyChanging, INotifyPropertyChanged
+    public class DiagramItemModel : DiagramElementModel
     {
         #region Constants
 
-        public const string PROPERTY_NAME = "Name";
-        public const string PROPERTY_DISPLAY_NAME = "DisplayName";
-        public const string PROPERTY_DESCRIPTION = "Description";
         public const string PROPERTY_ICON_ID = "IconId";
         public const string PROPERTY_IP_ADDRESS = "IpAddress";
         public const string PROPERTY_VENDOR = "Vendor";
@@ -30,9 +27,6 @@ namespace Almevan.AssetManagement.Shared.Presentation
 
         #region Fields
 
-        private string _name;
-        private string _displayName;
-        private string _description;
         private string _iconId;
         private string _ipAddress;
         private string _vendor;
@@ -85,37 +79,7 @@ namespace Almevan.AssetManagement.Shared.Presentation
 
         #endregion
 
-        #region Events
-
-        public event PropertyChangingEventHandler PropertyChanging;
-
-        public event PropertyChangedEventHandler PropertyChanged;
-
-        #endregion
-
         #region Properties
-
-        public string Id { get; set; }
-
-        public string Uid { get; set; }
-
-        public string Name
-        {
-            get { return _name; }
-            set { SetValue(PROPERTY_NAME, _name, value, v => _name = v); }
-        }
-
-        public string DisplayName
-        {
-            get { return _displayName; }
-            set { SetValue(PROPERTY_DISPLAY_NAME, _displayName, value, v => _displayName = v); }
-        }
-
-        public string Description
-        {
-            get { return _description; }
-            set { SetValue(PROPERTY_DESCRIPTION, _description, value, v => _description = v); }
-        }
 
         public string IconId
         {
@@ -146,7 +110,6 @@ namespace Almevan.AssetManagement.Shared.Presentation
 
         public Point InnerLocation { get; set; }
 
-        public DateTime LastModifiedDate { get; set; }
 
         public DiagramImportContext ImportContext { get; set; }
 
@@ -351,33 +314,6 @@ namespace Almevan.AssetManagement.Shared.Presentation
                 diagramItem.AddItem(item.GetObjectFromModel());
             }
             return diagramItem;
-        }
-
-        #endregion
-
-        #region Methods
-
-        private void SetValue<T>(string propertyName, T oldValue, T newValue, Action<T> setter)
-        {
-            if (Equals(oldValue, newValue))
-            {
-                return;
-            }
-
-            var changing = new DataChangingEventArgs(this, propertyName, oldValue, newValue);
-            if (PropertyChanging != null)
-            {
-                PropertyChanging(this, changing);
-            }
-
-            if (!changing.Cancel)
-            {
-                setter(newValue);
-                if (PropertyChanged != null)
-                {
-                    PropertyChanged(this, new PropertyChangedEventArgs(propertyName));
-                }
-            }
         }
 
         #endregion
