@@ -41,7 +41,8 @@ namespace Almevan.Tests
             settings.SetAppSettingsEntry(AppSettingType.AlwaysShowPlayOption, false);
             try
             {
-                var presenter = new HL7MessagePlayerControlPresenter(new HL7MessagePlayerModel());
+                var model = new HL7MessagePlayerModel();
+                var presenter = new HL7MessagePlayerControlPresenter(model);
                 using (var form = new GenericDialog())
                 {
                     var control = new HL7MessagePlayerControl(presenter);
@@ -51,14 +52,16 @@ namespace Almevan.Tests
 
                     control.Controls.OfType<FlowLayoutPanel>().Single().Controls.OfType<System.Windows.Forms.Button>().Single(c => c.Text == "Play").PerformClick();
 
+                    // The form stays open until the player is done: the sender thread reports to it.
                     DateTime end = DateTime.Now.AddSeconds(20);
-                    while (ReceivedCount(received) < 2 && DateTime.Now < end)
+                    while ((ReceivedCount(received) < 2 || model.PlayerFilename != "Done playing!") && DateTime.Now < end)
                     {
                         Application.DoEvents();
                         Thread.Sleep(20);
                     }
                 }
 
+                Assert.Equal("Done playing!", model.PlayerFilename);
                 Assert.Equal(2, received.Count);
                 Assert.Contains("|MSG0001|", received[0]);
                 Assert.Contains("PID|1||456^^^H||Roe^Jane", received[1]);
