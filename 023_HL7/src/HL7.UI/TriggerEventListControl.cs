@@ -33,6 +33,7 @@ namespace Almevan.Shared.HL7.UI
             _trvTriggerEvents = new TreeView { Dock = DockStyle.Fill, HideSelection = false };
             _trvTriggerEvents.NodeMouseDoubleClick += (sender, e) => TriggerEvent_DoubleClicked?.Invoke(this, EventArgs.Empty);
             Controls.Add(_trvTriggerEvents);
+            _triggerEventTree = new TriggerEventTreeModel(_trvTriggerEvents.Nodes);
 
             _presenter.RegisterView(this, Resources.Resource.ResourceManager);
         }

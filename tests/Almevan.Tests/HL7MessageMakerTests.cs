@@ -1,0 +1,47 @@
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Almevan.Shared.HL7;
+using Almevan.Shared.HL7.UI;
+using Almevan.Shared.HL7.UI.Presentation;
+using Xunit;
+
+namespace Almevan.Tests
+{
+    /// <summary>
+    /// W21: the HL7 message maker makes a message from a trigger event of the reference profile.
+    /// </summary>
+    [Collection(FormsCollection.Name)]
+    public class HL7MessageMakerTests
+    {
+        [Fact]
+        public void DoubleClickedTriggerEvent_MakesAMessageOfThatType()
+        {
+            using (var library = new ProfileLibrary())
+            using (var dialogs = new DialogWatcher(form => form is HL7MessageMaker))
+            {
+                Context.Instance.ReferenceSpecificationId = library.Document.Id;
+                HL7MessageMakerPresenter presenter = NavigationManager.Instance.ShowHL7MessageMaker(null, new HL7MessageMakerModel());
+                HL7MessageMaker form = Application.OpenForms.OfType<HL7MessageMaker>().Single();
+                try
+                {
+                    TreeView triggerEvents = DialogWatcher.Descendants(form).OfType<TriggerEventListControl>().Single().Controls.OfType<TreeView>().Single();
+                    TreeNode a01 = triggerEvents.Nodes.Cast<TreeNode>().Single(n => n.Text == "ADT").Nodes.Cast<TreeNode>().Single();
+                    triggerEvents.SelectedNode = a01;
+                    typeof(TreeView).GetMethod("OnNodeMouseDoubleClick", BindingFlags.Instance | BindingFlags.NonPublic)
+                        .Invoke(triggerEvents, new object[] { new TreeNodeMouseClickEventArgs(a01, MouseButtons.Left, 2, 0, 0) });
+                    Application.DoEvents();
+
+                    Assert.Empty(dialogs.Closed);
+                    string message = HL7MessageWriter.WriteHL7Message(presenter.Messages.Single());
+                    Assert.Equal("ADT^A01", message.Split('|')[8]);
+                    Assert.Contains("\rPID|", message);
+                }
+                finally
+                {
+                    form.Dispose();
+                }
+            }
+        }
+    }
+}
