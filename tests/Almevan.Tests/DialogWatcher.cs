@@ -7,8 +7,9 @@ using Timer = System.Windows.Forms.Timer;
 namespace Almevan.Tests
 {
     /// <summary>
-    /// Closes every form a job opens besides the ones the test expects (an error or warning box, say)
-    /// and keeps what it said, so that no modal dialog is left waiting and the test can assert none came.
+    /// Closes every form a job opens besides the ones the test expects and the progress, wait and loading
+    /// indicators (an error or warning box, say) and keeps what it said, so that no modal dialog is left
+    /// waiting and the test can assert none came.
     /// </summary>
     public sealed class DialogWatcher : IDisposable
     {
@@ -20,7 +21,7 @@ namespace Almevan.Tests
             _expected = expected;
             _timer.Tick += (sender, e) =>
             {
-                foreach (Form form in Application.OpenForms.Cast<Form>().Where(f => !_expected(f) && f.Visible).ToList())
+                foreach (Form form in Application.OpenForms.Cast<Form>().Where(f => !_expected(f) && !f.GetType().Name.EndsWith("Icon") && f.Visible).ToList())
                 {
                     Closed.Add(form.Text + ": " + string.Join(" ", Descendants(form).Select(c => c.Text).Where(t => !string.IsNullOrEmpty(t))));
                     form.Close();

@@ -11,7 +11,7 @@ namespace Almevan.Tests
 {
     /// <summary>
     /// A local document library (library.cxl in a temporary folder) holding one small HL7 v2.5 profile:
-    /// ADT^A01 with MSH (fields 1 to 12) and PID (PID-3 required, PID-5 optional), all of data type ST.
+    /// ADT^A01 with MSH (fields 1 to 12, all required but MSH-8) and PID (PID-3 required, PID-5 optional), of data types ST, MSG (MSH-9) and XPN (PID-5).
     /// The library becomes the one the programs use until it is disposed.
     /// </summary>
     public sealed class ProfileLibrary : IDisposable
@@ -48,21 +48,23 @@ namespace Almevan.Tests
         {
             var profile = new SpecificationDefinition { HL7Version = "2.5" };
             profile.Fields.Add("ST", new FieldDefinition { DataType = "ST", Name = "String Data", BasicType = BasicDataType.String });
+            profile.Fields.Add("MSG", new FieldDefinition { DataType = "MSG", Name = "Message Type", FieldReferences = new List<FieldLink> { new FieldLink { Name = "Message Code", DataType = "ST", Usage = UsageType.R }, new FieldLink { Name = "Trigger Event", DataType = "ST", Usage = UsageType.R } } });
+            profile.Fields.Add("XPN", new FieldDefinition { DataType = "XPN", Name = "Extended Person Name", FieldReferences = new List<FieldLink> { new FieldLink { Name = "Family Name", DataType = "ST", Usage = UsageType.O }, new FieldLink { Name = "Given Name", DataType = "ST", Usage = UsageType.O } } });
 
             var msh = new SegmentDefinition { Name = "MSH", SegmentId = "MSH", LongName = "Message Header", FieldReferences = new List<FieldLink>() };
             string[] mshFields = { "Field Separator", "Encoding Characters", "Sending Application", "Sending Facility", "Receiving Application", "Receiving Facility", "Date/Time Of Message", "Security", "Message Type", "Message Control ID", "Processing ID", "Version ID" };
             foreach (string name in mshFields)
             {
-                msh.FieldReferences.Add(new FieldLink { Name = name, DataType = "ST", Usage = UsageType.R });
+                msh.FieldReferences.Add(new FieldLink { Name = name, DataType = name == "Message Type" ? "MSG" : "ST", Usage = name == "Security" ? UsageType.O : UsageType.R, Min = name == "Security" ? "0" : "1" });
             }
             profile.Segments.Add("MSH", msh);
 
             var pid = new SegmentDefinition { Name = "PID", SegmentId = "PID", LongName = "Patient Identification", FieldReferences = new List<FieldLink>() };
             pid.FieldReferences.Add(new FieldLink { Name = "Set ID - PID", DataType = "ST", Usage = UsageType.O });
             pid.FieldReferences.Add(new FieldLink { Name = "Patient ID", DataType = "ST", Usage = UsageType.O });
-            pid.FieldReferences.Add(new FieldLink { Name = "Patient Identifier List", DataType = "ST", Usage = UsageType.R });
+            pid.FieldReferences.Add(new FieldLink { Name = "Patient Identifier List", DataType = "ST", Usage = UsageType.R, Min = "1" });
             pid.FieldReferences.Add(new FieldLink { Name = "Alternate Patient ID - PID", DataType = "ST", Usage = UsageType.O });
-            pid.FieldReferences.Add(new FieldLink { Name = "Patient Name", DataType = "ST", Usage = UsageType.O });
+            pid.FieldReferences.Add(new FieldLink { Name = "Patient Name", DataType = "XPN", Usage = UsageType.O });
             profile.Segments.Add("PID", pid);
 
             var adt = new MessageDefinition { MsgType = "ADT", EventType = "A01", MsgStructID = "ADT_A01", TriggerEvent = "ADT_A01", EventDesc = "Admit/visit notification" };

@@ -1,0 +1,64 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using Almevan.Shared.HL7;
+using Almevan.Shared.HL7.UI;
+using Almevan.Shared.HL7.UI.Presentation;
+using Xunit;
+
+namespace Almevan.Tests
+{
+    /// <summary>
+    /// W19: HL7 message validation reports the non-conformances of a message log against the reference profile.
+    /// </summary>
+    [Collection(FormsCollection.Name)]
+    public class HL7MessageValidationTests
+    {
+        [Fact]
+        public void OpenedLog_ReportsTheMessageMissingARequiredField()
+        {
+            string log = Path.Combine(Path.GetTempPath(), "validation_" + Guid.NewGuid().ToString("N") + ".hl7");
+            File.WriteAllText(log,
+                "MSH|^~\\&|APP|FAC|RCV|RFAC|20240101120000||ADT^A01|MSG0001|P|2.5\rPID|1||123||Doe^John\r\n" +
+                "MSH|^~\\&|APP|FAC|RCV|RFAC|20240101120100||ADT^A01|MSG0002|P|2.5\rPID|1||||Roe^Jane\r\n");
+            using (var library = new ProfileLibrary())
+            using (var dialogs = new DialogWatcher(form => form is HL7MessageValidation))
+            {
+                // The profile the user chose as reference profile.
+                Context.Instance.UseReferenceSpecification = true;
+                Context.Instance.ReferenceSpecificationId = library.Document.Id;
+                HL7MessageValidationPresenter presenter = NavigationManager.Instance.ShowHL7MessageValidation(null);
+                HL7MessageValidation form = Application.OpenForms.OfType<HL7MessageValidation>().Single();
+                try
+                {
+                    HL7MessageValidationControl control = DialogWatcher.Descendants(form).OfType<HL7MessageValidationControl>().Single();
+                    presenter.OpenLogFile(Almevan.ServerAdapter.DocumentLibraryUtil.GetOpenSaveEntryFromFileName(log));
+
+                    // The form stays open until the validating thread that reports the errors is done.
+                    object controlPresenter = typeof(HL7MessageValidationPresenter).GetField("_hl7MessageValidationControlPresenter", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(presenter);
+                    FieldInfo validatingThread = typeof(HL7MessageValidationControlPresenter).GetField("_validatingThread", BindingFlags.Instance | BindingFlags.NonPublic);
+                    DateTime end = DateTime.Now.AddSeconds(20);
+                    while ((control.HL7MessageValidation.ValidationErrors.Count == 0 || ((Thread)validatingThread.GetValue(controlPresenter)).IsAlive) && DateTime.Now < end)
+                    {
+                        Application.DoEvents();
+                        Thread.Sleep(20);
+                    }
+
+                    Assert.Empty(dialogs.Closed);
+                    Assert.Equal(2, control.HL7MessageValidation.Messages.Count);
+                    Assert.NotEmpty(control.HL7MessageValidation.ValidationErrors);
+                    Assert.All(control.HL7MessageValidation.ValidationErrors, error => Assert.Equal("MSG0002", error.MessageControlId));
+                    Assert.Contains(control.HL7MessageValidation.ValidationErrors, error => error.ValidationError.Type == ValidationErrorType.MinField);
+                }
+                finally
+                {
+                    form.Dispose();
+                    File.Delete(log);
+                }
+            }
+        }
+    }
+}
