@@ -181,12 +181,17 @@ namespace Almevan.Conformance.Shared
 
         public Almevan.Test.Shared.Presentation.ScenarioEditorControlPresenter ShowScenarioEditor(string title)
         {
-            return new Almevan.Test.Shared.Presentation.ScenarioEditorControlPresenter();
+            return Almevan.Test.Shared.NavigationManager.Instance.ShowScenarioEditorControl(control =>
+            {
+                var form = new GenericDialog { MaximizeBox = true, MinimizeBox = true, Text = title, Size = new System.Drawing.Size(1024, 768), MinimumSize = new System.Drawing.Size(800, 600) };
+                form.AddControl(control);
+                form.Show(TopForm);
+            });
         }
 
         public SearchAndFilterControlPresenter ShowSearchAndFilterControl(string title)
         {
-            return new SearchAndFilterControlPresenter();
+            return Almevan.Pinpoint.Shared.NavigationManager.Instance.ShowSearchAndFilterControl(TopForm, title);
         }
 
         public PinpointXml.Shared.Presentation.SearchAndFilterControlPresenter ShowSearchAndFilterXml()
@@ -196,7 +201,7 @@ namespace Almevan.Conformance.Shared
 
         public DeIdentificationControlPresenter ShowDeIdentificationControl(string title)
         {
-            return new DeIdentificationControlPresenter();
+            return Almevan.Cloak.Shared.NavigationManager.Instance.ShowDeIdentificationControl(TopForm, title);
         }
 
         public CloakXml.Shared.Presentation.DeIdentificationControlPresenter ShowDeIdentificationXml()
@@ -216,32 +221,32 @@ namespace Almevan.Conformance.Shared
 
         public Almevan.Shared.HL7.UI.Presentation.HL7MessageValidationPresenter ShowHL7MessageValidation()
         {
-            return new Almevan.Shared.HL7.UI.Presentation.HL7MessageValidationPresenter();
+            return Almevan.Shared.HL7.UI.NavigationManager.Instance.ShowHL7MessageValidation(TopForm);
         }
 
         public Almevan.Shared.HL7.UI.Presentation.HL7MessagePlayerControlPresenter ShowHL7MessagePlayer(string title)
         {
-            return new Almevan.Shared.HL7.UI.Presentation.HL7MessagePlayerControlPresenter(new HL7MessagePlayerModel());
+            return Almevan.Shared.HL7.UI.NavigationManager.Instance.ShowHL7MessagePlayer(TopForm, title);
         }
 
         public Almevan.Shared.HL7.UI.Presentation.HL7MessageMakerPresenter ShowHL7MessageMaker()
         {
-            return new Almevan.Shared.HL7.UI.Presentation.HL7MessageMakerPresenter(new HL7MessageMakerModel());
+            return Almevan.Shared.HL7.UI.NavigationManager.Instance.ShowHL7MessageMaker(TopForm, new HL7MessageMakerModel());
         }
 
         public Almevan.Shared.HL7.UI.Presentation.MessageEditorControlPresenter ShowHL7MessageEditor()
         {
-            return new Almevan.Shared.HL7.UI.Presentation.MessageEditorControlPresenter();
+            return Almevan.Shared.HL7.UI.NavigationManager.Instance.ShowMessageEditor(TopForm);
         }
 
         public AssetManagement.Shared.Presentation.DiagramEditorControlPresenter ShowDiagramEditor()
         {
-            return new AssetManagement.Shared.Presentation.DiagramEditorControlPresenter();
+            return Almevan.AssetManagement.Shared.NavigationManager.Instance.ShowDiagramEditor(TopForm);
         }
 
         public Almevan.Shared.HL7.UI.Presentation.MessageGeneratorControlPresenter ShowHL7MessageGenerator()
         {
-            return new Almevan.Shared.HL7.UI.Presentation.MessageGeneratorControlPresenter();
+            return Almevan.Shared.HL7.UI.NavigationManager.Instance.ShowHL7MessageGenerator(TopForm);
         }
 
         public void InitializeSpecificationResources()
