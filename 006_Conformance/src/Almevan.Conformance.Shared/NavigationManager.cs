@@ -229,6 +229,14 @@ namespace Almevan.Conformance.Shared
             return presenter;
         }
 
+        public SpecificationFilterSelectorPresenter ShowSpecificationFilterSelector(Form owner)
+        {
+            var presenter = new SpecificationFilterSelectorPresenter();
+            var control = new SpecificationFilterSelector(presenter);
+            ShowDialog(owner, null, control);
+            return presenter;
+        }
+
         public CriteriaEditorPresenter ShowCriteriaEditor(Form owner, CriteriaEditorModel data)
         {
             var presenter = new CriteriaEditorPresenter(data);

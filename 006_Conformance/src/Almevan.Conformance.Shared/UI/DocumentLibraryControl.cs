@@ -142,7 +142,9 @@ namespace Almevan.Conformance.Shared
 
         public ReverseEngineeringPresenter ShowReverseEngineering(ReverseEngineeringModel model)
         {
-            return new ReverseEngineeringPresenter(model);
+            var presenter = new ReverseEngineeringPresenter(model);
+            new ReverseEngineering(presenter).Show(TopForm);
+            return presenter;
         }
 
         public GapAnalysisPresenter ShowGapAnalysis(OpenSaveEntry gapAnalysisFile)
@@ -176,7 +178,7 @@ namespace Almevan.Conformance.Shared
 
         public Almevan.Shared.Xml.UI.Presentation.ProfileEditorControlPresenter ShowProfileEditorXml()
         {
-            return new Almevan.Shared.Xml.UI.Presentation.ProfileEditorControlPresenter();
+            return Almevan.Shared.Xml.UI.NavigationManager.Instance.ShowProfileEditor(TopForm, true);
         }
 
         public Almevan.Test.Shared.Presentation.ScenarioEditorControlPresenter ShowScenarioEditor(string title)
@@ -191,7 +193,7 @@ namespace Almevan.Conformance.Shared
 
         public PinpointXml.Shared.Presentation.SearchAndFilterControlPresenter ShowSearchAndFilterXml()
         {
-            return new PinpointXml.Shared.Presentation.SearchAndFilterControlPresenter();
+            return Almevan.PinpointXml.Shared.NavigationManager.Instance.ShowSearchAndFilterControl(TopForm);
         }
 
         public DeIdentificationControlPresenter ShowDeIdentificationControl(string title)
@@ -201,12 +203,12 @@ namespace Almevan.Conformance.Shared
 
         public CloakXml.Shared.Presentation.DeIdentificationControlPresenter ShowDeIdentificationXml()
         {
-            return new CloakXml.Shared.Presentation.DeIdentificationControlPresenter();
+            return Almevan.CloakXml.Shared.NavigationManager.Instance.ShowDeIdentificationControl(TopForm);
         }
 
         public Almevan.Shared.Xml.UI.Presentation.MessageEditorControlPresenter ShowMessageEditorXml()
         {
-            return new Almevan.Shared.Xml.UI.Presentation.MessageEditorControlPresenter();
+            return Almevan.Shared.Xml.UI.NavigationManager.Instance.ShowMessageEditor(TopForm, true, true);
         }
 
         public void HideSearchResults()
@@ -268,7 +270,7 @@ namespace Almevan.Conformance.Shared
 
         public SpecificationFilterSelectorPresenter ShowSpecificationFilterSelector()
         {
-            return new SpecificationFilterSelectorPresenter();
+            return NavigationManager.Instance.ShowSpecificationFilterSelector(TopForm);
         }
 
         private void AddDetail(Control control)

@@ -277,7 +277,7 @@ namespace Almevan.Conformance.Shared
 
         public SpecificationFilterSelectorPresenter ShowSpecificationFilterSelector()
         {
-            return new SpecificationFilterSelectorPresenter();
+            return NavigationManager.Instance.ShowSpecificationFilterSelector(TopForm);
         }
 
         public LibraryElementSelectorPresenter ShowLibraryElementSelector(LibraryElementSelectorModel data)
@@ -329,7 +329,9 @@ namespace Almevan.Conformance.Shared
 
         public ElementDetailControlPresenter ShowElementDetailControl(int position)
         {
-            return new ElementDetailControlPresenter();
+            var presenter = new ElementDetailControlPresenter();
+            AddDetail(new ElementDetailControl(presenter));
+            return presenter;
         }
 
         public ElementChildrenControlPresenter ShowElementChildrenControl(int position)

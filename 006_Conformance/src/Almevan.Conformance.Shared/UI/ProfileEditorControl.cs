@@ -154,12 +154,14 @@ namespace Almevan.Conformance.Shared
 
         public ElementDetailControlPresenter ShowElementDetailControl(int position)
         {
-            return new ElementDetailControlPresenter();
+            var presenter = new ElementDetailControlPresenter();
+            AddDetail(new ElementDetailControl(presenter));
+            return presenter;
         }
 
         public MessageFlowsPresenter ShowMessageFlows()
         {
-            return new MessageFlowsPresenter();
+            return Almevan.Shared.HL7.UI.NavigationManager.Instance.ShowMessageFlows(TopForm);
         }
 
         public ImportTablesFromFileSelectorControlPresenter ShowImportTablesFromFileSelector()
@@ -233,7 +235,7 @@ namespace Almevan.Conformance.Shared
 
         public SpecificationFilterSelectorPresenter ShowSpecificationFilterSelector()
         {
-            return new SpecificationFilterSelectorPresenter();
+            return NavigationManager.Instance.ShowSpecificationFilterSelector(TopForm);
         }
 
         private void AddDetail(Control control)
