@@ -209,7 +209,7 @@ namespace Almevan.Conformance.Shared.Presentation
         {
             try
             {
-                OperatorType operatorType = _view.GapAnalysisDifferenceFilterModel.Filters.Count == 0 ? OperatorType.EMPTY : OperatorType.AND;
+                OperatorType operatorType = _view.GapAnalysisDifferenceFilterModel.Filters.Count == 0 ? OperatorType.EMPTY : OperatorType.And;
                 string propertyName = GetPropertyNames(_view.GapAnalysisDifferenceFilterModel.GridType).First().Value;
 
                 GapAnalysisDifferenceFilterEntryModel filter = new GapAnalysisDifferenceFilterEntryModel()
@@ -537,7 +537,7 @@ namespace Almevan.Conformance.Shared.Presentation
                 GridType = GapAnalysisDifferenceGridType.Segment,
                 Enabled = true,
                 OpeningParentheses = "(",
-                OperatorType = OperatorType.AND,
+                OperatorType = OperatorType.And,
                 GapAnalysisSide = GapAnalysisSide.Right,
                 PropertyName = "Usage",
                 IsType = FilterIsType.AS_TEXT,
@@ -570,7 +570,7 @@ namespace Almevan.Conformance.Shared.Presentation
                 GridType = GapAnalysisDifferenceGridType.Segment,
                 Enabled = true,
                 OpeningParentheses = "(",
-                OperatorType = OperatorType.AND,
+                OperatorType = OperatorType.And,
                 GapAnalysisSide = GapAnalysisSide.Right,
                 PropertyName = "Usage",
                 IsType = FilterIsType.AS_TEXT,
@@ -610,7 +610,7 @@ namespace Almevan.Conformance.Shared.Presentation
                 GridType = GapAnalysisDifferenceGridType.Field,
                 Enabled = true,
                 OpeningParentheses = "(",
-                OperatorType = OperatorType.AND,
+                OperatorType = OperatorType.And,
                 GapAnalysisSide = GapAnalysisSide.Right,
                 PropertyName = "Usage",
                 IsType = FilterIsType.AS_TEXT,
@@ -643,7 +643,7 @@ namespace Almevan.Conformance.Shared.Presentation
                 GridType = GapAnalysisDifferenceGridType.Field,
                 Enabled = true,
                 OpeningParentheses = "(",
-                OperatorType = OperatorType.AND,
+                OperatorType = OperatorType.And,
                 GapAnalysisSide = GapAnalysisSide.Right,
                 PropertyName = "Usage",
                 IsType = FilterIsType.AS_TEXT,

@@ -390,7 +390,7 @@ namespace Almevan.Conformance.Shared.Presentation {
         private static bool ApplyFilter(BaseComparisonEntry leftEntry, BaseComparisonEntry rightEntry, DataFilterGrouping filters) {
             bool match = true;
             int i;
-            filters.OperatorType = filters.OperatorType == OperatorType.NONE ? OperatorType.AND : filters.OperatorType;
+            filters.OperatorType = filters.OperatorType == OperatorType.None ? OperatorType.And : filters.OperatorType;
             for (i = 0; i < filters.Entries.Count; i++) {
                 var entry = filters.Entries[i];
                 if (entry.Filter is GapAnalysisDifferenceFilterEntry) {
@@ -398,12 +398,12 @@ namespace Almevan.Conformance.Shared.Presentation {
                     var a = filterEntry.GapAnalysisSide == GapAnalysisSide.Left ? leftEntry : rightEntry;
                     var b = filterEntry.GapAnalysisSide == GapAnalysisSide.Left ? rightEntry : leftEntry;
                     match = ValidateComparisonEntry(a, b, filterEntry);
-                    if (filters.OperatorType == OperatorType.OR && match) break;
-                    if (filters.OperatorType == OperatorType.AND && !match) break;
+                    if (filters.OperatorType == OperatorType.Or && match) break;
+                    if (filters.OperatorType == OperatorType.And && !match) break;
 
                 } else if (entry.Grouping != null) {
                     match = ApplyFilter(leftEntry, rightEntry, entry.Grouping);
-                    if (filters.OperatorType == OperatorType.OR && match || filters.OperatorType == OperatorType.AND && !match) break;
+                    if (filters.OperatorType == OperatorType.Or && match || filters.OperatorType == OperatorType.And && !match) break;
                 }
 
             }
