@@ -320,7 +320,7 @@ namespace Almevan.Conformance.Shared.Presentation
             {
                 foreach (var messageFilterNode in msgTypeNodes.SelectMany(node => node.MessageFilterNodes))
                 {
-                    if (messageFilterNode.SelectionType == SelectionType.Selected && messageFilterNode.MessageFilter != null)
+                    if ((messageFilterNode.SelectionType == SelectionType.Selected || messageFilterNode.Parent.SelectionType == SelectionType.Selected) && messageFilterNode.MessageFilter != null)
                     {
                         messages[messageFilterNode.MessageFilter.Name] = messageFilterNode.MessageFilter;
                     }
@@ -340,7 +340,7 @@ namespace Almevan.Conformance.Shared.Presentation
             {
                 foreach (var tableFilterNode in tableTypeNodes.SelectMany(node => node.TableFilterNodes))
                 {
-                    if (tableFilterNode.SelectionType == SelectionType.Selected && tableFilterNode.TableFilter != null)
+                    if ((tableFilterNode.SelectionType == SelectionType.Selected || tableFilterNode.Parent.SelectionType == SelectionType.Selected) && tableFilterNode.TableFilter != null)
                     {
                         tables[tableFilterNode.TableFilter.Name] = tableFilterNode.TableFilter;
                     }

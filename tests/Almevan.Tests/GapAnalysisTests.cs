@@ -1,0 +1,75 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using Almevan.Conformance.Shared.Presentation;
+using Almevan.Shared;
+using Almevan.Shared.Comparison;
+using Almevan.Shared.HL7;
+using Almevan.Shared.HL7.Comparison;
+using Almevan.Shared.HL7.Specification;
+using Almevan.Shared.HL7.UI.Presentation;
+using Xunit;
+
+namespace Almevan.Tests
+{
+    /// <summary>
+    /// Gap analysis (Workgroup W11, Conformance C5): two profiles compared by the engine the result presenter runs, and
+    /// the difference filters of a grid combined.
+    /// </summary>
+    public class GapAnalysisTests
+    {
+        [Fact]
+        public void CompareTwoProfiles_FindsTheFieldWhoseLengthDiffers()
+        {
+            // As the library's "compare versions" opens it: every message selected, the bidirectional template's attributes.
+            var model = new GapAnalysisModel(LogReferenceSelectionType.ProfileComparison)
+            {
+                AutoSelectAllFilter = true,
+                ReferenceSpecificationDefinition = CreateProfile(10),
+                QuerySpecificationDefinition = CreateProfile(20)
+            };
+            model.ApplyGapAnalysisFilters(GapAnalysisFilters.CreateInstanceForType(GapAnalysisFiltersType.Bidirectional));
+            model.CreateOrLoadSpecificationFilter();
+            model.RefreshSpecificationFilter();
+
+            var comparator = new SpecificationDefinitionComparator(null, model.ReferenceSpecificationDefinition, null, model.QuerySpecificationDefinition,
+                model.GetGapAnalysisFilterForSpecificationDefinitionComparator(), model.SendingSystemType, model.GapAnalysisOptions);
+
+            SegmentDifference segment = Assert.Single(comparator.SpecificationDifference.SegmentDifferences);
+            FieldLinkDifference field = Assert.Single(segment.FieldLinkDifferences);
+            Difference length = Assert.Single(field.Differences);
+            Assert.Equal(new object[] { "ZPI", "Identifier", DifferenceAttributeType.Length }, new object[] { segment.Name, field.Name, length.Attribute });
+        }
+
+        [Fact]
+        public void DifferenceFilters_TwoFiltersJoinedByAnd_BothMustMatch()
+        {
+            var segmentLink = new SegmentLink { Name = "ZPI", Usage = UsageType.R, Max = "1" };
+            var entry = new SegmentComparisonEntry(new SegmentDefinition { Name = "ZPI" }, segmentLink, "ADT_A01", null, new List<int> { 0 }, null);
+            var filters = new List<GapAnalysisDifferenceFilterEntry>
+            {
+                new GapAnalysisDifferenceFilterEntry { Enabled = true, OperatorType = OperatorType.None, GridType = GapAnalysisDifferenceGridType.Segment, GapAnalysisSide = GapAnalysisSide.Left, PropertyName = "Usage", IsType = FilterIsType.Equals, OperationType = FilterOperationType.Equals, Criteria = "O" },
+                new GapAnalysisDifferenceFilterEntry { Enabled = true, OperatorType = OperatorType.And, GridType = GapAnalysisDifferenceGridType.Segment, GapAnalysisSide = GapAnalysisSide.Left, PropertyName = "Name", IsType = FilterIsType.Equals, OperationType = FilterOperationType.Equals, Criteria = "ZPI" }
+            };
+            DataFilterGrouping grouping = DataFilterGrouping.GetDataFilterGrouping(filters.Cast<FilterBase>());
+
+            // The rule the result presenter applies to each row of a difference grid when its filters change.
+            MethodInfo applyFilter = typeof(GapAnalysisResultControlPresenter).GetMethod("ApplyFilter", BindingFlags.NonPublic | BindingFlags.Static);
+            bool shown = (bool)applyFilter.Invoke(null, new object[] { entry, entry, grouping });
+
+            Assert.False(shown);
+        }
+
+        private static SpecificationDefinition CreateProfile(int identifierLength)
+        {
+            var profile = new SpecificationDefinition { HL7Version = "2.5" };
+            profile.AddField(new FieldDefinition { DataType = "ST" });
+            var segment = new SegmentDefinition { Name = "ZPI", FieldReferences = new List<FieldLink>() };
+            segment.FieldReferences.Add(new FieldLink { Name = "Identifier", DataType = "ST", Usage = UsageType.R, Length = identifierLength });
+            profile.AddSegment(segment);
+            var segmentLink = new SegmentLink { Name = "ZPI", Usage = UsageType.R, Max = "1" };
+            profile.AddMessage(new MessageDefinition { MsgType = "ADT", EventType = "A01", MsgStructID = "ADT_A01", SegmentGroupOrSegmentReferences = new List<SegmentGroupOrSegmentLink> { new SegmentGroupOrSegmentLink(segmentLink) } });
+            return profile;
+        }
+    }
+}
