@@ -8,6 +8,7 @@ using System.IO;
 using System.Linq;
 using System.Text;
 using System.Text.RegularExpressions;
+using Config = Almevan.Connectors.Mirth3;
 
 namespace Almevan.Connectors.Mirth
 {

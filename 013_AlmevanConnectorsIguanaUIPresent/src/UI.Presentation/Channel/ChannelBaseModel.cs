@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 
@@ -76,6 +77,18 @@ namespace Almevan.Connectors.Iguana.UI.Presentation
             if (PropertyChanged != null)
             {
                 PropertyChanged(this, new PropertyChangedEventArgs(propertyName));
+            }
+        }
+
+        /// <summary>
+        /// Writes a value that differs from the current one through the setter and notifies about the change.
+        /// </summary>
+        protected void SetValue<T>(T currentValue, T value, Action<T> setter, string propertyName)
+        {
+            if (!EqualityComparer<T>.Default.Equals(value, currentValue))
+            {
+                setter(value);
+                OnPropertyChanged(propertyName);
             }
         }
 

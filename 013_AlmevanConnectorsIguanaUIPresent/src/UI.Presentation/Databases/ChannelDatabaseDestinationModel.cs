@@ -39,109 +39,49 @@ namespace Almevan.Connectors.Iguana.UI.Presentation
         public override DatabaseAPI DatabaseAPI
         {
             get { return _channel.ToDatabase.DstDatabaseApi; }
-            set
-            {
-                if (value != _channel.ToDatabase.DstDatabaseApi)
-                {
-                    _channel.ToDatabase.DstDatabaseApi = value;
-                    OnPropertyChanged(PROPERTY_DATABASE_API);
-                }
-            }
+            set { SetValue(DatabaseAPI, value, v => _channel.ToDatabase.DstDatabaseApi = v, PROPERTY_DATABASE_API); }
         }
 
         public override string DataSource
         {
             get { return _channel.ToDatabase.DstDataSource; }
-            set
-            {
-                value = value ?? string.Empty;
-                if (value != _channel.ToDatabase.DstDataSource)
-                {
-                    _channel.ToDatabase.DstDataSource = value;
-                    OnPropertyChanged(PROPERTY_DATASOURCE);
-                }
-            }
+            set { SetValue(DataSource, value ?? string.Empty, v => _channel.ToDatabase.DstDataSource = v, PROPERTY_DATASOURCE); }
         }
 
         public override string Username
         {
             get { return _channel.ToDatabase.DstDatabaseUserName; }
-            set
-            {
-                value = value ?? string.Empty;
-                if (value != _channel.ToDatabase.DstDatabaseUserName)
-                {
-                    _channel.ToDatabase.DstDatabaseUserName = value;
-                    OnPropertyChanged(PROPERTY_USERNAME);
-                }
-            }
+            set { SetValue(Username, value ?? string.Empty, v => _channel.ToDatabase.DstDatabaseUserName = v, PROPERTY_USERNAME); }
         }
 
         public override string Password
         {
             get { return _channel.ToDatabase.DstDatabasePassword; }
-            set
-            {
-                value = value ?? string.Empty;
-                if (value != _channel.ToDatabase.DstDatabasePassword)
-                {
-                    _channel.ToDatabase.DstDatabasePassword = value;
-                    OnPropertyChanged(PROPERTY_PASSWORD);
-                }
-            }
+            set { SetValue(Password, value ?? string.Empty, v => _channel.ToDatabase.DstDatabasePassword = v, PROPERTY_PASSWORD); }
         }
 
         public override string GeneratorVMDPath
         {
             get { return _channel.ToDatabase.DstParserVmdPath; }
-            set
-            {
-                value = value ?? string.Empty;
-                if (value != _channel.ToDatabase.DstParserVmdPath)
-                {
-                    _channel.ToDatabase.DstParserVmdPath = value;
-                    OnPropertyChanged(PROPERTY_GENERATOR_VMD_PATH);
-                }
-            }
+            set { SetValue(GeneratorVMDPath, value ?? string.Empty, v => _channel.ToDatabase.DstParserVmdPath = v, PROPERTY_GENERATOR_VMD_PATH); }
         }
 
         public override MaxReconnectsType MaxReconnectsType
         {
             get { return _channel.ToDatabase.DstMaxReconnectsChoiceBox; }
-            set
-            {
-                if (value != _channel.ToDatabase.DstMaxReconnectsChoiceBox)
-                {
-                    _channel.ToDatabase.DstMaxReconnectsChoiceBox = value;
-                    OnPropertyChanged(PROPERTY_MAX_RECONNECTS_TYPE);
-                }
-            }
+            set { SetValue(MaxReconnectsType, value, v => _channel.ToDatabase.DstMaxReconnectsChoiceBox = v, PROPERTY_MAX_RECONNECTS_TYPE); }
         }
 
         public override int MaxReconnects
         {
             get { return _channel.ToDatabase.DstMaxReconnects; }
-            set
-            {
-                if (value != _channel.ToDatabase.DstMaxReconnects)
-                {
-                    _channel.ToDatabase.DstMaxReconnects = value;
-                    OnPropertyChanged(PROPERTY_MAX_RECONNECTS);
-                }
-            }
+            set { SetValue(MaxReconnects, value, v => _channel.ToDatabase.DstMaxReconnects = v, PROPERTY_MAX_RECONNECTS); }
         }
 
         public override int ReconnectInterval
         {
             get { return _channel.ToDatabase.DstReconnectInterval; }
-            set
-            {
-                if (value != _channel.ToDatabase.DstReconnectInterval)
-                {
-                    _channel.ToDatabase.DstReconnectInterval = value;
-                    OnPropertyChanged(PROPERTY_RECONNECT_INTERVAL);
-                }
-            }
+            set { SetValue(ReconnectInterval, value, v => _channel.ToDatabase.DstReconnectInterval = v, PROPERTY_RECONNECT_INTERVAL); }
         }
 
         public override HashSet<ChannelPropertyType> Properties

@@ -39,109 +39,49 @@ namespace Almevan.Connectors.Iguana.UI.Presentation
         public override DatabaseAPI DatabaseAPI
         {
             get { return _channel.FromDatabase.SrcDatabaseApi; }
-            set
-            {
-                if (value != _channel.FromDatabase.SrcDatabaseApi)
-                {
-                    _channel.FromDatabase.SrcDatabaseApi = value;
-                    OnPropertyChanged(PROPERTY_DATABASE_API);
-                }
-            }
+            set { SetValue(DatabaseAPI, value, v => _channel.FromDatabase.SrcDatabaseApi = v, PROPERTY_DATABASE_API); }
         }
 
         public override string DataSource
         {
             get { return _channel.FromDatabase.SrcDataSource; }
-            set
-            {
-                value = value ?? string.Empty;
-                if (value != _channel.FromDatabase.SrcDataSource)
-                {
-                    _channel.FromDatabase.SrcDataSource = value;
-                    OnPropertyChanged(PROPERTY_DATASOURCE);
-                }
-            }
+            set { SetValue(DataSource, value ?? string.Empty, v => _channel.FromDatabase.SrcDataSource = v, PROPERTY_DATASOURCE); }
         }
 
         public override string Username
         {
             get { return _channel.FromDatabase.SrcDatabaseUserName; }
-            set
-            {
-                value = value ?? string.Empty;
-                if (value != _channel.FromDatabase.SrcDatabaseUserName)
-                {
-                    _channel.FromDatabase.SrcDatabaseUserName = value;
-                    OnPropertyChanged(PROPERTY_USERNAME);
-                }
-            }
+            set { SetValue(Username, value ?? string.Empty, v => _channel.FromDatabase.SrcDatabaseUserName = v, PROPERTY_USERNAME); }
         }
 
         public override string Password
         {
             get { return _channel.FromDatabase.SrcDatabasePassword; }
-            set
-            {
-                value = value ?? string.Empty;
-                if (value != _channel.FromDatabase.SrcDatabasePassword)
-                {
-                    _channel.FromDatabase.SrcDatabasePassword = value;
-                    OnPropertyChanged(PROPERTY_PASSWORD);
-                }
-            }
+            set { SetValue(Password, value ?? string.Empty, v => _channel.FromDatabase.SrcDatabasePassword = v, PROPERTY_PASSWORD); }
         }
 
         public override string GeneratorVMDPath
         {
             get { return _channel.FromDatabase.SrcGeneratorVmdPath; }
-            set
-            {
-                value = value ?? string.Empty;
-                if (value != _channel.FromDatabase.SrcGeneratorVmdPath)
-                {
-                    _channel.FromDatabase.SrcGeneratorVmdPath = value;
-                    OnPropertyChanged(PROPERTY_GENERATOR_VMD_PATH);
-                }
-            }
+            set { SetValue(GeneratorVMDPath, value ?? string.Empty, v => _channel.FromDatabase.SrcGeneratorVmdPath = v, PROPERTY_GENERATOR_VMD_PATH); }
         }
 
         public override MaxReconnectsType MaxReconnectsType
         {
             get { return _channel.FromDatabase.SrcMaxReconnectsChoiceBox; }
-            set
-            {
-                if (value != _channel.FromDatabase.SrcMaxReconnectsChoiceBox)
-                {
-                    _channel.FromDatabase.SrcMaxReconnectsChoiceBox = value;
-                    OnPropertyChanged(PROPERTY_MAX_RECONNECTS_TYPE);
-                }
-            }
+            set { SetValue(MaxReconnectsType, value, v => _channel.FromDatabase.SrcMaxReconnectsChoiceBox = v, PROPERTY_MAX_RECONNECTS_TYPE); }
         }
 
         public override int MaxReconnects
         {
             get { return _channel.FromDatabase.SrcMaxReconnects; }
-            set
-            {
-                if (value != _channel.FromDatabase.SrcMaxReconnects)
-                {
-                    _channel.FromDatabase.SrcMaxReconnects = value;
-                    OnPropertyChanged(PROPERTY_MAX_RECONNECTS);
-                }
-            }
+            set { SetValue(MaxReconnects, value, v => _channel.FromDatabase.SrcMaxReconnects = v, PROPERTY_MAX_RECONNECTS); }
         }
 
         public override int ReconnectInterval
         {
             get { return _channel.FromDatabase.SrcReconnectInterval; }
-            set
-            {
-                if (value != _channel.FromDatabase.SrcReconnectInterval)
-                {
-                    _channel.FromDatabase.SrcReconnectInterval = value;
-                    OnPropertyChanged(PROPERTY_RECONNECT_INTERVAL);
-                }
-            }
+            set { SetValue(ReconnectInterval, value, v => _channel.FromDatabase.SrcReconnectInterval = v, PROPERTY_RECONNECT_INTERVAL); }
         }
 
         public override HashSet<ChannelPropertyType> Properties
