@@ -1,62 +1,15 @@
-using System;
-using System.Resources;
-using Almevan.Shared;
-using Almevan.Shared.UI.Presentation;
-
 namespace Almevan.Connectors.Iguana.UI.Presentation
 {
     /// <summary>
     /// Handles the business parts of an IChannelFileControlView: shows the file source or destination of a channel.
     /// </summary>
-    public class ChannelFileControlPresenter : PresenterBase
+    public class ChannelFileControlPresenter : ModelControlPresenter<IChannelFileControlView, ChannelFileModel>
     {
-        #region Members
-
-        private IChannelFileControlView _view = null;
-
-        #endregion
-
         #region View
 
-        /// <summary>
-        /// Registers a view for this presenter.
-        /// </summary>
-        /// <param name="view">The view to be registered with this presenter.</param>
-        /// <param name="resourceManager">The resource manager used by the view.</param>
-        public void RegisterView(IChannelFileControlView view, ResourceManager resourceManager)
+        protected override void ShowData(IChannelFileControlView view, ChannelFileModel data)
         {
-            try
-            {
-                base.RegisterView(view, resourceManager);
-                _view = view;
-            }
-            catch (Exception ex)
-            {
-                ManageException(ErrorType.Error, ex);
-            }
-        }
-
-        /// <summary>
-        /// Unregisters the view of this presenter.
-        /// </summary>
-        public void UnregisterView()
-        {
-            _view = null;
-        }
-
-        /// <summary>
-        /// Shows the data of the model in the view.
-        /// </summary>
-        public void DisplayData(ChannelFileModel data)
-        {
-            try
-            {
-                _view.Channel = data;
-            }
-            catch (Exception ex)
-            {
-                ManageException(ErrorType.Error, ex);
-            }
+            view.Channel = data;
         }
 
         #endregion

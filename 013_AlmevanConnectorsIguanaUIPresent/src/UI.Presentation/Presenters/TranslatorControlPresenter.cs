@@ -1,62 +1,15 @@
-using System;
-using System.Resources;
-using Almevan.Shared;
-using Almevan.Shared.UI.Presentation;
-
 namespace Almevan.Connectors.Iguana.UI.Presentation
 {
     /// <summary>
     /// Handles the business parts of an ITranslatorControlView: shows the Lua code of a channel translator.
     /// </summary>
-    public class TranslatorControlPresenter : PresenterBase
+    public class TranslatorControlPresenter : ModelControlPresenter<ITranslatorControlView, TranslatorModel>
     {
-        #region Members
-
-        private ITranslatorControlView _view = null;
-
-        #endregion
-
         #region View
 
-        /// <summary>
-        /// Registers a view for this presenter.
-        /// </summary>
-        /// <param name="view">The view to be registered with this presenter.</param>
-        /// <param name="resourceManager">The resource manager used by the view.</param>
-        public void RegisterView(ITranslatorControlView view, ResourceManager resourceManager)
+        protected override void ShowData(ITranslatorControlView view, TranslatorModel data)
         {
-            try
-            {
-                base.RegisterView(view, resourceManager);
-                _view = view;
-            }
-            catch (Exception ex)
-            {
-                ManageException(ErrorType.Error, ex);
-            }
-        }
-
-        /// <summary>
-        /// Unregisters the view of this presenter.
-        /// </summary>
-        public void UnregisterView()
-        {
-            _view = null;
-        }
-
-        /// <summary>
-        /// Shows the data of the model in the view.
-        /// </summary>
-        public void DisplayData(TranslatorModel data)
-        {
-            try
-            {
-                _view.Translator = data;
-            }
-            catch (Exception ex)
-            {
-                ManageException(ErrorType.Error, ex);
-            }
+            view.Translator = data;
         }
 
         #endregion
