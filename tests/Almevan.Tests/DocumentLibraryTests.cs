@@ -1,0 +1,171 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Almevan.Conformance.Shared;
+using Almevan.Conformance.Shared.Presentation;
+using Almevan.Shared;
+using Almevan.Shared.UI;
+using Almevan.Shared.UI.Presentation;
+using Almevan.Shared.Util;
+using Xunit;
+using Adapter = Almevan.ServerAdapter.HL7.Adapter;
+using ApplicationContext = Almevan.Shared.ApplicationContext;
+using Timer = System.Windows.Forms.Timer;
+
+namespace Almevan.Tests
+{
+    /// <summary>
+    /// The document library hub (W1) as Workgroup shows it behind its licence check: a local library opened, a folder
+    /// added and renamed, a file imported into it through the open dialog, and the library searched.
+    /// </summary>
+    [Collection(FormsCollection.Name)]
+    public class DocumentLibraryTests
+    {
+        private const string MESSAGE = "MSH|^~\\&|ADT|HOSP|LAB|HOSP|20240101120000||ADT^A01|1|P|2.5\rPID|1||1001||SMITH^JOHN\r";
+
+        [Fact]
+        public void DocumentLibrary_LocalLibrary_NewFolderAndImportedFileAreWrittenToTheLibrary()
+        {
+            string root = Path.Combine(Path.GetTempPath(), "AlmevanLibrary_" + Guid.NewGuid().ToString("N"));
+            string libraryFolder = Path.Combine(root, "Library");
+            Directory.CreateDirectory(Path.Combine(libraryFolder, "Interfaces"));
+            string libraryPath = Path.Combine(libraryFolder, "library.cxl");
+            File.WriteAllText(libraryPath, "<Library><Folder Name=\"Interfaces\" /></Library>");
+            string messagePath = Path.Combine(root, "admission.hl7");
+            File.WriteAllText(messagePath, MESSAGE);
+
+            // Workgroup's settings in the test's folder; a Workgroup user reaches a local library with AllowAccessReferenceLibrary.
+            AppSettingsUtil.SetFilePath(Path.Combine(root, "Workgroup.config"));
+            ApplicationContext.Instance.ApplicationCode = ApplicationCode.Workgroup;
+            ApplicationContext.Instance.AppSettings.SetAppSettingsEntry(AppSettingType.AllowAccessReferenceLibrary, true);
+
+            var form = new Form();
+            try
+            {
+                // The hub as Workgroup's NavigationManager.ShowDocumentLibrary creates it.
+                var presenter = new DocumentLibraryControlPresenter();
+                presenter.CustomTemplateEnabled = true;
+                presenter.ExportSpecificationXmlSchemaEnabled = true;
+                presenter.ImportElementEnabled = true;
+                presenter.ReverseEngineeringEnabled = true;
+                var control = new DocumentLibraryControl(presenter) { Dock = DockStyle.Fill };
+                form.Controls.Add(control);
+                form.Show();
+
+                // File > Open local library.
+                presenter.OpenLocalLibrary(libraryPath);
+                TreeView tree = Descendants(control).OfType<TreeView>().First();
+                TreeNode interfaces = Find(tree.Nodes, "Interfaces");
+                Assert.NotNull(interfaces);
+
+                // Actions > New > New folder, named in the tree.
+                tree.SelectedNode = interfaces;
+                Perform(presenter, "New", "New folder");
+                TreeNode newFolder = tree.SelectedNode;
+                Assert.NotSame(interfaces, newFolder);
+                TextBox editor = Descendants(tree).OfType<TextBox>().First();
+                editor.Text = "ADT";
+                newFolder.EndEdit(false);
+                Application.DoEvents();
+                Assert.Equal("ADT", newFolder.Text);
+
+                // Actions > Import document: the file chosen in the open dialog.
+                using (var timer = new Timer { Interval = 200 })
+                {
+                    int ticks = 0;
+                    timer.Tick += (sender, e) => AnswerOpenDialog(messagePath, ref ticks);
+                    timer.Start();
+                    Perform(presenter, "Import");
+                }
+                Assert.True(File.Exists(Path.Combine(libraryFolder, "Interfaces", "ADT", "admission.hl7")));
+
+                // Actions > Find: the search box's text searched in the library.
+                tree.SelectedNode = interfaces;
+                control.SearchText = "admission";
+                Perform(presenter, "Find");
+                SearchResultsControl results = Descendants(control).OfType<SearchResultsControl>().Single();
+                Assert.Equal(new[] { "admission.hl7" }, results.SearchResultsModel.SearchResultEntries.OfType<SearchDocumentResultEntry>().Select(p => p.Name).ToArray());
+
+                // The library file written back holds the folder and the document.
+                Library written;
+                using (var stream = File.OpenRead(libraryPath))
+                {
+                    written = LibraryUtil.LoadLibraryXml(stream);
+                }
+                LibraryFolder adt = written.GetFolder("Interfaces/ADT", true);
+                Assert.NotNull(adt);
+                Assert.Equal(new[] { "admission.hl7" }, adt.LibraryDocuments.Select(p => p.Name).ToArray());
+            }
+            finally
+            {
+                form.Dispose();
+                Directory.Delete(root, true);
+            }
+        }
+
+        /// <summary>
+        /// Performs the action of the main window's Actions menu (the presenter's actions for the selected node) of that path.
+        /// </summary>
+        private static void Perform(DocumentLibraryControlPresenter presenter, params string[] path)
+        {
+            List<MenuEntry> entries = presenter.GetActions();
+            MenuEntry entry = null;
+            foreach (string name in path)
+            {
+                entry = entries.First(p => p.DisplayName != null && p.DisplayName.StartsWith(name, StringComparison.OrdinalIgnoreCase));
+                entries = entry.MenuEntries;
+            }
+            presenter.PerformAction(new MenuEntryEventArgs(entry));
+        }
+
+        /// <summary>
+        /// Types the file's path in the open dialog shown (Mono's own file dialog) and clicks its Open button.
+        /// </summary>
+        private static void AnswerOpenDialog(string path, ref int ticks)
+        {
+            Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(p => p.GetType().FullName == "System.Windows.Forms.CommonDialog+DialogForm");
+            // The dialog lists its folder on a thread of its own: it is answered once that is done.
+            if (dialog == null || !dialog.Visible || ++ticks < 10)
+            {
+                return;
+            }
+            object fileDialog = dialog.GetType().GetField("owner", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dialog);
+            var fileName = (ComboBox)typeof(FileDialog).GetField("fileNameComboBox", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(fileDialog);
+            var open = (System.Windows.Forms.Button)typeof(FileDialog).GetField("openSaveButton", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(fileDialog);
+            fileName.Text = path;
+            open.PerformClick();
+        }
+
+        private static TreeNode Find(TreeNodeCollection nodes, string text)
+        {
+            foreach (TreeNode node in nodes)
+            {
+                if (node.Text == text)
+                {
+                    return node;
+                }
+                TreeNode found = Find(node.Nodes, text);
+                if (found != null)
+                {
+                    return found;
+                }
+            }
+            return null;
+        }
+
+        private static IEnumerable<Control> Descendants(Control parent)
+        {
+            foreach (Control child in parent.Controls)
+            {
+                yield return child;
+                foreach (Control descendant in Descendants(child))
+                {
+                    yield return descendant;
+                }
+            }
+        }
+    }
+}
