@@ -54,9 +54,12 @@ namespace Almevan.Tests
                 var control = new DocumentLibraryControl(presenter) { Dock = DockStyle.Fill };
                 form.Controls.Add(control);
                 form.Show();
+                string libraryName = null;
+                presenter.CurrentLibrary_Changed += (sender, e) => libraryName = e.Object as string;
 
-                // File > Open local library.
+                // File > Open local library: the main window's menus follow the library's name (none while no library is open).
                 presenter.OpenLocalLibrary(libraryPath);
+                Assert.Equal("library.cxl", libraryName);
                 TreeView tree = Descendants(control).OfType<TreeView>().First();
                 TreeNode interfaces = Find(tree.Nodes, "Interfaces");
                 Assert.NotNull(interfaces);

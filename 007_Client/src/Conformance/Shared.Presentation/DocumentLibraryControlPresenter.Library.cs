@@ -50,6 +50,15 @@ namespace Almevan.Conformance.Shared.Presentation
         #region Refresh
 
         /// <summary>
+        /// Loads the current library in the tree and tells the main window its name (CloseLibrary told it none).
+        /// </summary>
+        private new void InitializeLibraryTree()
+        {
+            base.InitializeLibraryTree();
+            OnCurrentLibrary_Changed();
+        }
+
+        /// <summary>
         /// Reads the library again and brings the tree up to date (locks, names, new versions).
         /// </summary>
         private void RefreshLibraryEntries()
