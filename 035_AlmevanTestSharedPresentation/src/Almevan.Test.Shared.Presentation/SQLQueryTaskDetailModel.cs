@@ -8,14 +8,8 @@ namespace Almevan.Test.Shared.Presentation
     /// <summary>
     /// Model of the SQL query task detail.
     /// </summary>
-    public class SQLQueryTaskDetailModel : BaseTaskDetailModel<SQLQueryTaskDefinition>
+    public class SQLQueryTaskDetailModel : BaseLoggingTaskDetailModel<SQLQueryTaskDefinition>
     {
-        #region Members
-
-        private bool _logsEnabled;
-
-        #endregion
-
         #region Constructors
 
         /// <summary>
@@ -24,7 +18,6 @@ namespace Almevan.Test.Shared.Presentation
         public SQLQueryTaskDetailModel(SQLQueryTaskDefinition task, bool isReadOnly, ScenarioSuiteDefinition scenarioSuite)
             : base(task, isReadOnly, scenarioSuite)
         {
-            _logsEnabled = !string.IsNullOrEmpty(task.LogsFilePath);
         }
 
         #endregion
@@ -100,101 +93,6 @@ namespace Almevan.Test.Shared.Presentation
 
                 Task.SpecificationId = value;
                 OnPropertyChanged(nameof(SpecificationId));
-            }
-        }
-
-        /// <summary>
-        /// Gets or sets the LogsFilePath.
-        /// </summary>
-        public string LogsFilePath
-        {
-            get { return Task.LogsFilePath; }
-            set
-            {
-                if (IsReadOnly || Equals(value, LogsFilePath))
-                {
-                    return;
-                }
-
-                Task.LogsFilePath = value;
-                OnPropertyChanged(nameof(LogsFilePath));
-            }
-        }
-
-        /// <summary>
-        /// The encoding of the messages of the task.
-        /// </summary>
-        public string Encoding
-        {
-            get { return Task.Encoding; }
-            set
-            {
-                if (IsReadOnly || Equals(value, Encoding))
-                {
-                    return;
-                }
-
-                Task.Encoding = value;
-                OnPropertyChanged(nameof(Encoding));
-            }
-        }
-
-        /// <summary>
-        /// Whether the logs are appended to the logs file.
-        /// </summary>
-        public bool LogsFileAppend
-        {
-            get { return Task.LogsFileAppend; }
-            set
-            {
-                if (IsReadOnly || Equals(value, LogsFileAppend))
-                {
-                    return;
-                }
-
-                Task.LogsFileAppend = value;
-                OnPropertyChanged(nameof(LogsFileAppend));
-            }
-        }
-
-        /// <summary>
-        /// The encoding of the logs file.
-        /// </summary>
-        public string LogsFileEncoding
-        {
-            get { return Task.LogsFileEncoding; }
-            set
-            {
-                if (IsReadOnly || Equals(value, LogsFileEncoding))
-                {
-                    return;
-                }
-
-                Task.LogsFileEncoding = value;
-                OnPropertyChanged(nameof(LogsFileEncoding));
-            }
-        }
-
-        /// <summary>
-        /// Whether the task writes logs (a logs file is set); disabling clears the logs file.
-        /// </summary>
-        public bool LogsEnabled
-        {
-            get { return _logsEnabled; }
-            set
-            {
-                if (IsReadOnly || value == _logsEnabled)
-                {
-                    return;
-                }
-
-                _logsEnabled = value;
-                if (!value)
-                {
-                    Task.LogsFilePath = null;
-                }
-
-                OnPropertyChanged(nameof(LogsEnabled));
             }
         }
 

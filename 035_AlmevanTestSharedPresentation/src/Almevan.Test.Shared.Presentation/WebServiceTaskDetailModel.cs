@@ -10,14 +10,8 @@ namespace Almevan.Test.Shared.Presentation
     /// <summary>
     /// Model of the web service (SOAP, REST) task detail.
     /// </summary>
-    public class WebServiceTaskDetailModel : BaseTaskDetailModel<WebServiceTaskDefinition>
+    public class WebServiceTaskDetailModel : BaseLoggingTaskDetailModel<WebServiceTaskDefinition>
     {
-        #region Members
-
-        private bool _logsEnabled;
-
-        #endregion
-
         #region Constructors
 
         /// <summary>
@@ -26,7 +20,6 @@ namespace Almevan.Test.Shared.Presentation
         public WebServiceTaskDetailModel(WebServiceTaskDefinition task, bool isReadOnly, ScenarioSuiteDefinition scenarioSuite)
             : base(task, isReadOnly, scenarioSuite)
         {
-            _logsEnabled = !string.IsNullOrEmpty(task.LogsFilePath);
             Headers = new BindingList<WebServiceHeaderEntryModel>(task.Headers.Select(entry => new WebServiceHeaderEntryModel(entry)).ToList());
             Parameters = new BindingList<WebServiceQueryParam>(task.QueryParams);
         }
@@ -180,24 +173,6 @@ namespace Almevan.Test.Shared.Presentation
         }
 
         /// <summary>
-        /// Gets or sets the LogsFilePath.
-        /// </summary>
-        public string LogsFilePath
-        {
-            get { return Task.LogsFilePath; }
-            set
-            {
-                if (IsReadOnly || Equals(value, LogsFilePath))
-                {
-                    return;
-                }
-
-                Task.LogsFilePath = value;
-                OnPropertyChanged(nameof(LogsFilePath));
-            }
-        }
-
-        /// <summary>
         /// The time (milliseconds) allowed to read the description (WSDL) of the web service.
         /// </summary>
         public int Timeout { get; set; } = 100000;
@@ -211,83 +186,6 @@ namespace Almevan.Test.Shared.Presentation
         /// The query parameters sent.
         /// </summary>
         public BindingList<WebServiceQueryParam> Parameters { get; private set; }
-
-        /// <summary>
-        /// The encoding of the messages of the task.
-        /// </summary>
-        public string Encoding
-        {
-            get { return Task.Encoding; }
-            set
-            {
-                if (IsReadOnly || Equals(value, Encoding))
-                {
-                    return;
-                }
-
-                Task.Encoding = value;
-                OnPropertyChanged(nameof(Encoding));
-            }
-        }
-
-        /// <summary>
-        /// Whether the logs are appended to the logs file.
-        /// </summary>
-        public bool LogsFileAppend
-        {
-            get { return Task.LogsFileAppend; }
-            set
-            {
-                if (IsReadOnly || Equals(value, LogsFileAppend))
-                {
-                    return;
-                }
-
-                Task.LogsFileAppend = value;
-                OnPropertyChanged(nameof(LogsFileAppend));
-            }
-        }
-
-        /// <summary>
-        /// The encoding of the logs file.
-        /// </summary>
-        public string LogsFileEncoding
-        {
-            get { return Task.LogsFileEncoding; }
-            set
-            {
-                if (IsReadOnly || Equals(value, LogsFileEncoding))
-                {
-                    return;
-                }
-
-                Task.LogsFileEncoding = value;
-                OnPropertyChanged(nameof(LogsFileEncoding));
-            }
-        }
-
-        /// <summary>
-        /// Whether the task writes logs (a logs file is set); disabling clears the logs file.
-        /// </summary>
-        public bool LogsEnabled
-        {
-            get { return _logsEnabled; }
-            set
-            {
-                if (IsReadOnly || value == _logsEnabled)
-                {
-                    return;
-                }
-
-                _logsEnabled = value;
-                if (!value)
-                {
-                    Task.LogsFilePath = null;
-                }
-
-                OnPropertyChanged(nameof(LogsEnabled));
-            }
-        }
 
         /// <summary>
         /// The SOAP action called.
