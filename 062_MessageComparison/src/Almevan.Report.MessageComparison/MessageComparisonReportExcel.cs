@@ -592,7 +592,7 @@ namespace Almevan.Report.MessageComparison
         private static string PAGE_RESULTS_TEMPLATE = "ResultsTemplate";
         private static string PAGE_RESULTS = "Results";
         private static string PAGE_UNMATCHED = "Unmatched";
-        private static string MESSAGE_COMPARISON_REPORT_TEMPLATE_PATH = string.Format(@"{0}\Caristix\Common\Report\MessageComparison\Template - Message Comparison Report.xlsx", Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData));
+        private static string MESSAGE_COMPARISON_REPORT_TEMPLATE_PATH = System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "Caristix", "Common", "Report", "MessageComparison", "Template - Message Comparison Report.xlsx");
 
         #endregion Constants
     }

@@ -48,10 +48,11 @@ namespace Almevan.Shared.Util
                 int nextIndex = path.Substring(1).IndexOf("%");
                 if (nextIndex > 0 && nextIndex < path.Length - 2)
                 {
-                    string env = Environment.GetEnvironmentVariable(path.Substring(1, nextIndex));
+                    // Mono defines none of the Windows folder variables (%AllUsersProfile%): the data files they name ship beside the program.
+                    string env = Environment.GetEnvironmentVariable(path.Substring(1, nextIndex)) ?? (Path.DirectorySeparatorChar == '/' ? Application.StartupPath : null);
                     if (!string.IsNullOrEmpty(env))
                     {
-                        path = env + path.Substring(nextIndex + 2);
+                        path = (env + path.Substring(nextIndex + 2)).Replace('\\', Path.DirectorySeparatorChar);
                         if (File.Exists(path) || Directory.Exists(path))
                             return path;
                     }

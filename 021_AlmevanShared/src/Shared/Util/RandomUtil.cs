@@ -190,7 +190,7 @@ namespace Almevan.Shared.Util
             {
                 return null;
             }
-            List<string> values = worksheet.GetValues(columnIndex, minRow, maxRow);
+            List<string> values = worksheet.GetValues(columnIndex + 1, minRow, maxRow);
             return GetRandomEntry(values, worksheet.ColumnAndRowIndex, columnIndex, min, max);
         }
 

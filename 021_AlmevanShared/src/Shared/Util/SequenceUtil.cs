@@ -227,7 +227,7 @@ namespace Almevan.Shared.Util
             {
                 return new List<string>();
             }
-            return RandomUtil.GetLimitedValues(worksheet.GetValues(columnIndex, minRow, maxRow), min, max);
+            return RandomUtil.GetLimitedValues(worksheet.GetValues(columnIndex + 1, minRow, maxRow), min, max);
         }
 
         private static List<string> GetQueryValues(DatabaseConnection databaseConnection, string query, int min, int max)

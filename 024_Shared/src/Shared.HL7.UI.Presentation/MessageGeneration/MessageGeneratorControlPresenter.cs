@@ -888,8 +888,8 @@ namespace Almevan.Shared.HL7.UI.Presentation
                     DisplayedOptions = new HashSet<SplitResultsOptions>
                     {
                         SplitResultsOptions.OneMessagePerFile,
-                        SplitResultsOptions.NumberMessagePerFile,
-                        SplitResultsOptions.MaximumFileSize
+                        SplitResultsOptions.MessageCount,
+                        SplitResultsOptions.CustomizedSize
                     },
                     MessageCountLabel = ResourceUtil.GetResource(_resourceManager, "lblMessageGeneratorSplitResultMessageCountLabel")
                 };

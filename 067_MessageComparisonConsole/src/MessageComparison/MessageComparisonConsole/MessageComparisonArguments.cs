@@ -63,6 +63,8 @@ namespace Almevan.MessageComparison
 
                         arguments.ReportPath = args[index + 1];
                         var documentPackageType = DocumentPackageTypeUtil.GetDocumentPackageTypeFromName(arguments.ReportPath);
+                        // The file name gives the library's type Spreadsheet for .xlsx; the report is built by Excel.
+                        documentPackageType = documentPackageType == DocumentPackageType.Spreadsheet ? DocumentPackageType.Excel : documentPackageType;
 
                         if (documentPackageType != DocumentPackageType.PDF && documentPackageType != DocumentPackageType.Excel)
                         {
