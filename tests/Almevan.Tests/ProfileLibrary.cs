@@ -4,6 +4,7 @@ using System.IO;
 using Almevan.ServerAdapter;
 using Almevan.Shared;
 using Almevan.Shared.HL7.Specification;
+using Almevan.Shared.HL7.UI.Presentation;
 using Almevan.Shared.Util;
 using Adapter = Almevan.ServerAdapter.Adapter;
 
@@ -17,6 +18,8 @@ namespace Almevan.Tests
     public sealed class ProfileLibrary : IDisposable
     {
         private readonly string _folder = Path.Combine(Path.GetTempPath(), "library_" + Guid.NewGuid().ToString("N"));
+        private readonly bool _useReferenceSpecification = Context.Instance.UseReferenceSpecification;
+        private readonly string _referenceSpecificationId = Context.Instance.ReferenceSpecificationId;
 
         public ProfileLibrary()
         {
@@ -38,8 +41,13 @@ namespace Almevan.Tests
         /// </summary>
         public LibraryDocument Document { get; }
 
+        /// <summary>
+        /// Puts back the reference profile and library the settings had (the program saves them at once).
+        /// </summary>
         public void Dispose()
         {
+            Context.Instance.UseReferenceSpecification = _useReferenceSpecification;
+            Context.Instance.ReferenceSpecificationId = _referenceSpecificationId;
             Adapter.Instance.ResetLocalLibraryPath();
             Directory.Delete(_folder, true);
         }

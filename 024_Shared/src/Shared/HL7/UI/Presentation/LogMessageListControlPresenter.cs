@@ -741,7 +741,13 @@ namespace Almevan.Shared.HL7.UI.Presentation
         {
             try
             {
-                OnText_Changed(this, new LogMessageListSelectionEventArgs(GetMessageSelection(e.StartPosition)));
+                // The edited message is the one of the text, which the listeners keep in place of the one read
+                MessageSelectionArgs messageSelection = GetMessageSelection(e.StartPosition);
+                if (messageSelection != null)
+                {
+                    messageSelection.Message = Message.Message.CreateMessageFromString(messageSelection.MessageContent);
+                }
+                OnText_Changed(this, new LogMessageListSelectionEventArgs(messageSelection));
             }
             catch (Exception ex)
             {
