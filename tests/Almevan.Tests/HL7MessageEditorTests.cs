@@ -40,7 +40,7 @@ namespace Almevan.Tests
             var forms = new List<Form>();
             try
             {
-                using (var dialogs = new DialogWatcher(form => forms.Contains(form) || form is ToolStripDropDown))
+                using (var dialogs = new DialogWatcher(form => forms.Contains(form)))
                 {
                     MessageEditorControlPresenter presenter = NavigationManager.Instance.ShowMessageEditor(null);
                     forms.Add(Application.OpenForms.Cast<Form>().Single(f => DialogWatcher.Descendants(f).OfType<MessageEditorControl>().Any()));
