@@ -42,22 +42,29 @@ namespace Almevan.Tests
         }
 
         [Fact]
-        public void DifferenceFilters_TwoFiltersJoinedByAnd_BothMustMatch()
+        public void DifferenceFilters_TwoFiltersJoinedByAnd_ShowOnlyTheRowsMatchingBoth()
         {
-            var segmentLink = new SegmentLink { Name = "ZPI", Usage = UsageType.R, Max = "1" };
-            var entry = new SegmentComparisonEntry(new SegmentDefinition { Name = "ZPI" }, segmentLink, "ADT_A01", null, new List<int> { 0 }, null);
+            SegmentComparisonEntry required = CreateSegmentRow(UsageType.R);
+            SegmentComparisonEntry optional = CreateSegmentRow(UsageType.O);
+            // Two filters as the filter dialog's "Add filter" writes them: the first has no operator, the next And.
             var filters = new List<GapAnalysisDifferenceFilterEntry>
             {
-                new GapAnalysisDifferenceFilterEntry { Enabled = true, OperatorType = OperatorType.None, GridType = GapAnalysisDifferenceGridType.Segment, GapAnalysisSide = GapAnalysisSide.Left, PropertyName = "Usage", IsType = FilterIsType.Equals, OperationType = FilterOperationType.Equals, Criteria = "O" },
-                new GapAnalysisDifferenceFilterEntry { Enabled = true, OperatorType = OperatorType.And, GridType = GapAnalysisDifferenceGridType.Segment, GapAnalysisSide = GapAnalysisSide.Left, PropertyName = "Name", IsType = FilterIsType.Equals, OperationType = FilterOperationType.Equals, Criteria = "ZPI" }
+                new GapAnalysisDifferenceFilterEntry { Enabled = true, OperatorType = OperatorType.EMPTY, GridType = GapAnalysisDifferenceGridType.Segment, GapAnalysisSide = GapAnalysisSide.Left, PropertyName = "Usage", IsType = FilterIsType.AS_TEXT, OperationType = FilterOperationType.LIKE, Criteria = "O", OpeningParentheses = "(", ClosingParentheses = ")" },
+                new GapAnalysisDifferenceFilterEntry { Enabled = true, OperatorType = OperatorType.And, GridType = GapAnalysisDifferenceGridType.Segment, GapAnalysisSide = GapAnalysisSide.Left, PropertyName = "Name", IsType = FilterIsType.AS_TEXT, OperationType = FilterOperationType.LIKE, Criteria = "ZPI", OpeningParentheses = "(", ClosingParentheses = ")" }
             };
             DataFilterGrouping grouping = DataFilterGrouping.GetDataFilterGrouping(filters.Cast<FilterBase>());
 
             // The rule the result presenter applies to each row of a difference grid when its filters change.
             MethodInfo applyFilter = typeof(GapAnalysisResultControlPresenter).GetMethod("ApplyFilter", BindingFlags.NonPublic | BindingFlags.Static);
-            bool shown = (bool)applyFilter.Invoke(null, new object[] { entry, entry, grouping });
+            bool[] shown = new[] { required, optional }.Select(row => (bool)applyFilter.Invoke(null, new object[] { row, row, grouping })).ToArray();
 
-            Assert.False(shown);
+            Assert.Equal(new[] { false, true }, shown);
+        }
+
+        private static SegmentComparisonEntry CreateSegmentRow(UsageType usage)
+        {
+            var segmentLink = new SegmentLink { Name = "ZPI", Usage = usage, Max = "1" };
+            return new SegmentComparisonEntry(new SegmentDefinition { Name = "ZPI" }, segmentLink, "ADT_A01", null, new List<int> { 0 }, null);
         }
 
         private static SpecificationDefinition CreateProfile(int identifierLength)

@@ -48,25 +48,25 @@ namespace Almevan.Conformance.Shared.Presentation
 
                 switch((Almevan.Shared.FilterOperationType)filter.OperationType)
                 {
-                    case Almevan.Shared.FilterOperationType.Equals:
+                    case Almevan.Shared.FilterOperationType.EQUALS:
                         return ValidateOperationInt(filter, val, criteria, (x, y) => x == y, (x, y) => x.Equals(y, StringComparison.InvariantCultureIgnoreCase));
-                    case Almevan.Shared.FilterOperationType.GreaterThan:
+                    case Almevan.Shared.FilterOperationType.GREATER_THAN:
                         return ValidateOperationInt(filter, val, criteria, (x, y) => x > y, (x, y) => x.CompareTo(y) > 0);
-                    case Almevan.Shared.FilterOperationType.GreaterThanOrEqualsTo:
+                    case Almevan.Shared.FilterOperationType.GREATHER_THAN_OR_EQUALS:
                         return ValidateOperationInt(filter, val, criteria, (x, y) => x >= y, (x, y) => x.CompareTo(y) >= 0);
-                    case Almevan.Shared.FilterOperationType.LessThan:
+                    case Almevan.Shared.FilterOperationType.LESS_THAN:
                         return ValidateOperationInt(filter, val, criteria, (x, y) => x < y, (x, y) => x.CompareTo(y) < 0);
-                    case Almevan.Shared.FilterOperationType.LessThanOrEqualsTo:
+                    case Almevan.Shared.FilterOperationType.LESS_THAN_OR_EQUALS:
                         return ValidateOperationInt(filter, val, criteria, (x, y) => x <= y, (x, y) => x.CompareTo(y) <= 0);
-                    case Almevan.Shared.FilterOperationType.Contains:
+                    case Almevan.Shared.FilterOperationType.LIKE:
                         return ValidateOperationString(filter, val, criteria, (x, y) => StringUtil.Contains(x, y, StringComparison.InvariantCultureIgnoreCase));
-                    case Almevan.Shared.FilterOperationType.IsSet:
+                    case Almevan.Shared.FilterOperationType.EXISTS:
                         return ValidateOperationString(filter, val, criteria, (x, y) => !string.IsNullOrEmpty(x));
-                    case Almevan.Shared.FilterOperationType.IsNotSet:
+                    case Almevan.Shared.FilterOperationType.EMPTY:
                         return ValidateOperationString(filter, val, criteria, (x, y) => string.IsNullOrEmpty(x));
-                    case Almevan.Shared.FilterOperationType.Regex:
+                    case Almevan.Shared.FilterOperationType.REGEX:
                         return ValidateOperationString(filter, val, criteria, (x, y) => Regex.IsMatch(x, y, RegexOptions.IgnoreCase | RegexOptions.CultureInvariant));
-                    case Almevan.Shared.FilterOperationType.In:
+                    case Almevan.Shared.FilterOperationType.IN:
                         var items = criteria.Split(',');
                         return ValidateOperationString(filter, val, criteria, (x, y) => items.Any(item => x.Equals(item.Trim(), StringComparison.InvariantCultureIgnoreCase)));
                     default:
@@ -121,7 +121,7 @@ namespace Almevan.Conformance.Shared.Presentation
             int y = int.MinValue;
             if (int.TryParse(source, out x) && int.TryParse(criteria, out y))
             {
-                if (filter.IsType != FilterIsType.Equals) return !fInt(x, y);
+                if (filter.IsType == FilterIsType.IsNot) return !fInt(x, y);
                 return fInt(x, y);
             }
             else
@@ -132,7 +132,7 @@ namespace Almevan.Conformance.Shared.Presentation
 
         private static bool ValidateOperationString(GapAnalysisDifferenceFilterEntry filter, string source, string criteria, Func<string, string, bool> f)
         {
-            if (filter.IsType != FilterIsType.Equals) return !f(source, criteria);
+            if (filter.IsType == FilterIsType.IsNot) return !f(source, criteria);
             return f(source, criteria);
         }
 

@@ -332,7 +332,7 @@ namespace Almevan.Conformance.Shared.Presentation
         {
             try
             {
-                if (e.CurrentFilter is GapAnalysisDifferenceFilterEntry && !((GapAnalysisDifferenceFilterEntry)e.CurrentFilter).OperationType.Equals( FilterOperationType.CONTAINS ))
+                if (e.CurrentFilter is GapAnalysisDifferenceFilterEntry && !((GapAnalysisDifferenceFilterEntry)e.CurrentFilter).OperationType.Equals( FilterOperationType.LIKE ))
                 {
                     GapAnalysisDifferenceFilterEntry filter = (GapAnalysisDifferenceFilterEntry)e.CurrentFilter;
 
