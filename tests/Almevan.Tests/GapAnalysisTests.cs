@@ -61,6 +61,24 @@ namespace Almevan.Tests
             Assert.Equal(new[] { false, true }, shown);
         }
 
+        [Fact]
+        public void DifferenceFilters_SecondFilterJoinedByOr_ShowsTheRowsMatchingEither()
+        {
+            SegmentComparisonEntry[] rows = { CreateSegmentRow(UsageType.R), CreateSegmentRow(UsageType.O), CreateSegmentRow(UsageType.RE) };
+            // The filter model marks the first filter with Nothing; the user chose Or for the second.
+            var filters = new List<GapAnalysisDifferenceFilterEntry>
+            {
+                new GapAnalysisDifferenceFilterEntry { Enabled = true, OperatorType = OperatorType.Nothing, GridType = GapAnalysisDifferenceGridType.Segment, GapAnalysisSide = GapAnalysisSide.Left, PropertyName = "Usage", IsType = FilterIsType.AS_TEXT, OperationType = FilterOperationType.EQUALS, Criteria = "O" },
+                new GapAnalysisDifferenceFilterEntry { Enabled = true, OperatorType = OperatorType.Or, GridType = GapAnalysisDifferenceGridType.Segment, GapAnalysisSide = GapAnalysisSide.Left, PropertyName = "Usage", IsType = FilterIsType.AS_TEXT, OperationType = FilterOperationType.EQUALS, Criteria = "RE" }
+            };
+            DataFilterGrouping grouping = DataFilterGrouping.GetDataFilterGrouping(filters.Cast<FilterBase>());
+
+            MethodInfo applyFilter = typeof(GapAnalysisResultControlPresenter).GetMethod("ApplyFilter", BindingFlags.NonPublic | BindingFlags.Static);
+            bool[] shown = rows.Select(row => (bool)applyFilter.Invoke(null, new object[] { row, row, grouping })).ToArray();
+
+            Assert.Equal(new[] { false, true, true }, shown);
+        }
+
         private static SegmentComparisonEntry CreateSegmentRow(UsageType usage)
         {
             var segmentLink = new SegmentLink { Name = "ZPI", Usage = usage, Max = "1" };

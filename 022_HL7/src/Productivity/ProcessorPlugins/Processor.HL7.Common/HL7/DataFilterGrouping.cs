@@ -227,9 +227,9 @@ namespace Almevan.Shared.HL7
 							closingParentheses -= parenthesesCount;
 						}
 
-						if (filter.OperatorType != OperatorType.Unknown)
+						if (filter.OperatorType == OperatorType.And || filter.OperatorType == OperatorType.Or)
 						{
-							if (currentDataFilterGrouping.OperatorType == OperatorType.Unknown)
+							if (currentDataFilterGrouping.OperatorType == OperatorType.None)
 							{
 								currentDataFilterGrouping.OperatorType = filter.OperatorType;
 							}
