@@ -2,26 +2,22 @@ using System;
 using System.Windows.Forms;
 using Almevan.Connectors.Iguana.UI.Presentation;
 using Almevan.Connectors.Iguana.UI.Resources;
-using Almevan.Shared.UI;
 
 namespace Almevan.Connectors.Iguana.UI
 {
     /// <summary>
     /// Tab "Filter" of the channel control: whether the channel filters its messages, and the filter translator code.
     /// </summary>
-    public class ChannelFilterControl : BaseControl, IChannelFilterControlView
+    public class ChannelFilterControl : ChannelTabControl<ChannelModel>, IChannelFilterControlView
     {
         #region Fields
 
         private ChannelFilterControlPresenter _presenter;
-        private ChannelModel _channel;
 
         #endregion
 
         #region Controls
 
-        private TableLayoutPanel panMain;
-        private Label lblUseMessageFilter;
         private CheckBox chkUseMessageFilter;
         private System.Windows.Forms.Button btnEditScript;
 
@@ -59,68 +55,29 @@ namespace Almevan.Connectors.Iguana.UI
             _presenter.RegisterView(this, Resource.ResourceManager);
         }
 
-        protected override void Dispose(bool disposing)
-        {
-            if (disposing)
-            {
-                ClearAllBindings();
-                if (_presenter != null)
-                {
-                    _presenter.UnregisterView();
-                }
-            }
-
-            base.Dispose(disposing);
-        }
-
-        #endregion
-
-        #region Properties
-
-        public ChannelModel Channel
-        {
-            get { return _channel; }
-            set
-            {
-                _channel = value;
-                ResetAllBindings();
-            }
-        }
-
         #endregion
 
         #region Methods
 
-        private void ClearAllBindings()
+        protected override void UnregisterPresenter()
         {
-            chkUseMessageFilter.DataBindings.Clear();
+            if (_presenter != null)
+            {
+                _presenter.UnregisterView();
+            }
         }
 
-        private void ResetAllBindings()
+        protected override void AddBindings()
         {
-            ClearAllBindings();
-
-            if (Channel != null)
-            {
-                chkUseMessageFilter.DataBindings.Add("Checked", Channel, "UseMessageFilter", false, DataSourceUpdateMode.OnPropertyChanged);
-            }
+            Bind(chkUseMessageFilter, "Checked", "UseMessageFilter");
         }
 
         private void InitializeComponent()
         {
-            panMain = new TableLayoutPanel { Name = "panMain", Dock = DockStyle.Fill, ColumnCount = 2, AutoScroll = true };
-            panMain.ColumnStyles.Add(new ColumnStyle(SizeType.AutoSize));
-            panMain.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 100F));
-            lblUseMessageFilter = new Label { AutoSize = true, Text = "Use message filter:", Anchor = AnchorStyles.Left };
-            chkUseMessageFilter = new CheckBox { Name = "chkUseMessageFilter", Dock = DockStyle.Fill, AutoSize = true };
-            panMain.Controls.Add(lblUseMessageFilter, 0, 0);
-            panMain.Controls.Add(chkUseMessageFilter, 1, 0);
-            btnEditScript = new System.Windows.Forms.Button { Name = "btnEditScript", Text = "Edit script...", AutoSize = true };
+            chkUseMessageFilter = AddRow("Use message filter:", new CheckBox { Name = "chkUseMessageFilter", Dock = DockStyle.Fill, AutoSize = true });
+            btnEditScript = AddRow(string.Empty, new System.Windows.Forms.Button { Name = "btnEditScript", Text = "Edit script...", AutoSize = true });
             btnEditScript.Click += btnEditScript_Click;
-            panMain.Controls.Add(btnEditScript, 1, 1);
-            BackColor = System.Drawing.Color.White;
             Name = "ChannelFilterControl";
-            Controls.Add(panMain);
         }
 
         #endregion
