@@ -1,10 +1,8 @@
-using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using Almevan.Connectors.Mirth.UI.Presentation;
 using Almevan.Connectors.Mirth.UI.Resources;
 using Almevan.Shared.UI;
-using Almevan.Shared.Util;
 
 namespace Almevan.Connectors.Mirth.UI
 {
@@ -12,12 +10,10 @@ namespace Almevan.Connectors.Mirth.UI
     /// Shows the settings of an LLP listener source connector: where it listens, how the messages are framed and
     /// how they are acknowledged.
     /// </summary>
-    public class ConnectorLLPListenerControl : BaseControl, IConnectorLLPListenerControlView
+    public class ConnectorLLPListenerControl : ConnectorSettingsControl<ConnectorLLPListenerModel>, IConnectorLLPListenerControlView
     {
         #region Fields
         private ConnectorLLPListenerControlPresenter _presenter;
-        private ConnectorLLPListenerModel _connector;
-        private TableLayoutPanel tlpMain;
         private RadioButton rdoLLPModeServer;
         private RadioButton rdoLLPModeClient;
         private TextBox txtListenerAddress;
@@ -61,136 +57,45 @@ namespace Almevan.Connectors.Mirth.UI
         }
         #endregion
 
-        #region UI
-        private void Connector_PropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
-        {
-            try
-            {
-                if (e.PropertyName == ConnectorBaseModel.PROPERTY_EMPHASIZE_PROPERTIES)
-                {
-                    RefreshEmphasize();
-                }
-            }
-            catch (Exception ex)
-            {
-                ErrorUtil.LogError(ex);
-            }
-        }
-        #endregion
-
-        #region Properties
-        public ConnectorLLPListenerModel Connector
-        {
-            get { return _connector; }
-            set
-            {
-                if (_connector != null)
-                {
-                    _connector.PropertyChanged -= Connector_PropertyChanged;
-                }
-
-                _connector = value;
-
-                if (_connector != null)
-                {
-                    _connector.PropertyChanged += Connector_PropertyChanged;
-                }
-
-                ResetAllBindings();
-
-                RefreshEmphasize();
-            }
-        }
-        #endregion
-
         #region Binding
-        private void ClearAllBindings()
+        protected override void AddBindings()
         {
-            foreach (Control control in GetPropertyControls())
-            {
-                control.DataBindings.Clear();
-            }
-        }
-
-        private void ResetAllBindings()
-        {
-            ClearAllBindings();
-
-            if (Connector != null)
-            {
-                Bind(rdoLLPModeServer, "Checked", ConnectorLLPListenerModel.PROPERTY_LLP_MODE_SERVER_SELECTED);
-                Bind(rdoLLPModeClient, "Checked", ConnectorLLPListenerModel.PROPERTY_LLP_MODE_CLIENT_SELECTED);
-                Bind(txtListenerAddress, "Text", ConnectorLLPListenerModel.PROPERTY_LISTENER_ADDRESS);
-                Bind(txtListenerPort, "Text", ConnectorLLPListenerModel.PROPERTY_LISTENER_PORT);
-                Bind(txtReconnectInterval, "Text", ConnectorLLPListenerModel.PROPERTY_RECONNECT_INTERVAL);
-                Bind(txtReceiveTimeout, "Text", ConnectorLLPListenerModel.PROPERTY_RECEIVE_TIMEOUT);
-                Bind(txtBufferSize, "Text", ConnectorLLPListenerModel.PROPERTY_BUFFER_SIZE);
-                BindYesNo(yesNoProcessBatch, ConnectorLLPListenerModel.PROPERTY_PROCESS_BATCH_YES_SELECTED, ConnectorLLPListenerModel.PROPERTY_PROCESS_BATCH_NO_SELECTED);
-                Bind(rdoLLPFrameEncodingASCII, "Checked", ConnectorLLPListenerModel.PROPERTY_LLP_FRAME_ENCODING_ASCII_SELECTED);
-                Bind(rdoLLPFrameEncodingHex, "Checked", ConnectorLLPListenerModel.PROPERTY_LLP_FRAME_ENCODING_HEX_SELECTED);
-                Bind(txtStartMessageCharacter, "Text", ConnectorLLPListenerModel.PROPERTY_START_MESSAGE_CHARACTER);
-                Bind(txtEndMessageCharacter, "Text", ConnectorLLPListenerModel.PROPERTY_END_MESSAGE_CHARACTER);
-                Bind(txtRecordSeparatorCharacter, "Text", ConnectorLLPListenerModel.PROPERTY_RECORD_SEPARATOR_CHARACTER);
-                Bind(txtEndSegmentCharacter, "Text", ConnectorLLPListenerModel.PROPERTY_END_SEGMENT_CHARACTER);
-                BindYesNo(yesNoUseStrictLLPValidation, ConnectorLLPListenerModel.PROPERTY_USE_STRICT_LLP_VALIDATION_YES_SELECTED, ConnectorLLPListenerModel.PROPERTY_USE_STRICT_LLP_VALIDATION_NO_SELECTED);
-                BindYesNo(yesNoWaitForEndMessageCharacter, ConnectorLLPListenerModel.PROPERTY_WAIT_FOR_END_MESSAGE_CHARACTER_YES_SELECTED, ConnectorLLPListenerModel.PROPERTY_WAIT_FOR_END_MESSAGE_CHARACTER_NO_SELECTED);
-                Bind(cboFileEncodingType, "SelectedValue", ConnectorLLPListenerModel.PROPERTY_FILE_ENCODING_TYPE);
-                Bind(rdoSendACKYes, "Checked", ConnectorLLPListenerModel.PROPERTY_SEND_ACK_YES_SELECTED);
-                Bind(rdoSendACKNo, "Checked", ConnectorLLPListenerModel.PROPERTY_SEND_ACK_NO_SELECTED);
-                Bind(rdoSendACKRespondFrom, "Checked", ConnectorLLPListenerModel.PROPERTY_SEND_ACK_RESPOND_FROM_SELECTED);
-                Bind(txtSendACKRespondFrom, "Text", ConnectorLLPListenerModel.PROPERTY_SEND_ACK_RESPOND_FROM);
-                Bind(txtSuccessACKCode, "Text", ConnectorLLPListenerModel.PROPERTY_SUCCESS_ACK_CODE);
-                Bind(txtSuccessACKMessage, "Text", ConnectorLLPListenerModel.PROPERTY_SUCCESS_ACK_MESSAGE);
-                Bind(txtErrorACKCode, "Text", ConnectorLLPListenerModel.PROPERTY_ERROR_ACK_CODE);
-                Bind(txtErrorACKMessage, "Text", ConnectorLLPListenerModel.PROPERTY_ERROR_ACK_MESSAGE);
-                Bind(txtRejectedACKCode, "Text", ConnectorLLPListenerModel.PROPERTY_REJECTED_ACK_CODE);
-                Bind(txtRejectedACKMessage, "Text", ConnectorLLPListenerModel.PROPERTY_REJECTED_ACK_MESSAGE);
-                BindYesNo(yesNoMSH15ACKAccept, ConnectorLLPListenerModel.PROPERTY_MSH15_ACK_ACCEPT_YES_SELECTED, ConnectorLLPListenerModel.PROPERTY_MSH15_ACK_ACCEPT_NO_SELECTED);
-                BindYesNo(yesNoACKOnNewConnection, ConnectorLLPListenerModel.PROPERTY_ACK_ON_NEW_CONNECTION_YES_SELECTED, ConnectorLLPListenerModel.PROPERTY_ACK_ON_NEW_CONNECTION_NO_SELECTED);
-                Bind(txtACKAddress, "Text", ConnectorLLPListenerModel.PROPERTY_ACK_ADDRESS);
-                Bind(txtACKPort, "Text", ConnectorLLPListenerModel.PROPERTY_ACK_PORT);
-
-                SetReadOnly(Connector.ReadOnly);
-            }
-        }
-
-        private void Bind(Control control, string controlProperty, string connectorProperty)
-        {
-            control.DataBindings.Add(controlProperty, Connector, connectorProperty, false, DataSourceUpdateMode.OnPropertyChanged);
-        }
-
-        private void BindYesNo(YesNoControl control, string yesProperty, string noProperty)
-        {
-            Bind(control, YesNoControl.PROPERTY_YES_CHECKED, yesProperty);
-            Bind(control, YesNoControl.PROPERTY_NO_CHECKED, noProperty);
+            Bind(rdoLLPModeServer, "Checked", ConnectorLLPListenerModel.PROPERTY_LLP_MODE_SERVER_SELECTED);
+            Bind(rdoLLPModeClient, "Checked", ConnectorLLPListenerModel.PROPERTY_LLP_MODE_CLIENT_SELECTED);
+            Bind(txtListenerAddress, "Text", ConnectorLLPListenerModel.PROPERTY_LISTENER_ADDRESS);
+            Bind(txtListenerPort, "Text", ConnectorLLPListenerModel.PROPERTY_LISTENER_PORT);
+            Bind(txtReconnectInterval, "Text", ConnectorLLPListenerModel.PROPERTY_RECONNECT_INTERVAL);
+            Bind(txtReceiveTimeout, "Text", ConnectorLLPListenerModel.PROPERTY_RECEIVE_TIMEOUT);
+            Bind(txtBufferSize, "Text", ConnectorLLPListenerModel.PROPERTY_BUFFER_SIZE);
+            BindYesNo(yesNoProcessBatch, ConnectorLLPListenerModel.PROPERTY_PROCESS_BATCH_YES_SELECTED, ConnectorLLPListenerModel.PROPERTY_PROCESS_BATCH_NO_SELECTED);
+            Bind(rdoLLPFrameEncodingASCII, "Checked", ConnectorLLPListenerModel.PROPERTY_LLP_FRAME_ENCODING_ASCII_SELECTED);
+            Bind(rdoLLPFrameEncodingHex, "Checked", ConnectorLLPListenerModel.PROPERTY_LLP_FRAME_ENCODING_HEX_SELECTED);
+            Bind(txtStartMessageCharacter, "Text", ConnectorLLPListenerModel.PROPERTY_START_MESSAGE_CHARACTER);
+            Bind(txtEndMessageCharacter, "Text", ConnectorLLPListenerModel.PROPERTY_END_MESSAGE_CHARACTER);
+            Bind(txtRecordSeparatorCharacter, "Text", ConnectorLLPListenerModel.PROPERTY_RECORD_SEPARATOR_CHARACTER);
+            Bind(txtEndSegmentCharacter, "Text", ConnectorLLPListenerModel.PROPERTY_END_SEGMENT_CHARACTER);
+            BindYesNo(yesNoUseStrictLLPValidation, ConnectorLLPListenerModel.PROPERTY_USE_STRICT_LLP_VALIDATION_YES_SELECTED, ConnectorLLPListenerModel.PROPERTY_USE_STRICT_LLP_VALIDATION_NO_SELECTED);
+            BindYesNo(yesNoWaitForEndMessageCharacter, ConnectorLLPListenerModel.PROPERTY_WAIT_FOR_END_MESSAGE_CHARACTER_YES_SELECTED, ConnectorLLPListenerModel.PROPERTY_WAIT_FOR_END_MESSAGE_CHARACTER_NO_SELECTED);
+            Bind(cboFileEncodingType, "SelectedValue", ConnectorLLPListenerModel.PROPERTY_FILE_ENCODING_TYPE);
+            Bind(rdoSendACKYes, "Checked", ConnectorLLPListenerModel.PROPERTY_SEND_ACK_YES_SELECTED);
+            Bind(rdoSendACKNo, "Checked", ConnectorLLPListenerModel.PROPERTY_SEND_ACK_NO_SELECTED);
+            Bind(rdoSendACKRespondFrom, "Checked", ConnectorLLPListenerModel.PROPERTY_SEND_ACK_RESPOND_FROM_SELECTED);
+            Bind(txtSendACKRespondFrom, "Text", ConnectorLLPListenerModel.PROPERTY_SEND_ACK_RESPOND_FROM);
+            Bind(txtSuccessACKCode, "Text", ConnectorLLPListenerModel.PROPERTY_SUCCESS_ACK_CODE);
+            Bind(txtSuccessACKMessage, "Text", ConnectorLLPListenerModel.PROPERTY_SUCCESS_ACK_MESSAGE);
+            Bind(txtErrorACKCode, "Text", ConnectorLLPListenerModel.PROPERTY_ERROR_ACK_CODE);
+            Bind(txtErrorACKMessage, "Text", ConnectorLLPListenerModel.PROPERTY_ERROR_ACK_MESSAGE);
+            Bind(txtRejectedACKCode, "Text", ConnectorLLPListenerModel.PROPERTY_REJECTED_ACK_CODE);
+            Bind(txtRejectedACKMessage, "Text", ConnectorLLPListenerModel.PROPERTY_REJECTED_ACK_MESSAGE);
+            BindYesNo(yesNoMSH15ACKAccept, ConnectorLLPListenerModel.PROPERTY_MSH15_ACK_ACCEPT_YES_SELECTED, ConnectorLLPListenerModel.PROPERTY_MSH15_ACK_ACCEPT_NO_SELECTED);
+            BindYesNo(yesNoACKOnNewConnection, ConnectorLLPListenerModel.PROPERTY_ACK_ON_NEW_CONNECTION_YES_SELECTED, ConnectorLLPListenerModel.PROPERTY_ACK_ON_NEW_CONNECTION_NO_SELECTED);
+            Bind(txtACKAddress, "Text", ConnectorLLPListenerModel.PROPERTY_ACK_ADDRESS);
+            Bind(txtACKPort, "Text", ConnectorLLPListenerModel.PROPERTY_ACK_PORT);
         }
         #endregion
 
         #region Controls
-        private void SetReadOnly(bool readOnly)
-        {
-            foreach (Control control in GetPropertyControls())
-            {
-                if (control is TextBox)
-                {
-                    ((TextBox)control).ReadOnly = readOnly;
-                }
-                else if (control is YesNoControl)
-                {
-                    ((YesNoControl)control).ReadOnly = readOnly;
-                }
-                else if (control is CxComboBox)
-                {
-                    ((CxComboBox)control).ReadOnly = readOnly;
-                }
-                else
-                {
-                    control.Enabled = !readOnly;
-                }
-            }
-        }
-
-        private IEnumerable<Control> GetPropertyControls()
+        protected override IEnumerable<Control> GetPropertyControls()
         {
             return new Control[]
             {
@@ -198,12 +103,7 @@ namespace Almevan.Connectors.Mirth.UI
             };
         }
 
-        private void RefreshEmphasize()
-        {
-            ControlEmphasisUtil.SetControlEmphasis(Connector != null ? Connector.EmphasizeProperties : null, GetPropertyMapping());
-        }
-
-        private Dictionary<ConnectorPropertyType, Control> GetPropertyMapping()
+        protected override Dictionary<ConnectorPropertyType, Control> GetPropertyMapping()
         {
             var propertyMapping = new Dictionary<ConnectorPropertyType, Control>()
             {
@@ -240,32 +140,18 @@ namespace Almevan.Connectors.Mirth.UI
         #endregion
 
         #region Dispose
-        protected override void Dispose(bool disposing)
+        protected override void UnregisterPresenter()
         {
-            if (disposing)
+            if (_presenter != null)
             {
-                ClearAllBindings();
-
-                if (_connector != null)
-                {
-                    _connector.PropertyChanged -= Connector_PropertyChanged;
-                }
-
-                if (_presenter != null)
-                {
-                    _presenter.UnregisterView();
-                }
+                _presenter.UnregisterView();
             }
-            base.Dispose(disposing);
         }
         #endregion
 
         #region Component Designer generated code
         private void InitializeComponent()
         {
-            tlpMain = new TableLayoutPanel { Name = "tlpMain", AccessibleName = "tlpMain", AutoSize = true, AutoSizeMode = AutoSizeMode.GrowAndShrink, BackColor = System.Drawing.Color.White, ColumnCount = 2 };
-            tlpMain.ColumnStyles.Add(new ColumnStyle(SizeType.Absolute, 146F));
-            tlpMain.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 100F));
             rdoLLPModeServer = new RadioButton { Name = "rdoLLPModeServer", AccessibleName = "rdoLLPModeServer", AutoSize = true, Text = "Server" };
             rdoLLPModeClient = new RadioButton { Name = "rdoLLPModeClient", AccessibleName = "rdoLLPModeClient", AutoSize = true, Text = "Client" };
             txtListenerAddress = NewTextBox("txtListenerAddress");
@@ -297,7 +183,6 @@ namespace Almevan.Connectors.Mirth.UI
             yesNoACKOnNewConnection = NewYesNoControl("yesNoACKOnNewConnection");
             txtACKAddress = NewTextBox("txtACKAddress");
             txtACKPort = NewTextBox("txtACKPort");
-            tlpMain.SuspendLayout();
             SuspendLayout();
             AddRow("LLP Mode:", NewFlowPanel(rdoLLPModeServer, rdoLLPModeClient));
             AddRow("Listener Address:", txtListenerAddress);
@@ -326,47 +211,10 @@ namespace Almevan.Connectors.Mirth.UI
             AddRow("ACK on New Connection:", yesNoACKOnNewConnection);
             AddRow("ACK Address:", txtACKAddress);
             AddRow("ACK Port:", txtACKPort);
-            AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
-            AutoScaleMode = AutoScaleMode.Font;
-            AutoScroll = true;
-            BackColor = System.Drawing.Color.White;
-            Controls.Add(tlpMain);
             Name = "ConnectorLLPListenerControl";
             Size = new System.Drawing.Size(397, 500);
-            tlpMain.ResumeLayout(false);
-            tlpMain.PerformLayout();
             ResumeLayout(false);
             PerformLayout();
-        }
-
-        private void AddRow(string text, Control control)
-        {
-            int row = tlpMain.RowCount++;
-            tlpMain.RowStyles.Add(new RowStyle());
-            tlpMain.Controls.Add(new Label { AutoSize = true, Anchor = AnchorStyles.Right, Text = text }, 0, row);
-            tlpMain.Controls.Add(control, 1, row);
-        }
-
-        private static TextBox NewTextBox(string name)
-        {
-            return new TextBox { Name = name, AccessibleName = name, BackColor = System.Drawing.Color.White, Width = 242 };
-        }
-
-        private static CxComboBox NewComboBox(string name)
-        {
-            return new CxComboBox { Name = name, AccessibleName = name, DisplayMember = "Key", ValueMember = "Value", DrawMode = DrawMode.OwnerDrawFixed, DropDownStyle = ComboBoxStyle.DropDownList, Width = 242 };
-        }
-
-        private static YesNoControl NewYesNoControl(string name)
-        {
-            return new YesNoControl { Name = name, AccessibleName = name, AutoSize = true, AutoSizeMode = AutoSizeMode.GrowAndShrink, BackColor = System.Drawing.Color.White };
-        }
-
-        private static FlowLayoutPanel NewFlowPanel(params Control[] controls)
-        {
-            var panel = new FlowLayoutPanel { AutoSize = true, AutoSizeMode = AutoSizeMode.GrowAndShrink, Margin = new Padding(0) };
-            panel.Controls.AddRange(controls);
-            return panel;
         }
         #endregion
     }
