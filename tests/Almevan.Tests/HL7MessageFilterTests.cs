@@ -25,5 +25,21 @@ namespace Almevan.Tests
 
             Assert.Equal(new[] { messages[0], messages[2] }, kept);
         }
+
+        [Fact]
+        public void FilterMessages_SecondFilterJoinedByOr_KeepsTheMessagesMatchingEither()
+        {
+            var messages = new[] { "SMITH^JOHN", "ROE^JANE", "DOE^JANE" }
+                .Select((name, index) => Message.CreateMessageFromString("MSH|^~\\&|ADT|HOSP|LAB|HOSP|20240101120000||ADT^A01|" + index + "|P|2.5\rPID|1||100" + index + "||" + name + "\r"))
+                .ToList();
+            // As the filter list writes them: each filter carries the operator that joins it to the previous one.
+            var smith = new DataFilter { Enabled = true, Segment = "PID", Field = 5, Component = 1, IsType = FilterIsType.AllValues, OperationType = FilterOperationType.Equal, Criteria = "SMITH", OperatorType = OperatorType.And };
+            var roe = new DataFilter { Enabled = true, Segment = "PID", Field = 5, Component = 1, IsType = FilterIsType.AllValues, OperationType = FilterOperationType.Equal, Criteria = "ROE", OperatorType = OperatorType.Or };
+            List<List<object>> elements;
+
+            List<Message> kept = HL7MessageFilter.FilterMessages(new List<DataFilter> { smith, roe }, messages, null, false, out elements);
+
+            Assert.Equal(new[] { messages[0], messages[1] }, kept);
+        }
     }
 }

@@ -85,16 +85,16 @@ namespace Almevan.Shared.HL7
                         #endregion
 
                         #region Set the operatorType of the currentGrouping.
-                        if (entry.OperatorType != OperatorType.NA)
+                        if (entry.OperatorType != OperatorType.None)
                         {
-                            if (currentGrouping.OperatorType == OperatorType.NA)
+                            if (currentGrouping.OperatorType == OperatorType.None)
                             {
                                 currentGrouping.OperatorType = entry.OperatorType;
                             }
-                            else if (entry.OperatorType == OperatorType.AND && currentGrouping.OperatorType == OperatorType.OR)
+                            else if (entry.OperatorType == OperatorType.And && currentGrouping.OperatorType == OperatorType.Or)
                             {
                                 HL7FieldValidationRuleGrouping andGrouping = new HL7FieldValidationRuleGrouping(currentGrouping.Parent);
-                                andGrouping.OperatorType = OperatorType.AND;
+                                andGrouping.OperatorType = OperatorType.And;
 
                                 currentGrouping.RemoveFromParent();
                                 currentGrouping.Parent = andGrouping;
@@ -105,7 +105,7 @@ namespace Almevan.Shared.HL7
 
                                 currentGrouping = andGrouping;
                             }
-                            else if (entry.OperatorType == OperatorType.OR && currentGrouping.OperatorType == OperatorType.AND)
+                            else if (entry.OperatorType == OperatorType.Or && currentGrouping.OperatorType == OperatorType.And)
                             {
                                 HL7FieldValidationRuleGrouping orGrouping = null;
                                 if (currentGrouping.ContainsEntry && currentGrouping.Entries[currentGrouping.Entries.Count - 1].Entry != null)
@@ -133,7 +133,7 @@ namespace Almevan.Shared.HL7
                                     currentGrouping.Entries.Add(new HL7FieldValidationRuleGroupingEntry(null, orGrouping));
                                 }
 
-                                orGrouping.OperatorType = OperatorType.OR;
+                                orGrouping.OperatorType = OperatorType.Or;
                                 currentGrouping = orGrouping;
                             }
                         }
@@ -191,8 +191,8 @@ namespace Almevan.Shared.HL7
             if (ContainsOneEntryGrouping)
                 ret = Entries[0].Grouping;
 
-            if (ret.OperatorType == OperatorType.NA)
-                ret.OperatorType = OperatorType.OR;
+            if (ret.OperatorType == OperatorType.None)
+                ret.OperatorType = OperatorType.Or;
 
             return ret;
         }

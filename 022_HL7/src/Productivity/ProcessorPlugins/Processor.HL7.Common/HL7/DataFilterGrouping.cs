@@ -130,7 +130,7 @@ namespace Almevan.Shared.HL7
 
 						if (filter.OperatorType != OperatorType.Unknown)
 						{
-							if (currentDataFilterGrouping.OperatorType == OperatorType.Unknown)
+							if (currentDataFilterGrouping.OperatorType == OperatorType.None)
 							{
 								currentDataFilterGrouping.OperatorType = filter.OperatorType;
 							}
