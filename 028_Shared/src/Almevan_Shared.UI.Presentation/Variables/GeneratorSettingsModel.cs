@@ -1,4 +1,5 @@
 using System.ComponentModel;
+using Almevan.Shared.Util;
 
 namespace Almevan.Shared.UI.Presentation
 {
@@ -50,6 +51,44 @@ namespace Almevan.Shared.UI.Presentation
             {
                 PropertyChanged(this, new PropertyChangedEventArgs(propertyName));
             }
+        }
+
+        /// <summary>
+        /// Tells whether the text is a whole number of zero or more that, for a maximum, is not below the minimum; if not, the tooltip says why.
+        /// </summary>
+        /// <param name="text">The text entered.</param>
+        /// <param name="tooltip">Why the text is not valid; null when it is.</param>
+        /// <param name="minimum">The minimum a maximum may not be below; null when the text is itself a minimum.</param>
+        /// <param name="isIndex">if set to <c>true</c> the text is an index (row, position): empty (unset) is valid and the number must fit an int.</param>
+        protected static bool WholeNumberConstraint(string text, out string tooltip, double? minimum = null, bool isIndex = false)
+        {
+            long testValue;
+            tooltip = null;
+
+            if (isIndex && string.IsNullOrEmpty(text))
+            {
+                return true;
+            }
+
+            if (!long.TryParse(text, out testValue) || (isIndex && (testValue < int.MinValue || testValue > int.MaxValue)))
+            {
+                tooltip = ResourceUtil.GetResource(global::Almevan.Shared.UI.Presentation.Resources.Resource.ResourceManager, "lblGeneratorSettingsConstraint_IntegerValueNeeded");
+                return false;
+            }
+
+            if (testValue < 0)
+            {
+                tooltip = ResourceUtil.GetResource(global::Almevan.Shared.UI.Presentation.Resources.Resource.ResourceManager, minimum.HasValue ? "lblGeneratorSettingsConstraint_MaxLessThanZero" : "lblGeneratorSettingsConstraint_MinLessThanZero");
+                return false;
+            }
+
+            if (testValue < minimum)
+            {
+                tooltip = ResourceUtil.GetResource(global::Almevan.Shared.UI.Presentation.Resources.Resource.ResourceManager, "lblGeneratorSettingsConstraint_MaxLessThanMin");
+                return false;
+            }
+
+            return true;
         }
 
         #endregion

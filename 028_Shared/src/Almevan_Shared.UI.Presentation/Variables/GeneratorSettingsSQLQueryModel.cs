@@ -1,5 +1,4 @@
 using System;
-using Almevan.Shared.Util;
 
 namespace Almevan.Shared.UI.Presentation
 {
@@ -151,22 +150,7 @@ namespace Almevan.Shared.UI.Presentation
         /// </summary>
         public bool LimitationMinConstraint(string text, out string tooltip)
         {
-            long testValue;
-            tooltip = null;
-
-            if (!Int64.TryParse(text, out testValue))
-            {
-                tooltip = ResourceUtil.GetResource(global::Almevan.Shared.UI.Presentation.Resources.Resource.ResourceManager, "lblGeneratorSettingsConstraint_IntegerValueNeeded");
-                return false;
-            }
-
-            if (testValue < 0)
-            {
-                tooltip = ResourceUtil.GetResource(global::Almevan.Shared.UI.Presentation.Resources.Resource.ResourceManager, "lblGeneratorSettingsConstraint_MinLessThanZero");
-                return false;
-            }
-
-            return true;
+            return WholeNumberConstraint(text, out tooltip);
         }
 
         /// <summary>
@@ -174,28 +158,7 @@ namespace Almevan.Shared.UI.Presentation
         /// </summary>
         public bool LimitationMaxConstraint(string text, out string tooltip)
         {
-            long testValue;
-            tooltip = null;
-
-            if (!Int64.TryParse(text, out testValue))
-            {
-                tooltip = ResourceUtil.GetResource(global::Almevan.Shared.UI.Presentation.Resources.Resource.ResourceManager, "lblGeneratorSettingsConstraint_IntegerValueNeeded");
-                return false;
-            }
-
-            if (testValue < 0)
-            {
-                tooltip = ResourceUtil.GetResource(global::Almevan.Shared.UI.Presentation.Resources.Resource.ResourceManager, "lblGeneratorSettingsConstraint_MaxLessThanZero");
-                return false;
-            }
-
-            if (testValue < LimitationMin)
-            {
-                tooltip = ResourceUtil.GetResource(global::Almevan.Shared.UI.Presentation.Resources.Resource.ResourceManager, "lblGeneratorSettingsConstraint_MaxLessThanMin");
-                return false;
-            }
-
-            return true;
+            return WholeNumberConstraint(text, out tooltip, LimitationMin);
         }
 
         #endregion

@@ -1,5 +1,3 @@
-using Almevan.Shared.Util;
-
 namespace Almevan.Shared.UI.Presentation
 {
     /// <summary>
@@ -91,22 +89,7 @@ namespace Almevan.Shared.UI.Presentation
         /// </summary>
         public bool LimitationMinConstraint(string text, out string tooltip)
         {
-            long testValue;
-            tooltip = null;
-
-            if (!long.TryParse(text, out testValue))
-            {
-                tooltip = ResourceUtil.GetResource(global::Almevan.Shared.UI.Presentation.Resources.Resource.ResourceManager, "lblGeneratorSettingsConstraint_IntegerValueNeeded");
-                return false;
-            }
-
-            if (testValue < 0)
-            {
-                tooltip = ResourceUtil.GetResource(global::Almevan.Shared.UI.Presentation.Resources.Resource.ResourceManager, "lblGeneratorSettingsConstraint_MinLessThanZero");
-                return false;
-            }
-
-            return true;
+            return WholeNumberConstraint(text, out tooltip);
         }
 
         /// <summary>
@@ -114,28 +97,7 @@ namespace Almevan.Shared.UI.Presentation
         /// </summary>
         public bool LimitationMaxConstraint(string text, out string tooltip)
         {
-            long testValue;
-            tooltip = null;
-
-            if (!long.TryParse(text, out testValue))
-            {
-                tooltip = ResourceUtil.GetResource(global::Almevan.Shared.UI.Presentation.Resources.Resource.ResourceManager, "lblGeneratorSettingsConstraint_IntegerValueNeeded");
-                return false;
-            }
-
-            if (testValue < 0)
-            {
-                tooltip = ResourceUtil.GetResource(global::Almevan.Shared.UI.Presentation.Resources.Resource.ResourceManager, "lblGeneratorSettingsConstraint_MaxLessThanZero");
-                return false;
-            }
-
-            if (testValue < LimitationMin)
-            {
-                tooltip = ResourceUtil.GetResource(global::Almevan.Shared.UI.Presentation.Resources.Resource.ResourceManager, "lblGeneratorSettingsConstraint_MaxLessThanMin");
-                return false;
-            }
-
-            return true;
+            return WholeNumberConstraint(text, out tooltip, LimitationMin);
         }
 
         #endregion

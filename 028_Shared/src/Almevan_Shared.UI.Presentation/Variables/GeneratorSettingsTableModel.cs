@@ -1,4 +1,3 @@
-using Almevan.Shared.Util;
 using System.Collections.Generic;
 using System.Linq;
 
@@ -115,22 +114,7 @@ namespace Almevan.Shared.UI.Presentation
         /// </summary>
         public bool LimitationMinConstraint(string text, out string tooltip)
         {
-            long testValue;
-            tooltip = null;
-
-            if (!long.TryParse(text, out testValue))
-            {
-                tooltip = ResourceUtil.GetResource(global::Almevan.Shared.UI.Presentation.Resources.Resource.ResourceManager, "lblGeneratorSettingsConstraint_IntegerValueNeeded");
-                return false;
-            }
-
-            if (testValue < 0)
-            {
-                tooltip = ResourceUtil.GetResource(global::Almevan.Shared.UI.Presentation.Resources.Resource.ResourceManager, "lblGeneratorSettingsConstraint_MinLessThanZero");
-                return false;
-            }
-
-            return true;
+            return WholeNumberConstraint(text, out tooltip);
         }
 
         /// <summary>
@@ -138,28 +122,7 @@ namespace Almevan.Shared.UI.Presentation
         /// </summary>
         public bool LimitationMaxConstraint(string text, out string tooltip)
         {
-            long testValue;
-            tooltip = null;
-
-            if (!long.TryParse(text, out testValue))
-            {
-                tooltip = ResourceUtil.GetResource(global::Almevan.Shared.UI.Presentation.Resources.Resource.ResourceManager, "lblGeneratorSettingsConstraint_IntegerValueNeeded");
-                return false;
-            }
-
-            if (testValue < 0)
-            {
-                tooltip = ResourceUtil.GetResource(global::Almevan.Shared.UI.Presentation.Resources.Resource.ResourceManager, "lblGeneratorSettingsConstraint_MaxLessThanZero");
-                return false;
-            }
-
-            if (testValue < _variable.LimitationMin)
-            {
-                tooltip = ResourceUtil.GetResource(global::Almevan.Shared.UI.Presentation.Resources.Resource.ResourceManager, "lblGeneratorSettingsConstraint_MaxLessThanMin");
-                return false;
-            }
-
-            return true;
+            return WholeNumberConstraint(text, out tooltip, _variable.LimitationMin);
         }
 
         #endregion

@@ -1,5 +1,3 @@
-using Almevan.Shared.Util;
-
 namespace Almevan.Shared.UI.Presentation
 {
     /// <summary>
@@ -71,27 +69,7 @@ namespace Almevan.Shared.UI.Presentation
         /// </summary>
         public bool MinRowConstraint(string text, out string tooltip)
         {
-            int testValue;
-            tooltip = null;
-
-            if (string.IsNullOrEmpty(text))
-            {
-                return true;
-            }
-
-            if (!int.TryParse(text, out testValue))
-            {
-                tooltip = ResourceUtil.GetResource(global::Almevan.Shared.UI.Presentation.Resources.Resource.ResourceManager, "lblGeneratorSettingsConstraint_IntegerValueNeeded");
-                return false;
-            }
-
-            if (testValue < 0)
-            {
-                tooltip = ResourceUtil.GetResource(global::Almevan.Shared.UI.Presentation.Resources.Resource.ResourceManager, "lblGeneratorSettingsConstraint_MinLessThanZero");
-                return false;
-            }
-
-            return true;
+            return WholeNumberConstraint(text, out tooltip, isIndex: true);
         }
 
         /// <summary>
@@ -99,33 +77,7 @@ namespace Almevan.Shared.UI.Presentation
         /// </summary>
         public bool MaxRowConstraint(string text, out string tooltip)
         {
-            int testValue;
-            tooltip = null;
-
-            if (string.IsNullOrEmpty(text))
-            {
-                return true;
-            }
-
-            if (!int.TryParse(text, out testValue))
-            {
-                tooltip = ResourceUtil.GetResource(global::Almevan.Shared.UI.Presentation.Resources.Resource.ResourceManager, "lblGeneratorSettingsConstraint_IntegerValueNeeded");
-                return false;
-            }
-
-            if (testValue < 0)
-            {
-                tooltip = ResourceUtil.GetResource(global::Almevan.Shared.UI.Presentation.Resources.Resource.ResourceManager, "lblGeneratorSettingsConstraint_MaxLessThanZero");
-                return false;
-            }
-
-            if (testValue < _variable.MinRow)
-            {
-                tooltip = ResourceUtil.GetResource(global::Almevan.Shared.UI.Presentation.Resources.Resource.ResourceManager, "lblGeneratorSettingsConstraint_MaxLessThanMin");
-                return false;
-            }
-
-            return true;
+            return WholeNumberConstraint(text, out tooltip, _variable.MinRow, true);
         }
 
         /// <summary>
@@ -133,22 +85,7 @@ namespace Almevan.Shared.UI.Presentation
         /// </summary>
         public bool LimitationMinConstraint(string text, out string tooltip)
         {
-            long testValue;
-            tooltip = null;
-
-            if (!long.TryParse(text, out testValue))
-            {
-                tooltip = ResourceUtil.GetResource(global::Almevan.Shared.UI.Presentation.Resources.Resource.ResourceManager, "lblGeneratorSettingsConstraint_IntegerValueNeeded");
-                return false;
-            }
-
-            if (testValue < 0)
-            {
-                tooltip = ResourceUtil.GetResource(global::Almevan.Shared.UI.Presentation.Resources.Resource.ResourceManager, "lblGeneratorSettingsConstraint_MinLessThanZero");
-                return false;
-            }
-
-            return true;
+            return WholeNumberConstraint(text, out tooltip);
         }
 
         /// <summary>
@@ -156,28 +93,7 @@ namespace Almevan.Shared.UI.Presentation
         /// </summary>
         public bool LimitationMaxConstraint(string text, out string tooltip)
         {
-            long testValue;
-            tooltip = null;
-
-            if (!long.TryParse(text, out testValue))
-            {
-                tooltip = ResourceUtil.GetResource(global::Almevan.Shared.UI.Presentation.Resources.Resource.ResourceManager, "lblGeneratorSettingsConstraint_IntegerValueNeeded");
-                return false;
-            }
-
-            if (testValue < 0)
-            {
-                tooltip = ResourceUtil.GetResource(global::Almevan.Shared.UI.Presentation.Resources.Resource.ResourceManager, "lblGeneratorSettingsConstraint_MaxLessThanZero");
-                return false;
-            }
-
-            if (testValue < _variable.LimitationMin)
-            {
-                tooltip = ResourceUtil.GetResource(global::Almevan.Shared.UI.Presentation.Resources.Resource.ResourceManager, "lblGeneratorSettingsConstraint_MaxLessThanMin");
-                return false;
-            }
-
-            return true;
+            return WholeNumberConstraint(text, out tooltip, _variable.LimitationMin);
         }
 
         /// <summary>
@@ -185,27 +101,7 @@ namespace Almevan.Shared.UI.Presentation
         /// </summary>
         public bool MinPositionConstraint(string text, out string tooltip)
         {
-            int testValue;
-            tooltip = null;
-
-            if (string.IsNullOrEmpty(text))
-            {
-                return true;
-            }
-
-            if (!int.TryParse(text, out testValue))
-            {
-                tooltip = ResourceUtil.GetResource(global::Almevan.Shared.UI.Presentation.Resources.Resource.ResourceManager, "lblGeneratorSettingsConstraint_IntegerValueNeeded");
-                return false;
-            }
-
-            if (testValue < 0)
-            {
-                tooltip = ResourceUtil.GetResource(global::Almevan.Shared.UI.Presentation.Resources.Resource.ResourceManager, "lblGeneratorSettingsConstraint_MinLessThanZero");
-                return false;
-            }
-
-            return true;
+            return WholeNumberConstraint(text, out tooltip, isIndex: true);
         }
 
         /// <summary>
@@ -213,33 +109,7 @@ namespace Almevan.Shared.UI.Presentation
         /// </summary>
         public bool MaxPositionConstraint(string text, out string tooltip)
         {
-            int testValue;
-            tooltip = null;
-
-            if (string.IsNullOrEmpty(text))
-            {
-                return true;
-            }
-
-            if (!int.TryParse(text, out testValue))
-            {
-                tooltip = ResourceUtil.GetResource(global::Almevan.Shared.UI.Presentation.Resources.Resource.ResourceManager, "lblGeneratorSettingsConstraint_IntegerValueNeeded");
-                return false;
-            }
-
-            if (testValue < 0)
-            {
-                tooltip = ResourceUtil.GetResource(global::Almevan.Shared.UI.Presentation.Resources.Resource.ResourceManager, "lblGeneratorSettingsConstraint_MaxLessThanZero");
-                return false;
-            }
-
-            if (testValue < _variable.MinPosition)
-            {
-                tooltip = ResourceUtil.GetResource(global::Almevan.Shared.UI.Presentation.Resources.Resource.ResourceManager, "lblGeneratorSettingsConstraint_MaxLessThanMin");
-                return false;
-            }
-
-            return true;
+            return WholeNumberConstraint(text, out tooltip, _variable.MinPosition, true);
         }
 
         #endregion
