@@ -12,18 +12,13 @@ namespace Almevan.AssetManagement.Shared
     /// <summary>
     /// Dialog choosing the dataflow to export and the interface engine connection to export it to.
     /// </summary>
-    public class ExportInterfaceSelector : BaseForm, IExportInterfaceSelectorView
+    public class ExportInterfaceSelector : BaseInterfaceConnectionSelector, IExportInterfaceSelectorView
     {
         #region Fields
 
         private readonly ExportInterfaceSelectorPresenter _presenter;
-        private TableLayoutPanel tlpMain;
         private ComboBox cbxDataflow;
-        private ComboBox cbxDataAccessConnection;
-        private System.Windows.Forms.LinkLabel btnConnections;
-        private FlowLayoutPanel flpActions;
         private System.Windows.Forms.Button btnExport;
-        private System.Windows.Forms.Button btnCancel;
 
         #endregion
 
@@ -39,10 +34,7 @@ namespace Almevan.AssetManagement.Shared
 
         #region Events
 
-        public event EventHandler<EventArgs> DataAccessConnection_SelectionChanged;
         public event EventHandler<EventArgs> Export_Clicked;
-        public event EventHandler<EventArgs> Cancel_Clicked;
-        public event EventHandler<EventArgs> Connections_Clicked;
 
         #endregion
 
@@ -54,21 +46,6 @@ namespace Almevan.AssetManagement.Shared
         }
 
         public ExportInterfaceSelectorModel ExportInterfaceSelectorData { get; set; }
-
-        public DataAccessConnection SelectedDataAccessConnection
-        {
-            get { return cbxDataAccessConnection.SelectedItem as DataAccessConnection; }
-        }
-
-        public List<DataAccessConnection> DataAccessConnections
-        {
-            get { return cbxDataAccessConnection.DataSource as List<DataAccessConnection>; }
-            set
-            {
-                cbxDataAccessConnection.DataSource = value;
-                cbxDataAccessConnection.DisplayMember = "Name";
-            }
-        }
 
         public Dataflow SelectedDataflow
         {
@@ -90,21 +67,9 @@ namespace Almevan.AssetManagement.Shared
 
         #region Methods
 
-        protected override void OnLoad(EventArgs e)
+        protected override void RegisterView()
         {
-            base.OnLoad(e);
-            Application.Idle += View_Load;
-        }
-
-        private void View_Load(object sender, EventArgs e)
-        {
-            Application.Idle -= View_Load;
             _presenter.RegisterView(this, Resource.ResourceManager);
-        }
-
-        public DataAccessConnectionEditorPresenter ShowDataAccessConnectionEditor(DataAccessConnectionEditorModel data)
-        {
-            return NavigationManager.Instance.ShowDataAccessConnectionEditor(this, data);
         }
 
         public void CloseExportInterfaceSelector()
@@ -112,38 +77,13 @@ namespace Almevan.AssetManagement.Shared
             Close();
         }
 
-        private void cbxSelection_SelectedIndexChanged(object sender, EventArgs e)
-        {
-            DataAccessConnection_SelectionChanged?.Invoke(this, e);
-        }
-
         private void InitializeComponent()
         {
             cbxDataflow = new ComboBox { Name = "cbxDataflow", DropDownStyle = ComboBoxStyle.DropDownList, Dock = DockStyle.Fill };
-            cbxDataAccessConnection = new ComboBox { Name = "cbxDataAccessConnection", DropDownStyle = ComboBoxStyle.DropDownList, Dock = DockStyle.Fill };
-            btnConnections = new System.Windows.Forms.LinkLabel { Name = "btnConnections", Text = "Connections...", AutoSize = true };
-            tlpMain = new TableLayoutPanel { Name = "tlpMain", Dock = DockStyle.Fill, ColumnCount = 2, Padding = new Padding(8) };
-            tlpMain.ColumnStyles.Add(new ColumnStyle(SizeType.AutoSize));
-            tlpMain.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 100));
-            tlpMain.Controls.Add(new Label { Text = "Dataflow:", AutoSize = true }, 0, 0);
-            tlpMain.Controls.Add(cbxDataflow, 1, 0);
-            tlpMain.Controls.Add(new Label { Text = "Connection:", AutoSize = true }, 0, 1);
-            tlpMain.Controls.Add(cbxDataAccessConnection, 1, 1);
-            tlpMain.Controls.Add(btnConnections, 1, 2);
             btnExport = new System.Windows.Forms.Button { Name = "btnExport", Text = "Export", AutoSize = true };
-            btnCancel = new System.Windows.Forms.Button { Name = "btnCancel", Text = "Cancel", AutoSize = true };
-            flpActions = new FlowLayoutPanel { Name = "flpActions", Dock = DockStyle.Bottom, AutoSize = true, FlowDirection = FlowDirection.RightToLeft };
-            flpActions.Controls.AddRange(new Control[] { btnCancel, btnExport });
+            InitializeSelector("Dataflow:", cbxDataflow, btnExport, "ExportInterfaceSelector", "Export Dataflow");
             cbxDataflow.SelectedIndexChanged += cbxSelection_SelectedIndexChanged;
-            cbxDataAccessConnection.SelectedIndexChanged += cbxSelection_SelectedIndexChanged;
-            btnConnections.LinkClicked += (sender, e) => Connections_Clicked?.Invoke(this, e);
             btnExport.Click += (sender, e) => Export_Clicked?.Invoke(this, e);
-            btnCancel.Click += (sender, e) => Cancel_Clicked?.Invoke(this, e);
-            Controls.Add(tlpMain);
-            Controls.Add(flpActions);
-            Name = "ExportInterfaceSelector";
-            Text = "Export Dataflow";
-            Size = new System.Drawing.Size(460, 200);
         }
 
         protected override void Dispose(bool disposing)
@@ -151,7 +91,6 @@ namespace Almevan.AssetManagement.Shared
             if (disposing)
             {
                 cbxDataflow.SelectedIndexChanged -= cbxSelection_SelectedIndexChanged;
-                cbxDataAccessConnection.SelectedIndexChanged -= cbxSelection_SelectedIndexChanged;
                 _presenter?.UnregisterView();
             }
             base.Dispose(disposing);
