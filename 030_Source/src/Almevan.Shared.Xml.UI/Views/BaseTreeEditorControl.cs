@@ -52,7 +52,7 @@ namespace Almevan.Shared.Xml.UI
 
         #endregion
 
-        #region Internal Methods
+        #region Methods
 
         internal void AddSearchResultsControl(SearchResultsControl control)
         {
@@ -61,10 +61,6 @@ namespace Almevan.Shared.Xml.UI
             panSearchResults.Controls.Add(control);
             panSearchResults.Visible = true;
         }
-
-        #endregion
-
-        #region Protected Methods
 
         /// <summary>
         /// Shows the detail of the selected node.
@@ -99,10 +95,6 @@ namespace Almevan.Shared.Xml.UI
             Controls.Add(flpDialogActions);
             Name = name;
         }
-
-        #endregion
-
-        #region Private Methods
 
         private void tree_SelectedNodeChanged(object sender, EventArgs e)
         {

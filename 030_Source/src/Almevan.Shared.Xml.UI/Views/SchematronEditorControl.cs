@@ -1,7 +1,4 @@
 using System;
-using System.Collections.Generic;
-using System.ComponentModel;
-using System.Linq;
 using System.Windows.Forms;
 using Almevan.Shared.UI;
 using Almevan.Shared.UI.Presentation;
