@@ -4,8 +4,6 @@ using System.Windows.Forms;
 using Almevan.AssetManagement.Shared.Presentation;
 using Almevan.AssetManagement.Shared.Resources;
 using Almevan.Shared;
-using Almevan.Shared.UI;
-using Almevan.Shared.UI.Presentation;
 
 namespace Almevan.AssetManagement.Shared
 {

@@ -1,9 +1,6 @@
 using System;
-using System.Collections.Generic;
 using System.Windows.Forms;
 using Almevan.AssetManagement.Shared.Resources;
-using Almevan.Shared;
-using Almevan.Shared.UI;
 using Almevan.Shared.UI.Presentation;
 
 namespace Almevan.AssetManagement.Shared
