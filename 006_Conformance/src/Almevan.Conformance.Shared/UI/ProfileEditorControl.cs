@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Windows.Forms;
 using Almevan.Conformance.Shared.Presentation;
 using Almevan.Conformance.Shared.Resources;
@@ -183,17 +184,17 @@ namespace Almevan.Conformance.Shared
 
         public void HideElementChildrenControl()
         {
-            _detailPanel.Controls.Clear();
+            RemoveDetail<ElementChildrenControl>();
         }
 
         public void HideCustomDetailControl()
         {
-            _detailPanel.Controls.Clear();
+            RemoveDetail<CustomDetailControl>();
         }
 
         public void HideElementTableDetailControl()
         {
-            _detailPanel.Controls.Clear();
+            RemoveDetail<ElementTableDetailControl>();
         }
 
         public void ShowConfigurationTab()
@@ -203,12 +204,11 @@ namespace Almevan.Conformance.Shared
 
         public void HideElementDetailControl()
         {
-            _detailPanel.Controls.Clear();
+            RemoveDetail<ElementDetailControl>();
         }
 
         public void HideConfigurationTab()
         {
-            _detailPanel.Controls.Clear();
         }
 
         public void InitializeSpecificationResources()
@@ -243,6 +243,18 @@ namespace Almevan.Conformance.Shared
             _detailPanel.Controls.Add(control);
         }
 
+        /// <summary>
+        /// Removes the detail control of the given type, leaving the others.
+        /// </summary>
+        private void RemoveDetail<T>() where T : Control
+        {
+            foreach (T control in _detailPanel.Controls.OfType<T>().ToList())
+            {
+                _detailPanel.Controls.Remove(control);
+                control.Dispose();
+            }
+        }
+
         private void InitializeComponent()
         {
             SuspendLayout();
@@ -252,6 +264,9 @@ namespace Almevan.Conformance.Shared
             _detailPanel.Dock = DockStyle.Fill;
             _detailPanel.AutoScroll = true;
             _toolStrip.Dock = DockStyle.Top;
+            _treeView.BeforeExpand += (sender, e) => { if (Specification_BeforeExpand != null) Specification_BeforeExpand(this, e); };
+            _treeView.AfterSelect += (sender, e) => { if (Specification_NodeMouseClick != null) Specification_NodeMouseClick(this, new TreeNodeMouseClickEventArgs(e.Node, MouseButtons.Left, 1, 0, 0)); };
+            _treeView.AfterLabelEdit += (sender, e) => { if (Specification_AfterLabelEdit != null) Specification_AfterLabelEdit(this, e); };
             _toolStrip.AddButton("New_Clicked", () => { if (New_Clicked != null) New_Clicked(this, EventArgs.Empty); });
             _toolStrip.AddButton("Open_Clicked", () => { if (Open_Clicked != null) Open_Clicked(this, EventArgs.Empty); });
             _toolStrip.AddButton("Save_Clicked", () => { if (Save_Clicked != null) Save_Clicked(this, EventArgs.Empty); });
