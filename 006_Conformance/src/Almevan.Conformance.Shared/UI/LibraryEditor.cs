@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Windows.Forms;
 using Almevan.Conformance.Shared.Presentation;
 using Almevan.Conformance.Shared.Resources;
@@ -304,7 +305,6 @@ namespace Almevan.Conformance.Shared
 
         public void HideConfigurationTabDetail()
         {
-            _detailPanel.Controls.Clear();
         }
 
         public void ShowConfigurationTabDetail()
@@ -314,17 +314,17 @@ namespace Almevan.Conformance.Shared
 
         public void HideElementDetailControl()
         {
-            _detailPanel.Controls.Clear();
+            RemoveDetail<ElementDetailControl>();
         }
 
         public void HideElementChildrenControl()
         {
-            _detailPanel.Controls.Clear();
+            RemoveDetail<ElementChildrenControl>();
         }
 
         public void HideElementTableDetailControl()
         {
-            _detailPanel.Controls.Clear();
+            RemoveDetail<ElementTableDetailControl>();
         }
 
         public ElementDetailControlPresenter ShowElementDetailControl(int position)
@@ -402,6 +402,18 @@ namespace Almevan.Conformance.Shared
             _detailPanel.Controls.Add(control);
         }
 
+        /// <summary>
+        /// Removes the detail control of the given type, leaving the others.
+        /// </summary>
+        private void RemoveDetail<T>() where T : Control
+        {
+            foreach (T control in _detailPanel.Controls.OfType<T>().ToList())
+            {
+                _detailPanel.Controls.Remove(control);
+                control.Dispose();
+            }
+        }
+
         private void InitializeComponent()
         {
             SuspendLayout();
@@ -413,6 +425,12 @@ namespace Almevan.Conformance.Shared
             _detailPanel.Dock = DockStyle.Fill;
             _detailPanel.AutoScroll = true;
             _toolStrip.Dock = DockStyle.Top;
+            _treeView.BeforeExpand += (sender, e) => { if (Segment_BeforeExpand != null) Segment_BeforeExpand(this, e); };
+            _treeView.AfterSelect += (sender, e) => { if (Segment_NodeMouseClicked != null) Segment_NodeMouseClicked(this, new TreeNodeMouseClickEventArgs(e.Node, MouseButtons.Left, 1, 0, 0)); };
+            _treeView.AfterLabelEdit += (sender, e) => { if (Segment_AfterLabelEdit != null) Segment_AfterLabelEdit(this, e); };
+            _secondTreeView.BeforeExpand += (sender, e) => { if (DataType_BefroreExpand != null) DataType_BefroreExpand(this, e); };
+            _secondTreeView.AfterSelect += (sender, e) => { if (DataType_NodeMouseClicked != null) DataType_NodeMouseClicked(this, new TreeNodeMouseClickEventArgs(e.Node, MouseButtons.Left, 1, 0, 0)); };
+            _secondTreeView.AfterLabelEdit += (sender, e) => { if (DataType_AfterLabelEdit != null) DataType_AfterLabelEdit(this, e); };
             _toolStrip.AddButton("Segment_AddSegment_Clicked", () => { if (Segment_AddSegment_Clicked != null) Segment_AddSegment_Clicked(this, EventArgs.Empty); });
             _toolStrip.AddButton("Segment_AddField_Clicked", () => { if (Segment_AddField_Clicked != null) Segment_AddField_Clicked(this, EventArgs.Empty); });
             _toolStrip.AddButton("Segment_AddComponent_Clicked", () => { if (Segment_AddComponent_Clicked != null) Segment_AddComponent_Clicked(this, EventArgs.Empty); });
