@@ -13,12 +13,11 @@ using Almevan.Shared;
 using Almevan.Shared.HL7;
 using Almevan.Shared.HL7.UI;
 using Almevan.Shared.HL7.UI.Presentation;
-using Almevan.Shared.Util;
+using Almevan.Shared.UI;
 using Xunit;
 using SpecificationDefinition = Almevan.Shared.HL7.Specification.SpecificationDefinition;
 using Message = Almevan.Shared.HL7.Message.Message;
 using HL7Context = Almevan.Shared.HL7.UI.Presentation.Context;
-using Timer = System.Windows.Forms.Timer;
 
 namespace Almevan.Tests
 {
@@ -42,22 +41,16 @@ namespace Almevan.Tests
             "\r\n";
 
         private readonly string _folder = Path.Combine(Path.GetTempPath(), "almevan-hub-" + Guid.NewGuid().ToString("N"));
-        private readonly List<string> _unexpectedDialogs = new List<string>();
+        private readonly ProfileLibrary _library = new ProfileLibrary();
 
         public ConformanceHubTests()
         {
             Directory.CreateDirectory(_folder);
-            // The local document library the program's installation holds, here an empty one.
-            string libraryPath = Path.Combine(_folder, "library.cxl");
-            using (FileStream stream = File.Create(libraryPath))
-            {
-                LibraryUtil.SaveLibraryXml(stream, new Library());
-            }
-            Almevan.ServerAdapter.Adapter.Instance.LocalLibraryPath = libraryPath;
         }
 
         public void Dispose()
         {
+            _library.Dispose();
             Directory.Delete(_folder, true);
         }
 
@@ -68,7 +61,7 @@ namespace Almevan.Tests
             DocumentLibraryHL7Util.ExportDocumentToLocalFolder(new SpecificationDefinition { HL7Version = "2.5", Description = "Before" }, path);
 
             var form = new Form { Size = new System.Drawing.Size(1024, 768) };
-            using (Timer watchdog = StartDialogWatchdog())
+            using (var dialogs = new DialogWatcher(open => open == form || open is WaitIcon))
             {
                 try
                 {
@@ -78,20 +71,20 @@ namespace Almevan.Tests
                     form.Controls.Add(editor);
                     form.Show();
                     presenter.OpenExistingProfile(DocumentLibraryUtil.GetOpenSaveEntryFromFileName(path));
-                    Assert.Empty(_unexpectedDialogs);
+                    Assert.Empty(dialogs.Closed);
 
                     // The profile's node selected: its element detail shows; the description is typed there.
-                    editor.SelectedNode = Descendants(editor).OfType<TreeView>().Single().Nodes[0];
+                    editor.SelectedNode = DialogWatcher.Descendants(editor).OfType<TreeView>().Single().Nodes[0];
                     Application.DoEvents();
-                    ElementDetailControl detail = Descendants(form).OfType<ElementDetailControl>().Single();
-                    TextBox description = Descendants(detail).OfType<TextBox>().Single(textBox => textBox.Multiline);
+                    ElementDetailControl detail = DialogWatcher.Descendants(form).OfType<ElementDetailControl>().Single();
+                    TextBox description = DialogWatcher.Descendants(detail).OfType<TextBox>().Single(textBox => textBox.Multiline);
                     Assert.Equal("Before", description.Text);
                     description.Text = "Admissions of the lab";
                     Application.DoEvents();
 
                     presenter.Save();
 
-                    Assert.Empty(_unexpectedDialogs);
+                    Assert.Empty(dialogs.Closed);
                     Assert.Equal("Admissions of the lab", DocumentLibraryHL7Util.ImportSpecificationDefinition(new FileInfo(path)).Description);
                 }
                 finally
@@ -110,13 +103,13 @@ namespace Almevan.Tests
             // The wizard as the hub opens it ("New specification with reverse engineering"): its first step asks for the log.
             var wizardPresenter = new ReverseEngineeringPresenter(null);
             var wizard = new Almevan.Conformance.Shared.ReverseEngineering(wizardPresenter);
-            using (Timer watchdog = StartDialogWatchdog())
+            using (var dialogs = new DialogWatcher(open => open == wizard || open is WaitIcon))
             {
                 try
                 {
                     wizard.Show();
-                    PumpUntil(() => Descendants(wizard).OfType<LogReferenceSelectorControl>().Any());
-                    Assert.Empty(_unexpectedDialogs);
+                    PumpUntil(() => DialogWatcher.Descendants(wizard).OfType<LogReferenceSelectorControl>().Any());
+                    Assert.Empty(dialogs.Closed);
                 }
                 finally
                 {
@@ -152,24 +145,6 @@ namespace Almevan.Tests
             Assert.Contains("ADT_A01", profile.Messages.Keys);
         }
 
-        /// <summary>
-        /// Closes any modal dialog but the wait icon (a message box the job should not show), keeping its texts for the test to report.
-        /// </summary>
-        private Timer StartDialogWatchdog()
-        {
-            var timer = new Timer { Interval = 200 };
-            timer.Tick += (sender, e) =>
-            {
-                foreach (Form open in Application.OpenForms.Cast<Form>().Where(open => open.Modal && !(open is Almevan.Shared.UI.WaitIcon)).ToList())
-                {
-                    _unexpectedDialogs.Add(open.GetType().Name + ": " + open.Text + " " + string.Join(" ", Descendants(open).Where(control => control is Label || control is TextBoxBase).Select(control => control.Text)));
-                    open.Close();
-                }
-            };
-            timer.Start();
-            return timer;
-        }
-
         private static void PumpUntil(Func<bool> condition)
         {
             var watch = Stopwatch.StartNew();
@@ -179,18 +154,6 @@ namespace Almevan.Tests
                 Thread.Sleep(20);
             }
             Assert.True(condition());
-        }
-
-        private static IEnumerable<Control> Descendants(Control parent)
-        {
-            foreach (Control child in parent.Controls)
-            {
-                yield return child;
-                foreach (Control descendant in Descendants(child))
-                {
-                    yield return descendant;
-                }
-            }
         }
     }
 }
