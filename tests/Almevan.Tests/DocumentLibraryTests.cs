@@ -24,8 +24,6 @@ namespace Almevan.Tests
     [Collection(FormsCollection.Name)]
     public class DocumentLibraryTests
     {
-        private const string MESSAGE = "MSH|^~\\&|ADT|HOSP|LAB|HOSP|20240101120000||ADT^A01|1|P|2.5\rPID|1||1001||SMITH^JOHN\r";
-
         [Fact]
         public void DocumentLibrary_LocalLibrary_NewFolderAndImportedFileAreWrittenToTheLibrary()
         {
@@ -34,12 +32,11 @@ namespace Almevan.Tests
             Directory.CreateDirectory(Path.Combine(libraryFolder, "Interfaces"));
             string libraryPath = Path.Combine(libraryFolder, "library.cxl");
             File.WriteAllText(libraryPath, "<Library><Folder Name=\"Interfaces\" /></Library>");
-            string messagePath = Path.Combine(root, "admission.hl7");
-            File.WriteAllText(messagePath, MESSAGE);
+            string profilePath = Path.Combine(root, "Admission.cxp");
+            SaveProfile(profilePath);
 
-            // Workgroup's settings in the test's folder; a Workgroup user reaches a local library with AllowAccessReferenceLibrary.
-            AppSettingsUtil.SetFilePath(Path.Combine(root, "Workgroup.config"));
-            ApplicationContext.Instance.ApplicationCode = ApplicationCode.Workgroup;
+            // A Workgroup user reaches a local library with AllowAccessReferenceLibrary.
+            Start(ApplicationCode.Workgroup, root);
             ApplicationContext.Instance.AppSettings.SetAppSettingsEntry(AppSettingType.AllowAccessReferenceLibrary, true);
 
             var form = new Form();
@@ -75,22 +72,23 @@ namespace Almevan.Tests
                 Application.DoEvents();
                 Assert.Equal("ADT", newFolder.Text);
 
-                // Actions > Import document: the file chosen in the open dialog.
+                // Actions > Import document: the profile chosen in the open dialog.
                 using (var timer = new Timer { Interval = 200 })
                 {
                     int ticks = 0;
-                    timer.Tick += (sender, e) => AnswerOpenDialog(messagePath, ref ticks);
+                    timer.Tick += (sender, e) => AnswerOpenDialog(profilePath, ref ticks);
                     timer.Start();
                     Perform(presenter, "Import");
                 }
-                Assert.True(File.Exists(Path.Combine(libraryFolder, "Interfaces", "ADT", "admission.hl7")));
+                Assert.True(File.Exists(Path.Combine(libraryFolder, "Interfaces", "ADT", "Admission.cxp")));
+                Assert.True(Find(tree.Nodes, "Admission.cxp").Tag is Almevan.Shared.HL7.UI.Presentation.SpecificationTreeTag);
 
                 // Actions > Find: the search box's text searched in the library.
                 tree.SelectedNode = interfaces;
                 control.SearchText = "admission";
                 Perform(presenter, "Find");
                 SearchResultsControl results = Descendants(control).OfType<SearchResultsControl>().Single();
-                Assert.Equal(new[] { "admission.hl7" }, results.SearchResultsModel.SearchResultEntries.OfType<SearchDocumentResultEntry>().Select(p => p.Name).ToArray());
+                Assert.Equal(new[] { "Admission.cxp" }, results.SearchResultsModel.SearchResultEntries.OfType<SearchDocumentResultEntry>().Select(p => p.Name).ToArray());
 
                 // The library file written back holds the folder and the document.
                 Library written;
@@ -100,13 +98,87 @@ namespace Almevan.Tests
                 }
                 LibraryFolder adt = written.GetFolder("Interfaces/ADT", true);
                 Assert.NotNull(adt);
-                Assert.Equal(new[] { "admission.hl7" }, adt.LibraryDocuments.Select(p => p.Name).ToArray());
+                Assert.Equal(new[] { "Admission.cxp" }, adt.LibraryDocuments.Select(p => p.Name).ToArray());
             }
             finally
             {
                 form.Dispose();
                 Directory.Delete(root, true);
             }
+        }
+
+        [Fact]
+        public void Reader_ProfileOpenedFromTheLibrary_IsReadOnly()
+        {
+            string root = Path.Combine(Path.GetTempPath(), "AlmevanReader_" + Guid.NewGuid().ToString("N"));
+            string profilesFolder = Path.Combine(root, "Profiles");
+            Directory.CreateDirectory(profilesFolder);
+            string libraryPath = Path.Combine(root, "library.cxl");
+            File.WriteAllText(libraryPath, "<Library><Folder Name=\"Profiles\"><Document Id=\"1\" Name=\"ADT.cxp\" Type=\"HL7\" /></Folder></Library>");
+            string profilePath = Path.Combine(profilesFolder, "ADT.cxp");
+            SaveProfile(profilePath);
+            byte[] profileBytes = File.ReadAllBytes(profilePath);
+
+            Start(ApplicationCode.Reader, root);
+
+            var form = new Form();
+            try
+            {
+                // The hub as Reader's NavigationManager.ShowDocumentLibraryControl creates it, read only as its MainPresenter sets it.
+                var presenter = new DocumentLibraryControlPresenter();
+                var control = new DocumentLibraryControl(presenter) { Dock = DockStyle.Fill };
+                form.Controls.Add(control);
+                form.Show();
+                presenter.IsReadOnly = true;
+
+                // File > Open library, then the profile selected in the tree.
+                presenter.OpenLocalLibrary(libraryPath);
+                TreeView tree = Descendants(control).OfType<TreeView>().First();
+                tree.SelectedNode = Find(tree.Nodes, "Profiles");
+                Assert.All(Entries(presenter.GetActions()).Where(p => p.EventHandler != null && !p.DisplayName.StartsWith("Find") && !p.DisplayName.StartsWith("Refresh")), p => Assert.False(p.Enabled, p.DisplayName));
+                tree.SelectedNode = Find(tree.Nodes, "ADT.cxp");
+                Assert.DoesNotContain(Entries(presenter.GetActions()), p => p.Enabled && (p.DisplayName.StartsWith("Rename") || p.DisplayName.StartsWith("Delete")));
+
+                // Actions > Open: the profile editor shows it without New and Save; its Save leaves the file as it was.
+                Perform(presenter, "Open");
+                ProfileEditorControl editor = Descendants(control).OfType<ProfileEditorControl>().Single();
+                ToolStrip commands = Descendants(editor).OfType<ToolStrip>().First();
+                Assert.False(commands.Items.Cast<ToolStripItem>().Single(p => p.Text == "Save").Enabled, "Save");
+                Assert.False(commands.Items.Cast<ToolStripItem>().Single(p => p.Text == "New").Enabled, "New");
+                commands.Items.Cast<ToolStripItem>().Single(p => p.Text == "Save").PerformClick();
+                Assert.Equal(profileBytes, File.ReadAllBytes(profilePath));
+            }
+            finally
+            {
+                form.Dispose();
+                Directory.Delete(root, true);
+            }
+        }
+
+        /// <summary>
+        /// What the program's Main does before its main form (its settings in the test's folder).
+        /// </summary>
+        private static void Start(ApplicationCode code, string root)
+        {
+            AppSettingsUtil.SetFilePath(Path.Combine(root, code + ".config"));
+            ApplicationContext.Instance.ApplicationCode = code;
+            Almevan.ServerAdapter.DocumentLibraryUtilProvider.AddProvider(DocumentPackageType.HL7, typeof(Almevan.ServerAdapter.HL7.DocumentLibraryHL7Util));
+            LibraryEntryTreeTagProvider.AddProvider(DocumentPackageType.HL7, typeof(Almevan.Shared.HL7.UI.Presentation.SpecificationTreeTag));
+            Almevan.Shared.UI.Presentation.Util.DocumentSelectionTreeModelUtilProvider.AddProvider(DocumentPackageType.HL7, typeof(Almevan.Shared.HL7.UI.Presentation.Util.DocumentSelectionTreeModelHL7Util));
+            Almevan.Shared.UI.Util.ApplicationInitializer.Initialize();
+        }
+
+        private static void SaveProfile(string path)
+        {
+            using (var stream = File.Create(path))
+            {
+                Almevan.Shared.HL7.Util.SpecificationDefinitionUtil.SaveSpecificationDefinitionPackage(new Almevan.Shared.HL7.Specification.SpecificationDefinition(), stream);
+            }
+        }
+
+        private static IEnumerable<MenuEntry> Entries(IEnumerable<MenuEntry> entries)
+        {
+            return entries.SelectMany(p => new[] { p }.Concat(Entries(p.MenuEntries)));
         }
 
         /// <summary>

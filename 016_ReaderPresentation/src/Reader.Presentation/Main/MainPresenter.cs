@@ -399,7 +399,7 @@ namespace Almevan.Reader.Presentation
 				// Check if it's a library, if it's not the firstone, we suppose that it's a supported data file
 				DocumentPackageType documentType = DocumentPackageTypeUtil.GetDocumentPackageTypeFromName(argFile);
 
-				if (documentType == DocumentPackageType.JavaLibrary || (documentType == DocumentPackageType.CsLibrary && Library.IsLibraryFile(argFile)))
+				if (documentType == DocumentPackageType.DocumentLibrary || (documentType == DocumentPackageType.Xml && Library.IsLibraryFile(argFile)))
 				{
 					_documentLibraryControlPresenter.OpenLocalLibrary(argFile);
 					return true;
@@ -413,7 +413,7 @@ namespace Almevan.Reader.Presentation
 					}
 					else
 					{
-						if (documentType == DocumentPackageType.ProfileXml)
+						if (documentType == DocumentPackageType.ConformanceProfileXml)
 						{
 							_documentLibraryControlPresenter.OpenProfileXmlFromFileName(argFile);
 						}

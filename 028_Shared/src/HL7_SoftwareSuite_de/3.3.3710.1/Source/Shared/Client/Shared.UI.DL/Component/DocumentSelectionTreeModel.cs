@@ -1023,7 +1023,7 @@ namespace Almevan.Shared.UI.Presentation
 		{
 			if (fileInfo.Extension == ".cxp" || fileInfo.Extension == String.Format(".{0}", "crx"))
 			{
-				return DocumentPackageType.RepositoryLog;
+				return DocumentPackageType.HL7;
 			}
 
 			return DocumentPackageType.Unknown;
@@ -1228,7 +1228,7 @@ namespace Almevan.Shared.UI.Presentation
 					tooltips.AppendLine(tooltip);
 				}
 
-				if (libraryDocument.Type == DocumentPackageType.RepositoryLog)
+				if (libraryDocument.Type == DocumentPackageType.HL7)
 				{
 					string version = libraryDocument.GetPropertyValue(LibraryDocumentPropertyType.HL7Version);
 					if (!String.IsNullOrEmpty(version))
