@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -147,6 +148,18 @@ namespace Almevan.Tests
                 Assert.False(commands.Items.Cast<ToolStripItem>().Single(p => p.Text == "New").Enabled, "New");
                 commands.Items.Cast<ToolStripItem>().Single(p => p.Text == "Save").PerformClick();
                 Assert.Equal(profileBytes, File.ReadAllBytes(profilePath));
+
+                // Actions > Find, then a double click on the result: the profile opens read only as well.
+                tree.SelectedNode = Find(tree.Nodes, "Profiles");
+                control.SearchText = "ADT";
+                Perform(presenter, "Find");
+                ListView results = Descendants(control).OfType<SearchResultsControl>().Single().Controls.OfType<ListView>().Single();
+                Rectangle bounds = results.Items[0].Bounds;
+                typeof(Control).GetMethod("OnMouseDoubleClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(results, new object[] { new MouseEventArgs(MouseButtons.Left, 2, bounds.X + 2, bounds.Y + 2, 0) });
+                ProfileEditorControl searchedEditor = Descendants(control).OfType<ProfileEditorControl>().Single();
+                Assert.NotSame(editor, searchedEditor);
+                commands = Descendants(searchedEditor).OfType<ToolStrip>().First();
+                Assert.False(commands.Items.Cast<ToolStripItem>().Single(p => p.Text == "Save").Enabled, "Save");
             }
             finally
             {

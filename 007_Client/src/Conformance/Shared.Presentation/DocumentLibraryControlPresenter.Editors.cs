@@ -98,6 +98,7 @@ namespace Almevan.Conformance.Shared.Presentation
         private ProfileEditorControlPresenter OpenProfileEditor()
         {
             ProfileEditorControlPresenter presenter = _view.ShowProfileEditor(string.Empty);
+            presenter.IsReadOnly = IsReadOnly;
             presenter.UpdateLibraryDocumentStatus_Required += ProfileEditorPresenter_UpdateLibraryDocumentStatus_Required;
             presenter.UpdateSpecification_Required += ProfileEditorPresenter_UpdateSpecification_Required;
             presenter.Closed += ProfileEditorPresenter_Closed;

@@ -303,6 +303,7 @@ namespace Almevan.Conformance.Shared.Presentation
             }
             switch (libraryDocument.Type)
             {
+                case DocumentPackageType.HL7:
                 case DocumentPackageType.ConformanceProfile:
                 case DocumentPackageType.MessageProfile:
                 case DocumentPackageType.Specification:

@@ -196,7 +196,7 @@ namespace Almevan.ServerAdapter.HL7
                 }
                 else
                 {
-                    FileInfo fileInfo = new FileInfo($"{ServerAdapter.Adapter.Instance.LocalLibraryDirectoryPath}{libraryDocument.GetRootNameAndName()}");
+                    FileInfo fileInfo = new FileInfo(Path.Combine(ServerAdapter.Adapter.Instance.LocalLibraryDirectoryPath, libraryDocument.GetRootNameAndName()));
                     FileInfo crxFileInfoAsStack = new FileInfo($"{fileInfo}.{DocumentPackageTypeUtil.GetDefaultExtension(DocumentPackageType.SpecificationPackage)}");
                     FileInfo crxFileInfoAsHL7 = new FileInfo($"{fileInfo}.{"crx"}");
                     if (!fileInfo.Exists)
