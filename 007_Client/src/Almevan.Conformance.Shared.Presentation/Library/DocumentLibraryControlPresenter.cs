@@ -466,7 +466,7 @@ namespace Almevan.Conformance.Shared.Presentation
                     string extension = DocumentPackageTypeUtil.GetDefaultExtension(DocumentPackageType.XmlReferenceDefinition);
                     name = name.EndsWith(extension) ? name : string.Format("{0}.{1}", name, extension);
                     name = FileUtil.GetUniqueName(desktopPath, name);
-                    Almevan.ServerAdapter.HL7.DocumentLibraryHL7Util.ExportDocumentToLocalFolder(tag.SpecificationDefinition, string.Format(@"{0}\{1}", desktopPath, name));
+                    Almevan.ServerAdapter.HL7.DocumentLibraryHL7Util.ExportDocumentToLocalFolder(tag.SpecificationDefinition, Path.Combine(desktopPath, name));
                 }
             }
             else if (DocumentSelectionTreeModel.IsDocumentNode(selectedNode))
@@ -475,7 +475,7 @@ namespace Almevan.Conformance.Shared.Presentation
                 if (tag != null && tag.DocumentPackage != null && tag.DocumentPackage.Stream != null)
                 {
                     string name = FileUtil.GetUniqueName(desktopPath, tag.Name);
-                    Almevan.ServerAdapter.DocumentLibraryUtil.ExportDocumentToLocalFolder(tag.DocumentPackage, string.Format(@"{0}\{1}", desktopPath, name));
+                    Almevan.ServerAdapter.DocumentLibraryUtil.ExportDocumentToLocalFolder(tag.DocumentPackage, Path.Combine(desktopPath, name));
                 }
             }
         }

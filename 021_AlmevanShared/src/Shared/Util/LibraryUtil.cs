@@ -158,8 +158,8 @@ namespace Almevan.Shared.Util
             documentName = null;
             if (!string.IsNullOrEmpty(documentPath))
             {
-                string path = documentPath.Replace('/', '\\').TrimEnd('\\');
-                int index = path.LastIndexOf('\\');
+                string path = documentPath.Replace('\\', '/').TrimEnd('/');
+                int index = path.LastIndexOf('/');
                 parentPath = index > 0 ? path.Substring(0, index) : string.Empty;
                 documentName = index >= 0 ? path.Substring(index + 1) : path;
             }
