@@ -91,7 +91,7 @@ namespace Almevan.Tests
                 SearchResultsControl results = Descendants(control).OfType<SearchResultsControl>().Single();
                 Assert.Equal(new[] { "Admission.cxp" }, results.SearchResultsModel.SearchResultEntries.OfType<SearchDocumentResultEntry>().Select(p => p.Name).ToArray());
 
-                // The library file written back holds the folder and the document.
+                // The library file written back holds the folder and the profile (the type the HL7 providers are registered under).
                 Library written;
                 using (var stream = File.OpenRead(libraryPath))
                 {
@@ -100,6 +100,7 @@ namespace Almevan.Tests
                 LibraryFolder adt = written.GetFolder("Interfaces/ADT", true);
                 Assert.NotNull(adt);
                 Assert.Equal(new[] { "Admission.cxp" }, adt.LibraryDocuments.Select(p => p.Name).ToArray());
+                Assert.Equal(DocumentPackageType.HL7, adt.LibraryDocuments[0].Type);
             }
             finally
             {

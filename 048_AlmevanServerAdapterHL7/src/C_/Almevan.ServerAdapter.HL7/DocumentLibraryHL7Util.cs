@@ -271,7 +271,7 @@ namespace Almevan.ServerAdapter.HL7
 
             if (specificationDefinition != null)
             {
-                libraryDocument = new LibraryDocument(library.GetNextId(), fileInfo.Name, DocumentPackageType.SpecificationPackage, null, false);
+                libraryDocument = new LibraryDocument(library.GetNextId(), fileInfo.Name, DocumentPackageType.HL7, null, false);
                 libraryDocument.SetPropertyValue(LibraryDocumentPropertyType.HL7Version, specificationDefinition.HL7Version);
             }
 
@@ -339,7 +339,7 @@ namespace Almevan.ServerAdapter.HL7
             }
 
             name = parentFolder.GetUnusedName(name);
-            LibraryDocument libraryDocument = new LibraryDocument(library.GetNextId(), name, DocumentPackageType.SpecificationPackage, parentFolder, false);
+            LibraryDocument libraryDocument = new LibraryDocument(library.GetNextId(), name, DocumentPackageType.HL7, parentFolder, false);
             libraryDocument.SetPropertyValue(LibraryDocumentPropertyType.HL7Version, specificationDefinition.HL7Version);
 
             DocumentLibraryHL7Util.SaveSpecificationDefinition(libraryDocument, specificationDefinition);
@@ -505,7 +505,7 @@ namespace Almevan.ServerAdapter.HL7
                 string tempFilename = string.IsNullOrEmpty(fileInfo.Extension) ? fileInfo.Name : fileInfo.Name.Replace(fileInfo.Extension, string.Empty);
                 string specificationName = string.Format(ResourceUtil.GetResource(ResourceStrings.ResourceManager, nameof(ResourceStrings.namNewSpecificationDefinitionFromVersion)), tempFilename, documentVersion.Version, fileInfo.Extension);
 
-                libraryDocument = new LibraryDocument(RandomUtil.GetGUID(), specificationName, DocumentPackageType.SpecificationPackage, null, false);
+                libraryDocument = new LibraryDocument(RandomUtil.GetGUID(), specificationName, DocumentPackageType.HL7, null, false);
                 libraryDocument.SetPropertyValue(LibraryDocumentPropertyType.HL7Version, specificationDefinition.HL7Version);
             }
 
