@@ -20,7 +20,7 @@ namespace Almevan.Tests
 {
     /// <summary>
     /// The document library hub (W1) as Workgroup shows it behind its licence check: a local library opened, a folder
-    /// added and renamed, a file imported into it through the open dialog, and the library searched.
+    /// added and renamed, a profile imported into it through the open dialog, the library searched, and the folder deleted.
     /// </summary>
     [Collection(FormsCollection.Name)]
     public class DocumentLibraryTests
@@ -101,6 +101,20 @@ namespace Almevan.Tests
                 Assert.NotNull(adt);
                 Assert.Equal(new[] { "Admission.cxp" }, adt.LibraryDocuments.Select(p => p.Name).ToArray());
                 Assert.Equal(DocumentPackageType.HL7, adt.LibraryDocuments[0].Type);
+
+                // Actions > Delete on the folder, confirmed: gone from the disk and from the library file.
+                tree.SelectedNode = Find(tree.Nodes, "ADT");
+                using (var timer = new Timer { Interval = 200 })
+                {
+                    timer.Tick += (sender, e) => AnswerQuestion(DialogResult.Yes);
+                    timer.Start();
+                    Perform(presenter, "Delete");
+                }
+                Assert.False(Directory.Exists(Path.Combine(libraryFolder, "Interfaces", "ADT")));
+                using (var stream = File.OpenRead(libraryPath))
+                {
+                    Assert.Null(LibraryUtil.LoadLibraryXml(stream).GetFolder("Interfaces/ADT", true));
+                }
             }
             finally
             {
@@ -226,6 +240,18 @@ namespace Almevan.Tests
             var open = (System.Windows.Forms.Button)typeof(FileDialog).GetField("openSaveButton", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(fileDialog);
             fileName.Text = path;
             open.PerformClick();
+        }
+
+        /// <summary>
+        /// Clicks the button of that answer in the question shown.
+        /// </summary>
+        private static void AnswerQuestion(DialogResult answer)
+        {
+            Almevan.Shared.UI.MessageBox question = Application.OpenForms.OfType<Almevan.Shared.UI.MessageBox>().FirstOrDefault(p => p.Visible);
+            if (question != null)
+            {
+                Descendants(question).OfType<System.Windows.Forms.Button>().First(p => p.DialogResult == answer).PerformClick();
+            }
         }
 
         private static TreeNode Find(TreeNodeCollection nodes, string text)

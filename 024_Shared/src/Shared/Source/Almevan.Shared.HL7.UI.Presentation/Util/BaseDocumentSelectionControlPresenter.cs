@@ -503,7 +503,9 @@ namespace Almevan.Shared.HL7.UI.Presentation.Util
             }
             else if (DocumentSelectionTreeModel.IsFolderNode(node))
             {
-                DocumentLibraryUtil.DeleteFolder(_view.DocumentSelectionTree.Library, (node.Tag as FolderTreeTag).LibraryFolder, true);
+                var folder = (node.Tag as FolderTreeTag).LibraryFolder;
+                (folder.Parent != null ? folder.Parent.LibraryFolders : _view.DocumentSelectionTree.Library.LibraryFolders).Remove(folder);
+                DocumentLibraryUtil.DeleteFolder(_view.DocumentSelectionTree.Library, folder, true);
                 DocumentSelectionTreeModel.RemoveNodeFromParentNode(node);
             }
             return false;
