@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -19,13 +20,11 @@ namespace Almevan.Tests
 {
     /// <summary>
     /// The document library hub (W1) as Workgroup shows it behind its licence check: a local library opened, a folder
-    /// added and renamed, a file imported into it through the open dialog, and the library searched.
+    /// added and renamed, a profile imported into it through the open dialog, the library searched, and the folder deleted.
     /// </summary>
     [Collection(FormsCollection.Name)]
     public class DocumentLibraryTests
     {
-        private const string MESSAGE = "MSH|^~\\&|ADT|HOSP|LAB|HOSP|20240101120000||ADT^A01|1|P|2.5\rPID|1||1001||SMITH^JOHN\r";
-
         [Fact]
         public void DocumentLibrary_LocalLibrary_NewFolderAndImportedFileAreWrittenToTheLibrary()
         {
@@ -34,12 +33,11 @@ namespace Almevan.Tests
             Directory.CreateDirectory(Path.Combine(libraryFolder, "Interfaces"));
             string libraryPath = Path.Combine(libraryFolder, "library.cxl");
             File.WriteAllText(libraryPath, "<Library><Folder Name=\"Interfaces\" /></Library>");
-            string messagePath = Path.Combine(root, "admission.hl7");
-            File.WriteAllText(messagePath, MESSAGE);
+            string profilePath = Path.Combine(root, "Admission.cxp");
+            SaveProfile(profilePath);
 
-            // Workgroup's settings in the test's folder; a Workgroup user reaches a local library with AllowAccessReferenceLibrary.
-            AppSettingsUtil.SetFilePath(Path.Combine(root, "Workgroup.config"));
-            ApplicationContext.Instance.ApplicationCode = ApplicationCode.Workgroup;
+            // A Workgroup user reaches a local library with AllowAccessReferenceLibrary.
+            Start(ApplicationCode.Workgroup, root);
             ApplicationContext.Instance.AppSettings.SetAppSettingsEntry(AppSettingType.AllowAccessReferenceLibrary, true);
 
             var form = new Form();
@@ -75,24 +73,25 @@ namespace Almevan.Tests
                 Application.DoEvents();
                 Assert.Equal("ADT", newFolder.Text);
 
-                // Actions > Import document: the file chosen in the open dialog.
+                // Actions > Import document: the profile chosen in the open dialog.
                 using (var timer = new Timer { Interval = 200 })
                 {
                     int ticks = 0;
-                    timer.Tick += (sender, e) => AnswerOpenDialog(messagePath, ref ticks);
+                    timer.Tick += (sender, e) => AnswerOpenDialog(profilePath, ref ticks);
                     timer.Start();
                     Perform(presenter, "Import");
                 }
-                Assert.True(File.Exists(Path.Combine(libraryFolder, "Interfaces", "ADT", "admission.hl7")));
+                Assert.True(File.Exists(Path.Combine(libraryFolder, "Interfaces", "ADT", "Admission.cxp")));
+                Assert.True(Find(tree.Nodes, "Admission.cxp").Tag is Almevan.Shared.HL7.UI.Presentation.SpecificationTreeTag);
 
                 // Actions > Find: the search box's text searched in the library.
                 tree.SelectedNode = interfaces;
                 control.SearchText = "admission";
                 Perform(presenter, "Find");
                 SearchResultsControl results = Descendants(control).OfType<SearchResultsControl>().Single();
-                Assert.Equal(new[] { "admission.hl7" }, results.SearchResultsModel.SearchResultEntries.OfType<SearchDocumentResultEntry>().Select(p => p.Name).ToArray());
+                Assert.Equal(new[] { "Admission.cxp" }, results.SearchResultsModel.SearchResultEntries.OfType<SearchDocumentResultEntry>().Select(p => p.Name).ToArray());
 
-                // The library file written back holds the folder and the document.
+                // The library file written back holds the folder and the profile (the type the HL7 providers are registered under).
                 Library written;
                 using (var stream = File.OpenRead(libraryPath))
                 {
@@ -100,13 +99,114 @@ namespace Almevan.Tests
                 }
                 LibraryFolder adt = written.GetFolder("Interfaces/ADT", true);
                 Assert.NotNull(adt);
-                Assert.Equal(new[] { "admission.hl7" }, adt.LibraryDocuments.Select(p => p.Name).ToArray());
+                Assert.Equal(new[] { "Admission.cxp" }, adt.LibraryDocuments.Select(p => p.Name).ToArray());
+                Assert.Equal(DocumentPackageType.HL7, adt.LibraryDocuments[0].Type);
+
+                // Actions > Delete on the folder, confirmed: gone from the disk and from the library file.
+                tree.SelectedNode = Find(tree.Nodes, "ADT");
+                using (var timer = new Timer { Interval = 200 })
+                {
+                    timer.Tick += (sender, e) => AnswerQuestion(DialogResult.Yes);
+                    timer.Start();
+                    Perform(presenter, "Delete");
+                }
+                Assert.False(Directory.Exists(Path.Combine(libraryFolder, "Interfaces", "ADT")));
+                using (var stream = File.OpenRead(libraryPath))
+                {
+                    Assert.Null(LibraryUtil.LoadLibraryXml(stream).GetFolder("Interfaces/ADT", true));
+                }
             }
             finally
             {
                 form.Dispose();
                 Directory.Delete(root, true);
             }
+        }
+
+        [Fact]
+        public void Reader_ProfileOpenedFromTheLibrary_IsReadOnly()
+        {
+            string root = Path.Combine(Path.GetTempPath(), "AlmevanReader_" + Guid.NewGuid().ToString("N"));
+            string profilesFolder = Path.Combine(root, "Profiles");
+            Directory.CreateDirectory(profilesFolder);
+            string libraryPath = Path.Combine(root, "library.cxl");
+            File.WriteAllText(libraryPath, "<Library><Folder Name=\"Profiles\"><Document Id=\"1\" Name=\"ADT.cxp\" Type=\"HL7\" /></Folder></Library>");
+            string profilePath = Path.Combine(profilesFolder, "ADT.cxp");
+            SaveProfile(profilePath);
+            byte[] profileBytes = File.ReadAllBytes(profilePath);
+
+            Start(ApplicationCode.Reader, root);
+
+            var form = new Form();
+            try
+            {
+                // The hub as Reader's NavigationManager.ShowDocumentLibraryControl creates it, read only as its MainPresenter sets it.
+                var presenter = new DocumentLibraryControlPresenter();
+                var control = new DocumentLibraryControl(presenter) { Dock = DockStyle.Fill };
+                form.Controls.Add(control);
+                form.Show();
+                presenter.IsReadOnly = true;
+
+                // File > Open library, then the profile selected in the tree.
+                presenter.OpenLocalLibrary(libraryPath);
+                TreeView tree = Descendants(control).OfType<TreeView>().First();
+                tree.SelectedNode = Find(tree.Nodes, "Profiles");
+                Assert.All(Entries(presenter.GetActions()).Where(p => p.EventHandler != null && !p.DisplayName.StartsWith("Find") && !p.DisplayName.StartsWith("Refresh")), p => Assert.False(p.Enabled, p.DisplayName));
+                tree.SelectedNode = Find(tree.Nodes, "ADT.cxp");
+                Assert.DoesNotContain(Entries(presenter.GetActions()), p => p.Enabled && (p.DisplayName.StartsWith("Rename") || p.DisplayName.StartsWith("Delete")));
+
+                // Actions > Open: the profile editor shows it without New and Save; its Save leaves the file as it was.
+                Perform(presenter, "Open");
+                ProfileEditorControl editor = Descendants(control).OfType<ProfileEditorControl>().Single();
+                ToolStrip commands = Descendants(editor).OfType<ToolStrip>().First();
+                Assert.False(commands.Items.Cast<ToolStripItem>().Single(p => p.Text == "Save").Enabled, "Save");
+                Assert.False(commands.Items.Cast<ToolStripItem>().Single(p => p.Text == "New").Enabled, "New");
+                commands.Items.Cast<ToolStripItem>().Single(p => p.Text == "Save").PerformClick();
+                Assert.Equal(profileBytes, File.ReadAllBytes(profilePath));
+
+                // Actions > Find, then a double click on the result: the profile opens read only as well.
+                tree.SelectedNode = Find(tree.Nodes, "Profiles");
+                control.SearchText = "ADT";
+                Perform(presenter, "Find");
+                ListView results = Descendants(control).OfType<SearchResultsControl>().Single().Controls.OfType<ListView>().Single();
+                Rectangle bounds = results.Items[0].Bounds;
+                typeof(Control).GetMethod("OnMouseDoubleClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(results, new object[] { new MouseEventArgs(MouseButtons.Left, 2, bounds.X + 2, bounds.Y + 2, 0) });
+                ProfileEditorControl searchedEditor = Descendants(control).OfType<ProfileEditorControl>().Single();
+                Assert.NotSame(editor, searchedEditor);
+                commands = Descendants(searchedEditor).OfType<ToolStrip>().First();
+                Assert.False(commands.Items.Cast<ToolStripItem>().Single(p => p.Text == "Save").Enabled, "Save");
+            }
+            finally
+            {
+                form.Dispose();
+                Directory.Delete(root, true);
+            }
+        }
+
+        /// <summary>
+        /// What the program's Main does before its main form (its settings in the test's folder).
+        /// </summary>
+        private static void Start(ApplicationCode code, string root)
+        {
+            AppSettingsUtil.SetFilePath(Path.Combine(root, code + ".config"));
+            ApplicationContext.Instance.ApplicationCode = code;
+            Almevan.ServerAdapter.DocumentLibraryUtilProvider.AddProvider(DocumentPackageType.HL7, typeof(Almevan.ServerAdapter.HL7.DocumentLibraryHL7Util));
+            LibraryEntryTreeTagProvider.AddProvider(DocumentPackageType.HL7, typeof(Almevan.Shared.HL7.UI.Presentation.SpecificationTreeTag));
+            Almevan.Shared.UI.Presentation.Util.DocumentSelectionTreeModelUtilProvider.AddProvider(DocumentPackageType.HL7, typeof(Almevan.Shared.HL7.UI.Presentation.Util.DocumentSelectionTreeModelHL7Util));
+            Almevan.Shared.UI.Util.ApplicationInitializer.Initialize();
+        }
+
+        private static void SaveProfile(string path)
+        {
+            using (var stream = File.Create(path))
+            {
+                Almevan.Shared.HL7.Util.SpecificationDefinitionUtil.SaveSpecificationDefinitionPackage(new Almevan.Shared.HL7.Specification.SpecificationDefinition(), stream);
+            }
+        }
+
+        private static IEnumerable<MenuEntry> Entries(IEnumerable<MenuEntry> entries)
+        {
+            return entries.SelectMany(p => new[] { p }.Concat(Entries(p.MenuEntries)));
         }
 
         /// <summary>
@@ -140,6 +240,18 @@ namespace Almevan.Tests
             var open = (System.Windows.Forms.Button)typeof(FileDialog).GetField("openSaveButton", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(fileDialog);
             fileName.Text = path;
             open.PerformClick();
+        }
+
+        /// <summary>
+        /// Clicks the button of that answer in the question shown.
+        /// </summary>
+        private static void AnswerQuestion(DialogResult answer)
+        {
+            Almevan.Shared.UI.MessageBox question = Application.OpenForms.OfType<Almevan.Shared.UI.MessageBox>().FirstOrDefault(p => p.Visible);
+            if (question != null)
+            {
+                Descendants(question).OfType<System.Windows.Forms.Button>().First(p => p.DialogResult == answer).PerformClick();
+            }
         }
 
         private static TreeNode Find(TreeNodeCollection nodes, string text)
