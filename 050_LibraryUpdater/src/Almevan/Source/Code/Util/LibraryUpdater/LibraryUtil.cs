@@ -227,7 +227,7 @@ namespace Almevan.LibraryUpdater
                         {
                             string version = specificationDefinition.HL7Version;
 
-                            libraryDocument = new LibraryDocument(library.GetNextId(), name, DocumentPackageType.SpecificationDefinition, parent, parent.IsReadOnly);
+                            libraryDocument = new LibraryDocument(library.GetNextId(), name, DocumentPackageType.HL7, parent, parent.IsReadOnly);
                             libraryDocument.SetPropertyValue(LibraryDocumentPropertyType.VersionId, version);
                             parent.LibraryDocuments.Add(libraryDocument);
 
