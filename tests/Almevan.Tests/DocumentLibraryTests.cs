@@ -238,8 +238,10 @@ namespace Almevan.Tests
             object fileDialog = dialog.GetType().GetField("owner", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dialog);
             var fileName = (ComboBox)typeof(FileDialog).GetField("fileNameComboBox", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(fileDialog);
             var open = (System.Windows.Forms.Button)typeof(FileDialog).GetField("openSaveButton", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(fileDialog);
-            fileName.Text = path;
-            open.PerformClick();
+            // As a user does: the folder first, then the file's name in it (a whole path is refused when the dialog shows
+            // another folder); the click is posted, so that the timer goes on while the dialog answers it.
+            fileName.Text = ticks == 10 ? Path.GetDirectoryName(path) : Path.GetFileName(path);
+            dialog.BeginInvoke((Action)open.PerformClick);
         }
 
         /// <summary>
