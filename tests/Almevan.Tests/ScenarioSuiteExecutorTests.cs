@@ -1,8 +1,14 @@
+using System;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading;
 using Almevan.Shared;
 using Almevan.Test.BusinessObject;
 using Almevan.Test.Shared.Presentation;
 using Xunit;
+using ApplicationContext = Almevan.Shared.ApplicationContext;
 
 namespace Almevan.Tests
 {
@@ -11,6 +17,8 @@ namespace Almevan.Tests
     /// </summary>
     public class ScenarioSuiteExecutorTests
     {
+        private const string ADT = "MSH|^~\\&|APP|FAC|RCV|RFAC|20240101120000||ADT^A01|MSG0001|P|2.5\rPID|1||123^^^H||Doe^John\r";
+
         [Fact]
         public void RunTask_JavascriptTask_KeepsTheValueTheScriptCallsBackWith()
         {
@@ -22,6 +30,68 @@ namespace Almevan.Tests
             new ScenarioSuiteExecutor().RunTask(suite, scenario, action, task);
 
             Assert.Equal("ADT^A01 sent", task.TaskExecutions.Last().Result);
+        }
+
+        [Theory]
+        [InlineData("AA", ExecutionStatus.Succeeded)]
+        [InlineData("AR", ExecutionStatus.ValidationFailed)]
+        public void RunTask_OutboundHL7Task_SendsToTheMllpPeerAndValidatesTheAcknowledgementField(string expectedAcknowledgementCode, ExecutionStatus verdict)
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            string received = null;
+            var peer = new Thread(() => received = ReceiveAndAcknowledge(listener)) { IsBackground = true };
+            peer.Start();
+            var connection = new NetworkConnection("127.0.0.1", ((IPEndPoint)listener.LocalEndpoint).Port, 10) { Id = Guid.NewGuid().ToString(), Name = "Peer" };
+            ApplicationContext.Instance.CommonSettings.NetworkConnections.Add(connection);
+            try
+            {
+                var task = new OutboundMessageTaskDefinition { Name = "Send", NetworkConnectionId = connection.Id, Packet = ADT, ValidationType = ValidationType.HL7 };
+                // ER7 field validation: MSA-1 of the acknowledgement.
+                task.Validations.Add(new HL7Validation { Enabled = true, Segment = "MSA", Field = 1, IsType = FilterIsType.Is, OperationType = FilterOperationType.Equals, RightCriteria = expectedAcknowledgementCode });
+
+                new ScenarioSuiteExecutor().RunTask(new ScenarioSuiteDefinition { Name = "Suite" }, new ScenarioDefinition { Name = "Scenario" }, new ActionDefinition { Name = "Action" }, task);
+
+                peer.Join(10000);
+                BaseTaskExecution execution = task.TaskExecutions.Last();
+                Assert.Contains("PID|1||123^^^H||Doe^John", received);
+                Assert.Contains("MSA|AA|MSG0001", execution.Result);
+                Assert.Equal(verdict, execution.Verdict);
+            }
+            finally
+            {
+                ApplicationContext.Instance.CommonSettings.NetworkConnections.Remove(connection);
+                listener.Stop();
+            }
+        }
+
+        /// <summary>
+        /// The MLLP peer: reads one framed message and answers an acknowledgement of it.
+        /// </summary>
+        private static string ReceiveAndAcknowledge(TcpListener listener)
+        {
+            try
+            {
+                using (TcpClient client = listener.AcceptTcpClient())
+                {
+                    NetworkStream stream = client.GetStream();
+                    var message = new StringBuilder();
+                    int b;
+                    while ((b = stream.ReadByte()) != -1 && b != 0x1C)
+                    {
+                        message.Append((char)b);
+                    }
+                    stream.ReadByte();
+                    byte[] ack = Encoding.ASCII.GetBytes("\x0BMSH|^~\\&|RCV|RFAC|APP|FAC|20240101120001||ACK^A01|ACK0001|P|2.5\rMSA|AA|MSG0001\r\x1C\r");
+                    stream.Write(ack, 0, ack.Length);
+                    return message.ToString().TrimStart('\x0B');
+                }
+            }
+            catch (SocketException)
+            {
+                // The listener stopped before a message came.
+                return null;
+            }
         }
     }
 }

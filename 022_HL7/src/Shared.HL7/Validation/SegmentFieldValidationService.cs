@@ -289,7 +289,7 @@ namespace Almevan.Shared.HL7
         {
             if (filter.OperationType == FilterOperationType.Is)
             {
-                return filter.IsType != FilterIsType.Empty ? value == null : value != null;
+                return filter.IsType != FilterIsType.Is ? value == null : value != null;
             }
 
             if (value == null)
@@ -310,6 +310,7 @@ namespace Almevan.Shared.HL7
                 case FilterOperationType.IsEmpty:
                     validationResult = value == string.Empty;
                     break;
+                case FilterOperationType.Equals:
                 case FilterOperationType.Equal:
                     validationResult = value.Equals(criteria, comparison);
                     break;
@@ -376,7 +377,7 @@ namespace Almevan.Shared.HL7
                     throw new ArgumentOutOfRangeException();
             }
 
-            if (filter.IsType != FilterIsType.Empty)
+            if (filter.IsType != FilterIsType.Is)
             {
                 return !validationResult;
             }

@@ -815,8 +815,8 @@ namespace Almevan.Test.Shared.Presentation
 
                 switch (taskExecution.Type)
                 {
-                    case TestElementType.HL7OutboundTask:
-                    case TestElementType.XMLOutboundTask:
+                    case TestElementType.OutboundHL7Task:
+                    case TestElementType.OutboundHL7FileTask:
                         RunOutboundMessageTaskExecution(taskLineage, taskExecution as OutboundMessageTaskExecution);
                         break;
 
@@ -828,7 +828,7 @@ namespace Almevan.Test.Shared.Presentation
                         RunCommandLineTaskExecution(taskLineage, taskExecution as CommandLineTaskExecution);
                         break;
 
-                    case TestElementType.FileReaderTask:
+                    case TestElementType.HL7FileReaderTask:
                         RunFileReaderTaskExecution(taskLineage, taskExecution as FileReaderTaskExecution);
                         break;
 
