@@ -1,10 +1,12 @@
 using System;
+using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
 using System.Threading;
 using Almevan.Shared;
+using Almevan.Shared.Util;
 using Almevan.Test.BusinessObject;
 using Almevan.Test.Shared.Presentation;
 using Xunit;
@@ -63,6 +65,74 @@ namespace Almevan.Tests
                 ApplicationContext.Instance.CommonSettings.NetworkConnections.Remove(connection);
                 listener.Stop();
             }
+        }
+
+        [Fact]
+        public void RunTask_InboundHL7Task_ReceivesTheMessageSentToItsPortAndAcknowledgesIt()
+        {
+            var free = new TcpListener(IPAddress.Loopback, 0);
+            free.Start();
+            int port = ((IPEndPoint)free.LocalEndpoint).Port;
+            free.Stop();
+            var connection = new NetworkConnection("127.0.0.1", port, 10) { Id = Guid.NewGuid().ToString(), Name = "Listen" };
+            ApplicationContext.Instance.CommonSettings.NetworkConnections.Add(connection);
+            var executor = new ScenarioSuiteExecutor();
+            try
+            {
+                var task = new InboundMessageTaskDefinition { Name = "Receive", NetworkConnectionId = connection.Id };
+
+                executor.RunTask(new ScenarioSuiteDefinition { Name = "Suite" }, new ScenarioDefinition { Name = "Scenario" }, new ActionDefinition { Name = "Action" }, task);
+                string acknowledgement = NetworkUtil.SendHL7MessagesToOpenSocket("127.0.0.1", port, ADT, Encoding.UTF8, 10000, 5, true);
+
+                BaseTaskExecution execution = task.TaskExecutions.Last();
+                DateTime end = DateTime.Now.AddSeconds(20);
+                while (execution.Verdict == ExecutionStatus.Running && DateTime.Now < end)
+                {
+                    Thread.Sleep(20);
+                }
+                Assert.Contains("MSA|AA|MSG0001", acknowledgement);
+                Assert.Contains("PID|1||123^^^H||Doe^John", execution.Result);
+                Assert.Equal(ExecutionStatus.Succeeded, execution.Verdict);
+            }
+            finally
+            {
+                executor.CloseExecutor();
+                ApplicationContext.Instance.CommonSettings.NetworkConnections.Remove(connection);
+            }
+        }
+
+        [Fact]
+        public void RunTask_HL7FileReaderTask_ReadsTheMessagesOfTheFile()
+        {
+            string file = Path.Combine(Path.GetTempPath(), "reader_" + Guid.NewGuid().ToString("N") + ".hl7");
+            File.WriteAllText(file, ADT);
+            try
+            {
+                var task = new FileReaderTaskDefinition { Name = "Read", HL7FileReaderType = HL7FileReaderType.File, Filename = file, ValidationType = ValidationType.HL7, ExpectedMessageCount = 1 };
+
+                new ScenarioSuiteExecutor().RunTask(new ScenarioSuiteDefinition { Name = "Suite" }, new ScenarioDefinition { Name = "Scenario" }, new ActionDefinition { Name = "Action" }, task);
+
+                BaseTaskExecution execution = task.TaskExecutions.Last();
+                Assert.Equal(ADT, execution.Result);
+                Assert.Equal(ExecutionStatus.Succeeded, execution.Verdict);
+            }
+            finally
+            {
+                File.Delete(file);
+            }
+        }
+
+        [Fact]
+        public void RunTask_CommandLineTask_ValidatesWhatTheProcessWrites()
+        {
+            var task = new CommandLineTaskDefinition { Name = "Echo", FilePath = "/bin/echo", Parameters = "ADT^A01 sent" };
+            task.Validations.Add(new BasicValidation(ValidationOperationType.MustContain, "A01 sent") { Enabled = true });
+
+            new ScenarioSuiteExecutor().RunTask(new ScenarioSuiteDefinition { Name = "Suite" }, new ScenarioDefinition { Name = "Scenario" }, new ActionDefinition { Name = "Action" }, task);
+
+            BaseTaskExecution execution = task.TaskExecutions.Last();
+            Assert.Equal("ADT^A01 sent", execution.Result.Trim());
+            Assert.Equal(ExecutionStatus.Succeeded, execution.Verdict);
         }
 
         /// <summary>

@@ -28,7 +28,7 @@ namespace Almevan.Test.BusinessObject
         public InboundMessageTaskDefinition()
         {
             ListenToMessageCount = 1;
-            ReceiverType = ReceiverType.MLLP;
+            ReceiverType = ReceiverType.MLLPr2;
         }
 
         public InboundMessageTaskDefinition(InboundMessageTaskDefinition copy)

@@ -35,7 +35,7 @@ namespace Almevan.Test.Shared.Presentation
         /// </summary>
         public bool CustomResponseAllowed
         {
-            get { return Task.ReceiverType == Almevan.Shared.HL7.ReceiverType.MLLP2; }
+            get { return Task.ReceiverType == Almevan.Shared.HL7.ReceiverType.MLLPr2; }
         }
 
         /// <summary>

@@ -397,7 +397,7 @@ namespace Almevan.Test.Shared.Presentation {
                         case TestElementType.InboundHL7Task:
                             String defaultInboundNetworkConnectionId = Context.Instance.Config.DefaultInboundNetworkConnectionId;
                             String availableInboundNetworkConnectionId = GetAvailableInboundNetworkConnectionId(action, defaultInboundNetworkConnectionId);
-                            newTask = new InboundMessageTaskDefinition() { UseDefaultConnection = availableInboundNetworkConnectionId == defaultInboundNetworkConnectionId, NetworkConnectionId = availableInboundNetworkConnectionId != defaultInboundNetworkConnectionId ? availableInboundNetworkConnectionId : null, ValidationType = ValidationType.MessageComparison, ReceiverType = ReceiverType.Sync };
+                            newTask = new InboundMessageTaskDefinition() { UseDefaultConnection = availableInboundNetworkConnectionId == defaultInboundNetworkConnectionId, NetworkConnectionId = availableInboundNetworkConnectionId != defaultInboundNetworkConnectionId ? availableInboundNetworkConnectionId : null, ValidationType = ValidationType.MessageComparison, ReceiverType = ReceiverType.MLLPr2 };
                             newTask.Name = GetNewName(TestElementTypeUtil.GetDisplayName(newTaskType), action.Tasks.Select(p => p.Name).ToList());
                             break;
 

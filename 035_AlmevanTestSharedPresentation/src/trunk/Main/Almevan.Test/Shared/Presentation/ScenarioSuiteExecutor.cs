@@ -272,11 +272,11 @@ namespace Almevan.Test.Shared.Presentation
 
                     switch (e.Exception.ErrorType)
                     {
-                        case SocketReceiverErrorType.SocketReceiverStopped:
+                        case SocketReceiverErrorType.Cancel:
                             ManageTaskExecutionStep(taskLineage, taskExecution, ExecutionStatus.Skipped);
                             break;
 
-                        case SocketReceiverErrorType.SocketReceiverTimeout:
+                        case SocketReceiverErrorType.Timeout:
                             if (taskExecution.ListenUntilTimeout)
                             {
                                 ManageInboundTaskExecutionCompleted(taskLineage, taskExecution);
@@ -1235,10 +1235,10 @@ namespace Almevan.Test.Shared.Presentation
 
             switch (taskExecution.ReceiverType)
             {
-                case ReceiverType.MLLP1:
+                case ReceiverType.MLLPr1:
                     return new MLLP1Receiver {Encoding = encoding};
 
-                case ReceiverType.MLLP2:
+                case ReceiverType.MLLPr2:
                     return new MLLP2ReceiverReplier {Encoding = encoding, Replier = GetReplier(taskLineage, taskExecution)};
 
                 default:
