@@ -68,18 +68,36 @@ namespace Almevan.Tests
         }
 
         [Fact]
-        public void RunTask_InboundHL7Task_ReceivesTheMessageSentToItsPortAndAcknowledgesIt()
+        public void RunTask_OutboundHL7TaskWithFakeExecution_ValidatesTheAcknowledgementOfItsScriptWithoutSending()
+        {
+            var task = new OutboundMessageTaskDefinition { Name = "Send", NetworkConnectionId = Guid.NewGuid().ToString(), Packet = ADT, ValidationType = ValidationType.HL7 };
+            task.Validations.Add(new HL7Validation { Enabled = true, Segment = "MSA", Field = 1, IsType = FilterIsType.Is, OperationType = FilterOperationType.Equals, RightCriteria = "AA" });
+            // Simulated run: the task's default fake-execution script (an acknowledgement) enabled.
+            task.FakeExecution.Enabled = true;
+
+            new ScenarioSuiteExecutor().RunTask(new ScenarioSuiteDefinition { Name = "Suite" }, new ScenarioDefinition { Name = "Scenario" }, new ActionDefinition { Name = "Action" }, task);
+
+            BaseTaskExecution execution = task.TaskExecutions.Last();
+            Assert.Contains("MSA|AA|MSG00001", execution.Result);
+            Assert.Equal(ExecutionStatus.Succeeded, execution.Verdict);
+        }
+
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void RunTask_InboundHL7Task_ReceivesTheMessageSentToItsPortAndAcknowledgesIt(bool listenUntilTimeout)
         {
             var free = new TcpListener(IPAddress.Loopback, 0);
             free.Start();
             int port = ((IPEndPoint)free.LocalEndpoint).Port;
             free.Stop();
-            var connection = new NetworkConnection("127.0.0.1", port, 10) { Id = Guid.NewGuid().ToString(), Name = "Listen" };
+            var connection = new NetworkConnection("127.0.0.1", port, 2) { Id = Guid.NewGuid().ToString(), Name = "Listen" };
             ApplicationContext.Instance.CommonSettings.NetworkConnections.Add(connection);
             var executor = new ScenarioSuiteExecutor();
             try
             {
-                var task = new InboundMessageTaskDefinition { Name = "Receive", NetworkConnectionId = connection.Id };
+                // Listening until the connection's timeout, the task ends at the timeout with what it received.
+                var task = new InboundMessageTaskDefinition { Name = "Receive", NetworkConnectionId = connection.Id, ListenUntilTimeout = listenUntilTimeout };
 
                 executor.RunTask(new ScenarioSuiteDefinition { Name = "Suite" }, new ScenarioDefinition { Name = "Scenario" }, new ActionDefinition { Name = "Action" }, task);
                 string acknowledgement = NetworkUtil.SendHL7MessagesToOpenSocket("127.0.0.1", port, ADT, Encoding.UTF8, 10000, 5, true);
