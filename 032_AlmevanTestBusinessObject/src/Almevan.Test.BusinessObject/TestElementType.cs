@@ -21,9 +21,7 @@ namespace Almevan.Test.BusinessObject
 		DicomTask,
 		FTPSTask,
 		FTPTask,
-		FileReaderTask,
 		HL7NonMessageTask,
-		HL7OutboundTask,
 		Hl7_Receive,
 		Hl7_Send,
 		HttpResponseCheckTask,
@@ -46,7 +44,6 @@ namespace Almevan.Test.BusinessObject
 		Validation,
 		WebsocketTask,
 		Ws_Request,
-		XMLOutboundTask,
 		Other
 	}
 }
