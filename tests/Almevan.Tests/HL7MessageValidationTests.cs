@@ -34,6 +34,7 @@ namespace Almevan.Tests
                 HL7MessageValidation form = Application.OpenForms.OfType<HL7MessageValidation>().Single();
                 try
                 {
+                    Assert.Empty(dialogs.Closed);
                     HL7MessageValidationControl control = DialogWatcher.Descendants(form).OfType<HL7MessageValidationControl>().Single();
                     presenter.OpenLogFile(Almevan.ServerAdapter.DocumentLibraryUtil.GetOpenSaveEntryFromFileName(log));
 
