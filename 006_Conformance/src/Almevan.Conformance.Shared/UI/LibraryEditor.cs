@@ -1,13 +1,10 @@
 using System;
 using System.Collections.Generic;
-using System.Linq;
 using System.Windows.Forms;
 using Almevan.Conformance.Shared.Presentation;
 using Almevan.Conformance.Shared.Resources;
-using Almevan.Shared;
 using Almevan.Shared.UI;
 using Almevan.Shared.UI.Presentation;
-using Almevan.Shared.HL7.UI.Presentation;
 using TabDetail = Almevan.Conformance.Shared.Presentation.TabDetail;
 
 namespace Almevan.Conformance.Shared
@@ -15,15 +12,12 @@ namespace Almevan.Conformance.Shared
     /// <summary>
     /// Segment and data type library editor: the segment and data type library trees, the element detail controls, a tool strip with its commands.
     /// </summary>
-    public class LibraryEditor : GenericDialogControl, ILibraryEditorView
+    public class LibraryEditor : BaseSpecificationEditorControl, ILibraryEditorView
     {
         #region Members
 
         private readonly LibraryEditorPresenter _presenter;
-        private readonly CommandToolStrip _toolStrip = new CommandToolStrip();
-        private readonly TreeView _treeView = new TreeView();
         private readonly TreeView _secondTreeView = new TreeView();
-        private readonly FlowLayoutPanel _detailPanel = new FlowLayoutPanel();
         private LibraryEditorModel _libraryEditorData;
         private SegmentLibraryTreeModel _segmentLibraryTree;
         private DataTypeLibraryTreeModel _dataTypeLibraryTree;
@@ -261,41 +255,9 @@ namespace Almevan.Conformance.Shared
 
         #region Methods
 
-        public void SuspendDisplay()
-        {
-            SuspendLayout();
-        }
-
-        public void ResumeDisplay()
-        {
-            ResumeLayout();
-        }
-
         public void CloseLibraryEditor()
         {
             CloseForm();
-        }
-
-        public SpecificationFilterSelectorPresenter ShowSpecificationFilterSelector()
-        {
-            return NavigationManager.Instance.ShowSpecificationFilterSelector(TopForm);
-        }
-
-        public LibraryElementSelectorPresenter ShowLibraryElementSelector(LibraryElementSelectorModel data)
-        {
-            return NavigationManager.Instance.ShowLibraryElementSelector(TopForm, data);
-        }
-
-        public CustomTemplateEditorPresenter ShowCustomTemplateEditor(CustomTemplateModel data)
-        {
-            return Almevan.Shared.UI.NavigationManager.Instance.ShowCustomTemplateEditor(TopForm, data);
-        }
-
-        public FindAndReplacePresenter ShowFindAndReplace(FindAndReplaceModel data)
-        {
-            var presenter = new FindAndReplacePresenter(data);
-            AddDetail(new FindAndReplace(presenter));
-            return presenter;
         }
 
         public void UpdateSpecificationNameHeader(string name, bool isReadOnly)
@@ -310,47 +272,6 @@ namespace Almevan.Conformance.Shared
         public void ShowConfigurationTabDetail()
         {
             _detailPanel.Visible = true;
-        }
-
-        public void HideElementDetailControl()
-        {
-            RemoveDetail<ElementDetailControl>();
-        }
-
-        public void HideElementChildrenControl()
-        {
-            RemoveDetail<ElementChildrenControl>();
-        }
-
-        public void HideElementTableDetailControl()
-        {
-            RemoveDetail<ElementTableDetailControl>();
-        }
-
-        public ElementDetailControlPresenter ShowElementDetailControl(int position)
-        {
-            var presenter = new ElementDetailControlPresenter();
-            AddDetail(new ElementDetailControl(presenter));
-            return presenter;
-        }
-
-        public ElementChildrenControlPresenter ShowElementChildrenControl(int position)
-        {
-            var presenter = new ElementChildrenControlPresenter();
-            AddDetail(new ElementChildrenControl(presenter));
-            return presenter;
-        }
-
-        public ElementTableDetailControlPresenter ShowElementTableDetailControl(int position)
-        {
-            var presenter = new ElementTableDetailControlPresenter();
-            AddDetail(new ElementTableDetailControl(presenter));
-            return presenter;
-        }
-
-        public TableEditorPresenter ShowTableEditor()
-        {
-            return Almevan.Shared.UI.NavigationManager.Instance.ShowTableEditor(TopForm, null);
         }
 
         public void InitializeResources()
@@ -397,34 +318,8 @@ namespace Almevan.Conformance.Shared
             return new ImportFieldsControlPresenter();
         }
 
-        private void AddDetail(Control control)
-        {
-            _detailPanel.Controls.Add(control);
-        }
-
-        /// <summary>
-        /// Removes the detail control of the given type, leaving the others.
-        /// </summary>
-        private void RemoveDetail<T>() where T : Control
-        {
-            foreach (T control in _detailPanel.Controls.OfType<T>().ToList())
-            {
-                _detailPanel.Controls.Remove(control);
-                control.Dispose();
-            }
-        }
-
         private void InitializeComponent()
         {
-            SuspendLayout();
-            _treeView.Dock = DockStyle.Left;
-            _treeView.Width = 250;
-            _treeView.HideSelection = false;
-            _secondTreeView.Dock = DockStyle.Left;
-            _secondTreeView.Width = 250;
-            _detailPanel.Dock = DockStyle.Fill;
-            _detailPanel.AutoScroll = true;
-            _toolStrip.Dock = DockStyle.Top;
             _treeView.BeforeExpand += (sender, e) => { if (Segment_BeforeExpand != null) Segment_BeforeExpand(this, e); };
             _treeView.AfterSelect += (sender, e) => { if (Segment_NodeMouseClicked != null) Segment_NodeMouseClicked(this, new TreeNodeMouseClickEventArgs(e.Node, MouseButtons.Left, 1, 0, 0)); };
             _treeView.AfterLabelEdit += (sender, e) => { if (Segment_AfterLabelEdit != null) Segment_AfterLabelEdit(this, e); };
@@ -453,12 +348,7 @@ namespace Almevan.Conformance.Shared
             _toolStrip.AddButton("Ok_Clicked", () => { if (Ok_Clicked != null) Ok_Clicked(this, EventArgs.Empty); });
             _toolStrip.AddButton("Cancel_Clicked", () => { if (Cancel_Clicked != null) Cancel_Clicked(this, EventArgs.Empty); });
             _toolStrip.AddButton("Quit_Clicked", () => { if (Quit_Clicked != null) Quit_Clicked(this, EventArgs.Empty); });
-            Controls.Add(_detailPanel);
-            Controls.Add(_secondTreeView);
-            Controls.Add(_treeView);
-            Controls.Add(_toolStrip);
-            Size = new System.Drawing.Size(900, 600);
-            ResumeLayout(false);
+            InitializeLayout(_secondTreeView);
         }
 
         #endregion

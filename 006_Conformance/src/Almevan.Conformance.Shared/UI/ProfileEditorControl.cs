@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Linq;
 using System.Windows.Forms;
 using Almevan.Conformance.Shared.Presentation;
 using Almevan.Conformance.Shared.Resources;
@@ -14,14 +13,11 @@ namespace Almevan.Conformance.Shared
     /// <summary>
     /// HL7 v2 profile editor: the specification tree on the left, the element detail controls on the right, a tool strip with its commands.
     /// </summary>
-    public class ProfileEditorControl : GenericDialogControl, IProfileEditorControlView
+    public class ProfileEditorControl : BaseSpecificationEditorControl, IProfileEditorControlView
     {
         #region Members
 
         private readonly ProfileEditorControlPresenter _presenter;
-        private readonly CommandToolStrip _toolStrip = new CommandToolStrip();
-        private readonly TreeView _treeView = new TreeView();
-        private readonly FlowLayoutPanel _detailPanel = new FlowLayoutPanel();
         private SpecificationDefinitionTreeModel _specificationDefinitionTree;
         private List<String> _recentFiles;
         private DocumentSelectionTreeModel _documentSelectionTree;
@@ -110,13 +106,6 @@ namespace Almevan.Conformance.Shared
 
         #region Methods
 
-        public ElementChildrenControlPresenter ShowElementChildrenControl(int position)
-        {
-            var presenter = new ElementChildrenControlPresenter();
-            AddDetail(new ElementChildrenControl(presenter));
-            return presenter;
-        }
-
         public CustomDetailControlPresenter ShowCustomDetailControl(int position)
         {
             var presenter = new CustomDetailControlPresenter();
@@ -124,40 +113,9 @@ namespace Almevan.Conformance.Shared
             return presenter;
         }
 
-        public ElementTableDetailControlPresenter ShowElementTableDetailControl(int position)
-        {
-            var presenter = new ElementTableDetailControlPresenter();
-            AddDetail(new ElementTableDetailControl(presenter));
-            return presenter;
-        }
-
         public LibraryEditorPresenter ShowLibraryEditor()
         {
             return NavigationManager.Instance.ShowLibraryEditor(TopForm, false);
-        }
-
-        public TableEditorPresenter ShowTableEditor()
-        {
-            return Almevan.Shared.UI.NavigationManager.Instance.ShowTableEditor(TopForm, null);
-        }
-
-        public LibraryElementSelectorPresenter ShowLibraryElementSelector(LibraryElementSelectorModel data)
-        {
-            return NavigationManager.Instance.ShowLibraryElementSelector(TopForm, data);
-        }
-
-        public FindAndReplacePresenter ShowFindAndReplace(FindAndReplaceModel data)
-        {
-            var presenter = new FindAndReplacePresenter(data);
-            AddDetail(new FindAndReplace(presenter));
-            return presenter;
-        }
-
-        public ElementDetailControlPresenter ShowElementDetailControl(int position)
-        {
-            var presenter = new ElementDetailControlPresenter();
-            AddDetail(new ElementDetailControl(presenter));
-            return presenter;
         }
 
         public MessageFlowsPresenter ShowMessageFlows()
@@ -172,39 +130,14 @@ namespace Almevan.Conformance.Shared
             return presenter;
         }
 
-        public void SuspendDisplay()
-        {
-            SuspendLayout();
-        }
-
-        public void ResumeDisplay()
-        {
-            ResumeLayout();
-        }
-
-        public void HideElementChildrenControl()
-        {
-            RemoveDetail<ElementChildrenControl>();
-        }
-
         public void HideCustomDetailControl()
         {
             RemoveDetail<CustomDetailControl>();
         }
 
-        public void HideElementTableDetailControl()
-        {
-            RemoveDetail<ElementTableDetailControl>();
-        }
-
         public void ShowConfigurationTab()
         {
             _detailPanel.Visible = true;
-        }
-
-        public void HideElementDetailControl()
-        {
-            RemoveDetail<ElementDetailControl>();
         }
 
         public void HideConfigurationTab()
@@ -228,42 +161,8 @@ namespace Almevan.Conformance.Shared
             return Almevan.Shared.UI.NavigationManager.Instance.ShowCustomTemplateSelector(TopForm, data);
         }
 
-        public CustomTemplateEditorPresenter ShowCustomTemplateEditor(CustomTemplateModel data)
-        {
-            return Almevan.Shared.UI.NavigationManager.Instance.ShowCustomTemplateEditor(TopForm, data);
-        }
-
-        public SpecificationFilterSelectorPresenter ShowSpecificationFilterSelector()
-        {
-            return NavigationManager.Instance.ShowSpecificationFilterSelector(TopForm);
-        }
-
-        private void AddDetail(Control control)
-        {
-            _detailPanel.Controls.Add(control);
-        }
-
-        /// <summary>
-        /// Removes the detail control of the given type, leaving the others.
-        /// </summary>
-        private void RemoveDetail<T>() where T : Control
-        {
-            foreach (T control in _detailPanel.Controls.OfType<T>().ToList())
-            {
-                _detailPanel.Controls.Remove(control);
-                control.Dispose();
-            }
-        }
-
         private void InitializeComponent()
         {
-            SuspendLayout();
-            _treeView.Dock = DockStyle.Left;
-            _treeView.Width = 250;
-            _treeView.HideSelection = false;
-            _detailPanel.Dock = DockStyle.Fill;
-            _detailPanel.AutoScroll = true;
-            _toolStrip.Dock = DockStyle.Top;
             _treeView.BeforeExpand += (sender, e) => { if (Specification_BeforeExpand != null) Specification_BeforeExpand(this, e); };
             _treeView.AfterSelect += (sender, e) => { if (Specification_NodeMouseClick != null) Specification_NodeMouseClick(this, new TreeNodeMouseClickEventArgs(e.Node, MouseButtons.Left, 1, 0, 0)); };
             _treeView.AfterLabelEdit += (sender, e) => { if (Specification_AfterLabelEdit != null) Specification_AfterLabelEdit(this, e); };
@@ -271,11 +170,7 @@ namespace Almevan.Conformance.Shared
             _toolStrip.AddButton("Open_Clicked", () => { if (Open_Clicked != null) Open_Clicked(this, EventArgs.Empty); });
             _toolStrip.AddButton("Save_Clicked", () => { if (Save_Clicked != null) Save_Clicked(this, EventArgs.Empty); });
             _toolStrip.AddButton("SaveAs_Clicked", () => { if (SaveAs_Clicked != null) SaveAs_Clicked(this, EventArgs.Empty); });
-            Controls.Add(_detailPanel);
-            Controls.Add(_treeView);
-            Controls.Add(_toolStrip);
-            Size = new System.Drawing.Size(900, 600);
-            ResumeLayout(false);
+            InitializeLayout();
         }
 
         #endregion
