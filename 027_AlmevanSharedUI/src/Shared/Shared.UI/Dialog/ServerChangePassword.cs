@@ -1,5 +1,4 @@
 using System;
-using System.Drawing;
 using System.Windows.Forms;
 using Almevan.Shared.UI.Presentation;
 using Almevan.Shared.UI.Resources;
@@ -9,24 +8,19 @@ namespace Almevan.Shared.UI
     /// <summary>
     /// Dialog changing the password of the library server account: old password, new password and its confirmation.
     /// </summary>
-    public class ServerChangePassword : BaseForm, IServerChangePasswordView
+    public class ServerChangePassword : BaseServerAccountDialog, IServerChangePasswordView
     {
         #region Member Variables
         private readonly ServerChangePasswordPresenter _presenter;
         private ServerChangePasswordModel _serverChangePasswordData;
-        private TableLayoutPanel tlpMain;
         private TextBox txtOldPassword;
         private TextBox txtNewPassword;
         private TextBox txtConfirmPassword;
-        private Panel panelMenu;
-        private Button btnOk;
-        private Button btnCancel;
         #endregion
 
         #region Events
 
         public event EventHandler<EventArgs> Ok_Clicked;
-        public event EventHandler<EventArgs> Cancel_Clicked;
 
         #endregion
 
@@ -36,7 +30,6 @@ namespace Almevan.Shared.UI
         {
             _presenter = presenter;
             InitializeControls();
-            Load += View_Load;
         }
 
         #endregion
@@ -76,79 +69,36 @@ namespace Almevan.Shared.UI
             Close();
         }
 
+        protected override void RegisterWithPresenter()
+        {
+            _presenter.RegisterView(this, Resource.ResourceManager);
+        }
+
+        protected override void UnregisterFromPresenter()
+        {
+            _presenter?.UnregisterView();
+        }
+
         private void InitializeControls()
         {
-            tlpMain = new TableLayoutPanel { Dock = DockStyle.Fill, ColumnCount = 2, Padding = new Padding(8), Name = "tlpMain" };
-            tlpMain.ColumnStyles.Add(new ColumnStyle(SizeType.AutoSize));
-            tlpMain.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 100F));
             txtOldPassword = new TextBox { Dock = DockStyle.Fill, UseSystemPasswordChar = true, Name = "txtOldPassword" };
             txtNewPassword = new TextBox { Dock = DockStyle.Fill, UseSystemPasswordChar = true, Name = "txtNewPassword" };
             txtConfirmPassword = new TextBox { Dock = DockStyle.Fill, UseSystemPasswordChar = true, Name = "txtConfirmPassword" };
             AddRow("Old password:", txtOldPassword);
             AddRow("New password:", txtNewPassword);
             AddRow("Confirm new password:", txtConfirmPassword);
-
-            btnOk = new Button { Text = "Ok", Name = "btnOk", Size = new Size(75, 23), Location = new Point(212, 8), Anchor = AnchorStyles.Top | AnchorStyles.Right, ButtonStyle = ButtonStyle.Highlight };
-            btnCancel = new Button { Text = "Cancel", Name = "btnCancel", Size = new Size(75, 23), Location = new Point(293, 8), Anchor = AnchorStyles.Top | AnchorStyles.Right };
-            btnOk.Click += btnOk_Click;
-            btnCancel.Click += btnCancel_Click;
-            panelMenu = new Panel { Dock = DockStyle.Bottom, Height = 40, Name = "panelMenu" };
-            panelMenu.Controls.Add(btnOk);
-            panelMenu.Controls.Add(btnCancel);
-
-            AcceptButton = btnOk;
-            CancelButton = btnCancel;
-            BackColor = Color.White;
-            ClientSize = new Size(380, 150);
-            Controls.Add(tlpMain);
-            Controls.Add(panelMenu);
-            MaximizeBox = false;
-            MinimizeBox = false;
-            Name = "ServerChangePassword";
-            Text = "Change Password";
-        }
-
-        private void AddRow(string label, Control control)
-        {
-            int row = tlpMain.RowCount++;
-            tlpMain.RowStyles.Add(new RowStyle(SizeType.AutoSize));
-            tlpMain.Controls.Add(new Label { Text = label, AutoSize = true, Anchor = AnchorStyles.Left }, 0, row);
-            tlpMain.Controls.Add(control, 1, row);
+            InitializeDialog("ServerChangePassword", "Change Password", 150, "btnOk", "Ok", btnOk_Click);
         }
 
         #endregion
 
         #region Event Handlers
 
-        private void View_Load(object sender, EventArgs e)
-        {
-            _presenter.RegisterView(this, Resource.ResourceManager);
-        }
-
         private void btnOk_Click(object sender, EventArgs e)
         {
             Ok_Clicked?.Invoke(sender, e);
         }
 
-        private void btnCancel_Click(object sender, EventArgs e)
-        {
-            Cancel_Clicked?.Invoke(sender, e);
-        }
-
         #endregion
-
-        protected override void Dispose(bool disposing)
-        {
-            try
-            {
-                if (disposing)
-                {
-                    Load -= View_Load;
-                    _presenter?.UnregisterView();
-                }
-                base.Dispose(disposing);
-            }
-            catch { }
-        }
     }
 }

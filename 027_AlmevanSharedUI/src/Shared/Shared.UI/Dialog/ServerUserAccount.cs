@@ -1,5 +1,4 @@
 using System;
-using System.Drawing;
 using System.Windows.Forms;
 using Almevan.Shared.UI.Presentation;
 using Almevan.Shared.UI.Resources;
@@ -10,26 +9,21 @@ namespace Almevan.Shared.UI
     /// Dialog showing the library server account of the user (name, organization) with its update and
     /// the change of its password.
     /// </summary>
-    public class ServerUserAccount : BaseForm, IServerUserAccountView
+    public class ServerUserAccount : BaseServerAccountDialog, IServerUserAccountView
     {
         #region Member Variables
         private readonly ServerUserAccountPresenter _presenter;
         private UserEntryModel _user;
-        private TableLayoutPanel tlpMain;
         private TextBox txtFirstName;
         private TextBox txtLastName;
         private TextBox txtOrganization;
         private System.Windows.Forms.LinkLabel lnkChangePassword;
-        private Panel panelMenu;
-        private Button btnUpdate;
-        private Button btnCancel;
         #endregion
 
         #region Events
 
         public event EventHandler<EventArgs> Update_Clicked;
         public event EventHandler<EventArgs> ChangePassword_Clicked;
-        public event EventHandler<EventArgs> Cancel_Clicked;
 
         #endregion
 
@@ -39,7 +33,6 @@ namespace Almevan.Shared.UI
         {
             _presenter = presenter;
             InitializeControls();
-            Load += View_Load;
         }
 
         #endregion
@@ -79,11 +72,18 @@ namespace Almevan.Shared.UI
             Close();
         }
 
+        protected override void RegisterWithPresenter()
+        {
+            _presenter.RegisterView(this, Resource.ResourceManager);
+        }
+
+        protected override void UnregisterFromPresenter()
+        {
+            _presenter?.UnregisterView();
+        }
+
         private void InitializeControls()
         {
-            tlpMain = new TableLayoutPanel { Dock = DockStyle.Fill, ColumnCount = 2, Padding = new Padding(8), Name = "tlpMain" };
-            tlpMain.ColumnStyles.Add(new ColumnStyle(SizeType.AutoSize));
-            tlpMain.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 100F));
             txtFirstName = new TextBox { Dock = DockStyle.Fill, Name = "txtFirstName" };
             txtLastName = new TextBox { Dock = DockStyle.Fill, Name = "txtLastName" };
             txtOrganization = new TextBox { Dock = DockStyle.Fill, Name = "txtOrganization" };
@@ -93,52 +93,16 @@ namespace Almevan.Shared.UI
             AddRow("Last name:", txtLastName);
             AddRow("Organization:", txtOrganization);
             AddRow(string.Empty, lnkChangePassword);
-
-            btnUpdate = new Button { Text = "Update", Name = "btnUpdate", Size = new Size(75, 23), Location = new Point(212, 8), Anchor = AnchorStyles.Top | AnchorStyles.Right, ButtonStyle = ButtonStyle.Highlight };
-            btnCancel = new Button { Text = "Cancel", Name = "btnCancel", Size = new Size(75, 23), Location = new Point(293, 8), Anchor = AnchorStyles.Top | AnchorStyles.Right };
-            btnUpdate.Click += btnUpdate_Click;
-            btnCancel.Click += btnCancel_Click;
-            panelMenu = new Panel { Dock = DockStyle.Bottom, Height = 40, Name = "panelMenu" };
-            panelMenu.Controls.Add(btnUpdate);
-            panelMenu.Controls.Add(btnCancel);
-
-            AcceptButton = btnUpdate;
-            CancelButton = btnCancel;
-            BackColor = Color.White;
-            ClientSize = new Size(380, 180);
-            Controls.Add(tlpMain);
-            Controls.Add(panelMenu);
-            MaximizeBox = false;
-            MinimizeBox = false;
-            Name = "ServerUserAccount";
-            Text = "User Account";
-        }
-
-        private void AddRow(string label, Control control)
-        {
-            int row = tlpMain.RowCount++;
-            tlpMain.RowStyles.Add(new RowStyle(SizeType.AutoSize));
-            tlpMain.Controls.Add(new Label { Text = label, AutoSize = true, Anchor = AnchorStyles.Left }, 0, row);
-            tlpMain.Controls.Add(control, 1, row);
+            InitializeDialog("ServerUserAccount", "User Account", 180, "btnUpdate", "Update", btnUpdate_Click);
         }
 
         #endregion
 
         #region Event Handlers
 
-        private void View_Load(object sender, EventArgs e)
-        {
-            _presenter.RegisterView(this, Resource.ResourceManager);
-        }
-
         private void btnUpdate_Click(object sender, EventArgs e)
         {
             Update_Clicked?.Invoke(sender, e);
-        }
-
-        private void btnCancel_Click(object sender, EventArgs e)
-        {
-            Cancel_Clicked?.Invoke(sender, e);
         }
 
         private void lnkChangePassword_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
@@ -147,19 +111,5 @@ namespace Almevan.Shared.UI
         }
 
         #endregion
-
-        protected override void Dispose(bool disposing)
-        {
-            try
-            {
-                if (disposing)
-                {
-                    Load -= View_Load;
-                    _presenter?.UnregisterView();
-                }
-                base.Dispose(disposing);
-            }
-            catch { }
-        }
     }
 }
