@@ -53,14 +53,8 @@ namespace Almevan.Shared.UI
         }
 
         /// <summary>
-        /// Lays out the rows added above the accept and Cancel buttons and names the dialog.
+        /// Lays out the rows added above the accept button (its name, text and click) and Cancel, and names and sizes the dialog.
         /// </summary>
-        /// <param name="name">The dialog's name.</param>
-        /// <param name="text">The dialog's title.</param>
-        /// <param name="height">The height of the dialog's client area.</param>
-        /// <param name="acceptName">The accept button's name.</param>
-        /// <param name="acceptText">The accept button's text.</param>
-        /// <param name="acceptClick">What the accept button does.</param>
         protected void InitializeDialog(string name, string text, int height, string acceptName, string acceptText, EventHandler acceptClick)
         {
             Button btnAccept = new Button { Text = acceptText, Name = acceptName, Size = new Size(75, 23), Location = new Point(212, 8), Anchor = AnchorStyles.Top | AnchorStyles.Right, ButtonStyle = ButtonStyle.Highlight };
