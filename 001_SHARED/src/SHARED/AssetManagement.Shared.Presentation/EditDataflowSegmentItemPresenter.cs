@@ -1,9 +1,9 @@
 using System;
+using System.ComponentModel;
 using System.Linq;
 using System.Resources;
 using Almevan.Shared;
 using Almevan.Shared.UI.Presentation;
-using Almevan.Shared.Util;
 
 namespace Almevan.AssetManagement.Shared.Presentation
 {
@@ -11,35 +11,44 @@ namespace Almevan.AssetManagement.Shared.Presentation
     /// Presenter of the dialog that edits the information of a dataflow segment item (its connection type, properties and documents).
     /// The dialog edits a copy; Ok sends it back through <see cref="Information_Edited"/>.
     /// </summary>
-    public class EditDataflowSegmentItemPresenter : PresenterBase
+    public class EditDataflowSegmentItemPresenter : BaseEditDataflowPartPresenter<IEditDataflowSegmentItemView, EditDataflowSegmentItemEventArgs>
     {
         #region Fields
 
-        private IEditDataflowSegmentItemView _view;
-        private ResourceManager _resourceManager;
         private readonly DataflowSegmentItemInformationModel _data;
-
-        #endregion
-
-        #region Events
-
-        /// <summary>
-        /// Triggered when the edition is confirmed.
-        /// </summary>
-        public event EventHandler<EditDataflowSegmentItemEventArgs> Information_Edited;
 
         #endregion
 
         #region Constructors
 
         public EditDataflowSegmentItemPresenter(DataflowSegmentItemInformationModel data)
+            : base("ttlEditDataflowSegmentItem_AddDocument")
         {
             _data = data;
         }
 
         #endregion
 
+        #region Properties
+
+        protected override BindingList<OpenSaveEntry> Documents
+        {
+            get { return _data.Documents; }
+        }
+
+        #endregion
+
         #region Methods
+
+        protected override EditDataflowSegmentItemEventArgs CreateEditedEventArgs()
+        {
+            return new EditDataflowSegmentItemEventArgs(_data);
+        }
+
+        protected override void CloseView()
+        {
+            _view.CloseEditDataflowSegmentItem();
+        }
 
         public void RegisterView(IEditDataflowSegmentItemView view, ResourceManager resourceManager)
         {
@@ -137,81 +146,6 @@ namespace Almevan.AssetManagement.Shared.Presentation
                     _data.Item.Properties.Clear();
                     _data.Properties.Clear();
                 }
-            }
-            catch (Exception ex)
-            {
-                ManageException(ErrorType.Unexpected, ex);
-            }
-        }
-
-        private void View_AddDocument_Clicked(object sender, EventArgs e)
-        {
-            try
-            {
-                var title = ResourceUtil.GetResource(_resourceManager, "ttlEditDataflowSegmentItem_AddDocument");
-                var result = _view.ShowOpenDialog(title, DocumentPackageType.Generic, OpenDialogType.Generic);
-                if (result != null && result.OpenEntry != null && _data.Documents != null)
-                {
-                    _data.Documents.Add(result.OpenEntry);
-                }
-            }
-            catch (Exception ex)
-            {
-                ManageException(ErrorType.Unexpected, ex);
-            }
-        }
-
-        private void View_DeleteDocument_Clicked(object sender, ObjectEventArgs e)
-        {
-            try
-            {
-                if (e != null && e.Object is OpenSaveEntry && _data.Documents != null)
-                {
-                    _data.Documents.Remove(e.Object as OpenSaveEntry);
-                }
-            }
-            catch (Exception ex)
-            {
-                ManageException(ErrorType.Unexpected, ex);
-            }
-        }
-
-        private void View_DeleteDocuments_Clicked(object sender, EventArgs e)
-        {
-            try
-            {
-                if (_data.Documents != null)
-                {
-                    _data.Documents.Clear();
-                }
-            }
-            catch (Exception ex)
-            {
-                ManageException(ErrorType.Unexpected, ex);
-            }
-        }
-
-        private void View_Ok_Clicked(object sender, EventArgs e)
-        {
-            try
-            {
-                if (Information_Edited != null)
-                {
-                    Information_Edited(this, new EditDataflowSegmentItemEventArgs(_data));
-                }
-                _view.CloseEditDataflowSegmentItem();
-            }
-            catch (Exception ex)
-            {
-                ManageException(ErrorType.Unexpected, ex);
-            }
-        }
-
-        private void View_Cancel_Clicked(object sender, EventArgs e)
-        {
-            try
-            {
-                _view.CloseEditDataflowSegmentItem();
             }
             catch (Exception ex)
             {

@@ -1,8 +1,8 @@
 using System;
+using System.ComponentModel;
 using System.Resources;
 using Almevan.Shared;
 using Almevan.Shared.UI.Presentation;
-using Almevan.Shared.Util;
 
 namespace Almevan.AssetManagement.Shared.Presentation
 {
@@ -10,35 +10,44 @@ namespace Almevan.AssetManagement.Shared.Presentation
     /// Presenter of the dialog that edits the information of a dataflow segment (its name, type and documents).
     /// The dialog edits a copy; Ok sends it back through <see cref="Information_Edited"/>.
     /// </summary>
-    public class EditDataflowSegmentPresenter : PresenterBase
+    public class EditDataflowSegmentPresenter : BaseEditDataflowPartPresenter<IEditDataflowSegmentView, EditDataflowSegmentEventArgs>
     {
         #region Fields
 
-        private IEditDataflowSegmentView _view;
-        private ResourceManager _resourceManager;
         private readonly DataflowSegmentInformationModel _data;
-
-        #endregion
-
-        #region Events
-
-        /// <summary>
-        /// Triggered when the edition is confirmed.
-        /// </summary>
-        public event EventHandler<EditDataflowSegmentEventArgs> Information_Edited;
 
         #endregion
 
         #region Constructors
 
         public EditDataflowSegmentPresenter(DataflowSegmentInformationModel data)
+            : base("ttlEditDataflowSegment_AddDocument")
         {
             _data = data;
         }
 
         #endregion
 
+        #region Properties
+
+        protected override BindingList<OpenSaveEntry> Documents
+        {
+            get { return _data.Documents; }
+        }
+
+        #endregion
+
         #region Methods
+
+        protected override EditDataflowSegmentEventArgs CreateEditedEventArgs()
+        {
+            return new EditDataflowSegmentEventArgs(_data);
+        }
+
+        protected override void CloseView()
+        {
+            _view.CloseEditDataflowSegment();
+        }
 
         public void RegisterView(IEditDataflowSegmentView view, ResourceManager resourceManager)
         {
@@ -79,81 +88,6 @@ namespace Almevan.AssetManagement.Shared.Presentation
             }
             catch
             {
-            }
-        }
-
-        private void View_AddDocument_Clicked(object sender, EventArgs e)
-        {
-            try
-            {
-                var title = ResourceUtil.GetResource(_resourceManager, "ttlEditDataflowSegment_AddDocument");
-                var result = _view.ShowOpenDialog(title, DocumentPackageType.Generic, OpenDialogType.Generic);
-                if (result != null && result.OpenEntry != null && _data.Documents != null)
-                {
-                    _data.Documents.Add(result.OpenEntry);
-                }
-            }
-            catch (Exception ex)
-            {
-                ManageException(ErrorType.Unexpected, ex);
-            }
-        }
-
-        private void View_DeleteDocument_Clicked(object sender, ObjectEventArgs e)
-        {
-            try
-            {
-                if (e != null && e.Object is OpenSaveEntry && _data.Documents != null)
-                {
-                    _data.Documents.Remove(e.Object as OpenSaveEntry);
-                }
-            }
-            catch (Exception ex)
-            {
-                ManageException(ErrorType.Unexpected, ex);
-            }
-        }
-
-        private void View_DeleteDocuments_Clicked(object sender, EventArgs e)
-        {
-            try
-            {
-                if (_data.Documents != null)
-                {
-                    _data.Documents.Clear();
-                }
-            }
-            catch (Exception ex)
-            {
-                ManageException(ErrorType.Unexpected, ex);
-            }
-        }
-
-        private void View_Ok_Clicked(object sender, EventArgs e)
-        {
-            try
-            {
-                if (Information_Edited != null)
-                {
-                    Information_Edited(this, new EditDataflowSegmentEventArgs(_data));
-                }
-                _view.CloseEditDataflowSegment();
-            }
-            catch (Exception ex)
-            {
-                ManageException(ErrorType.Unexpected, ex);
-            }
-        }
-
-        private void View_Cancel_Clicked(object sender, EventArgs e)
-        {
-            try
-            {
-                _view.CloseEditDataflowSegment();
-            }
-            catch (Exception ex)
-            {
-                ManageException(ErrorType.Unexpected, ex);
             }
         }
 
