@@ -1,19 +1,15 @@
 using Almevan.Shared.Util;
 using System.Xml;
-using System.Xml.Schema;
-using System.Xml.Serialization;
 
 namespace Almevan.Shared
 {
     /// <summary>
     /// A permission given to a user or group on a folder of the library server: its role.
     /// </summary>
-    public class PermissionEntry : IXmlSerializable
+    public class PermissionEntry : FolderMemberEntry
     {
         #region CONSTANTS
 
-        public const string XML_ATTRIBUTE_ID = "Id";
-        public const string XML_ATTRIBUTE_APPLY_RECURSIVELY = "ApplyRecursively";
         public const string XML_ATTRIBUTE_ROLE = "Role";
 
         #endregion
@@ -26,9 +22,8 @@ namespace Almevan.Shared
         }
 
         public PermissionEntry(IMember member, RoleType role)
+            : base(member)
         {
-            Id = RandomUtil.GetGUID();
-            Member = member;
             Role = role;
         }
 
@@ -37,67 +32,21 @@ namespace Almevan.Shared
 
         #region PROPERTIES
 
-        public string Id { get; set; }
-
         public RoleType Role { get; set; }
-
-        public IMember Member { get; set; }
-
-        /// <summary>
-        /// Whether the entry applies to the sub folders too.
-        /// </summary>
-        public bool ApplyRecursively { get; set; }
-
-        public bool IsUser
-        {
-            get { return Member is User; }
-        }
-
-        public bool IsGroup
-        {
-            get { return Member is Group; }
-        }
 
         #endregion
 
 
-        #region IXmlSerializable Members
+        #region METHODS
 
-        public XmlSchema GetSchema()
+        protected override void ReadValue(XmlReader reader)
         {
-            return null;
+            Role = EnumUtil.TryParse(reader[XML_ATTRIBUTE_ROLE], RoleType.Reader);
         }
 
-        public void ReadXml(XmlReader reader)
+        protected override void WriteValue(XmlWriter writer)
         {
-            if (reader.MoveToContent() == XmlNodeType.Element)
-            {
-                bool isEmpty = reader.IsEmptyElement;
-                Id = reader[XML_ATTRIBUTE_ID];
-                ApplyRecursively = FormatUtil.TryParseBool(reader[XML_ATTRIBUTE_APPLY_RECURSIVELY]);
-                Role = EnumUtil.TryParse(reader[XML_ATTRIBUTE_ROLE], RoleType.Reader);
-                reader.ReadStartElement();
-                if (!isEmpty)
-                {
-                    while (reader.MoveToContent() == XmlNodeType.Element)
-                    {
-                        IMember member = Group.ReadMember(reader);
-                        if (member != null)
-                        {
-                            Member = member;
-                        }
-                    }
-                    reader.ReadEndElement();
-                }
-            }
-        }
-
-        public void WriteXml(XmlWriter writer)
-        {
-            writer.WriteAttributeString(XML_ATTRIBUTE_ID, Id);
-            writer.WriteAttributeString(XML_ATTRIBUTE_APPLY_RECURSIVELY, ApplyRecursively.ToString());
             writer.WriteAttributeString(XML_ATTRIBUTE_ROLE, Role.ToString());
-            Group.WriteMember(writer, Member);
         }
 
         #endregion
