@@ -162,7 +162,7 @@ namespace Almevan.Shared.Xml.UI
                 }
 
                 this.lblDisplayedMessage.Text = string.Format(ResourceUtil.GetResource(Resources.Resource.ResourceManager, "lblMessageListControl_DisplayedMessageCount"),
-                                                              MessageList.DisplayedMessages.Count);
+                                                              MessageList.DisplayedMessages.Count, MessageList.DisplayedMessages.Count);
             }
             else
             {

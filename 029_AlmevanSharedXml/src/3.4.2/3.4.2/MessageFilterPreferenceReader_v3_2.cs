@@ -58,7 +58,7 @@ namespace Almevan.Shared.Xml
                 filter.IsType = EnumUtil.TryParse<FilterIsType>(reader[XML_ATTRIBUTE_IS_TYPE], default(FilterIsType));
                 filter.OperationType = EnumUtil.TryParse<FilterOperationType>(reader[XML_ATTRIBUTE_OPERATION_TYPE], default(FilterOperationType));
                 filter.Criteria = reader[XML_ATTRIBUTE_CRITERIA];
-                filter.OperatorType = EnumUtil.TryParse<OperatorType>(reader[XML_ATTRIBUTE_OPERATOR_TYPE], OperatorType.AND);
+                filter.OperatorType = EnumUtil.TryParse<OperatorType>(reader[XML_ATTRIBUTE_OPERATOR_TYPE], OperatorType.And);
                 filter.OpeningParentheses = reader[XML_ATTRIBUTE_OPENING_PARENTHESES];
                 filter.ClosingParentheses = reader[XML_ATTRIBUTE_CLOSING_PARENTHESES];
                 reader.ReadStartElement();

@@ -58,7 +58,7 @@ namespace Almevan.Shared.Xml
                     var dataType = new DataType { Name = simpleType.Name, Documentation = GetDocumentation(simpleType) };
                     if (simpleType.Content is XmlSchemaSimpleTypeRestriction restriction)
                     {
-                        dataType.Base = restriction.BaseTypeName.Name;
+                        dataType.Base = GetTypeName(restriction.BaseTypeName);
                         dataType.BaseType = BaseType.Restriction;
                     }
                     specificationSchema.DataTypes.Add(dataType);
@@ -82,21 +82,21 @@ namespace Almevan.Shared.Xml
             XmlSchemaObjectCollection attributes = complexType.Attributes;
             if (complexType.ContentModel != null && complexType.ContentModel.Content is XmlSchemaComplexContentExtension extension)
             {
-                item.Base = extension.BaseTypeName.Name;
+                item.Base = GetTypeName(extension.BaseTypeName);
                 item.BaseType = BaseType.Extension;
                 particle = extension.Particle;
                 attributes = extension.Attributes;
             }
             else if (complexType.ContentModel != null && complexType.ContentModel.Content is XmlSchemaComplexContentRestriction restriction)
             {
-                item.Base = restriction.BaseTypeName.Name;
+                item.Base = GetTypeName(restriction.BaseTypeName);
                 item.BaseType = BaseType.Restriction;
                 particle = restriction.Particle;
                 attributes = restriction.Attributes;
             }
             else if (complexType.ContentModel != null && complexType.ContentModel.Content is XmlSchemaSimpleContentExtension simpleExtension)
             {
-                item.Base = simpleExtension.BaseTypeName.Name;
+                item.Base = GetTypeName(simpleExtension.BaseTypeName);
                 item.BaseType = BaseType.Extension;
                 attributes = simpleExtension.Attributes;
             }
@@ -160,7 +160,7 @@ namespace Almevan.Shared.Xml
             var element = new Element
             {
                 Name = !schemaElement.RefName.IsEmpty ? schemaElement.RefName.Name : schemaElement.Name,
-                Type = schemaElement.SchemaTypeName.Name,
+                Type = GetTypeName(schemaElement.SchemaTypeName),
                 Description = GetDocumentation(schemaElement),
                 Default = schemaElement.DefaultValue,
                 Fixed = schemaElement.FixedValue
@@ -180,7 +180,7 @@ namespace Almevan.Shared.Xml
             var attribute = new Attribute
             {
                 Name = !schemaAttribute.RefName.IsEmpty ? schemaAttribute.RefName.Name : schemaAttribute.Name,
-                Type = schemaAttribute.SchemaTypeName.Name,
+                Type = GetTypeName(schemaAttribute.SchemaTypeName),
                 Description = GetDocumentation(schemaAttribute),
                 Default = schemaAttribute.DefaultValue,
                 Fixed = schemaAttribute.FixedValue
@@ -198,6 +198,14 @@ namespace Almevan.Shared.Xml
                 attribute.Use = AttributeUse.Optional;
             }
             return attribute;
+        }
+
+        /// <summary>
+        /// The name of a type as the profile names it: the built-in types of XML Schema keep their "xs:" prefix.
+        /// </summary>
+        private static string GetTypeName(XmlQualifiedName typeName)
+        {
+            return typeName.Namespace == XmlSchemaWriter.NAMESPACE_XML_SCHEMA ? "xs:" + typeName.Name : typeName.Name;
         }
 
         private static string GetDocumentation(XmlSchemaAnnotated annotated)

@@ -132,8 +132,6 @@ namespace Almevan.Shared.Xml
                         XmlSchemaElement e = new XmlSchemaElement();
                         e.Name = element.Name;
                         e.SchemaTypeName = GetQualifiedName(element.Type);
-                        e.MinOccursString = element.MinOccurs;
-                        e.MaxOccursString = element.MaxOccurs;
                         schema.Items.Add(e);
                     }
                 }
@@ -475,7 +473,7 @@ namespace Almevan.Shared.Xml
 
             if (attribute.ContainsUse)
             {
-                xmlSchemaAttribute.Use = GetUse(AttributeUseUtil.GetValue(attribute.Use.Value));
+                xmlSchemaAttribute.Use = GetUse(attribute.Use.Value.ToString().ToLowerInvariant());
             }
 
             if (attribute.VocabularyRestriction == null)

@@ -90,7 +90,7 @@ namespace Almevan.Shared.Xml
             int counter = 0;
             bool allowMessage = false;
 
-            dataFilterGrouping.OperatorType = (dataFilterGrouping.OperatorType == OperatorType.None) ? OperatorType.AND : dataFilterGrouping.OperatorType;
+            dataFilterGrouping.OperatorType = (dataFilterGrouping.OperatorType == OperatorType.None) ? OperatorType.And : dataFilterGrouping.OperatorType;
             for (; counter < dataFilterGrouping.Entries.Count; counter++)
             {
                 DataFilterGroupingEntry entry = dataFilterGrouping.Entries[counter];
@@ -106,11 +106,11 @@ namespace Almevan.Shared.Xml
                         elements.Add(element);
                     }
 
-                    if (dataFilterGrouping.OperatorType == OperatorType.OR && allowMessage)
+                    if (dataFilterGrouping.OperatorType == OperatorType.Or && allowMessage)
                     {
                         break;
                     }
-                    else if (dataFilterGrouping.OperatorType == OperatorType.AND && !allowMessage)
+                    else if (dataFilterGrouping.OperatorType == OperatorType.And && !allowMessage)
                     {
                         break;
                     }
@@ -118,7 +118,7 @@ namespace Almevan.Shared.Xml
                 else if (entry.Grouping != null)
                 {
                     allowMessage = FilterSingleMessage(messageDocument, entry.Grouping, caseSensitive, ref elements) != null;
-                    if (dataFilterGrouping.OperatorType == OperatorType.OR && allowMessage || dataFilterGrouping.OperatorType == OperatorType.AND && !allowMessage)
+                    if (dataFilterGrouping.OperatorType == OperatorType.Or && allowMessage || dataFilterGrouping.OperatorType == OperatorType.And && !allowMessage)
                     {
                         break;
                     }
@@ -139,7 +139,7 @@ namespace Almevan.Shared.Xml
             if (messageDocument != null && dataFilterGrouping != null)
             {
                 int counter = 0;
-                dataFilterGrouping.OperatorType = (dataFilterGrouping.OperatorType == OperatorType.None) ? OperatorType.AND : dataFilterGrouping.OperatorType;
+                dataFilterGrouping.OperatorType = (dataFilterGrouping.OperatorType == OperatorType.None) ? OperatorType.And : dataFilterGrouping.OperatorType;
                 for (; counter < dataFilterGrouping.Entries.Count; counter++)
                 {
                     DataFilterGroupingEntry entry = dataFilterGrouping.Entries[counter];
@@ -151,12 +151,12 @@ namespace Almevan.Shared.Xml
 
                         dataFilterResults.Add(new DataFilterResult(entry.Filter, filterValidateMessage, element));
 
-                        validateMessage = dataFilterGrouping.OperatorType == OperatorType.OR ? validateMessage || filterValidateMessage : (counter == 0 || validateMessage) && filterValidateMessage;
+                        validateMessage = dataFilterGrouping.OperatorType == OperatorType.Or ? validateMessage || filterValidateMessage : (counter == 0 || validateMessage) && filterValidateMessage;
                     }
                     else if (entry.Grouping != null)
                     {
                         bool groupingValidateMessage = ValidateMessage(messageDocument, entry.Grouping, ref dataFilterResults);
-                        validateMessage = dataFilterGrouping.OperatorType == OperatorType.OR ? validateMessage || groupingValidateMessage : (counter == 0 || validateMessage) && groupingValidateMessage;
+                        validateMessage = dataFilterGrouping.OperatorType == OperatorType.Or ? validateMessage || groupingValidateMessage : (counter == 0 || validateMessage) && groupingValidateMessage;
                     }
                 }
             }

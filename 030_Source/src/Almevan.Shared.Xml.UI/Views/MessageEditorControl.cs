@@ -18,6 +18,7 @@ namespace Almevan.Shared.Xml.UI
         private readonly MessageEditorControlPresenter _presenter;
         private SplitContainer sptMain;
         private Label lblSpecificationName;
+        private System.Windows.Forms.Button btnBrowseProfile;
 
         #endregion
 
@@ -66,7 +67,11 @@ namespace Almevan.Shared.Xml.UI
 
         public bool FileManagementAvailable { get; set; }
 
-        public bool ProfileManagementAvailable { get; set; }
+        public bool ProfileManagementAvailable
+        {
+            get { return btnBrowseProfile.Visible; }
+            set { btnBrowseProfile.Visible = value; }
+        }
 
         public List<string> Variables { get; set; }
 
@@ -107,12 +112,22 @@ namespace Almevan.Shared.Xml.UI
 
         #region Private Methods
 
+        private void btnBrowseProfile_Click(object sender, EventArgs e)
+        {
+            BrowseProfile_Clicked?.Invoke(this, e);
+        }
+
         private void InitializeComponent()
         {
             sptMain = new SplitContainer { Dock = DockStyle.Fill, Orientation = Orientation.Horizontal, Name = "sptMain" };
-            lblSpecificationName = new Label { Dock = DockStyle.Top, Height = 24, Name = "lblSpecificationName" };
+            lblSpecificationName = new Label { Dock = DockStyle.Fill, Name = "lblSpecificationName" };
+            btnBrowseProfile = new System.Windows.Forms.Button { Dock = DockStyle.Left, AutoSize = true, Name = "btnBrowseProfile", Text = "Profile..." };
+            Panel panProfile = new Panel { Dock = DockStyle.Top, Height = 28, Name = "panProfile" };
+            panProfile.Controls.Add(lblSpecificationName);
+            panProfile.Controls.Add(btnBrowseProfile);
+            btnBrowseProfile.Click += btnBrowseProfile_Click;
             Controls.Add(sptMain);
-            Controls.Add(lblSpecificationName);
+            Controls.Add(panProfile);
             Name = "MessageEditorControl";
         }
 
@@ -124,6 +139,7 @@ namespace Almevan.Shared.Xml.UI
         {
             if (disposing)
             {
+                btnBrowseProfile.Click -= btnBrowseProfile_Click;
                 _presenter?.UnregisterView();
             }
 

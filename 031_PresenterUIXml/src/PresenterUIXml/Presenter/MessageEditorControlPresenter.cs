@@ -4,6 +4,8 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
 using Almevan.Shared.UI.Presentation;
+using Almevan.Shared.Util;
+using Almevan.Shared.Xml.Util;
 
 namespace Almevan.Shared.Xml.UI.Presentation
 {
@@ -37,6 +39,7 @@ namespace Almevan.Shared.Xml.UI.Presentation
                     _view = view;
                     _resourceManager = resourceManager;
                     _view.ParentForm_Closing += View_ParentForm_Closing;
+                    _view.BrowseProfile_Clicked += View_BrowseProfile_Clicked;
                 }
             }
             catch (Exception ex)
@@ -53,6 +56,7 @@ namespace Almevan.Shared.Xml.UI.Presentation
             if (_view != null)
             {
                 _view.ParentForm_Closing -= View_ParentForm_Closing;
+                _view.BrowseProfile_Clicked -= View_BrowseProfile_Clicked;
             }
 
             _view = null;
@@ -137,6 +141,25 @@ namespace Almevan.Shared.Xml.UI.Presentation
             if (specificationDefinition != null)
             {
                 _messageValidationPresenter.ValidateMessages(messages, specificationDefinition);
+            }
+        }
+
+        private void View_BrowseProfile_Clicked(object sender, EventArgs e)
+        {
+            try
+            {
+                OpenDialogResult result = _view.ShowOpenDialog(ResourceUtil.GetResource(_resourceManager, "ttlMessageEditorControl_OpenProfile"), DocumentPackageType.XmlSpecification, OpenDialogType.Single);
+
+                if (result != null && result.OpenEntry != null)
+                {
+                    SpecificationDefinitionXml specificationDefinition = SpecificationDefinitionUtil.LoadSpecificationDefinitionPackage(result.OpenEntry.LocalFullName);
+                    _view.SpecificationName = result.OpenEntry.DisplayName;
+                    DisplayData(_messageListPresenter != null ? _messageListPresenter.GetDisplayedMessages() : new List<IMessage>(), specificationDefinition);
+                }
+            }
+            catch (Exception ex)
+            {
+                ManageException(ErrorType.ErrorTechnical, ex);
             }
         }
 

@@ -86,9 +86,6 @@ namespace Almevan.Shared.Xml.UI.Presentation
         }
 
         /// <summary>
-        /// Filters the messages of the files and shows the matching ones and the report of their fields; returns the results.
-        /// </summary>
-        /// <summary>
         /// Shows the data filters and report fields of search-and-filter settings in place of the current ones.
         /// </summary>
         public void DisplayFilters(List<DataFilter> dataFilters, List<ReportField> reportFields)
@@ -97,6 +94,9 @@ namespace Almevan.Shared.Xml.UI.Presentation
             _reportFieldPresenter.DisplayData(_specificationDefinition, reportFields);
         }
 
+        /// <summary>
+        /// Filters the messages of the files and shows the matching ones and the report of their fields; returns the results.
+        /// </summary>
         public List<MessageFilterResult> ApplyFilters()
         {
             List<IMessage> messages = _view.MessageFilter.Files.Select(entry => (IMessage)new MessagePointer { OpenSourceEntry = entry }).ToList();
