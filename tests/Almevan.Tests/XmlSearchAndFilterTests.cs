@@ -19,10 +19,11 @@ namespace Almevan.Tests
     public class XmlSearchAndFilterTests
     {
         [Fact]
-        public void SearchAndFilter_MessagesWithTwoFiltersJoinedByAnd_ListsOnlyTheMessagesMatchingBoth()
+        public void SearchAndFilter_MessagesWithTwoFiltersJoinedByAnd_ListsAndSavesOnlyTheMessagesMatchingBoth()
         {
             string folder = Path.Combine(Path.GetTempPath(), "xmlfilter-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(folder);
+            string results = Path.Combine(folder, "results");
+            Directory.CreateDirectory(results);
             string[] names = { "SMITH", "DOE", "SMITH" };
             string[] statuses = { "NEW", "NEW", "CANCELLED" };
             var entries = names.Select((name, index) =>
@@ -46,9 +47,7 @@ namespace Almevan.Tests
                 {
                     timer.Tick += (sender, e) => AnswerOpenDialog(folder, "\"order0.xml\" \"order1.xml\" \"order2.xml\"", ref ticks);
                     timer.Start();
-                    DialogWatcher.Descendants(dialog).OfType<MenuStrip>().Single().Items.Cast<ToolStripMenuItem>().First()
-                        .DropDownItems.OfType<ToolStripMenuItem>().Single(p => p.Name == "mnuMenuFileOpen")
-                        .DropDownItems.OfType<ToolStripMenuItem>().Single(p => p.Name == "mnuMenuFileOpenMessage").PerformClick();
+                    FileMenu(dialog, "mnuMenuFileOpen", "mnuMenuFileOpenMessage").PerformClick();
                 }
                 Assert.Equal(entries.Select(p => p.LocalFullName), filterControl.MessageFilter.Files.Select(p => p.LocalFullName).OrderBy(p => p));
 
@@ -61,8 +60,19 @@ namespace Almevan.Tests
                 MessageListControl messageList = DialogWatcher.Descendants(filterControl).OfType<MessageListControl>().Single();
                 IMessage shown = Assert.Single(messageList.MessageList.DisplayedMessages);
                 Assert.Equal(entries[0].LocalFullName, shown.GetMessagePointer().OpenSourceEntry.LocalFullName);
-                Assert.Empty(watcher.Closed);
                 Assert.Equal("1 / 3", DialogWatcher.Descendants(filterControl).OfType<Label>().Single(p => p.Name == "lblDisplayedMessageCount").Text);
+
+                // File > Save > Messages... into the results folder.
+                using (var timer = new Timer { Interval = 200 })
+                {
+                    ticks = 0;
+                    timer.Tick += (sender, e) => AnswerFolderDialog(results, ref ticks);
+                    timer.Start();
+                    FileMenu(dialog, "mnuMenuFileSave", "mnuMenuFileSaveMessage").PerformClick();
+                }
+                Assert.Equal(new[] { "order0.xml" }, Directory.GetFiles(results).Select(Path.GetFileName));
+                Assert.Contains("SMITH", File.ReadAllText(Path.Combine(results, "order0.xml")));
+                Assert.Empty(watcher.Closed);
             }
             finally
             {
@@ -87,6 +97,32 @@ namespace Almevan.Tests
             var open = (Button)typeof(FileDialog).GetField("openSaveButton", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(fileDialog);
             fileName.Text = ticks == 10 ? folder : fileNames;
             dialog.BeginInvoke((Action)open.PerformClick);
+        }
+
+        /// <summary>
+        /// Selects the folder in the folder dialog shown (Mono's own dialog) and clicks its OK button.
+        /// </summary>
+        private static void AnswerFolderDialog(string folder, ref int ticks)
+        {
+            Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(p => p.GetType().FullName == "System.Windows.Forms.CommonDialog+DialogForm");
+            if (dialog == null || !dialog.Visible || ++ticks != 10)
+            {
+                return;
+            }
+            var folderDialog = (FolderBrowserDialog)dialog.GetType().GetField("owner", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dialog);
+            folderDialog.SelectedPath = folder;
+            Button ok = DialogWatcher.Descendants(dialog).OfType<Button>().First(p => p.DialogResult == DialogResult.OK || p.Text == "OK");
+            dialog.BeginInvoke((Action)ok.PerformClick);
+        }
+
+        /// <summary>
+        /// The item of the File menu of the search-and-filter window under that sub-menu.
+        /// </summary>
+        private static ToolStripMenuItem FileMenu(Form dialog, string subMenu, string item)
+        {
+            return DialogWatcher.Descendants(dialog).OfType<MenuStrip>().Single().Items.Cast<ToolStripMenuItem>().First()
+                .DropDownItems.OfType<ToolStripMenuItem>().Single(p => p.Name == subMenu)
+                .DropDownItems.OfType<ToolStripMenuItem>().Single(p => p.Name == item);
         }
 
         /// <summary>

@@ -1,9 +1,11 @@
 using System;
 using System.Resources;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using Almevan.Shared;
 using Almevan.Shared.UI.Presentation;
+using Almevan.Shared.Util;
 
 namespace Almevan.Shared.Xml.UI.Presentation
 {
@@ -111,6 +113,23 @@ namespace Almevan.Shared.Xml.UI.Presentation
             _view.DisplayedMessageCount = string.Format("{0} / {1}", results.Count, messages.Count);
 
             return results;
+        }
+
+        /// <summary>
+        /// Saves the messages the filters keep in a folder the user selects, each under the name of its file.
+        /// </summary>
+        public void SaveMessages()
+        {
+            OpenDialogResult result = _view.ShowSelectFolderDialog(ResourceUtil.GetResource(_resourceManager, "ttlMessageFilterControl_SaveMessages"));
+
+            if (result != null && result.OpenEntry != null)
+            {
+                foreach (MessageFilterResult filterResult in ApplyFilters())
+                {
+                    string fileName = Path.GetFileName(filterResult.Message.GetMessagePointer().OpenSourceEntry.LocalFullName);
+                    filterResult.Message.GetXmlDocumentWithNamespaces().Document.Save(Path.Combine(result.OpenEntry.LocalFullName, fileName));
+                }
+            }
         }
 
         /// <summary>

@@ -50,6 +50,7 @@ namespace Almevan.PinpointXml.Shared.Presentation
                     _view.New_Clicked += View_New_Clicked;
                     _view.OpenMessage_Clicked += View_OpenMessage_Clicked;
                     _view.OpenOptions_Clicked += View_OpenOptions_Clicked;
+                    _view.SaveMessage_Clicked += View_SaveMessage_Clicked;
 
                     _messageFilterPresenter = _view.ShowMessageFilter();
                     _messageFilterPresenter.DisplayData(new List<OpenSaveEntry>(), null);
@@ -71,6 +72,7 @@ namespace Almevan.PinpointXml.Shared.Presentation
                 _view.New_Clicked -= View_New_Clicked;
                 _view.OpenMessage_Clicked -= View_OpenMessage_Clicked;
                 _view.OpenOptions_Clicked -= View_OpenOptions_Clicked;
+                _view.SaveMessage_Clicked -= View_SaveMessage_Clicked;
             }
 
             _view = null;
@@ -146,6 +148,18 @@ namespace Almevan.PinpointXml.Shared.Presentation
                     _messageFilterPresenter.DisplayData(result.OpenEntries, null);
                     _messageFilterPresenter.ApplyFilters();
                 }
+            }
+            catch (Exception ex)
+            {
+                ManageException(ErrorType.ErrorTechnical, ex);
+            }
+        }
+
+        private void View_SaveMessage_Clicked(object sender, EventArgs e)
+        {
+            try
+            {
+                _messageFilterPresenter.SaveMessages();
             }
             catch (Exception ex)
             {
