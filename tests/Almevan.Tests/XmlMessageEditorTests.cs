@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using Almevan.Shared;
 using Almevan.Shared.Xml;
@@ -24,7 +25,7 @@ namespace Almevan.Tests
             + "<xs:attribute name=\"id\" type=\"xs:ID\" use=\"required\"/></xs:complexType></xs:schema>";
 
         [Fact]
-        public void MessageEditor_ProfilePickedForAMessageWithoutItsRequiredAttribute_ReportsTheError()
+        public void MessageEditor_ProfilePickedAndReplaceAll_ReportsTheMissingAttributeAndHandsOnTheReplacedValue()
         {
             string folder = Path.Combine(Path.GetTempPath(), "xmleditor-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(folder);
@@ -38,7 +39,7 @@ namespace Almevan.Tests
             }
 
             var form = new Form();
-            var watcher = new DialogWatcher(p => p == form || p.Owner == form || p.GetType().FullName == "System.Windows.Forms.CommonDialog+DialogForm");
+            var watcher = new DialogWatcher(p => p == form || p.Owner == form || p is MessageFindReplace || p.GetType().FullName == "System.Windows.Forms.CommonDialog+DialogForm");
             try
             {
                 form.Show();
@@ -57,8 +58,24 @@ namespace Almevan.Tests
                 MessageValidationControl validation = DialogWatcher.Descendants(dialog).OfType<MessageValidationControl>().Single();
                 MessageValidationEntryModel error = Assert.Single(validation.MessageValidation.Entries);
                 Assert.Contains("id", error.Error.Message);
-                Assert.Empty(watcher.Closed);
                 Assert.Equal("order.cxpx", DialogWatcher.Descendants(dialog).OfType<Label>().Single(p => p.Name == "lblSpecificationName").Text);
+
+                // Find & Replace from the message list's context menu: "pen" replaced by "ink" everywhere; closing hands the message on.
+                MessageListControl messageList = DialogWatcher.Descendants(dialog).OfType<MessageListControl>().Single();
+                var actions = new MessageListActionsNeededEventArgs(new System.Collections.Generic.List<MessageElement>());
+                typeof(MessageListControl).GetMethod("OnActions_Needed", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(messageList, new object[] { messageList, actions });
+                actions.Actions.Single(p => p.DisplayName == "Find & Replace").PerformAction();
+                MessageFindReplace findReplace = Application.OpenForms.OfType<MessageFindReplace>().Single();
+                DialogWatcher.Descendants(findReplace).OfType<TextBox>().Single(p => p.Name == "txtFind").Text = "pen";
+                DialogWatcher.Descendants(findReplace).OfType<TextBox>().Single(p => p.Name == "txtReplace").Text = "ink";
+                DialogWatcher.Descendants(findReplace).OfType<Button>().Single(p => p.Name == "btnReplaceAll").PerformClick();
+                findReplace.Close();
+                IMessage edited = null;
+                presenter.Closed += (sender, e) => edited = (IMessage)e.Object;
+                dialog.Close();
+
+                Assert.Equal("ink", edited.GetValue("/*/*"));
+                Assert.Empty(watcher.Closed);
             }
             finally
             {

@@ -35,7 +35,6 @@ namespace Almevan.Shared.Xml.UI
 
         #region Events
 
-        public event EventHandler<CancelEventArgs> ParentForm_Closing;
         public event EventHandler<RecentFilesNeededEventArgs> RecentFiles_Needed;
         public event EventHandler<ObjectEventArgs> RecentFile_Clicked;
         public event EventHandler<EventArgs> New_Clicked;

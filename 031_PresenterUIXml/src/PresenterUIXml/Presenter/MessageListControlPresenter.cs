@@ -2,7 +2,10 @@ using System;
 using System.Resources;
 using System.Collections.Generic;
 using System.Linq;
+using System.Text.RegularExpressions;
+using System.Windows.Forms;
 using Almevan.Shared.UI.Presentation;
+using Almevan.Shared.Util;
 
 namespace Almevan.Shared.Xml.UI.Presentation
 {
@@ -15,6 +18,7 @@ namespace Almevan.Shared.Xml.UI.Presentation
 
         private IMessageListControlView _view;
         private ResourceManager _resourceManager;
+        private MessageElement _foundElement;
 
         #endregion
 
@@ -207,7 +211,93 @@ namespace Almevan.Shared.Xml.UI.Presentation
 
         private void View_Actions_Needed(object sender, MessageListActionsNeededEventArgs e)
         {
+            if (_view.ReplaceEnabled)
+            {
+                e.Actions.Add(new MenuEntry { DisplayName = ResourceUtil.GetResource(_resourceManager, "lblMessageListControl_FindReplace"), ShortcutKeys = Keys.Control | Keys.H, Enabled = true, EventHandler = FindReplace_Clicked });
+            }
+
             Actions_Needed?.Invoke(this, e);
+        }
+
+        private void FindReplace_Clicked(MenuEntryEventArgs e)
+        {
+            MessageFindReplacePresenter presenter = _view.ShowMessageFindReplace(new MessageFindReplaceModel());
+            presenter.FindNext_Clicked += FindReplace_FindNext_Clicked;
+            presenter.Replace_Clicked += FindReplace_Replace_Clicked;
+            presenter.ReplaceAll_Clicked += FindReplace_ReplaceAll_Clicked;
+        }
+
+        /// <summary>
+        /// Selects the element after the one found last whose value holds the text to find.
+        /// </summary>
+        private void FindReplace_FindNext_Clicked(object sender, ObjectEventArgs e)
+        {
+            List<MessageElement> matchingElements = GetMatchingElements((MessageFindReplaceModel)e.Object);
+
+            if (matchingElements.Count == 0)
+            {
+                _foundElement = null;
+                _view.ShowInformation(new InformationMessage(ResourceUtil.GetResource(_resourceManager, "ttlMessageFindReplace_NoMoreResults"), ResourceUtil.GetResource(_resourceManager, "lblMessageFindReplace_NoMoreResults")));
+                return;
+            }
+
+            _foundElement = matchingElements[(matchingElements.IndexOf(_foundElement) + 1) % matchingElements.Count];
+            SelectNodeFromXPath(_foundElement.XPath, true, true);
+        }
+
+        /// <summary>
+        /// Replaces the text in the element found, then finds the next one.
+        /// </summary>
+        private void FindReplace_Replace_Clicked(object sender, ObjectEventArgs e)
+        {
+            MessageFindReplaceModel model = (MessageFindReplaceModel)e.Object;
+
+            if (_foundElement != null && GetMatchingElements(model).Contains(_foundElement))
+            {
+                _foundElement.Value = ReplaceText(_foundElement.Value, model);
+                _view.RefreshDisplayedMessages();
+            }
+
+            FindReplace_FindNext_Clicked(sender, e);
+        }
+
+        /// <summary>
+        /// Replaces the text in every element of the messages.
+        /// </summary>
+        private void FindReplace_ReplaceAll_Clicked(object sender, ObjectEventArgs e)
+        {
+            MessageFindReplaceModel model = (MessageFindReplaceModel)e.Object;
+
+            foreach (MessageElement element in GetMatchingElements(model))
+            {
+                element.Value = ReplaceText(element.Value, model);
+            }
+
+            _view.RefreshDisplayedMessages();
+        }
+
+        private List<MessageElement> GetMatchingElements(MessageFindReplaceModel model)
+        {
+            StringComparison comparison = model.MatchCase ? StringComparison.Ordinal : StringComparison.OrdinalIgnoreCase;
+
+            return string.IsNullOrEmpty(model.Find)
+                ? new List<MessageElement>()
+                : GetDisplayedMessages().Select(message => message.GetMessageObject()).SelectMany(GetElements)
+                    .Where(element => element.Value != null && element.Value.IndexOf(model.Find, comparison) >= 0).ToList();
+        }
+
+        private static string ReplaceText(string value, MessageFindReplaceModel model)
+        {
+            return Regex.Replace(value, Regex.Escape(model.Find), (model.Replace ?? string.Empty).Replace("$", "$$"), model.MatchCase ? RegexOptions.None : RegexOptions.IgnoreCase);
+        }
+
+        private static IEnumerable<MessageElement> GetElements(MessageElement element)
+        {
+            yield return element;
+            foreach (MessageElement childElement in element.Elements.SelectMany(GetElements))
+            {
+                yield return childElement;
+            }
         }
         #endregion
     }
