@@ -72,6 +72,27 @@ namespace Almevan.Tests
                 }
                 Assert.Equal(new[] { "order0.xml" }, Directory.GetFiles(results).Select(Path.GetFileName));
                 Assert.Contains("SMITH", File.ReadAllText(Path.Combine(results, "order0.xml")));
+
+                // File > Save > Search and Filter Rules..., the filters deleted, then File > Open > Search and Filter Rules...
+                using (var timer = new Timer { Interval = 200 })
+                {
+                    ticks = 0;
+                    timer.Tick += (sender, e) => AnswerOpenDialog(null, Path.Combine(folder, "rules.cxfx"), ref ticks);
+                    timer.Start();
+                    FileMenu(dialog, "mnuMenuFileSave", "mnuMenuFileSaveSearchAndFilterSettings").PerformClick();
+                }
+                dataFilterControl.DataFilter.Entries.Clear();
+                DialogWatcher.Descendants(filterControl).OfType<Button>().Single(p => p.Name == "btnRefresh").PerformClick();
+                Assert.Equal(3, messageList.MessageList.DisplayedMessages.Count);
+                using (var timer = new Timer { Interval = 200 })
+                {
+                    ticks = 0;
+                    timer.Tick += (sender, e) => AnswerOpenDialog(folder, "rules.cxfx", ref ticks);
+                    timer.Start();
+                    FileMenu(dialog, "mnuMenuFileOpen", "mnuMenuFileOpenSearchAndFilterSettings").PerformClick();
+                }
+                Assert.Equal(new[] { "/order/patient", "/order/status" }, dataFilterControl.DataFilter.Entries.Select(p => p.XPath));
+                Assert.Equal(entries[0].LocalFullName, Assert.Single(messageList.MessageList.DisplayedMessages).GetMessagePointer().OpenSourceEntry.LocalFullName);
                 Assert.Empty(watcher.Closed);
             }
             finally
@@ -83,7 +104,7 @@ namespace Almevan.Tests
         }
 
         /// <summary>
-        /// Types the folder, then the files' names, in the open dialog shown (Mono's own file dialog) and clicks its Open button.
+        /// Types the folder (when given), then the files' names, in the open or save dialog shown (Mono's own file dialog) and clicks its Open button.
         /// </summary>
         internal static void AnswerOpenDialog(string folder, string fileNames, ref int ticks)
         {
@@ -95,7 +116,7 @@ namespace Almevan.Tests
             object fileDialog = dialog.GetType().GetField("owner", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dialog);
             var fileName = (ComboBox)typeof(FileDialog).GetField("fileNameComboBox", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(fileDialog);
             var open = (Button)typeof(FileDialog).GetField("openSaveButton", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(fileDialog);
-            fileName.Text = ticks == 10 ? folder : fileNames;
+            fileName.Text = ticks == 10 && folder != null ? folder : fileNames;
             dialog.BeginInvoke((Action)open.PerformClick);
         }
 

@@ -6,6 +6,7 @@ using System.Linq;
 using Almevan.Shared;
 using Almevan.Shared.UI.Presentation;
 using Almevan.Shared.Util;
+using Almevan.Shared.Xml.Util;
 
 namespace Almevan.Shared.Xml.UI.Presentation
 {
@@ -129,6 +130,20 @@ namespace Almevan.Shared.Xml.UI.Presentation
                     string fileName = Path.GetFileName(filterResult.Message.GetMessagePointer().OpenSourceEntry.LocalFullName);
                     filterResult.Message.GetXmlDocumentWithNamespaces().Document.Save(Path.Combine(result.OpenEntry.LocalFullName, fileName));
                 }
+            }
+        }
+
+        /// <summary>
+        /// Saves the data filters and report fields as search-and-filter rules in a file the user picks.
+        /// </summary>
+        public void SaveSearchAndFilterRules()
+        {
+            SaveDialogResult result = _view.ShowSaveDialog(ResourceUtil.GetResource(_resourceManager, "ttlMessageFilterControl_SaveSearchAndFilterRules"), DocumentPackageType.XmlSearchAndFilterSettings);
+
+            if (result != null && result.SaveEntry != null)
+            {
+                MessageFilterPreference preference = new MessageFilterPreference { DataFilters = _dataFilterPresenter.GetDataFilters(), ReportFields = _reportFieldPresenter.GetReportFields() };
+                MessageFilterPreferenceUtil.SaveMessageFilterPreference(result.SaveEntry.LocalFullName, preference);
             }
         }
 

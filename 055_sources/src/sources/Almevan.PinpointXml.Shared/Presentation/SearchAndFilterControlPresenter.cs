@@ -51,6 +51,8 @@ namespace Almevan.PinpointXml.Shared.Presentation
                     _view.OpenMessage_Clicked += View_OpenMessage_Clicked;
                     _view.OpenOptions_Clicked += View_OpenOptions_Clicked;
                     _view.SaveMessage_Clicked += View_SaveMessage_Clicked;
+                    _view.OpenSearchAndFilterSettings_Clicked += View_OpenSearchAndFilterSettings_Clicked;
+                    _view.SaveSearchAndFilterSettings_Clicked += View_SaveSearchAndFilterSettings_Clicked;
 
                     _messageFilterPresenter = _view.ShowMessageFilter();
                     _messageFilterPresenter.DisplayData(new List<OpenSaveEntry>(), null);
@@ -73,6 +75,8 @@ namespace Almevan.PinpointXml.Shared.Presentation
                 _view.OpenMessage_Clicked -= View_OpenMessage_Clicked;
                 _view.OpenOptions_Clicked -= View_OpenOptions_Clicked;
                 _view.SaveMessage_Clicked -= View_SaveMessage_Clicked;
+                _view.OpenSearchAndFilterSettings_Clicked -= View_OpenSearchAndFilterSettings_Clicked;
+                _view.SaveSearchAndFilterSettings_Clicked -= View_SaveSearchAndFilterSettings_Clicked;
             }
 
             _view = null;
@@ -160,6 +164,35 @@ namespace Almevan.PinpointXml.Shared.Presentation
             try
             {
                 _messageFilterPresenter.SaveMessages();
+            }
+            catch (Exception ex)
+            {
+                ManageException(ErrorType.ErrorTechnical, ex);
+            }
+        }
+
+        private void View_OpenSearchAndFilterSettings_Clicked(object sender, EventArgs e)
+        {
+            try
+            {
+                OpenDialogResult result = _view.ShowOpenDialog(ResourceUtil.GetResource(_resourceManager, "ttlSearchAndFilterControl_OpenSearchAndFilterSettings"), DocumentPackageType.XmlSearchAndFilterSettings, OpenDialogType.Single);
+
+                if (result != null && result.OpenEntry != null)
+                {
+                    OpenSearchAndFilterSettingsXML(result.OpenEntry);
+                }
+            }
+            catch (Exception ex)
+            {
+                ManageException(ErrorType.ErrorTechnical, ex);
+            }
+        }
+
+        private void View_SaveSearchAndFilterSettings_Clicked(object sender, EventArgs e)
+        {
+            try
+            {
+                _messageFilterPresenter.SaveSearchAndFilterRules();
             }
             catch (Exception ex)
             {
