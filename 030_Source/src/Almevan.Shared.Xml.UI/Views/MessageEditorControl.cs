@@ -18,6 +18,7 @@ namespace Almevan.Shared.Xml.UI
         private readonly MessageEditorControlPresenter _presenter;
         private SplitContainer sptMain;
         private Label lblSpecificationName;
+        private System.Windows.Forms.Button btnBrowseProfile;
 
         #endregion
 
@@ -34,7 +35,6 @@ namespace Almevan.Shared.Xml.UI
 
         #region Events
 
-        public event EventHandler<CancelEventArgs> ParentForm_Closing;
         public event EventHandler<RecentFilesNeededEventArgs> RecentFiles_Needed;
         public event EventHandler<ObjectEventArgs> RecentFile_Clicked;
         public event EventHandler<EventArgs> New_Clicked;
@@ -66,7 +66,11 @@ namespace Almevan.Shared.Xml.UI
 
         public bool FileManagementAvailable { get; set; }
 
-        public bool ProfileManagementAvailable { get; set; }
+        public bool ProfileManagementAvailable
+        {
+            get { return btnBrowseProfile.Visible; }
+            set { btnBrowseProfile.Visible = value; }
+        }
 
         public List<string> Variables { get; set; }
 
@@ -107,12 +111,22 @@ namespace Almevan.Shared.Xml.UI
 
         #region Private Methods
 
+        private void btnBrowseProfile_Click(object sender, EventArgs e)
+        {
+            BrowseProfile_Clicked?.Invoke(this, e);
+        }
+
         private void InitializeComponent()
         {
             sptMain = new SplitContainer { Dock = DockStyle.Fill, Orientation = Orientation.Horizontal, Name = "sptMain" };
-            lblSpecificationName = new Label { Dock = DockStyle.Top, Height = 24, Name = "lblSpecificationName" };
+            lblSpecificationName = new Label { Dock = DockStyle.Fill, Name = "lblSpecificationName" };
+            btnBrowseProfile = new System.Windows.Forms.Button { Dock = DockStyle.Left, AutoSize = true, Name = "btnBrowseProfile", Text = "Profile..." };
+            Panel panProfile = new Panel { Dock = DockStyle.Top, Height = 28, Name = "panProfile" };
+            panProfile.Controls.Add(lblSpecificationName);
+            panProfile.Controls.Add(btnBrowseProfile);
+            btnBrowseProfile.Click += btnBrowseProfile_Click;
             Controls.Add(sptMain);
-            Controls.Add(lblSpecificationName);
+            Controls.Add(panProfile);
             Name = "MessageEditorControl";
         }
 
@@ -124,6 +138,7 @@ namespace Almevan.Shared.Xml.UI
         {
             if (disposing)
             {
+                btnBrowseProfile.Click -= btnBrowseProfile_Click;
                 _presenter?.UnregisterView();
             }
 

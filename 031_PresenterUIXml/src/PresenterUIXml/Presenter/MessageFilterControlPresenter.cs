@@ -1,9 +1,12 @@
 using System;
 using System.Resources;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using Almevan.Shared;
 using Almevan.Shared.UI.Presentation;
+using Almevan.Shared.Util;
+using Almevan.Shared.Xml.Util;
 
 namespace Almevan.Shared.Xml.UI.Presentation
 {
@@ -86,9 +89,6 @@ namespace Almevan.Shared.Xml.UI.Presentation
         }
 
         /// <summary>
-        /// Filters the messages of the files and shows the matching ones and the report of their fields; returns the results.
-        /// </summary>
-        /// <summary>
         /// Shows the data filters and report fields of search-and-filter settings in place of the current ones.
         /// </summary>
         public void DisplayFilters(List<DataFilter> dataFilters, List<ReportField> reportFields)
@@ -97,6 +97,9 @@ namespace Almevan.Shared.Xml.UI.Presentation
             _reportFieldPresenter.DisplayData(_specificationDefinition, reportFields);
         }
 
+        /// <summary>
+        /// Filters the messages of the files and shows the matching ones and the report of their fields; returns the results.
+        /// </summary>
         public List<MessageFilterResult> ApplyFilters()
         {
             List<IMessage> messages = _view.MessageFilter.Files.Select(entry => (IMessage)new MessagePointer { OpenSourceEntry = entry }).ToList();
@@ -111,6 +114,37 @@ namespace Almevan.Shared.Xml.UI.Presentation
             _view.DisplayedMessageCount = string.Format("{0} / {1}", results.Count, messages.Count);
 
             return results;
+        }
+
+        /// <summary>
+        /// Saves the messages the filters keep in a folder the user selects, each under the name of its file.
+        /// </summary>
+        public void SaveMessages()
+        {
+            OpenDialogResult result = _view.ShowSelectFolderDialog(ResourceUtil.GetResource(_resourceManager, "ttlMessageFilterControl_SaveMessages"));
+
+            if (result != null && result.OpenEntry != null)
+            {
+                foreach (MessageFilterResult filterResult in ApplyFilters())
+                {
+                    string fileName = Path.GetFileName(filterResult.Message.GetMessagePointer().OpenSourceEntry.LocalFullName);
+                    filterResult.Message.GetXmlDocumentWithNamespaces().Document.Save(Path.Combine(result.OpenEntry.LocalFullName, fileName));
+                }
+            }
+        }
+
+        /// <summary>
+        /// Saves the data filters and report fields as search-and-filter rules in a file the user picks.
+        /// </summary>
+        public void SaveSearchAndFilterRules()
+        {
+            SaveDialogResult result = _view.ShowSaveDialog(ResourceUtil.GetResource(_resourceManager, "ttlMessageFilterControl_SaveSearchAndFilterRules"), DocumentPackageType.XmlSearchAndFilterSettings);
+
+            if (result != null && result.SaveEntry != null)
+            {
+                MessageFilterPreference preference = new MessageFilterPreference { DataFilters = _dataFilterPresenter.GetDataFilters(), ReportFields = _reportFieldPresenter.GetReportFields() };
+                MessageFilterPreferenceUtil.SaveMessageFilterPreference(result.SaveEntry.LocalFullName, preference);
+            }
         }
 
         /// <summary>

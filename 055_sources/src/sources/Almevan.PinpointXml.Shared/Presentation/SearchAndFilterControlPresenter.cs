@@ -50,6 +50,9 @@ namespace Almevan.PinpointXml.Shared.Presentation
                     _view.New_Clicked += View_New_Clicked;
                     _view.OpenMessage_Clicked += View_OpenMessage_Clicked;
                     _view.OpenOptions_Clicked += View_OpenOptions_Clicked;
+                    _view.SaveMessage_Clicked += View_SaveMessage_Clicked;
+                    _view.OpenSearchAndFilterSettings_Clicked += View_OpenSearchAndFilterSettings_Clicked;
+                    _view.SaveSearchAndFilterSettings_Clicked += View_SaveSearchAndFilterSettings_Clicked;
 
                     _messageFilterPresenter = _view.ShowMessageFilter();
                     _messageFilterPresenter.DisplayData(new List<OpenSaveEntry>(), null);
@@ -71,6 +74,9 @@ namespace Almevan.PinpointXml.Shared.Presentation
                 _view.New_Clicked -= View_New_Clicked;
                 _view.OpenMessage_Clicked -= View_OpenMessage_Clicked;
                 _view.OpenOptions_Clicked -= View_OpenOptions_Clicked;
+                _view.SaveMessage_Clicked -= View_SaveMessage_Clicked;
+                _view.OpenSearchAndFilterSettings_Clicked -= View_OpenSearchAndFilterSettings_Clicked;
+                _view.SaveSearchAndFilterSettings_Clicked -= View_SaveSearchAndFilterSettings_Clicked;
             }
 
             _view = null;
@@ -146,6 +152,47 @@ namespace Almevan.PinpointXml.Shared.Presentation
                     _messageFilterPresenter.DisplayData(result.OpenEntries, null);
                     _messageFilterPresenter.ApplyFilters();
                 }
+            }
+            catch (Exception ex)
+            {
+                ManageException(ErrorType.ErrorTechnical, ex);
+            }
+        }
+
+        private void View_SaveMessage_Clicked(object sender, EventArgs e)
+        {
+            try
+            {
+                _messageFilterPresenter.SaveMessages();
+            }
+            catch (Exception ex)
+            {
+                ManageException(ErrorType.ErrorTechnical, ex);
+            }
+        }
+
+        private void View_OpenSearchAndFilterSettings_Clicked(object sender, EventArgs e)
+        {
+            try
+            {
+                OpenDialogResult result = _view.ShowOpenDialog(ResourceUtil.GetResource(_resourceManager, "ttlSearchAndFilterControl_OpenSearchAndFilterSettings"), DocumentPackageType.XmlSearchAndFilterSettings, OpenDialogType.Single);
+
+                if (result != null && result.OpenEntry != null)
+                {
+                    OpenSearchAndFilterSettingsXML(result.OpenEntry);
+                }
+            }
+            catch (Exception ex)
+            {
+                ManageException(ErrorType.ErrorTechnical, ex);
+            }
+        }
+
+        private void View_SaveSearchAndFilterSettings_Clicked(object sender, EventArgs e)
+        {
+            try
+            {
+                _messageFilterPresenter.SaveSearchAndFilterRules();
             }
             catch (Exception ex)
             {
