@@ -31,6 +31,8 @@ namespace Almevan.Shared.HL7.UI
         private readonly Button _btnCompare;
         private readonly Button _btnOptions;
         private readonly Button _btnRefresh;
+        private readonly Button _btnCreateReport;
+        private readonly ContextMenuStrip _mnuCreateReport;
         private readonly ToolTip _toolTip;
         private int _changedCount;
         private int _unmatchedCount;
@@ -86,7 +88,11 @@ namespace Almevan.Shared.HL7.UI
             _btnCompare = new Button { Text = "Compare" };
             _btnOptions = new Button { Text = "Options..." };
             _btnRefresh = new Button { Text = "Refresh", Enabled = false };
-            buttons.Controls.AddRange(new Control[] { _btnCompare, _btnRefresh, _btnOptions });
+            _btnCreateReport = new Button { Text = "Create report", Name = "btnCreateReport", Enabled = false };
+            _mnuCreateReport = new ContextMenuStrip();
+            _mnuCreateReport.Items.Add(new ToolStripMenuItem("PDF report...", null, (sender, e) => CreateReport_Clicked?.Invoke(this, new ObjectEventArgs(DocumentPackageType.PDF))) { Name = "mnuCreateReportPdf" });
+            _mnuCreateReport.Items.Add(new ToolStripMenuItem("Excel report...", null, (sender, e) => CreateReport_Clicked?.Invoke(this, new ObjectEventArgs(DocumentPackageType.Spreadsheet))) { Name = "mnuCreateReportExcel" });
+            buttons.Controls.AddRange(new Control[] { _btnCompare, _btnRefresh, _btnOptions, _btnCreateReport });
 
             _lnkWarning = new LinkLabel { Dock = DockStyle.Top, Visible = false };
             _lblCounts = new Label { Dock = DockStyle.Bottom, AutoSize = false, Height = 20 };
@@ -103,6 +109,7 @@ namespace Almevan.Shared.HL7.UI
             _btnCompare.Click += (sender, e) => Compare_Clicked?.Invoke(this, EventArgs.Empty);
             _btnOptions.Click += (sender, e) => Options_Clicked?.Invoke(this, EventArgs.Empty);
             _btnRefresh.Click += (sender, e) => Refresh_Clicked?.Invoke(this, EventArgs.Empty);
+            _btnCreateReport.Click += (sender, e) => _mnuCreateReport.Show(_btnCreateReport, new System.Drawing.Point(0, _btnCreateReport.Height));
             _lnkWarning.LinkClicked += (sender, e) => MessageComparisonWarning_LinkClicked?.Invoke(this, EventArgs.Empty);
             _pagPages.Page_SelectionChanged += (sender, e) => Page_SelectionChanged?.Invoke(this, EventArgs.Empty);
 
@@ -113,7 +120,10 @@ namespace Almevan.Shared.HL7.UI
 
         #region Properties
 
-        public bool CreateReportEnabled { set { } }
+        public bool CreateReportEnabled
+        {
+            set { _btnCreateReport.Enabled = value; }
+        }
 
         public LogReferenceSelectionModel LogReferenceSelection1 { get; set; }
 

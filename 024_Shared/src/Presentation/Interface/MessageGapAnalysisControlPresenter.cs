@@ -1,7 +1,10 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Resources;
+using System.Windows.Forms;
+using Almevan.Report.MessageComparison;
 using Almevan.Shared.HL7.Comparison;
 using Almevan.Shared.HL7.Message;
 using Almevan.Shared.UI.Presentation;
@@ -30,6 +33,9 @@ namespace Almevan.Shared.HL7.UI.Presentation
         private FileSelectorControlPresenter _fileSelectorControlPresenter2;
         private MessageGapAnalysisConfigModel _config = new MessageGapAnalysisConfigModel();
         private List<HL7MessageComparisonEntry> _comparisonEntries = new List<HL7MessageComparisonEntry>();
+        private List<MessageComparisonResult> _comparisonResults = new List<MessageComparisonResult>();
+        private MessageComparisonConfiguration _comparisonConfiguration;
+        private LimitReachedArguments _limitReachedArguments;
         private bool _loaded1;
         private bool _loaded2;
 
@@ -50,6 +56,7 @@ namespace Almevan.Shared.HL7.UI.Presentation
                     _view.Compare_Clicked += View_Compare_Clicked;
                     _view.Refresh_Clicked += View_Compare_Clicked;
                     _view.Options_Clicked += View_Options_Clicked;
+                    _view.CreateReport_Clicked += View_CreateReport_Clicked;
                     _view.Page_SelectionChanged += View_Page_SelectionChanged;
 
                     _fileSelectorControlPresenter1 = _view.ShowFileSelectorControl1(ResourceUtil.GetResource(_resourceManager, "lblAddComparedMessagesHint"));
@@ -159,6 +166,57 @@ namespace Almevan.Shared.HL7.UI.Presentation
             }
         }
 
+        /// <summary>
+        /// Writes the report (PDF or spreadsheet, the type given by the view) of the logs last compared, with the
+        /// comment the user enters, to the file chosen.
+        /// </summary>
+        private void View_CreateReport_Clicked(object sender, ObjectEventArgs e)
+        {
+            string reportFilename = null;
+            try
+            {
+                DocumentPackageType reportType = e != null && e.Object is DocumentPackageType ? (DocumentPackageType)e.Object : DocumentPackageType.PDF;
+                SimpleTextEntryDialogResult comment = _view.ShowSimpleTextEntry(new SimpleTextEntryArgs
+                {
+                    Title = ResourceUtil.GetResource(_resourceManager, "ttlMessageGapAnalysisReportComment"),
+                    Label = ResourceUtil.GetResource(_resourceManager, "lblMessageGapAnalysisReportComment"),
+                    Button1DialogResult = DialogResult.OK,
+                    Button2DialogResult = DialogResult.Ignore,
+                    Button2Text = ResourceUtil.GetResource(_resourceManager, "lblMessageGapAnalysisReportCommentSkip"),
+                    Button3DialogResult = DialogResult.Cancel,
+                    Resizable = true
+                });
+                if (comment == null || comment.DialogResult == DialogResult.Cancel)
+                {
+                    return;
+                }
+
+                string defaultFilename = ResourceUtil.GetResource(_resourceManager, reportType == DocumentPackageType.PDF ? "lblMessageGapAnalysisCreateReportDefaultFilename_PDF" : "lblMessageGapAnalysisCreateReportDefaultFilename_Spreadsheet");
+                SaveDialogResult result = _view.ShowLocalSaveDialog(ResourceUtil.GetResource(_resourceManager, "ttlMessageGapAnalysisCreateReport"), reportType, defaultFilename);
+                if (result == null || string.IsNullOrEmpty(result.LocalFullName))
+                {
+                    return;
+                }
+
+                reportFilename = result.LocalFullName;
+                _view.ShowLoadingIcon();
+                CreateReport(reportType, reportFilename, comment.DialogResult == DialogResult.OK ? comment.UserText : null);
+                _view.HideLoadingIcon();
+            }
+            catch (IOException)
+            {
+                _view.HideLoadingIcon();
+                _view.ShowError(new ErrorMessage(ErrorType.Functionnal,
+                    ResourceUtil.GetResource(_resourceManager, "ttlMessageGapAnalysisCreateReportFileInUse"),
+                    string.Format(ResourceUtil.GetResource(_resourceManager, "lblMessageGapAnalysisCreateReportFileInUse"), reportFilename)));
+            }
+            catch (Exception ex)
+            {
+                _view.HideLoadingIcon();
+                ManageException(ErrorType.ErrorTechnical, ex);
+            }
+        }
+
         private void View_Page_SelectionChanged(object sender, EventArgs e)
         {
             DisplayPage();
@@ -208,27 +266,122 @@ namespace Almevan.Shared.HL7.UI.Presentation
             };
 
             var entries = new List<HL7MessageComparisonEntry>();
-            Action<MessageComparisonResult> progressAction = result => entries.Add(new HL7MessageComparisonEntry(
-                result.Message1 != null ? result.Message1.GetMessageObject() : null,
-                result.Message2 != null ? result.Message2.GetMessageObject() : null,
-                result.Differences ?? new List<HL7MessageDifference>(), null, null));
+            var results = new List<MessageComparisonResult>();
+            _limitReachedArguments = null;
+            Action<MessageComparisonResult> progressAction = result =>
+            {
+                results.Add(result);
+                entries.Add(new HL7MessageComparisonEntry(
+                    result.Message1 != null ? result.Message1.GetMessageObject() : null,
+                    result.Message2 != null ? result.Message2.GetMessageObject() : null,
+                    result.Differences ?? new List<HL7MessageDifference>(), null, null));
+            };
 
             List<IMessage> list1 = messages1.Cast<IMessage>().ToList();
             List<IMessage> list2 = messages2.Cast<IMessage>().ToList();
             if (_config.IsCompareByPosition)
             {
-                HL7MessageComparator.CompareMessagesListsByPosition(list1, list2, configuration, progressAction, null);
+                HL7MessageComparator.CompareMessagesListsByPosition(list1, list2, configuration, progressAction, args => _limitReachedArguments = args);
             }
             else
             {
-                HL7MessageComparator.CompareMessagesListsByFields(list1, list2, configuration, progressAction, null);
+                HL7MessageComparator.CompareMessagesListsByFields(list1, list2, configuration, progressAction, args => _limitReachedArguments = args);
             }
 
             _comparisonEntries = entries;
+            _comparisonResults = results;
+            _comparisonConfiguration = configuration;
             _view.LeftMessageQuantity = messages1.Count;
             _view.RightMessageQuantity = messages2.Count;
             _view.RefreshNeeded = false;
             DisplayComparisons();
+        }
+
+        /// <summary>
+        /// Writes the report of the last comparison with the report code of the message comparison consoles.
+        /// </summary>
+        private void CreateReport(DocumentPackageType reportType, string reportFilename, string comment)
+        {
+            var reportArgs = new MessageComparisonReportArgs
+            {
+                ReportFilename = reportFilename,
+                Comment = comment,
+                Configuration = _comparisonConfiguration,
+                LimitReachedArguments = _limitReachedArguments,
+                ReferenceDataAccessConnection = _view.LogReferenceSelection1.DataAccessConnection,
+                ComparedDataAccessConnection = _view.LogReferenceSelection2.DataAccessConnection,
+                SpecificationDefinition = GetReferenceSpecificationDefinition()
+            };
+            reportArgs.ReferenceFilenames.AddRange(GetFilenames(_view.LogReferenceSelection1));
+            reportArgs.ComparedFilenames.AddRange(GetFilenames(_view.LogReferenceSelection2));
+
+            CompareMessageByType compareMessageBy = _comparisonConfiguration.CompareMessageBy;
+            if (reportType == DocumentPackageType.PDF)
+            {
+                using (MessageComparisonReportPDF report = MessageComparisonReportPDF.InitializeReport(reportArgs))
+                {
+                    AddResultsToReport(reportArgs, entry => report.CreateResultsTable(entry, compareMessageBy));
+                    report.FinalizeReport(reportArgs);
+                }
+            }
+            else
+            {
+                using (MessageComparisonReportExcel report = MessageComparisonReportExcel.InitializeReport(reportArgs))
+                {
+                    AddResultsToReport(reportArgs, entry => report.CreateResultsTable(reportArgs, compareMessageBy, entry));
+                    report.FinalizeReport(reportArgs);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Adds each compared pair to the statistics, its identifier to the unmatched ones and its differences to the report.
+        /// </summary>
+        private void AddResultsToReport(MessageComparisonReportArgs reportArgs, Action<MessageComparisonReportEntry> addDifferentMessagesToReportAction)
+        {
+            bool byIdentifier = !_config.IsCompareByPosition;
+            foreach (MessageComparisonResult result in _comparisonResults)
+            {
+                reportArgs.Statistics.UpdateStatistics(result);
+                if (byIdentifier && result.Message1 == null)
+                {
+                    MessageComparisonReportUtil.AddUnmatchedMessagesEntry(result, reportArgs.RightUnmatchedMessageIdentifiers);
+                }
+                else if (byIdentifier && result.Message2 == null)
+                {
+                    MessageComparisonReportUtil.AddUnmatchedMessagesEntry(result, reportArgs.LeftUnmatchedMessageIdentifiers);
+                }
+
+                if (result.Differences.IsNotEmpty())
+                {
+                    addDifferentMessagesToReportAction(byIdentifier ?
+                        new MessageComparisonReportEntry(result.MessageIdentifier, result.Differences) :
+                        new MessageComparisonReportEntry(result.ProgessionIndex, result.Differences));
+                }
+            }
+        }
+
+        private static IEnumerable<string> GetFilenames(LogReferenceSelectionModel selection)
+        {
+            return selection.FileMessages != null ? selection.FileMessages.Keys.Select(file => file.DisplayFullName) : Enumerable.Empty<string>();
+        }
+
+        /// <summary>
+        /// Gets the reference profile chosen in the options, read from its library.
+        /// </summary>
+        private Specification.SpecificationDefinition GetReferenceSpecificationDefinition()
+        {
+            if (!_config.UseReferenceSpecification || string.IsNullOrEmpty(_config.ReferenceSpecificationId))
+            {
+                return null;
+            }
+            Almevan.ServerAdapter.HL7.Adapter adapter = Almevan.ServerAdapter.HL7.Adapter.GetInstanceCopy();
+            adapter.SetUseServer(_config.UseServer);
+            if (!adapter.UseServer)
+            {
+                adapter.SetLocalLibraryPath(_config.ReferenceLibraryPath);
+            }
+            return adapter.GetSpecificationDefinition(_config.ReferenceSpecificationId);
         }
 
         private void DisplayComparisons()
