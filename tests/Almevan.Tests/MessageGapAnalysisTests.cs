@@ -1,0 +1,174 @@
+using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Text;
+using System.Threading;
+using System.Windows.Forms;
+using Almevan.Shared.HL7.UI;
+using iTextSharp.text.pdf;
+using Xunit;
+using Timer = System.Windows.Forms.Timer;
+
+namespace Almevan.Tests
+{
+    /// <summary>
+    /// W12: two message logs compared in the message gap analysis window, and the PDF report of their difference created from it.
+    /// </summary>
+    [Collection(FormsCollection.Name)]
+    public class MessageGapAnalysisTests
+    {
+        [Fact]
+        public void TwoLogsCompared_CreateReport_WritesThePdfReportOfTheDifference()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "AlmevanMessageGapAnalysis_" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            string log1 = Path.Combine(folder, "reference.hl7");
+            string log2 = Path.Combine(folder, "compared.hl7");
+            string reportPath = Path.Combine(folder, "report.pdf");
+            File.WriteAllText(log1, "MSH|^~\\&|LAB|HOSP|EHR|HOSP|20240101120000||ADT^A01|1|P|2.5\rPID|1||12345||SMITH^JOHN\r");
+            File.WriteAllText(log2, "MSH|^~\\&|LAB|HOSP|EHR|HOSP|20240101120000||ADT^A01|1|P|2.5\rPID|1||12345||SMYTHE^JOHN\r");
+            Form form = null;
+            // Mono's save dialog opens on the desktop folder, which this machine's account lacks: the test's folder stands for it.
+            string desktop = Environment.GetEnvironmentVariable("XDG_DESKTOP_DIR");
+            Environment.SetEnvironmentVariable("XDG_DESKTOP_DIR", folder);
+            SynchronizationContext testContext = SynchronizationContext.Current;
+            try
+            {
+                using (var dialogs = new DialogWatcher(f => f == form || f is Almevan.Shared.UI.SimpleTextEntry || f.GetType().FullName == "System.Windows.Forms.CommonDialog+DialogForm"))
+                using (var answers = new Timer { Interval = 200 })
+                {
+                    // Gap Analysis > Message gap analysis: the window as the hub opens it.
+                    NavigationManager.Instance.ShowMessageGapAnalysis(null);
+                    form = Application.OpenForms.Cast<Form>().Single(f => DialogWatcher.Descendants(f).OfType<MessageGapAnalysisControl>().Any());
+                    MessageGapAnalysisControl control = DialogWatcher.Descendants(form).OfType<MessageGapAnalysisControl>().Single();
+
+                    // A log dropped on each side, then Compare.
+                    List<FileSelectorControl> selectors = DialogWatcher.Descendants(control).OfType<FileSelectorControl>().ToList();
+                    Drop(selectors[0], log1);
+                    Drop(selectors[1], log2);
+                    // The logs load in the background and report back to this thread, as under Application.Run.
+                    var context = new TestThreadContext();
+                    WindowsFormsSynchronizationContext.AutoInstall = false;
+                    SynchronizationContext.SetSynchronizationContext(context);
+                    DialogWatcher.Descendants(control).OfType<Button>().Single(b => b.Text == "Compare").PerformClick();
+                    Button createReport = DialogWatcher.Descendants(control).OfType<Button>().Single(b => b.Name == "btnCreateReport");
+                    PumpUntil(() => createReport.Enabled, context, dialogs);
+                    Assert.Contains("1 changed", DialogWatcher.Descendants(control).OfType<Label>().Select(l => l.Text).Single(t => t.Contains("compared")));
+
+                    // Create report > PDF report: a comment, then the file in the save dialog.
+                    int ticks = 0;
+                    answers.Tick += (sender, e) => AnswerDialogs("Nightly feed check", reportPath, ref ticks);
+                    answers.Start();
+                    createReport.PerformClick();
+                    ContextMenuStrip menu = (ContextMenuStrip)typeof(MessageGapAnalysisControl).GetField("_mnuCreateReport", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(control);
+                    ToolStripItem pdf = menu.Items.Cast<ToolStripItem>().Single(i => i.Name == "mnuCreateReportPdf");
+                    menu.Close();
+                    pdf.PerformClick();
+                    answers.Stop();
+
+                    Assert.Empty(dialogs.Closed);
+                    var pdfReader = new PdfReader(reportPath);
+                    try
+                    {
+                        string summaryPage = Encoding.GetEncoding(1252).GetString(pdfReader.GetPageContent(1));
+                        string resultsPage = Encoding.GetEncoding(1252).GetString(pdfReader.GetPageContent(pdfReader.NumberOfPages));
+                        Assert.Contains("Nightly feed check", summaryPage);
+                        Assert.Contains("(SMITH)", resultsPage);
+                        Assert.Contains("(SMYTHE)", resultsPage);
+                    }
+                    finally
+                    {
+                        pdfReader.Close();
+                    }
+                }
+            }
+            finally
+            {
+                form?.Dispose();
+                WindowsFormsSynchronizationContext.AutoInstall = true;
+                SynchronizationContext.SetSynchronizationContext(testContext);
+                Environment.SetEnvironmentVariable("XDG_DESKTOP_DIR", desktop);
+                Directory.Delete(folder, true);
+            }
+        }
+
+        /// <summary>
+        /// Drops the file on the path box of the file selector, as from the file manager.
+        /// </summary>
+        private static void Drop(FileSelectorControl selector, string path)
+        {
+            TextBox box = DialogWatcher.Descendants(selector).OfType<TextBox>().Single();
+            var data = new DataObject(DataFormats.FileDrop, new[] { path });
+            typeof(Control).GetMethod("OnDragDrop", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(box, new object[] { new DragEventArgs(data, 0, 0, 0, DragDropEffects.Copy, DragDropEffects.Copy) });
+        }
+
+        /// <summary>
+        /// Types the comment and clicks OK in the comment dialog; types the report's name in the save dialog (Mono's own
+        /// file dialog, open on the test's folder) and clicks Save; a dialog that does not close by then is cancelled.
+        /// </summary>
+        private static void AnswerDialogs(string comment, string path, ref int ticks)
+        {
+            Almevan.Shared.UI.SimpleTextEntry entry = Application.OpenForms.OfType<Almevan.Shared.UI.SimpleTextEntry>().FirstOrDefault(f => f.Visible);
+            if (entry != null)
+            {
+                DialogWatcher.Descendants(entry).OfType<TextBox>().Single().Text = comment;
+                DialogWatcher.Descendants(entry).OfType<Button>().Single(b => b.DialogResult == DialogResult.OK).PerformClick();
+                return;
+            }
+            Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().FullName == "System.Windows.Forms.CommonDialog+DialogForm");
+            // The dialog lists its folder on a thread of its own: it is answered once that is done.
+            if (dialog == null || !dialog.Visible || ++ticks < 10)
+            {
+                return;
+            }
+            if (ticks > 20)
+            {
+                dialog.Close();
+                return;
+            }
+            object fileDialog = dialog.GetType().GetField("owner", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dialog);
+            var fileName = (ComboBox)typeof(FileDialog).GetField("fileNameComboBox", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(fileDialog);
+            var save = (Button)typeof(FileDialog).GetField("openSaveButton", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(fileDialog);
+            fileName.Text = Path.GetFileName(path);
+            dialog.BeginInvoke((Action)save.PerformClick);
+        }
+
+        private static void PumpUntil(Func<bool> condition, TestThreadContext context, DialogWatcher dialogs)
+        {
+            DateTime end = DateTime.Now.AddSeconds(20);
+            while (!condition() && DateTime.Now < end)
+            {
+                Application.DoEvents();
+                context.RunPosted();
+                Thread.Sleep(20);
+            }
+            Assert.True(condition(), string.Join(" | ", dialogs.Closed));
+        }
+
+        /// <summary>
+        /// Runs what background work posts back on the test's thread (Mono's WindowsFormsSynchronizationContext posts
+        /// to the first thread that made a control).
+        /// </summary>
+        private class TestThreadContext : SynchronizationContext
+        {
+            private readonly ConcurrentQueue<KeyValuePair<SendOrPostCallback, object>> _posted = new ConcurrentQueue<KeyValuePair<SendOrPostCallback, object>>();
+
+            public override void Post(SendOrPostCallback d, object state)
+            {
+                _posted.Enqueue(new KeyValuePair<SendOrPostCallback, object>(d, state));
+            }
+
+            public void RunPosted()
+            {
+                KeyValuePair<SendOrPostCallback, object> posted;
+                while (_posted.TryDequeue(out posted))
+                {
+                    posted.Key(posted.Value);
+                }
+            }
+        }
+    }
+}
