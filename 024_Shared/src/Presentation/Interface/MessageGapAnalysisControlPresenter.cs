@@ -157,6 +157,10 @@ namespace Almevan.Shared.HL7.UI.Presentation
                     {
                         _config = args.Config;
                         _view.RefreshNeeded = _comparisonEntries.Count > 0;
+                        if (_config.AutoApplyChanges && _comparisonEntries.Count > 0)
+                        {
+                            View_Compare_Clicked(this, EventArgs.Empty);
+                        }
                     };
                 }
             }

@@ -26,6 +26,7 @@ namespace Almevan.Shared.HL7.UI.Presentation
         private bool _maximumDifferencesEnabled;
         private int _maximumDifferencesCount;
         private bool _isReadOnly;
+        private bool _autoApplyChanges;
         private HL7MessageComparisonIdentificationModel _messageComparisonIdentification;
         private HL7MessageComparisonFilterModel _messageComparisonFilter;
 
@@ -70,6 +71,7 @@ namespace Almevan.Shared.HL7.UI.Presentation
                 _maximumDifferencesEnabled = copy.MaximumDifferencesEnabled;
                 _maximumDifferencesCount = copy.MaximumDifferencesCount;
                 _isReadOnly = copy.IsReadOnly;
+                _autoApplyChanges = copy.AutoApplyChanges;
                 _messageComparisonIdentification = new HL7MessageComparisonIdentificationModel(copy.MessageComparisonIdentification.GetObjectFromModel());
                 _messageComparisonFilter = new HL7MessageComparisonFilterModel(copy.MessageComparisonFilter.GetObjectFromModel());
             }
@@ -188,6 +190,15 @@ namespace Almevan.Shared.HL7.UI.Presentation
         {
             get { return _isReadOnly; }
             set { SetProperty(ref _isReadOnly, value, nameof(IsReadOnly)); }
+        }
+
+        /// <summary>
+        /// Gets or sets a value indicating whether the logs are compared again as soon as the options change.
+        /// </summary>
+        public bool AutoApplyChanges
+        {
+            get { return _autoApplyChanges; }
+            set { SetProperty(ref _autoApplyChanges, value, nameof(AutoApplyChanges)); }
         }
 
         public HL7MessageComparisonIdentificationModel MessageComparisonIdentification
