@@ -12,9 +12,9 @@ namespace Almevan.Shared.HL7
 	{
 		Position = 0,
 		Field = 1,
-		Fields = Field,
-		MessageIdentifier = Field,
-		MessageStreamPosition = Position
+		Fields,
+		MessageIdentifier,
+		MessageStreamPosition
 	}
 
 	[Flags]

@@ -156,7 +156,7 @@ namespace Almevan.MessageComparison.Console
                     compareMessagesListsProgressHandler,
                     LimitReachedHandler);
             }
-            else if (MessageComparisonConfiguration.CompareMessageBy == CompareMessageByType.Fields)
+            else if (MessageComparisonConfiguration.CompareMessageBy == CompareMessageByType.Field)
             {
                 HL7MessageComparator.CompareMessagesListsByFields(
                     Messages1, 
@@ -217,7 +217,7 @@ namespace Almevan.MessageComparison.Console
         {
             MessageComparisonReportArgs.Statistics.UpdateStatistics(messageComparisonResult);
 
-            if (MessageComparisonConfiguration.CompareMessageBy == CompareMessageByType.Fields)
+            if (MessageComparisonConfiguration.CompareMessageBy == CompareMessageByType.Field)
             {
                 if(messageComparisonResult.Message1 == null)
                 {
@@ -231,7 +231,7 @@ namespace Almevan.MessageComparison.Console
 
             if (messageComparisonResult.Differences.IsNotEmpty())
             {
-                var messageComparisonReportEntry = MessageComparisonConfiguration.CompareMessageBy == CompareMessageByType.Fields ?
+                var messageComparisonReportEntry = MessageComparisonConfiguration.CompareMessageBy == CompareMessageByType.Field ?
                     new MessageComparisonReportEntry(messageComparisonResult.MessageIdentifier, messageComparisonResult.Differences) :
                     new MessageComparisonReportEntry(messageComparisonResult.ProgessionIndex, messageComparisonResult.Differences);
 

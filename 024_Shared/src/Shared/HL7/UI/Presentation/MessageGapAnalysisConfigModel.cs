@@ -220,7 +220,7 @@ namespace Almevan.Shared.HL7.UI.Presentation
             {
                 if (value)
                 {
-                    CompareMessageByType = CompareMessageByType.Fields;
+                    CompareMessageByType = CompareMessageByType.Field;
                 }
             }
         }
