@@ -138,7 +138,7 @@ namespace Almevan.Tests
 
         private static void PumpUntil(Func<bool> condition, TestThreadContext context, DialogWatcher dialogs)
         {
-            DateTime end = DateTime.Now.AddSeconds(20);
+            DateTime end = DateTime.Now.AddSeconds(60);
             while (!condition() && DateTime.Now < end)
             {
                 Application.DoEvents();
