@@ -21,6 +21,11 @@ namespace Almevan.Shared.UI.Util
 
         public bool CancelEnabled { get; private set; }
 
+        /// <summary>
+        /// Gets or sets the icon this thread shows (the one current when the wait began).
+        /// </summary>
+        public WaitIcon WaitIcon { get; set; }
+
         #endregion
     }
 }

@@ -55,6 +55,7 @@ namespace Almevan.Shared.UI.Util
                 waitIconThread.IsBackground = true;
                 _showWait = true;
                 _waitIcon = new WaitIcon();
+                waitIconParam.WaitIcon = _waitIcon;
 
                 _waitIcon.Cancel_Clicked += new EventHandler<EventArgs>(waitIcon_Cancel_Clicked);
 
@@ -146,13 +147,14 @@ namespace Almevan.Shared.UI.Util
 
                 Thread.Sleep(250);
 
-                if (_waitIcon != null)
+                WaitIcon waitIcon = waitIconParam.WaitIcon;
+                if (waitIcon == _waitIcon && waitIcon != null)
                 {
-                    _waitIcon.UpdateText(waitIconParam.Message, false);
-                    _waitIcon.CancelEnabled = waitIconParam.CancelEnabled;
-                    if (_showWait && _waitIcon != null)
+                    waitIcon.UpdateText(waitIconParam.Message, false);
+                    waitIcon.CancelEnabled = waitIconParam.CancelEnabled;
+                    if (_showWait && waitIcon == _waitIcon)
                     {
-                        _waitIcon.ShowDialog();
+                        waitIcon.ShowDialog();
                     }
                 }
                 

@@ -2,12 +2,11 @@ namespace Almevan.Shared.UI
 {
     using System;
     using System.Drawing;
-    using System.Threading;
     using System.Windows.Forms;
 
     /// <summary>
     /// Small borderless dialog with a running bar and a message, shown by <see cref="Almevan.Shared.UI.Util.WaitUtil"/>
-    /// on its own thread while the application works; it closes itself once <see cref="CloseWaitIcon"/> is set.
+    /// on its own thread while the application works; it closes itself, on that thread, once <see cref="CloseWaitIcon"/> is set.
     /// </summary>
     public class WaitIcon : BaseForm
     {
@@ -16,6 +15,8 @@ namespace Almevan.Shared.UI
         public volatile bool CloseWaitIcon;
 
         private volatile bool _suspend;
+
+        private readonly System.Windows.Forms.Timer _closingTimer = new System.Windows.Forms.Timer { Interval = 20 };
 
         #endregion
 
@@ -46,9 +47,8 @@ namespace Almevan.Shared.UI
                 CloseWaitIcon = false;
                 InitializeControls();
                 FormClosed += View_FormClosed;
-                Thread closingThread = new Thread(ThreadUpdate);
-                closingThread.IsBackground = true;
-                closingThread.Start();
+                _closingTimer.Tick += ClosingTimer_Tick;
+                Shown += (sender, e) => _closingTimer.Start();
             }
             catch
             { }
@@ -117,35 +117,13 @@ namespace Almevan.Shared.UI
 
         #region Private Methods
 
-        private void ThreadUpdate()
+        private void ClosingTimer_Tick(object sender, EventArgs e)
         {
-            try
+            if (CloseWaitIcon)
             {
-                while (!CloseWaitIcon)
-                {
-                    Thread.Sleep(20);
-                }
-                CloseForm();
-            }
-            catch
-            { }
-        }
-
-        private void CloseForm()
-        {
-            try
-            {
-                if (InvokeRequired)
-                {
-                    Invoke(new Action(CloseForm));
-                    return;
-                }
+                _closingTimer.Stop();
                 Close();
                 Dispose();
-            }
-            catch
-            {
-                CloseWaitIcon = true;
             }
         }
 
@@ -193,6 +171,7 @@ namespace Almevan.Shared.UI
                 if (disposing)
                 {
                     FormClosed -= View_FormClosed;
+                    _closingTimer.Dispose();
                     btnCancel.Click -= btnCancel_Click;
                 }
                 base.Dispose(disposing);
