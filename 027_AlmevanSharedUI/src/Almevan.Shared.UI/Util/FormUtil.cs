@@ -86,7 +86,6 @@ namespace Almevan.Shared.UI.Util
 		{
 			form.Close();
 			form.Dispose();
-			Application.Exit();
 		}
 
 		public static void ShowError(Form form, ErrorMessage errorMessage)

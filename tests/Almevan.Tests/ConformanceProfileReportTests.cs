@@ -1,0 +1,226 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.IO.Compression;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Almevan.Conformance.Shared;
+using Almevan.Conformance.Shared.Presentation;
+using Almevan.Shared;
+using Almevan.Shared.UI;
+using Almevan.Shared.UI.Presentation;
+using Almevan.Shared.Util;
+using Almevan.Shared.HL7.Util;
+using Almevan.Shared.HL7.Specification;
+using DocumentFormat.OpenXml.Packaging;
+using DocumentFormat.OpenXml.Wordprocessing;
+using Xunit;
+using Adapter = Almevan.ServerAdapter.Adapter;
+using ApplicationContext = Almevan.Shared.ApplicationContext;
+
+namespace Almevan.Tests
+{
+    /// <summary>
+    /// The reports of a profile from the library hub, as Workgroup shows it behind its licence check:
+    /// W7, the profile exported as a Word report, and W8, a profile synchronized from an edited Word report.
+    /// The report opens in the system's viewer afterwards (Process.Start); where none is installed the error shown is closed.
+    /// </summary>
+    [Collection(FormsCollection.Name)]
+    public class ConformanceProfileReportTests : IDisposable
+    {
+        private readonly string _folder = Path.Combine(Path.GetTempPath(), "almevan-reports-" + Guid.NewGuid().ToString("N"));
+        private readonly ProfileLibrary _library;
+
+        public ConformanceProfileReportTests()
+        {
+            Directory.CreateDirectory(_folder);
+            Start();
+            _library = new ProfileLibrary();
+
+            // The profile as the hub imports it: of the type the HL7 providers are registered under.
+            string libraryPath = Adapter.Instance.LocalLibraryPath;
+            Library library;
+            using (Stream stream = File.OpenRead(libraryPath))
+            {
+                library = LibraryUtil.LoadLibraryXml(stream);
+            }
+            library.GetFolder("Profiles", true).LibraryDocuments.Single().Type = DocumentPackageType.HL7;
+            using (Stream stream = File.Create(libraryPath))
+            {
+                LibraryUtil.SaveLibraryXml(stream, library);
+            }
+        }
+
+        public void Dispose()
+        {
+            _library.Dispose();
+            Directory.Delete(_folder, true);
+        }
+
+        [Fact]
+        public void ExportProfile_Docx_WritesTheWordReportOfTheProfile()
+        {
+            string wordPath = Path.Combine(_folder, "adt.docx");
+
+            var form = new Form { Size = new System.Drawing.Size(1024, 768) };
+            using (new DialogWatcher(open => open == form || open is GenericDialog))
+            {
+                try
+                {
+                    ReportLibraryControl control = ShowHub(form);
+
+                    // Export Specification > DOCX.. on the profile: every message chosen in the filter, applied, saved as.
+                    Export(control, "DOCX", wordPath);
+
+                    string document = ReadEntry(wordPath, "word/document.xml");
+                    Assert.Contains("Patient Identification", document);
+                    Assert.Contains("Patient Identifier List", document);
+                    Assert.False(form.IsDisposed);
+                }
+                finally
+                {
+                    form.Dispose();
+                }
+            }
+        }
+
+        [Fact]
+        public void SynchronizeProfile_FromAnEditedWordReport_GivesTheProfileTheNewDescription()
+        {
+            string wordPath = Path.Combine(_folder, "adt.docx");
+
+            var form = new Form { Size = new System.Drawing.Size(1024, 768) };
+            using (new DialogWatcher(open => open == form || open is GenericDialog))
+            {
+                try
+                {
+                    ReportLibraryControl control = ShowHub(form);
+                    Export(control, "DOCX", wordPath);
+
+                    // The user types a description of the profile in the report.
+                    using (WordprocessingDocument word = WordprocessingDocument.Open(wordPath, true))
+                    {
+                        Paragraph paragraph = word.MainDocumentPart.Document.Body.Descendants<BookmarkStart>().First(p => p.Name == "SpecificationDescription").Ancestors<Paragraph>().First();
+                        paragraph.RemoveAllChildren<Run>();
+                        paragraph.AppendChild(new Run(new Text("Admissions sent to the laboratory")));
+                    }
+
+                    // Tools > Synchronize, the report chosen in the open dialog.
+                    control.FileToOpen = wordPath;
+                    control.Presenter.OpenSynchronizer();
+
+                    SpecificationDefinition profile = SpecificationDefinitionUtil.LoadSpecificationDefinitionPackage(Path.Combine(Path.GetDirectoryName(Adapter.Instance.LocalLibraryPath), "Profiles", "adt.cxp"));
+                    Assert.Equal("Admissions sent to the laboratory", profile.Description);
+                }
+                finally
+                {
+                    form.Dispose();
+                }
+            }
+        }
+
+        #region Helpers
+
+        /// <summary>
+        /// What Workgroup's Main does before its main form (its settings in the test's folder).
+        /// </summary>
+        private void Start()
+        {
+            AppSettingsUtil.SetFilePath(Path.Combine(_folder, "Workgroup.config"));
+            ApplicationContext.Instance.ApplicationCode = ApplicationCode.Workgroup;
+            Almevan.ServerAdapter.DocumentLibraryUtilProvider.AddProvider(DocumentPackageType.HL7, typeof(Almevan.ServerAdapter.HL7.DocumentLibraryHL7Util));
+            LibraryEntryTreeTagProvider.AddProvider(DocumentPackageType.HL7, typeof(Almevan.Shared.HL7.UI.Presentation.SpecificationTreeTag));
+            Almevan.Shared.UI.Presentation.Util.DocumentSelectionTreeModelUtilProvider.AddProvider(DocumentPackageType.HL7, typeof(Almevan.Shared.HL7.UI.Presentation.Util.DocumentSelectionTreeModelHL7Util));
+            Almevan.Shared.UI.Util.ApplicationInitializer.Initialize();
+            // A Workgroup user reaches a local library with AllowAccessReferenceLibrary.
+            ApplicationContext.Instance.AppSettings.SetAppSettingsEntry(AppSettingType.AllowAccessReferenceLibrary, true);
+        }
+
+        /// <summary>
+        /// The hub as Workgroup's NavigationManager.ShowDocumentLibrary creates it, with the test's library opened and its profile selected.
+        /// </summary>
+        private static ReportLibraryControl ShowHub(Form form)
+        {
+            var control = new ReportLibraryControl(new DocumentLibraryControlPresenter()) { Dock = DockStyle.Fill };
+            form.Controls.Add(control);
+            form.Show();
+            control.Presenter.OpenLocalLibrary(Adapter.Instance.LocalLibraryPath);
+            TreeView tree = DialogWatcher.Descendants(control).OfType<TreeView>().First();
+            tree.SelectedNode = Find(tree.Nodes, "adt.cxp");
+            Application.DoEvents();
+            return control;
+        }
+
+        /// <summary>
+        /// Export Specification > DOCX.. (or XLSX..) on the profile: in the filter dialog shown every message checked, Apply clicked, and the report saved as that path.
+        /// </summary>
+        private static void Export(ReportLibraryControl control, string format, string path)
+        {
+            MenuEntry entry = control.Presenter.GetActions().First(p => p.DisplayName == "Export Specification").MenuEntries.First(p => p.DisplayName.StartsWith(format));
+            control.Presenter.PerformAction(new MenuEntryEventArgs(entry));
+
+            GenericDialog dialog = Application.OpenForms.OfType<GenericDialog>().Last(p => p.Visible);
+            SpecificationFilterElementControl messages = DialogWatcher.Descendants(dialog).OfType<SpecificationFilterElementControl>().First();
+            DialogWatcher.Descendants(messages).OfType<System.Windows.Forms.CheckBox>().First(p => p.Name == "chkSelectAllElement").Checked = true;
+            control.FileToSave = path;
+            DialogWatcher.Descendants(dialog).OfType<System.Windows.Forms.Button>().First(p => p.Name == "btnApply").PerformClick();
+            Application.DoEvents();
+        }
+
+        /// <summary>
+        /// The library control, its file dialogs answered with the file the test gives (as a user picks it in Mono's dialog).
+        /// </summary>
+        private sealed class ReportLibraryControl : DocumentLibraryControl, IBaseView
+        {
+            public ReportLibraryControl(DocumentLibraryControlPresenter presenter) : base(presenter)
+            {
+                Presenter = presenter;
+            }
+
+            public DocumentLibraryControlPresenter Presenter { get; }
+
+            public string FileToSave { get; set; }
+
+            public string FileToOpen { get; set; }
+
+            public new SaveDialogResult ShowLocalSaveDialog(string title, DocumentPackageType filter, string fileName)
+            {
+                return new SaveDialogResult(FileToSave);
+            }
+
+            public new OpenDialogResult ShowOpenDialog(string title, string filter, string defaultExtension, OpenDialogType type)
+            {
+                return new OpenDialogResult(FileToOpen);
+            }
+        }
+
+        private static string ReadEntry(string path, string entryName)
+        {
+            using (ZipArchive archive = ZipFile.OpenRead(path))
+            using (var reader = new StreamReader(archive.GetEntry(entryName).Open()))
+            {
+                return reader.ReadToEnd();
+            }
+        }
+
+        private static TreeNode Find(TreeNodeCollection nodes, string text)
+        {
+            foreach (TreeNode node in nodes)
+            {
+                if (node.Text == text)
+                {
+                    return node;
+                }
+                TreeNode found = Find(node.Nodes, text);
+                if (found != null)
+                {
+                    return found;
+                }
+            }
+            return null;
+        }
+
+        #endregion
+    }
+}
