@@ -79,9 +79,29 @@ namespace Almevan.Tests
             Assert.Equal(new[] { false, true, true }, shown);
         }
 
-        private static SegmentComparisonEntry CreateSegmentRow(UsageType usage)
+        [Fact]
+        public void DefaultLeftToRightFilters_ShowTheSegmentsTheReceiverRequiresAndTheSenderLacksOrRepeatsMore()
         {
-            var segmentLink = new SegmentLink { Name = "ZPI", Usage = usage, Max = "1" };
+            // Rows as (sender, receiver): missing in the sender; the same; the receiver takes fewer repetitions; optional in the receiver.
+            SegmentComparisonEntry[][] rows =
+            {
+                new[] { new SegmentComparisonEntry(null, null, "ADT_A01", null, new List<int> { 0 }, null), CreateSegmentRow(UsageType.R) },
+                new[] { CreateSegmentRow(UsageType.R), CreateSegmentRow(UsageType.R) },
+                new[] { CreateSegmentRow(UsageType.R, "*"), CreateSegmentRow(UsageType.R) },
+                new[] { CreateSegmentRow(UsageType.R), CreateSegmentRow(UsageType.O) }
+            };
+            List<GapAnalysisDifferenceFilterEntry> filters = GapAnalysisFilters.CreateInstanceForType(GapAnalysisFiltersType.LeftToRight).SegmentDifferenceFilters;
+            DataFilterGrouping grouping = DataFilterGrouping.GetDataFilterGrouping(filters.Cast<FilterBase>());
+
+            MethodInfo applyFilter = typeof(GapAnalysisResultControlPresenter).GetMethod("ApplyFilter", BindingFlags.NonPublic | BindingFlags.Static);
+            bool[] shown = rows.Select(row => (bool)applyFilter.Invoke(null, new object[] { row[0], row[1], grouping })).ToArray();
+
+            Assert.Equal(new[] { true, false, true, false }, shown);
+        }
+
+        private static SegmentComparisonEntry CreateSegmentRow(UsageType usage, string max = "1")
+        {
+            var segmentLink = new SegmentLink { Name = "ZPI", Usage = usage, Max = max };
             return new SegmentComparisonEntry(new SegmentDefinition { Name = "ZPI" }, segmentLink, "ADT_A01", null, new List<int> { 0 }, null);
         }
 
