@@ -1027,7 +1027,7 @@ namespace Almevan.Conformance.Shared.Presentation
                 CustomTemplateModel customTemplateModel = new CustomTemplateModel
                 {
                     AllCustomControlTypes = SpecificationDefinition.GetAllCustomControlTypes(),
-                    CustomTemplateType = CustomTemplateType.Specification,
+                    CustomTemplateType = CustomTemplateType.SpecificationDefinition,
                     TableIds = tableIds,
                     CurrentTemplateId = customTemplateId,
                     CurrentCustomType = SpecificationDefinitionCustomControlType.Segment.ToString()
@@ -1333,7 +1333,7 @@ namespace Almevan.Conformance.Shared.Presentation
                     AllCustomControlTypes = SpecificationDefinition.GetAllCustomControlTypes(),
                     CurrentCustomType = SpecificationDefinitionCustomControlType.Segment.ToString(),
                     CurrentTemplateId = _view.LibraryEditorData.SpecificationDefinition?.CustomTemplateId,
-                    CustomTemplateType = CustomTemplateType.Specification,
+                    CustomTemplateType = CustomTemplateType.SpecificationDefinition,
                     ManageAllTemplates = false,
                     TableIds = _view.LibraryEditorData.SpecificationDefinition?.GetAllTableMetadata().Select(p => new System.Collections.Generic.KeyValuePair<string, string>(string.Format("{0} - {1}", p.Key, p.Value.Name), p.Key)).ToList()
                 };
@@ -1980,7 +1980,7 @@ namespace Almevan.Conformance.Shared.Presentation
                         if (_view.LibraryEditorData.SpecificationDefinition != null
                             && !string.IsNullOrEmpty(_view.LibraryEditorData.SpecificationDefinition.CustomTemplateId))
                         {
-                            CustomTemplate customTemplateById = ApplicationContext.Instance.CommonSettings.GetCustomTemplateById(_view.LibraryEditorData.SpecificationDefinition.CustomTemplateId, CustomTemplateType.Specification);
+                            CustomTemplate customTemplateById = ApplicationContext.Instance.CommonSettings.GetCustomTemplateById(_view.LibraryEditorData.SpecificationDefinition.CustomTemplateId, CustomTemplateType.SpecificationDefinition);
                             if (customTemplateById != null)
                             {
                                 if (node.Tag is MessageTreeTag || node.Tag is SegmentGroupTreeTag)

@@ -1749,7 +1749,7 @@ namespace Almevan.Shared.HL7.Util
                     textReader.XmlResolver = null;
                     CustomTemplate customTemplate = new CustomTemplate();
                     customTemplate.ReadXml(textReader);        
-                    CustomTemplate existingTemplate = ApplicationContext.Instance.CommonSettings.GetCustomTemplateById(customTemplate.Id, CustomTemplateType.Column);
+                    CustomTemplate existingTemplate = ApplicationContext.Instance.CommonSettings.GetCustomTemplateById(customTemplate.Id, CustomTemplateType.SpecificationDefinition);
                     if (existingTemplate == null)
                     {
                         ApplicationContext.Instance.CommonSettings.AddCustomTemplate(customTemplate);                        
@@ -1860,7 +1860,7 @@ namespace Almevan.Shared.HL7.Util
             // Save the CustomTemplate if there is one for this specificationDefinition
             if (!String.IsNullOrEmpty(specificationDefinition.CustomTemplateId))
             {
-                CustomTemplate customTemplate = ApplicationContext.Instance.CommonSettings.GetCustomTemplateById(specificationDefinition.CustomTemplateId, CustomTemplateType.Column);
+                CustomTemplate customTemplate = ApplicationContext.Instance.CommonSettings.GetCustomTemplateById(specificationDefinition.CustomTemplateId, CustomTemplateType.SpecificationDefinition);
                 if (customTemplate != null)
                 {
                     specificationDefinition.RemoveNotUsedCustomControlValues(customTemplate);

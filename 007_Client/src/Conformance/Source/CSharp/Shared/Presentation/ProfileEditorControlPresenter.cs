@@ -309,7 +309,7 @@ namespace Almevan.Conformance.Shared.Presentation
 
                             if (!string.IsNullOrEmpty(specificationDefinition.CustomTemplateId))
                             {
-                                CustomTemplate template = Almevan.Shared.ApplicationContext.Instance.CommonSettings.GetCustomTemplateById(specificationDefinition.CustomTemplateId, CustomTemplateType.HL7Profile);
+                                CustomTemplate template = Almevan.Shared.ApplicationContext.Instance.CommonSettings.GetCustomTemplateById(specificationDefinition.CustomTemplateId, CustomTemplateType.SpecificationDefinition);
                                 if (template != null)
                                 {
                                     if (node.Tag is MessageTreeTag || node.Tag is SegmentGroupTreeTag)
@@ -363,7 +363,7 @@ namespace Almevan.Conformance.Shared.Presentation
                                     specificationDefinition.CustomControlValues = new Almevan.Shared.CustomControlValues();
                                 }
 
-                                CustomTemplate template = Almevan.Shared.ApplicationContext.Instance.CommonSettings.GetCustomTemplateById(specificationDefinition.CustomTemplateId, CustomTemplateType.HL7Profile);
+                                CustomTemplate template = Almevan.Shared.ApplicationContext.Instance.CommonSettings.GetCustomTemplateById(specificationDefinition.CustomTemplateId, CustomTemplateType.SpecificationDefinition);
                                 if (template != null)
                                 {
                                     if (template.CustomControls.ContainsKey(SpecificationDefinitionCustomControlType.HL7.ToString()))
