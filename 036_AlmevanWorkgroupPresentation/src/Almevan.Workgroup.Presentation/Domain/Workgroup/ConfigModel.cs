@@ -35,13 +35,13 @@ namespace Almevan.Workgroup
         {
             get
             {
-                return _appSettings.GetAppSettingsEntry(AppSettingType.UPDATE_CHECK_ON_STARTUP, true);
+                return _appSettings.GetAppSettingsEntry(AppSettingType.CheckForUpdate, true);
             }
             set
             {
-                if(value != _appSettings.GetAppSettingsEntry<bool>(AppSettingType.UPDATE_CHECK_ON_STARTUP))
+                if(value != _appSettings.GetAppSettingsEntry<bool>(AppSettingType.CheckForUpdate))
                 {
-                    _appSettings.SetAppSettingsEntry(AppSettingType.UPDATE_CHECK_ON_STARTUP, value);
+                    _appSettings.SetAppSettingsEntry(AppSettingType.CheckForUpdate, value);
                     HasChanged = true;
 
                     OnDataChanged(PROPERTY_CHECK_FOR_UPDATE, null);
@@ -53,13 +53,13 @@ namespace Almevan.Workgroup
         {
             get
             {
-                return _appSettings.GetAppSettingsEntry(AppSettingType.SHOW_TOOLTIP, false);
+                return _appSettings.GetAppSettingsEntry(AppSettingType.ShowTips, false);
             }
             set
             {
                 if (value != ShowTips)
                 {
-                    _appSettings.SetAppSettingsEntry(AppSettingType.SHOW_TOOLTIP, value);
+                    _appSettings.SetAppSettingsEntry(AppSettingType.ShowTips, value);
                     HasChanged = true;
 
                     OnDataChanged(PROPERTY_SHOW_TIPS, null);
@@ -71,11 +71,11 @@ namespace Almevan.Workgroup
         {
             get
             {
-                return _appSettings.GetAppSettingsEntry(AppSettingType.HIDDEN_TOOLTIPS, new HashSet<ToolTipType>());
+                return _appSettings.GetAppSettingsEntry(AppSettingType.HiddenToolTips, new HashSet<ToolTipType>());
             }
             set
             {
-                _appSettings.SetAppSettingsEntry(AppSettingType.HIDDEN_TOOLTIPS, value);
+                _appSettings.SetAppSettingsEntry(AppSettingType.HiddenToolTips, value);
                 HasChanged = true;
                 OnDataChanged(PROPERTY_HIDDEN_TOOLTIPS, null);
             }
@@ -121,13 +121,13 @@ namespace Almevan.Workgroup
         {
             get
             {
-                return _appSettings.GetAppSettingsEntry(AppSettingType.SHOW_DID_YOU_KNOW, true);
+                return _appSettings.GetAppSettingsEntry(AppSettingType.ShowDidYouKnow, true);
             }
             set
             {
                 if (value != ShowDidYouKnow)
                 {
-                    _appSettings.SetAppSettingsEntry(AppSettingType.SHOW_DID_YOU_KNOW, value);
+                    _appSettings.SetAppSettingsEntry(AppSettingType.ShowDidYouKnow, value);
                     HasChanged = true;
 
                     OnDataChanged(PROPERTY_SHOW_DID_YOU_KNOW, null);
