@@ -227,7 +227,7 @@ namespace Almevan.Tests
         /// <summary>
         /// Types the file's path in the open dialog shown (Mono's own file dialog) and clicks its Open button.
         /// </summary>
-        private static void AnswerOpenDialog(string path, ref int ticks)
+        internal static void AnswerOpenDialog(string path, ref int ticks)
         {
             Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(p => p.GetType().FullName == "System.Windows.Forms.CommonDialog+DialogForm");
             // The dialog lists its folder on a thread of its own: it is answered once that is done.

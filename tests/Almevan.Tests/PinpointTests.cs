@@ -132,6 +132,87 @@ namespace Almevan.Tests
             }
         }
 
+        [Fact]
+        public void SearchAndFilter_SaveSettingsThenOpenThem_FilterAndSortComeBackAndApply()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "pinpoint-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            string logPath = Path.Combine(folder, "adt.hl7");
+            string rulesPath = Path.Combine(folder, "smith.cxf");
+            File.WriteAllText(logPath, LOG);
+
+            SynchronizationContext previousContext = SynchronizationContext.Current;
+            var context = new PumpedSynchronizationContext();
+            var form = new Form();
+            try
+            {
+                var presenter = new LogFilterSelectorControlPresenter();
+                var control = new LogFilterSelectorControl(presenter) { SaveResultVisible = true, Dock = DockStyle.Fill };
+                form.Controls.Add(control);
+                form.Show();
+                WindowsFormsSynchronizationContext.AutoInstall = false;
+                SynchronizationContext.SetSynchronizationContext(context);
+                LogFilterSelectionModel shown = null;
+                presenter.FilterSelection_Changed += (sender, e) => shown = e.LogFilterSelection;
+
+                // The log, filtered on PID-5.1 = SMITH and sorted on PID-3 descending.
+                var filter = new LogDataFilterModel();
+                filter.DataFilters.Add(new LogDataFilterEntryModel(new DataFilter { Enabled = true, Segment = "PID", Field = 5, Component = 1, IsType = FilterIsType.AllValues, OperationType = FilterOperationType.Equal, Criteria = "SMITH" }));
+                var order = new LogDataOrderModel();
+                order.ResetDataOrders(new List<LogDataOrderEntryModel> { new LogDataOrderEntryModel(new DataOrder { Enabled = true, Segment = "PID", Field = 3, OrderType = LogDataOrderType.Descending }) });
+                var selection = new LogFilterSelectionModel(LogReferenceSelectionType.OpenedFiles)
+                {
+                    MessageBeginningDelimiterRegex = Context.Instance.MessageBeginningDelimiterRegex,
+                    MessageEndingDelimiterRegex = Context.Instance.MessageEndingDelimiterRegex,
+                    SegmentEndingDelimiterRegex = Context.Instance.SegmentEndingDelimiterRegex,
+                    LazyLoad = true,
+                    FileMessages = new Dictionary<OpenSaveEntry, List<string>> { { Almevan.ServerAdapter.DocumentLibraryUtil.GetOpenSaveEntryFromFileName(logPath), new List<string>() } },
+                    LogDataFilter = filter,
+                    LogDataOrder = order
+                };
+                presenter.DisplayData(selection, true);
+                context.PumpUntil(() => shown != null && shown.LogDataOrder.SelectedMessages.Count == 2);
+
+                // File > Save search and filter settings, then the filters cleared as File > New does. (Mono's save dialog
+                // starts on the desktop folder, which this machine lacks: it is the test's folder here.)
+                Environment.SetEnvironmentVariable("XDG_DESKTOP_DIR", folder);
+                using (var timer = new Timer { Interval = 200 })
+                {
+                    int ticks = 10; // the dialog is in the folder already: only the file name is typed
+                    timer.Tick += (sender, e) => DocumentLibraryTests.AnswerOpenDialog(rulesPath, ref ticks);
+                    timer.Start();
+                    presenter.SaveSearchAndFilterSettings();
+                }
+                Assert.True(File.Exists(rulesPath));
+                presenter.ClearDataFilterDataSortDataDistributionField();
+                presenter.UpdateDataFilter(shown);
+                context.PumpUntil(() => shown.LogDataOrder.SelectedMessages.Count == 3);
+
+                // File > Open search and filter settings: the filter and the sort are back and applied.
+                shown = null;
+                using (var timer = new Timer { Interval = 200 })
+                {
+                    int ticks = 0;
+                    timer.Tick += (sender, e) => DocumentLibraryTests.AnswerOpenDialog(rulesPath, ref ticks);
+                    timer.Start();
+                    presenter.OpenSearchAndFilterSettings();
+                }
+                context.PumpUntil(() => shown != null);
+
+                Assert.True(shown.LogDataFilter.ContainsDataFilters);
+                Assert.True(shown.LogDataOrder.ContainsDataOrders);
+                Assert.Equal(new[] { "1003", "1001" }, shown.LogDataOrder.SelectedMessages.Select(message => HL7MessageWriter.WriteHL7Message(message).Split('\r')[1].Split('|')[3]).ToArray());
+            }
+            finally
+            {
+                form.Dispose();
+                WindowsFormsSynchronizationContext.AutoInstall = true;
+                SynchronizationContext.SetSynchronizationContext(previousContext);
+                Environment.SetEnvironmentVariable("XDG_DESKTOP_DIR", null);
+                Directory.Delete(folder, true);
+            }
+        }
+
         private static IEnumerable<Control> Descendants(Control parent)
         {
             foreach (Control child in parent.Controls)

@@ -213,11 +213,11 @@ namespace Almevan.Shared.HL7.UI.Presentation
                 _view.NavigationEnabled = true;
                 _view.LogOrderEnabled = !logFilterSelection.LowMemoryUsageModeEnabled;
 
-                _dataFilterPresenter.DisplayData(logFilterSelection.LogDataFilter);
                 LogDataOrderModel order = logFilterSelection.LogDataOrder ?? new LogDataOrderModel();
                 order.SpecificationDefinition = logFilterSelection.ReferenceSpecificationDefinition;
                 order.LowMemoryUsageModeEnabled = logFilterSelection.LowMemoryUsageModeEnabled;
                 _dataOrderPresenter.DisplayData(order);
+                _dataFilterPresenter.DisplayData(logFilterSelection.LogDataFilter);
                 _segmentFilterPresenter.DisplayData(new LogMessageSegmentFilterModel { SpecificationDefinition = logFilterSelection.ReferenceSpecificationDefinition }, logFilterSelection);
             }
             catch (Exception ex)
