@@ -213,6 +213,80 @@ namespace Almevan.Tests
             }
         }
 
+        [Fact]
+        public void SearchAndFilter_SaveResultSplitByMessageCount_EachFileHoldsOneFilteredMessage()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "pinpoint-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            string logPath = Path.Combine(folder, "adt.hl7");
+            File.WriteAllText(logPath, LOG);
+
+            SynchronizationContext previousContext = SynchronizationContext.Current;
+            var context = new PumpedSynchronizationContext();
+            var form = new Form();
+            try
+            {
+                var presenter = new LogFilterSelectorControlPresenter();
+                var control = new LogFilterSelectorControl(presenter) { SaveResultVisible = true, Dock = DockStyle.Fill };
+                form.Controls.Add(control);
+                form.Show();
+                WindowsFormsSynchronizationContext.AutoInstall = false;
+                SynchronizationContext.SetSynchronizationContext(context);
+                LogFilterSelectionModel shown = null;
+                bool saved = false;
+                presenter.FilterSelection_Changed += (sender, e) => shown = e.LogFilterSelection;
+                presenter.SaveResult_Done += (sender, e) => saved = true;
+
+                // The log filtered on PID-5.1 = SMITH.
+                var filter = new LogDataFilterModel();
+                filter.DataFilters.Add(new LogDataFilterEntryModel(new DataFilter { Enabled = true, Segment = "PID", Field = 5, Component = 1, IsType = FilterIsType.AllValues, OperationType = FilterOperationType.Equal, Criteria = "SMITH" }));
+                var selection = new LogFilterSelectionModel(LogReferenceSelectionType.OpenedFiles)
+                {
+                    LazyLoad = true,
+                    FileMessages = new Dictionary<OpenSaveEntry, List<string>> { { Almevan.ServerAdapter.DocumentLibraryUtil.GetOpenSaveEntryFromFileName(logPath), new List<string>() } },
+                    LogDataFilter = filter
+                };
+                presenter.DisplayData(selection, true);
+                context.PumpUntil(() => shown != null && shown.LogDataOrder.SelectedMessages.Count == 2);
+
+                // File > Save > Messages: split by message count (1), saved as result.hl7 in the save dialog (Mono's
+                // starts on the desktop folder, which this machine lacks: it is the test's folder here).
+                Environment.SetEnvironmentVariable("XDG_DESKTOP_DIR", folder);
+                using (var timer = new Timer { Interval = 200 })
+                {
+                    int ticks = 10;
+                    timer.Tick += (sender, e) =>
+                    {
+                        // The dialog registers with its presenter when the program's message loop is idle.
+                        Application.RaiseIdle(EventArgs.Empty);
+                        SplittedResultsFile options = Application.OpenForms.OfType<SplittedResultsFile>().FirstOrDefault(p => p.Visible && p.Enabled && p.SplittedResultsFileData != null);
+                        if (options != null)
+                        {
+                            options.SplittedResultsFileData.SplitResultsOption = SplitResultsOptions.MessageCount;
+                            options.SplittedResultsFileData.MessageCount = 1;
+                            options.BeginInvoke((Action)Descendants(options).OfType<System.Windows.Forms.Button>().First(b => b.AccessibleName == "btnSave").PerformClick);
+                        }
+                        DocumentLibraryTests.AnswerOpenDialog(Path.Combine(folder, "result.hl7"), ref ticks);
+                    };
+                    timer.Start();
+                    presenter.SaveResult();
+                    context.PumpUntil(() => saved);
+                }
+
+                string[] files = Directory.GetFiles(folder, "result_*.hl7").OrderBy(f => f).ToArray();
+                Assert.Equal(new[] { "result_1.hl7", "result_2.hl7" }, files.Select(Path.GetFileName).ToArray());
+                Assert.Equal(new[] { "1001", "1003" }, files.Select(f => File.ReadAllText(f).Split('\r')[1].Split('|')[3]).ToArray());
+            }
+            finally
+            {
+                form.Dispose();
+                WindowsFormsSynchronizationContext.AutoInstall = true;
+                SynchronizationContext.SetSynchronizationContext(previousContext);
+                Environment.SetEnvironmentVariable("XDG_DESKTOP_DIR", null);
+                Directory.Delete(folder, true);
+            }
+        }
+
         private static IEnumerable<Control> Descendants(Control parent)
         {
             foreach (Control child in parent.Controls)

@@ -282,6 +282,11 @@ namespace Almevan.Shared.HL7.UI
             return Almevan.Shared.UI.NavigationManager.Instance.ShowTableEditor(TopForm, data);
         }
 
+        public SplittedResultsFilePresenter ShowSaveResult(SplittedResultsFileModel data)
+        {
+            return NavigationManager.Instance.ShowSplittedResultsFile(TopForm, data);
+        }
+
         public void ReplaceText(int indexStart, int indexEnd, string newText)
         {
             _txtMessages.Select(indexStart, Math.Max(0, indexEnd - indexStart));

@@ -278,19 +278,49 @@ namespace Almevan.Shared.HL7.UI.Presentation
         }
 
         /// <summary>
-        /// Saves the displayed messages to a file chosen by the user.
+        /// Saves the messages of the list to the file(s) chosen by the user, split as the user chose.
         /// </summary>
         public void SaveResult()
         {
             try
             {
-                string title = ResourceUtil.GetResource(_resourceManager, "ttlLogMessageListControl_SaveResult");
-                SaveDialogResult dialogResult = _view.ShowSaveDialog(title, DocumentPackageType.HL7Message);
-                if (dialogResult != null && dialogResult.SaveEntry != null)
+                LogMessageListModel data = _data;
+                // The messages of a single page are saved as shown, with the user's replacements in the text.
+                List<Message.Message> shownMessages = data != null && data.MessageCount <= PAGE_SIZE ? Message.Message.CreateMessagesFromString(GetDisplayedText()) : null;
+                var splitResult = new SplittedResultsFileModel
                 {
-                    File.WriteAllText(dialogResult.SaveEntry.UsableFullName, GetAllMessagesText());
-                    OnSaveResult_Done(this, EventArgs.Empty);
+                    DisplayedOptions = new HashSet<SplitResultsOptions> { SplitResultsOptions.NoSplit, SplitResultsOptions.MessageCount, SplitResultsOptions.CustomizedSize }
+                };
+                SplittedResultsFilePresenter presenter = _view.ShowSaveResult(splitResult);
+                EventHandler<SplittedResultsFileEventArgs> selected = null;
+                selected = (sender, e) =>
+                {
+                    presenter.SplittedResultsFileOptions_Selected -= selected;
+                    SaveResult(data, shownMessages, e.SplitResult);
+                };
+                presenter.SplittedResultsFileOptions_Selected += selected;
+            }
+            catch (Exception ex)
+            {
+                ManageException(ErrorType.User, ex);
+            }
+        }
+
+        /// <summary>
+        /// Writes the messages of a list to the result file(s), split as chosen.
+        /// </summary>
+        private void SaveResult(LogMessageListModel data, List<Message.Message> shownMessages, SplittedResultsFileModel splitResult)
+        {
+            try
+            {
+                using (IFileWriter fileWriter = FileWriterFactory.GetFileWriter(splitResult.SplitResultsOption, splitResult.FileName, splitResult.CustomizedSize, splitResult.MessageCount))
+                {
+                    foreach (Message.Message message in shownMessages ?? Enumerable.Range(0, data != null ? data.MessageCount : 0).Select(index => data.GetMessage(index)))
+                    {
+                        fileWriter.WriteEntry(HL7MessageWriter.WriteHL7Message(message));
+                    }
                 }
+                OnSaveResult_Done(this, EventArgs.Empty);
             }
             catch (Exception ex)
             {
@@ -334,24 +364,6 @@ namespace Almevan.Shared.HL7.UI.Presentation
             _view.MessageParts = parts;
             _view.WriteMessageList(parts, _data != null ? _data.PartTypesToDisplay : new List<StringPartType>(), _data == null || _data.IsEmptySource);
             OnDisplayedMessages_Changed(this, new ObjectEventArgs(displayedMessages));
-        }
-
-        /// <summary>
-        /// Gets the text of all the messages of the list, not only of the displayed page.
-        /// </summary>
-        /// <returns>Messages text.</returns>
-        private string GetAllMessagesText()
-        {
-            if (_data == null || _data.MessageCount <= PAGE_SIZE)
-            {
-                return GetDisplayedText();
-            }
-            var builder = new StringBuilder();
-            for (int index = 0; index < _data.MessageCount; index++)
-            {
-                builder.AppendLine(HL7MessageWriter.WriteHL7Message(_data.GetMessage(index)));
-            }
-            return builder.ToString();
         }
 
         /// <summary>

@@ -210,6 +210,13 @@ namespace Almevan.Shared.HL7.UI.Presentation
         TableEditorPresenter ShowTableEditor(TableEditorModel data);
 
         /// <summary>
+        /// Brings up the dialog of how the saved results are split.
+        /// </summary>
+        /// <param name="data">Split options.</param>
+        /// <returns>Split results presenter.</returns>
+        SplittedResultsFilePresenter ShowSaveResult(SplittedResultsFileModel data);
+
+        /// <summary>
         /// Replaces the HL7 message displayed in the raw hl7 with the new hl7 message passed in argument.
         /// </summary>
         /// <param name="indexStart">Start index of the replacement.</param>
