@@ -287,6 +287,54 @@ namespace Almevan.Tests
             }
         }
 
+        [Fact]
+        public void SearchAndFilter_LogFromPostgreSqlQuery_ListsTheMessagesTheQueryReturns()
+        {
+            using (var database = new PostgreSqlServer())
+            {
+                database.Run("CREATE TABLE messages (id serial primary key, content text); INSERT INTO messages (content) VALUES "
+                    + string.Join(", ", LOG.Split(new[] { "\r\n" }, StringSplitOptions.RemoveEmptyEntries).Select(message => "('" + message + "')")) + ";");
+                // The connections as the database and data access connection editors keep them in the common settings.
+                Almevan.Shared.UI.Util.ApplicationInitializer.Initialize();
+                ApplicationContext.Instance.CommonSettings.AddDatabaseConnection("hl7log", DatabaseType.PostgreSQL, database.ConnectionString);
+                var dataAccessConnection = new DataAccessConnection("Messages of hl7log", Almevan.Connectors.Util.DataImporterUtil.CustomDataAccessProviderName);
+                dataAccessConnection.SetParameterValue("DatabaseConnectionName", "hl7log", true, false);
+                dataAccessConnection.SetParameterValue("Query", "SELECT content FROM messages WHERE content LIKE '%SMITH%' ORDER BY id", true, false);
+
+                SynchronizationContext previousContext = SynchronizationContext.Current;
+                var context = new PumpedSynchronizationContext();
+                var form = new Form();
+                try
+                {
+                    var presenter = new LogFilterSelectorControlPresenter();
+                    form.Controls.Add(new LogFilterSelectorControl(presenter) { SaveResultVisible = true, Dock = DockStyle.Fill });
+                    form.Show();
+                    WindowsFormsSynchronizationContext.AutoInstall = false;
+                    SynchronizationContext.SetSynchronizationContext(context);
+                    LogFilterSelectionModel shown = null;
+                    presenter.FilterSelection_Changed += (sender, e) => shown = e.LogFilterSelection;
+
+                    // The log selected as the reference selector hands it on: the data access connection, no file.
+                    var selection = new LogFilterSelectionModel(LogReferenceSelectionType.DatabaseOrFile)
+                    {
+                        LazyLoad = true,
+                        FileMessages = new Dictionary<OpenSaveEntry, List<string>>(),
+                        DataAccessConnection = dataAccessConnection
+                    };
+                    presenter.DisplayData(selection, false);
+                    context.PumpUntil(() => shown != null && shown.LogDataOrder.SelectedMessages.Count == 2);
+
+                    Assert.Equal(new[] { "1001", "1003" }, shown.LogDataOrder.SelectedMessages.Select(message => HL7MessageWriter.WriteHL7Message(message).Split('\r')[1].Split('|')[3]).ToArray());
+                }
+                finally
+                {
+                    form.Dispose();
+                    WindowsFormsSynchronizationContext.AutoInstall = true;
+                    SynchronizationContext.SetSynchronizationContext(previousContext);
+                }
+            }
+        }
+
         private static IEnumerable<Control> Descendants(Control parent)
         {
             foreach (Control child in parent.Controls)

@@ -256,7 +256,7 @@ namespace Almevan.Shared.HL7.UI.Presentation
                 _view.LogFilterSelection = logFilterSelection;
                 _view.ShowDataDistribution = logFilterSelection.DisplayRetrieveSelectionDataDistribution;
 
-                if (!logFilterSelection.IsLoaded && logFilterSelection.FileMessages != null && logFilterSelection.FileMessages.Count > 0)
+                if (!logFilterSelection.IsLoaded && (logFilterSelection.FileMessages != null && logFilterSelection.FileMessages.Count > 0 || logFilterSelection.DataAccessConnection != null))
                 {
                     LoadMessages(logFilterSelection);
                 }

@@ -266,7 +266,7 @@ namespace Almevan.Shared.HL7.UI.Presentation
             get
             {
                 return _loadedFileNames != null && !IsLoading && FileMessages != null
-                    && _loadedFileNames.SetEquals(FileMessages.Keys.Select(file => file.DisplayFullName));
+                    && _loadedFileNames.SetEquals(FileMessages.Keys.Select(file => file.DisplayFullName)) && ProcessedDataAccessConnection == DataAccessConnection;
             }
         }
 
@@ -392,6 +392,36 @@ namespace Almevan.Shared.HL7.UI.Presentation
                         {
                             worker.ReportProgress(0, new LoadingProgressEventArgs(message, index, total));
                         }
+                    }
+                }
+            }
+
+            if (SelectionType == LogReferenceSelectionType.DatabaseOrFile && DataAccessConnection != null && Almevan.Connectors.Util.DataImporterUtil.ConnectorExists(DataAccessConnection.Type))
+            {
+                // The messages of the data access connection (a query on a database, or an engine), as its connector reads them.
+                using (var finished = new System.Threading.ManualResetEvent(false))
+                {
+                    EventHandler<Almevan.Connectors.DataImporterResultEntryEventArgs> entryRead = (sender, e) =>
+                    {
+                        Message.Message message = Message.Message.CreateMessageFromString(e.ResultEntry);
+                        if (message != null)
+                        {
+                            messages.Add(message);
+                            worker?.ReportProgress(0, new LoadingProgressEventArgs(message, ++index, int.MaxValue));
+                        }
+                    };
+                    EventHandler<EventArgs> importFinished = (sender, e) => finished.Set();
+                    Almevan.Connectors.Util.DataImporterUtil.ImportDataAsync_EntryRead += entryRead;
+                    Almevan.Connectors.Util.DataImporterUtil.ImportDataAsync_Finished += importFinished;
+                    try
+                    {
+                        Almevan.Connectors.Util.DataImporterUtil.ImportDataAsync(null, DataAccessConnection);
+                        finished.WaitOne();
+                    }
+                    finally
+                    {
+                        Almevan.Connectors.Util.DataImporterUtil.ImportDataAsync_EntryRead -= entryRead;
+                        Almevan.Connectors.Util.DataImporterUtil.ImportDataAsync_Finished -= importFinished;
                     }
                 }
             }
