@@ -294,11 +294,12 @@ namespace Almevan.Tests
             {
                 database.Run("CREATE TABLE messages (id serial primary key, content text); INSERT INTO messages (content) VALUES "
                     + string.Join(", ", LOG.Split(new[] { "\r\n" }, StringSplitOptions.RemoveEmptyEntries).Select(message => "('" + message + "')")) + ";");
-                // The connections as the database and data access connection editors keep them in the common settings.
+                // The connections as the database and data access connection editors keep them in the common settings (not saved here).
                 Almevan.Shared.UI.Util.ApplicationInitializer.Initialize();
-                ApplicationContext.Instance.CommonSettings.AddDatabaseConnection("hl7log", DatabaseType.PostgreSQL, database.ConnectionString);
+                var databaseConnection = new DatabaseConnection("hl7log " + Guid.NewGuid().ToString("N"), DatabaseType.PostgreSQL, database.ConnectionString);
+                ApplicationContext.Instance.CommonSettings.DatabaseConnections.Add(databaseConnection);
                 var dataAccessConnection = new DataAccessConnection("Messages of hl7log", Almevan.Connectors.Util.DataImporterUtil.CustomDataAccessProviderName);
-                dataAccessConnection.SetParameterValue("DatabaseConnectionName", "hl7log", true, false);
+                dataAccessConnection.SetParameterValue("DatabaseConnectionName", databaseConnection.Name, true, false);
                 dataAccessConnection.SetParameterValue("Query", "SELECT content FROM messages WHERE content LIKE '%SMITH%' ORDER BY id", true, false);
 
                 SynchronizationContext previousContext = SynchronizationContext.Current;
@@ -321,9 +322,12 @@ namespace Almevan.Tests
                         FileMessages = new Dictionary<OpenSaveEntry, List<string>>(),
                         DataAccessConnection = dataAccessConnection
                     };
-                    presenter.DisplayData(selection, false);
-                    context.PumpUntil(() => shown != null && shown.LogDataOrder.SelectedMessages.Count == 2);
-
+                    using (var watcher = new DialogWatcher(f => f == form))
+                    {
+                        presenter.DisplayData(selection, false);
+                        context.PumpUntil(() => shown != null && shown.LogDataOrder.SelectedMessages.Count == 2 || watcher.Closed.Count > 0);
+                        Assert.True(watcher.Closed.Count == 0, string.Join(" | ", watcher.Closed));
+                    }
                     Assert.Equal(new[] { "1001", "1003" }, shown.LogDataOrder.SelectedMessages.Select(message => HL7MessageWriter.WriteHL7Message(message).Split('\r')[1].Split('|')[3]).ToArray());
                 }
                 finally
@@ -331,6 +335,7 @@ namespace Almevan.Tests
                     form.Dispose();
                     WindowsFormsSynchronizationContext.AutoInstall = true;
                     SynchronizationContext.SetSynchronizationContext(previousContext);
+                    ApplicationContext.Instance.CommonSettings.DatabaseConnections.Remove(databaseConnection);
                 }
             }
         }

@@ -285,8 +285,6 @@ namespace Almevan.Shared.HL7.UI.Presentation
             try
             {
                 LogMessageListModel data = _data;
-                // The messages of a single page are saved as shown, with the user's replacements in the text.
-                List<Message.Message> shownMessages = data != null && data.MessageCount <= PAGE_SIZE ? Message.Message.CreateMessagesFromString(GetDisplayedText()) : null;
                 var splitResult = new SplittedResultsFileModel
                 {
                     DisplayedOptions = new HashSet<SplitResultsOptions> { SplitResultsOptions.NoSplit, SplitResultsOptions.MessageCount, SplitResultsOptions.CustomizedSize }
@@ -296,7 +294,7 @@ namespace Almevan.Shared.HL7.UI.Presentation
                 selected = (sender, e) =>
                 {
                     presenter.SplittedResultsFileOptions_Selected -= selected;
-                    SaveResult(data, shownMessages, e.SplitResult);
+                    SaveResult(data, e.SplitResult);
                 };
                 presenter.SplittedResultsFileOptions_Selected += selected;
             }
@@ -309,15 +307,15 @@ namespace Almevan.Shared.HL7.UI.Presentation
         /// <summary>
         /// Writes the messages of a list to the result file(s), split as chosen.
         /// </summary>
-        private void SaveResult(LogMessageListModel data, List<Message.Message> shownMessages, SplittedResultsFileModel splitResult)
+        private void SaveResult(LogMessageListModel data, SplittedResultsFileModel splitResult)
         {
             try
             {
                 using (IFileWriter fileWriter = FileWriterFactory.GetFileWriter(splitResult.SplitResultsOption, splitResult.FileName, splitResult.CustomizedSize, splitResult.MessageCount))
                 {
-                    foreach (Message.Message message in shownMessages ?? Enumerable.Range(0, data != null ? data.MessageCount : 0).Select(index => data.GetMessage(index)))
+                    for (int index = 0; data != null && index < data.MessageCount; index++)
                     {
-                        fileWriter.WriteEntry(HL7MessageWriter.WriteHL7Message(message));
+                        fileWriter.WriteEntry(HL7MessageWriter.WriteHL7Message(data.GetMessage(index)));
                     }
                 }
                 OnSaveResult_Done(this, EventArgs.Empty);
