@@ -213,11 +213,11 @@ namespace Almevan.Shared.HL7.UI.Presentation
                 _view.NavigationEnabled = true;
                 _view.LogOrderEnabled = !logFilterSelection.LowMemoryUsageModeEnabled;
 
-                _dataFilterPresenter.DisplayData(logFilterSelection.LogDataFilter);
                 LogDataOrderModel order = logFilterSelection.LogDataOrder ?? new LogDataOrderModel();
                 order.SpecificationDefinition = logFilterSelection.ReferenceSpecificationDefinition;
                 order.LowMemoryUsageModeEnabled = logFilterSelection.LowMemoryUsageModeEnabled;
                 _dataOrderPresenter.DisplayData(order);
+                _dataFilterPresenter.DisplayData(logFilterSelection.LogDataFilter);
                 _segmentFilterPresenter.DisplayData(new LogMessageSegmentFilterModel { SpecificationDefinition = logFilterSelection.ReferenceSpecificationDefinition }, logFilterSelection);
             }
             catch (Exception ex)
@@ -256,7 +256,7 @@ namespace Almevan.Shared.HL7.UI.Presentation
                 _view.LogFilterSelection = logFilterSelection;
                 _view.ShowDataDistribution = logFilterSelection.DisplayRetrieveSelectionDataDistribution;
 
-                if (!logFilterSelection.IsLoaded && logFilterSelection.FileMessages != null && logFilterSelection.FileMessages.Count > 0)
+                if (!logFilterSelection.IsLoaded && (logFilterSelection.FileMessages != null && logFilterSelection.FileMessages.Count > 0 || logFilterSelection.DataAccessConnection != null))
                 {
                     LoadMessages(logFilterSelection);
                 }
