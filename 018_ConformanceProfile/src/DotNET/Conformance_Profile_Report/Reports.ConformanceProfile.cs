@@ -66,7 +66,7 @@ namespace Almevan.Report.ConformanceProfile
             }
 
             // use specification custom template
-            CustomTemplate customTemplate = !string.IsNullOrEmpty(args.SpecificationDefinition.CustomTemplateId) ? ApplicationContext.Instance.CommonSettings.GetCustomTemplateById(args.SpecificationDefinition.CustomTemplateId, CustomTemplateType.Specification) : null;
+            CustomTemplate customTemplate = !string.IsNullOrEmpty(args.SpecificationDefinition.CustomTemplateId) ? ApplicationContext.Instance.CommonSettings.GetCustomTemplateById(args.SpecificationDefinition.CustomTemplateId, CustomTemplateType.SpecificationDefinition) : null;
 
             CreateProfilePage(document, args.SpecificationFilter, customTemplate);
             Dictionary<string, string> tableAddresses = CreateTablePage(document, args.SpecificationFilter, customTemplate);

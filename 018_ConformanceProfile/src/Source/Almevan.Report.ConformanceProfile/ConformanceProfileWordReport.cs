@@ -164,7 +164,7 @@ namespace Almevan.Report.ConformanceProfile
                 TableOfContent = new TableOfContent();
                 Body.Append(TableOfContent.GetOpenXmlElement());
 
-                var customTemplate = string.IsNullOrEmpty(specificationDefinition.CustomTemplateId) ? null : ApplicationContext.Instance.CommonSettings.GetCustomTemplateById(specificationDefinition.CustomTemplateId, CustomTemplateType.ConformanceProfile);
+                var customTemplate = string.IsNullOrEmpty(specificationDefinition.CustomTemplateId) ? null : ApplicationContext.Instance.CommonSettings.GetCustomTemplateById(specificationDefinition.CustomTemplateId, CustomTemplateType.SpecificationDefinition);
 
                 InsertExtraContent(specificationDefinition, customTemplate, ref bookmarkId);
 

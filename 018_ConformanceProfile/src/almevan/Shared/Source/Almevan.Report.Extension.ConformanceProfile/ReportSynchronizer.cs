@@ -361,7 +361,7 @@ namespace Almevan.Report.ConformanceProfile
         {
             try
             {
-                var existingCustomTemplate = ApplicationContext.Instance.CommonSettings.GetCustomTemplateById(specificationDefinition.CustomTemplateId, CustomTemplateType.ConformanceProfile);
+                var existingCustomTemplate = ApplicationContext.Instance.CommonSettings.GetCustomTemplateById(specificationDefinition.CustomTemplateId, CustomTemplateType.SpecificationDefinition);
 
                 if (specificationDefinition.CustomControlValues != null && existingCustomTemplate != null)
                 {
