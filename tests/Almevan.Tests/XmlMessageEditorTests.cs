@@ -61,15 +61,7 @@ namespace Almevan.Tests
                 Assert.Equal("order.cxpx", DialogWatcher.Descendants(dialog).OfType<Label>().Single(p => p.Name == "lblSpecificationName").Text);
 
                 // Find & Replace from the message list's context menu: "pen" replaced by "ink" everywhere; closing hands the message on.
-                MessageListControl messageList = DialogWatcher.Descendants(dialog).OfType<MessageListControl>().Single();
-                var actions = new MessageListActionsNeededEventArgs(new System.Collections.Generic.List<MessageElement>());
-                typeof(MessageListControl).GetMethod("OnActions_Needed", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(messageList, new object[] { messageList, actions });
-                actions.Actions.Single(p => p.DisplayName == "Find & Replace").PerformAction();
-                MessageFindReplace findReplace = Application.OpenForms.OfType<MessageFindReplace>().Single();
-                DialogWatcher.Descendants(findReplace).OfType<TextBox>().Single(p => p.Name == "txtFind").Text = "pen";
-                DialogWatcher.Descendants(findReplace).OfType<TextBox>().Single(p => p.Name == "txtReplace").Text = "ink";
-                DialogWatcher.Descendants(findReplace).OfType<Button>().Single(p => p.Name == "btnReplaceAll").PerformClick();
-                findReplace.Close();
+                ReplaceAll(dialog, "pen", "ink");
                 IMessage edited = null;
                 presenter.Closed += (sender, e) => edited = (IMessage)e.Object;
                 dialog.Close();
@@ -83,6 +75,63 @@ namespace Almevan.Tests
                 form.Dispose();
                 Directory.Delete(folder, true);
             }
+        }
+
+        [Fact]
+        public void MessageEditor_OpenedFromTheMenu_OpensAMessageFileAndSavesTheReplacedValueToIt()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "xmleditor-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            string messagePath = Path.Combine(folder, "order.xml");
+            File.WriteAllText(messagePath, "<order xmlns=\"urn:hl7-org:v3\"><item>pen</item></order>");
+
+            var form = new Form();
+            var watcher = new DialogWatcher(p => p == form || p.Owner == form || p is MessageFindReplace || p.GetType().FullName == "System.Windows.Forms.CommonDialog+DialogForm");
+            try
+            {
+                form.Show();
+                // Workgroup's menu "XML message editor" opens the editor empty; FILE > Open... with the message picked.
+                NavigationManager.Instance.ShowMessageEditor(form, true, true);
+                Form dialog = form.OwnedForms.Single();
+                ToolStripMenuItem file = DialogWatcher.Descendants(dialog).OfType<MenuStrip>().Single().Items.OfType<ToolStripMenuItem>().Single(p => p.Name == "mnuMenuFile");
+                int ticks = 0;
+                using (var timer = new Timer { Interval = 200 })
+                {
+                    timer.Tick += (sender, e) => XmlSearchAndFilterTests.AnswerOpenDialog(folder, "order.xml", ref ticks);
+                    timer.Start();
+                    file.DropDownItems["mnuMenuFileOpen"].PerformClick();
+                }
+
+                // "pen" replaced by "ink", then FILE > Save writes the message back to its file.
+                ReplaceAll(dialog, "pen", "ink");
+                file.DropDownItems["mnuMenuFileSave"].PerformClick();
+                dialog.Close();
+
+                Assert.Equal("ink", XmlMessageReader.ReadMessageFromPath(messagePath).GetValue("/*/*"));
+                Assert.Empty(watcher.Closed);
+            }
+            finally
+            {
+                watcher.Dispose();
+                form.Dispose();
+                Directory.Delete(folder, true);
+            }
+        }
+
+        /// <summary>
+        /// Find &amp; Replace from the message list's context menu: every value holding the text replaced.
+        /// </summary>
+        private static void ReplaceAll(Form dialog, string find, string replace)
+        {
+            MessageListControl messageList = DialogWatcher.Descendants(dialog).OfType<MessageListControl>().Single();
+            var actions = new MessageListActionsNeededEventArgs(new System.Collections.Generic.List<MessageElement>());
+            typeof(MessageListControl).GetMethod("OnActions_Needed", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(messageList, new object[] { messageList, actions });
+            actions.Actions.Single(p => p.DisplayName == "Find & Replace").PerformAction();
+            MessageFindReplace findReplace = Application.OpenForms.OfType<MessageFindReplace>().Single();
+            DialogWatcher.Descendants(findReplace).OfType<TextBox>().Single(p => p.Name == "txtFind").Text = find;
+            DialogWatcher.Descendants(findReplace).OfType<TextBox>().Single(p => p.Name == "txtReplace").Text = replace;
+            DialogWatcher.Descendants(findReplace).OfType<Button>().Single(p => p.Name == "btnReplaceAll").PerformClick();
+            findReplace.Close();
         }
     }
 }

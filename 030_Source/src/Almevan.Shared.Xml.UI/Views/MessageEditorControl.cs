@@ -4,6 +4,7 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using Almevan.Shared.UI;
 using Almevan.Shared.UI.Presentation;
+using Almevan.Shared.UI.Util;
 using Almevan.Shared.Xml.UI.Presentation;
 
 namespace Almevan.Shared.Xml.UI
@@ -19,6 +20,14 @@ namespace Almevan.Shared.Xml.UI
         private SplitContainer sptMain;
         private Label lblSpecificationName;
         private System.Windows.Forms.Button btnBrowseProfile;
+        private MenuStrip mnuMenu;
+        private ToolStripMenuItem mnuMenuFile;
+        private ToolStripMenuItem mnuMenuFileNew;
+        private ToolStripMenuItem mnuMenuFileOpen;
+        private ToolStripMenuItem mnuMenuFileSave;
+        private ToolStripMenuItem mnuMenuFileSaveAs;
+        private ToolStripSeparator mnuMenuFileSeparator1;
+        private bool _fileManagementAvailable;
 
         #endregion
 
@@ -64,7 +73,15 @@ namespace Almevan.Shared.Xml.UI
 
         public MessageElementModel MessageElement { get; set; }
 
-        public bool FileManagementAvailable { get; set; }
+        public bool FileManagementAvailable
+        {
+            get { return _fileManagementAvailable; }
+            set
+            {
+                _fileManagementAvailable = value;
+                mnuMenu.Visible = value;
+            }
+        }
 
         public bool ProfileManagementAvailable
         {
@@ -116,6 +133,38 @@ namespace Almevan.Shared.Xml.UI
             BrowseProfile_Clicked?.Invoke(this, e);
         }
 
+        private void mnuMenuFile_DropDownOpening(object sender, EventArgs e)
+        {
+            var args = new RecentFilesNeededEventArgs();
+            RecentFiles_Needed?.Invoke(this, args);
+            MenuUtil.UpdateRecentFiles(mnuMenuFile, args.RecentFiles, mnuMenuFile_RecentFile_Clicked, mnuMenuFileSaveAs, mnuMenuFileSeparator1);
+        }
+
+        private void mnuMenuFile_RecentFile_Clicked(object sender, EventArgs e)
+        {
+            RecentFile_Clicked?.Invoke(this, new ObjectEventArgs(((ToolStripMenuItem)sender).Tag));
+        }
+
+        private void mnuMenuFileNew_Click(object sender, EventArgs e)
+        {
+            New_Clicked?.Invoke(this, EventArgs.Empty);
+        }
+
+        private void mnuMenuFileOpen_Click(object sender, EventArgs e)
+        {
+            Open_Clicked?.Invoke(this, EventArgs.Empty);
+        }
+
+        private void mnuMenuFileSave_Click(object sender, EventArgs e)
+        {
+            Save_Clicked?.Invoke(this, EventArgs.Empty);
+        }
+
+        private void mnuMenuFileSaveAs_Click(object sender, EventArgs e)
+        {
+            SaveAs_Clicked?.Invoke(this, EventArgs.Empty);
+        }
+
         private void InitializeComponent()
         {
             sptMain = new SplitContainer { Dock = DockStyle.Fill, Orientation = Orientation.Horizontal, Name = "sptMain" };
@@ -125,8 +174,19 @@ namespace Almevan.Shared.Xml.UI
             panProfile.Controls.Add(lblSpecificationName);
             panProfile.Controls.Add(btnBrowseProfile);
             btnBrowseProfile.Click += btnBrowseProfile_Click;
+            mnuMenuFileNew = new ToolStripMenuItem("New", null, mnuMenuFileNew_Click) { Name = "mnuMenuFileNew" };
+            mnuMenuFileOpen = new ToolStripMenuItem("Open...", null, mnuMenuFileOpen_Click) { Name = "mnuMenuFileOpen" };
+            mnuMenuFileSave = new ToolStripMenuItem("Save", null, mnuMenuFileSave_Click) { Name = "mnuMenuFileSave" };
+            mnuMenuFileSaveAs = new ToolStripMenuItem("Save As...", null, mnuMenuFileSaveAs_Click) { Name = "mnuMenuFileSaveAs" };
+            mnuMenuFileSeparator1 = new ToolStripSeparator { Name = "mnuMenuFileSeparator1", Visible = false };
+            mnuMenuFile = new ToolStripMenuItem("FILE") { Name = "mnuMenuFile" };
+            mnuMenuFile.DropDownItems.AddRange(new ToolStripItem[] { mnuMenuFileNew, mnuMenuFileOpen, mnuMenuFileSave, mnuMenuFileSaveAs, mnuMenuFileSeparator1 });
+            mnuMenuFile.DropDownOpening += mnuMenuFile_DropDownOpening;
+            mnuMenu = new MenuStrip { Name = "mnuMenu", Visible = false };
+            mnuMenu.Items.Add(mnuMenuFile);
             Controls.Add(sptMain);
             Controls.Add(panProfile);
+            Controls.Add(mnuMenu);
             Name = "MessageEditorControl";
         }
 
@@ -139,6 +199,12 @@ namespace Almevan.Shared.Xml.UI
             if (disposing)
             {
                 btnBrowseProfile.Click -= btnBrowseProfile_Click;
+                MenuUtil.UnbindEvent(mnuMenuFile, mnuMenuFile_RecentFile_Clicked);
+                mnuMenuFile.DropDownOpening -= mnuMenuFile_DropDownOpening;
+                mnuMenuFileNew.Click -= mnuMenuFileNew_Click;
+                mnuMenuFileOpen.Click -= mnuMenuFileOpen_Click;
+                mnuMenuFileSave.Click -= mnuMenuFileSave_Click;
+                mnuMenuFileSaveAs.Click -= mnuMenuFileSaveAs_Click;
                 _presenter?.UnregisterView();
             }
 

@@ -3,6 +3,7 @@ using System.Resources;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
+using Almevan.ServerAdapter;
 using Almevan.Shared.UI.Presentation;
 using Almevan.Shared.Util;
 using Almevan.Shared.Xml.Util;
@@ -20,6 +21,7 @@ namespace Almevan.Shared.Xml.UI.Presentation
         private ResourceManager _resourceManager;
         private MessageListControlPresenter _messageListPresenter;
         private MessageValidationControlPresenter _messageValidationPresenter;
+        private OpenSaveEntry _openEntry;
 
         #endregion
 
@@ -40,6 +42,12 @@ namespace Almevan.Shared.Xml.UI.Presentation
                     _resourceManager = resourceManager;
                     _view.ParentForm_Closing += View_ParentForm_Closing;
                     _view.BrowseProfile_Clicked += View_BrowseProfile_Clicked;
+                    _view.RecentFiles_Needed += View_RecentFiles_Needed;
+                    _view.RecentFile_Clicked += View_RecentFile_Clicked;
+                    _view.New_Clicked += View_New_Clicked;
+                    _view.Open_Clicked += View_Open_Clicked;
+                    _view.Save_Clicked += View_Save_Clicked;
+                    _view.SaveAs_Clicked += View_SaveAs_Clicked;
                 }
             }
             catch (Exception ex)
@@ -57,6 +65,12 @@ namespace Almevan.Shared.Xml.UI.Presentation
             {
                 _view.ParentForm_Closing -= View_ParentForm_Closing;
                 _view.BrowseProfile_Clicked -= View_BrowseProfile_Clicked;
+                _view.RecentFiles_Needed -= View_RecentFiles_Needed;
+                _view.RecentFile_Clicked -= View_RecentFile_Clicked;
+                _view.New_Clicked -= View_New_Clicked;
+                _view.Open_Clicked -= View_Open_Clicked;
+                _view.Save_Clicked -= View_Save_Clicked;
+                _view.SaveAs_Clicked -= View_SaveAs_Clicked;
             }
 
             _view = null;
@@ -81,6 +95,8 @@ namespace Almevan.Shared.Xml.UI.Presentation
         /// </summary>
         public void OpenFile(OpenSaveEntry openEntry, List<string> variables)
         {
+            _openEntry = openEntry;
+            RecentlyOpenedFiles.AddRecentFile(DocumentPackageType.Xml, openEntry, Adapter.Instance.CurrentLibraryPath);
             DisplayData(XmlMessageReader.ReadMessageFromPath(openEntry.LocalFullName), variables);
         }
 
@@ -163,11 +179,131 @@ namespace Almevan.Shared.Xml.UI.Presentation
             }
         }
 
+        private void View_RecentFiles_Needed(object sender, RecentFilesNeededEventArgs e)
+        {
+            try
+            {
+                e.RecentFiles.AddRange(ApplicationContext.Instance.RecentFiles.GetFiles(DocumentPackageType.Xml, Adapter.Instance.CurrentLibraryPath));
+            }
+            catch (Exception ex)
+            {
+                ManageException(ErrorType.ErrorTechnical, ex);
+            }
+        }
+
+        private void View_RecentFile_Clicked(object sender, ObjectEventArgs e)
+        {
+            try
+            {
+                string filename = e.Object as string;
+                if (!string.IsNullOrEmpty(filename))
+                {
+                    OpenFile(DocumentLibraryUtil.GetOpenSaveEntryFromFileName(filename), _view.Variables);
+                }
+            }
+            catch (Exception ex)
+            {
+                ManageException(ErrorType.ErrorTechnical, ex);
+            }
+        }
+
+        private void View_New_Clicked(object sender, EventArgs e)
+        {
+            try
+            {
+                _openEntry = null;
+                DisplayData(new List<IMessage>(), _view.SpecificationDefinition);
+            }
+            catch (Exception ex)
+            {
+                ManageException(ErrorType.ErrorTechnical, ex);
+            }
+        }
+
+        private void View_Open_Clicked(object sender, EventArgs e)
+        {
+            try
+            {
+                OpenDialogResult result = _view.ShowOpenDialog(ResourceUtil.GetResource(_resourceManager, "ttlMessageEditorControl_Open"), DocumentPackageType.Xml, OpenDialogType.Single);
+
+                if (result != null && result.OpenEntry != null)
+                {
+                    OpenFile(result.OpenEntry, _view.Variables);
+                }
+            }
+            catch (Exception ex)
+            {
+                ManageException(ErrorType.ErrorTechnical, ex);
+            }
+        }
+
+        private void View_Save_Clicked(object sender, EventArgs e)
+        {
+            try
+            {
+                if (_openEntry != null)
+                {
+                    Save(_openEntry);
+                }
+                else
+                {
+                    SaveAs();
+                }
+            }
+            catch (Exception ex)
+            {
+                ManageException(ErrorType.ErrorTechnical, ex);
+            }
+        }
+
+        private void View_SaveAs_Clicked(object sender, EventArgs e)
+        {
+            try
+            {
+                SaveAs();
+            }
+            catch (Exception ex)
+            {
+                ManageException(ErrorType.ErrorTechnical, ex);
+            }
+        }
+
         private void View_ParentForm_Closing(object sender, CancelEventArgs e)
         {
             IMessage message = _messageListPresenter != null ? _messageListPresenter.GetDisplayedMessages().FirstOrDefault() : null;
             Closed?.Invoke(this, new ObjectEventArgs(message));
         }
+        #endregion
+
+        #region Private methods
+
+        private void SaveAs()
+        {
+            SaveDialogResult result = _view.ShowSaveDialog(ResourceUtil.GetResource(_resourceManager, "ttlMessageEditorControl_SaveAs"), DocumentPackageType.Xml);
+
+            if (result != null && result.SaveEntry != null)
+            {
+                _openEntry = result.SaveEntry;
+                Save(_openEntry);
+                RecentlyOpenedFiles.AddRecentFile(DocumentPackageType.Xml, _openEntry, Adapter.Instance.CurrentLibraryPath);
+            }
+        }
+
+        private void Save(OpenSaveEntry saveEntry)
+        {
+            Message message = _messageListPresenter != null ? _messageListPresenter.GetDisplayedMessages().FirstOrDefault() as Message : null;
+
+            if (message != null)
+            {
+                XmlMessageWriter.WriteMessage(saveEntry.LocalFullName, message, true, true);
+
+                if (saveEntry.UseLibrary)
+                {
+                    DocumentLibraryUtil.Instance.ImportOrReplaceDocument(saveEntry);
+                }
+            }
+        }
+
         #endregion
     }
 }
