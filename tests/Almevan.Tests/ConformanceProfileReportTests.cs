@@ -23,7 +23,7 @@ namespace Almevan.Tests
 {
     /// <summary>
     /// The reports of a profile from the library hub, as Workgroup shows it behind its licence check:
-    /// W7, the profile exported as a Word report, and W8, a profile synchronized from an edited Word report.
+    /// W7, the profile exported as a Word or Excel report, and W8, a profile synchronized from an edited Word report.
     /// The report opens in the system's viewer afterwards (Process.Start); where none is installed the error shown is closed.
     /// </summary>
     [Collection(FormsCollection.Name)]
@@ -77,6 +77,31 @@ namespace Almevan.Tests
                     Assert.Contains("Patient Identification", document);
                     Assert.Contains("Patient Identifier List", document);
                     Assert.False(form.IsDisposed);
+                }
+                finally
+                {
+                    form.Dispose();
+                }
+            }
+        }
+
+        [Fact]
+        public void ExportProfile_Xlsx_WritesTheExcelReportOfTheProfile()
+        {
+            string excelPath = Path.Combine(_folder, "adt.xlsx");
+            ApplicationContext.Instance.AppSettings.SetAppSettingsEntry(AppSettingType.EnableExcelExportGeneration, true);
+
+            var form = new Form { Size = new System.Drawing.Size(1024, 768) };
+            using (new DialogWatcher(open => open == form || open is GenericDialog))
+            {
+                try
+                {
+                    ReportLibraryControl control = ShowHub(form);
+
+                    // Export Specification > XLSX.. on the profile, as the DOCX export.
+                    Export(control, "XLSX", excelPath);
+
+                    Assert.Contains("Patient Identification", ReadEntry(excelPath, "xl/worksheets/sheet3.xml"));
                 }
                 finally
                 {

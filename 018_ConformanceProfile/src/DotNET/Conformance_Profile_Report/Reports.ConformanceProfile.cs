@@ -84,7 +84,7 @@ namespace Almevan.Report.ConformanceProfile
             PAGE_SEGMENT = ResourceUtil.GetResource(Resource.ResourceManager, "lblExcelReport_PageSegment");
             PAGE_FIELD = ResourceUtil.GetResource(Resource.ResourceManager, "lblExcelReport_PageField");
             PAGE_TABLE = ResourceUtil.GetResource(Resource.ResourceManager, "lblExcelReport_PageTable");
-            CONFORMANCE_PROFILE_REPORT_TEMPLATE_PATH = string.Format(@"{0}\Caristix\Common\Report\ConformanceProfile\Template - Conformance Profile Report.xlsx", Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData));
+            CONFORMANCE_PROFILE_REPORT_TEMPLATE_PATH = System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "Caristix", "Common", "Report", "ConformanceProfile", "Template - Conformance Profile Report.xlsx");
         }
 
         private static void CreateProfilePage(SpreadsheetDocument document, SimpleSpecificationFilter specificationFilter, CustomTemplate customTemplate)

@@ -524,7 +524,7 @@ namespace Almevan.Shared.Util
         {
             if (string.IsNullOrEmpty(value))
             {
-                return value;
+                return string.Empty;
             }
             return value.Replace("&lt;", "<").Replace("&gt;", ">").Replace("&quot;", "\"").Replace("&apos;", "'").Replace("&amp;", "&");
         }

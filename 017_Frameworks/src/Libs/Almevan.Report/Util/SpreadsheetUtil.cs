@@ -258,7 +258,7 @@ namespace Almevan.Report.Util
 
 		public static void AddHyperlinksToPage(Worksheet worksheet, Hyperlinks hyperlinks) {
 			if(hyperlinks.HasChildren) {
-				var pageMargins = worksheet.Descendants<PageMargins>().First();
+				var pageMargins = worksheet.Descendants<PageMargins>().FirstOrDefault();
 				worksheet.InsertBefore(hyperlinks, pageMargins);
 			}
 		}
