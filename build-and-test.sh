@@ -12,17 +12,19 @@ cp -u "$HOME"/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/* tests/Alm
 results="$(mktemp -d)"
 status=0
 # A runner that ends without its results (Mono's X11 driver now and then deadlocks a form shown from a second thread,
-# as ProgressIcon is) runs its class once more; a test that fails is not run again.
+# as ProgressIcon is, or libgdiplus crashes drawing text on two threads at once) runs its class again, up to two more
+# times; a test that fails is not run again.
 run_class() {
     timeout 120 xvfb-run -a mono tests/Almevan.Tests/bin/xunit.console.exe tests/Almevan.Tests/bin/Almevan.Tests.dll \
         -noshadow -parallel none -class "Almevan.Tests.$1" -xml "$results/$1.xml"
 }
 for class in $(grep -ho "public class [A-Za-z0-9]*Tests\b" tests/Almevan.Tests/*.cs | awk '{print $3}' | sort -u); do
     run_class "$class" && continue
-    if [ ! -f "$results/$class.xml" ]; then
+    for attempt in 2 3; do
+        [ -f "$results/$class.xml" ] && break
         echo "$class did not finish; running it again"
-        run_class "$class" && continue
-    fi
+        run_class "$class" && continue 2
+    done
     status=1
     [ -f "$results/$class.xml" ] || echo "$class did not finish" > "$results/$class.failed"
 done
