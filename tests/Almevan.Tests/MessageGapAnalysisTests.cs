@@ -7,6 +7,7 @@ using System.Reflection;
 using System.Text;
 using System.Threading;
 using System.Windows.Forms;
+using Almevan.Shared.HL7;
 using Almevan.Shared.HL7.UI;
 using iTextSharp.text.pdf;
 using Xunit;
@@ -109,7 +110,7 @@ namespace Almevan.Tests
         /// Types the comment and clicks OK in the comment dialog; types the report's name in the save dialog (Mono's own
         /// file dialog, open on the test's folder) and clicks Save; a dialog that does not close by then is cancelled.
         /// </summary>
-        private static void AnswerDialogs(string comment, string path, ref int ticks)
+        internal static void AnswerDialogs(string comment, string path, ref int ticks)
         {
             Almevan.Shared.UI.SimpleTextEntry entry = Application.OpenForms.OfType<Almevan.Shared.UI.SimpleTextEntry>().FirstOrDefault(f => f.Visible);
             if (entry != null)
@@ -168,6 +169,73 @@ namespace Almevan.Tests
                 {
                     posted.Key(posted.Value);
                 }
+            }
+        }
+    }
+
+    /// <summary>
+    /// W12: the options of the message gap analysis window loaded from and saved to a configuration file (a runner of its
+    /// own: Mono's runner does not unload after this window and the report's, each with its file dialogs, in one process).
+    /// </summary>
+    [Collection(FormsCollection.Name)]
+    public class MessageGapAnalysisConfigurationTests
+    {
+        /// <summary>
+        /// Load configuration... reads the options of a message comparison configuration file, and Save configuration...
+        /// writes them back.
+        /// </summary>
+        [Fact]
+        public void LoadConfiguration_ThenSaveConfiguration_WritesTheOptionsLoaded()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "AlmevanMessageGapAnalysis_" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            string loadedPath = Path.Combine(folder, "loaded.xml");
+            string savedPath = Path.Combine(folder, "saved.xml");
+            var configuration = new MessageComparisonConfiguration
+            {
+                CompareMessageBy = CompareMessageByType.Field,
+                IgnoreEmptyFields = true,
+                MaximumDifferencesCount = 25,
+                MessageComparisonFilter = new HL7MessageComparisonFilter(),
+                MessageComparisonIdentification = new HL7MessageComparisonIdentification()
+            };
+            configuration.MessageComparisonIdentification.Fields.Add(new HL7MessageComparisonIdentificationField("MSH", 10));
+            MessageComparisonConfigurationUtil.SaveMessageComparisonConfiguration(loadedPath, configuration);
+            Form form = null;
+            string desktop = Environment.GetEnvironmentVariable("XDG_DESKTOP_DIR");
+            Environment.SetEnvironmentVariable("XDG_DESKTOP_DIR", folder);
+            try
+            {
+                using (var dialogs = new DialogWatcher(f => f == form || f.GetType().FullName == "System.Windows.Forms.CommonDialog+DialogForm"))
+                using (var answers = new Timer { Interval = 200 })
+                {
+                    NavigationManager.Instance.ShowMessageGapAnalysis(null);
+                    form = Application.OpenForms.Cast<Form>().Single(f => DialogWatcher.Descendants(f).OfType<MessageGapAnalysisControl>().Any());
+                    MessageGapAnalysisControl control = DialogWatcher.Descendants(form).OfType<MessageGapAnalysisControl>().Single();
+                    int ticks = 0;
+                    string path = loadedPath;
+                    answers.Tick += (sender, e) => MessageGapAnalysisTests.AnswerDialogs(null, path, ref ticks);
+                    answers.Start();
+
+                    DialogWatcher.Descendants(control).OfType<Button>().Single(b => b.Name == "btnLoadConfiguration").PerformClick();
+                    ticks = 0;
+                    path = savedPath;
+                    DialogWatcher.Descendants(control).OfType<Button>().Single(b => b.Name == "btnSaveConfiguration").PerformClick();
+                    answers.Stop();
+
+                    Assert.Empty(dialogs.Closed);
+                    MessageComparisonConfiguration saved = MessageComparisonConfigurationUtil.LoadMessageComparisonConfiguration(savedPath);
+                    Assert.Equal(CompareMessageByType.Field, saved.CompareMessageBy);
+                    Assert.True(saved.IgnoreEmptyFields);
+                    Assert.Equal(25, saved.MaximumDifferencesCount);
+                    Assert.Equal("MSH", saved.MessageComparisonIdentification.Fields.Single().Segment);
+                }
+            }
+            finally
+            {
+                form?.Dispose();
+                Environment.SetEnvironmentVariable("XDG_DESKTOP_DIR", desktop);
+                Directory.Delete(folder, true);
             }
         }
     }

@@ -187,6 +187,43 @@ namespace Almevan.Tests
             }
         }
 
+        /// <summary>
+        /// A configuration file comparing by identifier writes CompareMessageBy="Field" (as the options and the report name it):
+        /// the command pairs the messages by MSH-10 and reports their difference.
+        /// </summary>
+        [Fact]
+        public void MessageComparisonHL7_WithAConfigurationComparingByField_ReportsTheDifferenceOfThePairedMessages()
+        {
+            string log1 = Path.Combine(_root, "reference.hl7");
+            string log2 = Path.Combine(_root, "compared.hl7");
+            File.WriteAllText(log1, ADT_1);
+            File.WriteAllText(log2, ADT_1.Replace("DOE^JOHN", "DOUGH^JOHN"));
+            string configurationPath = Path.Combine(_root, "comparison.xml");
+            string report = Path.Combine(_root, "report.pdf");
+            var configuration = new MessageComparisonConfiguration
+            {
+                CompareMessageBy = CompareMessageByType.Field,
+                MessageComparisonFilter = new HL7MessageComparisonFilter(),
+                MessageComparisonIdentification = new HL7MessageComparisonIdentification()
+            };
+            configuration.MessageComparisonIdentification.Fields.Add(new HL7MessageComparisonIdentificationField("MSH", 10));
+            MessageComparisonConfigurationUtil.SaveMessageComparisonConfiguration(configurationPath, configuration);
+
+            Dispatch("Message-Comparison-HL7", log1, log2, "-cfg", configurationPath, "-r", report);
+
+            var pdfReader = new PdfReader(report);
+            try
+            {
+                string resultsPage = Encoding.GetEncoding(1252).GetString(pdfReader.GetPageContent(pdfReader.NumberOfPages));
+                Assert.Contains("(DOE)", resultsPage);
+                Assert.Contains("(DOUGH)", resultsPage);
+            }
+            finally
+            {
+                pdfReader.Close();
+            }
+        }
+
         [Fact]
         public void Main_WithoutLicence_StopsInValidateLicenseBeforeTheCommand()
         {

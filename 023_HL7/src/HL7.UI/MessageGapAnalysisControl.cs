@@ -32,6 +32,12 @@ namespace Almevan.Shared.HL7.UI
         private readonly Button _btnOptions;
         private readonly Button _btnRefresh;
         private readonly Button _btnCreateReport;
+        private readonly Button _btnLoadConfiguration;
+        private readonly Button _btnSaveConfiguration;
+        private readonly Button _btnFilter;
+        private readonly CheckBox _chkHideChanged;
+        private readonly CheckBox _chkHideUnmatched;
+        private readonly CheckBox _chkHideIdentical;
         private readonly ContextMenuStrip _mnuCreateReport;
         private readonly ToolTip _toolTip;
         private int _changedCount;
@@ -92,7 +98,13 @@ namespace Almevan.Shared.HL7.UI
             _mnuCreateReport = new ContextMenuStrip();
             _mnuCreateReport.Items.Add(new ToolStripMenuItem("PDF report...", null, (sender, e) => CreateReport_Clicked?.Invoke(this, new ObjectEventArgs(DocumentPackageType.PDF))) { Name = "mnuCreateReportPdf" });
             _mnuCreateReport.Items.Add(new ToolStripMenuItem("Excel report...", null, (sender, e) => CreateReport_Clicked?.Invoke(this, new ObjectEventArgs(DocumentPackageType.Spreadsheet))) { Name = "mnuCreateReportExcel" });
-            buttons.Controls.AddRange(new Control[] { _btnCompare, _btnRefresh, _btnOptions, _btnCreateReport });
+            _btnLoadConfiguration = new Button { Text = "Load configuration...", Name = "btnLoadConfiguration", AutoSize = true };
+            _btnSaveConfiguration = new Button { Text = "Save configuration...", Name = "btnSaveConfiguration", AutoSize = true };
+            _btnFilter = new Button { Text = "Filter...", Name = "btnFilter" };
+            _chkHideChanged = new CheckBox { Text = "Hide changed", AutoSize = true };
+            _chkHideUnmatched = new CheckBox { Text = "Hide unmatched", AutoSize = true };
+            _chkHideIdentical = new CheckBox { Text = "Hide identical", AutoSize = true };
+            buttons.Controls.AddRange(new Control[] { _btnCompare, _btnRefresh, _btnOptions, _btnFilter, _btnCreateReport, _btnLoadConfiguration, _btnSaveConfiguration, _chkHideChanged, _chkHideUnmatched, _chkHideIdentical });
 
             _lnkWarning = new LinkLabel { Dock = DockStyle.Top, Visible = false };
             _lblCounts = new Label { Dock = DockStyle.Bottom, AutoSize = false, Height = 20 };
@@ -110,6 +122,12 @@ namespace Almevan.Shared.HL7.UI
             _btnOptions.Click += (sender, e) => Options_Clicked?.Invoke(this, EventArgs.Empty);
             _btnRefresh.Click += (sender, e) => Refresh_Clicked?.Invoke(this, EventArgs.Empty);
             _btnCreateReport.Click += (sender, e) => _mnuCreateReport.Show(_btnCreateReport, new System.Drawing.Point(0, _btnCreateReport.Height));
+            _btnLoadConfiguration.Click += (sender, e) => LoadConfiguration_Clicked?.Invoke(this, EventArgs.Empty);
+            _btnSaveConfiguration.Click += (sender, e) => SaveConfiguration_Clicked?.Invoke(this, EventArgs.Empty);
+            _btnFilter.Click += (sender, e) => Filter_Clicked?.Invoke(this, EventArgs.Empty);
+            _chkHideChanged.CheckedChanged += (sender, e) => OnHideChanged(MessageComparedType.Changed, _chkHideChanged);
+            _chkHideUnmatched.CheckedChanged += (sender, e) => OnHideChanged(MessageComparedType.Unmatched, _chkHideUnmatched);
+            _chkHideIdentical.CheckedChanged += (sender, e) => OnHideChanged(MessageComparedType.Identical, _chkHideIdentical);
             _lnkWarning.LinkClicked += (sender, e) => MessageComparisonWarning_LinkClicked?.Invoke(this, EventArgs.Empty);
             _pagPages.Page_SelectionChanged += (sender, e) => Page_SelectionChanged?.Invoke(this, EventArgs.Empty);
 
@@ -182,11 +200,20 @@ namespace Almevan.Shared.HL7.UI
             set { _identicalCount = value; UpdateCounts(); }
         }
 
-        public bool HideChangedMessages { set { } }
+        public bool HideChangedMessages
+        {
+            set { _chkHideChanged.Checked = value; }
+        }
 
-        public bool HideUnmatchedMessages { set { } }
+        public bool HideUnmatchedMessages
+        {
+            set { _chkHideUnmatched.Checked = value; }
+        }
 
-        public bool HideIdenticalMessages { set { } }
+        public bool HideIdenticalMessages
+        {
+            set { _chkHideIdentical.Checked = value; }
+        }
 
         public bool Filtered { get; set; }
 
@@ -332,6 +359,11 @@ namespace Almevan.Shared.HL7.UI
                 SelectionIndex = _panComparisons.Controls.GetChildIndex(selected);
                 Messages_SelectionChanged?.Invoke(this, EventArgs.Empty);
             }
+        }
+
+        private void OnHideChanged(MessageComparedType type, CheckBox checkBox)
+        {
+            MessageComparedTypeAction_Clicked?.Invoke(this, new MessageComparedTypeActionEventArgs(type, checkBox.Checked ? MessageComparedTypeAction.Hide : MessageComparedTypeAction.Show));
         }
 
         private void UpdateCounts()

@@ -38,6 +38,7 @@ namespace Almevan.Shared.HL7.UI.Presentation
         private LimitReachedArguments _limitReachedArguments;
         private bool _loaded1;
         private bool _loaded2;
+        private readonly HashSet<MessageComparedType> _hiddenTypes = new HashSet<MessageComparedType>();
 
         #endregion
 
@@ -58,6 +59,11 @@ namespace Almevan.Shared.HL7.UI.Presentation
                     _view.Options_Clicked += View_Options_Clicked;
                     _view.CreateReport_Clicked += View_CreateReport_Clicked;
                     _view.Page_SelectionChanged += View_Page_SelectionChanged;
+                    _view.LoadConfiguration_Clicked += View_LoadConfiguration_Clicked;
+                    _view.SaveConfiguration_Clicked += View_SaveConfiguration_Clicked;
+                    _view.Filter_Clicked += View_Filter_Clicked;
+                    _view.MessageComparedTypeAction_Clicked += View_MessageComparedTypeAction_Clicked;
+                    _view.MessageComparison_Actions_Needed += View_MessageComparison_Actions_Needed;
 
                     _fileSelectorControlPresenter1 = _view.ShowFileSelectorControl1(ResourceUtil.GetResource(_resourceManager, "lblAddComparedMessagesHint"));
                     _fileSelectorControlPresenter1.LogReferenceSelection_Changed += FileSelectorControlPresenter1_LogReferenceSelection_Changed;
@@ -148,9 +154,49 @@ namespace Almevan.Shared.HL7.UI.Presentation
 
         private void View_Options_Clicked(object sender, EventArgs e)
         {
+            ShowOptions(MessageComparisonOptionsSection.None);
+        }
+
+        /// <summary>
+        /// Shows the options on their filter section.
+        /// </summary>
+        private void View_Filter_Clicked(object sender, EventArgs e)
+        {
+            ShowOptions(MessageComparisonOptionsSection.Filter);
+        }
+
+        /// <summary>
+        /// Hides or shows again the compared messages of a kind (changed, unmatched or identical).
+        /// </summary>
+        private void View_MessageComparedTypeAction_Clicked(object sender, MessageComparedTypeActionEventArgs e)
+        {
+            if ((e.Action == MessageComparedTypeAction.Hide && _hiddenTypes.Add(e.MessageComparedType)) || (e.Action == MessageComparedTypeAction.Show && _hiddenTypes.Remove(e.MessageComparedType)))
+            {
+                _view.HideChangedMessages = _hiddenTypes.Contains(MessageComparedType.Changed);
+                _view.HideUnmatchedMessages = _hiddenTypes.Contains(MessageComparedType.Unmatched);
+                _view.HideIdenticalMessages = _hiddenTypes.Contains(MessageComparedType.Identical);
+                DisplayComparisons();
+            }
+        }
+
+        /// <summary>
+        /// Offers, on a compared pair of messages, its transformation window (both messages as trees, with their differences).
+        /// </summary>
+        private void View_MessageComparison_Actions_Needed(object sender, MessageComparisonActionsNeededEventArgs e)
+        {
+            e.TextSelectionActionsNeededArgs.Actions.Add(new MenuEntry
+            {
+                DisplayName = ResourceUtil.GetResource(_resourceManager, "lblMessageGapAnalysisMessageComparisonActionTransformation"),
+                Value = e.HL7MessageComparisonEntry,
+                EventHandler = args => _view.ShowMessageGapAnalysisTransformation(args.MenuEntry.Value as HL7MessageComparisonEntry)
+            });
+        }
+
+        private void ShowOptions(MessageComparisonOptionsSection section)
+        {
             try
             {
-                MessageGapAnalysisOptionPresenter presenter = _view.ShowMessageGapAnalysisOption(new MessageGapAnalysisConfigModel(_config), MessageComparisonOptionsSection.None);
+                MessageGapAnalysisOptionPresenter presenter = _view.ShowMessageGapAnalysisOption(new MessageGapAnalysisConfigModel(_config), section);
                 if (presenter != null)
                 {
                     presenter.Option_Changed += (s, args) =>
@@ -226,6 +272,71 @@ namespace Almevan.Shared.HL7.UI.Presentation
             DisplayPage();
         }
 
+        /// <summary>
+        /// Reads the options from a message comparison configuration file (the file the consoles read with -cfg).
+        /// </summary>
+        private void View_LoadConfiguration_Clicked(object sender, EventArgs e)
+        {
+            try
+            {
+                OpenDialogResult result = _view.ShowLocalOpenDialog(new OpenSaveLibraryItemModel
+                {
+                    Title = ResourceUtil.GetResource(_resourceManager, "ttlMessageGapAnalysisControlPresenter_LoadMessageComparisonConfiguration"),
+                    Filter = DocumentPackageType.Xml
+                });
+                if (result == null || string.IsNullOrEmpty(result.LocalFullName))
+                {
+                    return;
+                }
+
+                MessageComparisonConfiguration configuration = MessageComparisonConfigurationUtil.LoadMessageComparisonConfiguration(result.LocalFullName, args => _view.ShowWarning(new WarningMessage(
+                    ResourceUtil.GetResource(_resourceManager, "ttlMessageGapAnalysisControl_MessageComparisonConfigurationUnknownVersion"),
+                    ResourceUtil.GetResource(_resourceManager, "lblMessageGapAnalysisControl_MessageComparisonConfigurationUnknownVersion"))));
+                if (configuration != null)
+                {
+                    _config = new MessageGapAnalysisConfigModel(_config)
+                    {
+                        IgnoreEmptyFields = configuration.IgnoreEmptyFields,
+                        IgnoreWhiteSpace = configuration.IgnoreWhiteSpace,
+                        CaseSensitiveComparison = configuration.CaseSensitiveComparison,
+                        CompareSegmentPosition = configuration.CompareSegmentPosition,
+                        CompareMessageByType = configuration.CompareMessageBy,
+                        MaximumDifferencesEnabled = configuration.MaximumDifferencesCount > 0,
+                        MaximumDifferencesCount = configuration.MaximumDifferencesCount,
+                        MessageComparisonIdentification = new HL7MessageComparisonIdentificationModel(configuration.MessageComparisonIdentification),
+                        MessageComparisonFilter = new HL7MessageComparisonFilterModel(configuration.MessageComparisonFilter)
+                    };
+                    _view.RefreshNeeded = _comparisonEntries.Count > 0;
+                }
+            }
+            catch (Exception ex)
+            {
+                ManageException(ErrorType.ErrorTechnical, ex);
+            }
+        }
+
+        /// <summary>
+        /// Writes the options to a message comparison configuration file.
+        /// </summary>
+        private void View_SaveConfiguration_Clicked(object sender, EventArgs e)
+        {
+            try
+            {
+                SaveDialogResult result = _view.ShowLocalSaveDialog(
+                    ResourceUtil.GetResource(_resourceManager, "ttlMessageGapAnalysisControlPresenter_SaveMessageComparisonConfiguration"),
+                    DocumentPackageType.Xml,
+                    ResourceUtil.GetResource(_resourceManager, "lblMessageGapAnalysisControlPresenter_SaveMessageComparisonConfiguration"));
+                if (result != null && !string.IsNullOrEmpty(result.LocalFullName))
+                {
+                    MessageComparisonConfigurationUtil.SaveMessageComparisonConfiguration(result.LocalFullName, CreateComparisonConfiguration());
+                }
+            }
+            catch (Exception ex)
+            {
+                ManageException(ErrorType.ErrorTechnical, ex);
+            }
+        }
+
         #endregion
 
         #region Private methods
@@ -257,18 +368,7 @@ namespace Almevan.Shared.HL7.UI.Presentation
 
         private void Compare(List<Message.Message> messages1, List<Message.Message> messages2)
         {
-            MessageComparisonConfiguration configuration = new MessageComparisonConfiguration
-            {
-                IgnoreEmptyFields = _config.IgnoreEmptyFields,
-                IgnoreWhiteSpace = _config.IgnoreWhiteSpace,
-                CaseSensitiveComparison = _config.CaseSensitiveComparison,
-                CompareSegmentPosition = _config.CompareSegmentPosition,
-                CompareMessageBy = _config.CompareMessageByType,
-                MaximumDifferencesCount = _config.MaximumDifferencesEnabled ? _config.MaximumDifferencesCount : 0,
-                MessageComparisonIdentification = _config.MessageComparisonIdentification.GetObjectFromModel(),
-                MessageComparisonFilter = _config.MessageComparisonFilter.GetObjectFromModel()
-            };
-
+            MessageComparisonConfiguration configuration = CreateComparisonConfiguration();
             var entries = new List<HL7MessageComparisonEntry>();
             var results = new List<MessageComparisonResult>();
             _limitReachedArguments = null;
@@ -299,6 +399,24 @@ namespace Almevan.Shared.HL7.UI.Presentation
             _view.RightMessageQuantity = messages2.Count;
             _view.RefreshNeeded = false;
             DisplayComparisons();
+        }
+
+        /// <summary>
+        /// Gets the configuration of the comparison from the options.
+        /// </summary>
+        private MessageComparisonConfiguration CreateComparisonConfiguration()
+        {
+            return new MessageComparisonConfiguration
+            {
+                IgnoreEmptyFields = _config.IgnoreEmptyFields,
+                IgnoreWhiteSpace = _config.IgnoreWhiteSpace,
+                CaseSensitiveComparison = _config.CaseSensitiveComparison,
+                CompareSegmentPosition = _config.CompareSegmentPosition,
+                CompareMessageBy = _config.CompareMessageByType,
+                MaximumDifferencesCount = _config.MaximumDifferencesEnabled ? _config.MaximumDifferencesCount : 0,
+                MessageComparisonIdentification = _config.MessageComparisonIdentification.GetObjectFromModel(),
+                MessageComparisonFilter = _config.MessageComparisonFilter.GetObjectFromModel()
+            };
         }
 
         /// <summary>
@@ -388,6 +506,15 @@ namespace Almevan.Shared.HL7.UI.Presentation
             return adapter.GetSpecificationDefinition(_config.ReferenceSpecificationId);
         }
 
+        private static MessageComparedType GetComparedType(HL7MessageComparisonEntry entry)
+        {
+            if (entry.Message1 == null || entry.Message2 == null)
+            {
+                return MessageComparedType.Unmatched;
+            }
+            return entry.Differences == null || entry.Differences.Count == 0 ? MessageComparedType.Identical : MessageComparedType.Changed;
+        }
+
         private void DisplayComparisons()
         {
             int unmatched = _comparisonEntries.Count(entry => entry.Message1 == null || entry.Message2 == null);
@@ -395,19 +522,24 @@ namespace Almevan.Shared.HL7.UI.Presentation
             _view.UnmatchedMessagesCount = unmatched;
             _view.IdenticalMessagesCount = identical;
             _view.ChangedMessagesCount = _comparisonEntries.Count - unmatched - identical;
-            _view.DisplayedMessagesCount = _comparisonEntries.Count;
+            _view.DisplayedMessagesCount = GetDisplayedEntries().Count;
             _view.CreateReportEnabled = _comparisonEntries.Count > 0;
 
-            _view.TotalPage = Math.Max(1, (_comparisonEntries.Count + PAGE_SIZE - 1) / PAGE_SIZE);
+            _view.TotalPage = Math.Max(1, (GetDisplayedEntries().Count + PAGE_SIZE - 1) / PAGE_SIZE);
             _view.PageVisible = _view.TotalPage > 1;
             _view.CurrentPage = 1;
             DisplayPage();
         }
 
+        private List<HL7MessageComparisonEntry> GetDisplayedEntries()
+        {
+            return _comparisonEntries.Where(entry => !_hiddenTypes.Contains(GetComparedType(entry))).ToList();
+        }
+
         private void DisplayPage()
         {
             int page = Math.Max(1, _view.CurrentPage);
-            _view.AddMessageComparisons(_comparisonEntries.Skip((page - 1) * PAGE_SIZE).Take(PAGE_SIZE).ToList());
+            _view.AddMessageComparisons(GetDisplayedEntries().Skip((page - 1) * PAGE_SIZE).Take(PAGE_SIZE).ToList());
         }
 
         #endregion

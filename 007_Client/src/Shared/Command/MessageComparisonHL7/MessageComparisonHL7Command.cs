@@ -114,7 +114,7 @@ Source files     : The documents to Convert (can also be folders).
 
 		private MessageComparisonConfiguration CreateDefaultMessageComparisonConfiguration () {
 			MessageComparisonConfiguration messageComparisonConfiguration = new MessageComparisonConfiguration {
-				CompareMessageBy = CompareMessageByType.MessageStreamPosition,
+				CompareMessageBy = CompareMessageByType.Position,
 				IgnoreEmptyFields = false,
 				CaseSensitiveComparison = true,
 				CompareSegmentPosition = true,
@@ -179,14 +179,14 @@ Source files     : The documents to Convert (can also be folders).
 		}
 
 		private void CompareMessages(List<IMessage> messages1, List<IMessage> messages2, MessageComparisonConfiguration messageComparisonConfiguration, MessageComparisonReportArgs messageComparisonReportArgs, Action<MessageComparisonResult> compareMessagesListsProgressHandler) {
-			if (messageComparisonConfiguration.CompareMessageBy == CompareMessageByType.MessageStreamPosition) {
+			if (messageComparisonConfiguration.CompareMessageBy == CompareMessageByType.Position) {
 				_hl7MessageComparatorAdapter.CompareMessagesListsByPosition (
 					messages1,
 					messages2,
 					messageComparisonConfiguration,
 					compareMessagesListsProgressHandler,
 					x => LimitReachedHandler (x, messageComparisonConfiguration, messageComparisonReportArgs));
-			} else if (messageComparisonConfiguration.CompareMessageBy == CompareMessageByType.MessageIdentifier) {
+			} else if (messageComparisonConfiguration.CompareMessageBy == CompareMessageByType.Field) {
 				_hl7MessageComparatorAdapter.CompareMessagesListsByFields (
 					messages1,
 					messages2,
@@ -212,7 +212,7 @@ Source files     : The documents to Convert (can also be folders).
 			}
 
 			if (messageComparisonResult.Differences.IsNotEmpty()) {
-				MessageComparisonReportEntry entry = messageComparisonConfiguration.CompareMessageBy == CompareMessageByType.MessageIdentifier ?
+				MessageComparisonReportEntry entry = messageComparisonConfiguration.CompareMessageBy == CompareMessageByType.Field ?
 						new MessageComparisonReportEntry (messageComparisonResult.MessageIdentifier, messageComparisonResult.Differences) :
 						new MessageComparisonReportEntry (messageComparisonResult.ProgessionIndex, messageComparisonResult.Differences);
 				addDifferentMessagesToReportAction(entry);
