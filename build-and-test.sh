@@ -12,7 +12,7 @@ cp -u "$HOME"/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/* tests/Alm
 results="$(mktemp -d)"
 status=0
 # A runner that ends without its results (Mono's X11 driver now and then deadlocks a form shown from a second thread,
-# as ProgressIcon is, or libgdiplus crashes drawing text on two threads at once) runs its class again, up to two more
+# as ProgressIcon is, or libgdiplus crashes drawing text on two threads at once) runs its class again, up to four more
 # times; a test that fails is not run again.
 run_class() {
     timeout 120 xvfb-run -a mono tests/Almevan.Tests/bin/xunit.console.exe tests/Almevan.Tests/bin/Almevan.Tests.dll \
@@ -20,7 +20,7 @@ run_class() {
 }
 for class in $(grep -ho "public class [A-Za-z0-9]*Tests\b" tests/Almevan.Tests/*.cs | awk '{print $3}' | sort -u); do
     run_class "$class" && continue
-    for attempt in 2 3; do
+    for attempt in 2 3 4 5; do
         [ -f "$results/$class.xml" ] && break
         echo "$class did not finish; running it again"
         run_class "$class" && continue 2

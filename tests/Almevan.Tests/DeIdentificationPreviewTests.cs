@@ -41,9 +41,9 @@ namespace Almevan.Tests
                     form.Controls.Add(control);
                     form.Show();
 
-                    MenuItems(control.Controls.OfType<MenuStrip>().Single().Items).Single(item => item.Name == "mnuMenuFileOpenDefaultDeIdentificationSettings").PerformClick();
+                    DialogWatcher.MenuItems(control.Controls.OfType<MenuStrip>().Single().Items).Single(item => item.Name == "mnuMenuFileOpenDefaultDeIdentificationSettings").PerformClick();
                     // The log loads in the background and reports back to this thread, as under Application.Run.
-                    var context = new PostedCallbacks();
+                    var context = new TestThreadContext();
                     WindowsFormsSynchronizationContext.AutoInstall = false;
                     SynchronizationContext.SetSynchronizationContext(context);
                     presenter.OpenLog(new OpenSaveEntry(new FileInfo(logPath)));
@@ -74,44 +74,6 @@ namespace Almevan.Tests
                 WindowsFormsSynchronizationContext.AutoInstall = true;
                 SynchronizationContext.SetSynchronizationContext(testContext);
                 Directory.Delete(root, true);
-            }
-        }
-
-        /// <summary>
-        /// Runs what background work posts back on the test's thread.
-        /// </summary>
-        private class PostedCallbacks : SynchronizationContext
-        {
-            private readonly ConcurrentQueue<KeyValuePair<SendOrPostCallback, object>> _posted = new ConcurrentQueue<KeyValuePair<SendOrPostCallback, object>>();
-
-            public override void Post(SendOrPostCallback d, object state)
-            {
-                _posted.Enqueue(new KeyValuePair<SendOrPostCallback, object>(d, state));
-            }
-
-            public void RunPosted()
-            {
-                KeyValuePair<SendOrPostCallback, object> posted;
-                while (_posted.TryDequeue(out posted))
-                {
-                    posted.Key(posted.Value);
-                }
-            }
-        }
-
-        private static IEnumerable<ToolStripItem> MenuItems(ToolStripItemCollection items)
-        {
-            foreach (ToolStripItem item in items)
-            {
-                yield return item;
-                var menuItem = item as ToolStripMenuItem;
-                if (menuItem != null)
-                {
-                    foreach (ToolStripItem child in MenuItems(menuItem.DropDownItems))
-                    {
-                        yield return child;
-                    }
-                }
             }
         }
     }

@@ -51,5 +51,24 @@ namespace Almevan.Tests
                 }
             }
         }
+
+        /// <summary>
+        /// Gets the items of a menu and of all its sub-menus.
+        /// </summary>
+        public static IEnumerable<ToolStripItem> MenuItems(ToolStripItemCollection items)
+        {
+            foreach (ToolStripItem item in items)
+            {
+                yield return item;
+                var menuItem = item as ToolStripMenuItem;
+                if (menuItem != null)
+                {
+                    foreach (ToolStripItem child in MenuItems(menuItem.DropDownItems))
+                    {
+                        yield return child;
+                    }
+                }
+            }
+        }
     }
 }

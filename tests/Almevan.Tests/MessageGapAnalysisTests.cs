@@ -149,28 +149,6 @@ namespace Almevan.Tests
             Assert.True(condition(), string.Join(" | ", dialogs.Closed));
         }
 
-        /// <summary>
-        /// Runs what background work posts back on the test's thread (Mono's WindowsFormsSynchronizationContext posts
-        /// to the first thread that made a control).
-        /// </summary>
-        private class TestThreadContext : SynchronizationContext
-        {
-            private readonly ConcurrentQueue<KeyValuePair<SendOrPostCallback, object>> _posted = new ConcurrentQueue<KeyValuePair<SendOrPostCallback, object>>();
-
-            public override void Post(SendOrPostCallback d, object state)
-            {
-                _posted.Enqueue(new KeyValuePair<SendOrPostCallback, object>(d, state));
-            }
-
-            public void RunPosted()
-            {
-                KeyValuePair<SendOrPostCallback, object> posted;
-                while (_posted.TryDequeue(out posted))
-                {
-                    posted.Key(posted.Value);
-                }
-            }
-        }
     }
 
     /// <summary>
