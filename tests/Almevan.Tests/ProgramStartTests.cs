@@ -9,7 +9,8 @@ using ApplicationContext = Almevan.Shared.ApplicationContext;
 namespace Almevan.Tests
 {
     /// <summary>
-    /// The programs started as Program starts them, with no licence: each stops at its registration step.
+    /// The programs started as Program starts them, with no licence: each stops at its registration step, a dialog the
+    /// user can read and fill.
     /// </summary>
     [Collection(FormsCollection.Name)]
     public class ProgramStartTests
@@ -81,22 +82,33 @@ namespace Almevan.Tests
         }
 
         /// <summary>
-        /// Runs the main form as Program does; the user cancels the registration dialog when it opens.
-        /// Returns whether the dialog opened.
+        /// Runs the main form as Program does; the user cancels the registration dialog when it opens, after checking
+        /// that it shows its texts, fields and buttons apart, filled by its presenter (the machine id) and with
+        /// Activate disabled while the e-mail is empty. Returns whether the dialog opened.
         /// </summary>
         private static bool RunUntilRegistrationCancelled(Form form)
         {
             bool registrationShown = false;
             string timedOut = null;
+            var problems = new System.Collections.Generic.List<string>();
             DateTime end = DateTime.Now.AddSeconds(30);
             using (var timer = new Timer { Interval = 200 })
             {
                 timer.Tick += (sender, e) =>
                 {
                     Registration registration = Application.OpenForms.OfType<Registration>().FirstOrDefault();
-                    if (registration != null)
+                    if (registration != null && registration.Visible && !registrationShown)
                     {
                         registrationShown = true;
+                        problems.AddRange(FormLayout.Problems(registration, true));
+                        if (registration.Controls.Find("btnActivate", true).Single().Enabled)
+                        {
+                            problems.Add("Activate is enabled while the e-mail is empty");
+                        }
+                        if (string.IsNullOrEmpty(registration.Controls.Find("txtLocalMachineId", true).Single().Text))
+                        {
+                            problems.Add("the dialog shows no machine id: its presenter did not register");
+                        }
                         registration.Close();
                     }
                     else if (DateTime.Now > end)
@@ -114,6 +126,7 @@ namespace Almevan.Tests
                 Application.Run(form);
             }
             Assert.True(timedOut == null, timedOut);
+            Assert.True(problems.Count == 0, string.Join(Environment.NewLine, problems));
             return registrationShown;
         }
     }

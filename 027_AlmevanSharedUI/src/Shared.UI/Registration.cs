@@ -60,7 +60,7 @@ namespace Almevan.Shared.UI
         {
             _presenter = presenter;
             InitializeComponent();
-            Activated += View_Load;
+            Load += View_Load;
         }
 
         #endregion Constructors
@@ -69,7 +69,7 @@ namespace Almevan.Shared.UI
 
         private void View_Load(object sender, EventArgs e)
         {
-            Activated -= View_Load;
+            Load -= View_Load;
             _presenter.RegisterView(this, Resource.ResourceManager);
         }
 
