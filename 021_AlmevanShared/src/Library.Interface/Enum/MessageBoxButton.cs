@@ -19,9 +19,9 @@ namespace Almevan.Shared
         CancelRetry,
         CancelYesNo,
         NoYesCancel,
-        Ok,
-        OkCancel,
         SaveOverwriteSaveAs,
-        YesNoDontSave
+        YesNoDontSave,
+        Ok = OK,
+        OkCancel = OKCancel
     }
 }
