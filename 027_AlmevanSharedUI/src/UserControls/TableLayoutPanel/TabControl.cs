@@ -312,6 +312,16 @@ namespace Almevan.Shared.UI
         #region Overrides
 
         /// <summary>
+        /// Lay the pages out once the control exists: a size given while its layout was suspended (as the designer code
+        /// does) leaves the pages unsized under Mono, which lays out a plain control only when its size changes again.
+        /// </summary>
+        protected override void OnCreateControl()
+        {
+            base.OnCreateControl();
+            PerformLayout();
+        }
+
+        /// <summary>
         /// A new page is hidden unless it is the first one, which becomes the selected page.
         /// </summary>
         protected override void OnControlAdded(ControlEventArgs e)
