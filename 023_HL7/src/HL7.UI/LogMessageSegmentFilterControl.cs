@@ -25,6 +25,7 @@ namespace Almevan.Shared.HL7.UI
         private readonly CheckBox _chkLowMemoryUsageMode;
         private readonly Panel _panLog;
         private FilesModel _files;
+        private LogMessageSegmentFilterModel _logMessageSegmentFilter;
         private Dictionary<string, List<Message.Message>> _messages;
         private Dictionary<string, List<MessageSegmentPair>> _segments;
         private Dictionary<string, List<MessagePointer>> _messagePointers;
@@ -105,7 +106,27 @@ namespace Almevan.Shared.HL7.UI
 
         public LogFilterSelectionModel LogFilterSelection { get; set; }
 
-        public LogMessageSegmentFilterModel LogMessageSegmentFilter { get; set; }
+        /// <summary>
+        /// Gets or sets the filter; setting it lists its message types and segment names.
+        /// </summary>
+        public LogMessageSegmentFilterModel LogMessageSegmentFilter
+        {
+            get { return _logMessageSegmentFilter; }
+            set
+            {
+                _logMessageSegmentFilter = value;
+                if (value != null && value.MessagePointers != null)
+                {
+                    MessagePointers = value.MessagePointers;
+                    SegmentPointers = value.SegmentPointers;
+                }
+                else if (value != null)
+                {
+                    Messages = value.Messages;
+                    Segments = value.Segments;
+                }
+            }
+        }
 
         public bool LogEnabled
         {

@@ -118,6 +118,7 @@ namespace Almevan.Shared.HL7.UI
             _cboDataAccessConnections.SelectionChangeCommitted += (sender, e) => DataAccessConnection_SelectionChanged?.Invoke(this, EventArgs.Empty);
             _lstFiles.DragEnter += (sender, e) => e.Effect = DragDropEffects.Copy;
             _lstFiles.DragDrop += (sender, e) => Add_Drop?.Invoke(this, new DataObjectEventArgs(e.Data));
+            Files = new FilesModel();
 
             _presenter.RegisterView(this, Resources.Resource.ResourceManager);
         }
@@ -206,6 +207,7 @@ namespace Almevan.Shared.HL7.UI
                 if (_dataAccessConnections != null)
                 {
                     _cboDataAccessConnections.Items.AddRange(_dataAccessConnections.Cast<object>().ToArray());
+                    _cboDataAccessConnections.SelectedItem = _dataAccessConnections.FirstOrDefault();
                 }
             }
         }

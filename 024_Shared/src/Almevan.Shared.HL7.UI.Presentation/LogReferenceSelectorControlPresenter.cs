@@ -752,8 +752,8 @@ namespace Almevan.Shared.HL7.UI.Presentation
                     _view.HideLoadingIcon();
                     if (library != null)
                     {
-                        _view.ReferenceDocumentSelectionTree.CreateTree(library, libraryPreferences, DocumentPackageType.HL7XmlSpecification);
-                        _view.QueryDocumentSelectionTree.CreateTree(library, libraryPreferences, DocumentPackageType.HL7XmlSpecification);
+                        _view.ReferenceDocumentSelectionTree.CreateTree(library, libraryPreferences, DocumentPackageType.HL7);
+                        _view.QueryDocumentSelectionTree.CreateTree(library, libraryPreferences, DocumentPackageType.HL7);
                     }
                 }
                 catch (GenericException gex)

@@ -11,9 +11,11 @@ namespace Almevan.Shared.HL7.UI.Presentation
         SpecificationVsSpecificationOrFile,
         SpecificationVsFileOrSpecification,
         MessagesVsMessages,
-        xml,
-        OpenedFiles,
         CurrentLog,
+
+        // Cloak's and Pinpoint's log, of files or a database
+        xml = FileOrDatabase,
+        OpenedFiles = FileOrDatabase,
 
         // Names of older gap-analysis files (read by their readers): the same two sides under earlier names
         Profile = Specification,

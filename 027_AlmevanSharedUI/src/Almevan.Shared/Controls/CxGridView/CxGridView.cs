@@ -1993,7 +1993,7 @@ namespace Almevan.Shared.UI
                 var packageType = DocumentPackageTypeUtil.GetDocumentPackageTypeFromName(saveResult.LocalFullName);
                 switch (packageType)
                 {
-                    case DocumentPackageType.Excel:
+                    case DocumentPackageType.Spreadsheet:
                         {
                             var excelML = new ExportToExcelML(this);
                             excelML.HiddenRowOption = HiddenOption.Excluded;

@@ -1,7 +1,9 @@
 using System;
+using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
 using System.Resources;
+using Almevan.Shared.HL7.Specification;
 using Almevan.Shared.UI.Presentation;
 
 namespace Almevan.Shared.HL7.UI.Presentation
@@ -26,6 +28,11 @@ namespace Almevan.Shared.HL7.UI.Presentation
         /// Occurs when the chosen elements change; gives the enabled ones.
         /// </summary>
         public event EventHandler<DataDistributionFieldsChangedEventArgs> Fields_Changed;
+
+        /// <summary>
+        /// Occurs when the user adds an element.
+        /// </summary>
+        public event EventHandler<EventArgs> AddField_Clicked;
 
         #endregion
 
@@ -66,6 +73,18 @@ namespace Almevan.Shared.HL7.UI.Presentation
             }
         }
 
+        /// <summary>
+        /// Offers the segments of the log shown and of its specification to choose the elements in.
+        /// </summary>
+        /// <param name="segmentNames">Segments of the log.</param>
+        /// <param name="specificationDefinition">Specification of the log; null when there is none.</param>
+        public void DisplayData(HashSet<string> segmentNames, SpecificationDefinition specificationDefinition)
+        {
+            _view.DataDistributionFields.SegmentNames = segmentNames;
+            _view.DataDistributionFields.SpecificationDefinition = specificationDefinition;
+            _view.DataDistributionFields = _view.DataDistributionFields;
+        }
+
         #endregion
 
         #region View events
@@ -97,6 +116,7 @@ namespace Almevan.Shared.HL7.UI.Presentation
                 Field = 1,
                 SpecificationDefinition = _view.DataDistributionFields.SpecificationDefinition
             });
+            AddField_Clicked?.Invoke(this, e);
         }
 
         private void View_CheckAllFields_Clicked(object sender, CheckAllClickedEventArgs e)

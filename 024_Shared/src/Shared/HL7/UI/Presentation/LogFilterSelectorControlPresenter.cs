@@ -24,6 +24,9 @@ namespace Almevan.Shared.HL7.UI.Presentation
         private LogMessageSegmentFilterControlPresenter _segmentFilterPresenter;
         private LogDataFilterControlPresenter _dataFilterPresenter;
         private LogDataOrderControlPresenter _dataOrderPresenter;
+        private DataDistributionFieldsControlPresenter _dataDistributionFieldsPresenter;
+        private LogDataDistributionControlPresenter _dataDistributionPresenter;
+        private IList<DataDistributionFieldModel> _dataDistributionFields = new List<DataDistributionFieldModel>();
 
         /// <summary>
         /// True while a log is being shown in the panels: the files it adds to the file list need no reload.
@@ -101,6 +104,8 @@ namespace Almevan.Shared.HL7.UI.Presentation
                     _segmentFilterPresenter = _view.ShowLogMessageSegmentFilterControl();
                     _dataFilterPresenter = _view.ShowLogDataFilterControl();
                     _dataOrderPresenter = _view.ShowLogDataOrderControl();
+                    _dataDistributionFieldsPresenter = _view.ShowDataDistributionFieldsControl();
+                    _dataDistributionPresenter = _view.ShowLogDataDistribution();
 
                     _segmentFilterPresenter.Filter_SelectionChanged += SegmentFilterPresenter_Filter_SelectionChanged;
                     _dataFilterPresenter.Filter_SelectionChanged += DataFilterPresenter_Filter_SelectionChanged;
@@ -112,6 +117,8 @@ namespace Almevan.Shared.HL7.UI.Presentation
                     _segmentFilterPresenter.ReloadLog_Required += SegmentFilterPresenter_ReloadLog_Required;
                     _dataFilterPresenter.AddFilter_Clicked += DataFilterPresenter_AddFilter_Clicked;
                     _dataOrderPresenter.AddOrder_Clicked += DataOrderPresenter_AddOrder_Clicked;
+                    _dataDistributionFieldsPresenter.Fields_Changed += DataDistributionFieldsPresenter_Fields_Changed;
+                    _dataDistributionFieldsPresenter.AddField_Clicked += DataDistributionFieldsPresenter_AddField_Clicked;
 
                     _view.ApplyChanges_Clicked += View_ApplyChanges_Clicked;
                     _view.Previous_Clicked += View_Previous_Clicked;
@@ -175,6 +182,11 @@ namespace Almevan.Shared.HL7.UI.Presentation
                 {
                     _dataOrderPresenter.UnregisterView();
                 }
+            }
+            if (_dataDistributionFieldsPresenter != null)
+            {
+                _dataDistributionFieldsPresenter.Fields_Changed -= DataDistributionFieldsPresenter_Fields_Changed;
+                _dataDistributionFieldsPresenter.AddField_Clicked -= DataDistributionFieldsPresenter_AddField_Clicked;
             }
             if (_messageListPresenter != null)
             {
@@ -719,12 +731,61 @@ namespace Almevan.Shared.HL7.UI.Presentation
                     _view.UpdateSelectedMessageNumber(pointers.Count, total);
                     OnSaveResultEnabled_Changed(pointers.Count > 0);
                 }
+                _dataDistributionFieldsPresenter.DisplayData(selection.SegmentNames, selection.ReferenceSpecificationDefinition);
+                DisplayDataDistribution();
                 FilterSelection_Changed?.Invoke(this, new LogFilterSelectionEventArgs(selection));
             }
             catch (Exception ex)
             {
                 ManageException(ErrorType.Functionnal, ex);
             }
+        }
+
+        /// <summary>
+        /// The chosen elements changed: their values are counted again.
+        /// </summary>
+        private void DataDistributionFieldsPresenter_Fields_Changed(object sender, DataDistributionFieldsChangedEventArgs e)
+        {
+            try
+            {
+                _dataDistributionFields = e.Fields;
+                DisplayDataDistribution();
+            }
+            catch (Exception ex)
+            {
+                ManageException(ErrorType.Functionnal, ex);
+            }
+        }
+
+        /// <summary>
+        /// Shows in the data distribution tab how often each combination of values of the chosen elements occurs in the
+        /// messages listed: one combination per message, or per occurrence of the segments of the elements.
+        /// </summary>
+        private void DisplayDataDistribution()
+        {
+            LogDataOrderModel order = _dataOrderPresenter.GetData();
+            var distribution = new LogDataDistributionModel { Fields = _dataDistributionFields.ToList() };
+            foreach (Message.Message message in order != null && order.SelectedMessages != null ? order.SelectedMessages : new List<Message.Message>())
+            {
+                var values = new DataDistributionGroupValue(distribution.Fields);
+                foreach (DataDistributionFieldModel field in distribution.Fields)
+                {
+                    foreach (Segment segment in message.Segments.Where(segment => segment.Name == field.Segment))
+                    {
+                        values.GetSpecificValue(field, segment).Values.Add(segment.GetElementValue(field.FieldValue, field.ComponentValue, field.SubComponentValue, message.FieldDelimiter, message.CharacterEncoding));
+                    }
+                }
+                foreach (DataDistributionEntry entry in values.GetAllPossibleEntries())
+                {
+                    int count;
+                    distribution.Dictionary.TryGetValue(entry, out count);
+                    distribution.Dictionary[entry] = count + 1;
+                    distribution.Entries.Add(entry);
+                }
+                distribution.NumberOfMessage++;
+            }
+            distribution.TotalCount = distribution.Entries.Count;
+            _dataDistributionPresenter.DisplayData(distribution);
         }
 
         #endregion
@@ -759,6 +820,11 @@ namespace Almevan.Shared.HL7.UI.Presentation
         private void DataOrderPresenter_AddOrder_Clicked(object sender, EventArgs e)
         {
             AddOrder_Clicked?.Invoke(this, e);
+        }
+
+        private void DataDistributionFieldsPresenter_AddField_Clicked(object sender, EventArgs e)
+        {
+            AddField_Clicked?.Invoke(this, e);
         }
 
         private void View_ImportSearchAndFilterRules_Clicked(object sender, EventArgs e)
