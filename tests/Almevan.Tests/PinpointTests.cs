@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using Almevan.Shared;
@@ -288,7 +289,59 @@ namespace Almevan.Tests
         }
 
         [Fact]
-        public void SearchAndFilter_LogFromPostgreSqlQuery_ListsTheMessagesTheQueryReturns()
+        public void SearchAndFilter_OpenTwoLogFilesInTheSelectorThenOpenItAgain_ListsTheirMessagesEachTime()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "pinpoint-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            string[] logPaths = { Path.Combine(folder, "adt1.hl7"), Path.Combine(folder, "adt2.hl7") };
+            File.WriteAllText(logPaths[0], LOG);
+            File.WriteAllText(logPaths[1], LOG.Replace("|100", "|200"));
+
+            SynchronizationContext previousContext = SynchronizationContext.Current;
+            var context = new PumpedSynchronizationContext();
+            var form = new Form();
+            try
+            {
+                var presenter = new LogFilterSelectorControlPresenter();
+                form.Controls.Add(new LogFilterSelectorControl(presenter) { SaveResultVisible = true, ShowDataDistribution = true, Dock = DockStyle.Fill });
+                form.Show();
+                WindowsFormsSynchronizationContext.AutoInstall = false;
+                SynchronizationContext.SetSynchronizationContext(context);
+                LogFilterSelectionModel shown = null;
+                presenter.FilterSelection_Changed += (sender, e) => shown = e.LogFilterSelection;
+                LogFilterSelectionModel selection = CreateSelection();
+                presenter.DisplayData(selection, false);
+
+                using (var watcher = new DialogWatcher(f => f == form || f is HL7ReferenceSelector))
+                {
+                    // File > Open: the two logs dropped on the selector's file list, which offers Next.
+                    OpenLog(presenter, form, selection, selector =>
+                    {
+                        Drop(DialogWatcher.Descendants(selector).OfType<ListBox>().Single(), logPaths);
+                        Assert.True(selector.NextEnabled);
+                    });
+                    context.PumpUntil(() => shown != null && shown.LogDataOrder.SelectedMessages.Count == 6 || watcher.Closed.Count > 0);
+
+                    // File > Open again: the selector lists the files of the log shown and reads them again.
+                    shown = null;
+                    OpenLog(presenter, form, selection, selector => Assert.Equal(logPaths, DialogWatcher.Descendants(selector).OfType<ListBox>().Single().Items.Cast<string>().ToArray()));
+                    context.PumpUntil(() => shown != null && shown.LogDataOrder.SelectedMessages.Count == 6 || watcher.Closed.Count > 0);
+                    Assert.True(watcher.Closed.Count == 0, string.Join(" | ", watcher.Closed));
+                }
+                Assert.Equal(new[] { "1001", "1002", "1003", "2001", "2002", "2003" }, shown.LogDataOrder.SelectedMessages.Select(message => message.GetFieldFirstValue("PID", 3)).OrderBy(id => id).ToArray());
+            }
+            finally
+            {
+                Application.OpenForms.OfType<HL7ReferenceSelector>().ToList().ForEach(dialog => dialog.Dispose());
+                form.Dispose();
+                WindowsFormsSynchronizationContext.AutoInstall = true;
+                SynchronizationContext.SetSynchronizationContext(previousContext);
+                Directory.Delete(folder, true);
+            }
+        }
+
+        [Fact]
+        public void SearchAndFilter_LogFromPostgreSqlQueryChosenInTheSelector_ListsTheMessagesTheQueryReturns()
         {
             using (var database = new PostgreSqlServer())
             {
@@ -301,6 +354,7 @@ namespace Almevan.Tests
                 var dataAccessConnection = new DataAccessConnection("Messages of hl7log", Almevan.Connectors.Util.DataImporterUtil.CustomDataAccessProviderName);
                 dataAccessConnection.SetParameterValue("DatabaseConnectionName", databaseConnection.Name, true, false);
                 dataAccessConnection.SetParameterValue("Query", "SELECT content FROM messages WHERE content LIKE '%SMITH%' ORDER BY id", true, false);
+                ApplicationContext.Instance.CommonSettings.DataAccessConnections.Add(dataAccessConnection);
 
                 SynchronizationContext previousContext = SynchronizationContext.Current;
                 var context = new PumpedSynchronizationContext();
@@ -315,16 +369,18 @@ namespace Almevan.Tests
                     LogFilterSelectionModel shown = null;
                     presenter.FilterSelection_Changed += (sender, e) => shown = e.LogFilterSelection;
 
-                    // The log selected as the reference selector hands it on: the data access connection, no file.
-                    var selection = new LogFilterSelectionModel(LogReferenceSelectionType.DatabaseOrFile)
+                    using (var watcher = new DialogWatcher(f => f == form || f is HL7ReferenceSelector))
                     {
-                        LazyLoad = true,
-                        FileMessages = new Dictionary<OpenSaveEntry, List<string>>(),
-                        DataAccessConnection = dataAccessConnection
-                    };
-                    using (var watcher = new DialogWatcher(f => f == form))
-                    {
-                        presenter.DisplayData(selection, false);
+                        // File > Open: Database first, no connection chosen yet; then the query connection of the common settings.
+                        OpenLog(presenter, form, CreateSelection(), selector =>
+                        {
+                            DialogWatcher.Descendants(selector).OfType<RadioButton>().Single(radio => radio.Text == "Database").PerformClick();
+                            Assert.False(selector.NextEnabled);
+                            ComboBox connections = DialogWatcher.Descendants(selector).OfType<ComboBox>().Single();
+                            connections.SelectedItem = connections.Items.OfType<DataAccessConnection>().Single(connection => connection.Name == dataAccessConnection.Name);
+                            typeof(ComboBox).GetMethod("OnSelectionChangeCommitted", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(connections, new object[] { EventArgs.Empty });
+                            Assert.True(selector.NextEnabled);
+                        });
                         context.PumpUntil(() => shown != null && shown.LogDataOrder.SelectedMessages.Count == 2 || watcher.Closed.Count > 0);
                         Assert.True(watcher.Closed.Count == 0, string.Join(" | ", watcher.Closed));
                     }
@@ -332,12 +388,162 @@ namespace Almevan.Tests
                 }
                 finally
                 {
+                    Application.OpenForms.OfType<HL7ReferenceSelector>().ToList().ForEach(dialog => dialog.Dispose());
                     form.Dispose();
                     WindowsFormsSynchronizationContext.AutoInstall = true;
                     SynchronizationContext.SetSynchronizationContext(previousContext);
                     ApplicationContext.Instance.CommonSettings.DatabaseConnections.Remove(databaseConnection);
+                    ApplicationContext.Instance.CommonSettings.DataAccessConnections.Remove(dataAccessConnection);
                 }
             }
+        }
+
+        [Fact]
+        public void SearchAndFilter_UntickASegmentAndAddAFieldToTheFieldList_DataDistributionCountsItsValuesAndExportsThem()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "pinpoint-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            string logPath = Path.Combine(folder, "adt.hl7");
+            File.WriteAllText(logPath, LOG);
+
+            SynchronizationContext previousContext = SynchronizationContext.Current;
+            var context = new PumpedSynchronizationContext();
+            var form = new Form();
+            try
+            {
+                var presenter = new LogFilterSelectorControlPresenter();
+                var control = new LogFilterSelectorControl(presenter) { SaveResultVisible = true, ShowDataDistribution = true, Dock = DockStyle.Fill };
+                form.Controls.Add(control);
+                form.Show();
+                WindowsFormsSynchronizationContext.AutoInstall = false;
+                SynchronizationContext.SetSynchronizationContext(context);
+                LogFilterSelectionModel shown = null;
+                bool addFieldRaised = false;
+                presenter.FilterSelection_Changed += (sender, e) => shown = e.LogFilterSelection;
+                presenter.AddField_Clicked += (sender, e) => addFieldRaised = true;
+
+                // The log, filtered on PID-5.1 = SMITH.
+                var filter = new LogDataFilterModel();
+                filter.DataFilters.Add(new LogDataFilterEntryModel(new DataFilter { Enabled = true, Segment = "PID", Field = 5, Component = 1, IsType = FilterIsType.AllValues, OperationType = FilterOperationType.Equal, Criteria = "SMITH" }));
+                LogFilterSelectionModel selection = CreateSelection();
+                selection.FileMessages = new Dictionary<OpenSaveEntry, List<string>> { { Almevan.ServerAdapter.DocumentLibraryUtil.GetOpenSaveEntryFromFileName(logPath), new List<string>() } };
+                selection.LogDataFilter = filter;
+                presenter.DisplayData(selection, true);
+                context.PumpUntil(() => shown != null && shown.LogDataOrder.SelectedMessages.Count == 2);
+
+                // The segment filter lists the log's message types and segments; with PID unticked the filter on PID no longer applies.
+                CheckedListBox[] lists = DialogWatcher.Descendants(DialogWatcher.Descendants(control).OfType<LogMessageSegmentFilterControl>().Single()).OfType<CheckedListBox>().ToArray();
+                Assert.Equal(new[] { "ADT_A01", "ADT_A03", "ADT_A08" }, lists[0].Items.Cast<string>().OrderBy(name => name).ToArray());
+                Assert.Equal(new[] { "MSH", "PID" }, lists[1].Items.Cast<string>().OrderBy(name => name).ToArray());
+                lists[1].SetItemChecked(lists[1].Items.IndexOf("PID"), false);
+                context.PumpUntil(() => shown.LogDataOrder.SelectedMessages.Count == 3);
+
+                // Fields tab: Add, then PID-8 chosen in the new row's cells; the data distribution tab counts each value.
+                Almevan.Shared.UI.CxGridView fields = DialogWatcher.Descendants(DialogWatcher.Descendants(control).OfType<DataDistributionFieldsControl>().Single()).OfType<Almevan.Shared.UI.CxGridView>().Single();
+                typeof(Almevan.Shared.UI.CxGridView).GetMethod("OnAddClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(fields, new object[] { fields, EventArgs.Empty });
+                Assert.True(addFieldRaised);
+                fields.Rows[0].Cells["Segment"].Value = "PID";
+                fields.Rows[0].Cells["Field"].Value = 8;
+                Almevan.Shared.UI.CxGridView distribution = DialogWatcher.Descendants(DialogWatcher.Descendants(control).OfType<LogDataDistributionControl>().Single()).OfType<Almevan.Shared.UI.CxGridView>().Single(grid => grid.Name == "grdDataDistribution");
+                Assert.Equal(new[] { "F 2", "M 1" }, distribution.Rows.Select(row => row.Cells["PID_8"].Value + " " + row.Cells["Occurences"].Value).OrderBy(text => text).ToArray());
+
+                // Its menu's Save Report...: the values and their counts in the workbook chosen.
+                Environment.SetEnvironmentVariable("XDG_DESKTOP_DIR", folder);
+                using (var watcher = new DialogWatcher(f => f == form || f.GetType().FullName == "System.Windows.Forms.CommonDialog+DialogForm"))
+                using (var timer = new Timer { Interval = 200 })
+                {
+                    int ticks = 10;
+                    timer.Tick += (sender, e) => DocumentLibraryTests.AnswerOpenDialog(Path.Combine(folder, "distribution.xlsx"), ref ticks);
+                    timer.Start();
+                    distribution.ContextMenuStrip.Items.Cast<ToolStripItem>().Single(item => item.Name == "ctxMenuExport").PerformClick();
+                }
+                System.Xml.Linq.XNamespace ss = "urn:schemas-microsoft-com:office:spreadsheet";
+                string[] rows = System.Xml.Linq.XDocument.Load(Path.Combine(folder, "distribution.xls")).Descendants(ss + "Row").Select(row => string.Join(" ", row.Elements(ss + "Cell").Take(2).Select(cell => cell.Value))).ToArray();
+                Assert.Equal(new[] { "F 2", "M 1" }, rows.Skip(1).OrderBy(row => row).ToArray());
+            }
+            finally
+            {
+                form.Dispose();
+                WindowsFormsSynchronizationContext.AutoInstall = true;
+                SynchronizationContext.SetSynchronizationContext(previousContext);
+                Environment.SetEnvironmentVariable("XDG_DESKTOP_DIR", null);
+                Directory.Delete(folder, true);
+            }
+        }
+
+        [Fact]
+        public void Options_ReferenceProfile_IsPickedInTheLibraryTree()
+        {
+            using (var library = new ProfileLibrary())
+            {
+                // The profile typed as the hub's import and LibraryUpdater write it.
+                library.Document.Type = DocumentPackageType.HL7;
+                var form = new Form();
+                form.Show();
+                Form options = null;
+                try
+                {
+                    // Tools > Options: the reference profile tab lists the library's profile; picked, then OK.
+                    Almevan.Pinpoint.Shared.NavigationManager.Instance.ShowToolOptionDialog(form);
+                    options = Application.OpenForms.OfType<Almevan.Pinpoint.Shared.Option>().Single();
+                    // The dialog registers with its presenter when the program's message loop is idle.
+                    Application.RaiseIdle(EventArgs.Empty);
+                    TreeView tree = Descendants(options).OfType<TreeView>().Single();
+                    tree.SelectedNode = tree.Nodes.Cast<TreeNode>().SelectMany(folder => folder.Nodes.Cast<TreeNode>()).Single(node => node.Text == "adt.cxp");
+                    Descendants(options).OfType<System.Windows.Forms.Button>().Single(button => button.AccessibleName == "btnOk").PerformClick();
+
+                    Assert.True(options.IsDisposed);
+                    Assert.Equal(library.Document.Id, Context.Instance.ReferenceSpecificationId);
+                }
+                finally
+                {
+                    options?.Dispose();
+                    form.Dispose();
+                }
+            }
+        }
+
+        /// <summary>
+        /// The log selection as SearchAndFilterControlPresenter sets it when the panel is shown.
+        /// </summary>
+        private static LogFilterSelectionModel CreateSelection()
+        {
+            return new LogFilterSelectionModel(LogReferenceSelectionType.OpenedFiles)
+            {
+                MessageBeginningDelimiterRegex = Context.Instance.MessageBeginningDelimiterRegex,
+                MessageEndingDelimiterRegex = Context.Instance.MessageEndingDelimiterRegex,
+                SegmentEndingDelimiterRegex = Context.Instance.SegmentEndingDelimiterRegex,
+                FileMessages = new Dictionary<OpenSaveEntry, List<string>>(),
+                DisplayRetrieveSelectionDataDistribution = true,
+                LazyLoad = true,
+                LowMemoryUsageModeVisible = true,
+                PasteEnabled = true
+            };
+        }
+
+        /// <summary>
+        /// File > Open as SearchAndFilterControlPresenter does it: the selector over the window, the user's choices in it,
+        /// Next; the log selected is shown in the panel.
+        /// </summary>
+        private static void OpenLog(LogFilterSelectorControlPresenter presenter, Form form, LogFilterSelectionModel selection, Action<LogReferenceSelectorControl> choose)
+        {
+            HL7ReferenceSelectorPresenter selectorPresenter = Almevan.Pinpoint.Shared.NavigationManager.Instance.ShowHL7ReferenceSelector(selection, form);
+            selectorPresenter.Reference_Selected += (sender, e) =>
+            {
+                presenter.ClearMessages(false);
+                presenter.DisplayData((LogFilterSelectionModel)e.LogReferenceSelection, false);
+            };
+            LogReferenceSelectorControl selector = DialogWatcher.Descendants(Application.OpenForms.OfType<HL7ReferenceSelector>().Last()).OfType<LogReferenceSelectorControl>().Single();
+            choose(selector);
+            DialogWatcher.Descendants(selector).OfType<System.Windows.Forms.Button>().Single(button => button.Text == "Next").PerformClick();
+        }
+
+        /// <summary>
+        /// Drops files on a control, as from a file manager.
+        /// </summary>
+        private static void Drop(Control target, params string[] paths)
+        {
+            typeof(Control).GetMethod("OnDragDrop", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(target, new object[] { new DragEventArgs(new DataObject(DataFormats.FileDrop, paths), 0, 0, 0, DragDropEffects.Copy, DragDropEffects.Copy) });
         }
 
         private static IEnumerable<Control> Descendants(Control parent)
