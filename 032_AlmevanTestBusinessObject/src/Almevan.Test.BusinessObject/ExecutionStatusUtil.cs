@@ -32,7 +32,10 @@ namespace Almevan.Test.BusinessObject
         {
             return executionStatus == ExecutionStatus.ExecutionFailed ||
                    executionStatus == ExecutionStatus.ValidationFailed ||
-                   executionStatus == ExecutionStatus.Failed;
+                   executionStatus == ExecutionStatus.Failed ||
+                   executionStatus == ExecutionStatus.Stopped ||
+                   executionStatus == ExecutionStatus.Error ||
+                   executionStatus == ExecutionStatus.SystemError;
         }
 
         public static ExecutionStatus GetStatusDisplayPriority(ExecutionStatus currentStatus, ExecutionStatus newStatus)

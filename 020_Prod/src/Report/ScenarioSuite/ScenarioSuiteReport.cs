@@ -183,7 +183,7 @@ namespace Almevan.Report.ScenarioSuite
             String scenario = ResourceUtil.GetResource(Resources.Resource.ResourceManager, "lblScenario");
             Int32 totalScenarioSucceeded = GetScenarioCountWithStatus(scenarioSuite, ExecutionStatus.Succeeded);
             Int32 totalScenarioSkipped = GetScenarioCountWithStatus(scenarioSuite, ExecutionStatus.Skipped);
-            Int32 totalScenarioFailed = GetScenarioCountWithStatus(scenarioSuite, ExecutionStatus.Error) + GetScenarioCountWithStatus(scenarioSuite, ExecutionStatus.Failed) + GetScenarioCountWithStatus(scenarioSuite, ExecutionStatus.SystemError);
+            Int32 totalScenarioFailed = EnumUtil.GetAll<ExecutionStatus>().Where(ExecutionStatusUtil.IsFailedStatus).Sum(status => GetScenarioCountWithStatus(scenarioSuite, status));
 
             SpreadsheetUtil.UpdateValue(document, worksheet, rowIndex, EXECUTION_SUMMARY_ENTITY_COLUMN, scenario, CELL_TEXT_BOLD_ALIGN_RIGHT_FORMAT);
             SpreadsheetUtil.UpdateValue(document, worksheet, rowIndex, EXECUTION_SUMMARY_TOTAL_COLUMN, (totalScenarioSucceeded + totalScenarioSkipped + totalScenarioFailed).ToString(), CELL_TEXT_FORMAT, CellValues.Number);
@@ -196,7 +196,7 @@ namespace Almevan.Report.ScenarioSuite
             String action = ResourceUtil.GetResource(Resources.Resource.ResourceManager, "lblAction");
             Int32 totalActionSucceeded = GetActionCountWithStatus(scenarioSuite, ExecutionStatus.Succeeded);
             Int32 totalActionSkipped = GetActionCountWithStatus(scenarioSuite, ExecutionStatus.Skipped);
-            Int32 totalActionFailed = GetActionCountWithStatus(scenarioSuite, ExecutionStatus.Error) + GetActionCountWithStatus(scenarioSuite, ExecutionStatus.Failed) + GetActionCountWithStatus(scenarioSuite, ExecutionStatus.SystemError);
+            Int32 totalActionFailed = EnumUtil.GetAll<ExecutionStatus>().Where(ExecutionStatusUtil.IsFailedStatus).Sum(status => GetActionCountWithStatus(scenarioSuite, status));
 
             SpreadsheetUtil.UpdateValue(document, worksheet, rowIndex, EXECUTION_SUMMARY_ENTITY_COLUMN, action, CELL_TEXT_BOLD_ALIGN_RIGHT_FORMAT);
             SpreadsheetUtil.UpdateValue(document, worksheet, rowIndex, EXECUTION_SUMMARY_TOTAL_COLUMN, (totalActionSucceeded + totalActionSkipped + totalActionFailed).ToString(), CELL_TEXT_FORMAT, CellValues.Number);
@@ -209,7 +209,7 @@ namespace Almevan.Report.ScenarioSuite
             String task = ResourceUtil.GetResource(Resources.Resource.ResourceManager, "lblTask");
             Int32 totalTaskSucceeded = GetTaskCountWithStatus(scenarioSuite, ExecutionStatus.Succeeded);
             Int32 totalTaskSkipped = GetTaskCountWithStatus(scenarioSuite, ExecutionStatus.Skipped);
-            Int32 totalTaskFailed = GetTaskCountWithStatus(scenarioSuite, ExecutionStatus.Error) + GetTaskCountWithStatus(scenarioSuite, ExecutionStatus.Failed) + GetTaskCountWithStatus(scenarioSuite, ExecutionStatus.SystemError);
+            Int32 totalTaskFailed = EnumUtil.GetAll<ExecutionStatus>().Where(ExecutionStatusUtil.IsFailedStatus).Sum(status => GetTaskCountWithStatus(scenarioSuite, status));
 
             SpreadsheetUtil.UpdateValue(document, worksheet, rowIndex, EXECUTION_SUMMARY_ENTITY_COLUMN, task, CELL_TEXT_BOLD_ALIGN_RIGHT_FORMAT);
             SpreadsheetUtil.UpdateValue(document, worksheet, rowIndex, EXECUTION_SUMMARY_TOTAL_COLUMN, (totalTaskSucceeded + totalTaskSkipped + totalTaskFailed).ToString(), CELL_TEXT_FORMAT, CellValues.Number);

@@ -599,7 +599,7 @@ namespace Almevan.Report.Util
 			}
 
 			var stylesPart = wbPart.GetPartsOfType<WorkbookStylesPart>().FirstOrDefault();
-			if(stylesPart != null) {
+			{
 				var sharedStringItem = new SharedStringItem();
 				CellFormat cellFormat = null;
 				Font font = null;
@@ -609,7 +609,7 @@ namespace Almevan.Report.Util
 
 				// Add each text to shared string item
 				foreach(var stringPart in stringParts.Parts) {
-					if(cellFormat == null || font == null || cellFormat.FormatId.Value != stringPart.FormatId) {
+					if(stylesPart != null && (cellFormat == null || font == null || cellFormat.FormatId.Value != stringPart.FormatId)) {
 						cellFormat = stylesPart.Stylesheet.CellFormats.ElementAtOrDefault((int)stringPart.FormatId) as CellFormat;
 						font = cellFormat != null && cellFormat.FontId.HasValue ? stylesPart.Stylesheet.Fonts.ElementAtOrDefault((int)cellFormat.FontId.Value) as Font : null;
 					}
