@@ -8,7 +8,9 @@ using Almevan.Shared.Util;
 namespace Almevan.Shared.UI.Util
 {
     /// <summary>
-    /// Keeps a program to one running instance: the first start owns a named mutex and listens on a named pipe;
+    /// Keeps a program to one running instance: the first start locks a file named after the program in the temporary
+    /// folder (an operating-system lock, which Mono shares between processes where it does not share named mutexes) and
+    /// listens on a named pipe;
     /// a later start hands its arguments over that pipe to the first one (<see cref="ArgumentsReceived"/>) and ends.
     /// </summary>
     public class SingleInstance : IDisposable
@@ -18,7 +20,7 @@ namespace Almevan.Shared.UI.Util
         #endregion
 
         #region Member Variables
-        private readonly Mutex _mutex;
+        private readonly FileStream _lockFile;
         private readonly string _pipeName;
         private volatile bool _disposed;
         private Thread _listenerThread;
@@ -40,10 +42,17 @@ namespace Almevan.Shared.UI.Util
         /// </summary>
         public SingleInstance(Guid identifier)
         {
-            bool createdNew;
             _pipeName = identifier.ToString("N");
-            _mutex = new Mutex(true, "Global\\" + _pipeName, out createdNew);
-            IsFirstInstance = createdNew;
+            _lockFile = new FileStream(Path.Combine(Path.GetTempPath(), _pipeName + ".lock"), FileMode.OpenOrCreate, FileAccess.ReadWrite, FileShare.ReadWrite);
+            try
+            {
+                _lockFile.Lock(0, 1);
+                IsFirstInstance = true;
+            }
+            catch (IOException)
+            {
+                IsFirstInstance = false;
+            }
         }
 
         #endregion
@@ -170,17 +179,7 @@ namespace Almevan.Shared.UI.Util
                 }
             }
 
-            if (IsFirstInstance)
-            {
-                try
-                {
-                    _mutex.ReleaseMutex();
-                }
-                catch
-                {
-                }
-            }
-            _mutex.Dispose();
+            _lockFile.Dispose();
         }
 
         #endregion
