@@ -32,6 +32,8 @@ namespace Almevan.Tests
                 Assert.Contains("Weekly interface audit", summary.Values.SelectMany(column => column));
                 Assert.Contains("JANE", results.Values.SelectMany(column => column));
                 Assert.Contains("JAYNE", results.Values.SelectMany(column => column));
+                // The settings summary shows its switches as Yes/No.
+                Assert.Contains("No", report.Worksheets[1].Values.SelectMany(column => column));
             }
             finally
             {
