@@ -53,6 +53,8 @@ namespace Almevan.Tests
 
             public override OpenDialogResult ShowLocalOpenDialog(string title, string filter, string defaultExtension, OpenDialogType type)
             {
+                // The dialog the view opens takes the filter (an invalid one throws).
+                new System.Windows.Forms.OpenFileDialog { Filter = filter, DefaultExt = defaultExtension }.Dispose();
                 return new OpenDialogResult(_path);
             }
         }
