@@ -55,6 +55,7 @@ namespace Almevan.Tests
                     Assert.Equal(new[] { "Action", "1", "0", "1", "0" }, new[] { "A6", "B6", "C6", "D6", "E6" }.Select(p => summary[p]));
                     Assert.Equal(new[] { "Task", "3", "2", "1", "0" }, new[] { "A7", "B7", "C7", "D7", "E7" }.Select(p => summary[p]));
 
+                    Assert.DoesNotContain(summary.Values.Concat(details.Values), p => p.Contains("Missing resource"));
                     Assert.Contains("Admission scenario", details.Values);
                     Assert.Contains(ExecutionStatusUtil.GetDisplayName(ExecutionStatus.ValidationFailed), details.Values);
                     string row = details.Single(p => p.Value == "Echo").Key.Substring(1);
