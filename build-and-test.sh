@@ -15,6 +15,9 @@ status=0
 # as ProgressIcon is, or libgdiplus crashes drawing text on two threads at once) runs its class again, up to four more
 # times; a test that fails is not run again.
 run_class() {
+    # Mono's file dialog keeps the names typed into it (~/.mono/mwf_config) and the files it opened (~/.recently-used);
+    # with those another class left behind, its Open button no longer closes the dialog and a test typing a name waits.
+    rm -f "$HOME/.mono/mwf_config" "$HOME/.recently-used"
     timeout 120 xvfb-run -a mono tests/Almevan.Tests/bin/xunit.console.exe tests/Almevan.Tests/bin/Almevan.Tests.dll \
         -noshadow -parallel none -class "Almevan.Tests.$1" -xml "$results/$1.xml"
 }

@@ -239,8 +239,9 @@ namespace Almevan.Tests
             var fileName = (ComboBox)typeof(FileDialog).GetField("fileNameComboBox", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(fileDialog);
             var open = (System.Windows.Forms.Button)typeof(FileDialog).GetField("openSaveButton", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(fileDialog);
             // As a user does: the folder first, then the file's name in it (a whole path is refused when the dialog shows
-            // another folder); the click is posted, so that the timer goes on while the dialog answers it.
-            fileName.Text = ticks == 10 ? Path.GetDirectoryName(path) : Path.GetFileName(path);
+            // another folder); a save dialog takes the whole path at once (it would take a folder as the file's name).
+            // The click is posted, so that the timer goes on while the dialog answers it.
+            fileName.Text = fileDialog is SaveFileDialog ? path : ticks == 10 ? Path.GetDirectoryName(path) : Path.GetFileName(path);
             dialog.BeginInvoke((Action)open.PerformClick);
         }
 
