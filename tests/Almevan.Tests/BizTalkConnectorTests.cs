@@ -9,8 +9,34 @@ using Xunit;
 
 namespace Almevan.Tests
 {
+    [Collection(FormsCollection.Name)]
     public class BizTalkConnectorTests
     {
+        [Fact]
+        public void ProfileExportedFromTheHub_ThenImported_GivesBothMessages()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "biztalk-" + Path.GetRandomFileName());
+            string schemas = Path.Combine(folder, "schemas");
+            Directory.CreateDirectory(schemas);
+            try
+            {
+                using (ConformanceProfileReportTests.OpenWorkgroupLibrary(folder, true))
+                {
+                    // Export Specification > HL7 2.x BizTalk Connector... with both messages ticked: a schema of each message beside the segments'.
+                    ConformanceProfileReportTests.ExportWithConnector("HL7 2.x BizTalk Connector", schemas);
+                    Assert.Equal(new[] { "ADT_A01_25_GLO_DEF.xsd", "ADT_A03_25_GLO_DEF.xsd" }, Directory.GetFiles(schemas, "ADT_*.xsd", SearchOption.AllDirectories).Select(Path.GetFileName).OrderBy(p => p).ToArray());
+
+                    // New profile with connector > BizTalk, the folder of the schemas chosen.
+                    var imported = ConformanceProfileReportTests.ImportWithConnector("HL7 2.x BizTalk Connector", (ref int ticks) => XmlSearchAndFilterTests.AnswerFolderDialog(schemas, ref ticks));
+                    Assert.Equal(new[] { "ADT_A01", "ADT_A03" }, imported.Messages.Values.Select(m => m.MsgStructID).OrderBy(m => m).ToArray());
+                }
+            }
+            finally
+            {
+                Directory.Delete(folder, true);
+            }
+        }
+
         [Fact]
         public void ExportSpecificationDefinition_WritesTableSchema()
         {

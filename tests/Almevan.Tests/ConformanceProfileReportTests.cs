@@ -35,8 +35,16 @@ namespace Almevan.Tests
         public ConformanceProfileReportTests()
         {
             Directory.CreateDirectory(_folder);
-            Start();
-            _library = new ProfileLibrary();
+            _library = OpenWorkgroupLibrary(_folder, false);
+        }
+
+        /// <summary>
+        /// Workgroup started with its settings in the folder, and the test's library (its profile with a second message when asked) opened.
+        /// </summary>
+        internal static ProfileLibrary OpenWorkgroupLibrary(string folder, bool secondMessage)
+        {
+            Start(folder);
+            var profileLibrary = new ProfileLibrary(secondMessage);
 
             // The profile as the hub imports it: of the type the HL7 providers are registered under.
             string libraryPath = Adapter.Instance.LocalLibraryPath;
@@ -50,6 +58,7 @@ namespace Almevan.Tests
             {
                 LibraryUtil.SaveLibraryXml(stream, library);
             }
+            return profileLibrary;
         }
 
         public void Dispose()
@@ -150,9 +159,9 @@ namespace Almevan.Tests
         /// <summary>
         /// What Workgroup's Main does before its main form (its settings in the test's folder).
         /// </summary>
-        private void Start()
+        private static void Start(string folder)
         {
-            AppSettingsUtil.SetFilePath(Path.Combine(_folder, "Workgroup.config"));
+            AppSettingsUtil.SetFilePath(Path.Combine(folder, "Workgroup.config"));
             ApplicationContext.Instance.ApplicationCode = ApplicationCode.Workgroup;
             Almevan.ServerAdapter.DocumentLibraryUtilProvider.AddProvider(DocumentPackageType.HL7, typeof(Almevan.ServerAdapter.HL7.DocumentLibraryHL7Util));
             LibraryEntryTreeTagProvider.AddProvider(DocumentPackageType.HL7, typeof(Almevan.Shared.HL7.UI.Presentation.SpecificationTreeTag));
@@ -194,6 +203,75 @@ namespace Almevan.Tests
         }
 
         /// <summary>
+        /// Export Specification > (the connector) on the profile in the hub: every message checked in the filter dialog, Apply
+        /// clicked, the folder chosen, and Rhapsody's question (SSD file or XML files) answered SSD file.
+        /// </summary>
+        internal static void ExportWithConnector(string connector, string folder)
+        {
+            var form = new Form { Size = new System.Drawing.Size(1024, 768) };
+            using (var dialogs = new DialogWatcher(open => open == form || open is GenericDialog || open is Almevan.Shared.UI.MessageBox))
+            using (var answers = new Timer { Interval = 200 })
+            {
+                try
+                {
+                    ReportLibraryControl control = ShowHub(form);
+                    control.FileToSave = folder;
+                    answers.Tick += (sender, e) =>
+                    {
+                        Form question = Application.OpenForms.OfType<Almevan.Shared.UI.MessageBox>().FirstOrDefault(p => p.Visible);
+                        DialogWatcher.Descendants(question ?? form).OfType<System.Windows.Forms.Button>().FirstOrDefault(p => p.Text == "SSD file")?.PerformClick();
+                    };
+                    answers.Start();
+                    MenuEntry entry = control.Presenter.GetActions().First(p => p.DisplayName == "Export Specification").MenuEntries.Single(p => p.DisplayName == connector + "...");
+                    control.Presenter.PerformAction(new MenuEntryEventArgs(entry));
+
+                    GenericDialog dialog = Application.OpenForms.OfType<GenericDialog>().Last(p => p.Visible);
+                    SpecificationFilterElementControl messages = DialogWatcher.Descendants(dialog).OfType<SpecificationFilterElementControl>().First(p => p.SpecificationFilterType == Almevan.Shared.HL7.SpecificationFilterType.Message && p.SpecificationFilter != null);
+                    DialogWatcher.Descendants(messages).OfType<System.Windows.Forms.CheckBox>().First(p => p.Name == "chkSelectAllElement").Checked = true;
+                    DialogWatcher.Descendants(dialog).OfType<System.Windows.Forms.Button>().First(p => p.Name == "btnApply").PerformClick();
+                    Application.DoEvents();
+                    Assert.Empty(dialogs.Closed);
+                }
+                finally
+                {
+                    form.Dispose();
+                }
+            }
+        }
+
+        /// <summary>
+        /// New profile with connector, as the hub starts it (SpecificationUtil), the connector's file or folder dialog answered
+        /// by the test; gives the profile imported.
+        /// </summary>
+        internal static Almevan.Shared.HL7.Specification.SpecificationDefinition ImportWithConnector(string connector, TimerAnswer answer)
+        {
+            var form = new Form();
+            Almevan.Shared.HL7.Specification.SpecificationDefinition imported = null;
+            EventHandler<Almevan.Connectors.HL7.Util.ImportSpecificationDefinitionEventArgs> finished = (sender, e) => imported = e.SpecificationDefinition;
+            using (var answers = new Timer { Interval = 200 })
+            {
+                try
+                {
+                    form.Show();
+                    int ticks = 0;
+                    answers.Tick += (sender, e) => answer(ref ticks);
+                    answers.Start();
+                    Almevan.Connectors.HL7.Util.SpecificationUtil.ImportSpecificationDefinition_Finished += finished;
+                    Almevan.Connectors.HL7.Util.SpecificationUtil.ImportSpecificationDefinitionAsync(
+                        Almevan.Connectors.HL7.Util.SpecificationUtil.GetSpecificationDefinitionImporterConnectors().Single(p => p.DisplayName == connector), form);
+                }
+                finally
+                {
+                    Almevan.Connectors.HL7.Util.SpecificationUtil.ImportSpecificationDefinition_Finished -= finished;
+                    form.Dispose();
+                }
+            }
+            return imported;
+        }
+
+        internal delegate void TimerAnswer(ref int ticks);
+
+        /// <summary>
         /// The library control, its file dialogs answered with the file the test gives (as a user picks it in Mono's dialog).
         /// </summary>
         private sealed class ReportLibraryControl : DocumentLibraryControl, IBaseView
@@ -212,6 +290,11 @@ namespace Almevan.Tests
             public new SaveDialogResult ShowLocalSaveDialog(string title, DocumentPackageType filter, string fileName)
             {
                 return new SaveDialogResult(FileToSave);
+            }
+
+            public new OpenDialogResult ShowLocalSelectFolderDialog(string title)
+            {
+                return new OpenDialogResult(FileToSave);
             }
 
             public new OpenDialogResult ShowOpenDialog(string title, string filter, string defaultExtension, OpenDialogType type)

@@ -8,8 +8,31 @@ using Xunit;
 
 namespace Almevan.Tests
 {
+    [Collection(FormsCollection.Name)]
     public class MirthExportTests
     {
+        [Fact]
+        public void ProfileExportedFromTheHub_TransformerMapsTheSegmentsOfTheMessages()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "mirth-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            try
+            {
+                using (ConformanceProfileReportTests.OpenWorkgroupLibrary(folder, true))
+                {
+                    // Export Specification > Mirth Connect... with both messages ticked: a step for each field of their segments.
+                    ConformanceProfileReportTests.ExportWithConnector("Mirth Connect", folder);
+                    string[] variables = XDocument.Load(Path.Combine(folder, "adt.xml")).Descendants("step").Select(step => (string)step.Element("name")).ToArray();
+                    Assert.Contains("MSH_1_1_Field_Separator", variables);
+                    Assert.Contains(variables, p => p.StartsWith("PID_3"));
+                }
+            }
+            finally
+            {
+                Directory.Delete(folder, true);
+            }
+        }
+
         [Fact]
         public void ExportSpecificationDefinition_WritesTransformerFileInTheChosenFolder()
         {

@@ -12,7 +12,8 @@ namespace Almevan.Tests
 {
     /// <summary>
     /// A local document library (library.cxl in a temporary folder) holding one small HL7 v2.5 profile:
-    /// ADT^A01 with MSH (fields 1 to 12, all required but MSH-8) and PID (PID-3 required, PID-5 optional), of data types ST, MSG (MSH-9) and XPN (PID-5).
+    /// ADT^A01 with MSH (fields 1 to 12, all required but MSH-8) and PID (PID-3 required, PID-5 optional), of data types ST, MSG (MSH-9) and XPN (PID-5),
+    /// and, when asked, ADT^A03 of the same segments.
     /// The library becomes the one the programs use until it is disposed.
     /// </summary>
     public sealed class ProfileLibrary : IDisposable
@@ -21,7 +22,7 @@ namespace Almevan.Tests
         private readonly bool _useReferenceSpecification = Context.Instance.UseReferenceSpecification;
         private readonly string _referenceSpecificationId = Context.Instance.ReferenceSpecificationId;
 
-        public ProfileLibrary()
+        public ProfileLibrary(bool secondMessage = false)
         {
             Directory.CreateDirectory(_folder);
             string libraryPath = Path.Combine(_folder, "library.cxl");
@@ -33,7 +34,7 @@ namespace Almevan.Tests
 
             Library library = DocumentLibraryUtil.ReuseOrGetLibrary();
             LibraryFolder folder = DocumentLibraryUtil.CreateFolder(library, null, "Profiles");
-            Document = DocumentLibraryUtil.AddDocumentPackageToFolder(library, folder, library.GetNextId(), "adt.cxp", new SpecificationPackage(new SpecificationPackage(CreateProfile()).GetStream()), true);
+            Document = DocumentLibraryUtil.AddDocumentPackageToFolder(library, folder, library.GetNextId(), "adt.cxp", new SpecificationPackage(new SpecificationPackage(CreateProfile(secondMessage)).GetStream()), true);
         }
 
         /// <summary>
@@ -52,7 +53,7 @@ namespace Almevan.Tests
             Directory.Delete(_folder, true);
         }
 
-        private static SpecificationDefinition CreateProfile()
+        private static SpecificationDefinition CreateProfile(bool secondMessage)
         {
             var profile = new SpecificationDefinition { HL7Version = "2.5" };
             profile.Fields.Add("ST", new FieldDefinition { DataType = "ST", Name = "String Data", BasicType = BasicDataType.String });
@@ -82,6 +83,10 @@ namespace Almevan.Tests
                 new SegmentGroupOrSegmentLink(new SegmentLink { Name = "PID", Usage = UsageType.R, Min = "1", Max = "1" })
             };
             profile.Messages.Add("ADT_A01", adt);
+            if (secondMessage)
+            {
+                profile.Messages.Add("ADT_A03", new MessageDefinition { MsgType = "ADT", EventType = "A03", MsgStructID = "ADT_A03", TriggerEvent = "ADT_A03", EventDesc = "Discharge/end visit", SegmentGroupOrSegmentReferences = adt.SegmentGroupOrSegmentReferences });
+            }
             return profile;
         }
     }

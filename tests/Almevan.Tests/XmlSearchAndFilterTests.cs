@@ -123,7 +123,7 @@ namespace Almevan.Tests
         /// <summary>
         /// Selects the folder in the folder dialog shown (Mono's own dialog) and clicks its OK button.
         /// </summary>
-        private static void AnswerFolderDialog(string folder, ref int ticks)
+        internal static void AnswerFolderDialog(string folder, ref int ticks)
         {
             Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(p => p.GetType().FullName == "System.Windows.Forms.CommonDialog+DialogForm");
             if (dialog == null || !dialog.Visible || ++ticks != 10)

@@ -8,7 +8,8 @@ namespace Almevan.Shared.HL7
         Table,
         Elements,
         Field,
-        Trigger,
-        TriggerEvent
+        // The message tab and grid under the names the views use (the filter dialog shows the Message tab as TriggerEvent).
+        Trigger = Message,
+        TriggerEvent = Message
     }
 }
