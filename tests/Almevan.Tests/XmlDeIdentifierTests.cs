@@ -1,6 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
 using System.Runtime.Remoting.Messaging;
 using RemotingMessage = System.Runtime.Remoting.Messaging.IMessage;
 using System.Runtime.Remoting.Proxies;
@@ -43,7 +46,7 @@ namespace Almevan.Tests
                     { "ShowDeIdentificationSettings", settings },
                     { "ShowMessageListBefore", before },
                     { "ShowMessageListAfter", after },
-                }), null);
+                }), new System.Resources.ResourceManager("Almevan.Shared.Xml.UI.Resources.Resource", typeof(Almevan.Shared.Xml.UI.DeIdentifierControl).Assembly));
 
                 presenter.StartNewDeIdentificationSettings(false);
                 settingsView.DeIdentificationSettings.Fields.Add(new DeIdentificationFieldModel(Field("//*[local-name()='patientRole']/*[local-name()='id']/@extension", true, false)));
@@ -65,6 +68,94 @@ namespace Almevan.Tests
             finally
             {
                 File.Delete(path);
+            }
+        }
+
+        [Fact]
+        public void DeIdentifyClicked_TwoCdaFilesWithTheDefaultRules_WritesThemIntoTheFolderPickedWithTheReport()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "xmldeid-" + Guid.NewGuid().ToString("N"));
+            string source = Path.Combine(folder, "source");
+            string target = Path.Combine(folder, "target");
+            string reportPath = Path.Combine(folder, "report.pdf");
+            Directory.CreateDirectory(source);
+            Directory.CreateDirectory(target);
+            File.WriteAllText(Path.Combine(source, "a.xml"), CDA);
+            File.WriteAllText(Path.Combine(source, "b.xml"), CDA.Replace("Jane", "Mary"));
+
+            var form = new Form();
+            var boxes = new List<string>();
+            var watcher = new DialogWatcher(p => p == form || p.Owner == form || p is Almevan.Shared.UI.MessageBox || p.GetType().FullName == "System.Windows.Forms.CommonDialog+DialogForm");
+            try
+            {
+                form.Show();
+                // Workgroup's XML de-identification window: File > Open default rules (CDA), File > Open messages with both files.
+                Almevan.CloakXml.Shared.NavigationManager.Instance.ShowDeIdentificationControl(form);
+                Form window = form.OwnedForms.Single();
+                ToolStripMenuItem file = DialogWatcher.Descendants(window).OfType<MenuStrip>().Single().Items.OfType<ToolStripMenuItem>().First();
+                DialogWatcher.MenuItems(file.DropDownItems).Single(p => p.Name == "mnuMenuFileOpenDefaultDeIdentificationSettings").PerformClick();
+                int ticks = 0;
+                using (var timer = new Timer { Interval = 200 })
+                {
+                    timer.Tick += (sender, e) => XmlSearchAndFilterTests.AnswerOpenDialog(source, "\"a.xml\" \"b.xml\"", ref ticks);
+                    timer.Start();
+                    DialogWatcher.MenuItems(file.DropDownItems).Single(p => p.Name == "mnuMenuFileOpenMessage").PerformClick();
+                }
+
+                // De-identify into the source folder is refused; into another folder, both documents are written and the report saved.
+                Button deIdentify = DialogWatcher.Descendants(window).OfType<Button>().Single(p => p.Name == "btnDeIdentify");
+                foreach (string destination in new[] { source, target })
+                {
+                    ticks = 0;
+                    using (var timer = new Timer { Interval = 200 })
+                    {
+                        timer.Tick += (sender, e) => Answer(destination, reportPath, boxes, ref ticks);
+                        timer.Start();
+                        deIdentify.PerformClick();
+                    }
+                }
+
+                Assert.Contains(boxes, p => p.Contains("Source folder must differ from destination folder"));
+                Assert.Equal(new[] { "a.xml", "b.xml" }, Directory.GetFiles(target).Select(Path.GetFileName).OrderBy(p => p));
+                string written = File.ReadAllText(Path.Combine(target, "b.xml"));
+                Assert.Contains("ClinicalDocument", written);
+                Assert.DoesNotContain("Mary", written);
+                Assert.Contains(boxes, p => p.Contains("Do you want to save a report of the De-Identified messages?"));
+                Assert.True(new FileInfo(reportPath).Length > 0);
+                Assert.Empty(watcher.Closed);
+            }
+            finally
+            {
+                watcher.Dispose();
+                form.Dispose();
+                Directory.Delete(folder, true);
+            }
+        }
+
+        /// <summary>
+        /// Picks the folder in the folder dialog, the report's path in the save dialog, and answers Yes (or OK) to a box, keeping its texts.
+        /// </summary>
+        private static void Answer(string destination, string reportPath, List<string> boxes, ref int ticks)
+        {
+            Form common = Application.OpenForms.Cast<Form>().FirstOrDefault(p => p.Visible && p.GetType().FullName == "System.Windows.Forms.CommonDialog+DialogForm");
+            if (common != null)
+            {
+                if (common.GetType().GetField("owner", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(common) is FolderBrowserDialog)
+                {
+                    XmlSearchAndFilterTests.AnswerFolderDialog(destination, ref ticks);
+                }
+                else
+                {
+                    DocumentLibraryTests.AnswerOpenDialog(reportPath, ref ticks);
+                }
+                return;
+            }
+            Almevan.Shared.UI.MessageBox box = Application.OpenForms.OfType<Almevan.Shared.UI.MessageBox>().FirstOrDefault(p => p.Visible);
+            if (box != null)
+            {
+                boxes.Add(string.Join(" ", DialogWatcher.Descendants(box).Select(p => p.Text)));
+                ticks = 0;
+                DialogWatcher.Descendants(box).OfType<Button>().First(p => p.DialogResult == DialogResult.Yes || p.DialogResult == DialogResult.OK).PerformClick();
             }
         }
 

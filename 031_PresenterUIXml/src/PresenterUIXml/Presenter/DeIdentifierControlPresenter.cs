@@ -1,7 +1,10 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Resources;
+using System.Windows.Forms;
+using Almevan.Report.DeIdentification;
 using Almevan.Shared;
 using Almevan.Shared.UI.Presentation;
 using Almevan.Shared.Entity.DeIdentification;
@@ -23,6 +26,8 @@ namespace Almevan.Shared.Xml.UI.Presentation
         #region Members
 
         private IDeIdentifierControlView _view;
+
+        private GenericDeIdentificationContext _deIdentificationContext;
         private ResourceManager _resourceManager;
         private DeIdentificationSettingsControlPresenter _deIdentificationSettingsPresenter;
         private MessageListControlPresenter _messageListBeforePresenter;
@@ -237,11 +242,18 @@ namespace Almevan.Shared.Xml.UI.Presentation
         }
 
         /// <summary>
-        /// De-identifies all the messages and shows them, the de-identified parts highlighted.
+        /// De-identifies all the messages and shows them, the de-identified parts highlighted, then writes them into the folder the user picks.
         /// </summary>
         public List<MessageDeIdentificationResult> DeIdentify()
         {
-            return DeIdentify(_view.DeIdentifier.Messages);
+            List<IMessage> messages = _view.DeIdentifier.Messages;
+            List<MessageDeIdentificationResult> results = DeIdentify(messages);
+            OpenDialogResult folder = _view.ShowSelectFolderDialog(ResourceUtil.GetResource(_resourceManager, "ttlDeIdentifierControl_DeIdentify"));
+            if (folder != null && folder.OpenEntry != null)
+            {
+                SaveDeIdentifiedMessages(messages, results, folder.OpenEntry.LocalFullName);
+            }
+            return results;
         }
 
         #endregion
@@ -255,7 +267,12 @@ namespace Almevan.Shared.Xml.UI.Presentation
             fields.AddRange(DeIdentificationDataType.GetDeIdentificationFields(_view.SpecificationDefinition, settings.DataTypes));
 
             XmlMessageDeIdentifier deIdentifier = new XmlMessageDeIdentifier();
-            GenericDeIdentificationContext context = new GenericDeIdentificationContext();
+            // The previous run's identities file is closed before the next run opens it again.
+            if (_deIdentificationContext != null && _deIdentificationContext.IsProcessedElementsInstantiated)
+            {
+                _deIdentificationContext.ProcessedElements.Dispose();
+            }
+            GenericDeIdentificationContext context = _deIdentificationContext = new GenericDeIdentificationContext();
             List<MessageDeIdentificationResult> results = new List<MessageDeIdentificationResult>();
 
             foreach (IMessage message in messages)
@@ -273,6 +290,55 @@ namespace Almevan.Shared.Xml.UI.Presentation
             _view.UpdateDisplayedMessageNumber(results.Count, _view.DeIdentifier.Messages.Count);
 
             return results;
+        }
+
+        /// <summary>
+        /// Writes each de-identified message into the folder under its source file's name (the source folder is refused,
+        /// a file already there is replaced only when the user agrees), then offers to save the PDF report of the run.
+        /// </summary>
+        private void SaveDeIdentifiedMessages(List<IMessage> messages, List<MessageDeIdentificationResult> results, string folder)
+        {
+            List<string> sources = messages.Select(message => message.GetMessagePointer().OpenSourceEntry.LocalFullName).ToList();
+            if (sources.Any(source => string.Equals(Path.GetFullPath(Path.GetDirectoryName(source)).TrimEnd(Path.DirectorySeparatorChar), Path.GetFullPath(folder).TrimEnd(Path.DirectorySeparatorChar))))
+            {
+                _view.ShowWarning(new WarningMessage(ResourceUtil.GetResource(_resourceManager, "ttlDeIdentifierControl_SourceFolderMustDifferFromDestination"),
+                    ResourceUtil.GetResource(_resourceManager, "lblDeIdentifierControl_SourceFolderMustDifferFromDestination")));
+                return;
+            }
+
+            List<string> written = new List<string>();
+            for (int i = 0; i < results.Count; i++)
+            {
+                string path = Path.Combine(folder, Path.GetFileName(sources[i]));
+                if (File.Exists(path) && _view.ShowQuestion(new QuestionMessage(ResourceUtil.GetResource(_resourceManager, "ttlDeIdentifierControl_DocumentAlreadyExists"),
+                    ResourceUtil.GetResource(_resourceManager, "lblDeIdentifierControl_DocumentMayAlreadyExists"), MessageBoxButton.YesNo)) != DialogResult.Yes)
+                {
+                    continue;
+                }
+                results[i].Message.GetXmlDocumentWithNamespaces().Document.Save(path);
+                written.Add(path);
+            }
+
+            if (_view.ShowQuestion(new QuestionMessage(ResourceUtil.GetResource(_resourceManager, "ttlDeIdentifierControl_SaveDeIdenticationReportQuestion"),
+                ResourceUtil.GetResource(_resourceManager, "lblDeIdentifierControl_SaveDeIdenticationReportQuestion"), MessageBoxButton.YesNo)) == DialogResult.Yes)
+            {
+                SaveDialogResult report = _view.ShowSaveDialog(ResourceUtil.GetResource(_resourceManager, "ttlDeIdentifierControl_SaveDeIdenticationReport"), DocumentPackageType.PDF);
+                if (report != null && report.SaveEntry != null)
+                {
+                    DeIdentificationSettings settings = GetDeIdentificationSettings();
+                    DeIdentificationReportXmlArgs args = new DeIdentificationReportXmlArgs
+                    {
+                        ReportFilename = report.SaveEntry.LocalFullName,
+                        SpecificationDefinition = _view.SpecificationDefinition,
+                        DistinctId = _deIdentificationContext.GetDistinctIdCount()
+                    };
+                    args.InitialsFiles.AddRange(sources);
+                    args.ResultsFiles.AddRange(written);
+                    args.DeIdentificationFields.AddRange(settings.Fields);
+                    args.DeIdentificationDataTypes.AddRange(settings.DataTypes);
+                    DeIdentificationReportXml.GenerateReport(args);
+                }
+            }
         }
 
         private void DisplayDeIdentificationSettings(DeIdentificationSettings settings)
