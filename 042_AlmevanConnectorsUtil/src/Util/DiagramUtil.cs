@@ -288,7 +288,7 @@ namespace Almevan.Connectors.Util
                 {
                     foreach (KeyValuePair<BaseDataflowSegmentItemPropertyType, object> keyValuePair in baseDataflowSegmentItem.Properties)
                     {
-                        dataflowSegmentItem.Properties.Add(ConvertBaseDataflowSegmentItemPropertyType(keyValuePair.Key), keyValuePair.Value);
+                        dataflowSegmentItem.Properties[ConvertBaseDataflowSegmentItemPropertyType(keyValuePair.Key)] = keyValuePair.Value;
                     }
                 }
                 if (baseDataflowSegmentItem.ContainsDocument)
@@ -555,7 +555,8 @@ namespace Almevan.Connectors.Util
                 case BaseDataflowSegmentItemPropertyType.Unknown:
                 default:
                     {
-                        return DataflowSegmentItemPropertyType.Unknown;
+                        DataflowSegmentItemPropertyType dataflowSegmentItemPropertyType;
+                        return Enum.TryParse(baseDataflowSegmentItemPropertyType.ToString(), out dataflowSegmentItemPropertyType) ? dataflowSegmentItemPropertyType : DataflowSegmentItemPropertyType.Unknown;
                     }
             }
         }

@@ -36,7 +36,7 @@ namespace Almevan.Connectors.Mirth3
         public const string XML_ELEMENT_RESPONSE_PORT = "responsePort";
         public const string XML_CLASS_MLLP_MODE_PROPERTIES = "com.mirth.connect.plugins.mllpmode.MLLPModeProperties";
 
-        public BaseDataflowSegmentItemType Type { get { return TransmissionModeProperties is MLLPModeProperties ? BaseDataflowSegmentItemType.TCP_DISPATCHER_MLLP_OUTPUT : BaseDataflowSegmentItemType.TCP_DISPATCHER_OUTPUT; } }
+        public BaseDataflowSegmentItemType Type { get { return TransmissionModeProperties is MLLPModeProperties ? BaseDataflowSegmentItemType.LowerLayerProtocolReceiver : BaseDataflowSegmentItemType.TcpReceiver; } }
         public string Class { get; set; }
         public string Version { get; set; }
         public bool ServerMode { get; set; }

@@ -111,6 +111,7 @@ namespace Almevan.Connectors.Mirth.UI.Presentation
                     channelsModel.SelectChannelIds(_initialSelection);
 
                     _view.ChannelDefinitions = channelsModel;
+                    _view.DataImporterConfiguration.UpdateChannelIds(channelsModel.GetSelectedItems());
 
                     _view.HideLoadingIcon();
                 }

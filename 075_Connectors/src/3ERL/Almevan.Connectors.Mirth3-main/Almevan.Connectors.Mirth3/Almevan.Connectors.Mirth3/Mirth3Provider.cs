@@ -22,7 +22,7 @@ using DataImporterConfigurationEventArgs = Almevan.Connectors.Mirth3.UI.Presenta
 using DataAccessConnectionInformationEventArgs = Almevan.Connectors.Mirth3.UI.Presentation.DataAccessConnectionInformationEventArgs;
 
 namespace Almevan.Connectors.Mirth3 {
-    public class Mirth3Provider : Almevan.Connectors.HL7.BaseConnectorProvider {
+    public class Mirth3Provider : Almevan.Connectors.HL7.BaseConnectorProvider, IDataImporterConnector {
 
         #region Fields
 
