@@ -506,7 +506,7 @@ namespace Almevan.Tests
         /// <summary>
         /// The log selection as SearchAndFilterControlPresenter sets it when the panel is shown.
         /// </summary>
-        private static LogFilterSelectionModel CreateSelection()
+        internal static LogFilterSelectionModel CreateSelection()
         {
             return new LogFilterSelectionModel(LogReferenceSelectionType.OpenedFiles)
             {
@@ -525,7 +525,7 @@ namespace Almevan.Tests
         /// File > Open as SearchAndFilterControlPresenter does it: the selector over the window, the user's choices in it,
         /// Next; the log selected is shown in the panel.
         /// </summary>
-        private static void OpenLog(LogFilterSelectorControlPresenter presenter, Form form, LogFilterSelectionModel selection, Action<LogReferenceSelectorControl> choose)
+        internal static void OpenLog(LogFilterSelectorControlPresenter presenter, Form form, LogFilterSelectionModel selection, Action<LogReferenceSelectorControl> choose)
         {
             HL7ReferenceSelectorPresenter selectorPresenter = Almevan.Pinpoint.Shared.NavigationManager.Instance.ShowHL7ReferenceSelector(selection, form);
             selectorPresenter.Reference_Selected += (sender, e) =>
@@ -562,7 +562,7 @@ namespace Almevan.Tests
         /// The synchronization context of the test's thread: what the background loading posts back runs on that
         /// thread while the test pumps, as it runs on the form's thread in the program.
         /// </summary>
-        private class PumpedSynchronizationContext : SynchronizationContext
+        internal class PumpedSynchronizationContext : SynchronizationContext
         {
             private readonly System.Collections.Concurrent.ConcurrentQueue<Tuple<SendOrPostCallback, object>> _posted = new System.Collections.Concurrent.ConcurrentQueue<Tuple<SendOrPostCallback, object>>();
 

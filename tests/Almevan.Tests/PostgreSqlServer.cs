@@ -47,6 +47,14 @@ namespace Almevan.Tests
             Execute(BIN + "psql", "-h localhost -p " + _port + " -U almevan -d hl7log -v ON_ERROR_STOP=1 -f " + Path.Combine(_folder, "run.sql"));
         }
 
+        /// <summary>
+        /// Runs a shell script with psql's settings (PGHOST, PGPORT, PGDATABASE, PGUSER, PGPASSWORD) naming the database hl7log.
+        /// </summary>
+        public void RunScript(string path, params string[] arguments)
+        {
+            Execute("sh", "\"" + path + "\" " + string.Join(" ", Array.ConvertAll(arguments, argument => "\"" + argument + "\"")));
+        }
+
         public void Dispose()
         {
             AsPostgres(BIN + "pg_ctl -D " + _folder + "/data -m immediate stop");
@@ -62,6 +70,10 @@ namespace Almevan.Tests
         {
             var start = new ProcessStartInfo(program, arguments) { UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true };
             start.EnvironmentVariables["PGPASSWORD"] = "almevan";
+            start.EnvironmentVariables["PGHOST"] = "localhost";
+            start.EnvironmentVariables["PGPORT"] = _port.ToString();
+            start.EnvironmentVariables["PGDATABASE"] = "hl7log";
+            start.EnvironmentVariables["PGUSER"] = "almevan";
             using (Process process = Process.Start(start))
             {
                 string output = process.StandardOutput.ReadToEnd() + process.StandardError.ReadToEnd();
