@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using Xunit;
 
 namespace Almevan.Tests
@@ -34,6 +35,39 @@ namespace Almevan.Tests
             }
             finally
             {
+                Directory.Delete(root, true);
+            }
+        }
+
+        /// <summary>
+        /// With the default rules, the identities persisted by a first run (-pi) give each patient the first run's values in a second run.
+        /// </summary>
+        [Fact]
+        public void Main_WithPersistedIdentities_SecondRunGivesTheFirstRunsValues()
+        {
+            string root = Path.Combine(Path.GetTempPath(), "AlmevanCloakConsole_" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(root);
+            string source = Path.Combine(root, "adt.hl7");
+            File.WriteAllText(source,
+                "MSH|^~\\&|LAB|HOSP|EHR|HOSP|20240101120000||ADT^A01|MSG0001|P|2.5\rPID|1||123456^^^HOSP^MR||DOE^JOHN||19700101|M\r" +
+                "MSH|^~\\&|LAB|HOSP|EHR|HOSP|20240101120000||ADT^A01|MSG0002|P|2.5\rPID|1||654321^^^HOSP^MR||ROE^JANE||19800101|F\r" +
+                "MSH|^~\\&|LAB|HOSP|EHR|HOSP|20240101120000||ADT^A08|MSG0003|P|2.5\rPID|1||123456^^^HOSP^MR||DOE^JOHN||19700101|M\r");
+            try
+            {
+                Almevan.Cloak.Console.Program.Main(new[] { source, "-pi", Path.Combine(root, "ids.dic"), "-r", Path.Combine(root, "first.txt"), "-rt", "NoSplit" });
+                Almevan.Cloak.Console.Program.Main(new[] { source, "-pi", Path.Combine(root, "ids.dic"), "-r", Path.Combine(root, "second.txt"), "-rt", "NoSplit" });
+
+                string[] first = File.ReadAllText(Path.Combine(root, "first.txt")).Split('\r').Where(s => s.StartsWith("PID")).ToArray();
+                string[] second = File.ReadAllText(Path.Combine(root, "second.txt")).Split('\r').Where(s => s.StartsWith("PID")).ToArray();
+                Assert.Equal(3, first.Length);
+                Assert.DoesNotContain("123456", first[0]);
+                Assert.Equal(first[0], first[2]);
+                Assert.Equal(first, second);
+            }
+            finally
+            {
+                // The console's context lives as long as the process: the next run in this one is without -pi.
+                Almevan.Cloak.Console.Context.Instance.PersistentDictionaryPath = null;
                 Directory.Delete(root, true);
             }
         }

@@ -49,7 +49,8 @@ namespace Almevan.Tests
             string logPath = Path.Combine(root, "adt.hl7");
             File.WriteAllText(logPath,
                 "MSH|^~\\&|LAB|HOSP|EHR|HOSP|20240101120000||ADT^A01|1|P|2.6\rPID|1||123456^^^HOSP^MR||||19700101|M|||||||||||123-45-6789\r\n" +
-                "MSH|^~\\&|LAB|HOSP|EHR|HOSP|20240101120500||ADT^A08|2|P|2.6\rPID|1||654321^^^HOSP^MR||||19800101|F|||||||||||987-65-4321\r\n");
+                "MSH|^~\\&|LAB|HOSP|EHR|HOSP|20240101120500||ADT^A08|2|P|2.6\rPID|1||654321^^^HOSP^MR||||19800101|F|||||||||||987-65-4321\r\n" +
+                "MSH|^~\\&|LAB|HOSP|EHR|HOSP|20240101121000||ADT^A08|3|P|2.6\rPID|1||123456^^^HOSP^MR||||19700101|M|||||||||||123-45-6789\r\n");
             SynchronizationContext testContext = SynchronizationContext.Current;
             try
             {
@@ -69,7 +70,7 @@ namespace Almevan.Tests
 
                     var stopwatch = Stopwatch.StartNew();
                     Func<DeIdentificationSettingsModel> settings = () => control.LogDeIdentifier.DeIdentificationSettings;
-                    while ((settings().Messages == null || settings().Messages.Count < 2 || settings().SelectedMessages.Count < 2) && stopwatch.Elapsed < TimeSpan.FromSeconds(60))
+                    while ((settings().Messages == null || settings().Messages.Count < 3 || settings().SelectedMessages.Count < 3) && stopwatch.Elapsed < TimeSpan.FromSeconds(60))
                     {
                         Application.DoEvents();
                         context.RunPosted();
@@ -78,7 +79,7 @@ namespace Almevan.Tests
                     var before = settings().Messages;
                     var after = settings().SelectedMessages;
                     Assert.True(settings().Fields.Count > 0);
-                    Assert.Equal(2, after.Count);
+                    Assert.Equal(3, after.Count);
                     Assert.Equal("123456^^^HOSP^MR", before[0].GetFieldFirstValue("PID", 3));
                     Assert.Matches("^[0-9]{9}\\^\\^\\^HOSP\\^MR$", after[0].GetFieldFirstValue("PID", 3));
                     Assert.Equal("19700101", before[0].GetFieldFirstValue("PID", 7));
@@ -87,6 +88,8 @@ namespace Almevan.Tests
                     Assert.NotEqual("987-65-4321", after[1].GetFieldFirstValue("PID", 19));
                     Assert.Equal("M", after[0].GetFieldFirstValue("PID", 8));
                     Assert.Equal(before[1].MessageControlID, after[1].MessageControlID);
+                    // One patient (messages 1 and 3), one value.
+                    Assert.Equal(after[0].GetFieldFirstValue("PID", 3), after[2].GetFieldFirstValue("PID", 3));
                 }
             }
             finally

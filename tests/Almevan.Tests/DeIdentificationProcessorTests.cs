@@ -53,5 +53,48 @@ namespace Almevan.Tests
                 Directory.Delete(root, true);
             }
         }
+
+        /// <summary>
+        /// K2 with the option "persist the de-identification context" and its file: a second run gives each patient the
+        /// first run's value, kept in that file; without the option, runs are independent.
+        /// </summary>
+        [Fact]
+        public void StartDeIdentification_WithThePersistedContextOption_SecondRunGivesTheFirstRunsValues()
+        {
+            string root = Path.Combine(Path.GetTempPath(), "AlmevanDeIdentification_" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(root);
+            string logPath = Path.Combine(root, "adt.hl7");
+            File.WriteAllText(logPath,
+                "MSH|^~\\&|LAB|HOSP|EHR|HOSP|20240101120000||ADT^A01|1|P|2.5\rPID|1||123||DOE^JOHN\r\n" +
+                "MSH|^~\\&|LAB|HOSP|EHR|HOSP|20240101120500||ADT^A08|2|P|2.5\rPID|1||456||ROE^JANE\r\n");
+            // The options of the de-identification (Tools > Options), kept in the application settings.
+            var options = new DeIdentificationConfigurationModel(ApplicationContext.Instance.AppSettings);
+            try
+            {
+                Func<string[]> run = () =>
+                {
+                    var logSelection = new LogReferenceSelectionModel(LogReferenceSelectionType.File);
+                    logSelection.SetFileMessages(new List<OpenSaveEntry> { new OpenSaveEntry(new FileInfo(logPath)) });
+                    var rule = new DeIdentificationField("PID", 3, 1, string.Empty, null, new List<Variable> { new StringVariable { LimitationMin = 9, LimitationMax = 9, IncludeDigit = true } }, null) { IsId = true };
+                    var processor = new DeIdentificationProcessor();
+                    DeIdentificationFinishedEventArgs finished = null;
+                    processor.Finished += (sender, e) => finished = e;
+                    processor.StartDeIdentification(logSelection, new DeIdentificationSettingsModel(new List<DeIdentificationField> { rule }, null),
+                        new SplittedResultsFileModel { FileName = new OpenSaveEntry(new FileInfo(Path.Combine(root, Guid.NewGuid().ToString("N") + ".hl7"))) });
+                    return string.Concat(finished.ResultFiles.Select(File.ReadAllText)).Split('\r').Where(segment => segment.StartsWith("PID")).Select(segment => segment.Split('|')[3]).ToArray();
+                };
+
+                Assert.NotEqual(run(), run());
+                options.PersistDeIdentificationContext = true;
+                options.PersistDeIdentificationContextPath = Path.Combine(root, "ids.dic");
+                Assert.Equal(run(), run());
+                Assert.True(File.Exists(Path.Combine(root, "ids.dic")));
+            }
+            finally
+            {
+                options.PersistDeIdentificationContext = false;
+                Directory.Delete(root, true);
+            }
+        }
     }
 }

@@ -83,6 +83,33 @@ namespace Almevan.Tests
             Assert.DoesNotContain("DOE", result);
         }
 
+        /// <summary>
+        /// The identities persisted by a first run (-pi) give the same patient the same value in a second run, as within a run.
+        /// </summary>
+        [Fact]
+        public void DeIdentifyHL7_WithPersistedIdentities_SecondRunGivesTheFirstRunsValues()
+        {
+            string[] first = DeIdentifyPatientIds("-pi", Path.Combine(_root, "ids.dic"));
+            string[] second = DeIdentifyPatientIds("-pi", Path.Combine(_root, "ids.dic"));
+
+            Assert.Equal(first[0], first[2]);
+            Assert.NotEqual(first[0], first[1]);
+            Assert.Equal(first, second);
+        }
+
+        /// <summary>
+        /// Without -pi, a run starts from an empty dictionary and keeps none for the next run.
+        /// </summary>
+        [Fact]
+        public void DeIdentifyHL7_WithoutPersistedIdentities_RunsAreIndependent()
+        {
+            string[] first = DeIdentifyPatientIds();
+            string[] second = DeIdentifyPatientIds();
+
+            Assert.Equal(first[0], first[2]);
+            Assert.NotEqual(first[0], second[0]);
+        }
+
         [Fact]
         public void SearchAndFilterHL7_WritesOnlyTheMessagesMatchingTheDataFilter()
         {
@@ -116,6 +143,25 @@ namespace Almevan.Tests
             Assert.Contains("ANONYMOUS", result);
             Assert.DoesNotContain("Doe", result);
             Assert.Contains("123456", result);
+        }
+
+        [Fact]
+        public void DeIdentifyXml_WithPersistedIdentities_SecondRunGivesTheFirstRunsValues()
+        {
+            File.WriteAllText(Path.Combine(_root, "source", "cda.xml"),
+                "<ClinicalDocument xmlns=\"urn:hl7-org:v3\"><recordTarget><patientRole><id extension=\"123456\" root=\"1.2.3\"/></patientRole></recordTarget></ClinicalDocument>");
+            string rules = Path.Combine(_root, "rules.cxdx");
+            var settings = new Almevan.Shared.Xml.DeIdentificationSettings();
+            settings.Fields.Add(new Almevan.Shared.Xml.DeIdentificationField("//*[local-name()='patientRole']/*[local-name()='id']/@extension", string.Empty, null,
+                new List<Variable> { new StringVariable { LimitationMin = 9, LimitationMax = 9, IncludeDigit = true } }) { IsId = true });
+            XmlUtil.Serialize(rules, settings);
+
+            Dispatch("De-Identify-Xml", Path.Combine(_root, "source"), "-de", rules, "-pi", Path.Combine(_root, "ids.dic"), "-r", Path.Combine(_root, "results1"));
+            Dispatch("De-Identify-Xml", Path.Combine(_root, "source"), "-de", rules, "-pi", Path.Combine(_root, "ids.dic"), "-r", Path.Combine(_root, "results2"));
+
+            string first = File.ReadAllText(Path.Combine(_root, "results1", "cda.xml"));
+            Assert.DoesNotContain("123456", first);
+            Assert.Equal(first, File.ReadAllText(Path.Combine(_root, "results2", "cda.xml")));
         }
 
         [Fact]
@@ -247,6 +293,23 @@ namespace Almevan.Tests
 
             Assert.StartsWith("The license key cannot be validated.", error.ToString());
             Assert.False(File.Exists(result));
+        }
+
+        /// <summary>
+        /// De-identifies a log of three messages, the first and last of one patient, with a rule replacing the patient id
+        /// by 9 random digits, and returns the three ids written.
+        /// </summary>
+        private string[] DeIdentifyPatientIds(params string[] options)
+        {
+            File.WriteAllText(Path.Combine(_root, "source", "adt.hl7"), ADT_1 + "\n" + ADT_2 + "\n" + ADT_1.Replace("MSG0001", "MSG0003"));
+            string rules = Path.Combine(_root, "ids.cxd");
+            var rule = new DeIdentificationField("PID", 3, 1, string.Empty, null, new List<Variable> { new StringVariable { LimitationMin = 9, LimitationMax = 9, IncludeDigit = true } }, null) { IsId = true };
+            XmlUtil.Serialize(rules, new DeIdentificationSettings { Fields = new List<DeIdentificationField> { rule } });
+            string result = Path.Combine(_root, Guid.NewGuid().ToString("N") + ".txt");
+
+            Dispatch(new[] { "De-Identify-HL7", Path.Combine(_root, "source"), "-de", rules, "-r", result }.Concat(options).ToArray());
+
+            return File.ReadAllText(result).Split('\r').Where(segment => segment.StartsWith("PID")).Select(segment => segment.Split('|')[3]).ToArray();
         }
 
         /// <summary>

@@ -13,7 +13,7 @@ namespace Almevan.Shared
         /// <returns>True unless saving is disabled.</returns>
         public static bool PersistDeIdentificationContextEnabled(this PersistentDictionarySaveFrequency saveFrequency)
         {
-            return saveFrequency != PersistentDictionarySaveFrequency.Disabled;
+            return saveFrequency != PersistentDictionarySaveFrequency.Disabled && saveFrequency != PersistentDictionarySaveFrequency.Never;
         }
         #endregion
     }

@@ -458,6 +458,8 @@ namespace Almevan.Cloak.Console
 
                 if (_deIdentificationRules != null)
                 {
+                    // These rules carry no names (each got a new GUID): name them by position, as persisted identities are kept by rule name.
+                    _deIdentificationRules.Fields.ForEach(field => field.Name = string.Format(DeIdentificationFieldBase.GENERATED_NAME_FORMAT, field.Position));
                     _deIdentificationRules.AddGeneratedField(ReferenceSpecificationDefinition);
                 }
             }

@@ -102,7 +102,7 @@ namespace Almevan.Shared
 
 		protected static string GetCompleteFilePath(string filename)
 		{
-			return string.Format("{0}\\{1}", ApplicationContext.Instance.TempFolderPath, filename);
+			return Path.Combine(ApplicationContext.Instance.TempFolderPath, filename);
 		}
 
 		private static string GetIndexFilePath(string filePath)

@@ -142,7 +142,7 @@ Source files     : The documents to De-Identify (can also be folders).
 
             var dictionarySaveFrequency = !string.IsNullOrEmpty(dictionaryPath)
                 ? PersistentDictionarySaveFrequency.Yield
-                : PersistentDictionarySaveFrequency.Disposed;
+                : PersistentDictionarySaveFrequency.Never;
 
             return new GenericPersistentDictionary(
                 dictionaryPath,

@@ -185,12 +185,13 @@ namespace Almevan.Shared.Entity.DeIdentification
                 return 0;
             }
 
+            // Equals compares the names of the identifiers exactly (their values only by similarity): hash the names.
             var integerHash = 0;
             foreach (var name in Identifiers)
             {
                 if (name != null)
                 {
-                    integerHash ^= name.GetHashCode();
+                    integerHash ^= name.DeIdentificationField.NameForComparison.GetHashCode();
                 }
             }
 

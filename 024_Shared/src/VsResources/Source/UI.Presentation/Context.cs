@@ -117,11 +117,11 @@ namespace Almevan.Shared.HL7.UI.Presentation
         {
             get
             {
-                return ApplicationContext.Instance.AppSettings.GetAppSettingsEntry(AppSettingType.PersistAnonymizationContextPath);
+                return ApplicationContext.Instance.AppSettings.GetAppSettingsEntry(AppSettingType.PersistDeIdentificationContextPath);
             }
             set
             {
-                ApplicationContext.Instance.AppSettings.SetAppSettingsEntry(AppSettingType.PersistAnonymizationContextPath, value);
+                ApplicationContext.Instance.AppSettings.SetAppSettingsEntry(AppSettingType.PersistDeIdentificationContextPath, value);
                 ApplicationContext.Instance.SaveAppSettings();
             }
         }

@@ -41,17 +41,17 @@ namespace Almevan.Shared.HL7.UI.Presentation
         }
 
         /// <summary>
-        /// Gets or sets a value indicating whether the de-identification context is saved.
+        /// Gets or sets a value indicating whether the de-identification context is saved: the save frequency the
+        /// de-identification reads (Never while it is not saved).
         /// </summary>
         public bool PersistDeIdentificationContext
         {
-            get { return _appSettings.GetAppSettingsEntry<bool>(AppSettingType.PersistDeIdentificationContext, false); }
+            get { return SaveFrequency.PersistDeIdentificationContextEnabled(); }
             set
             {
                 if (value != PersistDeIdentificationContext)
                 {
-                    _appSettings.SetAppSettingsEntry(AppSettingType.PersistDeIdentificationContext, value);
-                    OnPropertyChanged(nameof(PersistDeIdentificationContext));
+                    SetSaveFrequency(value ? PersistentDictionarySaveFrequency.Once : PersistentDictionarySaveFrequency.Never);
                 }
             }
         }
@@ -98,7 +98,7 @@ namespace Almevan.Shared.HL7.UI.Presentation
 
         private PersistentDictionarySaveFrequency SaveFrequency
         {
-            get { return _appSettings.GetAppSettingsEntry<PersistentDictionarySaveFrequency>(AppSettingType.PersistentDictionarySaveFrequency, PersistentDictionarySaveFrequency.Once); }
+            get { return _appSettings.GetAppSettingsEntry<PersistentDictionarySaveFrequency>(AppSettingType.PersistentDictionarySaveFrequency, PersistentDictionarySaveFrequency.Never); }
         }
 
         #endregion
@@ -126,6 +126,7 @@ namespace Almevan.Shared.HL7.UI.Presentation
             if (saveFrequency != SaveFrequency)
             {
                 _appSettings.SetAppSettingsEntry(AppSettingType.PersistentDictionarySaveFrequency, saveFrequency);
+                OnPropertyChanged(nameof(PersistDeIdentificationContext));
                 OnPropertyChanged(nameof(SaveFrequencyAlwaysSelected));
                 OnPropertyChanged(nameof(SaveFrequencyOnceSelected));
             }
