@@ -15,6 +15,8 @@ using Almevan.Shared.HL7.UI;
 using Almevan.Shared.HL7.UI.Presentation;
 using Almevan.Shared.UI.Presentation;
 using Xunit;
+using ConfigureWebService = Almevan.Cloak.Common.ConfigureWebService;
+using WebServiceStatistics = Almevan.Cloak.Common.WebServiceStatistics;
 
 namespace Almevan.Tests
 {
@@ -97,6 +99,68 @@ namespace Almevan.Tests
                 WindowsFormsSynchronizationContext.AutoInstall = true;
                 SynchronizationContext.SetSynchronizationContext(testContext);
                 Directory.Delete(root, true);
+            }
+        }
+
+        /// <summary>
+        /// K3: File > Configure WebService... exports the rules (the defaults but one), clears the service's cache, resets it
+        /// to its defaults, shows the calls it counted and opens the licence, which the service refuses; once the service
+        /// is stopped, the dialog's own error.
+        /// </summary>
+        [Fact]
+        public void ConfigureWebService_ExportsResetsClearsCacheAndShowsTheCallsCounted()
+        {
+            Almevan.Shared.ApplicationContext.Instance.ApplicationCode = ApplicationCode.Cloak;
+            var presenter = new DeIdentificationControlPresenter();
+            using (var service = new WebServicesStandIn())
+            using (var form = new Form())
+            using (var dialogs = new DialogWatcher(f => f == form || f is ConfigureWebService || f is WebServiceStatistics || f is ManageWebServiceLicense))
+            {
+                var control = new DeIdentificationControl(presenter, "Cloak") { Dock = DockStyle.Fill };
+                form.Controls.Add(control);
+                form.Show();
+                List<ToolStripItem> menu = DialogWatcher.MenuItems(control.Controls.OfType<MenuStrip>().Single().Items).ToList();
+                menu.Single(item => item.Name == "mnuMenuFileOpenDefaultDeIdentificationSettings").PerformClick();
+                int defaults = control.LogDeIdentifier.DeIdentificationSettings.Fields.Count;
+                control.LogDeIdentifier.DeIdentificationSettings.Fields.RemoveAt(0);
+                menu.Single(item => item.Name == "mnuMenuFileConfigureWebService").PerformClick();
+                ConfigureWebService configure = DialogWatcher.WaitFor(() => Application.OpenForms.OfType<ConfigureWebService>().SingleOrDefault(f => f.ConfigureWebServiceData != null));
+                try
+                {
+                    DialogWatcher.Descendants(configure).Single(c => c.Name == "txtUrl").Text = service.CloakServiceUrl;
+                    DialogWatcher.ClickLink(configure, "btnExport");
+                    DialogWatcher.ClickLink(configure, "btnClearCache");
+                    DialogWatcher.ClickLink(configure, "btnResetToDefault");
+                    DialogWatcher.ClickLink(configure, "btnGetStatistics");
+                    WebServiceStatistics statistics = DialogWatcher.WaitFor(() => Application.OpenForms.OfType<WebServiceStatistics>().SingleOrDefault(f => f.WebServiceStatisticsData != null));
+                    Control calls = DialogWatcher.Descendants(statistics).Single(c => c.Name == "txtNbCalls");
+                    Assert.Equal("5", calls.Text);
+                    statistics.Close();
+
+                    DialogWatcher.ClickLink(configure, "btnManageLicense");
+                    ManageWebServiceLicense license = DialogWatcher.WaitFor(() => Application.OpenForms.OfType<ManageWebServiceLicense>().SingleOrDefault());
+                    DialogWatcher.WaitFor(() => service.Lines.FirstOrDefault(line => line.StartsWith("Cloak GetServerLicense")));
+                    Application.DoEvents();
+                    Assert.Null(license.ServiceLicense);
+                    license.Close();
+
+                    List<string> lines = service.Lines;
+                    Assert.Contains(lines, line => line.StartsWith("Cloak SetHL7DeIdentificationSettings: call 1,") && line.Contains("HL7 rules " + (defaults - 1) + ","));
+                    Assert.Contains(lines, line => line.StartsWith("Cloak SetHL7MessageReaderDelimiters: call 2,"));
+                    Assert.Contains(lines, line => line.StartsWith("Cloak ClearCache: call 3,"));
+                    Assert.Contains(lines, line => line.StartsWith("Cloak ResetToDefault: call 4,") && line.Contains("HL7 rules " + defaults + ","));
+                    Assert.Empty(dialogs.Closed);
+
+                    service.Dispose();
+                    DialogWatcher.ClickLink(configure, "btnExport");
+                    DialogWatcher.WaitFor(() => dialogs.Closed.FirstOrDefault());
+                    // The dialog's own error (its title; the ManageException path says "Generic Error").
+                    Assert.StartsWith("Error while connecting:", Assert.Single(dialogs.Closed));
+                }
+                finally
+                {
+                    configure.Close();
+                }
             }
         }
 

@@ -1,7 +1,11 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.Linq;
+using System.Reflection;
+using System.Threading;
 using System.Windows.Forms;
+using Xunit;
 using Timer = System.Windows.Forms.Timer;
 
 namespace Almevan.Tests
@@ -50,6 +54,34 @@ namespace Almevan.Tests
                     yield return descendant;
                 }
             }
+        }
+
+        /// <summary>
+        /// Clicks a link of a dialog (a LinkLabel named so) as the user does.
+        /// </summary>
+        public static void ClickLink(Form dialog, string name)
+        {
+            var link = (LinkLabel)Descendants(dialog).Single(c => c.Name == name);
+            typeof(LinkLabel).GetMethod("OnLinkClicked", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(link, new object[] { new LinkLabelLinkClickedEventArgs(link.Links[0]) });
+            Application.DoEvents();
+        }
+
+        /// <summary>
+        /// Runs the forms' events, idle included, until the value is there (20 seconds at most).
+        /// </summary>
+        public static T WaitFor<T>(Func<T> value) where T : class
+        {
+            var stopwatch = Stopwatch.StartNew();
+            T found;
+            while ((found = value()) == null && stopwatch.Elapsed < TimeSpan.FromSeconds(20))
+            {
+                // Dialogs register with their presenters when the program's message loop is idle.
+                Application.RaiseIdle(EventArgs.Empty);
+                Application.DoEvents();
+                Thread.Sleep(20);
+            }
+            Assert.NotNull(found);
+            return found;
         }
 
         /// <summary>

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -58,6 +59,58 @@ namespace Almevan.Tests
                 {
                     form.Dispose();
                     File.Delete(log);
+                }
+            }
+        }
+
+        /// <summary>
+        /// File > Configure web service...: the reference profile exported is what the HL7 validation service holds until
+        /// reset; its statistics show the calls counted; its licence is refused; once stopped, the dialog's own error.
+        /// </summary>
+        [Fact]
+        public void ConfigureWebService_ExportsTheReferenceProfileResetsAndShowsTheCallsCounted()
+        {
+            using (var library = new ProfileLibrary())
+            using (var service = new WebServicesStandIn())
+            using (var dialogs = new DialogWatcher(form => form is HL7MessageValidation || form is ConfigureWebService || form is WebServiceStatistics || form is ManageWebServiceLicense))
+            {
+                Context.Instance.UseReferenceSpecification = true;
+                Context.Instance.ReferenceSpecificationId = library.Document.Id;
+                NavigationManager.Instance.ShowHL7MessageValidation(null);
+                HL7MessageValidation form = Application.OpenForms.OfType<HL7MessageValidation>().Single();
+                try
+                {
+                    DialogWatcher.MenuItems(form.MainMenuStrip.Items).Single(item => item.Text == "Configure web service...").PerformClick();
+                    ConfigureWebService configure = Application.OpenForms.OfType<ConfigureWebService>().Single();
+                    // A button clicks once the wait icon of the call before is gone and the dialog enabled again.
+                    Func<string, Button> button = text => DialogWatcher.WaitFor(() => DialogWatcher.Descendants(configure).OfType<Button>().SingleOrDefault(b => b.Text == text && b.CanSelect));
+                    DialogWatcher.Descendants(configure).OfType<TextBox>().Single().Text = service.HL7ServiceUrl;
+                    button("Export").PerformClick();
+                    button("Reset to default").PerformClick();
+                    button("Statistics").PerformClick();
+                    WebServiceStatistics statistics = Application.OpenForms.OfType<WebServiceStatistics>().Single();
+                    Assert.Equal(3, statistics.WebServiceStatisticsData.NbCalls);
+                    statistics.Close();
+                    button("License").PerformClick();
+                    ManageWebServiceLicense license = DialogWatcher.WaitFor(() => Application.OpenForms.OfType<ManageWebServiceLicense>().SingleOrDefault());
+                    DialogWatcher.WaitFor(() => service.Lines.FirstOrDefault(line => line.StartsWith("HL7 GetServerLicense")));
+                    Assert.Null(license.ServiceLicense);
+                    license.Close();
+
+                    List<string> lines = service.Lines;
+                    Assert.Contains(lines, line => line.StartsWith("HL7 SetReferenceSpecificationDefinition: call 1, profile HL7 2.5 "));
+                    Assert.Contains(lines, line => line.StartsWith("HL7 ResetToDefault: call 2, profile none"));
+                    Assert.Empty(dialogs.Closed);
+
+                    service.Dispose();
+                    button("Reset to default").PerformClick();
+                    DialogWatcher.WaitFor(() => dialogs.Closed.FirstOrDefault());
+                    Assert.StartsWith("Cannot connect:", Assert.Single(dialogs.Closed));
+                    configure.Close();
+                }
+                finally
+                {
+                    form.Dispose();
                 }
             }
         }

@@ -1,13 +1,20 @@
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.IO;
+using System.Linq;
+using System.Windows.Forms;
 using System.Runtime.Remoting.Messaging;
 using RemotingMessage = System.Runtime.Remoting.Messaging.IMessage;
 using System.Runtime.Remoting.Proxies;
 using Almevan.Shared;
 using Almevan.Shared.Xml;
 using Almevan.Shared.Xml.UI.Presentation;
+using Almevan.Shared.HL7.UI;
+using Almevan.Shared.UI;
 using Xunit;
+using ConfigureWebService = Almevan.Cloak.Common.ConfigureWebService;
+using WebServiceStatistics = Almevan.Cloak.Common.WebServiceStatistics;
 
 namespace Almevan.Tests
 {
@@ -65,6 +72,57 @@ namespace Almevan.Tests
             finally
             {
                 File.Delete(path);
+            }
+        }
+
+        /// <summary>
+        /// The XML de-identification window's File > Configure WebService...: the rules exported (one deleted) are what the
+        /// Cloak service holds until reset to its defaults; its statistics show the calls counted; its licence is refused.
+        /// </summary>
+        [Fact]
+        public void ConfigureWebService_ExportsTheRulesResetsAndShowsTheCallsCounted()
+        {
+            using (var service = new WebServicesStandIn())
+            using (var dialogs = new DialogWatcher(f => f is GenericDialog || f is ConfigureWebService || f is WebServiceStatistics || f is ManageWebServiceLicense))
+            {
+                Almevan.CloakXml.Shared.NavigationManager.Instance.ShowDeIdentificationControl(null);
+                GenericDialog window = Application.OpenForms.OfType<GenericDialog>().Single();
+                try
+                {
+                    var control = DialogWatcher.Descendants(window).OfType<Almevan.CloakXml.Shared.DeIdentificationControl>().Single();
+                    List<ToolStripItem> menu = DialogWatcher.MenuItems(control.Controls.OfType<MenuStrip>().Single().Items).ToList();
+                    menu.Single(item => item.Name == "mnuMenuFileOpenDefaultDeIdentificationSettings").PerformClick();
+                    BindingList<DeIdentificationFieldModel> fields = DialogWatcher.Descendants(window).OfType<IDeIdentificationSettingsControlView>().Single().DeIdentificationSettings.Fields;
+                    fields.RemoveAt(0);
+
+                    menu.Single(item => item.Name == "mnuMenuFileConfigureWebService").PerformClick();
+                    ConfigureWebService configure = DialogWatcher.WaitFor(() => Application.OpenForms.OfType<ConfigureWebService>().SingleOrDefault(f => f.ConfigureWebServiceData != null));
+                    DialogWatcher.Descendants(configure).Single(c => c.Name == "txtUrl").Text = service.CloakServiceUrl;
+                    DialogWatcher.ClickLink(configure, "btnExport");
+                    DialogWatcher.ClickLink(configure, "btnResetToDefault");
+                    DialogWatcher.ClickLink(configure, "btnClearCache");
+                    DialogWatcher.ClickLink(configure, "btnGetStatistics");
+                    WebServiceStatistics statistics = DialogWatcher.WaitFor(() => Application.OpenForms.OfType<WebServiceStatistics>().SingleOrDefault(f => f.WebServiceStatisticsData != null));
+                    Assert.Equal("4", DialogWatcher.Descendants(statistics).Single(c => c.Name == "txtNbCalls").Text);
+                    statistics.Close();
+                    DialogWatcher.ClickLink(configure, "btnManageLicense");
+                    ManageWebServiceLicense license = DialogWatcher.WaitFor(() => Application.OpenForms.OfType<ManageWebServiceLicense>().SingleOrDefault());
+                    DialogWatcher.WaitFor(() => service.Lines.FirstOrDefault(line => line.StartsWith("Cloak GetServerLicense")));
+                    Assert.Null(license.ServiceLicense);
+                    license.Close();
+                    configure.Close();
+
+                    List<string> lines = service.Lines;
+                    int defaults = Almevan.Shared.Xml.DeIdentificationSettings.CreateDefaultDeIdentificationSettingsCDA().Fields.Count;
+                    Assert.Contains(lines, line => line.StartsWith("Cloak SetXmlDeIdentificationSettings: call 1,") && line.Contains("XML rules " + fields.Count + ","));
+                    Assert.Contains(lines, line => line.StartsWith("Cloak ResetToDefault: call 2,") && line.Contains("XML rules " + defaults + ","));
+                    Assert.Contains(lines, line => line.StartsWith("Cloak ClearCache: call 3,"));
+                    Assert.Empty(dialogs.Closed);
+                }
+                finally
+                {
+                    window.Dispose();
+                }
             }
         }
 

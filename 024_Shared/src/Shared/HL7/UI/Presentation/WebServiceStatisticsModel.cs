@@ -16,6 +16,11 @@ namespace Almevan.Shared.HL7.UI.Presentation
         public WebServiceStatisticsModel(GetStatisticsResult statistics)
         {
             Statistics = statistics;
+            NbCalls = statistics.NbCalls;
+            NbMessageReceived = statistics.NbMessageReceived;
+            NbMessageError = statistics.NbMessageError;
+            NbDistinctIds = statistics.NbDistinctIds;
+            StartTime = statistics.StartTime;
         }
 
         /// <summary>
