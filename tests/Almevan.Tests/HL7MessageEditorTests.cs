@@ -12,22 +12,33 @@ using Almevan.Shared;
 using Almevan.Shared.HL7;
 using Almevan.Shared.HL7.UI;
 using Almevan.Shared.HL7.UI.Presentation;
+using Telerik.WinControls.UI;
 using Xunit;
 using ApplicationContext = Almevan.Shared.ApplicationContext;
+using Button = System.Windows.Forms.Button;
+using CxTreeNode = Almevan.Shared.UI.CxTreeNode;
+using CxTreeView = Almevan.Shared.UI.CxTreeView;
+using Message = Almevan.Shared.HL7.Message.Message;
+using OpenSaveLibraryItem = Almevan.Shared.UI.OpenSaveLibraryItem;
+using Timer = System.Windows.Forms.Timer;
 
 namespace Almevan.Tests
 {
     /// <summary>
-    /// W17: a message edited in the HL7 message editor is sent to an MLLP peer and its acknowledgement shown.
+    /// W17, the HL7 message editor: a library profile picked shows the messages' structure and validates them, an edited
+    /// message is sent to an MLLP peer; messages of trigger events inserted, a field edited from the structure; a data
+    /// filter added on a selected value.
     /// </summary>
     [Collection(FormsCollection.Name)]
     public class HL7MessageEditorTests
     {
         [Fact]
-        public void EditedMessage_SentFromTheEditor_ArrivesAtTheMllpPeer()
+        public void LibraryProfilePicked_ShowsTheStructureAndValidates_EditedMessageSentArrivesAtTheMllpPeer()
         {
             string file = Path.Combine(Path.GetTempPath(), "editor_" + Guid.NewGuid().ToString("N") + ".hl7");
-            File.WriteAllText(file, "MSH|^~\\&|APP|FAC|RCV|RFAC|20240101120000||ADT^A01|MSG0001|P|2.5\rPID|1||123^^^H||Doe^John\r\n");
+            File.WriteAllText(file, "MSH|^~\\&|APP|FAC|RCV|RFAC|20240101120000||ADT^A01|MSG0001|P|2.5\rPID|1||123||Doe^John\r\n"
+                + "MSH|^~\\&|APP|FAC|RCV|RFAC|20240101120100||ADT^A01|MSG0002|P|2.5\rPID|1||||Roe^Jane\r\n");
+            var library = new ProfileLibrary();
             var listener = new TcpListener(IPAddress.Loopback, 0);
             listener.Start();
             var received = new List<string>();
@@ -40,7 +51,7 @@ namespace Almevan.Tests
             var forms = new List<Form>();
             try
             {
-                using (var dialogs = new DialogWatcher(form => forms.Contains(form)))
+                using (var dialogs = new DialogWatcher(form => forms.Contains(form) || form is OpenSaveLibraryItem))
                 {
                     MessageEditorControlPresenter presenter = NavigationManager.Instance.ShowMessageEditor(null);
                     forms.Add(Application.OpenForms.Cast<Form>().Single(f => DialogWatcher.Descendants(f).OfType<MessageEditorControl>().Any()));
@@ -49,13 +60,30 @@ namespace Almevan.Tests
                     // Open the file; the user changes the patient's name in the text.
                     presenter.OpenFile(Almevan.ServerAdapter.DocumentLibraryUtil.GetOpenSaveEntryFromFileName(file));
                     PumpUntil(() => text.Text.Contains("Doe^John"));
+
+                    // Profile...: the library's profile picked in the library dialog.
+                    using (var timer = new Timer { Interval = 200 })
+                    {
+                        timer.Tick += (sender, e) => AnswerLibraryDialog("adt.cxp");
+                        timer.Start();
+                        Click(DialogWatcher.Descendants(forms[0]).Single(b => b.Name == "btnChangeProfile"));
+                    }
+                    Assert.Equal("Profiles/adt.cxp", DialogWatcher.Descendants(forms[0]).Single(t => t.Name == "txtProfile").Text);
+                    // The structure: each message with its segments; the validation: the second message lacks PID-3.
+                    MessageStructureControl structure = DialogWatcher.Descendants(forms[0]).OfType<MessageStructureControl>().Single();
+                    Assert.Equal(2, structure.RootNodes.Count);
+                    Assert.Equal(new[] { "MSH", "PID" }, structure.RootNodes[0].Nodes.Cast<BaseEditorNode>().Select(n => n.Name));
+                    HL7MessageValidationError error = Assert.Single(DialogWatcher.Descendants(forms[0]).OfType<MessageValidationControl>().Single().MessageValidation.Errors);
+                    Assert.Equal("MSG0002", error.MessageControlId);
+                    Assert.Equal("PID.3", error.Position);
+
                     text.Text = text.Text.Replace("Doe^John", "Roe^Jane");
                     Application.DoEvents();
 
                     // Right click in the message: Send message opens the sender with it.
                     text.Select(text.Text.IndexOf("PID"), 0);
                     typeof(Control).GetMethod("OnMouseUp", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(text, new object[] { new MouseEventArgs(MouseButtons.Right, 1, 5, 5, 0) });
-                    var actions = (ContextMenuStrip)typeof(LogMessageListControl).GetField("_ctxMenuActions", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(text.Parent);
+                    var actions = (ContextMenuStrip)typeof(LogMessageListControl).GetField("_ctxMenuActions", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(DialogWatcher.Descendants(forms[0]).OfType<LogMessageListControl>().Single());
                     ToolStripItem send = actions.Items.Cast<ToolStripItem>().Single(i => i.Text.StartsWith("Send"));
                     actions.Close();
                     send.PerformClick();
@@ -71,7 +99,7 @@ namespace Almevan.Tests
 
                     Assert.Empty(dialogs.Closed);
                     Assert.Single(received);
-                    Assert.Contains("PID|1||123^^^H||Roe^Jane", received[0]);
+                    Assert.Contains("PID|1||123||Roe^Jane", received[0]);
                     Assert.Contains("MSA|AA|1", HL7MessageWriter.WriteHL7Message(entry.Message2));
                 }
             }
@@ -80,9 +108,162 @@ namespace Almevan.Tests
                 forms.ForEach(f => f.Dispose());
                 ApplicationContext.Instance.CommonSettings.NetworkConnections.Remove(connection);
                 Context.Instance.UseReferenceSpecification = useReferenceSpecification;
+                library.Dispose();
                 listener.Stop();
                 File.Delete(file);
             }
+        }
+
+        [Fact]
+        public void MessagesOfTriggerEventsInserted_AndAFieldEditedFromTheStructure_KeepTheirValues()
+        {
+            string file = Path.Combine(Path.GetTempPath(), "editor_" + Guid.NewGuid().ToString("N") + ".hl7");
+            File.WriteAllText(file, "MSH|^~\\&|APP|FAC|RCV|RFAC|20240101120000||ADT^A01|MSG0001|P|2.5\rPID|1||123^^^H||Doe^John\r\n");
+            var forms = new List<Form>();
+            try
+            {
+                using (var library = new ProfileLibrary())
+                using (var dialogs = new DialogWatcher(form => forms.Contains(form) || form is SelectMessage || form is HL7ContentEditor))
+                {
+                    // The reference profile of the library, as the options keep it.
+                    Context.Instance.UseReferenceSpecification = true;
+                    Context.Instance.ReferenceSpecificationId = library.Document.Id;
+                    MessageEditorControlPresenter presenter = NavigationManager.Instance.ShowMessageEditor(null);
+                    forms.Add(Application.OpenForms.Cast<Form>().Single(f => DialogWatcher.Descendants(f).OfType<MessageEditorControl>().Any()));
+                    RichTextBox text = DialogWatcher.Descendants(forms[0]).OfType<LogMessageListControl>().Single().Controls.OfType<RichTextBox>().Single();
+                    presenter.OpenFile(Almevan.ServerAdapter.DocumentLibraryUtil.GetOpenSaveEntryFromFileName(file));
+                    PumpUntil(() => text.Text.Contains("Doe^John"));
+
+                    // Right click in the message: Insert Message > Insert Message Before, the trigger event A04 chosen.
+                    text.Select(text.Text.IndexOf("PID"), 0);
+                    typeof(Control).GetMethod("OnMouseUp", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(text, new object[] { new MouseEventArgs(MouseButtons.Right, 1, 5, 5, 0) });
+                    var actions = (ContextMenuStrip)typeof(LogMessageListControl).GetField("_ctxMenuActions", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(DialogWatcher.Descendants(forms[0]).OfType<LogMessageListControl>().Single());
+                    actions.Close();
+                    ChooseTriggerEvent(DialogWatcher.MenuItems(actions.Items).Single(i => i.Text == "Insert Message Before"), "A04");
+
+                    // In the structure, the menu of the second message: Insert Message > Insert Message After, A01 chosen.
+                    CxTreeView tree = DialogWatcher.Descendants(DialogWatcher.Descendants(forms[0]).OfType<MessageStructureControl>().Single()).OfType<CxTreeView>().Single();
+                    ChooseTriggerEvent(TreeMenu(tree, tree.Nodes[1]).Single(i => i.Text == "Insert Message After"), "A01");
+                    Assert.Equal(new[] { "ADT^A04", "ADT^A01", "ADT^A01" }, Message.CreateMessagesFromString(text.Text).Select(m => HL7MessageWriter.WriteHL7Message(m).Split('|')[8]));
+
+                    // The structure of the first message: MSH > Sending Application, Edit Field, a new value typed.
+                    tree.Nodes[0].Expand();
+                    RadTreeNode msh = tree.Nodes[0].Nodes.Cast<RadTreeNode>().First(n => ((CxTreeNode)n).BaseNode is EditorSegmentTreeNode);
+                    msh.Expand();
+                    RadTreeNode sendingApplication = msh.Nodes.Cast<RadTreeNode>().Single(n => ((BaseEditorNode)((CxTreeNode)n).BaseNode).LongName == "Sending Application");
+                    TreeMenu(tree, sendingApplication).Single(i => i.Text == "Edit Field").PerformClick();
+                    HL7ContentEditor editor = Application.OpenForms.OfType<HL7ContentEditor>().Single();
+                    DialogWatcher.Descendants(editor).OfType<TextBox>().First().Text = "ADMISSIONS";
+                    DialogWatcher.Descendants(editor).OfType<Button>().Single(b => b.Text == "OK").PerformClick();
+                    Application.DoEvents();
+
+                    Assert.Equal("ADMISSIONS", HL7MessageWriter.WriteHL7Message(Message.CreateMessagesFromString(text.Text)[0]).Split('|')[2]);
+                    Assert.Empty(dialogs.Closed);
+                }
+            }
+            finally
+            {
+                forms.ForEach(f => f.Dispose());
+                File.Delete(file);
+            }
+        }
+
+        [Fact]
+        public void DataFilterAddedToASelectedValue_Applied_KeepsTheMessagesHoldingIt()
+        {
+            string file = Path.Combine(Path.GetTempPath(), "editor_" + Guid.NewGuid().ToString("N") + ".hl7");
+            File.WriteAllText(file, string.Concat(new[] { "Doe^John", "Roe^Jane", "Doe^Jim" }.Select((name, i) => "MSH|^~\\&|APP|FAC|RCV|RFAC|20240101120000||ADT^A01|MSG000" + i + "|P|2.5\rPID|1||12" + i + "||" + name + "\r\n")));
+            var forms = new List<Form>();
+            try
+            {
+                using (var library = new ProfileLibrary())
+                using (var dialogs = new DialogWatcher(form => forms.Contains(form)))
+                {
+                    Context.Instance.UseReferenceSpecification = true;
+                    Context.Instance.ReferenceSpecificationId = library.Document.Id;
+                    MessageEditorControlPresenter presenter = NavigationManager.Instance.ShowMessageEditor(null);
+                    forms.Add(Application.OpenForms.Cast<Form>().Single(f => DialogWatcher.Descendants(f).OfType<MessageEditorControl>().Any()));
+                    RichTextBox text = DialogWatcher.Descendants(forms[0]).OfType<LogMessageListControl>().Single().Controls.OfType<RichTextBox>().Single();
+                    presenter.OpenFile(Almevan.ServerAdapter.DocumentLibraryUtil.GetOpenSaveEntryFromFileName(file));
+                    PumpUntil(() => text.Text.Contains("Roe^Jane"));
+
+                    // The family name "Roe" of the second message selected in the structure: Add Data Filter To Selection, then the changes applied.
+                    CxTreeView tree = DialogWatcher.Descendants(DialogWatcher.Descendants(forms[0]).OfType<MessageStructureControl>().Single()).OfType<CxTreeView>().Single();
+                    RadTreeNode familyName = new[] { "PID", "Patient Name", "Family Name" }.Aggregate(tree.Nodes[1], (node, name) =>
+                    {
+                        node.Expand();
+                        return node.Nodes.Cast<RadTreeNode>().First(n => ((BaseEditorNode)((CxTreeNode)n).BaseNode).Name == name || ((BaseEditorNode)((CxTreeNode)n).BaseNode).LongName == name);
+                    });
+                    TreeMenu(tree, familyName).Single(i => i.Text == "Add Data Filter To Selection").PerformClick();
+                    Control apply = DialogWatcher.Descendants(forms[0]).Single(c => c.Name == "pbRefresh" && c.Parent.Name == "flpMessagesActions");
+                    if (apply.Visible)
+                    {
+                        Click(apply);
+                    }
+                    PumpUntil(() => !text.Text.Contains("Doe"));
+
+                    Assert.Equal(new[] { "MSG0001" }, Message.CreateMessagesFromString(text.Text).Select(m => HL7MessageWriter.WriteHL7Message(m).Split('|')[9]));
+                    Assert.Empty(dialogs.Closed);
+                }
+            }
+            finally
+            {
+                forms.ForEach(f => f.Dispose());
+                File.Delete(file);
+            }
+        }
+
+        /// <summary>
+        /// Clicks a picture-box button (the profile browse button, the apply button).
+        /// </summary>
+        private static void Click(Control control)
+        {
+            typeof(Control).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(control, new object[] { EventArgs.Empty });
+        }
+
+        /// <summary>
+        /// Clicks the insert menu item, then double-clicks that trigger event of the ADT messages in the dialog shown.
+        /// </summary>
+        private static void ChooseTriggerEvent(ToolStripItem insert, string triggerEvent)
+        {
+            insert.PerformClick();
+            SelectMessage dialog = Application.OpenForms.OfType<SelectMessage>().Single();
+            TreeView triggerEvents = DialogWatcher.Descendants(dialog).OfType<TreeView>().Single();
+            TreeNode node = triggerEvents.Nodes.Cast<TreeNode>().Single(n => n.Text == "ADT").Nodes.Cast<TreeNode>().Single(n => n.Text.StartsWith(triggerEvent));
+            triggerEvents.SelectedNode = node;
+            typeof(TreeView).GetMethod("OnNodeMouseDoubleClick", BindingFlags.Instance | BindingFlags.NonPublic)
+                .Invoke(triggerEvents, new object[] { new TreeNodeMouseClickEventArgs(node, MouseButtons.Left, 2, 0, 0) });
+            Application.DoEvents();
+        }
+
+        /// <summary>
+        /// The items (and sub-items) of the structure's menu on that node, as a right click shows them.
+        /// </summary>
+        private static List<ToolStripItem> TreeMenu(CxTreeView tree, RadTreeNode node)
+        {
+            tree.SelectedNode = node;
+            typeof(Control).GetMethod("OnMouseUp", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(tree, new object[] { new MouseEventArgs(MouseButtons.Right, 1, 5, 5, 0) });
+            tree.ContextMenuStrip.Close();
+            return DialogWatcher.MenuItems(tree.ContextMenuStrip.Items).ToList();
+        }
+
+        /// <summary>
+        /// Selects the document of that name in the library dialog shown, and clicks OK.
+        /// </summary>
+        private static void AnswerLibraryDialog(string name)
+        {
+            OpenSaveLibraryItem dialog = Application.OpenForms.OfType<OpenSaveLibraryItem>().FirstOrDefault(f => f.Visible);
+            if (dialog != null)
+            {
+                TreeView library = DialogWatcher.Descendants(dialog).OfType<TreeView>().Single(t => t.Name == "trvLibrary");
+                library.SelectedNode = Flatten(library.Nodes).Single(n => n.Text == name);
+                DialogWatcher.Descendants(dialog).OfType<Button>().Single(b => b.Name == "btnOk").PerformClick();
+            }
+        }
+
+        private static IEnumerable<TreeNode> Flatten(TreeNodeCollection nodes)
+        {
+            return nodes.Cast<TreeNode>().SelectMany(n => new[] { n }.Concat(Flatten(n.Nodes)));
         }
 
         /// <summary>

@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
 using System.Text;
 using System.Threading;
 using System.Windows.Forms;
@@ -13,11 +14,12 @@ using Almevan.Shared.HL7.UI.Presentation;
 using Almevan.Shared.UI;
 using Xunit;
 using ApplicationContext = Almevan.Shared.ApplicationContext;
+using Timer = System.Windows.Forms.Timer;
 
 namespace Almevan.Tests
 {
     /// <summary>
-    /// MP1: the HL7 message player plays a message file to an MLLP peer.
+    /// MP1 (W20): the HL7 message player plays message files to an MLLP peer, and records what a peer sends to a port.
     /// </summary>
     [Collection(FormsCollection.Name)]
     public class MessagePlayerTests
@@ -73,6 +75,191 @@ namespace Almevan.Tests
             }
         }
 
+        [Fact]
+        public void AddTwoFilesAtOnce_PlayThenStop_StopsBeforeTheSecondFile()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "player_" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            File.WriteAllText(Path.Combine(folder, "a.hl7"), "MSH|^~\\&|APP|FAC|RCV|RFAC|20240101120000||ADT^A01|MSG0001|P|2.5\rPID|1||123^^^H||Doe^John\r\n");
+            File.WriteAllText(Path.Combine(folder, "b.hl7"), "MSH|^~\\&|APP|FAC|RCV|RFAC|20240101120100||ADT^A01|MSG0002|P|2.5\rPID|1||456^^^H||Roe^Jane\r\n");
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            var received = new List<string>();
+            // The peer holds its acknowledgement of the first message: the player is still playing when Stop is clicked.
+            var acknowledge = new ManualResetEvent(false);
+            new Thread(() => ReceiveAndAcknowledge(listener, received, acknowledge)) { IsBackground = true }.Start();
+            var settings = ApplicationContext.Instance.AppSettings;
+            settings.SetAppSettingsEntry(AppSettingType.DestinationAddress, "127.0.0.1");
+            settings.SetAppSettingsEntry(AppSettingType.DestinationPort, ((IPEndPoint)listener.LocalEndpoint).Port.ToString());
+            settings.SetAppSettingsEntry(AppSettingType.AlwaysShowPlayOption, false);
+            try
+            {
+                var model = new HL7MessagePlayerModel();
+                using (var form = new GenericDialog())
+                using (var dialogs = new DialogWatcher(p => p == form || p.GetType().FullName == "System.Windows.Forms.CommonDialog+DialogForm"))
+                {
+                    var control = new HL7MessagePlayerControl(new HL7MessagePlayerControlPresenter(model));
+                    form.AddControl(control);
+                    form.Show();
+
+                    // Add files...: both files picked at once in the open dialog.
+                    int ticks = 0;
+                    using (var timer = new Timer { Interval = 200 })
+                    {
+                        timer.Tick += (sender, e) => XmlSearchAndFilterTests.AnswerOpenDialog(folder, "\"a.hl7\" \"b.hl7\"", ref ticks);
+                        timer.Start();
+                        PlayerButton(control, "Add files...").PerformClick();
+                    }
+                    Assert.Equal(new[] { "a.hl7", "b.hl7" }, model.Files.Select(f => Path.GetFileName(f.File.LocalFullName)).OrderBy(n => n));
+
+                    // Play: Stop is offered while the first message waits for its acknowledgement; Stop ends the playing.
+                    PlayerButton(control, "Play").PerformClick();
+                    PumpUntil(() => ReceivedCount(received) == 1);
+                    Assert.True(PlayerButton(control, "Stop").Enabled);
+                    PlayerButton(control, "Stop").PerformClick();
+
+                    Assert.False(PlayerButton(control, "Stop").Enabled);
+                    Assert.True(PlayerButton(control, "Play").Enabled);
+                    Assert.Equal(HL7MessagePlayerType.MessagePlayer, model.Type);
+                    Assert.Empty(dialogs.Closed);
+                }
+            }
+            finally
+            {
+                acknowledge.Set();
+                listener.Stop();
+                Directory.Delete(folder, true);
+            }
+        }
+
+        [Fact]
+        public void RecordOnAPort_ThenStop_WritesTheMessagesReceivedAndFreesThePort()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "player_" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            string recording = Path.Combine(folder, "recorded.hl7");
+            var free = new TcpListener(IPAddress.Loopback, 0);
+            free.Start();
+            int port = ((IPEndPoint)free.LocalEndpoint).Port;
+            free.Stop();
+            var settings = ApplicationContext.Instance.AppSettings;
+            settings.SetAppSettingsEntry(AppSettingType.ListeningAddress, "127.0.0.1");
+            settings.SetAppSettingsEntry(AppSettingType.ListeningPort, port.ToString());
+            settings.SetAppSettingsEntry(AppSettingType.AlwaysShowRecordOption, false);
+            try
+            {
+                var model = new HL7MessagePlayerModel();
+                using (var form = new GenericDialog())
+                using (var dialogs = new DialogWatcher(p => p == form || p.GetType().FullName == "System.Windows.Forms.CommonDialog+DialogForm"))
+                {
+                    var control = new HL7MessagePlayerControl(new HL7MessagePlayerControlPresenter(model));
+                    form.AddControl(control);
+                    form.Show();
+
+                    // Record: the file to record into is named in the save dialog.
+                    int ticks = 0;
+                    using (var timer = new Timer { Interval = 200 })
+                    {
+                        timer.Tick += (sender, e) => AnswerSaveDialog(recording, ref ticks);
+                        timer.Start();
+                        PlayerButton(control, "Record").PerformClick();
+                    }
+
+                    // A peer sends a message to the port and gets its acknowledgement.
+                    string acknowledgement = null;
+                    var peer = new Thread(() => acknowledgement = SendOverMllp(port, "MSH|^~\\&|APP|FAC|RCV|RFAC|20240101120000||ADT^A01|MSG0001|P|2.5\rPID|1||123^^^H||Doe^John\r"));
+                    PumpUntil(() => model.PlayerFilename != null && model.PlayerFilename.StartsWith("Recording"));
+                    peer.Start();
+                    PumpUntil(() => !peer.IsAlive && model.FileMessageCount == 1);
+                    Assert.Contains("MSA|AA", acknowledgement);
+
+                    Assert.True(PlayerButton(control, "Stop").Enabled);
+                    PlayerButton(control, "Stop").PerformClick();
+
+                    Assert.False(PlayerButton(control, "Stop").Enabled);
+                    Assert.Contains("PID|1||123^^^H||Doe^John", File.ReadAllText(recording));
+                    using (File.Open(recording, FileMode.Open, FileAccess.ReadWrite, FileShare.None))
+                    {
+                        // The recording file is no longer held.
+                    }
+                    var again = new TcpListener(IPAddress.Loopback, port);
+                    again.Start();
+                    again.Stop();
+                    Assert.Empty(dialogs.Closed);
+                }
+            }
+            finally
+            {
+                Directory.Delete(folder, true);
+            }
+        }
+
+        /// <summary>
+        /// In the save dialog shown (Mono's own file dialog): goes to the file's folder, types its name and clicks Save.
+        /// </summary>
+        private static void AnswerSaveDialog(string path, ref int ticks)
+        {
+            Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(p => p.GetType().FullName == "System.Windows.Forms.CommonDialog+DialogForm");
+            if (dialog == null || !dialog.Visible || ++ticks != 10)
+            {
+                return;
+            }
+            object fileDialog = dialog.GetType().GetField("owner", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dialog);
+            object fileView = typeof(FileDialog).GetField("mwfFileView", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(fileDialog);
+            fileView.GetType().GetMethod("ChangeDirectory", new[] { typeof(object), typeof(string) }).Invoke(fileView, new object[] { null, Path.GetDirectoryName(path) });
+            ((ComboBox)typeof(FileDialog).GetField("fileNameComboBox", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(fileDialog)).Text = Path.GetFileName(path);
+            var save = (System.Windows.Forms.Button)typeof(FileDialog).GetField("openSaveButton", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(fileDialog);
+            dialog.BeginInvoke((Action)save.PerformClick);
+        }
+
+        private static System.Windows.Forms.Button PlayerButton(HL7MessagePlayerControl control, string text)
+        {
+            return control.Controls.OfType<FlowLayoutPanel>().Single().Controls.OfType<System.Windows.Forms.Button>().Single(c => c.Text == text);
+        }
+
+        private static void PumpUntil(Func<bool> condition)
+        {
+            DateTime end = DateTime.Now.AddSeconds(20);
+            while (!condition() && DateTime.Now < end)
+            {
+                Application.DoEvents();
+                Thread.Sleep(20);
+            }
+            Assert.True(condition());
+        }
+
+        /// <summary>
+        /// Sends one message framed for MLLP, once the port listens, and reads the acknowledgement.
+        /// </summary>
+        private static string SendOverMllp(int port, string message)
+        {
+            TcpClient client = null;
+            for (DateTime end = DateTime.Now.AddSeconds(10); client == null;)
+            {
+                try
+                {
+                    client = new TcpClient("127.0.0.1", port);
+                }
+                catch (SocketException) when (DateTime.Now < end)
+                {
+                    Thread.Sleep(50);
+                }
+            }
+            using (client)
+            {
+                NetworkStream stream = client.GetStream();
+                byte[] framed = Encoding.ASCII.GetBytes("\x0B" + message + "\x1C\r");
+                stream.Write(framed, 0, framed.Length);
+                var acknowledgement = new StringBuilder();
+                int b;
+                while ((b = stream.ReadByte()) != -1 && b != 0x1C)
+                {
+                    acknowledgement.Append((char)b);
+                }
+                return acknowledgement.ToString();
+            }
+        }
+
         private static int ReceivedCount(List<string> received)
         {
             lock (received)
@@ -84,7 +271,7 @@ namespace Almevan.Tests
         /// <summary>
         /// The MLLP peer: reads each framed message and answers an acknowledgement.
         /// </summary>
-        private static void ReceiveAndAcknowledge(TcpListener listener, List<string> received)
+        private static void ReceiveAndAcknowledge(TcpListener listener, List<string> received, WaitHandle acknowledge = null)
         {
             try
             {
@@ -105,6 +292,7 @@ namespace Almevan.Tests
                                 {
                                     received.Add(text);
                                 }
+                                acknowledge?.WaitOne();
                                 byte[] ack = Encoding.ASCII.GetBytes("\x0BMSH|^~\\&|RCV|RFAC|APP|FAC|||ACK|1|P|2.5\rMSA|AA|1\r\x1C\r");
                                 stream.Write(ack, 0, ack.Length);
                                 message.Clear();
@@ -123,6 +311,10 @@ namespace Almevan.Tests
             }
             catch (ObjectDisposedException)
             {
+            }
+            catch (InvalidOperationException)
+            {
+                // The listener stopped while the peer held an acknowledgement.
             }
         }
     }

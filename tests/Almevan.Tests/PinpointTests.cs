@@ -72,7 +72,7 @@ namespace Almevan.Tests
             string rulesPath = Path.Combine(folder, "smith.cxf");
             File.WriteAllText(logPath, LOG);
             var rules = new LogFilterSelectorPreference();
-            rules.DataFilters.Add(new DataFilter { Enabled = true, Segment = "PID", Field = 5, Component = 1, IsType = FilterIsType.AllValues, OperationType = FilterOperationType.Equal, Criteria = "SMITH" });
+            rules.DataFilters.Add(new DataFilter { Enabled = true, Segment = "PID", Field = 5, Component = 1, IsType = FilterIsType.Is, OperationType = FilterOperationType.Equal, Criteria = "SMITH" });
             LogFilterSelectorPreferenceUtil.SaveLogFilterSelectorPreference(rulesPath, rules);
 
             SynchronizationContext previousContext = SynchronizationContext.Current;
@@ -157,7 +157,7 @@ namespace Almevan.Tests
 
                 // The log, filtered on PID-5.1 = SMITH and sorted on PID-3 descending.
                 var filter = new LogDataFilterModel();
-                filter.DataFilters.Add(new LogDataFilterEntryModel(new DataFilter { Enabled = true, Segment = "PID", Field = 5, Component = 1, IsType = FilterIsType.AllValues, OperationType = FilterOperationType.Equal, Criteria = "SMITH" }));
+                filter.DataFilters.Add(new LogDataFilterEntryModel(new DataFilter { Enabled = true, Segment = "PID", Field = 5, Component = 1, IsType = FilterIsType.Is, OperationType = FilterOperationType.Equal, Criteria = "SMITH" }));
                 var order = new LogDataOrderModel();
                 order.ResetDataOrders(new List<LogDataOrderEntryModel> { new LogDataOrderEntryModel(new DataOrder { Enabled = true, Segment = "PID", Field = 3, OrderType = LogDataOrderType.Descending }) });
                 var selection = new LogFilterSelectionModel(LogReferenceSelectionType.OpenedFiles)
@@ -239,7 +239,7 @@ namespace Almevan.Tests
 
                 // The log filtered on PID-5.1 = SMITH.
                 var filter = new LogDataFilterModel();
-                filter.DataFilters.Add(new LogDataFilterEntryModel(new DataFilter { Enabled = true, Segment = "PID", Field = 5, Component = 1, IsType = FilterIsType.AllValues, OperationType = FilterOperationType.Equal, Criteria = "SMITH" }));
+                filter.DataFilters.Add(new LogDataFilterEntryModel(new DataFilter { Enabled = true, Segment = "PID", Field = 5, Component = 1, IsType = FilterIsType.Is, OperationType = FilterOperationType.Equal, Criteria = "SMITH" }));
                 var selection = new LogFilterSelectionModel(LogReferenceSelectionType.OpenedFiles)
                 {
                     LazyLoad = true,

@@ -12,7 +12,8 @@ namespace Almevan.Tests
 {
     /// <summary>
     /// A local document library (library.cxl in a temporary folder) holding one small HL7 v2.5 profile:
-    /// ADT^A01 with MSH (fields 1 to 12, all required but MSH-8) and PID (PID-3 required, PID-5 optional), of data types ST, MSG (MSH-9) and XPN (PID-5).
+    /// ADT^A01 and ADT^A04 with MSH (fields 1 to 12, all required but MSH-8) and PID (PID-3 required, PID-5 optional), of data types ST, MSG (MSH-9) and XPN (PID-5);
+    /// one message flow, ADT^A04 then ADT^A01.
     /// The library becomes the one the programs use until it is disposed.
     /// </summary>
     public sealed class ProfileLibrary : IDisposable
@@ -34,6 +35,9 @@ namespace Almevan.Tests
             Library library = DocumentLibraryUtil.ReuseOrGetLibrary();
             LibraryFolder folder = DocumentLibraryUtil.CreateFolder(library, null, "Profiles");
             Document = DocumentLibraryUtil.AddDocumentPackageToFolder(library, folder, library.GetNextId(), "adt.cxp", new SpecificationPackage(new SpecificationPackage(CreateProfile()).GetStream()), true);
+            // Of the type the hub, the HL7 library util and LibraryUpdater give a profile.
+            Document.Type = DocumentPackageType.HL7;
+            DocumentLibraryUtil.SaveLibrary(library);
         }
 
         /// <summary>
@@ -82,6 +86,8 @@ namespace Almevan.Tests
                 new SegmentGroupOrSegmentLink(new SegmentLink { Name = "PID", Usage = UsageType.R, Min = "1", Max = "1" })
             };
             profile.Messages.Add("ADT_A01", adt);
+            profile.Messages.Add("ADT_A04", new MessageDefinition { MsgType = "ADT", EventType = "A04", MsgStructID = "ADT_A04", TriggerEvent = "ADT_A04", EventDesc = "Register a patient", SegmentGroupOrSegmentReferences = adt.SegmentGroupOrSegmentReferences });
+            profile.MessageFlows.Add(new MessageFlow { MessageTypes = new List<string> { "ADT_A04", "ADT_A01" } });
             return profile;
         }
     }

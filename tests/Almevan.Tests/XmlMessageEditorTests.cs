@@ -21,11 +21,12 @@ namespace Almevan.Tests
     {
         private const string XSD = "<?xml version=\"1.0\"?><xs:schema xmlns:xs=\"http://www.w3.org/2001/XMLSchema\" xmlns=\"urn:hl7-org:v3\" targetNamespace=\"urn:hl7-org:v3\" elementFormDefault=\"qualified\">"
             + "<xs:element name=\"order\" type=\"OrderType\"/>"
-            + "<xs:complexType name=\"OrderType\"><xs:sequence><xs:element name=\"item\" type=\"xs:string\" maxOccurs=\"unbounded\"/></xs:sequence>"
+            + "<xs:complexType name=\"OrderType\"><xs:sequence><xs:element name=\"item\" maxOccurs=\"unbounded\"><xs:complexType><xs:simpleContent><xs:extension base=\"xs:string\">"
+            + "<xs:attribute name=\"code\" type=\"xs:string\" use=\"required\"/></xs:extension></xs:simpleContent></xs:complexType></xs:element></xs:sequence>"
             + "<xs:attribute name=\"id\" type=\"xs:ID\" use=\"required\"/></xs:complexType></xs:schema>";
 
         [Fact]
-        public void MessageEditor_ProfilePickedAndReplaceAll_ReportsTheMissingAttributeAndHandsOnTheReplacedValue()
+        public void MessageEditor_ProfilePickedAndReplaceAll_ReportsTheMissingAttributesAndHandsOnTheReplacedValue()
         {
             string folder = Path.Combine(Path.GetTempPath(), "xmleditor-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(folder);
@@ -56,8 +57,10 @@ namespace Almevan.Tests
                 }
 
                 MessageValidationControl validation = DialogWatcher.Descendants(dialog).OfType<MessageValidationControl>().Single();
-                MessageValidationEntryModel error = Assert.Single(validation.MessageValidation.Entries);
-                Assert.Contains("id", error.Error.Message);
+                // The order lacks its id, the item (simple content) its code.
+                Assert.Equal(2, validation.MessageValidation.Entries.Count);
+                Assert.Contains("'id'", validation.MessageValidation.Entries[0].Error.Message);
+                Assert.Contains("'code'", validation.MessageValidation.Entries[1].Error.Message);
                 Assert.Equal("order.cxpx", DialogWatcher.Descendants(dialog).OfType<Label>().Single(p => p.Name == "lblSpecificationName").Text);
 
                 // Find & Replace from the message list's context menu: "pen" replaced by "ink" everywhere; closing hands the message on.

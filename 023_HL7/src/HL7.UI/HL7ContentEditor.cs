@@ -70,7 +70,7 @@ namespace Almevan.Shared.HL7.UI
             btnCancel.Click += (sender, e) => Cancel_Clicked?.Invoke(this, EventArgs.Empty);
             _btnCreateVariable.Click += (sender, e) => CreateVariable_Clicked?.Invoke(this, EventArgs.Empty);
             _chkUseVariable.CheckedChanged += chkUseVariable_CheckedChanged;
-            _cboTableEntries.SelectionChangeCommitted += (sender, e) => _txtContent.Text = SelectedTableEntryValue;
+            _cboTableEntries.SelectionChangeCommitted += (sender, e) => _txtContent.Text = _cboTableEntries.SelectedItem as string;
             _txtContent.TextChanged += (sender, e) =>
             {
                 if (_content != null)
@@ -162,8 +162,8 @@ namespace Almevan.Shared.HL7.UI
 
         public string SelectedTableEntryValue
         {
-            get { return _cboTableEntries.SelectedItem as string; }
-            set { _cboTableEntries.SelectedItem = value; }
+            get { return _txtContent.Text; }
+            set { _txtContent.Text = value; _cboTableEntries.SelectedItem = value; }
         }
 
         #endregion

@@ -246,7 +246,7 @@ namespace Almevan.Shared.HL7.UI
             _btnPlay.Enabled = _playButtonMode != HL7MessagePlayerButtonMode.Disabled;
             _btnRecord.Enabled = _recordButtonMode != HL7MessagePlayerButtonMode.Disabled;
             _btnOption.Enabled = _optionButtonMode != HL7MessagePlayerButtonMode.Disabled;
-            _btnStop.Enabled = _stopButtonMode != HL7MessagePlayerButtonMode.Disabled;
+            _btnStop.Enabled = _stopButtonMode != HL7MessagePlayerButtonMode.Disabled || _playButtonMode == HL7MessagePlayerButtonMode.Activated || _recordButtonMode == HL7MessagePlayerButtonMode.Activated;
         }
 
         public void StartTimer()

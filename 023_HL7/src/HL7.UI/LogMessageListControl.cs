@@ -8,6 +8,7 @@ using System.Windows.Forms;
 using Almevan.Shared.HL7.UI.Presentation;
 using Almevan.Shared.UI;
 using Almevan.Shared.UI.Presentation;
+using Almevan.Shared.UI.Util;
 using LinkLabel = Almevan.Shared.UI.LinkLabel;
 
 namespace Almevan.Shared.HL7.UI
@@ -397,13 +398,7 @@ namespace Almevan.Shared.HL7.UI
             var args = new TextSelectionActionsNeededEventArgs(SelectionStart, SelectionEnd, SelectedText);
             Actions_Needed?.Invoke(this, args);
             _ctxMenuActions.Items.Clear();
-            foreach (var action in args.Actions.OrderBy(entry => entry.GroupID))
-            {
-                var entry = action;
-                var item = new ToolStripMenuItem(entry.DisplayName) { Enabled = entry.Enabled, ShortcutKeys = entry.ShortcutKeys };
-                item.Click += (s, a) => entry.PerformAction();
-                _ctxMenuActions.Items.Add(item);
-            }
+            _ctxMenuActions.Items.AddToolStripItemsToCollection(args.Actions.OrderBy(entry => entry.GroupID).ToList(), true, MenuUtil.ItemClickEventHandler);
             if (_ctxMenuActions.Items.Count > 0)
             {
                 _ctxMenuActions.Show(_txtMessages, e.Location);

@@ -48,7 +48,7 @@ namespace Almevan.Shared.HL7.UI
             Controls.Add(_cbxSpecification);
             Controls.Add(buttons);
 
-            _cbxSpecification.SelectionChangeCommitted += (sender, e) => SpecificationDefinition_SelectionChanged?.Invoke(this, EventArgs.Empty);
+            _cbxSpecification.SelectedIndexChanged += (sender, e) => SpecificationDefinition_SelectionChanged?.Invoke(this, EventArgs.Empty);
             _btnOk.Click += (sender, e) => Ok_Clicked?.Invoke(this, EventArgs.Empty);
             _btnCancel.Click += (sender, e) => Cancel_Clicked?.Invoke(this, EventArgs.Empty);
 

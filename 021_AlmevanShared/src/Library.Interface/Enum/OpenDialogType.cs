@@ -15,7 +15,6 @@ namespace Almevan.Shared
         LibraryAndLocalFile,
         LibraryOnly,
         Local,
-        MultipleFiles,
         Open,
         OpenDocument,
         OpenFile,
@@ -25,6 +24,7 @@ namespace Almevan.Shared
         SelectLibraryEntry,
         SelectOneFile,
         Single,
-        Standard
+        Standard,
+        MultipleFiles = Multiple
     }
 }

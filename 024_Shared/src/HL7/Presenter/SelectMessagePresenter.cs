@@ -159,7 +159,7 @@ namespace Almevan.Shared.HL7.UI.Presentation
 
                 if (library != null)
                 {
-                    libraryDocumentList = library.GetAllLibraryDocuments().Where(p => p.Type == DocumentPackageType.Specification).ToList();
+                    libraryDocumentList = library.GetAllLibraryDocuments().Where(p => p.Type == DocumentPackageType.HL7).ToList();
                 }
             }
             catch (Exception ex)

@@ -285,7 +285,14 @@ namespace Almevan.Shared.Xml
 
             XmlSchemaComplexContentExtension xmlSchemaComplexContentExtension = null;
             XmlSchemaComplexContentRestriction xmlSchemaComplexContentRestriction = null;
-            if (!string.IsNullOrEmpty(item.Base))
+            XmlSchemaSimpleContentExtension xmlSchemaSimpleContentExtension = null;
+            if (!string.IsNullOrEmpty(item.Base) && GetQualifiedName(item.Base).Namespace == NAMESPACE_XML_SCHEMA && item.Base != "xs:anyType")
+            {
+                // A built-in simple type as base: the item has simple content (a complex content cannot extend it)
+                xmlSchemaSimpleContentExtension = new XmlSchemaSimpleContentExtension { BaseTypeName = GetQualifiedName(item.Base) };
+                xmlSchemaComplexType.ContentModel = new XmlSchemaSimpleContent { Content = xmlSchemaSimpleContentExtension };
+            }
+            else if (!string.IsNullOrEmpty(item.Base))
             {
                 XmlSchemaComplexContent xmlSchemaComplexContent = new XmlSchemaComplexContent();
                 xmlSchemaComplexType.ContentModel = xmlSchemaComplexContent;
@@ -324,6 +331,8 @@ namespace Almevan.Shared.Xml
                     
                     if (xmlSchemaComplexContentExtension != null)
                         xmlSchemaComplexContentExtension.Attributes.Add(xmlSchemaAttribute);
+                    else if (xmlSchemaSimpleContentExtension != null)
+                        xmlSchemaSimpleContentExtension.Attributes.Add(xmlSchemaAttribute);
                     else
                         xmlSchemaComplexType.Attributes.Add(xmlSchemaAttribute);
                 }

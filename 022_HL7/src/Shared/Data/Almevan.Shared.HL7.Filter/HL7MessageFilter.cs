@@ -261,22 +261,22 @@ namespace Almevan.Shared.HL7
                         {
                             if (filter.OperationType == FilterOperationType.IsPresenced)
                             {
-                                if (filter.IsType != FilterIsType.AllValues)
+                                if (filter.IsType != FilterIsType.Is)
                                     return validatedMessage;
 
                                 validatedMessage = true;
                                 elementList?.Add(foundSegment);
                                 return validatedMessage;
                             }
-                            else if ((filter.IsType == FilterIsType.AllValues && (foundSegment.Fields == null || foundSegment.Fields.Count == 0)) ||
-                                (filter.IsType == FilterIsType.SomeValues && foundSegment.Fields != null && foundSegment.Fields.Count > 0))
+                            else if ((filter.IsType == FilterIsType.Is && (foundSegment.Fields == null || foundSegment.Fields.Count == 0)) ||
+                                (filter.IsType == FilterIsType.IsNot && foundSegment.Fields != null && foundSegment.Fields.Count > 0))
                             {
                                 validatedMessage = true;
                                 elementList?.Add(foundSegment);
                                 return validatedMessage;
                             }
                         }
-                        else if (filter.IsType == FilterIsType.SomeValues && filter.OperationType == FilterOperationType.IsPresenced)
+                        else if (filter.IsType == FilterIsType.IsNot && filter.OperationType == FilterOperationType.IsPresenced)
                         {
                             // not presenced in search result
                             validatedMessage = true;
@@ -348,12 +348,12 @@ namespace Almevan.Shared.HL7
                         // validate found fields or components
                         validatedMessage = ValidateFields(filter, segmentsAndFieldsFiltered.ToList(), elementList, message, segment, isSegment, caseSensitive, collectAllElements, specificationDefinition, usedSegments);
                     }
-                    else if (filter.OperationType == FilterOperationType.IsPresenced && filter.IsType == FilterIsType.SomeValues)
+                    else if (filter.OperationType == FilterOperationType.IsPresenced && filter.IsType == FilterIsType.IsNot)
                     {
                         validatedMessage = true;
                     }
                 }
-                else if (filter.OperationType == FilterOperationType.IsPresenced && filter.IsType == FilterIsType.SomeValues)
+                else if (filter.OperationType == FilterOperationType.IsPresenced && filter.IsType == FilterIsType.IsNot)
                 {
                     validatedMessage = true;
                 }
@@ -481,7 +481,7 @@ namespace Almevan.Shared.HL7
                 switch (filter.OperationType)
                 {
                     case FilterOperationType.Equal:
-                        if (filter.IsType == FilterIsType.AllValues)
+                        if (filter.IsType == FilterIsType.Is)
                         {
                             if (validationValue == filterCriteria)
                             {
@@ -501,7 +501,7 @@ namespace Almevan.Shared.HL7
                             System.Globalization.CultureInfo.InvariantCulture, out numericValue) && double.TryParse(filterCriteria, System.Globalization.NumberStyles.Float | System.Globalization.NumberStyles.AllowThousands,
                             System.Globalization.CultureInfo.InvariantCulture, out numericFilterValue))
                         {
-                            if (filter.IsType == FilterIsType.AllValues)
+                            if (filter.IsType == FilterIsType.Is)
                             {
                                 if (numericValue > numericFilterValue)
                                 {
@@ -518,7 +518,7 @@ namespace Almevan.Shared.HL7
                         }
                         else
                         {
-                            if (filter.IsType == FilterIsType.AllValues)
+                            if (filter.IsType == FilterIsType.Is)
                             {
                                 if (validationValue.CompareTo(filterCriteria) > 0)
                                 {
@@ -539,7 +539,7 @@ namespace Almevan.Shared.HL7
                           System.Globalization.CultureInfo.InvariantCulture, out numericValue) && double.TryParse(filterCriteria, System.Globalization.NumberStyles.Float | System.Globalization.NumberStyles.AllowThousands,
                               System.Globalization.CultureInfo.InvariantCulture, out numericFilterValue))
                         {
-                            if (filter.IsType == FilterIsType.AllValues)
+                            if (filter.IsType == FilterIsType.Is)
                             {
                                 if (numericValue >= numericFilterValue)
                                 {
@@ -556,7 +556,7 @@ namespace Almevan.Shared.HL7
                         }
                         else
                         {
-                            if (filter.IsType == FilterIsType.AllValues)
+                            if (filter.IsType == FilterIsType.Is)
                             {
                                 if (validationValue.CompareTo(filterCriteria) >= 0)
                                 {
@@ -577,7 +577,7 @@ namespace Almevan.Shared.HL7
                           System.Globalization.CultureInfo.InvariantCulture, out numericValue) && double.TryParse(filterCriteria, System.Globalization.NumberStyles.Float | System.Globalization.NumberStyles.AllowThousands,
                              System.Globalization.CultureInfo.InvariantCulture, out numericFilterValue))
                         {
-                            if (filter.IsType == FilterIsType.AllValues)
+                            if (filter.IsType == FilterIsType.Is)
                             {
                                 if (numericValue < numericFilterValue)
                                 {
@@ -594,7 +594,7 @@ namespace Almevan.Shared.HL7
                         }
                         else
                         {
-                            if (filter.IsType == FilterIsType.AllValues)
+                            if (filter.IsType == FilterIsType.Is)
                             {
                                 if (validationValue.CompareTo(filterCriteria) < 0)
                                 {
@@ -615,7 +615,7 @@ namespace Almevan.Shared.HL7
                           System.Globalization.CultureInfo.InvariantCulture, out numericValue) && double.TryParse(filterCriteria, System.Globalization.NumberStyles.Float | System.Globalization.NumberStyles.AllowThousands,
                              System.Globalization.CultureInfo.InvariantCulture, out numericFilterValue))
                         {
-                            if (filter.IsType == FilterIsType.AllValues)
+                            if (filter.IsType == FilterIsType.Is)
                             {
                                 if (numericValue <= numericFilterValue)
                                 {
@@ -632,7 +632,7 @@ namespace Almevan.Shared.HL7
                         }
                         else
                         {
-                            if (filter.IsType == FilterIsType.AllValues)
+                            if (filter.IsType == FilterIsType.Is)
                             {
                                 if (validationValue.CompareTo(filterCriteria) <= 0)
                                 {
@@ -649,7 +649,7 @@ namespace Almevan.Shared.HL7
                         }
                         break;
                     case FilterOperationType.Contains:
-                        if (filter.IsType == FilterIsType.AllValues)
+                        if (filter.IsType == FilterIsType.Is)
                         {
                             if (validationValue.Contains(filterCriteria))
                             {
@@ -665,13 +665,13 @@ namespace Almevan.Shared.HL7
                         }
                         break;
                     case FilterOperationType.IsPresenced:
-                        if (filter.IsType == FilterIsType.AllValues)
+                        if (filter.IsType == FilterIsType.Is)
                         {
                             validatedMessage = true;
                         }
                         break;
                     case FilterOperationType.NotPresenced:
-                        if (filter.IsType == FilterIsType.AllValues)
+                        if (filter.IsType == FilterIsType.Is)
                         {
                             if (string.IsNullOrEmpty(validationValue))
                             {
@@ -686,11 +686,15 @@ namespace Almevan.Shared.HL7
                             }
                         }
                         break;
+                    case FilterOperationType.IsNotEmpty:
+                        // The filter the message editor adds on an empty selection: the element has a value.
+                        validatedMessage = string.IsNullOrEmpty(validationValue) == (filter.IsType != FilterIsType.Is);
+                        break;
                     case FilterOperationType.Regex:
                         // The pattern keeps its case (\D is not \d); the match ignores the case when asked.
                         var pattern = caseSensitive ? filterCriteria : new HL7FieldMarkerService().ReplaceHL7FieldMarkers(filter.Criteria ?? string.Empty, message);
                         var options = caseSensitive ? RegexOptions.None : RegexOptions.IgnoreCase;
-                        if (filter.IsType == FilterIsType.AllValues)
+                        if (filter.IsType == FilterIsType.Is)
                         {
                             if (Regex.Match(validationValue, pattern, options).Success)
                             {
@@ -707,7 +711,7 @@ namespace Almevan.Shared.HL7
                         break;
                     case FilterOperationType.MultipleValues:
                         var selectedValues = filterCriteria.Split(',');
-                        if (filter.IsType == FilterIsType.AllValues)
+                        if (filter.IsType == FilterIsType.Is)
                         {
                             if (selectedValues.Contains(validationValue))
                             {
@@ -729,7 +733,7 @@ namespace Almevan.Shared.HL7
 
                         if (table != null)
                         {
-                            if (filter.IsType == FilterIsType.AllValues)
+                            if (filter.IsType == FilterIsType.Is)
                             {
                                 if (table.EntryExists(validationValue, caseSensitive))
                                 {

@@ -390,7 +390,7 @@ namespace Almevan.Shared.HL7.UI.Presentation
                 OpenSaveLibraryItemModel openModel = new OpenSaveLibraryItemModel()
                 {
                     Title = title,
-                    Filter = MessageType.HL7Specification,
+                    Filter = MessageType.HL7,
                     OpenType = OpenDialogType.OpenLocalFile,
                     BrowseLocalVisible = false,
                     CustomProperty1 = new CustomProperty() { DisplayName = localizationText, Value = !Context.Instance.UseReferenceSpecification }
@@ -545,6 +545,7 @@ namespace Almevan.Shared.HL7.UI.Presentation
                             Value = e.MessageSelection,
                             EventHandler = InsertMessageAfter
                         });
+                        e.Actions.Add(insertSubMenu);
 
                         // Send message command
                         displayName = ResourceUtil.GetResource(_resourceManager, "lblMessageEditorControl_MenuEntry_SendMessage");

@@ -22,6 +22,7 @@ namespace Almevan.Shared.HL7.UI.Presentation
         private ResourceManager _resourceManager;
         private TriggerEventListControlPresenter _triggerEventListControlPresenter;
         private LogMessageListControlPresenter _logMessageListControlPresenter;
+        private MessageFlowsPresenter _messageFlowsPresenter;
         private readonly List<Message.Message> _messages = new List<Message.Message>();
 
         #endregion
@@ -88,7 +89,8 @@ namespace Almevan.Shared.HL7.UI.Presentation
                     _logMessageListControlPresenter.ShowProfileDefinition_Clicked += LogMessageListControlPresenter_ShowProfileDefinition_Clicked;
                     _logMessageListControlPresenter.Text_Changed += LogMessageListControlPresenter_Text_Changed;
 
-                    _view.ShowMessageFlowsControl();
+                    _messageFlowsPresenter = _view.ShowMessageFlowsControl();
+                    _messageFlowsPresenter.MessageFlowSelected += MessageFlowsPresenter_MessageFlowSelected;
 
                     LoadSpecification(Context.Instance.ReferenceSpecificationId);
                 }
@@ -173,6 +175,17 @@ namespace Almevan.Shared.HL7.UI.Presentation
             }
         }
 
+        /// <summary>
+        /// A message flow double-clicked: a message is made for each of its message types, in the flow's order.
+        /// </summary>
+        private void MessageFlowsPresenter_MessageFlowSelected(object sender, MessageFlowSelectionEventArgs e)
+        {
+            foreach (string messageType in e.MessageFlow.MessageTypes)
+            {
+                TriggerEventListControlPresenter_TriggerEvent_Selected(sender, new TriggerEventSelectionEventArgs(_view.SpecificationDefinition.GetMessage(messageType), _view.SpecificationDefinition));
+            }
+        }
+
         private void LogMessageListControlPresenter_ShowProfileDefinition_Clicked(object sender, LogMessageListSelectionEventArgs e)
         {
             ShowProfileDefinition_Clicked?.Invoke(this, e);
@@ -202,6 +215,7 @@ namespace Almevan.Shared.HL7.UI.Presentation
                     _view.HideLoadingIcon();
                 }
                 _triggerEventListControlPresenter.DisplayData(_view.SpecificationDefinition);
+                _messageFlowsPresenter.DisplayData(_view.SpecificationDefinition != null ? _view.SpecificationDefinition.MessageFlows : null);
                 DisplayMessages();
             }
         }

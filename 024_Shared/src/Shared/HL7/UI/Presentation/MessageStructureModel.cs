@@ -15,7 +15,7 @@ namespace Almevan.Shared.HL7.UI.Presentation
         private SpecificationDefinition _specificationDefinition;
         private bool _hideMissingElements;
         private bool _hideContent;
-        private HashSet<UsageType> _usageTypeToHide;
+        private HashSet<UsageType> _usageTypeToHide = new HashSet<UsageType>();
 
         public event PropertyChangedEventHandler PropertyChanged;
 
