@@ -106,13 +106,15 @@ namespace Almevan.Tests
                     int ticks = 0;
                     using (var timer = new Timer { Interval = 200 })
                     {
-                        timer.Tick += (sender, e) => XmlSearchAndFilterTests.AnswerOpenDialog(folder, "\"a.hl7\" \"b.hl7\"", ref ticks);
+                        // A dialog that does not take both names is cancelled.
+                        timer.Tick += (sender, e) => { if (ticks < 30) XmlSearchAndFilterTests.AnswerOpenDialog(folder, "\"a.hl7\" \"b.hl7\"", ref ticks); else Application.OpenForms.Cast<Form>().Last().Close(); };
                         timer.Start();
                         PlayerButton(control, "Add files...").PerformClick();
                     }
                     Assert.Equal(new[] { "a.hl7", "b.hl7" }, model.Files.Select(f => Path.GetFileName(f.File.LocalFullName)).OrderBy(n => n));
 
                     // Play: Stop is offered while the first message waits for its acknowledgement; Stop ends the playing.
+                    Assert.False(PlayerButton(control, "Stop").Enabled);
                     PlayerButton(control, "Play").PerformClick();
                     PumpUntil(() => ReceivedCount(received) == 1);
                     Assert.True(PlayerButton(control, "Stop").Enabled);
@@ -157,6 +159,7 @@ namespace Almevan.Tests
                     form.Show();
 
                     // Record: the file to record into is named in the save dialog.
+                    Assert.False(PlayerButton(control, "Stop").Enabled);
                     int ticks = 0;
                     using (var timer = new Timer { Interval = 200 })
                     {

@@ -91,6 +91,7 @@ namespace Almevan.Shared.HL7.UI
             btnSearchAndFilter.Click += (sender, e) => OpenSearchAndFilter_Clicked?.Invoke(this, EventArgs.Empty);
             _btnRemove.Click += btnRemove_Click;
             _timer.Tick += (sender, e) => UpdateView();
+            InitButton();
 
             _presenter.RegisterView(this, Resources.Resource.ResourceManager);
         }
