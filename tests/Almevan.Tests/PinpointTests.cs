@@ -424,7 +424,7 @@ namespace Almevan.Tests
 
                 // The log, filtered on PID-5.1 = SMITH.
                 var filter = new LogDataFilterModel();
-                filter.DataFilters.Add(new LogDataFilterEntryModel(new DataFilter { Enabled = true, Segment = "PID", Field = 5, Component = 1, IsType = FilterIsType.AllValues, OperationType = FilterOperationType.Equal, Criteria = "SMITH" }));
+                filter.DataFilters.Add(new LogDataFilterEntryModel(new DataFilter { Enabled = true, Segment = "PID", Field = 5, Component = 1, IsType = FilterIsType.Is, OperationType = FilterOperationType.Equal, Criteria = "SMITH" }));
                 LogFilterSelectionModel selection = CreateSelection();
                 selection.FileMessages = new Dictionary<OpenSaveEntry, List<string>> { { Almevan.ServerAdapter.DocumentLibraryUtil.GetOpenSaveEntryFromFileName(logPath), new List<string>() } };
                 selection.LogDataFilter = filter;
