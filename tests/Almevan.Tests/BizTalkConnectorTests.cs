@@ -20,15 +20,15 @@ namespace Almevan.Tests
             Directory.CreateDirectory(schemas);
             try
             {
-                using (ConformanceProfileReportTests.OpenWorkgroupLibrary(folder, true))
+                using (ConformanceProfileReportTests.OpenWorkgroupLibrary(folder))
                 {
                     // Export Specification > HL7 2.x BizTalk Connector... with both messages ticked: a schema of each message beside the segments'.
                     ConformanceProfileReportTests.ExportWithConnector("HL7 2.x BizTalk Connector", schemas);
-                    Assert.Equal(new[] { "ADT_A01_25_GLO_DEF.xsd", "ADT_A03_25_GLO_DEF.xsd" }, Directory.GetFiles(schemas, "ADT_*.xsd", SearchOption.AllDirectories).Select(Path.GetFileName).OrderBy(p => p).ToArray());
+                    Assert.Equal(new[] { "ADT_A01_25_GLO_DEF.xsd", "ADT_A04_25_GLO_DEF.xsd" }, Directory.GetFiles(schemas, "ADT_*.xsd", SearchOption.AllDirectories).Select(Path.GetFileName).OrderBy(p => p).ToArray());
 
                     // New profile with connector > BizTalk, the folder of the schemas chosen.
                     var imported = ConformanceProfileReportTests.ImportWithConnector("HL7 2.x BizTalk Connector", (ref int ticks) => XmlSearchAndFilterTests.AnswerFolderDialog(schemas, ref ticks));
-                    Assert.Equal(new[] { "ADT_A01", "ADT_A03" }, imported.Messages.Values.Select(m => m.MsgStructID).OrderBy(m => m).ToArray());
+                    Assert.Equal(new[] { "ADT_A01", "ADT_A04" }, imported.Messages.Values.Select(m => m.MsgStructID).OrderBy(m => m).ToArray());
                 }
             }
             finally

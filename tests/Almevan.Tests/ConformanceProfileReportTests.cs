@@ -35,16 +35,16 @@ namespace Almevan.Tests
         public ConformanceProfileReportTests()
         {
             Directory.CreateDirectory(_folder);
-            _library = OpenWorkgroupLibrary(_folder, false);
+            _library = OpenWorkgroupLibrary(_folder);
         }
 
         /// <summary>
-        /// Workgroup started with its settings in the folder, and the test's library (its profile with a second message when asked) opened.
+        /// Workgroup started with its settings in the folder, and the test's library opened.
         /// </summary>
-        internal static ProfileLibrary OpenWorkgroupLibrary(string folder, bool secondMessage)
+        internal static ProfileLibrary OpenWorkgroupLibrary(string folder)
         {
             Start(folder);
-            var profileLibrary = new ProfileLibrary(secondMessage);
+            var profileLibrary = new ProfileLibrary();
 
             // The profile as the hub imports it: of the type the HL7 providers are registered under.
             string libraryPath = Adapter.Instance.LocalLibraryPath;

@@ -18,7 +18,7 @@ namespace Almevan.Tests
             Directory.CreateDirectory(folder);
             try
             {
-                using (ConformanceProfileReportTests.OpenWorkgroupLibrary(folder, true))
+                using (ConformanceProfileReportTests.OpenWorkgroupLibrary(folder))
                 {
                     // Export Specification > Mirth Connect... with both messages ticked: a step for each field of their segments.
                     ConformanceProfileReportTests.ExportWithConnector("Mirth Connect", folder);

@@ -21,17 +21,17 @@ namespace Almevan.Tests
             Directory.CreateDirectory(folder);
             try
             {
-                using (ConformanceProfileReportTests.OpenWorkgroupLibrary(folder, true))
+                using (ConformanceProfileReportTests.OpenWorkgroupLibrary(folder))
                 {
                     // Export Specification > Rhapsody... with both messages ticked in the filter dialog: an SSD file.
                     ConformanceProfileReportTests.ExportWithConnector("Rhapsody", folder);
                     XDocument ssd = XDocument.Load(Path.Combine(folder, "adt.ssd"));
-                    Assert.Equal(new[] { "ADT_A01", "ADT_A03" }, ssd.Root.Element("MessageInfo").Elements("Item").Select(e => (string)e.Attribute("Name")).ToArray());
+                    Assert.Equal(new[] { "ADT_A01", "ADT_A04" }, ssd.Root.Element("MessageInfo").Elements("Item").Select(e => (string)e.Attribute("Name")).ToArray());
                     Assert.Equal(new[] { "MSH", "PID" }, ssd.Root.Element("SegmentInfo").Elements("Item").Select(e => (string)e.Attribute("Name")).ToArray());
 
                     // New profile with connector > Rhapsody, the SSD file picked.
                     var imported = ConformanceProfileReportTests.ImportWithConnector("Rhapsody", (ref int ticks) => DocumentLibraryTests.AnswerOpenDialog(Path.Combine(folder, "adt.ssd"), ref ticks));
-                    Assert.Equal(new[] { "ADT_A01", "ADT_A03" }, imported.Messages.Values.Select(m => m.MsgStructID).OrderBy(m => m).ToArray());
+                    Assert.Equal(new[] { "ADT_A01", "ADT_A04" }, imported.Messages.Values.Select(m => m.MsgStructID).OrderBy(m => m).ToArray());
                 }
             }
             finally

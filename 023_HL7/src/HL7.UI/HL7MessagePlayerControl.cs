@@ -91,6 +91,7 @@ namespace Almevan.Shared.HL7.UI
             btnSearchAndFilter.Click += (sender, e) => OpenSearchAndFilter_Clicked?.Invoke(this, EventArgs.Empty);
             _btnRemove.Click += btnRemove_Click;
             _timer.Tick += (sender, e) => UpdateView();
+            InitButton();
 
             _presenter.RegisterView(this, Resources.Resource.ResourceManager);
         }
@@ -246,7 +247,7 @@ namespace Almevan.Shared.HL7.UI
             _btnPlay.Enabled = _playButtonMode != HL7MessagePlayerButtonMode.Disabled;
             _btnRecord.Enabled = _recordButtonMode != HL7MessagePlayerButtonMode.Disabled;
             _btnOption.Enabled = _optionButtonMode != HL7MessagePlayerButtonMode.Disabled;
-            _btnStop.Enabled = _stopButtonMode != HL7MessagePlayerButtonMode.Disabled;
+            _btnStop.Enabled = _stopButtonMode != HL7MessagePlayerButtonMode.Disabled || _playButtonMode == HL7MessagePlayerButtonMode.Activated || _recordButtonMode == HL7MessagePlayerButtonMode.Activated;
         }
 
         public void StartTimer()
