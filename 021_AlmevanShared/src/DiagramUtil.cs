@@ -32,13 +32,15 @@ namespace Almevan.Shared
 		}
 
 		/// <summary>
-		/// Writes a diagram file.
+		/// Writes a diagram file, in a folder created when missing (a library document is written in the library's
+		/// temporary folder first); an error goes to the caller.
 		/// </summary>
 		/// <param name="pathDestination">The path of the file.</param>
 		/// <param name="diagram">The diagram.</param>
 		public static void SaveDiagram(string pathDestination, Diagram diagram)
 		{
-			XmlUtil.Serialize(pathDestination, diagram);
+			FileUtil.CreateDirectoryIfNotExists(pathDestination);
+			XmlUtil.Serialize(pathDestination, diagram, null, true);
 		}
 		#endregion Methods
 	}

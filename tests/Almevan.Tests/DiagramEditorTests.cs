@@ -4,18 +4,26 @@ using System.ComponentModel;
 using System.Drawing;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Resources;
 using System.Windows.Forms;
 using Almevan.AssetManagement.Shared.Presentation;
 using Almevan.Shared;
+using Almevan.Shared.UI;
 using Almevan.Shared.UI.Presentation;
+using Almevan.Shared.UI.Util;
+using Almevan.Workgroup;
+using Almevan.Workgroup.Presentation;
 using Xunit;
+using ApplicationContext = Almevan.Shared.ApplicationContext;
+using Timer = System.Windows.Forms.Timer;
 
 namespace Almevan.Tests
 {
     /// <summary>
     /// W23, design an interface diagram: the diagram editor as the Workgroup program drives it.
     /// </summary>
+    [Collection(FormsCollection.Name)]
     public class DiagramEditorTests : IDisposable
     {
         /// <summary>The texts of the diagram editor's views.</summary>
@@ -36,44 +44,99 @@ namespace Almevan.Tests
         [Fact]
         public void DrawTwoSystemsAndADataflow_SaveAndOpen_GivesTheSameDiagram()
         {
-            var editorView = new EditorView(Path.Combine(_folder, "interfaces.diagram"));
-            var editor = new DiagramEditorControlPresenter();
-            editor.RegisterView(editorView, Resources);
-            editor.StartNewDiagram();
-            var canvas = editorView.Canvas;
+            // Workgroup, its local library open: the editor's Save and Open show the library's dialogs.
+            DocumentLibraryTests.Start(ApplicationCode.Workgroup, _folder);
+            ApplicationContext.Instance.AppSettings.SetAppSettingsEntry(AppSettingType.AllowAccessReferenceLibrary, true);
+            using (var library = new ProfileLibrary())
+            using (var host = new Form())
+            {
+                host.Show();
+                var editorView = new EditorView(host);
+                var editor = new DiagramEditorControlPresenter();
+                editor.RegisterView(editorView, Resources);
+                editor.StartNewDiagram();
+                var canvas = editorView.Canvas;
 
-            // Two systems dropped from the Drawings toolbox, then renamed in place.
-            var lab = canvas.DropSystem("Lab");
-            var his = canvas.DropSystem("HIS");
+                // Two systems dropped from the Drawings toolbox, then renamed in place.
+                var lab = canvas.DropSystem("Lab");
+                var his = canvas.DropSystem("HIS");
 
-            // "New dataflow" from the Lab, a click on the HIS, Enter: the name asked is kept.
-            canvas.RaiseNewDataflow(lab);
-            canvas.RaiseAddToDataflow(his);
-            canvas.PerformAction("lblDiagramControl_MenuEntry_SaveDataflow");
+                // "New dataflow" from the Lab, a click on the HIS, Enter: the name asked is kept.
+                canvas.RaiseNewDataflow(lab);
+                canvas.RaiseAddToDataflow(his);
+                canvas.PerformAction("lblDiagramControl_MenuEntry_SaveDataflow");
 
-            Assert.True(editorView.Changed);
-            editorView.RaiseSave();
-            Assert.False(editorView.Changed);
+                // File > Save: the name typed in the library's Profiles folder.
+                Assert.True(editorView.Changed);
+                AnswerLibraryDialog(() => editorView.Raise("Save_Clicked"), "Profiles", "Interfaces");
+                Assert.False(editorView.Changed);
 
-            var reader = new EditorView(editorView.File);
-            var readerPresenter = new DiagramEditorControlPresenter();
-            readerPresenter.RegisterView(reader, Resources);
-            readerPresenter.OpenDiagram(new OpenSaveEntry(editorView.File));
+                // File > Open in a new editor: the diagram listed in the library, picked.
+                var reader = new EditorView(host);
+                var readerPresenter = new DiagramEditorControlPresenter();
+                readerPresenter.RegisterView(reader, Resources);
+                AnswerLibraryDialog(() => reader.Raise("Open_Clicked"), "Interfaces.cxdg", null);
 
-            var diagram = reader.Canvas.Diagram;
-            Assert.Equal(new[] { "HIS", "Lab" }, diagram.RootItem.Items.Select(p => p.Name).OrderBy(p => p));
-            var dataflow = Assert.Single(diagram.Dataflows);
-            Assert.Equal("Lab to HIS", dataflow.Name);
-            var segment = Assert.Single(dataflow.Segments);
-            Assert.Equal(lab.Id, segment.Item1.Id);
-            Assert.Equal(his.Id, segment.Item2.Id);
-            Assert.Empty(editorView.Errors.Concat(canvas.Errors).Concat(reader.Errors));
+                var diagram = reader.Canvas.Diagram;
+                Assert.Equal(new[] { "HIS", "Lab" }, diagram.RootItem.Items.Select(p => p.Name).OrderBy(p => p));
+                var dataflow = Assert.Single(diagram.Dataflows);
+                Assert.Equal("Lab to HIS", dataflow.Name);
+                var segment = Assert.Single(dataflow.Segments);
+                Assert.Equal(lab.Id, segment.Item1.Id);
+                Assert.Equal(his.Id, segment.Item2.Id);
+                Assert.Empty(editorView.Errors.Concat(canvas.Errors).Concat(reader.Errors));
+
+                // File > Recent files of the editor, and Workgroup's Interface View menu, list it.
+                var recent = new RecentFilesNeededEventArgs();
+                reader.Raise("RecentDiagrams_Needed", recent);
+                Assert.Contains(recent.RecentFiles, p => p.EndsWith("Interfaces.cxdg"));
+                var workArea = new DocumentLibraryAndInterfaceViewControl(new DocumentLibraryAndInterfaceViewControlPresenter());
+                host.Controls.Add(workArea);
+                var interfaceView = (ToolStripMenuItem)workArea.Controls.OfType<MenuStrip>().Single().Items["mnuMenuDiagram"];
+                interfaceView.ShowDropDown();
+                Assert.Contains(interfaceView.DropDownItems.Cast<ToolStripItem>(), p => p.Text.EndsWith("Interfaces.cxdg"));
+                interfaceView.HideDropDown();
+            }
+        }
+
+        /// <summary>
+        /// Answers the library's open or save dialog the action shows: the node of that name selected, the file name typed
+        /// (saving), OK clicked. Fails when the dialog does not list the node.
+        /// </summary>
+        private static void AnswerLibraryDialog(Action action, string node, string fileName)
+        {
+            const BindingFlags flags = BindingFlags.Instance | BindingFlags.NonPublic;
+            string answered = null;
+            using (var timer = new Timer { Interval = 200 })
+            {
+                timer.Tick += (sender, e) =>
+                {
+                    OpenSaveLibraryItem dialog = Application.OpenForms.OfType<OpenSaveLibraryItem>().FirstOrDefault(p => p.Visible);
+                    if (dialog == null)
+                    {
+                        return;
+                    }
+                    timer.Stop();
+                    var tree = (TreeView)typeof(OpenSaveLibraryItem).GetField("trvLibrary", flags).GetValue(dialog);
+                    TreeNode found = DocumentLibraryTests.Find(tree.Nodes, node);
+                    answered = found == null ? "not listed: " + node : "answered";
+                    tree.SelectedNode = found;
+                    if (fileName != null)
+                    {
+                        ((Control)typeof(OpenSaveLibraryItem).GetField("txtFilename", flags).GetValue(dialog)).Text = fileName;
+                    }
+                    ((System.Windows.Forms.Button)typeof(OpenSaveLibraryItem).GetField(found != null ? "btnOk" : "btnCancel", flags).GetValue(dialog)).PerformClick();
+                };
+                timer.Start();
+                action();
+            }
+            Assert.Equal("answered", answered);
         }
 
         [Fact]
         public void RenameASystemToTheNameOfAnother_IsRefusedWithAWarning()
         {
-            var editorView = new EditorView(Path.Combine(_folder, "interfaces.diagram"));
+            var editorView = new EditorView(null);
             var editor = new DiagramEditorControlPresenter();
             editor.RegisterView(editorView, Resources);
             editor.StartNewDiagram();
@@ -150,13 +213,13 @@ namespace Almevan.Tests
         /// <summary>The diagram editor window: saves to a fixed file, remembers whether the diagram changed.</summary>
         private class EditorView : FakeBaseView, IDiagramEditorControlView, IBaseView
         {
-            public readonly string File;
+            private readonly Form _host;
             public CanvasView Canvas;
             public bool Changed;
 
-            public EditorView(string file)
+            public EditorView(Form host)
             {
-                File = file;
+                _host = host;
             }
 
             public event EventHandler<CancelEventArgs> ParentForm_Closing;
@@ -171,9 +234,12 @@ namespace Almevan.Tests
             public event EventHandler<EventArgs> ImportDiagram_Clicked;
             public event EventHandler<EventArgs> LoadingCancel_Clicked;
 
-            public void RaiseSave()
+            /// <summary>
+            /// Raises the view's event of that name (a menu item clicked).
+            /// </summary>
+            public void Raise(string name, EventArgs e = null)
             {
-                Save_Clicked(this, EventArgs.Empty);
+                ((Delegate)typeof(EditorView).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(this)).DynamicInvoke(this, e ?? EventArgs.Empty);
             }
 
             public DiagramControlPresenter ShowDiagramControl()
@@ -184,7 +250,9 @@ namespace Almevan.Tests
                 return presenter;
             }
 
-            public new SaveDialogResult ShowSaveDialog(OpenSaveLibraryItemModel data) { return new SaveDialogResult(new OpenSaveEntry(File)); }
+            public new SaveDialogResult ShowSaveDialog(OpenSaveLibraryItemModel data) { return FormUtil.ShowSaveDialog(_host, data); }
+            public new OpenDialogResult ShowLibraryOpenDialog(string title, DocumentPackageType filter, OpenDialogType type) { return FormUtil.ShowLibraryOpenDialog(_host, title, filter, type); }
+
             public new void UpdateFileNameHeader(string fileName) { }
             public new void UpdateChangeStatus(bool isChanged) { Changed = isChanged; }
             public new void ShowSavingIcon() { }

@@ -186,7 +186,7 @@ namespace Almevan.Tests
         /// <summary>
         /// What the program's Main does before its main form (its settings in the test's folder).
         /// </summary>
-        private static void Start(ApplicationCode code, string root)
+        internal static void Start(ApplicationCode code, string root)
         {
             AppSettingsUtil.SetFilePath(Path.Combine(root, code + ".config"));
             ApplicationContext.Instance.ApplicationCode = code;
@@ -196,7 +196,7 @@ namespace Almevan.Tests
             Almevan.Shared.UI.Util.ApplicationInitializer.Initialize();
         }
 
-        private static void SaveProfile(string path)
+        internal static void SaveProfile(string path)
         {
             using (var stream = File.Create(path))
             {
@@ -256,7 +256,7 @@ namespace Almevan.Tests
             }
         }
 
-        private static TreeNode Find(TreeNodeCollection nodes, string text)
+        internal static TreeNode Find(TreeNodeCollection nodes, string text)
         {
             foreach (TreeNode node in nodes)
             {

@@ -181,7 +181,7 @@ namespace Almevan.Pinpoint.Shared.Presentation
         {
             try
             {
-                if (false == AddRecentFile(openEntries, DocumentPackageType.HL7))
+                if (false == AddRecentFile(openEntries, DocumentPackageType.HL7Messages))
                 {
                     return;
                 }
@@ -283,7 +283,7 @@ namespace Almevan.Pinpoint.Shared.Presentation
                         var currentLibraryPath = ApplicationContext.Instance.IsWorkgroupEdition ? Almevan.ServerAdapter.Adapter.Instance.CurrentLibraryPath : null;
 
                         // Update the recent files
-                        _view.LogFileRecentFiles = ApplicationContext.Instance.RecentFiles.GetFiles(DocumentPackageType.HL7, currentLibraryPath);
+                        _view.LogFileRecentFiles = ApplicationContext.Instance.RecentFiles.GetFiles(DocumentPackageType.HL7Messages, currentLibraryPath);
 
                     }
                     catch (Exception ex)
@@ -411,7 +411,7 @@ namespace Almevan.Pinpoint.Shared.Presentation
             finally
             {
                 var currentLibraryPath = ApplicationContext.Instance.IsWorkgroupEdition ? Almevan.ServerAdapter.Adapter.Instance.CurrentLibraryPath : null;
-                if ( documentPackageType == DocumentPackageType.HL7 )
+                if ( documentPackageType == DocumentPackageType.HL7Messages )
                 {
                     _view.LogFileRecentFiles = ApplicationContext.Instance.RecentFiles.GetFiles(documentPackageType, currentLibraryPath);
                 }
@@ -578,7 +578,7 @@ namespace Almevan.Pinpoint.Shared.Presentation
             {
                 // Update the recent files list
                 var currentLibraryPath = ApplicationContext.Instance.IsWorkgroupEdition ? Almevan.ServerAdapter.Adapter.Instance.CurrentLibraryPath : null;
-                _view.LogFileRecentFiles = ApplicationContext.Instance.RecentFiles.GetFiles(DocumentPackageType.HL7, currentLibraryPath);
+                _view.LogFileRecentFiles = ApplicationContext.Instance.RecentFiles.GetFiles(DocumentPackageType.HL7Messages, currentLibraryPath);
                 // Update the recent files list
                 _view.SearchAndFilterSettingsRecentFiles = ApplicationContext.Instance.RecentFiles.GetFiles(DocumentPackageType.SearchAndFilterSettings, currentLibraryPath);
             }
@@ -788,7 +788,7 @@ namespace Almevan.Pinpoint.Shared.Presentation
                         string title = ResourceUtil.GetResource(_resourceManager, "ttlSearchAndFilterControlRecentFileNotFound");
                         string message = ResourceUtil.GetResource(_resourceManager, "lblSearchAndFilterControlRecentFileNotFound");
                         _view.ShowWarning(new WarningMessage(title, message));
-                        RecentlyOpenedFiles.RemoveRecentFile(DocumentPackageType.HL7, path, Almevan.ServerAdapter.Adapter.Instance.CurrentLibraryPath);
+                        RecentlyOpenedFiles.RemoveRecentFile(DocumentPackageType.HL7Messages, path, Almevan.ServerAdapter.Adapter.Instance.CurrentLibraryPath);
                     }
                 }
             }
@@ -899,7 +899,7 @@ namespace Almevan.Pinpoint.Shared.Presentation
 
                     if (_view.LogFilterReference.FileMessages != null && _view.LogFilterReference.FileMessages.Count == 1)
                     {
-                        if (!AddRecentFile(new List<OpenSaveEntry> { _view.LogFilterReference.FileMessages.ElementAt(0).Key }, DocumentPackageType.HL7))
+                        if (!AddRecentFile(new List<OpenSaveEntry> { _view.LogFilterReference.FileMessages.ElementAt(0).Key }, DocumentPackageType.HL7Messages))
                         {
                             return;
                         }

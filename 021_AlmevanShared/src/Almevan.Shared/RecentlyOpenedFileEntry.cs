@@ -188,7 +188,7 @@ namespace Almevan.Shared
 
         public void WriteXml(XmlWriter writer)
         {
-            writer.WriteAttributeString(XML_ATTRIBUTE_DOCUMENT_TYPE, DocumentType.ToString());
+            writer.WriteAttributeString(XML_ATTRIBUTE_DOCUMENT_TYPE, DocumentPackageTypeUtil.GetName(DocumentType));
 
             if (_localFiles != null && _localFiles.Count > 0)
             {

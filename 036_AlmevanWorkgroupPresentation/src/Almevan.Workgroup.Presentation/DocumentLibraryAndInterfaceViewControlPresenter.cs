@@ -100,8 +100,6 @@ namespace Almevan.Workgroup.Presentation
                     _documentLibraryPresenter.CurrentLibrary_Changed += DocumentLibraryPresenter_CurrentLibrary_Changed;
 
                     _view.ProfileEditorNewWithConnectorMenuEntries = _documentLibraryPresenter.GetConnectorsMenuEntries(DocumentBoundaryType.Sender, null);
-
-                    ParseArguments(ApplicationContext.Instance.StartApplicationArgs);
                 }
             }
             catch (Exception ex)
@@ -191,6 +189,8 @@ namespace Almevan.Workgroup.Presentation
             try
             {
                 _documentLibraryPresenter.DisplayData();
+                // After the tree is shown (it selects its first node): the element of "-i <id>" stays selected.
+                ParseArguments(ApplicationContext.Instance.StartApplicationArgs);
                 UpdateConnectionStatus();
             }
             catch (Exception ex)

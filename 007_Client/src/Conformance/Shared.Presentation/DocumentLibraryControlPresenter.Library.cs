@@ -303,14 +303,10 @@ namespace Almevan.Conformance.Shared.Presentation
             }
             switch (libraryDocument.Type)
             {
-                case DocumentPackageType.HL7:
                 case DocumentPackageType.ConformanceProfile:
-                case DocumentPackageType.MessageProfile:
-                case DocumentPackageType.Specification:
                     OpenProfile(entry);
                     break;
                 case DocumentPackageType.ConformanceProfileXml:
-                case DocumentPackageType.MessageProfileXml:
                     OpenProfileEditorXml(entry);
                     break;
                 case DocumentPackageType.GapAnalysis:

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Text.RegularExpressions;
 
 namespace Almevan.Shared
@@ -36,36 +37,19 @@ namespace Almevan.Shared
             { DocumentPackageType.Pdf, new[] { "pdf" } },
             { DocumentPackageType.PortableDocumentFormat, new[] { "pdf" } },
             { DocumentPackageType.HL7Messages, new[] { "hl7", "txt", "log" } },
-            { DocumentPackageType.HL7, new[] { "hl7", "txt", "log" } },
-            { DocumentPackageType.HL7Message, new[] { "hl7", "txt", "log" } },
-            { DocumentPackageType.Er7Message, new[] { "hl7", "txt", "log" } },
-            { DocumentPackageType.MessageLog, new[] { "hl7", "txt", "log" } },
-            { DocumentPackageType.Log, new[] { "log", "txt" } },
-            { DocumentPackageType.Text, new[] { "txt" } },
             { DocumentPackageType.GapAnalysis, new[] { "cxg" } },
             { DocumentPackageType.GapAnalysisFilters, new[] { "cxgf" } },
-            { DocumentPackageType.ExportOfGapAnalysisFilters, new[] { "cxgf" } },
             { DocumentPackageType.DeIdentificationSettings, new[] { "cxd" } },
             { DocumentPackageType.DeIdentificationSettingsXml, new[] { "cxdx" } },
             { DocumentPackageType.ScenarioSuite, new[] { "cxs" } },
-            { DocumentPackageType.TestScenarioSuite, new[] { "cxs" } },
             { DocumentPackageType.ConformanceProfile, new[] { "cxp", "crx" } },
-            { DocumentPackageType.SpecificationPackage, new[] { "cxp", "crx" } },
-            { DocumentPackageType.SpecificationDefinition, new[] { "cxp", "crx" } },
-            { DocumentPackageType.HL7SpecificationPackage, new[] { "cxp", "crx" } },
             { DocumentPackageType.ConformanceProfileXml, new[] { "cxpx" } },
-            { DocumentPackageType.SpecificationPackageXml, new[] { "cxpx" } },
-            { DocumentPackageType.XmlSpecification, new[] { "cxpx" } },
-            { DocumentPackageType.CrefXml, new[] { "crx" } },
             { DocumentPackageType.DocumentLibrary, new[] { "cxl" } },
-            { DocumentPackageType.Library, new[] { "cxl" } },
             { DocumentPackageType.SearchAndFilterSettings, new[] { "cxf" } },
             { DocumentPackageType.SearchAndFilterSettingsXml, new[] { "cxfx" } },
-            { DocumentPackageType.XmlSearchAndFilterSettings, new[] { "cxfx" } },
             { DocumentPackageType.MessageGeneratorSettings, new[] { "cxm" } },
             { DocumentPackageType.MessageGeneratorSettingsXml, new[] { "cxmg" } },
             { DocumentPackageType.Xml, new[] { "xml" } },
-            { DocumentPackageType.XmlMessage, new[] { "xml" } },
             { DocumentPackageType.MessageXml, new[] { "xml" } },
             { DocumentPackageType.XmlSchema, new[] { "xsd" } },
             { DocumentPackageType.Image, new[] { "jpeg", "jpg", "png", "bmp", "gif" } },
@@ -74,6 +58,7 @@ namespace Almevan.Shared
             { DocumentPackageType.Csv, new[] { "csv" } },
             { DocumentPackageType.Zip, new[] { "zip" } },
             { DocumentPackageType.SegFile, new[] { "seg" } },
+            { DocumentPackageType.Diagram, new[] { "cxdg" } },
         };
 
         #endregion
@@ -149,11 +134,20 @@ namespace Almevan.Shared
         }
 
         /// <summary>
+        /// Gets the name of the type's kind of document, the first name declared for its value (the files write it): an
+        /// alias, the name another version uses, gives the name of its kind (ToString gives any name of the value).
+        /// </summary>
+        public static string GetName(DocumentPackageType type)
+        {
+            return typeof(DocumentPackageType).GetFields(BindingFlags.Public | BindingFlags.Static).FirstOrDefault(p => (DocumentPackageType)p.GetValue(null) == type)?.Name ?? type.ToString();
+        }
+
+        /// <summary>
         /// Gets the display name of the type (its words: GapAnalysisFilters gives "Gap Analysis Filters").
         /// </summary>
         public static string GetDisplayName(DocumentPackageType type)
         {
-            return Regex.Replace(type.ToString().Replace("_", " "), "(?<=[a-z0-9])(?=[A-Z])|(?<=[A-Z])(?=[A-Z][a-z])", " ");
+            return Regex.Replace(GetName(type).Replace("_", " "), "(?<=[a-z0-9])(?=[A-Z])|(?<=[A-Z])(?=[A-Z][a-z])", " ");
         }
 
         /// <summary>

@@ -323,7 +323,7 @@ namespace Almevan.Shared
         {
             writer.WriteAttributeString(XML_ATTRIBUTE_ID, Id);
             writer.WriteAttributeString(XML_ATTRIBUTE_NAME, Name);
-            writer.WriteAttributeString(XML_ATTRIBUTE_TYPE, Type.ToString());
+            writer.WriteAttributeString(XML_ATTRIBUTE_TYPE, DocumentPackageTypeUtil.GetName(Type));
             if (!string.IsNullOrEmpty(ShortcutPath))
             {
                 writer.WriteAttributeString(XML_ATTRIBUTE_SHORTCUT_PATH, ShortcutPath);

@@ -13,6 +13,7 @@ using Almevan.Shared.Entity;
     
 namespace Almevan.Test.BusinessObject
 {
+    [XmlRoot(XML_ELEMENT_SCENARIO_SUITE)]
     public class ScenarioSuiteDefinition : IXmlSerializable, IConfigurationDetail
     {
         public const String VERSION = "4.3";

@@ -726,9 +726,9 @@ namespace Almevan.Test.Shared.Presentation
                         if (taskDef.Type == TestElementType.OutboundHL7Task)
                         {
                             string title = ResourceUtil.GetResource(_resourceManager, "ttlExportTaskHL7Dialog");
-                            string entryFilename = $"{taskDef.Name}.{DocumentPackageTypeUtil.GetDefaultExtension(DocumentPackageType.HL7)}";
+                            string entryFilename = $"{taskDef.Name}.{DocumentPackageTypeUtil.GetDefaultExtension(DocumentPackageType.HL7Messages)}";
 
-                            var saveDialogResult = _view.ShowSaveDialog(title, DocumentPackageType.HL7, entryFilename);
+                            var saveDialogResult = _view.ShowSaveDialog(title, DocumentPackageType.HL7Messages, entryFilename);
                             if (saveDialogResult != null && !String.IsNullOrEmpty(saveDialogResult.LocalFullName))
                             {
                                 ExportHL7MessageToFile(saveDialogResult.SaveEntry,  (OutboundMessageTaskDefinition)taskDef);

@@ -284,7 +284,11 @@ namespace Almevan.Shared.Util
                             continue;
                         }
                     }
-                    dictEntry.Add(enumVal.ToString(), enumVal);
+                    // Every name of the value: an alias shares it with another name (and ToString gives only one of them)
+                    foreach (FieldInfo field in enumType.GetFields(BindingFlags.Public | BindingFlags.Static).Where(p => p.GetValue(null).Equals(enumVal)))
+                    {
+                        dictEntry[field.Name] = enumVal;
+                    }
                 }
 
                 switch (parseEnumType)

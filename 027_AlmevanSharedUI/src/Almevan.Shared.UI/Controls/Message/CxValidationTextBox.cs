@@ -153,6 +153,15 @@ namespace Almevan.Shared.UI
 
         #endregion
 
+        #region Events
+
+        /// <summary>
+        /// Raised when <see cref="Value"/> changes: a binding to Value follows it (Mono's bindings do not listen to PropertyChanged).
+        /// </summary>
+        public event EventHandler ValueChanged;
+
+        #endregion
+
         #region Properties
 
         [DefaultValue(null)]
@@ -169,6 +178,7 @@ namespace Almevan.Shared.UI
                     Text = _value;
                     TextChanged += CxTextBox_TextChanged;
                     OnNotifyPropertyChanged(PROPERTY_VALUE);
+                    ValueChanged?.Invoke(this, EventArgs.Empty);
                 }
             }
         }

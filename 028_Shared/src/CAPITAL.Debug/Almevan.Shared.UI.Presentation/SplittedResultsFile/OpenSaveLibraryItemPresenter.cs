@@ -192,9 +192,9 @@ namespace Almevan.Shared.UI.Presentation
 
             string fileName = _data.FileName;
             string extension = _data.Filters != null ? DocumentPackageTypeUtil.GetDefaultExtension(_data.Filters) : null;
-            if (!string.IsNullOrEmpty(extension) && !fileName.EndsWith(extension, StringComparison.OrdinalIgnoreCase))
+            if (!string.IsNullOrEmpty(extension) && !fileName.EndsWith("." + extension, StringComparison.OrdinalIgnoreCase))
             {
-                fileName += extension;
+                fileName += "." + extension;
             }
 
             if (_data.ShowFileOverwritePrompt && folder.LibraryDocuments.Any(document => string.Equals(document.Name, fileName, StringComparison.OrdinalIgnoreCase)))

@@ -467,6 +467,7 @@ namespace Almevan.Shared.HL7.UI.Presentation
                     UpdateDocumentPackage_Required?.Invoke(this, new UpdateDocumentPackageEventArgs(libraryDocument, document as DocumentPackage));
                 }
                 _settingsFile = entry;
+                RecentlyOpenedFiles.AddRecentFile(DocumentPackageType.DeIdentificationSettings, entry, Adapter.Instance.CurrentLibraryPath);
                 SetSettingsChanged(false);
                 SaveDeIdentificationSettings_Done?.Invoke(this, EventArgs.Empty);
                 return true;

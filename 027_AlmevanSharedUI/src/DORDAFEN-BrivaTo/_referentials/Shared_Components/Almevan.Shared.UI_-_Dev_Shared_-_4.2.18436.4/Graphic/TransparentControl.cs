@@ -1,4 +1,5 @@
 using System.Drawing;
+using System.Drawing.Drawing2D;
 using System.Windows.Forms;
 
 namespace Almevan.Shared.UI
@@ -39,6 +40,52 @@ namespace Almevan.Shared.UI
 
         protected override void OnPaintBackground(PaintEventArgs e)
         {
+        }
+
+        /// <summary>
+        /// Draws what lies below: the parent's background, then the controls under this one (Mono's X11 driver ignores
+        /// WS_EX_TRANSPARENT and would leave this control opaque over them).
+        /// </summary>
+        protected override void OnPaint(PaintEventArgs e)
+        {
+            base.OnPaintBackground(e);
+            if (Parent != null)
+            {
+                for (int i = Parent.Controls.Count - 1; i > Parent.Controls.GetChildIndex(this); i--)
+                {
+                    Control below = Parent.Controls[i];
+                    PaintControl(below, e.Graphics, new Point(below.Left - Left, below.Top - Top));
+                }
+            }
+            base.OnPaint(e);
+        }
+
+        #endregion
+
+        #region Private Methods
+
+        /// <summary>
+        /// Draws a control and its children (the last one first, as they lie) at the given place of this control.
+        /// </summary>
+        private void PaintControl(Control control, Graphics graphics, Point location)
+        {
+            if (!control.Visible)
+            {
+                return;
+            }
+            GraphicsState state = graphics.Save();
+            graphics.TranslateTransform(location.X, location.Y);
+            graphics.IntersectClip(new Rectangle(Point.Empty, control.Size));
+            // Not disposed: it would dispose the graphics it was given.
+            var e = new PaintEventArgs(graphics, new Rectangle(Point.Empty, control.Size));
+            InvokePaintBackground(control, e);
+            InvokePaint(control, e);
+            graphics.Restore(state);
+            for (int i = control.Controls.Count - 1; i >= 0; i--)
+            {
+                Control child = control.Controls[i];
+                PaintControl(child, graphics, new Point(location.X + child.Left, location.Y + child.Top));
+            }
         }
 
         #endregion
