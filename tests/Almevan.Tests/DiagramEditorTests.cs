@@ -94,8 +94,19 @@ namespace Almevan.Tests
                 host.Controls.Add(workArea);
                 var interfaceView = (ToolStripMenuItem)workArea.Controls.OfType<MenuStrip>().Single().Items["mnuMenuDiagram"];
                 interfaceView.ShowDropDown();
-                Assert.Contains(interfaceView.DropDownItems.Cast<ToolStripItem>(), p => p.Text.EndsWith("Interfaces.cxdg"));
+                ToolStripItem recentDiagram = interfaceView.DropDownItems.Cast<ToolStripItem>().Single(p => p.Text.EndsWith("Interfaces.cxdg"));
                 interfaceView.HideDropDown();
+
+                // Picked there, it opens in a diagram editor window with the same systems.
+                recentDiagram.PerformClick();
+                Application.DoEvents();
+                using (GenericDialog window = Application.OpenForms.OfType<GenericDialog>().Single())
+                {
+                    DiagramModel reopened = DialogWatcher.Descendants(window).OfType<Almevan.AssetManagement.Shared.DiagramControl>().Single().Diagram;
+                    Assert.Equal(new[] { "HIS", "Lab" }, reopened.RootItem.Items.Select(p => p.Name).OrderBy(p => p));
+                    Assert.Single(reopened.Dataflows);
+                    window.Close();
+                }
             }
         }
 
