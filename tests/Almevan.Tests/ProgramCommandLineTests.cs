@@ -137,6 +137,11 @@ namespace Almevan.Tests
                     if (file.EndsWith(".cxd"))
                     {
                         Assert.StartsWith("rules.cxd - ", main.Text);
+                        // File > Save rules: Cloak's recent rules list them.
+                        ToolStripItem save = DialogWatcher.MenuItems(DialogWatcher.Descendants(main).OfType<MenuStrip>().First().Items).Single(p => p.Name == "mnuMenuFileSaveDeIdentificationSettings");
+                        Assert.True(save.Enabled);
+                        save.PerformClick();
+                        Assert.Contains(file, Recent(DocumentPackageType.DeIdentificationRules));
                     }
                     else
                     {
