@@ -438,7 +438,12 @@ namespace Almevan.Conformance.Shared.Presentation
                 TreeNode selectedNode = _view.SelectedNode;
                 TreeNode draggedNode = e.Data.GetData(typeof(TreeNode)) as TreeNode;
 
-                if (draggedNode != null)
+                if (draggedNode != null && (e.KeyState & 8) == 8)
+                {
+                    // Dropped with Ctrl held: a copy
+                    Copy(draggedNode, selectedNode);
+                }
+                else if (draggedNode != null)
                 {
                     Move(draggedNode, selectedNode);
                 }

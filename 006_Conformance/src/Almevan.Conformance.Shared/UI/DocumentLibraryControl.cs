@@ -259,7 +259,7 @@ namespace Almevan.Conformance.Shared
         public ManageDocumentVersionPresenter ShowManageDocumentVersion(ManageDocumentVersionModel data)
         {
             var presenter = new ManageDocumentVersionPresenter(data);
-            AddDetail(new ManageDocumentVersion(presenter));
+            new ManageDocumentVersion(presenter).ShowModal(TopForm);
             return presenter;
         }
 
@@ -283,6 +283,44 @@ namespace Almevan.Conformance.Shared
             _detailPanel.Controls.Add(control);
         }
 
+        /// <summary>
+        /// Drags a node (with its library) once the presenter allows it.
+        /// </summary>
+        private void TreeView_ItemDrag(object sender, ItemDragEventArgs e)
+        {
+            var data = new DataObject();
+            data.SetData(typeof(TreeNode), e.Item);
+            data.SetData(typeof(Library), DocumentSelectionTree.Library);
+            var args = new DataObjectEventArgs(data);
+            if (Item_Drag != null)
+            {
+                Item_Drag(this, args);
+            }
+            if (!args.Cancelled)
+            {
+                _treeView.DoDragDrop(data, DragDropEffects.Move | DragDropEffects.Copy);
+            }
+        }
+
+        /// <summary>
+        /// Selects the node under the drag (the drop's target) and asks the presenter (the hovered node as sender) whether
+        /// it takes the drop: a copy with Ctrl held, else a move.
+        /// </summary>
+        private void TreeView_DragOver(object sender, DragEventArgs e)
+        {
+            TreeNode node = _treeView.GetNodeAt(_treeView.PointToClient(new System.Drawing.Point(e.X, e.Y)));
+            if (node != null)
+            {
+                _treeView.SelectedNode = node;
+            }
+            var args = new DataObjectEventArgs(e.Data);
+            if (Drag_Over != null)
+            {
+                Drag_Over(node, args);
+            }
+            e.Effect = args.Cancelled ? DragDropEffects.None : (e.KeyState & 8) == 8 ? DragDropEffects.Copy : DragDropEffects.Move;
+        }
+
         private void InitializeComponent()
         {
             SuspendLayout();
@@ -300,6 +338,10 @@ namespace Almevan.Conformance.Shared
             _treeView.NodeMouseDoubleClick += (sender, e) => { if (Library_NodeMouseDoubleClick != null) Library_NodeMouseDoubleClick(this, new ObjectEventArgs(e.Node)); };
             _treeView.AfterLabelEdit += (sender, e) => { if (Library_AfterLabelEdit != null) Library_AfterLabelEdit(this, e); };
             _treeView.KeyDown += (sender, e) => { if (Library_KeyDown != null) Library_KeyDown(this, e); };
+            _treeView.AllowDrop = true;
+            _treeView.ItemDrag += TreeView_ItemDrag;
+            _treeView.DragOver += TreeView_DragOver;
+            _treeView.DragDrop += (sender, e) => { if (Drag_Drop != null) Drag_Drop(this, e); };
             _toolStrip.AddButton("OpenLibrary_Clicked", () => { if (OpenLibrary_Clicked != null) OpenLibrary_Clicked(this, EventArgs.Empty); });
             _toolStrip.AddButton("ChangeShortcutPath_Clicked", () => { if (ChangeShortcutPath_Clicked != null) ChangeShortcutPath_Clicked(this, EventArgs.Empty); });
             Controls.Add(_detailPanel);

@@ -152,7 +152,7 @@ namespace Almevan.Conformance.Shared
         public ManageDocumentVersionPresenter ShowManageDocumentVersion(ManageDocumentVersionModel data)
         {
             var presenter = new ManageDocumentVersionPresenter(data);
-            AddDetail(new ManageDocumentVersion(presenter));
+            new ManageDocumentVersion(presenter).ShowModal(TopForm);
             return presenter;
         }
 

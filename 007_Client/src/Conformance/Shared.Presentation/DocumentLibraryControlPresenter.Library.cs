@@ -274,7 +274,7 @@ namespace Almevan.Conformance.Shared.Presentation
             if (DocumentSelectionTreeModel.IsLibraryEntryNode(node) && LoadNode(node))
             {
                 LibraryEntryTreeTag tag = (LibraryEntryTreeTag)node.Tag;
-                OpenDocumentPackage(tag.LibraryDocument, tag.DocumentPackage, null);
+                OpenDocumentPackage(tag.LibraryDocument, tag.DocumentPackage, GetOpenSaveEntry(tag.LibraryDocument));
             }
         }
 
@@ -287,6 +287,12 @@ namespace Almevan.Conformance.Shared.Presentation
             if (libraryDocument == null)
             {
                 return;
+            }
+            // A profile's version read from the server comes as a plain package
+            if (documentPackage != null && !(documentPackage is SpecificationPackage) && openSaveEntry == null
+                && new[] { DocumentPackageType.HL7, DocumentPackageType.ConformanceProfile, DocumentPackageType.MessageProfile, DocumentPackageType.Specification }.Contains(libraryDocument.Type))
+            {
+                documentPackage = new SpecificationPackage(documentPackage);
             }
             if (documentPackage is SpecificationPackage specificationPackage)
             {

@@ -465,7 +465,8 @@ namespace Almevan.Shared.Util
 
         /// <summary>
         /// Creates a client channel of the service contract for the URL: with the endpoint of the application
-        /// configuration when there is one, else with a basic HTTP(S) binding.
+        /// configuration when there is one, else with a basic HTTP(S) binding; its calls leave the caller's
+        /// synchronization context aside (<see cref="ServiceChannelProxy"/>).
         /// </summary>
         public static IClientChannel GetClientChannel<T>(string endpointConfigurationName, string url)
         {
@@ -484,7 +485,7 @@ namespace Almevan.Shared.Util
                 binding.ReaderQuotas = System.Xml.XmlDictionaryReaderQuotas.Max;
                 factory = new ChannelFactory<T>(binding, address);
             }
-            return factory.CreateChannel() as IClientChannel;
+            return new ServiceChannelProxy(factory.CreateChannel(), typeof(T)).GetTransparentProxy() as IClientChannel;
         }
 
         #endregion

@@ -755,6 +755,9 @@ namespace Almevan.ServerAdapter
 					}
 				}
 
+				// What the library holds is saved (documents read are locked before a change, and saved in place)
+				Info.Library?.SetFolderIsSaved();
+
 				if (tempUseServer == UseServer)
 				{
 					ReportEvent(reportEventEntry.EndExecution());

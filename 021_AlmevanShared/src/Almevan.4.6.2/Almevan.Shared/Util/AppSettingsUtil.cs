@@ -6,7 +6,7 @@ namespace Almevan.Shared.Util
 {
     public class AppSettingsUtil
     {
-        private const string APP_SETTINGS_FILE_PATH = "{0}\\{1}.config";
+        private const string APP_SETTINGS_FILE_NAME = "{0}.config";
         private static string _appSettingsFilePath;
         private static string AppSettingsFilePath
         {
@@ -14,7 +14,7 @@ namespace Almevan.Shared.Util
             {
                 if (string.IsNullOrEmpty(_appSettingsFilePath))
                 {
-                    _appSettingsFilePath = string.Format(APP_SETTINGS_FILE_PATH, ApplicationContext.Instance.AppFilePath, ApplicationContext.Instance.ApplicationCodeValue);
+                    _appSettingsFilePath = System.IO.Path.Combine(ApplicationContext.Instance.AppFilePath, string.Format(APP_SETTINGS_FILE_NAME, ApplicationContext.Instance.ApplicationCodeValue));
                 }
                 return _appSettingsFilePath;
             }

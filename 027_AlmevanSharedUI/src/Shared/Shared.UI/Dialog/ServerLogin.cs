@@ -224,7 +224,7 @@ public class ServerLogin : BaseForm, IServerLoginView, IBaseView
             panConfirmPassword.Visible = value;
             panPassword.Visible = value;
             panRememberMe.Visible = !value;
-            panUserInfo.Visible = !value;
+            panUserInfo.Visible = value;
             panUsername.Visible = value;
             panUrl.Visible = value;
             panNewLibrary.Visible = !value;

@@ -178,7 +178,10 @@ namespace Almevan.Shared.UI.Presentation
 
             if (libraries.Count == 0)
             {
+                // Nothing to select: the dialog offers to create a library (its only section with Create Library).
                 ShowMessage("ttlServerLoginNoLibraryAvailable", "lblServerLoginNoLibraryAvailable");
+                _view.NewLibrarySectionEnabled = true;
+                _view.Title = ResourceUtil.GetResource(_resourceManager, "ttlServerLoginCreateNewLibrary");
             }
             else if (string.IsNullOrEmpty(_view.ServerLoginData.Library))
             {

@@ -39,7 +39,7 @@ namespace Almevan.Workgroup
             }
             set
             {
-                if(value != _appSettings.GetAppSettingsEntry<bool>(AppSettingType.CheckForUpdate))
+                if (value != CheckForUpdate)
                 {
                     _appSettings.SetAppSettingsEntry(AppSettingType.CheckForUpdate, value);
                     HasChanged = true;

@@ -456,6 +456,31 @@ namespace Almevan.Shared.HL7.UI.Presentation.Util
         }
 
         /// <summary>
+        /// Copies the document or folder of a node into the folder of another node (under a free name there).
+        /// </summary>
+        /// <param name="node">The node copied.</param>
+        /// <param name="targetNode">The target node (a folder, or a node inside it).</param>
+        /// <returns>True when copied.</returns>
+        protected bool Copy(TreeNode node, TreeNode targetNode)
+        {
+            var folderNode = DocumentSelectionTreeModel.FindFolderNode(targetNode);
+            if (node == null || folderNode == null || node == folderNode)
+            {
+                return false;
+            }
+
+            if (DocumentSelectionTreeModel.IsLibraryEntryNode(node))
+            {
+                return DocumentSelectionTreeModelUtilProvider.CopyDocument(_view.DocumentSelectionTree, node, folderNode, node.Text) != null;
+            }
+            if (DocumentSelectionTreeModel.IsFolderNode(node))
+            {
+                return DocumentSelectionTreeModelUtil.CopyFolder(_view.DocumentSelectionTree, node, folderNode, node.Text) != null;
+            }
+            return false;
+        }
+
+        /// <summary>
         /// Asks the user to confirm the deletion of the document or folder of the node.
         /// </summary>
         /// <param name="node">The node.</param>
