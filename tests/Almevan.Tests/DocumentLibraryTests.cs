@@ -186,7 +186,7 @@ namespace Almevan.Tests
         /// <summary>
         /// What the program's Main does before its main form (its settings in the test's folder).
         /// </summary>
-        private static void Start(ApplicationCode code, string root)
+        internal static void Start(ApplicationCode code, string root)
         {
             AppSettingsUtil.SetFilePath(Path.Combine(root, code + ".config"));
             ApplicationContext.Instance.ApplicationCode = code;
@@ -196,7 +196,7 @@ namespace Almevan.Tests
             Almevan.Shared.UI.Util.ApplicationInitializer.Initialize();
         }
 
-        private static void SaveProfile(string path)
+        internal static void SaveProfile(string path)
         {
             using (var stream = File.Create(path))
             {
@@ -204,7 +204,7 @@ namespace Almevan.Tests
             }
         }
 
-        private static IEnumerable<MenuEntry> Entries(IEnumerable<MenuEntry> entries)
+        internal static IEnumerable<MenuEntry> Entries(IEnumerable<MenuEntry> entries)
         {
             return entries.SelectMany(p => new[] { p }.Concat(Entries(p.MenuEntries)));
         }
@@ -212,7 +212,7 @@ namespace Almevan.Tests
         /// <summary>
         /// Performs the action of the main window's Actions menu (the presenter's actions for the selected node) of that path.
         /// </summary>
-        private static void Perform(DocumentLibraryControlPresenter presenter, params string[] path)
+        internal static void Perform(DocumentLibraryControlPresenter presenter, params string[] path)
         {
             List<MenuEntry> entries = presenter.GetActions();
             MenuEntry entry = null;
@@ -247,7 +247,7 @@ namespace Almevan.Tests
         /// <summary>
         /// Clicks the button of that answer in the question shown.
         /// </summary>
-        private static void AnswerQuestion(DialogResult answer)
+        internal static void AnswerQuestion(DialogResult answer)
         {
             Almevan.Shared.UI.MessageBox question = Application.OpenForms.OfType<Almevan.Shared.UI.MessageBox>().FirstOrDefault(p => p.Visible);
             if (question != null)
@@ -256,7 +256,7 @@ namespace Almevan.Tests
             }
         }
 
-        private static TreeNode Find(TreeNodeCollection nodes, string text)
+        internal static TreeNode Find(TreeNodeCollection nodes, string text)
         {
             foreach (TreeNode node in nodes)
             {

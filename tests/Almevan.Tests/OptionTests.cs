@@ -20,16 +20,26 @@ namespace Almevan.Tests
             AppSettingsUtil.SetFilePath(Path.Combine(folder, "Workgroup.config"));
             try
             {
-                // The settings as the program keeps them (both on); the dialog unchecked, then kept as OptionPresenter's OK does.
-                ApplicationContext.Instance.AppSettings.SetAppSettingsEntry(AppSettingType.CheckForUpdate, true);
-                ApplicationContext.Instance.AppSettings.SetAppSettingsEntry(AppSettingType.ShowDidYouKnow, true);
-                var config = WorkgroupContext.Instance.Config;
-                config.CheckForUpdate = false;
-                config.ShowDidYouKnow = false;
-                WorkgroupContext.Instance.Config = config;
+                // The settings as the program keeps them (both on, or never named: on by default); the dialog unchecked,
+                // then kept as OptionPresenter's OK does.
+                foreach (bool named in new[] { true, false })
+                {
+                    ApplicationContext.Instance.AppSettings = new AppSettings();
+                    if (named)
+                    {
+                        ApplicationContext.Instance.AppSettings.SetAppSettingsEntry(AppSettingType.CheckForUpdate, true);
+                        ApplicationContext.Instance.AppSettings.SetAppSettingsEntry(AppSettingType.ShowDidYouKnow, true);
+                    }
+                    Assert.True(Almevan.Shared.UI.Presentation.Context.Instance.CheckForUpdate);
+                    Assert.True(ApplicationContext.Instance.ShowDidYouKnow);
+                    var config = WorkgroupContext.Instance.Config;
+                    config.CheckForUpdate = false;
+                    config.ShowDidYouKnow = false;
+                    WorkgroupContext.Instance.Config = config;
 
-                Assert.False(Almevan.Shared.UI.Presentation.Context.Instance.CheckForUpdate);
-                Assert.False(ApplicationContext.Instance.ShowDidYouKnow);
+                    Assert.False(Almevan.Shared.UI.Presentation.Context.Instance.CheckForUpdate);
+                    Assert.False(ApplicationContext.Instance.ShowDidYouKnow);
+                }
             }
             finally
             {

@@ -1,0 +1,143 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using Almevan.Shared.UI.Presentation;
+using Telerik.WinControls.UI;
+using System.Windows.Forms;
+using Almevan.Conformance.Shared;
+using Almevan.Conformance.Shared.Presentation;
+using Almevan.Shared;
+using Almevan.Shared.UI;
+using Almevan.Workgroup.Presentation;
+using Xunit;
+using Timer = System.Windows.Forms.Timer;
+
+namespace Almevan.Tests
+{
+    /// <summary>
+    /// W2: versions of a document of a server library (the library server stand-in): new minor and major versions, the
+    /// version history (view, restore, delete a version).
+    /// </summary>
+    [Collection(FormsCollection.Name)]
+    public class DocumentVersionTests
+    {
+        [Fact]
+        public void NewVersions_AreListedInTheHistory_WhichViewsRestoresAndDeletesThem()
+        {
+            using (var server = new LibraryServer())
+            using (var main = new Form())
+            {
+                DocumentLibraryAndInterfaceViewControlPresenter presenter = ServerLibraryTests.ShowWorkgroup(main, server);
+                bool answering = false;
+                using (var watcher = new DialogWatcher(p => p == main || p is ServerLogin || p is ServerCommit || p is ManageDocumentVersion || (answering && p is Almevan.Shared.UI.MessageBox)))
+                {
+                    ServerLibraryTests.CreateAccount(presenter.Login, server, "ann@example.org", "secret");
+                    ServerLibraryTests.OpenLibrary(presenter.OpenLibrary, "secret", "Interfaces");
+                    TreeView tree = DialogWatcher.Descendants(main).OfType<TreeView>().First();
+                    DocumentLibraryControlPresenter hub = ServerLibraryTests.Hub(main);
+                    string libraryFolder = Path.Combine(server.DataFolder, "libraries", "ann@example.org", "Interfaces");
+                    string profilePath = Path.Combine(server.DataFolder, "client", "Admission.cxp");
+                    DocumentLibraryTests.SaveProfile(profilePath);
+                    answering = true;
+                    ServerLibraryTests.DropFile(tree, profilePath, DocumentLibraryTests.Find(tree.Nodes, "Interfaces"), DialogResult.Yes);
+                    answering = false;
+
+                    // Actions > New Version..: a minor version, then a major one, each with its comment.
+                    foreach (string kind in new[] { "Minor", "Major" })
+                    {
+                        tree.SelectedNode = DocumentLibraryTests.Find(tree.Nodes, "Admission.cxp");
+                        DialogSteps.Run<ServerCommit>(() => DocumentLibraryTests.Perform(hub, "New Version"),
+                            dialog => dialog.CurrentServerCommitModel != null,
+                            dialog =>
+                            {
+                                DialogSteps.Get<RadioButton>(dialog, "rdb" + kind + "Version").Checked = true;
+                                DialogSteps.Type(dialog, "txtAddComment", kind + " change");
+                                DialogSteps.Click(dialog, "btnApply");
+                                return true;
+                            });
+                    }
+                    Assert.Equal("1.0", ServerLibraryTests.StoredLibrary(libraryFolder).GetDocumentByRootNameAndName("Interfaces", "Admission.cxp").Version);
+
+                    // Actions > Version History: the three versions, newest first; View of the first one opens it.
+                    string[] listed = null;
+                    History(tree, hub, dialog =>
+                    {
+                        listed = dialog.ManageDocumentVersionData.DocumentVersions.Select(p => p.Version + " " + p.CommitComment).ToArray();
+                        Select(dialog, "0.1");
+                        DialogSteps.Click(dialog, "btnView");
+                    });
+                    Assert.Equal(new[] { "1.0 Major change", "0.2 Minor change", "0.1 " }, listed);
+                    Assert.Single(DialogWatcher.Descendants(main).OfType<ProfileEditorControl>());
+
+                    // Restore 0.1, confirmed: a new version with its content; then 0.2 deleted (its delete cell, confirmed).
+                    answering = true;
+                    using (var timer = new Timer { Interval = 200 })
+                    {
+                        timer.Tick += (sender, e) => DocumentLibraryTests.AnswerQuestion(DialogResult.Yes);
+                        timer.Start();
+                        History(tree, hub, dialog =>
+                        {
+                            Select(dialog, "0.1");
+                            DialogSteps.Click(dialog, "btnRestore");
+                            // The dialog waits (disabled) while the restored version is saved.
+                            DateTime end = DateTime.Now.AddSeconds(10);
+                            while (!dialog.IsDisposed && !dialog.Enabled && DateTime.Now < end)
+                            {
+                                Application.DoEvents();
+                                System.Threading.Thread.Sleep(20);
+                            }
+                            if (!dialog.IsDisposed)
+                            {
+                                DialogSteps.Click(dialog, "btnClose");
+                            }
+                        });
+                        History(tree, hub, dialog =>
+                        {
+                            Select(dialog, "0.2");
+                            var grid = (Telerik.WinControls.UI.RadGridView)dialog.Controls.Find("grdSpecificationDefinitionVersion", true).Single();
+                            GridViewRowInfo row = grid.Rows.Single(p => ((DocumentVersionModel)p.DataBoundItem).Version == "0.2");
+                            typeof(Telerik.WinControls.UI.RadGridView).GetMethod("OnCellClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(grid, new object[] { grid, new GridViewCellEventArgs(row, grid.Columns["Delete"], null) });
+                            DialogSteps.Click(dialog, "btnClose");
+                        });
+                    }
+                    answering = false;
+                    Assert.Equal(new[] { "0.1", "1.0", "1.1" }, Versions(libraryFolder));
+                    Assert.Equal("1.1", ServerLibraryTests.StoredLibrary(libraryFolder).GetDocumentByRootNameAndName("Interfaces", "Admission.cxp").Version);
+                    Assert.Single(watcher.Closed);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Actions > Version History on the profile, with a step taken in the dialog once it shows the versions.
+        /// </summary>
+        private static void History(TreeView tree, DocumentLibraryControlPresenter hub, Action<ManageDocumentVersion> step)
+        {
+            tree.SelectedNode = DocumentLibraryTests.Find(tree.Nodes, "Admission.cxp");
+            DialogSteps.Run<ManageDocumentVersion>(() => DocumentLibraryTests.Perform(hub, "Version History"),
+                dialog => dialog.ManageDocumentVersionData != null,
+                dialog => { step(dialog); return true; });
+        }
+
+        /// <summary>
+        /// Gets the versions the stand-in keeps of the library's one document.
+        /// </summary>
+        private static string[] Versions(string libraryFolder)
+        {
+            return System.Xml.Linq.XDocument.Load(Directory.GetFiles(libraryFolder, "versions.xml", SearchOption.AllDirectories).Single()).Root.Elements().Select(p => (string)p.Attribute("Version")).ToArray();
+        }
+
+        /// <summary>
+        /// Selects the rows of those versions in the version dialog.
+        /// </summary>
+        private static void Select(ManageDocumentVersion dialog, params string[] versions)
+        {
+            var grid = (Telerik.WinControls.UI.RadGridView)dialog.Controls.Find("grdSpecificationDefinitionVersion", true).Single();
+            foreach (GridViewRowInfo row in grid.Rows)
+            {
+                row.IsSelected = versions.Contains(((DocumentVersionModel)row.DataBoundItem).Version);
+            }
+        }
+    }
+}
