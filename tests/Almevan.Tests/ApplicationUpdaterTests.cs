@@ -1,15 +1,62 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using Almevan.ApplicationUpdater;
 using Almevan.Shared;
 using Xunit;
+using Timer = System.Windows.Forms.Timer;
 
 namespace Almevan.Tests
 {
     public class ApplicationUpdaterTests
     {
+        [Fact]
+        public void Start_FindsTheNewerReleaseOnTheServer_AndDownloadsIt()
+        {
+            using (var server = new LibraryServer())
+            {
+                // The releases the server keeps: an older one and a newer one than the version started with.
+                foreach (string version in new[] { "7.5", "9.9.1" })
+                {
+                    Directory.CreateDirectory(Path.Combine(server.DataFolder, "releases", "Workgroup", version));
+                    File.WriteAllText(Path.Combine(server.DataFolder, "releases", "Workgroup", version, "WorkgroupSetup.msi"), "installer " + version);
+                }
+                string downloaded = Path.Combine(Path.GetTempPath(), "Almevan Application Updater", "WorkgroupSetup.msi");
+                File.Delete(downloaded);
+
+                // ApplicationUpdater.exe Workgroup 8.0 true (Help > Check for updates): the update window, Download, then closed.
+                bool downloading = false;
+                using (var timer = new Timer { Interval = 200 })
+                {
+                    timer.Tick += (sender, e) =>
+                    {
+                        Main form = Application.OpenForms.OfType<Main>().FirstOrDefault(p => p.Visible);
+                        if (form == null)
+                        {
+                            return;
+                        }
+                        Button[] buttons = form.Controls.Find("btnDownload", true).Concat(form.Controls.Find("btnInstall", true)).Cast<Button>().ToArray();
+                        if (!downloading)
+                        {
+                            downloading = true;
+                            buttons[0].PerformClick();
+                        }
+                        else if (buttons[1].Visible)
+                        {
+                            form.Close();
+                        }
+                    };
+                    timer.Start();
+                    typeof(Main).Assembly.GetType("Almevan.ApplicationUpdater.Program").GetMethod("Main", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { new[] { "Workgroup", "8.0", "true" } });
+                }
+
+                Assert.Equal("installer 9.9.1", File.ReadAllText(downloaded));
+                File.Delete(downloaded);
+            }
+        }
+
         [Fact]
         public void Main_DownloadsTheApplicationUpdateIntoTheUpdaterTempFolder()
         {

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Resources;
 using System.Windows.Forms;
 using Almevan.Shared;
@@ -30,6 +31,30 @@ namespace Almevan.Tests
             Assert.Single(view.Errors);
             Assert.False(view.ClosedOk);
             Assert.False(RegistrationUtil.ValidateLicenseInfo());
+        }
+
+        [Fact]
+        public void Activate_RefusedByTheLicenceService_ShowsTheRefusalAndStaysUnregistered()
+        {
+            using (new LibraryServer())
+            {
+                var view = new RegistrationView();
+                var presenter = new RegistrationPresenter(false, RegistrationErrorType.LicenseNotFound);
+                presenter.RegisterView(view, Almevan.Shared.UI.Resources.Resource.ResourceManager);
+                view.RegistrationData.Email = "user@example.org";
+                view.RegistrationData.FirstName = "First";
+                view.RegistrationData.LastName = "Last";
+                view.RegistrationData.Organization = "Organization";
+
+                view.ClickActivate();
+
+                // The licence service's refusal (not "unreachable"), in the dialog's own words.
+                ErrorMessage error = view.Errors.Single();
+                Assert.Equal(string.Format(Almevan.Shared.UI.Resources.Resource.ResourceManager.GetString("lblRegistrationActivateInvalidRequest"), "user@example.org", string.Empty), error.Message);
+                Assert.Contains("No licence is issued", error.Exception.Message);
+                Assert.False(view.ClosedOk);
+                Assert.False(RegistrationUtil.ValidateLicenseInfo());
+            }
         }
 
         private class RegistrationView : FakeBaseView, IRegistrationView
