@@ -9,6 +9,7 @@ using Almevan.Conformance.Shared;
 using Almevan.Conformance.Shared.Presentation;
 using Almevan.Shared;
 using Almevan.Shared.UI;
+using Almevan.Shared.Util;
 using Almevan.Workgroup.Presentation;
 using Xunit;
 using Timer = System.Windows.Forms.Timer;
@@ -105,6 +106,60 @@ namespace Almevan.Tests
                     Assert.Equal(new[] { "0.1", "1.0", "1.1" }, Versions(libraryFolder));
                     Assert.Equal("1.1", ServerLibraryTests.StoredLibrary(libraryFolder).GetDocumentByRootNameAndName("Interfaces", "Admission.cxp").Version);
                     Assert.Single(watcher.Closed);
+                }
+            }
+        }
+
+        [Fact]
+        public void DocumentLockedByAnotherUser_OpensReadOnly_WithTheOwnersName()
+        {
+            using (var server = new LibraryServer())
+            using (var main = new Form())
+            {
+                DocumentLibraryAndInterfaceViewControlPresenter presenter = ServerLibraryTests.ShowWorkgroup(main, server);
+                bool answering = false;
+                using (var watcher = new DialogWatcher(p => p == main || p is ServerLogin || (answering && p is Almevan.Shared.UI.MessageBox)))
+                {
+                    ServerLibraryTests.CreateAccount(presenter.Login, server, "ann@example.org", "secret");
+                    ServerLibraryTests.OpenLibrary(presenter.OpenLibrary, "secret", "Interfaces");
+                    TreeView tree = DialogWatcher.Descendants(main).OfType<TreeView>().First();
+                    DocumentLibraryControlPresenter hub = ServerLibraryTests.Hub(main);
+                    string libraryFolder = Path.Combine(server.DataFolder, "libraries", "ann@example.org", "Interfaces");
+                    string profilePath = Path.Combine(server.DataFolder, "client", "Admission.cxp");
+                    DocumentLibraryTests.SaveProfile(profilePath);
+                    answering = true;
+                    ServerLibraryTests.DropFile(tree, profilePath, DocumentLibraryTests.Find(tree.Nodes, "Interfaces"), DialogResult.Yes);
+                    answering = false;
+                    watcher.Closed.Clear();
+
+                    // Bob edits the profile meanwhile: the server keeps his lock.
+                    Library stored = ServerLibraryTests.StoredLibrary(libraryFolder);
+                    stored.GetDocumentByRootNameAndName("Interfaces", "Admission.cxp").LockOwner = "bob@example.org";
+                    using (Stream stream = File.Create(Path.Combine(libraryFolder, "library.cxl")))
+                    {
+                        LibraryUtil.SaveLibraryXml(stream, stored);
+                    }
+
+                    // Ann opens it and types in it: told Bob has it, the editor stays read-only, the server keeps Bob's lock.
+                    tree.SelectedNode = DocumentLibraryTests.Find(tree.Nodes, "Admission.cxp");
+                    DocumentLibraryTests.Perform(hub, "Open");
+                    ProfileEditorControl editor = DialogWatcher.Descendants(main).OfType<ProfileEditorControl>().Single();
+                    editor.SelectedNode = DialogWatcher.Descendants(editor).OfType<TreeView>().First().Nodes[0];
+                    Application.DoEvents();
+                    ElementDetailControl detail = DialogWatcher.Descendants(main).OfType<ElementDetailControl>().Single();
+                    DialogWatcher.Descendants(detail).OfType<TextBox>().Single(p => p.Multiline).Text = "Admissions";
+                    DateTime end = DateTime.Now.AddSeconds(5);
+                    while (watcher.Closed.Count == 0 && DateTime.Now < end)
+                    {
+                        Application.DoEvents();
+                        System.Threading.Thread.Sleep(20);
+                    }
+
+                    Assert.Contains("bob@example.org", Assert.Single(watcher.Closed));
+                    Assert.False(DialogWatcher.Descendants(editor).OfType<ToolStrip>().First().Items.Cast<ToolStripItem>().Single(p => p.Text == "Save").Enabled);
+                    LibraryDocument document = ServerLibraryTests.StoredLibrary(libraryFolder).GetDocumentByRootNameAndName("Interfaces", "Admission.cxp");
+                    Assert.Equal("bob@example.org", document.LockOwner);
+                    Assert.Equal("0.1", document.Version);
                 }
             }
         }

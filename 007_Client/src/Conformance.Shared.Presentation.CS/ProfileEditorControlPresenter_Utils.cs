@@ -461,7 +461,15 @@ namespace Almevan.Conformance.Shared.Presentation
                 bool isDocumentLocked = false;
                 bool isDocumentChanged = false;
                 var rootNode = _view.DocumentSelectionTree.RootNodes[0];
-                isDocumentLocked = base.TryLockDocument(rootNode, out isDocumentChanged);
+                try
+                {
+                    isDocumentLocked = base.TryLockDocument(rootNode, out isDocumentChanged);
+                }
+                catch (GenericException ex)
+                {
+                    // Not locked (another user edits it, or the server refused): told why, the editor stays read-only
+                    _view.ShowError(new ErrorMessage(ErrorType.User, ex.Title, ex.Message, null));
+                }
                 OnUpdateLibraryDocumentStatus_Required(rootNode, isDocumentChanged);
 
                 if (isDocumentChanged)
