@@ -156,7 +156,7 @@ namespace Almevan.Tests
             DataFilterEntryModel row = control.SelectedDataFilter;
             row.OperatorType = operatorType;
             row.XPath = xPath;
-            row.OperationType = FilterOperationType.EqualTo;
+            row.OperationType = FilterOperationType.Equals;
             row.Criteria = criteria;
         }
     }

@@ -216,7 +216,6 @@ namespace Almevan.Shared
         CurrentLibrary,
         DONT_ALWAYS_SHOW_CHANGE_CONFIRMATION,
         DONT_ALWAYS_SHOW_DELETE_CONFIRMATION,
-        DatabaseConnection,
         DeIdentificationControlWebServiceUrl,
         DefaultDeidentificationOptions,
         DefaultDeidentificationSettingsPath,
@@ -241,7 +240,6 @@ namespace Almevan.Shared
         HL7MessageValidationWebServiceUrl,
         HL7_VALIDATOR_OPTIONS,
         HideMessageContent,
-        InboundPacketDefaultNetworkConnectionId,
         IsProfileTemplateMenuEnabled,
         LastResultsFileDatabaseConnection,
         LibraryEditor_SortByReportOrder,
@@ -255,7 +253,6 @@ namespace Almevan.Shared
         MessageEditorHideContent,
         MessageEditorHideMissingElements,
         MessageEditor_AutoApplyChanges,
-        OutboundPacketDefaultNetworkConnectionId,
         PersistAnonymizationContextPath,
         ProbeMessagesInEditor,
         ReferenceProfile,
@@ -265,9 +262,6 @@ namespace Almevan.Shared
         ScenarioSuiteExecuteExportEnabled,
         ScenarioSuiteExecuteExportFileName,
         ScenarioSuiteExecuteExportPath,
-        ScenarioSuiteExecuteHttpNetworkConnection,
-        ScenarioSuiteExecuteInboundNetworkConnection,
-        ScenarioSuiteExecuteOutboundNetworkConnection,
         SearchAndFilterAutoPopulateMessages,
         ServerAvailable,
         ServerLibrary,
@@ -283,7 +277,6 @@ namespace Almevan.Shared
         UPDATE_CHECK_ON_STARTUP,
         UseLocalLibraryAsDefault,
         UseServer_v3_5,
-        WebServiceDefaultNetworkConnectionId,
         WorkgroupUseLocalFolderSupport
     }
 }

@@ -9,12 +9,7 @@ namespace Almevan.Test.BusinessObject
 		Skipped,
 		Stopped,
 		ExecutionFailed,
-		ValidationFailed,
-		Error,
-		NA,
-		None,
-		OK,
-		SystemError
+		ValidationFailed
 	}
 
 }

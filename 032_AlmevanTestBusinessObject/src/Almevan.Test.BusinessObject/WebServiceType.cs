@@ -5,13 +5,6 @@ namespace Almevan.Test.BusinessObject
 		Get,
 		Post,
 		Rest,
-		Soap,
-		Http,
-		HttpGet,
-		HttpPost,
-		Https,
-		RestApi,
-		SOAP,
-		SoapApi
+		Soap
 	}
 }

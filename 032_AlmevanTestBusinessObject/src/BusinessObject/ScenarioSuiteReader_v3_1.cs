@@ -438,7 +438,7 @@ namespace Almevan.Test.BusinessObject
 				outboundMessageTaskDefinition.UseXmlFormat = FormatUtil.TryParseBool(reader["UseXmlFormat"]);
 				outboundMessageTaskDefinition.UseFile = FormatUtil.TryParseBool(reader["UseFile"]);
 				outboundMessageTaskDefinition.SpecificationId = reader["SpecificationId"];
-				outboundMessageTaskDefinition.SegmentDelimiter = EnumUtil.TryParse<EndOfLineDelimiterType>(reader["SegmentDelimiter"], EndOfLineDelimiterType.Cr);
+				outboundMessageTaskDefinition.SegmentDelimiter = EnumUtil.TryParse<EndOfLineDelimiterType>(reader["SegmentDelimiter"], EndOfLineDelimiterType.R);
 				outboundMessageTaskDefinition.FilePath = reader["FilePath"];
 				outboundMessageTaskDefinition.LibraryFilePath = reader["LibraryFilePath"];
 				outboundMessageTaskDefinition.LogsFilePath = reader["LogsFilePath"];

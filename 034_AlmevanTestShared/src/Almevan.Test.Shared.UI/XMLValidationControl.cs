@@ -59,7 +59,7 @@ namespace Almevan.Test.Shared
             tabPageMessageConformance.Displayed = ckUseMessageConformance.Checked;
             if(!ckUseMessageConformance.Checked && ValidationType == BusinessObject.ValidationType.MessageConformance)
             {
-                ValidationType = BusinessObject.ValidationType.XMLValidation;
+                ValidationType = BusinessObject.ValidationType.XML;
             }
             tabControlValidation.Invalidate();
         }
@@ -96,7 +96,7 @@ namespace Almevan.Test.Shared
                 }
                 else
                 {
-                    result = BusinessObject.ValidationType.XMLValidation;
+                    result = BusinessObject.ValidationType.XML;
                 }
                 return result;
             }
@@ -335,7 +335,7 @@ namespace Almevan.Test.Shared
                     tabPageMessageConformance.Displayed = hasActiveMessageConformanceValidation;
                     if((hasActiveXMLValidation || hasActiveMessageConformanceValidation))
                     {
-                        ValidationType = hasActiveXMLValidation ? BusinessObject.ValidationType.XMLValidation : BusinessObject.ValidationType.MessageConformance;
+                        ValidationType = hasActiveXMLValidation ? BusinessObject.ValidationType.XML : BusinessObject.ValidationType.MessageConformance;
                     }
                     else
                     {
@@ -349,7 +349,7 @@ namespace Almevan.Test.Shared
 
         private void ManageFilterVisibility()
         {
-            flpFilterMode.Visible = FilterModeAvailable && ValidationType == BusinessObject.ValidationType.XMLValidation;
+            flpFilterMode.Visible = FilterModeAvailable && ValidationType == BusinessObject.ValidationType.XML;
         }
         #endregion
 

@@ -71,7 +71,7 @@ namespace Almevan.Test.Shared
             tabPageMessageConformance.Displayed = ckUseMessageConformance.Checked;
             if (!ckUseMessageConformance.Checked && ValidationType == ValidationType.MessageConformance)
             {
-                ValidationType = ValidationType.HL7Validation;
+                ValidationType = ValidationType.HL7;
             }
             tabControlValidation.Invalidate();
         }
@@ -103,7 +103,7 @@ namespace Almevan.Test.Shared
                 }
                 else
                 {
-                    return ValidationType.HL7Validation;
+                    return ValidationType.HL7;
                 }
             }
             set
@@ -431,7 +431,7 @@ namespace Almevan.Test.Shared
 
                     if (hl7ValidationTypeIsSelected || messageConformanceValidationTypeIsSelected || messageComparisonValidationTypeIsSelected)
                     {
-                        ValidationType = hl7ValidationTypeIsSelected ? ValidationType.HL7Validation : messageConformanceValidationTypeIsSelected ? ValidationType.MessageConformance : ValidationType.MessageComparison;
+                        ValidationType = hl7ValidationTypeIsSelected ? ValidationType.HL7 : messageConformanceValidationTypeIsSelected ? ValidationType.MessageConformance : ValidationType.MessageComparison;
                         sptMain.Panel1Collapsed = false;
                     }
                     else
@@ -446,7 +446,7 @@ namespace Almevan.Test.Shared
 
         private void ManageFilterVisibility()
         {
-            flpFilterMode.Visible = FilterModeAvailable && ValidationType == ValidationType.HL7Validation;
+            flpFilterMode.Visible = FilterModeAvailable && ValidationType == ValidationType.HL7;
         } 
         #endregion
 

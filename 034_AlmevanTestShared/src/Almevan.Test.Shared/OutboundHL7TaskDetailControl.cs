@@ -387,7 +387,7 @@ namespace Almevan.Test.Shared
         {
             if (OutboundHL7TaskDetail != null)
             {
-                cboNetworkConnection.DataBindings.Add("SelectedValue", OutboundHL7TaskDetail, "SelectedConnection", false, DataSourceUpdateMode.OnPropertyChanged);
+                cboNetworkConnection.DataBindings.Add(new Binding("SelectedValue", OutboundHL7TaskDetail, "SelectedConnection", false, DataSourceUpdateMode.OnPropertyChanged) { DataSourceNullValue = null });
                 cboNetworkConnection.DataBindings.Add("Enabled", OutboundHL7TaskDetail, "CustomConnectionEnabled", false, DataSourceUpdateMode.Never);
             }
         }
@@ -400,7 +400,7 @@ namespace Almevan.Test.Shared
                 this.cboSegmentDelimiter.DisplayMember = "Key";
                 this.cboSegmentDelimiter.ValueMember = "Value";
                 var dataCl = EndOfLineDelimiterTypeUtil.GetKeyValuePairs();
-                dataCl[0] = new KeyValuePair<string, EndOfLineDelimiterType>(HL7Delimiter.GetDefaultHL7SegmentDelimiterDisplayValue(), EndOfLineDelimiterType.CR);
+                dataCl[0] = new KeyValuePair<string, EndOfLineDelimiterType>(HL7Delimiter.GetDefaultHL7SegmentDelimiterDisplayValue(), EndOfLineDelimiterType.R);
                 this.cboSegmentDelimiter.DataSource = dataCl;
 
                 cboFileEncoding.DropDownStyle = ComboBoxStyle.DropDown;

@@ -117,6 +117,31 @@ namespace Almevan.Test.Shared.Presentation
             }
         }
 
+        /// <summary>
+        /// The HL7 v2 specification of the task, read from the library.
+        /// </summary>
+        public SpecificationDefinition SpecificationDefinition
+        {
+            get
+            {
+                LibraryDocument document;
+                return SpecificationLibraryUtil.GetSpecificationDefinition(SpecificationId, out document);
+            }
+        }
+
+        /// <summary>
+        /// The name of the specification of the task in the library.
+        /// </summary>
+        public string SpecificationName
+        {
+            get
+            {
+                LibraryDocument document;
+                SpecificationLibraryUtil.GetSpecificationDefinition(SpecificationId, out document);
+                return document?.Name;
+            }
+        }
+
         public abstract ValidationType ValidationDetailType { get; set; }
 
         public abstract TestElementType TaskType { get; }

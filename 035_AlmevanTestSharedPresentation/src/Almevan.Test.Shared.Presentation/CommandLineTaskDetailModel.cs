@@ -21,5 +21,45 @@ namespace Almevan.Test.Shared.Presentation
         }
 
         #endregion
+
+        #region Properties
+
+        /// <summary>
+        /// The program the task starts.
+        /// </summary>
+        public string FilePath
+        {
+            get { return Task.FilePath; }
+            set
+            {
+                if (IsReadOnly || Equals(value, FilePath))
+                {
+                    return;
+                }
+
+                Task.FilePath = value;
+                OnPropertyChanged(nameof(FilePath));
+            }
+        }
+
+        /// <summary>
+        /// The parameters given to the program.
+        /// </summary>
+        public string Parameters
+        {
+            get { return Task.Parameters; }
+            set
+            {
+                if (IsReadOnly || Equals(value, Parameters))
+                {
+                    return;
+                }
+
+                Task.Parameters = value;
+                OnPropertyChanged(nameof(Parameters));
+            }
+        }
+
+        #endregion
     }
 }

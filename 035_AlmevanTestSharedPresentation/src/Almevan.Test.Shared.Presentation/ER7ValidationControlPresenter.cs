@@ -1,9 +1,13 @@
 using System;
+using System.Collections.Generic;
 using System.ComponentModel;
+using System.Linq;
 using System.Resources;
 using Almevan.Shared;
 using Almevan.Shared.UI.Presentation;
+using Almevan.Shared.HL7;
 using Almevan.Shared.HL7.UI.Presentation;
+using Almevan.Test.BusinessObject;
 
 namespace Almevan.Test.Shared.Presentation
 {
@@ -16,6 +20,7 @@ namespace Almevan.Test.Shared.Presentation
 
         private IER7ValidationControlView _view;
         private ResourceManager _resourceManager;
+        private DataFilterControlPresenter _hl7ValidationPresenter;
 
         #endregion
 
@@ -62,6 +67,11 @@ namespace Almevan.Test.Shared.Presentation
             {
                 _view.ER7Validation_PropertyChanged -= View_ER7Validation_PropertyChanged;
             }
+
+            if (_hl7ValidationPresenter != null)
+            {
+                _hl7ValidationPresenter.DataFilters_Changed -= HL7ValidationPresenter_DataFilters_Changed;
+            }
         }
 
         /// <summary>
@@ -73,6 +83,7 @@ namespace Almevan.Test.Shared.Presentation
             {
                 _view.ER7Validation = new ER7ValidationModel();
                 _view.ValidationDetail = data;
+                ShowHL7Validation();
             }
             catch (Exception ex)
             {
@@ -85,6 +96,40 @@ namespace Almevan.Test.Shared.Presentation
             try
             {
                 OnDataChanged();
+            }
+            catch (Exception ex)
+            {
+                base.ManageException(ErrorType.Blocking, ex);
+            }
+        }
+
+        /// <summary>
+        /// Shows the field criteria of the task (its HL7 validations) in the filter grid.
+        /// </summary>
+        private void ShowHL7Validation()
+        {
+            if (_hl7ValidationPresenter == null)
+            {
+                _hl7ValidationPresenter = _view.ShowHL7ValidationControl(_view.ValidationDetail is ValidationExecutionDetailModel);
+            }
+
+            _hl7ValidationPresenter.DataFilters_Changed -= HL7ValidationPresenter_DataFilters_Changed;
+            _hl7ValidationPresenter.UpdateSpecificationDefinition(_view.ValidationDetail.SpecificationDefinition);
+            _hl7ValidationPresenter.AddDataFilters(_view.ValidationDetail.HL7Validations.Select(entry => entry.ToDataFilter()).ToList(), true);
+            _hl7ValidationPresenter.DataFilters_Changed += HL7ValidationPresenter_DataFilters_Changed;
+        }
+
+        private void HL7ValidationPresenter_DataFilters_Changed(object sender, ObjectEventArgs e)
+        {
+            try
+            {
+                var model = _view.ValidationDetail as ValidationDefinitionDetailModel;
+                if (model != null && model.TaskDefinition != null && e.Object is List<DataFilter>)
+                {
+                    model.TaskDefinition.Validations.RemoveAll(entry => entry.Type == ValidationType.HL7);
+                    model.TaskDefinition.Validations.AddRange(((List<DataFilter>)e.Object).Select(entry => entry.ToHL7Validation()));
+                    OnDataChanged();
+                }
             }
             catch (Exception ex)
             {

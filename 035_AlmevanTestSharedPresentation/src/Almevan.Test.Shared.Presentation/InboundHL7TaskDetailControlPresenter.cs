@@ -1,7 +1,9 @@
 using System;
 using System.ComponentModel;
 using System.Resources;
+using System.Windows.Forms;
 using Almevan.Shared;
+using Almevan.Shared.Util;
 using Almevan.Shared.UI.Presentation;
 using Almevan.Shared.HL7.UI.Presentation;
 
@@ -46,6 +48,9 @@ namespace Almevan.Test.Shared.Presentation
                 _view = view;
                 _resourceManager = resourceManager;
                 _view.InboundHL7TaskDetail_PropertyChanged += View_InboundHL7TaskDetail_PropertyChanged;
+                _view.EditNetworkConnections_Clicked += View_EditNetworkConnections_Clicked;
+                _view.BrowseLogsFilePath_Clicked += View_BrowseLogsFilePath_Clicked;
+                _view.NetworkConnections = Almevan.Shared.ApplicationContext.Instance.CommonSettings.NetworkConnections;
             }
             catch (Exception ex)
             {
@@ -61,6 +66,8 @@ namespace Almevan.Test.Shared.Presentation
             if (_view != null)
             {
                 _view.InboundHL7TaskDetail_PropertyChanged -= View_InboundHL7TaskDetail_PropertyChanged;
+                _view.EditNetworkConnections_Clicked -= View_EditNetworkConnections_Clicked;
+                _view.BrowseLogsFilePath_Clicked -= View_BrowseLogsFilePath_Clicked;
             }
         }
 
@@ -86,6 +93,63 @@ namespace Almevan.Test.Shared.Presentation
                 if (InboundHL7TaskDetail_DataChanged != null)
                 {
                     InboundHL7TaskDetail_DataChanged(this, new InboundHL7TaskDetailDataChangedEventArgs(_view.InboundHL7TaskDetail));
+                }
+            }
+            catch (Exception ex)
+            {
+                base.ManageException(ErrorType.Blocking, ex);
+            }
+        }
+
+        private void View_EditNetworkConnections_Clicked(object sender, EventArgs e)
+        {
+            try
+            {
+                _view.ShowNetworkConnectionEditor(_view.InboundHL7TaskDetail.SelectedConnection).Closed += NetworkConnectionEditorPresenter_Closed;
+            }
+            catch (Exception ex)
+            {
+                base.ManageException(ErrorType.Blocking, ex);
+            }
+        }
+
+        private void NetworkConnectionEditorPresenter_Closed(object sender, NetworkConnectionEditorClosedEventArgs e)
+        {
+            try
+            {
+                ((NetworkConnectionEditorPresenter)sender).Closed -= NetworkConnectionEditorPresenter_Closed;
+                if (e.Connections != null)
+                {
+                    _view.NetworkConnections = e.Connections;
+                }
+
+                if (e.SelectedConnection != null && _view.InboundHL7TaskDetail.SelectedConnection != e.SelectedConnection.Id)
+                {
+                    var title = ResourceUtil.GetResource(_resourceManager, "ttlNetworkConnectionEditorPresenter_NetworkConnectionSelectionChanged");
+                    var label = ResourceUtil.GetResource(_resourceManager, "lblNetworkConnectionEditorPresenter_NetworkConnectionSelectionChanged");
+                    if (string.IsNullOrEmpty(_view.InboundHL7TaskDetail.SelectedConnection) || _view.ShowQuestion(new QuestionMessage(title, label, MessageBoxButton.YesNo)) == DialogResult.Yes)
+                    {
+                        _view.InboundHL7TaskDetail.UseDefaultConnection = false;
+                        _view.InboundHL7TaskDetail.SelectedConnection = e.SelectedConnection.Id;
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                base.ManageException(ErrorType.Blocking, ex);
+            }
+        }
+
+        private void View_BrowseLogsFilePath_Clicked(object sender, EventArgs e)
+        {
+            try
+            {
+                var filter = ResourceUtil.GetResource(_resourceManager, "ttlOutboundHL7FileTaskDetailControlBrowseLogsFilePathFile");
+                var fileName = string.Format("{0}.{1}", _view.InboundHL7TaskDetail.Task.Name, DocumentPackageTypeUtil.GetDefaultExtension(DocumentPackageType.MessageLog));
+                var saveResult = _view.ShowLocalSaveDialog(filter, DocumentPackageType.MessageLog, fileName);
+                if (saveResult != null && saveResult.SaveEntry != null)
+                {
+                    _view.InboundHL7TaskDetail.LogsFilePath = saveResult.SaveEntry.DisplayFullName;
                 }
             }
             catch (Exception ex)

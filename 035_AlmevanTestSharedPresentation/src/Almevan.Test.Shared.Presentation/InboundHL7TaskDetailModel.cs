@@ -56,6 +56,139 @@ namespace Almevan.Test.Shared.Presentation
             }
         }
 
+        /// <summary>
+        /// Whether the task listens on the default connection of the options.
+        /// </summary>
+        public bool UseDefaultConnection
+        {
+            get { return Task.UseDefaultConnection; }
+            set
+            {
+                if (IsReadOnly || Equals(value, UseDefaultConnection))
+                {
+                    return;
+                }
+
+                Task.UseDefaultConnection = value;
+                OnPropertyChanged(nameof(UseDefaultConnection));
+                OnPropertyChanged(nameof(CustomConnectionEnabled));
+            }
+        }
+
+        /// <summary>
+        /// Whether a connection other than the default one is used.
+        /// </summary>
+        public bool CustomConnectionEnabled => !Task.UseDefaultConnection;
+
+        /// <summary>
+        /// The network connection listened to when not the default one.
+        /// </summary>
+        public string SelectedConnection
+        {
+            get { return Task.NetworkConnectionId; }
+            set
+            {
+                if (IsReadOnly || Equals(value, SelectedConnection))
+                {
+                    return;
+                }
+
+                Task.NetworkConnectionId = value;
+                OnPropertyChanged(nameof(SelectedConnection));
+            }
+        }
+
+        /// <summary>
+        /// The receiver (MLLP release) that listens.
+        /// </summary>
+        public Almevan.Shared.HL7.ReceiverType ReceiverType
+        {
+            get { return Task.ReceiverType; }
+            set
+            {
+                if (IsReadOnly || Equals(value, ReceiverType))
+                {
+                    return;
+                }
+
+                Task.ReceiverType = value;
+                OnPropertyChanged(nameof(ReceiverType));
+                OnPropertyChanged(nameof(CustomResponseAllowed));
+            }
+        }
+
+        /// <summary>
+        /// The number of messages the task listens to.
+        /// </summary>
+        public int ListenToMessageCount
+        {
+            get { return Task.ListenToMessageCount; }
+            set
+            {
+                if (IsReadOnly || Equals(value, ListenToMessageCount))
+                {
+                    return;
+                }
+
+                Task.ListenToMessageCount = value;
+                OnPropertyChanged(nameof(ListenToMessageCount));
+            }
+        }
+
+        /// <summary>
+        /// Whether the task listens until the timeout of the connection instead of a message count.
+        /// </summary>
+        public bool ListenUntilTimeout
+        {
+            get { return Task.ListenUntilTimeout; }
+            set
+            {
+                if (IsReadOnly || Equals(value, ListenUntilTimeout))
+                {
+                    return;
+                }
+
+                Task.ListenUntilTimeout = value;
+                OnPropertyChanged(nameof(ListenUntilTimeout));
+            }
+        }
+
+        /// <summary>
+        /// Whether the messages received before the task starts are purged.
+        /// </summary>
+        public bool PurgePendingMessages
+        {
+            get { return Task.PurgePendingMessages; }
+            set
+            {
+                if (IsReadOnly || Equals(value, PurgePendingMessages))
+                {
+                    return;
+                }
+
+                Task.PurgePendingMessages = value;
+                OnPropertyChanged(nameof(PurgePendingMessages));
+            }
+        }
+
+        /// <summary>
+        /// The delimiter written between the segments of the custom response.
+        /// </summary>
+        public Almevan.Shared.EndOfLineDelimiterType CustomResponseSegmentDelimiter
+        {
+            get { return Task.CustomResponseSegmentDelimiter; }
+            set
+            {
+                if (IsReadOnly || Equals(value, CustomResponseSegmentDelimiter))
+                {
+                    return;
+                }
+
+                Task.CustomResponseSegmentDelimiter = value;
+                OnPropertyChanged(nameof(CustomResponseSegmentDelimiter));
+            }
+        }
+
         #endregion
 
         #region Events

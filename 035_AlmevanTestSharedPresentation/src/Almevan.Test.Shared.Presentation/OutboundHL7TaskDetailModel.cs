@@ -83,6 +83,7 @@ namespace Almevan.Test.Shared.Presentation
 
                 Task.UseDefaultConnection = value;
                 OnPropertyChanged(nameof(UseDefaultConnection));
+                OnPropertyChanged(nameof(CustomConnectionEnabled));
             }
         }
 
@@ -137,8 +138,14 @@ namespace Almevan.Test.Shared.Presentation
 
                 Task.SpecificationId = value;
                 OnPropertyChanged(nameof(SpecificationId));
+                OnPropertyChanged(nameof(SpecificationName));
             }
         }
+
+        /// <summary>
+        /// The name of the specification of the task in the library.
+        /// </summary>
+        public string SpecificationName => SpecificationDocument?.Name;
 
         /// <summary>
         /// The HL7 v2 specification of the task, read from the library.

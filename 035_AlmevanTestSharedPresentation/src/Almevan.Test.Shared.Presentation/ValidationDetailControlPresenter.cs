@@ -85,7 +85,7 @@ namespace Almevan.Test.Shared.Presentation
                 {
                     switch (data.TaskType)
                     {
-                        case TestElementType.HL7NonMessageTask:
+                        case TestElementType.ManualTask:
                             {
                                 _view.AvailableValidationTypes = new HashSet<ValidationType>()
                                 {
@@ -93,23 +93,23 @@ namespace Almevan.Test.Shared.Presentation
                                 };
                                 break;
                             }
-                        case TestElementType.DBSqlTask:
+                        case TestElementType.SQLQueryTask:
                             {
                                 _view.AvailableValidationTypes = new HashSet<ValidationType>()
                                 {
                                     ValidationType.DataSet,
-                                    ValidationType.ER7,
+                                    ValidationType.HL7,
                                     ValidationType.XML,
                                     ValidationType.Json
                                 };
                                 break;
                             }
-                        case TestElementType.HttpResponseCheckTask:
+                        case TestElementType.WebServiceTask:
                             {
                                 _view.AvailableValidationTypes = new HashSet<ValidationType>()
                                 {
-                                    ValidationType.Basic,
-                                    ValidationType.ER7,
+                                    ValidationType.Default,
+                                    ValidationType.HL7,
                                     ValidationType.XML,
                                     ValidationType.Json,
                                     ValidationType.HttpRequestResult,
@@ -121,8 +121,8 @@ namespace Almevan.Test.Shared.Presentation
                             {
                                 _view.AvailableValidationTypes = new HashSet<ValidationType>()
                                 {
-                                    ValidationType.Basic,
-                                    ValidationType.ER7,
+                                    ValidationType.Default,
+                                    ValidationType.HL7,
                                     ValidationType.XML,
                                     ValidationType.Json,
                                     ValidationType.Javascript
@@ -133,7 +133,7 @@ namespace Almevan.Test.Shared.Presentation
 
                     switch (_view.ValidationDetail.ValidationDetailType)
                     {
-                        case ValidationType.ER7:
+                        case ValidationType.HL7:
                             {
                                 ShowER7Validation();
                                 break;
@@ -168,7 +168,7 @@ namespace Almevan.Test.Shared.Presentation
                                 ShowJavascriptValidation();
                                 break;
                             }
-                        case ValidationType.Basic:
+                        case ValidationType.Default:
                         default:
                             {
                                 ShowBasicValidation();
@@ -226,7 +226,7 @@ namespace Almevan.Test.Shared.Presentation
         {
             try
             {
-                if (e.PropertyName == "ValidationDetailTypeBasicSelected" && _view.ValidationDetail.ValidationDetailType == ValidationType.Basic)
+                if (e.PropertyName == "ValidationDetailTypeBasicSelected" && _view.ValidationDetail.ValidationDetailType == ValidationType.Default)
                 {
                     ShowBasicValidation();
                 }
@@ -238,7 +238,7 @@ namespace Almevan.Test.Shared.Presentation
                 {
                     ShowDataSetValidation();
                 }
-                else if (e.PropertyName == "ValidationDetailTypeER7Selected" && _view.ValidationDetail.ValidationDetailType == ValidationType.ER7)
+                else if (e.PropertyName == "ValidationDetailTypeER7Selected" && _view.ValidationDetail.ValidationDetailType == ValidationType.HL7)
                 {
                     ShowER7Validation();
                 }

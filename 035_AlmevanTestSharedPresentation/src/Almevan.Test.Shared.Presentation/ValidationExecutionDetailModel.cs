@@ -31,7 +31,7 @@ namespace Almevan.Test.Shared.Presentation
         {
             get
             {
-                return TaskExecution == null ? ValidationType.Hl7 : TaskExecution.ValidationType;
+                return TaskExecution == null ? ValidationType.HL7 : TaskExecution.ValidationType;
             }
             set {}
         }

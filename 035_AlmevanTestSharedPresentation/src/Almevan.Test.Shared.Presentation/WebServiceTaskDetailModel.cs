@@ -61,6 +61,7 @@ namespace Almevan.Test.Shared.Presentation
 
                 Task.UseDefaultConnection = value;
                 OnPropertyChanged(nameof(UseDefaultConnection));
+                OnPropertyChanged(nameof(HostNameAndPort));
             }
         }
 
@@ -79,6 +80,7 @@ namespace Almevan.Test.Shared.Presentation
 
                 Task.NetworkConnectionId = value;
                 OnPropertyChanged(nameof(NetworkConnectionId));
+                OnPropertyChanged(nameof(HostNameAndPort));
             }
         }
 
@@ -206,16 +208,22 @@ namespace Almevan.Test.Shared.Presentation
         }
 
         /// <summary>
-        /// The host and port of the web service address (empty when the address is not a valid URI).
+        /// The scheme, host and port of the network connection the task sends to (empty when there is none).
         /// </summary>
         public string HostNameAndPort
         {
             get
             {
-                System.Uri uri;
-                return System.Uri.TryCreate(Task.Uri, UriKind.Absolute, out uri) ? uri.Authority : string.Empty;
+                string id = Task.UseDefaultConnection ? Almevan.Shared.ApplicationContext.Instance.AppSettings.GetAppSettingsEntry(AppSettingType.DefaultWebServiceNetworkConnectionId) : Task.NetworkConnectionId;
+                NetworkConnection connection = Almevan.Shared.ApplicationContext.Instance.CommonSettings.NetworkConnections.FirstOrDefault(entry => entry.Id == id);
+                return connection != null ? connection.GetSchemeAndAuthority() : string.Empty;
             }
         }
+
+        /// <summary>
+        /// The REST request sent: its method and address.
+        /// </summary>
+        public string RestRequestDetails => string.Format("{0} {1}/{2}", HttpMethod.ToString().ToUpperInvariant(), HostNameAndPort, Uri);
 
         #endregion
     }

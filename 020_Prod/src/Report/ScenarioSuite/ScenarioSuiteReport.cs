@@ -183,7 +183,7 @@ namespace Almevan.Report.ScenarioSuite
             String scenario = ResourceUtil.GetResource(Resources.Resource.ResourceManager, "lblScenario");
             Int32 totalScenarioSucceeded = GetScenarioCountWithStatus(scenarioSuite, ExecutionStatus.Succeeded);
             Int32 totalScenarioSkipped = GetScenarioCountWithStatus(scenarioSuite, ExecutionStatus.Skipped);
-            Int32 totalScenarioFailed = GetScenarioCountWithStatus(scenarioSuite, ExecutionStatus.Error) + GetScenarioCountWithStatus(scenarioSuite, ExecutionStatus.Failed) + GetScenarioCountWithStatus(scenarioSuite, ExecutionStatus.SystemError);
+            Int32 totalScenarioFailed = GetScenarioCountWithStatus(scenarioSuite, ExecutionStatus.ExecutionFailed) + GetScenarioCountWithStatus(scenarioSuite, ExecutionStatus.Failed);
 
             SpreadsheetUtil.UpdateValue(document, worksheet, rowIndex, EXECUTION_SUMMARY_ENTITY_COLUMN, scenario, CELL_TEXT_BOLD_ALIGN_RIGHT_FORMAT);
             SpreadsheetUtil.UpdateValue(document, worksheet, rowIndex, EXECUTION_SUMMARY_TOTAL_COLUMN, (totalScenarioSucceeded + totalScenarioSkipped + totalScenarioFailed).ToString(), CELL_TEXT_FORMAT, CellValues.Number);
@@ -196,7 +196,7 @@ namespace Almevan.Report.ScenarioSuite
             String action = ResourceUtil.GetResource(Resources.Resource.ResourceManager, "lblAction");
             Int32 totalActionSucceeded = GetActionCountWithStatus(scenarioSuite, ExecutionStatus.Succeeded);
             Int32 totalActionSkipped = GetActionCountWithStatus(scenarioSuite, ExecutionStatus.Skipped);
-            Int32 totalActionFailed = GetActionCountWithStatus(scenarioSuite, ExecutionStatus.Error) + GetActionCountWithStatus(scenarioSuite, ExecutionStatus.Failed) + GetActionCountWithStatus(scenarioSuite, ExecutionStatus.SystemError);
+            Int32 totalActionFailed = GetActionCountWithStatus(scenarioSuite, ExecutionStatus.ExecutionFailed) + GetActionCountWithStatus(scenarioSuite, ExecutionStatus.Failed);
 
             SpreadsheetUtil.UpdateValue(document, worksheet, rowIndex, EXECUTION_SUMMARY_ENTITY_COLUMN, action, CELL_TEXT_BOLD_ALIGN_RIGHT_FORMAT);
             SpreadsheetUtil.UpdateValue(document, worksheet, rowIndex, EXECUTION_SUMMARY_TOTAL_COLUMN, (totalActionSucceeded + totalActionSkipped + totalActionFailed).ToString(), CELL_TEXT_FORMAT, CellValues.Number);
@@ -209,7 +209,7 @@ namespace Almevan.Report.ScenarioSuite
             String task = ResourceUtil.GetResource(Resources.Resource.ResourceManager, "lblTask");
             Int32 totalTaskSucceeded = GetTaskCountWithStatus(scenarioSuite, ExecutionStatus.Succeeded);
             Int32 totalTaskSkipped = GetTaskCountWithStatus(scenarioSuite, ExecutionStatus.Skipped);
-            Int32 totalTaskFailed = GetTaskCountWithStatus(scenarioSuite, ExecutionStatus.Error) + GetTaskCountWithStatus(scenarioSuite, ExecutionStatus.Failed) + GetTaskCountWithStatus(scenarioSuite, ExecutionStatus.SystemError);
+            Int32 totalTaskFailed = GetTaskCountWithStatus(scenarioSuite, ExecutionStatus.ExecutionFailed) + GetTaskCountWithStatus(scenarioSuite, ExecutionStatus.Failed);
 
             SpreadsheetUtil.UpdateValue(document, worksheet, rowIndex, EXECUTION_SUMMARY_ENTITY_COLUMN, task, CELL_TEXT_BOLD_ALIGN_RIGHT_FORMAT);
             SpreadsheetUtil.UpdateValue(document, worksheet, rowIndex, EXECUTION_SUMMARY_TOTAL_COLUMN, (totalTaskSucceeded + totalTaskSkipped + totalTaskFailed).ToString(), CELL_TEXT_FORMAT, CellValues.Number);
@@ -401,7 +401,7 @@ namespace Almevan.Report.ScenarioSuite
             {
                 SpreadsheetUtil.MergeCells(worksheet, rowIndex, EXECUTION_DETAILS_SCENARIO_SUITE_NAME_COLUMN, EXECUTION_DETAILS_TASK_NAME_COLUMN);
                 SpreadsheetUtil.UpdateValue(document, worksheet, rowIndex, EXECUTION_DETAILS_SCENARIO_SUITE_NAME_COLUMN, scenarioSuite.Name, CELL_TEXT_SCENARIO_SUITE_FORMAT);
-                SpreadsheetUtil.UpdateValue(document, worksheet, rowIndex, EXECUTION_DETAILS_STATUS_COLUMN, ExecutionStatusUtil.GetDisplayName(ExecutionStatus.NA), CELL_TEXT_SCENARIO_SUITE_FORMAT);
+                SpreadsheetUtil.UpdateValue(document, worksheet, rowIndex, EXECUTION_DETAILS_STATUS_COLUMN, ExecutionStatusUtil.GetDisplayName(ExecutionStatus.NotStarted), CELL_TEXT_SCENARIO_SUITE_FORMAT);
                 SpreadsheetUtil.UpdateValue(document, worksheet, rowIndex, EXECUTION_DETAILS_DOCUMENTATION_COLUMN, String.Empty, CELL_TEXT_SCENARIO_SUITE_FORMAT);
                 SpreadsheetUtil.UpdateValue(document, worksheet, rowIndex, EXECUTION_DETAILS_CONFIGURATION_COLUMN, String.Empty, CELL_TEXT_SCENARIO_SUITE_FORMAT);
                 SpreadsheetUtil.UpdateValue(document, worksheet, rowIndex, EXECUTION_DETAILS_EXECUTION_COLUMN, String.Empty, CELL_TEXT_SCENARIO_SUITE_FORMAT);
@@ -513,7 +513,7 @@ namespace Almevan.Report.ScenarioSuite
                 SpreadsheetUtil.UpdateValue(document, worksheet, rowIndex, EXECUTION_DETAILS_SCENARIO_SUITE_NAME_COLUMN, String.Empty, CELL_TEXT_SCENARIO_FORMAT);
                 SpreadsheetUtil.MergeCells(worksheet, rowIndex, EXECUTION_DETAILS_SCENARIO_NAME_COLUMN, EXECUTION_DETAILS_TASK_NAME_COLUMN);
                 SpreadsheetUtil.UpdateValue(document, worksheet, rowIndex, EXECUTION_DETAILS_SCENARIO_NAME_COLUMN, scenario.Name, CELL_TEXT_SCENARIO_FORMAT);
-                SpreadsheetUtil.UpdateValue(document, worksheet, rowIndex, EXECUTION_DETAILS_STATUS_COLUMN, ExecutionStatusUtil.GetDisplayName(ExecutionStatus.NA), CELL_TEXT_SCENARIO_FORMAT);
+                SpreadsheetUtil.UpdateValue(document, worksheet, rowIndex, EXECUTION_DETAILS_STATUS_COLUMN, ExecutionStatusUtil.GetDisplayName(ExecutionStatus.NotStarted), CELL_TEXT_SCENARIO_FORMAT);
                 SpreadsheetUtil.UpdateValue(document, worksheet, rowIndex, EXECUTION_DETAILS_DOCUMENTATION_COLUMN, String.Empty, CELL_TEXT_SCENARIO_FORMAT);
                 SpreadsheetUtil.UpdateValue(document, worksheet, rowIndex, EXECUTION_DETAILS_CONFIGURATION_COLUMN, String.Empty, CELL_TEXT_SCENARIO_FORMAT);
                 SpreadsheetUtil.UpdateValue(document, worksheet, rowIndex, EXECUTION_DETAILS_EXECUTION_COLUMN, String.Empty, CELL_TEXT_SCENARIO_FORMAT);
@@ -627,7 +627,7 @@ namespace Almevan.Report.ScenarioSuite
                 SpreadsheetUtil.UpdateValue(document, worksheet, rowIndex, EXECUTION_DETAILS_SCENARIO_SUITE_NAME_COLUMN, String.Empty, CELL_TEXT_ACTION_FORMAT);
                 SpreadsheetUtil.MergeCells(worksheet, rowIndex, EXECUTION_DETAILS_ACTION_NAME_COLUMN, EXECUTION_DETAILS_TASK_NAME_COLUMN);
                 SpreadsheetUtil.UpdateValue(document, worksheet, rowIndex, EXECUTION_DETAILS_ACTION_NAME_COLUMN, action.Name, CELL_TEXT_ACTION_FORMAT);
-                SpreadsheetUtil.UpdateValue(document, worksheet, rowIndex, EXECUTION_DETAILS_STATUS_COLUMN, ExecutionStatusUtil.GetDisplayName(ExecutionStatus.NA), CELL_TEXT_ACTION_FORMAT);
+                SpreadsheetUtil.UpdateValue(document, worksheet, rowIndex, EXECUTION_DETAILS_STATUS_COLUMN, ExecutionStatusUtil.GetDisplayName(ExecutionStatus.NotStarted), CELL_TEXT_ACTION_FORMAT);
                 SpreadsheetUtil.UpdateValue(document, worksheet, rowIndex, EXECUTION_DETAILS_DOCUMENTATION_COLUMN, String.Empty, CELL_TEXT_ACTION_FORMAT);
                 SpreadsheetUtil.UpdateValue(document, worksheet, rowIndex, EXECUTION_DETAILS_CONFIGURATION_COLUMN, String.Empty, CELL_TEXT_ACTION_FORMAT);
                 SpreadsheetUtil.UpdateValue(document, worksheet, rowIndex, EXECUTION_DETAILS_EXECUTION_COLUMN, String.Empty, CELL_TEXT_ACTION_FORMAT);
@@ -693,7 +693,7 @@ namespace Almevan.Report.ScenarioSuite
 
                             if (outboundMessageTask != null)
                             {
-                                String networkConnectionId = !String.IsNullOrEmpty(outboundMessageTask.NetworkConnectionId) ? outboundMessageTask.NetworkConnectionId : ApplicationContext.Instance.AppSettings.GetAppSettingsEntry(AppSettingType.OutboundPacketDefaultNetworkConnectionId);
+                                String networkConnectionId = !String.IsNullOrEmpty(outboundMessageTask.NetworkConnectionId) ? outboundMessageTask.NetworkConnectionId : ApplicationContext.Instance.AppSettings.GetAppSettingsEntry(AppSettingType.DefaultOutboundNetworkConnectionId);
                                 NetworkConnection networkConnection = ApplicationContext.Instance.CommonSettings.NetworkConnections.FirstOrDefault(delegate (NetworkConnection entry) { return entry.Id == networkConnectionId; });
                                 if (networkConnection != null)
                                 {
@@ -721,7 +721,7 @@ namespace Almevan.Report.ScenarioSuite
                                     parts.AppendLine(ResourceUtil.GetResource(Resources.Resource.ResourceManager, "lblScenarioSuiteReportConfigurationOutboundPacketHL7v2Format"), CELL_TEXT_TASK_FORMAT);
                                     parts.AppendLine();
                                 }
-                                if (outboundMessageTask.SegmentDelimiter != EndOfLineDelimiterType.None)
+                                if (outboundMessageTask.SegmentDelimiter != EndOfLineDelimiterType.UseOriginal)
                                 {
                                     parts.AppendLine(String.Format(ResourceUtil.GetResource(Resources.Resource.ResourceManager, "lblScenarioSuiteReportConfigurationOutboundPacketSegmentDelimiter"), EndOfLineDelimiterTypeUtil.GetDisplayName(outboundMessageTask.SegmentDelimiter)), CELL_TEXT_TASK_FORMAT);
                                     parts.AppendLine();
@@ -744,7 +744,7 @@ namespace Almevan.Report.ScenarioSuite
                             }
                             else if (inboundMessageTask != null)
                             {
-                                String networkConnectionId = !String.IsNullOrEmpty(inboundMessageTask.NetworkConnectionId) ? inboundMessageTask.NetworkConnectionId : ApplicationContext.Instance.AppSettings.GetAppSettingsEntry(AppSettingType.InboundPacketDefaultNetworkConnectionId);
+                                String networkConnectionId = !String.IsNullOrEmpty(inboundMessageTask.NetworkConnectionId) ? inboundMessageTask.NetworkConnectionId : ApplicationContext.Instance.AppSettings.GetAppSettingsEntry(AppSettingType.DefaultInboundNetworkConnectionId);
                                 NetworkConnection networkConnection = ApplicationContext.Instance.CommonSettings.NetworkConnections.FirstOrDefault(delegate (NetworkConnection entry) { return entry.Id == networkConnectionId; });
                                 if (networkConnection != null)
                                 {
@@ -820,7 +820,7 @@ namespace Almevan.Report.ScenarioSuite
                             else if (webServiceTask != null)
                             {
                                 parts.AppendLine(String.Format(ResourceUtil.GetResource(Resources.Resource.ResourceManager, "lblScenarioSuiteReportConfigurationWebServiceType"), WebServiceTypeUtil.GetDisplayName(webServiceTask.WebServiceType)), CELL_TEXT_TASK_FORMAT);
-                                String networkConnectionId = webServiceTask.UseDefaultConnection ? ApplicationContext.Instance.AppSettings.GetAppSettingsEntry(AppSettingType.WebServiceDefaultNetworkConnectionId) : webServiceTask.NetworkConnectionId;
+                                String networkConnectionId = webServiceTask.UseDefaultConnection ? ApplicationContext.Instance.AppSettings.GetAppSettingsEntry(AppSettingType.DefaultWebServiceNetworkConnectionId) : webServiceTask.NetworkConnectionId;
                                 NetworkConnection networkConnection = ApplicationContext.Instance.CommonSettings.NetworkConnections.FirstOrDefault(delegate (NetworkConnection entry) { return entry.Id == networkConnectionId; });
                                 if (networkConnection != null)
                                 {
@@ -834,13 +834,13 @@ namespace Almevan.Report.ScenarioSuite
                                 String webServiceRequestFormat = String.Empty;
                                 switch (webServiceTask.WebServiceType)
                                 {
-                                    case WebServiceType.HttpPost:
+                                    case WebServiceType.Post:
                                         webServiceRequestFormat = ResourceUtil.GetResource(Resources.Resource.ResourceManager, "lblScenarioSuiteReportConfigurationWebServiceRequestFormat_Request");
                                         break;
                                     case WebServiceType.Soap:
                                         webServiceRequestFormat = ResourceUtil.GetResource(Resources.Resource.ResourceManager, "lblScenarioSuiteReportConfigurationWebServiceRequestFormat_SOAPEnvelope");
                                         break;
-                                    case WebServiceType.HttpGet:
+                                    case WebServiceType.Get:
                                     default:
                                         webServiceRequestFormat = ResourceUtil.GetResource(Resources.Resource.ResourceManager, "lblScenarioSuiteReportConfigurationWebServiceRequestFormat_Parameters");
                                         break;
@@ -1025,7 +1025,7 @@ namespace Almevan.Report.ScenarioSuite
                                 List<BasicValidation> basicValidations = taskExecution.Validations.OfType<BasicValidation>().Where(delegate (BasicValidation entry) { return entry.Enabled; }).ToList();
                                 if (basicValidations.Count > 0)
                                 {
-                                    parts.AppendLine(ValidationTypeUtil.GetDisplayName(ValidationType.Basic), CELL_TEXT_TASK_FORMAT);
+                                    parts.AppendLine(ValidationTypeUtil.GetDisplayName(ValidationType.Default), CELL_TEXT_TASK_FORMAT);
                                     foreach (BasicValidation basicValidation in basicValidations)
                                     {
                                         parts.AppendLine(String.Format("{0} {1}", basicValidation.Operator, basicValidation.Value), CELL_TEXT_TASK_FORMAT);
@@ -1059,7 +1059,7 @@ namespace Almevan.Report.ScenarioSuite
                                 List<JsonPathValidation> jsonPathValidations = taskExecution.Validations.OfType<JsonPathValidation>().Where(entry => entry.Enabled).ToList();
                                 if (jsonPathValidations.IsNotEmpty())
                                 {
-                                    parts.AppendLine(ValidationTypeUtil.GetDisplayName(ValidationType.JsonPath), CELL_TEXT_TASK_FORMAT);
+                                    parts.AppendLine(ValidationTypeUtil.GetDisplayName(ValidationType.Json), CELL_TEXT_TASK_FORMAT);
                                     foreach (var jsonPathValidation in jsonPathValidations)
                                     {
                                         parts.AppendLine(

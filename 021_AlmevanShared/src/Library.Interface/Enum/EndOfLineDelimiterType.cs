@@ -6,16 +6,6 @@ namespace Almevan.Shared
         N,
         RN,
         NR,
-        UseOriginal,
-        CARRIAGE_RETURN,
-        CR,
-        CarriageReturn,
-        Cr,
-        CrLf,
-        Default,
-        DoubleCarriageReturn,
-        LF,
-        None,
-        SegmentDelimiter
+        UseOriginal
     }
 }

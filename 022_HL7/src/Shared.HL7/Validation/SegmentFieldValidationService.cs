@@ -287,7 +287,7 @@ namespace Almevan.Shared.HL7
 
         private bool ValidateValue(DataFilter filter, Message.Message message, string value)
         {
-            if (filter.OperationType == FilterOperationType.Is)
+            if (filter.OperationType == FilterOperationType.Exists)
             {
                 return filter.IsType != FilterIsType.Is ? value == null : value != null;
             }
@@ -307,25 +307,24 @@ namespace Almevan.Shared.HL7
 
             switch (filter.OperationType)
             {
-                case FilterOperationType.IsEmpty:
+                case FilterOperationType.Empty:
                     validationResult = value == string.Empty;
                     break;
                 case FilterOperationType.Equals:
-                case FilterOperationType.Equal:
                     validationResult = value.Equals(criteria, comparison);
                     break;
-                case FilterOperationType.Contains:
+                case FilterOperationType.Like:
                     validationResult = StringUtil.Contains(value, criteria, comparison);
                     break;
                 case FilterOperationType.In:
                     validationResult = criteria.Split(',').Any(x => x.Equals(value, comparison));
                     break;
-                case FilterOperationType.IsLike:
+                case FilterOperationType.InTable:
                     TableMetadata metadata = _specificationDefinition?.GetTableMetadataById(criteria);
                     Almevan.Shared.Table.Table table = metadata?.Table;
                     validationResult = table != null && table.EntryExists(value, _caseSensitive);
                     break;
-                case FilterOperationType.RegEx:
+                case FilterOperationType.Regex:
                     var regexOptions = _caseSensitive ? RegexOptions.CultureInvariant : RegexOptions.CultureInvariant | RegexOptions.IgnoreCase;
                     validationResult = Regex.Match(value, criteria, regexOptions).Success;
                     break;
@@ -340,7 +339,7 @@ namespace Almevan.Shared.HL7
                     }
 
                     break;
-                case FilterOperationType.GreaterThanOrEqual:
+                case FilterOperationType.GreaterThanOrEquals:
                     if (TryParseAsDouble(value, criteria, out doubleValue, out doubleCriteria))
                     {
                         validationResult = doubleValue >= doubleCriteria;
@@ -362,7 +361,7 @@ namespace Almevan.Shared.HL7
                     }
 
                     break;
-                case FilterOperationType.LessThanOrEqual:
+                case FilterOperationType.LessThanOrEquals:
                     if (TryParseAsDouble(value, criteria, out doubleValue, out doubleCriteria))
                     {
                         validationResult = doubleValue <= doubleCriteria;

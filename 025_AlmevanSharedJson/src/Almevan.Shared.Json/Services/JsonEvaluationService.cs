@@ -50,7 +50,7 @@ namespace Almevan.Shared.Json.Services
                 var value = jToken.ToString();
                 switch (criterion.OperationType)
                 {
-                    case FilterOperationType.EqualTo:
+                    case FilterOperationType.Equals:
                         succeeded = IsEqual(value, criterion.ExpectedValue, options);
                         break;
                     case FilterOperationType.GreaterThan:

@@ -212,7 +212,7 @@ namespace Almevan.Shared.Xml
 
             switch (filter.OperationType)
             {
-                case FilterOperationType.EqualTo:
+                case FilterOperationType.Equals:
                     if (filter.IsType == FilterIsType.Is)
                     {
                         if (value == filterCriteria)
@@ -269,7 +269,7 @@ namespace Almevan.Shared.Xml
                     }
                     break;
 
-                case FilterOperationType.GreaterThanOrEqual:
+                case FilterOperationType.GreaterThanOrEquals:
                     if (double.TryParse(value, NumberStyles.AllowLeadingWhite | NumberStyles.AllowTrailingWhite | NumberStyles.AllowLeadingSign | NumberStyles.AllowDecimalPoint | NumberStyles.AllowThousands | NumberStyles.AllowExponent,
                                             CultureInfo.InvariantCulture, out dbValue01) &&
                         double.TryParse(filterCriteria, NumberStyles.AllowLeadingWhite | NumberStyles.AllowTrailingWhite | NumberStyles.AllowLeadingSign | NumberStyles.AllowDecimalPoint | NumberStyles.AllowThousands | NumberStyles.AllowExponent,
@@ -309,7 +309,7 @@ namespace Almevan.Shared.Xml
                     }
                     break;
 
-                case FilterOperationType.LesserThan:
+                case FilterOperationType.LessThan:
                     if (double.TryParse(value, NumberStyles.AllowLeadingWhite | NumberStyles.AllowTrailingWhite | NumberStyles.AllowLeadingSign | NumberStyles.AllowDecimalPoint | NumberStyles.AllowThousands | NumberStyles.AllowExponent,
                                             CultureInfo.InvariantCulture, out dbValue01) &&
                         double.TryParse(filterCriteria, NumberStyles.AllowLeadingWhite | NumberStyles.AllowTrailingWhite | NumberStyles.AllowLeadingSign | NumberStyles.AllowDecimalPoint | NumberStyles.AllowThousands | NumberStyles.AllowExponent,
@@ -349,7 +349,7 @@ namespace Almevan.Shared.Xml
                     }
                     break;
 
-                case FilterOperationType.LesserThanOrEqual:
+                case FilterOperationType.LessThanOrEquals:
                     if (double.TryParse(value, NumberStyles.AllowLeadingWhite | NumberStyles.AllowTrailingWhite | NumberStyles.AllowLeadingSign | NumberStyles.AllowDecimalPoint | NumberStyles.AllowThousands | NumberStyles.AllowExponent,
                                             CultureInfo.InvariantCulture, out dbValue01) &&
                         double.TryParse(filterCriteria, NumberStyles.AllowLeadingWhite | NumberStyles.AllowTrailingWhite | NumberStyles.AllowLeadingSign | NumberStyles.AllowDecimalPoint | NumberStyles.AllowThousands | NumberStyles.AllowExponent,
@@ -389,7 +389,7 @@ namespace Almevan.Shared.Xml
                     }
                     break;
 
-                case FilterOperationType.Contains:
+                case FilterOperationType.Like:
                     if (filter.IsType == FilterIsType.Is)
                     {
                         if (value.Contains(filterCriteria))
@@ -406,14 +406,14 @@ namespace Almevan.Shared.Xml
                     }
                     break;
 
-                case FilterOperationType.AnyValue:
+                case FilterOperationType.Exists:
                     if (filter.IsType == FilterIsType.Is)
                     {
                         allowMessage = true;
                     }
                     break;
 
-                case FilterOperationType.IsEmpty:
+                case FilterOperationType.Empty:
                     if (filter.IsType == FilterIsType.Is)
                     {
                         if (string.IsNullOrEmpty(value))
@@ -430,7 +430,7 @@ namespace Almevan.Shared.Xml
                     }
                     break;
 
-                case FilterOperationType.RegularExpression:
+                case FilterOperationType.Regex:
                     if (filter.IsType == FilterIsType.Is)
                     {
                         Match match = Regex.Match(value, filterCriteria);
@@ -449,7 +449,7 @@ namespace Almevan.Shared.Xml
                     }
                     break;
 
-                case FilterOperationType.IsIn:
+                case FilterOperationType.In:
                     string[] values = filterCriteria.Split(',');
                     if (filter.IsType == FilterIsType.Is)
                     {

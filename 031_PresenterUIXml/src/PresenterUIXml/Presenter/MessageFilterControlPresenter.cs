@@ -170,7 +170,7 @@ namespace Almevan.Shared.Xml.UI.Presentation
                     {
                         Enabled = true,
                         XPath = messageElement.XPath,
-                        OperationType = string.IsNullOrEmpty(messageElement.Value) ? FilterOperationType.IsNotEmpty : FilterOperationType.Contains,
+                        OperationType = string.IsNullOrEmpty(messageElement.Value) ? FilterOperationType.IsNotEmpty : FilterOperationType.Like,
                         Criteria = messageElement.Value
                     };
                     newDataFilters.Add(dataFilter);

@@ -572,7 +572,7 @@ namespace Almevan.Test.BusinessObject
             {
                 foreach (DatabaseConnection databaseConnection in ApplicationContext.Instance.CommonSettings.DatabaseConnections)
                 {
-                    Boolean contains = (databaseConnection.Name == ApplicationContext.Instance.AppSettings.GetAppSettingsEntry(AppSettingType.DatabaseConnection));
+                    Boolean contains = (databaseConnection.Name == ApplicationContext.Instance.AppSettings.GetAppSettingsEntry(AppSettingType.DatabaseConnectionName));
 
                     if (!contains && this.ContainsScenario)
                     {

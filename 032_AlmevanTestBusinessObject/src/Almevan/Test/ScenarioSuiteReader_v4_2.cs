@@ -685,7 +685,7 @@ namespace Almevan.Test.BusinessObject
                 result.UseXmlFormat = reader[XML_ATTRIBUTE_USE_XML_FORMAT].TryParseBool();
                 result.UseFile = reader[XML_ATTRIBUTE_USE_FILE].TryParseBool();
                 result.ConfigurationSpecificationId = reader[XML_ATTRIBUTE_CONFIGURATION_SPECIFICATION_ID];
-                result.SegmentDelimiter = reader[XML_ATTRIBUTE_SEGMENT_DELIMITER].TryParse(EndOfLineDelimiterType.CR);
+                result.SegmentDelimiter = reader[XML_ATTRIBUTE_SEGMENT_DELIMITER].TryParse(EndOfLineDelimiterType.R);
                 result.FilePath = reader[XML_ATTRIBUTE_FILE_PATH];
                 result.LibraryFilePath = reader[XML_ATTRIBUTE_LIBRARY_FILE_PATH];
 
@@ -998,7 +998,7 @@ namespace Almevan.Test.BusinessObject
                 result.ConnectionAttempts = reader[XML_ATTRIBUTE_CONNECTION_ATTEMPTS].TryParseInt();
                 result.WaitForResponse = reader[XML_ATTRIBUTE_WAIT_FOR_RESPONSE].TryParseBool(true);
                 result.UseXmlFormat = reader[XML_ATTRIBUTE_USE_XML_FORMAT].TryParseBool();
-                result.SegmentDelimiter = reader[XML_ATTRIBUTE_SEGMENT_DELIMITER].TryParse(EndOfLineDelimiterType.CR);
+                result.SegmentDelimiter = reader[XML_ATTRIBUTE_SEGMENT_DELIMITER].TryParse(EndOfLineDelimiterType.R);
                 reader.ReadStartElement();
 
                 if (!isEmptyElement)

@@ -610,7 +610,7 @@ namespace Almevan.Test.BusinessObject
                 result.UseXmlFormat = FormatUtil.TryParseBool(reader[XML_ATTRIBUTE_USE_XML_FORMAT]);
                 result.UseFile = FormatUtil.TryParseBool(reader[XML_ATTRIBUTE_USE_FILE]);
                 result.ConfigurationSpecificationId = reader[XML_ATTRIBUTE_CONFIGURATION_SPECIFICATION_ID];
-                result.SegmentDelimiter = EnumUtil.TryParse(reader[XML_ATTRIBUTE_SEGMENT_DELIMITER], EndOfLineDelimiterType.CarriageReturn);
+                result.SegmentDelimiter = EnumUtil.TryParse(reader[XML_ATTRIBUTE_SEGMENT_DELIMITER], EndOfLineDelimiterType.R);
                 result.FilePath = reader[XML_ATTRIBUTE_FILE_PATH];
                 result.LibraryFilePath = reader[XML_ATTRIBUTE_LIBRARY_FILE_PATH];
 
@@ -877,7 +877,7 @@ namespace Almevan.Test.BusinessObject
                 result.ConnectionAttempts = FormatUtil.TryParseInt(reader[XML_ATTRIBUTE_CONNECTION_ATTEMPTS]);
                 result.WaitForResponse = FormatUtil.TryParseBool(reader[XML_ATTRIBUTE_WAIT_FOR_RESPONSE], true);
                 result.UseXmlFormat = FormatUtil.TryParseBool(reader[XML_ATTRIBUTE_USE_XML_FORMAT]);
-                result.SegmentDelimiter = EnumUtil.TryParse(reader[XML_ATTRIBUTE_SEGMENT_DELIMITER], EndOfLineDelimiterType.CarriageReturn);
+                result.SegmentDelimiter = EnumUtil.TryParse(reader[XML_ATTRIBUTE_SEGMENT_DELIMITER], EndOfLineDelimiterType.R);
 
                 reader.ReadStartElement();
 

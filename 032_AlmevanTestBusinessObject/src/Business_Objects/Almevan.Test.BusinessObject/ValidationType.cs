@@ -12,24 +12,6 @@ namespace Almevan.Test.BusinessObject
 		Json,
 		JsonComparison,
 		HttpRequestResult,	// Validation made on the HTTP response itself to verify it was received successfully
-		Javascript,
-		Basic,
-		DataSetValidation,
-		ER7,
-		Er7Validation,
-		Error,
-		Hl7,
-		Http,
-		HttpRequestResultValidation,
-		JavascriptValidation,
-		JsonPath,
-		JsonValidation,
-		MessageFilter,
-		StringComparison,
-		Success,
-		ValidationCheckList,
-		XMLValidation,
-		XmlValidation,
-		HL7Validation
+		Javascript
 	}
 }

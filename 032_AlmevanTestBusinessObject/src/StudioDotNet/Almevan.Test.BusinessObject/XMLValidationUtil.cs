@@ -15,7 +15,7 @@ namespace Almevan.Test.BusinessObject
                 OperatorType = isNotNullValidation ? validation.OperatorType : OperatorType.AND,
                 XPath = isNotNullValidation ? validation.XPath : string.Empty,
                 IsType = isNotNullValidation ? validation.IsType : FilterIsType.Value,
-                OperationType = isNotNullValidation ? validation.OperationType : FilterOperationType.Contain,
+                OperationType = isNotNullValidation ? validation.OperationType : FilterOperationType.Like,
                 Criteria = isNotNullValidation ? validation.RightCriteria : string.Empty,
                 ClosingParentheses = isNotNullValidation ? validation.ClosingParentheses : string.Empty,
             };
@@ -31,7 +31,7 @@ namespace Almevan.Test.BusinessObject
                 OperatorType = isNotNullDataFilter ? dataFilter.OperatorType : OperatorType.AND,
                 XPath = isNotNullDataFilter ? dataFilter.XPath : string.Empty,
                 IsType = isNotNullDataFilter ? dataFilter.IsType : FilterIsType.Value,
-                OperationType = isNotNullDataFilter ? dataFilter.OperationType : FilterOperationType.Contain,
+                OperationType = isNotNullDataFilter ? dataFilter.OperationType : FilterOperationType.Like,
                 RightCriteria = isNotNullDataFilter ? dataFilter.Criteria : string.Empty,
                 ClosingParentheses = isNotNullDataFilter ? dataFilter.ClosingParentheses : string.Empty,
             };

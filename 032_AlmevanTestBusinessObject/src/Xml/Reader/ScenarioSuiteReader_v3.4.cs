@@ -621,7 +621,7 @@ namespace Almevan.Test.BusinessObject
                 outboundMessageTask.ValidationType = FormatUtil.TryParseBool(reader[XML_ATTRIBUTE_USE_XML_VALIDATION]) ? ValidationType.XML : ValidationType.HL7;
                 outboundMessageTask.UseFile = FormatUtil.TryParseBool(reader[XML_ATTRIBUTE_USE_FILE]); // Used by OutboundMessageFileTask
                 outboundMessageTask.SpecificationId = reader[XML_ATTRIBUTE_SPECIFICATION_ID];
-                outboundMessageTask.SegmentDelimiter = EnumUtil.TryParse<EndOfLineDelimiterType>(reader[XML_ATTRIBUTE_SEGMENT_DELIMITER], EndOfLineDelimiterType.CARRIAGE_RETURN);
+                outboundMessageTask.SegmentDelimiter = EnumUtil.TryParse<EndOfLineDelimiterType>(reader[XML_ATTRIBUTE_SEGMENT_DELIMITER], EndOfLineDelimiterType.R);
                 outboundMessageTask.FilePath = ReplaceLegacyFunctionCaller(reader[XML_ATTRIBUTE_FILE_PATH]);
                 outboundMessageTask.LibraryFilePath = ReplaceLegacyFunctionCaller(reader[XML_ATTRIBUTE_LIBRARY_FILE_PATH]);
                 outboundMessageTask.LogsFilePath = ReplaceLegacyFunctionCaller(reader[XML_ATTRIBUTE_LOGS_FILE_PATH]);

@@ -419,7 +419,7 @@ namespace Almevan.Test.Shared
         {
             if (this.OutboundHL7FileTaskDetail != null)
             {
-                cboNetworkConnection.DataBindings.Add("SelectedValue", this.OutboundHL7FileTaskDetail, nameof(OutboundHL7FileTaskDetailModel.SelectedConnection), false, DataSourceUpdateMode.OnPropertyChanged);
+                cboNetworkConnection.DataBindings.Add(new Binding("SelectedValue", this.OutboundHL7FileTaskDetail, nameof(OutboundHL7FileTaskDetailModel.SelectedConnection), false, DataSourceUpdateMode.OnPropertyChanged) { DataSourceNullValue = null });
                 cboNetworkConnection.DataBindings.Add("Enabled", this.OutboundHL7FileTaskDetail, nameof(OutboundHL7FileTaskDetailModel.CustomConnectionEnabled), false, DataSourceUpdateMode.Never);
             }
         }
@@ -434,7 +434,7 @@ namespace Almevan.Test.Shared
                 var entries = EndOfLineDelimiterTypeUtil.GetKeyValuePairs();
 
                 //Localize the default message.
-                entries[0] = new KeyValuePair<string, EndOfLineDelimiterType>(HL7Delimiter.GetDefaultHL7SegmentDelimiterDisplayValue(), EndOfLineDelimiterType.CarriageReturn);
+                entries[0] = new KeyValuePair<string, EndOfLineDelimiterType>(HL7Delimiter.GetDefaultHL7SegmentDelimiterDisplayValue(), EndOfLineDelimiterType.R);
                 this.cboSegmentDelimiter.DataSource = entries;
 
                 btnBrowse.ToolTipText = ResourceUtil.GetResource(Resource.ResourceManager, "lblOutboundHL7FileTaskDetailControl_BrowseFile");

@@ -104,7 +104,7 @@ namespace Almevan.Test.Shared.Presentation
                 return new RunningStatus(true, task.Status, task.ExecutionError);
             }
 
-            var status = ExecutionStatus.None;
+            var status = ExecutionStatus.NotStarted;
             if (scenarioSuiteDefinition != null)
             {
                 if (scenarioDefinition != null)
@@ -115,25 +115,25 @@ namespace Almevan.Test.Shared.Presentation
                         {
                             if (taskDefinition.ContainsTaskExecution)
                             {
-                                status = taskDefinition.TaskExecutions.Aggregate(ExecutionStatus.None,
+                                status = taskDefinition.TaskExecutions.Aggregate(ExecutionStatus.NotStarted,
                                     (x, y) => ExecutionStatusUtil.GetStatusDisplayPriority(x, y.Verdict));
                             }
                         }
                         else if (actionDefinition.ContainsActionExecution)
                         {
-                            status = actionDefinition.ActionExecutions.Aggregate(ExecutionStatus.None,
+                            status = actionDefinition.ActionExecutions.Aggregate(ExecutionStatus.NotStarted,
                                 (x, y) => ExecutionStatusUtil.GetStatusDisplayPriority(x, y.Verdict));
                         }
                     }
                     else if (scenarioDefinition.ContainsScenarioExecution)
                     {
-                        status = scenarioDefinition.ScenarioExecutions.Aggregate(ExecutionStatus.None,
+                        status = scenarioDefinition.ScenarioExecutions.Aggregate(ExecutionStatus.NotStarted,
                             (x, y) => ExecutionStatusUtil.GetStatusDisplayPriority(x, y.Verdict));
                     }
                 }
                 else if (scenarioSuiteDefinition.ContainsScenarioSuiteExecution)
                 {
-                    status = scenarioSuiteDefinition.ScenarioSuiteExecutions.Aggregate(ExecutionStatus.None,
+                    status = scenarioSuiteDefinition.ScenarioSuiteExecutions.Aggregate(ExecutionStatus.NotStarted,
                         (x, y) => ExecutionStatusUtil.GetStatusDisplayPriority(x, y.Verdict));
                 }
             }

@@ -349,10 +349,10 @@ namespace Almevan.Test.Shared.Presentation {
 
             switch (taskType) {
                 case TestElementType.OutboundMessageTask:
-                    newTask = new OutboundMessageTaskDefinition { UseDefaultConnection = true, ValidationType = ValidationType.MessageComparison };
+                    newTask = new OutboundMessageTaskDefinition { UseDefaultConnection = true, ValidationType = ValidationType.HL7 };
                     break;
                 case TestElementType.InboundMessageTask:
-                    newTask = new InboundMessageTaskDefinition() { UseDefaultConnection = true, ValidationType = ValidationType.MessageComparison };
+                    newTask = new InboundMessageTaskDefinition() { UseDefaultConnection = true, ValidationType = ValidationType.HL7 };
                     break;
             }
 
@@ -374,30 +374,30 @@ namespace Almevan.Test.Shared.Presentation {
                 if (newTask == null) {
                     switch (newTaskType) {
                         case TestElementType.OutboundHL7Task:
-                            newTask = new OutboundMessageTaskDefinition { UseDefaultConnection = true, ValidationType = ValidationType.MessageComparison };
+                            newTask = new OutboundMessageTaskDefinition { UseDefaultConnection = true, ValidationType = ValidationType.HL7 };
                             newTask.Name = GetNewName(TestElementTypeUtil.GetDisplayName(newTaskType), action.Tasks.Select(p => p.Name).ToList());
                             break;
 
                         case TestElementType.OutboundHL7FileTask:
-                            newTask = new OutboundMessageTaskDefinition { UseDefaultConnection = true, UseFile = true, ValidationType = ValidationType.MessageComparison };
+                            newTask = new OutboundMessageTaskDefinition { UseDefaultConnection = true, UseFile = true, ValidationType = ValidationType.HL7 };
                             newTask.Name = GetNewName(TestElementTypeUtil.GetDisplayName(newTaskType), action.Tasks.Select(p => p.Name).ToList());
                             break;
 
                         case TestElementType.SQLQueryTask:
-                            newTask = new SQLQueryTaskDefinition { UseDefaultConnection = true, ValidationType = ValidationType.Error };
+                            newTask = new SQLQueryTaskDefinition { UseDefaultConnection = true, ValidationType = ValidationType.DataSet };
                             newTask.Name = GetNewName(TestElementTypeUtil.GetDisplayName(newTaskType), action.Tasks.Select(p => p.Name).ToList());
                             break;
 
                         case TestElementType.ManualTask:
                             String instruction = ResourceUtil.GetResource(_resourceManager, "lblNewManualTaskInstruction");
-                            newTask = new ManualTaskDefinition { Instruction = instruction, ValidationType = ValidationType.Success };
+                            newTask = new ManualTaskDefinition { Instruction = instruction, ValidationType = ValidationType.CheckList };
                             newTask.Name = GetNewName(TestElementTypeUtil.GetDisplayName(newTaskType), action.Tasks.Select(p => p.Name).ToList());
                             break;
 
                         case TestElementType.InboundHL7Task:
                             String defaultInboundNetworkConnectionId = Context.Instance.Config.DefaultInboundNetworkConnectionId;
                             String availableInboundNetworkConnectionId = GetAvailableInboundNetworkConnectionId(action, defaultInboundNetworkConnectionId);
-                            newTask = new InboundMessageTaskDefinition() { UseDefaultConnection = availableInboundNetworkConnectionId == defaultInboundNetworkConnectionId, NetworkConnectionId = availableInboundNetworkConnectionId != defaultInboundNetworkConnectionId ? availableInboundNetworkConnectionId : null, ValidationType = ValidationType.MessageComparison, ReceiverType = ReceiverType.MLLPr2 };
+                            newTask = new InboundMessageTaskDefinition() { UseDefaultConnection = availableInboundNetworkConnectionId == defaultInboundNetworkConnectionId, NetworkConnectionId = availableInboundNetworkConnectionId != defaultInboundNetworkConnectionId ? availableInboundNetworkConnectionId : null, ValidationType = ValidationType.HL7, ReceiverType = ReceiverType.MLLPr2 };
                             newTask.Name = GetNewName(TestElementTypeUtil.GetDisplayName(newTaskType), action.Tasks.Select(p => p.Name).ToList());
                             break;
 
@@ -407,7 +407,7 @@ namespace Almevan.Test.Shared.Presentation {
                             break;
 
                         case TestElementType.HL7FileReaderTask:
-                            newTask = new FileReaderTaskDefinition { ValidationType = ValidationType.MessageComparison };
+                            newTask = new FileReaderTaskDefinition { ValidationType = ValidationType.HL7 };
                             newTask.Name = GetNewName(TestElementTypeUtil.GetDisplayName(newTaskType), action.Tasks.Select(p => p.Name).ToList());
                             break;
 

@@ -48,7 +48,7 @@ namespace Almevan.Shared.Json.UI
                 {
                     Enabled = true,
                     Path = string.Empty,
-                    OperationType = FilterOperationType.Equal
+                    OperationType = FilterOperationType.Equals
                 });
             }
             catch (Exception ex)

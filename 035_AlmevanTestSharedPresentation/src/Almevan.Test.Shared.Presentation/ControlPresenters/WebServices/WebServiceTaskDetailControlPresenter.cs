@@ -116,7 +116,7 @@ namespace Almevan.Test.Shared.Presentation
             {
                 _view.WebServiceTaskDetail = data;
 
-                if (_view.WebServiceTaskDetail.WebServiceType == WebServiceType.SOAP)
+                if (_view.WebServiceTaskDetail.WebServiceType == WebServiceType.Soap)
                 {
                     this.RefreshSOAPActions(false);
                 }

@@ -1,13 +1,31 @@
 using System;
+using System.ComponentModel;
 using Almevan.Shared.Util;
 
 namespace Almevan.Shared.HL7.UI.Presentation
 {
     /// <summary>
-    /// One row of the data filter grid: a filter on an HL7 element, as edited by the user.
+    /// One row of the data filter grid: a filter on an HL7 element, as edited by the user (each edit is announced,
+    /// so that the list of the grid tells its filters changed).
     /// </summary>
-    public class LogDataFilterEntryModel
+    public class LogDataFilterEntryModel : INotifyPropertyChanged
     {
+        #region Fields
+
+        private bool _enabled;
+        private string _openingParentheses;
+        private OperatorType _operatorType;
+        private string _segment;
+        private string _field;
+        private string _component;
+        private string _subComponent;
+        private FilterIsType _isType;
+        private FilterOperationType _operationType;
+        private string _criteria;
+        private string _closingParentheses;
+
+        #endregion
+
         #region Constructors
 
         public LogDataFilterEntryModel()
@@ -45,7 +63,11 @@ namespace Almevan.Shared.HL7.UI.Presentation
 
         #region Properties
 
-        public bool Enabled { get; set; }
+        public bool Enabled
+        {
+            get { return _enabled; }
+            set { _enabled = value; OnPropertyChanged(nameof(Enabled)); }
+        }
 
         /// <summary>
         /// Gets or sets a value indicating whether the filter was disabled because its segment is not in the log.
@@ -57,25 +79,65 @@ namespace Almevan.Shared.HL7.UI.Presentation
         /// </summary>
         public bool CreationHandled { get; set; }
 
-        public string OpeningParentheses { get; set; }
+        public string OpeningParentheses
+        {
+            get { return _openingParentheses; }
+            set { _openingParentheses = value; OnPropertyChanged(nameof(OpeningParentheses)); }
+        }
 
-        public OperatorType OperatorType { get; set; }
+        public OperatorType OperatorType
+        {
+            get { return _operatorType; }
+            set { _operatorType = value; OnPropertyChanged(nameof(OperatorType)); }
+        }
 
-        public string Segment { get; set; }
+        public string Segment
+        {
+            get { return _segment; }
+            set { _segment = value; OnPropertyChanged(nameof(Segment)); }
+        }
 
-        public string Field { get; set; }
+        public string Field
+        {
+            get { return _field; }
+            set { _field = value; OnPropertyChanged(nameof(Field)); }
+        }
 
-        public string Component { get; set; }
+        public string Component
+        {
+            get { return _component; }
+            set { _component = value; OnPropertyChanged(nameof(Component)); }
+        }
 
-        public string SubComponent { get; set; }
+        public string SubComponent
+        {
+            get { return _subComponent; }
+            set { _subComponent = value; OnPropertyChanged(nameof(SubComponent)); }
+        }
 
-        public FilterIsType IsType { get; set; }
+        public FilterIsType IsType
+        {
+            get { return _isType; }
+            set { _isType = value; OnPropertyChanged(nameof(IsType)); }
+        }
 
-        public FilterOperationType OperationType { get; set; }
+        public FilterOperationType OperationType
+        {
+            get { return _operationType; }
+            set { _operationType = value; OnPropertyChanged(nameof(OperationType)); }
+        }
 
-        public string Criteria { get; set; }
+        public string Criteria
+        {
+            get { return _criteria; }
+            set { _criteria = value; OnPropertyChanged(nameof(Criteria)); }
+        }
 
-        public string ClosingParentheses { get; set; }
+        public string ClosingParentheses
+        {
+            get { return _closingParentheses; }
+            set { _closingParentheses = value; OnPropertyChanged(nameof(ClosingParentheses)); }
+        }
 
         public string SegmentValue
         {
@@ -99,7 +161,18 @@ namespace Almevan.Shared.HL7.UI.Presentation
 
         #endregion
 
+        #region Events
+
+        public event PropertyChangedEventHandler PropertyChanged;
+
+        #endregion
+
         #region Methods
+
+        private void OnPropertyChanged(string propertyName)
+        {
+            PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
+        }
 
         /// <summary>
         /// Gets the filter this row stands for.

@@ -596,7 +596,7 @@ namespace Almevan.Test.BusinessObject
                 outboundMessageTaskDefinition.UseXmlFormat = FormatUtil.TryParseBool(reader[XML_ATTRIBUTE_USE_XML_FORMAT]);
                 outboundMessageTaskDefinition.UseFile = FormatUtil.TryParseBool(reader[XML_ATTRIBUTE_USE_FILE]);
                 outboundMessageTaskDefinition.SpecificationId = reader[XML_ATTRIBUTE_SPECIFICATION_ID];
-                outboundMessageTaskDefinition.SegmentDelimiter = EnumUtil.TryParse(reader[XML_ATTRIBUTE_SEGMENT_DELIMITER], EndOfLineDelimiterType.CR);
+                outboundMessageTaskDefinition.SegmentDelimiter = EnumUtil.TryParse(reader[XML_ATTRIBUTE_SEGMENT_DELIMITER], EndOfLineDelimiterType.R);
                 outboundMessageTaskDefinition.FilePath = reader[XML_ATTRIBUTE_FILE_PATH];
                 outboundMessageTaskDefinition.LibraryFilePath = reader[XML_ATTRIBUTE_LIBRARY_FILE_PATH];
                 outboundMessageTaskDefinition.LogsFilePath = reader[XML_ATTRIBUTE_LOGS_FILE_PATH];

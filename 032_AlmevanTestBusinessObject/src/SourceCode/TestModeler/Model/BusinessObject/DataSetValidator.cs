@@ -136,7 +136,7 @@ namespace Almevan.Test.BusinessObject
             const NumberStyles parseNumberStyles = NumberStyles.AllowLeadingWhite | NumberStyles.AllowTrailingWhite | NumberStyles.AllowLeadingSign | NumberStyles.AllowDecimalPoint | NumberStyles.AllowThousands | NumberStyles.AllowExponent;
             switch( dataSetValidation.OperationType )
             {
-                case FilterOperationType.Equal:
+                case FilterOperationType.Equals:
                     if( dataSetValidation.IsType == FilterIsType.Is )
                     {
                         if( value == rightCriteria )
@@ -148,7 +148,7 @@ namespace Almevan.Test.BusinessObject
                             validate = true;
                     }
                     break;
-                case FilterOperationType.GT:
+                case FilterOperationType.GreaterThan:
                     if( double.TryParse( value, parseNumberStyles, CultureInfo.InvariantCulture, out double v ) && double.TryParse( rightCriteria, parseNumberStyles, CultureInfo.InvariantCulture, out double c ) )
                     {
                         if( dataSetValidation.IsType == FilterIsType.Is )
@@ -176,7 +176,7 @@ namespace Almevan.Test.BusinessObject
                         }
                     }
                     break;
-                case FilterOperationType.GTE:
+                case FilterOperationType.GreaterThanOrEquals:
                     if( double.TryParse( value, parseNumberStyles, CultureInfo.InvariantCulture, out double v2 ) &&
                         double.TryParse( rightCriteria, parseNumberStyles, CultureInfo.InvariantCulture, out double c2 ) )
                     {
@@ -205,7 +205,7 @@ namespace Almevan.Test.BusinessObject
                         }
                     }
                     break;
-                case FilterOperationType.LT:
+                case FilterOperationType.LessThan:
                     if( double.TryParse( value, parseNumberStyles, CultureInfo.InvariantCulture, out double v3 ) &&
                         double.TryParse( rightCriteria, parseNumberStyles, CultureInfo.InvariantCulture, out double c3 ) )
                     {
@@ -234,7 +234,7 @@ namespace Almevan.Test.BusinessObject
                         }
                     }
                     break;
-                case FilterOperationType.LTE:
+                case FilterOperationType.LessThanOrEquals:
                     if( double.TryParse( value, parseNumberStyles, CultureInfo.InvariantCulture, out double v4 ) &&
                         double.TryParse( rightCriteria, parseNumberStyles, CultureInfo.InvariantCulture, out double c4 ) )
                     {
@@ -263,7 +263,7 @@ namespace Almevan.Test.BusinessObject
                         }
                     }
                     break;
-                case FilterOperationType.Contains:
+                case FilterOperationType.Like:
                     if( dataSetValidation.IsType == FilterIsType.Is )
                     {
                         if( value.Contains( rightCriteria ) )
@@ -293,7 +293,7 @@ namespace Almevan.Test.BusinessObject
                             validate = true;
                     }
                     break;
-                case FilterOperationType.RegEx:
+                case FilterOperationType.Regex:
                     if( dataSetValidation.IsType == FilterIsType.Is )
                     {
                         if( Regex.Match( value, rightCriteria ).Success )
@@ -305,7 +305,7 @@ namespace Almevan.Test.BusinessObject
                             validate = true;
                     }
                     break;
-                case FilterOperationType.InList:
+                case FilterOperationType.In:
                     string[] values = rightCriteria.Split( new[] { ',' } );
 
                     if( dataSetValidation.IsType == FilterIsType.Is )

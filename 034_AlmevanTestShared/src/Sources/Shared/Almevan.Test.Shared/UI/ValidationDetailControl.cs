@@ -78,14 +78,14 @@ namespace Almevan.Test.Shared
         {
             set
             {
-                panValidationTypeBasic.Visible = value?.Contains(Almevan.Test.BusinessObject.ValidationType.StringComparison) ?? true;
-                panValidationTypeCheckList.Visible = value?.Contains(Almevan.Test.BusinessObject.ValidationType.ValidationCheckList) ?? false;
-                panValidationTypeDataSet.Visible = value?.Contains(Almevan.Test.BusinessObject.ValidationType.DataSetValidation) ?? false;
-                panValidationTypeER7.Visible = value?.Contains(Almevan.Test.BusinessObject.ValidationType.Er7Validation) ?? false;
-                panValidationTypeXML.Visible = value?.Contains(Almevan.Test.BusinessObject.ValidationType.XmlValidation) ?? false;
-                panValidationTypeJson.Visible = value?.Contains(Almevan.Test.BusinessObject.ValidationType.JsonValidation) ?? false;
-                panValidationTypeHttpRequestResult.Visible = value?.Contains(Almevan.Test.BusinessObject.ValidationType.HttpRequestResultValidation) ?? false;
-                panValidationTypeJavascript.Visible = value?.Contains(Almevan.Test.BusinessObject.ValidationType.JavascriptValidation) ?? false;
+                panValidationTypeBasic.Visible = value?.Contains(Almevan.Test.BusinessObject.ValidationType.Default) ?? true;
+                panValidationTypeCheckList.Visible = value?.Contains(Almevan.Test.BusinessObject.ValidationType.CheckList) ?? false;
+                panValidationTypeDataSet.Visible = value?.Contains(Almevan.Test.BusinessObject.ValidationType.DataSet) ?? false;
+                panValidationTypeER7.Visible = value?.Contains(Almevan.Test.BusinessObject.ValidationType.HL7) ?? false;
+                panValidationTypeXML.Visible = value?.Contains(Almevan.Test.BusinessObject.ValidationType.XML) ?? false;
+                panValidationTypeJson.Visible = value?.Contains(Almevan.Test.BusinessObject.ValidationType.Json) ?? false;
+                panValidationTypeHttpRequestResult.Visible = value?.Contains(Almevan.Test.BusinessObject.ValidationType.HttpRequestResult) ?? false;
+                panValidationTypeJavascript.Visible = value?.Contains(Almevan.Test.BusinessObject.ValidationType.Javascript) ?? false;
             }
         }
 

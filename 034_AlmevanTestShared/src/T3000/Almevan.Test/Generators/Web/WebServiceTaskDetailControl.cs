@@ -72,14 +72,14 @@ namespace Almevan.Test.Shared
 
                 switch ((WebServiceType)cboWebServiceType.SelectedValue)
                 {
-                    case WebServiceType.SoapApi:
+                    case WebServiceType.Soap:
                         SetCustomConfigurationControl(new SoapApiTaskDetailControl(this) { WebServiceTaskDetail = WebServiceTaskDetail });
                         break;
-                    case WebServiceType.RestApi:
+                    case WebServiceType.Rest:
                         SetCustomConfigurationControl(new RestApiTaskDetailControl(this) { WebServiceTaskDetail = WebServiceTaskDetail });
                         break;
-                    case WebServiceType.Http:
-                    case WebServiceType.Https:
+                    case WebServiceType.Get:
+                    case WebServiceType.Post:
                         SetCustomConfigurationControl(new HttpTaskDetailControl(this) { WebServiceTaskDetail = WebServiceTaskDetail });
                         break;
                 }
@@ -396,7 +396,7 @@ namespace Almevan.Test.Shared
         {
             if (WebServiceTaskDetail != null)
             {
-                cboNetworkConnection.DataBindings.Add("SelectedValue", WebServiceTaskDetail, "NetworkConnectionId", false, DataSourceUpdateMode.OnPropertyChanged);
+                cboNetworkConnection.DataBindings.Add(new Binding("SelectedValue", WebServiceTaskDetail, "NetworkConnectionId", false, DataSourceUpdateMode.OnPropertyChanged) { DataSourceNullValue = null });
                 cboNetworkConnection.DataBindings.Add(new NegateBinding("Enabled", WebServiceTaskDetail, "UseDefaultConnection", DataSourceUpdateMode.Never));
             }
         }

@@ -232,7 +232,7 @@ namespace Almevan.Test.Shared.Presentation
 
                     if (definition != null && e.Object is List<DataFilter>)
                     {
-                        definition.Validations.RemoveAll(entry => entry.Type == ValidationType.MessageFilter);
+                        definition.Validations.RemoveAll(entry => entry.Type == ValidationType.XML);
                         definition.Validations.AddRange(((List<DataFilter>)e.Object).Select(entry => XMLValidationUtil.ToXMLValidation(entry)));
 
                         UpdateMessageList();
@@ -282,7 +282,7 @@ namespace Almevan.Test.Shared.Presentation
             {
                 if (_view.ValidationDetail is ValidationDefinitionDetailModel)
                 {
-                    DataFilter newFilter = new DataFilter { Enabled = true, OperationType = FilterOperationType.Add };
+                    DataFilter newFilter = new DataFilter { Enabled = true, OperationType = FilterOperationType.Equals };
 
                     _xmlValidationPresenter.AddDataFilters(new List<DataFilter> { newFilter }, false);
                 }
@@ -444,7 +444,7 @@ namespace Almevan.Test.Shared.Presentation
                 {
                     string resource = string.Empty;
 
-                    if (_view.ValidationType == ValidationType.MessageFilter && e.SelectedElements != null && e.SelectedElements.Count > 0)
+                    if (_view.ValidationType == ValidationType.XML && e.SelectedElements != null && e.SelectedElements.Count > 0)
                     {
                         resource = ResourceUtil.GetResource(_resourceManager, "lblXMLValidationControl_AddFieldValidation");
                         e.Actions.Add(new MenuEntry { DisplayName = resource, Value = e.SelectedElements, EventHandler = AddFieldValidation });

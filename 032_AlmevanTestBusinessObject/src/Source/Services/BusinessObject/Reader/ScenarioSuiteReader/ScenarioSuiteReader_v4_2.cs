@@ -888,7 +888,7 @@ namespace Almevan.Test.BusinessObject
 				result.UseXmlFormat				= FormatUtil.TryParseBool(reader[ScenarioSuiteReader_v4_3.XML_ATTRIBUTE_USE_XML_FORMAT]);
 				result.UseFile = FormatUtil.TryParseBool(reader[ScenarioSuiteReader_v4_3.XML_ATTRIBUTE_USE_FILE]);
 				result.ConfigurationSpecificationId = reader[ScenarioSuiteReader_v4_3.XML_ATTRIBUTE_CONFIGURATION_SPECIFICATION_ID];
-				result.SegmentDelimiter = EnumUtil.TryParse(reader[ScenarioSuiteReader_v4_3.XML_ATTRIBUTE_SEGMENT_DELIMITER], EndOfLineDelimiterType.CrLf);
+				result.SegmentDelimiter = EnumUtil.TryParse(reader[ScenarioSuiteReader_v4_3.XML_ATTRIBUTE_SEGMENT_DELIMITER], EndOfLineDelimiterType.RN);
 				result.FilePath                 = reader[ScenarioSuiteReader_v4_3.XML_ATTRIBUTE_FILE_PATH];
 				result.LibraryFilePath          = reader[ScenarioSuiteReader_v4_3.XML_ATTRIBUTE_LIBRARY_FILE_PATH];
 
@@ -960,7 +960,7 @@ namespace Almevan.Test.BusinessObject
 				result.UseCustomResponse = FormatUtil.TryParseBool(reader[XML_ATTRIBUTE_USE_CUSTOM_RESPONSE]);
 				result.UseXmlFormat = FormatUtil.TryParseBool(reader[XML_ATTRIBUTE_USE_XML_FORMAT]);
 				result.CustomResponseSpecificationId = reader[XML_ATTRIBUTE_CUSTOM_RESPONSE_SPECIFICATION_ID];
-				result.CustomResponseSegmentDelimiter			= EnumUtil.TryParse(reader[ScenarioSuiteReader_v4_3.XML_ATTRIBUTE_CUSTOM_RESPONSE_SEGMENT_DELIMITER], EndOfLineDelimiterType.CrLf);
+				result.CustomResponseSegmentDelimiter			= EnumUtil.TryParse(reader[ScenarioSuiteReader_v4_3.XML_ATTRIBUTE_CUSTOM_RESPONSE_SEGMENT_DELIMITER], EndOfLineDelimiterType.RN);
 
 
 				reader.ReadStartElement();
@@ -1203,7 +1203,7 @@ namespace Almevan.Test.BusinessObject
 				result.ConnectionAttempts	= FormatUtil.TryParseInt(reader[ScenarioSuiteReader_v4_3.XML_ATTRIBUTE_CONNECTION_ATTEMPTS]);
 				result.WaitForResponse		= FormatUtil.TryParseBool(reader[ScenarioSuiteReader_v4_3.XML_ATTRIBUTE_WAIT_FOR_RESPONSE], true);
 				result.UseXmlFormat			= FormatUtil.TryParseBool(reader[ScenarioSuiteReader_v4_3.XML_ATTRIBUTE_USE_XML_FORMAT]);
-				result.SegmentDelimiter		= EnumUtil.TryParse(reader[ScenarioSuiteReader_v4_3.XML_ATTRIBUTE_SEGMENT_DELIMITER], EndOfLineDelimiterType.CrLf);
+				result.SegmentDelimiter		= EnumUtil.TryParse(reader[ScenarioSuiteReader_v4_3.XML_ATTRIBUTE_SEGMENT_DELIMITER], EndOfLineDelimiterType.RN);
 
 				reader.ReadStartElement();
 				if (!isEmpty)
@@ -1245,7 +1245,7 @@ namespace Almevan.Test.BusinessObject
 				result.UseCustomResponse = FormatUtil.TryParseBool(reader[XML_ATTRIBUTE_USE_CUSTOM_RESPONSE]);
 				result.UseXmlFormat = FormatUtil.TryParseBool(reader[XML_ATTRIBUTE_USE_XML_FORMAT]);
 				result.CustomResponseSpecificationId = reader[XML_ATTRIBUTE_CUSTOM_RESPONSE_SPECIFICATION_ID];
-				result.CustomResponseSegmentDelimiter			= EnumUtil.TryParse(reader[ScenarioSuiteReader_v4_3.XML_ATTRIBUTE_CUSTOM_RESPONSE_SEGMENT_DELIMITER], EndOfLineDelimiterType.CrLf);
+				result.CustomResponseSegmentDelimiter			= EnumUtil.TryParse(reader[ScenarioSuiteReader_v4_3.XML_ATTRIBUTE_CUSTOM_RESPONSE_SEGMENT_DELIMITER], EndOfLineDelimiterType.RN);
 
 
 				reader.ReadStartElement();

@@ -359,12 +359,12 @@ namespace Almevan.Test.Shared
         {
             if (InboundHL7TaskDetail != null)
             {
-                cboNetworkConnection.DataBindings.Add(
+                cboNetworkConnection.DataBindings.Add(new Binding(
                     "SelectedValue",
                     InboundHL7TaskDetail,
                     "SelectedConnection",
                     false,
-                    DataSourceUpdateMode.OnPropertyChanged);
+                    DataSourceUpdateMode.OnPropertyChanged) { DataSourceNullValue = null });
 
                 cboNetworkConnection.DataBindings.Add(
                     "Enabled",
@@ -406,7 +406,7 @@ namespace Almevan.Test.Shared
                 this.cboCustomResponseSegmentDelimiter.DisplayMember = "Key";
                 this.cboCustomResponseSegmentDelimiter.ValueMember = "Value";
                 var keyValuePairs = EndOfLineDelimiterTypeUtil.GetKeyValuePairs();
-                keyValuePairs[0] = new KeyValuePair<string, EndOfLineDelimiterType>(HL7Delimiter.GetDefaultHL7SegmentDelimiterDisplayValue(), EndOfLineDelimiterType.Default);
+                keyValuePairs[0] = new KeyValuePair<string, EndOfLineDelimiterType>(HL7Delimiter.GetDefaultHL7SegmentDelimiterDisplayValue(), EndOfLineDelimiterType.R);
                 this.cboCustomResponseSegmentDelimiter.DataSource = keyValuePairs;
 
                 cboEncoding.InitializeComponent(true, false);

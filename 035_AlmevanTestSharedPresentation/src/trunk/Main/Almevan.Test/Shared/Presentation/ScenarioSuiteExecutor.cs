@@ -251,7 +251,7 @@ namespace Almevan.Test.Shared.Presentation
             catch (Exception ex)
             {
                 _lastInboundMessage = null;
-                ManageTaskExecutionStep(taskLineage, taskExecution, ExecutionStatus.Error, ex);
+                ManageTaskExecutionStep(taskLineage, taskExecution, ExecutionStatus.ExecutionFailed, ex);
             }
         }
 
@@ -283,7 +283,7 @@ namespace Almevan.Test.Shared.Presentation
                             }
                             else
                             {
-                                taskExecution.Verdict = ExecutionStatus.Error;
+                                taskExecution.Verdict = ExecutionStatus.ExecutionFailed;
                                 taskExecution.Error = e.Exception.Message;
                                 ManageTaskExecutionStep(taskLineage, taskExecution);
                             }
@@ -291,7 +291,7 @@ namespace Almevan.Test.Shared.Presentation
                         
                         case SocketReceiverErrorType.SocketReceiverPortAlreadyUsed:
                         default:
-                            ManageTaskExecutionStep(taskLineage, taskExecution, ExecutionStatus.Error, e.Exception);
+                            ManageTaskExecutionStep(taskLineage, taskExecution, ExecutionStatus.ExecutionFailed, e.Exception);
                             break;
                     }
                 }
@@ -304,7 +304,7 @@ namespace Almevan.Test.Shared.Presentation
             }
             catch (Exception ex)
             {
-                ManageTaskExecutionStep(taskLineage, taskExecution, ExecutionStatus.Error, ex);
+                ManageTaskExecutionStep(taskLineage, taskExecution, ExecutionStatus.ExecutionFailed, ex);
             }
 
             _inboundTasksValidated = true;
@@ -329,7 +329,7 @@ namespace Almevan.Test.Shared.Presentation
             catch (Exception ex)
             {
                 _lastInboundMessage = null;
-                ManageTaskExecutionStep(taskLineage, taskExecution, ExecutionStatus.Error, ex);
+                ManageTaskExecutionStep(taskLineage, taskExecution, ExecutionStatus.ExecutionFailed, ex);
             }
 
             _inboundTasksValidated = true;
@@ -500,7 +500,7 @@ namespace Almevan.Test.Shared.Presentation
             }
             catch (Exception ex)
             {
-                ManageScenarioSuiteExecutionStep(scenarioSuiteDefinition, scenarioSuiteExecution, ExecutionStatus.Error, ex);
+                ManageScenarioSuiteExecutionStep(scenarioSuiteDefinition, scenarioSuiteExecution, ExecutionStatus.ExecutionFailed, ex);
             }
         }
 
@@ -610,7 +610,7 @@ namespace Almevan.Test.Shared.Presentation
                 {
                     scenarioExecution = scenarioDefinition.CreateScenarioExecution(scenarioSuiteExecutionId);
                 }
-                ManageScenarioExecutionStep(scenarioSuiteDefinition, scenarioDefinition, scenarioExecution, ExecutionStatus.Error, ex);
+                ManageScenarioExecutionStep(scenarioSuiteDefinition, scenarioDefinition, scenarioExecution, ExecutionStatus.ExecutionFailed, ex);
             }
         }
 
@@ -745,7 +745,7 @@ namespace Almevan.Test.Shared.Presentation
                             {
                                 var taskExecution = taskDefinition.ContainsTaskExecution ? taskDefinition.TaskExecutions.Last() : null;
 
-                                if (taskExecution != null && taskDefinition.ExpectedMessageCount > 0 && taskExecution.Verdict == ExecutionStatus.OK && String.IsNullOrEmpty(taskExecution.Result))
+                                if (taskExecution != null && taskDefinition.ExpectedMessageCount > 0 && taskExecution.Verdict == ExecutionStatus.Succeeded && String.IsNullOrEmpty(taskExecution.Result))
                                 {
                                     ManageActionExecutionStep(scenarioSuiteDefinition, scenarioDefinition, actionDefinition, actionExecution, ExecutionStatus.Failed, new Exception(ResourceUtil.GetResource(Resource.ResourceManager, "lblScenarioSuiteExecutor_HL7MessageTaskExpectedMessageCountMismatch")));
                                 }
@@ -775,7 +775,7 @@ namespace Almevan.Test.Shared.Presentation
                 {
                     actionExecution = actionDefinition.CreateActionExecution(scenarioExecutionId);
                 }
-                ManageActionExecutionStep(scenarioSuiteDefinition, scenarioDefinition, actionDefinition, actionExecution, ExecutionStatus.Error, ex);
+                ManageActionExecutionStep(scenarioSuiteDefinition, scenarioDefinition, actionDefinition, actionExecution, ExecutionStatus.ExecutionFailed, ex);
             }
         }
 
@@ -861,7 +861,7 @@ namespace Almevan.Test.Shared.Presentation
             }
             catch (Exception ex)
             {
-                ManageTaskExecutionStep(taskLineage, taskExecution, ExecutionStatus.Error, ex);
+                ManageTaskExecutionStep(taskLineage, taskExecution, ExecutionStatus.ExecutionFailed, ex);
             }
         }
 
@@ -883,7 +883,7 @@ namespace Almevan.Test.Shared.Presentation
 
                     if (databaseConnection == null)
                     {
-                        var defaultDatabaseConnectionName = ApplicationContext.Instance.AppSettings.GetAppSettingsEntry(AppSettingType.DatabaseConnection);
+                        var defaultDatabaseConnectionName = ApplicationContext.Instance.AppSettings.GetAppSettingsEntry(AppSettingType.DatabaseConnectionName);
 
                         databaseConnection = ApplicationContext.Instance.CommonSettings.GetDatabaseConnectionByName(defaultDatabaseConnectionName) ?? new DatabaseConnection();
                     }
@@ -927,7 +927,7 @@ namespace Almevan.Test.Shared.Presentation
             }
             catch (Exception ex)
             {
-                ManageTaskExecutionStep(taskLineage, taskExecution, ExecutionStatus.Error, ex);
+                ManageTaskExecutionStep(taskLineage, taskExecution, ExecutionStatus.ExecutionFailed, ex);
             }
         }
 
@@ -1032,7 +1032,7 @@ namespace Almevan.Test.Shared.Presentation
                     Int32 port;
                     Double timeout;
 
-                    GetNetworkConnectionFromId(taskExecution.UseDefaultConnection ? ApplicationContext.Instance.AppSettings.GetAppSettingsEntry(AppSettingType.ScenarioSuiteExecuteOutboundNetworkConnection) : taskExecution.NetworkConnectionId, out host, out port, out timeout);
+                    GetNetworkConnectionFromId(taskExecution.UseDefaultConnection ? ApplicationContext.Instance.AppSettings.GetAppSettingsEntry(AppSettingType.DefaultOutboundNetworkConnectionId) : taskExecution.NetworkConnectionId, out host, out port, out timeout);
 
                     taskExecution.OutboundMessage = String.Empty;
 
@@ -1093,12 +1093,12 @@ namespace Almevan.Test.Shared.Presentation
                 }
                 else
                 {
-                    taskExecution.Verdict = ExecutionStatus.OK;
+                    taskExecution.Verdict = ExecutionStatus.Succeeded;
                 }
             }
             catch (Exception ex)
             {
-                ManageTaskExecutionStep(taskLineage, taskExecution, ExecutionStatus.Error, ex);
+                ManageTaskExecutionStep(taskLineage, taskExecution, ExecutionStatus.ExecutionFailed, ex);
             }
         }
 
@@ -1108,7 +1108,7 @@ namespace Almevan.Test.Shared.Presentation
             {
                 taskExecution.Instruction = ReplaceVariable(taskLineage, taskExecution.Instruction, false);
 
-                if (taskExecution.ContainsValidation && taskExecution.Validations.Any(entry => entry.Enabled && entry.Type == ValidationType.MessageComparison))
+                if (taskExecution.ContainsValidation && taskExecution.Validations.Any(entry => entry.Enabled && entry.Type == ValidationType.CheckList))
                 {
                     InstantiateTaskValidations(taskLineage, taskExecution);
                     OnShowCheckListValidationNeeded(new TaskExecutionEventArgs(taskLineage.ScenarioSuiteDefinition, taskLineage.ScenarioDefinition, taskLineage.ActionDefinition, taskLineage.TaskDefinition, taskExecution));
@@ -1130,12 +1130,12 @@ namespace Almevan.Test.Shared.Presentation
                                                                                Button1DialogResult = DialogResult.Yes,
                                                                                Button2DialogResult = DialogResult.No,
                                                                                Button3DialogResult = DialogResult.Abort,
-                                                                               Button1Text = ExecutionStatusUtil.GetDisplayName(ExecutionStatus.OK),
+                                                                               Button1Text = ExecutionStatusUtil.GetDisplayName(ExecutionStatus.Succeeded),
                                                                                Button2Text = ExecutionStatusUtil.GetDisplayName(ExecutionStatus.Failed),
                                                                                Button3Text = ExecutionStatusUtil.GetDisplayName(ExecutionStatus.Skipped),
                                                                                Resizable = true
                                                                            });
-                        taskExecution.Verdict = dialogResult.DialogResult == DialogResult.Yes ? ExecutionStatus.OK : dialogResult.DialogResult == DialogResult.No ? ExecutionStatus.Failed : ExecutionStatus.Skipped;
+                        taskExecution.Verdict = dialogResult.DialogResult == DialogResult.Yes ? ExecutionStatus.Succeeded : dialogResult.DialogResult == DialogResult.No ? ExecutionStatus.Failed : ExecutionStatus.Skipped;
                         if (taskExecution.Verdict == ExecutionStatus.Failed)
                         {
                             taskExecution.Error = dialogResult.UserText;
@@ -1149,7 +1149,7 @@ namespace Almevan.Test.Shared.Presentation
             }
             catch (Exception ex)
             {
-                ManageTaskExecutionStep(taskLineage, taskExecution, ExecutionStatus.Error, ex);
+                ManageTaskExecutionStep(taskLineage, taskExecution, ExecutionStatus.ExecutionFailed, ex);
             }
         }
 
@@ -1204,7 +1204,7 @@ namespace Almevan.Test.Shared.Presentation
                         _socketReceivers.Add(taskExecution, receiver);
 
                         Double timeout;
-                        GetNetworkConnectionFromId(taskExecution.UseDefaultConnection ? ApplicationContext.Instance.AppSettings.GetAppSettingsEntry(AppSettingType.ScenarioSuiteExecuteInboundNetworkConnection) : taskExecution.NetworkConnectionId, out host, out port, out timeout);
+                        GetNetworkConnectionFromId(taskExecution.UseDefaultConnection ? ApplicationContext.Instance.AppSettings.GetAppSettingsEntry(AppSettingType.DefaultInboundNetworkConnectionId) : taskExecution.NetworkConnectionId, out host, out port, out timeout);
 
                         // ** Listen
                         if (taskExecution.PurgePendingMessages)
@@ -1225,7 +1225,7 @@ namespace Almevan.Test.Shared.Presentation
             }
             catch (Exception ex)
             {
-                ManageTaskExecutionStep(taskLineage, taskExecution, ExecutionStatus.Error, ex);
+                ManageTaskExecutionStep(taskLineage, taskExecution, ExecutionStatus.ExecutionFailed, ex);
             }
         }
 
@@ -1290,7 +1290,7 @@ namespace Almevan.Test.Shared.Presentation
                     Int32 port;
                     Double timeout;
 
-                    GetNetworkConnectionFromId(taskExecution.UseDefaultConnection ? ApplicationContext.Instance.AppSettings.GetAppSettingsEntry(AppSettingType.ScenarioSuiteExecuteInboundNetworkConnection) : taskExecution.NetworkConnectionId, out host, out port, out timeout);
+                    GetNetworkConnectionFromId(taskExecution.UseDefaultConnection ? ApplicationContext.Instance.AppSettings.GetAppSettingsEntry(AppSettingType.DefaultInboundNetworkConnectionId) : taskExecution.NetworkConnectionId, out host, out port, out timeout);
                     
                     receiver.ResetTimeout((int) timeout * 1000);
                 }
@@ -1340,7 +1340,7 @@ namespace Almevan.Test.Shared.Presentation
             }
             catch (Exception ex)
             {
-                ManageTaskExecutionStep(taskLineage, taskExecution, ExecutionStatus.Error, ex);
+                ManageTaskExecutionStep(taskLineage, taskExecution, ExecutionStatus.ExecutionFailed, ex);
             }
         }
 
@@ -1472,7 +1472,7 @@ namespace Almevan.Test.Shared.Presentation
             }
             catch (Exception ex)
             {
-                ManageTaskExecutionStep(taskLineage, taskExecution, ExecutionStatus.Error, ex);
+                ManageTaskExecutionStep(taskLineage, taskExecution, ExecutionStatus.ExecutionFailed, ex);
             }
         }
 
@@ -1508,7 +1508,7 @@ namespace Almevan.Test.Shared.Presentation
                 }
                 else
                 {
-                    var networkConnection = GetNetworkConnectionFromId(taskExecution.UseDefaultConnection ? ApplicationContext.Instance.AppSettings.GetAppSettingsEntry(AppSettingType.ScenarioSuiteExecuteHttpNetworkConnection) : taskExecution.NetworkConnectionId);
+                    var networkConnection = GetNetworkConnectionFromId(taskExecution.UseDefaultConnection ? ApplicationContext.Instance.AppSettings.GetAppSettingsEntry(AppSettingType.DefaultWebServiceNetworkConnectionId) : taskExecution.NetworkConnectionId);
 
                     if (taskExecution.WebServiceType == WebServiceType.Rest)
                     {
@@ -1550,7 +1550,7 @@ namespace Almevan.Test.Shared.Presentation
             }
             catch (Exception ex)
             {
-                ManageTaskExecutionStep(taskLineage, taskExecution, ExecutionStatus.Error, ex);
+                ManageTaskExecutionStep(taskLineage, taskExecution, ExecutionStatus.ExecutionFailed, ex);
             }
             finally
             {
@@ -1601,7 +1601,7 @@ namespace Almevan.Test.Shared.Presentation
             }
             catch (Exception ex)
             {
-                ManageTaskExecutionStep(taskLineage, taskExecution, ExecutionStatus.Error, ex);
+                ManageTaskExecutionStep(taskLineage, taskExecution, ExecutionStatus.ExecutionFailed, ex);
             }
         }
 
@@ -1740,7 +1740,7 @@ namespace Almevan.Test.Shared.Presentation
             {
                 foreach (HL7Message hl7Message in hl7Messages)
                 {
-                    if (segmentDelimiter != EndOfLineDelimiterType.None)
+                    if (segmentDelimiter != EndOfLineDelimiterType.UseOriginal)
                     {
                         hl7Message.EndOfLineDelimiter = EndOfLineDelimiterTypeUtil.GetValue(segmentDelimiter);
                     }
@@ -2864,7 +2864,7 @@ namespace Almevan.Test.Shared.Presentation
                 log: error =>
                                {
                                     taskExecution.Error = error;
-                                    taskExecution.Verdict = ExecutionStatus.Error;
+                                    taskExecution.Verdict = ExecutionStatus.ExecutionFailed;
                                }
             );
         }

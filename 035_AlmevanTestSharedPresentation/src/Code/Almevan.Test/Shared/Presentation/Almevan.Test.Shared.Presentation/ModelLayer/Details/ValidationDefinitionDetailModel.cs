@@ -37,7 +37,7 @@ namespace Almevan.Test.Shared.Presentation {
         public override ValidationType ValidationDetailType {
             get {
                 if (TaskDefinition == null)
-                    return ValidationType.Basic;
+                    return ValidationType.Default;
 
                 return TaskDefinition.ValidationType;
             }
@@ -266,14 +266,14 @@ namespace Almevan.Test.Shared.Presentation {
 
         public Boolean ValidationDetailTypeBasicSelected {
             get {
-                return ValidationDetailType.Equals(ValidationType.Basic);
+                return ValidationDetailType.Equals(ValidationType.Default);
             }
 
             set {
                 if (!IsReadOnly & value) {
                     if (ValidationDetailTypeBasicSelected == false) {
-                        if (OnPropertyChanging(PROPERTY_VALIDATION_DETAIL_TYPE, ValidationDetailType, ValidationType.Basic)) {
-                            ValidationDetailType = ValidationType.Basic;
+                        if (OnPropertyChanging(PROPERTY_VALIDATION_DETAIL_TYPE, ValidationDetailType, ValidationType.Default)) {
+                            ValidationDetailType = ValidationType.Default;
                             OnPropertyChanged(PROPERTY_VALIDATION_DETAIL_TYPE_BASIC_SELECTED);
                         }
                     }
@@ -376,15 +376,15 @@ namespace Almevan.Test.Shared.Presentation {
         {
             get
             {
-                return ValidationDetailType.Equals(ValidationType.Http);
+                return ValidationDetailType.Equals(ValidationType.HttpRequestResult);
             }
 
             set
             {
-                if (IsReadOnly || !value || ValidationDetailTypeHttpSelected || !OnPropertyChanging(PROPERTY_VALIDATION_DETAIL_TYPE, ValidationDetailType, ValidationType.Http))
+                if (IsReadOnly || !value || ValidationDetailTypeHttpSelected || !OnPropertyChanging(PROPERTY_VALIDATION_DETAIL_TYPE, ValidationDetailType, ValidationType.HttpRequestResult))
                     return;
 
-                ValidationDetailType = ValidationType.Http;
+                ValidationDetailType = ValidationType.HttpRequestResult;
                 OnPropertyChanged(PROPERTY_VALIDATION_DETAIL_TYPE_HTTP_SELECTED);
             }
         }
