@@ -161,7 +161,8 @@ namespace Almevan.Test.Shared
             form.UpdateHeaderText(ResourceUtil.GetResource(Resource.ResourceManager, "ttlCheckListValidationDialog"));
             form.AddControl(control);
             presenter.DisplayData(new ValidationExecutionDetailModel(manualTaskExecution));
-            form.ShowModal(owner);
+            // The run waits for the user's statuses: the dialog is closed before the verdict is given.
+            form.ShowDialog(owner);
         }
 
         #endregion Scenario editor

@@ -60,7 +60,14 @@ namespace Almevan.Test.Shared
             var btnBrowse = new Button { Text = "...", Width = 30 };
             _chkSslCertificateVerification = new CheckBox { AutoSize = true, Text = ResourceUtil.GetResource(Resource.ResourceManager, "lblOption_SslCertificateVerification") };
             var btnDatabaseConnections = new Button { AutoSize = true, Text = ResourceUtil.GetResource(Resource.ResourceManager, "lblOption_DatabaseConnections") };
-            var btnNetworkConnections = new Button { AutoSize = true, Text = ResourceUtil.GetResource(Resource.ResourceManager, "lblOption_NetworkConnections") };
+            var flpNetworkConnections = new FlowLayoutPanel { AutoSize = true };
+            foreach (TestElementType type in new[] { TestElementType.OutboundHL7Task, TestElementType.InboundHL7Task, TestElementType.WebServiceTask })
+            {
+                // The default network connection of each kind of task.
+                var btnNetworkConnections = new Button { AutoSize = true, Name = "btnNetworkConnections" + type, Text = ResourceUtil.GetResource(Resource.ResourceManager, "lblOption_NetworkConnections") + " (" + TestElementTypeUtil.GetDisplayName(type) + ")" };
+                btnNetworkConnections.Click += (sender, e) => EditNetworkConnections_Clicked?.Invoke(this, new ObjectEventArgs(type));
+                flpNetworkConnections.Controls.Add(btnNetworkConnections);
+            }
             var btnResetHiddenTips = new LinkLabel { AutoSize = true, Text = ResourceUtil.GetResource(Resource.ResourceManager, "lblOption_ResetHiddenTips") };
             _flpReferenceSpecifications = new FlowLayoutPanel { Dock = DockStyle.Fill, FlowDirection = FlowDirection.TopDown, AutoScroll = true, WrapContents = false };
             var flpButtons = new FlowLayoutPanel { Dock = DockStyle.Bottom, FlowDirection = FlowDirection.RightToLeft, AutoSize = true };
@@ -72,7 +79,7 @@ namespace Almevan.Test.Shared
             tlpMain.Controls.Add(btnBrowse, 2, 0);
             tlpMain.Controls.Add(_chkSslCertificateVerification, 1, 1);
             tlpMain.Controls.Add(btnDatabaseConnections, 1, 2);
-            tlpMain.Controls.Add(btnNetworkConnections, 1, 3);
+            tlpMain.Controls.Add(flpNetworkConnections, 1, 3);
             tlpMain.Controls.Add(btnResetHiddenTips, 1, 4);
             tlpMain.Controls.Add(_flpReferenceSpecifications, 0, 5);
             tlpMain.SetColumnSpan(_flpReferenceSpecifications, 3);
@@ -100,7 +107,6 @@ namespace Almevan.Test.Shared
             btnCancel.Click += (sender, e) => Quit_Clicked?.Invoke(this, new QuitClickedEventArgs(DialogResult.Cancel));
             btnBrowse.Click += (sender, e) => LogExecutionPathBrowse_Clicked?.Invoke(this, EventArgs.Empty);
             btnDatabaseConnections.Click += (sender, e) => OpenDatabaseConnectionEditor_Clicked?.Invoke(this, EventArgs.Empty);
-            btnNetworkConnections.Click += (sender, e) => EditNetworkConnections_Clicked?.Invoke(this, new ObjectEventArgs(TestElementType.Hl7_Receive));
             btnResetHiddenTips.LinkClicked += (sender, e) => ResetHiddenTips_Clicked?.Invoke(this, EventArgs.Empty);
             FormClosing += Option_FormClosing;
         }

@@ -3,6 +3,7 @@ using System.ComponentModel;
 using System.Resources;
 using Almevan.Shared;
 using Almevan.Shared.UI.Presentation;
+using Almevan.Test.BusinessObject;
 
 namespace Almevan.Test.Shared.Presentation
 {
@@ -40,6 +41,8 @@ namespace Almevan.Test.Shared.Presentation
                 _view = view;
                 _resourceManager = resourceManager;
                 _view.CheckListValidation_PropertyChanged += View_CheckListValidation_PropertyChanged;
+                _view.AddValidation_Clicked += View_AddValidation_Clicked;
+                _view.DeleteValidation_Clicked += View_DeleteValidation_Clicked;
             }
             catch (Exception ex)
             {
@@ -55,6 +58,8 @@ namespace Almevan.Test.Shared.Presentation
             if (_view != null)
             {
                 _view.CheckListValidation_PropertyChanged -= View_CheckListValidation_PropertyChanged;
+                _view.AddValidation_Clicked -= View_AddValidation_Clicked;
+                _view.DeleteValidation_Clicked -= View_DeleteValidation_Clicked;
             }
         }
 
@@ -65,7 +70,7 @@ namespace Almevan.Test.Shared.Presentation
         {
             try
             {
-                _view.CheckListValidation = new CheckListValidationModel();
+                _view.CheckListValidation = new CheckListValidationModel(data.CheckListValidations);
                 _view.ValidationDetail = data;
             }
             catch (Exception ex)
@@ -79,6 +84,43 @@ namespace Almevan.Test.Shared.Presentation
             try
             {
                 OnDataChanged();
+            }
+            catch (Exception ex)
+            {
+                base.ManageException(ErrorType.Blocking, ex);
+            }
+        }
+
+        private void View_AddValidation_Clicked(object sender, EventArgs e)
+        {
+            try
+            {
+                var model = _view.ValidationDetail as ValidationDefinitionDetailModel;
+                if (model != null && model.TaskDefinition != null && !model.IsReadOnly)
+                {
+                    var validation = new CheckListValidation { Enabled = true };
+                    model.TaskDefinition.Validations.Add(validation);
+                    _view.CheckListValidation.Entries.Add(new CheckListValidationEntryModel(validation));
+                    OnDataChanged();
+                }
+            }
+            catch (Exception ex)
+            {
+                base.ManageException(ErrorType.Blocking, ex);
+            }
+        }
+
+        private void View_DeleteValidation_Clicked(object sender, ObjectEventArgs e)
+        {
+            try
+            {
+                var model = _view.ValidationDetail as ValidationDefinitionDetailModel;
+                if (model != null && model.TaskDefinition != null && !model.IsReadOnly && e.Object != null)
+                {
+                    _view.CheckListValidation.Entries.Remove((CheckListValidationEntryModel)e.Object);
+                    model.TaskDefinition.Validations.Remove(((CheckListValidationEntryModel)e.Object).CheckListValidation);
+                    OnDataChanged();
+                }
             }
             catch (Exception ex)
             {

@@ -15,8 +15,9 @@ namespace Almevan.Test.Shared.Presentation
         /// <summary>
         /// Initializes a new instance of the <see cref="CheckListValidationEntryModel"/> class.
         /// </summary>
-        public CheckListValidationEntryModel()
+        public CheckListValidationEntryModel(CheckListValidation checkListValidation)
         {
+            CheckListValidation = checkListValidation;
         }
 
         #endregion
@@ -34,7 +35,67 @@ namespace Almevan.Test.Shared.Presentation
         /// <summary>
         /// The status given to the entry; null while not checked.
         /// </summary>
-        public ExecutionStatus? Status { get; set; }
+        /// <summary>
+        /// The check of the task (or of its execution) shown in the row.
+        /// </summary>
+        public CheckListValidation CheckListValidation { get; private set; }
+
+        /// <summary>
+        /// Whether the check is made.
+        /// </summary>
+        public bool Enabled
+        {
+            get { return CheckListValidation.Enabled; }
+            set
+            {
+                CheckListValidation.Enabled = value;
+                OnPropertyChanged(nameof(Enabled));
+            }
+        }
+
+        /// <summary>
+        /// What the user checks.
+        /// </summary>
+        public string Validation
+        {
+            get { return CheckListValidation.Validation; }
+            set
+            {
+                CheckListValidation.Validation = value;
+                OnPropertyChanged(nameof(Validation));
+            }
+        }
+
+        /// <summary>
+        /// The name of the document attached to the check.
+        /// </summary>
+        public string DocumentName => CheckListValidation.Document?.Name;
+
+        /// <summary>
+        /// The status the user gives (none before the check).
+        /// </summary>
+        public ExecutionStatus? Status
+        {
+            get { return CheckListValidation.Status == ExecutionStatus.NotStarted ? (ExecutionStatus?)null : CheckListValidation.Status; }
+            set
+            {
+                CheckListValidation.Status = value ?? ExecutionStatus.NotStarted;
+                OnPropertyChanged(nameof(Status));
+            }
+        }
+
+        /// <summary>
+        /// What the user notes.
+        /// </summary>
+        public string Result
+        {
+            get { return CheckListValidation.Result; }
+            set
+            {
+                CheckListValidation.Result = value;
+                OnPropertyChanged(nameof(Result));
+            }
+        }
 
         #endregion
 

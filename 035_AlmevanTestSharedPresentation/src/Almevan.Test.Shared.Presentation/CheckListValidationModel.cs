@@ -15,8 +15,12 @@ namespace Almevan.Test.Shared.Presentation
         /// <summary>
         /// Initializes a new instance of the <see cref="CheckListValidationModel"/> class.
         /// </summary>
-        public CheckListValidationModel()
+        public CheckListValidationModel(List<CheckListValidation> validations)
         {
+            foreach (CheckListValidation validation in validations ?? new List<CheckListValidation>())
+            {
+                Entries.Add(new CheckListValidationEntryModel(validation));
+            }
         }
 
         #endregion

@@ -3,6 +3,7 @@ using System.ComponentModel;
 using System.Resources;
 using Almevan.Shared;
 using Almevan.Shared.UI.Presentation;
+using Almevan.Test.BusinessObject;
 
 namespace Almevan.Test.Shared.Presentation
 {
@@ -40,6 +41,8 @@ namespace Almevan.Test.Shared.Presentation
                 _view = view;
                 _resourceManager = resourceManager;
                 _view.DataSetValidationDetail_PropertyChanged += View_DataSetValidationDetail_PropertyChanged;
+                _view.AddValidation_Clicked += View_AddValidation_Clicked;
+                _view.DeleteValidation_Clicked += View_DeleteValidation_Clicked;
             }
             catch (Exception ex)
             {
@@ -55,6 +58,8 @@ namespace Almevan.Test.Shared.Presentation
             if (_view != null)
             {
                 _view.DataSetValidationDetail_PropertyChanged -= View_DataSetValidationDetail_PropertyChanged;
+                _view.AddValidation_Clicked -= View_AddValidation_Clicked;
+                _view.DeleteValidation_Clicked -= View_DeleteValidation_Clicked;
             }
         }
 
@@ -79,6 +84,43 @@ namespace Almevan.Test.Shared.Presentation
             try
             {
                 OnDataChanged();
+            }
+            catch (Exception ex)
+            {
+                base.ManageException(ErrorType.Blocking, ex);
+            }
+        }
+
+        private void View_AddValidation_Clicked(object sender, EventArgs e)
+        {
+            try
+            {
+                var model = _view.ValidationDetail as ValidationDefinitionDetailModel;
+                if (model != null && model.TaskDefinition != null && !model.IsReadOnly)
+                {
+                    var validation = new DataSetValidation { Enabled = true };
+                    model.TaskDefinition.Validations.Add(validation);
+                    _view.DataSetValidationDetail.Validations.Add(validation);
+                    OnDataChanged();
+                }
+            }
+            catch (Exception ex)
+            {
+                base.ManageException(ErrorType.Blocking, ex);
+            }
+        }
+
+        private void View_DeleteValidation_Clicked(object sender, ObjectEventArgs e)
+        {
+            try
+            {
+                var model = _view.ValidationDetail as ValidationDefinitionDetailModel;
+                if (model != null && model.TaskDefinition != null && !model.IsReadOnly && e.Object != null)
+                {
+                    _view.DataSetValidationDetail.Validations.Remove((DataSetValidation)e.Object);
+                    model.TaskDefinition.Validations.Remove(e.Object as Almevan.Test.BusinessObject.Validation);
+                    OnDataChanged();
+                }
             }
             catch (Exception ex)
             {

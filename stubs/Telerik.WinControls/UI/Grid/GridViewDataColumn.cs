@@ -160,7 +160,7 @@ namespace Telerik.WinControls.UI
 
         protected internal override DataGridViewColumn CreateViewColumn()
         {
-            return new DataGridViewLinkColumn { TrackVisitedState = false };
+            return new DataGridViewLinkColumn();
         }
     }
 

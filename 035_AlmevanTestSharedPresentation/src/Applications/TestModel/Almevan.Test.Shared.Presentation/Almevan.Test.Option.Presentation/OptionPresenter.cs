@@ -245,17 +245,17 @@ namespace Almevan.Test.Shared.Presentation
                 {
                     switch ((TestElementType)e.Object)
                     {
-                        case TestElementType.Hl7_Receive:
+                        case TestElementType.OutboundHL7Task:
                             NetworkConnectionEditorPresenter NetworkConnectionEditorPresenter = _view.ShowNetworkConnectionEditor(_view.Config.DefaultOutboundNetworkConnectionId);
                             NetworkConnectionEditorPresenter.Closed += new EventHandler<NetworkConnectionEditorClosedEventArgs>(NetworkConnectionEditorPresenter_OutboundHL7_Closed);
                             break;
 
-                        case TestElementType.Hl7_Send:
+                        case TestElementType.InboundHL7Task:
                             NetworkConnectionEditorPresenter = _view.ShowNetworkConnectionEditor(_view.Config.DefaultInboundNetworkConnectionId);
                             NetworkConnectionEditorPresenter.Closed += new EventHandler<NetworkConnectionEditorClosedEventArgs>(NetworkConnectionEditorPresenter_InboundHL7_Closed);
                             break;
 
-                        case TestElementType.Ws_Request:
+                        case TestElementType.WebServiceTask:
                             NetworkConnectionEditorPresenter = _view.ShowNetworkConnectionEditor(_view.Config.DefaultWebServiceNetworkConnectionId);
                             NetworkConnectionEditorPresenter.Closed += new EventHandler<NetworkConnectionEditorClosedEventArgs>(NetworkConnectionEditorPresenter_WebService_Closed);
                             break;

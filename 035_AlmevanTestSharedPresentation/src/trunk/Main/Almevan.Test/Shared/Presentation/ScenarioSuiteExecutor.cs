@@ -218,6 +218,7 @@ namespace Almevan.Test.Shared.Presentation
             _running = false;
 
             NetworkUtil.RequestStop();
+            ProcessUtil.RequestStop();
             StopReceivers(clearReceivers: false);
         }
 
