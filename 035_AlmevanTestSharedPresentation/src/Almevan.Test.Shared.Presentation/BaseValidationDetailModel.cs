@@ -142,6 +142,12 @@ namespace Almevan.Test.Shared.Presentation
             }
         }
 
+        /// <summary>
+        /// The name of the XML specification of the task in the library (the library names documents of both kinds
+        /// alike).
+        /// </summary>
+        public string SpecificationNameXml => SpecificationName;
+
         public abstract ValidationType ValidationDetailType { get; set; }
 
         public abstract TestElementType TaskType { get; }

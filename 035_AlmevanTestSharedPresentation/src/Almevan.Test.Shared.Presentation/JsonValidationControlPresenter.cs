@@ -1,8 +1,11 @@
 using System;
 using System.ComponentModel;
+using System.Linq;
 using System.Resources;
 using Almevan.Shared;
+using Almevan.Shared.Json.UI.Presentation;
 using Almevan.Shared.UI.Presentation;
+using Almevan.Test.BusinessObject;
 
 namespace Almevan.Test.Shared.Presentation
 {
@@ -15,6 +18,8 @@ namespace Almevan.Test.Shared.Presentation
 
         private IJsonValidationControlView _view;
         private ResourceManager _resourceManager;
+        private JsonEvaluationControlPresenter _jsonEvaluationPresenter;
+        private JsonEvaluationCriteriaModel _criteria;
 
         #endregion
 
@@ -64,6 +69,37 @@ namespace Almevan.Test.Shared.Presentation
             try
             {
                 _view.ValidationDetail = data;
+                if (_jsonEvaluationPresenter == null)
+                {
+                    _jsonEvaluationPresenter = _view.ShowJsonEvaluationControl();
+                }
+
+                // The task's JSON path validations are the criteria of the grid.
+                _criteria = new JsonEvaluationCriteriaModel();
+                foreach (JsonPathValidation validation in data.JsonPathValidations)
+                {
+                    _criteria.Criteria.Add(new JsonEvaluationCriterionModel { Enabled = validation.Enabled, Path = validation.Path, IsType = validation.IsType, OperationType = validation.OperationType, ExpectedValue = validation.ExpectedValue });
+                }
+                _criteria.Criteria.ListChanged += Criteria_ListChanged;
+                _jsonEvaluationPresenter.DisplayCriteria(_criteria, data is ValidationExecutionDetailModel);
+            }
+            catch (Exception ex)
+            {
+                base.ManageException(ErrorType.Blocking, ex);
+            }
+        }
+
+        private void Criteria_ListChanged(object sender, ListChangedEventArgs e)
+        {
+            try
+            {
+                var model = _view.ValidationDetail as ValidationDefinitionDetailModel;
+                if (model != null && model.TaskDefinition != null && sender == _criteria.Criteria)
+                {
+                    model.TaskDefinition.Validations.RemoveAll(entry => entry is JsonPathValidation);
+                    model.TaskDefinition.Validations.AddRange(_criteria.Criteria.Select(entry => entry.ToCriterion().ToValidation()));
+                    OnDataChanged();
+                }
             }
             catch (Exception ex)
             {

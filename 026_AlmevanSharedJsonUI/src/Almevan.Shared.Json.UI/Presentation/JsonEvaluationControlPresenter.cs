@@ -60,6 +60,14 @@ namespace Almevan.Shared.Json.UI.Presentation
         }
 
         /// <summary>
+        /// Shows criteria in the grid.
+        /// </summary>
+        public void DisplayCriteria(JsonEvaluationCriteriaModel data, bool readOnly)
+        {
+            _criteriaPresenter.DisplayData(data, readOnly);
+        }
+
+        /// <summary>
         /// Evaluates the document with the enabled criteria, highlights the paths that fail and returns the results.
         /// </summary>
         public List<JsonEvaluationResult> Evaluate(JsonEvaluationOptions options)

@@ -49,7 +49,7 @@ namespace Almevan.Shared.Xml.UI.Presentation
                 : DisplayedMessages;
             int index = 0;
 
-            foreach (IMessage message in messages)
+            foreach (IMessage message in messages.Where(entry => entry != null))
             {
                 Message messageObject = message.GetMessageObject();
                 index++;

@@ -40,6 +40,7 @@ namespace Almevan.Shared.Xml.UI.Presentation
                     _view.AddDataFilter_Clicked += View_AddDataFilter_Clicked;
                     _view.DeleteDataFilter_Clicked += View_DeleteDataFilter_Clicked;
                     _view.DeleteAllDataFilters_Clicked += View_DeleteAllDataFilters_Clicked;
+                    _view.DataFilter = new DataFilterModel(null);
                 }
             }
             catch (Exception ex)
