@@ -32,7 +32,8 @@ namespace Almevan.Test.BusinessObject
         {
             return executionStatus == ExecutionStatus.ExecutionFailed ||
                    executionStatus == ExecutionStatus.ValidationFailed ||
-                   executionStatus == ExecutionStatus.Failed;
+                   executionStatus == ExecutionStatus.Failed ||
+                   executionStatus == ExecutionStatus.Stopped;
         }
 
         public static ExecutionStatus GetStatusDisplayPriority(ExecutionStatus currentStatus, ExecutionStatus newStatus)
