@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Linq;
 using Almevan.Shared;
 using Almevan.Shared.HL7.Specification;
 using Almevan.Shared.Xml;
@@ -63,16 +64,17 @@ namespace Almevan.Test.Shared.Presentation
         {
             get
             {
+                // One row per execution, numbered: the rows the execution tab's actions (Re Run, Save Execution, Convert) take.
                 switch (Element)
                 {
                     case ScenarioSuiteDefinition suite:
-                        return suite.ScenarioSuiteExecutions;
+                        return suite.ScenarioSuiteExecutions.Select((execution, index) => new ExecutionEntryModel(suite, execution, index + 1)).ToList();
                     case ScenarioDefinition scenario:
-                        return scenario.ScenarioExecutions;
+                        return scenario.ScenarioExecutions.Select((execution, index) => new ExecutionEntryModel(scenario, execution, index + 1)).ToList();
                     case ActionDefinition action:
-                        return action.ActionExecutions;
+                        return action.ActionExecutions.Select((execution, index) => new ExecutionEntryModel(action, execution, index + 1)).ToList();
                     case BaseTaskDefinition task:
-                        return task.TaskExecutions;
+                        return task.TaskExecutions.Select((execution, index) => new ExecutionEntryModel(task, execution, index + 1)).ToList();
                     default:
                         return null;
                 }

@@ -101,8 +101,8 @@ namespace Almevan.Test.Shared.Presentation
                         // Display the current task execution detail
                         switch (taskExecution.Type)
                         {
-                            case TestElementType.OutboundMessageTaskExecution:
-                            case TestElementType.InboundMessageTaskExecution:
+                            case TestElementType.OutboundHL7Task:
+                            case TestElementType.OutboundHL7FileTask:
                                 var message = executionEntry.ExecutionRequest;
                                 var specificationId = ((OutboundMessageTaskExecution)taskExecution).ConfigurationSpecificationId;
                                 if (executionEntry.UseXmlRequest == true)
@@ -114,11 +114,10 @@ namespace Almevan.Test.Shared.Presentation
                                     DisplayER7ExecutionRequest(message, specificationId);
                                 }
                                 break;
-                            case TestElementType.OutboundRequestTaskExecution:
-                            case TestElementType.InboundRequestTaskExecution:
-                            case TestElementType.OutboundCustomTaskExecution:
-                            case TestElementType.OutboundResponseTaskExecution:
-                            case TestElementType.InboundResponseTaskExecution:
+                            case TestElementType.SQLQueryTask:
+                            case TestElementType.CommandLineTask:
+                            case TestElementType.WebServiceTask:
+                            case TestElementType.ManualTask:
                                 var data = executionEntry.ExecutionRequest;
                                 DisplayBasicExecutionRequest(data);
                                 break;

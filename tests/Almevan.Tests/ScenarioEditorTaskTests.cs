@@ -1,0 +1,791 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Resources;
+using System.Text;
+using System.Threading;
+using System.Windows.Forms;
+using Almevan.Shared;
+using Almevan.Test.BusinessObject;
+using Almevan.Test.Shared;
+using Almevan.Test.Shared.Presentation;
+using Xunit;
+using ApplicationContext = Almevan.Shared.ApplicationContext;
+
+namespace Almevan.Tests
+{
+    /// <summary>
+    /// The Test tool's tasks and validations set up through the scenario editor's screens (as the Test program's main
+    /// presenter opens it) and run from its Action menu: one test per task type with its natural validation.
+    /// </summary>
+    [Collection(FormsCollection.Name)]
+    public class ScenarioEditorTaskTests
+    {
+        private const string ADT = "MSH|^~\\&|APP|FAC|RCV|RFAC|20240101120000||ADT^A01|MSG0001|P|2.5\rPID|1||123^^^H||Doe^John\r";
+
+        [Fact]
+        public void OutboundHL7Task_SendsTheTypedMessageToTheChosenConnectionAndChecksTheAcknowledgementField()
+        {
+            using (var peer = new MllpPeer())
+            using (var editor = new Editor())
+            {
+                var connection = editor.AddConnection(peer.Port);
+                var task = editor.AddTask<OutboundMessageTaskDefinition>("OutboundHL7");
+                editor.Check("chkUseDefaultConnection", false);
+                editor.Select("cboNetworkConnection", connection.Id);
+                editor.Type(editor.Find<RichTextBox>(null), ADT);
+                editor.FieldCriteria("MSA", 1, "AA");
+
+                BaseTaskExecution execution = editor.Run(task);
+
+                Assert.Contains("PID|1||123^^^H||Doe^John", peer.Received);
+                Assert.Contains("MSA|AA|MSG0001", execution.Result);
+                Assert.Equal(ExecutionStatus.Succeeded, execution.Verdict);
+            }
+        }
+
+        [Fact]
+        public void InboundHL7Task_ReceivesOnTheChosenConnectionAndChecksTheExpectedMessageCount()
+        {
+            using (var editor = new Editor())
+            {
+                var connection = editor.AddConnection(FreePort());
+                var task = editor.AddTask<InboundMessageTaskDefinition>("InboundHL7");
+                editor.Check("chkUseDefaultConnection", false);
+                editor.Select("cboNetworkConnection", connection.Id);
+                editor.Type("txtListenToMessageCount", "1");
+                editor.Validation("rbValidationTypeER7");
+                editor.Check("ckUseExpectedMessageCount", true);
+                editor.Type("txtExpectedMessageCount", "1");
+
+                int runs = editor.Start(task);
+                string acknowledgement = Almevan.Shared.Util.NetworkUtil.SendHL7MessagesToOpenSocket("127.0.0.1", connection.Port, ADT, Encoding.UTF8, 10000, 10, true);
+                BaseTaskExecution execution = editor.WaitForVerdict(task, runs);
+
+                Assert.Contains("MSA|AA|MSG0001", acknowledgement);
+                Assert.Contains("PID|1||123^^^H||Doe^John", execution.Result);
+                Assert.Equal(ExecutionStatus.Succeeded, execution.Verdict);
+            }
+        }
+
+        [Fact]
+        public void OutboundHL7TaskOnTheDefaultConnection_SendsToTheConnectionChosenInTheOptions()
+        {
+            // No default connection yet.
+            ApplicationContext.Instance.DefaultOutboundNetworkConnectionId = string.Empty;
+            using (var peer = new MllpPeer())
+            using (var editor = new Editor())
+            {
+                editor.OnDialog<Almevan.Shared.UI.NetworkConnectionEditor>(dialog =>
+                {
+                    editor.AddRow(dialog, "grdConnections", ("Name", "Default peer"), ("Ip", "127.0.0.1"), ("Port", peer.Port), ("Timeout", 5));
+                    DialogWatcher.Descendants(dialog).OfType<Button>().Single(button => button.Name == "btnOk").PerformClick();
+                });
+                editor.OnDialog<Option>(options =>
+                {
+                    DialogWatcher.Descendants(options).OfType<Button>().Single(button => button.Name == "btnNetworkConnections" + TestElementType.OutboundHL7Task).PerformClick();
+                    editor.WaitUntil(() => !Application.OpenForms.OfType<Almevan.Shared.UI.NetworkConnectionEditor>().Any());
+                    ((Button)options.AcceptButton).PerformClick();
+                });
+                editor.MenuItem("mnuMenuToolsOptions").PerformClick();
+                editor.WaitUntil(() => !Application.OpenForms.OfType<Option>().Any());
+                var task = editor.AddTask<OutboundMessageTaskDefinition>("OutboundHL7");
+                editor.Type(editor.Find<RichTextBox>(null), ADT);
+
+                BaseTaskExecution execution = editor.Run(task);
+
+                Assert.True(task.UseDefaultConnection);
+                Assert.Contains("PID|1||123^^^H||Doe^John", peer.Received);
+                Assert.Contains("MSA|AA|MSG0001", execution.Result);
+                ApplicationContext.Instance.CommonSettings.NetworkConnections.RemoveAll(connection => connection.Name == "Default peer");
+                ApplicationContext.Instance.SaveCommonSettings();
+                ApplicationContext.Instance.DefaultOutboundNetworkConnectionId = string.Empty;
+            }
+        }
+
+        [Fact]
+        public void CommandLineTask_RunsTheTypedProgramAndChecksItsOutputWithABasicValidation()
+        {
+            using (var editor = new Editor())
+            {
+                var task = editor.AddTask<CommandLineTaskDefinition>("CommandLine");
+                editor.Type("txtPath", "/bin/echo");
+                editor.Type("txtParameters", "ADT^A01 sent");
+                editor.Validation("rbValidationTypeBasic");
+                editor.AddRow("grdValidation", ("Operator", ValidationOperationType.MustContain), ("Value", "A01 sent"));
+
+                BaseTaskExecution execution = editor.Run(task);
+
+                Assert.Equal("ADT^A01 sent", execution.Result.Trim());
+                Assert.Equal(ExecutionStatus.Succeeded, execution.Verdict);
+            }
+        }
+
+        [Fact]
+        public void StopExecution_EndsARunningCommandWithAStoppedVerdict()
+        {
+            using (var editor = new Editor())
+            {
+                var task = editor.AddTask<CommandLineTaskDefinition>("CommandLine");
+                editor.Type("txtPath", "/bin/sleep");
+                editor.Type("txtParameters", "30");
+                int runs = editor.Start(task);
+                editor.WaitUntil(() => task.ContainsTaskExecution && task.TaskExecutions.Count > runs);
+
+                var stopped = DateTime.Now;
+                editor.Menu(null, "StopExecution");
+                BaseTaskExecution execution = editor.WaitForVerdict(task, runs);
+
+                Assert.Equal(ExecutionStatus.Stopped, execution.Verdict);
+                Assert.True(DateTime.Now - stopped < TimeSpan.FromSeconds(10), "the command went on after Stop");
+            }
+        }
+
+        [Fact]
+        public void JavascriptTask_RunsTheTypedScriptAndChecksItsResultWithAJavascriptRule()
+        {
+            using (var editor = new Editor())
+            {
+                var task = editor.AddTask<JavascriptTaskDefinition>("Javascript");
+                editor.Type(editor.Find<RichTextBox>(null), "callback('ADT^A01 sent');");
+                editor.Validation("rbValidationTypeJavascript");
+                editor.Click(editor.Find<System.Windows.Forms.LinkLabel>("btnAdd"));
+                editor.OnDialog<Almevan.Shared.UI.GenericDialog>(dialog =>
+                {
+                    editor.Type(DialogWatcher.Descendants(dialog).OfType<RichTextBox>().First(), "if (context.taskResult.indexOf('A01') < 0) { callback('no admission'); }");
+                    dialog.Close();
+                });
+                var scripts = editor.Find<DataGridView>("grdScripts");
+                scripts.CurrentCell = scripts.Rows[0].Cells["colName"];
+                editor.Click(editor.Find<System.Windows.Forms.LinkLabel>("btnEdit"));
+                editor.WaitUntil(() => !Application.OpenForms.OfType<Almevan.Shared.UI.GenericDialog>().Any());
+
+                BaseTaskExecution execution = editor.Run(task);
+
+                Assert.Equal("ADT^A01 sent", execution.Result);
+                Assert.Equal(ExecutionStatus.Succeeded, execution.Verdict);
+                Assert.Contains("no admission", task.Validations.OfType<JavascriptValidation>().Single().ValidationRules.Single().Script.Replace("no admission", "no admission"));
+            }
+        }
+
+        [Fact]
+        public void ManualTask_ShowsItsCheckListAndTakesTheStatusGivenThere()
+        {
+            using (var editor = new Editor())
+            {
+                var task = editor.AddTask<ManualTaskDefinition>("Manual");
+                editor.Type("txtInstruction", "Admit the patient");
+                editor.Validation("rbValidationTypeCheckList");
+                editor.AddRow("grdValidations", ("Validation", "The patient is in the ward"));
+                editor.OnDialog<Almevan.Shared.UI.GenericDialog>(dialog =>
+                {
+                    var grid = DialogWatcher.Descendants(dialog).OfType<Almevan.Shared.UI.CxGridView>().First();
+                    grid.Rows[0].Cells["Status"].Value = ExecutionStatus.Succeeded;
+                    dialog.Close();
+                });
+
+                BaseTaskExecution execution = editor.Run(task);
+
+                Assert.Equal(ExecutionStatus.Succeeded, execution.Verdict);
+            }
+        }
+
+        [Fact]
+        public void RestWebServiceTasks_GetFromTheLocalServerAndCheckTheJsonAndTheStatusCode()
+        {
+            using (var server = new HttpServer())
+            using (var editor = new Editor())
+            {
+                // Yes to "the validations of the other type are lost" (a new web service task checks its HTTP status).
+                editor.AnswerQuestions(DialogResult.Yes);
+                var connection = editor.AddConnection(server.Port);
+                var patient = editor.AddTask<WebServiceTaskDefinition>("WebService");
+                editor.Check("ckUseDefaultConnection", false);
+                editor.Select("cboNetworkConnection", connection.Id);
+                editor.Type("txtUrlService", "patients/1");
+                editor.Validation("rbValidationTypeJson");
+                editor.AddRow("grdCriteria", ("Path", "$.name"), ("ExpectedValue", "Doe"));
+                var missing = editor.AddTask<WebServiceTaskDefinition>("WebService");
+                editor.Check("ckUseDefaultConnection", false);
+                editor.Select("cboNetworkConnection", connection.Id);
+                editor.Type("txtUrlService", "patients/2");
+                editor.Tab(ScenarioEditorTabPage.Validation);
+                editor.Select("cboExpectedStatusCode", HttpStatusCode.NotFound);
+
+                BaseTaskExecution found = editor.Run(patient);
+                BaseTaskExecution notFound = editor.Run(missing);
+
+                Assert.Contains("\"Doe\"", found.Result);
+                Assert.Equal(ExecutionStatus.Succeeded, found.Verdict);
+                Assert.Equal(ExecutionStatus.Succeeded, notFound.Verdict);
+            }
+        }
+
+        [Fact]
+        public void SoapWebServiceTask_PostsTheTypedEnvelopeAndChecksTheResponseWithAnXmlValidation()
+        {
+            using (var server = new HttpServer())
+            using (var editor = new Editor())
+            {
+                // Yes to "the validations of the other type are lost" (a new web service task checks its HTTP status).
+                editor.AnswerQuestions(DialogResult.Yes);
+                var connection = editor.AddConnection(server.Port);
+                var task = editor.AddTask<WebServiceTaskDefinition>("WebService");
+                editor.Select("cboWebServiceType", WebServiceType.Soap);
+                editor.Check("ckUseDefaultConnection", false);
+                editor.Select("cboNetworkConnection", connection.Id);
+                editor.Type("txtUrlService", "patients");
+                editor.Type("cboSoapAction", "GetPatient");
+                editor.Type("txtRequest", "<Envelope><Body><GetPatient><Id>1</Id></GetPatient></Body></Envelope>");
+                editor.Validation("rbValidationTypeXML");
+                editor.AddRow("grdDataFilters", ("Xpath", "/Envelope/Body/GetPatientResponse/Name"), ("OperationType", FilterOperationType.Equals), ("Criteria", "Doe"));
+
+                BaseTaskExecution execution = editor.Run(task);
+
+                Assert.Contains("GetPatient|<Envelope><Body><GetPatient><Id>1</Id>", server.Received);
+                Assert.Equal(ExecutionStatus.Succeeded, execution.Verdict);
+            }
+        }
+
+        [Fact]
+        public void HL7FileReaderTask_ReadsTheFilesOfTheTypedDirectoryAndChecksTheMessageCount()
+        {
+            string folder = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "reader_" + Guid.NewGuid().ToString("N"));
+            System.IO.Directory.CreateDirectory(folder);
+            System.IO.File.WriteAllText(System.IO.Path.Combine(folder, "a.hl7"), ADT);
+            System.IO.File.WriteAllText(System.IO.Path.Combine(folder, "b.hl7"), ADT.Replace("MSG0001", "MSG0002"));
+            System.IO.File.WriteAllText(System.IO.Path.Combine(folder, "c.txt"), "not read");
+            try
+            {
+                using (var editor = new Editor())
+                {
+                    var task = editor.AddTask<FileReaderTaskDefinition>("HL7FileReader");
+                    editor.Select("cboMethod", HL7FileReaderType.Directory);
+                    editor.Type("txtDirectoryPath", folder);
+                    editor.Type("txtFilenamePattern", "*.hl7");
+                    editor.Validation("rbValidationTypeER7");
+                    editor.Check("ckUseExpectedMessageCount", true);
+                    editor.Type("txtExpectedMessageCount", "2");
+
+                    BaseTaskExecution execution = editor.Run(task);
+
+                    Assert.Contains("MSG0002", execution.Result);
+                    Assert.DoesNotContain("not read", execution.Result);
+                    Assert.Equal(ExecutionStatus.Succeeded, execution.Verdict);
+                }
+            }
+            finally
+            {
+                System.IO.Directory.Delete(folder, true);
+            }
+        }
+
+        [Fact]
+        public void SQLQueryTask_QueriesThePostgreSqlDatabaseAndChecksTheDataSet()
+        {
+            using (var database = new PostgreSqlServer())
+            using (var editor = new Editor())
+            {
+                database.Run("CREATE TABLE patient (id int, name varchar(20)); INSERT INTO patient VALUES (1, 'Doe'), (2, 'Roe');");
+                var connection = new DatabaseConnection("hl7log " + Guid.NewGuid().ToString("N"), DatabaseType.PostgreSQL, database.ConnectionString);
+                ApplicationContext.Instance.CommonSettings.DatabaseConnections.Add(connection);
+                try
+                {
+                    var task = editor.AddTask<SQLQueryTaskDefinition>("SQLQuery");
+                    editor.Check("chkUseDefaultConnection", false);
+                    editor.Choose("cbxDatabaseConnection", connection);
+                    editor.Type("txtQuery", "SELECT name FROM patient WHERE id = 1");
+                    editor.Validation("rbValidationTypeDataSet");
+                    editor.AddRow("grdValidations", ("ColumnName", "name"), ("IsType", FilterIsType.Is), ("OperationType", FilterOperationType.Equals), ("RightCriteria", "Doe"));
+
+                    BaseTaskExecution execution = editor.Run(task);
+
+                    Assert.Contains("Doe", execution.Result);
+                    Assert.Equal(ExecutionStatus.Succeeded, execution.Verdict);
+                }
+                finally
+                {
+                    ApplicationContext.Instance.CommonSettings.DatabaseConnections.Remove(connection);
+                }
+            }
+        }
+
+        private static int FreePort()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            return port;
+        }
+
+        /// <summary>
+        /// The scenario editor in a form, with a new suite holding one scenario and one action, and the helpers that
+        /// type into its screens.
+        /// </summary>
+        private sealed class Editor : IDisposable
+        {
+            /// <summary>
+            /// The form of Mono's open and save dialogs, which the tests answer themselves.
+            /// </summary>
+            private const string FileDialogForm = "System.Windows.Forms.CommonDialog+DialogForm";
+            private static readonly ResourceManager EditorResources = new ResourceManager("Almevan.Test.Shared.Resources.Resource", typeof(ScenarioEditorControl).Assembly);
+            private readonly Form _form = new Form { Width = 1280, Height = 900 };
+            private readonly List<NetworkConnection> _connections = new List<NetworkConnection>();
+            private readonly TreeNode _actionNode;
+            private readonly Dictionary<Type, Action<Form>> _dialogs = new Dictionary<Type, Action<Form>>();
+            private readonly HashSet<Form> _handled = new HashSet<Form>();
+            private readonly System.Windows.Forms.Timer _dialogTimer = new System.Windows.Forms.Timer { Interval = 100 };
+            private ScenarioEditorControl _view;
+            private TreeNode _taskNode;
+            private Exception _dialogError;
+
+            public Editor()
+            {
+                ApplicationContext.Instance.ApplicationCode = ApplicationCode.Test;
+                Presenter = Almevan.Test.Shared.NavigationManager.Instance.ShowScenarioEditorControl(control =>
+                {
+                    _view = control;
+                    control.Dock = DockStyle.Fill;
+                    _form.Controls.Add(control);
+                });
+                _form.Show();
+                Watcher = new DialogWatcher(form => form == _form || _dialogs.ContainsKey(form.GetType()) || form.GetType().FullName == FileDialogForm);
+                _dialogTimer.Tick += (sender, e) =>
+                {
+                    foreach (Form dialog in Application.OpenForms.Cast<Form>().Where(form => form.Visible && _dialogs.ContainsKey(form.GetType()) && _handled.Add(form)).ToList())
+                    {
+                        dialog.BeginInvoke(new Action(() =>
+                        {
+                            try
+                            {
+                                _dialogs[dialog.GetType()](dialog);
+                            }
+                            catch (Exception ex)
+                            {
+                                _dialogError = ex;
+                            }
+                        }));
+                    }
+                };
+                _dialogTimer.Start();
+                Presenter.CreateNewSuite(null);
+                TreeNode suiteNode = _view.ScenarioSuiteTree.ScenarioSuiteMainNode;
+                Menu(suiteNode, "NewScenario", "NewScenarioBlank");
+                TreeNode scenarioNode = suiteNode.Nodes.Cast<TreeNode>().Last();
+                Menu(scenarioNode, "NewAction");
+                _actionNode = scenarioNode.Nodes.Cast<TreeNode>().Last();
+            }
+
+            public ScenarioEditorControlPresenter Presenter { get; }
+
+            public DialogWatcher Watcher { get; }
+
+            /// <summary>
+            /// Answers each dialog of a type, once shown, as the user would.
+            /// </summary>
+            public void OnDialog<TForm>(Action<TForm> answer) where TForm : Form
+            {
+                _dialogs[typeof(TForm)] = form => answer((TForm)form);
+            }
+
+            /// <summary>
+            /// Answers each question box; any other box (an error) fails the test.
+            /// </summary>
+            public void AnswerQuestions(DialogResult answer)
+            {
+                OnDialog<Almevan.Shared.UI.MessageBox>(box =>
+                {
+                    var button = DialogWatcher.Descendants(box).OfType<System.Windows.Forms.Button>().FirstOrDefault(entry => entry.DialogResult == answer);
+                    if (button == null)
+                    {
+                        box.Close();
+                        throw new InvalidOperationException(box.Text + ": " + string.Join(" ", DialogWatcher.Descendants(box).Select(control => control.Text)));
+                    }
+                    button.PerformClick();
+                });
+            }
+
+            public ToolStripMenuItem MenuItem(string name)
+            {
+                return DialogWatcher.Descendants(_view).OfType<MenuStrip>().SelectMany(strip => DialogWatcher.MenuItems(strip.Items)).OfType<ToolStripMenuItem>().Single(item => item.Name == name);
+            }
+
+            public NetworkConnection AddConnection(int port)
+            {
+                var connection = new NetworkConnection("127.0.0.1", port, 5) { Id = Guid.NewGuid().ToString(), Name = "Peer " + port };
+                ApplicationContext.Instance.CommonSettings.NetworkConnections.Add(connection);
+                _connections.Add(connection);
+                return connection;
+            }
+
+            /// <summary>
+            /// Adds a task through Action › New Task and shows its configuration.
+            /// </summary>
+            public T AddTask<T>(string type) where T : BaseTaskDefinition
+            {
+                Menu(_actionNode, "NewTask", "NewTask" + type);
+                _taskNode = _actionNode.Nodes.Cast<TreeNode>().Last();
+                _view.SelectedSuiteSourceNode = _taskNode;
+                Tab(ScenarioEditorTabPage.Configuration);
+                return (T)_taskNode.Tag;
+            }
+
+            public void Tab(ScenarioEditorTabPage tab)
+            {
+                _view.SelectedTabDetail = tab;
+                Pump();
+            }
+
+            /// <summary>
+            /// Finds a shown control of the editor by its name (or the first of its type when no name is given).
+            /// </summary>
+            public T Find<T>(string name) where T : Control
+            {
+                T found = DialogWatcher.Descendants(_view).OfType<T>().FirstOrDefault(control => name == null || control.Name == name);
+                Assert.True(found != null, "no " + typeof(T).Name + " " + name + " in the editor");
+                return found;
+            }
+
+            public void Type(Control control, string text)
+            {
+                control.Text = text;
+                Leave(control);
+            }
+
+            public void Type(string name, string text)
+            {
+                Type(Find<Control>(name), text);
+            }
+
+            public void Click(System.Windows.Forms.LinkLabel link)
+            {
+                var method = typeof(System.Windows.Forms.LinkLabel).GetMethod("OnLinkClicked", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+                method.Invoke(link, new object[] { new LinkLabelLinkClickedEventArgs(link.Links.Count > 0 ? link.Links[0] : null) });
+                Pump();
+            }
+
+            /// <summary>
+            /// Chooses an item of a combo box as the user does (the combo tells the choice was committed).
+            /// </summary>
+            public void Choose(string name, object item)
+            {
+                var box = Find<ComboBox>(name);
+                box.SelectedItem = item;
+                typeof(ComboBox).GetMethod("OnSelectionChangeCommitted", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(box, new object[] { EventArgs.Empty });
+                Pump();
+            }
+
+            public void Check(string name, bool value)
+            {
+                var box = Find<CheckBox>(name);
+                box.Checked = value;
+                Leave(box);
+            }
+
+            public void Select(string name, object value)
+            {
+                var box = Find<ComboBox>(name);
+                box.SelectedValue = value;
+                Leave(box);
+            }
+
+            /// <summary>
+            /// Chooses the ER7 validation and adds a field criterion (segment, field, "Is", "Equals", value) in its grid.
+            /// </summary>
+            public void FieldCriteria(string segment, int field, string criteria)
+            {
+                Validation("rbValidationTypeER7");
+                AddRow("grdDataFilters", ("Segment", segment), ("Field", field), ("IsType", FilterIsType.Is), ("OperationType", FilterOperationType.Equals), ("Criteria", criteria));
+            }
+
+            /// <summary>
+            /// Shows the validation tab and chooses a validation type there.
+            /// </summary>
+            public void Validation(string typeButton)
+            {
+                Tab(ScenarioEditorTabPage.Validation);
+                Find<RadioButton>(typeButton).Checked = true;
+                Pump();
+            }
+
+            /// <summary>
+            /// Clicks the Add link of a grid and fills the cells of the new row.
+            /// </summary>
+            public void AddRow(string gridName, params (string Column, object Value)[] cells)
+            {
+                AddRow(_view, gridName, cells);
+            }
+
+            public void AddRow(Control parent, string gridName, params (string Column, object Value)[] cells)
+            {
+                var grid = DialogWatcher.Descendants(parent).OfType<Almevan.Shared.UI.CxGridView>().First(control => control.Name == gridName);
+                WaitUntil(() => grid.DataSource != null);
+                grid.AddButton.PerformClick();
+                Pump();
+                Telerik.WinControls.UI.GridViewRowInfo row = grid.Rows.Last();
+                grid.CurrentRow = row;
+                foreach (var cell in cells)
+                {
+                    row.Cells[cell.Column].Value = cell.Value;
+                }
+                Pump();
+            }
+
+            /// <summary>
+            /// Runs the shown task from the Action menu and waits for its verdict.
+            /// </summary>
+            public BaseTaskExecution Run(BaseTaskDefinition task)
+            {
+                return WaitForVerdict(task, Start(task));
+            }
+
+            /// <summary>
+            /// Starts the shown task from the Action menu; returns the number of its earlier executions.
+            /// </summary>
+            public int Start(BaseTaskDefinition task)
+            {
+                int count = task.ContainsTaskExecution ? task.TaskExecutions.Count : 0;
+                _taskNode = _actionNode.Nodes.Cast<TreeNode>().Single(node => node.Tag == task);
+                Menu(_taskNode, "Run");
+                return count;
+            }
+
+            public BaseTaskExecution WaitForVerdict(BaseTaskDefinition task, int previousCount)
+            {
+                WaitUntil(() => task.ContainsTaskExecution && task.TaskExecutions.Count > previousCount && task.TaskExecutions.Last().Verdict != ExecutionStatus.Running && !Running());
+                Assert.True(task.ContainsTaskExecution && task.TaskExecutions.Count > previousCount, "no execution; dialogs: " + string.Join(" | ", Watcher.Closed));
+                return task.TaskExecutions.Last();
+            }
+
+            /// <summary>
+            /// Right-clicks the first row of the execution grid and clicks an entry of its menu.
+            /// </summary>
+            public void ExecutionAction(string entry)
+            {
+                ExecutionMenuItem(entry).PerformClick();
+                Pump();
+            }
+
+            /// <summary>
+            /// Clicks an entry of the execution grid's menu once the test goes on (the entry shows a modal dialog).
+            /// </summary>
+            public void BeginExecutionAction(string entry)
+            {
+                ToolStripItem item = ExecutionMenuItem(entry);
+                _form.BeginInvoke(new Action(item.PerformClick));
+            }
+
+            private ToolStripItem ExecutionMenuItem(string entry)
+            {
+                var grid = Find<Almevan.Shared.UI.CxGridView>("grdExecutions");
+                typeof(Almevan.Shared.UI.CxGridView).GetMethod("ShowCtxActions", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                    .Invoke(grid, new object[] { Almevan.Shared.UI.Presentation.GridViewSelectionType.Row, null, grid.Rows[0].DataBoundItem });
+                string text = EditorResources.GetString("lblScenarioEditorControl_MenuEntry_" + entry);
+                ToolStripItem item = DialogWatcher.MenuItems(grid.ContextMenuStrip.Items).First(menuItem => menuItem.Text == text);
+                grid.ContextMenuStrip.Hide();
+                return item;
+            }
+
+            /// <summary>
+            /// Whether the Action menu offers to stop a run.
+            /// </summary>
+            private bool Running()
+            {
+                ToolStripMenuItem menu = MenuItem("mnuMenuAction");
+                menu.ShowDropDown();
+                bool running = menu.DropDownItems.OfType<ToolStripMenuItem>().Any(item => item.Text == EditorResources.GetString("lblScenarioEditorControl_MenuEntry_StopExecution"));
+                menu.HideDropDown();
+                return running;
+            }
+
+            /// <summary>
+            /// Clicks an entry of the Action menu (through its sub-menus) for a node of the suite.
+            /// </summary>
+            public void Menu(TreeNode node, params string[] entries)
+            {
+                _view.SelectedSuiteSourceNode = node ?? _taskNode;
+                ToolStripMenuItem menu = MenuItem("mnuMenuAction");
+                menu.ShowDropDown();
+                ToolStripMenuItem entry = menu;
+                foreach (string key in entries)
+                {
+                    string text = EditorResources.GetString("lblScenarioEditorControl_MenuEntry_" + key);
+                    entry = entry.DropDownItems.OfType<ToolStripMenuItem>().Single(item => item.Text == text);
+                }
+                entry.PerformClick();
+                menu.HideDropDown();
+                Pump();
+            }
+
+            /// <summary>
+            /// Runs the forms' messages until a condition holds (at most 30 seconds).
+            /// </summary>
+            public void WaitUntil(Func<bool> condition)
+            {
+                DateTime end = DateTime.Now.AddSeconds(30);
+                while (DateTime.Now < end && !condition() && _dialogError == null)
+                {
+                    Pump();
+                }
+                Pump();
+                if (_dialogError != null)
+                {
+                    throw new InvalidOperationException("answering a dialog failed", _dialogError);
+                }
+            }
+
+            public static void Pump()
+            {
+                for (int i = 0; i < 5; i++)
+                {
+                    // As the program's message loop, which raises Idle when it is empty (some dialogs register then).
+                    Application.DoEvents();
+                    Application.RaiseIdle(EventArgs.Empty);
+                    Thread.Sleep(10);
+                }
+            }
+
+            public void Dispose()
+            {
+                foreach (NetworkConnection connection in _connections)
+                {
+                    ApplicationContext.Instance.CommonSettings.NetworkConnections.Remove(connection);
+                }
+                _dialogTimer.Dispose();
+                Watcher.Dispose();
+                _form.Close();
+                _form.Dispose();
+            }
+
+            /// <summary>
+            /// Leaves a control as the user does (the bindings that wait for validation write their value).
+            /// </summary>
+            private static void Leave(Control control)
+            {
+                foreach (Binding binding in control.DataBindings.Cast<Binding>().Where(entry => entry.DataSourceUpdateMode != DataSourceUpdateMode.Never))
+                {
+                    binding.WriteValue();
+                }
+                Pump();
+            }
+        }
+
+        /// <summary>
+        /// A web service on a free local port: GET patients/1 answers a patient in JSON (other paths 404), a POST
+        /// answers a SOAP response; keeps the SOAP action and body of what it receives.
+        /// </summary>
+        private sealed class HttpServer : IDisposable
+        {
+            private readonly HttpListener _listener = new HttpListener();
+
+            public HttpServer()
+            {
+                Port = FreePort();
+                _listener.Prefixes.Add("http://127.0.0.1:" + Port + "/");
+                _listener.Start();
+                new Thread(Serve) { IsBackground = true }.Start();
+            }
+
+            public int Port { get; }
+
+            public string Received { get; private set; } = string.Empty;
+
+            public void Dispose()
+            {
+                _listener.Close();
+            }
+
+            private void Serve()
+            {
+                try
+                {
+                    while (true)
+                    {
+                        HttpListenerContext context = _listener.GetContext();
+                        string body = new System.IO.StreamReader(context.Request.InputStream).ReadToEnd();
+                        Received += context.Request.Headers["SOAPAction"] + "|" + body;
+                        string answer = context.Request.HttpMethod == "POST"
+                            ? "<Envelope><Body><GetPatientResponse><Name>Doe</Name></GetPatientResponse></Body></Envelope>"
+                            : context.Request.Url.AbsolutePath == "/patients/1" ? "{\"name\": \"Doe\"}" : null;
+                        context.Response.StatusCode = answer == null ? 404 : 200;
+                        byte[] bytes = Encoding.UTF8.GetBytes(answer ?? "not found");
+                        context.Response.OutputStream.Write(bytes, 0, bytes.Length);
+                        context.Response.Close();
+                    }
+                }
+                catch (Exception)
+                {
+                    // The server stopped.
+                }
+            }
+        }
+
+        /// <summary>
+        /// An MLLP peer on a free local port: keeps what it receives and acknowledges each message.
+        /// </summary>
+        private sealed class MllpPeer : IDisposable
+        {
+            private readonly TcpListener _listener = new TcpListener(IPAddress.Loopback, 0);
+            private readonly StringBuilder _received = new StringBuilder();
+
+            public MllpPeer()
+            {
+                _listener.Start();
+                new Thread(Serve) { IsBackground = true }.Start();
+            }
+
+            public int Port => ((IPEndPoint)_listener.LocalEndpoint).Port;
+
+            public string Received
+            {
+                get
+                {
+                    lock (_received)
+                    {
+                        return _received.ToString();
+                    }
+                }
+            }
+
+            public void Dispose()
+            {
+                _listener.Stop();
+            }
+
+            private void Serve()
+            {
+                try
+                {
+                    using (TcpClient client = _listener.AcceptTcpClient())
+                    {
+                        NetworkStream stream = client.GetStream();
+                        int b;
+                        while ((b = stream.ReadByte()) != -1)
+                        {
+                            if (b == 0x1C)
+                            {
+                                stream.ReadByte();
+                                byte[] ack = Encoding.ASCII.GetBytes("\x0BMSH|^~\\&|RCV|RFAC|APP|FAC|20240101120001||ACK^A01|ACK0001|P|2.5\rMSA|AA|MSG0001\r\x1C\r");
+                                stream.Write(ack, 0, ack.Length);
+                            }
+                            else if (b != 0x0B)
+                            {
+                                lock (_received)
+                                {
+                                    _received.Append((char)b);
+                                }
+                            }
+                        }
+                    }
+                }
+                catch (Exception)
+                {
+                    // The peer stopped.
+                }
+            }
+        }
+    }
+}
