@@ -312,6 +312,52 @@ namespace Almevan.Tests
             }
         }
 
+        [Fact]
+        public void ExecutionTab_ReRunsAnExecutionAndSavesItAsASuite()
+        {
+            string folder = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "executions_" + Guid.NewGuid().ToString("N"));
+            System.IO.Directory.CreateDirectory(folder);
+            try
+            {
+                using (var editor = new Editor())
+                {
+                    var task = editor.AddTask<CommandLineTaskDefinition>("CommandLine");
+                    editor.Type("txtPath", "/bin/echo");
+                    editor.Type("txtParameters", "ADT^A01 sent");
+                    editor.Run(task);
+                    editor.Tab(ScenarioEditorTabPage.Execution);
+
+                    editor.ExecutionAction("ReRunExecution");
+                    BaseTaskExecution rerun = editor.WaitForVerdict(task, 1);
+                    editor.Tab(ScenarioEditorTabPage.Configuration);
+                    editor.Tab(ScenarioEditorTabPage.Execution);
+                    string path = System.IO.Path.Combine(folder, "execution.cxs");
+                    // The save dialog runs a message loop of its own: it is answered from a timer. Mono's opens in the
+                    // current folder (a folder typed in it is taken as the file's name): the name alone is typed there.
+                    int ticks = 10;
+                    string current = Environment.CurrentDirectory;
+                    using (var timer = new System.Windows.Forms.Timer { Interval = 200 })
+                    {
+                        Environment.CurrentDirectory = folder;
+                        timer.Tick += (sender, e) => DocumentLibraryTests.AnswerOpenDialog(path, ref ticks);
+                        timer.Start();
+                        editor.ExecutionAction("SaveExecution");
+                        Environment.CurrentDirectory = current;
+                    }
+
+                    Assert.Equal(2, task.TaskExecutions.Count);
+                    Assert.Equal("ADT^A01 sent", rerun.Result.Trim());
+                    var saved = Almevan.Test.BusinessObject.Util.ScenarioSuiteUtil.LoadScenarioSuite(System.IO.Directory.GetFiles(folder).Single());
+                    var savedTask = (CommandLineTaskDefinition)saved.Scenarios.Single().Actions.Single().Tasks.Single();
+                    Assert.Equal("/bin/echo", savedTask.FilePath);
+                }
+            }
+            finally
+            {
+                System.IO.Directory.Delete(folder, true);
+            }
+        }
+
         private static int FreePort()
         {
             var listener = new TcpListener(IPAddress.Loopback, 0);
@@ -567,15 +613,6 @@ namespace Almevan.Tests
             {
                 ExecutionMenuItem(entry).PerformClick();
                 Pump();
-            }
-
-            /// <summary>
-            /// Clicks an entry of the execution grid's menu once the test goes on (the entry shows a modal dialog).
-            /// </summary>
-            public void BeginExecutionAction(string entry)
-            {
-                ToolStripItem item = ExecutionMenuItem(entry);
-                _form.BeginInvoke(new Action(item.PerformClick));
             }
 
             private ToolStripItem ExecutionMenuItem(string entry)
