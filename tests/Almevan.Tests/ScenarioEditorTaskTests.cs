@@ -358,6 +358,43 @@ namespace Almevan.Tests
             }
         }
 
+        [Fact]
+        public void FileOpen_ShowsTheSuiteChosenInTheOpenDialog()
+        {
+            string folder = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "suites_" + Guid.NewGuid().ToString("N"));
+            System.IO.Directory.CreateDirectory(folder);
+            string path = System.IO.Path.Combine(folder, "admissions.cxs");
+            Almevan.Test.BusinessObject.Util.ScenarioSuiteUtil.SaveScenarioSuite(path, new ScenarioSuiteDefinition { Name = "Admissions" });
+            try
+            {
+                using (var editor = new Editor())
+                {
+                    // No to saving the new suite first; an error box fails the test.
+                    editor.AnswerQuestions(DialogResult.No);
+                    editor.AddTask<CommandLineTaskDefinition>("CommandLine");
+                    editor.Tab(ScenarioEditorTabPage.Execution);
+                    int ticks = 10;
+                    string current = Environment.CurrentDirectory;
+                    using (var timer = new System.Windows.Forms.Timer { Interval = 200 })
+                    {
+                        Environment.CurrentDirectory = folder;
+                        timer.Tick += (sender, e) => DocumentLibraryTests.AnswerOpenDialog(path, ref ticks);
+                        timer.Start();
+                        editor.MenuItem("mnuMenuFileOpen").PerformClick();
+                        Environment.CurrentDirectory = current;
+                    }
+                    editor.WaitUntil(() => editor.View.ScenarioSuiteTree.ScenarioSuiteMainNode?.Tag is ScenarioSuiteDefinition suite && suite.Name == "Admissions");
+
+                    Assert.Equal("Admissions", ((ScenarioSuiteDefinition)editor.View.ScenarioSuiteTree.ScenarioSuiteMainNode.Tag).Name);
+                    Assert.Empty(editor.Watcher.Closed);
+                }
+            }
+            finally
+            {
+                System.IO.Directory.Delete(folder, true);
+            }
+        }
+
         private static int FreePort()
         {
             var listener = new TcpListener(IPAddress.Loopback, 0);
@@ -426,6 +463,8 @@ namespace Almevan.Tests
             }
 
             public ScenarioEditorControlPresenter Presenter { get; }
+
+            public ScenarioEditorControl View => _view;
 
             public DialogWatcher Watcher { get; }
 
