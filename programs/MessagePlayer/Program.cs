@@ -12,7 +12,7 @@ namespace Almevan.MessagePlayer
     {
         #region Main() - Work Action
         /// <summary>
-        /// The main entry point for the application: Almevan.MessagePlayer.exe [player file].
+        /// The main entry point for the application: HL7MessagePlayer.exe [player file] (the name Pinpoint starts it by).
         /// </summary>
         [STAThread]
         static void Main(string[] args)

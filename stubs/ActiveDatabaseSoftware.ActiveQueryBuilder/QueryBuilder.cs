@@ -73,6 +73,11 @@ namespace ActiveDatabaseSoftware.ActiveQueryBuilder
 
             set
             {
+                if ((value ?? string.Empty) == this._sql)
+                {
+                    return;
+                }
+
                 this._sql = value ?? string.Empty;
                 this._sqlText.Text = this._sql;
                 this.SQLUpdated?.Invoke(this, EventArgs.Empty);
