@@ -313,6 +313,46 @@ namespace Almevan.Tests
         }
 
         [Fact]
+        public void SQLQueryTask_QueryBuilderRunsTheTypedQueryAndGivesItToTheTask()
+        {
+            using (var database = new PostgreSqlServer())
+            using (var editor = new Editor())
+            {
+                database.Run("CREATE TABLE patient (id int, name varchar(20)); INSERT INTO patient VALUES (1, 'Doe');");
+                var connection = new DatabaseConnection("hl7log " + Guid.NewGuid().ToString("N"), DatabaseType.PostgreSQL, database.ConnectionString);
+                ApplicationContext.Instance.CommonSettings.DatabaseConnections.Add(connection);
+                try
+                {
+                    var task = editor.AddTask<SQLQueryTaskDefinition>("SQLQuery");
+                    editor.Check("chkUseDefaultConnection", false);
+                    editor.Choose("cbxDatabaseConnection", connection);
+                    editor.OnDialog<Almevan.Shared.UI.QueryBuilder>(form => { });
+                    editor.Click(editor.Find<System.Windows.Forms.LinkLabel>("btnOpenQueryBuilder"));
+                    editor.WaitUntil(() => Application.OpenForms.OfType<Almevan.Shared.UI.QueryBuilder>().Any(form => form.Visible));
+                    var builder = Application.OpenForms.OfType<Almevan.Shared.UI.QueryBuilder>().Single();
+                    for (int i = 0; i < 20; i++)
+                    {
+                        Editor.Pump();
+                    }
+                    builder.txtSqlQuery.Text = "SELECT name FROM patient";
+                    builder.ValidateChildren();
+                    DialogWatcher.Descendants(builder).OfType<Button>().Single(button => button.Name == "btnExecute").PerformClick();
+                    editor.WaitUntil(() => DialogWatcher.Descendants(builder).OfType<Almevan.Shared.UI.CxGridView>().Any(grid => grid.Rows.Count > 0));
+                    Assert.Equal("Doe", DialogWatcher.Descendants(builder).OfType<Almevan.Shared.UI.CxGridView>().Single(grid => grid.Rows.Count > 0).Rows[0].Cells["name"].Value);
+                    DialogWatcher.Descendants(builder).OfType<Button>().Single(button => button.Name == "btnOk").PerformClick();
+                    editor.WaitUntil(() => !Application.OpenForms.OfType<Almevan.Shared.UI.QueryBuilder>().Any());
+
+                    Assert.Equal("SELECT name FROM patient", task.SQLQuery);
+                    Assert.Empty(editor.Watcher.Closed);
+                }
+                finally
+                {
+                    ApplicationContext.Instance.CommonSettings.DatabaseConnections.Remove(connection);
+                }
+            }
+        }
+
+        [Fact]
         public void ExecutionTab_ReRunsAnExecutionAndSavesItAsASuite()
         {
             string folder = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "executions_" + Guid.NewGuid().ToString("N"));
@@ -332,18 +372,7 @@ namespace Almevan.Tests
                     editor.Tab(ScenarioEditorTabPage.Configuration);
                     editor.Tab(ScenarioEditorTabPage.Execution);
                     string path = System.IO.Path.Combine(folder, "execution.cxs");
-                    // The save dialog runs a message loop of its own: it is answered from a timer. Mono's opens in the
-                    // current folder (a folder typed in it is taken as the file's name): the name alone is typed there.
-                    int ticks = 10;
-                    string current = Environment.CurrentDirectory;
-                    using (var timer = new System.Windows.Forms.Timer { Interval = 200 })
-                    {
-                        Environment.CurrentDirectory = folder;
-                        timer.Tick += (sender, e) => DocumentLibraryTests.AnswerOpenDialog(path, ref ticks);
-                        timer.Start();
-                        editor.ExecutionAction("SaveExecution");
-                        Environment.CurrentDirectory = current;
-                    }
+                    editor.AnswerFileDialog(path, () => editor.ExecutionAction("SaveExecution"));
 
                     Assert.Equal(2, task.TaskExecutions.Count);
                     Assert.Equal("ADT^A01 sent", rerun.Result.Trim());
@@ -373,16 +402,7 @@ namespace Almevan.Tests
                     editor.AnswerQuestions(DialogResult.No);
                     editor.AddTask<CommandLineTaskDefinition>("CommandLine");
                     editor.Tab(ScenarioEditorTabPage.Execution);
-                    int ticks = 10;
-                    string current = Environment.CurrentDirectory;
-                    using (var timer = new System.Windows.Forms.Timer { Interval = 200 })
-                    {
-                        Environment.CurrentDirectory = folder;
-                        timer.Tick += (sender, e) => DocumentLibraryTests.AnswerOpenDialog(path, ref ticks);
-                        timer.Start();
-                        editor.MenuItem("mnuMenuFileOpen").PerformClick();
-                        Environment.CurrentDirectory = current;
-                    }
+                    editor.AnswerFileDialog(path, () => editor.MenuItem("mnuMenuFileOpen").PerformClick());
                     editor.WaitUntil(() => editor.View.ScenarioSuiteTree.ScenarioSuiteMainNode?.Tag is ScenarioSuiteDefinition suite && suite.Name == "Admissions");
 
                     Assert.Equal("Admissions", ((ScenarioSuiteDefinition)editor.View.ScenarioSuiteTree.ScenarioSuiteMainNode.Tag).Name);
@@ -496,6 +516,24 @@ namespace Almevan.Tests
             public ToolStripMenuItem MenuItem(string name)
             {
                 return DialogWatcher.Descendants(_view).OfType<MenuStrip>().SelectMany(strip => DialogWatcher.MenuItems(strip.Items)).OfType<ToolStripMenuItem>().Single(item => item.Name == name);
+            }
+
+            /// <summary>
+            /// Does what shows an open or save dialog and answers it with a file: the dialog runs a message loop of its
+            /// own, so it is answered from a timer. Mono's opens in the folder it showed last (a folder typed in its save
+            /// dialog is taken as the file's name): that is the file's folder, where the name alone is typed.
+            /// </summary>
+            public void AnswerFileDialog(string path, Action showDialog)
+            {
+                typeof(Form).Assembly.GetType("System.Windows.Forms.MWFConfig").GetMethod("SetValue", System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static)
+                    .Invoke(null, new object[] { "FileDialog", "LastFolder", System.IO.Path.GetDirectoryName(path) });
+                int ticks = 10;
+                using (var timer = new System.Windows.Forms.Timer { Interval = 200 })
+                {
+                    timer.Tick += (sender, e) => DocumentLibraryTests.AnswerOpenDialog(path, ref ticks);
+                    timer.Start();
+                    showDialog();
+                }
             }
 
             public NetworkConnection AddConnection(int port)
