@@ -372,7 +372,7 @@ namespace Almevan.Shared.UI
                 chkRequireSSL.DataBindings.Add("Checked", _selectedDatabaseConnection, "RequireSSL", false, DataSourceUpdateMode.OnPropertyChanged);
 
                 txtName.DataBindings.Add("ReadOnly", _selectedDatabaseConnection.IsReadOnly, null, false, DataSourceUpdateMode.OnPropertyChanged);
-                cboDatabaseType.DataBindings.Add("Enabled", !_selectedDatabaseConnection.IsReadOnly, null, false, DataSourceUpdateMode.OnPropertyChanged);
+                cboDatabaseType.DataBindings.Add("Enabled", !_selectedDatabaseConnection.IsReadOnly, null, false, DataSourceUpdateMode.Never);
                 txtDataSource.DataBindings.Add("ReadOnly", _selectedDatabaseConnection.IsReadOnly, null, false, DataSourceUpdateMode.OnPropertyChanged);
                 txtUserId.DataBindings.Add("ReadOnly", _selectedDatabaseConnection.IsReadOnly, null, false, DataSourceUpdateMode.OnPropertyChanged);
                 txtPassword.DataBindings.Add("ReadOnly", _selectedDatabaseConnection.IsReadOnly, null, false, DataSourceUpdateMode.OnPropertyChanged);
