@@ -353,6 +353,45 @@ namespace Almevan.Tests
         }
 
         [Fact]
+        public void SQLQueryTask_DatabaseConnectionEditorTellsAWrongPasswordAndStaysEnabled()
+        {
+            using (var database = new PostgreSqlServer())
+            using (var editor = new Editor())
+            {
+                var connection = new DatabaseConnection("hl7log " + Guid.NewGuid().ToString("N"), DatabaseType.PostgreSQL, database.ConnectionString.Replace("Password=almevan", "Password=wrong"));
+                ApplicationContext.Instance.CommonSettings.DatabaseConnections.Add(connection);
+                try
+                {
+                    editor.AddTask<SQLQueryTaskDefinition>("SQLQuery");
+                    editor.Check("chkUseDefaultConnection", false);
+                    editor.Choose("cbxDatabaseConnection", connection);
+                    string shown = null;
+                    editor.OnDialog<Almevan.Shared.UI.DatabaseConnectionEditor>(form => { });
+                    editor.OnDialog<Almevan.Shared.UI.MessageBox>(box =>
+                    {
+                        shown = string.Join(" ", DialogWatcher.Descendants(box).Select(control => control.Text));
+                        box.Close();
+                    });
+                    typeof(Control).GetMethod("OnClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(editor.Find<Control>("btnEditDatabaseConnection"), new object[] { EventArgs.Empty });
+                    editor.WaitUntil(() => Application.OpenForms.OfType<Almevan.Shared.UI.DatabaseConnectionEditor>().Any(form => form.Visible));
+                    var dialog = Application.OpenForms.OfType<Almevan.Shared.UI.DatabaseConnectionEditor>().Single();
+                    editor.WaitUntil(() => dialog.SelectedDatabaseConnection != null);
+
+                    DialogWatcher.Descendants(dialog).OfType<Button>().Single(button => button.Name == "btnTestConnection").PerformClick();
+                    editor.WaitUntil(() => shown != null && dialog.Enabled);
+
+                    Assert.Contains("password", shown);
+                    Assert.True(dialog.Enabled, "the editor stayed disabled");
+                    dialog.Close();
+                }
+                finally
+                {
+                    ApplicationContext.Instance.CommonSettings.DatabaseConnections.Remove(connection);
+                }
+            }
+        }
+
+        [Fact]
         public void ExecutionTab_ReRunsAnExecutionAndSavesItAsASuite()
         {
             string folder = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "executions_" + Guid.NewGuid().ToString("N"));
