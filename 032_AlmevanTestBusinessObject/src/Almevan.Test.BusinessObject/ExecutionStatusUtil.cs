@@ -33,9 +33,7 @@ namespace Almevan.Test.BusinessObject
             return executionStatus == ExecutionStatus.ExecutionFailed ||
                    executionStatus == ExecutionStatus.ValidationFailed ||
                    executionStatus == ExecutionStatus.Failed ||
-                   executionStatus == ExecutionStatus.Stopped ||
-                   executionStatus == ExecutionStatus.Error ||
-                   executionStatus == ExecutionStatus.SystemError;
+                   executionStatus == ExecutionStatus.Stopped;
         }
 
         public static ExecutionStatus GetStatusDisplayPriority(ExecutionStatus currentStatus, ExecutionStatus newStatus)
