@@ -39,8 +39,8 @@ namespace Almevan.Tests
         {
             using (var engine = new Engine("Mirth Connect"))
             {
-                Assert.Equal(new[] { "1", "2", "3" }, ReadMessages(engine, selector => TickChannel(selector, "ADT in"), new DateTime(2024, 1, 1)));
-                Assert.Empty(ReadMessages(engine, selector => TickChannel(selector, "ADT in"), new DateTime(2023, 1, 1)));
+                Assert.Equal(new[] { "1", "2", "3" }, ReadMessages(engine.DataAccessConnection, selector => TickChannel(selector, "ADT in"), new DateTime(2024, 1, 1)));
+                Assert.Empty(ReadMessages(engine.DataAccessConnection, selector => TickChannel(selector, "ADT in"), new DateTime(2023, 1, 1)));
             }
         }
 
@@ -49,8 +49,8 @@ namespace Almevan.Tests
         {
             using (var engine = new Engine("Mirth Connect 3"))
             {
-                Assert.Equal(new[] { "1", "2", "3" }, ReadMessages(engine, selector => PickChannel(selector, "ADT in"), new DateTime(2024, 1, 1)));
-                Assert.Empty(ReadMessages(engine, selector => PickChannel(selector, "ADT in"), new DateTime(2023, 1, 1)));
+                Assert.Equal(new[] { "1", "2", "3" }, ReadMessages(engine.DataAccessConnection, selector => PickChannel(selector, "ADT in"), new DateTime(2024, 1, 1)));
+                Assert.Empty(ReadMessages(engine.DataAccessConnection, selector => PickChannel(selector, "ADT in"), new DateTime(2023, 1, 1)));
             }
         }
 
@@ -59,7 +59,7 @@ namespace Almevan.Tests
         {
             using (var engine = new Engine("Mirth Connect"))
             {
-                AssertImportedDiagram(ImportDiagram(engine));
+                AssertImportedDiagram(ImportDiagram(engine.DataAccessConnection));
             }
         }
 
@@ -68,7 +68,7 @@ namespace Almevan.Tests
         {
             using (var engine = new Engine("Mirth Connect 3"))
             {
-                AssertImportedDiagram(ImportDiagram(engine));
+                AssertImportedDiagram(ImportDiagram(engine.DataAccessConnection));
             }
         }
 
@@ -77,7 +77,7 @@ namespace Almevan.Tests
         {
             using (var engine = new Engine("Mirth Connect"))
             {
-                NetworkConnectionModel connection = ImportNetworkConnection(engine, "ADT in");
+                NetworkConnectionModel connection = ImportNetworkConnection(engine.DataAccessConnection, new[] { "ADT in", "ORU in" }, "ADT in");
                 Assert.Equal("localhost 6661 5", connection.Ip + " " + connection.Port + " " + connection.Timeout);
             }
         }
@@ -87,7 +87,7 @@ namespace Almevan.Tests
         {
             using (var engine = new Engine("Mirth Connect 3"))
             {
-                NetworkConnectionModel connection = ImportNetworkConnection(engine, "ADT in");
+                NetworkConnectionModel connection = ImportNetworkConnection(engine.DataAccessConnection, new[] { "ADT in", "ORU in" }, "ADT in");
                 Assert.Equal("localhost 6661 0", connection.Ip + " " + connection.Port + " " + connection.Timeout);
             }
         }
@@ -98,7 +98,7 @@ namespace Almevan.Tests
         /// Search and filter's File > Open: Database, the engine's data access connection, the channel chosen in the
         /// connector's configuration, messages received on the day given; returns the MSH-10 of the messages listed.
         /// </summary>
-        private static string[] ReadMessages(Engine engine, Action<LogReferenceSelectorControl> chooseChannel, DateTime day)
+        internal static string[] ReadMessages(DataAccessConnection dataAccessConnection, Action<LogReferenceSelectorControl> chooseChannel, DateTime day)
         {
             SynchronizationContext previousContext = SynchronizationContext.Current;
             var context = new PinpointTests.PumpedSynchronizationContext();
@@ -119,7 +119,7 @@ namespace Almevan.Tests
                     {
                         DialogWatcher.Descendants(selector).OfType<RadioButton>().Single(radio => radio.Text == "Database").PerformClick();
                         ComboBox connections = DialogWatcher.Descendants(selector).OfType<ComboBox>().First(combo => combo.Items.OfType<DataAccessConnection>().Any());
-                        connections.SelectedItem = connections.Items.OfType<DataAccessConnection>().Single(connection => connection.Name == engine.DataAccessConnection.Name);
+                        connections.SelectedItem = connections.Items.OfType<DataAccessConnection>().Single(connection => connection.Name == dataAccessConnection.Name);
                         typeof(ComboBox).GetMethod("OnSelectionChangeCommitted", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(connections, new object[] { EventArgs.Empty });
                         chooseChannel(selector);
                         DialogWatcher.Descendants(selector).OfType<DateTimePicker>().Single(picker => picker.Name == "datStartDate").Value = day;
@@ -162,7 +162,7 @@ namespace Almevan.Tests
         /// The diagram editor's Diagram > Import Diagram...: from interface engine, the engine's data access connection,
         /// OK, then Import in the selection of what to import; returns the diagram drawn.
         /// </summary>
-        private static DiagramModel ImportDiagram(Engine engine)
+        internal static DiagramModel ImportDiagram(DataAccessConnection dataAccessConnection)
         {
             var owner = new Form();
             owner.Show();
@@ -178,7 +178,7 @@ namespace Almevan.Tests
                     ImportInterfaceEngineSelector selector = WaitForForm<ImportInterfaceEngineSelector>(watcher);
                     DialogWatcher.Descendants(selector).OfType<RadioButton>().Single(radio => radio.Text == "From interface engine").PerformClick();
                     ComboBox connections = DialogWatcher.Descendants(selector).OfType<ComboBox>().Single();
-                    connections.SelectedItem = connections.Items.OfType<DataAccessConnection>().Single(connection => connection.Name == engine.DataAccessConnection.Name);
+                    connections.SelectedItem = connections.Items.OfType<DataAccessConnection>().Single(connection => connection.Name == dataAccessConnection.Name);
                     DialogWatcher.Descendants(selector).OfType<System.Windows.Forms.Button>().Single(button => button.Text == "OK").PerformClick();
 
                     ImportDiagramSelector selection = WaitForForm<ImportDiagramSelector>(watcher);
@@ -210,9 +210,10 @@ namespace Almevan.Tests
 
         /// <summary>
         /// The Network Connections editor's Import Network Connections: the engine's data access connection, the
-        /// listener of the channel ticked, Import; returns the connection the editor lists for it.
+        /// connections it offers (by name, as listed), the one of the channel ticked, Import; returns the connection the
+        /// editor lists for it.
         /// </summary>
-        private static NetworkConnectionModel ImportNetworkConnection(Engine engine, string channel)
+        internal static NetworkConnectionModel ImportNetworkConnection(DataAccessConnection dataAccessConnection, string[] listed, string channel)
         {
             var owner = new Form();
             owner.Show();
@@ -227,9 +228,9 @@ namespace Almevan.Tests
 
                     ImportNetworkConnection import = WaitForForm<ImportNetworkConnection>(watcher);
                     ComboBox connections = DialogWatcher.Descendants(import).OfType<ComboBox>().Single();
-                    connections.SelectedItem = connections.Items.OfType<DataAccessConnection>().Single(connection => connection.Name == engine.DataAccessConnection.Name);
+                    connections.SelectedItem = connections.Items.OfType<DataAccessConnection>().Single(connection => connection.Name == dataAccessConnection.Name);
                     CxGridView listeners = DialogWatcher.Descendants(import).OfType<CxGridView>().Single();
-                    Assert.Equal(new[] { "ADT in", "ORU in" }, listeners.Rows.Select(row => (string)row.Cells["Name"].Value).OrderBy(name => name).ToArray());
+                    Assert.Equal(listed, listeners.Rows.Select(row => (string)row.Cells["Name"].Value).OrderBy(name => name).ToArray());
                     listeners.Rows.Single(row => (string)row.Cells["Name"].Value == channel).Cells["Enabled"].Value = true;
                     DialogWatcher.Descendants(import).OfType<System.Windows.Forms.Button>().Single(button => button.Text == "Import").PerformClick();
                     Application.DoEvents();

@@ -493,7 +493,7 @@ namespace Almevan.Connectors.Ensemble
             }
             else if (string.IsNullOrEmpty(filePathProperty) && (!string.IsNullOrEmpty(ipAddressProperty)) && !string.IsNullOrEmpty(portProperty))
             {
-                endPoint.SetProperty(BaseDataflowSegmentItemPropertyType.Ip, ipAddressProperty);
+                endPoint.SetProperty(BaseDataflowSegmentItemPropertyType.Host, ipAddressProperty);
                 endPoint.SetProperty(BaseDataflowSegmentItemPropertyType.Port, portProperty);
             }
             else if (string.IsNullOrEmpty(filePathProperty) && (string.IsNullOrEmpty(ipAddressProperty)) && !string.IsNullOrEmpty(portProperty))
