@@ -32,7 +32,13 @@ namespace Almevan.Tests
         {
             using (var engine = new Engine())
             {
-                Assert.Equal(new[] { "1", "2", "3" }, MirthEngineTests.ReadMessages(engine.DataAccessConnection, selector => TickSource(selector, "ADTIn"), new DateTime(2024, 1, 1)));
+                Assert.Equal(new[] { "1", "2", "3" }, MirthEngineTests.ReadMessages(engine.DataAccessConnection, selector =>
+                {
+                    // The Source argument is required: with no source ticked the selector does not go on.
+                    DialogWatcher.Descendants(selector).OfType<DateTimePicker>().Single(picker => picker.Name == "datStartDate").Value = new DateTime(2024, 1, 1);
+                    Assert.False(selector.NextEnabled);
+                    TickSource(selector, "ADTIn");
+                }, new DateTime(2024, 1, 1)));
                 Assert.Empty(MirthEngineTests.ReadMessages(engine.DataAccessConnection, selector => TickSource(selector, "ADTIn"), new DateTime(2023, 1, 1)));
             }
         }
