@@ -32,7 +32,8 @@ namespace Almevan.Tests
             File.WriteAllText(log1, "MSH|^~\\&|LAB|HOSP|EHR|HOSP|20240101120000||ADT^A01|1|P|2.5\rPID|1||12345||SMITH^JOHN\r");
             File.WriteAllText(log2, "MSH|^~\\&|LAB|HOSP|EHR|HOSP|20240101120000||ADT^A01|1|P|2.5\rPID|1||12345||SMYTHE^JOHN\r");
             Form form = null;
-            // Mono's save dialog opens on the desktop folder, which this machine's account lacks: the test's folder stands for it.
+            // Mono's file dialog opens on the folder it last closed in, else the current folder; on the desktop folder, which
+            // this machine's account lacks, when that folder is gone: the test's folder stands for it.
             string desktop = Environment.GetEnvironmentVariable("XDG_DESKTOP_DIR");
             Environment.SetEnvironmentVariable("XDG_DESKTOP_DIR", folder);
             SynchronizationContext testContext = SynchronizationContext.Current;
@@ -107,8 +108,9 @@ namespace Almevan.Tests
         }
 
         /// <summary>
-        /// Types the comment and clicks OK in the comment dialog; types the report's name in the save dialog (Mono's own
-        /// file dialog, open on the test's folder) and clicks Save; a dialog that does not close by then is cancelled.
+        /// Types the comment and clicks OK in the comment dialog; types the file's whole path in the open or save dialog
+        /// (Mono's own file dialog, whichever folder it shows) and clicks its button; a dialog that does not close by then
+        /// is cancelled.
         /// </summary>
         internal static void AnswerDialogs(string comment, string path, ref int ticks)
         {
@@ -133,7 +135,7 @@ namespace Almevan.Tests
             object fileDialog = dialog.GetType().GetField("owner", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dialog);
             var fileName = (ComboBox)typeof(FileDialog).GetField("fileNameComboBox", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(fileDialog);
             var save = (Button)typeof(FileDialog).GetField("openSaveButton", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(fileDialog);
-            fileName.Text = Path.GetFileName(path);
+            fileName.Text = path;
             dialog.BeginInvoke((Action)save.PerformClick);
         }
 
