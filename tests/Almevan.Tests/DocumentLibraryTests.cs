@@ -186,7 +186,7 @@ namespace Almevan.Tests
         /// <summary>
         /// What the program's Main does before its main form (its settings in the test's folder).
         /// </summary>
-        private static void Start(ApplicationCode code, string root)
+        internal static void Start(ApplicationCode code, string root)
         {
             AppSettingsUtil.SetFilePath(Path.Combine(root, code + ".config"));
             ApplicationContext.Instance.ApplicationCode = code;
@@ -227,7 +227,7 @@ namespace Almevan.Tests
         /// <summary>
         /// Types the file's path in the open dialog shown (Mono's own file dialog) and clicks its Open button.
         /// </summary>
-        internal static void AnswerOpenDialog(string path, ref int ticks)
+        internal static void AnswerOpenDialog(string path, ref int ticks, bool wholePath = false)
         {
             Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(p => p.GetType().FullName == "System.Windows.Forms.CommonDialog+DialogForm");
             // The dialog lists its folder on a thread of its own: it is answered once that is done.
@@ -240,14 +240,14 @@ namespace Almevan.Tests
             var open = (System.Windows.Forms.Button)typeof(FileDialog).GetField("openSaveButton", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(fileDialog);
             // As a user does: the folder first, then the file's name in it (a whole path is refused when the dialog shows
             // another folder); the click is posted, so that the timer goes on while the dialog answers it.
-            fileName.Text = ticks == 10 ? Path.GetDirectoryName(path) : Path.GetFileName(path);
+            fileName.Text = wholePath ? path : ticks == 10 ? Path.GetDirectoryName(path) : Path.GetFileName(path);
             dialog.BeginInvoke((Action)open.PerformClick);
         }
 
         /// <summary>
         /// Clicks the button of that answer in the question shown.
         /// </summary>
-        private static void AnswerQuestion(DialogResult answer)
+        internal static void AnswerQuestion(DialogResult answer)
         {
             Almevan.Shared.UI.MessageBox question = Application.OpenForms.OfType<Almevan.Shared.UI.MessageBox>().FirstOrDefault(p => p.Visible);
             if (question != null)

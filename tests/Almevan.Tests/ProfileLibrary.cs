@@ -42,6 +42,17 @@ namespace Almevan.Tests
         public LibraryDocument Document { get; }
 
         /// <summary>
+        /// Adds to the library's folder a copy of the profile, changed as given.
+        /// </summary>
+        public LibraryDocument AddProfile(string name, Action<SpecificationDefinition> change)
+        {
+            Library library = DocumentLibraryUtil.ReuseOrGetLibrary();
+            SpecificationDefinition profile = CreateProfile();
+            change(profile);
+            return DocumentLibraryUtil.AddDocumentPackageToFolder(library, Document.Parent, library.GetNextId(), name, new SpecificationPackage(new SpecificationPackage(profile).GetStream()), true);
+        }
+
+        /// <summary>
         /// Puts back the reference profile and library the settings had (the program saves them at once).
         /// </summary>
         public void Dispose()

@@ -108,7 +108,11 @@ namespace Almevan.Shared.HL7.UI
             Controls.Add(_panActions);
 
             _trvReferenceLibrary.NodeMouseClick += (sender, e) => ReferenceLibrary_NodeMouseClick?.Invoke(this, e);
-            _trvQueryLibrary.NodeMouseClick += (sender, e) => QueryLibrary_NodeMouseClick?.Invoke(this, e);
+            _trvQueryLibrary.NodeMouseClick += (sender, e) =>
+            {
+                SetQueryType(LogReferenceSelectionType.SpecificationVsSpecificationOrFile);
+                QueryLibrary_NodeMouseClick?.Invoke(this, e);
+            };
             btnAdd.Click += (sender, e) => Add_Clicked?.Invoke(this, EventArgs.Empty);
             btnDeleteAll.Click += (sender, e) => DeleteAllQueryFiles_Clicked?.Invoke(this, EventArgs.Empty);
             btnEditConnection.Click += (sender, e) => OpenDataAccessConnectionEditor_Clicked?.Invoke(this, EventArgs.Empty);
@@ -194,6 +198,10 @@ namespace Almevan.Shared.HL7.UI
                     _files.DataChanged += Files_DataChangedHandler;
                 }
                 DisplayFiles();
+                if (_files != null && _files.Files.Count > 0)
+                {
+                    SetQueryType(LogReferenceSelectionType.SpecificationVsFileOrSpecification);
+                }
             }
         }
 
@@ -260,6 +268,19 @@ namespace Almevan.Shared.HL7.UI
                 {
                     _lstFiles.Items.Add(file.DisplayFullName);
                 }
+            }
+        }
+
+        /// <summary>
+        /// Where the reference profile is compared with a profile or with messages, the query side last chosen (a profile
+        /// of the query tree, or the files given) is the one compared.
+        /// </summary>
+        private void SetQueryType(LogReferenceSelectionType selectionType)
+        {
+            if (LogReferenceSelection != null && (LogReferenceSelection.SelectionType == LogReferenceSelectionType.SpecificationVsSpecificationOrFile || LogReferenceSelection.SelectionType == LogReferenceSelectionType.SpecificationVsFileOrSpecification))
+            {
+                LogReferenceSelection.SelectionType = selectionType;
+                QueryType_SelectionChanged?.Invoke(this, EventArgs.Empty);
             }
         }
 

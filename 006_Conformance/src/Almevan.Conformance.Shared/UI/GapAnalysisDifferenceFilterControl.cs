@@ -90,8 +90,8 @@ namespace Almevan.Conformance.Shared
             set
             {
                 cboDefaultTemplates.SelectedIndexChanged -= cboDefaultTemplates_SelectedIndexChanged;
-                cboDefaultTemplates.DisplayMember = "Value";
-                cboDefaultTemplates.ValueMember = "Key";
+                cboDefaultTemplates.DisplayMember = "Key";
+                cboDefaultTemplates.ValueMember = "Value";
                 cboDefaultTemplates.DataSource = value;
                 cboDefaultTemplates.SelectedIndex = -1;
                 cboDefaultTemplates.SelectedIndexChanged += cboDefaultTemplates_SelectedIndexChanged;

@@ -75,8 +75,8 @@ namespace Almevan.Conformance.Shared
                 {
                     _radioButtons[GapAnalysisFiltersType.LeftToRight].Text = String.Format("From {0} to {1}", _model.LeftSpecificationName, _model.RightSpecificationName);
                     _radioButtons[GapAnalysisFiltersType.RightToLeft].Text = String.Format("From {0} to {1}", _model.RightSpecificationName, _model.LeftSpecificationName);
-                    _radioButtons[_model.SelectedGapAnalysisFiltersType].Checked = true;
                     txtCustomFilename.Text = _model.GapAnalysisFiltersTypeCustomFilename;
+                    _radioButtons[_model.SelectedGapAnalysisFiltersType].Checked = true;
                 }
             }
         }

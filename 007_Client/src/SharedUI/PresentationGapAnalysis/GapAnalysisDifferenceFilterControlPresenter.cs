@@ -384,6 +384,8 @@ namespace Almevan.Conformance.Shared.Presentation
         {
             List<GapAnalysisDifferenceFilterEntry> filters = _saveOnQuit ? _view.GapAnalysisDifferenceFilterModel.Filters.Select(entry => entry.GetObjectFromModel()).ToList() : null;
             OnClosed(this, new GapAnalysisDifferenceFilterClosedEventArgs(_view.GapAnalysisDifferenceFilterModel.GridType, filters));
+            // Closed by OK or Cancel: the question on unsaved changes is for the window closed without them.
+            _view.ParentForm_Closing -= View_ParentForm_Closing;
             _view.CloseForm();
         }
 

@@ -1045,6 +1045,8 @@ namespace Almevan.Conformance.Shared.Presentation
                 if (e != null && e.LogReferenceSelection != null)
                 {
                     _view.GapAnalysisData = e.LogReferenceSelection as GapAnalysisModel;
+                    // The selector answers with the query side chosen (a profile or messages); the gap analysis reads its own names.
+                    _view.GapAnalysisData.SelectionType = _view.GapAnalysisData.SelectionType == LogReferenceSelectionType.SpecificationVsFileOrSpecification ? LogReferenceSelectionType.LibrarySpecificationAndLogFile : LogReferenceSelectionType.Specification;
                     if (string.IsNullOrEmpty(Context.Instance.DefaultGapAnalysisFilters))
                     {
                         ShowGapAnlaysisFiltersSelector();
@@ -1870,7 +1872,7 @@ namespace Almevan.Conformance.Shared.Presentation
                 case GapAnalysisStep.ComparisonSelection:
                     {
                         _view.MenuVisible = false;
-                        var comparisonType = _comparisonType == GapAnalysisType.SpecVsSpec ? LogReferenceSelectionType.Specification : LogReferenceSelectionType.LibrarySpecificationAndLogFile;
+                        var comparisonType = _comparisonType == GapAnalysisType.SpecVsSpec ? LogReferenceSelectionType.SpecificationVsSpecificationOrFile : LogReferenceSelectionType.SpecificationVsFileOrSpecification;
                         var titleComparisonSelectionQuerySpecification =
                             ResourceUtil.GetResource(_resourceManager,
                                 "ttlGapAnalysisSelectionQuerySpecificationTitle");

@@ -32,6 +32,7 @@ namespace Almevan.Shared
             { DocumentPackageType.Word, new[] { "docx", "doc" } },
             { DocumentPackageType.Spreadsheet, new[] { "xlsx", "xls" } },
             { DocumentPackageType.Excel, new[] { "xlsx", "xls" } },
+            { DocumentPackageType.GapAnalysisSpreadsheetReport, new[] { "xlsx" } },
             { DocumentPackageType.PDF, new[] { "pdf" } },
             { DocumentPackageType.Pdf, new[] { "pdf" } },
             { DocumentPackageType.PortableDocumentFormat, new[] { "pdf" } },

@@ -18,6 +18,7 @@ namespace Almevan.Shared.UI
         public CxTreeView() : base()
         {
             this.ThemeName = "AlmevanTheme";
+            base.NodeCheckedChanged += CxTreeView_NodeCheckedChanged;
         }
 
         protected override void Dispose(bool disposing)
@@ -83,6 +84,19 @@ namespace Almevan.Shared.UI
                     var lineCount = cxNode.Text.LineCount();
                     if (lineCount > 1) { e.NodeElement.ItemHeight = 13 * lineCount + 7; }
                 }
+            }
+        }
+
+        /// <summary>
+        /// A node checked or unchecked selects its base node or not; the tree's listeners are told.
+        /// </summary>
+        private void CxTreeView_NodeCheckedChanged(object sender, TreeNodeCheckedEventArgs e)
+        {
+            var cxNode = e.Node as CxTreeNode;
+            if (cxNode != null && cxNode.BaseNode != null)
+            {
+                cxNode.BaseNode.SelectionType = e.Node.CheckState == Telerik.WinControls.Enumerations.ToggleState.On ? SelectionType.Selected : e.Node.CheckState == Telerik.WinControls.Enumerations.ToggleState.Off ? SelectionType.NotSelected : SelectionType.Partial;
+                if (_suspendedNodeCheckedChangedCount == 0) { OnNodeCheckedChanged(cxNode); }
             }
         }
 
