@@ -100,7 +100,7 @@ namespace Almevan.Tests
         /// <summary>
         /// Drops the file on the path box of the file selector, as from the file manager.
         /// </summary>
-        private static void Drop(FileSelectorControl selector, string path)
+        internal static void Drop(FileSelectorControl selector, string path)
         {
             TextBox box = DialogWatcher.Descendants(selector).OfType<TextBox>().Single();
             var data = new DataObject(DataFormats.FileDrop, new[] { path });
@@ -139,7 +139,7 @@ namespace Almevan.Tests
             dialog.BeginInvoke((Action)save.PerformClick);
         }
 
-        private static void PumpUntil(Func<bool> condition, TestThreadContext context, DialogWatcher dialogs)
+        internal static void PumpUntil(Func<bool> condition, TestThreadContext context, DialogWatcher dialogs)
         {
             DateTime end = DateTime.Now.AddSeconds(60);
             while (!condition() && DateTime.Now < end)
@@ -214,6 +214,77 @@ namespace Almevan.Tests
             finally
             {
                 form?.Dispose();
+                Environment.SetEnvironmentVariable("XDG_DESKTOP_DIR", desktop);
+                Directory.Delete(folder, true);
+            }
+        }
+    }
+
+    /// <summary>
+    /// W12: two logs compared with a loaded configuration whose filter excludes a field (a runner of its own, as above).
+    /// </summary>
+    [Collection(FormsCollection.Name)]
+    public class MessageGapAnalysisFilterTests
+    {
+        /// <summary>
+        /// A configuration excluding MSH-7 (the whole field: its component left empty) loaded, then two logs that differ
+        /// only in MSH-7 compared: the pair is identical.
+        /// </summary>
+        [Fact]
+        public void LoadedConfigurationExcludingAField_Compare_ReportsThePairIdentical()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "AlmevanMessageGapAnalysis_" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            string configurationPath = Path.Combine(folder, "exclude-msh7.xml");
+            string log1 = Path.Combine(folder, "reference.hl7");
+            string log2 = Path.Combine(folder, "compared.hl7");
+            File.WriteAllText(log1, "MSH|^~\\&|LAB|HOSP|EHR|HOSP|20240101120000||ADT^A01|1|P|2.5\rPID|1||12345||SMITH^JOHN\r");
+            File.WriteAllText(log2, "MSH|^~\\&|LAB|HOSP|EHR|HOSP|20240102080000||ADT^A01|1|P|2.5\rPID|1||12345||SMITH^JOHN\r");
+            var configuration = new MessageComparisonConfiguration
+            {
+                MessageComparisonFilter = new HL7MessageComparisonFilter { Type = HL7MessageComparisonFilterType.Exclude },
+                MessageComparisonIdentification = new HL7MessageComparisonIdentification()
+            };
+            configuration.MessageComparisonFilter.Fields.Add(new HL7MessageComparisonFilterEntry { Segment = "MSH", Field = 7 });
+            MessageComparisonConfigurationUtil.SaveMessageComparisonConfiguration(configurationPath, configuration);
+            Form form = null;
+            string desktop = Environment.GetEnvironmentVariable("XDG_DESKTOP_DIR");
+            Environment.SetEnvironmentVariable("XDG_DESKTOP_DIR", folder);
+            SynchronizationContext testContext = SynchronizationContext.Current;
+            try
+            {
+                using (var dialogs = new DialogWatcher(f => f == form || f.GetType().FullName == "System.Windows.Forms.CommonDialog+DialogForm"))
+                using (var answers = new Timer { Interval = 200 })
+                {
+                    NavigationManager.Instance.ShowMessageGapAnalysis(null);
+                    form = Application.OpenForms.Cast<Form>().Single(f => DialogWatcher.Descendants(f).OfType<MessageGapAnalysisControl>().Any());
+                    MessageGapAnalysisControl control = DialogWatcher.Descendants(form).OfType<MessageGapAnalysisControl>().Single();
+                    int ticks = 0;
+                    answers.Tick += (sender, e) => MessageGapAnalysisTests.AnswerDialogs(null, configurationPath, ref ticks);
+                    answers.Start();
+                    DialogWatcher.Descendants(control).OfType<Button>().Single(b => b.Name == "btnLoadConfiguration").PerformClick();
+                    answers.Stop();
+
+                    List<FileSelectorControl> selectors = DialogWatcher.Descendants(control).OfType<FileSelectorControl>().ToList();
+                    MessageGapAnalysisTests.Drop(selectors[0], log1);
+                    MessageGapAnalysisTests.Drop(selectors[1], log2);
+                    var context = new TestThreadContext();
+                    WindowsFormsSynchronizationContext.AutoInstall = false;
+                    SynchronizationContext.SetSynchronizationContext(context);
+                    DialogWatcher.Descendants(control).OfType<Button>().Single(b => b.Text == "Compare").PerformClick();
+                    Func<string> counts = () => DialogWatcher.Descendants(control).OfType<Label>().Select(l => l.Text).Single(t => t.Contains("compared:"));
+                    MessageGapAnalysisTests.PumpUntil(() => counts().StartsWith("1 compared"), context, dialogs);
+
+                    Assert.Contains("0 changed", counts());
+                    Assert.Contains("1 identical", counts());
+                    Assert.Empty(dialogs.Closed);
+                }
+            }
+            finally
+            {
+                form?.Dispose();
+                WindowsFormsSynchronizationContext.AutoInstall = true;
+                SynchronizationContext.SetSynchronizationContext(testContext);
                 Environment.SetEnvironmentVariable("XDG_DESKTOP_DIR", desktop);
                 Directory.Delete(folder, true);
             }

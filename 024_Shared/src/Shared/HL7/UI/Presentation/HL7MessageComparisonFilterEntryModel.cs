@@ -130,7 +130,7 @@ namespace Almevan.Shared.HL7.UI.Presentation
         private static int ToPosition(string value)
         {
             int position;
-            return int.TryParse(value, out position) ? position : 0;
+            return int.TryParse(value, out position) ? position : -1;
         }
 
         private static string FromPosition(int position)
