@@ -9,6 +9,7 @@ using System.Threading;
 using System.Windows.Forms;
 using Almevan.Shared.HL7;
 using Almevan.Shared.HL7.UI;
+using Almevan.Shared.HL7.UI.Presentation;
 using iTextSharp.text.pdf;
 using Xunit;
 using Timer = System.Windows.Forms.Timer;
@@ -286,6 +287,105 @@ namespace Almevan.Tests
                 WindowsFormsSynchronizationContext.AutoInstall = true;
                 SynchronizationContext.SetSynchronizationContext(testContext);
                 Environment.SetEnvironmentVariable("XDG_DESKTOP_DIR", desktop);
+                Directory.Delete(folder, true);
+            }
+        }
+    }
+
+    /// <summary>
+    /// W12: the compared pairs' own menus (a runner of its own, as above): the pair menu's actions and a kind's Show
+    /// next / Show previous.
+    /// </summary>
+    [Collection(FormsCollection.Name)]
+    public class MessageGapAnalysisPairActionsTests
+    {
+        /// <summary>
+        /// Right click on PID-5 in the first pair's left message, Filter: the field is excluded and the logs compared again,
+        /// so that the pair that differed only there is identical.
+        /// </summary>
+        [Fact]
+        public void PairMenuFilter_ExcludesTheElementAndComparesAgain()
+        {
+            Compare(new[] { "SMITH", "JONES" }, new[] { "SMYTHE", "JONES" }, (control, context, dialogs) =>
+            {
+                MessageComparisonControl pair = DialogWatcher.Descendants(control).OfType<MessageComparisonControl>().Last();
+                RichTextBox left = DialogWatcher.Descendants(pair).OfType<RichTextBox>().First();
+                MessageComparisonActionsNeededEventArgs actions = null;
+                pair.Actions_Needed += (sender, e) => actions = e;
+                left.SelectionStart = left.Text.IndexOf("SMITH");
+                left.SelectionLength = 0;
+                typeof(Control).GetMethod("OnMouseUp", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(left, new object[] { new MouseEventArgs(MouseButtons.Right, 1, 5, 5, 0) });
+                Assert.Equal(new[] { "Transformation...", "Filter", "Replace selected Data Filters with selected data filters", "Message Comparison Key", "Fields", "Switch Filter" }, actions.TextSelectionActionsNeededArgs.Actions.Select(a => a.DisplayName));
+
+                actions.TextSelectionActionsNeededArgs.Actions.Single(a => a.DisplayName == "Filter").PerformAction();
+                MessageGapAnalysisTests.PumpUntil(() => Counts(control).Contains("2 identical"), context, dialogs);
+            });
+        }
+
+        /// <summary>
+        /// The changed pairs' Show next from the first pair selects the third (the second is identical), Show previous the
+        /// first again.
+        /// </summary>
+        [Fact]
+        public void ShowNextAndPrevious_SelectTheNextPairOfThatKind()
+        {
+            Compare(new[] { "SMITH", "JONES", "BROWN" }, new[] { "SMYTHE", "JONES", "BRAUN" }, (control, context, dialogs) =>
+            {
+                List<MessageComparisonControl> pairs = DialogWatcher.Descendants(control).OfType<MessageComparisonControl>().Reverse().ToList();
+                pairs[0].Selected = true;
+                CheckBox hideChanged = DialogWatcher.Descendants(control).OfType<CheckBox>().Single(c => c.Text.Contains("changed"));
+                hideChanged.ContextMenuStrip.Items[0].PerformClick();
+                Assert.True(pairs[2].Selected);
+                Assert.False(pairs[0].Selected);
+                hideChanged.ContextMenuStrip.Items[1].PerformClick();
+                Assert.True(pairs[0].Selected);
+            });
+        }
+
+        private static string Counts(MessageGapAnalysisControl control)
+        {
+            return DialogWatcher.Descendants(control).OfType<Label>().Select(l => l.Text).Single(t => t.Contains("compared:"));
+        }
+
+        /// <summary>
+        /// Opens the window, compares a log of one message per name with a log of the other names (changed where they
+        /// differ), then does what is given.
+        /// </summary>
+        private static void Compare(string[] names1, string[] names2, Action<MessageGapAnalysisControl, TestThreadContext, DialogWatcher> then)
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "AlmevanMessageGapAnalysis_" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            string log1 = Path.Combine(folder, "reference.hl7");
+            string log2 = Path.Combine(folder, "compared.hl7");
+            Func<string[], string> log = names => string.Concat(names.Select((name, index) => "MSH|^~\\&|LAB|HOSP|EHR|HOSP|20240101120000||ADT^A01|" + index + "|P|2.5\rPID|1||12345||" + name + "^JOHN\r"));
+            File.WriteAllText(log1, log(names1));
+            File.WriteAllText(log2, log(names2));
+            Form form = null;
+            SynchronizationContext testContext = SynchronizationContext.Current;
+            try
+            {
+                using (var dialogs = new DialogWatcher(f => f == form))
+                {
+                    NavigationManager.Instance.ShowMessageGapAnalysis(null);
+                    form = Application.OpenForms.Cast<Form>().Single(f => DialogWatcher.Descendants(f).OfType<MessageGapAnalysisControl>().Any());
+                    MessageGapAnalysisControl control = DialogWatcher.Descendants(form).OfType<MessageGapAnalysisControl>().Single();
+                    List<FileSelectorControl> selectors = DialogWatcher.Descendants(control).OfType<FileSelectorControl>().ToList();
+                    MessageGapAnalysisTests.Drop(selectors[0], log1);
+                    MessageGapAnalysisTests.Drop(selectors[1], log2);
+                    var context = new TestThreadContext();
+                    WindowsFormsSynchronizationContext.AutoInstall = false;
+                    SynchronizationContext.SetSynchronizationContext(context);
+                    DialogWatcher.Descendants(control).OfType<Button>().Single(b => b.Text == "Compare").PerformClick();
+                    MessageGapAnalysisTests.PumpUntil(() => Counts(control).StartsWith(names1.Length + " compared"), context, dialogs);
+                    then(control, context, dialogs);
+                    Assert.Empty(dialogs.Closed);
+                }
+            }
+            finally
+            {
+                form?.Dispose();
+                WindowsFormsSynchronizationContext.AutoInstall = true;
+                SynchronizationContext.SetSynchronizationContext(testContext);
                 Directory.Delete(folder, true);
             }
         }

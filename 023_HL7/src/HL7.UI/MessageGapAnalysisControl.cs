@@ -44,6 +44,7 @@ namespace Almevan.Shared.HL7.UI
         private int _unmatchedCount;
         private int _identicalCount;
         private int _displayedCount;
+        private int _selectionIndex;
 
         #endregion
 
@@ -128,6 +129,9 @@ namespace Almevan.Shared.HL7.UI
             _chkHideChanged.CheckedChanged += (sender, e) => OnHideChanged(MessageComparedType.Changed, _chkHideChanged);
             _chkHideUnmatched.CheckedChanged += (sender, e) => OnHideChanged(MessageComparedType.Unmatched, _chkHideUnmatched);
             _chkHideIdentical.CheckedChanged += (sender, e) => OnHideChanged(MessageComparedType.Identical, _chkHideIdentical);
+            _chkHideChanged.ContextMenuStrip = CreateShowNextMenu(MessageComparedType.Changed);
+            _chkHideUnmatched.ContextMenuStrip = CreateShowNextMenu(MessageComparedType.Unmatched);
+            _chkHideIdentical.ContextMenuStrip = CreateShowNextMenu(MessageComparedType.Identical);
             _lnkWarning.LinkClicked += (sender, e) => MessageComparisonWarning_LinkClicked?.Invoke(this, EventArgs.Empty);
             _pagPages.Page_SelectionChanged += (sender, e) => Page_SelectionChanged?.Invoke(this, EventArgs.Empty);
 
@@ -161,7 +165,22 @@ namespace Almevan.Shared.HL7.UI
             }
         }
 
-        public int SelectionIndex { get; set; }
+        /// <summary>
+        /// Gets or sets the position, on the page, of the selected pair; setting it selects and shows that pair.
+        /// </summary>
+        public int SelectionIndex
+        {
+            get { return _selectionIndex; }
+            set
+            {
+                List<MessageComparisonControl> controls = _panComparisons.Controls.OfType<MessageComparisonControl>().Reverse().ToList();
+                if (value >= 0 && value < controls.Count)
+                {
+                    controls[value].Selected = true;
+                    _panComparisons.ScrollControlIntoView(controls[value]);
+                }
+            }
+        }
 
         public bool PageVisible
         {
@@ -356,7 +375,7 @@ namespace Almevan.Shared.HL7.UI
                 {
                     other.Selected = false;
                 }
-                SelectionIndex = _panComparisons.Controls.GetChildIndex(selected);
+                _selectionIndex = _panComparisons.Controls.Count - 1 - _panComparisons.Controls.GetChildIndex(selected);
                 Messages_SelectionChanged?.Invoke(this, EventArgs.Empty);
             }
         }
@@ -364,6 +383,17 @@ namespace Almevan.Shared.HL7.UI
         private void OnHideChanged(MessageComparedType type, CheckBox checkBox)
         {
             MessageComparedTypeAction_Clicked?.Invoke(this, new MessageComparedTypeActionEventArgs(type, checkBox.Checked ? MessageComparedTypeAction.Hide : MessageComparedTypeAction.Show));
+        }
+
+        /// <summary>
+        /// Creates the menu of a kind of pair (right click on its hide switch): show the next or the previous pair of that kind.
+        /// </summary>
+        private ContextMenuStrip CreateShowNextMenu(MessageComparedType type)
+        {
+            var menu = new ContextMenuStrip();
+            menu.Items.Add("Show next", null, (sender, e) => MessageComparedTypeAction_Clicked?.Invoke(this, new MessageComparedTypeActionEventArgs(type, MessageComparedTypeAction.Next)));
+            menu.Items.Add("Show previous", null, (sender, e) => MessageComparedTypeAction_Clicked?.Invoke(this, new MessageComparedTypeActionEventArgs(type, MessageComparedTypeAction.Previous)));
+            return menu;
         }
 
         private void UpdateCounts()

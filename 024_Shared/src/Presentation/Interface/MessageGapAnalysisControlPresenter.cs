@@ -64,6 +64,7 @@ namespace Almevan.Shared.HL7.UI.Presentation
                     _view.Filter_Clicked += View_Filter_Clicked;
                     _view.MessageComparedTypeAction_Clicked += View_MessageComparedTypeAction_Clicked;
                     _view.MessageComparison_Actions_Needed += View_MessageComparison_Actions_Needed;
+                    _view.MessageComparisonWarning_LinkClicked += (sender, e) => ShowOptions(MessageComparisonOptionsSection.Settings);
 
                     _fileSelectorControlPresenter1 = _view.ShowFileSelectorControl1(ResourceUtil.GetResource(_resourceManager, "lblAddComparedMessagesHint"));
                     _fileSelectorControlPresenter1.LogReferenceSelection_Changed += FileSelectorControlPresenter1_LogReferenceSelection_Changed;
@@ -166,11 +167,24 @@ namespace Almevan.Shared.HL7.UI.Presentation
         }
 
         /// <summary>
-        /// Hides or shows again the compared messages of a kind (changed, unmatched or identical).
+        /// Selects the next or previous compared pair of a kind (changed, unmatched or identical), or hides or shows
+        /// again the pairs of that kind.
         /// </summary>
         private void View_MessageComparedTypeAction_Clicked(object sender, MessageComparedTypeActionEventArgs e)
         {
-            if ((e.Action == MessageComparedTypeAction.Hide && _hiddenTypes.Add(e.MessageComparedType)) || (e.Action == MessageComparedTypeAction.Show && _hiddenTypes.Remove(e.MessageComparedType)))
+            if (e.Action == MessageComparedTypeAction.Next || e.Action == MessageComparedTypeAction.Previous)
+            {
+                List<HL7MessageComparisonEntry> displayed = GetDisplayedEntries();
+                int current = displayed.IndexOf(_view.SelectedMessageComparisonEntry);
+                IEnumerable<int> following = e.Action == MessageComparedTypeAction.Next ? Enumerable.Range(current + 1, displayed.Count - current - 1) : Enumerable.Range(0, current < 0 ? displayed.Count : current).Reverse();
+                int target = following.Where(index => GetComparedType(displayed[index]) == e.MessageComparedType).DefaultIfEmpty(-1).First();
+                if (target >= 0)
+                {
+                    _view.CurrentPage = target / PAGE_SIZE + 1;
+                    _view.SelectionIndex = target % PAGE_SIZE;
+                }
+            }
+            else if ((e.Action == MessageComparedTypeAction.Hide && _hiddenTypes.Add(e.MessageComparedType)) || (e.Action == MessageComparedTypeAction.Show && _hiddenTypes.Remove(e.MessageComparedType)))
             {
                 _view.HideChangedMessages = _hiddenTypes.Contains(MessageComparedType.Changed);
                 _view.HideUnmatchedMessages = _hiddenTypes.Contains(MessageComparedType.Unmatched);
@@ -190,6 +204,74 @@ namespace Almevan.Shared.HL7.UI.Presentation
                 Value = e.HL7MessageComparisonEntry,
                 EventHandler = args => _view.ShowMessageGapAnalysisTransformation(args.MenuEntry.Value as HL7MessageComparisonEntry)
             });
+
+            // The element under the cursor: Filter adds it to the filter, Replace filters makes it the only one, Message
+            // Comparison Key pairs the messages by it; Fields filters every field that differs in the pair; Switch Filter
+            // compares only the filtered elements, or all but them. Each compares again.
+            HL7MessageComparisonFilterEntryModel element = GetElement(e);
+            HL7MessageComparisonFilterModel filter = _config.MessageComparisonFilter;
+            AddPairAction(e, "lblMessageGapAnalysisMessageComparisonActionAddFilter", element != null, () => filter.Entries.Add(element));
+            AddPairAction(e, "lblMessageGapAnalysisMessageComparisonActionReplaceFilters", element != null, () =>
+            {
+                filter.Entries.Clear();
+                filter.Entries.Add(element);
+            });
+            AddPairAction(e, "lblMessageGapAnalysisMessageComparisonActionAddMessageComparisonKey", element != null && element.FieldValue > 0, () =>
+            {
+                _config.MessageComparisonIdentification.Fields.Add(new HL7MessageComparisonIdentificationFieldModel(new HL7MessageComparisonIdentificationField(element.Segment, element.FieldValue) { Component = element.ComponentValue }));
+                _config.CompareMessageByType = CompareMessageByType.Field;
+            });
+            IEnumerable<HL7MessageDifferencePosition> fields = (e.HL7MessageComparisonEntry.Differences ?? new List<HL7MessageDifference>()).Select(difference => difference.MessagePosition1 ?? difference.MessagePosition2).Where(position => position != null && position.Field.HasValue);
+            AddPairAction(e, "lblMessageGapAnalysisMessageComparisonActionFields", fields.Any(), () =>
+            {
+                foreach (HL7MessageDifferencePosition position in fields.GroupBy(position => position.Segment + "-" + position.Field).Select(group => group.First()).ToList())
+                {
+                    filter.Entries.Add(new HL7MessageComparisonFilterEntryModel { Segment = position.Segment, Field = (position.Field.Value + 1).ToString() });
+                }
+            });
+            AddPairAction(e, "lblMessageGapAnalysisMessageComparisonActionSwitchFilter", true, () => filter.HL7MessageComparisonFilterTypeIncludeSelected = !filter.HL7MessageComparisonFilterTypeIncludeSelected);
+        }
+
+        /// <summary>
+        /// Offers an action of the pair menu that changes the options, then compares the logs again.
+        /// </summary>
+        private void AddPairAction(MessageComparisonActionsNeededEventArgs e, string resourceName, bool enabled, Action changeOptions)
+        {
+            e.TextSelectionActionsNeededArgs.Actions.Add(new MenuEntry
+            {
+                DisplayName = ResourceUtil.GetResource(_resourceManager, resourceName),
+                Enabled = enabled,
+                EventHandler = args =>
+                {
+                    changeOptions();
+                    View_Compare_Clicked(this, EventArgs.Empty);
+                }
+            });
+        }
+
+        /// <summary>
+        /// Gets the element (segment, field, component) at the start of the selection in a message of the pair.
+        /// </summary>
+        private static HL7MessageComparisonFilterEntryModel GetElement(MessageComparisonActionsNeededEventArgs e)
+        {
+            List<StringPart> parts = e.MessageComparisonSide == MessageComparisonSide.Left ? e.HL7MessageComparisonEntry.MessageParts1 : e.HL7MessageComparisonEntry.MessageParts2;
+            string text = string.Concat((parts ?? new List<StringPart>()).Select(part => part.Text)).Replace("\r\n", "\n");
+            int position = Math.Min(e.TextSelectionActionsNeededArgs.StartPosition, text.Length);
+            int lineStart = position > 0 ? text.LastIndexOfAny(new[] { '\r', '\n' }, position - 1) + 1 : 0;
+            string[] fields = text.Substring(lineStart, position - lineStart).Split('|');
+            if (text.Length < lineStart + 3)
+            {
+                return null;
+            }
+            string segment = text.Substring(lineStart, 3);
+            int field = fields.Length - 1 + (segment == "MSH" && fields.Length > 1 ? 1 : 0);
+            int component = fields.Last().Split('~').Last().Split('^').Length;
+            return new HL7MessageComparisonFilterEntryModel
+            {
+                Segment = segment,
+                Field = field > 0 ? field.ToString() : string.Empty,
+                Component = field > 0 && component > 1 ? component.ToString() : string.Empty
+            };
         }
 
         private void ShowOptions(MessageComparisonOptionsSection section)
@@ -398,6 +480,15 @@ namespace Almevan.Shared.HL7.UI.Presentation
             _view.LeftMessageQuantity = messages1.Count;
             _view.RightMessageQuantity = messages2.Count;
             _view.RefreshNeeded = false;
+            if (_limitReachedArguments != null)
+            {
+                string warning = string.Format(ResourceUtil.GetResource(_resourceManager, "msgMessageGapAnalysisLimitReachedWarning"), configuration.MaximumDifferencesCount);
+                _view.ShowMessageComparisonWarning(warning, new LinkArea(0, warning.Length));
+            }
+            else
+            {
+                _view.HideMessageComparisonWarning();
+            }
             DisplayComparisons();
         }
 
