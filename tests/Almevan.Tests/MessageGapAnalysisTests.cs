@@ -290,6 +290,71 @@ namespace Almevan.Tests
                 Directory.Delete(folder, true);
             }
         }
+
+        /// <summary>
+        /// A configuration with a limit of one difference loaded, then two logs of two changed pairs compared: the warning
+        /// that the limit is reached shows, and its link opens the options.
+        /// </summary>
+        [Fact]
+        public void LimitReached_ShowsTheWarning_WhoseLinkOpensTheOptions()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "AlmevanMessageGapAnalysis_" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            string configurationPath = Path.Combine(folder, "limit.xml");
+            string log1 = Path.Combine(folder, "reference.hl7");
+            string log2 = Path.Combine(folder, "compared.hl7");
+            File.WriteAllText(log1, "MSH|^~\\&|LAB|HOSP|EHR|HOSP|20240101120000||ADT^A01|1|P|2.5\rPID|1||12345||SMITH^JOHN\rMSH|^~\\&|LAB|HOSP|EHR|HOSP|20240101120000||ADT^A01|2|P|2.5\rPID|1||12345||BROWN^JOHN\r");
+            File.WriteAllText(log2, "MSH|^~\\&|LAB|HOSP|EHR|HOSP|20240101120000||ADT^A01|1|P|2.5\rPID|1||12345||SMYTHE^JOHN\rMSH|^~\\&|LAB|HOSP|EHR|HOSP|20240101120000||ADT^A01|2|P|2.5\rPID|1||12345||BRAUN^JOHN\r");
+            MessageComparisonConfigurationUtil.SaveMessageComparisonConfiguration(configurationPath, new MessageComparisonConfiguration
+            {
+                MaximumDifferencesCount = 1,
+                MessageComparisonFilter = new HL7MessageComparisonFilter(),
+                MessageComparisonIdentification = new HL7MessageComparisonIdentification()
+            });
+            Form form = null;
+            string desktop = Environment.GetEnvironmentVariable("XDG_DESKTOP_DIR");
+            Environment.SetEnvironmentVariable("XDG_DESKTOP_DIR", folder);
+            SynchronizationContext testContext = SynchronizationContext.Current;
+            try
+            {
+                using (var dialogs = new DialogWatcher(f => f == form || f is MessageGapAnalysisOption || f.GetType().FullName == "System.Windows.Forms.CommonDialog+DialogForm"))
+                using (var answers = new Timer { Interval = 200 })
+                {
+                    NavigationManager.Instance.ShowMessageGapAnalysis(null);
+                    form = Application.OpenForms.Cast<Form>().Single(f => DialogWatcher.Descendants(f).OfType<MessageGapAnalysisControl>().Any());
+                    MessageGapAnalysisControl control = DialogWatcher.Descendants(form).OfType<MessageGapAnalysisControl>().Single();
+                    int ticks = 0;
+                    answers.Tick += (sender, e) => MessageGapAnalysisTests.AnswerDialogs(null, configurationPath, ref ticks);
+                    answers.Start();
+                    DialogWatcher.Descendants(control).OfType<Button>().Single(b => b.Name == "btnLoadConfiguration").PerformClick();
+                    answers.Stop();
+
+                    List<FileSelectorControl> selectors = DialogWatcher.Descendants(control).OfType<FileSelectorControl>().ToList();
+                    MessageGapAnalysisTests.Drop(selectors[0], log1);
+                    MessageGapAnalysisTests.Drop(selectors[1], log2);
+                    var context = new TestThreadContext();
+                    WindowsFormsSynchronizationContext.AutoInstall = false;
+                    SynchronizationContext.SetSynchronizationContext(context);
+                    DialogWatcher.Descendants(control).OfType<Button>().Single(b => b.Text == "Compare").PerformClick();
+                    LinkLabel warning = DialogWatcher.Descendants(control).OfType<LinkLabel>().Single(l => l.Parent == control);
+                    MessageGapAnalysisTests.PumpUntil(() => warning.Visible, context, dialogs);
+                    Assert.Contains("maximum number of displayed differences is 1", warning.Text);
+
+                    typeof(LinkLabel).GetMethod("OnLinkClicked", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(warning, new object[] { new LinkLabelLinkClickedEventArgs(warning.Links[0]) });
+                    MessageGapAnalysisTests.PumpUntil(() => Application.OpenForms.OfType<MessageGapAnalysisOption>().Any(f => f.Visible), context, dialogs);
+                    Application.OpenForms.OfType<MessageGapAnalysisOption>().Single().Dispose();
+                    Assert.Empty(dialogs.Closed);
+                }
+            }
+            finally
+            {
+                form?.Dispose();
+                WindowsFormsSynchronizationContext.AutoInstall = true;
+                SynchronizationContext.SetSynchronizationContext(testContext);
+                Environment.SetEnvironmentVariable("XDG_DESKTOP_DIR", desktop);
+                Directory.Delete(folder, true);
+            }
+        }
     }
 
     /// <summary>
