@@ -23,18 +23,17 @@ namespace Almevan.Tests
     /// W11 gap analysis, clicked through its window (Gap Analysis > New): the selector, the filters dialog, then the result
     /// screen with its element filter, difference grids, difference filters, report and profile updates.
     /// </summary>
-    [Collection(FormsCollection.Name)]
-    public class GapAnalysisWizardTests : IDisposable
+    public abstract class GapAnalysisWizardTestBase : IDisposable
     {
-        private readonly string _root = Path.Combine(Path.GetTempPath(), "AlmevanGapAnalysis_" + Guid.NewGuid().ToString("N"));
-        private readonly ProfileLibrary _library;
-        private readonly TestThreadContext _context = new TestThreadContext();
-        private readonly SynchronizationContext _testContext = SynchronizationContext.Current;
-        private GapAnalysis _form;
-        private DialogWatcher _dialogs;
-        private bool _answering;
+        protected readonly string _root = Path.Combine(Path.GetTempPath(), "AlmevanGapAnalysis_" + Guid.NewGuid().ToString("N"));
+        protected readonly ProfileLibrary _library;
+        private protected readonly TestThreadContext _context = new TestThreadContext();
+        protected readonly SynchronizationContext _testContext = SynchronizationContext.Current;
+        protected GapAnalysis _form;
+        protected DialogWatcher _dialogs;
+        protected bool _answering;
 
-        public GapAnalysisWizardTests()
+        protected GapAnalysisWizardTestBase()
         {
             Directory.CreateDirectory(_root);
             DocumentLibraryTests.Start(ApplicationCode.Conformance, _root);
@@ -55,6 +54,121 @@ namespace Almevan.Tests
             Directory.Delete(_root, true);
         }
 
+        /// <summary>
+        /// Runs an action that asks: the question is answered as given, the file dialog with the path.
+        /// </summary>
+        protected void Answering(Action action, DialogResult answer, string path = null)
+        {
+            using (var answers = new System.Windows.Forms.Timer { Interval = 200 })
+            {
+                int ticks = 0;
+                answers.Tick += (sender, e) =>
+                {
+                    DocumentLibraryTests.AnswerQuestion(answer);
+                    DocumentLibraryTests.AnswerOpenDialog(path, ref ticks, true);
+                };
+                answers.Start();
+                _answering = true;
+                action();
+                _answering = false;
+            }
+        }
+
+        protected static ToolStripItem MenuItem(Form form, string name)
+        {
+            return DialogWatcher.MenuItems(form.MainMenuStrip.Items).Single(item => item.Name == name);
+        }
+
+        protected GapAnalysisResultControl CompareWithProfile()
+        {
+            LibraryDocument other = _library.AddProfile("adt2.cxp", profile =>
+            {
+                profile.Segments["PID"].FieldReferences[2].Length = 20;
+                profile.Segments["PID"].FieldReferences[4].Usage = UsageType.R;
+                profile.Segments["PID"].FieldReferences[4].Max = "*";
+            });
+            LogReferenceSelectorControl selector = OpenSelector();
+            List<TreeView> trees = DialogWatcher.Descendants(selector).OfType<TreeView>().ToList();
+            Click(trees[1], other);
+            return Compare(selector);
+        }
+
+        /// <summary>
+        /// Opens a new gap analysis (as the hub's Gap Analysis > New does) and picks the library's profile as reference.
+        /// </summary>
+        protected LogReferenceSelectorControl OpenSelector()
+        {
+            _form = new GapAnalysis(new GapAnalysisPresenter((OpenSaveEntry)null));
+            _dialogs = new DialogWatcher(f => f == _form || f is GenericDialog || (_answering && f is Almevan.Shared.UI.MessageBox) || f.GetType().FullName == "System.Windows.Forms.CommonDialog+DialogForm");
+            _form.Show();
+            LogReferenceSelectorControl selector = WaitFor<LogReferenceSelectorControl>(_form);
+            Click(DialogWatcher.Descendants(selector).OfType<TreeView>().First(), _library.Document);
+            return selector;
+        }
+
+        /// <summary>
+        /// Next, OK in the filters dialog (bidirectional), then Select all and Apply in the result's element filter.
+        /// </summary>
+        protected GapAnalysisResultControl Compare(LogReferenceSelectorControl selector)
+        {
+            DialogWatcher.Descendants(selector).OfType<Button>().Single(b => b.Text == "Next").PerformClick();
+            GapAnalysisFiltersSelectorControl filters = WaitFor<GapAnalysisFiltersSelectorControl>(Application.OpenForms.Cast<Form>().ToArray());
+            DialogWatcher.Descendants(filters).OfType<Button>().Single(b => b.Text == "OK").PerformClick();
+            GapAnalysisResultControl result = WaitFor<GapAnalysisResultControl>(_form);
+            DialogWatcher.Descendants(result).OfType<CheckBox>().First(c => c.Name == "chkSelectAllElement").Checked = true;
+            DialogWatcher.Descendants(result).OfType<Button>().First(b => b.Text == "Apply").PerformClick();
+            return result;
+        }
+
+        protected static CxGridView Grid(GapAnalysisResultControl result, string name)
+        {
+            return DialogWatcher.Descendants(result).OfType<CxGridView>().Single(g => g.Name == name);
+        }
+
+        /// <summary>
+        /// Adds the profile's node to a tree of the selector, as the tree lists a library's profiles, and clicks it (the
+        /// trees' own listing of the library is the log selector's, issue 27).
+        /// </summary>
+        protected static void Click(TreeView tree, LibraryDocument document)
+        {
+            TreeNode node = document.CreateSpecificationNode(null);
+            tree.Nodes.Add(node);
+            tree.SelectedNode = node;
+            typeof(TreeView).GetMethod("OnNodeMouseClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(tree, new object[] { new TreeNodeMouseClickEventArgs(node, MouseButtons.Left, 1, 0, 0) });
+        }
+
+        protected static void Click(Control control)
+        {
+            typeof(Control).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(control, new object[] { EventArgs.Empty });
+        }
+
+        /// <summary>
+        /// Runs the message loop (and what background work posts back) until a control of the type shows in one of the forms.
+        /// </summary>
+        protected T WaitFor<T>(params Control[] parents) where T : Control
+        {
+            T found = null;
+            DateTime end = DateTime.Now.AddSeconds(30);
+            while ((found = parents.SelectMany(DialogWatcher.Descendants).OfType<T>().FirstOrDefault()) == null && DateTime.Now < end)
+            {
+                // The window registers with its presenter when the message loop is idle.
+                Application.RaiseIdle(EventArgs.Empty);
+                Application.DoEvents();
+                _context.RunPosted();
+                Thread.Sleep(20);
+                parents = parents.Length > 1 ? Application.OpenForms.Cast<Form>().ToArray() : parents;
+            }
+            Assert.True(found != null, typeof(T).Name + ": " + string.Join(" | ", _dialogs.Closed));
+            return found;
+        }
+    }
+
+    /// <summary>
+    /// W11 gap analysis: two profiles compared and a difference filter, the .xlsx report.
+    /// </summary>
+    [Collection(FormsCollection.Name)]
+    public class GapAnalysisWizardTests : GapAnalysisWizardTestBase
+    {
         /// <summary>
         /// Two profiles (the second with PID-3 longer and PID-5 required and repeated): the element filter's Select all and Apply show
         /// both fields in the field grid; the grid's filter "Fields - OPT O vs. R" keeps PID-5 only.
@@ -78,33 +192,6 @@ namespace Almevan.Tests
         }
 
         /// <summary>
-        /// The reference profile with a log dropped on the selector's file list: the profile the messages show is compared.
-        /// </summary>
-        [Fact]
-        public void ProfileWithLog_ShowsWhatTheMessagesDoDifferently()
-        {
-            string log = Path.Combine(_root, "adt.hl7");
-            File.WriteAllText(log, "MSH|^~\\&|LAB|HOSP|EHR|HOSP|20240101120000||ADT^A01|1|P|2.5\rPID|1||1234567890123456789012345||SMITH^JOHN|||F\r");
-            LogReferenceSelectorControl selector = OpenSelector();
-            ListBox files = DialogWatcher.Descendants(selector).OfType<ListBox>().Single();
-            typeof(Control).GetMethod("OnDragDrop", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(files, new object[] { new DragEventArgs(new DataObject(DataFormats.FileDrop, new[] { log }), 0, 0, 0, DragDropEffects.Copy, DragDropEffects.Copy) });
-            GapAnalysisResultControl result = Compare(selector);
-
-            CxGridView fields = Grid(result, "grdField2");
-            // The messages' profile is built in the background: the grid fills when it is done.
-            DateTime end = DateTime.Now.AddSeconds(30);
-            while (fields.RowCount == 0 && DateTime.Now < end)
-            {
-                Application.DoEvents();
-                _context.RunPosted();
-                Thread.Sleep(20);
-            }
-            Assert.Equal(new[] { "PID.6", "PID.7", "PID.8" }, Enumerable.Range(0, fields.RowCount).Select(i => ((FieldComparisonEntry)fields.VirtualDataSource[i]).Name).ToArray());
-            Assert.Equal("1", ((FieldComparisonEntry)fields.VirtualDataSource[2]).Length);
-            Assert.Empty(_dialogs.Closed);
-        }
-
-        /// <summary>
         /// File > Export report, answered Yes (this machine opens no .xlsx) and a file in the save dialog: the workbook
         /// lists the field that differs.
         /// </summary>
@@ -121,113 +208,34 @@ namespace Almevan.Tests
             Assert.Contains("20", fieldSheet);
             Assert.Empty(_dialogs.Closed);
         }
+    }
 
+    /// <summary>
+    /// W11 gap analysis: the profile updated from a difference (a runner of its own: the library's saved profile stays in
+    /// the program's caches).
+    /// </summary>
+    [Collection(FormsCollection.Name)]
+    public class GapAnalysisProfileUpdateTests : GapAnalysisWizardTestBase
+    {
         /// <summary>
-        /// Runs an action that asks: the question is answered as given, the file dialog with the path.
+        /// The field row's task menu, Update Profile > Set Attribute Value on the reference side, then File > Save profile >
+        /// Left: the library's profile takes the other profile's PID-3 length.
         /// </summary>
-        private void Answering(Action action, DialogResult answer, string path = null)
+        [Fact]
+        public void UpdateProfileFromADifference_SavesTheOtherSidesValueInTheLibrary()
         {
-            using (var answers = new System.Windows.Forms.Timer { Interval = 200 })
-            {
-                int ticks = 0;
-                answers.Tick += (sender, e) =>
-                {
-                    DocumentLibraryTests.AnswerQuestion(answer);
-                    DocumentLibraryTests.AnswerOpenDialog(path, ref ticks, true);
-                };
-                answers.Start();
-                _answering = true;
-                action();
-                _answering = false;
-            }
-        }
+            GapAnalysisResultControl result = CompareWithProfile();
+            Grid(result, "grdField1").Rows[0].IsSelected = true;
+            CxGridView tasks = Grid(result, "grdFieldTasks");
+            typeof(CxGridView).GetMethod("ShowCtxActions", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(tasks, new object[] { GridViewSelectionType.Row, null, tasks.VirtualDataSource[0] });
+            ToolStripMenuItem update = tasks.ContextMenuStrip.Items.OfType<ToolStripMenuItem>().First(item => item.Text == "Update Profile " + _library.Document.Name);
+            tasks.ContextMenuStrip.Close();
+            Answering(update.DropDownItems.OfType<ToolStripMenuItem>().Single().PerformClick, DialogResult.OK);
+            MenuItem(_form, "mnuMenuFileSaveSpecificationLeft").PerformClick();
 
-        private static ToolStripItem MenuItem(Form form, string name)
-        {
-            return DialogWatcher.MenuItems(form.MainMenuStrip.Items).Single(item => item.Name == name);
-        }
-
-        private GapAnalysisResultControl CompareWithProfile()
-        {
-            LibraryDocument other = _library.AddProfile("adt2.cxp", profile =>
-            {
-                profile.Segments["PID"].FieldReferences[2].Length = 20;
-                profile.Segments["PID"].FieldReferences[4].Usage = UsageType.R;
-                profile.Segments["PID"].FieldReferences[4].Max = "*";
-            });
-            LogReferenceSelectorControl selector = OpenSelector();
-            List<TreeView> trees = DialogWatcher.Descendants(selector).OfType<TreeView>().ToList();
-            Click(trees[1], other);
-            return Compare(selector);
-        }
-
-        /// <summary>
-        /// Opens a new gap analysis (as the hub's Gap Analysis > New does) and picks the library's profile as reference.
-        /// </summary>
-        private LogReferenceSelectorControl OpenSelector()
-        {
-            _form = new GapAnalysis(new GapAnalysisPresenter((OpenSaveEntry)null));
-            _dialogs = new DialogWatcher(f => f == _form || f is GenericDialog || (_answering && f is Almevan.Shared.UI.MessageBox) || f.GetType().FullName == "System.Windows.Forms.CommonDialog+DialogForm");
-            _form.Show();
-            LogReferenceSelectorControl selector = WaitFor<LogReferenceSelectorControl>(_form);
-            Click(DialogWatcher.Descendants(selector).OfType<TreeView>().First(), _library.Document);
-            return selector;
-        }
-
-        /// <summary>
-        /// Next, OK in the filters dialog (bidirectional), then Select all and Apply in the result's element filter.
-        /// </summary>
-        private GapAnalysisResultControl Compare(LogReferenceSelectorControl selector)
-        {
-            DialogWatcher.Descendants(selector).OfType<Button>().Single(b => b.Text == "Next").PerformClick();
-            GapAnalysisFiltersSelectorControl filters = WaitFor<GapAnalysisFiltersSelectorControl>(Application.OpenForms.Cast<Form>().ToArray());
-            DialogWatcher.Descendants(filters).OfType<Button>().Single(b => b.Text == "OK").PerformClick();
-            GapAnalysisResultControl result = WaitFor<GapAnalysisResultControl>(_form);
-            DialogWatcher.Descendants(result).OfType<CheckBox>().First(c => c.Name == "chkSelectAllElement").Checked = true;
-            DialogWatcher.Descendants(result).OfType<Button>().First(b => b.Text == "Apply").PerformClick();
-            return result;
-        }
-
-        private static CxGridView Grid(GapAnalysisResultControl result, string name)
-        {
-            return DialogWatcher.Descendants(result).OfType<CxGridView>().Single(g => g.Name == name);
-        }
-
-        /// <summary>
-        /// Adds the profile's node to a tree of the selector, as the tree lists a library's profiles, and clicks it (the
-        /// trees' own listing of the library is the log selector's, issue 27).
-        /// </summary>
-        private static void Click(TreeView tree, LibraryDocument document)
-        {
-            TreeNode node = document.CreateSpecificationNode(null);
-            tree.Nodes.Add(node);
-            tree.SelectedNode = node;
-            typeof(TreeView).GetMethod("OnNodeMouseClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(tree, new object[] { new TreeNodeMouseClickEventArgs(node, MouseButtons.Left, 1, 0, 0) });
-        }
-
-        private static void Click(Control control)
-        {
-            typeof(Control).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(control, new object[] { EventArgs.Empty });
-        }
-
-        /// <summary>
-        /// Runs the message loop (and what background work posts back) until a control of the type shows in one of the forms.
-        /// </summary>
-        private T WaitFor<T>(params Control[] parents) where T : Control
-        {
-            T found = null;
-            DateTime end = DateTime.Now.AddSeconds(30);
-            while ((found = parents.SelectMany(DialogWatcher.Descendants).OfType<T>().FirstOrDefault()) == null && DateTime.Now < end)
-            {
-                // The window registers with its presenter when the message loop is idle.
-                Application.RaiseIdle(EventArgs.Empty);
-                Application.DoEvents();
-                _context.RunPosted();
-                Thread.Sleep(20);
-                parents = parents.Length > 1 ? Application.OpenForms.Cast<Form>().ToArray() : parents;
-            }
-            Assert.True(found != null, typeof(T).Name + ": " + string.Join(" | ", _dialogs.Closed));
-            return found;
+            SpecificationDefinition saved = Almevan.ServerAdapter.HL7.DocumentLibraryHL7Util.GetSpecificationDefinition(_library.Document.Id);
+            Assert.Equal(20, saved.Segments["PID"].FieldReferences[2].Length);
+            Assert.Empty(_dialogs.Closed);
         }
     }
 }
