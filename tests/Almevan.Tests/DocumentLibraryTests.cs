@@ -227,7 +227,7 @@ namespace Almevan.Tests
         /// <summary>
         /// Types the file's path in the open dialog shown (Mono's own file dialog) and clicks its Open button.
         /// </summary>
-        internal static void AnswerOpenDialog(string path, ref int ticks)
+        internal static void AnswerOpenDialog(string path, ref int ticks, bool wholePath = false)
         {
             Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(p => p.GetType().FullName == "System.Windows.Forms.CommonDialog+DialogForm");
             // The dialog lists its folder on a thread of its own: it is answered once that is done.
@@ -239,9 +239,9 @@ namespace Almevan.Tests
             var fileName = (ComboBox)typeof(FileDialog).GetField("fileNameComboBox", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(fileDialog);
             var open = (System.Windows.Forms.Button)typeof(FileDialog).GetField("openSaveButton", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(fileDialog);
             // As a user does: the folder first, then the file's name in it (a whole path is refused when the dialog shows
-            // another folder); a save dialog takes the whole path at once (it would take a folder as the file's name).
-            // The click is posted, so that the timer goes on while the dialog answers it.
-            fileName.Text = fileDialog is SaveFileDialog ? path : ticks == 10 ? Path.GetDirectoryName(path) : Path.GetFileName(path);
+            // another folder); a save dialog, or a caller asking for it, takes the whole path at once (a save dialog would
+            // take a folder as the file's name). The click is posted, so that the timer goes on while the dialog answers it.
+            fileName.Text = wholePath || fileDialog is SaveFileDialog ? path : ticks == 10 ? Path.GetDirectoryName(path) : Path.GetFileName(path);
             dialog.BeginInvoke((Action)open.PerformClick);
         }
 

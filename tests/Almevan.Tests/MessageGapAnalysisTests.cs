@@ -9,6 +9,7 @@ using System.Threading;
 using System.Windows.Forms;
 using Almevan.Shared.HL7;
 using Almevan.Shared.HL7.UI;
+using Almevan.Shared.HL7.UI.Presentation;
 using iTextSharp.text.pdf;
 using Xunit;
 using Timer = System.Windows.Forms.Timer;
@@ -32,7 +33,8 @@ namespace Almevan.Tests
             File.WriteAllText(log1, "MSH|^~\\&|LAB|HOSP|EHR|HOSP|20240101120000||ADT^A01|1|P|2.5\rPID|1||12345||SMITH^JOHN\r");
             File.WriteAllText(log2, "MSH|^~\\&|LAB|HOSP|EHR|HOSP|20240101120000||ADT^A01|1|P|2.5\rPID|1||12345||SMYTHE^JOHN\r");
             Form form = null;
-            // Mono's save dialog opens on the desktop folder, which this machine's account lacks: the test's folder stands for it.
+            // Mono's file dialog opens on the folder it last closed in, else the current folder; on the desktop folder, which
+            // this machine's account lacks, when that folder is gone: the test's folder stands for it.
             string desktop = Environment.GetEnvironmentVariable("XDG_DESKTOP_DIR");
             Environment.SetEnvironmentVariable("XDG_DESKTOP_DIR", folder);
             SynchronizationContext testContext = SynchronizationContext.Current;
@@ -99,7 +101,7 @@ namespace Almevan.Tests
         /// <summary>
         /// Drops the file on the path box of the file selector, as from the file manager.
         /// </summary>
-        private static void Drop(FileSelectorControl selector, string path)
+        internal static void Drop(FileSelectorControl selector, string path)
         {
             TextBox box = DialogWatcher.Descendants(selector).OfType<TextBox>().Single();
             var data = new DataObject(DataFormats.FileDrop, new[] { path });
@@ -107,8 +109,9 @@ namespace Almevan.Tests
         }
 
         /// <summary>
-        /// Types the comment and clicks OK in the comment dialog; types the report's name in the save dialog (Mono's own
-        /// file dialog, open on the test's folder) and clicks Save; a dialog that does not close by then is cancelled.
+        /// Types the comment and clicks OK in the comment dialog; types the file's whole path in the open or save dialog
+        /// (Mono's own file dialog, whichever folder it shows) and clicks its button; a dialog that does not close by then
+        /// is cancelled.
         /// </summary>
         internal static void AnswerDialogs(string comment, string path, ref int ticks)
         {
@@ -133,11 +136,11 @@ namespace Almevan.Tests
             object fileDialog = dialog.GetType().GetField("owner", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dialog);
             var fileName = (ComboBox)typeof(FileDialog).GetField("fileNameComboBox", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(fileDialog);
             var save = (Button)typeof(FileDialog).GetField("openSaveButton", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(fileDialog);
-            fileName.Text = Path.GetFileName(path);
+            fileName.Text = path;
             dialog.BeginInvoke((Action)save.PerformClick);
         }
 
-        private static void PumpUntil(Func<bool> condition, TestThreadContext context, DialogWatcher dialogs)
+        internal static void PumpUntil(Func<bool> condition, TestThreadContext context, DialogWatcher dialogs)
         {
             DateTime end = DateTime.Now.AddSeconds(60);
             while (!condition() && DateTime.Now < end)
@@ -213,6 +216,241 @@ namespace Almevan.Tests
             {
                 form?.Dispose();
                 Environment.SetEnvironmentVariable("XDG_DESKTOP_DIR", desktop);
+                Directory.Delete(folder, true);
+            }
+        }
+    }
+
+    /// <summary>
+    /// W12: two logs compared with a loaded configuration whose filter excludes a field (a runner of its own, as above).
+    /// </summary>
+    [Collection(FormsCollection.Name)]
+    public class MessageGapAnalysisFilterTests
+    {
+        /// <summary>
+        /// A configuration excluding MSH-7 (the whole field: its component left empty) loaded, then two logs that differ
+        /// only in MSH-7 compared: the pair is identical.
+        /// </summary>
+        [Fact]
+        public void LoadedConfigurationExcludingAField_Compare_ReportsThePairIdentical()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "AlmevanMessageGapAnalysis_" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            string configurationPath = Path.Combine(folder, "exclude-msh7.xml");
+            string log1 = Path.Combine(folder, "reference.hl7");
+            string log2 = Path.Combine(folder, "compared.hl7");
+            File.WriteAllText(log1, "MSH|^~\\&|LAB|HOSP|EHR|HOSP|20240101120000||ADT^A01|1|P|2.5\rPID|1||12345||SMITH^JOHN\r");
+            File.WriteAllText(log2, "MSH|^~\\&|LAB|HOSP|EHR|HOSP|20240102080000||ADT^A01|1|P|2.5\rPID|1||12345||SMITH^JOHN\r");
+            var configuration = new MessageComparisonConfiguration
+            {
+                MessageComparisonFilter = new HL7MessageComparisonFilter { Type = HL7MessageComparisonFilterType.Exclude },
+                MessageComparisonIdentification = new HL7MessageComparisonIdentification()
+            };
+            configuration.MessageComparisonFilter.Fields.Add(new HL7MessageComparisonFilterEntry { Segment = "MSH", Field = 7 });
+            MessageComparisonConfigurationUtil.SaveMessageComparisonConfiguration(configurationPath, configuration);
+            Form form = null;
+            string desktop = Environment.GetEnvironmentVariable("XDG_DESKTOP_DIR");
+            Environment.SetEnvironmentVariable("XDG_DESKTOP_DIR", folder);
+            SynchronizationContext testContext = SynchronizationContext.Current;
+            try
+            {
+                using (var dialogs = new DialogWatcher(f => f == form || f.GetType().FullName == "System.Windows.Forms.CommonDialog+DialogForm"))
+                using (var answers = new Timer { Interval = 200 })
+                {
+                    NavigationManager.Instance.ShowMessageGapAnalysis(null);
+                    form = Application.OpenForms.Cast<Form>().Single(f => DialogWatcher.Descendants(f).OfType<MessageGapAnalysisControl>().Any());
+                    MessageGapAnalysisControl control = DialogWatcher.Descendants(form).OfType<MessageGapAnalysisControl>().Single();
+                    int ticks = 0;
+                    answers.Tick += (sender, e) => MessageGapAnalysisTests.AnswerDialogs(null, configurationPath, ref ticks);
+                    answers.Start();
+                    DialogWatcher.Descendants(control).OfType<Button>().Single(b => b.Name == "btnLoadConfiguration").PerformClick();
+                    answers.Stop();
+
+                    List<FileSelectorControl> selectors = DialogWatcher.Descendants(control).OfType<FileSelectorControl>().ToList();
+                    MessageGapAnalysisTests.Drop(selectors[0], log1);
+                    MessageGapAnalysisTests.Drop(selectors[1], log2);
+                    var context = new TestThreadContext();
+                    WindowsFormsSynchronizationContext.AutoInstall = false;
+                    SynchronizationContext.SetSynchronizationContext(context);
+                    DialogWatcher.Descendants(control).OfType<Button>().Single(b => b.Text == "Compare").PerformClick();
+                    Func<string> counts = () => DialogWatcher.Descendants(control).OfType<Label>().Select(l => l.Text).Single(t => t.Contains("compared:"));
+                    MessageGapAnalysisTests.PumpUntil(() => counts().StartsWith("1 compared"), context, dialogs);
+
+                    Assert.Contains("0 changed", counts());
+                    Assert.Contains("1 identical", counts());
+                    Assert.Empty(dialogs.Closed);
+                }
+            }
+            finally
+            {
+                form?.Dispose();
+                WindowsFormsSynchronizationContext.AutoInstall = true;
+                SynchronizationContext.SetSynchronizationContext(testContext);
+                Environment.SetEnvironmentVariable("XDG_DESKTOP_DIR", desktop);
+                Directory.Delete(folder, true);
+            }
+        }
+
+        /// <summary>
+        /// A configuration with a limit of one difference loaded, then two logs of two changed pairs compared: the warning
+        /// that the limit is reached shows, and its link opens the options.
+        /// </summary>
+        [Fact]
+        public void LimitReached_ShowsTheWarning_WhoseLinkOpensTheOptions()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "AlmevanMessageGapAnalysis_" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            string configurationPath = Path.Combine(folder, "limit.xml");
+            string log1 = Path.Combine(folder, "reference.hl7");
+            string log2 = Path.Combine(folder, "compared.hl7");
+            File.WriteAllText(log1, "MSH|^~\\&|LAB|HOSP|EHR|HOSP|20240101120000||ADT^A01|1|P|2.5\rPID|1||12345||SMITH^JOHN\rMSH|^~\\&|LAB|HOSP|EHR|HOSP|20240101120000||ADT^A01|2|P|2.5\rPID|1||12345||BROWN^JOHN\r");
+            File.WriteAllText(log2, "MSH|^~\\&|LAB|HOSP|EHR|HOSP|20240101120000||ADT^A01|1|P|2.5\rPID|1||12345||SMYTHE^JOHN\rMSH|^~\\&|LAB|HOSP|EHR|HOSP|20240101120000||ADT^A01|2|P|2.5\rPID|1||12345||BRAUN^JOHN\r");
+            MessageComparisonConfigurationUtil.SaveMessageComparisonConfiguration(configurationPath, new MessageComparisonConfiguration
+            {
+                MaximumDifferencesCount = 1,
+                MessageComparisonFilter = new HL7MessageComparisonFilter(),
+                MessageComparisonIdentification = new HL7MessageComparisonIdentification()
+            });
+            Form form = null;
+            string desktop = Environment.GetEnvironmentVariable("XDG_DESKTOP_DIR");
+            Environment.SetEnvironmentVariable("XDG_DESKTOP_DIR", folder);
+            SynchronizationContext testContext = SynchronizationContext.Current;
+            try
+            {
+                using (var dialogs = new DialogWatcher(f => f == form || f is MessageGapAnalysisOption || f.GetType().FullName == "System.Windows.Forms.CommonDialog+DialogForm"))
+                using (var answers = new Timer { Interval = 200 })
+                {
+                    NavigationManager.Instance.ShowMessageGapAnalysis(null);
+                    form = Application.OpenForms.Cast<Form>().Single(f => DialogWatcher.Descendants(f).OfType<MessageGapAnalysisControl>().Any());
+                    MessageGapAnalysisControl control = DialogWatcher.Descendants(form).OfType<MessageGapAnalysisControl>().Single();
+                    int ticks = 0;
+                    answers.Tick += (sender, e) => MessageGapAnalysisTests.AnswerDialogs(null, configurationPath, ref ticks);
+                    answers.Start();
+                    DialogWatcher.Descendants(control).OfType<Button>().Single(b => b.Name == "btnLoadConfiguration").PerformClick();
+                    answers.Stop();
+
+                    List<FileSelectorControl> selectors = DialogWatcher.Descendants(control).OfType<FileSelectorControl>().ToList();
+                    MessageGapAnalysisTests.Drop(selectors[0], log1);
+                    MessageGapAnalysisTests.Drop(selectors[1], log2);
+                    var context = new TestThreadContext();
+                    WindowsFormsSynchronizationContext.AutoInstall = false;
+                    SynchronizationContext.SetSynchronizationContext(context);
+                    DialogWatcher.Descendants(control).OfType<Button>().Single(b => b.Text == "Compare").PerformClick();
+                    LinkLabel warning = DialogWatcher.Descendants(control).OfType<LinkLabel>().Single(l => l.Parent == control);
+                    MessageGapAnalysisTests.PumpUntil(() => warning.Visible, context, dialogs);
+                    Assert.Contains("maximum number of displayed differences is 1", warning.Text);
+
+                    typeof(LinkLabel).GetMethod("OnLinkClicked", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(warning, new object[] { new LinkLabelLinkClickedEventArgs(warning.Links[0]) });
+                    MessageGapAnalysisTests.PumpUntil(() => Application.OpenForms.OfType<MessageGapAnalysisOption>().Any(f => f.Visible), context, dialogs);
+                    Application.OpenForms.OfType<MessageGapAnalysisOption>().Single().Dispose();
+                    Assert.Empty(dialogs.Closed);
+                }
+            }
+            finally
+            {
+                form?.Dispose();
+                WindowsFormsSynchronizationContext.AutoInstall = true;
+                SynchronizationContext.SetSynchronizationContext(testContext);
+                Environment.SetEnvironmentVariable("XDG_DESKTOP_DIR", desktop);
+                Directory.Delete(folder, true);
+            }
+        }
+    }
+
+    /// <summary>
+    /// W12: the compared pairs' own menus (a runner of its own, as above): the pair menu's actions and a kind's Show
+    /// next / Show previous.
+    /// </summary>
+    [Collection(FormsCollection.Name)]
+    public class MessageGapAnalysisPairActionsTests
+    {
+        /// <summary>
+        /// Right click on PID-5 in the first pair's left message, Filter: the field is excluded and the logs compared again,
+        /// so that the pair that differed only there is identical.
+        /// </summary>
+        [Fact]
+        public void PairMenuFilter_ExcludesTheElementAndComparesAgain()
+        {
+            Compare(new[] { "SMITH", "JONES" }, new[] { "SMYTHE", "JONES" }, (control, context, dialogs) =>
+            {
+                MessageComparisonControl pair = DialogWatcher.Descendants(control).OfType<MessageComparisonControl>().Last();
+                RichTextBox left = DialogWatcher.Descendants(pair).OfType<RichTextBox>().First();
+                MessageComparisonActionsNeededEventArgs actions = null;
+                pair.Actions_Needed += (sender, e) => actions = e;
+                left.SelectionStart = left.Text.IndexOf("SMITH");
+                left.SelectionLength = 0;
+                typeof(Control).GetMethod("OnMouseUp", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(left, new object[] { new MouseEventArgs(MouseButtons.Right, 1, 5, 5, 0) });
+                Assert.Equal(new[] { "Transformation...", "Filter", "Replace selected Data Filters with selected data filters", "Message Comparison Key", "Fields", "Switch Filter" }, actions.TextSelectionActionsNeededArgs.Actions.Select(a => a.DisplayName));
+
+                actions.TextSelectionActionsNeededArgs.Actions.Single(a => a.DisplayName == "Filter").PerformAction();
+                MessageGapAnalysisTests.PumpUntil(() => Counts(control).Contains("2 identical"), context, dialogs);
+            });
+        }
+
+        /// <summary>
+        /// The changed pairs' Show next from the first pair selects the third (the second is identical), Show previous the
+        /// first again.
+        /// </summary>
+        [Fact]
+        public void ShowNextAndPrevious_SelectTheNextPairOfThatKind()
+        {
+            Compare(new[] { "SMITH", "JONES", "BROWN" }, new[] { "SMYTHE", "JONES", "BRAUN" }, (control, context, dialogs) =>
+            {
+                List<MessageComparisonControl> pairs = DialogWatcher.Descendants(control).OfType<MessageComparisonControl>().Reverse().ToList();
+                pairs[0].Selected = true;
+                CheckBox hideChanged = DialogWatcher.Descendants(control).OfType<CheckBox>().Single(c => c.Text.Contains("changed"));
+                hideChanged.ContextMenuStrip.Items[0].PerformClick();
+                Assert.True(pairs[2].Selected);
+                Assert.False(pairs[0].Selected);
+                hideChanged.ContextMenuStrip.Items[1].PerformClick();
+                Assert.True(pairs[0].Selected);
+            });
+        }
+
+        private static string Counts(MessageGapAnalysisControl control)
+        {
+            return DialogWatcher.Descendants(control).OfType<Label>().Select(l => l.Text).Single(t => t.Contains("compared:"));
+        }
+
+        /// <summary>
+        /// Opens the window, compares a log of one message per name with a log of the other names (changed where they
+        /// differ), then does what is given.
+        /// </summary>
+        private static void Compare(string[] names1, string[] names2, Action<MessageGapAnalysisControl, TestThreadContext, DialogWatcher> then)
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "AlmevanMessageGapAnalysis_" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            string log1 = Path.Combine(folder, "reference.hl7");
+            string log2 = Path.Combine(folder, "compared.hl7");
+            Func<string[], string> log = names => string.Concat(names.Select((name, index) => "MSH|^~\\&|LAB|HOSP|EHR|HOSP|20240101120000||ADT^A01|" + index + "|P|2.5\rPID|1||12345||" + name + "^JOHN\r"));
+            File.WriteAllText(log1, log(names1));
+            File.WriteAllText(log2, log(names2));
+            Form form = null;
+            SynchronizationContext testContext = SynchronizationContext.Current;
+            try
+            {
+                using (var dialogs = new DialogWatcher(f => f == form))
+                {
+                    NavigationManager.Instance.ShowMessageGapAnalysis(null);
+                    form = Application.OpenForms.Cast<Form>().Single(f => DialogWatcher.Descendants(f).OfType<MessageGapAnalysisControl>().Any());
+                    MessageGapAnalysisControl control = DialogWatcher.Descendants(form).OfType<MessageGapAnalysisControl>().Single();
+                    List<FileSelectorControl> selectors = DialogWatcher.Descendants(control).OfType<FileSelectorControl>().ToList();
+                    MessageGapAnalysisTests.Drop(selectors[0], log1);
+                    MessageGapAnalysisTests.Drop(selectors[1], log2);
+                    var context = new TestThreadContext();
+                    WindowsFormsSynchronizationContext.AutoInstall = false;
+                    SynchronizationContext.SetSynchronizationContext(context);
+                    DialogWatcher.Descendants(control).OfType<Button>().Single(b => b.Text == "Compare").PerformClick();
+                    MessageGapAnalysisTests.PumpUntil(() => Counts(control).StartsWith(names1.Length + " compared"), context, dialogs);
+                    then(control, context, dialogs);
+                    Assert.Empty(dialogs.Closed);
+                }
+            }
+            finally
+            {
+                form?.Dispose();
+                WindowsFormsSynchronizationContext.AutoInstall = true;
+                SynchronizationContext.SetSynchronizationContext(testContext);
                 Directory.Delete(folder, true);
             }
         }
