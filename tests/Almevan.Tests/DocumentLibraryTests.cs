@@ -124,6 +124,95 @@ namespace Almevan.Tests
         }
 
         [Fact]
+        public void DocumentLibrary_SearchFieldDragAndDropKeysAndShortcut_WorkInTheTree()
+        {
+            string root = Path.Combine(Path.GetTempPath(), "AlmevanHub_" + Guid.NewGuid().ToString("N"));
+            string libraryFolder = Path.Combine(root, "Library");
+            Directory.CreateDirectory(Path.Combine(libraryFolder, "Interfaces"));
+            Directory.CreateDirectory(Path.Combine(libraryFolder, "Archive"));
+            string libraryPath = Path.Combine(libraryFolder, "library.cxl");
+            File.WriteAllText(libraryPath, "<Library><Folder Name=\"Interfaces\"><Document Id=\"1\" Name=\"Admission.cxp\" Type=\"HL7\" /></Folder><Folder Name=\"Archive\" /></Library>");
+            SaveProfile(Path.Combine(libraryFolder, "Interfaces", "Admission.cxp"));
+            string logPath = Path.Combine(root, "outside.hl7");
+            File.WriteAllText(logPath, "MSH|^~\\&|ADT|HOSP|LAB|HOSP|20240101120000||ADT^A01|1|P|2.5\r");
+
+            Start(ApplicationCode.Workgroup, root);
+            ApplicationContext.Instance.AppSettings.SetAppSettingsEntry(AppSettingType.AllowAccessReferenceLibrary, true);
+
+            var form = new Form();
+            try
+            {
+                var presenter = new DocumentLibraryControlPresenter();
+                var control = new DocumentLibraryControl(presenter) { Dock = DockStyle.Fill };
+                form.Controls.Add(control);
+                form.Show();
+                presenter.OpenLocalLibrary(libraryPath);
+                TreeView tree = Descendants(control).OfType<TreeView>().First();
+                tree.ExpandAll();
+
+                // The search field: a name typed, Enter; Escape closes the results.
+                var search = Descendants(control).OfType<ToolStrip>().SelectMany(p => p.Items.OfType<ToolStripTextBox>()).Single();
+                search.Text = "admission";
+                KeyDown(search.TextBox, Keys.Enter);
+                SearchResultsControl results = Descendants(control).OfType<SearchResultsControl>().Single();
+                Assert.Equal(new[] { "Admission.cxp" }, results.SearchResultsModel.SearchResultEntries.OfType<SearchDocumentResultEntry>().Select(p => p.Name).ToArray());
+                KeyDown(search.TextBox, Keys.Escape);
+                Assert.Empty(Descendants(control).OfType<SearchResultsControl>());
+
+                // The profile dragged (the node and its library, as the tree's drag carries them) onto the Archive folder:
+                // moved there on the disk and in the library file.
+                TreeNode profile = Find(tree.Nodes, "Admission.cxp");
+                var dragged = new DataObject();
+                dragged.SetData(profile);
+                dragged.SetData(control.DocumentSelectionTree.Library);
+                System.Drawing.Point archive = tree.PointToScreen(Find(tree.Nodes, "Archive").Bounds.Location + new System.Drawing.Size(5, 5));
+                var drag = new DragEventArgs(dragged, 0, archive.X, archive.Y, DragDropEffects.Move, DragDropEffects.None);
+                typeof(Control).GetMethod("OnDragOver", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(tree, new object[] { drag });
+                Assert.Equal(DragDropEffects.Move, drag.Effect);
+                typeof(Control).GetMethod("OnDragDrop", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(tree, new object[] { drag });
+                Assert.True(File.Exists(Path.Combine(libraryFolder, "Archive", "Admission.cxp")));
+                Assert.Equal(new[] { "Admission.cxp" }, LoadLibrary(libraryPath).GetFolder("Archive", true).LibraryDocuments.Select(p => p.Name).ToArray());
+
+                // F2 on the profile renames it in the tree's editor; Delete, confirmed, deletes it.
+                tree.SelectedNode = Find(tree.Nodes, "Admission.cxp");
+                KeyDown(tree, Keys.F2);
+                TextBox editor = Descendants(tree).OfType<TextBox>().First();
+                editor.Text = "Discharge.cxp";
+                tree.SelectedNode.EndEdit(false);
+                Application.DoEvents();
+                Assert.True(File.Exists(Path.Combine(libraryFolder, "Archive", "Discharge.cxp")));
+                tree.SelectedNode = Find(tree.Nodes, "Discharge.cxp");
+                using (var timer = new Timer { Interval = 200 })
+                {
+                    timer.Tick += (sender, e) => AnswerQuestion(DialogResult.Yes);
+                    timer.Start();
+                    KeyDown(tree, Keys.Delete);
+                }
+                Assert.False(File.Exists(Path.Combine(libraryFolder, "Archive", "Discharge.cxp")));
+                Assert.Null(Find(tree.Nodes, "Discharge.cxp"));
+
+                // New > New shortcut to a file outside the library: still there when the library is opened again.
+                tree.SelectedNode = Find(tree.Nodes, "Interfaces");
+                using (var timer = new Timer { Interval = 200 })
+                {
+                    int ticks = 0;
+                    timer.Tick += (sender, e) => AnswerOpenDialog(logPath, ref ticks);
+                    timer.Start();
+                    Perform(presenter, "New", "New shortcut");
+                }
+                Assert.NotNull(Find(tree.Nodes, "outside.hl7"));
+                presenter.OpenLocalLibrary(libraryPath);
+                Assert.Equal(logPath, LoadLibrary(libraryPath).GetFolder("Interfaces", true).LibraryDocuments.Single().ShortcutPath);
+                Assert.NotNull(Find(tree.Nodes, "outside.hl7"));
+            }
+            finally
+            {
+                form.Dispose();
+                Directory.Delete(root, true);
+            }
+        }
+
+        [Fact]
         public void Reader_ProfileOpenedFromTheLibrary_IsReadOnly()
         {
             string root = Path.Combine(Path.GetTempPath(), "AlmevanReader_" + Guid.NewGuid().ToString("N"));
@@ -204,6 +293,22 @@ namespace Almevan.Tests
             }
         }
 
+        private static Library LoadLibrary(string path)
+        {
+            using (var stream = File.OpenRead(path))
+            {
+                return LibraryUtil.LoadLibraryXml(stream);
+            }
+        }
+
+        /// <summary>
+        /// A key pressed in the control (its KeyDown, as the control raises it).
+        /// </summary>
+        private static void KeyDown(Control control, Keys keys)
+        {
+            typeof(Control).GetMethod("OnKeyDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(control, new object[] { new KeyEventArgs(keys) });
+        }
+
         private static IEnumerable<MenuEntry> Entries(IEnumerable<MenuEntry> entries)
         {
             return entries.SelectMany(p => new[] { p }.Concat(Entries(p.MenuEntries)));
@@ -247,7 +352,7 @@ namespace Almevan.Tests
         /// <summary>
         /// Clicks the button of that answer in the question shown.
         /// </summary>
-        private static void AnswerQuestion(DialogResult answer)
+        internal static void AnswerQuestion(DialogResult answer)
         {
             Almevan.Shared.UI.MessageBox question = Application.OpenForms.OfType<Almevan.Shared.UI.MessageBox>().FirstOrDefault(p => p.Visible);
             if (question != null)

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Windows.Forms;
 using Almevan.Conformance.Shared.Presentation;
 using Almevan.Conformance.Shared.Resources;
@@ -23,6 +24,7 @@ namespace Almevan.Conformance.Shared
         private readonly CommandToolStrip _toolStrip = new CommandToolStrip();
         private readonly TreeView _treeView = new TreeView();
         private readonly FlowLayoutPanel _detailPanel = new FlowLayoutPanel();
+        private readonly ToolStripTextBox _searchBox = new ToolStripTextBox { Name = "txtSearch", Width = 200 };
         private bool _noLibraryVisible;
         private string _searchText;
         private string _searchNullText;
@@ -77,12 +79,12 @@ namespace Almevan.Conformance.Shared
         public string SearchText
         {
             get { return _searchText; }
-            set { _searchText = value; }
+            set { _searchBox.Text = _searchText = value; }
         }
 
         public string SearchNullText
         {
-            set { _searchNullText = value; }
+            set { _searchBox.ToolTipText = _searchNullText = value; }
         }
 
         public Dictionary<String, Object> SearchBoxContextMenuItems
@@ -283,6 +285,72 @@ namespace Almevan.Conformance.Shared
             _detailPanel.Controls.Add(control);
         }
 
+        /// <summary>
+        /// The tree's keys: the presenter's own (Enter, Backspace), then the action of the node that has them as shortcut (F2, Delete, F5, Ctrl+F).
+        /// </summary>
+        private void TreeView_KeyDown(object sender, KeyEventArgs e)
+        {
+            Library_KeyDown?.Invoke(this, e);
+            var args = new ActionsNeededEventArgs();
+            DocumentLibrary_ContextMenu_Needed?.Invoke(this, args);
+            MenuEntry action = args.Actions.FirstOrDefault(entry => entry.Enabled && entry.ShortcutKeys == e.KeyData);
+            if (action != null)
+            {
+                e.Handled = true;
+                DocumentLibrary_MenuEntry_Clicked?.Invoke(this, new MenuEntryEventArgs(action));
+            }
+        }
+
+        /// <summary>
+        /// Drags the node (with its library), unless the presenter refuses it.
+        /// </summary>
+        private void TreeView_ItemDrag(object sender, ItemDragEventArgs e)
+        {
+            var data = new DataObject();
+            data.SetData(e.Item);
+            data.SetData(DocumentSelectionTree.Library);
+            var args = new DataObjectEventArgs(data);
+            Item_Drag?.Invoke(this, args);
+            if (!args.Cancelled)
+            {
+                _treeView.DoDragDrop(data, DragDropEffects.Move);
+            }
+        }
+
+        /// <summary>
+        /// Selects the node under the mouse as the drop target when the presenter accepts it there (files are always accepted).
+        /// </summary>
+        private void TreeView_DragOver(object sender, DragEventArgs e)
+        {
+            TreeNode hoveredNode = _treeView.GetNodeAt(_treeView.PointToClient(new System.Drawing.Point(e.X, e.Y)));
+            var args = new DataObjectEventArgs(e.Data) { Cancelled = !e.Data.GetDataPresent(DataFormats.FileDrop) };
+            if (!e.Data.GetDataPresent(DataFormats.FileDrop))
+            {
+                Drag_Over?.Invoke(hoveredNode, args);
+            }
+            e.Effect = args.Cancelled || hoveredNode == null ? DragDropEffects.None : e.AllowedEffect & (DragDropEffects.Move | DragDropEffects.Copy);
+            if (e.Effect != DragDropEffects.None)
+            {
+                _treeView.SelectedNode = hoveredNode;
+            }
+        }
+
+        /// <summary>
+        /// Enter searches the text typed, Escape closes the search.
+        /// </summary>
+        private void SearchBox_KeyDown(object sender, KeyEventArgs e)
+        {
+            if (e.KeyCode == Keys.Enter)
+            {
+                _searchText = _searchBox.Text;
+                Search_Clicked?.Invoke(this, new SearchStringEventArgs(_searchText));
+            }
+            else if (e.KeyCode == Keys.Escape)
+            {
+                Search_Closed?.Invoke(this, EventArgs.Empty);
+            }
+        }
+
         private void InitializeComponent()
         {
             SuspendLayout();
@@ -299,9 +367,15 @@ namespace Almevan.Conformance.Shared
             _treeView.NodeMouseClick += (sender, e) => { if (Library_NodeMouseClick != null) Library_NodeMouseClick(this, e); };
             _treeView.NodeMouseDoubleClick += (sender, e) => { if (Library_NodeMouseDoubleClick != null) Library_NodeMouseDoubleClick(this, new ObjectEventArgs(e.Node)); };
             _treeView.AfterLabelEdit += (sender, e) => { if (Library_AfterLabelEdit != null) Library_AfterLabelEdit(this, e); };
-            _treeView.KeyDown += (sender, e) => { if (Library_KeyDown != null) Library_KeyDown(this, e); };
+            _treeView.KeyDown += TreeView_KeyDown;
+            _treeView.AllowDrop = true;
+            _treeView.ItemDrag += TreeView_ItemDrag;
+            _treeView.DragOver += TreeView_DragOver;
+            _treeView.DragDrop += (sender, e) => { if (Drag_Drop != null) Drag_Drop(this, e); };
+            _searchBox.KeyDown += SearchBox_KeyDown;
             _toolStrip.AddButton("OpenLibrary_Clicked", () => { if (OpenLibrary_Clicked != null) OpenLibrary_Clicked(this, EventArgs.Empty); });
             _toolStrip.AddButton("ChangeShortcutPath_Clicked", () => { if (ChangeShortcutPath_Clicked != null) ChangeShortcutPath_Clicked(this, EventArgs.Empty); });
+            _toolStrip.Items.Add(_searchBox);
             Controls.Add(_detailPanel);
             Controls.Add(_treeView);
             Controls.Add(_toolStrip);

@@ -276,6 +276,11 @@ namespace Almevan.Shared.HL7.UI.Presentation.Util
                     nodes.Add(node);
                 }
             }
+            // A local library keeps its shortcuts in its library file (SaveShortcut saves them on a server only).
+            if (nodes.Count > 0)
+            {
+                DocumentLibraryUtil.SaveLibrary(_view.DocumentSelectionTree.Library);
+            }
             return nodes;
         }
 
