@@ -16,6 +16,7 @@ using Almevan.Shared.HL7.UI.Presentation;
 using Almevan.Shared.UI;
 using Xunit;
 using SpecificationDefinition = Almevan.Shared.HL7.Specification.SpecificationDefinition;
+using SegmentDefinition = Almevan.Shared.HL7.Specification.SegmentDefinition;
 using Message = Almevan.Shared.HL7.Message.Message;
 using HL7Context = Almevan.Shared.HL7.UI.Presentation.Context;
 
@@ -95,6 +96,132 @@ namespace Almevan.Tests
         }
 
         [Fact]
+        public void ProfileEditor_BlankProfile_IsBuiltThroughTheTreeMenuAndSavedUnderTheTypedName()
+        {
+            string textPath = Path.Combine(_folder, "sex.txt");
+            File.WriteAllText(textPath, "M\tMale\nU\tUnknown\n");
+            var form = new Form { Size = new System.Drawing.Size(1024, 768) };
+            bool answering = false;
+            using (var dialogs = new DialogWatcher(open => !(open is Almevan.Shared.UI.MessageBox) || answering))
+            {
+                try
+                {
+                    var presenter = new ProfileEditorControlPresenter();
+                    var editor = new ProfileEditorControl(presenter) { Dock = DockStyle.Fill };
+                    form.Controls.Add(editor);
+                    form.Show();
+                    TreeView tree = DialogWatcher.Descendants(editor).OfType<TreeView>().First();
+
+                    // New: a blank profile; its node's menu adds a trigger event.
+                    Command(editor, "New");
+                    tree.SelectedNode = tree.Nodes[0];
+                    ContextMenu(tree, "Add", "Add Trigger Event..");
+                    Assert.True(SpecificationDefinitionTreeModel.IsMessageNode(tree.SelectedNode));
+
+                    // Manage Segments: a segment made in the library editor; Add Segment picks it for the trigger event.
+                    ContextMenu(tree, "Manage Segments..");
+                    Form library = Application.OpenForms.OfType<GenericDialog>().Last();
+                    Command(library, "Segment AddSegment");
+                    Command(library, "Ok");
+                    ContextMenu(tree, "Add", "Add Segment..");
+                    Select(Application.OpenForms.OfType<LibraryElementSelector>().Single(), "SEG");
+                    TreeNode segment = tree.SelectedNode;
+                    Assert.True(SpecificationDefinitionTreeModel.IsSegmentNode(segment));
+
+                    // Add Field (confirmed), twice: a string and a numeric field.
+                    foreach (string dataType in new[] { "ST ", "NM " })
+                    {
+                        tree.SelectedNode = segment;
+                        using (var timer = new System.Windows.Forms.Timer { Interval = 200 })
+                        {
+                            timer.Tick += (sender, e) => DocumentLibraryTests.AnswerQuestion(DialogResult.Yes);
+                            timer.Start();
+                            answering = true;
+                            ContextMenu(tree, "Add", "Add Field..");
+                            answering = false;
+                        }
+                        Select(Application.OpenForms.OfType<LibraryElementSelector>().Single(), dataType);
+                    }
+
+                    // Manage Data Tables: a user table, an entry typed and two from a text file's content (Import Data..., Text).
+                    ContextMenu(tree, "Manage Data Tables..");
+                    Form tables = Application.OpenForms.OfType<TableEditor>().Single();
+                    ((ToolStripMenuItem)typeof(TableEditor).GetField("ctxTableAddTableUser", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(tables)).PerformClick();
+                    Link(tables, "Add...");
+                    Link(tables, "Import Data...");
+                    Form import = Application.OpenForms.OfType<TableImport>().Single();
+                    DialogWatcher.Descendants(import).OfType<ComboBox>().Single().SelectedIndex = 2;
+                    DialogWatcher.Descendants(import).OfType<CheckBox>().Single(p => p.Text == "Keep current values").Checked = true;
+                    Clipboard.SetText(File.ReadAllText(textPath));
+                    Button(import, "Load content from clipboard");
+                    Button(import, "Ok");
+                    CxGridView entries = DialogWatcher.Descendants(tables).OfType<CxGridView>().Single();
+                    entries.Rows[0].Cells["Value"].Value = "F";
+                    entries.Rows[0].Cells["Description"].Value = "Female";
+                    Button(tables, "OK");
+
+                    // Replace...: the string data type found in the segment and replaced by the numeric one.
+                    tree.SelectedNode = tree.Nodes[0];
+                    ContextMenu(tree, "Replace...");
+                    FindAndReplace replace = Application.OpenForms.OfType<FindAndReplace>().Single();
+                    Application.RaiseIdle(EventArgs.Empty);
+                    ((Almevan.Shared.UI.TabControl)DialogWatcher.Descendants(replace).Single(p => p.Name == "tabFindAndReplace")).SelectedIndex = 1;
+                    Combo(replace, "cbxFindObjectType2", "Data Type");
+                    Combo(replace, "cbxFindObject2", "ST - ");
+                    Button(replace, "btnFind2");
+                    Assert.Single(replace.FindAndReplaceData.FindAndReplaceEntries).Selected = true;
+                    Combo(replace, "cbxReplaceObject", "NM - ");
+                    Button(replace, "Replace");
+                    Button(replace, "OK");
+
+                    // The first field's validation rule (Add... in its detail): it must equal F.
+                    tree.Nodes[0].ExpandAll();
+                    tree.SelectedNode = Nodes(tree.Nodes).First(p => SpecificationDefinitionTreeModel.IsFieldNode(p));
+                    Application.DoEvents();
+                    var rules = DialogWatcher.Descendants(editor).OfType<HL7FieldValidationRuleControl>().Single();
+                    Link(rules, "Add...");
+                    CxGridView rule = DialogWatcher.Descendants(rules).OfType<CxGridView>().Single();
+                    rule.Rows[0].Cells["OperationType"].Value = FilterOperationType.EQUALS;
+                    rule.Rows[0].Cells["Criteria"].Value = "F";
+
+                    // Save: the library's save dialog, the name typed in it, the Profiles folder, OK.
+                    using (var timer = new System.Windows.Forms.Timer { Interval = 200 })
+                    {
+                        timer.Tick += (sender, e) =>
+                        {
+                            OpenSaveLibraryItem save = Application.OpenForms.OfType<OpenSaveLibraryItem>().FirstOrDefault(p => p.Visible);
+                            if (save != null)
+                            {
+                                timer.Stop();
+                                TreeView folders = DialogWatcher.Descendants(save).OfType<TreeView>().First();
+                                folders.SelectedNode = folders.Nodes.Cast<TreeNode>().Single(p => p.Text == "Profiles");
+                                DialogWatcher.Descendants(save).OfType<CxValidationTextBox>().Single().Text = "Lab orders";
+                                Button(save, "btnOk");
+                            }
+                        };
+                        timer.Start();
+                        Command(editor, "Save");
+                    }
+                    Assert.Empty(dialogs.Closed);
+
+                    // Opened again from the library: all of it is there.
+                    presenter.OpenExistingProfile(Almevan.ServerAdapter.DocumentLibraryUtilProvider.GetOpenSaveEntry(DocumentLibraryUtil.ReuseOrGetLibrary().GetFolder("Profiles", true).LibraryDocuments.Single(p => p.Name == "Lab orders.cxp")));
+                    SpecificationDefinition saved = editor.SpecificationDefinitionTree.SpecificationDefinition;
+                    SegmentDefinition savedSegment = saved.Segments.Values.Single();
+                    Assert.Equal(new[] { savedSegment.Name }, saved.Messages.Values.Single().GetChildrenList().Select(p => p.SegmentReference.Name).ToArray());
+                    Assert.Equal(new[] { "NM", "NM" }, savedSegment.FieldReferences.Select(p => p.DataType).ToArray());
+                    Assert.Equal(new[] { "F", "M", "U" }, saved.TableLibrary.TableEntries.Values.Single().Table.Entries.Select(p => p.Value).ToArray());
+                    HL7FieldValidationRule savedRule = Assert.Single(savedSegment.FieldReferences[0].ValidationRules);
+                    Assert.Equal(new object[] { FilterOperationType.EQUALS, "F" }, new object[] { savedRule.OperationType, savedRule.Criteria });
+                }
+                finally
+                {
+                    form.Dispose();
+                }
+            }
+        }
+
+        [Fact]
         public void ReverseEngineering_LogOfTwoMessages_GivesAProfileWithTheirSegments()
         {
             string logPath = Path.Combine(_folder, "adt.hl7");
@@ -143,6 +270,72 @@ namespace Almevan.Tests
             SpecificationDefinition profile = engine.GeneratedSpecificationDefinition;
             Assert.Equal(new[] { "EVN", "MSH", "PID", "PV1" }, profile.Segments.Keys.OrderBy(name => name).ToArray());
             Assert.Contains("ADT_A01", profile.Messages.Keys);
+        }
+
+        /// <summary>
+        /// Picks the element whose text starts so in the library element selector, OK.
+        /// </summary>
+        private static void Select(LibraryElementSelector selector, string text)
+        {
+            ListBox elements = DialogWatcher.Descendants(selector).OfType<ListBox>().Single();
+            elements.SelectedIndex = elements.Items.Cast<KeyValuePair<string, object>>().ToList().FindIndex(p => p.Key.StartsWith(text));
+            Button(selector, "OK");
+        }
+
+        private static void Combo(Control form, string name, string text)
+        {
+            ComboBox combo = DialogWatcher.Descendants(form).OfType<ComboBox>().Single(p => p.Name == name);
+            combo.SelectedIndex = combo.Items.Cast<object>().ToList().FindIndex(p => combo.GetItemText(p).StartsWith(text));
+            Application.DoEvents();
+        }
+
+        private static IEnumerable<TreeNode> Nodes(TreeNodeCollection nodes)
+        {
+            return nodes.Cast<TreeNode>().SelectMany(p => new[] { p }.Concat(Nodes(p.Nodes)));
+        }
+
+        private static void Button(Control form, string text)
+        {
+            DialogWatcher.Descendants(form).OfType<System.Windows.Forms.Button>().Single(p => p.Name == text || p.Text == text).PerformClick();
+            Application.DoEvents();
+        }
+
+        private static System.Windows.Forms.LinkLabel Link(Control form, string text)
+        {
+            var link = DialogWatcher.Descendants(form).OfType<System.Windows.Forms.LinkLabel>().Single(p => p.Text == text);
+            typeof(System.Windows.Forms.LinkLabel).GetMethod("OnLinkClicked", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(link, new object[] { new LinkLabelLinkClickedEventArgs(link.Links[0]) });
+            Application.DoEvents();
+            return link;
+        }
+
+        /// <summary>
+        /// Clicks the editor's tool strip button of that text.
+        /// </summary>
+        private static void Command(Control editor, string text)
+        {
+            DialogWatcher.Descendants(editor).OfType<ToolStrip>().First().Items.Cast<ToolStripItem>().Single(p => p.Text == text).PerformClick();
+            Application.DoEvents();
+        }
+
+        /// <summary>
+        /// Opens the tree's context menu on its selected node and clicks the item of that path.
+        /// </summary>
+        private static void ContextMenu(TreeView tree, params string[] path)
+        {
+            ContextMenuStrip menu = tree.ContextMenuStrip;
+            menu.Show(tree, new System.Drawing.Point(10, 10));
+            ToolStripItemCollection items = menu.Items;
+            ToolStripItem item = null;
+            foreach (string text in path)
+            {
+                item = items.Cast<ToolStripItem>().FirstOrDefault(p => p.Text == text);
+                Assert.True(item != null, text + " not in " + string.Join(", ", items.Cast<ToolStripItem>().Select(p => p.Text)));
+                items = (item as ToolStripMenuItem)?.DropDownItems;
+            }
+            Assert.True(item.Enabled, path.Last());
+            menu.Close();
+            item.PerformClick();
+            Application.DoEvents();
         }
 
         private static void PumpUntil(Func<bool> condition)

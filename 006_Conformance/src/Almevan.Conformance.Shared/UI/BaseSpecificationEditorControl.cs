@@ -71,7 +71,7 @@ namespace Almevan.Conformance.Shared
         public FindAndReplacePresenter ShowFindAndReplace(FindAndReplaceModel data)
         {
             var presenter = new FindAndReplacePresenter(data);
-            AddDetail(new FindAndReplace(presenter));
+            new FindAndReplace(presenter).Show(TopForm);
             return presenter;
         }
 

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Windows.Forms;
 using Almevan.Conformance.Shared.Presentation;
 using Almevan.Conformance.Shared.Resources;
@@ -25,6 +26,7 @@ namespace Almevan.Conformance.Shared
         private readonly CheckBox _chkAdvancedMode = new CheckBox { Dock = DockStyle.Top, Text = "Advanced mode" };
         private readonly Panel _panValidations = new Panel { AutoSize = true };
         private readonly Panel _panJavascriptValidation = new Panel { AutoSize = true };
+        private readonly BindingSource _source = new BindingSource { DataSource = typeof(ElementDetailModel) };
         private ElementDetailModel _elementDetail;
         private BasicAdvancedMode _basicAdvancedMode;
 
@@ -63,13 +65,12 @@ namespace Almevan.Conformance.Shared
                     _elementDetail.Data_Changed -= ElementDetail_Data_Changed;
                 }
                 _elementDetail = value;
-                _txtName.DataBindings.Clear();
-                _txtDescription.DataBindings.Clear();
+                // One binding source for every element: under Mono a binding cleared from the text box still writes the
+                // text shown for the next element into the element it was bound to (the profile took a field's name)
+                _source.DataSource = (object)_elementDetail ?? typeof(ElementDetailModel);
                 if (_elementDetail != null)
                 {
                     _lblTitle.Text = _elementDetail.ElementTitle;
-                    _txtName.DataBindings.Add("Text", _elementDetail, "Name", false, DataSourceUpdateMode.OnPropertyChanged);
-                    _txtDescription.DataBindings.Add("Text", _elementDetail, "Description", false, DataSourceUpdateMode.OnPropertyChanged);
                     _txtName.Enabled = _elementDetail.NameEnabled && !_elementDetail.IsReadOnly;
                     _txtDescription.Enabled = _elementDetail.DescriptionEnabled && !_elementDetail.IsReadOnly;
                     _btnCustomTemplate.Visible = _elementDetail.EditCustomTemplateEnabled;
@@ -106,6 +107,7 @@ namespace Almevan.Conformance.Shared
         public ElementControlPresenter ShowElementControl()
         {
             var presenter = new ElementControlPresenter();
+            RemoveControls<ElementControl>(_panControls);
             _panControls.Controls.Add(new ElementControl(presenter));
             _panControls.Controls.SetChildIndex(_panValidations, _panControls.Controls.Count - 1);
             _panControls.Controls.SetChildIndex(_panJavascriptValidation, _panControls.Controls.Count - 1);
@@ -115,6 +117,7 @@ namespace Almevan.Conformance.Shared
         public HL7FieldValidationRuleControlPresenter ShowHL7FieldValidationRuleControl()
         {
             var presenter = new HL7FieldValidationRuleControlPresenter();
+            RemoveControls<HL7FieldValidationRuleControl>(_panValidations);
             _panValidations.Controls.Add(new HL7FieldValidationRuleControl(presenter) { Dock = DockStyle.Fill });
             return presenter;
         }
@@ -127,6 +130,18 @@ namespace Almevan.Conformance.Shared
         public JavascriptDebuggerControlPresenter ShowJavascriptDebuggerControl()
         {
             return Almevan.Shared.UI.NavigationManager.Instance.ShowJavascriptDebuggerControl(TopForm);
+        }
+
+        /// <summary>
+        /// Removes the control a presenter no longer uses (the presenter shows a new one in its place).
+        /// </summary>
+        private static void RemoveControls<T>(Control parent) where T : Control
+        {
+            foreach (T control in parent.Controls.OfType<T>().ToList())
+            {
+                parent.Controls.Remove(control);
+                control.Dispose();
+            }
         }
 
         private void ElementDetail_EntryData_Changed(object sender, DataChangedEventArgs e)
@@ -142,6 +157,8 @@ namespace Almevan.Conformance.Shared
         private void InitializeComponent()
         {
             SuspendLayout();
+            _txtName.DataBindings.Add("Text", _source, "Name", false, DataSourceUpdateMode.OnPropertyChanged);
+            _txtDescription.DataBindings.Add("Text", _source, "Description", false, DataSourceUpdateMode.OnPropertyChanged);
             _btnCustomTemplate.Click += (sender, e) => OpenCustomTemplateEditor_Clicked?.Invoke(this, e);
             _chkAdvancedMode.Click += (sender, e) => BasicAdvancedMode_SelectionChanged?.Invoke(this, new BasicAdvancedModeSelectionChangedEventArgs(_chkAdvancedMode.Checked ? BasicAdvancedMode.Advanced : BasicAdvancedMode.Basic));
             _panValidations.Controls.Add(_chkAdvancedMode);

@@ -1,11 +1,13 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Windows.Forms;
 using Almevan.Conformance.Shared.Presentation;
 using Almevan.Conformance.Shared.Resources;
 using Almevan.Shared;
 using Almevan.Shared.UI;
 using Almevan.Shared.UI.Presentation;
+using Almevan.Shared.UI.Util;
 using Almevan.Shared.HL7.UI.Presentation;
 
 namespace Almevan.Conformance.Shared
@@ -21,6 +23,7 @@ namespace Almevan.Conformance.Shared
         private SpecificationDefinitionTreeModel _specificationDefinitionTree;
         private List<String> _recentFiles;
         private DocumentSelectionTreeModel _documentSelectionTree;
+        private readonly ContextMenuStrip _contextMenu = new ContextMenuStrip();
 
         #endregion
 
@@ -161,11 +164,48 @@ namespace Almevan.Conformance.Shared
             return Almevan.Shared.UI.NavigationManager.Instance.ShowCustomTemplateSelector(TopForm, data);
         }
 
+        /// <summary>
+        /// Gets the presenter's actions for the selected node.
+        /// </summary>
+        private List<MenuEntry> GetActions()
+        {
+            var args = new ActionsNeededEventArgs();
+            Actions_Needed?.Invoke(this, args);
+            return args.Actions;
+        }
+
+        /// <summary>
+        /// The tree's context menu: the actions of the selected node.
+        /// </summary>
+        private void ContextMenu_Opening(object sender, System.ComponentModel.CancelEventArgs e)
+        {
+            _contextMenu.Items.ClearToolStripItemCollection(MenuUtil.ItemClickEventHandler);
+            _contextMenu.Items.AddToolStripItemsToCollection(GetActions(), true, MenuUtil.ItemClickEventHandler);
+            e.Cancel = _contextMenu.Items.Count == 0;
+        }
+
+        /// <summary>
+        /// Performs the action of the selected node that has the keys pressed as shortcut.
+        /// </summary>
+        private void TreeView_KeyDown(object sender, KeyEventArgs e)
+        {
+            MenuEntry action = GetActions().FirstOrDefault(entry => entry.Enabled && entry.ShortcutKeys == e.KeyData);
+            if (action != null)
+            {
+                e.Handled = true;
+                action.PerformAction();
+            }
+        }
+
         private void InitializeComponent()
         {
             _treeView.BeforeExpand += (sender, e) => { if (Specification_BeforeExpand != null) Specification_BeforeExpand(this, e); };
             _treeView.AfterSelect += (sender, e) => { if (Specification_NodeMouseClick != null) Specification_NodeMouseClick(this, new TreeNodeMouseClickEventArgs(e.Node, MouseButtons.Left, 1, 0, 0)); };
             _treeView.AfterLabelEdit += (sender, e) => { if (Specification_AfterLabelEdit != null) Specification_AfterLabelEdit(this, e); };
+            _treeView.NodeMouseClick += (sender, e) => { if (e.Button == MouseButtons.Right) _treeView.SelectedNode = e.Node; };
+            _treeView.KeyDown += TreeView_KeyDown;
+            _treeView.ContextMenuStrip = _contextMenu;
+            _contextMenu.Opening += ContextMenu_Opening;
             _toolStrip.AddButton("New_Clicked", () => { if (New_Clicked != null) New_Clicked(this, EventArgs.Empty); });
             _toolStrip.AddButton("Open_Clicked", () => { if (Open_Clicked != null) Open_Clicked(this, EventArgs.Empty); });
             _toolStrip.AddButton("Save_Clicked", () => { if (Save_Clicked != null) Save_Clicked(this, EventArgs.Empty); });

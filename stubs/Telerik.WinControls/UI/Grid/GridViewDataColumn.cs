@@ -160,7 +160,10 @@ namespace Telerik.WinControls.UI
 
         protected internal override DataGridViewColumn CreateViewColumn()
         {
-            return new DataGridViewLinkColumn { TrackVisitedState = false };
+            // Mono's column sets TrackVisitedState on its grid's rows (none before it is added): set on its cell template
+            var column = new DataGridViewLinkColumn();
+            ((DataGridViewLinkCell)column.CellTemplate).TrackVisitedState = false;
+            return column;
         }
     }
 

@@ -344,7 +344,7 @@ namespace Telerik.WinControls.UI
 
         private void GenerateColumns()
         {
-            PropertyDescriptorCollection properties = ListBindingHelper.GetListItemProperties(_dataSource, _dataMember, null);
+            PropertyDescriptorCollection properties = ListBindingHelper.GetListItemProperties(ListBindingHelper.GetList(_dataSource, _dataMember));
             SuspendColumnNotifications();
             try
             {

@@ -149,6 +149,12 @@ namespace Almevan.Shared.UI
 
         public static string PROPERTY_VALUE = "Value";
 
+        /// <summary>
+        /// Occurs when the value changes: Mono's data binding updates the bound property on the control's
+        /// "<see cref="PROPERTY_VALUE"/>Changed" event (it does not listen to PropertyChanged).
+        /// </summary>
+        public event EventHandler ValueChanged;
+
         private string _value;
 
         #endregion
@@ -169,6 +175,10 @@ namespace Almevan.Shared.UI
                     Text = _value;
                     TextChanged += CxTextBox_TextChanged;
                     OnNotifyPropertyChanged(PROPERTY_VALUE);
+                    if (ValueChanged != null)
+                    {
+                        ValueChanged(this, EventArgs.Empty);
+                    }
                 }
             }
         }

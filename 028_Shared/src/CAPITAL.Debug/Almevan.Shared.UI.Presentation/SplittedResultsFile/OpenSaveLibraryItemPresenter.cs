@@ -191,8 +191,8 @@ namespace Almevan.Shared.UI.Presentation
             }
 
             string fileName = _data.FileName;
-            string extension = _data.Filters != null ? DocumentPackageTypeUtil.GetDefaultExtension(_data.Filters) : null;
-            if (!string.IsNullOrEmpty(extension) && !fileName.EndsWith(extension, StringComparison.OrdinalIgnoreCase))
+            string extension = _data.Filters != null ? "." + DocumentPackageTypeUtil.GetDefaultExtension(_data.Filters) : null;
+            if (extension != null && extension.Length > 1 && !fileName.EndsWith(extension, StringComparison.OrdinalIgnoreCase))
             {
                 fileName += extension;
             }

@@ -6,7 +6,8 @@ namespace Almevan.Shared.UI.Presentation
     public enum TabDetail
     {
         Configuration,
-        TableDetail,
+        // The table editor shows the table's detail and entries in its one Configuration tab
+        TableDetail = Configuration,
         DataDetail
     }
 

@@ -202,7 +202,7 @@ namespace Almevan.ServerAdapter
                 if(Adapter.Instance.UseServer)
                     saveEntry = Instance.ExportDocumentToLocalFolder(libraryDocument, LibraryUtil.TempPath);
                 else
-                    saveEntry = new OpenSaveEntry(new FileInfo(String.Format(@"{0}{1}", Adapter.Instance.LocalLibraryDirectoryPath, libraryDocument.GetRootNameAndName())), new LibraryFileInfo(libraryDocument));
+                    saveEntry = new OpenSaveEntry(new FileInfo(Path.Combine(Adapter.Instance.LocalLibraryDirectoryPath, libraryDocument.GetRootNameAndName())), new LibraryFileInfo(libraryDocument));
             }
             return saveEntry;
         }
