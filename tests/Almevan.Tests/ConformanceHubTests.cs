@@ -272,6 +272,63 @@ namespace Almevan.Tests
             Assert.Contains("ADT_A01", profile.Messages.Keys);
         }
 
+        [Fact]
+        public void ReverseEngineering_WizardOnALogOfFourMessagesOfTwoTypes_SavesAProfileHoldingBoth()
+        {
+            string logPath = Path.Combine(_folder, "lab.hl7");
+            File.WriteAllText(logPath, LOG + LOG.Replace("ADT^A01^ADT_A01", "ADT^A08^ADT_A01").Replace("|1|P|", "|3|P|").Replace("|2|P|", "|4|P|"));
+            _library.Document.Type = DocumentPackageType.HL7;
+            Almevan.Shared.UI.Presentation.LibraryEntryTreeTagProvider.AddProvider(DocumentPackageType.HL7, typeof(SpecificationTreeTag));
+            var wizard = new Almevan.Conformance.Shared.ReverseEngineering(new ReverseEngineeringPresenter(null));
+            using (var dialogs = new DialogWatcher(open => open == wizard || open.GetType().Name.EndsWith("Icon")))
+            {
+                try
+                {
+                    // The log dropped on the selector's file list, Next; the library's profile as reference, Next.
+                    wizard.Show();
+                    PumpUntil(() => DialogWatcher.Descendants(wizard).OfType<LogReferenceSelectorControl>().Any());
+                    LogReferenceSelectorControl selector = DialogWatcher.Descendants(wizard).OfType<LogReferenceSelectorControl>().Single();
+                    typeof(Control).GetMethod("OnDragDrop", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(DialogWatcher.Descendants(selector).OfType<ListBox>().Single(),
+                        new object[] { new DragEventArgs(new DataObject(DataFormats.FileDrop, new[] { logPath }), 0, 0, 0, DragDropEffects.Copy, DragDropEffects.Copy) });
+                    Button(selector, "Next");
+                    PumpUntil(() => DialogWatcher.Descendants(wizard).OfType<LogReferenceSelectorControl>().Any(p => p != selector));
+                    selector = DialogWatcher.Descendants(wizard).OfType<LogReferenceSelectorControl>().Single();
+                    TreeView tree = DialogWatcher.Descendants(selector).OfType<TreeView>().First();
+                    tree.SelectedNode = Nodes(tree.Nodes).Single(p => p.Text == "adt.cxp");
+                    typeof(TreeView).GetMethod("OnNodeMouseClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(tree, new object[] { new TreeNodeMouseClickEventArgs(tree.SelectedNode, MouseButtons.Left, 1, 0, 0) });
+                    Assert.True(selector.NextEnabled);
+                    Button(selector, "Next");
+
+                    // The messages (all), Next; then each step of the process, Next, the profile named before the last.
+                    PumpUntil(() => DialogWatcher.Descendants(wizard).OfType<LogFilterSelectorControl>().Any());
+                    Button(DialogWatcher.Descendants(wizard).OfType<LogFilterSelectorControl>().Single(), "Next");
+                    var watch = Stopwatch.StartNew();
+                    while (wizard.Visible && watch.Elapsed < TimeSpan.FromSeconds(60))
+                    {
+                        ReverseEngineeringProcessControl process = DialogWatcher.Descendants(wizard).OfType<ReverseEngineeringProcessControl>().SingleOrDefault();
+                        System.Windows.Forms.Button next = process == null ? null : DialogWatcher.Descendants(process).OfType<System.Windows.Forms.Button>().Single(p => p.Name == "btnNext");
+                        if (next != null && next.Enabled && next.Visible)
+                        {
+                            DialogWatcher.Descendants(process).Single(p => p.Name == "txtSpecificationName").Text = "Lab";
+                            next.PerformClick();
+                        }
+                        Application.DoEvents();
+                        Thread.Sleep(20);
+                    }
+                    Assert.True(dialogs.Closed.Count == 0, string.Join(" | ", dialogs.Closed));
+                    Assert.False(wizard.Visible);
+                }
+                finally
+                {
+                    wizard.Close();
+                    wizard.Dispose();
+                }
+            }
+            LibraryDocument profile = DocumentLibraryUtil.ReuseOrGetLibrary().GetFolder(_library.Document.RootName, true).LibraryDocuments.Single(p => p.Name.StartsWith("Lab"));
+            SpecificationDefinition generated = DocumentLibraryHL7Util.GetSpecificationDefinition(profile);
+            Assert.Equal(new[] { "ADT_A01", "ADT_A08" }, generated.Messages.Keys.OrderBy(p => p).ToArray());
+        }
+
         /// <summary>
         /// Picks the element whose text starts so in the library element selector, OK.
         /// </summary>
