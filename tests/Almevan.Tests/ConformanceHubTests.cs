@@ -329,6 +329,97 @@ namespace Almevan.Tests
             Assert.Equal(new[] { "ADT_A01", "ADT_A08" }, generated.Messages.Keys.OrderBy(p => p).ToArray());
         }
 
+        [Fact]
+        public void ExtraContent_TemplateMadeInManageExtraContent_IsAssignedAndSavedWithTheProfile()
+        {
+            string templateName = "Lab notes " + Guid.NewGuid().ToString("N").Substring(0, 6);
+            var form = new Form { Size = new System.Drawing.Size(1024, 768) };
+            using (var dialogs = new DialogWatcher(open => !(open is Almevan.Shared.UI.MessageBox)))
+            {
+                try
+                {
+                    // The providers Workgroup's Program registers; the profile typed as the hub's import writes it.
+                    Almevan.ServerAdapter.DocumentLibraryUtilProvider.AddProvider(DocumentPackageType.HL7, typeof(DocumentLibraryHL7Util));
+                    Almevan.Shared.UI.Presentation.LibraryEntryTreeTagProvider.AddProvider(DocumentPackageType.HL7, typeof(SpecificationTreeTag));
+                    Almevan.Shared.UI.Presentation.Util.DocumentSelectionTreeModelUtilProvider.AddProvider(DocumentPackageType.HL7, typeof(Almevan.Shared.HL7.UI.Presentation.Util.DocumentSelectionTreeModelHL7Util));
+                    _library.Document.Type = DocumentPackageType.HL7;
+                    DocumentLibraryUtil.SaveLibrary(DocumentLibraryUtil.ReuseOrGetLibrary());
+
+                    // The hub as Workgroup's NavigationManager.ShowDocumentLibrary makes it, on the library.
+                    var hubPresenter = new DocumentLibraryControlPresenter { CustomTemplateEnabled = true };
+                    var hub = new DocumentLibraryControl(hubPresenter) { Dock = DockStyle.Fill };
+                    form.Controls.Add(hub);
+                    form.Show();
+                    hubPresenter.OpenLocalLibrary(Almevan.ServerAdapter.Adapter.Instance.LocalLibraryPath);
+
+                    // Tools > Manage extra content: the default template listed; New..., its name, OK; OK.
+                    hubPresenter.OpenCustomTemplateEditor(true);
+                    Application.DoEvents();
+                    Application.RaiseIdle(EventArgs.Empty);
+                    CustomTemplateEditor templates = Application.OpenForms.OfType<CustomTemplateEditor>().Single();
+                    ListBox list = DialogWatcher.Descendants(templates).OfType<ListBox>().Single(p => p.Name == "lstTemplates");
+                    Assert.Contains("Default", list.Items.Cast<object>().Select(p => list.GetItemText(p)));
+                    ((ToolStripMenuItem)typeof(CustomTemplateEditor).GetField("ctxTemplateNew", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(templates)).PerformClick();
+                    Application.DoEvents();
+                    NameCustomTemplate name = Application.OpenForms.OfType<NameCustomTemplate>().Single();
+                    DialogWatcher.Descendants(name).OfType<TextBox>().Single().Text = templateName;
+                    Button(name, "Ok");
+                    Assert.Contains(templateName, list.Items.Cast<object>().Select(p => list.GetItemText(p)));
+                    Button(templates, "OK");
+
+                    // The profile opened from the hub's tree; its node's menu, Assign extra content: the template picked.
+                    TreeView libraryTree = DialogWatcher.Descendants(hub).OfType<TreeView>().First();
+                    TreeNode profileNode = Nodes(libraryTree.Nodes).Single(p => p.Text == "adt.cxp");
+                    libraryTree.SelectedNode = profileNode;
+                    typeof(TreeView).GetMethod("OnNodeMouseDoubleClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(libraryTree, new object[] { new TreeNodeMouseClickEventArgs(profileNode, MouseButtons.Left, 2, 0, 0) });
+                    Application.DoEvents();
+                    ProfileEditorControl editor = DialogWatcher.Descendants(hub).OfType<ProfileEditorControl>().Single();
+                    TreeView tree = DialogWatcher.Descendants(editor).OfType<TreeView>().First();
+                    tree.SelectedNode = tree.Nodes[0];
+                    ContextMenu(tree, "Assign extra content");
+                    Form selector = Application.OpenForms.OfType<CustomTemplateSelector>().Single();
+                    ListBox choices = DialogWatcher.Descendants(selector).OfType<ListBox>().Single();
+                    choices.SelectedIndex = choices.Items.Cast<object>().ToList().FindIndex(p => choices.GetItemText(p) == templateName);
+                    Button(selector, "Ok");
+
+                    // Saved (the library's save dialog, a name typed, the Profiles folder): the profile file holds the template.
+                    using (var timer = new System.Windows.Forms.Timer { Interval = 200 })
+                    {
+                        timer.Tick += (sender, e) =>
+                        {
+                            OpenSaveLibraryItem save = Application.OpenForms.OfType<OpenSaveLibraryItem>().FirstOrDefault(p => p.Visible);
+                            if (save != null)
+                            {
+                                timer.Stop();
+                                TreeView folders = DialogWatcher.Descendants(save).OfType<TreeView>().First();
+                                folders.SelectedNode = folders.Nodes.Cast<TreeNode>().Single(p => p.Text == "Profiles");
+                                DialogWatcher.Descendants(save).OfType<CxValidationTextBox>().Single().Text = "Lab profile";
+                                Button(save, "btnOk");
+                            }
+                        };
+                        timer.Start();
+                        Command(editor, "Save");
+                    }
+                    Assert.True(dialogs.Closed.Count == 0, string.Join(" | ", dialogs.Closed));
+                    string path = Path.Combine(Almevan.ServerAdapter.Adapter.Instance.LocalLibraryDirectoryPath, "Profiles", "Lab profile.cxp");
+                    using (var package = new System.IO.Compression.ZipArchive(File.OpenRead(path), System.IO.Compression.ZipArchiveMode.Read))
+                    {
+                        System.IO.Compression.ZipArchiveEntry entry = package.GetEntry("custom/customTemplate.xml");
+                        Assert.NotNull(entry);
+                        Assert.Contains(templateName, new StreamReader(entry.Open()).ReadToEnd());
+                    }
+                }
+                finally
+                {
+                    foreach (Form open in Application.OpenForms.Cast<Form>().Where(p => p is CustomTemplateEditor || p is NameCustomTemplate || p is CustomTemplateSelector).ToList())
+                    {
+                        open.Dispose();
+                    }
+                    form.Dispose();
+                }
+            }
+        }
+
         /// <summary>
         /// Picks the element whose text starts so in the library element selector, OK.
         /// </summary>
