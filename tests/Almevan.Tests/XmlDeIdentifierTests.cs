@@ -89,6 +89,7 @@ namespace Almevan.Tests
             File.WriteAllText(Path.Combine(source, "b.xml"), CDA.Replace("Jane", "Mary"));
 
             var form = new Form();
+            Form window = null;
             var boxes = new List<string>();
             var watcher = new DialogWatcher(p => p == form || p.Owner == form || p is Almevan.Shared.UI.MessageBox || p.GetType().FullName == "System.Windows.Forms.CommonDialog+DialogForm");
             try
@@ -96,7 +97,7 @@ namespace Almevan.Tests
                 form.Show();
                 // Workgroup's XML de-identification window: File > Open default rules (CDA), File > Open messages with both files.
                 Almevan.CloakXml.Shared.NavigationManager.Instance.ShowDeIdentificationControl(form);
-                Form window = form.OwnedForms.Single();
+                window = form.OwnedForms.Single();
                 ToolStripMenuItem file = DialogWatcher.Descendants(window).OfType<MenuStrip>().Single().Items.OfType<ToolStripMenuItem>().First();
                 DialogWatcher.MenuItems(file.DropDownItems).Single(p => p.Name == "mnuMenuFileOpenDefaultDeIdentificationSettings").PerformClick();
                 int ticks = 0;
@@ -132,6 +133,7 @@ namespace Almevan.Tests
             finally
             {
                 watcher.Dispose();
+                window?.Dispose();
                 form.Dispose();
                 Directory.Delete(folder, true);
             }

@@ -149,16 +149,13 @@ namespace Almevan.Shared.UI
 
         public static string PROPERTY_VALUE = "Value";
 
-        private string _value;
-
-        #endregion
-
-        #region Events
-
         /// <summary>
-        /// Raised when <see cref="Value"/> changes: a binding to Value follows it (Mono's bindings do not listen to PropertyChanged).
+        /// Occurs when the value changes: Mono's data binding updates the bound property on the control's
+        /// "<see cref="PROPERTY_VALUE"/>Changed" event (it does not listen to PropertyChanged).
         /// </summary>
         public event EventHandler ValueChanged;
+
+        private string _value;
 
         #endregion
 
