@@ -382,26 +382,10 @@ namespace Almevan.Tests
                     choices.SelectedIndex = choices.Items.Cast<object>().ToList().FindIndex(p => choices.GetItemText(p) == templateName);
                     Button(selector, "Ok");
 
-                    // Saved (the library's save dialog, a name typed, the Profiles folder): the profile file holds the template.
-                    using (var timer = new System.Windows.Forms.Timer { Interval = 200 })
-                    {
-                        timer.Tick += (sender, e) =>
-                        {
-                            OpenSaveLibraryItem save = Application.OpenForms.OfType<OpenSaveLibraryItem>().FirstOrDefault(p => p.Visible);
-                            if (save != null)
-                            {
-                                timer.Stop();
-                                TreeView folders = DialogWatcher.Descendants(save).OfType<TreeView>().First();
-                                folders.SelectedNode = folders.Nodes.Cast<TreeNode>().Single(p => p.Text == "Profiles");
-                                DialogWatcher.Descendants(save).OfType<CxValidationTextBox>().Single().Text = "Lab profile";
-                                Button(save, "btnOk");
-                            }
-                        };
-                        timer.Start();
-                        Command(editor, "Save");
-                    }
+                    // Saved in place (a profile opened from the library is saved to its document): the profile file holds the template.
+                    Command(editor, "Save");
                     Assert.True(dialogs.Closed.Count == 0, string.Join(" | ", dialogs.Closed));
-                    string path = Path.Combine(Almevan.ServerAdapter.Adapter.Instance.LocalLibraryDirectoryPath, "Profiles", "Lab profile.cxp");
+                    string path = Path.Combine(Almevan.ServerAdapter.Adapter.Instance.LocalLibraryDirectoryPath, "Profiles", "adt.cxp");
                     using (var package = new System.IO.Compression.ZipArchive(File.OpenRead(path), System.IO.Compression.ZipArchiveMode.Read))
                     {
                         System.IO.Compression.ZipArchiveEntry entry = package.GetEntry("custom/customTemplate.xml");
