@@ -29,7 +29,6 @@ namespace Almevan.Shared
         All,
         CloakSpecificationDefinition,
         CsLibrary,
-        Csv,
         DOCUMENTFOLDER,
         DeIdentificationMessage,
         DetailedTestResultDocumentPackage,
@@ -68,8 +67,6 @@ namespace Almevan.Shared
         MessageXml,
         None,
         PROFILELIBRARY,
-        Pdf,
-        PortableDocumentFormat,
         PortableNetworkGraphic,
         PrivateScenarioSuite_MessageFilterPreference,
         REGEX,
@@ -99,6 +96,9 @@ namespace Almevan.Shared
 
         // Names other versions of the code use for a kind of document above: each equals the name of its kind.
         HL7 = ConformanceProfile,
+        Csv = CSV,
+        Pdf = PDF,
+        PortableDocumentFormat = PDF,
         MessageProfile = ConformanceProfile,
         Specification = ConformanceProfile,
         SpecificationDefinition = ConformanceProfile,
