@@ -98,9 +98,157 @@ namespace Almevan.Tests
             finally
             {
                 watcher.Dispose();
+                Application.OpenForms.Cast<Form>().Where(p => p.Owner == form || p is MessageFindReplace).ToList().ForEach(p => p.Close());
                 form.Dispose();
                 Directory.Delete(folder, true);
             }
+        }
+
+        [Fact]
+        public void SearchAndFilter_RecentMessagesAndRules_ListsTheFilesOpenedAndReopensThem()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "xmlrecent-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            File.WriteAllText(Path.Combine(folder, "order0.xml"), "<order><patient>SMITH</patient></order>");
+            File.WriteAllText(Path.Combine(folder, "order1.xml"), "<order><patient>DOE</patient></order>");
+
+            var form = new Form();
+            var watcher = new DialogWatcher(p => p == form || p.Owner == form || p.GetType().FullName == "System.Windows.Forms.CommonDialog+DialogForm");
+            try
+            {
+                Form dialog = ShowSearchAndFilter(form);
+                MessageFilterControl filterControl = DialogWatcher.Descendants(dialog).OfType<MessageFilterControl>().Single();
+                DataFilterControl dataFilterControl = DialogWatcher.Descendants(dialog).OfType<DataFilterControl>().Single();
+                Open(dialog, "mnuMenuFileOpenMessage", folder, "\"order0.xml\" \"order1.xml\"");
+                AddDataFilter(dataFilterControl, OperatorType.None, "/order/patient", "DOE");
+                Save(dialog, "mnuMenuFileSaveSearchAndFilterSettings", Path.Combine(folder, "rules.cxfx"));
+                Open(dialog, "mnuMenuFileOpenSearchAndFilterSettings", folder, "rules.cxfx");
+
+                // File > New, then the File menu's recent files: the rules and order1.xml picked again.
+                FileMenu(dialog, "mnuMenuFileNew").PerformClick();
+                dataFilterControl.DataFilter.Entries.Clear();
+                Assert.Empty(filterControl.MessageFilter.Files);
+                ToolStripMenuItem file = DialogWatcher.Descendants(dialog).OfType<MenuStrip>().Single().Items.Cast<ToolStripMenuItem>().First();
+                file.ShowDropDown();
+                ToolStripMenuItem[] recentRules = FileMenu(dialog, "mnuMenuFileRecentSearchAndFilterSettings").DropDownItems.OfType<ToolStripMenuItem>().ToArray();
+                ToolStripMenuItem[] recentMessages = FileMenu(dialog, "mnuMenuFileRecentMessage").DropDownItems.OfType<ToolStripMenuItem>().ToArray();
+                file.HideDropDown();
+                Assert.Contains(Path.Combine(folder, "order0.xml"), recentMessages.Select(p => (string)p.Tag));
+                recentMessages.Single(p => (string)p.Tag == Path.Combine(folder, "order1.xml")).PerformClick();
+                recentRules.Single(p => (string)p.Tag == Path.Combine(folder, "rules.cxfx")).PerformClick();
+
+                Assert.Equal(Path.Combine(folder, "order1.xml"), Assert.Single(filterControl.MessageFilter.Files).LocalFullName);
+                Assert.Equal("/order/patient", Assert.Single(dataFilterControl.DataFilter.Entries).XPath);
+                Assert.Equal("1 / 1", DialogWatcher.Descendants(filterControl).OfType<Label>().Single(p => p.Name == "lblDisplayedMessageCount").Text);
+                Assert.Empty(watcher.Closed);
+            }
+            finally
+            {
+                watcher.Dispose();
+                Application.OpenForms.Cast<Form>().Where(p => p.Owner == form || p is MessageFindReplace).ToList().ForEach(p => p.Close());
+                form.Dispose();
+                Directory.Delete(folder, true);
+            }
+        }
+
+        [Fact]
+        public void SearchAndFilter_ToolsFind_SelectsTheNextMessageHoldingTheText()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "xmlfind-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            string[] names = { "SMITH", "DOE", "JONES", "DOE" };
+            for (int index = 0; index < names.Length; index++)
+            {
+                File.WriteAllText(Path.Combine(folder, "order" + index + ".xml"), "<order><patient>" + names[index] + "</patient></order>");
+            }
+
+            var form = new Form();
+            var watcher = new DialogWatcher(p => p == form || p.Owner == form || p is MessageFindReplace || p.GetType().FullName == "System.Windows.Forms.CommonDialog+DialogForm");
+            try
+            {
+                Form dialog = ShowSearchAndFilter(form);
+                Open(dialog, "mnuMenuFileOpenMessage", folder, "\"order0.xml\" \"order1.xml\" \"order2.xml\" \"order3.xml\"");
+                MessageListControl messageList = DialogWatcher.Descendants(dialog).OfType<MessageListControl>().Single();
+
+                // Tools > Find, "doe" typed, Find next twice: the second and then the fourth message's patient selected.
+                DialogWatcher.MenuItems(DialogWatcher.Descendants(dialog).OfType<MenuStrip>().Single().Items).OfType<ToolStripMenuItem>().Single(p => p.Name == "mnuMenuToolsFind").PerformClick();
+                MessageFindReplace find = Application.OpenForms.OfType<MessageFindReplace>().Single();
+                DialogWatcher.Descendants(find).OfType<TextBox>().Single(p => p.Name == "txtFind").Text = "doe";
+                Button findNext = DialogWatcher.Descendants(find).OfType<Button>().Single(p => p.Name == "btnFindNext");
+                findNext.PerformClick();
+                Assert.Empty(watcher.Closed);
+                Assert.Equal("order1.xml", SelectedMessageFile(messageList));
+                findNext.PerformClick();
+                Assert.Equal("order3.xml", SelectedMessageFile(messageList));
+                find.Close();
+            }
+            finally
+            {
+                watcher.Dispose();
+                Application.OpenForms.Cast<Form>().Where(p => p.Owner == form || p is MessageFindReplace).ToList().ForEach(p => p.Close());
+                form.Dispose();
+                Directory.Delete(folder, true);
+            }
+        }
+
+        /// <summary>
+        /// Tools > Search and filter XML: the search-and-filter window the library hub opens.
+        /// </summary>
+        private static Form ShowSearchAndFilter(Form form)
+        {
+            form.Show();
+            Almevan.PinpointXml.Shared.NavigationManager.Instance.ShowSearchAndFilterControl(form);
+            return form.OwnedForms.Single();
+        }
+
+        /// <summary>
+        /// File > Open > that item, with the files picked in the open dialog.
+        /// </summary>
+        private static void Open(Form dialog, string item, string folder, string fileNames)
+        {
+            int ticks = 0;
+            using (var timer = new Timer { Interval = 200 })
+            {
+                timer.Tick += (sender, e) => AnswerOpenDialog(folder, fileNames, ref ticks);
+                timer.Start();
+                FileMenu(dialog, "mnuMenuFileOpen", item).PerformClick();
+            }
+        }
+
+        /// <summary>
+        /// File > Save > that item, into the file typed in the save dialog.
+        /// </summary>
+        private static void Save(Form dialog, string item, string path)
+        {
+            int ticks = 0;
+            using (var timer = new Timer { Interval = 200 })
+            {
+                timer.Tick += (sender, e) => AnswerOpenDialog(null, path, ref ticks);
+                timer.Start();
+                FileMenu(dialog, "mnuMenuFileSave", item).PerformClick();
+            }
+        }
+
+        /// <summary>
+        /// The name of the file of the message whose node is selected in the message list.
+        /// </summary>
+        private static string SelectedMessageFile(MessageListControl messageList)
+        {
+            Almevan.Shared.BaseNode node = Assert.Single(messageList.SelectedNodes);
+            while (node.Parent != null)
+            {
+                node = node.Parent;
+            }
+            return Path.GetFileName(((IMessage)node.Tag).GetMessagePointer().OpenSourceEntry.LocalFullName);
+        }
+
+        /// <summary>
+        /// The item of the File menu of the search-and-filter window.
+        /// </summary>
+        private static ToolStripMenuItem FileMenu(Form dialog, string item)
+        {
+            return DialogWatcher.Descendants(dialog).OfType<MenuStrip>().Single().Items.Cast<ToolStripMenuItem>().First()
+                .DropDownItems.OfType<ToolStripMenuItem>().Single(p => p.Name == item);
         }
 
         /// <summary>

@@ -668,16 +668,16 @@ namespace Almevan.Shared.Xml.UI
             {
                 CxTreeNode matchedNode = (CxTreeNode)node;
 
-                if (matchedNode.BaseNode != null && matchedNode.BaseNode.Tag is Message)
+                if (matchedNode.BaseNode != null && matchedNode.BaseNode.Tag is IMessage)
                 {
-                    Message currentMessage = (Message)matchedNode.BaseNode.Tag;
+                    MessagePointer currentMessage = ((IMessage)matchedNode.BaseNode.Tag).GetMessagePointer();
 
-                    if (currentMessage.MessagePointer == null || currentMessage.MessagePointer.OpenSourceEntry == null)
+                    if (currentMessage == null || currentMessage.OpenSourceEntry == null)
                     {
                         return node.Index.ToString() == keyToMatch;
                     }
 
-                    return currentMessage.MessagePointer.OpenSourceEntry.DisplayFullName == keyToMatch;
+                    return currentMessage.OpenSourceEntry.DisplayFullName == keyToMatch;
                 }
             }
 

@@ -53,7 +53,9 @@ namespace Almevan.Shared.Xml.UI.Presentation
             {
                 Message messageObject = message.GetMessageObject();
                 index++;
-                nodes.Add(new BaseNode { Text = messageObject != null ? string.Format("{0} - {1}", index, messageObject.Name) : index.ToString(), Tag = message });
+                BaseNode node = new BaseNode { Text = messageObject != null ? string.Format("{0} - {1}", index, messageObject.Name) : index.ToString(), Tag = message };
+                ProcessSubNodes(node);
+                nodes.Add(node);
             }
 
             return nodes;

@@ -98,6 +98,14 @@ namespace Almevan.Shared.Xml.UI.Presentation
         }
 
         /// <summary>
+        /// Opens the find/replace of the message list on the messages shown.
+        /// </summary>
+        public void ShowFindReplace()
+        {
+            _messageListPresenter.ShowFindReplace();
+        }
+
+        /// <summary>
         /// Filters the messages of the files and shows the matching ones and the report of their fields; returns the results.
         /// </summary>
         public List<MessageFilterResult> ApplyFilters()

@@ -19,6 +19,7 @@ namespace Almevan.Shared.Xml.UI.Presentation
         private IMessageListControlView _view;
         private ResourceManager _resourceManager;
         private MessageElement _foundElement;
+        private Dictionary<IMessage, Message> _messageObjects = new Dictionary<IMessage, Message>();
 
         #endregion
 
@@ -152,9 +153,9 @@ namespace Almevan.Shared.Xml.UI.Presentation
                 Dictionary<string, List<string>> nodeToExpandDictionary = new Dictionary<string, List<string>>();
                 for (int index = 0; index < _view.RootNodes.Count; index++)
                 {
-                    Message message = _view.RootNodes[index].Tag as Message;
-                    string messageKey = message != null && message.MessagePointer != null && message.MessagePointer.OpenSourceEntry != null
-                        ? message.MessagePointer.OpenSourceEntry.DisplayFullName
+                    IMessage message = _view.RootNodes[index].Tag as IMessage;
+                    string messageKey = message != null && message.GetMessagePointer() != null && message.GetMessagePointer().OpenSourceEntry != null
+                        ? message.GetMessagePointer().OpenSourceEntry.DisplayFullName
                         : index.ToString();
                     nodeToExpandDictionary[messageKey] = new List<string> { xPath };
                 }
@@ -219,8 +220,17 @@ namespace Almevan.Shared.Xml.UI.Presentation
             Actions_Needed?.Invoke(this, e);
         }
 
+        /// <summary>
+        /// Opens the find/replace dialog on the messages displayed (Find and Replace of the program's menu).
+        /// </summary>
+        public void ShowFindReplace()
+        {
+            FindReplace_Clicked(null);
+        }
+
         private void FindReplace_Clicked(MenuEntryEventArgs e)
         {
+            _messageObjects.Clear();
             MessageFindReplacePresenter presenter = _view.ShowMessageFindReplace(new MessageFindReplaceModel());
             presenter.FindNext_Clicked += FindReplace_FindNext_Clicked;
             presenter.Replace_Clicked += FindReplace_Replace_Clicked;
@@ -242,7 +252,13 @@ namespace Almevan.Shared.Xml.UI.Presentation
             }
 
             _foundElement = matchingElements[(matchingElements.IndexOf(_foundElement) + 1) % matchingElements.Count];
-            SelectNodeFromXPath(_foundElement.XPath, true, true);
+            int messageIndex = GetDisplayedMessages().FindIndex(message => GetElements(GetMessageObject(message)).Contains(_foundElement));
+            SelectNodeFromXPath(_foundElement.XPath, true, false);
+            BaseNode node = GetLoadedNodes(_view.RootNodes.Skip(messageIndex).Take(1)).FirstOrDefault(entry => entry.Tag is MessageElement && ((MessageElement)entry.Tag).XPath == _foundElement.XPath);
+            if (node != null)
+            {
+                node.Select();
+            }
         }
 
         /// <summary>
@@ -282,8 +298,22 @@ namespace Almevan.Shared.Xml.UI.Presentation
 
             return string.IsNullOrEmpty(model.Find)
                 ? new List<MessageElement>()
-                : GetDisplayedMessages().Select(message => message.GetMessageObject()).SelectMany(GetElements)
+                : GetDisplayedMessages().Select(GetMessageObject).SelectMany(GetElements)
                     .Where(element => element.Value != null && element.Value.IndexOf(model.Find, comparison) >= 0).ToList();
+        }
+
+        /// <summary>
+        /// The message read from a message shown, read once per find/replace (a message pointer reads its file anew on each call).
+        /// </summary>
+        private Message GetMessageObject(IMessage message)
+        {
+            Message messageObject;
+            if (!_messageObjects.TryGetValue(message, out messageObject))
+            {
+                messageObject = message.GetMessageObject();
+                _messageObjects[message] = messageObject;
+            }
+            return messageObject;
         }
 
         private static string ReplaceText(string value, MessageFindReplaceModel model)

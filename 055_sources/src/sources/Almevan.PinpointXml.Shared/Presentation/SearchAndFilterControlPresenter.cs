@@ -7,6 +7,8 @@ using Almevan.Shared.UI.Presentation;
 using Almevan.Shared.Util;
 using Almevan.Shared.Xml;
 using Almevan.Shared.Xml.UI.Presentation;
+using Almevan.ServerAdapter;
+using ApplicationContext = Almevan.Shared.ApplicationContext;
 
 namespace Almevan.PinpointXml.Shared.Presentation
 {
@@ -53,6 +55,12 @@ namespace Almevan.PinpointXml.Shared.Presentation
                     _view.SaveMessage_Clicked += View_SaveMessage_Clicked;
                     _view.OpenSearchAndFilterSettings_Clicked += View_OpenSearchAndFilterSettings_Clicked;
                     _view.SaveSearchAndFilterSettings_Clicked += View_SaveSearchAndFilterSettings_Clicked;
+                    _view.RecentMessages_Needed += View_RecentMessages_Needed;
+                    _view.RecentSearchAndFilterSettings_Needed += View_RecentSearchAndFilterSettings_Needed;
+                    _view.RecentMessage_Clicked += View_RecentMessage_Clicked;
+                    _view.RecentSearchAndFilterSettings_Clicked += View_RecentSearchAndFilterSettings_Clicked;
+                    _view.OpenFind_Clicked += View_OpenFindReplace_Clicked;
+                    _view.OpenReplace_Clicked += View_OpenFindReplace_Clicked;
 
                     _messageFilterPresenter = _view.ShowMessageFilter();
                     _messageFilterPresenter.DisplayData(new List<OpenSaveEntry>(), null);
@@ -77,6 +85,12 @@ namespace Almevan.PinpointXml.Shared.Presentation
                 _view.SaveMessage_Clicked -= View_SaveMessage_Clicked;
                 _view.OpenSearchAndFilterSettings_Clicked -= View_OpenSearchAndFilterSettings_Clicked;
                 _view.SaveSearchAndFilterSettings_Clicked -= View_SaveSearchAndFilterSettings_Clicked;
+                _view.RecentMessages_Needed -= View_RecentMessages_Needed;
+                _view.RecentSearchAndFilterSettings_Needed -= View_RecentSearchAndFilterSettings_Needed;
+                _view.RecentMessage_Clicked -= View_RecentMessage_Clicked;
+                _view.RecentSearchAndFilterSettings_Clicked -= View_RecentSearchAndFilterSettings_Clicked;
+                _view.OpenFind_Clicked -= View_OpenFindReplace_Clicked;
+                _view.OpenReplace_Clicked -= View_OpenFindReplace_Clicked;
             }
 
             _view = null;
@@ -91,6 +105,7 @@ namespace Almevan.PinpointXml.Shared.Presentation
             try
             {
                 _messageFilterPresenter.DisplayData(new List<OpenSaveEntry> { openEntry }, null);
+                RecentlyOpenedFiles.AddRecentFile(DocumentPackageType.XmlMessage, openEntry, Adapter.Instance.CurrentLibraryPath);
                 _messageFilterPresenter.ApplyFilters();
             }
             catch (Exception ex)
@@ -113,6 +128,7 @@ namespace Almevan.PinpointXml.Shared.Presentation
                     preference = MessageFilterPreferenceReaderUtil.ReadMessageFilterPreference(reader);
                 }
 
+                RecentlyOpenedFiles.AddRecentFile(DocumentPackageType.XmlSearchAndFilterSettings, openEntry, Adapter.Instance.CurrentLibraryPath);
                 if (preference != null)
                 {
                     _messageFilterPresenter.DisplayFilters(preference.DataFilters, preference.ReportFields);
@@ -128,6 +144,60 @@ namespace Almevan.PinpointXml.Shared.Presentation
         #endregion
 
         #region Event handlers
+
+        private void View_RecentMessages_Needed(object sender, RecentFilesNeededEventArgs e)
+        {
+            try
+            {
+                e.RecentFiles.AddRange(ApplicationContext.Instance.RecentFiles.GetFiles(DocumentPackageType.XmlMessage, Adapter.Instance.CurrentLibraryPath));
+            }
+            catch (Exception ex)
+            {
+                ManageException(ErrorType.ErrorTechnical, ex);
+            }
+        }
+
+        private void View_RecentSearchAndFilterSettings_Needed(object sender, RecentFilesNeededEventArgs e)
+        {
+            try
+            {
+                e.RecentFiles.AddRange(ApplicationContext.Instance.RecentFiles.GetFiles(DocumentPackageType.XmlSearchAndFilterSettings, Adapter.Instance.CurrentLibraryPath));
+            }
+            catch (Exception ex)
+            {
+                ManageException(ErrorType.ErrorTechnical, ex);
+            }
+        }
+
+        private void View_RecentMessage_Clicked(object sender, ObjectEventArgs e)
+        {
+            OpenSaveEntry entry = GetRecentEntry(e.Object as string, DocumentPackageType.XmlMessage);
+            if (entry != null)
+            {
+                OpenMessage(entry);
+            }
+        }
+
+        private void View_RecentSearchAndFilterSettings_Clicked(object sender, ObjectEventArgs e)
+        {
+            OpenSaveEntry entry = GetRecentEntry(e.Object as string, DocumentPackageType.XmlSearchAndFilterSettings);
+            if (entry != null)
+            {
+                OpenSearchAndFilterSettingsXML(entry);
+            }
+        }
+
+        private void View_OpenFindReplace_Clicked(object sender, EventArgs e)
+        {
+            try
+            {
+                _messageFilterPresenter.ShowFindReplace();
+            }
+            catch (Exception ex)
+            {
+                ManageException(ErrorType.ErrorTechnical, ex);
+            }
+        }
 
         private void View_New_Clicked(object sender, EventArgs e)
         {
@@ -150,6 +220,7 @@ namespace Almevan.PinpointXml.Shared.Presentation
                 if (result != null && result.OpenEntries != null && result.OpenEntries.Count > 0)
                 {
                     _messageFilterPresenter.DisplayData(result.OpenEntries, null);
+                    RecentlyOpenedFiles.AddRecentFile(DocumentPackageType.XmlMessage, result.OpenEntries, Adapter.Instance.CurrentLibraryPath);
                     _messageFilterPresenter.ApplyFilters();
                 }
             }
@@ -210,6 +281,39 @@ namespace Almevan.PinpointXml.Shared.Presentation
             {
                 ManageException(ErrorType.ErrorTechnical, ex);
             }
+        }
+
+        #endregion
+
+        #region Private methods
+
+        /// <summary>
+        /// The entry of a recent file; when it is gone, warns and removes it from the recent files of its type.
+        /// </summary>
+        private OpenSaveEntry GetRecentEntry(string path, DocumentPackageType documentPackageType)
+        {
+            OpenSaveEntry entry = null;
+
+            try
+            {
+                if (!string.IsNullOrEmpty(path))
+                {
+                    entry = DocumentLibraryUtil.GetOpenSaveEntryFromFileName(path);
+                    if (entry == null)
+                    {
+                        string title = ResourceUtil.GetResource(_resourceManager, "ttlSearchAndFilterControl_RecentFileNotFound");
+                        string message = ResourceUtil.GetResource(_resourceManager, "lblSearchAndFilterControl_RecentFileNotFound");
+                        _view.ShowWarning(new WarningMessage(title, message));
+                        RecentlyOpenedFiles.RemoveRecentFile(documentPackageType, path, Adapter.Instance.CurrentLibraryPath);
+                    }
+                }
+            }
+            catch (GenericException ex)
+            {
+                _view.ShowError(new ErrorMessage(ErrorType.System, ex.Title, ex.Message));
+            }
+
+            return entry;
         }
 
         #endregion
