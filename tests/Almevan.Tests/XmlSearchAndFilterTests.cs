@@ -191,6 +191,30 @@ namespace Almevan.Tests
             }
         }
 
+        [Fact]
+        public void SearchAndFilter_MalformedMessage_ShowsTheParserMessage()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "xmlbad-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            File.WriteAllText(Path.Combine(folder, "bad.xml"), "<order><patient>SMITH</order>");
+
+            var form = new Form();
+            var watcher = new DialogWatcher(p => p == form || p.Owner == form || p.GetType().FullName == "System.Windows.Forms.CommonDialog+DialogForm");
+            try
+            {
+                Form dialog = ShowSearchAndFilter(form);
+                Open(dialog, "mnuMenuFileOpenMessage", folder, "bad.xml");
+                Assert.Contains(watcher.Closed, p => p.Contains("patient"));
+            }
+            finally
+            {
+                watcher.Dispose();
+                Application.OpenForms.Cast<Form>().Where(p => p.Owner == form || p is MessageFindReplace).ToList().ForEach(p => p.Close());
+                form.Dispose();
+                Directory.Delete(folder, true);
+            }
+        }
+
         /// <summary>
         /// Tools > Search and filter XML: the search-and-filter window the library hub opens.
         /// </summary>

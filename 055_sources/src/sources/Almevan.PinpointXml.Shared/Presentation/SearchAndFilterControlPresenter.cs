@@ -224,6 +224,10 @@ namespace Almevan.PinpointXml.Shared.Presentation
                     _messageFilterPresenter.ApplyFilters();
                 }
             }
+            catch (LoadMessageException ex)
+            {
+                _view.ShowError(new ErrorMessage(ErrorType.Message, ResourceUtil.GetResource(_resourceManager, "ttlSearchAndFilterControl_OpenMessage"), ex.Message, ex));
+            }
             catch (Exception ex)
             {
                 ManageException(ErrorType.ErrorTechnical, ex);
