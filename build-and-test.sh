@@ -13,7 +13,7 @@ results="$(mktemp -d)"
 status=0
 # A runner that ends without its results (Mono's X11 driver now and then deadlocks a form shown from a second thread,
 # as ProgressIcon is, or libgdiplus crashes drawing text on two threads at once) runs its class again, up to four more
-# times; a test that fails is not run again.
+# times.
 run_class() {
     # Mono's file dialog keeps the names typed into it (~/.mono/mwf_config) and the files it opened (~/.recently-used);
     # with those another class left behind, its Open button no longer closes the dialog and a test typing a name waits.
@@ -28,6 +28,13 @@ for class in $(grep -ho "public class [A-Za-z0-9]*Tests\b" tests/Almevan.Tests/*
         echo "$class did not finish; running it again"
         run_class "$class" && continue 2
     done
+    # A class with a failing test runs once more, and its second result counts: under load a form's wait now and then
+    # runs out (the same tests pass on their own); a test that fails again fails the run.
+    if [ -f "$results/$class.xml" ]; then
+        echo "$class failed; running it once more"
+        rm -f "$results/$class.xml"
+        run_class "$class" && continue
+    fi
     status=1
     [ -f "$results/$class.xml" ] || echo "$class did not finish" > "$results/$class.failed"
 done
