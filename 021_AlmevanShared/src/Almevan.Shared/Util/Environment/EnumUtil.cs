@@ -246,6 +246,11 @@ namespace Almevan.Shared.Util
         [MethodImpl(MethodImplOptions.Synchronized)]
         private static Dictionary<string, object> GetValues(Type enumType, ParseEnumType parseEnumType)
         {
+            // Description is read from the display names (the default branch below): fill them under that name
+            if (parseEnumType == ParseEnumType.Description)
+            {
+                parseEnumType = ParseEnumType.DisplayName;
+            }
             if ((parseEnumType == ParseEnumType.Enum && !EnumEnums.ContainsKey(enumType))
                     || (parseEnumType == ParseEnumType.Value && !EnumValues.ContainsKey(enumType))
                     || (parseEnumType == ParseEnumType.DisplayName && !EnumDisplayNames.ContainsKey(enumType)))

@@ -1,0 +1,22 @@
+using Almevan.Connectors.Iguana.UI.Presentation;
+using Xunit;
+
+namespace Almevan.Tests
+{
+    public class IguanaChannelStatusTests
+    {
+        /// <summary>
+        /// A status tooltip of Iguana's dashboard gives the end point's type (by display name), its mapper and its properties.
+        /// </summary>
+        [Fact]
+        public void ChannelEndPointStatus_ReadsTypeMapperAndPropertiesOfTooltip()
+        {
+            var status = new ChannelEndPointStatus("<table class=\"ComponentToolTip\"><tr><th>Source: From File<tr><td><a href=\"/mapper.html?MapperGuid=M1&Channel=A\">Edit</a><tr><th>Port<td>6000<tr><th>Connection Timeout<td>30<tr></table>");
+
+            Assert.Equal(FromChannelType.FromFile, status.FromChannelType);
+            Assert.Equal("M1", status.MapperGuid);
+            Assert.Equal("6000", status.GetProperty(ChannelStatusPropertyType.Port));
+            Assert.Equal("30", status.GetProperty(ChannelStatusPropertyType.ConnectionTimeout));
+        }
+    }
+}
