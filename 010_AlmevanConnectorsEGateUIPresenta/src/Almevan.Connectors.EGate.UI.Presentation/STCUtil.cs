@@ -217,15 +217,15 @@ namespace Almevan.Connectors.EGate.UI.Presentation {
         }
 
         public static String GetSchemaExportPath(String schemaName) {
-            return String.Format(@"{0}\{1}.exp", ExportDirectory, schemaName);
+            return Path.Combine(ExportDirectory, schemaName + ".exp");
         }
 
         public static String GetResourcePath(String schemaName, String directoryPath, String fileName) {
-            return String.Format(@"{0}\{1}\runtime\{2}\{3}", ExportDirectory, schemaName, directoryPath, fileName);
+            return Path.Combine(ExportDirectory, schemaName, "runtime", directoryPath, fileName);
         }
 
         public static String GetResourcePath(String schemaName, String fileName) {
-            return String.Format(@"{0}\{1}\runtime\monk_scripts\common\{2}", ExportDirectory, schemaName, fileName);
+            return Path.Combine(ExportDirectory, schemaName, "runtime", "monk_scripts", "common", fileName);
         }
 
         private static String QuoteArgument(String value) {

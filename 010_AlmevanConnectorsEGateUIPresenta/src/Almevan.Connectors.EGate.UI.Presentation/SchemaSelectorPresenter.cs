@@ -18,6 +18,7 @@ namespace Almevan.Connectors.EGate.UI.Presentation
 
         private ISchemaSelectorView _view = null;
         private String _schemaName = null;
+        private DataAccessConnectionInformationModel _connection = null;
 
         #endregion
 
@@ -98,6 +99,7 @@ namespace Almevan.Connectors.EGate.UI.Presentation
                 {
                     var connection = new DataAccessConnectionInformationModel(_view.SelectedDataAccessConnection);
                     _schemaName = connection.SchemaName;
+                    _connection = connection;
                     _view.ShowLoadingIcon();
                     STCUtil.ExportSchema_Finished -= STCUtil_ExportSchema_Finished;
                     STCUtil.ExportSchema_Finished += STCUtil_ExportSchema_Finished;
@@ -130,6 +132,22 @@ namespace Almevan.Connectors.EGate.UI.Presentation
         private void STCUtil_ExportSchema_Finished(object sender, ExportSchemaEventArgs e)
         {
             STCUtil.ExportSchema_Finished -= STCUtil_ExportSchema_Finished;
+            // The profile import reads the message structures of the full export (its runtime tree): run it before the schema is handed on
+            if (e != null && e.Status == ExportSchemaStatus.Succeeded)
+            {
+                STCUtil.ExportFullSchema_Finished += STCUtil_ExportFullSchema_Finished;
+                if (STCUtil.ExportFullSchemaAsync(_connection.WorkingPath, _connection.RegistryHost, _connection.SchemaName, _connection.Username, _connection.Password))
+                {
+                    return;
+                }
+                STCUtil.ExportFullSchema_Finished -= STCUtil_ExportFullSchema_Finished;
+            }
+            STCUtil_ExportFullSchema_Finished(sender, e);
+        }
+
+        private void STCUtil_ExportFullSchema_Finished(object sender, ExportSchemaEventArgs e)
+        {
+            STCUtil.ExportFullSchema_Finished -= STCUtil_ExportFullSchema_Finished;
             try
             {
                 _view.HideLoadingIcon();
