@@ -6,6 +6,7 @@ using System.Net;
 using System.Net.Sockets;
 using Almevan.Shared.UI;
 using Almevan.Shared;
+using Almevan.Shared.UI.Presentation;
 using Xunit;
 using ApplicationContext = Almevan.Shared.ApplicationContext;
 
@@ -30,6 +31,16 @@ namespace Almevan.Tests
             {
                 Assert.Equal(new[] { "1", "2", "3" }, MirthEngineTests.ReadMessages(engine.DataAccessConnection, selector => PickChannel(selector, "ADT in"), DateTime.Today));
                 Assert.Empty(MirthEngineTests.ReadMessages(engine.DataAccessConnection, selector => PickChannel(selector, "ADT in"), DateTime.Today.AddDays(-2)));
+            }
+        }
+
+        [Fact]
+        public void Iguana_NetworkConnections_ImportTheChannelsLlpListener_AddsItAsAConnectionToTheEngineHost()
+        {
+            using (var engine = new Engine())
+            {
+                NetworkConnectionModel connection = MirthEngineTests.ImportNetworkConnection(engine.DataAccessConnection, new[] { "ADT in" }, "ADT in");
+                Assert.Equal("localhost 6661", connection.Ip + " " + connection.Port);
             }
         }
 
