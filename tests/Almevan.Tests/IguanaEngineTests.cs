@@ -6,6 +6,7 @@ using System.Net;
 using System.Net.Sockets;
 using Almevan.Shared.UI;
 using Almevan.Shared;
+using Almevan.AssetManagement.Shared.Presentation;
 using Almevan.Shared.UI.Presentation;
 using Xunit;
 using ApplicationContext = Almevan.Shared.ApplicationContext;
@@ -31,6 +32,17 @@ namespace Almevan.Tests
             {
                 Assert.Equal(new[] { "1", "2", "3" }, MirthEngineTests.ReadMessages(engine.DataAccessConnection, selector => PickChannel(selector, "ADT in"), DateTime.Today));
                 Assert.Empty(MirthEngineTests.ReadMessages(engine.DataAccessConnection, selector => PickChannel(selector, "ADT in"), DateTime.Today.AddDays(-2)));
+            }
+        }
+
+        [Fact]
+        public void Iguana_DiagramEditor_ImportFromInterfaceEngine_DrawsTheEngineTheChannelsSystemsAndTheirDataflows()
+        {
+            using (var engine = new Engine())
+            {
+                DiagramModel diagram = MirthEngineTests.ImportDiagram(engine.DataAccessConnection);
+                Assert.Single(diagram.Dataflows);
+                Assert.Equal(new[] { "Destination Name: ADT in", "Iguana engine", "Source Name: ADT in" }, diagram.RootItem.Items.Select(item => item.Name).OrderBy(name => name).ToArray());
             }
         }
 
