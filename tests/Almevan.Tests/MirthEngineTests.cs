@@ -103,6 +103,9 @@ namespace Almevan.Tests
             SynchronizationContext previousContext = SynchronizationContext.Current;
             var context = new PinpointTests.PumpedSynchronizationContext();
             var form = new Form();
+            // The log is read without a reference profile: another class may have left one chosen in the settings.
+            bool useReferenceSpecification = Almevan.Shared.HL7.UI.Presentation.Context.Instance.UseReferenceSpecification;
+            Almevan.Shared.HL7.UI.Presentation.Context.Instance.UseReferenceSpecification = false;
             try
             {
                 var presenter = new LogFilterSelectorControlPresenter();
@@ -135,6 +138,7 @@ namespace Almevan.Tests
             {
                 Application.OpenForms.OfType<HL7ReferenceSelector>().ToList().ForEach(dialog => dialog.Dispose());
                 form.Dispose();
+                Almevan.Shared.HL7.UI.Presentation.Context.Instance.UseReferenceSpecification = useReferenceSpecification;
                 WindowsFormsSynchronizationContext.AutoInstall = true;
                 SynchronizationContext.SetSynchronizationContext(previousContext);
             }
