@@ -150,6 +150,8 @@ namespace Almevan.Tests
         private static void TickChannel(Control selector, string name)
         {
             CxGridView channels = DialogWatcher.Descendants(selector).OfType<CxGridView>().Single(grid => grid.Name == "grdChannel");
+            // Unticked first: a channel ticked when the selector opened again is ticked anew, as a user's click does.
+            channels.Rows.Single(row => (string)row.Cells["Name"].Value == name).Cells["Selected"].Value = false;
             channels.Rows.Single(row => (string)row.Cells["Name"].Value == name).Cells["Selected"].Value = true;
         }
 
