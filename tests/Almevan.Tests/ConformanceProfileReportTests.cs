@@ -44,21 +44,7 @@ namespace Almevan.Tests
         internal static ProfileLibrary OpenWorkgroupLibrary(string folder)
         {
             Start(folder);
-            var profileLibrary = new ProfileLibrary();
-
-            // The profile as the hub imports it: of the type the HL7 providers are registered under.
-            string libraryPath = Adapter.Instance.LocalLibraryPath;
-            Library library;
-            using (Stream stream = File.OpenRead(libraryPath))
-            {
-                library = LibraryUtil.LoadLibraryXml(stream);
-            }
-            library.GetFolder("Profiles", true).LibraryDocuments.Single().Type = DocumentPackageType.HL7;
-            using (Stream stream = File.Create(libraryPath))
-            {
-                LibraryUtil.SaveLibraryXml(stream, library);
-            }
-            return profileLibrary;
+            return new ProfileLibrary();
         }
 
         public void Dispose()
