@@ -4,6 +4,11 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
+using System.Windows.Forms;
+using Almevan.AssetManagement.Shared;
+using Almevan.Connectors.Iguana.UI.Presentation;
+using Almevan.Connectors.Iguana.UI.Presentation.Util;
 using Almevan.Shared.UI;
 using Almevan.Shared;
 using Almevan.AssetManagement.Shared.Presentation;
@@ -36,6 +41,19 @@ namespace Almevan.Tests
         }
 
         [Fact]
+        public void Iguana_SearchAndFilter_WrongPassword_ReadingTheMessagesGivesTheServersUnauthorizedAnswer()
+        {
+            using (var engine = new Engine())
+            {
+                // The channel list cannot be read either (no channel to pick: the messages of all channels are asked).
+                engine.DataAccessConnection.SetParameterValue("Password", "wrong", true, false);
+                string[] dialogs = MirthEngineTests.ReadMessages(engine.DataAccessConnection, selector => { }, DateTime.Today, "Loading Error: ");
+                Assert.StartsWith("Connection Manager Error: An unexpected error occurred while retrieving the list of available channels.", dialogs[0]);
+                Assert.StartsWith("Loading Error: The remote server returned an error: (401) Unauthorized.", dialogs.Last());
+            }
+        }
+
+        [Fact]
         public void Iguana_DiagramEditor_ImportFromInterfaceEngine_DrawsTheEngineTheChannelsSystemsAndTheirDataflows()
         {
             using (var engine = new Engine())
@@ -53,6 +71,36 @@ namespace Almevan.Tests
             {
                 NetworkConnectionModel connection = MirthEngineTests.ImportNetworkConnection(engine.DataAccessConnection, new[] { "ADT in" }, "ADT in");
                 Assert.Equal("localhost 6661", connection.Ip + " " + connection.Port);
+            }
+        }
+
+        [Fact]
+        public void Iguana_DiagramEditor_ExportADataflowToAnEngine_CreatesItsChannelThereFromTheDataflowsEnds()
+        {
+            using (var source = new Engine())
+            using (var target = new Engine("Iguana test engine", null))
+            {
+                MirthEngineTests.ImportDiagram(source.DataAccessConnection, (diagram, watcher) =>
+                {
+                    // The imported dataflow selected and right-clicked: Export Dataflow > Iguana..., the other engine chosen, Export.
+                    diagram.SetSelectedDataflow(diagram.Diagram.Dataflows.Single(dataflow => dataflow.Name == "ADT in"));
+                    typeof(DiagramControl).GetMethod("panDiagramCanvas_Dataflow_RightClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(diagram, new object[] { null, new ObjectEventArgs(null) });
+                    var menu = (ContextMenuStrip)typeof(DiagramControl).GetField("ctxMenu", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(diagram);
+                    DialogWatcher.MenuItems(menu.Items).Single(item => item.Text == "Iguana...").PerformClick();
+                    menu.Close();
+
+                    ExportInterfaceSelector selector = MirthEngineTests.WaitForForm<ExportInterfaceSelector>(watcher);
+                    ComboBox connections = DialogWatcher.Descendants(selector).OfType<ComboBox>().Single(combo => combo.Name == "cbxDataAccessConnection");
+                    connections.SelectedItem = connections.Items.OfType<DataAccessConnection>().Single(connection => connection.Name == target.DataAccessConnection.Name);
+                    DialogWatcher.Descendants(selector).OfType<System.Windows.Forms.Button>().Single(button => button.Name == "btnExport").PerformClick();
+                    Application.DoEvents();
+                    Assert.True(watcher.Closed.Count == 0, string.Join(" | ", watcher.Closed));
+                });
+
+                // The engine lists the channel, from an LLP listener on the source's port to a translator.
+                ChannelDefinition channel = Assert.Single(IguanaApiUtil.GetDashboardData(target.Url, "admin", "password").Channels);
+                Assert.Equal("ADT in: LLPListener > ToTranslator", channel.Name + ": " + channel.Source.Name + " > " + channel.Destination.Name);
+                Assert.Equal("6661", IguanaApiUtil.GetChannelStatusData(target.Url, "admin", "password", channel.Guid).SourceEndPointStatus.GetProperty(ChannelStatusPropertyType.Port));
             }
         }
 
@@ -74,13 +122,16 @@ namespace Almevan.Tests
             private readonly string _folder = Path.Combine(Path.GetTempPath(), "iguana-" + Guid.NewGuid().ToString("N"));
             private readonly Process _process;
 
-            public Engine()
+            public Engine(string name = "Iguana engine", string log = ADT)
             {
                 string standIn = Path.Combine(Path.GetDirectoryName(typeof(IguanaEngineTests).Assembly.Location), "..", "..", "..", "stubs", "engines", "iguana", "iguana_standin.py");
                 string state = Path.Combine(_folder, "state.json");
                 Directory.CreateDirectory(_folder);
-                File.WriteAllText(Path.Combine(_folder, "adt.hl7"), ADT);
-                Process.Start(new ProcessStartInfo("python3", string.Format("\"{0}\" --load \"{1}\" \"ADT in\" \"{2}\" 6661", standIn, state, Path.Combine(_folder, "adt.hl7"))) { UseShellExecute = false }).WaitForExit();
+                if (log != null)
+                {
+                    File.WriteAllText(Path.Combine(_folder, "adt.hl7"), log);
+                    Process.Start(new ProcessStartInfo("python3", string.Format("\"{0}\" --load \"{1}\" \"ADT in\" \"{2}\" 6661", standIn, state, Path.Combine(_folder, "adt.hl7"))) { UseShellExecute = false }).WaitForExit();
+                }
                 var listener = new TcpListener(IPAddress.Loopback, 0);
                 listener.Start();
                 int port = ((IPEndPoint)listener.LocalEndpoint).Port;
@@ -89,14 +140,17 @@ namespace Almevan.Tests
                 _process.StandardOutput.ReadLine();
 
                 Almevan.Shared.UI.Util.ApplicationInitializer.Initialize();
-                DataAccessConnection = new DataAccessConnection("Iguana engine", "Iguana");
-                DataAccessConnection.SetParameterValue("Url", "http://localhost:" + port, true, false);
+                Url = "http://localhost:" + port;
+                DataAccessConnection = new DataAccessConnection(name, "Iguana");
+                DataAccessConnection.SetParameterValue("Url", Url, true, false);
                 DataAccessConnection.SetParameterValue("Username", "admin", true, false);
                 DataAccessConnection.SetParameterValue("Password", "password", true, false);
                 ApplicationContext.Instance.CommonSettings.DataAccessConnections.Add(DataAccessConnection);
             }
 
             public DataAccessConnection DataAccessConnection { get; }
+
+            public string Url { get; }
 
             public void Dispose()
             {

@@ -96,9 +96,10 @@ namespace Almevan.Tests
 
         /// <summary>
         /// Search and filter's File > Open: Database, the engine's data access connection, the channel chosen in the
-        /// connector's configuration, messages received on the day given; returns the MSH-10 of the messages listed.
+        /// connector's configuration, messages received on the day given; returns the MSH-10 of the messages listed (or,
+        /// given the start of the text of a dialog the reading shows instead, the texts of the dialogs shown up to it).
         /// </summary>
-        internal static string[] ReadMessages(DataAccessConnection dataAccessConnection, Action<LogReferenceSelectorControl> chooseChannel, DateTime day)
+        internal static string[] ReadMessages(DataAccessConnection dataAccessConnection, Action<LogReferenceSelectorControl> chooseChannel, DateTime day, string dialog = null)
         {
             SynchronizationContext previousContext = SynchronizationContext.Current;
             var context = new PinpointTests.PumpedSynchronizationContext();
@@ -129,7 +130,11 @@ namespace Almevan.Tests
                         DialogWatcher.Descendants(selector).OfType<DateTimePicker>().Single(picker => picker.Name == "datEndDate").Value = day.AddDays(1).AddSeconds(-1);
                         Assert.True(selector.NextEnabled);
                     });
-                    context.PumpUntil(() => shown != null || watcher.Closed.Count > 0);
+                    context.PumpUntil(() => shown != null || watcher.Closed.Any(text => dialog == null || text.StartsWith(dialog)));
+                    if (dialog != null)
+                    {
+                        return watcher.Closed.ToArray();
+                    }
                     Assert.True(watcher.Closed.Count == 0, string.Join(" | ", watcher.Closed));
                 }
                 return shown.LogDataOrder.SelectedMessages.Select(message => HL7MessageWriter.WriteHL7Message(message).Split('\r')[0].Split('|')[9]).ToArray();
@@ -166,15 +171,16 @@ namespace Almevan.Tests
 
         /// <summary>
         /// The diagram editor's Diagram > Import Diagram...: from interface engine, the engine's data access connection,
-        /// OK, then Import in the selection of what to import; returns the diagram drawn.
+        /// OK, then Import in the selection of what to import; returns the diagram drawn (after the next steps given,
+        /// taken in the editor while it is open).
         /// </summary>
-        internal static DiagramModel ImportDiagram(DataAccessConnection dataAccessConnection)
+        internal static DiagramModel ImportDiagram(DataAccessConnection dataAccessConnection, Action<DiagramControl, DialogWatcher> then = null)
         {
             var owner = new Form();
             owner.Show();
             try
             {
-                using (var watcher = new DialogWatcher(f => f == owner || f is GenericDialog || f is ImportInterfaceEngineSelector || f is ImportDiagramSelector))
+                using (var watcher = new DialogWatcher(f => f == owner || f is GenericDialog || f is ImportInterfaceEngineSelector || f is ImportDiagramSelector || f is ExportInterfaceSelector))
                 {
                     Almevan.AssetManagement.Shared.NavigationManager.Instance.ShowDiagramEditor(owner);
                     GenericDialog editor = Application.OpenForms.OfType<GenericDialog>().Last();
@@ -191,12 +197,14 @@ namespace Almevan.Tests
                     DialogWatcher.Descendants(selection).OfType<System.Windows.Forms.Button>().Single(button => button.Text == "Import").PerformClick();
                     Application.DoEvents();
                     Assert.True(watcher.Closed.Count == 0, string.Join(" | ", watcher.Closed));
-                    return DialogWatcher.Descendants(editor).OfType<DiagramControl>().Single().Diagram;
+                    DiagramControl diagramControl = DialogWatcher.Descendants(editor).OfType<DiagramControl>().Single();
+                    then?.Invoke(diagramControl, watcher);
+                    return diagramControl.Diagram;
                 }
             }
             finally
             {
-                Application.OpenForms.Cast<Form>().Where(f => f != owner && (f is GenericDialog || f is ImportInterfaceEngineSelector || f is ImportDiagramSelector)).ToList().ForEach(f => f.Dispose());
+                Application.OpenForms.Cast<Form>().Where(f => f != owner && (f is GenericDialog || f is ImportInterfaceEngineSelector || f is ImportDiagramSelector || f is ExportInterfaceSelector)).ToList().ForEach(f => f.Dispose());
                 owner.Dispose();
             }
         }
@@ -255,7 +263,7 @@ namespace Almevan.Tests
         /// <summary>
         /// Waits for a dialog to open and register with its presenter (which it does when the program is idle).
         /// </summary>
-        private static T WaitForForm<T>(DialogWatcher watcher) where T : Form
+        internal static T WaitForForm<T>(DialogWatcher watcher) where T : Form
         {
             var watch = Stopwatch.StartNew();
             T form;

@@ -472,7 +472,8 @@ namespace Almevan.Connectors.Util
                 case BaseDataflowSegmentItemType.Unknown:
                 default:
                     {
-                        return DataflowSegmentItemType.Unknown;
+                        DataflowSegmentItemType dataflowSegmentItemType;
+                        return Enum.TryParse(baseDataflowSegmentItemType.ToString(), out dataflowSegmentItemType) ? dataflowSegmentItemType : DataflowSegmentItemType.Unknown;
                     }
             }
         }
@@ -795,7 +796,7 @@ namespace Almevan.Connectors.Util
                 {
                     foreach (KeyValuePair<DataflowSegmentItemPropertyType, object> keyValuePair in dataflowSegmentItem.Properties)
                     {
-                        baseDataflowSegmentItem.Properties.Add(ConvertDataflowSegmentItemPropertyType(keyValuePair.Key), keyValuePair.Value);
+                        baseDataflowSegmentItem.Properties[ConvertDataflowSegmentItemPropertyType(keyValuePair.Key)] = keyValuePair.Value;
                     }
                 }
                 if (dataflowSegmentItem.ContainsDocument)
@@ -979,7 +980,8 @@ namespace Almevan.Connectors.Util
                 case DataflowSegmentItemType.Unknown:
                 default:
                     {
-                        return BaseDataflowSegmentItemType.Unknown;
+                        BaseDataflowSegmentItemType baseDataflowSegmentItemType;
+                        return Enum.TryParse(dataflowSegmentItemType.ToString(), out baseDataflowSegmentItemType) ? baseDataflowSegmentItemType : BaseDataflowSegmentItemType.Unknown;
                     }
             }
         }
@@ -1062,7 +1064,8 @@ namespace Almevan.Connectors.Util
                 case DataflowSegmentItemPropertyType.Unknown:
                 default:
                     {
-                        return BaseDataflowSegmentItemPropertyType.Unknown;
+                        BaseDataflowSegmentItemPropertyType baseDataflowSegmentItemPropertyType;
+                        return Enum.TryParse(dataflowSegmentItemPropertyType.ToString(), out baseDataflowSegmentItemPropertyType) ? baseDataflowSegmentItemPropertyType : BaseDataflowSegmentItemPropertyType.Unknown;
                     }
             }
         }

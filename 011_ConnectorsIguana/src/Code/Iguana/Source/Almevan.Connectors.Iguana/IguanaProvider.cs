@@ -893,7 +893,7 @@ namespace Almevan.Connectors.Iguana
             switch (channelSource.FromType)
             {
                 case FromChannelType.LLPListener:
-                    channelSource.LLPListener.SrcPort = FormatUtil.TryParseInt(sourceDataflowSegmentItem.GetProperty<string>(BaseDataflowSegmentItemPropertyType.NetworkPort), 8888);
+                    channelSource.LLPListener.SrcPort = FormatUtil.TryParseInt(sourceDataflowSegmentItem.GetProperty<string>(BaseDataflowSegmentItemPropertyType.Port), 8888);
                     break;
                 case FromChannelType.FromDatabase:
                     channelSource.FromDatabase.SrcDatabaseApi = IguanaApiUtil.GetDatabaseApi(sourceDataflowSegmentItem.GetProperty<BaseDatabaseType>(BaseDataflowSegmentItemPropertyType.DatabaseProtocol));
@@ -936,8 +936,8 @@ namespace Almevan.Connectors.Iguana
                     channelDestination.ToDatabase.DstParserVmdPath = destinationDataflowSegmentItem.GetProperty<string>(BaseDataflowSegmentItemPropertyType.Location);
                     break;
                 case ToChannelType.LLPClient:
-                    channelDestination.LLPClient.DstHostAddress = destinationDataflowSegmentItem.GetProperty<string>(BaseDataflowSegmentItemPropertyType.HostName);
-                    channelDestination.LLPClient.DstHostPort = FormatUtil.TryParseInt(destinationDataflowSegmentItem.GetProperty<string>(BaseDataflowSegmentItemPropertyType.NetworkPort));
+                    channelDestination.LLPClient.DstHostAddress = destinationDataflowSegmentItem.GetProperty<string>(BaseDataflowSegmentItemPropertyType.Host);
+                    channelDestination.LLPClient.DstHostPort = FormatUtil.TryParseInt(destinationDataflowSegmentItem.GetProperty<string>(BaseDataflowSegmentItemPropertyType.Port));
                     break;
                 case ToChannelType.ToFile:
                     channelDestination.ToFile.DstOutputDirectory = destinationDataflowSegmentItem.GetProperty<string>(BaseDataflowSegmentItemPropertyType.Directory);
@@ -948,8 +948,8 @@ namespace Almevan.Connectors.Iguana
                     channelDestination.ToPlugin.DstProgramParameters = destinationDataflowSegmentItem.GetProperty<string>(BaseDataflowSegmentItemPropertyType.Parameter);
                     break;
                 case ToChannelType.ToHTTPS:
-                    channelDestination.ToHTTPS.DstRemoteHost = destinationDataflowSegmentItem.GetProperty<string>(BaseDataflowSegmentItemPropertyType.HostName);
-                    channelDestination.ToHTTPS.DstRemotePort = FormatUtil.TryParseInt(destinationDataflowSegmentItem.GetProperty<string>(BaseDataflowSegmentItemPropertyType.NetworkPort));
+                    channelDestination.ToHTTPS.DstRemoteHost = destinationDataflowSegmentItem.GetProperty<string>(BaseDataflowSegmentItemPropertyType.Host);
+                    channelDestination.ToHTTPS.DstRemotePort = FormatUtil.TryParseInt(destinationDataflowSegmentItem.GetProperty<string>(BaseDataflowSegmentItemPropertyType.Port));
                     channelDestination.ToHTTPS.DstRemoteChannelName = destinationDataflowSegmentItem.GetProperty<string>(BaseDataflowSegmentItemPropertyType.ChannelName);
                     channelDestination.ToHTTPS.DstSslCertificateKeyFile = destinationDataflowSegmentItem.GetProperty<string>(BaseDataflowSegmentItemPropertyType.CertFilePath);
                     channelDestination.ToHTTPS.DstSslPrivateKeyFile = destinationDataflowSegmentItem.GetProperty<string>(BaseDataflowSegmentItemPropertyType.KeyFilePath);
@@ -1209,14 +1209,14 @@ namespace Almevan.Connectors.Iguana
                         sourceEndPoint.SetProperty(BaseDataflowSegmentItemPropertyType.ChannelName, channelEndPointStatus.GetProperty(ChannelStatusPropertyType.SourceChannel));
                         break;
                     case FromChannelType.LLPListener:
-                        sourceEndPoint.SetProperty(BaseDataflowSegmentItemPropertyType.HostName, localhostIpAddress);
-                        sourceEndPoint.SetProperty(BaseDataflowSegmentItemPropertyType.NetworkPort, channelEndPointStatus.GetProperty(ChannelStatusPropertyType.Port));
+                        sourceEndPoint.SetProperty(BaseDataflowSegmentItemPropertyType.Host, localhostIpAddress);
+                        sourceEndPoint.SetProperty(BaseDataflowSegmentItemPropertyType.Port, channelEndPointStatus.GetProperty(ChannelStatusPropertyType.Port));
                         sourceEndPoint.SetProperty(BaseDataflowSegmentItemPropertyType.Timeout, channelEndPointStatus.GetProperty(ChannelStatusPropertyType.ConnectionTimeout));
                         break;
                     case FromChannelType.FromHTTPS:
                         sourceEndPoint.SetProperty(BaseDataflowSegmentItemPropertyType.ChannelName, channelEndPointStatus.GetProperty(ChannelStatusPropertyType.InProcessEndPointName));
                         sourceEndPoint.SetProperty(BaseDataflowSegmentItemPropertyType.ServiceName, channelEndPointStatus.GetProperty(ChannelStatusPropertyType.UrlPath));
-                        sourceEndPoint.SetProperty(BaseDataflowSegmentItemPropertyType.NetworkPort, channelEndPointStatus.GetProperty(ChannelStatusPropertyType.Port));
+                        sourceEndPoint.SetProperty(BaseDataflowSegmentItemPropertyType.Port, channelEndPointStatus.GetProperty(ChannelStatusPropertyType.Port));
                         break;
                     default:
                         break;
@@ -1236,8 +1236,8 @@ namespace Almevan.Connectors.Iguana
                         {
                             ipAddress = localhostIpAddress;
                         }
-                        destinationEndPoint.SetProperty(BaseDataflowSegmentItemPropertyType.HostName, ipAddress);
-                        destinationEndPoint.SetProperty(BaseDataflowSegmentItemPropertyType.NetworkPort, channelEndPointStatus.GetProperty(ChannelStatusPropertyType.Port));
+                        destinationEndPoint.SetProperty(BaseDataflowSegmentItemPropertyType.Host, ipAddress);
+                        destinationEndPoint.SetProperty(BaseDataflowSegmentItemPropertyType.Port, channelEndPointStatus.GetProperty(ChannelStatusPropertyType.Port));
                         break;
                     case ToChannelType.ToChannel:
                         destinationEndPoint.SetProperty(BaseDataflowSegmentItemPropertyType.ChannelName, channelEndPointStatus.GetProperty(ChannelStatusPropertyType.SourceChannel));
@@ -1253,8 +1253,8 @@ namespace Almevan.Connectors.Iguana
                         destinationEndPoint.SetProperty(BaseDataflowSegmentItemPropertyType.FileName, channelEndPointStatus.GetProperty(ChannelStatusPropertyType.File));
                         break;
                     case ToChannelType.ToHTTPS:
-                        destinationEndPoint.SetProperty(BaseDataflowSegmentItemPropertyType.HostName, channelEndPointStatus.GetProperty(ChannelStatusPropertyType.RemoteHttpsHostName));
-                        destinationEndPoint.SetProperty(BaseDataflowSegmentItemPropertyType.NetworkPort, channelEndPointStatus.GetProperty(ChannelStatusPropertyType.RemoteHostPort));
+                        destinationEndPoint.SetProperty(BaseDataflowSegmentItemPropertyType.Host, channelEndPointStatus.GetProperty(ChannelStatusPropertyType.RemoteHttpsHostName));
+                        destinationEndPoint.SetProperty(BaseDataflowSegmentItemPropertyType.Port, channelEndPointStatus.GetProperty(ChannelStatusPropertyType.RemoteHostPort));
                         destinationEndPoint.SetProperty(BaseDataflowSegmentItemPropertyType.ChannelName, channelEndPointStatus.GetProperty(ChannelStatusPropertyType.RemoteChannelName));
                         destinationEndPoint.SetProperty(BaseDataflowSegmentItemPropertyType.CertFilePath, channelEndPointStatus.GetProperty(ChannelStatusPropertyType.SSLCertificate));
                         destinationEndPoint.SetProperty(BaseDataflowSegmentItemPropertyType.KeyFilePath, channelEndPointStatus.GetProperty(ChannelStatusPropertyType.SSLPrivateKey));
