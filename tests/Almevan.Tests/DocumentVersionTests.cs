@@ -8,6 +8,8 @@ using System.Windows.Forms;
 using Almevan.Conformance.Shared;
 using Almevan.Conformance.Shared.Presentation;
 using Almevan.Shared;
+using Almevan.Shared.HL7;
+using Almevan.Shared.HL7.Specification;
 using Almevan.Shared.UI;
 using Almevan.Shared.Util;
 using Almevan.Workgroup.Presentation;
@@ -106,6 +108,56 @@ namespace Almevan.Tests
                     Assert.Equal(new[] { "0.1", "1.0", "1.1" }, Versions(libraryFolder));
                     Assert.Equal("1.1", ServerLibraryTests.StoredLibrary(libraryFolder).GetDocumentByRootNameAndName("Interfaces", "Admission.cxp").Version);
                     Assert.Single(watcher.Closed);
+                }
+            }
+        }
+
+        [Fact]
+        public void CompareVersions_ShowsTheFieldThatDiffers()
+        {
+            using (var server = new LibraryServer())
+            using (var main = new Form())
+            {
+                DocumentLibraryAndInterfaceViewControlPresenter presenter = ServerLibraryTests.ShowWorkgroup(main, server);
+                bool answering = false;
+                using (var watcher = new DialogWatcher(p => p == main || p is ServerLogin || p is ManageDocumentVersion || p is GapAnalysis || (answering && p is Almevan.Shared.UI.MessageBox)))
+                {
+                    ServerLibraryTests.CreateAccount(presenter.Login, server, "ann@example.org", "secret");
+                    ServerLibraryTests.OpenLibrary(presenter.OpenLibrary, "secret", "Interfaces");
+                    TreeView tree = DialogWatcher.Descendants(main).OfType<TreeView>().First();
+                    DocumentLibraryControlPresenter hub = ServerLibraryTests.Hub(main);
+                    watcher.Closed.Clear();
+
+                    // The profile imported, then imported again with PID-3 longer (replacing it: version 0.2).
+                    string profilePath = Path.Combine(server.DataFolder, "client", "Admission.cxp");
+                    answering = true;
+                    foreach (int length in new[] { 0, 20 })
+                    {
+                        SpecificationDefinition profile = ProfileLibrary.CreateProfile();
+                        profile.Segments["PID"].FieldReferences[2].Length = length;
+                        File.WriteAllBytes(profilePath, ((MemoryStream)new SpecificationPackage(profile).GetStream()).ToArray());
+                        ServerLibraryTests.DropFile(tree, profilePath, DocumentLibraryTests.Find(tree.Nodes, "Interfaces"), DialogResult.Yes);
+                    }
+                    answering = false;
+
+                    // Version History, both versions selected, Compare versions..: the gap analysis shows PID-3.
+                    History(tree, hub, dialog =>
+                    {
+                        Select(dialog, "0.1", "0.2");
+                        DialogSteps.Get<Control>(dialog, "grdSpecificationDefinitionVersion").ContextMenuStrip.Items["ctxVersionsCompareVersions"].PerformClick();
+                    });
+                    GapAnalysis form = Application.OpenForms.OfType<GapAnalysis>().Single();
+                    try
+                    {
+                        GapAnalysisResultControl result = DialogWatcher.WaitFor(() => DialogWatcher.Descendants(form).OfType<GapAnalysisResultControl>().FirstOrDefault());
+                        CxGridView fields = DialogWatcher.Descendants(result).OfType<CxGridView>().Single(g => g.Name == "grdField1");
+                        Assert.Equal(new[] { "Patient Identifier List" }, Enumerable.Range(0, fields.RowCount).Select(i => ((FieldComparisonEntry)fields.VirtualDataSource[i]).Name).ToArray());
+                    }
+                    finally
+                    {
+                        form.Dispose();
+                    }
+                    Assert.Empty(watcher.Closed);
                 }
             }
         }

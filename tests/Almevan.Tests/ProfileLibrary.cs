@@ -67,7 +67,7 @@ namespace Almevan.Tests
             Directory.Delete(_folder, true);
         }
 
-        private static SpecificationDefinition CreateProfile()
+        internal static SpecificationDefinition CreateProfile()
         {
             var profile = new SpecificationDefinition { HL7Version = "2.5" };
             profile.Fields.Add("ST", new FieldDefinition { DataType = "ST", Name = "String Data", BasicType = BasicDataType.String });
