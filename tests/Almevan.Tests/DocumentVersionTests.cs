@@ -20,7 +20,7 @@ namespace Almevan.Tests
 {
     /// <summary>
     /// W2: versions of a document of a server library (the library server stand-in): new minor and major versions, the
-    /// version history (view, restore, delete a version).
+    /// version history (view, restore, compare, delete a version).
     /// </summary>
     [Collection(FormsCollection.Name)]
     public class DocumentVersionTests
@@ -113,7 +113,7 @@ namespace Almevan.Tests
         }
 
         [Fact]
-        public void CompareVersions_ShowsTheFieldThatDiffers()
+        public void CompareAVersion_WithTheWorkingCopyOrAnotherVersion_ShowsTheFieldThatDiffers()
         {
             using (var server = new LibraryServer())
             using (var main = new Form())
@@ -140,22 +140,26 @@ namespace Almevan.Tests
                     }
                     answering = false;
 
-                    // Version History, both versions selected, Compare versions..: the gap analysis shows PID-3.
-                    History(tree, hub, dialog =>
+                    // Version History: 0.1 compared with the working copy, then both versions selected, Compare versions:
+                    // each time the gap analysis shows PID-3.
+                    foreach (string[] compare in new[] { new[] { "ctxVersionsCompareWithWorkingCopy", "0.1" }, new[] { "ctxVersionsCompareVersions", "0.1", "0.2" } })
                     {
-                        Select(dialog, "0.1", "0.2");
-                        DialogSteps.Get<Control>(dialog, "grdSpecificationDefinitionVersion").ContextMenuStrip.Items["ctxVersionsCompareVersions"].PerformClick();
-                    });
-                    GapAnalysis form = Application.OpenForms.OfType<GapAnalysis>().Single();
-                    try
-                    {
-                        GapAnalysisResultControl result = DialogWatcher.WaitFor(() => DialogWatcher.Descendants(form).OfType<GapAnalysisResultControl>().FirstOrDefault());
-                        CxGridView fields = DialogWatcher.Descendants(result).OfType<CxGridView>().Single(g => g.Name == "grdField1");
-                        Assert.Equal(new[] { "Patient Identifier List" }, Enumerable.Range(0, fields.RowCount).Select(i => ((FieldComparisonEntry)fields.VirtualDataSource[i]).Name).ToArray());
-                    }
-                    finally
-                    {
-                        form.Dispose();
+                        History(tree, hub, dialog =>
+                        {
+                            Select(dialog, compare.Skip(1).ToArray());
+                            DialogSteps.Get<Control>(dialog, "grdSpecificationDefinitionVersion").ContextMenuStrip.Items[compare[0]].PerformClick();
+                        });
+                        GapAnalysis form = Application.OpenForms.OfType<GapAnalysis>().Single();
+                        try
+                        {
+                            GapAnalysisResultControl result = DialogWatcher.WaitFor(() => DialogWatcher.Descendants(form).OfType<GapAnalysisResultControl>().FirstOrDefault());
+                            CxGridView fields = DialogWatcher.Descendants(result).OfType<CxGridView>().Single(g => g.Name == "grdField1");
+                            Assert.Equal(new[] { "Patient Identifier List" }, Enumerable.Range(0, fields.RowCount).Select(i => ((FieldComparisonEntry)fields.VirtualDataSource[i]).Name).ToArray());
+                        }
+                        finally
+                        {
+                            form.Dispose();
+                        }
                     }
                     Assert.Empty(watcher.Closed);
                 }

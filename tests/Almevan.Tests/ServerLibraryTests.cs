@@ -19,7 +19,7 @@ namespace Almevan.Tests
 {
     /// <summary>
     /// W1: the Workgroup on a server library (the library server stand-in): the login dialog, the server-status menu,
-    /// and the hub's work on the library's folders and documents.
+    /// and the hub's work on the library's folders and documents; the Reader's and the Conformance's Open library.
     /// </summary>
     [Collection(FormsCollection.Name)]
     public class ServerLibraryTests
@@ -170,24 +170,151 @@ namespace Almevan.Tests
             }
         }
 
+        [Fact]
+        public void Reader_OpenLibrary_ListsTheServerLibrary_AndOpensItsProfileReadOnly()
+        {
+            using (var server = new LibraryServer())
+            {
+                FillLibrary(server);
+                using (var main = new Form())
+                {
+                    DocumentLibraryControlPresenter hub = ShowHub(main, server, ApplicationCode.Reader);
+                    // As the Reader's main presenter sets its hub.
+                    hub.IsReadOnly = true;
+                    using (var watcher = new DialogWatcher(p => p == main || p is ServerLogin))
+                    {
+                        // Server status > Open library (the Reader's main presenter calls the hub's OpenServerLibrary).
+                        ProfileEditorControl editor = OpenServerProfile(main, hub, server, hub.OpenServerLibrary);
+
+                        // A description typed: nothing to save, the server's profile stays unlocked.
+                        Assert.False(EditDescription(main, editor));
+                        Assert.Null(StoredLibrary(Path.Combine(server.DataFolder, "libraries", "ann@example.org", "Interfaces")).GetDocumentByRootNameAndName("Interfaces", "Admission.cxp").LockOwner);
+                        Assert.Empty(watcher.Closed);
+                    }
+                }
+            }
+        }
+
+        [Fact]
+        public void Conformance_OpenLibrary_ListsTheServerLibrary_AndOpensItsProfile()
+        {
+            using (var server = new LibraryServer())
+            {
+                FillLibrary(server);
+                using (var main = new Form())
+                {
+                    DocumentLibraryControlPresenter hub = ShowHub(main, server, ApplicationCode.Conformance_Editor);
+                    using (var watcher = new DialogWatcher(p => p == main || p is ServerLogin))
+                    {
+                        // The hub's Open library button, once logged in.
+                        ToolStripItem openLibrary = DialogWatcher.Descendants(main).OfType<ToolStrip>().First().Items.Cast<ToolStripItem>().Single(p => p.Text == "OpenLibrary");
+                        ProfileEditorControl editor = OpenServerProfile(main, hub, server, openLibrary.PerformClick);
+
+                        // A description typed: Save offered, the server's profile locked for Ann while she edits it.
+                        Assert.True(EditDescription(main, editor));
+                        Assert.Equal("ann@example.org", StoredLibrary(Path.Combine(server.DataFolder, "libraries", "ann@example.org", "Interfaces")).GetDocumentByRootNameAndName("Interfaces", "Admission.cxp").LockOwner);
+                        Assert.Empty(watcher.Closed);
+                    }
+                }
+            }
+        }
+
         /// <summary>
         /// The Workgroup's work area (document library hub and menus) in its main form, as the Workgroup shows it after
         /// registration, with its settings in the stand-in's folder.
         /// </summary>
         internal static DocumentLibraryAndInterfaceViewControlPresenter ShowWorkgroup(Form main, LibraryServer server)
         {
-            string root = Path.Combine(server.DataFolder, "client");
-            Directory.CreateDirectory(root);
-            DocumentLibraryTests.Start(ApplicationCode.Workgroup, root);
-            // The settings and the adapter as a program starting has them (no server, library or session of an earlier test)
-            ApplicationContext.Instance.AppSettings = AppSettingsUtil.LoadAppSettingsXml();
-            var info = new Almevan.ServerAdapter.AdapterInfo { SaveChanges = true };
-            typeof(Adapter).GetField("_info", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(Adapter.Instance, info);
-            typeof(Adapter).GetField("_info", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(Almevan.ServerAdapter.HL7.Adapter.Instance, info);
+            Start(ApplicationCode.Workgroup, server);
             var workArea = new DocumentLibraryAndInterfaceViewControl(new DocumentLibraryAndInterfaceViewControlPresenter()) { Dock = DockStyle.Fill };
             main.Controls.Add(workArea);
             main.Show();
             return (DocumentLibraryAndInterfaceViewControlPresenter)typeof(DocumentLibraryAndInterfaceViewControl).GetField("_presenter", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(workArea);
+        }
+
+        /// <summary>
+        /// The document library hub of the Reader or the Conformance in its main form (as the program's NavigationManager
+        /// adds it), with the program's settings in the stand-in's folder.
+        /// </summary>
+        private static DocumentLibraryControlPresenter ShowHub(Form main, LibraryServer server, ApplicationCode code)
+        {
+            Start(code, server);
+            main.Controls.Add(new DocumentLibraryControl(new DocumentLibraryControlPresenter()) { Dock = DockStyle.Fill });
+            main.Show();
+            return Hub(main);
+        }
+
+        /// <summary>
+        /// Starts the program's settings and adapter as a program starting has them (no server, library or session of an
+        /// earlier test or program), its settings file in the stand-in's "client" folder.
+        /// </summary>
+        private static void Start(ApplicationCode code, LibraryServer server)
+        {
+            string root = Path.Combine(server.DataFolder, "client");
+            Directory.CreateDirectory(root);
+            DocumentLibraryTests.Start(code, root);
+            ApplicationContext.Instance.AppSettings = AppSettingsUtil.LoadAppSettingsXml();
+            var info = new Almevan.ServerAdapter.AdapterInfo { SaveChanges = true };
+            typeof(Adapter).GetField("_info", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(Adapter.Instance, info);
+            typeof(Adapter).GetField("_info", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(Almevan.ServerAdapter.HL7.Adapter.Instance, info);
+        }
+
+        /// <summary>
+        /// Ann's library "Interfaces" with the profile Admission.cxp, as she made it in the Workgroup.
+        /// </summary>
+        private static void FillLibrary(LibraryServer server)
+        {
+            using (var main = new Form())
+            {
+                DocumentLibraryAndInterfaceViewControlPresenter presenter = ShowWorkgroup(main, server);
+                bool answering = false;
+                using (new DialogWatcher(p => p == main || p is ServerLogin || (answering && p is Almevan.Shared.UI.MessageBox)))
+                {
+                    CreateAccount(presenter.Login, server, "ann@example.org", "secret");
+                    OpenLibrary(presenter.OpenLibrary, "secret", "Interfaces");
+                    string profilePath = Path.Combine(server.DataFolder, "client", "Admission.cxp");
+                    DocumentLibraryTests.SaveProfile(profilePath);
+                    TreeView tree = DialogWatcher.Descendants(main).OfType<TreeView>().First();
+                    answering = true;
+                    DropFile(tree, profilePath, DocumentLibraryTests.Find(tree.Nodes, "Interfaces"), DialogResult.Yes);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Server status > Login, then the Open library given (the library "Interfaces"), and Open on its profile in the
+        /// hub: gives the profile editor.
+        /// </summary>
+        private static ProfileEditorControl OpenServerProfile(Form main, DocumentLibraryControlPresenter hub, LibraryServer server, Action openLibrary)
+        {
+            DialogSteps.Run<ServerLogin>(hub.Login,
+                dialog => dialog.ServerLoginData != null,
+                dialog =>
+                {
+                    DialogSteps.Type(dialog, "txtUrl", server.Url);
+                    DialogSteps.Type(dialog, "txtUsername", "ann@example.org");
+                    DialogSteps.Type(dialog, "txtPassword", "secret");
+                    DialogSteps.Click(dialog, "btnLogin");
+                    return true;
+                });
+            OpenLibrary(openLibrary, "secret", "Interfaces");
+            TreeView tree = DialogWatcher.Descendants(main).OfType<TreeView>().First();
+            tree.SelectedNode = DocumentLibraryTests.Find(DocumentLibraryTests.Find(tree.Nodes, "Interfaces").Nodes, "Admission.cxp");
+            DocumentLibraryTests.Perform(hub, "Open");
+            return DialogWatcher.Descendants(main).OfType<ProfileEditorControl>().Single();
+        }
+
+        /// <summary>
+        /// Types a description in the element detail of the profile's node; tells whether the editor's Save is then enabled.
+        /// </summary>
+        private static bool EditDescription(Form main, ProfileEditorControl editor)
+        {
+            editor.SelectedNode = DialogWatcher.Descendants(editor).OfType<TreeView>().First().Nodes[0];
+            Application.DoEvents();
+            ElementDetailControl detail = DialogWatcher.Descendants(main).OfType<ElementDetailControl>().Single();
+            DialogWatcher.Descendants(detail).OfType<TextBox>().Single(p => p.Multiline).Text = "Admissions";
+            Application.DoEvents();
+            return DialogWatcher.Descendants(editor).OfType<ToolStrip>().First().Items.Cast<ToolStripItem>().Single(p => p.Text == "Save").Enabled;
         }
 
         /// <summary>
