@@ -115,6 +115,13 @@ namespace Almevan.Tests
             GapAnalysisFiltersSelectorControl filters = WaitFor<GapAnalysisFiltersSelectorControl>(Application.OpenForms.Cast<Form>().ToArray());
             DialogWatcher.Descendants(filters).OfType<Button>().Single(b => b.Text == "OK").PerformClick();
             GapAnalysisResultControl result = WaitFor<GapAnalysisResultControl>(_form);
+            // A wait icon (the log's loading) holds the window disabled until the icon's own thread has closed it.
+            DateTime end = DateTime.Now.AddSeconds(30);
+            while (!_form.Enabled && DateTime.Now < end)
+            {
+                Application.DoEvents();
+                Thread.Sleep(20);
+            }
             DialogWatcher.Descendants(result).OfType<CheckBox>().First(c => c.Name == "chkSelectAllElement").Checked = true;
             DialogWatcher.Descendants(result).OfType<Button>().First(b => b.Text == "Apply").PerformClick();
             return result;
@@ -188,6 +195,25 @@ namespace Almevan.Tests
             DialogWatcher.Descendants(filter).OfType<Button>().Single(b => b.Text == "OK").PerformClick();
 
             Assert.Equal(new[] { false, true }, fields.Rows.Select(row => row.IsVisible).ToArray());
+            Assert.Empty(_dialogs.Closed);
+        }
+
+        /// <summary>
+        /// The reference profile with a log dropped on the selector's file list: the profile the messages show is compared.
+        /// </summary>
+        [Fact]
+        public void ProfileWithLog_ShowsWhatTheMessagesDoDifferently()
+        {
+            string log = Path.Combine(_root, "adt.hl7");
+            File.WriteAllText(log, "MSH|^~\\&|LAB|HOSP|EHR|HOSP|20240101120000||ADT^A01|1|P|2.5\rPID|1||1234567890123456789012345||SMITH^JOHN|||F\r");
+            LogReferenceSelectorControl selector = OpenSelector();
+            ListBox files = DialogWatcher.Descendants(selector).OfType<ListBox>().Single();
+            typeof(Control).GetMethod("OnDragDrop", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(files, new object[] { new DragEventArgs(new DataObject(DataFormats.FileDrop, new[] { log }), 0, 0, 0, DragDropEffects.Copy, DragDropEffects.Copy) });
+            GapAnalysisResultControl result = Compare(selector);
+
+            CxGridView fields = Grid(result, "grdField2");
+            Assert.Equal(new[] { "PID.6", "PID.7", "PID.8" }, Enumerable.Range(0, fields.RowCount).Select(i => ((FieldComparisonEntry)fields.VirtualDataSource[i]).Name).ToArray());
+            Assert.Equal("1", ((FieldComparisonEntry)fields.VirtualDataSource[2]).Length);
             Assert.Empty(_dialogs.Closed);
         }
 

@@ -74,6 +74,17 @@ namespace Almevan.Shared.UI
 
         #region Overriden Methods
 
+        protected override void OnLoad(EventArgs e)
+        {
+            base.OnLoad(e);
+
+            // Hidden before its window existed: it closes as soon as its thread shows it.
+            if (CloseProgressIcon)
+            {
+                Close();
+            }
+        }
+
         protected override void OnPaintBackground(PaintEventArgs e)
         {
             base.OnPaintBackground(e);
@@ -258,13 +269,13 @@ namespace Almevan.Shared.UI
         {
             try
             {
-                if (this.InvokeRequired)
+                // The window is closed by the thread that shows it (under Mono InvokeRequired is still false while that
+                // thread creates the window: closed and disposed from here, its modal loop failed and left the other
+                // windows disabled); a window not created yet closes itself when it loads.
+                if (this.InvokeRequired || this.IsHandleCreated)
                 {
-                    this.Invoke(new DelegateCloseForm(CloseForm), new object[] { });
-                    return;
+                    this.BeginInvoke(new DelegateCloseForm(CloseWindow), new object[] { });
                 }
-                Close();
-                this.Dispose();
             }
             catch
             {
@@ -275,6 +286,12 @@ namespace Almevan.Shared.UI
                 catch
                 { }
             }
+        }
+
+        private void CloseWindow()
+        {
+            Close();
+            this.Dispose();
         }
         #endregion
 
