@@ -388,6 +388,51 @@ namespace Almevan.Tests
         }
 
         /// <summary>
+        /// Filter on PID-5 in the first pair (its only difference), then Replace selected Data Filters on PID-3 in the
+        /// second (the others' difference): only PID-3 is left out; Switch Filter then compares PID-3 alone.
+        /// </summary>
+        [Fact]
+        public void PairMenuReplaceFiltersThenSwitchFilter_ComparesAgainWithTheNewFilter()
+        {
+            Compare(new[] { "SMITH", "1||JONES^JOHN", "2||BROWN^JOHN" }, new[] { "SMYTHE", "9||JONES^JOHN", "8||BROWN^JOHN" }, (control, context, dialogs) =>
+            {
+                PairAction(control, 0, "SMITH", "Filter");
+                MessageGapAnalysisTests.PumpUntil(() => Counts(control).EndsWith("2 changed, 0 unmatched, 1 identical"), context, dialogs);
+                PairAction(control, 1, "1||JONES", "Replace selected Data Filters with selected data filters");
+                MessageGapAnalysisTests.PumpUntil(() => Counts(control).EndsWith("1 changed, 0 unmatched, 2 identical"), context, dialogs);
+                PairAction(control, 1, "1||JONES", "Switch Filter");
+                MessageGapAnalysisTests.PumpUntil(() => Counts(control).EndsWith("2 changed, 0 unmatched, 1 identical"), context, dialogs);
+            });
+        }
+
+        /// <summary>
+        /// A pair differing in PID-3 and PID-5, Fields: both fields are left out, so every pair compared again is identical.
+        /// </summary>
+        [Fact]
+        public void PairMenuFields_LeavesOutEveryFieldThatDiffersInThePair()
+        {
+            Compare(new[] { "1||SMITH^JOHN", "JONES" }, new[] { "2||SMYTHE^JOHN", "JONES" }, (control, context, dialogs) =>
+            {
+                PairAction(control, 0, "SMITH", "Fields");
+                MessageGapAnalysisTests.PumpUntil(() => Counts(control).EndsWith("0 changed, 0 unmatched, 2 identical"), context, dialogs);
+            });
+        }
+
+        /// <summary>
+        /// The second patient's identifier changed (by position, the second pair differs), Message Comparison Key on PID-3:
+        /// the messages are paired by identifier, so the second patient's two messages are unmatched.
+        /// </summary>
+        [Fact]
+        public void PairMenuMessageComparisonKey_PairsTheMessagesByTheElement()
+        {
+            Compare(new[] { "1||SMITH^JOHN", "2||JONES^JOHN" }, new[] { "1||SMITH^JOHN", "3||JONES^JOHN" }, (control, context, dialogs) =>
+            {
+                PairAction(control, 0, "1||SMITH", "Message Comparison Key");
+                MessageGapAnalysisTests.PumpUntil(() => Counts(control) == "3 compared: 0 changed, 2 unmatched, 1 identical", context, dialogs);
+            });
+        }
+
+        /// <summary>
         /// The changed pairs' Show next from the first pair selects the third (the second is identical), Show previous the
         /// first again.
         /// </summary>
@@ -407,6 +452,21 @@ namespace Almevan.Tests
             });
         }
 
+        /// <summary>
+        /// Right click at the text in a pair's left message, then the pair menu's action of that name.
+        /// </summary>
+        private static void PairAction(MessageGapAnalysisControl control, int pairIndex, string text, string action)
+        {
+            MessageComparisonControl pair = DialogWatcher.Descendants(control).OfType<MessageComparisonControl>().Reverse().ElementAt(pairIndex);
+            RichTextBox left = DialogWatcher.Descendants(pair).OfType<RichTextBox>().First();
+            MessageComparisonActionsNeededEventArgs actions = null;
+            pair.Actions_Needed += (sender, e) => actions = e;
+            left.SelectionStart = left.Text.IndexOf(text);
+            left.SelectionLength = 0;
+            typeof(Control).GetMethod("OnMouseUp", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(left, new object[] { new MouseEventArgs(MouseButtons.Right, 1, 5, 5, 0) });
+            actions.TextSelectionActionsNeededArgs.Actions.Single(a => a.DisplayName == action).PerformAction();
+        }
+
         private static string Counts(MessageGapAnalysisControl control)
         {
             return DialogWatcher.Descendants(control).OfType<Label>().Select(l => l.Text).Single(t => t.Contains("compared:"));
@@ -422,7 +482,7 @@ namespace Almevan.Tests
             Directory.CreateDirectory(folder);
             string log1 = Path.Combine(folder, "reference.hl7");
             string log2 = Path.Combine(folder, "compared.hl7");
-            Func<string[], string> log = names => string.Concat(names.Select((name, index) => "MSH|^~\\&|LAB|HOSP|EHR|HOSP|20240101120000||ADT^A01|" + index + "|P|2.5\rPID|1||12345||" + name + "^JOHN\r"));
+            Func<string[], string> log = names => string.Concat(names.Select((name, index) => "MSH|^~\\&|LAB|HOSP|EHR|HOSP|20240101120000||ADT^A01|" + index + "|P|2.5\rPID|1||" + (name.Contains("|") ? name : "12345||" + name + "^JOHN") + "\r"));
             File.WriteAllText(log1, log(names1));
             File.WriteAllText(log2, log(names2));
             Form form = null;
