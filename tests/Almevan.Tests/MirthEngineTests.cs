@@ -128,7 +128,9 @@ namespace Almevan.Tests
                         chooseChannel(selector);
                         DialogWatcher.Descendants(selector).OfType<DateTimePicker>().Single(picker => picker.Name == "datStartDate").Value = day;
                         DialogWatcher.Descendants(selector).OfType<DateTimePicker>().Single(picker => picker.Name == "datEndDate").Value = day.AddDays(1).AddSeconds(-1);
-                        Assert.True(selector.NextEnabled);
+                        // A configuration that loads its channels for more than 250 ms shows the wait icon, a dialog on its own
+                        // thread that under Mono disables the selector until it closes itself: Next is waited for, as a user does.
+                        context.PumpUntil(() => selector.NextEnabled);
                     });
                     context.PumpUntil(() => shown != null || watcher.Closed.Any(text => dialog == null || text.StartsWith(dialog)));
                     if (dialog != null)
