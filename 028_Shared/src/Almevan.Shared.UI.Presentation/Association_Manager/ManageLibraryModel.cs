@@ -206,11 +206,11 @@ namespace Almevan.Shared.UI.Presentation
         }
 
         /// <summary>
-        /// Adds a new user.
+        /// Adds a new user, its email empty until typed (the presenter compares the emails of all the users listed).
         /// </summary>
         public void AddUser()
         {
-            Add(Users, new UserEntryModel(new User(), false, IsReadOnly, false), UserEntry_Changing);
+            Add(Users, new UserEntryModel(new User { Email = string.Empty }, false, IsReadOnly, false), UserEntry_Changing);
         }
 
         /// <summary>
