@@ -164,6 +164,56 @@ namespace Almevan.Tests
             }
         }
 
+        [Fact]
+        public void DocumentEdited_IsLockedByItsEditor_AndReleasedWhenTheEditorCloses()
+        {
+            using (var server = new LibraryServer())
+            using (var main = new Form())
+            {
+                DocumentLibraryAndInterfaceViewControlPresenter presenter = ServerLibraryTests.ShowWorkgroup(main, server);
+                bool answering = false;
+                using (var watcher = new DialogWatcher(p => p == main || p is ServerLogin || (answering && p is Almevan.Shared.UI.MessageBox)))
+                {
+                    ServerLibraryTests.CreateAccount(presenter.Login, server, "ann@example.org", "secret");
+                    ServerLibraryTests.OpenLibrary(presenter.OpenLibrary, "secret", "Interfaces");
+                    TreeView tree = DialogWatcher.Descendants(main).OfType<TreeView>().First();
+                    DocumentLibraryControlPresenter hub = ServerLibraryTests.Hub(main);
+                    string libraryFolder = Path.Combine(server.DataFolder, "libraries", "ann@example.org", "Interfaces");
+                    answering = true;
+                    foreach (string name in new[] { "Admission.cxp", "Discharge.cxp" })
+                    {
+                        string profilePath = Path.Combine(server.DataFolder, "client", name);
+                        DocumentLibraryTests.SaveProfile(profilePath);
+                        ServerLibraryTests.DropFile(tree, profilePath, DocumentLibraryTests.Find(tree.Nodes, "Interfaces"), DialogResult.Yes);
+                    }
+
+                    // Ann opens Admission and types in it: the server keeps her lock.
+                    tree.SelectedNode = DocumentLibraryTests.Find(tree.Nodes, "Admission.cxp");
+                    DocumentLibraryTests.Perform(hub, "Open");
+                    ProfileEditorControl editor = DialogWatcher.Descendants(main).OfType<ProfileEditorControl>().Single();
+                    editor.SelectedNode = DialogWatcher.Descendants(editor).OfType<TreeView>().First().Nodes[0];
+                    Application.DoEvents();
+                    DialogWatcher.Descendants(DialogWatcher.Descendants(main).OfType<ElementDetailControl>().Single()).OfType<TextBox>().Single(p => p.Multiline).Text = "Admissions";
+                    Application.DoEvents();
+                    Assert.Equal("ann@example.org", ServerLibraryTests.StoredLibrary(libraryFolder).GetDocumentByRootNameAndName("Interfaces", "Admission.cxp").LockOwner);
+
+                    // She opens Discharge: Admission's editor closes (its changes not saved, No in the question asked), its lock is released.
+                    tree.SelectedNode = DocumentLibraryTests.Find(tree.Nodes, "Discharge.cxp");
+                    using (var timer = new Timer { Interval = 200 })
+                    {
+                        timer.Tick += (sender, e) => DocumentLibraryTests.AnswerQuestion(DialogResult.No);
+                        timer.Start();
+                        DocumentLibraryTests.Perform(hub, "Open");
+                    }
+                    LibraryDocument admission = ServerLibraryTests.StoredLibrary(libraryFolder).GetDocumentByRootNameAndName("Interfaces", "Admission.cxp");
+                    Assert.Null(admission.LockOwner);
+                    Assert.Equal("0.1", admission.Version);
+                    Assert.NotSame(editor, DialogWatcher.Descendants(main).OfType<ProfileEditorControl>().Single());
+                    Assert.Empty(watcher.Closed.Where(p => !p.StartsWith("Administration: No library")));
+                }
+            }
+        }
+
         /// <summary>
         /// Actions > Version History on the profile, with a step taken in the dialog once it shows the versions.
         /// </summary>

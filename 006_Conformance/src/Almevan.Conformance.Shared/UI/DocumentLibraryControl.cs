@@ -173,7 +173,7 @@ namespace Almevan.Conformance.Shared
         public ProfileEditorControlPresenter ShowProfileEditor(string title)
         {
             var presenter = new ProfileEditorControlPresenter();
-            _detailPanel.Controls.Clear();
+            CloseDetails();
             AddDetail(new ProfileEditorControl(presenter));
             return presenter;
         }
@@ -283,6 +283,24 @@ namespace Almevan.Conformance.Shared
         private void AddDetail(Control control)
         {
             _detailPanel.Controls.Add(control);
+        }
+
+        /// <summary>
+        /// Closes what the panel shows before another editor takes its place: an editor is asked and told as the form
+        /// hosting it does when it closes (its presenter releases its document's lock, the hub forgets the document); one
+        /// whose closing is cancelled stays.
+        /// </summary>
+        private void CloseDetails()
+        {
+            foreach (Control control in _detailPanel.Controls.Cast<Control>().ToList())
+            {
+                var editor = control as GenericDialogControl;
+                if (editor == null || editor.Closing())
+                {
+                    editor?.Closed();
+                    _detailPanel.Controls.Remove(control);
+                }
+            }
         }
 
         /// <summary>
