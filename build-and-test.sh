@@ -20,6 +20,12 @@ run_class() {
     rm -f "$HOME/.mono/mwf_config" "$HOME/.recently-used"
     timeout 120 xvfb-run -a mono tests/Almevan.Tests/bin/xunit.console.exe tests/Almevan.Tests/bin/Almevan.Tests.dll \
         -noshadow -parallel none -class "Almevan.Tests.$1" -xml "$results/$1.xml"
+    local status=$?
+    # A runner ended by its timeout leaves its mono process and the stand-ins its tests started, on their fixed ports
+    # (http://localhost/): they would refuse the next class's.
+    pkill -f "xunit.console.exe tests/Almevan.Tests/bin/Almevan.Tests.dll .*-class Almevan.Tests.$1 " || true
+    pkill -f "$PWD/tests/Almevan.Tests/bin/Almevan\.(Server|WebServices)\.exe" || true
+    return $status
 }
 for class in $(grep -ho "public class [A-Za-z0-9]*Tests\b" tests/Almevan.Tests/*.cs | awk '{print $3}' | sort -u); do
     run_class "$class" && continue

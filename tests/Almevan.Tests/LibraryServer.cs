@@ -41,7 +41,10 @@ namespace Almevan.Tests
                 _process.BeginErrorReadLine();
                 if (!ready.WaitOne(30000))
                 {
-                    _process.Kill();
+                    if (!_process.HasExited)
+                    {
+                        _process.Kill();
+                    }
                     throw new InvalidOperationException("The library server did not start: " + _output);
                 }
             }
