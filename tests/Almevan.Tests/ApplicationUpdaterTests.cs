@@ -91,5 +91,49 @@ namespace Almevan.Tests
                 File.Delete(downloaded);
             }
         }
+
+        /// <summary>
+        /// Workgroup's Help > Check for update: the updater is started beside the program, with the program's code, its
+        /// version and a forced check.
+        /// </summary>
+        [Fact]
+        public void WorkgroupHelpCheckForUpdate_StartsTheUpdater()
+        {
+            using (var server = new LibraryServer())
+            using (var main = new Form())
+            {
+                ServerLibraryTests.ShowWorkgroup(main, server);
+                MenuStrip menu = DialogWatcher.Descendants(main).OfType<MenuStrip>().First();
+                DialogWatcher.MenuItems(menu.Items).Single(item => item.Name == "mnuMenuHelpCheckForUpdate").PerformClick();
+
+                // The updater's process, found by its command line; then ended.
+                string expected = string.Join(" ", "ApplicationUpdater.exe", "Workgroup", Almevan.Shared.ApplicationContext.Instance.ApplicationVersion, "True");
+                int updater = 0;
+                DateTime end = DateTime.Now.AddSeconds(20);
+                while (updater == 0 && DateTime.Now < end)
+                {
+                    System.Threading.Thread.Sleep(100);
+                    updater = Directory.GetDirectories("/proc").Select(dir => int.TryParse(Path.GetFileName(dir), out int id) ? id : 0)
+                        .FirstOrDefault(id => id != 0 && CommandLine(id).Contains(expected));
+                }
+                Assert.NotEqual(0, updater);
+                System.Diagnostics.Process.GetProcessById(updater).Kill();
+            }
+        }
+
+        /// <summary>
+        /// The command line of a process, its program's file name first ("" once it has ended).
+        /// </summary>
+        private static string CommandLine(int id)
+        {
+            try
+            {
+                return string.Join(" ", File.ReadAllText("/proc/" + id + "/cmdline").Split('\0').Select(Path.GetFileName));
+            }
+            catch (IOException)
+            {
+                return string.Empty;
+            }
+        }
     }
 }
