@@ -222,10 +222,6 @@ namespace Almevan.Connectors
         /// </summary>
         FillerSubId,
         /// <summary>
-        /// Host Name
-        /// </summary>
-        HostName,
-        /// <summary>
         /// Ip
         /// </summary>
         Ip,
@@ -249,10 +245,6 @@ namespace Almevan.Connectors
         /// NTEName
         /// </summary>
         NTEName,
-        /// <summary>
-        /// Network Port
-        /// </summary>
-        NetworkPort,
         /// <summary>
         /// OBRId
         /// </summary>
