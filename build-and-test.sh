@@ -4,6 +4,11 @@
 set -uo pipefail
 cd "$(dirname "$0")"
 
+# Every run starts from the state of a new machine: what the programs saved between runs is removed (their settings
+# folders under Mono's common data folder /usr/share and under $HOME, and the common settings file an older build wrote
+# beside /usr/share with backslashes in its name); the report templates the build installs (/usr/share/Caristix) stay.
+rm -rf /usr/share/Almevan/* "$HOME/.config/Almevan" "$HOME/.local/share/Almevan" '/usr/share\Almevan\Common\common.config'
+
 dotnet build Almevan.sln -nologo -v q || { echo "0 passed, 1 failed"; exit 1; }
 
 # The runner runs from the tests' folder, so that it is the program whose Connectors/ folder ConnectorUtil scans.

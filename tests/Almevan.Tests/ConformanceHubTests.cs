@@ -344,6 +344,9 @@ namespace Almevan.Tests
                     Almevan.Shared.UI.Presentation.Util.DocumentSelectionTreeModelUtilProvider.AddProvider(DocumentPackageType.HL7, typeof(Almevan.Shared.HL7.UI.Presentation.Util.DocumentSelectionTreeModelHL7Util));
                     _library.Document.Type = DocumentPackageType.HL7;
                     DocumentLibraryUtil.SaveLibrary(DocumentLibraryUtil.ReuseOrGetLibrary());
+                    // The default template comes with common settings read from their file: saved once, read again.
+                    Almevan.Shared.ApplicationContext.Instance.SaveCommonSettings();
+                    Almevan.Shared.ApplicationContext.Instance.CommonSettings = Almevan.Shared.Util.CommonSettingsUtil.LoadCommonSettingsXml();
 
                     // The hub as Workgroup's NavigationManager.ShowDocumentLibrary makes it, on the library.
                     var hubPresenter = new DocumentLibraryControlPresenter { CustomTemplateEnabled = true };

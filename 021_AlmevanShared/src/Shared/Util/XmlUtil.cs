@@ -64,6 +64,8 @@ namespace Almevan.Shared.Util
             {
                 XmlSerializer serializer = new XmlSerializer(typeof(T), defaultNamespace);
                 XmlWriterSettings settings = new XmlWriterSettings { Indent = true, Encoding = new UTF8Encoding(false) };
+                // A program's settings folder exists only once something is saved in it (no installer makes it here).
+                Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(pathDestination)));
                 using (XmlWriter writer = XmlWriter.Create(pathDestination, settings))
                 {
                     serializer.Serialize(writer, value, EmptySerializerNamespace);

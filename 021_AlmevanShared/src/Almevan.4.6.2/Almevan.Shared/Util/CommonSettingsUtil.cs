@@ -5,7 +5,7 @@ namespace Almevan.Shared.Util
 {
     public class CommonSettingsUtil
     {
-        private const string COMMON_SETTINGS_FILE_PATH = "\\Almevan\\Common\\common.config";
+        private static readonly string COMMON_SETTINGS_FILE_PATH = System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "Almevan", "Common", "common.config");
 
         [MethodImpl(MethodImplOptions.Synchronized)]
         public static CommonSettings LoadCommonSettingsXml()
@@ -13,7 +13,7 @@ namespace Almevan.Shared.Util
             CommonSettings commonSettings = new CommonSettings();
             try
             {
-                string pathSource = Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + COMMON_SETTINGS_FILE_PATH;
+                string pathSource = COMMON_SETTINGS_FILE_PATH;
                 if (!System.IO.File.Exists(pathSource))
                 {
                     return commonSettings;
@@ -36,7 +36,7 @@ namespace Almevan.Shared.Util
         {
             try
             {
-                string pathDestination = Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + COMMON_SETTINGS_FILE_PATH;
+                string pathDestination = COMMON_SETTINGS_FILE_PATH;
                 XmlUtil.Serialize(pathDestination, commonSettings);
             }
             catch (System.IO.IOException)

@@ -122,7 +122,7 @@ namespace Almevan.Shared.UI.Presentation
         {
             TreeNode selectedNode = _view.SelectedNode;
 
-            if (_data.Type == OpenSaveLibraryItemType.Save && selectedNode != null && DocumentSelectionTreeModel.IsDocumentNode(selectedNode))
+            if (_data.Type == OpenSaveLibraryItemType.Save && selectedNode != null && IsDocumentNode(selectedNode))
             {
                 LibraryEntryTreeTag tag = selectedNode.Tag as LibraryEntryTreeTag;
                 if (tag != null && tag.LibraryDocument != null)
@@ -134,7 +134,7 @@ namespace Almevan.Shared.UI.Presentation
 
             _view.OkEnabled = _data.Type == OpenSaveLibraryItemType.Save
                 ? selectedNode != null && DocumentSelectionTreeModel.FindFolderNode(selectedNode) != null
-                : _view.SelectedNodes != null && _view.SelectedNodes.Any(DocumentSelectionTreeModel.IsDocumentNode);
+                : _view.SelectedNodes != null && _view.SelectedNodes.Any(IsDocumentNode);
 
             List<KeyValuePair<string, object>> path = new List<KeyValuePair<string, object>>();
             for (TreeNode node = selectedNode != null ? DocumentSelectionTreeModel.FindFolderNode(selectedNode) : null; node != null; node = node.Parent)
@@ -150,7 +150,7 @@ namespace Almevan.Shared.UI.Presentation
         /// </summary>
         private bool SelectOpenEntries()
         {
-            foreach (TreeNode node in _view.SelectedNodes.Where(DocumentSelectionTreeModel.IsDocumentNode))
+            foreach (TreeNode node in _view.SelectedNodes.Where(IsDocumentNode))
             {
                 LibraryEntryTreeTag tag = node.Tag as LibraryEntryTreeTag;
                 OpenSaveEntry entry = tag != null ? DocumentLibraryUtil.Instance.GetOpenSaveEntry(tag.LibraryDocument) : null;
@@ -210,6 +210,15 @@ namespace Almevan.Shared.UI.Presentation
 
             _data.SelectedFiles.Add(new OpenSaveEntry(new FileInfo(Path.Combine(LibraryUtil.TempPath, fileName)), new LibraryFileInfo(folder, fileName)));
             return true;
+        }
+
+        /// <summary>
+        /// Tells whether the node is a document of any kind: a profile's tag (SpecificationTreeTag) derives from
+        /// LibraryEntryTreeTag, not from DocumentTreeTag, which DocumentSelectionTreeModel.IsDocumentNode tests.
+        /// </summary>
+        private static bool IsDocumentNode(TreeNode node)
+        {
+            return node != null && node.Tag is LibraryEntryTreeTag;
         }
 
         #endregion
