@@ -38,6 +38,18 @@ namespace Almevan.Tests
         }
 
         [Fact]
+        public void EGate_SearchAndFilter_WrongPassword_ShowsTheToolsAccessDeniedLine()
+        {
+            using (var registry = new Registry())
+            {
+                // The schema export, which lists the publishers, is refused: its error is shown, not an empty list.
+                registry.DataAccessConnection.SetParameterValue("Password", "wrong", true, true);
+                string[] dialogs = MirthEngineTests.ReadMessages(registry.DataAccessConnection, selector => { }, new DateTime(2024, 1, 1), "Connection Manager Error: ");
+                Assert.StartsWith("Connection Manager Error: Access Denied", Assert.Single(dialogs));
+            }
+        }
+
+        [Fact]
         public void EGate_NewProfileWithConnector_ImportsTheEventTypeChosenFromTheSchemasStructures()
         {
             using (var registry = new Registry())

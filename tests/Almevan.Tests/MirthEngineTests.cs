@@ -55,6 +55,26 @@ namespace Almevan.Tests
         }
 
         [Fact]
+        public void Mirth_SearchAndFilter_ConnectionsMadeInTheEditors_ReadTheChannelsMessages()
+        {
+            using (var engine = new Engine("Mirth Connect"))
+            {
+                // No connection in the settings: they are made in the log selector's editors, saved, then chosen.
+                ApplicationContext.Instance.CommonSettings.DatabaseConnections.Remove(engine.DatabaseConnection);
+                ApplicationContext.Instance.CommonSettings.DataAccessConnections.Remove(engine.DataAccessConnection);
+                try
+                {
+                    Assert.Equal(new[] { "1", "2", "3" }, ReadMessages(new DataAccessConnection("Mirth made", "Mirth Connect"), selector => TickChannel(selector, "ADT in"), new DateTime(2024, 1, 1),
+                        makeConnections: selector => PinpointTests.MakeConnections(selector, "Mirth made", "Mirth Connect", engine.DatabaseConnection.ConnectionString, editor => { })));
+                }
+                finally
+                {
+                    PinpointTests.RemoveConnections("Mirth made");
+                }
+            }
+        }
+
+        [Fact]
         public void Mirth_DiagramEditor_ImportFromInterfaceEngine_DrawsTheEngineTheChannelsSystemsAndTheirDataflows()
         {
             using (var engine = new Engine("Mirth Connect"))
@@ -99,7 +119,7 @@ namespace Almevan.Tests
         /// connector's configuration, messages received on the day given; returns the MSH-10 of the messages listed (or,
         /// given the start of the text of a dialog the reading shows instead, the texts of the dialogs shown up to it).
         /// </summary>
-        internal static string[] ReadMessages(DataAccessConnection dataAccessConnection, Action<LogReferenceSelectorControl> chooseChannel, DateTime day, string dialog = null)
+        internal static string[] ReadMessages(DataAccessConnection dataAccessConnection, Action<LogReferenceSelectorControl> chooseChannel, DateTime day, string dialog = null, Action<LogReferenceSelectorControl> makeConnections = null)
         {
             SynchronizationContext previousContext = SynchronizationContext.Current;
             var context = new PinpointTests.PumpedSynchronizationContext();
@@ -117,11 +137,12 @@ namespace Almevan.Tests
                 LogFilterSelectionModel shown = null;
                 presenter.FilterSelection_Changed += (sender, e) => shown = e.LogFilterSelection;
 
-                using (var watcher = new DialogWatcher(f => f == form || f is HL7ReferenceSelector))
+                using (var watcher = new DialogWatcher(f => f == form || f is HL7ReferenceSelector || f is DataAccessConnectionEditor || f is DatabaseConnectionEditor))
                 {
                     PinpointTests.OpenLog(presenter, form, PinpointTests.CreateSelection(), selector =>
                     {
                         DialogWatcher.Descendants(selector).OfType<RadioButton>().Single(radio => radio.Text == "Database").PerformClick();
+                        makeConnections?.Invoke(selector);
                         ComboBox connections = DialogWatcher.Descendants(selector).OfType<ComboBox>().First(combo => combo.Items.OfType<DataAccessConnection>().Any());
                         connections.SelectedItem = connections.Items.OfType<DataAccessConnection>().Single(connection => connection.Name == dataAccessConnection.Name);
                         typeof(ComboBox).GetMethod("OnSelectionChangeCommitted", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(connections, new object[] { EventArgs.Empty });
@@ -129,8 +150,9 @@ namespace Almevan.Tests
                         DialogWatcher.Descendants(selector).OfType<DateTimePicker>().Single(picker => picker.Name == "datStartDate").Value = day;
                         DialogWatcher.Descendants(selector).OfType<DateTimePicker>().Single(picker => picker.Name == "datEndDate").Value = day.AddDays(1).AddSeconds(-1);
                         // A configuration that loads its channels for more than 250 ms shows the wait icon, a dialog on its own
-                        // thread that under Mono disables the selector until it closes itself: Next is waited for, as a user does.
-                        context.PumpUntil(() => selector.NextEnabled);
+                        // thread that under Mono disables the selector until it closes itself: Next is waited for, as a user does
+                        // (or the dialog given, when the configuration cannot be read).
+                        context.PumpUntil(() => selector.NextEnabled || watcher.Closed.Any(text => dialog != null && text.StartsWith(dialog)));
                     });
                     context.PumpUntil(() => shown != null || watcher.Closed.Any(text => dialog == null || text.StartsWith(dialog)));
                     if (dialog != null)
@@ -320,6 +342,8 @@ namespace Almevan.Tests
             }
 
             public DataAccessConnection DataAccessConnection { get; }
+
+            public DatabaseConnection DatabaseConnection => _databaseConnection;
 
             public void Dispose()
             {

@@ -347,14 +347,7 @@ namespace Almevan.Tests
             {
                 database.Run("CREATE TABLE messages (id serial primary key, content text); INSERT INTO messages (content) VALUES "
                     + string.Join(", ", LOG.Split(new[] { "\r\n" }, StringSplitOptions.RemoveEmptyEntries).Select(message => "('" + message + "')")) + ";");
-                // The connections as the database and data access connection editors keep them in the common settings (not saved here).
                 Almevan.Shared.UI.Util.ApplicationInitializer.Initialize();
-                var databaseConnection = new DatabaseConnection("hl7log " + Guid.NewGuid().ToString("N"), DatabaseType.PostgreSQL, database.ConnectionString);
-                ApplicationContext.Instance.CommonSettings.DatabaseConnections.Add(databaseConnection);
-                var dataAccessConnection = new DataAccessConnection("Messages of hl7log", Almevan.Connectors.Util.DataImporterUtil.CustomDataAccessProviderName);
-                dataAccessConnection.SetParameterValue("DatabaseConnectionName", databaseConnection.Name, true, false);
-                dataAccessConnection.SetParameterValue("Query", "SELECT content FROM messages WHERE content LIKE '%SMITH%' ORDER BY id", true, false);
-                ApplicationContext.Instance.CommonSettings.DataAccessConnections.Add(dataAccessConnection);
 
                 SynchronizationContext previousContext = SynchronizationContext.Current;
                 var context = new PumpedSynchronizationContext();
@@ -369,15 +362,22 @@ namespace Almevan.Tests
                     LogFilterSelectionModel shown = null;
                     presenter.FilterSelection_Changed += (sender, e) => shown = e.LogFilterSelection;
 
-                    using (var watcher = new DialogWatcher(f => f == form || f is HL7ReferenceSelector))
+                    using (var watcher = new DialogWatcher(f => f == form || f is HL7ReferenceSelector || f is DataAccessConnectionEditor || f is DatabaseConnectionEditor))
                     {
-                        // File > Open: Database first, no connection chosen yet; then the query connection of the common settings.
+                        // File > Open: Database first, no connection chosen yet; then a query connection made in the editors and chosen.
                         OpenLog(presenter, form, CreateSelection(), selector =>
                         {
                             DialogWatcher.Descendants(selector).OfType<RadioButton>().Single(radio => radio.Text == "Database").PerformClick();
                             Assert.False(selector.NextEnabled);
+                            // The query typed, then another connection begun in the same sitting (New): the first keeps its values.
+                            MakeConnections(selector, "Messages of hl7log", Almevan.Connectors.Util.DataImporterUtil.CustomDataAccessProviderName, database.ConnectionString, editor =>
+                            {
+                                DialogSteps.Get<Control>(editor, "txtQuery").Text = "SELECT content FROM messages WHERE content LIKE '%SMITH%' ORDER BY id";
+                                DialogSteps.Click(editor, "btnNew");
+                            });
+                            Assert.Equal("SELECT content FROM messages WHERE content LIKE '%SMITH%' ORDER BY id", ApplicationContext.Instance.CommonSettings.GetDataAccessConnectionByName("Messages of hl7log").GetParameterValue("Query"));
                             ComboBox connections = DialogWatcher.Descendants(selector).OfType<ComboBox>().Single();
-                            connections.SelectedItem = connections.Items.OfType<DataAccessConnection>().Single(connection => connection.Name == dataAccessConnection.Name);
+                            connections.SelectedItem = connections.Items.OfType<DataAccessConnection>().Single(connection => connection.Name == "Messages of hl7log");
                             typeof(ComboBox).GetMethod("OnSelectionChangeCommitted", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(connections, new object[] { EventArgs.Empty });
                             Assert.True(selector.NextEnabled);
                         });
@@ -392,8 +392,8 @@ namespace Almevan.Tests
                     form.Dispose();
                     WindowsFormsSynchronizationContext.AutoInstall = true;
                     SynchronizationContext.SetSynchronizationContext(previousContext);
-                    ApplicationContext.Instance.CommonSettings.DatabaseConnections.Remove(databaseConnection);
-                    ApplicationContext.Instance.CommonSettings.DataAccessConnections.Remove(dataAccessConnection);
+                    RemoveConnections("Messages of hl7log");
+                    RemoveConnections("New Data Access Connection Name");
                 }
             }
         }
@@ -536,6 +536,53 @@ namespace Almevan.Tests
             LogReferenceSelectorControl selector = DialogWatcher.Descendants(Application.OpenForms.OfType<HL7ReferenceSelector>().Last()).OfType<LogReferenceSelectorControl>().Single();
             choose(selector);
             DialogWatcher.Descendants(selector).OfType<System.Windows.Forms.Button>().Single(button => button.Text == "Next").PerformClick();
+        }
+
+        /// <summary>
+        /// The log selector's Edit connections... (Database chosen): New, the name and type, the Connections link of its
+        /// configuration, New there with the PostgreSQL database's values (each box left as a user leaves it), OK; then the
+        /// rest of the configuration filled in, OK.
+        /// </summary>
+        internal static void MakeConnections(LogReferenceSelectorControl selector, string name, string type, string connectionString, Action<Form> fill)
+        {
+            DialogWatcher.Descendants(selector).OfType<System.Windows.Forms.Button>().Single(button => button.Text == "Edit connections...").PerformClick();
+            var editor = DialogWatcher.WaitFor(() => Application.OpenForms.OfType<DataAccessConnectionEditor>().FirstOrDefault(f => f.Visible));
+            // The editors register with their presenters when the program's message loop is idle.
+            Application.RaiseIdle(EventArgs.Empty);
+            DialogSteps.Click(editor, "btnNew");
+            DialogSteps.Type(editor, "txtName", name);
+            DialogSteps.Get<ComboBox>(editor, "cbxType").SelectedValue = type;
+            var link = DialogWatcher.Descendants(editor).OfType<System.Windows.Forms.LinkLabel>().Single(control => control.Name == "btnOpenDatabaseConnectionEditor" && control.Visible);
+            typeof(System.Windows.Forms.LinkLabel).GetMethod("OnLinkClicked", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(link, new object[] { new LinkLabelLinkClickedEventArgs(link.Links[0]) });
+            var databases = DialogWatcher.WaitFor(() => Application.OpenForms.OfType<DatabaseConnectionEditor>().FirstOrDefault(f => f.Visible));
+            Application.RaiseIdle(EventArgs.Empty);
+            DialogSteps.Click(databases, "btnNew");
+            DialogSteps.Get<ComboBox>(databases, "cboDatabaseType").SelectedValue = DatabaseType.PostgreSQL;
+            var values = new System.Data.Common.DbConnectionStringBuilder { ConnectionString = connectionString };
+            foreach (var box in new Dictionary<string, string> { { "txtDataSource", "Data Source" }, { "txtPort", "Port" }, { "txtInitialCatalog", "Database" }, { "txtUserId", "User Id" }, { "txtPassword", "Password" } })
+            {
+                DialogSteps.Get<Control>(databases, box.Key).Text = (string)values[box.Value];
+                databases.ValidateChildren(ValidationConstraints.Visible);
+            }
+            DialogSteps.Click(databases, "btnOk");
+            Assert.True(databases.IsDisposed, "the database connection editor stayed open");
+            fill(editor);
+            DialogSteps.Click(editor, "btnOk");
+            Assert.True(editor.IsDisposed, "the data access connection editor stayed open");
+        }
+
+        /// <summary>
+        /// Removes a data access connection made in the editors and its database connection from the saved common settings.
+        /// </summary>
+        internal static void RemoveConnections(string name)
+        {
+            DataAccessConnection dataAccessConnection = ApplicationContext.Instance.CommonSettings.GetDataAccessConnectionByName(name);
+            if (dataAccessConnection != null)
+            {
+                ApplicationContext.Instance.CommonSettings.DatabaseConnections.RemoveAll(connection => connection.Name == dataAccessConnection.GetParameterValue("DatabaseConnectionName"));
+                ApplicationContext.Instance.CommonSettings.DataAccessConnections.Remove(dataAccessConnection);
+                ApplicationContext.Instance.SaveCommonSettings();
+            }
         }
 
         /// <summary>

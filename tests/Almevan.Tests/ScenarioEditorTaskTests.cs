@@ -392,6 +392,44 @@ namespace Almevan.Tests
         }
 
         [Fact]
+        public void SQLQueryTask_DatabaseConnectionEditor_TwoNewConnectionsInOneSitting_ClosesWithOkAndWithCancel()
+        {
+            using (var editor = new Editor())
+            {
+                var task = editor.AddTask<SQLQueryTaskDefinition>("SQLQuery");
+                editor.Check("chkUseDefaultConnection", false);
+                // Mono commits an item reached by the keyboard in the open list before selecting it: nothing is chosen yet.
+                editor.Choose("cbxDatabaseConnection", null);
+                Assert.Null(task.DatabaseConnectionName);
+                editor.OnDialog<Almevan.Shared.UI.DatabaseConnectionEditor>(form => { });
+                try
+                {
+                    foreach (string button in new[] { "btnOk", "btnCancel" })
+                    {
+                        typeof(Control).GetMethod("OnClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(editor.Find<Control>("btnEditDatabaseConnection"), new object[] { EventArgs.Empty });
+                        var dialog = DialogWatcher.WaitFor(() => Application.OpenForms.OfType<Almevan.Shared.UI.DatabaseConnectionEditor>().FirstOrDefault(form => form.Visible && form.DatabaseConnectionEditorData != null));
+                        // New, a PostgreSQL connection named; New again, named: each name goes to its own connection.
+                        DialogSteps.Click(dialog, "btnNew");
+                        DialogSteps.Type(dialog, "txtName", "pg one " + button);
+                        DialogSteps.Get<ComboBox>(dialog, "cboDatabaseType").SelectedValue = DatabaseType.PostgreSQL;
+                        DialogSteps.Click(dialog, "btnNew");
+                        DialogSteps.Type(dialog, "txtName", "pg two " + button);
+                        DialogSteps.Click(dialog, button);
+                        editor.WaitUntil(() => dialog.IsDisposed);
+                        Assert.True(dialog.IsDisposed, button + " left the editor open");
+                    }
+                    Assert.Empty(editor.Watcher.Closed);
+                    Assert.Equal(new[] { "pg one btnOk PostgreSQL", "pg two btnOk SqlServer" }, ApplicationContext.Instance.CommonSettings.DatabaseConnections.Where(connection => connection.Name.StartsWith("pg ")).Select(connection => connection.Name + " " + connection.DatabaseType).ToArray());
+                }
+                finally
+                {
+                    ApplicationContext.Instance.CommonSettings.DatabaseConnections.RemoveAll(connection => connection.Name.StartsWith("pg "));
+                    ApplicationContext.Instance.SaveCommonSettings();
+                }
+            }
+        }
+
+        [Fact]
         public void ExecutionTab_ReRunsAnExecutionAndSavesItAsASuite()
         {
             string folder = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "executions_" + Guid.NewGuid().ToString("N"));

@@ -15,6 +15,7 @@ namespace Almevan.Connectors.EGate.UI.Presentation
         #region Members
 
         private IDataImporterConfigurationControlView _view = null;
+        private ResourceManager _resourceManager = null;
 
         #endregion
 
@@ -37,6 +38,7 @@ namespace Almevan.Connectors.EGate.UI.Presentation
             {
                 base.RegisterView(view, resourceManager);
                 _view = view;
+                _resourceManager = resourceManager;
                 _view.DataImporterConfiguration_PropertyChanged += View_DataImporterConfiguration_PropertyChanged;
                 _view.PublisherMessage_SelectionChanged += View_PublisherMessage_SelectionChanged;
             }
@@ -161,6 +163,10 @@ namespace Almevan.Connectors.EGate.UI.Presentation
                     var publisherMessages = new PublisherMessageModel(STCUtil.GetSchemaExport(configuration.SchemaName));
                     _view.PublisherMessages = publisherMessages;
                     _view.SelectedPublisherMessage = publisherMessages.Entries.Find(p => p.IQLogicalName == configuration.IQLogicalName && p.PublisherLogicalName == configuration.PublisherLogicalName && p.MessageLogicalName == configuration.MessageLogicalName);
+                }
+                else if (e != null && e.Status == ExportSchemaStatus.Failed)
+                {
+                    _view.ShowError(new ErrorMessage(ErrorType.Error, Almevan.Shared.Util.ResourceUtil.GetResource(_resourceManager, "ttlDataImporterConfigurationControl_GetChannelsError"), e.Message));
                 }
             }
             catch (Exception ex)

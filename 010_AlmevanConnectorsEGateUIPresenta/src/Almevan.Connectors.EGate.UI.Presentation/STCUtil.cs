@@ -252,14 +252,17 @@ namespace Almevan.Connectors.EGate.UI.Presentation {
                 if (result.Contains(ERROR_CONNECTION_FAILED)) {
                     var message = ResourceUtil.GetResource(Resources.Resource.ResourceManager, "lblSTCUtil_ExportSchema_ConnectionFailed");
                     OnExportSchema_Finished(sender, new ExportSchemaEventArgs(ExportSchemaStatus.Failed, message));
+                    return;
                 }
                 else if (result.Contains(ERROR_ACCESS_DENIED)) {
                     var message = ResourceUtil.GetResource(Resources.Resource.ResourceManager, "lblSTCUtil_ExportSchema_AccessDenied");
                     OnExportSchema_Finished(sender, new ExportSchemaEventArgs(ExportSchemaStatus.Failed, message));
+                    return;
                 }
                 else if (Regex.Match(result, ERROR_SCHEMA_NOT_FOUND).Success) {
                     var message = ResourceUtil.GetResource(Resources.Resource.ResourceManager, "lblSTCUtil_ExportSchema_SchemaNotFound");
                     OnExportSchema_Finished(sender, new ExportSchemaEventArgs(ExportSchemaStatus.Failed, message));
+                    return;
                 }
             }
 
@@ -281,14 +284,17 @@ namespace Almevan.Connectors.EGate.UI.Presentation {
                 if (result.Contains(ERROR_CONNECTION_FAILED)) {
                     var message = ResourceUtil.GetResource(Resources.Resource.ResourceManager, "lblSTCUtil_ExportSchema_ConnectionFailed");
                     OnExportFullSchema_Finished(sender, new ExportSchemaEventArgs(ExportSchemaStatus.Failed, message));
+                    return;
                 }
                 else if (result.Contains(ERROR_ACCESS_DENIED)) {
                     var message = ResourceUtil.GetResource(Resources.Resource.ResourceManager, "lblSTCUtil_ExportSchema_AccessDenied");
                     OnExportFullSchema_Finished(sender, new ExportSchemaEventArgs(ExportSchemaStatus.Failed, message));
+                    return;
                 }
                 else if (Regex.Match(result, ERROR_SCHEMA_NOT_FOUND).Success) {
                     var message = ResourceUtil.GetResource(Resources.Resource.ResourceManager, "lblSTCUtil_ExportSchema_SchemaNotFound");
                     OnExportFullSchema_Finished(sender, new ExportSchemaEventArgs(ExportSchemaStatus.Failed, message));
+                    return;
                 }
             }
 

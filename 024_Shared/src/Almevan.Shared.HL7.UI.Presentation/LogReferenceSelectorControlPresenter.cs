@@ -586,7 +586,7 @@ namespace Almevan.Shared.HL7.UI.Presentation
         {
             if (e != null && e.DataAccessConnectionEditorData != null)
             {
-                List<DataAccessConnection> dataAccessConnections = new List<DataAccessConnection>(e.DataAccessConnectionEditorData.GetObjectFromModel());
+                List<DataAccessConnection> dataAccessConnections = new List<DataAccessConnection>(ApplicationContext.Instance.CommonSettings.DataAccessConnections);
 
                 InsertEmptyDataAccessConnection(dataAccessConnections);
 

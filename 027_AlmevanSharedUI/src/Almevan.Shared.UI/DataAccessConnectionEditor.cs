@@ -310,6 +310,15 @@ namespace Almevan.Shared.UI
     #region Private Methods
     void ClearAllBinding()
     {
+      // Under Mono a binding cleared from its control still follows the control's events: it is first set to update nothing
+      foreach (Control control in new Control[] { txtName, cbxType, panCustomDataAccessConnection, panConnectorDataAccessConnection, cbxDatabaseConnection, txtQuery })
+      {
+        foreach (Binding binding in control.DataBindings)
+        {
+          binding.DataSourceUpdateMode = DataSourceUpdateMode.Never;
+          binding.ControlUpdateMode = ControlUpdateMode.Never;
+        }
+      }
       this.txtName.DataBindings.Clear();
       this.cbxType.DataBindings.Clear();
       this.panCustomDataAccessConnection.DataBindings.Clear();
@@ -336,7 +345,7 @@ namespace Almevan.Shared.UI
 
         if (SelectedDataAccessConnectionInformation.IsCustomDataAccessConnection)
         {
-          this.cbxDatabaseConnection.DataBindings.Add("SelectedValue", this.SelectedDataAccessConnectionInformation, "DatabaseConnectionName", false, DataSourceUpdateMode.OnPropertyChanged);
+          this.cbxDatabaseConnection.DataBindings.Add(new Binding("SelectedValue", this.SelectedDataAccessConnectionInformation, "DatabaseConnectionName", false, DataSourceUpdateMode.OnPropertyChanged) { DataSourceNullValue = null });
           this.txtQuery.DataBindings.Add("Text", this.SelectedDataAccessConnectionInformation, "Query", false, DataSourceUpdateMode.OnPropertyChanged);
           this.cbxDatabaseConnection.Enabled = !SelectedDataAccessConnectionInformation.IsReadOnly;
           this.txtQuery.ReadOnly = SelectedDataAccessConnectionInformation.IsReadOnly;

@@ -307,6 +307,15 @@ namespace Almevan.Shared.UI
 
         private void ClearAllBinding()
         {
+            // Under Mono a binding cleared from its control still follows the control's events: it is first set to update nothing
+            foreach (Control control in tabDetailConfiguration.Controls)
+            {
+                foreach (Binding binding in control.DataBindings)
+                {
+                    binding.DataSourceUpdateMode = DataSourceUpdateMode.Never;
+                    binding.ControlUpdateMode = ControlUpdateMode.Never;
+                }
+            }
             lblName.DataBindings.Clear();
             txtName.DataBindings.Clear();
             lblDatabaseType.DataBindings.Clear();
@@ -362,7 +371,7 @@ namespace Almevan.Shared.UI
                 txtName.DataBindings.Add("Text", _selectedDatabaseConnection, "Name", false, DataSourceUpdateMode.OnValidation);
                 cboDatabaseType.DataBindings.Add("SelectedValue", _selectedDatabaseConnection, "DatabaseType", false, DataSourceUpdateMode.OnPropertyChanged);
                 cboDSN.DataBindings.Add("SelectedValue", _selectedDatabaseConnection, "DataSource", false, DataSourceUpdateMode.OnPropertyChanged);
-                cboDriver.DataBindings.Add("SelectedValue", _selectedDatabaseConnection, "Driver", false, DataSourceUpdateMode.OnValidation);
+                cboDriver.DataBindings.Add(new Binding("SelectedValue", _selectedDatabaseConnection, "Driver", false, DataSourceUpdateMode.OnValidation) { DataSourceNullValue = null });
                 txtDataSource.DataBindings.Add("Text", _selectedDatabaseConnection, "DataSource", false, DataSourceUpdateMode.OnValidation);
                 txtPort.DataBindings.Add("Text", _selectedDatabaseConnection, "Port", false, DataSourceUpdateMode.OnValidation);
                 txtInitialCatalog.DataBindings.Add("Text", _selectedDatabaseConnection, "InitialCatalog", false, DataSourceUpdateMode.OnValidation);

@@ -100,7 +100,7 @@ namespace Almevan.Connectors.Ensemble.UI
             this.ClearAllBinding();
             if (this.DataAccessConnectionInformation != null)
             {
-                this.cbxDatabaseConnection.DataBindings.Add(nameof(cbxDatabaseConnection.SelectedValue), this.DataAccessConnectionInformation, nameof(DataAccessConnectionInformation.DatabaseConnectionName), false, DataSourceUpdateMode.OnPropertyChanged);
+                this.cbxDatabaseConnection.DataBindings.Add(new Binding(nameof(cbxDatabaseConnection.SelectedValue), this.DataAccessConnectionInformation, nameof(DataAccessConnectionInformation.DatabaseConnectionName), false, DataSourceUpdateMode.OnPropertyChanged) { DataSourceNullValue = null });
             }
         }
     }

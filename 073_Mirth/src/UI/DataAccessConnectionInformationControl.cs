@@ -103,7 +103,7 @@ namespace Almevan.Connectors.Mirth.UI
 
             if (DataAccessConnectionInformation != null)
             {
-                this.cbxDatabaseConnection.DataBindings.Add("SelectedValue", DataAccessConnectionInformation, "DatabaseConnectionName", false, DataSourceUpdateMode.OnPropertyChanged);
+                this.cbxDatabaseConnection.DataBindings.Add(new Binding("SelectedValue", DataAccessConnectionInformation, "DatabaseConnectionName", false, DataSourceUpdateMode.OnPropertyChanged) { DataSourceNullValue = null });
             }
         }
 

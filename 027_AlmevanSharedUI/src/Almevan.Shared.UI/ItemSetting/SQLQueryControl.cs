@@ -187,7 +187,7 @@ namespace Almevan.Shared.UI
         }
 
         /// <summary>
-        /// Tell the bindings of a property that its value changed in the control.
+        /// Tell the bindings of a property that its value changed in the control (no value is written as null, not as DBNull).
         /// </summary>
         private void WriteBinding(string propertyName)
         {
@@ -195,6 +195,7 @@ namespace Almevan.Shared.UI
             {
                 if (binding.PropertyName == propertyName)
                 {
+                    binding.DataSourceNullValue = null;
                     binding.WriteValue();
                 }
             }

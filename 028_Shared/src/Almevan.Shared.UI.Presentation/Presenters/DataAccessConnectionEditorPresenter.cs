@@ -179,6 +179,7 @@ namespace Almevan.Shared.UI.Presentation
                 {
                     DataAccessConnectionModel dataAccessConnection = new DataAccessConnectionModel(new DataAccessConnection(this.GetNewDataAccessConnectionName(), DataAccessUtil.CustomDataAccessProviderName), this._view.DataAccessConnectionEditorData.IsReadOnly);
                     this._view.DataAccessConnectionEditorData.Entries.Add(dataAccessConnection);
+                    this._view.SelectedDataAccessConnection = dataAccessConnection;
                 }
             }
             catch (Exception ex)

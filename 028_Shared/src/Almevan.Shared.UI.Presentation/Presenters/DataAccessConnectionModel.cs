@@ -133,7 +133,6 @@ namespace Almevan.Shared.UI.Presentation
             {
                 _dataAccessConnection = new DataAccessConnection(dataAccessConnection);
                 OnPropertyChanged(PROPERTY_NAME);
-                OnPropertyChanged(PROPERTY_TYPE);
             }
         }
 

@@ -106,7 +106,7 @@ namespace Almevan.Connectors.Mirth3.UI
 
             if (DataAccessConnectionInformation != null)
             {
-                this.cbxDatabaseConnection.DataBindings.Add("SelectedValue", DataAccessConnectionInformation, "DatabaseConnectionName", false, DataSourceUpdateMode.OnPropertyChanged);
+                this.cbxDatabaseConnection.DataBindings.Add(new Binding("SelectedValue", DataAccessConnectionInformation, "DatabaseConnectionName", false, DataSourceUpdateMode.OnPropertyChanged) { DataSourceNullValue = null });
             }
         }
 
