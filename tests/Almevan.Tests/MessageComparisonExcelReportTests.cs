@@ -30,6 +30,7 @@ namespace Almevan.Tests
                 ExcelWorksheet summary = report.Worksheets[0];
                 ExcelWorksheet results = report.Worksheets[2];
                 Assert.Contains("Weekly interface audit", summary.Values.SelectMany(column => column));
+                Assert.Contains("Message Comparison Report", summary.Values.SelectMany(column => column));
                 Assert.Contains("JANE", results.Values.SelectMany(column => column));
                 Assert.Contains("JAYNE", results.Values.SelectMany(column => column));
                 // The settings summary shows its switches as Yes/No.

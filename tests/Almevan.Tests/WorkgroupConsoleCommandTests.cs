@@ -226,6 +226,11 @@ namespace Almevan.Tests
                 string resultsPage = Encoding.GetEncoding(1252).GetString(pdfReader.GetPageContent(pdfReader.NumberOfPages));
                 Assert.Contains("(DOE)", resultsPage);
                 Assert.Contains("(DOUGH)", resultsPage);
+                // The report's title and its options, each label apart from its value.
+                string summaryPage = Encoding.GetEncoding(1252).GetString(pdfReader.GetPageContent(1));
+                Assert.Contains("(Message Comparison Report)", summaryPage);
+                Assert.Contains("(Comparison Options)", summaryPage);
+                Assert.Contains("(Ignore Empty Fields: )", summaryPage);
             }
             finally
             {
@@ -268,6 +273,41 @@ namespace Almevan.Tests
             {
                 pdfReader.Close();
             }
+        }
+
+        /// <summary>
+        /// Message-Comparison-HL7's argument errors say what is wrong with which value: a missing log, a missing
+        /// configuration file, a report of another type than PDF or Excel.
+        /// </summary>
+        [Fact]
+        public void MessageComparisonHL7_ArgumentErrors_NameTheProblemAndTheValue()
+        {
+            string log = Path.Combine(_root, "reference.hl7");
+            File.WriteAllText(log, ADT_1);
+            string missing = Path.Combine(_root, "missing.hl7");
+            var parser = new Almevan.Conformance.Shared.Presentation.Command.MessageComparisonHL7.MessageComparisonHL7ArgumentsParser(new Almevan.Shared.Adapters.FileAdapter());
+
+            Assert.Equal("The log file or folder '" + missing + "' does not exist.", Assert.Throws<ArgumentException>(() => parser.ParseArguments(new[] { log, missing })).Message);
+            Assert.Equal("The message comparison configuration file '" + missing + "' does not exist.",
+                Assert.Throws<ArgumentException>(() => parser.ParseArguments(new[] { log, log, "-cfg", missing })).Message);
+            var reportType = Assert.Throws<ArgumentOutOfRangeException>(() => parser.ParseArguments(new[] { log, log, "-r", Path.Combine(_root, "report.txt") }));
+            Assert.StartsWith("The report must be a PDF (.pdf) or Excel (.xlsx) file.", reportType.Message);
+            Assert.Equal(Path.Combine(_root, "report.txt"), reportType.ParamName);
+        }
+
+        /// <summary>
+        /// The long form of the persisted identities switch that De-Identify-HL7's help shows is the one its parser reads.
+        /// </summary>
+        [Fact]
+        public void DeIdentifyHL7_HelpsPersistedIdentitiesSwitch_KeepsTheIdentities()
+        {
+            string help = new DeIdentifyHL7Command().GetHelp();
+            string longSwitch = help.Substring(help.IndexOf("-pi <or> ") + "-pi <or> ".Length).Split(' ')[0];
+
+            string[] first = DeIdentifyPatientIds(longSwitch, Path.Combine(_root, "ids.dic"));
+            string[] second = DeIdentifyPatientIds("-pi", Path.Combine(_root, "ids.dic"));
+
+            Assert.Equal(first, second);
         }
 
         [Fact]

@@ -67,7 +67,7 @@ namespace Almevan.Shared.HL7.Commands.DeIdentifyHL7
 		public string GetHelp() => $@"
 ** {Name} **
 
-e.g. {Name} C:\first-document.hl7 D:\second-document.hl7 -de <or> -DeIdentificationRules ""C:\My DeIdentification settings.cxd"" [-cp <or> -ConformanceProfile ""C:\HL7Reference\HL7 v2.5.1.cxp""] [-pi <or> -PersistentIdentities ""D:\persistence-xml.dic""] [-r <or> -Results ""D:\results.hl7""] [-rt MessageCount 100] [-opt <or> -Options GenerateValueOnEmptyField|IgnoreQuote] [-mbd <or> -MessageBeginningDelimiter ""regex""] [-med <or> -MessageEndingDelimiter ""regex""] [-sed <or> -SegmentEndingDelimiter ""regex""] [-lp <or> -LogsFilePath ""C:\logs.txt""]
+e.g. {Name} C:\first-document.hl7 D:\second-document.hl7 -de <or> -DeIdentificationRules ""C:\My DeIdentification settings.cxd"" [-cp <or> -ConformanceProfile ""C:\HL7Reference\HL7 v2.5.1.cxp""] [-pi <or> -PersistedIdentities ""D:\persistence-xml.dic""] [-r <or> -Results ""D:\results.hl7""] [-rt MessageCount 100] [-opt <or> -Options GenerateValueOnEmptyField|IgnoreQuote] [-mbd <or> -MessageBeginningDelimiter ""regex""] [-med <or> -MessageEndingDelimiter ""regex""] [-sed <or> -SegmentEndingDelimiter ""regex""] [-lp <or> -LogsFilePath ""C:\logs.txt""]
 
 Source files     : The documents to De-Identify (can also be folders).
 -de  required    : De-identification settings file path.
