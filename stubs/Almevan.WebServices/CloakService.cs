@@ -29,8 +29,8 @@ namespace Almevan.WebServices
 
         #region Constructors
 
-        public CloakService()
-            : base("Cloak")
+        public CloakService(int port)
+            : base("Cloak", port)
         {
             Reset();
         }

@@ -1,9 +1,11 @@
 // Stand-in for the maker's HL7 validation web service (IHL7Service, 022; no registry serves it): it keeps the reference
-// profile it is sent, counts the calls it answers, computes its statistics from them and refuses every licence.
+// profile it is sent, counts the calls it answers, computes its statistics from them, answers as an unlicensed server
+// (its machine, port and id, no key) and refuses every licence key.
 namespace Almevan.WebServices
 {
     using System;
     using System.ServiceModel;
+    using Almevan.Shared;
     using Almevan.Shared.HL7.Specification;
     using Almevan.Shared.HL7.WebService.Interface;
 
@@ -16,6 +18,7 @@ namespace Almevan.WebServices
         #region Fields
 
         private readonly string _name;
+        private readonly ServerLicense _serverLicense;
         private readonly DateTime _startTime = DateTime.Now;
         private long _calls;
         private SpecificationPackage _specificationPackage;
@@ -25,11 +28,13 @@ namespace Almevan.WebServices
         #region Constructors
 
         /// <summary>
-        /// Creates the service, named in the lines it writes for each call.
+        /// Creates the service, named in the lines it writes for each call, listening on the port given; its server id is
+        /// this machine's name, the port and an identifier made at its start.
         /// </summary>
-        public HL7Service(string name)
+        public HL7Service(string name, int port)
         {
             _name = name;
+            _serverLicense = new ServerLicense { MachineName = Environment.MachineName, Port = port, Guid = Guid.NewGuid().ToString() };
         }
 
         #endregion
@@ -74,12 +79,12 @@ namespace Almevan.WebServices
         }
 
         /// <summary>
-        /// Gets no licence: the service has none.
+        /// Gets the server's licence record: its machine, port and id, and no key (the service has no licence).
         /// </summary>
         public GetServerLicenseResult GetServerLicense(GetServerLicenseParam param)
         {
             Answered("GetServerLicense (no licence)");
-            return new GetServerLicenseResult();
+            return new GetServerLicenseResult { ServerLicense = _serverLicense };
         }
 
         #endregion

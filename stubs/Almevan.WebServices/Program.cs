@@ -29,13 +29,13 @@ namespace Almevan.WebServices
             string hl7ServiceUrl = args.Length > 1 ? args[1] : HL7_SERVICE_URL;
 
             // The licence dialog calls IHL7Service at the address of the dialog it is opened from: the Cloak address too.
-            var cloakHost = new ServiceHost(new CloakService(), new Uri(cloakServiceUrl));
+            var cloakHost = new ServiceHost(new CloakService(new Uri(cloakServiceUrl).Port), new Uri(cloakServiceUrl));
             BasicHttpBinding cloakBinding = CreateBinding();
             cloakHost.AddServiceEndpoint(typeof(ICloakService), cloakBinding, string.Empty);
             cloakHost.AddServiceEndpoint(typeof(IHL7Service), cloakBinding, string.Empty);
             cloakHost.Open();
 
-            var hl7Host = new ServiceHost(new HL7Service("HL7"), new Uri(hl7ServiceUrl));
+            var hl7Host = new ServiceHost(new HL7Service("HL7", new Uri(hl7ServiceUrl).Port), new Uri(hl7ServiceUrl));
             hl7Host.AddServiceEndpoint(typeof(IHL7Service), CreateBinding(), string.Empty);
             hl7Host.Open();
 

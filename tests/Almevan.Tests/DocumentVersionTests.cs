@@ -55,7 +55,10 @@ namespace Almevan.Tests
                             dialog =>
                             {
                                 DialogSteps.Get<RadioButton>(dialog, "rdb" + kind + "Version").Checked = true;
+                                // The "Add a comment" watermark gives way to the comment typed.
+                                DialogSteps.Get<Control>(dialog, "txtAddComment").Focus();
                                 DialogSteps.Type(dialog, "txtAddComment", kind + " change");
+                                Assert.False(DialogSteps.Get<Label>(dialog, "lblAddComment").Visible);
                                 DialogSteps.Click(dialog, "btnApply");
                                 return true;
                             });

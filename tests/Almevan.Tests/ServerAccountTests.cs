@@ -28,8 +28,8 @@ namespace Almevan.Tests
                 main.Controls.Add(status);
                 using (var watcher = new DialogWatcher(p => p == main || p is ServerLogin || p is ServerUserAccount || p is ServerChangePassword))
                 {
+                    // A plain login (no library opened): the account made in the login dialog.
                     ServerLibraryTests.CreateAccount(presenter.Login, server, "ann@example.org", "first-secret");
-                    ServerLibraryTests.OpenLibrary(presenter.OpenLibrary, "first-secret", "Interfaces");
                     // The server-status icon's menu (shown on a click while connected).
                     var menu = (ContextMenuStrip)typeof(AlmevanServerStatusControl).GetField("mnuMenu", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(status);
                     ToolStripItem userAccount = menu.Items.Cast<ToolStripItem>().Single(p => p.Name == "mnuMenuUserAccount");

@@ -41,6 +41,30 @@ namespace Almevan.Tests
             }
         }
 
+        /// <summary>
+        /// An error a program reports (as its unhandled-exception handlers do) reaches the utility service's error log, once
+        /// the program's start has handed the reports on to the adapter.
+        /// </summary>
+        [Fact]
+        public void ErrorReport_OfAProgramStarted_IsLoggedByTheServer()
+        {
+            using (var server = new LibraryServer())
+            using (var main = new Form())
+            {
+                Almevan.Shared.UI.Util.ApplicationInitializer.Initialize();
+                ServerLibraryTests.ShowWorkgroup(main, server);
+
+                Almevan.Shared.Util.ErrorUtil.SendErrorToServer(new InvalidOperationException("The profile could not be drawn."));
+
+                string log = Path.Combine(server.DataFolder, "errors.log");
+                for (DateTime end = DateTime.Now.AddSeconds(20); !(File.Exists(log) && File.ReadAllText(log).Contains("The profile could not be drawn.")) && DateTime.Now < end;)
+                {
+                    System.Threading.Thread.Sleep(100);
+                }
+                Assert.Contains("The profile could not be drawn.", File.ReadAllText(log));
+            }
+        }
+
         [Fact]
         public void DidYouKnow_ServesTheTipsInTurn_AndAcknowledgesThem()
         {

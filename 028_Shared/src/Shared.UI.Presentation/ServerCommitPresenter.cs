@@ -248,11 +248,14 @@ namespace Almevan.Shared.UI.Presentation
         private void View_AddComment_Enter(object sender, EventArgs e)
         {
             _view.CommentTextColor = SystemColors.WindowText;
+            _view.ShowAddComment = false;
         }
 
         private void View_AddComment_Leave(object sender, EventArgs e)
         {
-            _view.CommentTextColor = string.IsNullOrEmpty(CurrentEntry != null ? CurrentEntry.Comment : null) ? SystemColors.GrayText : SystemColors.WindowText;
+            bool empty = string.IsNullOrEmpty(CurrentEntry != null ? CurrentEntry.Comment : null);
+            _view.CommentTextColor = empty ? SystemColors.GrayText : SystemColors.WindowText;
+            _view.ShowAddComment = empty;
         }
 
         #endregion

@@ -8,7 +8,7 @@ namespace Almevan.Shared.UI.Util
 {
     /// <summary>
     /// What every program starts before showing its main form: the Windows Forms settings, the application
-    /// settings, the handlers of unhandled exceptions and of server logins (which Program removes at the end),
+    /// settings, the handlers of unhandled exceptions, of server logins (which Program removes at the end) and of error reports,
     /// the connectors, and the document library provider.
     /// </summary>
     public static class ApplicationInitializer
@@ -37,6 +37,10 @@ namespace Almevan.Shared.UI.Util
             // Server login asked by the adapter
             Adapter.Instance.ServerLogin_Needed -= ApplicationInteractionHandler.ServerLogin_Needed;
             Adapter.Instance.ServerLogin_Needed += ApplicationInteractionHandler.ServerLogin_Needed;
+
+            // Errors reported to the utility service
+            ErrorUtil.ReportError_Needed -= ApplicationInteractionHandler.ReportError_Needed;
+            ErrorUtil.ReportError_Needed += ApplicationInteractionHandler.ReportError_Needed;
 
             // Connectors (Connectors/*.dll)
             ConnectorInitializer.InitializeConnectors();

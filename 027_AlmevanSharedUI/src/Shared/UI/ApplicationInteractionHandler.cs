@@ -21,6 +21,14 @@ namespace Almevan.Shared.UI
             e.Cancelled = NavigationManager.Instance.ShowServerLogin(adapter) != DialogResult.OK;
         }
 
+        /// <summary>
+        /// An error is to be reported (ErrorUtil.SendErrorToServer): the adapter sends it to the utility service.
+        /// </summary>
+        public static void ReportError_Needed(object sender, ReportErrorEventArgs e)
+        {
+            Adapter.Instance.ReportError(e.ReportErrorEntry);
+        }
+
         #endregion
     }
 }

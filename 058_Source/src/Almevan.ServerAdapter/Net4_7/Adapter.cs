@@ -578,6 +578,12 @@ namespace Almevan.ServerAdapter
                             throw;
                         }
                     }
+
+                    if (succeeded)
+                    {
+                        // Logged in: the session and the user's account (read by the user account dialog)
+                        CallLogin();
+                    }
 				}
 				ReportEvent(reportEventEntry.EndExecution());
 
