@@ -92,10 +92,16 @@ namespace Almevan.Tests
                     Assert.Equal(3, statistics.WebServiceStatisticsData.NbCalls);
                     statistics.Close();
                     button("License").PerformClick();
-                    ManageWebServiceLicense license = DialogWatcher.WaitFor(() => Application.OpenForms.OfType<ManageWebServiceLicense>().SingleOrDefault());
-                    DialogWatcher.WaitFor(() => service.Lines.FirstOrDefault(line => line.StartsWith("HL7 GetServerLicense")));
-                    Assert.Null(license.ServiceLicense);
-                    license.Close();
+                    // License: the server's id (no key yet); a key typed, Validate: the service's refusal; the dialog closes.
+                    ManageWebServiceLicense license = DialogWatcher.WaitFor(() => Application.OpenForms.OfType<ManageWebServiceLicense>().SingleOrDefault(p => p.ServiceLicense != null));
+                    Assert.StartsWith(Convert.ToBase64String(System.Text.Encoding.GetEncoding(1252).GetBytes(Environment.MachineName)) + "-" + new Uri(service.HL7ServiceUrl).Port + "-",
+                        DialogWatcher.Descendants(license).OfType<TextBox>().Single(p => p.Name == "txtServerId").Text);
+                    DialogWatcher.Descendants(license).OfType<TextBox>().Single(p => p.Name == "txtNewKey").Text = "ABCD-EFGH";
+                    DialogWatcher.WaitFor(() => DialogWatcher.Descendants(license).OfType<Button>().SingleOrDefault(b => b.Name == "btnValidate" && b.Enabled)).PerformClick();
+                    Assert.Contains("This service accepts no licence key.", DialogWatcher.WaitFor(() => dialogs.Closed.FirstOrDefault()));
+                    dialogs.Closed.Clear();
+                    DialogWatcher.WaitFor(() => DialogWatcher.Descendants(license).OfType<Button>().SingleOrDefault(b => b.Name == "btnClose" && b.CanSelect)).PerformClick();
+                    Assert.True(DialogWatcher.WaitFor(() => license.IsDisposed ? "closed" : null) != null);
 
                     List<string> lines = service.Lines;
                     Assert.Contains(lines, line => line.StartsWith("HL7 SetReferenceSpecificationDefinition: call 1, profile HL7 2.5 "));

@@ -19,6 +19,11 @@ namespace Almevan.Shared.HL7.UI.Presentation
 
         public event PropertyChangedEventHandler PropertyChanged;
 
+        /// <summary>
+        /// Raised when a key is typed: Mono's bindings of a plain object follow a property's own Changed event only.
+        /// </summary>
+        public event EventHandler IsValidateEnabledChanged;
+
         #endregion
 
         #region Constructors
@@ -75,6 +80,7 @@ namespace Almevan.Shared.HL7.UI.Presentation
                 _newKey = value;
                 PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(NewKey)));
                 PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(IsValidateEnabled)));
+                IsValidateEnabledChanged?.Invoke(this, EventArgs.Empty);
             }
         }
 
