@@ -85,6 +85,7 @@ namespace Almevan.Shared.HL7.UI.Presentation
                             try
                             {
                                 var result = (iHL7Service as IHL7Service).SetServerLicense(new SetServerLicenseParam(_view.ServiceLicense.NewKey));
+                                _view.HideWaitIcon();
 
                                 if (result.Succeeded)
                                 {
@@ -106,8 +107,6 @@ namespace Almevan.Shared.HL7.UI.Presentation
                                 _view.ShowError(new ErrorMessage(ErrorType.User, title, setKeyFailedMsg, null));
                                 return;
                             }
-
-                            _view.HideWaitIcon();
                         }
                     }
                 }
