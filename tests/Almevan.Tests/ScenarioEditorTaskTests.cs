@@ -47,6 +47,34 @@ namespace Almevan.Tests
         }
 
         [Fact]
+        public void OutboundHL7FileTask_SendsTheFileWhosePathIsTyped()
+        {
+            string file = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "outbound_" + Guid.NewGuid().ToString("N") + ".hl7");
+            System.IO.File.WriteAllText(file, ADT);
+            try
+            {
+                using (var peer = new MllpPeer())
+                using (var editor = new Editor())
+                {
+                    var connection = editor.AddConnection(peer.Port);
+                    var task = editor.AddTask<OutboundMessageTaskDefinition>("OutboundHL7File");
+                    editor.Check("chkUseDefaultConnection", false);
+                    editor.Select("cboNetworkConnection", connection.Id);
+                    editor.Type("txtFilePath", file);
+
+                    BaseTaskExecution execution = editor.Run(task);
+
+                    Assert.True(execution.Verdict == ExecutionStatus.Succeeded, execution.Error);
+                    Assert.Contains("PID|1||123^^^H||Doe^John", peer.Received);
+                }
+            }
+            finally
+            {
+                System.IO.File.Delete(file);
+            }
+        }
+
+        [Fact]
         public void InboundHL7Task_ReceivesOnTheChosenConnectionAndChecksTheExpectedMessageCount()
         {
             using (var editor = new Editor())
@@ -263,6 +291,8 @@ namespace Almevan.Tests
                 {
                     var task = editor.AddTask<FileReaderTaskDefinition>("HL7FileReader");
                     editor.Select("cboMethod", HL7FileReaderType.Directory);
+                    Assert.True(editor.Find<Control>("txtDirectoryPath").Visible && editor.Find<Control>("txtFilenamePattern").Visible, "the directory fields are hidden");
+                    Assert.False(editor.Find<Control>("txtFilename").Visible, "the file name field stays");
                     editor.Type("txtDirectoryPath", folder);
                     editor.Type("txtFilenamePattern", "*.hl7");
                     editor.Validation("rbValidationTypeER7");
@@ -427,24 +457,29 @@ namespace Almevan.Tests
         }
 
         [Fact]
-        public void FileOpen_ShowsTheSuiteChosenInTheOpenDialog()
+        public void FileOpen_OpensTheSavedSuiteAgainWithNoErrorBox()
         {
             string folder = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "suites_" + Guid.NewGuid().ToString("N"));
             System.IO.Directory.CreateDirectory(folder);
             string path = System.IO.Path.Combine(folder, "admissions.cxs");
-            Almevan.Test.BusinessObject.Util.ScenarioSuiteUtil.SaveScenarioSuite(path, new ScenarioSuiteDefinition { Name = "Admissions" });
             try
             {
                 using (var editor = new Editor())
                 {
-                    // No to saving the new suite first; an error box fails the test.
+                    // No to saving the changes first; an error box fails the test.
                     editor.AnswerQuestions(DialogResult.No);
+                    editor.AnswerFileDialog(path, () => editor.MenuItem("mnuMenuFileSave").PerformClick());
+                    editor.WaitUntil(() => System.IO.File.Exists(path));
                     editor.AddTask<CommandLineTaskDefinition>("CommandLine");
-                    editor.Tab(ScenarioEditorTabPage.Execution);
+                    // The scenario shown on its configuration tab (closing the suite leaves no node selected: the tab changes).
+                    object shown = editor.View.ScenarioSuiteTree.ScenarioSuiteMainNode.Tag;
+                    editor.View.SelectedSuiteSourceNode = editor.View.ScenarioSuiteTree.ScenarioSuiteMainNode.Nodes.Cast<TreeNode>().Last();
+                    editor.Tab(ScenarioEditorTabPage.Configuration);
                     editor.AnswerFileDialog(path, () => editor.MenuItem("mnuMenuFileOpen").PerformClick());
-                    editor.WaitUntil(() => editor.View.ScenarioSuiteTree.ScenarioSuiteMainNode?.Tag is ScenarioSuiteDefinition suite && suite.Name == "Admissions");
+                    editor.WaitUntil(() => editor.View.ScenarioSuiteTree.ScenarioSuiteMainNode?.Tag is ScenarioSuiteDefinition suite && suite != shown);
 
-                    Assert.Equal("Admissions", ((ScenarioSuiteDefinition)editor.View.ScenarioSuiteTree.ScenarioSuiteMainNode.Tag).Name);
+                    var opened = (ScenarioSuiteDefinition)editor.View.ScenarioSuiteTree.ScenarioSuiteMainNode.Tag;
+                    Assert.False(opened.Scenarios.Last().Actions.Last().ContainsTask, "the task added after saving was kept");
                     Assert.Empty(editor.Watcher.Closed);
                 }
             }

@@ -119,20 +119,23 @@ namespace Almevan.Tests
             }
         }
 
-        [Fact]
-        public void RunTask_HL7FileReaderTask_ReadsTheMessagesOfTheFile()
+        [Theory]
+        [InlineData(1, ExecutionStatus.Succeeded, "")]
+        [InlineData(2, ExecutionStatus.ValidationFailed, "Expected (2) Messages, Received (1) Message")]
+        public void RunTask_HL7FileReaderTask_ReadsTheMessagesOfTheFileAndCountsThem(int expectedMessageCount, ExecutionStatus verdict, string error)
         {
             string file = Path.Combine(Path.GetTempPath(), "reader_" + Guid.NewGuid().ToString("N") + ".hl7");
             File.WriteAllText(file, ADT);
             try
             {
-                var task = new FileReaderTaskDefinition { Name = "Read", HL7FileReaderType = HL7FileReaderType.File, Filename = file, ValidationType = ValidationType.HL7, ExpectedMessageCount = 1 };
+                var task = new FileReaderTaskDefinition { Name = "Read", HL7FileReaderType = HL7FileReaderType.File, Filename = file, ValidationType = ValidationType.HL7, ExpectedMessageCount = expectedMessageCount };
 
                 new ScenarioSuiteExecutor().RunTask(new ScenarioSuiteDefinition { Name = "Suite" }, new ScenarioDefinition { Name = "Scenario" }, new ActionDefinition { Name = "Action" }, task);
 
                 BaseTaskExecution execution = task.TaskExecutions.Last();
                 Assert.Equal(ADT, execution.Result);
-                Assert.Equal(ExecutionStatus.Succeeded, execution.Verdict);
+                Assert.Equal(verdict, execution.Verdict);
+                Assert.Equal(error, (execution.Error ?? string.Empty).Trim());
             }
             finally
             {

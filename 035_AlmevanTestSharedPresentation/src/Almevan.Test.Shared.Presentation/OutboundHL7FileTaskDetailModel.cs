@@ -198,9 +198,21 @@ namespace Almevan.Test.Shared.Presentation
         }
 
         /// <summary>
-        /// The file sent, as shown: the library file, else the local file.
+        /// The file sent, as shown: the library file, else the local file; a path typed there is a local file.
         /// </summary>
-        public string DisplayFilePath => string.IsNullOrEmpty(Task.LibraryFilePath) ? Task.FilePath : Task.LibraryFilePath;
+        public string DisplayFilePath
+        {
+            get { return string.IsNullOrEmpty(Task.LibraryFilePath) ? Task.FilePath : Task.LibraryFilePath; }
+            set
+            {
+                if (IsReadOnly || Equals(value, DisplayFilePath))
+                {
+                    return;
+                }
+
+                SetFilePath(value, null);
+            }
+        }
 
         #endregion
 

@@ -190,7 +190,8 @@ namespace Almevan.Test.Shared.Presentation
         {
             try
             {
-                if (_view.ScenarioSuiteTree != null)
+                // No node is selected while a suite is closed (the tree cleared): nothing to remember.
+                if (_view.ScenarioSuiteTree != null && _view.SelectedSuiteSourceNode != null)
                 {
                     TreeNode selectedSuiteSourceNode = _view.SelectedSuiteSourceNode;
                     if (!_tabSelection.ContainsKey(selectedSuiteSourceNode))

@@ -122,6 +122,11 @@ namespace Almevan.Test.Shared
 
 		private void hl7FileReaderTaskDetail_PropertyChanged(object sender, PropertyChangedEventArgs e)
 		{
+			// Mono's bindings do not follow the model's PropertyChanged: the fields shown for the method chosen are read again.
+			foreach (Binding binding in DataBindings)
+			{
+				binding.ReadValue();
+			}
 			OnHL7FileReaderTaskDetail_PropertyChanged(sender, e);
 		}
 

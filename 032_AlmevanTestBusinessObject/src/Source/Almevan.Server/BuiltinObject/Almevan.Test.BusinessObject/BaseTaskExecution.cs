@@ -310,7 +310,8 @@ namespace Almevan.Test.BusinessObject
                 if (executionTask.ExpectedMessageCount > -1 && messages.Count != executionTask.ExpectedMessageCount)
                 {
                     errors.AppendLine(ResourceUtil.GetResource(Resource.ResourceManager,
-                        nameof(Resource.lblBaseTaskExecution_ExpectedMessageCountMismatch)));
+                        nameof(Resource.lblBaseTaskExecution_ExpectedMessageCountMismatch), executionTask.ExpectedMessageCount,
+                        executionTask.ExpectedMessageCount != 1 ? "s" : string.Empty, messages.Count, messages.Count != 1 ? "s" : string.Empty));
                 }
 
                 if (executionTask.ContainsValidation)
