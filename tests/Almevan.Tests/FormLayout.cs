@@ -7,8 +7,10 @@ namespace Almevan.Tests
 {
     /// <summary>
     /// What a user finds wrong on a shown form laid out from its resources: a visible control of no size (but an empty
-    /// label sized to its text) or outside the form, two labels, fields or buttons covering each other, and (for a
-    /// dialog) a label or button without text.
+    /// label sized to its text), outside the form or mostly outside its parent (but a scrolled one), an auto-sized label
+    /// held to a width but not as tall as its wrapped text, a button narrower than its text, a link with a left or top
+    /// padding (Mono offsets and clips its text by it twice), two labels, fields or buttons covering each other, an
+    /// expand/collapse button's white text on a light face, and (for a dialog) a label or button without text.
     /// </summary>
     internal static class FormLayout
     {
@@ -31,6 +33,22 @@ namespace Almevan.Tests
                 {
                     problems.Add(Describe(form, control) + " " + bounds + " lies outside the form " + client);
                 }
+                else if (!(control.Parent is ScrollableControl && ((ScrollableControl)control.Parent).AutoScroll) && IsMostlyHidden(Rectangle.Intersect(control.Parent.ClientRectangle, control.Bounds), control.Size))
+                {
+                    problems.Add(Describe(form, control) + " " + control.Bounds + " lies outside its parent " + control.Parent.ClientRectangle);
+                }
+                if (control is Label && control.AutoSize && control.MaximumSize.Width > 0 && control.Height < control.GetPreferredSize(new Size(control.Width, 0)).Height)
+                {
+                    problems.Add(Describe(form, control) + " shows " + control.Height + " px of its " + control.GetPreferredSize(new Size(control.Width, 0)).Height + " px text");
+                }
+                if (control is Button && !control.AutoSize && TextRenderer.MeasureText(control.Text, control.Font).Width > control.ClientSize.Width)
+                {
+                    problems.Add(Describe(form, control) + " " + control.Size + " cuts its text '" + control.Text + "'");
+                }
+                if (control is LinkLabel && (control.Padding.Left > 0 || control.Padding.Top > 0))
+                {
+                    problems.Add(Describe(form, control) + " cuts its text by its padding " + control.Padding);
+                }
             }
 
             var fields = shown.Where(c => c is Label || c is TextBoxBase || c is ButtonBase || c is ListControl).ToList();
@@ -45,6 +63,19 @@ namespace Almevan.Tests
                 }
             }
 
+            // The expand/collapse buttons draw their text white over their background image.
+            foreach (Almevan.Shared.UI.ButtonExpandCollapse button in shown.OfType<Almevan.Shared.UI.ButtonExpandCollapse>())
+            {
+                using (var bitmap = new Bitmap(button.Width, button.Height))
+                {
+                    button.DrawToBitmap(bitmap, new Rectangle(Point.Empty, button.Size));
+                    if (bitmap.GetPixel(button.Width / 2, 2).GetBrightness() > 0.5f)
+                    {
+                        problems.Add(Describe(form, button) + " draws its white text on a light face");
+                    }
+                }
+            }
+
             if (texts)
             {
                 foreach (Control control in fields.Where(c => (c is Label || c is ButtonBase) && string.IsNullOrEmpty(c.Text)))
@@ -53,6 +84,11 @@ namespace Almevan.Tests
                 }
             }
             return problems;
+        }
+
+        private static bool IsMostlyHidden(Rectangle shown, Size size)
+        {
+            return shown.Width * 2 < size.Width || shown.Height * 2 < size.Height;
         }
 
         private static Rectangle ScreenBounds(Control control)

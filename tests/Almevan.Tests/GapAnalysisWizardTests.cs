@@ -214,6 +214,10 @@ namespace Almevan.Tests
             CxGridView fields = Grid(result, "grdField2");
             Assert.Equal(new[] { "PID.6", "PID.7", "PID.8" }, Enumerable.Range(0, fields.RowCount).Select(i => ((FieldComparisonEntry)fields.VirtualDataSource[i]).Name).ToArray());
             Assert.Equal("1", ((FieldComparisonEntry)fields.VirtualDataSource[2]).Length);
+            // The log side named so, in the header and its missing-entries check box, its grid beside the element filter.
+            Assert.Equal("Log", DialogWatcher.Descendants(result).Single(c => c.Name == "lblRightSpecificationName").Text);
+            Assert.Equal("Missing in Log", DialogWatcher.Descendants(result).First(c => c.Name == "chkMissingInComparedProfile").Text);
+            Assert.True(fields.Width > result.Width / 3, fields.Width + " px of " + result.Width);
             Assert.Empty(_dialogs.Closed);
         }
 

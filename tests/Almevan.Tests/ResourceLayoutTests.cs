@@ -27,8 +27,27 @@ namespace Almevan.Tests
         [Fact]
         public void FormsLaidOutFromResources_ShowEveryControlWithASizeInsideTheForm()
         {
+            using (var service = new WebServicesStandIn())
+            {
+                AssertLaidOut(service);
+            }
+        }
+
+        private static void AssertLaidOut(WebServicesStandIn service)
+        {
             var views = new List<Func<Form>>
             {
+                () => new SendFeedback(new SendFeedbackPresenter()),
+                () => new DidYouKnow(new DidYouKnowPresenter(null)),
+                () => new ServerUserAccount(new ServerUserAccountPresenter()),
+                () => new ServerChangePassword(new ServerChangePasswordPresenter()),
+                () => new ErrorList("Import", "The file could not be imported.", "Line 3: no MSH segment."),
+                () => new AboutBox(new AboutBoxPresenter(new AboutBoxModel("About", "Workgroup", "1.0", "Copyright"))),
+                () => new CustomTemplateSelector(new CustomTemplateSelectorPresenter(new CustomTemplateModel())),
+                () => new NetworkConnectionEditor(new NetworkConnectionEditorPresenter(null)),
+                () => new ManageWebServiceLicense(new ManageWebServiceLicensePresenter(new ConfigureWebServiceModel(service.HL7ServiceUrl))),
+                // The log selector with Mirth's channels, as the engine's provider adds them when its connection is chosen.
+                () => Host(Configured(new LogReferenceSelectorControl(new LogReferenceSelectorControlPresenter()))),
                 () => new ServerLogin(new ServerLoginPresenter(false)),
                 () => new ManageLibrary(new ManageLibraryPresenter(new ManageLibraryModel())),
                 () => new DatabaseConnectionEditor(new DatabaseConnectionEditorPresenter(new DatabaseConnectionEditorModel())),
@@ -75,10 +94,16 @@ namespace Almevan.Tests
                     }
                 };
                 timer.Start();
-                MessageBox.Show(null, "The licence service could not be reached.", "Activate error", MessageBoxIcon.Error, MessageBoxButton.OK);
+                MessageBox.Show(null, "Validation failed. The licence key could not be validated because the last validation of this computer with the licence service happened too long ago. Connect this computer to the Internet and try again.", "Activate error", MessageBoxIcon.Error, MessageBoxButton.OK);
             }
 
             Assert.True(problems.Count == 0, string.Join(Environment.NewLine, problems));
+        }
+
+        private static LogReferenceSelectorControl Configured(LogReferenceSelectorControl selector)
+        {
+            Almevan.Connectors.Mirth.UI.NavigationManager.Instance.ShowDataImporterConfigurationControl(selector);
+            return selector;
         }
 
         /// <summary>

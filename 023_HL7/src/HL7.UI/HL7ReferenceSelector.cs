@@ -30,7 +30,7 @@ namespace Almevan.Shared.HL7.UI
         public HL7ReferenceSelector(HL7ReferenceSelectorPresenter presenter)
         {
             _presenter = presenter;
-            Size = new System.Drawing.Size(800, 600);
+            Size = new System.Drawing.Size(800, 720);
             _panSelector = new Panel { Dock = DockStyle.Fill };
             Controls.Add(_panSelector);
             FormClosed += (sender, e) => Form_Closed?.Invoke(this, EventArgs.Empty);

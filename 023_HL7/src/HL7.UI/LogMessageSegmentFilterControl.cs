@@ -62,7 +62,7 @@ namespace Almevan.Shared.HL7.UI
             _lstFiles = new ListBox { Dock = DockStyle.Fill, AllowDrop = true };
             _clbMessages = new CheckedListBox { Dock = DockStyle.Fill, CheckOnClick = true };
             _clbSegments = new CheckedListBox { Dock = DockStyle.Fill, CheckOnClick = true };
-            _chkLowMemoryUsageMode = new CheckBox { Dock = DockStyle.Bottom, Text = "Low memory usage mode" };
+            _chkLowMemoryUsageMode = new CheckBox { Dock = DockStyle.Bottom, Height = 34, Text = "Low memory usage mode" };
 
             var logButtons = CreateButtons(("Add...", (s, e) => Log_AddFileClicked?.Invoke(this, EventArgs.Empty)), ("Select all", (s, e) => Log_SelectAllClicked?.Invoke(this, EventArgs.Empty)),
                 ("Unselect all", (s, e) => Log_UnselectAllClicked?.Invoke(this, EventArgs.Empty)), ("Remove all", (s, e) => Log_DeleteAllClicked?.Invoke(this, EventArgs.Empty)), ("Refresh", (s, e) => Refresh_Clicked?.Invoke(this, EventArgs.Empty)));

@@ -70,7 +70,7 @@ namespace Almevan.Shared.HL7.UI
             var fileButtons = new FlowLayoutPanel { Dock = DockStyle.Bottom, AutoSize = true };
             var btnAdd = new Button { Text = "Add files..." };
             var btnDeleteAll = new Button { Text = "Remove all" };
-            var btnEditConnection = new Button { Text = "Edit connections..." };
+            var btnEditConnection = new Button { Text = "Edit connections...", AutoSize = true };
             fileButtons.Controls.AddRange(new Control[] { btnAdd, btnDeleteAll, btnEditConnection });
 
             var panQueryType = new FlowLayoutPanel { Dock = DockStyle.Top, AutoSize = true };
@@ -243,10 +243,10 @@ namespace Almevan.Shared.HL7.UI
 
         public void AddConfigurationControl(Control control)
         {
+            _panConfiguration.Height = Math.Max(control.Height, 100);
             control.Dock = DockStyle.Fill;
             _panConfiguration.Controls.Clear();
             _panConfiguration.Controls.Add(control);
-            _panConfiguration.Height = Math.Max(control.Height, 100);
         }
 
         public void RemoveConfigurationControl()

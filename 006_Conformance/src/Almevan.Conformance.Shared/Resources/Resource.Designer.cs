@@ -2337,8 +2337,7 @@ namespace Almevan.Conformance.Shared.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Unable to add the {0} to the Selected Tree because the specification does not contain this {0}.
-        ///.
+        ///   Looks up a localized string similar to Missing in {0}.
         /// </summary>
         public static string lblSpecificationFilterAttributeMissingAttribute {
             get {

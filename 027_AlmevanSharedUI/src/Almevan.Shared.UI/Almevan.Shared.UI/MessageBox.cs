@@ -155,6 +155,7 @@ namespace Almevan.Shared.UI
         {
             Text = _title;
             lblMessage.Text = _message.Replace("\r", string.Empty).Replace("\n", Environment.NewLine);
+            lblMessage.MinimumSize = lblMessage.GetPreferredSize(lblMessage.MaximumSize);
             if (_checkBoxText != null)
             {
                 chkDontAskMeAgain.Text = _checkBoxText;

@@ -992,10 +992,8 @@ namespace Telerik.WinControls.UI
                         AutoSize = true,
                         AccessibleName = element.AccessibleName,
                         AccessibleDescription = element.AccessibleDescription,
-                        Margin = element.Margin,
-                        Image = visual != null ? visual.Image : null,
-                        ImageAlign = ContentAlignment.MiddleLeft,
-                        Padding = visual != null && visual.Image != null ? new Padding(visual.Image.Width + 2, 0, 0, 0) : Padding.Empty
+                        // The element's image keeps its room as a margin: Mono's LinkLabel clips its text by a left padding twice.
+                        Margin = visual != null && visual.Image != null ? new Padding(element.Margin.Left + visual.Image.Width + 2, element.Margin.Top, element.Margin.Right, element.Margin.Bottom) : element.Margin
                     };
                     link.LinkClicked += (sender, e) => target.PerformClick();
                     _bottomStrip.Controls.Add(link);

@@ -61,7 +61,7 @@ namespace Almevan.Conformance.Shared
 
             panAccordeon = new Panel { Name = "panAccordeon", Dock = DockStyle.Fill };
             panAccordeon.Controls.AddRange(new Control[] { panTriggerEvent, panSegment, panField, panTable });
-            splitContainer1 = new SplitContainer { Name = "splitContainer1", Dock = DockStyle.Fill, SplitterDistance = 250 };
+            splitContainer1 = new SplitContainer { Name = "splitContainer1", Dock = DockStyle.Fill, Size = new Size(1000, 574), SplitterDistance = 250 };
             splitContainer1.Panel2.Controls.Add(panAccordeon);
 
             Controls.Add(splitContainer1);

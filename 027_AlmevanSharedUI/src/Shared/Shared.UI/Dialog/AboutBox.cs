@@ -120,7 +120,7 @@ namespace Almevan.Shared.UI
             lnkEnterLicenseKey.LinkClicked += lnkEnterLicenseKey_LinkClicked;
             btnOk = new Button { Text = "Ok", Name = "btnOk", Size = new Size(75, 23), Location = new Point(295, 8), Anchor = AnchorStyles.Top | AnchorStyles.Right, ButtonStyle = ButtonStyle.Highlight };
             btnOk.Click += btnOk_Click;
-            panelMenu = new Panel { Dock = DockStyle.Bottom, Height = 40, Name = "panelMenu" };
+            panelMenu = new Panel { Dock = DockStyle.Bottom, Size = new Size(380, 40), Name = "panelMenu" };
             panelMenu.Controls.Add(lnkEnterLicenseKey);
             panelMenu.Controls.Add(btnOk);
 

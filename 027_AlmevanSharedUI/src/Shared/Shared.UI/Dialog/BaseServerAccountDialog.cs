@@ -61,7 +61,7 @@ namespace Almevan.Shared.UI
             Button btnCancel = new Button { Text = "Cancel", Name = "btnCancel", Size = new Size(75, 23), Location = new Point(293, 8), Anchor = AnchorStyles.Top | AnchorStyles.Right };
             btnAccept.Click += acceptClick;
             btnCancel.Click += btnCancel_Click;
-            Panel panelMenu = new Panel { Dock = DockStyle.Bottom, Height = 40, Name = "panelMenu" };
+            Panel panelMenu = new Panel { Dock = DockStyle.Bottom, Size = new Size(380, 40), Name = "panelMenu" };
             panelMenu.Controls.Add(btnAccept);
             panelMenu.Controls.Add(btnCancel);
 

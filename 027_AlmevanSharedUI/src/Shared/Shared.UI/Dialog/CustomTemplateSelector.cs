@@ -111,13 +111,13 @@ namespace Almevan.Shared.UI
             lblMessage = new Label { Dock = DockStyle.Top, Height = 36, Padding = new Padding(8, 8, 8, 0), Name = "lblMessage" };
             lstCustomTemplates = new ListBox { Dock = DockStyle.Fill, IntegralHeight = false, Name = "lstCustomTemplates" };
             lstCustomTemplates.DoubleClick += btnOk_Click;
-            lnkEditTemplate = new System.Windows.Forms.LinkLabel { Dock = DockStyle.Bottom, Height = 22, Text = "Edit templates", Name = "lnkEditTemplate", Padding = new Padding(8, 0, 0, 0) };
+            lnkEditTemplate = new System.Windows.Forms.LinkLabel { Dock = DockStyle.Bottom, Height = 22, Text = "Edit templates", Name = "lnkEditTemplate" };
             lnkEditTemplate.LinkClicked += lnkEditTemplate_LinkClicked;
             btnOk = new Button { Text = "Ok", Name = "btnOk", Size = new Size(75, 23), Location = new Point(222, 8), Anchor = AnchorStyles.Top | AnchorStyles.Right, ButtonStyle = ButtonStyle.Highlight };
             btnCancel = new Button { Text = "Cancel", Name = "btnCancel", Size = new Size(75, 23), Location = new Point(303, 8), Anchor = AnchorStyles.Top | AnchorStyles.Right };
             btnOk.Click += btnOk_Click;
             btnCancel.Click += btnCancel_Click;
-            panelMenu = new Panel { Dock = DockStyle.Bottom, Height = 40, Name = "panelMenu" };
+            panelMenu = new Panel { Dock = DockStyle.Bottom, Size = new Size(390, 40), Name = "panelMenu" };
             panelMenu.Controls.Add(btnOk);
             panelMenu.Controls.Add(btnCancel);
 

@@ -90,7 +90,7 @@ namespace Almevan.Shared.UI
         {
             lblTitle = new Label { Dock = DockStyle.Top, Height = 30, Font = new Font("Arial", 11.25F, FontStyle.Bold), Padding = new Padding(8, 8, 8, 0), Name = "lblTitle" };
             lblDescription = new Label { Dock = DockStyle.Fill, Padding = new Padding(8), Name = "lblDescription" };
-            lnkLearnMore = new System.Windows.Forms.LinkLabel { Dock = DockStyle.Bottom, Height = 22, Padding = new Padding(8, 0, 0, 0), Text = "Learn more", Name = "lnkLearnMore" };
+            lnkLearnMore = new System.Windows.Forms.LinkLabel { Dock = DockStyle.Bottom, Height = 22, Text = "Learn more", Name = "lnkLearnMore" };
             lnkLearnMore.LinkClicked += lnkLearnMore_LinkClicked;
 
             chkHideDidYouKnow = new CheckBox { AutoSize = true, Location = new Point(8, 12), Text = "Do not show at start", Name = "chkHideDidYouKnow" };
@@ -99,7 +99,7 @@ namespace Almevan.Shared.UI
             btnOk = new Button { Text = "Ok", Name = "btnOk", Size = new Size(75, 23), Location = new Point(317, 8), Anchor = AnchorStyles.Top | AnchorStyles.Right, ButtonStyle = ButtonStyle.Highlight };
             btnNext.Click += btnNext_Click;
             btnOk.Click += btnOk_Click;
-            panelMenu = new Panel { Dock = DockStyle.Bottom, Height = 40, Name = "panelMenu" };
+            panelMenu = new Panel { Dock = DockStyle.Bottom, Size = new Size(400, 40), Name = "panelMenu" };
             panelMenu.Controls.Add(chkHideDidYouKnow);
             panelMenu.Controls.Add(lblIndex);
             panelMenu.Controls.Add(btnNext);

@@ -52,7 +52,7 @@ namespace Almevan.Shared.UI
             lblMessage = new Label { Dock = DockStyle.Top, AutoSize = false, Height = 40, Padding = new Padding(8), Name = "lblMessage" };
             txtErrors = new TextBox { Dock = DockStyle.Fill, Multiline = true, ReadOnly = true, ScrollBars = ScrollBars.Both, WordWrap = false, BackColor = Color.White, Name = "txtErrors" };
             btnOk = new Button { Text = "Ok", Name = "btnOk", DialogResult = DialogResult.OK, Size = new Size(75, 23), Anchor = AnchorStyles.Top | AnchorStyles.Right, Location = new Point(407, 8) };
-            panelMenu = new Panel { Dock = DockStyle.Bottom, Height = 40, Name = "panelMenu" };
+            panelMenu = new Panel { Dock = DockStyle.Bottom, Size = new Size(490, 40), Name = "panelMenu" };
             panelMenu.Controls.Add(btnOk);
 
             AcceptButton = btnOk;

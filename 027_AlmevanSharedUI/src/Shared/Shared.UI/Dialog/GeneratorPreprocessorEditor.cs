@@ -91,7 +91,7 @@ namespace Almevan.Shared.UI
             btnCancel = new Button { Text = "Cancel", Name = "btnCancel", Size = new Size(75, 23), Location = new Point(343, 8), Anchor = AnchorStyles.Top | AnchorStyles.Right };
             btnOk.Click += btnOk_Click;
             btnCancel.Click += btnCancel_Click;
-            panelMenu = new Panel { Dock = DockStyle.Bottom, Height = 40, Name = "panelMenu" };
+            panelMenu = new Panel { Dock = DockStyle.Bottom, Size = new Size(430, 40), Name = "panelMenu" };
             panelMenu.Controls.Add(btnDeletePreprocessors);
             panelMenu.Controls.Add(btnOk);
             panelMenu.Controls.Add(btnCancel);

@@ -63,7 +63,7 @@ namespace Almevan.Shared.UI
             txtMessage = new TextBox { Dock = DockStyle.Fill, Multiline = true, ScrollBars = ScrollBars.Vertical, Name = "txtMessage" };
             btnSend = new Button { Text = "Send", Name = "btnSend", Size = new Size(75, 23), Anchor = AnchorStyles.Top | AnchorStyles.Right, Location = new Point(222, 8), ButtonStyle = ButtonStyle.Highlight };
             btnCancel = new Button { Text = "Cancel", Name = "btnCancel", Size = new Size(75, 23), Anchor = AnchorStyles.Top | AnchorStyles.Right, Location = new Point(303, 8) };
-            panelMenu = new Panel { Dock = DockStyle.Bottom, Height = 40, Name = "panelMenu" };
+            panelMenu = new Panel { Dock = DockStyle.Bottom, Size = new Size(390, 40), Name = "panelMenu" };
             panelMenu.Controls.Add(btnSend);
             panelMenu.Controls.Add(btnCancel);
             btnSend.Click += btnSend_Click;

@@ -492,7 +492,7 @@ namespace Almevan.Shared.HL7.UI
             this.tlpBottomButtons.Location = new System.Drawing.Point(6, 249);
             this.tlpBottomButtons.Name = "tlpBottomButtons";
             this.tlpBottomButtons.RowCount = 1;
-            this.tlpBottomButtons.RowStyles.Add(new System.Windows.Forms.RowStyle(System.Windows.Forms.SizeType.Percent, 100F));
+            this.tlpBottomButtons.RowStyles.Add(new System.Windows.Forms.RowStyle());
             this.tlpBottomButtons.Size = new System.Drawing.Size(608, 39);
             this.tlpBottomButtons.TabIndex = 0;
             // 
