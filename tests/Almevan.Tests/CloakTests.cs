@@ -141,7 +141,8 @@ namespace Almevan.Tests
                     ManageWebServiceLicense license = DialogWatcher.WaitFor(() => Application.OpenForms.OfType<ManageWebServiceLicense>().SingleOrDefault());
                     DialogWatcher.WaitFor(() => service.Lines.FirstOrDefault(line => line.StartsWith("Cloak GetServerLicense")));
                     Application.DoEvents();
-                    Assert.Null(license.ServiceLicense);
+                    // The server's licence record, with no key.
+                    Assert.Empty(DialogWatcher.WaitFor(() => license.ServiceLicense).Key);
                     license.Close();
 
                     List<string> lines = service.Lines;

@@ -199,7 +199,8 @@ namespace Almevan.Tests
                     DialogWatcher.ClickLink(configure, "btnManageLicense");
                     ManageWebServiceLicense license = DialogWatcher.WaitFor(() => Application.OpenForms.OfType<ManageWebServiceLicense>().SingleOrDefault());
                     DialogWatcher.WaitFor(() => service.Lines.FirstOrDefault(line => line.StartsWith("Cloak GetServerLicense")));
-                    Assert.Null(license.ServiceLicense);
+                    // The server's licence record, with no key.
+                    Assert.Empty(DialogWatcher.WaitFor(() => license.ServiceLicense).Key);
                     license.Close();
                     configure.Close();
 
