@@ -123,6 +123,15 @@ namespace Almevan.Tests
 
                 Assert.True(shown.LogDataFilter.ContainsDataFilters);
                 Assert.Equal(new[] { "1001", "1003" }, shown.LogDataOrder.SelectedMessages.Select(message => HL7MessageWriter.WriteHL7Message(message).Split('\r')[1].Split('|')[3]).ToArray());
+
+                // Tools > Find, Find next: the dialog counts the text's occurrences in the messages listed.
+                presenter.ShowFind(true);
+                using (HL7FindReplace find = Application.OpenForms.OfType<HL7FindReplace>().Single())
+                {
+                    find.FindWhat = "SMITH";
+                    Descendants(find).OfType<System.Windows.Forms.Button>().Single(button => button.Text == "Find next").PerformClick();
+                    Assert.Contains(Descendants(find).OfType<Label>(), label => label.Text == "2 occurrence(s)");
+                }
             }
             finally
             {
@@ -326,9 +335,18 @@ namespace Almevan.Tests
                     shown = null;
                     OpenLog(presenter, form, selection, selector => Assert.Equal(logPaths, DialogWatcher.Descendants(selector).OfType<ListBox>().Single().Items.Cast<string>().ToArray()));
                     context.PumpUntil(() => shown != null && shown.LogDataOrder.SelectedMessages.Count == 6 || watcher.Closed.Count > 0);
+                    Assert.Equal(new[] { "1001", "1002", "1003", "2001", "2002", "2003" }, shown.LogDataOrder.SelectedMessages.Select(message => message.GetFieldFirstValue("PID", 3)).OrderBy(id => id).ToArray());
+
+                    // File > New as SearchAndFilterControlPresenter does it, then the first log opened again: all its messages and types.
+                    presenter.ClearMessages(true);
+                    presenter.ClearDataFilterDataSortDataDistributionField();
+                    shown = null;
+                    OpenLog(presenter, form, selection, selector => Drop(DialogWatcher.Descendants(selector).OfType<ListBox>().Single(), logPaths[0]));
+                    context.PumpUntil(() => shown != null && shown.LogDataOrder.SelectedMessages.Count == 3 || watcher.Closed.Count > 0);
                     Assert.True(watcher.Closed.Count == 0, string.Join(" | ", watcher.Closed));
                 }
-                Assert.Equal(new[] { "1001", "1002", "1003", "2001", "2002", "2003" }, shown.LogDataOrder.SelectedMessages.Select(message => message.GetFieldFirstValue("PID", 3)).OrderBy(id => id).ToArray());
+                Assert.Equal(new[] { "1001", "1002", "1003" }, shown.LogDataOrder.SelectedMessages.Select(message => message.GetFieldFirstValue("PID", 3)).OrderBy(id => id).ToArray());
+                Assert.Equal(3, DialogWatcher.Descendants(DialogWatcher.Descendants(form).OfType<LogMessageSegmentFilterControl>().Single()).OfType<CheckedListBox>().First().Items.Count);
             }
             finally
             {
@@ -359,6 +377,8 @@ namespace Almevan.Tests
                 SynchronizationContext previousContext = SynchronizationContext.Current;
                 var context = new PumpedSynchronizationContext();
                 var form = new Form();
+                string logPath = Path.Combine(Path.GetTempPath(), "pinpoint-" + Guid.NewGuid().ToString("N") + ".hl7");
+                File.WriteAllText(logPath, LOG.Replace("|100", "|200"));
                 try
                 {
                     var presenter = new LogFilterSelectorControlPresenter();
@@ -368,12 +388,19 @@ namespace Almevan.Tests
                     SynchronizationContext.SetSynchronizationContext(context);
                     LogFilterSelectionModel shown = null;
                     presenter.FilterSelection_Changed += (sender, e) => shown = e.LogFilterSelection;
+                    LogFilterSelectionModel selection = CreateSelection();
 
                     using (var watcher = new DialogWatcher(f => f == form || f is HL7ReferenceSelector))
                     {
-                        // File > Open: Database first, no connection chosen yet; then the query connection of the common settings.
-                        OpenLog(presenter, form, CreateSelection(), selector =>
+                        // File > Open: a log file first.
+                        OpenLog(presenter, form, selection, selector => Drop(DialogWatcher.Descendants(selector).OfType<ListBox>().Single(), logPath));
+                        context.PumpUntil(() => shown != null && shown.LogDataOrder.SelectedMessages.Count == 3 || watcher.Closed.Count > 0);
+                        shown = null;
+
+                        // File > Open again: Remove all, Database, no connection chosen yet; then the query connection of the common settings.
+                        OpenLog(presenter, form, selection, selector =>
                         {
+                            DialogWatcher.Descendants(selector).OfType<System.Windows.Forms.Button>().Single(button => button.Text == "Remove all").PerformClick();
                             DialogWatcher.Descendants(selector).OfType<RadioButton>().Single(radio => radio.Text == "Database").PerformClick();
                             Assert.False(selector.NextEnabled);
                             ComboBox connections = DialogWatcher.Descendants(selector).OfType<ComboBox>().Single();
@@ -394,6 +421,7 @@ namespace Almevan.Tests
                     SynchronizationContext.SetSynchronizationContext(previousContext);
                     ApplicationContext.Instance.CommonSettings.DatabaseConnections.Remove(databaseConnection);
                     ApplicationContext.Instance.CommonSettings.DataAccessConnections.Remove(dataAccessConnection);
+                    File.Delete(logPath);
                 }
             }
         }
@@ -500,6 +528,62 @@ namespace Almevan.Tests
                     options?.Dispose();
                     form.Dispose();
                 }
+            }
+        }
+
+        [Fact]
+        public void Options_CaseSensitiveDataFilters_DecidesWhetherALowerCaseFilterKeepsTheUpperCaseValues()
+        {
+            string logPath = Path.Combine(Path.GetTempPath(), "pinpoint-" + Guid.NewGuid().ToString("N") + ".hl7");
+            File.WriteAllText(logPath, LOG);
+            SynchronizationContext previousContext = SynchronizationContext.Current;
+            var context = new PumpedSynchronizationContext();
+            var form = new Form();
+            try
+            {
+                var presenter = new LogFilterSelectorControlPresenter();
+                form.Controls.Add(new LogFilterSelectorControl(presenter) { SaveResultVisible = true, Dock = DockStyle.Fill });
+                form.Show();
+                WindowsFormsSynchronizationContext.AutoInstall = false;
+                SynchronizationContext.SetSynchronizationContext(context);
+                LogFilterSelectionModel shown = null;
+                presenter.FilterSelection_Changed += (sender, e) => shown = e.LogFilterSelection;
+
+                // The log, filtered on PID-5.1 = smith.
+                LogFilterSelectionModel selection = CreateSelection();
+                selection.FileMessages.Add(Almevan.ServerAdapter.DocumentLibraryUtil.GetOpenSaveEntryFromFileName(logPath), new List<string>());
+                selection.LogDataFilter = new LogDataFilterModel();
+                selection.LogDataFilter.DataFilters.Add(new LogDataFilterEntryModel(new DataFilter { Enabled = true, Segment = "PID", Field = 5, Component = 1, IsType = FilterIsType.Is, OperationType = FilterOperationType.Equal, Criteria = "smith" }));
+                presenter.DisplayData(selection, true);
+                context.PumpUntil(() => shown != null && shown.IsLoaded);
+                Assert.Empty(shown.LogDataOrder.SelectedMessages);
+
+                // Tools > Options, "Make data filters case-sensitive" (ticked by default) changed, OK: the panel shown again, as
+                // SearchAndFilterControlPresenter does when an option changed.
+                foreach (bool caseSensitive in new[] { false, true })
+                {
+                    Almevan.Pinpoint.Shared.NavigationManager.Instance.ShowToolOptionDialog(form);
+                    using (Form options = Application.OpenForms.OfType<Almevan.Pinpoint.Shared.Option>().Single())
+                    {
+                        Application.RaiseIdle(EventArgs.Empty);
+                        CheckBox option = Descendants(options).OfType<CheckBox>().Single(box => box.Text == "Make data filters case-sensitive");
+                        // Its tab (Settings) clicked first, as the user does.
+                        Almevan.Shared.UI.TabControl tabs = Descendants(options).OfType<Almevan.Shared.UI.TabControl>().Single();
+                        tabs.SelectedTab = tabs.TabPages.Single(page => Descendants(page).Contains(option));
+                        Assert.Equal(!caseSensitive, option.Checked);
+                        option.Checked = caseSensitive;
+                        Descendants(options).OfType<System.Windows.Forms.Button>().Single(button => button.AccessibleName == "btnOk").PerformClick();
+                    }
+                    presenter.DisplayData(shown, false);
+                    context.PumpUntil(() => shown.LogDataOrder.SelectedMessages.Count == (caseSensitive ? 0 : 2));
+                }
+            }
+            finally
+            {
+                form.Dispose();
+                WindowsFormsSynchronizationContext.AutoInstall = true;
+                SynchronizationContext.SetSynchronizationContext(previousContext);
+                File.Delete(logPath);
             }
         }
 

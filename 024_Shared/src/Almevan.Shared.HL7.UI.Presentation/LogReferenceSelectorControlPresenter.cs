@@ -462,6 +462,9 @@ namespace Almevan.Shared.HL7.UI.Presentation
                             _view.NextEnabled = true;
                             return;
                         }
+
+                        // The log is the connection's messages only: the files of an earlier selection are no longer part of it.
+                        _view.LogReferenceSelection.FileMessages = new Dictionary<OpenSaveEntry, List<String>>();
                     }
 
                     OnNext_Clicked(sender, new LogReferenceSelectionEventArgs(_view.LogReferenceSelection));

@@ -522,6 +522,13 @@ namespace Almevan.Shared.HL7.UI.Presentation
             {
                 FilesModel files = _view.Files;
 
+                // The files no longer in the log (File > New, another log opened) leave the list: a file opened again is listed
+                // with the entry its messages now come from
+                foreach (FileModel oldFile in files.Files.Where(p => !_view.LogFilterSelection.FileMessages.ContainsKey(p.File)).ToList())
+                {
+                    files.Files.Remove(oldFile);
+                }
+
                 foreach (KeyValuePair<OpenSaveEntry, List<string>> f in _view.LogFilterSelection.FileMessages)
                 {
                     FileModel newFile = new FileModel(f.Key);

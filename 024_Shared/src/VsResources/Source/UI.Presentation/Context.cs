@@ -128,7 +128,7 @@ namespace Almevan.Shared.HL7.UI.Presentation
 
         public bool CaseSensitiveDataFilter
         {
-            get { return ApplicationContext.Instance.AppSettings.GetAppSettingsEntry(AppSettingType.FilterCaseSensitive, true); }
+            get { return ApplicationContext.Instance.AppSettings.GetAppSettingsEntry(AppSettingType.CaseSensitiveDataFilter, true); }
         }
 
         public bool DataFilterAdvancedMode

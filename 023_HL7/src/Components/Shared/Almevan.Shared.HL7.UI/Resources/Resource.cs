@@ -1339,7 +1339,7 @@ namespace Almevan.Shared.HL7.UI.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Delete List.
+        ///   Looks up a localized string similar to Remove all the files from the list?.
         /// </summary>
         public static string lblLogReferenceSelectorControlDeleteAllFiles {
             get {
@@ -3065,7 +3065,7 @@ namespace Almevan.Shared.HL7.UI.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to All files have been deleted.
+        ///   Looks up a localized string similar to Remove all files.
         /// </summary>
         public static string ttlLogReferenceSelectorControlDeleteAllFiles {
             get {

@@ -37,6 +37,11 @@ namespace Almevan.Shared.HL7.UI.Presentation
         /// </summary>
         private List<int> _messageStartPositions = new List<int>();
 
+        /// <summary>
+        /// The find/replace dialog's presenter, told the number of occurrences (its events are raised by its view).
+        /// </summary>
+        private HL7FindReplacePresenter _findReplacePresenter;
+
         #endregion
 
         #region Events
@@ -535,7 +540,7 @@ namespace Almevan.Shared.HL7.UI.Presentation
             try
             {
                 var data = new FindInHL7MessageFilterModel(null, _data != null ? _data.SpecificationDefinition : null, _data != null ? _data.SegmentNames : new HashSet<string>());
-                HL7FindReplacePresenter presenter = _view.ShowHL7FindReplace(false, !_view.TextReadOnly, replaceSelected, _view.SelectedText, data);
+                HL7FindReplacePresenter presenter = _findReplacePresenter = _view.ShowHL7FindReplace(false, !_view.TextReadOnly, replaceSelected, _view.SelectedText, data);
                 if (presenter != null)
                 {
                     presenter.FindNext -= FindReplacePresenter_FindNext;
@@ -575,7 +580,7 @@ namespace Almevan.Shared.HL7.UI.Presentation
             try
             {
                 var matches = FindMatches(e);
-                var presenter = sender as FindReplacePresenter;
+                var presenter = _findReplacePresenter;
                 if (presenter != null)
                 {
                     presenter.SetOccurrences(matches.Count);
@@ -628,7 +633,7 @@ namespace Almevan.Shared.HL7.UI.Presentation
                     var match = matches[index];
                     _view.ReplaceText(match.Index, match.Index + match.Length, e.UseRegex ? match.Result(e.ReplaceBy ?? string.Empty) : e.ReplaceBy ?? string.Empty);
                 }
-                var presenter = sender as FindReplacePresenter;
+                var presenter = _findReplacePresenter;
                 if (presenter != null)
                 {
                     presenter.SetOccurrences(matches.Count);

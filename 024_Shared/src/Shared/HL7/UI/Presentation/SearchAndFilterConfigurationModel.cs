@@ -23,7 +23,7 @@ namespace Almevan.Shared.HL7.UI.Presentation
         /// </summary>
         public bool CaseSensitiveDataFilter
         {
-            get { return _appSettings.GetAppSettingsEntry<bool>(AppSettingType.CaseSensitiveDataFilter, false); }
+            get { return _appSettings.GetAppSettingsEntry<bool>(AppSettingType.CaseSensitiveDataFilter, true); }
             set { SetEntry(AppSettingType.CaseSensitiveDataFilter, CaseSensitiveDataFilter, value, nameof(CaseSensitiveDataFilter)); }
         }
 
