@@ -25,7 +25,17 @@ namespace Almevan.Tests
             _expected = expected;
             _timer.Tick += (sender, e) =>
             {
-                foreach (Form form in Application.OpenForms.Cast<Form>().Where(f => !_expected(f) && !f.GetType().Name.EndsWith("Icon") && f.Visible).ToList())
+                List<Form> open;
+                try
+                {
+                    open = Application.OpenForms.Cast<Form>().ToList();
+                }
+                catch (InvalidOperationException)
+                {
+                    // A wait icon's thread opened or closed its form meanwhile: the next tick looks again.
+                    return;
+                }
+                foreach (Form form in open.Where(f => !_expected(f) && !f.GetType().Name.EndsWith("Icon") && f.Visible))
                 {
                     Closed.Add(form.Text + ": " + string.Join(" ", Descendants(form).Select(c => c.Text).Where(t => !string.IsNullOrEmpty(t))));
                     form.Close();

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
+using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -449,6 +450,39 @@ namespace Almevan.Tests
                 Assert.False(pairs[0].Selected);
                 hideChanged.ContextMenuStrip.Items[1].PerformClick();
                 Assert.True(pairs[0].Selected);
+            });
+        }
+
+        /// <summary>
+        /// A pair differing in PID-5.1: each view shows one segment a line with the changed value marked on its field, and
+        /// the pair menu's Transformation... shows both messages' trees and their difference.
+        /// </summary>
+        [Fact]
+        public void PairViewsAndTransformation_ShowTheSegmentsAndTheChangeOnItsField()
+        {
+            Compare(new[] { "SMITH" }, new[] { "SMYTHE" }, (control, context, dialogs) =>
+            {
+                MessageComparisonControl pair = DialogWatcher.Descendants(control).OfType<MessageComparisonControl>().Single();
+                RichTextBox right = DialogWatcher.Descendants(pair).OfType<RichTextBox>().Last();
+                Assert.Equal(new[] { "MSH", "PID" }, right.Lines.Select(line => line.Substring(0, 3)));
+                right.Select(right.Text.IndexOf("SMYTHE"), 1);
+                Assert.Equal(Color.Red.ToArgb(), right.SelectionColor.ToArgb());
+                right.Select(right.Text.IndexOf("PID|1"), 1);
+                Assert.NotEqual(Color.Red.ToArgb(), right.SelectionColor.ToArgb());
+
+                PairAction(control, 0, "SMITH", "Transformation...");
+                using (MessageGapAnalysisTransformation transformation = Application.OpenForms.OfType<MessageGapAnalysisTransformation>().Single())
+                {
+                    List<Almevan.Shared.UI.CxTreeView> trees = DialogWatcher.Descendants(transformation).OfType<Almevan.Shared.UI.CxTreeView>().ToList();
+                    Assert.All(trees, tree => Assert.Equal(new[] { "MSH", "PID" }, tree.Nodes.Select(node => node.Text.Substring(0, 3))));
+                    ListBox differences = DialogWatcher.Descendants(transformation).OfType<ListBox>().Single();
+                    Assert.Equal("Component value differs", differences.GetItemText(differences.Items.Cast<object>().Single()));
+
+                    // The difference clicked: its field is selected in both trees.
+                    differences.SelectedIndex = 0;
+                    typeof(Control).GetMethod("OnMouseClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(differences, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0) });
+                    Assert.All(trees, tree => Assert.StartsWith("PID.5 ", tree.SelectedNode.Text));
+                }
             });
         }
 

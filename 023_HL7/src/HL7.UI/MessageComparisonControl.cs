@@ -175,6 +175,13 @@ namespace Almevan.Shared.HL7.UI
             _writing = true;
             try
             {
+                // Under Mono a text box resets the colours written before its window exists when it makes it, and scrolls to
+                // the caret of each part written (a call that waits for the display, which a wait icon's thread may be reading)
+                // unless it has no width: it is written with its window made and no width (its table not laid out meanwhile).
+                _ = textBox.Handle;
+                _tlpMain.SuspendLayout();
+                int width = textBox.Width;
+                textBox.Width = 0;
                 textBox.Clear();
                 if (parts != null)
                 {
@@ -183,10 +190,13 @@ namespace Almevan.Shared.HL7.UI
                         textBox.SelectionStart = textBox.TextLength;
                         textBox.SelectionLength = 0;
                         textBox.SelectionColor = GetColor(part.PartType);
-                        textBox.AppendText(part.Text ?? string.Empty);
+                        // A segment's lone carriage return ends its line (Mono's text box breaks lines at line feeds only).
+                        textBox.AppendText(System.Text.RegularExpressions.Regex.Replace(part.Text ?? string.Empty, "\r(?!\n)", "\n"));
                     }
                 }
                 textBox.SelectionStart = 0;
+                textBox.Width = width;
+                _tlpMain.ResumeLayout();
             }
             finally
             {

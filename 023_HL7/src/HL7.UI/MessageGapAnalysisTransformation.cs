@@ -49,7 +49,7 @@ namespace Almevan.Shared.HL7.UI
 
             _trvMessage1 = new CxTreeView { Dock = DockStyle.Fill };
             _trvMessage2 = new CxTreeView { Dock = DockStyle.Fill };
-            _lstDifferences = new ListBox { Dock = DockStyle.Bottom, Height = 150 };
+            _lstDifferences = new ListBox { Dock = DockStyle.Bottom, Height = 150, DisplayMember = HL7MessageDifference.PROPERTY_DESCRIPTION };
             var tlpTrees = new TableLayoutPanel { Dock = DockStyle.Fill, ColumnCount = 2, RowCount = 1 };
             tlpTrees.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 50));
             tlpTrees.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 50));
@@ -95,13 +95,13 @@ namespace Almevan.Shared.HL7.UI
         public List<BaseNode> MessageNodes1
         {
             get { return _trvMessage1.RootNodes.OfType<BaseNode>().ToList(); }
-            set { _trvMessage1.RootNodes = value; }
+            set { _trvMessage1.RootNodes = SetNodeTexts(value); }
         }
 
         public List<BaseNode> MessageNodes2
         {
             get { return _trvMessage2.RootNodes.OfType<BaseNode>().ToList(); }
-            set { _trvMessage2.RootNodes = value; }
+            set { _trvMessage2.RootNodes = SetNodeTexts(value); }
         }
 
         #endregion
@@ -149,16 +149,34 @@ namespace Almevan.Shared.HL7.UI
         #region Private methods
 
         /// <summary>
-        /// Finds the tree node of a segment (index in the message) or of a field of the segment.
+        /// Gives each node of a message tree the text of its element: its position and its value (for a segment or a field
+        /// of several components, the whole value).
+        /// </summary>
+        private static List<BaseNode> SetNodeTexts(List<BaseNode> nodes)
+        {
+            foreach (BaseNode node in nodes ?? new List<BaseNode>())
+            {
+                var tag = node.Tag as MessageDefinitionTreeTag;
+                if (tag != null)
+                {
+                    List<StringPart> parts = tag.ValueParts ?? tag.CollapsedValueParts ?? new List<StringPart>();
+                    node.Text = tag.Position + "  " + string.Concat(parts.Select(part => part.Text)).TrimEnd('\r', '\n');
+                }
+                SetNodeTexts(node.Nodes.OfType<BaseNode>().ToList());
+            }
+            return nodes;
+        }
+
+        /// <summary>
+        /// Finds the tree node of a segment (index in the message, whose segments are the tree's roots) or of a field of the segment.
         /// </summary>
         private static RadTreeNode FindTreeNode(CxTreeView tree, MessageTreeSelectionEventArgs selection)
         {
-            RadTreeNode messageNode = tree.Nodes.Count > 0 ? tree.Nodes[0] : null;
-            if (messageNode == null || selection == null || selection.SegmentIndex < 0 || selection.SegmentIndex >= messageNode.Nodes.Count)
+            if (selection == null || selection.SegmentIndex < 0 || selection.SegmentIndex >= tree.Nodes.Count)
             {
                 return null;
             }
-            RadTreeNode segmentNode = messageNode.Nodes[selection.SegmentIndex];
+            RadTreeNode segmentNode = tree.Nodes[selection.SegmentIndex];
             if (selection.FieldIndex >= 0 && selection.FieldIndex < segmentNode.Nodes.Count)
             {
                 return segmentNode.Nodes[selection.FieldIndex];
