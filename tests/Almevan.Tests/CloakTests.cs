@@ -4,8 +4,10 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
+using System.Xml.Serialization;
 using Almevan.Cloak;
 using Almevan.Cloak.Presentation;
 using Almevan.Cloak.Shared;
@@ -15,6 +17,7 @@ using Almevan.Shared.HL7.UI;
 using Almevan.Shared.HL7.UI.Presentation;
 using Almevan.Shared.UI.Presentation;
 using Xunit;
+using Message = Almevan.Shared.HL7.Message.Message;
 using ConfigureWebService = Almevan.Cloak.Common.ConfigureWebService;
 using WebServiceStatistics = Almevan.Cloak.Common.WebServiceStatistics;
 
@@ -26,6 +29,11 @@ namespace Almevan.Tests
     [Collection(FormsCollection.Name)]
     public class CloakTests
     {
+        private const string LOG =
+            "MSH|^~\\&|ADT|HOSP|LAB|HOSP|20240101120000||ADT^A01|1|P|2.6\rPID|1||123456^^^HOSP^MR||DOE^JOHN||19700101|M|||12 Main Street^^Boston^MA^02110||||||||123-45-6789\r\n" +
+            "MSH|^~\\&|ADT|HOSP|LAB|HOSP|20240101120500||ADT^A08|2|P|2.6\rPID|1||654321^^^HOSP^MR||ROE^JANE||19800101|F|||34 Elm Street^^Salem^MA^01970||||||||987-65-4321\r\n" +
+            "MSH|^~\\&|ADT|HOSP|LAB|HOSP|20240101121000||ADT^A08|3|P|2.6\rPID|1||123456^^^HOSP^MR||DOE^JOHN||19700101|M|||12 Main Street^^Boston^MA^02110||||||||123-45-6789\r\n";
+
         [Fact]
         public void Start_ShowsTheMainFormWithTheDeIdentificationControl()
         {
@@ -161,6 +169,129 @@ namespace Almevan.Tests
                 {
                     configure.Close();
                 }
+            }
+        }
+
+        /// <summary>
+        /// K2 with rules edited in Cloak's window (as Program.Main builds it, the log on its command line): the rules
+        /// selected one after another show their generator's type and stay as they were; PID-5.1 made a Static
+        /// ANONYMOUS and PID-7 given the output format yyyy-MM-dd show in the preview and the written file, and in no
+        /// other field.
+        /// </summary>
+        [Fact]
+        public void EditRules_SelectedInTurnThenStaticNameAndDateFormat_ShowInThePreviewAndTheWrittenFile()
+        {
+            Almevan.Shared.ApplicationContext.Instance.ApplicationCode = ApplicationCode.Cloak;
+            string root = Path.Combine(Path.GetTempPath(), "AlmevanCloak_" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(root);
+            string logPath = Path.Combine(root, "adt.hl7");
+            string resultPath = Path.Combine(root, "result.hl7");
+            File.WriteAllText(logPath, LOG);
+            SynchronizationContext testContext = SynchronizationContext.Current;
+            var context = new TestThreadContext();
+            WindowsFormsSynchronizationContext.AutoInstall = false;
+            SynchronizationContext.SetSynchronizationContext(context);
+            Almevan.Shared.ApplicationContext.Instance.StartApplicationArgs = new[] { logPath };
+            try
+            {
+                using (var main = new Main(new MainPresenter()))
+                using (var dialogs = new DialogWatcher(f => f == main || f is Almevan.Shared.UI.SplittedResultsFile || f.GetType().FullName == "System.Windows.Forms.CommonDialog+DialogForm"))
+                {
+                    main.Show();
+                    DeIdentificationControl control = Find<DeIdentificationControl>(main).Single();
+                    Func<DeIdentificationSettingsModel> settings = () => control.LogDeIdentifier.DeIdentificationSettings;
+                    var stopwatch = Stopwatch.StartNew();
+                    // The log loads in the background; then File > Open default rules.
+                    for (int step = 0; step < 2; step++)
+                    {
+                        while ((settings()?.SelectedMessages == null || settings().SelectedMessages.Count < 3 || settings().Fields.Count < step) && stopwatch.Elapsed < TimeSpan.FromSeconds(60))
+                        {
+                            Application.DoEvents();
+                            context.RunPosted();
+                        }
+                        if (step == 0)
+                        {
+                            DialogWatcher.MenuItems(control.Controls.OfType<MenuStrip>().Single().Items).Single(item => item.Name == "mnuMenuFileOpenDefaultDeIdentificationSettings").PerformClick();
+                        }
+                    }
+                    Func<string> rules = () =>
+                    {
+                        var writer = new StringWriter();
+                        new XmlSerializer(typeof(Almevan.Shared.HL7.DeIdentificationSettings)).Serialize(writer, new Almevan.Shared.HL7.DeIdentificationSettings { Fields = settings().GetDeIdentificationFieldObjectFromModel() });
+                        return writer.ToString();
+                    };
+                    string before = rules();
+                    var grid = DialogWatcher.Descendants(main).OfType<Almevan.Shared.UI.CxGridView>().Single(c => c.Name == "grdDataElement");
+                    Func<DeIdentificationFieldModel, Control> select = rule =>
+                    {
+                        grid.CurrentRow = grid.Rows.Single(row => row.DataBoundItem == rule);
+                        Application.DoEvents();
+                        return DialogWatcher.Descendants(main).OfType<Almevan.Shared.UI.GeneratorSettingsControl>().Single();
+                    };
+                    foreach (DeIdentificationFieldModel rule in settings().Fields.Concat(settings().Fields.Reverse()).ToList())
+                    {
+                        Assert.Equal(rule.Generator.Variables[0].Type, DialogSteps.Get<ComboBox>(select(rule), "cbxType").SelectedValue);
+                    }
+                    Assert.Equal(before, rules());
+
+                    // PID-5.1: the type Static chosen, ANONYMOUS typed; PID-7: another output format chosen.
+                    var type = DialogSteps.Get<ComboBox>(select(settings().Fields.Single(f => f.Name == "Patient Last Name")), "cbxType");
+                    type.SelectedValue = VariableType.Static;
+                    typeof(ComboBox).GetMethod("OnSelectionChangeCommitted", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(type, new object[] { EventArgs.Empty });
+                    DialogSteps.Get<TextBox>(main, "txtValueContent").Text = "ANONYMOUS";
+                    DialogSteps.Get<ComboBox>(select(settings().Fields.Single(f => f.Name == "Patient Date/Time Of Birth")), "cbxDateFormat").SelectedValue = "yyyy-MM-dd";
+                    AssertDeIdentified(settings().SelectedMessages.Select(message => Almevan.Shared.HL7.HL7MessageWriter.WriteHL7Message(message)).ToArray());
+
+                    // De-identify: the whole log written in one file.
+                    using (var timer = new System.Windows.Forms.Timer { Interval = 200 })
+                    {
+                        int ticks = 0;
+                        timer.Tick += (sender, e) =>
+                        {
+                            Application.RaiseIdle(EventArgs.Empty);
+                            var options = Application.OpenForms.OfType<Almevan.Shared.UI.SplittedResultsFile>().FirstOrDefault(p => p.Visible && p.Enabled && p.SplittedResultsFileData != null);
+                            options?.BeginInvoke((Action)DialogWatcher.Descendants(options).OfType<Button>().First(b => b.AccessibleName == "btnSave").PerformClick);
+                            DocumentLibraryTests.AnswerOpenDialog(resultPath, ref ticks);
+                        };
+                        timer.Start();
+                        DialogWatcher.Descendants(main).OfType<Button>().Single(b => b.Name == "btnDeIdentify").PerformClick();
+                        DialogWatcher.WaitFor(() => File.Exists(resultPath) ? resultPath : null);
+                    }
+                    AssertDeIdentified(File.ReadAllText(resultPath).Split(new[] { '\n' }, StringSplitOptions.RemoveEmptyEntries));
+                    Assert.Empty(dialogs.Closed);
+                }
+            }
+            finally
+            {
+                WindowsFormsSynchronizationContext.AutoInstall = true;
+                SynchronizationContext.SetSynchronizationContext(testContext);
+                Directory.Delete(root, true);
+            }
+        }
+
+        /// <summary>
+        /// The three messages of <see cref="LOG"/> de-identified with the default rules but a Static ANONYMOUS for PID-5.1
+        /// and the output format yyyy-MM-dd for PID-7: those two in every message, the other rules' values elsewhere,
+        /// one patient (messages 1 and 3) given the same values, the MSH and the fields without a rule kept.
+        /// </summary>
+        private static void AssertDeIdentified(string[] messages)
+        {
+            string[][] original = LOG.Split(new[] { "\r\n" }, StringSplitOptions.RemoveEmptyEntries).Select(message => message.Split('\r')).ToArray();
+            Assert.Equal(3, messages.Length);
+            Assert.Equal(messages[0].Trim().Split('\r')[1], messages[2].Trim().Split('\r')[1]);
+            for (int i = 0; i < 3; i++)
+            {
+                string[] segments = messages[i].Trim().Split('\r');
+                string[] pid = segments[1].Split('|');
+                Assert.Equal(original[i][0], segments[0]);
+                Assert.Equal("ANONYMOUS", pid[5].Split('^')[0]);
+                Assert.NotEqual(original[i][1].Split('|')[5].Split('^')[1], pid[5].Split('^')[1]);
+                Assert.Matches("^[0-9]{4}-[0-9]{2}-[0-9]{2}$", pid[7]);
+                Assert.Matches("^[0-9]{9}\\^\\^\\^HOSP\\^MR$", pid[3]);
+                Assert.Matches("^[0-9]{3}-[0-9]{3}-[0-9]{4}$", pid[19]);
+                Assert.DoesNotContain("ANONYMOUS", pid[11]);
+                Assert.NotEqual(original[i][1].Split('|')[11].Split('^')[0], pid[11].Split('^')[0]);
+                Assert.Equal(original[i][1].Split('|')[8], pid[8]);
             }
         }
 

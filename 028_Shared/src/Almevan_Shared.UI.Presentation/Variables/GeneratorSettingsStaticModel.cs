@@ -1,10 +1,16 @@
 namespace Almevan.Shared.UI.Presentation
 {
     /// <summary>
-    /// Settings model of a Static variable.
+    /// Settings model of a Static variable: the value it gives.
     /// </summary>
     public class GeneratorSettingsStaticModel : GeneratorSettingsModel<StaticVariable>
     {
+        #region Constants
+
+        public const string PROPERTY_VALUE_CONTENT = "ValueContent";
+
+        #endregion
+
         #region Constructors
 
         /// <summary>
@@ -13,6 +19,26 @@ namespace Almevan.Shared.UI.Presentation
         public GeneratorSettingsStaticModel(StaticVariable variable, bool isReadOnly)
             : base(variable, isReadOnly)
         {
+        }
+
+        #endregion
+
+        #region Properties
+
+        /// <summary>
+        /// Gets/sets the value the variable gives (it may name other generators).
+        /// </summary>
+        public string ValueContent
+        {
+            get { return _variable.ValueContent; }
+            set
+            {
+                if (!IsReadOnly && value != _variable.ValueContent)
+                {
+                    _variable.ValueContent = value;
+                    OnPropertyChanged(PROPERTY_VALUE_CONTENT);
+                }
+            }
         }
 
         #endregion

@@ -10,6 +10,7 @@ namespace Almevan.Shared.UI.Presentation
 
         public const string PROPERTY_VARIABLE_FILTER_PATTERN = "VariableFilterPattern";
         public const string PROPERTY_CUSTOM_DATE_TIME_FORMAT = "CustomDateTimeFormat";
+        public const string PROPERTY_DECODE_FROM_BASE64_FORMAT = "DecodeFromBase64Format";
 
         #endregion
 
@@ -21,6 +22,23 @@ namespace Almevan.Shared.UI.Presentation
         public GeneratorSettingsUnstructuredDataModel(UnstructuredDataVariable variable, bool isReadOnly)
             : base(variable, isReadOnly)
         {
+        }
+
+        #endregion
+
+        #region Properties
+
+        public bool DecodeFromBase64Format
+        {
+            get { return _variable.DecodeFromBase64Format; }
+            set
+            {
+                if (!IsReadOnly && value != _variable.DecodeFromBase64Format)
+                {
+                    _variable.DecodeFromBase64Format = value;
+                    OnPropertyChanged(PROPERTY_DECODE_FROM_BASE64_FORMAT);
+                }
+            }
         }
 
         #endregion

@@ -763,7 +763,9 @@ namespace Almevan.Shared.UI.Presentation
             UnbindCurrentGeneratorSetting();
             if (_view.VariableTypes.Contains(_view.SelectedVariable.Type))
             {
-               SetCurrentGeneratorSettingsPresenter(_view.SelectedVariable.Type);
+               // Each variable gets settings controls of its own: Mono keeps the bindings a control drops listening to
+               // it, so a control shown again for another variable wrote its values into the variables shown before.
+               SetCurrentGeneratorSettingsPresenter(null);
                var generators = (_generators ?? new List<GeneratorModel>()).Where(entry => entry != _view.Generator).ToList();
                switch (_view.SelectedVariable.Type)
                {

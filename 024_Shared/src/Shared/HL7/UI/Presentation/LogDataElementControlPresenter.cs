@@ -509,6 +509,7 @@ namespace Almevan.Shared.HL7.UI.Presentation
             if (_generatorSettingsPresenter == null)
             {
                 _generatorSettingsPresenter = _view.ShowGeneratorSettingsControl();
+                _generatorSettingsPresenter.GeneratorSettings_PropertyChanged += Generator_Changed;
             }
             var fieldProvider = new GeneratorSettingsHL7FieldProvider
             {
@@ -516,7 +517,10 @@ namespace Almevan.Shared.HL7.UI.Presentation
                 SpecificationDefinition = _view.DeIdentificationSettings.SpecificationDefinition,
                 BaseSegmentList = new HashSet<string>(_view.SegmentList ?? new List<string>())
             };
-            _generatorSettingsPresenter.DisplayData(new GeneratorModel(generator), fieldProvider, EnumUtil.GetAll<VariableType>(), false, true, null);
+            var generatorModel = new GeneratorModel(generator);
+            _generatorSettingsPresenter.DisplayData(generatorModel, fieldProvider, EnumUtil.GetAll<VariableType>(), false, true, null);
+            // Its format and preprocessors are edited on the model itself, its variables through the settings presenter.
+            generatorModel.PropertyChanged += Generator_Changed;
         }
 
         #endregion
@@ -529,6 +533,25 @@ namespace Almevan.Shared.HL7.UI.Presentation
             {
                 SetSettingsChanged(true);
                 DeIdentificationSettings_Changed?.Invoke(this, EventArgs.Empty);
+            }
+            catch (Exception ex)
+            {
+                ManageException(ErrorType.Functionnal, ex);
+            }
+        }
+
+        /// <summary>
+        /// A rule's generator was edited: the settings are changed and the preview is computed again, its values drawn
+        /// anew (the preview keeps each patient's values from one preview to the next, the edited rule's too).
+        /// </summary>
+        private void Generator_Changed(object sender, PropertyChangedEventArgs e)
+        {
+            try
+            {
+                SetSettingsChanged(true);
+                DeIdentificationSettings_Changed?.Invoke(this, EventArgs.Empty);
+                PersistentDictionary<DeIdentificationFieldGroupIdentifier, DeIdentificationValueDictionary>.DeletePersistentDictionary(PersistentDictionary<DeIdentificationFieldGroupIdentifier, DeIdentificationValueDictionary>.GetDefaultPreviewPath());
+                ProcessDataElements();
             }
             catch (Exception ex)
             {

@@ -81,6 +81,11 @@ namespace Almevan.Shared.UI
                 {
                     _selectionIndex = (value?.Count ?? 0) - 1;
                 }
+                if (_selectionIndex < 0 && (value?.Count ?? 0) > 0)
+                {
+                    // A bar of buttons has one selected: the first, until another is chosen.
+                    _selectionIndex = 0;
+                }
                 UpdateButtons();
             }
         }

@@ -622,6 +622,12 @@ namespace Almevan.Shared.UI
 
     private void ClearGeneratorBinding()
     {
+      // Mono keeps a binding removed from the box listening to it: it would write the box's next values into the
+      // generator shown before.
+      foreach (Binding binding in txtFormat.DataBindings)
+      {
+        binding.DataSourceUpdateMode = DataSourceUpdateMode.Never;
+      }
       txtFormat.DataBindings.Clear();
       txtFormat.ValidationConstraint = null;
     }

@@ -67,7 +67,7 @@ namespace Almevan.Shared.UI
 
         #region Methods
 
-        public void ResetBinding()
+        public virtual void ResetBinding()
         {
             Enabled = _generatorSettings == null || !_generatorSettings.IsReadOnly;
         }
