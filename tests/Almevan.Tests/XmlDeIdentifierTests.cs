@@ -20,7 +20,8 @@ using WebServiceStatistics = Almevan.Cloak.Common.WebServiceStatistics;
 namespace Almevan.Tests
 {
     /// <summary>
-    /// The XML de-identification job of the XML module: a CDA document de-identified with fields added in the settings grid.
+    /// The XML de-identification job of the XML module: a CDA document de-identified with fields added in the settings grid;
+    /// Workgroup's window (W16) with its rules edited in its grid.
     /// </summary>
     [Collection("De-identification (one temporary dictionary per application)")]
     public class XmlDeIdentifierTests
@@ -108,6 +109,13 @@ namespace Almevan.Tests
                     DialogWatcher.MenuItems(file.DropDownItems).Single(p => p.Name == "mnuMenuFileOpenMessage").PerformClick();
                 }
 
+                // W16: the rule of the birth time selected in the rules grid (its generator shown below it) and disabled there.
+                var grid = DialogWatcher.Descendants(window).OfType<Telerik.WinControls.UI.RadGridView>().Single(p => p.Name == "grdFields");
+                Assert.True(grid.Height > 100);
+                grid.CurrentRow = grid.Rows.Single(p => ((DeIdentificationFieldModel)p.DataBoundItem).Name == "Patient Date/Time Of Birth");
+                Assert.Equal(VariableType.DateTime, DialogWatcher.Descendants(window).OfType<ComboBox>().Single(p => p.Name == "cbxType").SelectedValue);
+                grid.CurrentRow.Cells["Enabled"].Value = false;
+
                 // De-identify into the source folder is refused; into another folder, both documents are written and the report saved.
                 System.Windows.Forms.Button deIdentify = DialogWatcher.Descendants(window).OfType<System.Windows.Forms.Button>().Single(p => p.Name == "btnDeIdentify");
                 foreach (string destination in new[] { source, target })
@@ -126,6 +134,7 @@ namespace Almevan.Tests
                 string written = File.ReadAllText(Path.Combine(target, "b.xml"));
                 Assert.Contains("ClinicalDocument", written);
                 Assert.DoesNotContain("Mary", written);
+                Assert.Contains("<birthTime value=\"19800102\"", written);
                 Assert.Contains(boxes, p => p.Contains("Do you want to save a report of the De-Identified messages?"));
                 Assert.True(new FileInfo(reportPath).Length > 0);
                 Assert.Empty(watcher.Closed);

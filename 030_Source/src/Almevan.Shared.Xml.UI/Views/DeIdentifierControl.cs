@@ -6,7 +6,8 @@ using Almevan.Shared.Xml.UI.Presentation;
 namespace Almevan.Shared.Xml.UI
 {
     /// <summary>
-    /// The XML de-identifier: the messages before and after de-identification above the settings applied to them.
+    /// The XML de-identifier: the settings in a column at the left (the rules grid above the generator panel, as the
+    /// settings control is laid out, 426 x 641), the messages before and after de-identification at the right.
     /// </summary>
     public class DeIdentifierControl : BaseControl, IDeIdentifierControlView
     {
@@ -72,7 +73,7 @@ namespace Almevan.Shared.Xml.UI
 
         internal void AddDeIdentificationSettingsControl(DeIdentificationSettingsControl control)
         {
-            AddControl(sptMain.Panel2, control);
+            AddControl(sptMain.Panel1, control);
         }
 
         internal void AddMessageListControlBefore(MessageListControl control)
@@ -108,14 +109,15 @@ namespace Almevan.Shared.Xml.UI
 
         private void InitializeComponent()
         {
-            sptMain = new SplitContainer { Dock = DockStyle.Fill, Orientation = Orientation.Horizontal, Name = "sptMain" };
-            sptMessages = new SplitContainer { Dock = DockStyle.Fill, Name = "sptMessages" };
+            sptMain = new SplitContainer { Dock = DockStyle.Fill, FixedPanel = FixedPanel.Panel1, Size = new System.Drawing.Size(1016, 657), Name = "sptMain" };
+            sptMain.SplitterDistance = 426;
+            sptMessages = new SplitContainer { Dock = DockStyle.Fill, Orientation = Orientation.Horizontal, Name = "sptMessages" };
             lblMessageNumber = new Label { AutoSize = true, Name = "lblMessageNumber" };
             btnViewExample = new System.Windows.Forms.Button { AutoSize = true, Name = "btnViewExample", Text = "View example" };
             btnDeIdentify = new System.Windows.Forms.Button { AutoSize = true, Name = "btnDeIdentify", Text = "De-identify" };
             flpActions = new FlowLayoutPanel { Dock = DockStyle.Top, AutoSize = true, Name = "flpActions" };
             flpActions.Controls.AddRange(new Control[] { btnViewExample, btnDeIdentify, lblMessageNumber });
-            sptMain.Panel1.Controls.Add(sptMessages);
+            sptMain.Panel2.Controls.Add(sptMessages);
             btnViewExample.Click += btnViewExample_Click;
             btnDeIdentify.Click += btnDeIdentify_Click;
             Controls.Add(sptMain);

@@ -4,6 +4,7 @@ using System.ComponentModel;
 using Almevan.Shared;
 using Almevan.Shared.Entity.DeIdentification;
 using Almevan.Shared.UI.Presentation;
+using Almevan.Shared.Util;
 
 namespace Almevan.Shared.Xml.UI.Presentation
 {
@@ -16,6 +17,7 @@ namespace Almevan.Shared.Xml.UI.Presentation
 
         private IDeIdentificationSettingsControlView _view;
         private ResourceManager _resourceManager;
+        private GeneratorSettingsXmlControlPresenter _generatorSettingsPresenter;
 
         #endregion
 
@@ -42,6 +44,7 @@ namespace Almevan.Shared.Xml.UI.Presentation
                     _view.DeleteDataType_Clicked += View_DeleteDataType_Clicked;
                     _view.DeleteAllDataTypes_Clicked += View_DeleteAllDataTypes_Clicked;
                     _view.SetReferenceProfile_Clicked += View_SetReferenceProfile_Clicked;
+                    _view.Field_SelectionChanged += View_Field_SelectionChanged;
                 }
             }
             catch (Exception ex)
@@ -65,6 +68,7 @@ namespace Almevan.Shared.Xml.UI.Presentation
                 _view.DeleteDataType_Clicked -= View_DeleteDataType_Clicked;
                 _view.DeleteAllDataTypes_Clicked -= View_DeleteAllDataTypes_Clicked;
                 _view.SetReferenceProfile_Clicked -= View_SetReferenceProfile_Clicked;
+                _view.Field_SelectionChanged -= View_Field_SelectionChanged;
             }
 
             _view = null;
@@ -104,7 +108,7 @@ namespace Almevan.Shared.Xml.UI.Presentation
 
         private void View_AddField_Clicked(object sender, EventArgs e)
         {
-            _view.DeIdentificationSettings.Fields.Add(new DeIdentificationFieldModel(new DeIdentificationField { Enabled = true, Name = string.Format(DeIdentificationFieldBase.NEW_NAME_FORMAT, _view.DeIdentificationSettings.Fields.Count + 1) }));
+            _view.DeIdentificationSettings.Fields.Add(new DeIdentificationFieldModel(new DeIdentificationField { Enabled = true, Name = string.Format(DeIdentificationFieldBase.NEW_NAME_FORMAT, _view.DeIdentificationSettings.Fields.Count + 1), Generator = Generator.CreateNew() }));
         }
 
         private void View_DeleteField_Clicked(object sender, ObjectEventArgs e)
@@ -135,6 +139,38 @@ namespace Almevan.Shared.Xml.UI.Presentation
         private void View_SetReferenceProfile_Clicked(object sender, EventArgs e)
         {
             SetReferenceProfile_Clicked?.Invoke(this, e);
+        }
+
+        /// <summary>
+        /// Shows the generator of the field selected in the generator panel below the grid.
+        /// </summary>
+        private void View_Field_SelectionChanged(object sender, ObjectEventArgs e)
+        {
+            try
+            {
+                var field = e.Object as DeIdentificationFieldModel;
+                _view.GeneratorSettingsVisible = field != null && field.Field.Generator != null;
+                if (field == null || field.Field.Generator == null)
+                {
+                    return;
+                }
+                if (_generatorSettingsPresenter == null)
+                {
+                    _generatorSettingsPresenter = _view.ShowGeneratorSettings();
+                    _generatorSettingsPresenter.GeneratorSettings_PropertyChanged += GeneratorSettingsPresenter_GeneratorSettings_PropertyChanged;
+                }
+                _generatorSettingsPresenter.UpdateSpecificationDefinition(_view.SpecificationDefinition);
+                _generatorSettingsPresenter.DisplayData(new GeneratorModel(field.Field.Generator), EnumUtil.GetAll<VariableType>(), false, true, true, null);
+            }
+            catch (Exception ex)
+            {
+                ManageException(ErrorType.ErrorTechnical, ex);
+            }
+        }
+
+        private void GeneratorSettingsPresenter_GeneratorSettings_PropertyChanged(object sender, PropertyChangedEventArgs e)
+        {
+            DeIdentificationSettings_Changed?.Invoke(this, e);
         }
         #endregion
     }
