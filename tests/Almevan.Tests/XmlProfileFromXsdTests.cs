@@ -1,7 +1,9 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Windows.Forms;
 using Almevan.Shared;
+using Almevan.Shared.UI;
 using Almevan.Shared.Xml;
 using Almevan.Shared.Xml.UI.Presentation;
 using Xunit;
@@ -9,8 +11,9 @@ using Xunit;
 namespace Almevan.Tests
 {
     /// <summary>
-    /// The "new XML profile from XSD" job: the schema the user picks becomes the profile's schema.
+    /// The "new XML profile from XSD" job (W10): the schema the user picks becomes the profile's schema; the profile is saved.
     /// </summary>
+    [Collection(FormsCollection.Name)]
     public class XmlProfileFromXsdTests
     {
         private const string XSD = "<?xml version=\"1.0\"?><xs:schema xmlns:xs=\"http://www.w3.org/2001/XMLSchema\">"
@@ -40,6 +43,68 @@ namespace Almevan.Tests
             {
                 File.Delete(path);
             }
+        }
+
+        [Fact]
+        public void ProfileEditor_ProfileFromXsd_IsSavedFromTheFileMenuReopenedAndSavedAgain()
+        {
+            string root = Path.Combine(Path.GetTempPath(), "xsd_" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(root);
+            string path = Path.Combine(root, "order.xsd");
+            File.WriteAllText(path, XSD);
+            DocumentLibraryTests.Start(ApplicationCode.Workgroup, root);
+            Almevan.Shared.ApplicationContext.Instance.AppSettings.SetAppSettingsEntry(AppSettingType.AllowAccessReferenceLibrary, true);
+            bool reopened = false;
+            using (var library = new ProfileLibrary())
+            using (var owner = new Form())
+            using (var dialogs = new DialogWatcher(open => !(open is Almevan.Shared.UI.MessageBox) && !(reopened && open is OpenSaveLibraryItem)))
+            {
+                // The hub's Profile V3 > New from XSD: the editor in its window, the schema picked in the open dialog.
+                owner.Show();
+                ProfileEditorControlPresenter presenter = Almevan.Shared.Xml.UI.NavigationManager.Instance.ShowProfileEditor(owner, true);
+                using (var timer = new Timer { Interval = 200 })
+                {
+                    int ticks = 0;
+                    timer.Tick += (sender, e) => DocumentLibraryTests.AnswerOpenDialog(path, ref ticks, true);
+                    timer.Start();
+                    presenter.StartNewProfileFromXmlSchema();
+                }
+
+                // FILE > Save: the library's save dialog, the Profiles folder, a name, OK.
+                DialogSteps.Run<OpenSaveLibraryItem>(() => Save(owner), save =>
+                {
+                    TreeView folders = DialogWatcher.Descendants(save).OfType<TreeView>().First();
+                    folders.SelectedNode = folders.Nodes.Cast<TreeNode>().Single(p => p.Text == "Profiles");
+                    DialogWatcher.Descendants(save).OfType<CxValidationTextBox>().Single().Text = "Orders";
+                    save.AcceptButton.PerformClick();
+                    return true;
+                });
+                LibraryDocument saved = Almevan.ServerAdapter.DocumentLibraryUtil.ReuseOrGetLibrary().GetFolder("Profiles", true).LibraryDocuments.Single(p => p.Name == "Orders.cxpx");
+                string file = Path.Combine(Almevan.ServerAdapter.Adapter.Instance.LocalLibraryDirectoryPath, "Profiles", "Orders.cxpx");
+                Assert.Equal("order", Almevan.Shared.Xml.Util.SpecificationDefinitionUtil.LoadSpecificationDefinitionPackage(file).Schemas.Single().SpecificationSchema.RootElements.Single().Name);
+
+                // Opened again from the library (as the hub opens it), saved again in place: no dialog, the file written anew.
+                Almevan.Shared.Xml.UI.NavigationManager.Instance.ShowProfileEditor(owner, true).OpenExistingProfile(Almevan.ServerAdapter.DocumentLibraryUtilProvider.GetOpenSaveEntry(saved));
+                File.Delete(file);
+                reopened = true;
+                Save(owner);
+                Assert.True(File.Exists(file));
+                Assert.True(dialogs.Closed.Count == 0, string.Join(" | ", dialogs.Closed));
+                foreach (Form editor in owner.OwnedForms)
+                {
+                    editor.Dispose();
+                }
+            }
+            Directory.Delete(root, true);
+        }
+
+        /// <summary>
+        /// FILE > Save in the last XML profile editor opened.
+        /// </summary>
+        private static void Save(Form owner)
+        {
+            var menu = DialogWatcher.Descendants(owner.OwnedForms.Last()).OfType<MenuStrip>().First();
+            DialogWatcher.MenuItems(menu.Items).Single(p => p.Name == "mnuMenuFileSave").PerformClick();
         }
 
         private class XsdPickingView : FakeBaseView

@@ -1,8 +1,10 @@
 using System;
 using System.ComponentModel;
+using System.IO;
 using System.Resources;
 using System.Collections.Generic;
 using System.Linq;
+using Almevan.ServerAdapter;
 using Almevan.Shared;
 using Almevan.Shared.UI.Presentation;
 using Almevan.Shared.Util;
@@ -22,6 +24,7 @@ namespace Almevan.Shared.Xml.UI.Presentation
         private ResourceManager _resourceManager;
         private SpecificationDefinitionDetailControlPresenter _detailPresenter;
         private bool _isReadOnly;
+        private OpenSaveEntry _openEntry;
 
         #endregion
 
@@ -51,6 +54,14 @@ namespace Almevan.Shared.Xml.UI.Presentation
                     _resourceManager = resourceManager;
                     _view.Element_SelectionChanged += View_Element_SelectionChanged;
                     _view.ParentForm_Closing += View_ParentForm_Closing;
+                    _view.RecentFiles_Needed += View_RecentFiles_Needed;
+                    _view.RecentFile_Clicked += View_RecentFile_Clicked;
+                    _view.CreateNew_Clicked += View_CreateNew_Clicked;
+                    _view.CreateFromXsd_Clicked += View_CreateFromXsd_Clicked;
+                    _view.Open_Clicked += View_Open_Clicked;
+                    _view.Save_Clicked += View_Save_Clicked;
+                    _view.SaveAs_Clicked += View_SaveAs_Clicked;
+                    _view.Actions_Needed += View_Actions_Needed;
                 }
             }
             catch (Exception ex)
@@ -68,6 +79,14 @@ namespace Almevan.Shared.Xml.UI.Presentation
             {
                 _view.Element_SelectionChanged -= View_Element_SelectionChanged;
                 _view.ParentForm_Closing -= View_ParentForm_Closing;
+                _view.RecentFiles_Needed -= View_RecentFiles_Needed;
+                _view.RecentFile_Clicked -= View_RecentFile_Clicked;
+                _view.CreateNew_Clicked -= View_CreateNew_Clicked;
+                _view.CreateFromXsd_Clicked -= View_CreateFromXsd_Clicked;
+                _view.Open_Clicked -= View_Open_Clicked;
+                _view.Save_Clicked -= View_Save_Clicked;
+                _view.SaveAs_Clicked -= View_SaveAs_Clicked;
+                _view.Actions_Needed -= View_Actions_Needed;
             }
 
             _view = null;
@@ -89,6 +108,7 @@ namespace Almevan.Shared.Xml.UI.Presentation
         {
             try
             {
+                _openEntry = null;
                 DisplayData(new SpecificationDefinitionXml(), false);
             }
             catch (Exception ex)
@@ -107,6 +127,7 @@ namespace Almevan.Shared.Xml.UI.Presentation
                 SpecificationDefinitionXml specificationDefinition = ImportSpecificationFromXsd(_view);
                 if (specificationDefinition != null)
                 {
+                    _openEntry = null;
                     DisplayData(specificationDefinition, false);
                 }
             }
@@ -148,6 +169,8 @@ namespace Almevan.Shared.Xml.UI.Presentation
                 if (specificationDefinition != null)
                 {
                     bool isReadOnly = openEntry.UseLibrary && openEntry.LibraryFile.LibraryDocument != null && openEntry.LibraryFile.LibraryDocument.IsReadOnly;
+                    _openEntry = openEntry;
+                    RecentlyOpenedFiles.AddRecentFile(DocumentPackageType.ConformanceProfileXml, openEntry, Adapter.Instance.CurrentLibraryPath);
                     DisplayData(specificationDefinition, isReadOnly);
                 }
             }
@@ -187,6 +210,135 @@ namespace Almevan.Shared.Xml.UI.Presentation
             if (e == null || !e.Cancel)
             {
                 Closed?.Invoke(this, EventArgs.Empty);
+            }
+        }
+
+        private void View_RecentFiles_Needed(object sender, RecentFilesNeededEventArgs e)
+        {
+            try
+            {
+                e.RecentFiles.AddRange(ApplicationContext.Instance.RecentFiles.GetFiles(DocumentPackageType.ConformanceProfileXml, Adapter.Instance.CurrentLibraryPath));
+            }
+            catch (Exception ex)
+            {
+                ManageException(ErrorType.ErrorTechnical, ex);
+            }
+        }
+
+        private void View_RecentFile_Clicked(object sender, ObjectEventArgs e)
+        {
+            string filename = e.Object as string;
+            if (!string.IsNullOrEmpty(filename))
+            {
+                OpenExistingProfile(DocumentLibraryUtil.GetOpenSaveEntryFromFileName(filename));
+            }
+        }
+
+        private void View_CreateNew_Clicked(object sender, EventArgs e)
+        {
+            StartNewProfile();
+        }
+
+        private void View_CreateFromXsd_Clicked(object sender, EventArgs e)
+        {
+            StartNewProfileFromXmlSchema();
+        }
+
+        private void View_Open_Clicked(object sender, EventArgs e)
+        {
+            OpenExistingProfile(null);
+        }
+
+        private void View_Save_Clicked(object sender, EventArgs e)
+        {
+            try
+            {
+                if (_openEntry != null)
+                {
+                    Save(_openEntry);
+                }
+                else
+                {
+                    SaveAs();
+                }
+            }
+            catch (Exception ex)
+            {
+                ManageException(ErrorType.ErrorTechnical, ex);
+            }
+        }
+
+        private void View_SaveAs_Clicked(object sender, EventArgs e)
+        {
+            try
+            {
+                SaveAs();
+            }
+            catch (Exception ex)
+            {
+                ManageException(ErrorType.ErrorTechnical, ex);
+            }
+        }
+
+        /// <summary>
+        /// The editor's actions: a root schema added from an XSD file, the profile's Schematron rules.
+        /// </summary>
+        private void View_Actions_Needed(object sender, ActionsNeededEventArgs e)
+        {
+            if (_view.SpecificationDefinitionModel != null)
+            {
+                e.Actions.Add(new MenuEntry { DisplayName = ResourceUtil.GetResource(_resourceManager, "lblProfileEditorControl_MenuEntry_AddRootSchema"), Enabled = !_isReadOnly, EventHandler = AddRootSchema });
+                e.Actions.Add(new MenuEntry { DisplayName = ResourceUtil.GetResource(_resourceManager, "lblProfileEditorControl_MenuEntry_ViewSchematrons"), EventHandler = ViewSchematrons });
+            }
+        }
+
+        private void AddRootSchema(MenuEntryEventArgs e)
+        {
+            SpecificationDefinitionXml imported = ImportSpecificationFromXsd(_view);
+            if (imported != null)
+            {
+                SpecificationDefinitionXml specificationDefinition = _view.SpecificationDefinitionModel.SpecificationDefinition;
+                specificationDefinition.Schemas.AddRange(imported.Schemas);
+                DisplayData(specificationDefinition, _isReadOnly);
+            }
+        }
+
+        private void ViewSchematrons(MenuEntryEventArgs e)
+        {
+            _view.ShowSchematronEditor().DisplayData(new SchematronLibraryModel(_view.SpecificationDefinitionModel.SpecificationDefinition.SchematronLibrary));
+        }
+
+        /// <summary>
+        /// Asks where to save the profile (library or file), then saves it there.
+        /// </summary>
+        private void SaveAs()
+        {
+            SaveDialogResult result = _view.ShowSaveDialog(ResourceUtil.GetResource(_resourceManager, "ttlProfileEditorControl_SaveAs"), DocumentPackageType.ConformanceProfileXml);
+            if (result != null && result.SaveEntry != null)
+            {
+                _openEntry = result.SaveEntry;
+                Save(_openEntry);
+                RecentlyOpenedFiles.AddRecentFile(DocumentPackageType.ConformanceProfileXml, _openEntry, Adapter.Instance.CurrentLibraryPath);
+            }
+        }
+
+        /// <summary>
+        /// Writes the profile package to the entry's file, then into the library when the entry is a library document.
+        /// </summary>
+        private void Save(OpenSaveEntry saveEntry)
+        {
+            if (_isReadOnly || _view.SpecificationDefinitionModel == null)
+            {
+                return;
+            }
+            Directory.CreateDirectory(Path.GetDirectoryName(saveEntry.LocalFullName));
+            using (Stream stream = File.Create(saveEntry.LocalFullName))
+            {
+                XmlSpecificationDefinitionUtil.SaveSpecificationDefinitionPackage(_view.SpecificationDefinitionModel.SpecificationDefinition, stream);
+            }
+            if (saveEntry.UseLibrary)
+            {
+                DocumentLibraryUtil.Instance.ImportOrReplaceDocument(saveEntry);
             }
         }
 
