@@ -407,6 +407,132 @@ namespace Almevan.Tests
             }
         }
 
+        [Fact]
+        public void Hub_ProfileOpened_IsLaidOutAndImportsATableOfAnotherLibraryProfile()
+        {
+            _library.AddProfile("lab.cxp", p => p.TableLibrary.CreateTableIfMissing("0001").Table.Entries.Add(new Almevan.Shared.Table.TableEntry("F", "Female", null)));
+            var form = new Form { Size = new System.Drawing.Size(1024, 768) };
+            using (var dialogs = new DialogWatcher(open => !(open is Almevan.Shared.UI.MessageBox)))
+            {
+                try
+                {
+                    // Opened from the library: the editor fills the hub's panel, its tree runs down its height.
+                    ProfileEditorControl editor = OpenFromHub(form, "adt.cxp");
+                    TreeView tree = DialogWatcher.Descendants(editor).OfType<TreeView>().First();
+                    Assert.True(editor.Width > 600 && tree.Height > 500, editor.Bounds + " " + tree.Bounds);
+
+                    // Export Specification XML Schema.. offered; Import > Import Table..: the other profile picked in the library, its table chosen, Apply.
+                    tree.SelectedNode = tree.Nodes[0];
+                    tree.ContextMenuStrip.Show(tree, new System.Drawing.Point(10, 10));
+                    Assert.True(DialogWatcher.MenuItems(tree.ContextMenuStrip.Items).Single(p => p.Text == "Export Specification XML Schema..").Enabled);
+                    tree.ContextMenuStrip.Close();
+                    DialogSteps.Run<OpenSaveLibraryItem>(() => ContextMenu(tree, "Import", "Import Table.."), picker =>
+                    {
+                        TreeView documents = DialogWatcher.Descendants(picker).OfType<TreeView>().First();
+                        documents.SelectedNode = Nodes(documents.Nodes).Single(p => p.Text == "lab.cxp");
+                        Button(picker, "btnOk");
+                        return true;
+                    });
+                    Control filter = Application.OpenForms.OfType<GenericDialog>().SelectMany(p => DialogWatcher.Descendants(p)).OfType<Almevan.Conformance.Shared.SpecificationFilterSelector>().Single();
+                    DialogWatcher.Descendants(filter).OfType<CheckBox>().Single(p => p.Text == "Select all elements" && p.Visible).Checked = true;
+                    Button(filter, "btnApply");
+                    Assert.True(dialogs.Closed.Count == 0, string.Join(" | ", dialogs.Closed));
+                    Assert.Equal(new[] { "F" }, editor.SpecificationDefinitionTree.SpecificationDefinition.TableLibrary.GetTableById("0001").Entries.Select(p => p.Value).ToArray());
+                }
+                finally
+                {
+                    form.Dispose();
+                }
+            }
+        }
+
+        [Fact]
+        public void ProfileEditor_ManageSegmentsQuitAndAskedAgain_OpensTheLibraryEditorAgain()
+        {
+            var form = new Form { Size = new System.Drawing.Size(1024, 768) };
+            using (var dialogs = new DialogWatcher(open => !(open is Almevan.Shared.UI.MessageBox)))
+            {
+                try
+                {
+                    TreeView tree = DialogWatcher.Descendants(OpenFromHub(form, "adt.cxp")).OfType<TreeView>().First();
+                    tree.SelectedNode = tree.Nodes[0];
+                    ContextMenu(tree, "Manage Segments..");
+                    Form first = Application.OpenForms.OfType<GenericDialog>().Single(p => p.Visible);
+                    // Its commands all in sight: none left to the overflow, which Mono draws over the others.
+                    Assert.All(DialogWatcher.Descendants(first).OfType<ToolStrip>().First().Items.Cast<ToolStripItem>(), p => Assert.Equal(ToolStripItemPlacement.Main, p.Placement));
+                    Command(first, "Quit");
+                    Assert.False(first.Visible);
+
+                    ContextMenu(tree, "Manage Segments..");
+                    Form second = Application.OpenForms.OfType<GenericDialog>().Single(p => p.Visible);
+                    Assert.NotSame(first, second);
+                    Assert.True(dialogs.Closed.Count == 0, string.Join(" | ", dialogs.Closed));
+                    second.Close();
+                }
+                finally
+                {
+                    form.Dispose();
+                }
+            }
+        }
+
+        [Fact]
+        public void ProfileEditor_SaveDialogWithTheNameEmptied_SavesNothing()
+        {
+            var form = new Form { Size = new System.Drawing.Size(1024, 768) };
+            using (new DialogWatcher(open => !(open is Almevan.Shared.UI.MessageBox)))
+            {
+                try
+                {
+                    var presenter = new ProfileEditorControlPresenter();
+                    var editor = new ProfileEditorControl(presenter) { Dock = DockStyle.Fill };
+                    form.Controls.Add(editor);
+                    form.Show();
+                    Command(editor, "New");
+
+                    // Save: the Profiles folder, the name emptied, OK: the dialog stays; Cancel.
+                    int steps = DialogSteps.Run<OpenSaveLibraryItem>(() => Command(editor, "Save"), save =>
+                    {
+                        TreeView folders = DialogWatcher.Descendants(save).OfType<TreeView>().First();
+                        folders.SelectedNode = folders.Nodes.Cast<TreeNode>().Single(p => p.Text == "Profiles");
+                        DialogWatcher.Descendants(save).OfType<CxValidationTextBox>().Single().Text = string.Empty;
+                        Button(save, "btnOk");
+                        return true;
+                    }, save =>
+                    {
+                        Button(save, "btnCancel");
+                        return true;
+                    });
+                    Assert.Equal(2, steps);
+                    Assert.Equal(new[] { "adt.cxp" }, DocumentLibraryUtil.ReuseOrGetLibrary().GetFolder("Profiles", true).LibraryDocuments.Select(p => p.Name).ToArray());
+                }
+                finally
+                {
+                    form.Dispose();
+                }
+            }
+        }
+
+        /// <summary>
+        /// Opens the profile of that name from the library hub, made as Conformance's NavigationManager makes it, in the form.
+        /// </summary>
+        private static ProfileEditorControl OpenFromHub(Form form, string name)
+        {
+            Almevan.ServerAdapter.DocumentLibraryUtilProvider.AddProvider(DocumentPackageType.HL7, typeof(DocumentLibraryHL7Util));
+            Almevan.Shared.UI.Presentation.LibraryEntryTreeTagProvider.AddProvider(DocumentPackageType.HL7, typeof(SpecificationTreeTag));
+            Almevan.Shared.UI.Presentation.Util.DocumentSelectionTreeModelUtilProvider.AddProvider(DocumentPackageType.HL7, typeof(Almevan.Shared.HL7.UI.Presentation.Util.DocumentSelectionTreeModelHL7Util));
+            var hubPresenter = new DocumentLibraryControlPresenter { ReverseEngineeringEnabled = true, ExportSpecificationXmlSchemaEnabled = true, ImportElementEnabled = true, CustomTemplateEnabled = true };
+            var hub = new DocumentLibraryControl(hubPresenter) { Dock = DockStyle.Fill };
+            form.Controls.Add(hub);
+            form.Show();
+            hubPresenter.OpenLocalLibrary(Almevan.ServerAdapter.Adapter.Instance.LocalLibraryPath);
+            TreeView libraryTree = DialogWatcher.Descendants(hub).OfType<TreeView>().First();
+            libraryTree.SelectedNode = Nodes(libraryTree.Nodes).Single(p => p.Text == name);
+            typeof(TreeView).GetMethod("OnNodeMouseDoubleClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(libraryTree, new object[] { new TreeNodeMouseClickEventArgs(libraryTree.SelectedNode, MouseButtons.Left, 2, 0, 0) });
+            Application.DoEvents();
+            return DialogWatcher.Descendants(hub).OfType<ProfileEditorControl>().Single();
+        }
+
         /// <summary>
         /// Picks the element whose text starts so in the library element selector, OK.
         /// </summary>

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.Drawing;
 using System.IO;
 using System.Linq;
@@ -152,6 +153,7 @@ namespace Almevan.Tests
 
                 // The search field: a name typed, Enter; Escape closes the results.
                 var search = Descendants(control).OfType<ToolStrip>().SelectMany(p => p.Items.OfType<ToolStripTextBox>()).Single();
+                Assert.True(search.Width >= 100, "search field " + search.Bounds);
                 search.Text = "admission";
                 KeyDown(search.TextBox, Keys.Enter);
                 SearchResultsControl results = Descendants(control).OfType<SearchResultsControl>().Single();
@@ -159,22 +161,39 @@ namespace Almevan.Tests
                 KeyDown(search.TextBox, Keys.Escape);
                 Assert.Empty(Descendants(control).OfType<SearchResultsControl>());
 
+                // A name typed in the field, Ctrl+F in the tree: what the field shows is searched.
+                search.Text = "admission";
+                tree.SelectedNode = Find(tree.Nodes, "Interfaces");
+                KeyDown(tree, Keys.Control | Keys.F);
+                Assert.Single(Descendants(control).OfType<SearchResultsControl>().Single().SearchResultsModel.SearchResultEntries.OfType<SearchDocumentResultEntry>());
+                KeyDown(search.TextBox, Keys.Escape);
+
                 // The profile dragged (the node and its library, as the tree's drag carries them) onto the Archive folder:
-                // moved there on the disk and in the library file.
-                TreeNode profile = Find(tree.Nodes, "Admission.cxp");
-                var dragged = new DataObject();
-                dragged.SetData(profile);
-                dragged.SetData(control.DocumentSelectionTree.Library);
-                System.Drawing.Point archive = tree.PointToScreen(Find(tree.Nodes, "Archive").Bounds.Location + new System.Drawing.Size(5, 5));
-                var drag = new DragEventArgs(dragged, 0, archive.X, archive.Y, DragDropEffects.Move, DragDropEffects.None);
-                typeof(Control).GetMethod("OnDragOver", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(tree, new object[] { drag });
-                Assert.Equal(DragDropEffects.Move, drag.Effect);
-                typeof(Control).GetMethod("OnDragDrop", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(tree, new object[] { drag });
+                // moved there on the disk and in the library file; dragged back with Ctrl held (Mono's drag carries no key
+                // state): copied.
+                Assert.Equal(DragDropEffects.Move, Drag(control, "Admission.cxp", "Archive"));
                 Assert.True(File.Exists(Path.Combine(libraryFolder, "Archive", "Admission.cxp")));
                 Assert.Equal(new[] { "Admission.cxp" }, LoadLibrary(libraryPath).GetFolder("Archive", true).LibraryDocuments.Select(p => p.Name).ToArray());
+                System.Drawing.Point pointer = tree.PointToScreen(new System.Drawing.Point(5, 5));
+                Process.Start("xdotool", "mousemove " + pointer.X + " " + pointer.Y + " keydown ctrl").WaitForExit();
+                try
+                {
+                    for (int i = 0; i < 50 && Control.ModifierKeys != Keys.Control; i++)
+                    {
+                        Application.DoEvents();
+                        System.Threading.Thread.Sleep(20);
+                    }
+                    Assert.Equal(DragDropEffects.Copy, Drag(control, "Admission.cxp", "Interfaces"));
+                }
+                finally
+                {
+                    Process.Start("xdotool", "keyup ctrl").WaitForExit();
+                    Application.DoEvents();
+                }
+                Assert.True(File.Exists(Path.Combine(libraryFolder, "Interfaces", "Admission.cxp")) && File.Exists(Path.Combine(libraryFolder, "Archive", "Admission.cxp")));
 
                 // F2 on the profile renames it in the tree's editor; Delete, confirmed, deletes it.
-                tree.SelectedNode = Find(tree.Nodes, "Admission.cxp");
+                tree.SelectedNode = Find(Find(tree.Nodes, "Archive").Nodes, "Admission.cxp");
                 KeyDown(tree, Keys.F2);
                 TextBox editor = Descendants(tree).OfType<TextBox>().First();
                 editor.Text = "Discharge.cxp";
@@ -202,7 +221,7 @@ namespace Almevan.Tests
                 }
                 Assert.NotNull(Find(tree.Nodes, "outside.hl7"));
                 presenter.OpenLocalLibrary(libraryPath);
-                Assert.Equal(logPath, LoadLibrary(libraryPath).GetFolder("Interfaces", true).LibraryDocuments.Single().ShortcutPath);
+                Assert.Equal(logPath, LoadLibrary(libraryPath).GetFolder("Interfaces", true).LibraryDocuments.Single(p => p.ShortcutPath != null).ShortcutPath);
                 Assert.NotNull(Find(tree.Nodes, "outside.hl7"));
             }
             finally
@@ -299,6 +318,22 @@ namespace Almevan.Tests
             {
                 return LibraryUtil.LoadLibraryXml(stream);
             }
+        }
+
+        /// <summary>
+        /// Drags the node onto the folder's (the node and its library, as the tree's drag carries them); gives the drop's effect.
+        /// </summary>
+        private static DragDropEffects Drag(DocumentLibraryControl control, string node, string folder)
+        {
+            TreeView tree = Descendants(control).OfType<TreeView>().First();
+            var dragged = new DataObject();
+            dragged.SetData(Find(tree.Nodes, node));
+            dragged.SetData(control.DocumentSelectionTree.Library);
+            System.Drawing.Point target = tree.PointToScreen(Find(tree.Nodes, folder).Bounds.Location + new System.Drawing.Size(5, 5));
+            var drag = new DragEventArgs(dragged, 0, target.X, target.Y, DragDropEffects.Move | DragDropEffects.Copy, DragDropEffects.None);
+            typeof(Control).GetMethod("OnDragOver", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(tree, new object[] { drag });
+            typeof(Control).GetMethod("OnDragDrop", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(tree, new object[] { drag });
+            return drag.Effect;
         }
 
         /// <summary>

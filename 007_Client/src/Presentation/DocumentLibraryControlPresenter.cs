@@ -438,7 +438,7 @@ namespace Almevan.Conformance.Shared.Presentation
                 TreeNode selectedNode = _view.SelectedNode;
                 TreeNode draggedNode = e.Data.GetData(typeof(TreeNode)) as TreeNode;
 
-                if (draggedNode != null && (e.KeyState & 8) == 8)
+                if (draggedNode != null && ((e.KeyState & 8) == 8 || (Control.ModifierKeys & Keys.Control) == Keys.Control))
                 {
                     // Dropped with Ctrl held: a copy
                     Copy(draggedNode, selectedNode);

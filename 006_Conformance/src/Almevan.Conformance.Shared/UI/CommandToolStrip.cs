@@ -15,6 +15,16 @@ namespace Almevan.Conformance.Shared
 
         #endregion
 
+        #region Constructors
+
+        public CommandToolStrip()
+        {
+            // All the commands in sight, on as many rows as they need: Mono draws the ones that overflow over the others.
+            LayoutStyle = ToolStripLayoutStyle.Flow;
+        }
+
+        #endregion
+
         #region Methods
 
         /// <summary>

@@ -23,8 +23,8 @@ namespace Almevan.Conformance.Shared
         private readonly DocumentLibraryControlPresenter _presenter;
         private readonly CommandToolStrip _toolStrip = new CommandToolStrip();
         private readonly TreeView _treeView = new TreeView();
-        private readonly FlowLayoutPanel _detailPanel = new FlowLayoutPanel();
-        private readonly ToolStripTextBox _searchBox = new ToolStripTextBox { Name = "txtSearch", Width = 200 };
+        private readonly Panel _detailPanel = new Panel();
+        private readonly ToolStripTextBox _searchBox = new ToolStripTextBox { Name = "txtSearch", AutoSize = false, Width = 200 };
         private bool _noLibraryVisible;
         private string _searchText;
         private string _searchNullText;
@@ -78,7 +78,7 @@ namespace Almevan.Conformance.Shared
 
         public string SearchText
         {
-            get { return _searchText; }
+            get { return _searchBox.Text; }
             set { _searchBox.Text = _searchText = value; }
         }
 
@@ -280,9 +280,14 @@ namespace Almevan.Conformance.Shared
             return NavigationManager.Instance.ShowSpecificationFilterSelector(TopForm);
         }
 
+        /// <summary>
+        /// Shows the control in the panel, filling it, over what the panel showed before.
+        /// </summary>
         private void AddDetail(Control control)
         {
+            control.Dock = DockStyle.Fill;
             _detailPanel.Controls.Add(control);
+            control.BringToFront();
         }
 
         /// <summary>
@@ -340,7 +345,7 @@ namespace Almevan.Conformance.Shared
 
         /// <summary>
         /// Selects the node under the drag (the drop's target) and asks the presenter (the hovered node as sender) whether
-        /// it takes the drop: a copy with Ctrl held, else a move.
+        /// it takes the drop: a copy with Ctrl held (under Mono's X11 drag and drop only the modifier keys carry it), else a move.
         /// </summary>
         private void TreeView_DragOver(object sender, DragEventArgs e)
         {
@@ -354,7 +359,7 @@ namespace Almevan.Conformance.Shared
             {
                 Drag_Over(node, args);
             }
-            e.Effect = args.Cancelled ? DragDropEffects.None : (e.KeyState & 8) == 8 ? DragDropEffects.Copy : DragDropEffects.Move;
+            e.Effect = args.Cancelled ? DragDropEffects.None : (e.KeyState & 8) == 8 || (ModifierKeys & Keys.Control) == Keys.Control ? DragDropEffects.Copy : DragDropEffects.Move;
         }
 
         /// <summary>

@@ -348,6 +348,7 @@ namespace Almevan.Conformance.Shared
             _toolStrip.AddButton("Ok_Clicked", () => { if (Ok_Clicked != null) Ok_Clicked(this, EventArgs.Empty); });
             _toolStrip.AddButton("Cancel_Clicked", () => { if (Cancel_Clicked != null) Cancel_Clicked(this, EventArgs.Empty); });
             _toolStrip.AddButton("Quit_Clicked", () => { if (Quit_Clicked != null) Quit_Clicked(this, EventArgs.Empty); });
+            ParentForm_Closed += (sender, e) => { if (Form_Closed != null) Form_Closed(this, EventArgs.Empty); };
             InitializeLayout(_secondTreeView);
         }
 

@@ -100,6 +100,8 @@ namespace Almevan.Conformance.Shared.Presentation
             ProfileEditorControlPresenter presenter = _view.ShowProfileEditor(string.Empty);
             presenter.IsReadOnly = IsReadOnly;
             presenter.CustomTemplateEnabled = CustomTemplateEnabled;
+            presenter.ImportElementEnabled = ImportElementEnabled;
+            presenter.ExportSpecificationXmlSchemaEnabled = ExportSpecificationXmlSchemaEnabled;
             presenter.UpdateLibraryDocumentStatus_Required += ProfileEditorPresenter_UpdateLibraryDocumentStatus_Required;
             presenter.UpdateSpecification_Required += ProfileEditorPresenter_UpdateSpecification_Required;
             presenter.Closed += ProfileEditorPresenter_Closed;
