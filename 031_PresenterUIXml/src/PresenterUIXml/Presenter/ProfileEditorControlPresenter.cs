@@ -331,7 +331,6 @@ namespace Almevan.Shared.Xml.UI.Presentation
             {
                 return;
             }
-            Directory.CreateDirectory(Path.GetDirectoryName(saveEntry.LocalFullName));
             using (Stream stream = File.Create(saveEntry.LocalFullName))
             {
                 XmlSpecificationDefinitionUtil.SaveSpecificationDefinitionPackage(_view.SpecificationDefinitionModel.SpecificationDefinition, stream);

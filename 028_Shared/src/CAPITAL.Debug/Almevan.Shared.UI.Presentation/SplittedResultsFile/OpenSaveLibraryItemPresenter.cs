@@ -208,6 +208,8 @@ namespace Almevan.Shared.UI.Presentation
                 }
             }
 
+            // The document is written to the library's temporary folder first (made on a first save), then imported.
+            Directory.CreateDirectory(LibraryUtil.TempPath);
             _data.SelectedFiles.Add(new OpenSaveEntry(new FileInfo(Path.Combine(LibraryUtil.TempPath, fileName)), new LibraryFileInfo(folder, fileName)));
             return true;
         }
