@@ -48,6 +48,10 @@ namespace Almevan.Tests
             ApplicationContext.Instance.CommonSettings.NetworkConnections.Add(connection);
             bool useReferenceSpecification = Context.Instance.UseReferenceSpecification;
             Context.Instance.UseReferenceSpecification = false;
+            // The library's profiles as Workgroup's Program registers them: a profile node is tagged SpecificationTreeTag.
+            Almevan.ServerAdapter.DocumentLibraryUtilProvider.AddProvider(DocumentPackageType.HL7, typeof(Almevan.ServerAdapter.HL7.DocumentLibraryHL7Util));
+            Almevan.Shared.UI.Presentation.LibraryEntryTreeTagProvider.AddProvider(DocumentPackageType.HL7, typeof(SpecificationTreeTag));
+            Almevan.Shared.UI.Presentation.Util.DocumentSelectionTreeModelUtilProvider.AddProvider(DocumentPackageType.HL7, typeof(Almevan.Shared.HL7.UI.Presentation.Util.DocumentSelectionTreeModelHL7Util));
             var forms = new List<Form>();
             try
             {
@@ -55,6 +59,7 @@ namespace Almevan.Tests
                 {
                     MessageEditorControlPresenter presenter = NavigationManager.Instance.ShowMessageEditor(null);
                     forms.Add(Application.OpenForms.Cast<Form>().Single(f => DialogWatcher.Descendants(f).OfType<MessageEditorControl>().Any()));
+                    Assert.Equal("HL7 Message Editor", forms[0].Text);
                     RichTextBox text = DialogWatcher.Descendants(forms[0]).OfType<LogMessageListControl>().Single().Controls.OfType<RichTextBox>().Single();
 
                     // Open the file; the user changes the patient's name in the text.
@@ -150,6 +155,10 @@ namespace Almevan.Tests
                     tree.Nodes[0].Expand();
                     RadTreeNode msh = tree.Nodes[0].Nodes.Cast<RadTreeNode>().First(n => ((CxTreeNode)n).BaseNode is EditorSegmentTreeNode);
                     msh.Expand();
+                    // The tree shows the nodes' formatted text without its markup.
+                    List<string> shown = Flatten(DialogWatcher.Descendants(tree).OfType<TreeView>().Single().Nodes).Select(n => n.Text).ToList();
+                    Assert.Contains(shown, t => t.StartsWith("MSH.3 - Sending Application - "));
+                    Assert.DoesNotContain(shown, t => t.Contains("<b>"));
                     RadTreeNode sendingApplication = msh.Nodes.Cast<RadTreeNode>().Single(n => ((BaseEditorNode)((CxTreeNode)n).BaseNode).LongName == "Sending Application");
                     TreeMenu(tree, sendingApplication).Single(i => i.Text == "Edit Field").PerformClick();
                     HL7ContentEditor editor = Application.OpenForms.OfType<HL7ContentEditor>().Single();
@@ -213,6 +222,107 @@ namespace Almevan.Tests
             }
         }
 
+        [Fact]
+        public void DataFilterAddedInTheGrid_EqualsByDefault_KeepsTheMessagesEqualToTheValueThenTheOthers()
+        {
+            string file = Path.Combine(Path.GetTempPath(), "editor_" + Guid.NewGuid().ToString("N") + ".hl7");
+            File.WriteAllText(file, string.Concat(new[] { "Doe^John", "Roe^Jane", "Doe^Jim" }.Select((name, i) => "MSH|^~\\&|APP|FAC|RCV|RFAC|20240101120000||ADT^A01|MSG000" + i + "|P|2.5\rPID|1||12" + i + "||" + name + "\r\n")));
+            var forms = new List<Form>();
+            try
+            {
+                using (var library = new ProfileLibrary())
+                using (var dialogs = new DialogWatcher(form => forms.Contains(form)))
+                {
+                    Context.Instance.UseReferenceSpecification = true;
+                    Context.Instance.ReferenceSpecificationId = library.Document.Id;
+                    MessageEditorControlPresenter presenter = NavigationManager.Instance.ShowMessageEditor(null);
+                    forms.Add(Application.OpenForms.Cast<Form>().Single(f => DialogWatcher.Descendants(f).OfType<MessageEditorControl>().Any()));
+                    RichTextBox text = DialogWatcher.Descendants(forms[0]).OfType<LogMessageListControl>().Single().Controls.OfType<RichTextBox>().Single();
+                    presenter.OpenFile(Almevan.ServerAdapter.DocumentLibraryUtil.GetOpenSaveEntryFromFileName(file));
+                    PumpUntil(() => text.Text.Contains("Roe^Jane"));
+
+                    // The operator column offers the operations the filter handles, each by its text.
+                    var grid = DialogWatcher.Descendants(forms[0]).OfType<Almevan.Shared.UI.CxGridView>().Single(g => g.Name == "grdDataFilters");
+                    var operations = ((IEnumerable<KeyValuePair<string, FilterOperationType>>)((GridViewComboBoxColumn)grid.Columns["OperationType"]).DataSource).ToList();
+                    Assert.Equal(HL7MessageFilter.OperationTypes, operations.Select(o => o.Value).ToArray());
+                    Assert.Equal("Equals", operations[0].Key);
+                    Assert.DoesNotContain(operations, o => o.Key.StartsWith("Missing resource"));
+
+                    // The Filter tab's Add..., PID-5.1 and the value typed: the operation stays the first, Equals.
+                    typeof(Almevan.Shared.UI.CxGridView).GetMethod("OnAddClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(grid, new object[] { grid, EventArgs.Empty });
+                    grid.Rows[0].Cells["Segment"].Value = "PID";
+                    grid.Rows[0].Cells["Field"].Value = "5";
+                    grid.Rows[0].Cells["Component"].Value = "1";
+                    grid.Rows[0].Cells["Criteria"].Value = "Roe";
+                    PumpUntil(() => !text.Text.Contains("Doe"));
+                    Assert.Equal(new[] { "MSG0001" }, Message.CreateMessagesFromString(text.Text).Select(m => HL7MessageWriter.WriteHL7Message(m).Split('|')[9]));
+
+                    // Is Not: the others.
+                    grid.Rows[0].Cells["IsType"].Value = FilterIsType.IsNot;
+                    PumpUntil(() => !text.Text.Contains("Roe"));
+                    Assert.Equal(new[] { "MSG0000", "MSG0002" }, Message.CreateMessagesFromString(text.Text).Select(m => HL7MessageWriter.WriteHL7Message(m).Split('|')[9]));
+                    Assert.Empty(dialogs.Closed);
+                }
+            }
+            finally
+            {
+                forms.ForEach(f => f.Dispose());
+                File.Delete(file);
+            }
+        }
+
+        [Fact]
+        public void DeIdentifyMessagesWithARulesFile_SaysHowManyWereDeIdentified_AndListsThem()
+        {
+            string file = Path.Combine(Path.GetTempPath(), "editor_" + Guid.NewGuid().ToString("N") + ".hl7");
+            File.WriteAllText(file, string.Concat(new[] { "Doe^John", "Roe^Jane" }.Select((name, i) => "MSH|^~\\&|APP|FAC|RCV|RFAC|20240101120000||ADT^A01|MSG000" + i + "|P|2.5\rPID|1||12" + i + "||" + name + "\r\n")));
+            string rules = Path.ChangeExtension(file, ".cxd");
+            Almevan.Shared.Util.XmlUtil.Serialize(rules, Almevan.Shared.HL7.Entity.DeIdentification.DefaultSettings.DefaultDeIdentificationSettings_2_5_1.CreateDefaultSettings());
+            var forms = new List<Form>();
+            try
+            {
+                using (var library = new ProfileLibrary())
+                using (var dialogs = new DialogWatcher(form => forms.Contains(form) || DialogWatcher.Descendants(form).OfType<DeIdentificationProcessControl>().Any()))
+                {
+                    Context.Instance.UseReferenceSpecification = true;
+                    Context.Instance.ReferenceSpecificationId = library.Document.Id;
+                    MessageEditorControlPresenter presenter = NavigationManager.Instance.ShowMessageEditor(null);
+                    forms.Add(Application.OpenForms.Cast<Form>().Single(f => DialogWatcher.Descendants(f).OfType<MessageEditorControl>().Any()));
+                    RichTextBox text = DialogWatcher.Descendants(forms[0]).OfType<LogMessageListControl>().Single().Controls.OfType<RichTextBox>().Single();
+                    presenter.OpenFile(Almevan.ServerAdapter.DocumentLibraryUtil.GetOpenSaveEntryFromFileName(file));
+                    PumpUntil(() => text.Text.Contains("Roe^Jane"));
+
+                    // De-identify Messages: the rules file chosen in the dialog, OK; the information box says how many.
+                    using (var timer = new Timer { Interval = 200 })
+                    {
+                        timer.Tick += (sender, e) =>
+                        {
+                            DeIdentificationProcessControl process = Application.OpenForms.Cast<Form>().SelectMany(DialogWatcher.Descendants).OfType<DeIdentificationProcessControl>().FirstOrDefault(c => c.Visible);
+                            if (process != null && process.DeIdentificationProcess.DeIdentificationSettingsFile == null)
+                            {
+                                process.DeIdentificationProcess.DeIdentificationSettingsFile = new OpenSaveEntry(rules);
+                                DialogWatcher.Descendants(process).OfType<Button>().Single(b => b.Text == "OK").PerformClick();
+                            }
+                        };
+                        timer.Start();
+                        LinkLabel link = DialogWatcher.Descendants(forms[0]).OfType<LinkLabel>().Single(l => l.Name == "btnDeIdentifyMessages");
+                        typeof(LinkLabel).GetMethod("OnLinkClicked", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(link, new object[] { new LinkLabelLinkClickedEventArgs(link.Links[0]) });
+                        PumpUntil(() => dialogs.Closed.Count > 0 && !text.Text.Contains("Roe^Jane"));
+                    }
+
+                    Assert.StartsWith("De-Identification Finished: De-Identification of message 2 of 2 is sent to message list.", Assert.Single(dialogs.Closed));
+                    Assert.Equal(2, Message.CreateMessagesFromString(text.Text).Count);
+                    Assert.DoesNotContain("Doe^John", text.Text);
+                }
+            }
+            finally
+            {
+                forms.ForEach(f => f.Dispose());
+                File.Delete(file);
+                File.Delete(rules);
+            }
+        }
+
         /// <summary>
         /// Clicks a picture-box button (the profile browse button, the apply button).
         /// </summary>
@@ -248,7 +358,7 @@ namespace Almevan.Tests
         }
 
         /// <summary>
-        /// Selects the document of that name in the library dialog shown, and clicks OK.
+        /// Selects the document of that name in the library dialog shown, and clicks OK (Cancel when OK stays disabled).
         /// </summary>
         private static void AnswerLibraryDialog(string name)
         {
@@ -257,7 +367,8 @@ namespace Almevan.Tests
             {
                 TreeView library = DialogWatcher.Descendants(dialog).OfType<TreeView>().Single(t => t.Name == "trvLibrary");
                 library.SelectedNode = Flatten(library.Nodes).Single(n => n.Text == name);
-                DialogWatcher.Descendants(dialog).OfType<Button>().Single(b => b.Name == "btnOk").PerformClick();
+                Button ok = DialogWatcher.Descendants(dialog).OfType<Button>().Single(b => b.Name == "btnOk");
+                (ok.Enabled ? ok : DialogWatcher.Descendants(dialog).OfType<Button>().Single(b => b.Name == "btnCancel")).PerformClick();
             }
         }
 

@@ -9,6 +9,8 @@ using Almevan.Shared.HL7;
 using Almevan.Shared.HL7.UI;
 using Almevan.Shared.HL7.UI.Presentation;
 using Xunit;
+using CxGridView = Almevan.Shared.UI.CxGridView;
+using GridViewSelectionType = Almevan.Shared.UI.Presentation.GridViewSelectionType;
 
 namespace Almevan.Tests
 {
@@ -54,6 +56,17 @@ namespace Almevan.Tests
                     Assert.NotEmpty(control.HL7MessageValidation.ValidationErrors);
                     Assert.All(control.HL7MessageValidation.ValidationErrors, error => Assert.Equal("MSG0002", error.MessageControlId));
                     Assert.Contains(control.HL7MessageValidation.ValidationErrors, error => error.ValidationError.Type == ValidationErrorType.MinField);
+
+                    // The Summary tab lists the error on opening (no grouping chosen), then grouped by Trigger Events, then again without.
+                    CxGridView summary = DialogWatcher.Descendants(DialogWatcher.Descendants(form).OfType<MessageConformanceSummaryControl>().Single()).OfType<CxGridView>().Single();
+                    Assert.Equal("PID.3", Assert.Single(summary.Rows).Cells["Position"].Value);
+                    for (int i = 0; i < 2; i++)
+                    {
+                        typeof(CxGridView).GetMethod("ShowCtxActions", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(summary, new object[] { GridViewSelectionType.Row, null, summary.Rows[0].DataBoundItem });
+                        summary.ContextMenuStrip.Close();
+                        DialogWatcher.MenuItems(summary.ContextMenuStrip.Items).Single(item => item.Text == "Trigger Events").PerformClick();
+                        Assert.Equal("PID.3", summary.Rows.Single(row => row.DataBoundItem != null).Cells["Position"].Value);
+                    }
                 }
                 finally
                 {

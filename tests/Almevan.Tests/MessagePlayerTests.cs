@@ -61,6 +61,8 @@ namespace Almevan.Tests
                         Application.DoEvents();
                         Thread.Sleep(20);
                     }
+                    // The status line says so.
+                    Assert.StartsWith("Done playing!", StatusLine(control));
                 }
 
                 Assert.Equal("Done playing!", model.PlayerFilename);
@@ -117,6 +119,9 @@ namespace Almevan.Tests
                     Assert.False(PlayerButton(control, "Stop").Enabled);
                     PlayerButton(control, "Play").PerformClick();
                     PumpUntil(() => ReceivedCount(received) == 1);
+                    // The status line names the file played (the timer updates it).
+                    PumpUntil(() => StatusLine(control).StartsWith("Playing: "));
+                    Assert.Contains("a.hl7", StatusLine(control));
                     Assert.True(PlayerButton(control, "Stop").Enabled);
                     PlayerButton(control, "Stop").PerformClick();
 
@@ -175,6 +180,9 @@ namespace Almevan.Tests
                     peer.Start();
                     PumpUntil(() => !peer.IsAlive && model.FileMessageCount == 1);
                     Assert.Contains("MSA|AA", acknowledgement);
+                    // The status line names the file recorded into.
+                    PumpUntil(() => StatusLine(control).StartsWith("Recording: "));
+                    Assert.Contains("recorded", StatusLine(control));
 
                     Assert.True(PlayerButton(control, "Stop").Enabled);
                     PlayerButton(control, "Stop").PerformClick();
@@ -218,6 +226,14 @@ namespace Almevan.Tests
         private static System.Windows.Forms.Button PlayerButton(HL7MessagePlayerControl control, string text)
         {
             return control.Controls.OfType<FlowLayoutPanel>().Single().Controls.OfType<System.Windows.Forms.Button>().Single(c => c.Text == text);
+        }
+
+        /// <summary>
+        /// The player's status line, under the play list.
+        /// </summary>
+        private static string StatusLine(HL7MessagePlayerControl control)
+        {
+            return control.Controls.OfType<System.Windows.Forms.Label>().First().Text;
         }
 
         private static void PumpUntil(Func<bool> condition)

@@ -230,6 +230,16 @@ namespace Almevan.Shared.HL7.UI
 
         public void UpdateView()
         {
+            // The presenter writes what the player does on the player model.
+            if (_messagePlayer != null)
+            {
+                PlayerFilename = _messagePlayer.PlayerFilename;
+                PlayingFileMessageQtePlayed = _messagePlayer.FileMessageCount <= 0 ? string.Empty
+                    : _messagePlayer.Type == HL7MessagePlayerType.Recording ? string.Format("({0})", _messagePlayer.FileMessageCount)
+                    : string.Format("({0}/{1})", _messagePlayer.PlayerProgressionValue, _messagePlayer.FileMessageCount);
+                PlayingProgressMaximum = _messagePlayer.PlayerProgressionMaximum;
+                PlayingProgressValue = _messagePlayer.PlayerProgressionValue;
+            }
             _lblPlaying.Text = string.IsNullOrEmpty(PlayerFilename) ? PlayingFileMessageQtePlayed : PlayerFilename + " " + PlayingFileMessageQtePlayed;
         }
 

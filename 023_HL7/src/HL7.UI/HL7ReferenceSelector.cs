@@ -31,6 +31,7 @@ namespace Almevan.Shared.HL7.UI
         {
             _presenter = presenter;
             Size = new System.Drawing.Size(800, 600);
+            Text = Almevan.Shared.Util.ResourceUtil.GetResource(Resources.Resource.ResourceManager, "ttlHL7ReferenceSelector");
             _panSelector = new Panel { Dock = DockStyle.Fill };
             Controls.Add(_panSelector);
             FormClosed += (sender, e) => Form_Closed?.Invoke(this, EventArgs.Empty);

@@ -10,8 +10,8 @@ namespace Almevan.Shared.HL7.UI.Presentation
         [Description("Message Code")]
         MessageCode,
         Segment,
-        GroupByErrorType,
-        GroupByMessage,
+        GroupByErrorType = None,
+        GroupByMessage = TriggerEvent,
         GroupByMessageCode = MessageCode,
         GroupBySegment = Segment
     }

@@ -1,6 +1,8 @@
 // Stands in for Telerik WinControls (no registry serves it): a node of RadTreeView, backed by a Windows Forms TreeNode.
 using System;
 using System.Drawing;
+using System.Net;
+using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using Telerik.WinControls.Enumerations;
 
@@ -16,6 +18,7 @@ namespace Telerik.WinControls.UI
 
         private readonly TreeNode _node;
         private readonly RadTreeNodeCollection _nodes;
+        private string _text;
         private ToggleState _checkState;
         private Image _image;
         private string _toolTipText;
@@ -31,7 +34,8 @@ namespace Telerik.WinControls.UI
 
         public RadTreeNode(string text)
         {
-            _node = new TreeNode(text ?? string.Empty) { Tag = this };
+            _node = new TreeNode { Tag = this };
+            SetText(text);
             _nodes = new RadTreeNodeCollection(this, null);
         }
 
@@ -54,10 +58,11 @@ namespace Telerik.WinControls.UI
         /// <summary>Whether NodesNeeded has given the children (lazy trees).</summary>
         internal bool ChildrenLoaded { get; set; }
 
+        /// <summary>The text, which may be Telerik's HTML-like markup ("&lt;html&gt;&lt;b&gt;PID.3&lt;/b&gt; - ...").</summary>
         public virtual string Text
         {
-            get { return _node.Text; }
-            set { _node.Text = value ?? string.Empty; }
+            get { return _text; }
+            set { SetText(value); }
         }
 
         public string Name
@@ -307,6 +312,18 @@ namespace Telerik.WinControls.UI
         #endregion
 
         #region Methods
+
+        /// <summary>
+        /// Keeps the text and shows it: Telerik draws a text starting with &lt;html&gt; as formatted text, so its tags are
+        /// not shown and its entities are decoded.
+        /// </summary>
+        private void SetText(string text)
+        {
+            _text = text ?? string.Empty;
+            _node.Text = _text.StartsWith("<html>", StringComparison.OrdinalIgnoreCase)
+                ? WebUtility.HtmlDecode(Regex.Replace(_text, "<[^>]*>", string.Empty))
+                : _text;
+        }
 
         internal static RadTreeNode FromTreeNode(TreeNode node)
         {

@@ -15,6 +15,16 @@ namespace Almevan.Shared.HL7
     public class HL7MessageFilter
     {
         /// <summary>
+        /// The operations the filter handles (ValidateValue), as the data filter grids offer them.
+        /// </summary>
+        public static readonly FilterOperationType[] OperationTypes =
+        {
+            FilterOperationType.Equals, FilterOperationType.GreaterThan, FilterOperationType.GreaterThanOrEquals, FilterOperationType.LessThan,
+            FilterOperationType.LessThanOrEquals, FilterOperationType.Like, FilterOperationType.Exists, FilterOperationType.Empty,
+            FilterOperationType.IsNotEmpty, FilterOperationType.Regex, FilterOperationType.In, FilterOperationType.InTable
+        };
+
+        /// <summary>
         /// Filter HL7 messages by several filters. 
         /// </summary>
         /// <param name="messages">HL7 messages</param>

@@ -497,7 +497,7 @@ namespace Almevan.Shared.HL7.UI
             {
                 operationComboBoxColumn.DisplayMember = @"Key";
                 operationComboBoxColumn.ValueMember = @"Value";
-                operationComboBoxColumn.DataSource = FilterOperationTypeUtil.GetKeyValuePairs();
+                operationComboBoxColumn.DataSource = FilterOperationTypeUtil.GetKeyValuePairs(HL7MessageFilter.OperationTypes);
             }
         }
 

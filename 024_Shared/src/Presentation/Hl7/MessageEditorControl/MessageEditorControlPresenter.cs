@@ -1393,7 +1393,7 @@ namespace Almevan.Shared.HL7.UI.Presentation
                     && e.ResultFiles != null)
                 {
                     string title = ResourceUtil.GetResource(_resourceManager, "ttlMessageEditorControl_DeIdentification_Finished");
-                    string message = ResourceUtil.GetResource(_resourceManager, "lblMessageEditorControl_DeIdentification_Finished");
+                    string message = ResourceUtil.GetResource(_resourceManager, "lblMessageEditorControl_DeIdentification_Finished", e.DeIdentifiedMessageCount, e.LogSelection.TotalMessageQuantityInFiles);
                     _view.ShowInformation(new InformationMessage(title, message));
 
                     LoadMessagesFromFiles(e.ResultFiles.Select(entry => new OpenSaveEntry(entry)).ToList());

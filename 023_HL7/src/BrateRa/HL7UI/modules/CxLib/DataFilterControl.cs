@@ -176,7 +176,7 @@ namespace Almevan.Shared.HL7.UI {
          if (operatorColumn != null) {
             operatorColumn.DisplayMember = "Key";  // Do not localize
             operatorColumn.ValueMember = "Value";  // Do not localize
-            operatorColumn.DataSource = FilterOperationTypeUtil.GetKeyValuePairs();
+            operatorColumn.DataSource = FilterOperationTypeUtil.GetKeyValuePairs(HL7MessageFilter.OperationTypes);
          }
 
          GridViewComboBoxColumn operatorTypeColumn = grdDataFilters.Columns[COLUMN_OPERATOR_TYPE] as GridViewComboBoxColumn;

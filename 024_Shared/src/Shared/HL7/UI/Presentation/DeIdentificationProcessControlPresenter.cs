@@ -26,6 +26,7 @@ namespace Almevan.Shared.HL7.UI.Presentation
         private ResourceManager _resourceManager;
         private SpecificationDefinition _specificationDefinition;
         private string _messagesText;
+        private int _messageCount;
         private DeIdentificationProcessor _processor;
         private DeIdentificationFinishedEventArgs _result;
 
@@ -84,6 +85,7 @@ namespace Almevan.Shared.HL7.UI.Presentation
                 builder.AppendLine(HL7MessageWriter.WriteHL7Message(message));
             }
             _messagesText = builder.ToString();
+            _messageCount = messages != null ? messages.Count : 0;
         }
 
         /// <summary>
@@ -100,6 +102,7 @@ namespace Almevan.Shared.HL7.UI.Presentation
                 builder.AppendLine(messagePointer.GetContent());
             }
             _messagesText = builder.ToString();
+            _messageCount = messagePointers != null ? messagePointers.Count : 0;
         }
 
         /// <summary>
@@ -120,7 +123,10 @@ namespace Almevan.Shared.HL7.UI.Presentation
                 ReferenceSpecificationDefinition = _specificationDefinition,
                 DeIdentificationOptions = ApplicationContext.Instance.AppSettings.GetAppSettingsEntry<DeIdentificationOptions>(AppSettingType.DeIdentificationOptions, DeIdentificationOptions.None)
             };
-            logSelection.SetFileMessages(new List<OpenSaveEntry> { new OpenSaveEntry(sourcePath) });
+            var sourceEntry = new OpenSaveEntry(sourcePath);
+            logSelection.SetFileMessages(new List<OpenSaveEntry> { sourceEntry });
+            // The number of messages of the log, which the processor and the editor's "finished" message read.
+            logSelection.MessageQuantityPerFile[sourceEntry.DisplayFullName] = _messageCount;
 
             var splitResult = new SplittedResultsFileModel
             {

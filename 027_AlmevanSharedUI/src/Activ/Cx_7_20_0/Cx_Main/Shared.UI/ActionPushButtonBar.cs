@@ -81,6 +81,11 @@ namespace Almevan.Shared.UI
                 {
                     _selectionIndex = (value?.Count ?? 0) - 1;
                 }
+                else if (_selectionIndex < 0 && value != null && value.Count > 0)
+                {
+                    // A bar with buttons has one selected, the first at first: the generator settings show its variable.
+                    _selectionIndex = 0;
+                }
                 UpdateButtons();
             }
         }
