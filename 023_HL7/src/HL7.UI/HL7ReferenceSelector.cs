@@ -30,12 +30,8 @@ namespace Almevan.Shared.HL7.UI
         public HL7ReferenceSelector(HL7ReferenceSelectorPresenter presenter)
         {
             _presenter = presenter;
-<<<<<<< HEAD
             Size = new System.Drawing.Size(800, 720);
-=======
-            Size = new System.Drawing.Size(800, 600);
             Text = Almevan.Shared.Util.ResourceUtil.GetResource(Resources.Resource.ResourceManager, "ttlHL7ReferenceSelector");
->>>>>>> hl7tools
             _panSelector = new Panel { Dock = DockStyle.Fill };
             Controls.Add(_panSelector);
             FormClosed += (sender, e) => Form_Closed?.Invoke(this, EventArgs.Empty);
