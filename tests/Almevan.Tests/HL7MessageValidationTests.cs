@@ -9,6 +9,8 @@ using Almevan.Shared.HL7;
 using Almevan.Shared.HL7.UI;
 using Almevan.Shared.HL7.UI.Presentation;
 using Xunit;
+using CxGridView = Almevan.Shared.UI.CxGridView;
+using GridViewSelectionType = Almevan.Shared.UI.Presentation.GridViewSelectionType;
 
 namespace Almevan.Tests
 {
@@ -54,6 +56,17 @@ namespace Almevan.Tests
                     Assert.NotEmpty(control.HL7MessageValidation.ValidationErrors);
                     Assert.All(control.HL7MessageValidation.ValidationErrors, error => Assert.Equal("MSG0002", error.MessageControlId));
                     Assert.Contains(control.HL7MessageValidation.ValidationErrors, error => error.ValidationError.Type == ValidationErrorType.MinField);
+
+                    // The Summary tab lists the error on opening (no grouping chosen), then grouped by Trigger Events, then again without.
+                    CxGridView summary = DialogWatcher.Descendants(DialogWatcher.Descendants(form).OfType<MessageConformanceSummaryControl>().Single()).OfType<CxGridView>().Single();
+                    Assert.Equal("PID.3", Assert.Single(summary.Rows).Cells["Position"].Value);
+                    for (int i = 0; i < 2; i++)
+                    {
+                        typeof(CxGridView).GetMethod("ShowCtxActions", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(summary, new object[] { GridViewSelectionType.Row, null, summary.Rows[0].DataBoundItem });
+                        summary.ContextMenuStrip.Close();
+                        DialogWatcher.MenuItems(summary.ContextMenuStrip.Items).Single(item => item.Text == "Trigger Events").PerformClick();
+                        Assert.Equal("PID.3", summary.Rows.Single(row => row.DataBoundItem != null).Cells["Position"].Value);
+                    }
                 }
                 finally
                 {
@@ -92,10 +105,16 @@ namespace Almevan.Tests
                     Assert.Equal(3, statistics.WebServiceStatisticsData.NbCalls);
                     statistics.Close();
                     button("License").PerformClick();
-                    ManageWebServiceLicense license = DialogWatcher.WaitFor(() => Application.OpenForms.OfType<ManageWebServiceLicense>().SingleOrDefault());
-                    DialogWatcher.WaitFor(() => service.Lines.FirstOrDefault(line => line.StartsWith("HL7 GetServerLicense")));
-                    Assert.Null(license.ServiceLicense);
-                    license.Close();
+                    // License: the server's id (no key yet); a key typed, Validate: the service's refusal; the dialog closes.
+                    ManageWebServiceLicense license = DialogWatcher.WaitFor(() => Application.OpenForms.OfType<ManageWebServiceLicense>().SingleOrDefault(p => p.ServiceLicense != null));
+                    Assert.StartsWith(Convert.ToBase64String(System.Text.Encoding.GetEncoding(1252).GetBytes(Environment.MachineName)) + "-" + new Uri(service.HL7ServiceUrl).Port + "-",
+                        DialogWatcher.Descendants(license).OfType<TextBox>().Single(p => p.Name == "txtServerId").Text);
+                    DialogWatcher.Descendants(license).OfType<TextBox>().Single(p => p.Name == "txtNewKey").Text = "ABCD-EFGH";
+                    DialogWatcher.WaitFor(() => DialogWatcher.Descendants(license).OfType<Button>().SingleOrDefault(b => b.Name == "btnValidate" && b.Enabled)).PerformClick();
+                    Assert.Contains("This service accepts no licence key.", DialogWatcher.WaitFor(() => dialogs.Closed.FirstOrDefault()));
+                    dialogs.Closed.Clear();
+                    DialogWatcher.WaitFor(() => DialogWatcher.Descendants(license).OfType<Button>().SingleOrDefault(b => b.Name == "btnClose" && b.CanSelect)).PerformClick();
+                    Assert.True(DialogWatcher.WaitFor(() => license.IsDisposed ? "closed" : null) != null);
 
                     List<string> lines = service.Lines;
                     Assert.Contains(lines, line => line.StartsWith("HL7 SetReferenceSpecificationDefinition: call 1, profile HL7 2.5 "));
