@@ -38,7 +38,7 @@ namespace Almevan.Tests
                     DialogWatcher.Descendants(selector).OfType<DateTimePicker>().Single(picker => picker.Name == "datStartDate").Value = new DateTime(2024, 1, 1);
                     Assert.False(selector.NextEnabled);
                     TickSource(selector, "ADTIn");
-                }, new DateTime(2024, 1, 1)));
+                }, new DateTime(2024, 1, 1), madeInEditor: true));
                 Assert.Empty(MirthEngineTests.ReadMessages(engine.DataAccessConnection, selector => TickSource(selector, "ADTIn"), new DateTime(2023, 1, 1)));
             }
         }

@@ -35,7 +35,7 @@ namespace Almevan.Tests
         {
             using (var engine = new Engine())
             {
-                Assert.Equal(new[] { "1", "2", "3" }, MirthEngineTests.ReadMessages(engine.DataAccessConnection, selector => PickChannel(selector, "ADT in"), DateTime.Today));
+                Assert.Equal(new[] { "1", "2", "3" }, MirthEngineTests.ReadMessages(engine.DataAccessConnection, selector => PickChannel(selector, "ADT in"), DateTime.Today, madeInEditor: true));
                 Assert.Empty(MirthEngineTests.ReadMessages(engine.DataAccessConnection, selector => PickChannel(selector, "ADT in"), DateTime.Today.AddDays(-2)));
             }
         }

@@ -39,7 +39,7 @@ namespace Almevan.Tests
         {
             using (var engine = new Engine("Mirth Connect"))
             {
-                Assert.Equal(new[] { "1", "2", "3" }, ReadMessages(engine.DataAccessConnection, selector => TickChannel(selector, "ADT in"), new DateTime(2024, 1, 1)));
+                Assert.Equal(new[] { "1", "2", "3" }, ReadMessages(engine.DataAccessConnection, selector => TickChannel(selector, "ADT in"), new DateTime(2024, 1, 1), madeInEditor: true));
                 Assert.Empty(ReadMessages(engine.DataAccessConnection, selector => TickChannel(selector, "ADT in"), new DateTime(2023, 1, 1)));
             }
         }
@@ -49,28 +49,8 @@ namespace Almevan.Tests
         {
             using (var engine = new Engine("Mirth Connect 3"))
             {
-                Assert.Equal(new[] { "1", "2", "3" }, ReadMessages(engine.DataAccessConnection, selector => PickChannel(selector, "ADT in"), new DateTime(2024, 1, 1)));
+                Assert.Equal(new[] { "1", "2", "3" }, ReadMessages(engine.DataAccessConnection, selector => PickChannel(selector, "ADT in"), new DateTime(2024, 1, 1), madeInEditor: true));
                 Assert.Empty(ReadMessages(engine.DataAccessConnection, selector => PickChannel(selector, "ADT in"), new DateTime(2023, 1, 1)));
-            }
-        }
-
-        [Fact]
-        public void Mirth_SearchAndFilter_ConnectionsMadeInTheEditors_ReadTheChannelsMessages()
-        {
-            using (var engine = new Engine("Mirth Connect"))
-            {
-                // No connection in the settings: they are made in the log selector's editors, saved, then chosen.
-                ApplicationContext.Instance.CommonSettings.DatabaseConnections.Remove(engine.DatabaseConnection);
-                ApplicationContext.Instance.CommonSettings.DataAccessConnections.Remove(engine.DataAccessConnection);
-                try
-                {
-                    Assert.Equal(new[] { "1", "2", "3" }, ReadMessages(new DataAccessConnection("Mirth made", "Mirth Connect"), selector => TickChannel(selector, "ADT in"), new DateTime(2024, 1, 1),
-                        makeConnections: selector => PinpointTests.MakeConnections(selector, "Mirth made", "Mirth Connect", engine.DatabaseConnection.ConnectionString, editor => { })));
-                }
-                finally
-                {
-                    PinpointTests.RemoveConnections("Mirth made");
-                }
             }
         }
 
@@ -118,9 +98,16 @@ namespace Almevan.Tests
         /// Search and filter's File > Open: Database, the engine's data access connection, the channel chosen in the
         /// connector's configuration, messages received on the day given; returns the MSH-10 of the messages listed (or,
         /// given the start of the text of a dialog the reading shows instead, the texts of the dialogs shown up to it).
+        /// Made in the editor: the connection is taken out of the settings and made again in the log selector's editors with
+        /// its values, on a new database connection with its database connection's values (the settings put back after).
         /// </summary>
-        internal static string[] ReadMessages(DataAccessConnection dataAccessConnection, Action<LogReferenceSelectorControl> chooseChannel, DateTime day, string dialog = null, Action<LogReferenceSelectorControl> makeConnections = null)
+        internal static string[] ReadMessages(DataAccessConnection dataAccessConnection, Action<LogReferenceSelectorControl> chooseChannel, DateTime day, string dialog = null, bool madeInEditor = false)
         {
+            DatabaseConnection databaseConnection = ApplicationContext.Instance.CommonSettings.GetDatabaseConnectionByName(dataAccessConnection.GetParameterValue("DatabaseConnectionName"));
+            if (madeInEditor)
+            {
+                ApplicationContext.Instance.CommonSettings.DataAccessConnections.Remove(dataAccessConnection);
+            }
             SynchronizationContext previousContext = SynchronizationContext.Current;
             var context = new PinpointTests.PumpedSynchronizationContext();
             var form = new Form();
@@ -142,7 +129,11 @@ namespace Almevan.Tests
                     PinpointTests.OpenLog(presenter, form, PinpointTests.CreateSelection(), selector =>
                     {
                         DialogWatcher.Descendants(selector).OfType<RadioButton>().Single(radio => radio.Text == "Database").PerformClick();
-                        makeConnections?.Invoke(selector);
+                        if (madeInEditor)
+                        {
+                            PinpointTests.MakeConnections(selector, dataAccessConnection.Name, dataAccessConnection.Type, databaseConnection, editor =>
+                                dataAccessConnection.Parameters.Where(parameter => parameter.Name != "DatabaseConnectionName").ToList().ForEach(parameter => DialogSteps.Type(editor, "txt" + parameter.Name, parameter.Value)));
+                        }
                         ComboBox connections = DialogWatcher.Descendants(selector).OfType<ComboBox>().First(combo => combo.Items.OfType<DataAccessConnection>().Any());
                         connections.SelectedItem = connections.Items.OfType<DataAccessConnection>().Single(connection => connection.Name == dataAccessConnection.Name);
                         typeof(ComboBox).GetMethod("OnSelectionChangeCommitted", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(connections, new object[] { EventArgs.Empty });
@@ -170,6 +161,12 @@ namespace Almevan.Tests
                 Almevan.Shared.HL7.UI.Presentation.Context.Instance.UseReferenceSpecification = useReferenceSpecification;
                 WindowsFormsSynchronizationContext.AutoInstall = true;
                 SynchronizationContext.SetSynchronizationContext(previousContext);
+                if (madeInEditor)
+                {
+                    PinpointTests.RemoveConnections(dataAccessConnection.Name);
+                    ApplicationContext.Instance.CommonSettings.DatabaseConnections.AddRange(new[] { databaseConnection }.Where(connection => connection != null).Except(ApplicationContext.Instance.CommonSettings.DatabaseConnections));
+                    ApplicationContext.Instance.CommonSettings.DataAccessConnections.Add(dataAccessConnection);
+                }
             }
         }
 
@@ -343,9 +340,7 @@ namespace Almevan.Tests
 
             public DataAccessConnection DataAccessConnection { get; }
 
-            public DatabaseConnection DatabaseConnection => _databaseConnection;
-
-            public void Dispose()
+                        public void Dispose()
             {
                 ApplicationContext.Instance.CommonSettings.DatabaseConnections.Remove(_databaseConnection);
                 ApplicationContext.Instance.CommonSettings.DataAccessConnections.Remove(DataAccessConnection);

@@ -397,7 +397,7 @@ namespace Almevan.Tests
                             DialogWatcher.Descendants(selector).OfType<RadioButton>().Single(radio => radio.Text == "Database").PerformClick();
                             Assert.False(selector.NextEnabled);
                             // The query typed, then another connection begun in the same sitting (New): the first keeps its values.
-                            MakeConnections(selector, "Messages of hl7log", Almevan.Connectors.Util.DataImporterUtil.CustomDataAccessProviderName, database.ConnectionString, editor =>
+                            MakeConnections(selector, "Messages of hl7log", Almevan.Connectors.Util.DataImporterUtil.CustomDataAccessProviderName, new DatabaseConnection(null, DatabaseType.PostgreSQL, database.ConnectionString), editor =>
                             {
                                 DialogSteps.Get<Control>(editor, "txtQuery").Text = "SELECT content FROM messages WHERE content LIKE '%SMITH%' ORDER BY id";
                                 DialogSteps.Click(editor, "btnNew");
@@ -623,11 +623,11 @@ namespace Almevan.Tests
         }
 
         /// <summary>
-        /// The log selector's Edit connections... (Database chosen): New, the name and type, the Connections link of its
-        /// configuration, New there with the PostgreSQL database's values (each box left as a user leaves it), OK; then the
-        /// rest of the configuration filled in, OK.
+        /// The log selector's Edit connections... (Database chosen): New, the name and type; given a database, the
+        /// Connections link of its configuration, New there with the database's type and values (each box left as a user
+        /// leaves it), OK; then the rest of the configuration filled in, OK.
         /// </summary>
-        internal static void MakeConnections(LogReferenceSelectorControl selector, string name, string type, string connectionString, Action<Form> fill)
+        internal static void MakeConnections(LogReferenceSelectorControl selector, string name, string type, DatabaseConnection database, Action<Form> fill)
         {
             DialogWatcher.Descendants(selector).OfType<System.Windows.Forms.Button>().Single(button => button.Text == "Edit connections...").PerformClick();
             var editor = DialogWatcher.WaitFor(() => Application.OpenForms.OfType<DataAccessConnectionEditor>().FirstOrDefault(f => f.Visible));
@@ -636,20 +636,23 @@ namespace Almevan.Tests
             DialogSteps.Click(editor, "btnNew");
             DialogSteps.Type(editor, "txtName", name);
             DialogSteps.Get<ComboBox>(editor, "cbxType").SelectedValue = type;
-            var link = DialogWatcher.Descendants(editor).OfType<System.Windows.Forms.LinkLabel>().Single(control => control.Name == "btnOpenDatabaseConnectionEditor" && control.Visible);
-            typeof(System.Windows.Forms.LinkLabel).GetMethod("OnLinkClicked", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(link, new object[] { new LinkLabelLinkClickedEventArgs(link.Links[0]) });
-            var databases = DialogWatcher.WaitFor(() => Application.OpenForms.OfType<DatabaseConnectionEditor>().FirstOrDefault(f => f.Visible));
-            Application.RaiseIdle(EventArgs.Empty);
-            DialogSteps.Click(databases, "btnNew");
-            DialogSteps.Get<ComboBox>(databases, "cboDatabaseType").SelectedValue = DatabaseType.PostgreSQL;
-            var values = new System.Data.Common.DbConnectionStringBuilder { ConnectionString = connectionString };
-            foreach (var box in new Dictionary<string, string> { { "txtDataSource", "Data Source" }, { "txtPort", "Port" }, { "txtInitialCatalog", "Database" }, { "txtUserId", "User Id" }, { "txtPassword", "Password" } })
+            if (database != null)
             {
-                DialogSteps.Get<Control>(databases, box.Key).Text = (string)values[box.Value];
-                databases.ValidateChildren(ValidationConstraints.Visible);
+                var link = DialogWatcher.Descendants(editor).OfType<System.Windows.Forms.LinkLabel>().Single(control => control.Name == "btnOpenDatabaseConnectionEditor" && control.Visible);
+                typeof(System.Windows.Forms.LinkLabel).GetMethod("OnLinkClicked", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(link, new object[] { new LinkLabelLinkClickedEventArgs(link.Links[0]) });
+                var databases = DialogWatcher.WaitFor(() => Application.OpenForms.OfType<DatabaseConnectionEditor>().FirstOrDefault(f => f.Visible));
+                Application.RaiseIdle(EventArgs.Empty);
+                DialogSteps.Click(databases, "btnNew");
+                DialogSteps.Get<ComboBox>(databases, "cboDatabaseType").SelectedValue = database.DatabaseType;
+                var values = new System.Data.Common.DbConnectionStringBuilder { ConnectionString = database.ConnectionString };
+                foreach (var box in new Dictionary<string, string> { { "txtDataSource", values.ContainsKey("Server") ? "Server" : "Data Source" }, { "txtPort", "Port" }, { "txtInitialCatalog", "Database" }, { "txtUserId", "User Id" }, { "txtPassword", "Password" } })
+                {
+                    DialogSteps.Get<Control>(databases, box.Key).Text = (string)values[box.Value];
+                    databases.ValidateChildren(ValidationConstraints.Visible);
+                }
+                DialogSteps.Click(databases, "btnOk");
+                Assert.True(databases.IsDisposed, "the database connection editor stayed open");
             }
-            DialogSteps.Click(databases, "btnOk");
-            Assert.True(databases.IsDisposed, "the database connection editor stayed open");
             fill(editor);
             DialogSteps.Click(editor, "btnOk");
             Assert.True(editor.IsDisposed, "the data access connection editor stayed open");
