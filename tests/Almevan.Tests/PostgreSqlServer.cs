@@ -8,7 +8,8 @@ namespace Almevan.Tests
 {
     /// <summary>
     /// A PostgreSQL server of its own for a test (Debian's postgresql package, run as the postgres user), on a free
-    /// local port, with the database hl7log; stopped and removed when disposed.
+    /// local port, with the database hl7log; stopped and removed when disposed. It answers a wrong password after 0.3 s
+    /// (auth_delay), as a server guarding against guessed passwords does.
     /// </summary>
     public sealed class PostgreSqlServer : IDisposable
     {
@@ -26,7 +27,7 @@ namespace Almevan.Tests
             File.WriteAllText(Path.Combine(_folder, "pw"), "almevan");
             Execute("chown", "-R postgres " + _folder);
             AsPostgres(BIN + "initdb -D " + _folder + "/data -A md5 -U almevan --pwfile=" + _folder + "/pw");
-            AsPostgres(BIN + "pg_ctl -D " + _folder + "/data -w -l " + _folder + "/log -o \\\"-p " + _port + " -k " + _folder + " -c listen_addresses=localhost\\\" start");
+            AsPostgres(BIN + "pg_ctl -D " + _folder + "/data -w -l " + _folder + "/log -o \\\"-p " + _port + " -k " + _folder + " -c listen_addresses=localhost -c shared_preload_libraries=auth_delay -c auth_delay.milliseconds=300\\\" start");
             Execute(BIN + "psql", "-h localhost -p " + _port + " -U almevan -d postgres -c \"CREATE DATABASE hl7log\"");
         }
 

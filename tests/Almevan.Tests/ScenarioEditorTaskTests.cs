@@ -352,6 +352,10 @@ namespace Almevan.Tests
             }
         }
 
+        /// <summary>
+        /// The SQL task's database connection editor tests a connection with a wrong password: the error says so, and the
+        /// editor and the window behind it are enabled again after it (the user tests again: the editor takes the click).
+        /// </summary>
         [Fact]
         public void SQLQueryTask_DatabaseConnectionEditorTellsAWrongPasswordAndStaysEnabled()
         {
@@ -365,23 +369,28 @@ namespace Almevan.Tests
                     editor.AddTask<SQLQueryTaskDefinition>("SQLQuery");
                     editor.Check("chkUseDefaultConnection", false);
                     editor.Choose("cbxDatabaseConnection", connection);
-                    string shown = null;
+                    var shown = new List<string>();
                     editor.OnDialog<Almevan.Shared.UI.DatabaseConnectionEditor>(form => { });
                     editor.OnDialog<Almevan.Shared.UI.MessageBox>(box =>
                     {
-                        shown = string.Join(" ", DialogWatcher.Descendants(box).Select(control => control.Text));
+                        shown.Add(string.Join(" ", DialogWatcher.Descendants(box).Select(control => control.Text)));
                         box.Close();
                     });
-                    typeof(Control).GetMethod("OnClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(editor.Find<Control>("btnEditDatabaseConnection"), new object[] { EventArgs.Empty });
+                    Control edit = editor.Find<Control>("btnEditDatabaseConnection");
+                    typeof(Control).GetMethod("OnClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(edit, new object[] { EventArgs.Empty });
                     editor.WaitUntil(() => Application.OpenForms.OfType<Almevan.Shared.UI.DatabaseConnectionEditor>().Any(form => form.Visible));
                     var dialog = Application.OpenForms.OfType<Almevan.Shared.UI.DatabaseConnectionEditor>().Single();
                     editor.WaitUntil(() => dialog.SelectedDatabaseConnection != null);
 
-                    DialogWatcher.Descendants(dialog).OfType<Button>().Single(button => button.Name == "btnTestConnection").PerformClick();
-                    editor.WaitUntil(() => shown != null && dialog.Enabled);
+                    for (int attempt = 1; attempt <= 3; attempt++)
+                    {
+                        DialogWatcher.Descendants(dialog).OfType<Button>().Single(button => button.Name == "btnTestConnection").PerformClick();
+                        editor.WaitUntil(() => shown.Count == attempt && !Application.OpenForms.OfType<Almevan.Shared.UI.WaitIcon>().Any());
+                    }
 
-                    Assert.Contains("password", shown);
+                    Assert.Equal(3, shown.Count(text => text.Contains("password")));
                     Assert.True(dialog.Enabled, "the editor stayed disabled");
+                    Assert.True(edit.FindForm().Enabled, "the window behind the editor stayed disabled");
                     dialog.Close();
                 }
                 finally

@@ -220,12 +220,59 @@ namespace Almevan.Tests
         }
 
         /// <summary>
+        /// The Workgroup started with its default settings (the library on the server) and no server: the login that the
+        /// library asks for while its wait icon is up takes the user's Cancel; the program goes on, its window enabled.
+        /// </summary>
+        [Fact]
+        public void Start_NoServer_LoginCancelled_GoesOnWithItsWindowEnabled()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "workgroup-" + Guid.NewGuid().ToString("N"));
+            using (var main = new Form())
+            using (var watcher = new DialogWatcher(p => p == main || p is ServerLogin))
+            {
+                DocumentLibraryAndInterfaceViewControlPresenter presenter = ShowWorkgroup(main, folder);
+                ApplicationContext.Instance.StartApplicationArgs = new string[0];
+                bool loginEnabled = false;
+
+                // As MainPresenter.RegisterView with the default settings: the server used, then the work area's data.
+                Adapter.Instance.SetUseServer(true);
+                DialogSteps.Run<ServerLogin>(presenter.DisplayData,
+                    dialog => Application.OpenForms.OfType<WaitIcon>().Any(),
+                    dialog =>
+                    {
+                        // Cancel as the user clicks it (a disabled dialog takes no click: it is closed all the same).
+                        loginEnabled = dialog.Enabled;
+                        if (loginEnabled)
+                        {
+                            DialogSteps.Click(dialog, "btnCancel");
+                        }
+                        else
+                        {
+                            dialog.DialogResult = DialogResult.Cancel;
+                        }
+                        return true;
+                    });
+                DialogWatcher.WaitFor(() => Application.OpenForms.OfType<WaitIcon>().Any() ? null : main);
+
+                Assert.True(loginEnabled, "the login was disabled behind the wait icon");
+                Assert.True(main.Enabled, "the main window stayed disabled");
+                Assert.Empty(watcher.Closed);
+                Assert.False(Adapter.Instance.IsConnected);
+            }
+        }
+
+        /// <summary>
         /// The Workgroup's work area (document library hub and menus) in its main form, as the Workgroup shows it after
         /// registration, with its settings in the stand-in's folder.
         /// </summary>
         internal static DocumentLibraryAndInterfaceViewControlPresenter ShowWorkgroup(Form main, LibraryServer server)
         {
-            Start(ApplicationCode.Workgroup, server);
+            return ShowWorkgroup(main, server.DataFolder);
+        }
+
+        private static DocumentLibraryAndInterfaceViewControlPresenter ShowWorkgroup(Form main, string folder)
+        {
+            Start(ApplicationCode.Workgroup, folder);
             var workArea = new DocumentLibraryAndInterfaceViewControl(new DocumentLibraryAndInterfaceViewControlPresenter()) { Dock = DockStyle.Fill };
             main.Controls.Add(workArea);
             main.Show();
@@ -238,7 +285,7 @@ namespace Almevan.Tests
         /// </summary>
         private static DocumentLibraryControlPresenter ShowHub(Form main, LibraryServer server, ApplicationCode code)
         {
-            Start(code, server);
+            Start(code, server.DataFolder);
             main.Controls.Add(new DocumentLibraryControl(new DocumentLibraryControlPresenter()) { Dock = DockStyle.Fill });
             main.Show();
             return Hub(main);
@@ -248,9 +295,9 @@ namespace Almevan.Tests
         /// Starts the program's settings and adapter as a program starting has them (no server, library or session of an
         /// earlier test or program), its settings file in the stand-in's "client" folder.
         /// </summary>
-        private static void Start(ApplicationCode code, LibraryServer server)
+        private static void Start(ApplicationCode code, string folder)
         {
-            string root = Path.Combine(server.DataFolder, "client");
+            string root = Path.Combine(folder, "client");
             Directory.CreateDirectory(root);
             DocumentLibraryTests.Start(code, root);
             ApplicationContext.Instance.AppSettings = AppSettingsUtil.LoadAppSettingsXml();

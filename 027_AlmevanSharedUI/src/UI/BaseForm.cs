@@ -446,7 +446,9 @@ namespace Almevan.Shared.UI
 
         protected override void Dispose(bool disposing)
         {
-            if (Owner != null)
+            // Not from the finalizer: it waited there for the owner's thread to enable the owner (a box shown and closed,
+            // never disposed, hung the finalizer thread once that thread pumped no more, as the test runner's unload).
+            if (disposing && Owner != null)
             {
                 FormUtil.SetSpecificFormEnabled(Owner, true);
                 _isModal = false;

@@ -154,7 +154,17 @@ namespace Almevan.Shared.UI.Util
                     waitIcon.CancelEnabled = waitIconParam.CancelEnabled;
                     if (_showWait && waitIcon == _waitIcon)
                     {
-                        waitIcon.ShowDialog();
+                        // Shown by this thread, whose own events are run until the icon is gone (as its dialog on a
+                        // thread of its own did on Windows). Under Mono a dialog's modal loop disabled the windows of every
+                        // thread, giving them back only when closed as a dialog (refused while the caller's box was up,
+                        // never for a suspended icon), and a message loop here ran the program's idle handlers (its
+                        // dialogs registering with their presenters) on this thread too.
+                        waitIcon.Show();
+                        while (!waitIcon.IsDisposed)
+                        {
+                            System.Windows.Forms.Application.DoEvents();
+                            Thread.Sleep(20);
+                        }
                     }
                 }
                 

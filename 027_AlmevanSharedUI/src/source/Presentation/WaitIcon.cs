@@ -48,7 +48,13 @@ namespace Almevan.Shared.UI
                 InitializeControls();
                 FormClosed += View_FormClosed;
                 _closingTimer.Tick += ClosingTimer_Tick;
-                Shown += (sender, e) => _closingTimer.Start();
+                Shown += (sender, e) =>
+                {
+                    // The running bar's timer starts on the thread that shows the icon (started with the window, it ran
+                    // in the caller's thread, inside its other dialogs, drawing the icon of another thread).
+                    pgrWait.Style = ProgressBarStyle.Marquee;
+                    _closingTimer.Start();
+                };
             }
             catch
             { }
@@ -85,7 +91,11 @@ namespace Almevan.Shared.UI
             set
             {
                 _suspend = value;
-                Visible = !value;
+                // Only once its thread has made the window (shown from here, it would be made on the caller's thread).
+                if (IsHandleCreated)
+                {
+                    Visible = !value;
+                }
             }
         }
 
@@ -122,6 +132,7 @@ namespace Almevan.Shared.UI
             if (CloseWaitIcon)
             {
                 _closingTimer.Stop();
+                pgrWait.Style = ProgressBarStyle.Blocks;
                 Close();
                 Dispose();
             }
@@ -140,7 +151,7 @@ namespace Almevan.Shared.UI
         private void InitializeControls()
         {
             lblMessage = new Label { AutoSize = true, Dock = DockStyle.Fill, Name = "lblMessage", TextAlign = ContentAlignment.MiddleCenter };
-            pgrWait = new ProgressBar { Dock = DockStyle.Fill, Name = "pgrWait", Style = ProgressBarStyle.Marquee, MarqueeAnimationSpeed = 30 };
+            pgrWait = new ProgressBar { Dock = DockStyle.Fill, Name = "pgrWait", MarqueeAnimationSpeed = 30 };
             btnCancel = new Button { Anchor = AnchorStyles.None, Name = "btnCancel", Text = "Cancel", Visible = false, Size = new Size(75, 23) };
             btnCancel.Click += btnCancel_Click;
             tlpMain = new TableLayoutPanel { Dock = DockStyle.Fill, ColumnCount = 1, RowCount = 3, Name = "tlpMain", Padding = new Padding(10) };
