@@ -54,6 +54,8 @@ namespace Almevan.Shared.UI
                     // in the caller's thread, inside its other dialogs, drawing the icon of another thread).
                     pgrWait.Style = ProgressBarStyle.Marquee;
                     _closingTimer.Start();
+                    // Suspended before its thread made the window (a dialog of the application is shown): hidden at once.
+                    Visible = !_suspend;
                 };
             }
             catch
