@@ -340,7 +340,7 @@ namespace Almevan.Tests
 
             public DataAccessConnection DataAccessConnection { get; }
 
-                        public void Dispose()
+            public void Dispose()
             {
                 ApplicationContext.Instance.CommonSettings.DatabaseConnections.Remove(_databaseConnection);
                 ApplicationContext.Instance.CommonSettings.DataAccessConnections.Remove(DataAccessConnection);

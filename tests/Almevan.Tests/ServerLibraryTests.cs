@@ -259,6 +259,7 @@ namespace Almevan.Tests
                 Assert.Empty(watcher.Closed);
                 Assert.False(Adapter.Instance.IsConnected);
             }
+            Directory.Delete(folder, true);
         }
 
         /// <summary>

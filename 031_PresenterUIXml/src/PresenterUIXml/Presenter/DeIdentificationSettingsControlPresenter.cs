@@ -108,7 +108,7 @@ namespace Almevan.Shared.Xml.UI.Presentation
 
         private void View_AddField_Clicked(object sender, EventArgs e)
         {
-            _view.DeIdentificationSettings.Fields.Add(new DeIdentificationFieldModel(new DeIdentificationField { Enabled = true, Name = string.Format(DeIdentificationFieldBase.NEW_NAME_FORMAT, _view.DeIdentificationSettings.Fields.Count + 1), Generator = Generator.CreateNew() }));
+            _view.DeIdentificationSettings.Fields.Add(new DeIdentificationFieldModel(new DeIdentificationField { Enabled = true, Name = string.Format(DeIdentificationFieldBase.NEW_NAME_FORMAT, _view.DeIdentificationSettings.Fields.Count + 1) }));
         }
 
         private void View_DeleteField_Clicked(object sender, ObjectEventArgs e)
