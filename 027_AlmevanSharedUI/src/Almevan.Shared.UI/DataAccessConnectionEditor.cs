@@ -311,14 +311,7 @@ namespace Almevan.Shared.UI
     void ClearAllBinding()
     {
       // Under Mono a binding cleared from its control still follows the control's events: it is first set to update nothing
-      foreach (Control control in new Control[] { txtName, cbxType, panCustomDataAccessConnection, panConnectorDataAccessConnection, cbxDatabaseConnection, txtQuery })
-      {
-        foreach (Binding binding in control.DataBindings)
-        {
-          binding.DataSourceUpdateMode = DataSourceUpdateMode.Never;
-          binding.ControlUpdateMode = ControlUpdateMode.Never;
-        }
-      }
+      FormUtil.StopBindings(new Control[] { txtName, cbxType, panCustomDataAccessConnection, panConnectorDataAccessConnection, cbxDatabaseConnection, txtQuery });
       this.txtName.DataBindings.Clear();
       this.cbxType.DataBindings.Clear();
       this.panCustomDataAccessConnection.DataBindings.Clear();

@@ -308,14 +308,7 @@ namespace Almevan.Shared.UI
         private void ClearAllBinding()
         {
             // Under Mono a binding cleared from its control still follows the control's events: it is first set to update nothing
-            foreach (Control control in tabDetailConfiguration.Controls)
-            {
-                foreach (Binding binding in control.DataBindings)
-                {
-                    binding.DataSourceUpdateMode = DataSourceUpdateMode.Never;
-                    binding.ControlUpdateMode = ControlUpdateMode.Never;
-                }
-            }
+            Util.FormUtil.StopBindings(tabDetailConfiguration.Controls);
             lblName.DataBindings.Clear();
             txtName.DataBindings.Clear();
             lblDatabaseType.DataBindings.Clear();

@@ -759,6 +759,22 @@ namespace Almevan.Shared.UI.Util
 			form.Focus();
 		}
 
+		/// <summary>
+		/// Sets the bindings of the controls to update nothing, before they are cleared: under Mono a binding cleared from
+		/// its control still follows the control's events, and would write its next values into the object it was bound to.
+		/// </summary>
+		public static void StopBindings(System.Collections.IEnumerable controls)
+		{
+			foreach (Control control in controls)
+			{
+				foreach (Binding binding in control.DataBindings)
+				{
+					binding.DataSourceUpdateMode = DataSourceUpdateMode.Never;
+					binding.ControlUpdateMode = ControlUpdateMode.Never;
+				}
+			}
+		}
+
 		public static void SetSpecificFormEnabled(IWin32Window window, Boolean enabled)
 		{
 			try

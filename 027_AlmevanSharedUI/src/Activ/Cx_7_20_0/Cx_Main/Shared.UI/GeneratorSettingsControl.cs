@@ -624,10 +624,7 @@ namespace Almevan.Shared.UI
     {
       // Mono keeps a binding removed from the box listening to it: it would write the box's next values into the
       // generator shown before.
-      foreach (Binding binding in txtFormat.DataBindings)
-      {
-        binding.DataSourceUpdateMode = DataSourceUpdateMode.Never;
-      }
+      FormUtil.StopBindings(new Control[] { txtFormat });
       txtFormat.DataBindings.Clear();
       txtFormat.ValidationConstraint = null;
     }
