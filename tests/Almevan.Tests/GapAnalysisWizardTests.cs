@@ -178,7 +178,8 @@ namespace Almevan.Tests
     {
         /// <summary>
         /// Two profiles (the second with PID-3 longer and PID-5 required and repeated): the element filter's Select all and Apply show
-        /// both fields in the field grid; the grid's filter "Fields - OPT O vs. R" keeps PID-5 only.
+        /// both fields in the field grid; the grid's filter "Fields - OPT O vs. R" (its dialog's OK and Cancel inside it, its
+        /// grid's headers from the resources) keeps PID-5 only.
         /// </summary>
         [Fact]
         public void TwoProfiles_ShowTheFieldsThatDiffer_AndADifferenceFilterKeepsTheUsageChange()
@@ -192,6 +193,10 @@ namespace Almevan.Tests
             GapAnalysisDifferenceFilterControl filter = WaitFor<GapAnalysisDifferenceFilterControl>(Application.OpenForms.Cast<Form>().ToArray());
             ComboBox templates = DialogWatcher.Descendants(filter).OfType<ComboBox>().Single();
             templates.SelectedIndex = templates.Items.Cast<KeyValuePair<string, string>>().ToList().FindIndex(t => t.Key == "Fields - OPT O vs. R");
+            // The dialog shows its OK and Cancel, and its grid the filters' headers (not their property names).
+            Assert.Empty(FormLayout.Problems(filter.FindForm(), false));
+            DataGridView grid = DialogWatcher.Descendants(filter).OfType<DataGridView>().Single();
+            Assert.Equal(new[] { "", "SIDE", "COLUMN", "IS", "OPERATOR", "CRITERIA" }, grid.Columns.Cast<DataGridViewColumn>().Where(c => c.Visible).OrderBy(c => c.DisplayIndex).Select(c => c.HeaderText));
             DialogWatcher.Descendants(filter).OfType<Button>().Single(b => b.Text == "OK").PerformClick();
 
             Assert.Equal(new[] { false, true }, fields.Rows.Select(row => row.IsVisible).ToArray());

@@ -898,6 +898,87 @@ namespace Almevan.Conformance.Shared.Resources {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to ).
+        /// </summary>
+        public static string lblGapAnalysisDifferenceFilterColumn_ClosingParentheses {
+            get {
+                return ResourceManager.GetString("lblGapAnalysisDifferenceFilterColumn_ClosingParentheses", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to CRITERIA.
+        /// </summary>
+        public static string lblGapAnalysisDifferenceFilterColumn_Criteria {
+            get {
+                return ResourceManager.GetString("lblGapAnalysisDifferenceFilterColumn_Criteria", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to .
+        /// </summary>
+        public static string lblGapAnalysisDifferenceFilterColumn_Enabled {
+            get {
+                return ResourceManager.GetString("lblGapAnalysisDifferenceFilterColumn_Enabled", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to SIDE.
+        /// </summary>
+        public static string lblGapAnalysisDifferenceFilterColumn_GapAnalysisSide {
+            get {
+                return ResourceManager.GetString("lblGapAnalysisDifferenceFilterColumn_GapAnalysisSide", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to IS.
+        /// </summary>
+        public static string lblGapAnalysisDifferenceFilterColumn_IsType {
+            get {
+                return ResourceManager.GetString("lblGapAnalysisDifferenceFilterColumn_IsType", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to (.
+        /// </summary>
+        public static string lblGapAnalysisDifferenceFilterColumn_OpeningParentheses {
+            get {
+                return ResourceManager.GetString("lblGapAnalysisDifferenceFilterColumn_OpeningParentheses", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to OPERATOR.
+        /// </summary>
+        public static string lblGapAnalysisDifferenceFilterColumn_OperationType {
+            get {
+                return ResourceManager.GetString("lblGapAnalysisDifferenceFilterColumn_OperationType", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to AND/OR.
+        /// </summary>
+        public static string lblGapAnalysisDifferenceFilterColumn_OperatorType {
+            get {
+                return ResourceManager.GetString("lblGapAnalysisDifferenceFilterColumn_OperatorType", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to COLUMN.
+        /// </summary>
+        public static string lblGapAnalysisDifferenceFilterColumn_PropertyName {
+            get {
+                return ResourceManager.GetString("lblGapAnalysisDifferenceFilterColumn_PropertyName", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to {0} ({1},{2}).
         /// </summary>
         public static string lblGapAnalysisDifferenceFilterControlAdvancedMode {

@@ -19,6 +19,7 @@ namespace Almevan.Conformance.Shared
         #region Members
 
         private static readonly string[] AdvancedColumns = { "OpeningParentheses", "OperatorType", "ClosingParentheses" };
+        private static readonly string[] HiddenColumns = { "GridType", "ContainsAdvancedSettings" };
 
         private readonly GapAnalysisDifferenceFilterControlPresenter _presenter;
         private GapAnalysisDifferenceFilterModel _model;
@@ -65,6 +66,11 @@ namespace Almevan.Conformance.Shared
             {
                 _model = value;
                 grdFilters.DataSource = _model != null ? _model.Filters : null;
+                foreach (DataGridViewColumn column in grdFilters.Columns)
+                {
+                    column.HeaderText = Resource.ResourceManager.GetString("lblGapAnalysisDifferenceFilterColumn_" + column.DataPropertyName);
+                    column.Visible = Array.IndexOf(HiddenColumns, column.DataPropertyName) < 0;
+                }
                 ShowAdvancedColumns();
             }
         }
@@ -116,6 +122,8 @@ namespace Almevan.Conformance.Shared
 
         private void InitializeComponent()
         {
+            // Sized first: the anchored buttons keep their distance to the edges of the size they are added at.
+            Size = new Size(584, 349);
             cboDefaultTemplates = new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList, Location = new Point(12, 12), Width = 250 };
             btnAddFilter = new Button { Text = "Add filter", Location = new Point(270, 11), Size = new Size(90, 25) };
             btnDeleteAllFilters = new Button { Text = "Delete all", Location = new Point(366, 11), Size = new Size(90, 25) };
@@ -145,7 +153,6 @@ namespace Almevan.Conformance.Shared
             Controls.Add(grdFilters);
             Controls.Add(btnOk);
             Controls.Add(btnCancel);
-            Size = new Size(584, 349);
         }
 
         private void cboDefaultTemplates_SelectedIndexChanged(object sender, EventArgs e)
