@@ -219,9 +219,10 @@ namespace Telerik.WinControls
             set { SetValue(BackColorProperty, value); }
         }
 
+        /// <summary>The element's font; without one of its own, the font of its control (as the real element inherits it).</summary>
         public virtual Font Font
         {
-            get { return (Font)GetValue(FontProperty); }
+            get { return (Font)GetValue(FontProperty) ?? (ElementTree != null && ElementTree.Control != null ? ElementTree.Control.Font : null); }
             set { SetValue(FontProperty, value); }
         }
 

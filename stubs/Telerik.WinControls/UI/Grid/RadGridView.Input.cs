@@ -219,7 +219,7 @@ namespace Telerik.WinControls.UI
             {
                 style.BackColor = element.BackColor;
             }
-            if (element.Font != null)
+            if (element.GetValue(RadElement.FontProperty) != null)
             {
                 style.Font = element.Font;
             }

@@ -595,7 +595,7 @@ namespace Telerik.WinControls.UI
             {
                 node.TreeNode.BackColor = element.BackColor;
             }
-            if (element.Font != null)
+            if (element.GetValue(RadElement.FontProperty) != null)
             {
                 node.TreeNode.NodeFont = element.Font;
             }
