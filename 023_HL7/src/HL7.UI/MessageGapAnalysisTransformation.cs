@@ -45,6 +45,7 @@ namespace Almevan.Shared.HL7.UI
         {
             _presenter = presenter;
             Size = new System.Drawing.Size(1024, 768);
+            Text = Resources.Resource.ttlMessageGapAnalysisTransformation;
             _toolTip = new ToolTip();
 
             _trvMessage1 = new CxTreeView { Dock = DockStyle.Fill };
@@ -138,10 +139,13 @@ namespace Almevan.Shared.HL7.UI
             SelectNodes(_trvMessage2, selectionList);
         }
 
+        /// <summary>
+        /// Shows the tip of the type (its title from the resources) at the mouse, the selected difference's number in its text.
+        /// </summary>
         public void ShowToolTip(ToolTipType type, string toolTipText)
         {
-            _toolTip.ToolTipTitle = type.ToString();
-            _toolTip.Show(toolTipText, this, PointToClient(Cursor.Position), 3000);
+            _toolTip.ToolTipTitle = Resources.Resource.ResourceManager.GetString("ttlMessageGapAnalysisTransformationToolTipType_" + type);
+            _toolTip.Show(string.Format(toolTipText, _lstDifferences.SelectedIndex + 1), this, PointToClient(Cursor.Position), 3000);
         }
 
         #endregion

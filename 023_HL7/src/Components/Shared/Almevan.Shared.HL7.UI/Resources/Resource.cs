@@ -3245,6 +3245,24 @@ namespace Almevan.Shared.HL7.UI.Resources {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to Transformation.
+        /// </summary>
+        public static string ttlMessageGapAnalysisTransformation {
+            get {
+                return ResourceManager.GetString("ttlMessageGapAnalysisTransformation", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Go to difference.
+        /// </summary>
+        public static string ttlMessageGapAnalysisTransformationToolTipType_MessageGapAnalysisGoToDifference {
+            get {
+                return ResourceManager.GetString("ttlMessageGapAnalysisTransformationToolTipType_MessageGapAnalysisGoToDifference", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to Loading message generator rules confirmation.
         /// </summary>
         public static string ttlMessageGeneratorControlLoadDefaultRules {
