@@ -200,6 +200,9 @@ namespace Almevan.Tests
             DialogWatcher.Descendants(filter).OfType<Button>().Single(b => b.Text == "OK").PerformClick();
 
             Assert.Equal(new[] { false, true }, fields.Rows.Select(row => row.IsVisible).ToArray());
+            // The row shown is PID-5's, with its own values.
+            DataGridView shown = DialogWatcher.Descendants(fields).OfType<DataGridView>().Single();
+            Assert.Contains(shown.Rows[0].Cells.Cast<DataGridViewCell>(), cell => "Patient Name".Equals(cell.Value));
             Assert.Empty(_dialogs.Closed);
         }
 

@@ -70,7 +70,7 @@ namespace Telerik.WinControls.UI
             object value;
             if (VirtualMode)
             {
-                GridViewCellValueEventArgs args = new GridViewCellValueEventArgs(row, column, e.RowIndex, e.ColumnIndex);
+                GridViewCellValueEventArgs args = new GridViewCellValueEventArgs(row, column, row.Index, e.ColumnIndex);
                 CellValueNeeded?.Invoke(this, args);
                 value = args.Value;
             }
