@@ -100,6 +100,35 @@ namespace Almevan.Tests
         }
 
         /// <summary>
+        /// Filter... opens the options on their filters, with the filter's type (Exclude by default) ticked and no error.
+        /// </summary>
+        [Fact]
+        public void Filter_OpensTheOptionsWithTheFilterTypeTicked()
+        {
+            Form form = null;
+            try
+            {
+                using (var dialogs = new DialogWatcher(f => f == form || f is MessageGapAnalysisOption))
+                {
+                    NavigationManager.Instance.ShowMessageGapAnalysis(null);
+                    form = Application.OpenForms.Cast<Form>().Single(f => DialogWatcher.Descendants(f).OfType<MessageGapAnalysisControl>().Any());
+                    DialogWatcher.Descendants(form).OfType<Button>().Single(b => b.Name == "btnFilter").PerformClick();
+                    using (MessageGapAnalysisOption options = Application.OpenForms.OfType<MessageGapAnalysisOption>().Single())
+                    {
+                        Application.RaiseIdle(EventArgs.Empty);
+                        Assert.True(DialogWatcher.Descendants(options).OfType<RadioButton>().Single(r => r.Name == "rbFilterExclude").Checked);
+                        Assert.False(DialogWatcher.Descendants(options).OfType<RadioButton>().Single(r => r.Name == "rbFilterInclude").Checked);
+                    }
+                    Assert.Empty(dialogs.Closed);
+                }
+            }
+            finally
+            {
+                form?.Dispose();
+            }
+        }
+
+        /// <summary>
         /// Drops the file on the path box of the file selector, as from the file manager.
         /// </summary>
         internal static void Drop(FileSelectorControl selector, string path)

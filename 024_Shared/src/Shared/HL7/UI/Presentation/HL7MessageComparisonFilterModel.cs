@@ -41,6 +41,15 @@ namespace Almevan.Shared.HL7.UI.Presentation
             set { HL7MessageComparisonFilterType = value ? HL7MessageComparisonFilterType.Include : HL7MessageComparisonFilterType.Exclude; }
         }
 
+        /// <summary>
+        /// Gets or sets a value indicating whether the entries are left out of the comparison.
+        /// </summary>
+        public bool HL7MessageComparisonFilterTypeExcludeSelected
+        {
+            get { return HL7MessageComparisonFilterType == HL7MessageComparisonFilterType.Exclude; }
+            set { HL7MessageComparisonFilterType = value ? HL7MessageComparisonFilterType.Exclude : HL7MessageComparisonFilterType.Include; }
+        }
+
         public bool ContainsEntry
         {
             get { return Entries.Count > 0; }
