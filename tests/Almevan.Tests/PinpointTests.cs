@@ -142,6 +142,50 @@ namespace Almevan.Tests
             }
         }
 
+        /// <summary>
+        /// The message list shows each segment on a line of its own, and Find next selects the text found.
+        /// </summary>
+        [Fact]
+        public void SearchAndFilter_MessageList_ShowsEachSegmentOnALine()
+        {
+            string logPath = Path.Combine(Path.GetTempPath(), "pinpoint-" + Guid.NewGuid().ToString("N") + ".hl7");
+            File.WriteAllText(logPath, LOG);
+            SynchronizationContext previousContext = SynchronizationContext.Current;
+            var context = new PumpedSynchronizationContext();
+            var form = new Form();
+            try
+            {
+                var presenter = new LogFilterSelectorControlPresenter();
+                form.Controls.Add(new LogFilterSelectorControl(presenter) { Dock = DockStyle.Fill });
+                form.Show();
+                WindowsFormsSynchronizationContext.AutoInstall = false;
+                SynchronizationContext.SetSynchronizationContext(context);
+                LogFilterSelectionModel shown = null;
+                presenter.FilterSelection_Changed += (sender, e) => shown = e.LogFilterSelection;
+                LogFilterSelectionModel selection = CreateSelection();
+                selection.FileMessages.Add(Almevan.ServerAdapter.DocumentLibraryUtil.GetOpenSaveEntryFromFileName(logPath), new List<string>());
+                presenter.DisplayData(selection, false);
+                context.PumpUntil(() => shown != null && shown.TotalMessageQuantity == 3);
+
+                RichTextBox list = Descendants(Descendants(form).OfType<LogMessageListControl>().Single()).OfType<RichTextBox>().Single();
+                Assert.Equal(new[] { "MSH", "PID", "", "MSH", "PID", "", "MSH", "PID", "" }, list.Lines.Select(line => line.Substring(0, Math.Min(3, line.Length))).Take(9));
+                presenter.ShowFind(true);
+                using (HL7FindReplace find = Application.OpenForms.OfType<HL7FindReplace>().Single())
+                {
+                    find.FindWhat = "DOE^JANE";
+                    Descendants(find).OfType<System.Windows.Forms.Button>().Single(button => button.Text == "Find next").PerformClick();
+                    Assert.Equal("DOE^JANE", list.SelectedText);
+                }
+            }
+            finally
+            {
+                form.Dispose();
+                WindowsFormsSynchronizationContext.AutoInstall = true;
+                SynchronizationContext.SetSynchronizationContext(previousContext);
+                File.Delete(logPath);
+            }
+        }
+
         [Fact]
         public void SearchAndFilter_SaveSettingsThenOpenThem_FilterAndSortComeBackAndApply()
         {

@@ -244,7 +244,8 @@ namespace Almevan.Shared.HL7.UI
                 foreach (var part in textList ?? new List<StringPart>())
                 {
                     int start = _txtMessages.TextLength;
-                    _txtMessages.AppendText(part.Text ?? string.Empty);
+                    // A segment's lone carriage return ends its line (Mono's text box breaks lines at line feeds only).
+                    _txtMessages.AppendText(System.Text.RegularExpressions.Regex.Replace(part.Text ?? string.Empty, "\r(?!\n)", "\n"));
                     if (types.Contains(part.PartType))
                     {
                         _txtMessages.Select(start, _txtMessages.TextLength - start);
