@@ -264,7 +264,7 @@ namespace Almevan.Shared.HL7.UI
 
     public void UpdateSelectedMessageNumber(int selected, int total)
     {
-      var message = String.Format(ResourceUtil.GetResource(Resources.Resource.ResourceManager, "lblLogFilterSelectorSelectedMessageNumber"), selected, total);
+      var message = String.Format(ResourceUtil.GetResource(Resources.Resource.ResourceManager, "lblLogFilterSelectorSelectedMessageNumber"), selected, total != int.MaxValue ? total.ToString() : "?");
       tabMessagePage.Text = message;
     }
 
