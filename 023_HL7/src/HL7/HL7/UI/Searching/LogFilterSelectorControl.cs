@@ -475,7 +475,7 @@ namespace Almevan.Shared.HL7.UI
       this.tabMessage.SelectedTab = tabMessagePage;
       this.btnApplyChanges.Location = new System.Drawing.Point(980, 12);
       this.ctxFilter.Renderer = MenuRenderer.Instance;
-      this.DataFilteringMode = DataFilteringMode.Advanced;
+      this.DataFilteringMode = DataFilteringMode.Basic;
       this.btnDataFilterActions.InitialImage = Tx.DataGridCell_Actions;
       this.btnDataFilterActions.ImageHovered = Tx.DataGridCell_Actions_Hovered;
     }
@@ -483,8 +483,8 @@ namespace Almevan.Shared.HL7.UI
     void UpdateBasicAdvancedActionsDataFilterVisibility()
     {
       this.flpBasicAdvancedActionsDataFilter.Visible = tabData.SelectedTab == this.tabDataFilter;
-      this.btnBasicFilteringMode.Visible = _dataFilteringMode == DataFilteringMode.SemiGuided;
-      this.btnAdvancedFilteringMode.Visible = _dataFilteringMode == DataFilteringMode.Advanced;
+      this.btnBasicFilteringMode.Visible = _dataFilteringMode == DataFilteringMode.Advanced;
+      this.btnAdvancedFilteringMode.Visible = _dataFilteringMode == DataFilteringMode.SemiGuided;
       this.btnDataFilterActions.Visible = this.DataFilterActionsAvailable; 
     }
 
