@@ -327,6 +327,8 @@ namespace Almevan.Shared.UI
         protected override void OnControlAdded(ControlEventArgs e)
         {
             base.OnControlAdded(e);
+            // A page's new text (e.g. "Message 2 of 3") is drawn on its tab.
+            e.Control.TextChanged += Page_TextChanged;
             if (_selectedIndex < 0 && e.Control is TabPage)
             {
                 SelectedIndex = 0;
@@ -341,6 +343,7 @@ namespace Almevan.Shared.UI
         protected override void OnControlRemoved(ControlEventArgs e)
         {
             base.OnControlRemoved(e);
+            e.Control.TextChanged -= Page_TextChanged;
             if (_selectedIndex >= _tabPages.Count)
             {
                 _selectedIndex = _tabPages.Count - 1;
@@ -351,6 +354,11 @@ namespace Almevan.Shared.UI
             {
                 UpdatePageVisibility();
             }
+            Invalidate();
+        }
+
+        private void Page_TextChanged(object sender, EventArgs e)
+        {
             Invalidate();
         }
 
