@@ -215,7 +215,7 @@ namespace Almevan.Shared.HL7.UI.Presentation
                     {
                         filter.Segment = segmentNames != null ? segmentNames.FirstOrDefault() : string.Empty;
                         filter.IsType = FilterIsType.Contained;
-                        filter.OperationType = FilterOperationType.HasSegment;
+                        filter.OperationType = FilterOperationType.Exists;
                         filter.CreationHandled = true;
                         filter.Enabled = false;
                         this._view.UpdateDisplayedElement();

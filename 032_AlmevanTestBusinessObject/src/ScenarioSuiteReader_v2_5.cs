@@ -800,7 +800,7 @@ namespace Almevan.Test.BusinessObject
                 validation.Component = FormatUtil.TryParseInt(reader["Component"]);
                 validation.SubComponent = FormatUtil.TryParseInt(reader["SubComponent"]);
                 validation.IsType = EnumUtil.TryParse(reader["IsType"], FilterIsType.IsValue);
-                validation.OperationType = EnumUtil.TryParse(reader["OperationType"], FilterOperationType.MustContain);
+                validation.OperationType = EnumUtil.TryParse(reader["OperationType"], FilterOperationType.Like);
                 validation.RightCriteria = rightCriteria;
                 validation.OperatorType = EnumUtil.TryParse(reader["OperatorType"], OperatorType.And);
                 validation.OpeningParentheses = reader["OpeningParentheses"];

@@ -181,7 +181,7 @@ namespace Almevan.Tests
                     var rules = DialogWatcher.Descendants(editor).OfType<HL7FieldValidationRuleControl>().Single();
                     Link(rules, "Add...");
                     CxGridView rule = DialogWatcher.Descendants(rules).OfType<CxGridView>().Single();
-                    rule.Rows[0].Cells["OperationType"].Value = FilterOperationType.EQUALS;
+                    rule.Rows[0].Cells["OperationType"].Value = FilterOperationType.Equals;
                     rule.Rows[0].Cells["Criteria"].Value = "F";
 
                     // Save: the library's save dialog, the name typed in it, the Profiles folder, OK.
@@ -212,7 +212,7 @@ namespace Almevan.Tests
                     Assert.Equal(new[] { "NM", "NM" }, savedSegment.FieldReferences.Select(p => p.DataType).ToArray());
                     Assert.Equal(new[] { "F", "M", "U" }, saved.TableLibrary.TableEntries.Values.Single().Table.Entries.Select(p => p.Value).ToArray());
                     HL7FieldValidationRule savedRule = Assert.Single(savedSegment.FieldReferences[0].ValidationRules);
-                    Assert.Equal(new object[] { FilterOperationType.EQUALS, "F" }, new object[] { savedRule.OperationType, savedRule.Criteria });
+                    Assert.Equal(new object[] { FilterOperationType.Equals, "F" }, new object[] { savedRule.OperationType, savedRule.Criteria });
                 }
                 finally
                 {

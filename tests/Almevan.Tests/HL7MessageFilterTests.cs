@@ -33,8 +33,8 @@ namespace Almevan.Tests
                 .Select((name, index) => Message.CreateMessageFromString("MSH|^~\\&|ADT|HOSP|LAB|HOSP|20240101120000||ADT^A01|" + index + "|P|2.5\rPID|1||100" + index + "||" + name + "\r"))
                 .ToList();
             // "Add Data Filter To Selection": Is (the default), Contains the value selected, or Is Not Empty on an empty selection.
-            var roe = new DataFilter { Enabled = true, Segment = "PID", Field = 5, Component = 1, OperationType = FilterOperationType.Contains, Criteria = "ROE" };
-            var named = new DataFilter { Enabled = true, Segment = "PID", Field = 5, Component = 1, OperationType = FilterOperationType.IsNotEmpty };
+            var roe = new DataFilter { Enabled = true, Segment = "PID", Field = 5, Component = 1, OperationType = FilterOperationType.Like, Criteria = "ROE" };
+            var named = new DataFilter { Enabled = true, Segment = "PID", Field = 5, Component = 1, IsType = FilterIsType.IsNot, OperationType = FilterOperationType.Empty };
             List<List<object>> elements;
 
             Assert.Equal(new[] { messages[1] }, HL7MessageFilter.FilterMessages(new List<DataFilter> { roe }, messages, null, false, out elements));
@@ -48,8 +48,8 @@ namespace Almevan.Tests
                 .Select((name, index) => Message.CreateMessageFromString("MSH|^~\\&|ADT|HOSP|LAB|HOSP|20240101120000||ADT^A01|" + index + "|P|2.5\rPID|1||100" + index + "||" + name + "\r"))
                 .ToList();
             // As the filter list writes them: each filter carries the operator that joins it to the previous one.
-            var smith = new DataFilter { Enabled = true, Segment = "PID", Field = 5, Component = 1, IsType = FilterIsType.Is, OperationType = FilterOperationType.Equal, Criteria = "SMITH", OperatorType = OperatorType.And };
-            var roe = new DataFilter { Enabled = true, Segment = "PID", Field = 5, Component = 1, IsType = FilterIsType.Is, OperationType = FilterOperationType.Equal, Criteria = "ROE", OperatorType = OperatorType.Or };
+            var smith = new DataFilter { Enabled = true, Segment = "PID", Field = 5, Component = 1, IsType = FilterIsType.Is, OperationType = FilterOperationType.Equals, Criteria = "SMITH", OperatorType = OperatorType.And };
+            var roe = new DataFilter { Enabled = true, Segment = "PID", Field = 5, Component = 1, IsType = FilterIsType.Is, OperationType = FilterOperationType.Equals, Criteria = "ROE", OperatorType = OperatorType.Or };
             List<List<object>> elements;
 
             List<Message> kept = HL7MessageFilter.FilterMessages(new List<DataFilter> { smith, roe }, messages, null, false, out elements);

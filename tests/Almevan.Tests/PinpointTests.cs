@@ -73,7 +73,7 @@ namespace Almevan.Tests
             string rulesPath = Path.Combine(folder, "smith.cxf");
             File.WriteAllText(logPath, LOG);
             var rules = new LogFilterSelectorPreference();
-            rules.DataFilters.Add(new DataFilter { Enabled = true, Segment = "PID", Field = 5, Component = 1, IsType = FilterIsType.Is, OperationType = FilterOperationType.Equal, Criteria = "SMITH" });
+            rules.DataFilters.Add(new DataFilter { Enabled = true, Segment = "PID", Field = 5, Component = 1, IsType = FilterIsType.Is, OperationType = FilterOperationType.Equals, Criteria = "SMITH" });
             LogFilterSelectorPreferenceUtil.SaveLogFilterSelectorPreference(rulesPath, rules);
 
             SynchronizationContext previousContext = SynchronizationContext.Current;
@@ -167,7 +167,7 @@ namespace Almevan.Tests
 
                 // The log, filtered on PID-5.1 = SMITH and sorted on PID-3 descending.
                 var filter = new LogDataFilterModel();
-                filter.DataFilters.Add(new LogDataFilterEntryModel(new DataFilter { Enabled = true, Segment = "PID", Field = 5, Component = 1, IsType = FilterIsType.Is, OperationType = FilterOperationType.Equal, Criteria = "SMITH" }));
+                filter.DataFilters.Add(new LogDataFilterEntryModel(new DataFilter { Enabled = true, Segment = "PID", Field = 5, Component = 1, IsType = FilterIsType.Is, OperationType = FilterOperationType.Equals, Criteria = "SMITH" }));
                 var order = new LogDataOrderModel();
                 order.ResetDataOrders(new List<LogDataOrderEntryModel> { new LogDataOrderEntryModel(new DataOrder { Enabled = true, Segment = "PID", Field = 3, OrderType = LogDataOrderType.Descending }) });
                 var selection = new LogFilterSelectionModel(LogReferenceSelectionType.OpenedFiles)
@@ -249,7 +249,7 @@ namespace Almevan.Tests
 
                 // The log filtered on PID-5.1 = SMITH.
                 var filter = new LogDataFilterModel();
-                filter.DataFilters.Add(new LogDataFilterEntryModel(new DataFilter { Enabled = true, Segment = "PID", Field = 5, Component = 1, IsType = FilterIsType.Is, OperationType = FilterOperationType.Equal, Criteria = "SMITH" }));
+                filter.DataFilters.Add(new LogDataFilterEntryModel(new DataFilter { Enabled = true, Segment = "PID", Field = 5, Component = 1, IsType = FilterIsType.Is, OperationType = FilterOperationType.Equals, Criteria = "SMITH" }));
                 var selection = new LogFilterSelectionModel(LogReferenceSelectionType.OpenedFiles)
                 {
                     LazyLoad = true,
@@ -452,7 +452,7 @@ namespace Almevan.Tests
 
                 // The log, filtered on PID-5.1 = SMITH.
                 var filter = new LogDataFilterModel();
-                filter.DataFilters.Add(new LogDataFilterEntryModel(new DataFilter { Enabled = true, Segment = "PID", Field = 5, Component = 1, IsType = FilterIsType.Is, OperationType = FilterOperationType.Equal, Criteria = "SMITH" }));
+                filter.DataFilters.Add(new LogDataFilterEntryModel(new DataFilter { Enabled = true, Segment = "PID", Field = 5, Component = 1, IsType = FilterIsType.Is, OperationType = FilterOperationType.Equals, Criteria = "SMITH" }));
                 LogFilterSelectionModel selection = CreateSelection();
                 selection.FileMessages = new Dictionary<OpenSaveEntry, List<string>> { { Almevan.ServerAdapter.DocumentLibraryUtil.GetOpenSaveEntryFromFileName(logPath), new List<string>() } };
                 selection.LogDataFilter = filter;
@@ -553,7 +553,7 @@ namespace Almevan.Tests
                 LogFilterSelectionModel selection = CreateSelection();
                 selection.FileMessages.Add(Almevan.ServerAdapter.DocumentLibraryUtil.GetOpenSaveEntryFromFileName(logPath), new List<string>());
                 selection.LogDataFilter = new LogDataFilterModel();
-                selection.LogDataFilter.DataFilters.Add(new LogDataFilterEntryModel(new DataFilter { Enabled = true, Segment = "PID", Field = 5, Component = 1, IsType = FilterIsType.Is, OperationType = FilterOperationType.Equal, Criteria = "smith" }));
+                selection.LogDataFilter.DataFilters.Add(new LogDataFilterEntryModel(new DataFilter { Enabled = true, Segment = "PID", Field = 5, Component = 1, IsType = FilterIsType.Is, OperationType = FilterOperationType.Equals, Criteria = "smith" }));
                 presenter.DisplayData(selection, true);
                 context.PumpUntil(() => shown != null && shown.IsLoaded);
                 Assert.Empty(shown.LogDataOrder.SelectedMessages);

@@ -116,7 +116,7 @@ namespace Almevan.Tests
             File.WriteAllText(Path.Combine(_root, "source", "adt.hl7"), ADT_1 + "\n" + ADT_2);
             string rules = Path.Combine(_root, "rules.cxf");
             var preference = new LogFilterSelectorPreference();
-            preference.DataFilters.Add(new DataFilter { Enabled = true, IsType = FilterIsType.Is, OperationType = FilterOperationType.Equal, Criteria = "ROE", Segment = "PID", Field = 5, FieldRepetition = -1, Component = 1, SubComponent = -1 });
+            preference.DataFilters.Add(new DataFilter { Enabled = true, IsType = FilterIsType.Is, OperationType = FilterOperationType.Equals, Criteria = "ROE", Segment = "PID", Field = 5, FieldRepetition = -1, Component = 1, SubComponent = -1 });
             LogFilterSelectorPreferenceUtil.SaveLogFilterSelectorPreference(rules, preference);
 
             Dispatch("Search-And-Filter-HL7", Path.Combine(_root, "source", "adt.hl7"), "-sfr", rules, "-r", Path.Combine(_root, "result.txt"));

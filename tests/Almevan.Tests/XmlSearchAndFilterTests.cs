@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -99,6 +100,50 @@ namespace Almevan.Tests
             {
                 watcher.Dispose();
                 Application.OpenForms.Cast<Form>().Where(p => p.Owner == form || p is MessageFindReplace).ToList().ForEach(p => p.Close());
+                form.Dispose();
+                Directory.Delete(folder, true);
+            }
+        }
+
+        [Fact]
+        public void SearchAndFilter_EachOfferedOperation_KeepsTheDocumentsItMeans()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "xmlfilter-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            string[] names = { "SMITH", "SMITHERS", "DOE", "" };
+            for (int index = 0; index < names.Length; index++)
+            {
+                File.WriteAllText(Path.Combine(folder, "order" + index + ".xml"), "<order><patient>" + names[index] + "</patient></order>");
+            }
+            var form = new Form();
+            try
+            {
+                Form dialog = ShowSearchAndFilter(form);
+                Open(dialog, "mnuMenuFileOpenMessage", folder, "\"order0.xml\" \"order1.xml\" \"order2.xml\" \"order3.xml\"");
+                MessageFilterControl filterControl = DialogWatcher.Descendants(dialog).OfType<MessageFilterControl>().Single();
+                DataFilterControl dataFilterControl = DialogWatcher.Descendants(dialog).OfType<DataFilterControl>().Single();
+                AddDataFilter(dataFilterControl, OperatorType.None, "/order/patient", null);
+                var grid = DialogWatcher.Descendants(dataFilterControl).OfType<Almevan.Shared.UI.CxGridView>().Single();
+                var operations = (IEnumerable<KeyValuePair<string, FilterOperationType>>)((Telerik.WinControls.UI.GridViewComboBoxColumn)grid.Columns["OperationType"]).DataSource;
+                var criteria = new Dictionary<string, string> { { "Equals", "SMITH" }, { "Greater Than", "M" }, { "Greater Than Or Equals", "SMITH" }, { "Less Than", "SMITH" },
+                    { "Less Than Or Equals", "SMITH" }, { "Like", "MIT" }, { "Regex", "^S.*S$" }, { "In", "DOE,SMITH" }, { "In Table", "0001" } };
+                MessageListControl messageList = DialogWatcher.Descendants(filterControl).OfType<MessageListControl>().Single();
+                Func<FilterOperationType, string, int> count = (operation, text) =>
+                {
+                    dataFilterControl.SelectedDataFilter.OperationType = operation;
+                    dataFilterControl.SelectedDataFilter.Criteria = text;
+                    DialogWatcher.Descendants(filterControl).OfType<Button>().Single(b => b.Name == "btnRefresh").PerformClick();
+                    return messageList.MessageList.DisplayedMessages.Count;
+                };
+
+                // Each operation the column offers, by its text, with its criteria: the number of the 4 documents kept.
+                var counts = operations.Select(p => new KeyValuePair<string, int>(p.Key, count(p.Value, criteria.ContainsKey(p.Key) ? criteria[p.Key] : null))).ToList();
+                Assert.Equal(new Dictionary<string, int> { { "Equals", 1 }, { "Greater Than", 2 }, { "Greater Than Or Equals", 2 }, { "Less Than", 2 },
+                    { "Less Than Or Equals", 3 }, { "Like", 2 }, { "Exists", 4 }, { "Empty", 1 }, { "Regex", 1 }, { "In", 2 }, { "In Table", 0 } }.ToList(), counts);
+            }
+            finally
+            {
+                Application.OpenForms.Cast<Form>().Where(p => p.Owner == form).ToList().ForEach(p => p.Close());
                 form.Dispose();
                 Directory.Delete(folder, true);
             }

@@ -8,27 +8,27 @@ namespace Almevan.Conformance.Shared.Presentation {
     public class GapAnalysisFilterOperationTypeWrapper : IComparable {
         #region Attributes 
 
-        public static GapAnalysisFilterOperationTypeWrapper EQUALS = new GapAnalysisFilterOperationTypeWrapper(Almevan.Shared.FilterOperationType.EQUALS);
+        public static GapAnalysisFilterOperationTypeWrapper EQUALS = new GapAnalysisFilterOperationTypeWrapper(Almevan.Shared.FilterOperationType.Equals);
 
-        public static GapAnalysisFilterOperationTypeWrapper GREATER_THAN = new GapAnalysisFilterOperationTypeWrapper(Almevan.Shared.FilterOperationType.GREATER_THAN);
+        public static GapAnalysisFilterOperationTypeWrapper GREATER_THAN = new GapAnalysisFilterOperationTypeWrapper(Almevan.Shared.FilterOperationType.GreaterThan);
 
-        public static GapAnalysisFilterOperationTypeWrapper GREATHER_THAN_OR_EQUALS = new GapAnalysisFilterOperationTypeWrapper(Almevan.Shared.FilterOperationType.GREATHER_THAN_OR_EQUALS);
+        public static GapAnalysisFilterOperationTypeWrapper GREATHER_THAN_OR_EQUALS = new GapAnalysisFilterOperationTypeWrapper(Almevan.Shared.FilterOperationType.GreaterThanOrEquals);
 
-        public static GapAnalysisFilterOperationTypeWrapper LESS_THAN = new GapAnalysisFilterOperationTypeWrapper(Almevan.Shared.FilterOperationType.LESS_THAN);
+        public static GapAnalysisFilterOperationTypeWrapper LESS_THAN = new GapAnalysisFilterOperationTypeWrapper(Almevan.Shared.FilterOperationType.LessThan);
 
-        public static GapAnalysisFilterOperationTypeWrapper LESS_THAN_OR_EQUALS = new GapAnalysisFilterOperationTypeWrapper(Almevan.Shared.FilterOperationType.LESS_THAN_OR_EQUALS);
+        public static GapAnalysisFilterOperationTypeWrapper LESS_THAN_OR_EQUALS = new GapAnalysisFilterOperationTypeWrapper(Almevan.Shared.FilterOperationType.LessThanOrEquals);
 
-        public static GapAnalysisFilterOperationTypeWrapper LIKE = new GapAnalysisFilterOperationTypeWrapper(Almevan.Shared.FilterOperationType.LIKE);
+        public static GapAnalysisFilterOperationTypeWrapper LIKE = new GapAnalysisFilterOperationTypeWrapper(Almevan.Shared.FilterOperationType.Like);
 
-        public static GapAnalysisFilterOperationTypeWrapper EXISTS = new GapAnalysisFilterOperationTypeWrapper(Almevan.Shared.FilterOperationType.EXISTS);
+        public static GapAnalysisFilterOperationTypeWrapper EXISTS = new GapAnalysisFilterOperationTypeWrapper(Almevan.Shared.FilterOperationType.Exists);
 
-        public static GapAnalysisFilterOperationTypeWrapper EMPTY = new GapAnalysisFilterOperationTypeWrapper(Almevan.Shared.FilterOperationType.EMPTY);
+        public static GapAnalysisFilterOperationTypeWrapper EMPTY = new GapAnalysisFilterOperationTypeWrapper(Almevan.Shared.FilterOperationType.Empty);
 
-        public static GapAnalysisFilterOperationTypeWrapper REGEX = new GapAnalysisFilterOperationTypeWrapper(Almevan.Shared.FilterOperationType.REGEX);
+        public static GapAnalysisFilterOperationTypeWrapper REGEX = new GapAnalysisFilterOperationTypeWrapper(Almevan.Shared.FilterOperationType.Regex);
 
-        public static GapAnalysisFilterOperationTypeWrapper IN = new GapAnalysisFilterOperationTypeWrapper(Almevan.Shared.FilterOperationType.IN);
+        public static GapAnalysisFilterOperationTypeWrapper IN = new GapAnalysisFilterOperationTypeWrapper(Almevan.Shared.FilterOperationType.In);
 
-        public static GapAnalysisFilterOperationTypeWrapper IN_TABLE = new GapAnalysisFilterOperationTypeWrapper(Almevan.Shared.FilterOperationType.IN_TABLE);
+        public static GapAnalysisFilterOperationTypeWrapper IN_TABLE = new GapAnalysisFilterOperationTypeWrapper(Almevan.Shared.FilterOperationType.InTable);
 
         public static GapAnalysisFilterOperationTypeWrapper EQUALS_OTHER_SPECIFICATION = new GapAnalysisFilterOperationTypeWrapper(GapAnalysisFilterOperationType.EqualsOtherSpecification);
 
@@ -81,25 +81,25 @@ namespace Almevan.Conformance.Shared.Presentation {
 
         public static GapAnalysisFilterOperationTypeWrapper GetGapAnalysisFilterOperationTypeWrapper(Almevan.Shared.FilterOperationType filterOperationType) {
             switch (filterOperationType) {
-                case Almevan.Shared.FilterOperationType.GREATER_THAN:
+                case Almevan.Shared.FilterOperationType.GreaterThan:
                 return GREATER_THAN;
-                case Almevan.Shared.FilterOperationType.GREATHER_THAN_OR_EQUALS:
+                case Almevan.Shared.FilterOperationType.GreaterThanOrEquals:
                 return GREATHER_THAN_OR_EQUALS;
-                case Almevan.Shared.FilterOperationType.LESS_THAN:
+                case Almevan.Shared.FilterOperationType.LessThan:
                 return LESS_THAN;
-                case Almevan.Shared.FilterOperationType.LESS_THAN_OR_EQUALS:
+                case Almevan.Shared.FilterOperationType.LessThanOrEquals:
                 return LESS_THAN_OR_EQUALS;
-                case Almevan.Shared.FilterOperationType.LIKE:
+                case Almevan.Shared.FilterOperationType.Like:
                 return LIKE;
-                case Almevan.Shared.FilterOperationType.EXISTS:
+                case Almevan.Shared.FilterOperationType.Exists:
                 return EXISTS;
-                case Almevan.Shared.FilterOperationType.REGEX:
+                case Almevan.Shared.FilterOperationType.Regex:
                 return REGEX;
-                case Almevan.Shared.FilterOperationType.IN:
+                case Almevan.Shared.FilterOperationType.In:
                 return IN;
-                case Almevan.Shared.FilterOperationType.IN_TABLE:
+                case Almevan.Shared.FilterOperationType.InTable:
                 return IN_TABLE;
-                case Almevan.Shared.FilterOperationType.EMPTY:
+                case Almevan.Shared.FilterOperationType.Empty:
                 return EMPTY;
                 default:
                 return EQUALS;

@@ -1028,7 +1028,7 @@ namespace Almevan.Shared.HL7
                         }
                     }
                     break;
-                case FilterOperationType.GreaterThanOrEqual:
+                case FilterOperationType.GreaterThanOrEquals:
                     {
                         double valueResult;
                         double criteriaResult;
@@ -1100,7 +1100,7 @@ namespace Almevan.Shared.HL7
                         }
                     }
                     break;
-                case FilterOperationType.LessThanOrEqual:
+                case FilterOperationType.LessThanOrEquals:
                     {
                         double valueResult;
                         double criteriaResult;
@@ -1136,7 +1136,7 @@ namespace Almevan.Shared.HL7
                         }
                     }
                     break;
-                case FilterOperationType.Contains:
+                case FilterOperationType.Like:
                     if (validationRule.IsType == FilterIsType.Is)
                     {
                         if (value.Contains(criteria))
@@ -1148,13 +1148,13 @@ namespace Almevan.Shared.HL7
                             return true;
                     }
                     break;
-                case FilterOperationType.Any:
+                case FilterOperationType.Exists:
                     if (validationRule.IsType == FilterIsType.Is)
                     {
                         return true;
                     }
                     break;
-                case FilterOperationType.Null:
+                case FilterOperationType.Empty:
                     if (validationRule.IsType == FilterIsType.Is)
                     {
                         if (string.IsNullOrEmpty(value))
@@ -1166,7 +1166,7 @@ namespace Almevan.Shared.HL7
                             return true;
                     }
                     break;
-                case FilterOperationType.RegularExpression:
+                case FilterOperationType.Regex:
                     value = value ?? String.Empty;
                     criteria = criteria ?? String.Empty;
 
@@ -1181,7 +1181,7 @@ namespace Almevan.Shared.HL7
                             return true;
                     }
                     break;
-                case FilterOperationType.List:
+                case FilterOperationType.In:
                     string[] valueList = criteria.Split(',');
 
                     if (validationRule.IsType == FilterIsType.Is)
@@ -1195,7 +1195,7 @@ namespace Almevan.Shared.HL7
                             return true;
                     }
                     break;
-                case FilterOperationType.Table:
+                case FilterOperationType.InTable:
                     // Get the table for validation
                     TableMetadata tableMetadata = (specificationDefinition != null && !string.IsNullOrEmpty(criteria)) ? specificationDefinition.GetTableMetadataById(criteria) : null;
                     Almevan.Shared.Table.Table table = (tableMetadata != null) ? tableMetadata.Table : null;

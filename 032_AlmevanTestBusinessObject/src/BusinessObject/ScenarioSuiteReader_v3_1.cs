@@ -754,7 +754,7 @@ namespace Almevan.Test.BusinessObject
 				validation.Component = FormatUtil.TryParseInt(reader["Component"]);
 				validation.SubComponent = FormatUtil.TryParseInt(reader["SubComponent"]);
 				validation.IsType = EnumUtil.TryParse<FilterIsType>(reader["IsType"], FilterIsType.NotCreated);
-				validation.OperationType = EnumUtil.TryParse<FilterOperationType>(reader["OperationType"], FilterOperationType.Equal);
+				validation.OperationType = EnumUtil.TryParse<FilterOperationType>(reader["OperationType"], FilterOperationType.Equals);
 				validation.RightCriteria = rightCriteria;
 				validation.OperatorType = EnumUtil.TryParse<OperatorType>(reader["OperatorType"], OperatorType.Or);
 				validation.OpeningParentheses = reader["OpeningParentheses"];

@@ -811,7 +811,7 @@ namespace Almevan.Test.BusinessObject
                 validation.Component = FormatUtil.TryParseInt(reader[XML_ATTRIBUTE_COMPONENT]);
                 validation.SubComponent = FormatUtil.TryParseInt(reader[XML_ATTRIBUTE_SUB_COMPONENT]);
                 validation.IsType = EnumUtil.TryParse<FilterIsType>(reader[XML_ATTRIBUTE_IS_TYPE], default(FilterIsType));
-                validation.OperationType = EnumUtil.TryParse<FilterOperationType>(reader[XML_ATTRIBUTE_OPERATION_TYPE], FilterOperationType.Any);
+                validation.OperationType = EnumUtil.TryParse<FilterOperationType>(reader[XML_ATTRIBUTE_OPERATION_TYPE], FilterOperationType.Exists);
                 validation.RightCriteria = ScenarioSuiteReader_v3_4.ReplaceLegacyFunctionCaller(reader[XML_ATTRIBUTE_RIGHT_CRITERIA]);
                 validation.OperatorType = EnumUtil.TryParse<OperatorType>(reader[XML_ATTRIBUTE_OPERATOR_TYPE], OperatorType.And);
                 validation.OpeningParentheses = reader[XML_ATTRIBUTE_OPENING_PARENTHESES];

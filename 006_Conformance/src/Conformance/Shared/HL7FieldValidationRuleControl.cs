@@ -203,7 +203,7 @@ namespace Almevan.Conformance.Shared
 
                     // Check if the current cell belongs to the Criteria column and if the Criteria editor was requested. 
                     if (currentRule != null && COLUMN_CRITERIA == cellColumnName &&
-                        currentRule.OperationType == FilterOperationType.Contains)
+                        currentRule.OperationType == FilterOperationType.Like)
                     {
                         /*
                           To prevent the grid from auto commiting the edit request by itself,

@@ -48,25 +48,25 @@ namespace Almevan.Conformance.Shared.Presentation
 
                 switch((Almevan.Shared.FilterOperationType)filter.OperationType)
                 {
-                    case Almevan.Shared.FilterOperationType.EQUALS:
+                    case Almevan.Shared.FilterOperationType.Equals:
                         return ValidateOperationInt(filter, val, criteria, (x, y) => x == y, (x, y) => x.Equals(y, StringComparison.InvariantCultureIgnoreCase));
-                    case Almevan.Shared.FilterOperationType.GREATER_THAN:
+                    case Almevan.Shared.FilterOperationType.GreaterThan:
                         return ValidateOperationInt(filter, val, criteria, (x, y) => x > y, (x, y) => x.CompareTo(y) > 0);
-                    case Almevan.Shared.FilterOperationType.GREATHER_THAN_OR_EQUALS:
+                    case Almevan.Shared.FilterOperationType.GreaterThanOrEquals:
                         return ValidateOperationInt(filter, val, criteria, (x, y) => x >= y, (x, y) => x.CompareTo(y) >= 0);
-                    case Almevan.Shared.FilterOperationType.LESS_THAN:
+                    case Almevan.Shared.FilterOperationType.LessThan:
                         return ValidateOperationInt(filter, val, criteria, (x, y) => x < y, (x, y) => x.CompareTo(y) < 0);
-                    case Almevan.Shared.FilterOperationType.LESS_THAN_OR_EQUALS:
+                    case Almevan.Shared.FilterOperationType.LessThanOrEquals:
                         return ValidateOperationInt(filter, val, criteria, (x, y) => x <= y, (x, y) => x.CompareTo(y) <= 0);
-                    case Almevan.Shared.FilterOperationType.LIKE:
+                    case Almevan.Shared.FilterOperationType.Like:
                         return ValidateOperationString(filter, val, criteria, (x, y) => StringUtil.Contains(x, y, StringComparison.InvariantCultureIgnoreCase));
-                    case Almevan.Shared.FilterOperationType.EXISTS:
+                    case Almevan.Shared.FilterOperationType.Exists:
                         return ValidateOperationString(filter, val, criteria, (x, y) => !string.IsNullOrEmpty(x));
-                    case Almevan.Shared.FilterOperationType.EMPTY:
+                    case Almevan.Shared.FilterOperationType.Empty:
                         return ValidateOperationString(filter, val, criteria, (x, y) => string.IsNullOrEmpty(x));
-                    case Almevan.Shared.FilterOperationType.REGEX:
+                    case Almevan.Shared.FilterOperationType.Regex:
                         return ValidateOperationString(filter, val, criteria, (x, y) => Regex.IsMatch(x, y, RegexOptions.IgnoreCase | RegexOptions.CultureInvariant));
-                    case Almevan.Shared.FilterOperationType.IN:
+                    case Almevan.Shared.FilterOperationType.In:
                         var items = criteria.Split(',');
                         return ValidateOperationString(filter, val, criteria, (x, y) => items.Any(item => x.Equals(item.Trim(), StringComparison.InvariantCultureIgnoreCase)));
                     default:

@@ -332,7 +332,7 @@ namespace Almevan.Conformance.Shared.Presentation
         {
             try
             {
-                if (e.CurrentFilter is GapAnalysisDifferenceFilterEntry && !((GapAnalysisDifferenceFilterEntry)e.CurrentFilter).OperationType.Equals( FilterOperationType.LIKE ))
+                if (e.CurrentFilter is GapAnalysisDifferenceFilterEntry && !((GapAnalysisDifferenceFilterEntry)e.CurrentFilter).OperationType.Equals( FilterOperationType.Like ))
                 {
                     GapAnalysisDifferenceFilterEntry filter = (GapAnalysisDifferenceFilterEntry)e.CurrentFilter;
 
@@ -530,7 +530,7 @@ namespace Almevan.Conformance.Shared.Presentation
                 GapAnalysisSide = GapAnalysisSide.Left,
                 PropertyName = "Usage",
                 IsType = FilterIsType.AS_TEXT,
-                OperationType = FilterOperationType.EQUALITY,
+                OperationType = FilterOperationType.Equals,
                 Criteria = "O",
                 ClosingParentheses = ")"
             });
@@ -543,7 +543,7 @@ namespace Almevan.Conformance.Shared.Presentation
                 GapAnalysisSide = GapAnalysisSide.Right,
                 PropertyName = "Usage",
                 IsType = FilterIsType.AS_TEXT,
-                OperationType = FilterOperationType.EQUALITY,
+                OperationType = FilterOperationType.Equals,
                 Criteria = "R",
                 ClosingParentheses = ")"
             });
@@ -563,7 +563,7 @@ namespace Almevan.Conformance.Shared.Presentation
                 GapAnalysisSide = GapAnalysisSide.Left,
                 PropertyName = "Usage",
                 IsType = FilterIsType.AS_TEXT,
-                OperationType = FilterOperationType.EQUALITY,
+                OperationType = FilterOperationType.Equals,
                 Criteria = "R",
                 ClosingParentheses = ")"
             });
@@ -576,7 +576,7 @@ namespace Almevan.Conformance.Shared.Presentation
                 GapAnalysisSide = GapAnalysisSide.Right,
                 PropertyName = "Usage",
                 IsType = FilterIsType.AS_TEXT,
-                OperationType = FilterOperationType.EQUALITY,
+                OperationType = FilterOperationType.Equals,
                 Criteria = "O",
                 ClosingParentheses = ")"
             });
@@ -603,7 +603,7 @@ namespace Almevan.Conformance.Shared.Presentation
                 GapAnalysisSide = GapAnalysisSide.Left,
                 PropertyName = "Usage",
                 IsType = FilterIsType.AS_TEXT,
-                OperationType = FilterOperationType.EQUALITY,
+                OperationType = FilterOperationType.Equals,
                 Criteria = "O",
                 ClosingParentheses = ")"
             });
@@ -616,7 +616,7 @@ namespace Almevan.Conformance.Shared.Presentation
                 GapAnalysisSide = GapAnalysisSide.Right,
                 PropertyName = "Usage",
                 IsType = FilterIsType.AS_TEXT,
-                OperationType = FilterOperationType.EQUALITY,
+                OperationType = FilterOperationType.Equals,
                 Criteria = "R",
                 ClosingParentheses = ")"
             });
@@ -636,7 +636,7 @@ namespace Almevan.Conformance.Shared.Presentation
                 GapAnalysisSide = GapAnalysisSide.Left,
                 PropertyName = "Usage",
                 IsType = FilterIsType.AS_TEXT,
-                OperationType = FilterOperationType.EQUALITY,
+                OperationType = FilterOperationType.Equals,
                 Criteria = "R",
                 ClosingParentheses = ")"
             });
@@ -649,7 +649,7 @@ namespace Almevan.Conformance.Shared.Presentation
                 GapAnalysisSide = GapAnalysisSide.Right,
                 PropertyName = "Usage",
                 IsType = FilterIsType.AS_TEXT,
-                OperationType = FilterOperationType.EQUALITY,
+                OperationType = FilterOperationType.Equals,
                 Criteria = "O",
                 ClosingParentheses = ")"
             });

@@ -187,7 +187,7 @@ namespace Almevan.Shared.HL7
                 result.Component = FormatUtil.TryParseInt(reader[XML_ATTRIBUTE_COMPONENT], -1);
                 result.SubComponent = FormatUtil.TryParseInt(reader[XML_ATTRIBUTE_SUB_COMPONENT], -1);
                 result.IsType = EnumUtil.TryParse(reader[XML_ATTRIBUTE_ISTYPE], FilterIsType.DisplayOnly);
-                result.OperationType = EnumUtil.TryParse(reader[XML_ATTRIBUTE_OPERATION_TYPE], FilterOperationType.ValueExists);
+                result.OperationType = EnumUtil.TryParse(reader[XML_ATTRIBUTE_OPERATION_TYPE], FilterOperationType.Exists);
                 result.Criteria = reader[XML_ATTRIBUTE_CRITERIA];
                 result.ClosingParentheses = reader[XML_ATTRIBUTE_CLOSING_PARENTHESES];
 

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Xml;
 using Almevan.Shared.Util;
 
@@ -17,6 +18,16 @@ namespace Almevan.Shared.HL7
         public const string XML_ATTRIBUTE_COMPONENT = "Component";
         public const string XML_ATTRIBUTE_SUB_COMPONENT = "SubComponent";
         public const string XML_ATTRIBUTE_DESCRIPTION = "Description";
+
+        /// <summary>
+        /// The names the HL7 filter of another version writes for an operation, read as that operation.
+        /// </summary>
+        private static readonly Dictionary<string, FilterOperationType> OperationTypeNames = new Dictionary<string, FilterOperationType>
+        {
+            { "Equal", FilterOperationType.Equals }, { "GreaterEqualThan", FilterOperationType.GreaterThanOrEquals }, { "LessEqualThan", FilterOperationType.LessThanOrEquals },
+            { "Contains", FilterOperationType.Like }, { "IsPresenced", FilterOperationType.Exists }, { "NotPresenced", FilterOperationType.Empty },
+            { "MultipleValues", FilterOperationType.In }, { "TableValue", FilterOperationType.InTable }, { "IsIn", FilterOperationType.InTable }
+        };
 
         #endregion
 
@@ -65,7 +76,7 @@ namespace Almevan.Shared.HL7
         /// </summary>
         public FilterOperationType OperationType
         {
-            get { return EnumUtil.TryParse(OperationTypeValue, default(FilterOperationType)); }
+            get { return OperationTypeValue != null && OperationTypeNames.ContainsKey(OperationTypeValue) ? OperationTypeNames[OperationTypeValue] : EnumUtil.TryParse(OperationTypeValue, default(FilterOperationType)); }
             set { OperationTypeValue = value.ToString(); }
         }
 

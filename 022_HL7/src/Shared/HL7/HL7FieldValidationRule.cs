@@ -77,7 +77,7 @@ namespace Almevan.Shared.HL7
                 OperatorType = EnumUtil.TryParse<OperatorType>(reader[XML_ATTRIBUTE_OPERATOR_TYPE], OperatorType.OR);
                 OpeningParentheses = reader[XML_ATTRIBUTE_OPENING_PARENTHESES];
                 IsType = EnumUtil.TryParse<FilterIsType>(reader[XML_ATTRIBUTE_IS_TYPE], FilterIsType.IncludesAnyOf);
-                OperationType = EnumUtil.TryParse<FilterOperationType>(reader[XML_ATTRIBUTE_OPERATION_TYPE], FilterOperationType.IsEqualToCaseSensitive);
+                OperationType = EnumUtil.TryParse<FilterOperationType>(reader[XML_ATTRIBUTE_OPERATION_TYPE], FilterOperationType.Equals);
                 Criteria = reader[XML_ATTRIBUTE_CRITERIA];
                 ClosingParentheses = reader[XML_ATTRIBUTE_CLOSING_PARENTHESES];
                 Description = reader[XML_ATTRIBUTE_DESCRIPTION];

@@ -288,7 +288,7 @@ namespace Almevan.Shared.HL7.UI.Presentation
                                 Component = e.HL7Field.Component.ToString(),
                                 SubComponent = e.HL7Field.SubComponent.ToString(),
                                 IsType = FilterIsType.Is,
-                                OperationType = FilterOperationType.Notequal,
+                                OperationType = FilterOperationType.In,
                                 Criteria = string.Join(",", noEmptyValues)
                             });
                         }

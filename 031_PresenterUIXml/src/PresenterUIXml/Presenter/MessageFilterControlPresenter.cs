@@ -178,7 +178,8 @@ namespace Almevan.Shared.Xml.UI.Presentation
                     {
                         Enabled = true,
                         XPath = messageElement.XPath,
-                        OperationType = string.IsNullOrEmpty(messageElement.Value) ? FilterOperationType.IsNotEmpty : FilterOperationType.Like,
+                        IsType = string.IsNullOrEmpty(messageElement.Value) ? FilterIsType.IsNot : FilterIsType.Is,
+                        OperationType = string.IsNullOrEmpty(messageElement.Value) ? FilterOperationType.Empty : FilterOperationType.Like,
                         Criteria = messageElement.Value
                     };
                     newDataFilters.Add(dataFilter);

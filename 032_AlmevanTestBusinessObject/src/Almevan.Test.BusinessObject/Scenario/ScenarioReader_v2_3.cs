@@ -779,7 +779,7 @@ namespace Almevan.Test.BusinessObject
                 validation.Component = FormatUtil.TryParseInt(reader["Component"]);
                 validation.SubComponent = FormatUtil.TryParseInt(reader["SubComponent"]);
                 validation.IsType = EnumUtil.TryParse(reader["IsType"], FilterIsType.Is);
-                validation.OperationType = EnumUtil.TryParse(reader["OperationType"], FilterOperationType.Contains);
+                validation.OperationType = EnumUtil.TryParse(reader["OperationType"], FilterOperationType.Like);
                 validation.RightCriteria = rightCriteria;     // Since 3.0 version, RightCriteria is stored in attribute Value.
                 validation.OperatorType = EnumUtil.TryParse(reader["OperatorType"], OperatorType.None);
                 validation.OpeningParentheses = reader["OpeningParentheses"];

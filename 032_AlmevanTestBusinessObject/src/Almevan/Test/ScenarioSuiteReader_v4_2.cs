@@ -1387,7 +1387,7 @@ namespace Almevan.Test.BusinessObject
                 this.ReadValidationAttribute(reader, validation);                
                 validation.ColumnName = reader[XML_ATTRIBUTE_COLUMN_NAME];
                 validation.IsType = reader[XML_ATTRIBUTE_IS_TYPE].TryParse(FilterIsType.ByValue);
-                validation.OperationType = reader[XML_ATTRIBUTE_OPERATION_TYPE].TryParse(FilterOperationType.NotNull);
+                validation.OperationType = reader[XML_ATTRIBUTE_OPERATION_TYPE].TryParse(FilterOperationType.Exists);
                 validation.RightCriteria = reader[XML_ATTRIBUTE_RIGHT_CRITERIA];
                 validation.OperatorType = reader[XML_ATTRIBUTE_OPERATOR_TYPE].TryParse(OperatorType.Nothing);
                 validation.OpeningParentheses = reader[XML_ATTRIBUTE_OPENING_PARENTHESES];
@@ -1425,7 +1425,7 @@ namespace Almevan.Test.BusinessObject
                 validation.Component = reader[XML_ATTRIBUTE_COMPONENT].TryParseInt();
                 validation.SubComponent = reader[XML_ATTRIBUTE_SUB_COMPONENT].TryParseInt();
                 validation.IsType = reader[XML_ATTRIBUTE_IS_TYPE].TryParse(FilterIsType.ByValue);
-                validation.OperationType = reader[XML_ATTRIBUTE_OPERATION_TYPE].TryParse(FilterOperationType.NotNull);
+                validation.OperationType = reader[XML_ATTRIBUTE_OPERATION_TYPE].TryParse(FilterOperationType.Exists);
                 validation.RightCriteria = reader[XML_ATTRIBUTE_RIGHT_CRITERIA];
                 validation.ClosingParentheses = reader[XML_ATTRIBUTE_CLOSING_PARENTHESES];
                 validation.Description = reader[XML_ATTRIBUTE_DESCRIPTION];
@@ -1526,7 +1526,7 @@ namespace Almevan.Test.BusinessObject
                 this.ReadValidationAttribute(reader, validation);
                 validation.XPath = reader[XML_ATTRIBUTE_XPATH];
                 validation.IsType = reader[XML_ATTRIBUTE_IS_TYPE].TryParse(FilterIsType.ByValue);
-                validation.OperationType = reader[XML_ATTRIBUTE_OPERATION_TYPE].TryParse(FilterOperationType.NotNull);
+                validation.OperationType = reader[XML_ATTRIBUTE_OPERATION_TYPE].TryParse(FilterOperationType.Exists);
                 validation.RightCriteria = reader[XML_ATTRIBUTE_RIGHT_CRITERIA];
                 validation.OperatorType = reader[XML_ATTRIBUTE_OPERATOR_TYPE].TryParse(OperatorType.Nothing);
                 validation.OpeningParentheses = reader[XML_ATTRIBUTE_OPENING_PARENTHESES];
@@ -1558,7 +1558,7 @@ namespace Almevan.Test.BusinessObject
                 this.ReadValidationAttribute(reader, validation);
                 validation.Path = reader[XML_ATTRIBUTE_PATH];
                 validation.IsType = reader[XML_ATTRIBUTE_IS_TYPE].TryParse(FilterIsType.ByValue);
-                validation.OperationType = reader[XML_ATTRIBUTE_OPERATION_TYPE].TryParse(FilterOperationType.NotNull);
+                validation.OperationType = reader[XML_ATTRIBUTE_OPERATION_TYPE].TryParse(FilterOperationType.Exists);
                 validation.ExpectedValue = reader[XML_ATTRIBUTE_EXPECTED_VALUE];
                 reader.ReadStartElement();
 

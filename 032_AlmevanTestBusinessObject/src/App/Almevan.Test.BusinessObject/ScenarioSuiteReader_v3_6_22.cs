@@ -1247,7 +1247,7 @@ namespace Almevan.Test.BusinessObject
 
                 result.ColumnName = reader[XML_ATTRIBUTE_COLUMN_NAME];
                 result.IsType = EnumUtil.TryParse(reader[XML_ATTRIBUTE_IS_TYPE], FilterIsType.Contains);
-                result.OperationType = EnumUtil.TryParse(reader[XML_ATTRIBUTE_OPERATION_TYPE], FilterOperationType.IsEmpty);
+                result.OperationType = EnumUtil.TryParse(reader[XML_ATTRIBUTE_OPERATION_TYPE], FilterOperationType.Empty);
                 result.RightCriteria = reader[XML_ATTRIBUTE_RIGHT_CRITERIA];
                 result.OperatorType = EnumUtil.TryParse(reader[XML_ATTRIBUTE_OPERATOR_TYPE], OperatorType.Or);
                 result.OpeningParentheses = reader[XML_ATTRIBUTE_OPENING_PARENTHESES];
@@ -1288,7 +1288,7 @@ namespace Almevan.Test.BusinessObject
                 result.Component = FormatUtil.TryParseInt(reader[XML_ATTRIBUTE_COMPONENT]);
                 result.SubComponent = FormatUtil.TryParseInt(reader[XML_ATTRIBUTE_SUB_COMPONENT]);
                 result.IsType = EnumUtil.TryParse(reader[XML_ATTRIBUTE_IS_TYPE], FilterIsType.Contains);
-                result.OperationType = EnumUtil.TryParse(reader[XML_ATTRIBUTE_OPERATION_TYPE], FilterOperationType.IsEmpty);
+                result.OperationType = EnumUtil.TryParse(reader[XML_ATTRIBUTE_OPERATION_TYPE], FilterOperationType.Empty);
                 result.RightCriteria = reader[XML_ATTRIBUTE_RIGHT_CRITERIA];
                 result.ClosingParentheses = reader[XML_ATTRIBUTE_CLOSING_PARENTHESES];
                 result.Description = reader[XML_ELEMENT_DESCRIPTION];
@@ -1387,7 +1387,7 @@ namespace Almevan.Test.BusinessObject
 
                 result.XPath = reader[XML_ATTRIBUTE_XPATH];
                 result.IsType = EnumUtil.TryParse(reader[XML_ATTRIBUTE_IS_TYPE], FilterIsType.Contains);
-                result.OperationType = EnumUtil.TryParse(reader[XML_ATTRIBUTE_OPERATION_TYPE], FilterOperationType.IsEmpty);
+                result.OperationType = EnumUtil.TryParse(reader[XML_ATTRIBUTE_OPERATION_TYPE], FilterOperationType.Empty);
                 result.RightCriteria = reader[XML_ATTRIBUTE_RIGHT_CRITERIA];
                 result.OperatorType = EnumUtil.TryParse(reader[XML_ATTRIBUTE_OPERATOR_TYPE], OperatorType.Or);
                 result.OpeningParentheses = reader[XML_ATTRIBUTE_OPENING_PARENTHESES];

@@ -1304,7 +1304,7 @@ namespace Almevan.Test.BusinessObject
 
                 result.ColumnName = reader[XML_ATTRIBUTE_COLUMN_NAME];
                 result.IsType = reader[XML_ATTRIBUTE_IS_TYPE].TryParse(FilterIsType.Equals);
-                result.OperationType = reader[XML_ATTRIBUTE_OPERATION_TYPE].TryParse(FilterOperationType.MustBeEqualsTo);
+                result.OperationType = reader[XML_ATTRIBUTE_OPERATION_TYPE].TryParse(FilterOperationType.Equals);
                 result.RightCriteria = reader[XML_ATTRIBUTE_RIGHT_CRITERIA];
                 result.OperatorType = reader[XML_ATTRIBUTE_OPERATOR_TYPE].TryParse(OperatorType.And);
                 result.OpeningParentheses = reader[XML_ATTRIBUTE_OPENING_PARENTHESES];
@@ -1347,7 +1347,7 @@ namespace Almevan.Test.BusinessObject
                 result.Component = reader[XML_ATTRIBUTE_COMPONENT].TryParseInt();
                 result.SubComponent = reader[XML_ATTRIBUTE_SUB_COMPONENT].TryParseInt();
                 result.IsType = reader[XML_ATTRIBUTE_IS_TYPE].TryParse(FilterIsType.Equals);
-                result.OperationType = reader[XML_ATTRIBUTE_OPERATION_TYPE].TryParse(FilterOperationType.MustBeEqualsTo);
+                result.OperationType = reader[XML_ATTRIBUTE_OPERATION_TYPE].TryParse(FilterOperationType.Equals);
                 result.RightCriteria = reader[XML_ATTRIBUTE_RIGHT_CRITERIA];
                 result.ClosingParentheses = reader[XML_ATTRIBUTE_CLOSING_PARENTHESES];
                 result.Description = reader[XML_ELEMENT_DESCRIPTION];
@@ -1452,7 +1452,7 @@ namespace Almevan.Test.BusinessObject
 
                 result.XPath = reader[XML_ATTRIBUTE_XPATH];
                 result.IsType = reader[XML_ATTRIBUTE_IS_TYPE].TryParse(FilterIsType.Equals);
-                result.OperationType = reader[XML_ATTRIBUTE_OPERATION_TYPE].TryParse(FilterOperationType.MustBeEqualsTo);
+                result.OperationType = reader[XML_ATTRIBUTE_OPERATION_TYPE].TryParse(FilterOperationType.Equals);
                 result.RightCriteria = reader[XML_ATTRIBUTE_RIGHT_CRITERIA];
                 result.OperatorType = reader[XML_ATTRIBUTE_OPERATOR_TYPE].TryParse(OperatorType.And);
                 result.OpeningParentheses = reader[XML_ATTRIBUTE_OPENING_PARENTHESES];

@@ -802,7 +802,7 @@ namespace Almevan.Test.BusinessObject
                 validation.Component = reader[XML_ATTRIBUTE_COMPONENT].TryParseInt();
                 validation.SubComponent = reader[XML_ATTRIBUTE_SUB_COMPONENT].TryParseInt();
                 validation.IsType = reader[XML_ATTRIBUTE_IS_TYPE].TryParse(FilterIsType.None);
-                validation.OperationType = reader[XML_ATTRIBUTE_OPERATION_TYPE].TryParse(FilterOperationType.EqualsExactlyIntegerInOrder);
+                validation.OperationType = reader[XML_ATTRIBUTE_OPERATION_TYPE].TryParse(FilterOperationType.Equals);
                 
                 validation.RightCriteria = rightCriteria;
                 validation.OperatorType = reader[XML_ATTRIBUTE_OPERATOR_TYPE].TryParse(OperatorType.AND);

@@ -1005,7 +1005,7 @@ namespace Almevan.Test.BusinessObject
                 hl7Validation.Component = FormatUtil.TryParseInt(reader[XML_ATTRIBUTE_COMPONENT]);
                 hl7Validation.SubComponent = FormatUtil.TryParseInt(reader[XML_ATTRIBUTE_SUB_COMPONENT]);
                 hl7Validation.IsType = EnumUtil.TryParse<FilterIsType>(reader[XML_ATTRIBUTE_IS_TYPE], FilterIsType.String);
-                hl7Validation.OperationType = EnumUtil.TryParse<FilterOperationType>(reader[XML_ATTRIBUTE_OPERATION_TYPE], FilterOperationType.Same);
+                hl7Validation.OperationType = EnumUtil.TryParse<FilterOperationType>(reader[XML_ATTRIBUTE_OPERATION_TYPE], FilterOperationType.Equals);
 
                 // ParentheseValuePicker (RightCriteria becomes Value)
                 // Pi875 Support Nested Caller
@@ -1047,7 +1047,7 @@ namespace Almevan.Test.BusinessObject
                 this.ReadValidationAttribute(reader, xmlValidation);
                 xmlValidation.XPath = reader[XML_ATTRIBUTE_XPATH];
                 xmlValidation.IsType = EnumUtil.TryParse<FilterIsType>(reader[XML_ATTRIBUTE_IS_TYPE], FilterIsType.String);
-                xmlValidation.OperationType = EnumUtil.TryParse<FilterOperationType>(reader[XML_ATTRIBUTE_OPERATION_TYPE], FilterOperationType.Same);
+                xmlValidation.OperationType = EnumUtil.TryParse<FilterOperationType>(reader[XML_ATTRIBUTE_OPERATION_TYPE], FilterOperationType.Equals);
                 // ParentheseValuePicker (RightCriteria becomes Value)
 
                 // PI875 Support Nested Caller

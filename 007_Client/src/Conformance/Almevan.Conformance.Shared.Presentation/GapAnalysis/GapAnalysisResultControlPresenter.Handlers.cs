@@ -437,7 +437,7 @@ namespace Almevan.Conformance.Shared.Presentation
                         GapAnalysisSide = args.Side,
                         PropertyName = values[i].Key,
                         IsType = FilterIsType.IsNot,
-                        OperationType = FilterOperationType.EQUALS,
+                        OperationType = FilterOperationType.Equals,
                         Criteria = values[i].Value,
                         OperatorType = i == 0 ? OperatorType.And : OperatorType.Or,
                         OpeningParentheses = values.Length > 1 && i == 0 ? "(" : null,

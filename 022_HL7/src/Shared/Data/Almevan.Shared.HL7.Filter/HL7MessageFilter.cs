@@ -21,7 +21,7 @@ namespace Almevan.Shared.HL7
         {
             FilterOperationType.Equals, FilterOperationType.GreaterThan, FilterOperationType.GreaterThanOrEquals, FilterOperationType.LessThan,
             FilterOperationType.LessThanOrEquals, FilterOperationType.Like, FilterOperationType.Exists, FilterOperationType.Empty,
-            FilterOperationType.IsNotEmpty, FilterOperationType.Regex, FilterOperationType.In, FilterOperationType.InTable
+            FilterOperationType.Regex, FilterOperationType.In, FilterOperationType.InTable
         };
 
         /// <summary>
@@ -263,13 +263,13 @@ namespace Almevan.Shared.HL7
                 // validate defined segment only
                 if (isSegmentField)
                 {
-                    if (filter.OperationType == FilterOperationType.IsPresenced ||
-                        filter.OperationType == FilterOperationType.NotPresenced)
+                    if (filter.OperationType == FilterOperationType.Exists ||
+                        filter.OperationType == FilterOperationType.Empty)
                     { 
                         var foundSegment = message.Segments.Where(s => s.Name == filter.Segment).FirstOrDefault();
                         if (foundSegment != null)
                         {
-                            if (filter.OperationType == FilterOperationType.IsPresenced)
+                            if (filter.OperationType == FilterOperationType.Exists)
                             {
                                 if (filter.IsType != FilterIsType.Is)
                                     return validatedMessage;
@@ -286,7 +286,7 @@ namespace Almevan.Shared.HL7
                                 return validatedMessage;
                             }
                         }
-                        else if (filter.IsType == FilterIsType.IsNot && filter.OperationType == FilterOperationType.IsPresenced)
+                        else if (filter.IsType == FilterIsType.IsNot && filter.OperationType == FilterOperationType.Exists)
                         {
                             // not presenced in search result
                             validatedMessage = true;
@@ -343,7 +343,7 @@ namespace Almevan.Shared.HL7
 
                         if (isSegmentField)
                         {
-                            if (filter.OperationType == FilterOperationType.Equal || filter.OperationType == FilterOperationType.Contains)
+                            if (filter.OperationType == FilterOperationType.Equals || filter.OperationType == FilterOperationType.Like)
                             {
                                 var foundSegment = message.Segments.Where(s => s.Name == filter.Segment).FirstOrDefault();
                                 if (foundSegment != null)
@@ -358,12 +358,12 @@ namespace Almevan.Shared.HL7
                         // validate found fields or components
                         validatedMessage = ValidateFields(filter, segmentsAndFieldsFiltered.ToList(), elementList, message, segment, isSegment, caseSensitive, collectAllElements, specificationDefinition, usedSegments);
                     }
-                    else if (filter.OperationType == FilterOperationType.IsPresenced && filter.IsType == FilterIsType.IsNot)
+                    else if (filter.OperationType == FilterOperationType.Exists && filter.IsType == FilterIsType.IsNot)
                     {
                         validatedMessage = true;
                     }
                 }
-                else if (filter.OperationType == FilterOperationType.IsPresenced && filter.IsType == FilterIsType.IsNot)
+                else if (filter.OperationType == FilterOperationType.Exists && filter.IsType == FilterIsType.IsNot)
                 {
                     validatedMessage = true;
                 }
@@ -490,7 +490,7 @@ namespace Almevan.Shared.HL7
                 double numericValue, numericFilterValue;
                 switch (filter.OperationType)
                 {
-                    case FilterOperationType.Equal:
+                    case FilterOperationType.Equals:
                         if (filter.IsType == FilterIsType.Is)
                         {
                             if (validationValue == filterCriteria)
@@ -544,7 +544,7 @@ namespace Almevan.Shared.HL7
                             }
                         }
                         break;
-                    case FilterOperationType.GreaterEqualThan:
+                    case FilterOperationType.GreaterThanOrEquals:
                         if (double.TryParse(validationValue, System.Globalization.NumberStyles.Float | System.Globalization.NumberStyles.AllowThousands,
                           System.Globalization.CultureInfo.InvariantCulture, out numericValue) && double.TryParse(filterCriteria, System.Globalization.NumberStyles.Float | System.Globalization.NumberStyles.AllowThousands,
                               System.Globalization.CultureInfo.InvariantCulture, out numericFilterValue))
@@ -620,7 +620,7 @@ namespace Almevan.Shared.HL7
                             }
                         }
                         break;
-                    case FilterOperationType.LessEqualThan:
+                    case FilterOperationType.LessThanOrEquals:
                         if (double.TryParse(validationValue, System.Globalization.NumberStyles.Float | System.Globalization.NumberStyles.AllowThousands,
                           System.Globalization.CultureInfo.InvariantCulture, out numericValue) && double.TryParse(filterCriteria, System.Globalization.NumberStyles.Float | System.Globalization.NumberStyles.AllowThousands,
                              System.Globalization.CultureInfo.InvariantCulture, out numericFilterValue))
@@ -658,7 +658,7 @@ namespace Almevan.Shared.HL7
                             }
                         }
                         break;
-                    case FilterOperationType.Contains:
+                    case FilterOperationType.Like:
                         if (filter.IsType == FilterIsType.Is)
                         {
                             if (validationValue.Contains(filterCriteria))
@@ -674,13 +674,13 @@ namespace Almevan.Shared.HL7
                             }
                         }
                         break;
-                    case FilterOperationType.IsPresenced:
+                    case FilterOperationType.Exists:
                         if (filter.IsType == FilterIsType.Is)
                         {
                             validatedMessage = true;
                         }
                         break;
-                    case FilterOperationType.NotPresenced:
+                    case FilterOperationType.Empty:
                         if (filter.IsType == FilterIsType.Is)
                         {
                             if (string.IsNullOrEmpty(validationValue))
@@ -695,10 +695,6 @@ namespace Almevan.Shared.HL7
                                 validatedMessage = true;
                             }
                         }
-                        break;
-                    case FilterOperationType.IsNotEmpty:
-                        // The filter the message editor adds on an empty selection: the element has a value.
-                        validatedMessage = string.IsNullOrEmpty(validationValue) == (filter.IsType != FilterIsType.Is);
                         break;
                     case FilterOperationType.Regex:
                         // The pattern keeps its case (\D is not \d); the match ignores the case when asked.
@@ -719,7 +715,7 @@ namespace Almevan.Shared.HL7
                             }
                         }
                         break;
-                    case FilterOperationType.MultipleValues:
+                    case FilterOperationType.In:
                         var selectedValues = filterCriteria.Split(',');
                         if (filter.IsType == FilterIsType.Is)
                         {
@@ -736,7 +732,7 @@ namespace Almevan.Shared.HL7
                             }
                         }
                         break;
-                    case FilterOperationType.TableValue:
+                    case FilterOperationType.InTable:
 
                         var tableMetadata = specificationDefinition != null && !string.IsNullOrEmpty(filterCriteria) ? specificationDefinition.GetTableMetadataById(filterCriteria) : null;
                         var table = tableMetadata != null ? tableMetadata.Table : null;

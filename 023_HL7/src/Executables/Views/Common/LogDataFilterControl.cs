@@ -163,7 +163,7 @@ namespace Almevan.Shared.HL7.UI
             {
                 var dataBoundItem = grdDataFilter.GetCurrentDataBoundItem() as LogDataFilterEntryModel;
                 if (dataBoundItem == null || grdDataFilter.CurrentCell.ColumnInfo.Name != COLUMN_CRITERIA
-                    || dataBoundItem.OperationType != FilterOperationType.IsIn)
+                    || dataBoundItem.OperationType != FilterOperationType.InTable)
                 {
                     return;
                 }

@@ -310,7 +310,7 @@ namespace Almevan.Shared.HL7.UI
 			try
 			{
 				if (COLUMN_CRITERIA == grdFilters.CurrentCell.ColumnInfo.Name
-				&& SelectedFilterEntry != null && SelectedFilterEntry.OperationType == FilterOperationType.IsIn
+				&& SelectedFilterEntry != null && SelectedFilterEntry.OperationType == FilterOperationType.InTable
 				&& SelectedFilterEntry.SpecificationDefinition != null)
 				{
 					grdFilters.CellEndEdit += grdFilters_CellEndEdit;

@@ -1585,7 +1585,8 @@ namespace Almevan.Shared.HL7.UI.Presentation
                 Field = messageSelectionArgs.Field.GetValueOrDefault(),
                 Component = messageSelectionArgs.Component.GetValueOrDefault(-1),
                 SubComponent = messageSelectionArgs.SubComponent.GetValueOrDefault(-1),
-                OperationType = string.IsNullOrEmpty(messageSelectionArgs.Content) ? FilterOperationType.IsNotEmpty : FilterOperationType.Contains,
+                IsType = string.IsNullOrEmpty(messageSelectionArgs.Content) ? FilterIsType.IsNot : FilterIsType.Is,
+                OperationType = string.IsNullOrEmpty(messageSelectionArgs.Content) ? FilterOperationType.Empty : FilterOperationType.Like,
                 Criteria = messageSelectionArgs.Content
             };
             _dataFilterPresenter.AddDataFilters(new List<DataFilter>() { dataFilter }, false);

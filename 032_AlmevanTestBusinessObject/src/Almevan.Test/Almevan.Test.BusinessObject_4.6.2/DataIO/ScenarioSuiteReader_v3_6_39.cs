@@ -1305,7 +1305,7 @@ namespace Almevan.Test.BusinessObject
                 ReadValidationAttribute(reader, objToReturn);
                 objToReturn.ColumnName = reader[XML_ATTRIBUTE_COLUMN_NAME];
                 objToReturn.IsType = EnumUtil.TryParse<FilterIsType>(reader[XML_ATTRIBUTE_IS_TYPE], default(FilterIsType));
-                objToReturn.OperationType = EnumUtil.TryParse<FilterOperationType>(reader[XML_ATTRIBUTE_OPERATION_TYPE], FilterOperationType.MustContain);
+                objToReturn.OperationType = EnumUtil.TryParse<FilterOperationType>(reader[XML_ATTRIBUTE_OPERATION_TYPE], FilterOperationType.Like);
                 objToReturn.RightCriteria = reader[XML_ATTRIBUTE_RIGHT_CRITERIA];
                 objToReturn.OperatorType = EnumUtil.TryParse<OperatorType>(reader[XML_ATTRIBUTE_OPERATOR_TYPE], OperatorType.EmptyOperator);
                 objToReturn.OpeningParentheses = reader[XML_ATTRIBUTE_OPENING_PARENTHESES];
@@ -1351,7 +1351,7 @@ namespace Almevan.Test.BusinessObject
                 objToReturn.Component = FormatUtil.TryParseInt(reader[XML_ATTRIBUTE_COMPONENT]);
                 objToReturn.SubComponent = FormatUtil.TryParseInt(reader[XML_ATTRIBUTE_SUB_COMPONENT]);
                 objToReturn.IsType = EnumUtil.TryParse<FilterIsType>(reader[XML_ATTRIBUTE_IS_TYPE], default(FilterIsType));
-                objToReturn.OperationType = EnumUtil.TryParse<FilterOperationType>(reader[XML_ATTRIBUTE_OPERATION_TYPE], FilterOperationType.MustContain);
+                objToReturn.OperationType = EnumUtil.TryParse<FilterOperationType>(reader[XML_ATTRIBUTE_OPERATION_TYPE], FilterOperationType.Like);
                 objToReturn.RightCriteria = reader[XML_ATTRIBUTE_RIGHT_CRITERIA];
                 objToReturn.ClosingParentheses = reader[XML_ATTRIBUTE_CLOSING_PARENTHESES];
                 objToReturn.Description = reader[XML_ELEMENT_DESCRIPTION];
@@ -1462,7 +1462,7 @@ namespace Almevan.Test.BusinessObject
                 ReadValidationAttribute(reader, objToReturn);
                 objToReturn.XPath = reader[XML_ATTRIBUTE_XPATH];
                 objToReturn.IsType = EnumUtil.TryParse<FilterIsType>(reader[XML_ATTRIBUTE_IS_TYPE], default(FilterIsType));
-                objToReturn.OperationType = EnumUtil.TryParse<FilterOperationType>(reader[XML_ATTRIBUTE_OPERATION_TYPE], FilterOperationType.MustContain);
+                objToReturn.OperationType = EnumUtil.TryParse<FilterOperationType>(reader[XML_ATTRIBUTE_OPERATION_TYPE], FilterOperationType.Like);
                 objToReturn.RightCriteria = reader[XML_ATTRIBUTE_RIGHT_CRITERIA];
                 objToReturn.OperatorType = EnumUtil.TryParse<OperatorType>(reader[XML_ATTRIBUTE_OPERATOR_TYPE], OperatorType.EmptyOperator);
                 objToReturn.OpeningParentheses = reader[XML_ATTRIBUTE_OPENING_PARENTHESES];

@@ -1254,7 +1254,7 @@ namespace Almevan.Test.BusinessObject
 
                 result.ColumnName = reader[XML_ATTRIBUTE_COLUMN_NAME];
                 result.IsType = EnumUtil.TryParse(reader[XML_ATTRIBUTE_IS_TYPE], FilterIsType.Yes);
-                result.OperationType = EnumUtil.TryParse(reader[XML_ATTRIBUTE_OPERATION_TYPE], FilterOperationType.Contains);
+                result.OperationType = EnumUtil.TryParse(reader[XML_ATTRIBUTE_OPERATION_TYPE], FilterOperationType.Like);
                 result.RightCriteria = reader[XML_ATTRIBUTE_RIGHT_CRITERIA];
                 result.OperatorType = EnumUtil.TryParse(reader[XML_ATTRIBUTE_OPERATOR_TYPE], OperatorType.And);
                 result.OpeningParentheses = reader[XML_ATTRIBUTE_OPENING_PARENTHESES];
@@ -1294,7 +1294,7 @@ namespace Almevan.Test.BusinessObject
                 result.Component = FormatUtil.TryParseInt(reader[XML_ATTRIBUTE_COMPONENT]);
                 result.SubComponent = FormatUtil.TryParseInt(reader[XML_ATTRIBUTE_SUB_COMPONENT]);
                 result.IsType = EnumUtil.TryParse(reader[XML_ATTRIBUTE_IS_TYPE], FilterIsType.Yes);
-                result.OperationType = EnumUtil.TryParse(reader[XML_ATTRIBUTE_OPERATION_TYPE], FilterOperationType.Contains);
+                result.OperationType = EnumUtil.TryParse(reader[XML_ATTRIBUTE_OPERATION_TYPE], FilterOperationType.Like);
                 result.RightCriteria = reader[XML_ATTRIBUTE_RIGHT_CRITERIA];
                 result.OperatorType = EnumUtil.TryParse(reader[XML_ATTRIBUTE_OPERATOR_TYPE], OperatorType.And);
                 result.OpeningParentheses = reader[XML_ATTRIBUTE_OPENING_PARENTHESES];
@@ -1330,7 +1330,7 @@ namespace Almevan.Test.BusinessObject
 
                 result.XPath = reader[XML_ATTRIBUTE_XPATH];
                 result.IsType = EnumUtil.TryParse(reader[XML_ATTRIBUTE_IS_TYPE], FilterIsType.Yes);
-                result.OperationType = EnumUtil.TryParse(reader[XML_ATTRIBUTE_OPERATION_TYPE], FilterOperationType.Contains);
+                result.OperationType = EnumUtil.TryParse(reader[XML_ATTRIBUTE_OPERATION_TYPE], FilterOperationType.Like);
                 result.RightCriteria = reader[XML_ATTRIBUTE_RIGHT_CRITERIA];
                 result.OperatorType = EnumUtil.TryParse(reader[XML_ATTRIBUTE_OPERATOR_TYPE], OperatorType.And);
                 result.OpeningParentheses = reader[XML_ATTRIBUTE_OPENING_PARENTHESES];

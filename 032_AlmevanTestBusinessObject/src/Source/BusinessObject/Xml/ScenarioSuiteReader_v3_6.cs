@@ -1336,7 +1336,7 @@ namespace Almevan.Test.BusinessObject
             ReadValidationAttribute(reader, result);
             result.ColumnName                         = reader[XML_ATTRIBUTE_COLUMN_NAME];
             result.IsType                             = EnumUtil.TryParse(reader[XML_ATTRIBUTE_IS_TYPE], FilterIsType.Is);
-            result.OperationType                      = EnumUtil.TryParse(reader[XML_ATTRIBUTE_OPERATION_TYPE], FilterOperationType.IsNotEmpty);
+            result.OperationType                      = EnumUtil.TryParse(reader[XML_ATTRIBUTE_OPERATION_TYPE], FilterOperationType.Exists);
             result.RightCriteria                      = reader[XML_ATTRIBUTE_RIGHT_CRITERIA];
             result.OperatorType                       = EnumUtil.TryParse(reader[XML_ATTRIBUTE_OPERATOR_TYPE], OperatorType.And);
             result.OpeningParentheses                 = reader[XML_ATTRIBUTE_OPENING_PARENTHESES];
@@ -1374,7 +1374,7 @@ namespace Almevan.Test.BusinessObject
             result.Component                          = FormatUtil.TryParseInt (reader[XML_ATTRIBUTE_COMPONENT]);
             result.SubComponent                       = FormatUtil.TryParseInt (reader[XML_ATTRIBUTE_SUB_COMPONENT]);
             result.IsType                             = EnumUtil.TryParse(reader[XML_ATTRIBUTE_IS_TYPE], FilterIsType.Is);
-            result.OperationType                      = EnumUtil.TryParse(reader[XML_ATTRIBUTE_OPERATION_TYPE], FilterOperationType.IsNotEmpty);
+            result.OperationType                      = EnumUtil.TryParse(reader[XML_ATTRIBUTE_OPERATION_TYPE], FilterOperationType.Exists);
             result.RightCriteria                      = reader[XML_ATTRIBUTE_RIGHT_CRITERIA];
             result.ClosingParentheses                 = reader[XML_ATTRIBUTE_CLOSING_PARENTHESES];
             result.Description                        = reader[XML_ELEMENT_DESCRIPTION];
@@ -1479,7 +1479,7 @@ namespace Almevan.Test.BusinessObject
             ReadValidationAttribute(reader, result);
             result.XPath                              = reader[XML_ATTRIBUTE_XPATH];
             result.IsType                             = EnumUtil.TryParse(reader[XML_ATTRIBUTE_IS_TYPE], FilterIsType.Is);
-            result.OperationType                      = EnumUtil.TryParse(reader[XML_ATTRIBUTE_OPERATION_TYPE], FilterOperationType.IsNotEmpty);
+            result.OperationType                      = EnumUtil.TryParse(reader[XML_ATTRIBUTE_OPERATION_TYPE], FilterOperationType.Exists);
             result.RightCriteria                      = reader[XML_ATTRIBUTE_RIGHT_CRITERIA];
             result.OperatorType                       = EnumUtil.TryParse(reader[XML_ATTRIBUTE_OPERATOR_TYPE], OperatorType.And);
             result.OpeningParentheses                 = reader[XML_ATTRIBUTE_OPENING_PARENTHESES];

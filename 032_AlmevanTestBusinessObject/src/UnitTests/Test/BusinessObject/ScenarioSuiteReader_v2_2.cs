@@ -703,7 +703,7 @@ namespace Almevan.Test.BusinessObject
 				validation.SubComponent = FormatUtil.TryParseInt(reader["SubComponent"]);
 				validation.IsType = EnumUtil.TryParse(reader["IsType"], FilterIsType.Standard);
 				validation.OperationType = EnumUtil.TryParse(reader["OperationType"],
-					FilterOperationType.Contains);
+					FilterOperationType.Like);
 				validation.RightCriteria = rightCriteria;
 				validation.OperatorType = EnumUtil.TryParse(reader["OperatorType"], OperatorType.And);
 				validation.OpeningParentheses = reader["OpeningParentheses"];

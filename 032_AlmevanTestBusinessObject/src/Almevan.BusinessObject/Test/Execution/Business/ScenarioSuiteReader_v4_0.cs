@@ -2297,7 +2297,7 @@ namespace Almevan.Test.BusinessObject
 
                 result.ColumnName = (reader[XML_ATTRIBUTE_COLUMN_NAME]);
                 result.IsType = (EnumUtil.TryParse<FilterIsType>(reader[XML_ATTRIBUTE_IS_TYPE], FilterIsType.Valid));
-                result.OperationType = (EnumUtil.TryParse<FilterOperationType>(reader[XML_ATTRIBUTE_OPERATION_TYPE], FilterOperationType.IsEqual));
+                result.OperationType = (EnumUtil.TryParse<FilterOperationType>(reader[XML_ATTRIBUTE_OPERATION_TYPE], FilterOperationType.Equals));
                 result.RightCriteria = (reader[XML_ATTRIBUTE_RIGHT_CRITERIA]);
                 result.OperatorType = (EnumUtil.TryParse<OperatorType>(reader[XML_ATTRIBUTE_OPERATOR_TYPE], OperatorType.And));
                 result.OpeningParentheses = (reader[XML_ATTRIBUTE_OPENING_PARENTHESES]);
@@ -2346,7 +2346,7 @@ namespace Almevan.Test.BusinessObject
                 result.Component = (FormatUtil.TryParseInt(reader[XML_ATTRIBUTE_COMPONENT]));
                 result.SubComponent = (FormatUtil.TryParseInt(reader[XML_ATTRIBUTE_SUB_COMPONENT]));
                 result.IsType = (EnumUtil.TryParse<FilterIsType>(reader[XML_ATTRIBUTE_IS_TYPE], FilterIsType.Valid));
-                result.OperationType = (EnumUtil.TryParse<FilterOperationType>(reader[XML_ATTRIBUTE_OPERATION_TYPE], FilterOperationType.IsEqual));
+                result.OperationType = (EnumUtil.TryParse<FilterOperationType>(reader[XML_ATTRIBUTE_OPERATION_TYPE], FilterOperationType.Equals));
                 result.RightCriteria = (reader[XML_ATTRIBUTE_RIGHT_CRITERIA]);
                 result.ClosingParentheses = (reader[XML_ATTRIBUTE_CLOSING_PARENTHESES]);
                 result.Description = (reader[XML_ATTRIBUTE_DESCRIPTION]);
@@ -2479,7 +2479,7 @@ namespace Almevan.Test.BusinessObject
 
                 result.XPath = (reader[XML_ATTRIBUTE_XPATH]);
                 result.IsType = (EnumUtil.TryParse<FilterIsType>(reader[XML_ATTRIBUTE_IS_TYPE], FilterIsType.Valid));
-                result.OperationType = (EnumUtil.TryParse<FilterOperationType>(reader[XML_ATTRIBUTE_OPERATION_TYPE], FilterOperationType.IsEqual));
+                result.OperationType = (EnumUtil.TryParse<FilterOperationType>(reader[XML_ATTRIBUTE_OPERATION_TYPE], FilterOperationType.Equals));
                 result.RightCriteria = (reader[XML_ATTRIBUTE_RIGHT_CRITERIA]);
                 result.OperatorType = (EnumUtil.TryParse<OperatorType>(reader[XML_ATTRIBUTE_OPERATOR_TYPE], OperatorType.And));
                 result.OpeningParentheses = (reader[XML_ATTRIBUTE_OPENING_PARENTHESES]);
@@ -2522,7 +2522,7 @@ namespace Almevan.Test.BusinessObject
 
                 result.Path = reader[XML_ATTRIBUTE_PATH];
                 result.IsType = (EnumUtil.TryParse<FilterIsType>(reader[XML_ATTRIBUTE_IS_TYPE], FilterIsType.Valid));
-                result.OperationType = (EnumUtil.TryParse<FilterOperationType>(reader[XML_ATTRIBUTE_OPERATION_TYPE], FilterOperationType.IsEqual));
+                result.OperationType = (EnumUtil.TryParse<FilterOperationType>(reader[XML_ATTRIBUTE_OPERATION_TYPE], FilterOperationType.Equals));
                 result.ExpectedValue = (reader[XML_ATTRIBUTE_EXPECTED_VALUE]);
 
                 // Go to next node

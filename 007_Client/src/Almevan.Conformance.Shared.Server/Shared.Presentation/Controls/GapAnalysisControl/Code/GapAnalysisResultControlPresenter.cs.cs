@@ -321,7 +321,7 @@ namespace Almevan.Conformance.Shared.Presentation
                                                 Enabled = true,
                                                 Segment = segmentComparisonEntry.ShortName,
                                                 IsType = FilterIsType.All,
-                                                OperationType = FilterOperationType.Is,
+                                                OperationType = FilterOperationType.Exists,
                                             }));
                                     break;
 
@@ -332,7 +332,7 @@ namespace Almevan.Conformance.Shared.Presentation
                                                 Enabled = true,
                                                 Segment = segmentComparisonEntry.ShortName,
                                                 IsType = FilterIsType.PresenceOnly,
-                                                OperationType = FilterOperationType.Is,
+                                                OperationType = FilterOperationType.Exists,
                                             }));
                                     break;
                             }
@@ -371,7 +371,7 @@ namespace Almevan.Conformance.Shared.Presentation
                                                     Component = componentIndex,
                                                     SubComponent = subComponentIndex,
                                                     IsType = FilterIsType.PresenceOnly,
-                                                    OperationType = FilterOperationType.Is,
+                                                    OperationType = FilterOperationType.Exists,
                                                 }));
                                                 filters.Add(new LogDataFilterEntryModel(new DataFilter
                                                 {
@@ -382,7 +382,7 @@ namespace Almevan.Conformance.Shared.Presentation
                                                     Component = componentIndex,
                                                     SubComponent = subComponentIndex,
                                                     IsType = FilterIsType.All,
-                                                    OperationType = FilterOperationType.IsNot,
+                                                    OperationType = FilterOperationType.Empty,
                                                 }));
                                                 break;
 
@@ -395,7 +395,7 @@ namespace Almevan.Conformance.Shared.Presentation
                                                     Component = componentIndex,
                                                     SubComponent = subComponentIndex,
                                                     IsType = FilterIsType.PresenceOnly,
-                                                    OperationType = FilterOperationType.Is,
+                                                    OperationType = FilterOperationType.Exists,
                                                 }));
                                                 filters.Add(new LogDataFilterEntryModel(new DataFilter
                                                 {
@@ -406,7 +406,7 @@ namespace Almevan.Conformance.Shared.Presentation
                                                     Component = componentIndex,
                                                     SubComponent = subComponentIndex,
                                                     IsType = FilterIsType.PresenceOnly,
-                                                    OperationType = FilterOperationType.IsNot,
+                                                    OperationType = FilterOperationType.Empty,
                                                 }));
                                                 break;
 
@@ -425,7 +425,7 @@ namespace Almevan.Conformance.Shared.Presentation
                                                     Component = componentIndex,
                                                     SubComponent = subComponentIndex,
                                                     IsType = FilterIsType.PresenceOnly,
-                                                    OperationType = FilterOperationType.IsNot,
+                                                    OperationType = FilterOperationType.Empty,
                                                 }));
                                                 filters.Add(new LogDataFilterEntryModel(new DataFilter
                                                 {
@@ -436,7 +436,7 @@ namespace Almevan.Conformance.Shared.Presentation
                                                     Component = componentIndex,
                                                     SubComponent = subComponentIndex,
                                                     IsType = FilterIsType.All,
-                                                    OperationType = FilterOperationType.Is,
+                                                    OperationType = FilterOperationType.Exists,
                                                 }));
 
                                                 if (componentIndex == -1 && !fieldDefinition.IsFinal)
@@ -450,7 +450,7 @@ namespace Almevan.Conformance.Shared.Presentation
                                                         Component = 1,
                                                         SubComponent = subComponentIndex,
                                                         IsType = FilterIsType.PresenceOnly,
-                                                        OperationType = FilterOperationType.IsNot,
+                                                        OperationType = FilterOperationType.Empty,
                                                     }));
                                                     filters.Add(new LogDataFilterEntryModel(new DataFilter
                                                     {
@@ -461,7 +461,7 @@ namespace Almevan.Conformance.Shared.Presentation
                                                         Component = 1,
                                                         SubComponent = subComponentIndex,
                                                         IsType = FilterIsType.All,
-                                                        OperationType = FilterOperationType.Is,
+                                                        OperationType = FilterOperationType.Exists,
                                                     }));
                                                 }
 
@@ -476,7 +476,7 @@ namespace Almevan.Conformance.Shared.Presentation
                                                         Component = componentIndex,
                                                         SubComponent = 1,
                                                         IsType = FilterIsType.PresenceOnly,
-                                                        OperationType = FilterOperationType.IsNot,
+                                                        OperationType = FilterOperationType.Empty,
                                                     }));
                                                     filters.Add(new LogDataFilterEntryModel(new DataFilter
                                                     {
@@ -487,7 +487,7 @@ namespace Almevan.Conformance.Shared.Presentation
                                                         Component = componentIndex,
                                                         SubComponent = 1,
                                                         IsType = FilterIsType.All,
-                                                        OperationType = FilterOperationType.Is,
+                                                        OperationType = FilterOperationType.Exists,
                                                     }));
                                                 }
 
@@ -500,7 +500,7 @@ namespace Almevan.Conformance.Shared.Presentation
                                                     OpeningParentheses = "(",
                                                     Segment = segmentName,
                                                     IsType = FilterIsType.PresenceOnly,
-                                                    OperationType = FilterOperationType.Is,
+                                                    OperationType = FilterOperationType.Exists,
                                                     ClosingParentheses = ")"
                                                 }));
                                                 break;
@@ -519,7 +519,7 @@ namespace Almevan.Conformance.Shared.Presentation
                                                 Component = componentIndex,
                                                 SubComponent = subComponentIndex,
                                                 IsType = FilterIsType.PresenceOnly,
-                                                OperationType = FilterOperationType.Is,
+                                                OperationType = FilterOperationType.Exists,
                                             }));
                                             filters.Add(new LogDataFilterEntryModel(new DataFilter
                                             {
@@ -530,7 +530,7 @@ namespace Almevan.Conformance.Shared.Presentation
                                                 Component = componentIndex,
                                                 SubComponent = subComponentIndex,
                                                 IsType = FilterIsType.PresenceOnly,
-                                                OperationType = FilterOperationType.IsNot,
+                                                OperationType = FilterOperationType.Empty,
                                             }));
                                         }
                                         else

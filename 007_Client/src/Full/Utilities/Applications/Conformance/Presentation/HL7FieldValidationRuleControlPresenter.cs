@@ -241,7 +241,7 @@ namespace Almevan.Conformance.Shared.Presentation
 				                                        {
 				                                        	Enabled = true,
 				                                        	OperatorType = OperatorType.And,
-				                                        	OperationType = FilterOperationType.Always
+				                                        	OperationType = FilterOperationType.Exists
 				                                        };
 
 				//Pass false for resetEntries else we remove all rules:

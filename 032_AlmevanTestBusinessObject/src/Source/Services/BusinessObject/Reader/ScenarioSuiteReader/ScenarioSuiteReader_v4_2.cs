@@ -1613,7 +1613,7 @@ namespace Almevan.Test.BusinessObject
 
 				result.ColumnName 			= reader[ScenarioSuiteReader_v4_3.XML_ATTRIBUTE_COLUMN_NAME];
 				result.IsType 				= EnumUtil.TryParse(reader[ScenarioSuiteReader_v4_3.XML_ATTRIBUTE_IS_TYPE], FilterIsType.Equals);
-				result.OperationType 		= EnumUtil.TryParse(reader[ScenarioSuiteReader_v4_3.XML_ATTRIBUTE_OPERATION_TYPE], FilterOperationType.MustBeFalse);
+				result.OperationType 		= EnumUtil.TryParse(reader[ScenarioSuiteReader_v4_3.XML_ATTRIBUTE_OPERATION_TYPE], FilterOperationType.Equals);
 				result.RightCriteria 		= reader[ScenarioSuiteReader_v4_3.XML_ATTRIBUTE_RIGHT_CRITERIA];
 				result.OperatorType 		= EnumUtil.TryParse(reader[ScenarioSuiteReader_v4_3.XML_ATTRIBUTE_OPERATOR_TYPE], OperatorType.And);
 				result.OpeningParentheses 	= reader[ScenarioSuiteReader_v4_3.XML_ATTRIBUTE_OPENING_PARENTHESES];
@@ -1652,7 +1652,7 @@ namespace Almevan.Test.BusinessObject
 				result.Component 			= FormatUtil.TryParseInt(reader[ScenarioSuiteReader_v4_3.XML_ATTRIBUTE_COMPONENT]);
 				result.SubComponent 		= FormatUtil.TryParseInt(reader[ScenarioSuiteReader_v4_3.XML_ATTRIBUTE_SUB_COMPONENT]);
 				result.IsType 				= EnumUtil.TryParse(reader[ScenarioSuiteReader_v4_3.XML_ATTRIBUTE_IS_TYPE], FilterIsType.Equals);
-				result.OperationType		= EnumUtil.TryParse(reader[ScenarioSuiteReader_v4_3.XML_ATTRIBUTE_OPERATION_TYPE], FilterOperationType.MustBeFalse);
+				result.OperationType		= EnumUtil.TryParse(reader[ScenarioSuiteReader_v4_3.XML_ATTRIBUTE_OPERATION_TYPE], FilterOperationType.Equals);
 				result.RightCriteria 		= reader[XML_ATTRIBUTE_RIGHT_CRITERIA];
 				result.ClosingParentheses 	= reader[ScenarioSuiteReader_v4_3.XML_ATTRIBUTE_CLOSING_PARENTHESES];
 				result.Description			= reader[ScenarioSuiteReader_v4_3.XML_ATTRIBUTE_DESCRIPTION];
@@ -1755,7 +1755,7 @@ namespace Almevan.Test.BusinessObject
 
 				result.XPath 				= reader[ScenarioSuiteReader_v4_3.XML_ATTRIBUTE_XPATH];
 				result.IsType 				= EnumUtil.TryParse(reader[ScenarioSuiteReader_v4_3.XML_ATTRIBUTE_IS_TYPE], FilterIsType.Equals);
-				result.OperationType 		= EnumUtil.TryParse(reader[ScenarioSuiteReader_v4_3.XML_ATTRIBUTE_OPERATION_TYPE], FilterOperationType.MustBeFalse);
+				result.OperationType 		= EnumUtil.TryParse(reader[ScenarioSuiteReader_v4_3.XML_ATTRIBUTE_OPERATION_TYPE], FilterOperationType.Equals);
 				result.RightCriteria 		= reader[ScenarioSuiteReader_v4_3.XML_ATTRIBUTE_RIGHT_CRITERIA];
 				result.OperatorType 		= EnumUtil.TryParse(reader[ScenarioSuiteReader_v4_3.XML_ATTRIBUTE_OPERATOR_TYPE], OperatorType.And);
 				result.OpeningParentheses 	= reader[ScenarioSuiteReader_v4_3.XML_ATTRIBUTE_OPENING_PARENTHESES];
@@ -1788,7 +1788,7 @@ namespace Almevan.Test.BusinessObject
 
 				result.Path					= reader[ScenarioSuiteReader_v4_3.XML_ATTRIBUTE_PATH];
 				result.IsType 				= EnumUtil.TryParse(reader[ScenarioSuiteReader_v4_3.XML_ATTRIBUTE_IS_TYPE], FilterIsType.Equals);
-				result.OperationType 		= EnumUtil.TryParse(reader[ScenarioSuiteReader_v4_3.XML_ATTRIBUTE_OPERATION_TYPE], FilterOperationType.MustBeFalse);
+				result.OperationType 		= EnumUtil.TryParse(reader[ScenarioSuiteReader_v4_3.XML_ATTRIBUTE_OPERATION_TYPE], FilterOperationType.Equals);
 				result.ExpectedValue 		= reader[ScenarioSuiteReader_v4_3.XML_ATTRIBUTE_EXPECTED_VALUE];
 
 				reader.ReadStartElement();
