@@ -214,7 +214,7 @@ namespace Almevan.Shared.HL7.UI.Presentation
                     if (filter != null && !filter.CreationHandled)
                     {
                         filter.Segment = segmentNames != null ? segmentNames.FirstOrDefault() : string.Empty;
-                        filter.IsType = FilterIsType.Contained;
+                        filter.IsType = FilterIsType.Is;
                         filter.OperationType = FilterOperationType.HasSegment;
                         filter.CreationHandled = true;
                         filter.Enabled = false;

@@ -799,7 +799,7 @@ namespace Almevan.Test.BusinessObject
                 validation.FieldRepetition = FormatUtil.TryParseInt(reader["FieldRepetition"]);
                 validation.Component = FormatUtil.TryParseInt(reader["Component"]);
                 validation.SubComponent = FormatUtil.TryParseInt(reader["SubComponent"]);
-                validation.IsType = EnumUtil.TryParse(reader["IsType"], FilterIsType.IsValue);
+                validation.IsType = EnumUtil.TryParse(reader["IsType"], FilterIsType.Is);
                 validation.OperationType = EnumUtil.TryParse(reader["OperationType"], FilterOperationType.MustContain);
                 validation.RightCriteria = rightCriteria;
                 validation.OperatorType = EnumUtil.TryParse(reader["OperatorType"], OperatorType.And);

@@ -49,8 +49,8 @@ namespace Almevan.Tests
             // Two filters as the filter dialog's "Add filter" writes them: the first has no operator, the next And.
             var filters = new List<GapAnalysisDifferenceFilterEntry>
             {
-                new GapAnalysisDifferenceFilterEntry { Enabled = true, OperatorType = OperatorType.EMPTY, GridType = GapAnalysisDifferenceGridType.Segment, GapAnalysisSide = GapAnalysisSide.Left, PropertyName = "Usage", IsType = FilterIsType.AS_TEXT, OperationType = FilterOperationType.LIKE, Criteria = "O", OpeningParentheses = "(", ClosingParentheses = ")" },
-                new GapAnalysisDifferenceFilterEntry { Enabled = true, OperatorType = OperatorType.And, GridType = GapAnalysisDifferenceGridType.Segment, GapAnalysisSide = GapAnalysisSide.Left, PropertyName = "Name", IsType = FilterIsType.AS_TEXT, OperationType = FilterOperationType.LIKE, Criteria = "ZPI", OpeningParentheses = "(", ClosingParentheses = ")" }
+                new GapAnalysisDifferenceFilterEntry { Enabled = true, OperatorType = OperatorType.None, GridType = GapAnalysisDifferenceGridType.Segment, GapAnalysisSide = GapAnalysisSide.Left, PropertyName = "Usage", IsType = FilterIsType.Is, OperationType = FilterOperationType.LIKE, Criteria = "O", OpeningParentheses = "(", ClosingParentheses = ")" },
+                new GapAnalysisDifferenceFilterEntry { Enabled = true, OperatorType = OperatorType.And, GridType = GapAnalysisDifferenceGridType.Segment, GapAnalysisSide = GapAnalysisSide.Left, PropertyName = "Name", IsType = FilterIsType.Is, OperationType = FilterOperationType.LIKE, Criteria = "ZPI", OpeningParentheses = "(", ClosingParentheses = ")" }
             };
             DataFilterGrouping grouping = DataFilterGrouping.GetDataFilterGrouping(filters.Cast<FilterBase>());
 
@@ -68,8 +68,8 @@ namespace Almevan.Tests
             // The filter model marks the first filter with Nothing; the user chose Or for the second.
             var filters = new List<GapAnalysisDifferenceFilterEntry>
             {
-                new GapAnalysisDifferenceFilterEntry { Enabled = true, OperatorType = OperatorType.Nothing, GridType = GapAnalysisDifferenceGridType.Segment, GapAnalysisSide = GapAnalysisSide.Left, PropertyName = "Usage", IsType = FilterIsType.AS_TEXT, OperationType = FilterOperationType.EQUALS, Criteria = "O" },
-                new GapAnalysisDifferenceFilterEntry { Enabled = true, OperatorType = OperatorType.Or, GridType = GapAnalysisDifferenceGridType.Segment, GapAnalysisSide = GapAnalysisSide.Left, PropertyName = "Usage", IsType = FilterIsType.AS_TEXT, OperationType = FilterOperationType.EQUALS, Criteria = "RE" }
+                new GapAnalysisDifferenceFilterEntry { Enabled = true, OperatorType = OperatorType.None, GridType = GapAnalysisDifferenceGridType.Segment, GapAnalysisSide = GapAnalysisSide.Left, PropertyName = "Usage", IsType = FilterIsType.Is, OperationType = FilterOperationType.EQUALS, Criteria = "O" },
+                new GapAnalysisDifferenceFilterEntry { Enabled = true, OperatorType = OperatorType.Or, GridType = GapAnalysisDifferenceGridType.Segment, GapAnalysisSide = GapAnalysisSide.Left, PropertyName = "Usage", IsType = FilterIsType.Is, OperationType = FilterOperationType.EQUALS, Criteria = "RE" }
             };
             DataFilterGrouping grouping = DataFilterGrouping.GetDataFilterGrouping(filters.Cast<FilterBase>());
 

@@ -65,6 +65,25 @@ namespace Almevan.Tests
         }
 
         [Fact]
+        public void SearchAndFilter_AdvancedDataFilters_AndOrAndIsListsOfferOnlyTheirMembers()
+        {
+            using (var form = new Form())
+            {
+                var control = new LogFilterSelectorControl(new LogFilterSelectorControlPresenter()) { Dock = DockStyle.Fill };
+                form.Controls.Add(control);
+                form.Show();
+                var filters = Descendants(control).OfType<LogDataFilterControl>().Single();
+                filters.AdvancedMode = true;
+                var grid = Descendants(filters).OfType<Almevan.Shared.UI.CxGridView>().Single();
+
+                var operators = (IEnumerable<KeyValuePair<string, OperatorType>>)((Telerik.WinControls.UI.GridViewComboBoxColumn)grid.Columns["OperatorType"]).DataSource;
+                var isTypes = (IEnumerable<KeyValuePair<string, FilterIsType>>)((Telerik.WinControls.UI.GridViewComboBoxColumn)grid.Columns["IsType"]).DataSource;
+                Assert.Equal(new[] { "And:And", "Or:Or" }, operators.Select(entry => entry.Key + ":" + entry.Value).ToArray());
+                Assert.Equal(new[] { "Is:Is", "Is Not:IsNot" }, isTypes.Select(entry => entry.Key + ":" + entry.Value).ToArray());
+            }
+        }
+
+        [Fact]
         public void SearchAndFilter_LogFileWithFilterRules_KeepsTheMatchingMessages()
         {
             string folder = Path.Combine(Path.GetTempPath(), "pinpoint-" + Guid.NewGuid().ToString("N"));

@@ -182,7 +182,7 @@ namespace Almevan.Shared.HL7
                 comparisonFilterEntry.Field         = FormatUtil.TryParseInt(reader[XML_ATTRIBUTE_FIELD], -1);
                 comparisonFilterEntry.Component     = FormatUtil.TryParseInt(reader[XML_ATTRIBUTE_COMPONENT], -1);
                 comparisonFilterEntry.SubComponent  = FormatUtil.TryParseInt(reader[XML_ATTRIBUTE_SUB_COMPONENT], -1);
-                comparisonFilterEntry.IsType        = EnumUtil.TryParse<FilterIsType>(reader[XML_ATTRIBUTE_ISTYPE], FilterIsType.Value);
+                comparisonFilterEntry.IsType        = EnumUtil.TryParse<FilterIsType>(reader[XML_ATTRIBUTE_ISTYPE], FilterIsType.Is);
                 comparisonFilterEntry.OperationType = EnumUtil.TryParse<FilterOperationType>(reader[XML_ATTRIBUTE_OPERATION_TYPE], FilterOperationType.Contain);
                 comparisonFilterEntry.Criteria      = reader[XML_ATTRIBUTE_CRITERIA];
                 comparisonFilterEntry.ClosingParentheses = reader[XML_ATTRIBUTE_CLOSING_PARENTHESES];

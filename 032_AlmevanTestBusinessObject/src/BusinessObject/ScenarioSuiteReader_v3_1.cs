@@ -753,7 +753,7 @@ namespace Almevan.Test.BusinessObject
 				validation.FieldRepetition = FormatUtil.TryParseInt(reader["FieldRepetition"]);
 				validation.Component = FormatUtil.TryParseInt(reader["Component"]);
 				validation.SubComponent = FormatUtil.TryParseInt(reader["SubComponent"]);
-				validation.IsType = EnumUtil.TryParse<FilterIsType>(reader["IsType"], FilterIsType.NotCreated);
+				validation.IsType = EnumUtil.TryParse<FilterIsType>(reader["IsType"], FilterIsType.Is);
 				validation.OperationType = EnumUtil.TryParse<FilterOperationType>(reader["OperationType"], FilterOperationType.Equal);
 				validation.RightCriteria = rightCriteria;
 				validation.OperatorType = EnumUtil.TryParse<OperatorType>(reader["OperatorType"], OperatorType.Or);

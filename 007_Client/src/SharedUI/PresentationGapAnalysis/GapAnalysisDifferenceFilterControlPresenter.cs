@@ -209,7 +209,7 @@ namespace Almevan.Conformance.Shared.Presentation
         {
             try
             {
-                OperatorType operatorType = _view.GapAnalysisDifferenceFilterModel.Filters.Count == 0 ? OperatorType.EMPTY : OperatorType.And;
+                OperatorType operatorType = _view.GapAnalysisDifferenceFilterModel.Filters.Count == 0 ? OperatorType.None : OperatorType.And;
                 string propertyName = GetPropertyNames(_view.GapAnalysisDifferenceFilterModel.GridType).First().Value;
 
                 GapAnalysisDifferenceFilterEntryModel filter = new GapAnalysisDifferenceFilterEntryModel()
@@ -219,7 +219,7 @@ namespace Almevan.Conformance.Shared.Presentation
                     OperatorType = operatorType,
                     GapAnalysisSide = GapAnalysisSide.Left,
                     PropertyName = propertyName,
-                    IsType = FilterIsType.AS_TEXT,
+                    IsType = FilterIsType.Is,
                     OperationType = GapAnalysisFilterOperationTypeWrapper.LIKE,
                     OpeningParentheses = "(",
                     ClosingParentheses = ")"
@@ -526,10 +526,10 @@ namespace Almevan.Conformance.Shared.Presentation
                 GridType = GapAnalysisDifferenceGridType.Segment,
                 Enabled = true,
                 OpeningParentheses = "(",
-                OperatorType = OperatorType.EMPTY,
+                OperatorType = OperatorType.None,
                 GapAnalysisSide = GapAnalysisSide.Left,
                 PropertyName = "Usage",
-                IsType = FilterIsType.AS_TEXT,
+                IsType = FilterIsType.Is,
                 OperationType = FilterOperationType.EQUALITY,
                 Criteria = "O",
                 ClosingParentheses = ")"
@@ -542,7 +542,7 @@ namespace Almevan.Conformance.Shared.Presentation
                 OperatorType = OperatorType.And,
                 GapAnalysisSide = GapAnalysisSide.Right,
                 PropertyName = "Usage",
-                IsType = FilterIsType.AS_TEXT,
+                IsType = FilterIsType.Is,
                 OperationType = FilterOperationType.EQUALITY,
                 Criteria = "R",
                 ClosingParentheses = ")"
@@ -559,10 +559,10 @@ namespace Almevan.Conformance.Shared.Presentation
                 GridType = GapAnalysisDifferenceGridType.Segment,
                 Enabled = true,
                 OpeningParentheses = "(",
-                OperatorType = OperatorType.EMPTY,
+                OperatorType = OperatorType.None,
                 GapAnalysisSide = GapAnalysisSide.Left,
                 PropertyName = "Usage",
-                IsType = FilterIsType.AS_TEXT,
+                IsType = FilterIsType.Is,
                 OperationType = FilterOperationType.EQUALITY,
                 Criteria = "R",
                 ClosingParentheses = ")"
@@ -575,7 +575,7 @@ namespace Almevan.Conformance.Shared.Presentation
                 OperatorType = OperatorType.And,
                 GapAnalysisSide = GapAnalysisSide.Right,
                 PropertyName = "Usage",
-                IsType = FilterIsType.AS_TEXT,
+                IsType = FilterIsType.Is,
                 OperationType = FilterOperationType.EQUALITY,
                 Criteria = "O",
                 ClosingParentheses = ")"
@@ -599,10 +599,10 @@ namespace Almevan.Conformance.Shared.Presentation
                 GridType = GapAnalysisDifferenceGridType.Field,
                 Enabled = true,
                 OpeningParentheses = "(",
-                OperatorType = OperatorType.EMPTY,
+                OperatorType = OperatorType.None,
                 GapAnalysisSide = GapAnalysisSide.Left,
                 PropertyName = "Usage",
-                IsType = FilterIsType.AS_TEXT,
+                IsType = FilterIsType.Is,
                 OperationType = FilterOperationType.EQUALITY,
                 Criteria = "O",
                 ClosingParentheses = ")"
@@ -615,7 +615,7 @@ namespace Almevan.Conformance.Shared.Presentation
                 OperatorType = OperatorType.And,
                 GapAnalysisSide = GapAnalysisSide.Right,
                 PropertyName = "Usage",
-                IsType = FilterIsType.AS_TEXT,
+                IsType = FilterIsType.Is,
                 OperationType = FilterOperationType.EQUALITY,
                 Criteria = "R",
                 ClosingParentheses = ")"
@@ -632,10 +632,10 @@ namespace Almevan.Conformance.Shared.Presentation
                 GridType = GapAnalysisDifferenceGridType.Field,
                 Enabled = true,
                 OpeningParentheses = "(",
-                OperatorType = OperatorType.EMPTY,
+                OperatorType = OperatorType.None,
                 GapAnalysisSide = GapAnalysisSide.Left,
                 PropertyName = "Usage",
-                IsType = FilterIsType.AS_TEXT,
+                IsType = FilterIsType.Is,
                 OperationType = FilterOperationType.EQUALITY,
                 Criteria = "R",
                 ClosingParentheses = ")"
@@ -648,7 +648,7 @@ namespace Almevan.Conformance.Shared.Presentation
                 OperatorType = OperatorType.And,
                 GapAnalysisSide = GapAnalysisSide.Right,
                 PropertyName = "Usage",
-                IsType = FilterIsType.AS_TEXT,
+                IsType = FilterIsType.Is,
                 OperationType = FilterOperationType.EQUALITY,
                 Criteria = "O",
                 ClosingParentheses = ")"

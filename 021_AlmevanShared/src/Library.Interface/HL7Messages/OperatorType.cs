@@ -4,16 +4,6 @@ namespace Almevan.Shared
     {
         None,
         And,
-        Or,
-        AND,
-        EMPTY,
-        EmptyOperator,
-        NA,
-        NONE,
-        Not,
-        Nothing,
-        OR,
-        Undefined,
-        Unknown
+        Or
     }
 }

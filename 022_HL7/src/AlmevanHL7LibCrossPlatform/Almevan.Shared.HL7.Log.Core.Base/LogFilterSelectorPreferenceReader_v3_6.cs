@@ -84,10 +84,10 @@ namespace Almevan.Shared.HL7
                 bool isEmptyElement = reader.IsEmptyElement;
 
                 result.Enabled = FormatUtil.TryParseBool(reader[XML_ATTRIBUTE_ENABLED]);
-                result.IsType = EnumUtil.TryParse(reader[XML_ATTRIBUTE_IS_TYPE], FilterIsType.DisplayOnly);
+                result.IsType = EnumUtil.TryParse(reader[XML_ATTRIBUTE_IS_TYPE], FilterIsType.Is);
                 result.OperationTypeValue = reader[XML_ATTRIBUTE_OPERATION_TYPE];
                 result.Criteria = reader[XML_ATTRIBUTE_CRITERIA];
-                result.OperatorType = EnumUtil.TryParse(reader[XML_ATTRIBUTE_OPERATOR_TYPE], OperatorType.AND);
+                result.OperatorType = EnumUtil.TryParseIgnoreCase(reader[XML_ATTRIBUTE_OPERATOR_TYPE], OperatorType.And);
                 result.OpeningParentheses = reader[XML_ATTRIBUTE_OPENING_PARENTHESES];
                 result.ClosingParentheses = reader[XML_ATTRIBUTE_CLOSING_PARENTHESES];
                 result.Segment = reader[XML_ATTRIBUTE_SEGMENT];

@@ -179,14 +179,14 @@ namespace Almevan.Shared.HL7
                 bool isEmptyElement = reader.IsEmptyElement;
 
                 result.Enabled = FormatUtil.TryParseBool(reader[XML_ATTRIBUTE_ENABLED], true);
-                result.OperatorType = EnumUtil.TryParse(reader[XML_ATTRIBUTE_OPERATOR_TYPE], OperatorType.AND);
+                result.OperatorType = EnumUtil.TryParseIgnoreCase(reader[XML_ATTRIBUTE_OPERATOR_TYPE], OperatorType.And);
                 result.OpeningParentheses = reader[XML_ATTRIBUTE_OPENING_PARENTHESES];
                 result.HL7MessageDifferenceSide = EnumUtil.TryParse(reader[XML_ATTRIBUTE_HL7_MESSAGE_DIFFERENCE_SIDE], HL7MessageDifferenceSide.Message1);
                 result.Segment = reader[XML_ATTRIBUTE_SEGMENT];
                 result.Field = FormatUtil.TryParseInt(reader[XML_ATTRIBUTE_FIELD], -1);
                 result.Component = FormatUtil.TryParseInt(reader[XML_ATTRIBUTE_COMPONENT], -1);
                 result.SubComponent = FormatUtil.TryParseInt(reader[XML_ATTRIBUTE_SUB_COMPONENT], -1);
-                result.IsType = EnumUtil.TryParse(reader[XML_ATTRIBUTE_ISTYPE], FilterIsType.DisplayOnly);
+                result.IsType = EnumUtil.TryParse(reader[XML_ATTRIBUTE_ISTYPE], FilterIsType.Is);
                 result.OperationType = EnumUtil.TryParse(reader[XML_ATTRIBUTE_OPERATION_TYPE], FilterOperationType.ValueExists);
                 result.Criteria = reader[XML_ATTRIBUTE_CRITERIA];
                 result.ClosingParentheses = reader[XML_ATTRIBUTE_CLOSING_PARENTHESES];

@@ -74,9 +74,9 @@ namespace Almevan.Shared.HL7
 
                 Inherited = FormatUtil.TryParseBool(reader[XML_ATTRIBUTE_INHERITED]);
                 Enabled = FormatUtil.TryParseBool(reader[XML_ATTRIBUTE_ENABLED]);
-                OperatorType = EnumUtil.TryParse<OperatorType>(reader[XML_ATTRIBUTE_OPERATOR_TYPE], OperatorType.OR);
+                OperatorType = EnumUtil.TryParseIgnoreCase(reader[XML_ATTRIBUTE_OPERATOR_TYPE], OperatorType.Or);
                 OpeningParentheses = reader[XML_ATTRIBUTE_OPENING_PARENTHESES];
-                IsType = EnumUtil.TryParse<FilterIsType>(reader[XML_ATTRIBUTE_IS_TYPE], FilterIsType.IncludesAnyOf);
+                IsType = EnumUtil.TryParse<FilterIsType>(reader[XML_ATTRIBUTE_IS_TYPE], FilterIsType.Is);
                 OperationType = EnumUtil.TryParse<FilterOperationType>(reader[XML_ATTRIBUTE_OPERATION_TYPE], FilterOperationType.IsEqualToCaseSensitive);
                 Criteria = reader[XML_ATTRIBUTE_CRITERIA];
                 ClosingParentheses = reader[XML_ATTRIBUTE_CLOSING_PARENTHESES];

@@ -160,9 +160,9 @@ namespace Almevan.Test.BusinessObject
 
                         #region Operator type handling
 
-                        if (entry.OperatorType != OperatorType.Undefined)
+                        if (entry.OperatorType != OperatorType.None)
                         {
-                            if (currentGrouping.OperatorType == OperatorType.Undefined)
+                            if (currentGrouping.OperatorType == OperatorType.None)
                             {
                                 currentGrouping.OperatorType = entry.OperatorType;
                             }
@@ -276,9 +276,9 @@ namespace Almevan.Test.BusinessObject
 
                         #region Operator type handling
 
-                        if (entry.OperatorType != OperatorType.Undefined)
+                        if (entry.OperatorType != OperatorType.None)
                         {
-                            if (currentGrouping.OperatorType == OperatorType.Undefined)
+                            if (currentGrouping.OperatorType == OperatorType.None)
                             {
                                 currentGrouping.OperatorType = entry.OperatorType;
                             }
@@ -397,7 +397,7 @@ namespace Almevan.Test.BusinessObject
                 result = Entries[0].Grouping;
             }
 
-            if (result.OperatorType == OperatorType.Undefined)
+            if (result.OperatorType == OperatorType.None)
             {
                 result.OperatorType = OperatorType.And;
             }

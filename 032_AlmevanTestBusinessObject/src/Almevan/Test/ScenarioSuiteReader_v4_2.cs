@@ -1386,10 +1386,10 @@ namespace Almevan.Test.BusinessObject
                 bool isEmptyElement = reader.IsEmptyElement;
                 this.ReadValidationAttribute(reader, validation);                
                 validation.ColumnName = reader[XML_ATTRIBUTE_COLUMN_NAME];
-                validation.IsType = reader[XML_ATTRIBUTE_IS_TYPE].TryParse(FilterIsType.ByValue);
+                validation.IsType = reader[XML_ATTRIBUTE_IS_TYPE].TryParse(FilterIsType.Is);
                 validation.OperationType = reader[XML_ATTRIBUTE_OPERATION_TYPE].TryParse(FilterOperationType.NotNull);
                 validation.RightCriteria = reader[XML_ATTRIBUTE_RIGHT_CRITERIA];
-                validation.OperatorType = reader[XML_ATTRIBUTE_OPERATOR_TYPE].TryParse(OperatorType.Nothing);
+                validation.OperatorType = reader[XML_ATTRIBUTE_OPERATOR_TYPE].TryParse(OperatorType.None);
                 validation.OpeningParentheses = reader[XML_ATTRIBUTE_OPENING_PARENTHESES];
                 validation.ClosingParentheses = reader[XML_ATTRIBUTE_CLOSING_PARENTHESES];
                 reader.ReadStartElement();
@@ -1417,14 +1417,14 @@ namespace Almevan.Test.BusinessObject
             {
                 bool isEmptyElement = reader.IsEmptyElement;
                 this.ReadValidationAttribute(reader, validation);
-                validation.OperatorType = reader[XML_ATTRIBUTE_OPERATOR_TYPE].TryParse(OperatorType.Nothing);
+                validation.OperatorType = reader[XML_ATTRIBUTE_OPERATOR_TYPE].TryParse(OperatorType.None);
                 validation.OpeningParentheses = reader[XML_ATTRIBUTE_OPENING_PARENTHESES];
                 validation.Segment = reader[XML_ATTRIBUTE_SEGMENT];
                 validation.Field = reader[XML_ATTRIBUTE_FIELD].TryParseInt();
                 validation.FieldRepetition = reader[XML_ATTRIBUTE_FIELD_REPETITION].TryParseInt();
                 validation.Component = reader[XML_ATTRIBUTE_COMPONENT].TryParseInt();
                 validation.SubComponent = reader[XML_ATTRIBUTE_SUB_COMPONENT].TryParseInt();
-                validation.IsType = reader[XML_ATTRIBUTE_IS_TYPE].TryParse(FilterIsType.ByValue);
+                validation.IsType = reader[XML_ATTRIBUTE_IS_TYPE].TryParse(FilterIsType.Is);
                 validation.OperationType = reader[XML_ATTRIBUTE_OPERATION_TYPE].TryParse(FilterOperationType.NotNull);
                 validation.RightCriteria = reader[XML_ATTRIBUTE_RIGHT_CRITERIA];
                 validation.ClosingParentheses = reader[XML_ATTRIBUTE_CLOSING_PARENTHESES];
@@ -1525,10 +1525,10 @@ namespace Almevan.Test.BusinessObject
                 bool isEmptyElement = reader.IsEmptyElement;
                 this.ReadValidationAttribute(reader, validation);
                 validation.XPath = reader[XML_ATTRIBUTE_XPATH];
-                validation.IsType = reader[XML_ATTRIBUTE_IS_TYPE].TryParse(FilterIsType.ByValue);
+                validation.IsType = reader[XML_ATTRIBUTE_IS_TYPE].TryParse(FilterIsType.Is);
                 validation.OperationType = reader[XML_ATTRIBUTE_OPERATION_TYPE].TryParse(FilterOperationType.NotNull);
                 validation.RightCriteria = reader[XML_ATTRIBUTE_RIGHT_CRITERIA];
-                validation.OperatorType = reader[XML_ATTRIBUTE_OPERATOR_TYPE].TryParse(OperatorType.Nothing);
+                validation.OperatorType = reader[XML_ATTRIBUTE_OPERATOR_TYPE].TryParse(OperatorType.None);
                 validation.OpeningParentheses = reader[XML_ATTRIBUTE_OPENING_PARENTHESES];
                 validation.ClosingParentheses = reader[XML_ATTRIBUTE_CLOSING_PARENTHESES];
                 reader.ReadStartElement();
@@ -1557,7 +1557,7 @@ namespace Almevan.Test.BusinessObject
                 bool isEmptyElement = reader.IsEmptyElement;
                 this.ReadValidationAttribute(reader, validation);
                 validation.Path = reader[XML_ATTRIBUTE_PATH];
-                validation.IsType = reader[XML_ATTRIBUTE_IS_TYPE].TryParse(FilterIsType.ByValue);
+                validation.IsType = reader[XML_ATTRIBUTE_IS_TYPE].TryParse(FilterIsType.Is);
                 validation.OperationType = reader[XML_ATTRIBUTE_OPERATION_TYPE].TryParse(FilterOperationType.NotNull);
                 validation.ExpectedValue = reader[XML_ATTRIBUTE_EXPECTED_VALUE];
                 reader.ReadStartElement();

@@ -1246,7 +1246,7 @@ namespace Almevan.Test.BusinessObject
                 ReadValidationAttribute(reader, result);
 
                 result.ColumnName = reader[XML_ATTRIBUTE_COLUMN_NAME];
-                result.IsType = EnumUtil.TryParse(reader[XML_ATTRIBUTE_IS_TYPE], FilterIsType.Contains);
+                result.IsType = EnumUtil.TryParse(reader[XML_ATTRIBUTE_IS_TYPE], FilterIsType.Is);
                 result.OperationType = EnumUtil.TryParse(reader[XML_ATTRIBUTE_OPERATION_TYPE], FilterOperationType.IsEmpty);
                 result.RightCriteria = reader[XML_ATTRIBUTE_RIGHT_CRITERIA];
                 result.OperatorType = EnumUtil.TryParse(reader[XML_ATTRIBUTE_OPERATOR_TYPE], OperatorType.Or);
@@ -1287,7 +1287,7 @@ namespace Almevan.Test.BusinessObject
                 result.FieldRepetition = FormatUtil.TryParseInt(reader[XML_ATTRIBUTE_FIELD_REPETITION]);
                 result.Component = FormatUtil.TryParseInt(reader[XML_ATTRIBUTE_COMPONENT]);
                 result.SubComponent = FormatUtil.TryParseInt(reader[XML_ATTRIBUTE_SUB_COMPONENT]);
-                result.IsType = EnumUtil.TryParse(reader[XML_ATTRIBUTE_IS_TYPE], FilterIsType.Contains);
+                result.IsType = EnumUtil.TryParse(reader[XML_ATTRIBUTE_IS_TYPE], FilterIsType.Is);
                 result.OperationType = EnumUtil.TryParse(reader[XML_ATTRIBUTE_OPERATION_TYPE], FilterOperationType.IsEmpty);
                 result.RightCriteria = reader[XML_ATTRIBUTE_RIGHT_CRITERIA];
                 result.ClosingParentheses = reader[XML_ATTRIBUTE_CLOSING_PARENTHESES];
@@ -1386,7 +1386,7 @@ namespace Almevan.Test.BusinessObject
                 ReadValidationAttribute(reader, result);
 
                 result.XPath = reader[XML_ATTRIBUTE_XPATH];
-                result.IsType = EnumUtil.TryParse(reader[XML_ATTRIBUTE_IS_TYPE], FilterIsType.Contains);
+                result.IsType = EnumUtil.TryParse(reader[XML_ATTRIBUTE_IS_TYPE], FilterIsType.Is);
                 result.OperationType = EnumUtil.TryParse(reader[XML_ATTRIBUTE_OPERATION_TYPE], FilterOperationType.IsEmpty);
                 result.RightCriteria = reader[XML_ATTRIBUTE_RIGHT_CRITERIA];
                 result.OperatorType = EnumUtil.TryParse(reader[XML_ATTRIBUTE_OPERATOR_TYPE], OperatorType.Or);

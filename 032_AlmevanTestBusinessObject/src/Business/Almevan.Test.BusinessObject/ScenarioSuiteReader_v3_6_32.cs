@@ -1303,7 +1303,7 @@ namespace Almevan.Test.BusinessObject
                 ReadValidationAttribute(reader, result);
 
                 result.ColumnName = reader[XML_ATTRIBUTE_COLUMN_NAME];
-                result.IsType = reader[XML_ATTRIBUTE_IS_TYPE].TryParse(FilterIsType.Equals);
+                result.IsType = reader[XML_ATTRIBUTE_IS_TYPE].TryParse(FilterIsType.Is);
                 result.OperationType = reader[XML_ATTRIBUTE_OPERATION_TYPE].TryParse(FilterOperationType.MustBeEqualsTo);
                 result.RightCriteria = reader[XML_ATTRIBUTE_RIGHT_CRITERIA];
                 result.OperatorType = reader[XML_ATTRIBUTE_OPERATOR_TYPE].TryParse(OperatorType.And);
@@ -1346,7 +1346,7 @@ namespace Almevan.Test.BusinessObject
                 result.FieldRepetition = reader[XML_ATTRIBUTE_FIELD_REPETITION].TryParseInt();
                 result.Component = reader[XML_ATTRIBUTE_COMPONENT].TryParseInt();
                 result.SubComponent = reader[XML_ATTRIBUTE_SUB_COMPONENT].TryParseInt();
-                result.IsType = reader[XML_ATTRIBUTE_IS_TYPE].TryParse(FilterIsType.Equals);
+                result.IsType = reader[XML_ATTRIBUTE_IS_TYPE].TryParse(FilterIsType.Is);
                 result.OperationType = reader[XML_ATTRIBUTE_OPERATION_TYPE].TryParse(FilterOperationType.MustBeEqualsTo);
                 result.RightCriteria = reader[XML_ATTRIBUTE_RIGHT_CRITERIA];
                 result.ClosingParentheses = reader[XML_ATTRIBUTE_CLOSING_PARENTHESES];
@@ -1451,7 +1451,7 @@ namespace Almevan.Test.BusinessObject
                 ReadValidationAttribute(reader, result);
 
                 result.XPath = reader[XML_ATTRIBUTE_XPATH];
-                result.IsType = reader[XML_ATTRIBUTE_IS_TYPE].TryParse(FilterIsType.Equals);
+                result.IsType = reader[XML_ATTRIBUTE_IS_TYPE].TryParse(FilterIsType.Is);
                 result.OperationType = reader[XML_ATTRIBUTE_OPERATION_TYPE].TryParse(FilterOperationType.MustBeEqualsTo);
                 result.RightCriteria = reader[XML_ATTRIBUTE_RIGHT_CRITERIA];
                 result.OperatorType = reader[XML_ATTRIBUTE_OPERATOR_TYPE].TryParse(OperatorType.And);

@@ -801,11 +801,11 @@ namespace Almevan.Test.BusinessObject
                 validation.FieldRepetition = reader[XML_ATTRIBUTE_FIELD_REPETITION].TryParseInt();
                 validation.Component = reader[XML_ATTRIBUTE_COMPONENT].TryParseInt();
                 validation.SubComponent = reader[XML_ATTRIBUTE_SUB_COMPONENT].TryParseInt();
-                validation.IsType = reader[XML_ATTRIBUTE_IS_TYPE].TryParse(FilterIsType.None);
+                validation.IsType = reader[XML_ATTRIBUTE_IS_TYPE].TryParse(FilterIsType.Is);
                 validation.OperationType = reader[XML_ATTRIBUTE_OPERATION_TYPE].TryParse(FilterOperationType.EqualsExactlyIntegerInOrder);
                 
                 validation.RightCriteria = rightCriteria;
-                validation.OperatorType = reader[XML_ATTRIBUTE_OPERATOR_TYPE].TryParse(OperatorType.AND);
+                validation.OperatorType = EnumUtil.TryParseIgnoreCase(reader[XML_ATTRIBUTE_OPERATOR_TYPE], OperatorType.And);
                 validation.OpeningParentheses = reader[XML_ATTRIBUTE_OPENING_PARENTHESES];
                 validation.ClosingParentheses = reader[XML_ATTRIBUTE_CLOSING_PARENTHESES];
                 reader.ReadStartElement();

@@ -1449,10 +1449,10 @@ namespace Almevan.Test.BusinessObject
                 // Read attribute(s)
                 ReadValidationAttribute(reader, result);
                 result.ColumnName = reader[XML_ATTRIBUTE_COLUMN_NAME];
-                result.IsType = EnumUtil.TryParse(reader[XML_ATTRIBUTE_IS_TYPE], Almevan.Shared.FilterIsType.Value);
+                result.IsType = EnumUtil.TryParse(reader[XML_ATTRIBUTE_IS_TYPE], Almevan.Shared.FilterIsType.Is);
                 result.OperationType = EnumUtil.TryParse(reader[XML_ATTRIBUTE_OPERATION_TYPE], Almevan.Shared.FilterOperationType.Equals);
                 result.RightCriteria = reader[XML_ATTRIBUTE_RIGHT_CRITERIA];
-                result.OperatorType = EnumUtil.TryParse(reader[XML_ATTRIBUTE_OPERATOR_TYPE], Almevan.Shared.OperatorType.AND);
+                result.OperatorType = EnumUtil.TryParseIgnoreCase(reader[XML_ATTRIBUTE_OPERATOR_TYPE], Almevan.Shared.OperatorType.And);
                 result.OpeningParentheses = reader[XML_ATTRIBUTE_OPENING_PARENTHESES];
                 result.ClosingParentheses = reader[XML_ATTRIBUTE_CLOSING_PARENTHESES];
 
@@ -1483,14 +1483,14 @@ namespace Almevan.Test.BusinessObject
 
                 // Read attribute(s)
                 ReadValidationAttribute(reader, result);
-                result.OperatorType = EnumUtil.TryParse(reader[XML_ATTRIBUTE_OPERATOR_TYPE], Almevan.Shared.OperatorType.AND);
+                result.OperatorType = EnumUtil.TryParseIgnoreCase(reader[XML_ATTRIBUTE_OPERATOR_TYPE], Almevan.Shared.OperatorType.And);
                 result.OpeningParentheses = reader[XML_ATTRIBUTE_OPENING_PARENTHESES];
                 result.Segment = reader[XML_ATTRIBUTE_SEGMENT];
                 result.Field = FormatUtil.TryParseInt(reader[XML_ATTRIBUTE_FIELD]);
                 result.FieldRepetition = FormatUtil.TryParseInt(reader[XML_ATTRIBUTE_FIELD_REPETITION]);
                 result.Component = FormatUtil.TryParseInt(reader[XML_ATTRIBUTE_COMPONENT]);
                 result.SubComponent = FormatUtil.TryParseInt(reader[XML_ATTRIBUTE_SUB_COMPONENT]);
-                result.IsType = EnumUtil.TryParse(reader[XML_ATTRIBUTE_IS_TYPE], Almevan.Shared.FilterIsType.Value);
+                result.IsType = EnumUtil.TryParse(reader[XML_ATTRIBUTE_IS_TYPE], Almevan.Shared.FilterIsType.Is);
                 result.OperationType = EnumUtil.TryParse(reader[XML_ATTRIBUTE_OPERATION_TYPE], Almevan.Shared.FilterOperationType.Equals);
                 result.RightCriteria = reader[XML_ATTRIBUTE_RIGHT_CRITERIA];
                 result.ClosingParentheses = reader[XML_ATTRIBUTE_CLOSING_PARENTHESES];
@@ -1601,10 +1601,10 @@ namespace Almevan.Test.BusinessObject
                 // Read attribute(s)
                 ReadValidationAttribute(reader, result);
                 result.XPath = reader[XML_ATTRIBUTE_XPATH];
-                result.IsType = EnumUtil.TryParse(reader[XML_ATTRIBUTE_IS_TYPE], FilterIsType.Value);
+                result.IsType = EnumUtil.TryParse(reader[XML_ATTRIBUTE_IS_TYPE], FilterIsType.Is);
                 result.OperationType = EnumUtil.TryParse(reader[XML_ATTRIBUTE_OPERATION_TYPE], FilterOperationType.Equals);
                 result.RightCriteria = reader[XML_ATTRIBUTE_RIGHT_CRITERIA];
-                result.OperatorType = EnumUtil.TryParse(reader[XML_ATTRIBUTE_OPERATOR_TYPE], OperatorType.AND);
+                result.OperatorType = EnumUtil.TryParseIgnoreCase(reader[XML_ATTRIBUTE_OPERATOR_TYPE], OperatorType.And);
                 result.OpeningParentheses = reader[XML_ATTRIBUTE_OPENING_PARENTHESES];
                 result.ClosingParentheses = reader[XML_ATTRIBUTE_CLOSING_PARENTHESES];
 

@@ -12,9 +12,9 @@ namespace Almevan.Test.BusinessObject
             {
                 Enabled = isNotNullValidation ? validation.Enabled : false,
                 OpeningParentheses = isNotNullValidation ? validation.OpeningParentheses : string.Empty,
-                OperatorType = isNotNullValidation ? validation.OperatorType : OperatorType.AND,
+                OperatorType = isNotNullValidation ? validation.OperatorType : OperatorType.And,
                 XPath = isNotNullValidation ? validation.XPath : string.Empty,
-                IsType = isNotNullValidation ? validation.IsType : FilterIsType.Value,
+                IsType = isNotNullValidation ? validation.IsType : FilterIsType.Is,
                 OperationType = isNotNullValidation ? validation.OperationType : FilterOperationType.Like,
                 Criteria = isNotNullValidation ? validation.RightCriteria : string.Empty,
                 ClosingParentheses = isNotNullValidation ? validation.ClosingParentheses : string.Empty,
@@ -28,9 +28,9 @@ namespace Almevan.Test.BusinessObject
             {
                 Enabled = isNotNullDataFilter ? dataFilter.Enabled : false,
                 OpeningParentheses = isNotNullDataFilter ? dataFilter.OpeningParentheses : string.Empty,
-                OperatorType = isNotNullDataFilter ? dataFilter.OperatorType : OperatorType.AND,
+                OperatorType = isNotNullDataFilter ? dataFilter.OperatorType : OperatorType.And,
                 XPath = isNotNullDataFilter ? dataFilter.XPath : string.Empty,
-                IsType = isNotNullDataFilter ? dataFilter.IsType : FilterIsType.Value,
+                IsType = isNotNullDataFilter ? dataFilter.IsType : FilterIsType.Is,
                 OperationType = isNotNullDataFilter ? dataFilter.OperationType : FilterOperationType.Like,
                 RightCriteria = isNotNullDataFilter ? dataFilter.Criteria : string.Empty,
                 ClosingParentheses = isNotNullDataFilter ? dataFilter.ClosingParentheses : string.Empty,

@@ -1004,14 +1004,14 @@ namespace Almevan.Test.BusinessObject
                 hl7Validation.FieldRepetition = FormatUtil.TryParseInt(reader[XML_ATTRIBUTE_FIELD_REPETITION]);
                 hl7Validation.Component = FormatUtil.TryParseInt(reader[XML_ATTRIBUTE_COMPONENT]);
                 hl7Validation.SubComponent = FormatUtil.TryParseInt(reader[XML_ATTRIBUTE_SUB_COMPONENT]);
-                hl7Validation.IsType = EnumUtil.TryParse<FilterIsType>(reader[XML_ATTRIBUTE_IS_TYPE], FilterIsType.String);
+                hl7Validation.IsType = EnumUtil.TryParse<FilterIsType>(reader[XML_ATTRIBUTE_IS_TYPE], FilterIsType.Is);
                 hl7Validation.OperationType = EnumUtil.TryParse<FilterOperationType>(reader[XML_ATTRIBUTE_OPERATION_TYPE], FilterOperationType.Same);
 
                 // ParentheseValuePicker (RightCriteria becomes Value)
                 // Pi875 Support Nested Caller
                 hl7Validation.RightCriteria = ReplaceLegacyFunctionCaller(reader[XML_ATTRIBUTE_RIGHT_CRITERIA]);
 
-                hl7Validation.OperatorType = EnumUtil.TryParse<OperatorType>(reader[XML_ATTRIBUTE_OPERATOR_TYPE], OperatorType.AND);
+                hl7Validation.OperatorType = EnumUtil.TryParseIgnoreCase(reader[XML_ATTRIBUTE_OPERATOR_TYPE], OperatorType.And);
                 hl7Validation.OpeningParentheses = reader[XML_ATTRIBUTE_OPENING_PARENTHESES];
                 hl7Validation.ClosingParentheses = reader[XML_ATTRIBUTE_CLOSING_PARENTHESES];
 
@@ -1046,14 +1046,14 @@ namespace Almevan.Test.BusinessObject
                 // Attributes
                 this.ReadValidationAttribute(reader, xmlValidation);
                 xmlValidation.XPath = reader[XML_ATTRIBUTE_XPATH];
-                xmlValidation.IsType = EnumUtil.TryParse<FilterIsType>(reader[XML_ATTRIBUTE_IS_TYPE], FilterIsType.String);
+                xmlValidation.IsType = EnumUtil.TryParse<FilterIsType>(reader[XML_ATTRIBUTE_IS_TYPE], FilterIsType.Is);
                 xmlValidation.OperationType = EnumUtil.TryParse<FilterOperationType>(reader[XML_ATTRIBUTE_OPERATION_TYPE], FilterOperationType.Same);
                 // ParentheseValuePicker (RightCriteria becomes Value)
 
                 // PI875 Support Nested Caller
                 xmlValidation.RightCriteria = ReplaceLegacyFunctionCaller(reader[XML_ATTRIBUTE_RIGHT_CRITERIA]);
 
-                xmlValidation.OperatorType = EnumUtil.TryParse<OperatorType>(reader[XML_ATTRIBUTE_OPERATOR_TYPE], OperatorType.AND);
+                xmlValidation.OperatorType = EnumUtil.TryParseIgnoreCase(reader[XML_ATTRIBUTE_OPERATOR_TYPE], OperatorType.And);
                 xmlValidation.OpeningParentheses = reader[XML_ATTRIBUTE_OPENING_PARENTHESES];
                 xmlValidation.ClosingParentheses = reader[XML_ATTRIBUTE_CLOSING_PARENTHESES];
 

@@ -134,7 +134,7 @@ namespace Almevan.Conformance.Shared.Presentation
         /// </summary>
         public void ResetToBasicFilter()
         {
-            if (OperatorType == OperatorType.Or || OperatorType == OperatorType.OR)
+            if (OperatorType == OperatorType.Or)
             {
                 OperatorType = OperatorType.And;
             }

@@ -150,13 +150,13 @@ namespace Almevan.Conformance.Shared.Presentation
 
                     if (Filters.Count > 0)
                     {
-                        Filters[0].OperatorType = OperatorType.Nothing;
+                        Filters[0].OperatorType = OperatorType.None;
 
                         if (Filters.Count > 1)
                         {
                             for (var i = 1; i < Filters.Count; i++)
                             {
-                                if (Filters[i].OperatorType == OperatorType.Nothing)
+                                if (Filters[i].OperatorType == OperatorType.None)
                                 {
                                     Filters[i].OperatorType = OperatorType.And;
                                 }

@@ -1307,7 +1307,7 @@ namespace Almevan.Test.BusinessObject
                 objToReturn.IsType = EnumUtil.TryParse<FilterIsType>(reader[XML_ATTRIBUTE_IS_TYPE], default(FilterIsType));
                 objToReturn.OperationType = EnumUtil.TryParse<FilterOperationType>(reader[XML_ATTRIBUTE_OPERATION_TYPE], FilterOperationType.MustContain);
                 objToReturn.RightCriteria = reader[XML_ATTRIBUTE_RIGHT_CRITERIA];
-                objToReturn.OperatorType = EnumUtil.TryParse<OperatorType>(reader[XML_ATTRIBUTE_OPERATOR_TYPE], OperatorType.EmptyOperator);
+                objToReturn.OperatorType = EnumUtil.TryParse<OperatorType>(reader[XML_ATTRIBUTE_OPERATOR_TYPE], OperatorType.None);
                 objToReturn.OpeningParentheses = reader[XML_ATTRIBUTE_OPENING_PARENTHESES];
                 objToReturn.ClosingParentheses = reader[XML_ATTRIBUTE_CLOSING_PARENTHESES];
 
@@ -1343,7 +1343,7 @@ namespace Almevan.Test.BusinessObject
                 bool isEmptyElement = reader.IsEmptyElement;
                 ReadValidationAttribute(reader, objToReturn);
 
-                objToReturn.OperatorType = EnumUtil.TryParse<OperatorType>(reader[XML_ATTRIBUTE_OPERATOR_TYPE], OperatorType.EmptyOperator);
+                objToReturn.OperatorType = EnumUtil.TryParse<OperatorType>(reader[XML_ATTRIBUTE_OPERATOR_TYPE], OperatorType.None);
                 objToReturn.OpeningParentheses = reader[XML_ATTRIBUTE_OPENING_PARENTHESES];
                 objToReturn.Segment = reader[XML_ATTRIBUTE_SEGMENT];
                 objToReturn.Field = FormatUtil.TryParseInt(reader[XML_ATTRIBUTE_FIELD]);
@@ -1464,7 +1464,7 @@ namespace Almevan.Test.BusinessObject
                 objToReturn.IsType = EnumUtil.TryParse<FilterIsType>(reader[XML_ATTRIBUTE_IS_TYPE], default(FilterIsType));
                 objToReturn.OperationType = EnumUtil.TryParse<FilterOperationType>(reader[XML_ATTRIBUTE_OPERATION_TYPE], FilterOperationType.MustContain);
                 objToReturn.RightCriteria = reader[XML_ATTRIBUTE_RIGHT_CRITERIA];
-                objToReturn.OperatorType = EnumUtil.TryParse<OperatorType>(reader[XML_ATTRIBUTE_OPERATOR_TYPE], OperatorType.EmptyOperator);
+                objToReturn.OperatorType = EnumUtil.TryParse<OperatorType>(reader[XML_ATTRIBUTE_OPERATOR_TYPE], OperatorType.None);
                 objToReturn.OpeningParentheses = reader[XML_ATTRIBUTE_OPENING_PARENTHESES];
                 objToReturn.ClosingParentheses = reader[XML_ATTRIBUTE_CLOSING_PARENTHESES];
 

@@ -1253,7 +1253,7 @@ namespace Almevan.Test.BusinessObject
                 this.ReadValidationAttribute(reader, result);
 
                 result.ColumnName = reader[XML_ATTRIBUTE_COLUMN_NAME];
-                result.IsType = EnumUtil.TryParse(reader[XML_ATTRIBUTE_IS_TYPE], FilterIsType.Yes);
+                result.IsType = EnumUtil.TryParse(reader[XML_ATTRIBUTE_IS_TYPE], FilterIsType.Is);
                 result.OperationType = EnumUtil.TryParse(reader[XML_ATTRIBUTE_OPERATION_TYPE], FilterOperationType.Contains);
                 result.RightCriteria = reader[XML_ATTRIBUTE_RIGHT_CRITERIA];
                 result.OperatorType = EnumUtil.TryParse(reader[XML_ATTRIBUTE_OPERATOR_TYPE], OperatorType.And);
@@ -1293,7 +1293,7 @@ namespace Almevan.Test.BusinessObject
                 result.FieldRepetition = FormatUtil.TryParseInt(reader[XML_ATTRIBUTE_FIELD_REPETITION]);
                 result.Component = FormatUtil.TryParseInt(reader[XML_ATTRIBUTE_COMPONENT]);
                 result.SubComponent = FormatUtil.TryParseInt(reader[XML_ATTRIBUTE_SUB_COMPONENT]);
-                result.IsType = EnumUtil.TryParse(reader[XML_ATTRIBUTE_IS_TYPE], FilterIsType.Yes);
+                result.IsType = EnumUtil.TryParse(reader[XML_ATTRIBUTE_IS_TYPE], FilterIsType.Is);
                 result.OperationType = EnumUtil.TryParse(reader[XML_ATTRIBUTE_OPERATION_TYPE], FilterOperationType.Contains);
                 result.RightCriteria = reader[XML_ATTRIBUTE_RIGHT_CRITERIA];
                 result.OperatorType = EnumUtil.TryParse(reader[XML_ATTRIBUTE_OPERATOR_TYPE], OperatorType.And);
@@ -1329,7 +1329,7 @@ namespace Almevan.Test.BusinessObject
                 this.ReadValidationAttribute(reader, result);
 
                 result.XPath = reader[XML_ATTRIBUTE_XPATH];
-                result.IsType = EnumUtil.TryParse(reader[XML_ATTRIBUTE_IS_TYPE], FilterIsType.Yes);
+                result.IsType = EnumUtil.TryParse(reader[XML_ATTRIBUTE_IS_TYPE], FilterIsType.Is);
                 result.OperationType = EnumUtil.TryParse(reader[XML_ATTRIBUTE_OPERATION_TYPE], FilterOperationType.Contains);
                 result.RightCriteria = reader[XML_ATTRIBUTE_RIGHT_CRITERIA];
                 result.OperatorType = EnumUtil.TryParse(reader[XML_ATTRIBUTE_OPERATOR_TYPE], OperatorType.And);

@@ -701,7 +701,7 @@ namespace Almevan.Test.BusinessObject
 				validation.FieldRepetition = FormatUtil.TryParseInt(reader["FieldRepetition"]);
 				validation.Component = FormatUtil.TryParseInt(reader["Component"]);
 				validation.SubComponent = FormatUtil.TryParseInt(reader["SubComponent"]);
-				validation.IsType = EnumUtil.TryParse(reader["IsType"], FilterIsType.Standard);
+				validation.IsType = EnumUtil.TryParse(reader["IsType"], FilterIsType.Is);
 				validation.OperationType = EnumUtil.TryParse(reader["OperationType"],
 					FilterOperationType.Contains);
 				validation.RightCriteria = rightCriteria;

@@ -128,7 +128,7 @@ namespace Almevan.Shared.HL7
 							closingParentheses -= parenthesesCount;
 						}
 
-						if (filter.OperatorType != OperatorType.Unknown)
+						if (filter.OperatorType != OperatorType.None)
 						{
 							if (currentDataFilterGrouping.OperatorType == OperatorType.None)
 							{
@@ -331,7 +331,7 @@ namespace Almevan.Shared.HL7
 			{
 				filterGrouping = Entries[0].Grouping;
 			}
-			if (filterGrouping.OperatorType == OperatorType.Unknown)
+			if (filterGrouping.OperatorType == OperatorType.None)
 			{
 				filterGrouping.OperatorType = OperatorType.Or;
 			}

@@ -183,7 +183,7 @@ namespace Almevan.Shared.HL7.UI {
          if (operatorTypeColumn != null) {
             operatorTypeColumn.DisplayMember = "Key";  // Do not localize
             operatorTypeColumn.ValueMember = "Value";  // Do not localize
-            operatorTypeColumn.DataSource = OperatorTypeUtil.GetKeyValuePairsExcept(OperatorType.Unknown); ;
+            operatorTypeColumn.DataSource = OperatorTypeUtil.GetKeyValuePairsExcept(OperatorType.None); ;
          }
 
          GridViewComboBoxColumn fieldRepetitionVariableColumn = grdDataFilters.Columns[COLUMN_FIELD_REPETITION] as GridViewComboBoxColumn;

@@ -2296,7 +2296,7 @@ namespace Almevan.Test.BusinessObject
                 ReadValidationAttribute(reader, result);
 
                 result.ColumnName = (reader[XML_ATTRIBUTE_COLUMN_NAME]);
-                result.IsType = (EnumUtil.TryParse<FilterIsType>(reader[XML_ATTRIBUTE_IS_TYPE], FilterIsType.Valid));
+                result.IsType = (EnumUtil.TryParse<FilterIsType>(reader[XML_ATTRIBUTE_IS_TYPE], FilterIsType.Is));
                 result.OperationType = (EnumUtil.TryParse<FilterOperationType>(reader[XML_ATTRIBUTE_OPERATION_TYPE], FilterOperationType.IsEqual));
                 result.RightCriteria = (reader[XML_ATTRIBUTE_RIGHT_CRITERIA]);
                 result.OperatorType = (EnumUtil.TryParse<OperatorType>(reader[XML_ATTRIBUTE_OPERATOR_TYPE], OperatorType.And));
@@ -2345,7 +2345,7 @@ namespace Almevan.Test.BusinessObject
                 result.FieldRepetition = (FormatUtil.TryParseInt(reader[XML_ATTRIBUTE_FIELD_REPETITION]));
                 result.Component = (FormatUtil.TryParseInt(reader[XML_ATTRIBUTE_COMPONENT]));
                 result.SubComponent = (FormatUtil.TryParseInt(reader[XML_ATTRIBUTE_SUB_COMPONENT]));
-                result.IsType = (EnumUtil.TryParse<FilterIsType>(reader[XML_ATTRIBUTE_IS_TYPE], FilterIsType.Valid));
+                result.IsType = (EnumUtil.TryParse<FilterIsType>(reader[XML_ATTRIBUTE_IS_TYPE], FilterIsType.Is));
                 result.OperationType = (EnumUtil.TryParse<FilterOperationType>(reader[XML_ATTRIBUTE_OPERATION_TYPE], FilterOperationType.IsEqual));
                 result.RightCriteria = (reader[XML_ATTRIBUTE_RIGHT_CRITERIA]);
                 result.ClosingParentheses = (reader[XML_ATTRIBUTE_CLOSING_PARENTHESES]);
@@ -2478,7 +2478,7 @@ namespace Almevan.Test.BusinessObject
                 ReadValidationAttribute(reader, result);
 
                 result.XPath = (reader[XML_ATTRIBUTE_XPATH]);
-                result.IsType = (EnumUtil.TryParse<FilterIsType>(reader[XML_ATTRIBUTE_IS_TYPE], FilterIsType.Valid));
+                result.IsType = (EnumUtil.TryParse<FilterIsType>(reader[XML_ATTRIBUTE_IS_TYPE], FilterIsType.Is));
                 result.OperationType = (EnumUtil.TryParse<FilterOperationType>(reader[XML_ATTRIBUTE_OPERATION_TYPE], FilterOperationType.IsEqual));
                 result.RightCriteria = (reader[XML_ATTRIBUTE_RIGHT_CRITERIA]);
                 result.OperatorType = (EnumUtil.TryParse<OperatorType>(reader[XML_ATTRIBUTE_OPERATOR_TYPE], OperatorType.And));
@@ -2521,7 +2521,7 @@ namespace Almevan.Test.BusinessObject
                 ReadValidationAttribute(reader, result);
 
                 result.Path = reader[XML_ATTRIBUTE_PATH];
-                result.IsType = (EnumUtil.TryParse<FilterIsType>(reader[XML_ATTRIBUTE_IS_TYPE], FilterIsType.Valid));
+                result.IsType = (EnumUtil.TryParse<FilterIsType>(reader[XML_ATTRIBUTE_IS_TYPE], FilterIsType.Is));
                 result.OperationType = (EnumUtil.TryParse<FilterOperationType>(reader[XML_ATTRIBUTE_OPERATION_TYPE], FilterOperationType.IsEqual));
                 result.ExpectedValue = (reader[XML_ATTRIBUTE_EXPECTED_VALUE]);
 

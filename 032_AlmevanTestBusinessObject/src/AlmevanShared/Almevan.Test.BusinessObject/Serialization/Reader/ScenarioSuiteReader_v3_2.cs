@@ -890,7 +890,7 @@ namespace Almevan.Test.BusinessObject
                 hl7Validation.FieldRepetition = FormatUtil.TryParseInt(reader[XML_ATTRIBUTE_FIELD_REPETITION]);
                 hl7Validation.Component = FormatUtil.TryParseInt(reader[XML_ATTRIBUTE_COMPONENT]);
                 hl7Validation.SubComponent = FormatUtil.TryParseInt(reader[XML_ATTRIBUTE_SUB_COMPONENT]);
-                hl7Validation.IsType = EnumUtil.TryParse(reader[XML_ATTRIBUTE_IS_TYPE], FilterIsType.Standard);
+                hl7Validation.IsType = EnumUtil.TryParse(reader[XML_ATTRIBUTE_IS_TYPE], FilterIsType.Is);
                 hl7Validation.OperationType = EnumUtil.TryParse(reader[XML_ATTRIBUTE_OPERATION_TYPE], FilterOperationType.Equal);
                 hl7Validation.RightCriteria = ScenarioSuiteReader_v3_4.ReplaceLegacyFunctionCaller(reader[XML_ATTRIBUTE_RIGHT_CRITERIA]);
                 hl7Validation.OperatorType = EnumUtil.TryParse(reader[XML_ATTRIBUTE_OPERATOR_TYPE], OperatorType.Or);

@@ -320,8 +320,8 @@ namespace Almevan.Conformance.Shared.Presentation
                                             {
                                                 Enabled = true,
                                                 Segment = segmentComparisonEntry.ShortName,
-                                                IsType = FilterIsType.All,
-                                                OperationType = FilterOperationType.Is,
+                                                IsType = FilterIsType.Is,
+                                                OperationType = FilterOperationType.Empty,
                                             }));
                                     break;
 
@@ -331,8 +331,8 @@ namespace Almevan.Conformance.Shared.Presentation
                                             {
                                                 Enabled = true,
                                                 Segment = segmentComparisonEntry.ShortName,
-                                                IsType = FilterIsType.PresenceOnly,
-                                                OperationType = FilterOperationType.Is,
+                                                IsType = FilterIsType.Is,
+                                                OperationType = FilterOperationType.Exists,
                                             }));
                                     break;
                             }
@@ -370,8 +370,8 @@ namespace Almevan.Conformance.Shared.Presentation
                                                     Field = fieldIndex,
                                                     Component = componentIndex,
                                                     SubComponent = subComponentIndex,
-                                                    IsType = FilterIsType.PresenceOnly,
-                                                    OperationType = FilterOperationType.Is,
+                                                    IsType = FilterIsType.Is,
+                                                    OperationType = FilterOperationType.Exists,
                                                 }));
                                                 filters.Add(new LogDataFilterEntryModel(new DataFilter
                                                 {
@@ -381,8 +381,8 @@ namespace Almevan.Conformance.Shared.Presentation
                                                     Field = fieldIndex,
                                                     Component = componentIndex,
                                                     SubComponent = subComponentIndex,
-                                                    IsType = FilterIsType.All,
-                                                    OperationType = FilterOperationType.IsNot,
+                                                    IsType = FilterIsType.IsNot,
+                                                    OperationType = FilterOperationType.Empty,
                                                 }));
                                                 break;
 
@@ -394,8 +394,8 @@ namespace Almevan.Conformance.Shared.Presentation
                                                     Field = fieldIndex,
                                                     Component = componentIndex,
                                                     SubComponent = subComponentIndex,
-                                                    IsType = FilterIsType.PresenceOnly,
-                                                    OperationType = FilterOperationType.Is,
+                                                    IsType = FilterIsType.Is,
+                                                    OperationType = FilterOperationType.Exists,
                                                 }));
                                                 filters.Add(new LogDataFilterEntryModel(new DataFilter
                                                 {
@@ -405,8 +405,8 @@ namespace Almevan.Conformance.Shared.Presentation
                                                     Field = fieldIndex,
                                                     Component = componentIndex,
                                                     SubComponent = subComponentIndex,
-                                                    IsType = FilterIsType.PresenceOnly,
-                                                    OperationType = FilterOperationType.IsNot,
+                                                    IsType = FilterIsType.IsNot,
+                                                    OperationType = FilterOperationType.Exists,
                                                 }));
                                                 break;
 
@@ -424,8 +424,8 @@ namespace Almevan.Conformance.Shared.Presentation
                                                     Field = fieldIndex,
                                                     Component = componentIndex,
                                                     SubComponent = subComponentIndex,
-                                                    IsType = FilterIsType.PresenceOnly,
-                                                    OperationType = FilterOperationType.IsNot,
+                                                    IsType = FilterIsType.IsNot,
+                                                    OperationType = FilterOperationType.Exists,
                                                 }));
                                                 filters.Add(new LogDataFilterEntryModel(new DataFilter
                                                 {
@@ -435,8 +435,8 @@ namespace Almevan.Conformance.Shared.Presentation
                                                     Field = fieldIndex,
                                                     Component = componentIndex,
                                                     SubComponent = subComponentIndex,
-                                                    IsType = FilterIsType.All,
-                                                    OperationType = FilterOperationType.Is,
+                                                    IsType = FilterIsType.Is,
+                                                    OperationType = FilterOperationType.Empty,
                                                 }));
 
                                                 if (componentIndex == -1 && !fieldDefinition.IsFinal)
@@ -449,8 +449,8 @@ namespace Almevan.Conformance.Shared.Presentation
                                                         Field = fieldIndex,
                                                         Component = 1,
                                                         SubComponent = subComponentIndex,
-                                                        IsType = FilterIsType.PresenceOnly,
-                                                        OperationType = FilterOperationType.IsNot,
+                                                        IsType = FilterIsType.IsNot,
+                                                        OperationType = FilterOperationType.Exists,
                                                     }));
                                                     filters.Add(new LogDataFilterEntryModel(new DataFilter
                                                     {
@@ -460,8 +460,8 @@ namespace Almevan.Conformance.Shared.Presentation
                                                         Field = fieldIndex,
                                                         Component = 1,
                                                         SubComponent = subComponentIndex,
-                                                        IsType = FilterIsType.All,
-                                                        OperationType = FilterOperationType.Is,
+                                                        IsType = FilterIsType.Is,
+                                                        OperationType = FilterOperationType.Empty,
                                                     }));
                                                 }
 
@@ -475,8 +475,8 @@ namespace Almevan.Conformance.Shared.Presentation
                                                         Field = fieldIndex,
                                                         Component = componentIndex,
                                                         SubComponent = 1,
-                                                        IsType = FilterIsType.PresenceOnly,
-                                                        OperationType = FilterOperationType.IsNot,
+                                                        IsType = FilterIsType.IsNot,
+                                                        OperationType = FilterOperationType.Exists,
                                                     }));
                                                     filters.Add(new LogDataFilterEntryModel(new DataFilter
                                                     {
@@ -486,8 +486,8 @@ namespace Almevan.Conformance.Shared.Presentation
                                                         Field = fieldIndex,
                                                         Component = componentIndex,
                                                         SubComponent = 1,
-                                                        IsType = FilterIsType.All,
-                                                        OperationType = FilterOperationType.Is,
+                                                        IsType = FilterIsType.Is,
+                                                        OperationType = FilterOperationType.Empty,
                                                     }));
                                                 }
 
@@ -499,8 +499,8 @@ namespace Almevan.Conformance.Shared.Presentation
                                                     OperatorType = OperatorType.And,
                                                     OpeningParentheses = "(",
                                                     Segment = segmentName,
-                                                    IsType = FilterIsType.PresenceOnly,
-                                                    OperationType = FilterOperationType.Is,
+                                                    IsType = FilterIsType.Is,
+                                                    OperationType = FilterOperationType.Exists,
                                                     ClosingParentheses = ")"
                                                 }));
                                                 break;
@@ -518,8 +518,8 @@ namespace Almevan.Conformance.Shared.Presentation
                                                 Field = fieldIndex,
                                                 Component = componentIndex,
                                                 SubComponent = subComponentIndex,
-                                                IsType = FilterIsType.PresenceOnly,
-                                                OperationType = FilterOperationType.Is,
+                                                IsType = FilterIsType.Is,
+                                                OperationType = FilterOperationType.Exists,
                                             }));
                                             filters.Add(new LogDataFilterEntryModel(new DataFilter
                                             {
@@ -529,8 +529,8 @@ namespace Almevan.Conformance.Shared.Presentation
                                                 Field = fieldIndex,
                                                 Component = componentIndex,
                                                 SubComponent = subComponentIndex,
-                                                IsType = FilterIsType.PresenceOnly,
-                                                OperationType = FilterOperationType.IsNot,
+                                                IsType = FilterIsType.IsNot,
+                                                OperationType = FilterOperationType.Exists,
                                             }));
                                         }
                                         else
@@ -546,7 +546,7 @@ namespace Almevan.Conformance.Shared.Presentation
                                                 Field = fieldIndex,
                                                 Component = componentIndex,
                                                 SubComponent = subComponentIndex,
-                                                IsType = FilterIsType.PresenceOnly,
+                                                IsType = FilterIsType.Is,
                                                 OperationType = FilterOperationType.Regex,
                                                 Criteria = criteria,
                                             }));

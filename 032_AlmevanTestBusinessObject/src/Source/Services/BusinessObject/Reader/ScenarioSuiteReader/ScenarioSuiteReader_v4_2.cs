@@ -1612,7 +1612,7 @@ namespace Almevan.Test.BusinessObject
 				this.ReadValidationAttribute(reader, result);
 
 				result.ColumnName 			= reader[ScenarioSuiteReader_v4_3.XML_ATTRIBUTE_COLUMN_NAME];
-				result.IsType 				= EnumUtil.TryParse(reader[ScenarioSuiteReader_v4_3.XML_ATTRIBUTE_IS_TYPE], FilterIsType.Equals);
+				result.IsType 				= EnumUtil.TryParse(reader[ScenarioSuiteReader_v4_3.XML_ATTRIBUTE_IS_TYPE], FilterIsType.Is);
 				result.OperationType 		= EnumUtil.TryParse(reader[ScenarioSuiteReader_v4_3.XML_ATTRIBUTE_OPERATION_TYPE], FilterOperationType.MustBeFalse);
 				result.RightCriteria 		= reader[ScenarioSuiteReader_v4_3.XML_ATTRIBUTE_RIGHT_CRITERIA];
 				result.OperatorType 		= EnumUtil.TryParse(reader[ScenarioSuiteReader_v4_3.XML_ATTRIBUTE_OPERATOR_TYPE], OperatorType.And);
@@ -1651,7 +1651,7 @@ namespace Almevan.Test.BusinessObject
 				result.FieldRepetition 		= FormatUtil.TryParseInt(reader[ScenarioSuiteReader_v4_3.XML_ATTRIBUTE_FIELD_REPETITION]);
 				result.Component 			= FormatUtil.TryParseInt(reader[ScenarioSuiteReader_v4_3.XML_ATTRIBUTE_COMPONENT]);
 				result.SubComponent 		= FormatUtil.TryParseInt(reader[ScenarioSuiteReader_v4_3.XML_ATTRIBUTE_SUB_COMPONENT]);
-				result.IsType 				= EnumUtil.TryParse(reader[ScenarioSuiteReader_v4_3.XML_ATTRIBUTE_IS_TYPE], FilterIsType.Equals);
+				result.IsType 				= EnumUtil.TryParse(reader[ScenarioSuiteReader_v4_3.XML_ATTRIBUTE_IS_TYPE], FilterIsType.Is);
 				result.OperationType		= EnumUtil.TryParse(reader[ScenarioSuiteReader_v4_3.XML_ATTRIBUTE_OPERATION_TYPE], FilterOperationType.MustBeFalse);
 				result.RightCriteria 		= reader[XML_ATTRIBUTE_RIGHT_CRITERIA];
 				result.ClosingParentheses 	= reader[ScenarioSuiteReader_v4_3.XML_ATTRIBUTE_CLOSING_PARENTHESES];
@@ -1754,7 +1754,7 @@ namespace Almevan.Test.BusinessObject
 				this.ReadValidationAttribute(reader, result);
 
 				result.XPath 				= reader[ScenarioSuiteReader_v4_3.XML_ATTRIBUTE_XPATH];
-				result.IsType 				= EnumUtil.TryParse(reader[ScenarioSuiteReader_v4_3.XML_ATTRIBUTE_IS_TYPE], FilterIsType.Equals);
+				result.IsType 				= EnumUtil.TryParse(reader[ScenarioSuiteReader_v4_3.XML_ATTRIBUTE_IS_TYPE], FilterIsType.Is);
 				result.OperationType 		= EnumUtil.TryParse(reader[ScenarioSuiteReader_v4_3.XML_ATTRIBUTE_OPERATION_TYPE], FilterOperationType.MustBeFalse);
 				result.RightCriteria 		= reader[ScenarioSuiteReader_v4_3.XML_ATTRIBUTE_RIGHT_CRITERIA];
 				result.OperatorType 		= EnumUtil.TryParse(reader[ScenarioSuiteReader_v4_3.XML_ATTRIBUTE_OPERATOR_TYPE], OperatorType.And);
@@ -1787,7 +1787,7 @@ namespace Almevan.Test.BusinessObject
 				this.ReadValidationAttribute(reader, result);
 
 				result.Path					= reader[ScenarioSuiteReader_v4_3.XML_ATTRIBUTE_PATH];
-				result.IsType 				= EnumUtil.TryParse(reader[ScenarioSuiteReader_v4_3.XML_ATTRIBUTE_IS_TYPE], FilterIsType.Equals);
+				result.IsType 				= EnumUtil.TryParse(reader[ScenarioSuiteReader_v4_3.XML_ATTRIBUTE_IS_TYPE], FilterIsType.Is);
 				result.OperationType 		= EnumUtil.TryParse(reader[ScenarioSuiteReader_v4_3.XML_ATTRIBUTE_OPERATION_TYPE], FilterOperationType.MustBeFalse);
 				result.ExpectedValue 		= reader[ScenarioSuiteReader_v4_3.XML_ATTRIBUTE_EXPECTED_VALUE];
 
