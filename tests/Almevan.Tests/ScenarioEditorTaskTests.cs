@@ -458,7 +458,7 @@ namespace Almevan.Tests
                         Assert.True(dialog.IsDisposed, button + " left the editor open");
                     }
                     Assert.Empty(editor.Watcher.Closed);
-                    Assert.Equal(new[] { "pg one btnOk PostgreSQL", "pg two btnOk SqlServer" }, ApplicationContext.Instance.CommonSettings.DatabaseConnections.Where(connection => connection.Name.StartsWith("pg ")).Select(connection => connection.Name + " " + connection.DatabaseType).ToArray());
+                    Assert.Equal(new[] { "pg one btnOk PostgreSQL", "pg two btnOk MsSQL" }, ApplicationContext.Instance.CommonSettings.DatabaseConnections.Where(connection => connection.Name.StartsWith("pg ")).Select(connection => connection.Name + " " + connection.DatabaseType).ToArray());
                 }
                 finally
                 {

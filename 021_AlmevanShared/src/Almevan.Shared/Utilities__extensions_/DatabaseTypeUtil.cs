@@ -21,8 +21,6 @@ namespace Almevan.Shared {
                     return "ODBC (DSN)";
                 case DatabaseType.PostgreSQL:
                     return "PostgreSQL";
-                case DatabaseType.MSAccess:
-                    return "Microsoft Access";
                 default:
                     return type.ToString();
             }

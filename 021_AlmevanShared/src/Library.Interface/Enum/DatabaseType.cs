@@ -8,16 +8,6 @@ namespace Almevan.Shared
         OleDb,
         Odbc,
         OdbcDSN,
-        PostgreSQL,
-        MSAccess,
-        MSSQL,
-        MicrosoftSQLServer,
-        MicrosoftSqlServer,
-        MsSql,
-        ODBC,
-        SQLServer,
-        Sql,
-        SqlServer,
-        Undefined
+        PostgreSQL
     }
 }

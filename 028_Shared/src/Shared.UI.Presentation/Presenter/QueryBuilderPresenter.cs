@@ -189,7 +189,7 @@ namespace Almevan.Shared.UI.Presentation
 
                     switch (data.DatabaseConnection.DatabaseType)
                     {
-                        case DatabaseType.MSSQL:
+                        case DatabaseType.MsSQL:
                             MSSQLMetadataProvider mssqlMetadataProvider = new MSSQLMetadataProvider();
                             mssqlMetadataProvider.Connection = dbConnection;
                             _view.QueryBuilderData.QueryBuilder.MetadataProvider = mssqlMetadataProvider;
@@ -205,8 +205,7 @@ namespace Almevan.Shared.UI.Presentation
 
                             break;
 
-                        case DatabaseType.MSAccess:
-                        case DatabaseType.ODBC:
+                        case DatabaseType.Odbc:
                             ODBCMetadataProvider odbcMetadataProvider = new ODBCMetadataProvider();
                             odbcMetadataProvider.Connection = dbConnection;
                             _view.QueryBuilderData.QueryBuilder.MetadataProvider = odbcMetadataProvider;

@@ -1002,7 +1002,7 @@ namespace Almevan.Test.BusinessObject
 
                 result.UseDefaultConnection = reader[XML_ATTRIBUTE_USE_DEFAULT_CONNECTION].TryParseBool();
                 result.DatabaseConnectionName = reader[XML_ATTRIBUTE_DATABASE_CONNECTION_NAME];
-                result.DatabaseType = reader[XML_ATTRIBUTE_DATABASE_TYPE].TryParse(DatabaseType.SqlServer);
+                result.DatabaseType = EnumUtil.TryParseIgnoreCase(reader[XML_ATTRIBUTE_DATABASE_TYPE], DatabaseType.MsSQL);
                 result.ConnectionString = reader[XML_ATTRIBUTE_CONNECTION_STRING];
 
                 reader.ReadStartElement();

@@ -1013,7 +1013,7 @@ namespace Almevan.Test.BusinessObject
                 ReadTaskExecutionAttributes(reader, objToReturn);
                 objToReturn.UseDefaultConnection = FormatUtil.TryParseBool(reader[XML_ATTRIBUTE_USE_DEFAULT_CONNECTION]);
                 objToReturn.DatabaseConnectionName = reader[XML_ATTRIBUTE_DATABASE_CONNECTION_NAME];
-                objToReturn.DatabaseType = EnumUtil.TryParse<DatabaseType>(reader[XML_ATTRIBUTE_DATABASE_TYPE], DatabaseType.MsSql);
+                objToReturn.DatabaseType = EnumUtil.TryParseIgnoreCase(reader[XML_ATTRIBUTE_DATABASE_TYPE], DatabaseType.MsSQL);
                 objToReturn.ConnectionString = reader[XML_ATTRIBUTE_CONNECTION_STRING];
 
                 reader.ReadStartElement();

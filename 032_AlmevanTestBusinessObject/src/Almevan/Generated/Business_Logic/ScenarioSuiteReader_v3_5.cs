@@ -998,7 +998,7 @@ namespace Almevan.Test.BusinessObject
 
                 result.UseDefaultConnection = FormatUtil.TryParseBool(reader[XML_ATTRIBUTE_USE_DEFAULT_CONNECTION]);
                 result.DatabaseConnectionName = reader[XML_ATTRIBUTE_DATABASE_CONNECTION_NAME];
-                result.DatabaseType = EnumUtil.TryParse(reader[XML_ATTRIBUTE_DATABASE_TYPE], DatabaseType.Undefined);
+                result.DatabaseType = EnumUtil.TryParseIgnoreCase(reader[XML_ATTRIBUTE_DATABASE_TYPE], DatabaseType.MsSQL);
                 result.ConnectionString = reader[XML_ATTRIBUTE_CONNECTION_STRING];
 
                 reader.ReadStartElement();

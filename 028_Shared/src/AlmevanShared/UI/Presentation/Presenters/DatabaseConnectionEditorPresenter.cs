@@ -136,7 +136,7 @@ namespace Almevan.Shared.UI.Presentation
                 // Add a new database connection
                 if (_view.DatabaseConnectionEditorData != null)
                 {
-                    DatabaseConnectionModel newDatabaseConnection = new DatabaseConnectionModel(new DatabaseConnection(GetNewDatabaseConnectionName(), DatabaseType.SqlServer, string.Empty), _view.DatabaseConnectionEditorData.IsReadOnly);
+                    DatabaseConnectionModel newDatabaseConnection = new DatabaseConnectionModel(new DatabaseConnection(GetNewDatabaseConnectionName(), DatabaseType.MsSQL, string.Empty), _view.DatabaseConnectionEditorData.IsReadOnly);
                     _view.DatabaseConnectionEditorData.DatabaseConnections.Add(newDatabaseConnection);
                     if (_view.DatabaseConnectionEditorData.DatabaseConnections.Count == 1)
                         _view.SelectedDatabaseConnectionIndex = -1;

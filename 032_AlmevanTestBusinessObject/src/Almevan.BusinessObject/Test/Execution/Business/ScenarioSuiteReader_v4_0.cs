@@ -1886,7 +1886,7 @@ namespace Almevan.Test.BusinessObject
 
                 result.UseDefaultConnection = (FormatUtil.TryParseBool(reader[XML_ATTRIBUTE_USE_DEFAULT_CONNECTION]));
                 result.DatabaseConnectionName = (reader[XML_ATTRIBUTE_DATABASE_CONNECTION_NAME]);
-                result.DatabaseType = (EnumUtil.TryParse<DatabaseType>(reader[XML_ATTRIBUTE_DATABASE_TYPE], DatabaseType.MSSQL));
+                result.DatabaseType = (EnumUtil.TryParseIgnoreCase(reader[XML_ATTRIBUTE_DATABASE_TYPE], DatabaseType.MsSQL));
                 result.ConnectionString = (reader[XML_ATTRIBUTE_CONNECTION_STRING]);
 
                 // Go to next node

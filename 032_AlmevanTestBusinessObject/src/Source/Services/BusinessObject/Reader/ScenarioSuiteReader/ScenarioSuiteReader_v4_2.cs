@@ -1283,7 +1283,7 @@ namespace Almevan.Test.BusinessObject
 
 				result.UseDefaultConnection		= FormatUtil.TryParseBool(reader[ScenarioSuiteReader_v4_3.XML_ATTRIBUTE_USE_DEFAULT_CONNECTION]);
 				result.DatabaseConnectionName	= reader[ScenarioSuiteReader_v4_3.XML_ATTRIBUTE_DATABASE_CONNECTION_NAME];
-				result.DatabaseType				= EnumUtil.TryParse(reader[ScenarioSuiteReader_v4_3.XML_ATTRIBUTE_DATABASE_TYPE], DatabaseType.MicrosoftSQLServer);
+				result.DatabaseType				= EnumUtil.TryParseIgnoreCase(reader[ScenarioSuiteReader_v4_3.XML_ATTRIBUTE_DATABASE_TYPE], DatabaseType.MsSQL);
 				result.ConnectionString 		= reader[ScenarioSuiteReader_v4_3.XML_ATTRIBUTE_CONNECTION_STRING];
 
 				reader.ReadStartElement();
