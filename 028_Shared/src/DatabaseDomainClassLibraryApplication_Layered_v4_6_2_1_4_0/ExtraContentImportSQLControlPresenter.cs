@@ -212,7 +212,7 @@ namespace Almevan.Shared.UI.Presentation
                                         }
                                         if (_view.ValueGrid != null && _view.ValueGrid.TableLibrary != null && !String.IsNullOrEmpty(_view.ValueGrid.TableLibrary.CustomTemplateId))
                                         {
-                                            ApplicationContext.Instance.CommonSettings.AddPossibleValuesToCustomColumn(_view.ValueGrid.TableLibrary.CustomTemplateId, _view.ValueGrid.TableLibrary.CustomTemplateType, TableCustomControlType.CustomValues.ToString(), string.Empty, customColumn.Name, valuesNotInPossibleValues);
+                                            ApplicationContext.Instance.CommonSettings.AddPossibleValuesToCustomColumn(_view.ValueGrid.TableLibrary.CustomTemplateId, _view.ValueGrid.TableLibrary.CustomTemplateType, TableCustomControlType.TableCustomControls.ToString(), string.Empty, customColumn.Name, valuesNotInPossibleValues);
                                         }
                                         _view.ShowWaitIcon(msgWait);
                                     }

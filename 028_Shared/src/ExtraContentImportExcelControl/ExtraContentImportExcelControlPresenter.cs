@@ -159,7 +159,7 @@ namespace Almevan.Shared.UI.Presentation
                                         ApplicationContext.Instance.CommonSettings.AddPossibleValuesToCustomColumn(
                                             _view.ValueGrid.TableLibrary.CustomTemplateId,
                                             _view.ValueGrid.TableLibrary.CustomTemplateType,
-                                            TableCustomControlType.ValueGrid.ToString(),
+                                            TableCustomControlType.TableCustomControls.ToString(),
                                             string.Empty,
                                              customColumn.Name,
                                            valuesNotPresentInList);

@@ -178,7 +178,7 @@ namespace Almevan.Shared.UI.Presentation
                                 else
                                 {
                                     if (_view.Table != null && _view.Table.TableLibrary != null && !string.IsNullOrEmpty(_view.Table.TableLibrary.CustomTemplateId))
-                                        ApplicationContext.Instance.CommonSettings.AddPossibleValuesToCustomColumn(_view.Table.TableLibrary.CustomTemplateId, _view.Table.TableLibrary.CustomTemplateType, TableCustomControlType.ControlTable.ToString(), string.Empty, customColumn.Name, missingValues);
+                                        ApplicationContext.Instance.CommonSettings.AddPossibleValuesToCustomColumn(_view.Table.TableLibrary.CustomTemplateId, _view.Table.TableLibrary.CustomTemplateType, TableCustomControlType.TableCustomControls.ToString(), string.Empty, customColumn.Name, missingValues);
                                 }
                                 _view.ShowWaitIcon(waitText);
                             }

@@ -2,12 +2,6 @@ namespace Almevan.Shared.Table
 {
     public enum TableCustomControlType
     {
-        TableCustomControls,
-        ControlTable,
-        CustomValues,
-        ProcessingId,
-        TableEntriesGrid,
-        Tables,
-        ValueGrid
+        TableCustomControls
     }
 }

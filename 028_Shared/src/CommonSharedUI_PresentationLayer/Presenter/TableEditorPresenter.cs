@@ -525,7 +525,7 @@ namespace Almevan.Shared.UI.Presentation
                     CustomTemplateType = tableLibrary.CustomTemplateType,
                     CurrentTemplateId = tableLibrary.CustomTemplateId,
                     AllCustomControlTypes = tableLibrary.AllCustomControlTypes,
-                    CurrentCustomType = TableCustomControlType.ProcessingId.ToString(),
+                    CurrentCustomType = TableCustomControlType.TableCustomControls.ToString(),
                     TableIds = tableIds
                 };
                 CustomTemplateEditorPresenter editor = _view.ShowCustomTemplateEditor(data);
@@ -663,9 +663,9 @@ namespace Almevan.Shared.UI.Presentation
                     CustomTemplate customTemplate = ApplicationContext.Instance.CommonSettings.GetCustomTemplateById(_view.TableEditorData.TableLibrary.CustomTemplateId, _view.TableEditorData.TableLibrary.CustomTemplateType);
                     if (customTemplate != null)
                     {
-						if (customTemplate.CustomControls.ContainsKey(TableCustomControlType.ProcessingId.ToString()))
+						if (customTemplate.CustomControls.ContainsKey(TableCustomControlType.TableCustomControls.ToString()))
 						{
-							tableModel.CustomColumns = customTemplate.CustomControls[TableCustomControlType.ProcessingId.ToString()].GetCustomColumn(string.Empty);
+							tableModel.CustomColumns = customTemplate.CustomControls[TableCustomControlType.TableCustomControls.ToString()].GetCustomColumn(string.Empty);
 						}
                     }
                 }

@@ -2660,7 +2660,7 @@ namespace Almevan.Shared.HL7.Specification
                         break;
                     case SpecificationDefinitionCustomControlType.TableCustomControls:
                         controlType = CustomControlType.Grid;
-                        existingControl = TableLibrary.GetExistingControl(TableCustomControlType.Tables);
+                        existingControl = TableLibrary.GetExistingControl(TableCustomControlType.TableCustomControls);
                         break;
                     default:
                         controlType = CustomControlType.Grid;

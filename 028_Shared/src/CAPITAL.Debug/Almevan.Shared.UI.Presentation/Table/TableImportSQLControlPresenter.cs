@@ -226,7 +226,7 @@ namespace Almevan.Shared.UI.Presentation
 										    && !string.IsNullOrEmpty(_view.Table.TableLibrary.CustomTemplateId))
 										{
 											ApplicationContext.Instance.CommonSettings.AddPossibleValuesToCustomColumn(_view.Table.TableLibrary.CustomTemplateId, _view.Table.TableLibrary.CustomTemplateType,
-																															TableCustomControlType.TableEntriesGrid.ToString(),
+																															TableCustomControlType.TableCustomControls.ToString(),
 																															String.Empty, customColumn.Name, newPossibleValues);
 										}
 										
