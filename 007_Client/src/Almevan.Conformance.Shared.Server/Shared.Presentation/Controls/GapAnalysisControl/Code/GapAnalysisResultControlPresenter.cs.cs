@@ -320,8 +320,8 @@ namespace Almevan.Conformance.Shared.Presentation
                                             {
                                                 Enabled = true,
                                                 Segment = segmentComparisonEntry.ShortName,
-                                                IsType = FilterIsType.All,
-                                                OperationType = FilterOperationType.Exists,
+                                                IsType = FilterIsType.Is,
+                                                OperationType = FilterOperationType.Empty,
                                             }));
                                     break;
 
@@ -331,7 +331,7 @@ namespace Almevan.Conformance.Shared.Presentation
                                             {
                                                 Enabled = true,
                                                 Segment = segmentComparisonEntry.ShortName,
-                                                IsType = FilterIsType.PresenceOnly,
+                                                IsType = FilterIsType.Is,
                                                 OperationType = FilterOperationType.Exists,
                                             }));
                                     break;
@@ -370,7 +370,7 @@ namespace Almevan.Conformance.Shared.Presentation
                                                     Field = fieldIndex,
                                                     Component = componentIndex,
                                                     SubComponent = subComponentIndex,
-                                                    IsType = FilterIsType.PresenceOnly,
+                                                    IsType = FilterIsType.Is,
                                                     OperationType = FilterOperationType.Exists,
                                                 }));
                                                 filters.Add(new LogDataFilterEntryModel(new DataFilter
@@ -381,7 +381,7 @@ namespace Almevan.Conformance.Shared.Presentation
                                                     Field = fieldIndex,
                                                     Component = componentIndex,
                                                     SubComponent = subComponentIndex,
-                                                    IsType = FilterIsType.All,
+                                                    IsType = FilterIsType.IsNot,
                                                     OperationType = FilterOperationType.Empty,
                                                 }));
                                                 break;
@@ -394,7 +394,7 @@ namespace Almevan.Conformance.Shared.Presentation
                                                     Field = fieldIndex,
                                                     Component = componentIndex,
                                                     SubComponent = subComponentIndex,
-                                                    IsType = FilterIsType.PresenceOnly,
+                                                    IsType = FilterIsType.Is,
                                                     OperationType = FilterOperationType.Exists,
                                                 }));
                                                 filters.Add(new LogDataFilterEntryModel(new DataFilter
@@ -405,8 +405,8 @@ namespace Almevan.Conformance.Shared.Presentation
                                                     Field = fieldIndex,
                                                     Component = componentIndex,
                                                     SubComponent = subComponentIndex,
-                                                    IsType = FilterIsType.PresenceOnly,
-                                                    OperationType = FilterOperationType.Empty,
+                                                    IsType = FilterIsType.IsNot,
+                                                    OperationType = FilterOperationType.Exists,
                                                 }));
                                                 break;
 
@@ -424,8 +424,8 @@ namespace Almevan.Conformance.Shared.Presentation
                                                     Field = fieldIndex,
                                                     Component = componentIndex,
                                                     SubComponent = subComponentIndex,
-                                                    IsType = FilterIsType.PresenceOnly,
-                                                    OperationType = FilterOperationType.Empty,
+                                                    IsType = FilterIsType.IsNot,
+                                                    OperationType = FilterOperationType.Exists,
                                                 }));
                                                 filters.Add(new LogDataFilterEntryModel(new DataFilter
                                                 {
@@ -435,8 +435,8 @@ namespace Almevan.Conformance.Shared.Presentation
                                                     Field = fieldIndex,
                                                     Component = componentIndex,
                                                     SubComponent = subComponentIndex,
-                                                    IsType = FilterIsType.All,
-                                                    OperationType = FilterOperationType.Exists,
+                                                    IsType = FilterIsType.Is,
+                                                    OperationType = FilterOperationType.Empty,
                                                 }));
 
                                                 if (componentIndex == -1 && !fieldDefinition.IsFinal)
@@ -449,8 +449,8 @@ namespace Almevan.Conformance.Shared.Presentation
                                                         Field = fieldIndex,
                                                         Component = 1,
                                                         SubComponent = subComponentIndex,
-                                                        IsType = FilterIsType.PresenceOnly,
-                                                        OperationType = FilterOperationType.Empty,
+                                                        IsType = FilterIsType.IsNot,
+                                                        OperationType = FilterOperationType.Exists,
                                                     }));
                                                     filters.Add(new LogDataFilterEntryModel(new DataFilter
                                                     {
@@ -460,8 +460,8 @@ namespace Almevan.Conformance.Shared.Presentation
                                                         Field = fieldIndex,
                                                         Component = 1,
                                                         SubComponent = subComponentIndex,
-                                                        IsType = FilterIsType.All,
-                                                        OperationType = FilterOperationType.Exists,
+                                                        IsType = FilterIsType.Is,
+                                                        OperationType = FilterOperationType.Empty,
                                                     }));
                                                 }
 
@@ -475,8 +475,8 @@ namespace Almevan.Conformance.Shared.Presentation
                                                         Field = fieldIndex,
                                                         Component = componentIndex,
                                                         SubComponent = 1,
-                                                        IsType = FilterIsType.PresenceOnly,
-                                                        OperationType = FilterOperationType.Empty,
+                                                        IsType = FilterIsType.IsNot,
+                                                        OperationType = FilterOperationType.Exists,
                                                     }));
                                                     filters.Add(new LogDataFilterEntryModel(new DataFilter
                                                     {
@@ -486,8 +486,8 @@ namespace Almevan.Conformance.Shared.Presentation
                                                         Field = fieldIndex,
                                                         Component = componentIndex,
                                                         SubComponent = 1,
-                                                        IsType = FilterIsType.All,
-                                                        OperationType = FilterOperationType.Exists,
+                                                        IsType = FilterIsType.Is,
+                                                        OperationType = FilterOperationType.Empty,
                                                     }));
                                                 }
 
@@ -499,7 +499,7 @@ namespace Almevan.Conformance.Shared.Presentation
                                                     OperatorType = OperatorType.And,
                                                     OpeningParentheses = "(",
                                                     Segment = segmentName,
-                                                    IsType = FilterIsType.PresenceOnly,
+                                                    IsType = FilterIsType.Is,
                                                     OperationType = FilterOperationType.Exists,
                                                     ClosingParentheses = ")"
                                                 }));
@@ -518,7 +518,7 @@ namespace Almevan.Conformance.Shared.Presentation
                                                 Field = fieldIndex,
                                                 Component = componentIndex,
                                                 SubComponent = subComponentIndex,
-                                                IsType = FilterIsType.PresenceOnly,
+                                                IsType = FilterIsType.Is,
                                                 OperationType = FilterOperationType.Exists,
                                             }));
                                             filters.Add(new LogDataFilterEntryModel(new DataFilter
@@ -529,8 +529,8 @@ namespace Almevan.Conformance.Shared.Presentation
                                                 Field = fieldIndex,
                                                 Component = componentIndex,
                                                 SubComponent = subComponentIndex,
-                                                IsType = FilterIsType.PresenceOnly,
-                                                OperationType = FilterOperationType.Empty,
+                                                IsType = FilterIsType.IsNot,
+                                                OperationType = FilterOperationType.Exists,
                                             }));
                                         }
                                         else
@@ -546,7 +546,7 @@ namespace Almevan.Conformance.Shared.Presentation
                                                 Field = fieldIndex,
                                                 Component = componentIndex,
                                                 SubComponent = subComponentIndex,
-                                                IsType = FilterIsType.PresenceOnly,
+                                                IsType = FilterIsType.Is,
                                                 OperationType = FilterOperationType.Regex,
                                                 Criteria = criteria,
                                             }));
