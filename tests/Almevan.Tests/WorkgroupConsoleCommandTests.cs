@@ -335,6 +335,27 @@ namespace Almevan.Tests
             Assert.False(File.Exists(result));
         }
 
+        [Fact]
+        public void ProcessCommand_UnknownCommand_SaysSoOnTheConsoleOnce()
+        {
+            var output = new StringWriter();
+            TextWriter standardOutput = Console.Out;
+            TextWriter standardError = Console.Error;
+            Console.SetOut(output);
+            Console.SetError(output);
+            try
+            {
+                ConsoleProgram.GetMethod("ProcessCommand", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { new[] { "Foo-Bar" } });
+            }
+            finally
+            {
+                Console.SetOut(standardOutput);
+                Console.SetError(standardError);
+            }
+
+            Assert.Equal("Command 'Foo-Bar' not found. Please type 'Help' to get the available commands." + Environment.NewLine, output.ToString());
+        }
+
         /// <summary>
         /// De-identifies a log of three messages, the first and last of one patient, with a rule replacing the patient id
         /// by 9 random digits, and returns the three ids written.

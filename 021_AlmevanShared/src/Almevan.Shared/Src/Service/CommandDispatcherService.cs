@@ -55,7 +55,9 @@ namespace Almevan.Shared.Service
 			}
 			else
 			{
-				_log.Error($"Command '{commandName}' not found. Please type 'Help' to get the available commands.");
+				string message = $"Command '{commandName}' not found. Please type 'Help' to get the available commands.";
+				Console.Error.WriteLine(message);
+				_log.Error(message);
 			}
 		}
 
