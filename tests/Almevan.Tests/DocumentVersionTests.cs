@@ -54,10 +54,11 @@ namespace Almevan.Tests
                             dialog => dialog.CurrentServerCommitModel != null,
                             dialog =>
                             {
-                                DialogSteps.Get<RadioButton>(dialog, "rdb" + kind + "Version").Checked = true;
-                                // The "Add a comment" watermark gives way to the comment typed.
+                                // The "Add a comment" watermark gives way to the comment typed, and stays hidden when the version is chosen.
                                 DialogSteps.Get<Control>(dialog, "txtAddComment").Focus();
-                                DialogSteps.Type(dialog, "txtAddComment", kind + " change");
+                                DialogSteps.Get<Control>(dialog, "txtAddComment").Text = kind + " change";
+                                DialogSteps.Get<RadioButton>(dialog, "rdb" + kind + "Version").Focus();
+                                DialogSteps.Get<RadioButton>(dialog, "rdb" + kind + "Version").Checked = true;
                                 Assert.False(DialogSteps.Get<Label>(dialog, "lblAddComment").Visible);
                                 DialogSteps.Click(dialog, "btnApply");
                                 return true;

@@ -253,7 +253,8 @@ namespace Almevan.Shared.UI.Presentation
 
         private void View_AddComment_Leave(object sender, EventArgs e)
         {
-            bool empty = string.IsNullOrEmpty(CurrentEntry != null ? CurrentEntry.Comment : null);
+            // The text the box holds: its binding writes the comment only once the box is validated, after Leave.
+            bool empty = string.IsNullOrEmpty(((System.Windows.Forms.Control)sender).Text);
             _view.CommentTextColor = empty ? SystemColors.GrayText : SystemColors.WindowText;
             _view.ShowAddComment = empty;
         }
