@@ -592,6 +592,24 @@ namespace Almevan.Conformance.Shared.Resources {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to Change shortcut path....
+        /// </summary>
+        public static string lblDocumentLibraryControl_ToolStrip_ChangeShortcutPath {
+            get {
+                return ResourceManager.GetString("lblDocumentLibraryControl_ToolStrip_ChangeShortcutPath", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Open library....
+        /// </summary>
+        public static string lblDocumentLibraryControl_ToolStrip_OpenLibrary {
+            get {
+                return ResourceManager.GetString("lblDocumentLibraryControl_ToolStrip_OpenLibrary", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to Unable to retrieve the XML Specification..
         /// </summary>
         public static string lblDocumentLibraryControl_XmlUnavailable {
@@ -1589,6 +1607,114 @@ namespace Almevan.Conformance.Shared.Resources {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to Cancel.
+        /// </summary>
+        public static string lblLibraryEditor_ToolStrip_Cancel {
+            get {
+                return ResourceManager.GetString("lblLibraryEditor_ToolStrip_Cancel", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Add Component to Data Type...
+        /// </summary>
+        public static string lblLibraryEditor_ToolStrip_DataType_AddComponent {
+            get {
+                return ResourceManager.GetString("lblLibraryEditor_ToolStrip_DataType_AddComponent", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Add Field to Data Type...
+        /// </summary>
+        public static string lblLibraryEditor_ToolStrip_DataType_AddField {
+            get {
+                return ResourceManager.GetString("lblLibraryEditor_ToolStrip_DataType_AddField", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Add Sub-Component to Data Type...
+        /// </summary>
+        public static string lblLibraryEditor_ToolStrip_DataType_AddSubComponent {
+            get {
+                return ResourceManager.GetString("lblLibraryEditor_ToolStrip_DataType_AddSubComponent", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Copy Data Type Element.
+        /// </summary>
+        public static string lblLibraryEditor_ToolStrip_DataType_Copy {
+            get {
+                return ResourceManager.GetString("lblLibraryEditor_ToolStrip_DataType_Copy", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Delete Data Type Element.
+        /// </summary>
+        public static string lblLibraryEditor_ToolStrip_DataType_Delete {
+            get {
+                return ResourceManager.GetString("lblLibraryEditor_ToolStrip_DataType_Delete", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Paste Data Type Element.
+        /// </summary>
+        public static string lblLibraryEditor_ToolStrip_DataType_Paste {
+            get {
+                return ResourceManager.GetString("lblLibraryEditor_ToolStrip_DataType_Paste", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Rename Data Type Element.
+        /// </summary>
+        public static string lblLibraryEditor_ToolStrip_DataType_Rename {
+            get {
+                return ResourceManager.GetString("lblLibraryEditor_ToolStrip_DataType_Rename", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to OK.
+        /// </summary>
+        public static string lblLibraryEditor_ToolStrip_Ok {
+            get {
+                return ResourceManager.GetString("lblLibraryEditor_ToolStrip_Ok", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Custom Template Editor....
+        /// </summary>
+        public static string lblLibraryEditor_ToolStrip_OpenCustomTemplateEditor {
+            get {
+                return ResourceManager.GetString("lblLibraryEditor_ToolStrip_OpenCustomTemplateEditor", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Table Editor....
+        /// </summary>
+        public static string lblLibraryEditor_ToolStrip_OpenTableEditor {
+            get {
+                return ResourceManager.GetString("lblLibraryEditor_ToolStrip_OpenTableEditor", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Quit.
+        /// </summary>
+        public static string lblLibraryEditor_ToolStrip_Quit {
+            get {
+                return ResourceManager.GetString("lblLibraryEditor_ToolStrip_Quit", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to Here is a specification that may interest you: {0}.
         /// </summary>
         public static string lblMailToBody_File {
@@ -1954,6 +2080,42 @@ namespace Almevan.Conformance.Shared.Resources {
         public static string lblProfileEditorControl_MenuEntry_Replace {
             get {
                 return ResourceManager.GetString("lblProfileEditorControl_MenuEntry_Replace", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to New.
+        /// </summary>
+        public static string lblProfileEditorControl_ToolStrip_New {
+            get {
+                return ResourceManager.GetString("lblProfileEditorControl_ToolStrip_New", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Open....
+        /// </summary>
+        public static string lblProfileEditorControl_ToolStrip_Open {
+            get {
+                return ResourceManager.GetString("lblProfileEditorControl_ToolStrip_Open", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Save.
+        /// </summary>
+        public static string lblProfileEditorControl_ToolStrip_Save {
+            get {
+                return ResourceManager.GetString("lblProfileEditorControl_ToolStrip_Save", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Save As....
+        /// </summary>
+        public static string lblProfileEditorControl_ToolStrip_SaveAs {
+            get {
+                return ResourceManager.GetString("lblProfileEditorControl_ToolStrip_SaveAs", resourceCulture);
             }
         }
         

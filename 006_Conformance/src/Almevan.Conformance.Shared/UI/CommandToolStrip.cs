@@ -28,11 +28,11 @@ namespace Almevan.Conformance.Shared
         #region Methods
 
         /// <summary>
-        /// Adds the button of a view event ("Save_Clicked" shows "Save").
+        /// Adds the button of a view event, showing the given text.
         /// </summary>
-        public void AddButton(string eventName, Action onClick)
+        public void AddButton(string eventName, string text, Action onClick)
         {
-            var button = new ToolStripButton(eventName.Replace("_Clicked", string.Empty).Replace("_", " "));
+            var button = new ToolStripButton(text);
             button.Click += (sender, e) => onClick();
             _buttons[eventName] = button;
             Items.Add(button);

@@ -400,8 +400,8 @@ namespace Almevan.Conformance.Shared
             _treeView.DragOver += TreeView_DragOver;
             _treeView.DragDrop += (sender, e) => { if (Drag_Drop != null) Drag_Drop(this, e); };
             _searchBox.KeyDown += SearchBox_KeyDown;
-            _toolStrip.AddButton("OpenLibrary_Clicked", () => { if (OpenLibrary_Clicked != null) OpenLibrary_Clicked(this, EventArgs.Empty); });
-            _toolStrip.AddButton("ChangeShortcutPath_Clicked", () => { if (ChangeShortcutPath_Clicked != null) ChangeShortcutPath_Clicked(this, EventArgs.Empty); });
+            _toolStrip.AddButton("OpenLibrary_Clicked", Resource.lblDocumentLibraryControl_ToolStrip_OpenLibrary, () => { if (OpenLibrary_Clicked != null) OpenLibrary_Clicked(this, EventArgs.Empty); });
+            _toolStrip.AddButton("ChangeShortcutPath_Clicked", Resource.lblDocumentLibraryControl_ToolStrip_ChangeShortcutPath, () => { if (ChangeShortcutPath_Clicked != null) ChangeShortcutPath_Clicked(this, EventArgs.Empty); });
             _toolStrip.Items.Add(_searchBox);
             Controls.Add(_detailPanel);
             Controls.Add(_treeView);

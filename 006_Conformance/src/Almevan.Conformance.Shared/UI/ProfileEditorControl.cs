@@ -206,10 +206,10 @@ namespace Almevan.Conformance.Shared
             _treeView.KeyDown += TreeView_KeyDown;
             _treeView.ContextMenuStrip = _contextMenu;
             _contextMenu.Opening += ContextMenu_Opening;
-            _toolStrip.AddButton("New_Clicked", () => { if (New_Clicked != null) New_Clicked(this, EventArgs.Empty); });
-            _toolStrip.AddButton("Open_Clicked", () => { if (Open_Clicked != null) Open_Clicked(this, EventArgs.Empty); });
-            _toolStrip.AddButton("Save_Clicked", () => { if (Save_Clicked != null) Save_Clicked(this, EventArgs.Empty); });
-            _toolStrip.AddButton("SaveAs_Clicked", () => { if (SaveAs_Clicked != null) SaveAs_Clicked(this, EventArgs.Empty); });
+            _toolStrip.AddButton("New_Clicked", Resource.lblProfileEditorControl_ToolStrip_New, () => { if (New_Clicked != null) New_Clicked(this, EventArgs.Empty); });
+            _toolStrip.AddButton("Open_Clicked", Resource.lblProfileEditorControl_ToolStrip_Open, () => { if (Open_Clicked != null) Open_Clicked(this, EventArgs.Empty); });
+            _toolStrip.AddButton("Save_Clicked", Resource.lblProfileEditorControl_ToolStrip_Save, () => { if (Save_Clicked != null) Save_Clicked(this, EventArgs.Empty); });
+            _toolStrip.AddButton("SaveAs_Clicked", Resource.lblProfileEditorControl_ToolStrip_SaveAs, () => { if (SaveAs_Clicked != null) SaveAs_Clicked(this, EventArgs.Empty); });
             InitializeLayout();
         }
 
