@@ -72,7 +72,7 @@ namespace Almevan.Shared.HL7.UI
             _btnAdd = new Button { Text = "Add files..." };
             _btnRemove = new Button { Text = "Remove" };
             _btnDeleteAll = new Button { Text = "Remove all" };
-            var btnSearchAndFilter = new Button { Text = "Search and filter..." };
+            var btnSearchAndFilter = new Button { Text = "Search and filter...", AutoSize = true };
             buttons.Controls.AddRange(new Control[] { _btnRecord, _btnPlay, _btnStop, _btnOption, _btnAdd, _btnRemove, _btnDeleteAll, btnSearchAndFilter });
 
             Controls.Add(_lstFiles);
