@@ -2418,7 +2418,7 @@ namespace Almevan.Conformance.Shared.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Report file generation stopped since extension of  file {0} is not handle. Please generate report with .docx extension..
+        ///   Looks up a localized string similar to No program on this computer is registered to open .{0} files. Do you want to save the report anyway?.
         /// </summary>
         public static string lblSaveReportExtensionNotHandle {
             get {
