@@ -294,7 +294,7 @@ namespace Almevan.Test.Shared.Presentation.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to According to the value &apos;{0}&apos;, there is no file to send.
+        ///   Looks up a localized string similar to According to the task&apos;s settings, there is no file to send.
         /// </summary>
         internal static string lblScenarioSuiteExecutor_RunTaskOutboundPacketFileNotSpecified {
             get {
@@ -303,7 +303,7 @@ namespace Almevan.Test.Shared.Presentation.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to According to the value &apos;{0}&apos;, there is no message to send.
+        ///   Looks up a localized string similar to There is no message to send: the task&apos;s message, or the file it reads, is empty.
         /// </summary>
         internal static string lblScenarioSuiteExecutor_RunTaskOutboundPacketNoMessageToSend {
             get {

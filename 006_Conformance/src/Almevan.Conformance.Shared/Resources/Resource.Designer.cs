@@ -1042,7 +1042,7 @@ namespace Almevan.Conformance.Shared.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Cannot load messages from HL7 Log File &apos;{0}&apos;..
+        ///   Looks up a localized string similar to Cannot load messages from the HL7 Log File..
         /// </summary>
         public static string lblGapAnalysisLoadingCannotLoadHL7FileError {
             get {

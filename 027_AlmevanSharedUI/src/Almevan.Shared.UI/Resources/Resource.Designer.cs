@@ -521,7 +521,7 @@ namespace Almevan.Shared.UI.Resources {
         }
         
         /// <summary>
-        ///   Recherche une chaîne localisée semblable à Cannot connect using this database connection : {0}.
+        ///   Recherche une chaîne localisée semblable à Cannot connect using this database connection..
         /// </summary>
         public static string lblDataAccessConnectionEditor_UnableToConnectDatabase {
             get {
@@ -755,7 +755,7 @@ namespace Almevan.Shared.UI.Resources {
         }
         
         /// <summary>
-        ///   Recherche une chaîne localisée semblable à Do you want to delete all&apos;{0}&apos; preprocessors?.
+        ///   Recherche une chaîne localisée semblable à Do you want to delete all the preprocessors?.
         /// </summary>
         public static string lblGeneratorPreprocessorEditor_DeletePreprocessors {
             get {
@@ -2035,7 +2035,7 @@ namespace Almevan.Shared.UI.Resources {
         }
         
         /// <summary>
-        ///   Recherche une chaîne localisée semblable à File {0} may already exists. Do you want to overwrite it?.
+        ///   Recherche une chaîne localisée semblable à Some result files may already exist. Do you want to overwrite them?.
         /// </summary>
         public static string lblSplittedResultsFile_DocumentMayAlreadyExistsQuestion {
             get {
@@ -2062,7 +2062,7 @@ namespace Almevan.Shared.UI.Resources {
         }
         
         /// <summary>
-        ///   Recherche une chaîne localisée semblable à Cannot connect using this database connection : {0}.
+        ///   Recherche une chaîne localisée semblable à Cannot connect using this database connection..
         /// </summary>
         public static string lblSQLQueryControl_UnableToConnectDatabase {
             get {
@@ -2272,7 +2272,7 @@ namespace Almevan.Shared.UI.Resources {
         }
         
         /// <summary>
-        ///   Recherche une chaîne localisée semblable à Do you want to include nothing? Filter pattern of {0} will be empty..
+        ///   Recherche une chaîne localisée semblable à Do you want to include nothing? The filter pattern will be empty..
         /// </summary>
         public static string lblVariableFilterPatternEditorControl_IncludeNothingWarning {
             get {

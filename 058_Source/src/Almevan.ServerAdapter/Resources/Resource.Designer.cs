@@ -87,7 +87,7 @@ namespace Almevan.ServerAdapter.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to User cannot view settings for &apos;{0}&apos;. Please check you have the necessary rights..
+        ///   Looks up a localized string similar to User cannot view these settings. Please check you have the necessary rights..
         /// </summary>
         public static string lblCannotGetFolderSettings {
             get {
@@ -285,7 +285,7 @@ namespace Almevan.ServerAdapter.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to An error occurred while opening library &apos;{0}&apos;..
+        ///   Looks up a localized string similar to An error occurred while opening the library: {0}.
         /// </summary>
         public static string lblGetLibrary_ServerAdapterException_OtherError {
             get {
@@ -294,7 +294,7 @@ namespace Almevan.ServerAdapter.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to User cannot open library &apos;{0}&apos;. Please check you have the necessary rights..
+        ///   Looks up a localized string similar to User cannot open the library. Please check you have the necessary rights..
         /// </summary>
         public static string lblGetLibrary_ServerAdapterException_Unauthorized {
             get {
@@ -303,7 +303,7 @@ namespace Almevan.ServerAdapter.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to An error occurred while getting settings for library &apos;{0}&apos;..
+        ///   Looks up a localized string similar to An error occurred while getting the library settings: {0}.
         /// </summary>
         public static string lblGetLibrarySettings_ServerAdapterException_OtherError {
             get {
@@ -312,7 +312,7 @@ namespace Almevan.ServerAdapter.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to User cannot get settings for library &apos;{0}&apos;. Please check you have the necessary rights..
+        ///   Looks up a localized string similar to User cannot get the library settings. Please check you have the necessary rights..
         /// </summary>
         public static string lblGetLibrarySettings_ServerAdapterException_Unauthorized {
             get {
@@ -492,7 +492,7 @@ namespace Almevan.ServerAdapter.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to An error occurred while opening library &apos;{0}&apos;..
+        ///   Looks up a localized string similar to An error occurred while opening the library: {0}.
         /// </summary>
         public static string lblReuseOrGetLibrary_ServerAdapterException_OtherError {
             get {
@@ -501,7 +501,7 @@ namespace Almevan.ServerAdapter.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to User cannot open library &apos;{0}&apos;. Please check you have the necessary rights..
+        ///   Looks up a localized string similar to User cannot open the library. Please check you have the necessary rights..
         /// </summary>
         public static string lblReuseOrGetLibrary_ServerAdapterException_Unauthorized {
             get {

@@ -162,7 +162,7 @@ namespace Almevan.Shared.HL7.UI.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to ({0}).
+        ///   Looks up a localized string similar to (Empty).
         /// </summary>
         public static string lblEmptyValue {
             get {
@@ -2030,7 +2030,7 @@ namespace Almevan.Shared.HL7.UI.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Are you sure you want to close&quot;{0}&quot; without saving?.
+        ///   Looks up a localized string similar to Are you sure you want to close without saving?.
         /// </summary>
         public static string lblOption_CloseWithoutSaving {
             get {
@@ -2156,7 +2156,7 @@ namespace Almevan.Shared.HL7.UI.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Opening HL7 Log File : {0} ....
+        ///   Looks up a localized string similar to Opening HL7 Log File....
         /// </summary>
         public static string msgLoadingHL7MessageLogFile {
             get {

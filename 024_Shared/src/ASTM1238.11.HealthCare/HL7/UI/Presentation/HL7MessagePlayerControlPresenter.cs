@@ -1072,7 +1072,7 @@ namespace Almevan.Shared.HL7.UI.Presentation
                         if ( FileUtil.FileInUse( _filename ) )
                         {
                             title = ResourceUtil.GetResource( _resourceManager, "ttlHL7MessagePlayerControl_FileInUse");
-                            string message = ResourceUtil.GetResource( _resourceManager, "lblHL7MessagePlayerControl_FileInUse");
+                            string message = string.Format( ResourceUtil.GetResource( _resourceManager, "lblHL7MessagePlayerControl_FileInUse" ), _filename );
                             _view.ShowWarning( new WarningMessage( title, message ) );
                         }
                     }
