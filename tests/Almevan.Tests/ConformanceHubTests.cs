@@ -121,8 +121,8 @@ namespace Almevan.Tests
                     // Manage Segments: a segment made in the library editor; Add Segment picks it for the trigger event.
                     ContextMenu(tree, "Manage Segments..");
                     Form library = Application.OpenForms.OfType<GenericDialog>().Last();
-                    Command(library, "Segment AddSegment");
-                    Command(library, "Ok");
+                    Command(library, "Add Segment..");
+                    Command(library, "OK");
                     ContextMenu(tree, "Add", "Add Segment..");
                     Select(Application.OpenForms.OfType<LibraryElementSelector>().Single(), "SEG");
                     TreeNode segment = tree.SelectedNode;

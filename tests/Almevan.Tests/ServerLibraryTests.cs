@@ -207,7 +207,7 @@ namespace Almevan.Tests
                     using (var watcher = new DialogWatcher(p => p == main || p is ServerLogin))
                     {
                         // The hub's Open library button, once logged in.
-                        ToolStripItem openLibrary = DialogWatcher.Descendants(main).OfType<ToolStrip>().First().Items.Cast<ToolStripItem>().Single(p => p.Text == "OpenLibrary");
+                        ToolStripItem openLibrary = DialogWatcher.Descendants(main).OfType<ToolStrip>().First().Items.Cast<ToolStripItem>().Single(p => p.Text == "Open library...");
                         ProfileEditorControl editor = OpenServerProfile(main, hub, server, openLibrary.PerformClick);
 
                         // A description typed: Save offered, the server's profile locked for Ann while she edits it.
