@@ -1189,7 +1189,7 @@ namespace Almevan.Conformance.Shared.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to The source file for this message has been closed and is not accessible anymore: {0}. Try again to generate the comparison report using the  Save As... functionality..
+        ///   Looks up a localized string similar to The source file for this message has been closed and is not accessible anymore. Try again to generate the comparison report using the  Save As... functionality..
         /// </summary>
         public static string lblGapAnalysisResultControl_LoadSourceFile_NotFound {
             get {
@@ -3072,7 +3072,7 @@ namespace Almevan.Conformance.Shared.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Sends and Receives ({0} : {1}).
+        ///   Looks up a localized string similar to Sends and Receives.
         /// </summary>
         public static string tipGapAnalysisSendingBidirectional {
             get {
@@ -3081,7 +3081,7 @@ namespace Almevan.Conformance.Shared.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to &apos;Sends&apos; is an inbound segment to {0} ({1} : {2}).
+        ///   Looks up a localized string similar to &apos;Sends&apos; is an inbound segment to the receiving specification.
         /// </summary>
         public static string tipGapAnalysisSendingFrom {
             get {
@@ -3090,7 +3090,7 @@ namespace Almevan.Conformance.Shared.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Does not send nor Receives ({0}).
+        ///   Looks up a localized string similar to Does not send nor Receives.
         /// </summary>
         public static string tipGapAnalysisSendingNone {
             get {
@@ -3099,7 +3099,7 @@ namespace Almevan.Conformance.Shared.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to &apos;Receives&apos; is an outbound segment from {0} ({1} : {2}).
+        ///   Looks up a localized string similar to &apos;Receives&apos; is an outbound segment from the sending specification.
         /// </summary>
         public static string tipGapAnalysisSendingTo {
             get {

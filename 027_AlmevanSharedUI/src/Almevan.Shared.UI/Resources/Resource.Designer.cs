@@ -1835,7 +1835,7 @@ namespace Almevan.Shared.UI.Resources {
         }
         
         /// <summary>
-        ///   Recherche une chaîne localisée semblable à {0} must have a value..
+        ///   Recherche une chaîne localisée semblable à The new password must have 8 to 15 characters, without spaces..
         /// </summary>
         public static string lblServerChangePasswordValueError {
             get {
