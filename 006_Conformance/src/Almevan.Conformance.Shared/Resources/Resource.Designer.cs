@@ -592,6 +592,24 @@ namespace Almevan.Conformance.Shared.Resources {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to Change shortcut path....
+        /// </summary>
+        public static string lblDocumentLibraryControl_ToolStrip_ChangeShortcutPath {
+            get {
+                return ResourceManager.GetString("lblDocumentLibraryControl_ToolStrip_ChangeShortcutPath", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Open library....
+        /// </summary>
+        public static string lblDocumentLibraryControl_ToolStrip_OpenLibrary {
+            get {
+                return ResourceManager.GetString("lblDocumentLibraryControl_ToolStrip_OpenLibrary", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to Unable to retrieve the XML Specification..
         /// </summary>
         public static string lblDocumentLibraryControl_XmlUnavailable {
@@ -1105,7 +1123,7 @@ namespace Almevan.Conformance.Shared.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Cannot load messages from HL7 Log File &apos;{0}&apos;..
+        ///   Looks up a localized string similar to Cannot load messages from the HL7 Log File..
         /// </summary>
         public static string lblGapAnalysisLoadingCannotLoadHL7FileError {
             get {
@@ -1252,7 +1270,7 @@ namespace Almevan.Conformance.Shared.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to The source file for this message has been closed and is not accessible anymore: {0}. Try again to generate the comparison report using the  Save As... functionality..
+        ///   Looks up a localized string similar to The source file for this message has been closed and is not accessible anymore. Try again to generate the comparison report using the  Save As... functionality..
         /// </summary>
         public static string lblGapAnalysisResultControl_LoadSourceFile_NotFound {
             get {
@@ -1670,6 +1688,114 @@ namespace Almevan.Conformance.Shared.Resources {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to Cancel.
+        /// </summary>
+        public static string lblLibraryEditor_ToolStrip_Cancel {
+            get {
+                return ResourceManager.GetString("lblLibraryEditor_ToolStrip_Cancel", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Add Component to Data Type...
+        /// </summary>
+        public static string lblLibraryEditor_ToolStrip_DataType_AddComponent {
+            get {
+                return ResourceManager.GetString("lblLibraryEditor_ToolStrip_DataType_AddComponent", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Add Field to Data Type...
+        /// </summary>
+        public static string lblLibraryEditor_ToolStrip_DataType_AddField {
+            get {
+                return ResourceManager.GetString("lblLibraryEditor_ToolStrip_DataType_AddField", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Add Sub-Component to Data Type...
+        /// </summary>
+        public static string lblLibraryEditor_ToolStrip_DataType_AddSubComponent {
+            get {
+                return ResourceManager.GetString("lblLibraryEditor_ToolStrip_DataType_AddSubComponent", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Copy Data Type Element.
+        /// </summary>
+        public static string lblLibraryEditor_ToolStrip_DataType_Copy {
+            get {
+                return ResourceManager.GetString("lblLibraryEditor_ToolStrip_DataType_Copy", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Delete Data Type Element.
+        /// </summary>
+        public static string lblLibraryEditor_ToolStrip_DataType_Delete {
+            get {
+                return ResourceManager.GetString("lblLibraryEditor_ToolStrip_DataType_Delete", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Paste Data Type Element.
+        /// </summary>
+        public static string lblLibraryEditor_ToolStrip_DataType_Paste {
+            get {
+                return ResourceManager.GetString("lblLibraryEditor_ToolStrip_DataType_Paste", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Rename Data Type Element.
+        /// </summary>
+        public static string lblLibraryEditor_ToolStrip_DataType_Rename {
+            get {
+                return ResourceManager.GetString("lblLibraryEditor_ToolStrip_DataType_Rename", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to OK.
+        /// </summary>
+        public static string lblLibraryEditor_ToolStrip_Ok {
+            get {
+                return ResourceManager.GetString("lblLibraryEditor_ToolStrip_Ok", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Custom Template Editor....
+        /// </summary>
+        public static string lblLibraryEditor_ToolStrip_OpenCustomTemplateEditor {
+            get {
+                return ResourceManager.GetString("lblLibraryEditor_ToolStrip_OpenCustomTemplateEditor", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Table Editor....
+        /// </summary>
+        public static string lblLibraryEditor_ToolStrip_OpenTableEditor {
+            get {
+                return ResourceManager.GetString("lblLibraryEditor_ToolStrip_OpenTableEditor", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Quit.
+        /// </summary>
+        public static string lblLibraryEditor_ToolStrip_Quit {
+            get {
+                return ResourceManager.GetString("lblLibraryEditor_ToolStrip_Quit", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to Here is a specification that may interest you: {0}.
         /// </summary>
         public static string lblMailToBody_File {
@@ -2039,6 +2165,42 @@ namespace Almevan.Conformance.Shared.Resources {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to New.
+        /// </summary>
+        public static string lblProfileEditorControl_ToolStrip_New {
+            get {
+                return ResourceManager.GetString("lblProfileEditorControl_ToolStrip_New", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Open....
+        /// </summary>
+        public static string lblProfileEditorControl_ToolStrip_Open {
+            get {
+                return ResourceManager.GetString("lblProfileEditorControl_ToolStrip_Open", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Save.
+        /// </summary>
+        public static string lblProfileEditorControl_ToolStrip_Save {
+            get {
+                return ResourceManager.GetString("lblProfileEditorControl_ToolStrip_Save", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Save As....
+        /// </summary>
+        public static string lblProfileEditorControl_ToolStrip_SaveAs {
+            get {
+                return ResourceManager.GetString("lblProfileEditorControl_ToolStrip_SaveAs", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to Unknown.
         /// </summary>
         public static string lblProfileEditorControlLastContributorDefaultValue {
@@ -2337,7 +2499,7 @@ namespace Almevan.Conformance.Shared.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Report file generation stopped since extension of  file {0} is not handle. Please generate report with .docx extension..
+        ///   Looks up a localized string similar to No program on this computer is registered to open .{0} files. Do you want to save the report anyway?.
         /// </summary>
         public static string lblSaveReportExtensionNotHandle {
             get {
@@ -2991,7 +3153,7 @@ namespace Almevan.Conformance.Shared.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Sends and Receives ({0} : {1}).
+        ///   Looks up a localized string similar to Sends and Receives.
         /// </summary>
         public static string tipGapAnalysisSendingBidirectional {
             get {
@@ -3000,7 +3162,7 @@ namespace Almevan.Conformance.Shared.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to &apos;Sends&apos; is an inbound segment to {0} ({1} : {2}).
+        ///   Looks up a localized string similar to &apos;Sends&apos; is an inbound segment to the receiving specification.
         /// </summary>
         public static string tipGapAnalysisSendingFrom {
             get {
@@ -3009,7 +3171,7 @@ namespace Almevan.Conformance.Shared.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Does not send nor Receives ({0}).
+        ///   Looks up a localized string similar to Does not send nor Receives.
         /// </summary>
         public static string tipGapAnalysisSendingNone {
             get {
@@ -3018,7 +3180,7 @@ namespace Almevan.Conformance.Shared.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to &apos;Receives&apos; is an outbound segment from {0} ({1} : {2}).
+        ///   Looks up a localized string similar to &apos;Receives&apos; is an outbound segment from the sending specification.
         /// </summary>
         public static string tipGapAnalysisSendingTo {
             get {
