@@ -536,6 +536,43 @@ namespace Almevan.Tests
             }
         }
 
+        [Fact]
+        public void FileOpen_TheSavedReaderTaskShowsItsEncodingAndIsSavedAgainWithItsName()
+        {
+            string folder = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "suites_" + Guid.NewGuid().ToString("N"));
+            System.IO.Directory.CreateDirectory(folder);
+            string path = System.IO.Path.Combine(folder, "readers.cxs");
+            try
+            {
+                using (var editor = new Editor())
+                {
+                    // An error box fails the test.
+                    editor.AnswerQuestions(DialogResult.No);
+                    editor.AddTask<FileReaderTaskDefinition>("HL7FileReader");
+                    editor.AnswerFileDialog(path, () => editor.MenuItem("mnuMenuFileSave").PerformClick());
+                    editor.WaitUntil(() => System.IO.File.Exists(path));
+                    string saved = System.IO.File.ReadAllText(path);
+                    object shown = editor.View.ScenarioSuiteTree.ScenarioSuiteMainNode.Tag;
+                    editor.AnswerFileDialog(path, () => editor.MenuItem("mnuMenuFileOpen").PerformClick());
+                    editor.WaitUntil(() => editor.View.ScenarioSuiteTree.ScenarioSuiteMainNode?.Tag is ScenarioSuiteDefinition suite && suite != shown);
+
+                    // The reopened reader shown on its configuration tab, then the suite saved again as it was.
+                    editor.View.SelectedSuiteSourceNode = editor.View.ScenarioSuiteTree.ScenarioSuiteMainNode.LastNode.LastNode.LastNode;
+                    editor.Tab(ScenarioEditorTabPage.Configuration);
+                    Assert.Equal(Almevan.Shared.Util.EncodingUtil.HL7_READER_DEFAULT_ENCODING, ((Almevan.Shared.UI.EncodingComboBox)editor.Find<ComboBox>("cboEncoding")).SelectedEncoding ?? string.Empty);
+                    System.IO.File.Delete(path);
+                    editor.AnswerFileDialog(path, () => editor.MenuItem("mnuMenuFileSave").PerformClick());
+                    editor.WaitUntil(() => System.IO.File.Exists(path));
+                    Assert.Equal(saved, System.IO.File.ReadAllText(path));
+                    Assert.Empty(editor.Watcher.Closed);
+                }
+            }
+            finally
+            {
+                System.IO.Directory.Delete(folder, true);
+            }
+        }
+
         private static int FreePort()
         {
             var listener = new TcpListener(IPAddress.Loopback, 0);

@@ -31,7 +31,7 @@ namespace Almevan.Shared.UI
             get
             {
                 string value = SelectedValue as string;
-                return !string.IsNullOrEmpty(value) ? value : (string.IsNullOrEmpty(Text) ? null : Text);
+                return value != null ? value : (string.IsNullOrEmpty(Text) ? null : Text);
             }
             set
             {
