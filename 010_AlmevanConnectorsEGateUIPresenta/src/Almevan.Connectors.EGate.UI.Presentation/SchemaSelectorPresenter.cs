@@ -19,6 +19,7 @@ namespace Almevan.Connectors.EGate.UI.Presentation
         private ISchemaSelectorView _view = null;
         private String _schemaName = null;
         private DataAccessConnectionInformationModel _connection = null;
+        private ResourceManager _resourceManager = null;
 
         #endregion
 
@@ -43,6 +44,7 @@ namespace Almevan.Connectors.EGate.UI.Presentation
             {
                 base.RegisterView(view, resourceManager);
                 _view = view;
+                _resourceManager = resourceManager;
                 _view.OpenDataAccessConnectionEditor_Clicked += View_OpenDataAccessConnectionEditor_Clicked;
                 _view.Connect_Clicked += View_Connect_Clicked;
                 _view.Cancel_Clicked += View_Cancel_Clicked;
@@ -159,7 +161,7 @@ namespace Almevan.Connectors.EGate.UI.Presentation
                 }
                 else
                 {
-                    throw new InvalidOperationException(e == null ? string.Empty : e.Message);
+                    _view.ShowError(new ErrorMessage(ErrorType.Error, Almevan.Shared.Util.ResourceUtil.GetResource(_resourceManager, "ttlDataImporterConfigurationControl_GetChannelsError"), e == null ? string.Empty : e.Message));
                 }
             }
             catch (Exception ex)
