@@ -92,6 +92,59 @@ namespace Almevan.Tests
             }
         }
 
+        [Fact]
+        public void Mirth_EditConnections_CustomConnectionAfterMirthsOwn_ListsItsDatabaseAndKeepsTheOneChosen()
+        {
+            using (var database = new PostgreSqlServer())
+            {
+                Almevan.Shared.UI.Util.ApplicationInitializer.Initialize();
+                var form = new Form();
+                try
+                {
+                    var presenter = new LogFilterSelectorControlPresenter();
+                    form.Controls.Add(new LogFilterSelectorControl(presenter) { SaveResultVisible = true, Dock = DockStyle.Fill });
+                    form.Show();
+                    using (var watcher = new DialogWatcher(f => f == form || f is HL7ReferenceSelector || f is DataAccessConnectionEditor || f is DatabaseConnectionEditor))
+                    {
+                        // Mirth's connection with its database made through Mirth's own Connections link, then New, Custom: that database chosen.
+                        PinpointTests.OpenLog(presenter, form, PinpointTests.CreateSelection(), selector =>
+                        {
+                            DialogWatcher.Descendants(selector).OfType<RadioButton>().Single(radio => radio.Text == "Database").PerformClick();
+                            PinpointTests.MakeConnections(selector, "Mirth made", "Mirth Connect", new DatabaseConnection(null, DatabaseType.PostgreSQL, database.ConnectionString), editor =>
+                            {
+                                string mirthDatabase = ApplicationContext.Instance.CommonSettings.DatabaseConnections.Last().Name;
+                                DialogSteps.Click(editor, "btnNew");
+                                DialogSteps.Type(editor, "txtName", "Custom made");
+                                ComboBox databases = DialogWatcher.Descendants(editor).OfType<ComboBox>().Single(combo => combo.Name == "cbxDatabaseConnection" && combo.Visible);
+                                databases.SelectedIndex = databases.Items.Cast<DatabaseConnection>().ToList().FindIndex(connection => connection.Name == mirthDatabase);
+                                // Mirth's connection shown, then the Custom one again: its box shows the database it holds.
+                                CxGridView grid = DialogSteps.Get<CxGridView>(editor, "grdDataAccessConnection");
+                                grid.CurrentRow = grid.Rows.First();
+                                grid.CurrentRow = grid.Rows.Last();
+                                Assert.Equal(mirthDatabase, databases.Text);
+                                // Another database made through the Custom's Connections link: the box shows the one it now holds.
+                                PinpointTests.MakeDatabaseConnection(editor, new DatabaseConnection(null, DatabaseType.PostgreSQL, database.ConnectionString));
+                                Assert.Equal(ApplicationContext.Instance.CommonSettings.DatabaseConnections.Last().Name, databases.Text);
+                                databases.SelectedIndex = databases.Items.Cast<DatabaseConnection>().ToList().FindIndex(connection => connection.Name == mirthDatabase);
+                            });
+                        });
+                        Assert.True(watcher.Closed.Count == 0, string.Join(" | ", watcher.Closed));
+                    }
+                    Assert.NotNull(ApplicationContext.Instance.CommonSettings.GetDataAccessConnectionByName("Mirth made").GetParameterValue("DatabaseConnectionName"));
+                    Assert.Equal(ApplicationContext.Instance.CommonSettings.GetDataAccessConnectionByName("Mirth made").GetParameterValue("DatabaseConnectionName"),
+                        ApplicationContext.Instance.CommonSettings.GetDataAccessConnectionByName("Custom made").GetParameterValue("DatabaseConnectionName"));
+                }
+                finally
+                {
+                    Application.OpenForms.OfType<HL7ReferenceSelector>().ToList().ForEach(dialog => dialog.Dispose());
+                    form.Dispose();
+                    ApplicationContext.Instance.CommonSettings.DatabaseConnections.RemoveAll(connection => connection.Name.StartsWith("New Database Connection Name"));
+                    PinpointTests.RemoveConnections("Custom made");
+                    PinpointTests.RemoveConnections("Mirth made");
+                }
+            }
+        }
+
         #region Jobs
 
         /// <summary>

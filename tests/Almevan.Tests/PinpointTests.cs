@@ -638,24 +638,33 @@ namespace Almevan.Tests
             DialogSteps.Get<ComboBox>(editor, "cbxType").SelectedValue = type;
             if (database != null)
             {
-                var link = DialogWatcher.Descendants(editor).OfType<System.Windows.Forms.LinkLabel>().Single(control => control.Name == "btnOpenDatabaseConnectionEditor" && control.Visible);
-                typeof(System.Windows.Forms.LinkLabel).GetMethod("OnLinkClicked", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(link, new object[] { new LinkLabelLinkClickedEventArgs(link.Links[0]) });
-                var databases = DialogWatcher.WaitFor(() => Application.OpenForms.OfType<DatabaseConnectionEditor>().FirstOrDefault(f => f.Visible));
-                Application.RaiseIdle(EventArgs.Empty);
-                DialogSteps.Click(databases, "btnNew");
-                DialogSteps.Get<ComboBox>(databases, "cboDatabaseType").SelectedValue = database.DatabaseType;
-                var values = new System.Data.Common.DbConnectionStringBuilder { ConnectionString = database.ConnectionString };
-                foreach (var box in new Dictionary<string, string> { { "txtDataSource", values.ContainsKey("Server") ? "Server" : "Data Source" }, { "txtPort", "Port" }, { "txtInitialCatalog", "Database" }, { "txtUserId", "User Id" }, { "txtPassword", "Password" } })
-                {
-                    DialogSteps.Get<Control>(databases, box.Key).Text = (string)values[box.Value];
-                    databases.ValidateChildren(ValidationConstraints.Visible);
-                }
-                DialogSteps.Click(databases, "btnOk");
-                Assert.True(databases.IsDisposed, "the database connection editor stayed open");
+                MakeDatabaseConnection(editor, database);
             }
             fill(editor);
             DialogSteps.Click(editor, "btnOk");
             Assert.True(editor.IsDisposed, "the data access connection editor stayed open");
+        }
+
+        /// <summary>
+        /// The data access connection editor's shown Connections link: New there with the database's type and values (each
+        /// box left as a user leaves it), OK.
+        /// </summary>
+        internal static void MakeDatabaseConnection(Form editor, DatabaseConnection database)
+        {
+            var link = DialogWatcher.Descendants(editor).OfType<System.Windows.Forms.LinkLabel>().Single(control => control.Name == "btnOpenDatabaseConnectionEditor" && control.Visible);
+            typeof(System.Windows.Forms.LinkLabel).GetMethod("OnLinkClicked", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(link, new object[] { new LinkLabelLinkClickedEventArgs(link.Links[0]) });
+            var databases = DialogWatcher.WaitFor(() => Application.OpenForms.OfType<DatabaseConnectionEditor>().FirstOrDefault(f => f.Visible));
+            Application.RaiseIdle(EventArgs.Empty);
+            DialogSteps.Click(databases, "btnNew");
+            DialogSteps.Get<ComboBox>(databases, "cboDatabaseType").SelectedValue = database.DatabaseType;
+            var values = new System.Data.Common.DbConnectionStringBuilder { ConnectionString = database.ConnectionString };
+            foreach (var box in new Dictionary<string, string> { { "txtDataSource", values.ContainsKey("Server") ? "Server" : "Data Source" }, { "txtPort", "Port" }, { "txtInitialCatalog", "Database" }, { "txtUserId", "User Id" }, { "txtPassword", "Password" } })
+            {
+                DialogSteps.Get<Control>(databases, box.Key).Text = (string)values[box.Value];
+                databases.ValidateChildren(ValidationConstraints.Visible);
+            }
+            DialogSteps.Click(databases, "btnOk");
+            Assert.True(databases.IsDisposed, "the database connection editor stayed open");
         }
 
         /// <summary>

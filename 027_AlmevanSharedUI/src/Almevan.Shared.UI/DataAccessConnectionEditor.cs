@@ -115,9 +115,12 @@ namespace Almevan.Shared.UI
       }
       set
       {
+        // The box shows the database the connection holds, not the first of the new list: its bindings are made again
+        ClearAllBinding();
         cbxDatabaseConnection.DisplayMember = "Name";
         cbxDatabaseConnection.ValueMember = "Name";
         cbxDatabaseConnection.DataSource = value;
+        ResetAllBinding();
       }
     }
     #endregion

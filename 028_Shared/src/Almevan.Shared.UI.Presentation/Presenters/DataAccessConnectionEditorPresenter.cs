@@ -346,8 +346,9 @@ namespace Almevan.Shared.UI.Presentation
         {
             if (e != null && e.DatabaseConnectionEditorData != null)
             {
-                this._view.DatabaseConnections = e.DatabaseConnectionEditorData.GetObjectFromModel();
+                // The name first: the box, bound again with the new list, shows the database the connection now holds
                 this._view.SelectedDataAccessConnectionInformation.DatabaseConnectionName = e.DatabaseConnectionEditorData.CurrentDatabaseConnectionName;
+                this._view.DatabaseConnections = e.DatabaseConnectionEditorData.GetObjectFromModel();
             }
         }
 
@@ -491,6 +492,8 @@ namespace Almevan.Shared.UI.Presentation
         {
             try
             {
+                // The database connections made meanwhile (e.g. through a connector's own Connections link) are listed too
+                _view.DatabaseConnections = ApplicationContext.Instance.CommonSettings.DatabaseConnections;
                 _view.SelectedDataAccessConnectionInformation = _view.SelectedDataAccessConnection;
 
                 if (_view.SelectedDataAccessConnectionInformation != null && _view.SelectedDataAccessConnectionInformation.Type != DataAccessUtil.CustomDataAccessProviderName)
