@@ -98,6 +98,43 @@ namespace Almevan.Tests
             Directory.Delete(root, true);
         }
 
+        [Fact]
+        public void ProfileEditor_RootSchemaAdded_EachSchemaAndItemOffersItsChildren()
+        {
+            string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".xsd");
+            File.WriteAllText(path, XSD);
+            using (var owner = new Form())
+            using (var dialogs = new DialogWatcher(open => !(open is Almevan.Shared.UI.MessageBox)))
+            {
+                // A profile from the XSD, then ACTIONS > Add Root schema with the same XSD.
+                owner.Show();
+                ProfileEditorControlPresenter presenter = Almevan.Shared.Xml.UI.NavigationManager.Instance.ShowProfileEditor(owner, true);
+                Form editor = owner.OwnedForms.Last();
+                var actions = (ToolStripMenuItem)DialogWatcher.Descendants(editor).OfType<MenuStrip>().First().Items["mnuMenuActions"];
+                foreach (Action pick in new Action[] { presenter.StartNewProfileFromXmlSchema, () => { actions.ShowDropDown(); actions.HideDropDown(); actions.DropDownItems[0].PerformClick(); } })
+                {
+                    using (var timer = new Timer { Interval = 200 })
+                    {
+                        int ticks = 0;
+                        timer.Tick += (sender, e) => DocumentLibraryTests.AnswerOpenDialog(path, ref ticks, true);
+                        timer.Start();
+                        pick();
+                    }
+                }
+
+                // Both schemas show an expander; under the first, the item OrderType offers its attribute and element.
+                TreeView tree = DialogWatcher.Descendants(editor).OfType<TreeView>().First(p => p.Parent is CxTreeView);
+                Assert.Equal(2, tree.Nodes.Count);
+                Assert.All(tree.Nodes.Cast<TreeNode>(), p => Assert.NotEmpty(p.Nodes));
+                TreeNode orderType = tree.Nodes[0].Nodes.Cast<TreeNode>().Single(p => p.Text == "OrderType");
+                orderType.Expand();
+                Assert.Equal(new[] { "@id", "item" }, orderType.Nodes.Cast<TreeNode>().Select(p => p.Text).ToArray());
+                Assert.True(dialogs.Closed.Count == 0, string.Join(" | ", dialogs.Closed));
+                editor.Dispose();
+            }
+            File.Delete(path);
+        }
+
         /// <summary>
         /// FILE > Save in the last XML profile editor opened.
         /// </summary>

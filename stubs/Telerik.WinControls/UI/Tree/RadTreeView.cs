@@ -469,6 +469,7 @@ namespace Telerik.WinControls.UI
             {
                 if (_owner != null && _owner._deferCount > 0 && --_owner._deferCount == 0)
                 {
+                    _owner.FormatShownNodes(_owner._nodes);
                     _owner._tree.EndUpdate();
                 }
                 _owner = null;
@@ -610,6 +611,19 @@ namespace Telerik.WinControls.UI
                 else if (!showExpander && hasPlaceholder)
                 {
                     node.Nodes.RemovePlaceholder();
+                }
+            }
+        }
+
+        /// <summary>Formats the nodes shown (the children of expanded nodes too), as the tree does when it draws them.</summary>
+        private void FormatShownNodes(RadTreeNodeCollection nodes)
+        {
+            foreach (RadTreeNode node in nodes)
+            {
+                FormatNode(node);
+                if (node.TreeNode.IsExpanded)
+                {
+                    FormatShownNodes(node.Nodes);
                 }
             }
         }
@@ -774,14 +788,11 @@ namespace Telerik.WinControls.UI
             {
                 return;
             }
+            // The children are loaded first, as the real tree loads them when a node's Nodes are read.
+            EnsureChildrenLoaded(node);
             RadTreeViewCancelEventArgs args = new RadTreeViewCancelEventArgs(node, RadTreeViewAction.Expand);
             NodeExpandedChanging?.Invoke(this, args);
-            if (args.Cancel)
-            {
-                e.Cancel = true;
-                return;
-            }
-            EnsureChildrenLoaded(node);
+            e.Cancel = args.Cancel;
         }
 
         private void Tree_AfterExpand(object sender, TreeViewEventArgs e)
@@ -789,6 +800,7 @@ namespace Telerik.WinControls.UI
             RadTreeNode node = RadTreeNode.FromTreeNode(e.Node);
             if (node != null)
             {
+                FormatShownNodes(node.Nodes);
                 OnNodeExpandedChanged(new RadTreeViewEventArgs(node, RadTreeViewAction.Expand));
             }
         }
