@@ -294,12 +294,19 @@ namespace Almevan.Shared.Xml.UI.Presentation
 
         private void AddRootSchema(MenuEntryEventArgs e)
         {
-            SpecificationDefinitionXml imported = ImportSpecificationFromXsd(_view);
-            if (imported != null)
+            try
             {
-                SpecificationDefinitionXml specificationDefinition = _view.SpecificationDefinitionModel.SpecificationDefinition;
-                specificationDefinition.Schemas.AddRange(imported.Schemas);
-                DisplayData(specificationDefinition, _isReadOnly);
+                SpecificationDefinitionXml imported = ImportSpecificationFromXsd(_view);
+                if (imported != null)
+                {
+                    SpecificationDefinitionXml specificationDefinition = _view.SpecificationDefinitionModel.SpecificationDefinition;
+                    specificationDefinition.Schemas.AddRange(imported.Schemas);
+                    DisplayData(specificationDefinition, _isReadOnly);
+                }
+            }
+            catch (Exception ex)
+            {
+                ManageException(ErrorType.ErrorTechnical, ex);
             }
         }
 
