@@ -67,6 +67,11 @@ namespace Almevan.Conformance.Shared.Presentation
             Library = null;
             LibraryDocument = null;
             SpecificationDefinition = null;
+            if (RootNodes.Count > 0 && RootNodes[0].TreeView != null)
+            {
+                // Under Mono a removed node stays selected unless it is a root: the selection goes with the nodes, as in .NET.
+                RootNodes[0].TreeView.SelectedNode = null;
+            }
             RootNodes.Clear();
         }
         #endregion
