@@ -447,6 +447,34 @@ namespace Almevan.Tests
         }
 
         [Fact]
+        public void Hub_ProfileOpenedWhileATriggerEventIsSelected_TakesTheEditorsPlaceWithNoError()
+        {
+            _library.AddProfile("lab.cxp", p => { });
+            var form = new Form { Size = new System.Drawing.Size(1024, 768) };
+            using (var dialogs = new DialogWatcher(open => !(open is Almevan.Shared.UI.MessageBox)))
+            {
+                try
+                {
+                    // adt.cxp opened from the hub, its trigger event selected; then lab.cxp opened from the hub's tree.
+                    TreeView tree = DialogWatcher.Descendants(OpenFromHub(form, "adt.cxp")).OfType<TreeView>().First();
+                    tree.SelectedNode = Nodes(tree.Nodes).First(p => SpecificationDefinitionTreeModel.IsMessageNode(p));
+                    Application.DoEvents();
+                    TreeView libraryTree = DialogWatcher.Descendants(form).OfType<TreeView>().First(p => p != tree);
+                    libraryTree.SelectedNode = Nodes(libraryTree.Nodes).Single(p => p.Text == "lab.cxp");
+                    typeof(TreeView).GetMethod("OnNodeMouseDoubleClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(libraryTree, new object[] { new TreeNodeMouseClickEventArgs(libraryTree.SelectedNode, MouseButtons.Left, 2, 0, 0) });
+                    Application.DoEvents();
+
+                    Assert.Equal("lab.cxp", DialogWatcher.Descendants(form).OfType<ProfileEditorControl>().Single().SpecificationDefinitionTree.LibraryDocument.Name);
+                    Assert.True(dialogs.Closed.Count == 0, string.Join(" | ", dialogs.Closed));
+                }
+                finally
+                {
+                    form.Dispose();
+                }
+            }
+        }
+
+        [Fact]
         public void ProfileEditor_ManageSegmentsQuitAndAskedAgain_OpensTheLibraryEditorAgain()
         {
             var form = new Form { Size = new System.Drawing.Size(1024, 768) };
