@@ -271,6 +271,28 @@ namespace Almevan.Tests
         }
 
         /// <summary>
+        /// The default rules' date of birth selected: its date unit list offers the seven units of the date generator, once each.
+        /// </summary>
+        [Fact]
+        public void EditRules_DateRule_OffersEachDateUnitOnce()
+        {
+            using (var form = new Form { ClientSize = new System.Drawing.Size(1000, 700) })
+            {
+                var control = new DeIdentificationControl(new DeIdentificationControlPresenter(), "Cloak") { Dock = DockStyle.Fill };
+                form.Controls.Add(control);
+                form.Show();
+                DialogWatcher.MenuItems(control.Controls.OfType<MenuStrip>().Single().Items).Single(item => item.Name == "mnuMenuFileOpenDefaultDeIdentificationSettings").PerformClick();
+                var grid = DialogWatcher.Descendants(form).OfType<Almevan.Shared.UI.CxGridView>().Single(c => c.Name == "grdDataElement");
+                Application.DoEvents();
+                grid.CurrentRow = grid.Rows.Single(row => ((DeIdentificationFieldModel)row.DataBoundItem).Name == "Patient Date/Time Of Birth");
+                Application.DoEvents();
+
+                var units = DialogSteps.Get<ComboBox>(form, "cbxDateModifier").Items.Cast<KeyValuePair<string, DateGeneratorInterval>>();
+                Assert.Equal(new[] { "Millisecond", "Second", "Minute", "Hour", "Day", "Month", "Year" }, units.Select(unit => unit.Key));
+            }
+        }
+
+        /// <summary>
         /// The three messages of <see cref="LOG"/> de-identified with the default rules but a Static ANONYMOUS for PID-5.1
         /// and the output format yyyy-MM-dd for PID-7: those two in every message, the other rules' values elsewhere,
         /// one patient (messages 1 and 3) given the same values, the MSH and the fields without a rule kept.

@@ -8,26 +8,6 @@ namespace Almevan.Shared
         Hour,
         Day,
         Month,
-        Year,
-        Days,
-        HOUR,
-        HOURS,
-        Hours,
-        HoursMin,
-        MONTH,
-        Millisenconds,
-        Minutes,
-        Nanosecond,
-        Nanoseconds,
-        NoChange,
-        None,
-        Null,
-        SECOND,
-        Seconds,
-        StableYear,
-        Undefined,
-        Weeks,
-        YEARS,
-        Years
+        Year
     }
 }

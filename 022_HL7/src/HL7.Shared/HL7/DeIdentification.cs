@@ -70,9 +70,9 @@ namespace Almevan.Shared.HL7 {
                                 IsSequence=false, 
                                 IncrementSequenceValue=0d, 
                                 IsSequenceRecycling=false, 
-                                DateModifier=DateGeneratorInterval.Days, 
+                                DateModifier=DateGeneratorInterval.Day, 
                                 DateReferenceBase=DateGeneratorReferenceBase.EnteredDate, 
-                                IncrementSequenceDateModifier=DateGeneratorInterval.Millisenconds, 
+                                IncrementSequenceDateModifier=DateGeneratorInterval.Millisecond, 
                                 DateInputFormat="yyyyMMddHHmmss", 
                                 DateOutputFormat="yyyyMMddHHmmss"
                             }
@@ -146,9 +146,9 @@ namespace Almevan.Shared.HL7 {
                                 IsSequence=false, 
                                 IncrementSequenceValue=0d, 
                                 IsSequenceRecycling=false, 
-                                DateModifier=DateGeneratorInterval.Days, 
+                                DateModifier=DateGeneratorInterval.Day, 
                                 DateReferenceBase=DateGeneratorReferenceBase.EnteredDate, 
-                                IncrementSequenceDateModifier=DateGeneratorInterval.Millisenconds, 
+                                IncrementSequenceDateModifier=DateGeneratorInterval.Millisecond, 
                                 DateInputFormat="yyyyMMddHHmmss", 
                                 DateOutputFormat="yyyyMMddHHmmss"
                             }
@@ -202,9 +202,9 @@ namespace Almevan.Shared.HL7 {
                                 IsSequence=false, 
                                 IncrementSequenceValue=0d, 
                                 IsSequenceRecycling=false, 
-                                DateModifier=DateGeneratorInterval.Days, 
+                                DateModifier=DateGeneratorInterval.Day, 
                                 DateReferenceBase=DateGeneratorReferenceBase.EnteredDate, 
-                                IncrementSequenceDateModifier=DateGeneratorInterval.Millisenconds, 
+                                IncrementSequenceDateModifier=DateGeneratorInterval.Millisecond, 
                                 DateInputFormat="yyyyMMdd", 
                                 DateOutputFormat="yyyyMMdd"
                             }
@@ -401,9 +401,9 @@ namespace Almevan.Shared.HL7 {
                                 IsSequence=false, 
                                 IncrementSequenceValue=0d, 
                                 IsSequenceRecycling=false, 
-                                DateModifier=DateGeneratorInterval.Days, 
+                                DateModifier=DateGeneratorInterval.Day, 
                                 DateReferenceBase=DateGeneratorReferenceBase.EnteredDate, 
-                                IncrementSequenceDateModifier=DateGeneratorInterval.Millisenconds, 
+                                IncrementSequenceDateModifier=DateGeneratorInterval.Millisecond, 
                                 DateInputFormat="yyyyMMdd", 
                                 DateOutputFormat="yyyyMMdd"
                             }
@@ -469,9 +469,9 @@ namespace Almevan.Shared.HL7 {
                                 IsSequence=false, 
                                 IncrementSequenceValue=0d, 
                                 IsSequenceRecycling=false, 
-                                DateModifier=DateGeneratorInterval.Days, 
+                                DateModifier=DateGeneratorInterval.Day, 
                                 DateReferenceBase=DateGeneratorReferenceBase.EnteredDate, 
-                                IncrementSequenceDateModifier=DateGeneratorInterval.Millisenconds, 
+                                IncrementSequenceDateModifier=DateGeneratorInterval.Millisecond, 
                                 DateInputFormat="yyyyMMddHHmmss", 
                                 DateOutputFormat="yyyyMMddHHmmss"
                             }
@@ -564,9 +564,9 @@ namespace Almevan.Shared.HL7 {
                                 IsSequence=false, 
                                 IncrementSequenceValue=0d, 
                                 IsSequenceRecycling=false, 
-                                DateModifier=DateGeneratorInterval.Days, 
+                                DateModifier=DateGeneratorInterval.Day, 
                                 DateReferenceBase=DateGeneratorReferenceBase.EnteredDate, 
-                                IncrementSequenceDateModifier=DateGeneratorInterval.Millisenconds, 
+                                IncrementSequenceDateModifier=DateGeneratorInterval.Millisecond, 
                                 DateInputFormat="yyyyMMddHHmmss", 
                                 DateOutputFormat="yyyyMMddHHmmss"
                             }
@@ -659,9 +659,9 @@ namespace Almevan.Shared.HL7 {
                                 IsSequence=false, 
                                 IncrementSequenceValue=0d, 
                                 IsSequenceRecycling=false, 
-                                DateModifier=DateGeneratorInterval.Days, 
+                                DateModifier=DateGeneratorInterval.Day, 
                                 DateReferenceBase=DateGeneratorReferenceBase.EnteredDate, 
-                                IncrementSequenceDateModifier=DateGeneratorInterval.Millisenconds, 
+                                IncrementSequenceDateModifier=DateGeneratorInterval.Millisecond, 
                                 DateInputFormat="yyyyMMddHHmmss", 
                                 DateOutputFormat="yyyyMMddHHmmss"
                             }
@@ -689,9 +689,9 @@ namespace Almevan.Shared.HL7 {
                                 IsSequence=false, 
                                 IncrementSequenceValue=0d, 
                                 IsSequenceRecycling=false, 
-                                DateModifier=DateGeneratorInterval.Hours, 
+                                DateModifier=DateGeneratorInterval.Hour, 
                                 DateReferenceBase=DateGeneratorReferenceBase.EnteredDate, 
-                                IncrementSequenceDateModifier=DateGeneratorInterval.Millisenconds, 
+                                IncrementSequenceDateModifier=DateGeneratorInterval.Millisecond, 
                                 DateInputFormat="yyyyMMddHHmmss", 
                                 DateOutputFormat="yyyyMMddHHmmss"
                             }
@@ -719,9 +719,9 @@ namespace Almevan.Shared.HL7 {
                                 IsSequence=false, 
                                 IncrementSequenceValue=0d, 
                                 IsSequenceRecycling=false, 
-                                DateModifier=DateGeneratorInterval.Hours, 
+                                DateModifier=DateGeneratorInterval.Hour, 
                                 DateReferenceBase=DateGeneratorReferenceBase.EnteredDate, 
-                                IncrementSequenceDateModifier=DateGeneratorInterval.Millisenconds, 
+                                IncrementSequenceDateModifier=DateGeneratorInterval.Millisecond, 
                                 DateInputFormat="yyyyMMddHHmmss", 
                                 DateOutputFormat="yyyyMMddHHmmss"
                             }
@@ -749,9 +749,9 @@ namespace Almevan.Shared.HL7 {
                                 IsSequence=false, 
                                 IncrementSequenceValue=0d, 
                                 IsSequenceRecycling=false, 
-                                DateModifier=DateGeneratorInterval.Days, 
+                                DateModifier=DateGeneratorInterval.Day, 
                                 DateReferenceBase=DateGeneratorReferenceBase.EnteredDate, 
-                                IncrementSequenceDateModifier=DateGeneratorInterval.Millisenconds, 
+                                IncrementSequenceDateModifier=DateGeneratorInterval.Millisecond, 
                                 DateInputFormat="yyyyMMddHHmmss", 
                                 DateOutputFormat="yyyyMMddHHmmss"
                             }
@@ -1160,9 +1160,9 @@ namespace Almevan.Shared.HL7 {
                                 IsSequence=false,
                                 IncrementSequenceValue=0d,
                                 IsSequenceRecycling=false,
-                                DateModifier=DateGeneratorInterval.Days,
+                                DateModifier=DateGeneratorInterval.Day,
                                 DateReferenceBase=DateGeneratorReferenceBase.EnteredDate,
-                                IncrementSequenceDateModifier=DateGeneratorInterval.Millisenconds,
+                                IncrementSequenceDateModifier=DateGeneratorInterval.Millisecond,
                                 DateInputFormat="yyyyMMdd",
                                 DateOutputFormat="yyyyMMdd"
                                 }

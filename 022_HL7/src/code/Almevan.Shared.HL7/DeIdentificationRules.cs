@@ -166,7 +166,7 @@ namespace Almevan.Shared.HL7
                                 IsSequenceRecycling = false,
                                 DateModifier = DateGeneratorInterval.Year,
                                 DateReferenceBase = DateGeneratorReferenceBase.InputDate,
-                                IncrementSequenceDateModifier = DateGeneratorInterval.Undefined,
+                                IncrementSequenceDateModifier = DateGeneratorInterval.Day,
                                 DateInputFormat = "yyyyMMddHHmmss",
                                 DateOutputFormat = "yyyyMMddHHmmss"
                             }
@@ -252,7 +252,7 @@ namespace Almevan.Shared.HL7
                                 IsSequenceRecycling = false,
                                 DateModifier = DateGeneratorInterval.Year,
                                 DateReferenceBase = DateGeneratorReferenceBase.InputDate,
-                                IncrementSequenceDateModifier = DateGeneratorInterval.Undefined,
+                                IncrementSequenceDateModifier = DateGeneratorInterval.Day,
                                 DateInputFormat = "yyyyMMddHHmmss",
                                 DateOutputFormat = "yyyyMMddHHmmss"
                             }
@@ -339,7 +339,7 @@ namespace Almevan.Shared.HL7
                                 IsSequenceRecycling = false,
                                 DateModifier = DateGeneratorInterval.Year,
                                 DateReferenceBase = DateGeneratorReferenceBase.InputDate,
-                                IncrementSequenceDateModifier = DateGeneratorInterval.Undefined,
+                                IncrementSequenceDateModifier = DateGeneratorInterval.Day,
                                 DateInputFormat = "yyyyMMdd",
                                 DateOutputFormat = "yyyyMMddHHmmss"
                             }
@@ -591,7 +591,7 @@ namespace Almevan.Shared.HL7
                                 IsSequenceRecycling = false,
                                 DateModifier = DateGeneratorInterval.Year,
                                 DateReferenceBase = DateGeneratorReferenceBase.InputDate,
-                                IncrementSequenceDateModifier = DateGeneratorInterval.Undefined,
+                                IncrementSequenceDateModifier = DateGeneratorInterval.Day,
                                 DateInputFormat = "yyyyMMdd",
                                 DateOutputFormat = "yyyyMMdd"
                             }
@@ -717,7 +717,7 @@ namespace Almevan.Shared.HL7
                                 IsSequenceRecycling = false,
                                 DateModifier = DateGeneratorInterval.Year,
                                 DateReferenceBase = DateGeneratorReferenceBase.InputDate,
-                                IncrementSequenceDateModifier = DateGeneratorInterval.Undefined,
+                                IncrementSequenceDateModifier = DateGeneratorInterval.Day,
                                 DateInputFormat = "yyyyMMddHHmmss",
                                 DateOutputFormat = "yyyyMMddHHmmss"
                             }
@@ -849,7 +849,7 @@ namespace Almevan.Shared.HL7
                                 IsSequenceRecycling = false,
                                 DateModifier = DateGeneratorInterval.Year,
                                 DateReferenceBase = DateGeneratorReferenceBase.InputDate,
-                                IncrementSequenceDateModifier = DateGeneratorInterval.Undefined,
+                                IncrementSequenceDateModifier = DateGeneratorInterval.Day,
                                 DateInputFormat = "yyyyMMddHHmmss",
                                 DateOutputFormat = "yyyyMMddHHmmss"
                             }
@@ -958,7 +958,7 @@ namespace Almevan.Shared.HL7
                                 IsSequenceRecycling = false,
                                 DateModifier = DateGeneratorInterval.Year,
                                 DateReferenceBase = DateGeneratorReferenceBase.InputDate,
-                                IncrementSequenceDateModifier = DateGeneratorInterval.Undefined,
+                                IncrementSequenceDateModifier = DateGeneratorInterval.Day,
                                 DateInputFormat = "yyyyMMddHHmmss",
                                 DateOutputFormat = "yyyyMMddHHmmss"
                             }
@@ -992,7 +992,7 @@ namespace Almevan.Shared.HL7
                                 IsSequenceRecycling = false,
                                 DateModifier = DateGeneratorInterval.Hour,
                                 DateReferenceBase = DateGeneratorReferenceBase.InputDate,
-                                IncrementSequenceDateModifier = DateGeneratorInterval.Undefined,
+                                IncrementSequenceDateModifier = DateGeneratorInterval.Day,
                                 DateInputFormat = "yyyyMMddHHmmss",
                                 DateOutputFormat = "yyyyMMddHHmmss"
                             }
@@ -1026,7 +1026,7 @@ namespace Almevan.Shared.HL7
                                 IsSequenceRecycling = false,
                                 DateModifier = DateGeneratorInterval.Hour,
                                 DateReferenceBase = DateGeneratorReferenceBase.InputDate,
-                                IncrementSequenceDateModifier = DateGeneratorInterval.Undefined,
+                                IncrementSequenceDateModifier = DateGeneratorInterval.Day,
                                 DateInputFormat = "yyyyMMddHHmmss",
                                 DateOutputFormat = "yyyyMMddHHmmss"
                             }
@@ -1060,7 +1060,7 @@ namespace Almevan.Shared.HL7
                                 IsSequenceRecycling = false,
                                 DateModifier = DateGeneratorInterval.Year,
                                 DateReferenceBase = DateGeneratorReferenceBase.InputDate,
-                                IncrementSequenceDateModifier = DateGeneratorInterval.Undefined,
+                                IncrementSequenceDateModifier = DateGeneratorInterval.Day,
                                 DateInputFormat = "yyyyMMddHHmmss",
                                 DateOutputFormat = "yyyyMMddHHmmss"
                             }
@@ -1117,7 +1117,7 @@ namespace Almevan.Shared.HL7
                                 IsSequenceRecycling = false,
                                 DateModifier = DateGeneratorInterval.Year,
                                 DateReferenceBase = DateGeneratorReferenceBase.InputDate,
-                                IncrementSequenceDateModifier = DateGeneratorInterval.Undefined,
+                                IncrementSequenceDateModifier = DateGeneratorInterval.Day,
                                 DateInputFormat = "yyyyMMddHHmmss",
                                 DateOutputFormat = "yyyyMMddHHmmss"
                             }
@@ -1461,7 +1461,7 @@ namespace Almevan.Shared.HL7
                                 IsSequenceRecycling = false,
                                 DateModifier = DateGeneratorInterval.Year,
                                 DateReferenceBase = DateGeneratorReferenceBase.InputDate,
-                                IncrementSequenceDateModifier = DateGeneratorInterval.Undefined,
+                                IncrementSequenceDateModifier = DateGeneratorInterval.Day,
                                 DateInputFormat = "yyyyMMdd",
                                 DateOutputFormat = "yyyyMMdd"
                             }

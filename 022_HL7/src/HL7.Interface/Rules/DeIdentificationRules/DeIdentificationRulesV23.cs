@@ -112,7 +112,7 @@ namespace Almevan.Shared.HL7
 
                             DateModifier =                  DateGeneratorInterval.Day,
                             DateReferenceBase =             DateGeneratorReferenceBase.RandomSeedPlusNumericKey,
-                            IncrementSequenceDateModifier = DateGeneratorInterval.Null,
+                            IncrementSequenceDateModifier = DateGeneratorInterval.Day,
 
                             DateInputFormat =   "yyyyMMddHHmmss",
                             DateOutputFormat =  "yyyyMMddHHmmss",
@@ -205,7 +205,7 @@ namespace Almevan.Shared.HL7
 
                             DateModifier =                  DateGeneratorInterval.Day,
                             DateReferenceBase =             DateGeneratorReferenceBase.RandomSeedPlusNumericKey,
-                            IncrementSequenceDateModifier = DateGeneratorInterval.Null,
+                            IncrementSequenceDateModifier = DateGeneratorInterval.Day,
 
                             DateInputFormat =   "yyyyMMddHHmmss",
                             DateOutputFormat =  "yyyyMMddHHmmss",
@@ -276,7 +276,7 @@ namespace Almevan.Shared.HL7
 
                             DateModifier =                  DateGeneratorInterval.Day,
                             DateReferenceBase =             DateGeneratorReferenceBase.RandomSeedPlusNumericKey,
-                            IncrementSequenceDateModifier = DateGeneratorInterval.Null,
+                            IncrementSequenceDateModifier = DateGeneratorInterval.Day,
 
                             DateInputFormat =   "yyyyMMddHHmmss",
                             DateOutputFormat =  "yyyyMMddHHmmss",
@@ -497,7 +497,7 @@ namespace Almevan.Shared.HL7
 
                             DateModifier =                  DateGeneratorInterval.Day,
                             DateReferenceBase =             DateGeneratorReferenceBase.RandomSeedPlusNumericKey,
-                            IncrementSequenceDateModifier = DateGeneratorInterval.Null,
+                            IncrementSequenceDateModifier = DateGeneratorInterval.Day,
 
                             DateInputFormat =   "yyyyMMdd",
                             DateOutputFormat =  "yyyyMMdd",
@@ -586,7 +586,7 @@ namespace Almevan.Shared.HL7
 
                             DateModifier =                  DateGeneratorInterval.Day,
                             DateReferenceBase =             DateGeneratorReferenceBase.RandomSeedPlusNumericKey,
-                            IncrementSequenceDateModifier = DateGeneratorInterval.Null,
+                            IncrementSequenceDateModifier = DateGeneratorInterval.Day,
 
                             DateInputFormat =   "yyyyMMddHHmmss",
                             DateOutputFormat =  "yyyyMMddHHmmss",
@@ -704,7 +704,7 @@ namespace Almevan.Shared.HL7
 
                             DateModifier =                  DateGeneratorInterval.Day,
                             DateReferenceBase =             DateGeneratorReferenceBase.RandomSeedPlusNumericKey,
-                            IncrementSequenceDateModifier = DateGeneratorInterval.Null,
+                            IncrementSequenceDateModifier = DateGeneratorInterval.Day,
 
                             DateInputFormat =   "yyyyMMddHHmmss",
                             DateOutputFormat =  "yyyyMMddHHmmss",
@@ -822,7 +822,7 @@ namespace Almevan.Shared.HL7
 
                             DateModifier =                  DateGeneratorInterval.Day,
                             DateReferenceBase =             DateGeneratorReferenceBase.RandomSeedPlusNumericKey,
-                            IncrementSequenceDateModifier = DateGeneratorInterval.Null,
+                            IncrementSequenceDateModifier = DateGeneratorInterval.Day,
 
                             DateInputFormat =   "yyyyMMddHHmmss",
                             DateOutputFormat =  "yyyyMMddHHmmss",
@@ -861,7 +861,7 @@ namespace Almevan.Shared.HL7
 
                             DateModifier =                  DateGeneratorInterval.Hour,
                             DateReferenceBase =             DateGeneratorReferenceBase.RandomSeedPlusNumericKey,
-                            IncrementSequenceDateModifier = DateGeneratorInterval.Null,
+                            IncrementSequenceDateModifier = DateGeneratorInterval.Day,
 
                             DateInputFormat =   "yyyyMMddHHmmss",
                             DateOutputFormat =  "yyyyMMddHHmmss",
@@ -900,7 +900,7 @@ namespace Almevan.Shared.HL7
 
                             DateModifier =                  DateGeneratorInterval.Hour,
                             DateReferenceBase =             DateGeneratorReferenceBase.RandomSeedPlusNumericKey,
-                            IncrementSequenceDateModifier = DateGeneratorInterval.Null,
+                            IncrementSequenceDateModifier = DateGeneratorInterval.Day,
 
                             DateInputFormat =   "yyyyMMddHHmmss",
                             DateOutputFormat =  "yyyyMMddHHmmss",
@@ -939,7 +939,7 @@ namespace Almevan.Shared.HL7
 
                             DateModifier =                  DateGeneratorInterval.Day,
                             DateReferenceBase =             DateGeneratorReferenceBase.RandomSeedPlusNumericKey,
-                            IncrementSequenceDateModifier = DateGeneratorInterval.Null,
+                            IncrementSequenceDateModifier = DateGeneratorInterval.Day,
 
                             DateInputFormat =   "yyyyMMddHHmmss",
                             DateOutputFormat =  "yyyyMMddHHmmss",
@@ -1440,7 +1440,7 @@ namespace Almevan.Shared.HL7
 
                             DateModifier =                  DateGeneratorInterval.Day,
                             DateReferenceBase =             DateGeneratorReferenceBase.RandomSeedPlusNumericKey,
-                            IncrementSequenceDateModifier = DateGeneratorInterval.Null,
+                            IncrementSequenceDateModifier = DateGeneratorInterval.Day,
 
                             DateInputFormat =   "yyyyMMdd",
                             DateOutputFormat =  "yyyyMMdd",

@@ -149,9 +149,9 @@ namespace Almevan.Shared.Xml.Entity.DeIdentification.DefaultSettings
                                 IsSequence = false,
                                 IncrementSequenceValue = 0,
                                 IsSequenceRecycling = false,
-                                DateModifier = DateGeneratorInterval.MONTH,
+                                DateModifier = DateGeneratorInterval.Month,
                                 DateReferenceBase = DateGeneratorReferenceBase.RANDOMDATE,
-                                IncrementSequenceDateModifier = DateGeneratorInterval.SECOND,
+                                IncrementSequenceDateModifier = DateGeneratorInterval.Second,
                                 DateInputFormat = @"yyyyMMdd",
                                 DateOutputFormat = string.Empty
                             }
@@ -188,9 +188,9 @@ namespace Almevan.Shared.Xml.Entity.DeIdentification.DefaultSettings
                                 IsSequence = false,
                                 IncrementSequenceValue = 0,
                                 IsSequenceRecycling = false,
-                                DateModifier = DateGeneratorInterval.HOUR,
+                                DateModifier = DateGeneratorInterval.Hour,
                                 DateReferenceBase = DateGeneratorReferenceBase.RANDOMDATE,
-                                IncrementSequenceDateModifier = DateGeneratorInterval.SECOND,
+                                IncrementSequenceDateModifier = DateGeneratorInterval.Second,
                                 DateInputFormat = @"yyyyMMddHHmmss",
                                 DateOutputFormat = string.Empty
                             }
@@ -448,9 +448,9 @@ namespace Almevan.Shared.Xml.Entity.DeIdentification.DefaultSettings
                                 IsSequence = false,
                                 IncrementSequenceValue = 0,
                                 IsSequenceRecycling = false,
-                                DateModifier = DateGeneratorInterval.MONTH,
+                                DateModifier = DateGeneratorInterval.Month,
                                 DateReferenceBase = DateGeneratorReferenceBase.RANDOMDATE,
-                                IncrementSequenceDateModifier = DateGeneratorInterval.SECOND,
+                                IncrementSequenceDateModifier = DateGeneratorInterval.Second,
                                 DateInputFormat = @"yyyyMMdd",
                                 DateOutputFormat = string.Empty
                             }
@@ -487,9 +487,9 @@ namespace Almevan.Shared.Xml.Entity.DeIdentification.DefaultSettings
                                 IsSequence = false,
                                 IncrementSequenceValue = 0,
                                 IsSequenceRecycling = false,
-                                DateModifier = DateGeneratorInterval.HOUR,
+                                DateModifier = DateGeneratorInterval.Hour,
                                 DateReferenceBase = DateGeneratorReferenceBase.RANDOMDATE,
-                                IncrementSequenceDateModifier = DateGeneratorInterval.SECOND,
+                                IncrementSequenceDateModifier = DateGeneratorInterval.Second,
                                 DateInputFormat = @"yyyyMMddHHmmss",
                                 DateOutputFormat = string.Empty
                             }
@@ -526,9 +526,9 @@ namespace Almevan.Shared.Xml.Entity.DeIdentification.DefaultSettings
                                 IsSequence = false,
                                 IncrementSequenceValue = 0,
                                 IsSequenceRecycling = false,
-                                DateModifier = DateGeneratorInterval.MONTH,
+                                DateModifier = DateGeneratorInterval.Month,
                                 DateReferenceBase = DateGeneratorReferenceBase.RANDOMDATE,
-                                IncrementSequenceDateModifier = DateGeneratorInterval.SECOND,
+                                IncrementSequenceDateModifier = DateGeneratorInterval.Second,
                                 DateInputFormat = @"yyyyMMdd",
                                 DateOutputFormat = string.Empty
                             }

@@ -171,7 +171,7 @@ namespace Almevan.Shared.HL7.Entity.DeIdentification.DefaultSettings
 						IsSequenceRecycling = false,
 						DateModifier = DateGeneratorInterval.Month,
 						DateReferenceBase = DateGeneratorReferenceBase.Now,
-						IncrementSequenceDateModifier = DateGeneratorInterval.NoChange,
+						IncrementSequenceDateModifier = DateGeneratorInterval.Day,
 						DateInputFormat = "yyyyMMddHHmmss",
 						DateOutputFormat = "yyyyMMddHHmmss",
 						}
@@ -259,7 +259,7 @@ namespace Almevan.Shared.HL7.Entity.DeIdentification.DefaultSettings
 						IsSequenceRecycling = false,
 						DateModifier = DateGeneratorInterval.Month,
 						DateReferenceBase = DateGeneratorReferenceBase.Now,
-						IncrementSequenceDateModifier = DateGeneratorInterval.NoChange,
+						IncrementSequenceDateModifier = DateGeneratorInterval.Day,
 						DateInputFormat = "yyyyMMddHHmmss",
 						DateOutputFormat = "yyyyMMddHHmmss",
 						}
@@ -349,7 +349,7 @@ namespace Almevan.Shared.HL7.Entity.DeIdentification.DefaultSettings
 						IsSequenceRecycling = false,
 						DateModifier = DateGeneratorInterval.Month,
 						DateReferenceBase = DateGeneratorReferenceBase.Now,
-						IncrementSequenceDateModifier = DateGeneratorInterval.NoChange,
+						IncrementSequenceDateModifier = DateGeneratorInterval.Day,
 						DateInputFormat = "yyyyMMdd",
 						DateOutputFormat = "yyyyMMddHHmmss",
 						}
@@ -610,7 +610,7 @@ namespace Almevan.Shared.HL7.Entity.DeIdentification.DefaultSettings
 						IsSequenceRecycling = false,
 						DateModifier = DateGeneratorInterval.Month,
 						DateReferenceBase = DateGeneratorReferenceBase.Now,
-						IncrementSequenceDateModifier = DateGeneratorInterval.NoChange,
+						IncrementSequenceDateModifier = DateGeneratorInterval.Day,
 						DateInputFormat = "yyyyMMdd",
 						DateOutputFormat = "yyyyMMdd",
 						}
@@ -741,7 +741,7 @@ namespace Almevan.Shared.HL7.Entity.DeIdentification.DefaultSettings
 						IsSequenceRecycling = false,
 						DateModifier = DateGeneratorInterval.Month,
 						DateReferenceBase = DateGeneratorReferenceBase.Now,
-						IncrementSequenceDateModifier = DateGeneratorInterval.NoChange,
+						IncrementSequenceDateModifier = DateGeneratorInterval.Day,
 						DateInputFormat = "yyyyMMddHHmmss",
 						DateOutputFormat = "yyyyMMddHHmmss",
 						}
@@ -1115,7 +1115,7 @@ namespace Almevan.Shared.HL7.Entity.DeIdentification.DefaultSettings
 						IsSequenceRecycling = false,
 						DateModifier = DateGeneratorInterval.Month,
 						DateReferenceBase = DateGeneratorReferenceBase.Now,
-						IncrementSequenceDateModifier = DateGeneratorInterval.NoChange,
+						IncrementSequenceDateModifier = DateGeneratorInterval.Day,
 						DateInputFormat = "yyyyMMddHHmmss",
 						DateOutputFormat = "yyyyMMddHHmmss",
 						}
@@ -1679,7 +1679,7 @@ namespace Almevan.Shared.HL7.Entity.DeIdentification.DefaultSettings
 						IsSequenceRecycling = false,
 						DateModifier = DateGeneratorInterval.Month,
 						DateReferenceBase = DateGeneratorReferenceBase.Now,
-						IncrementSequenceDateModifier = DateGeneratorInterval.NoChange,
+						IncrementSequenceDateModifier = DateGeneratorInterval.Day,
 						DateInputFormat = "yyyyMMddHHmmss",
 						DateOutputFormat = "yyyyMMddHHmmss",
 						}
@@ -1714,7 +1714,7 @@ namespace Almevan.Shared.HL7.Entity.DeIdentification.DefaultSettings
 						IsSequenceRecycling = false,
 						DateModifier = DateGeneratorInterval.Day,
 						DateReferenceBase = DateGeneratorReferenceBase.Now,
-						IncrementSequenceDateModifier = DateGeneratorInterval.NoChange,
+						IncrementSequenceDateModifier = DateGeneratorInterval.Day,
 						DateInputFormat = "yyyyMMddHHmmss",
 						DateOutputFormat = "yyyyMMddHHmmss",
 						}
@@ -1749,7 +1749,7 @@ namespace Almevan.Shared.HL7.Entity.DeIdentification.DefaultSettings
 						IsSequenceRecycling = false,
 						DateModifier = DateGeneratorInterval.Day,
 						DateReferenceBase = DateGeneratorReferenceBase.Now,
-						IncrementSequenceDateModifier = DateGeneratorInterval.NoChange,
+						IncrementSequenceDateModifier = DateGeneratorInterval.Day,
 						DateInputFormat = "yyyyMMddHHmmss",
 						DateOutputFormat = "yyyyMMddHHmmss",
 						}
@@ -1784,7 +1784,7 @@ namespace Almevan.Shared.HL7.Entity.DeIdentification.DefaultSettings
 						IsSequenceRecycling = false,
 						DateModifier = DateGeneratorInterval.Month,
 						DateReferenceBase = DateGeneratorReferenceBase.Now,
-						IncrementSequenceDateModifier = DateGeneratorInterval.NoChange,
+						IncrementSequenceDateModifier = DateGeneratorInterval.Day,
 						DateInputFormat = "yyyyMMddHHmmss",
 						DateOutputFormat = "yyyyMMddHHmmss",
 						}
@@ -1843,7 +1843,7 @@ namespace Almevan.Shared.HL7.Entity.DeIdentification.DefaultSettings
 						IsSequenceRecycling = false,
 						DateModifier = DateGeneratorInterval.Month,
 						DateReferenceBase = DateGeneratorReferenceBase.Now,
-						IncrementSequenceDateModifier = DateGeneratorInterval.NoChange,
+						IncrementSequenceDateModifier = DateGeneratorInterval.Day,
 						DateInputFormat = "yyyyMMddHHmmss",
 						DateOutputFormat = "yyyyMMddHHmmss",
 						}
@@ -2191,7 +2191,7 @@ namespace Almevan.Shared.HL7.Entity.DeIdentification.DefaultSettings
 						IsSequenceRecycling = false,
 						DateModifier = DateGeneratorInterval.Month,
 						DateReferenceBase = DateGeneratorReferenceBase.Now,
-						IncrementSequenceDateModifier = DateGeneratorInterval.NoChange,
+						IncrementSequenceDateModifier = DateGeneratorInterval.Day,
 						DateInputFormat = "yyyyMMdd",
 						DateOutputFormat = "yyyyMMdd",
 						}

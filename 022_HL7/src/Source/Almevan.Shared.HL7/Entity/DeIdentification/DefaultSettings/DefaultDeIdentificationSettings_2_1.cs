@@ -164,7 +164,7 @@ namespace Almevan.Shared.HL7.Entity.DeIdentification.DefaultSettings
 								IsSequenceRecycling = false,
 								DateModifier = DateGeneratorInterval.Year,
 								DateReferenceBase = DateGeneratorReferenceBase.CurrentDate,
-								IncrementSequenceDateModifier = DateGeneratorInterval.Nanosecond,
+								IncrementSequenceDateModifier = DateGeneratorInterval.Millisecond,
 								DateInputFormat = "yyyyMMddHHmmss",
 								DateOutputFormat = "yyyyMMddHHmmss"
 							}
@@ -472,7 +472,7 @@ namespace Almevan.Shared.HL7.Entity.DeIdentification.DefaultSettings
 								IsSequenceRecycling = false,
 								DateModifier = DateGeneratorInterval.Year,
 								DateReferenceBase = DateGeneratorReferenceBase.CurrentDate,
-								IncrementSequenceDateModifier = DateGeneratorInterval.Nanosecond,
+								IncrementSequenceDateModifier = DateGeneratorInterval.Millisecond,
 								DateInputFormat = "yyyyMMdd",
 								DateOutputFormat = "yyyyMMddHHmmss"
 							}
@@ -793,7 +793,7 @@ namespace Almevan.Shared.HL7.Entity.DeIdentification.DefaultSettings
 								IsSequenceRecycling = false,
 								DateModifier = DateGeneratorInterval.Year,
 								DateReferenceBase = DateGeneratorReferenceBase.CurrentDate,
-								IncrementSequenceDateModifier = DateGeneratorInterval.Nanosecond,
+								IncrementSequenceDateModifier = DateGeneratorInterval.Millisecond,
 								DateInputFormat = "yyyyMMddHHmmss",
 								DateOutputFormat = "yyyyMMddHHmmss"
 							}
@@ -1357,7 +1357,7 @@ namespace Almevan.Shared.HL7.Entity.DeIdentification.DefaultSettings
 								IsSequenceRecycling = false,
 								DateModifier = DateGeneratorInterval.Year,
 								DateReferenceBase = DateGeneratorReferenceBase.CurrentDate,
-								IncrementSequenceDateModifier = DateGeneratorInterval.Nanosecond,
+								IncrementSequenceDateModifier = DateGeneratorInterval.Millisecond,
 								DateInputFormat = "yyyyMMddHHmmss",
 								DateOutputFormat = "yyyyMMddHHmmss"
 							}
@@ -1392,7 +1392,7 @@ namespace Almevan.Shared.HL7.Entity.DeIdentification.DefaultSettings
 								IsSequenceRecycling = false,
 								DateModifier = DateGeneratorInterval.Day,
 								DateReferenceBase = DateGeneratorReferenceBase.CurrentDate,
-								IncrementSequenceDateModifier = DateGeneratorInterval.Nanosecond,
+								IncrementSequenceDateModifier = DateGeneratorInterval.Millisecond,
 								DateInputFormat = "yyyyMMddHHmmss",
 								DateOutputFormat = "yyyyMMddHHmmss"
 							}
@@ -1427,7 +1427,7 @@ namespace Almevan.Shared.HL7.Entity.DeIdentification.DefaultSettings
 								IsSequenceRecycling = false,
 								DateModifier = DateGeneratorInterval.Day,
 								DateReferenceBase = DateGeneratorReferenceBase.CurrentDate,
-								IncrementSequenceDateModifier = DateGeneratorInterval.Nanosecond,
+								IncrementSequenceDateModifier = DateGeneratorInterval.Millisecond,
 								DateInputFormat = "yyyyMMddHHmmss",
 								DateOutputFormat = "yyyyMMddHHmmss"
 							}
