@@ -6,6 +6,7 @@ using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using System.Runtime.Remoting.Messaging;
+using System.Xml.Serialization;
 using RemotingMessage = System.Runtime.Remoting.Messaging.IMessage;
 using System.Runtime.Remoting.Proxies;
 using Almevan.Shared;
@@ -87,12 +88,16 @@ namespace Almevan.Tests
             Directory.CreateDirectory(source);
             Directory.CreateDirectory(target);
             File.WriteAllText(Path.Combine(source, "a.xml"), CDA);
-            File.WriteAllText(Path.Combine(source, "b.xml"), CDA.Replace("Jane", "Mary"));
+            // b.xml has an author too, whose name the rules First Name and Last Name only take.
+            File.WriteAllText(Path.Combine(source, "b.xml"), CDA.Replace("Jane", "Mary").Replace("</recordTarget>",
+                "</recordTarget><author><assignedAuthor><assignedPerson><name><given>Al</given><family>Smith</family></name></assignedPerson></assignedAuthor></author>"));
 
             var form = new Form();
             Form window = null;
             var boxes = new List<string>();
-            var watcher = new DialogWatcher(p => p == form || p.Owner == form || p is Almevan.Shared.UI.MessageBox || p.GetType().FullName == "System.Windows.Forms.CommonDialog+DialogForm");
+            // Message boxes are answered while de-identifying; one shown before (an error) is closed and kept.
+            bool answering = false;
+            var watcher = new DialogWatcher(p => p == form || p.Owner == form || (answering && p is Almevan.Shared.UI.MessageBox) || p.GetType().FullName == "System.Windows.Forms.CommonDialog+DialogForm");
             try
             {
                 form.Show();
@@ -109,15 +114,41 @@ namespace Almevan.Tests
                     DialogWatcher.MenuItems(file.DropDownItems).Single(p => p.Name == "mnuMenuFileOpenMessage").PerformClick();
                 }
 
-                // W16: the rule of the birth time selected in the rules grid (its generator shown below it) and disabled there.
+                // W16: each rule selected in the rules grid shows its generator below it (its type), the rules unchanged.
                 var grid = DialogWatcher.Descendants(window).OfType<Telerik.WinControls.UI.RadGridView>().Single(p => p.Name == "grdFields");
                 Assert.True(grid.Height > 100);
-                grid.CurrentRow = grid.Rows.Single(p => ((DeIdentificationFieldModel)p.DataBoundItem).Name == "Patient Date/Time Of Birth");
-                Assert.Equal(VariableType.DateTime, DialogWatcher.Descendants(window).OfType<ComboBox>().Single(p => p.Name == "cbxType").SelectedValue);
+                var settings = DialogWatcher.Descendants(window).OfType<IDeIdentificationSettingsControlView>().Single().DeIdentificationSettings;
+                Func<string> rules = () =>
+                {
+                    var writer = new StringWriter();
+                    new XmlSerializer(typeof(Almevan.Shared.Xml.DeIdentificationSettings)).Serialize(writer, settings.Settings);
+                    return writer.ToString();
+                };
+                string before = rules();
+                Func<string, ComboBox> select = name =>
+                {
+                    grid.CurrentRow = grid.Rows.First(p => ((DeIdentificationFieldModel)p.DataBoundItem).Name == name);
+                    return DialogWatcher.Descendants(window).OfType<ComboBox>().Single(p => p.Name == "cbxType");
+                };
+                foreach (DeIdentificationFieldModel rule in settings.Fields)
+                {
+                    Assert.Equal(rule.Field.Generator.Variables[0].Type, select(rule.Name).SelectedValue);
+                }
+                Assert.Equal(before, rules());
+
+                // Last Name made Static with a value typed, the birth time's output format changed, the patient's id number disabled.
+                ComboBox type = select("Last Name");
+                type.SelectedValue = VariableType.Static;
+                typeof(ComboBox).GetMethod("OnSelectionChangeCommitted", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(type, new object[] { EventArgs.Empty });
+                DialogSteps.Get<TextBox>(window, "txtValueContent").Text = "ANONYMOUS";
+                select("Patient Date/Time Of Birth");
+                DialogSteps.Get<ComboBox>(window, "cbxDateFormat").SelectedValue = "yyyy-MM-dd";
+                select("Patient Id Number");
                 grid.CurrentRow.Cells["Enabled"].Value = false;
 
                 // De-identify into the source folder is refused; into another folder, both documents are written and the report saved.
                 System.Windows.Forms.Button deIdentify = DialogWatcher.Descendants(window).OfType<System.Windows.Forms.Button>().Single(p => p.Name == "btnDeIdentify");
+                answering = true;
                 foreach (string destination in new[] { source, target })
                 {
                     ticks = 0;
@@ -134,7 +165,9 @@ namespace Almevan.Tests
                 string written = File.ReadAllText(Path.Combine(target, "b.xml"));
                 Assert.Contains("ClinicalDocument", written);
                 Assert.DoesNotContain("Mary", written);
-                Assert.Contains("<birthTime value=\"19800102\"", written);
+                Assert.Contains("<family>ANONYMOUS</family>", written);
+                Assert.Matches("<birthTime value=\"\\d{4}-\\d{2}-\\d{2}\"", written);
+                Assert.Contains("extension=\"123456\"", written);
                 Assert.Contains(boxes, p => p.Contains("Do you want to save a report of the De-Identified messages?"));
                 Assert.True(new FileInfo(reportPath).Length > 0);
                 Assert.Empty(watcher.Closed);

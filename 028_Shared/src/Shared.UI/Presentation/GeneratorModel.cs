@@ -64,7 +64,8 @@ namespace Almevan.Shared.UI.Presentation
 
         public string Format
         {
-            get { return _generator.Format; }
+            // A rule without format (the XML rules') edits as one with an empty format.
+            get { return _generator.Format ?? string.Empty; }
             set
             {
                 if (value != _generator.Format)
