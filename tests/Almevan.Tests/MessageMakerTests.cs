@@ -2,18 +2,24 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Windows.Forms;
+using Almevan.ServerAdapter;
 using Almevan.Shared;
 using Almevan.Shared.HL7;
 using Almevan.Shared.HL7.Message;
+using Almevan.Shared.HL7.UI;
 using Almevan.Shared.HL7.UI.Presentation;
 using Almevan.Shared.Util;
 using Xunit;
+using Message = Almevan.Shared.HL7.Message.Message;
 
 namespace Almevan.Tests
 {
     /// <summary>
-    /// MM1: messages generated from a template and a rules file, written to the result file, as the message generator does.
+    /// MM1: messages generated from a template and a rules file, written to the result file, as the message generator does;
+    /// W22: a rule edited in the message generator's rules.
     /// </summary>
+    [Collection(FormsCollection.Name)]
     public class MessageMakerTests
     {
         [Fact]
@@ -51,6 +57,67 @@ namespace Almevan.Tests
             finally
             {
                 Directory.Delete(folder, true);
+            }
+        }
+
+        /// <summary>
+        /// W22: the PID-8 rule of the default rules (Table) selected shows its table settings; a table library typed as its
+        /// source and sequential values chosen, the generated messages take the table's values in turn.
+        /// </summary>
+        [Fact]
+        public void TableRuleSelected_SourceTypedAndSequential_GivesTheTableValuesInTurn()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "generator_" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            // As Workgroup, whose Tools menu opens the message generator, reads a profile's tables.
+            TableLibraryProvider.AddProvider(DocumentPackageType.HL7, Almevan.Shared.HL7.Util.SpecificationDefinitionUtil.GetTableLibrary);
+            DocumentLibraryUtilProvider.AddProvider(DocumentPackageType.HL7, typeof(Almevan.ServerAdapter.HL7.DocumentLibraryHL7Util));
+            using (var library = new ProfileLibrary())
+            using (var form = new Form { Size = new System.Drawing.Size(1400, 900) })
+            using (var dialogs = new DialogWatcher(p => p == form))
+            {
+                LibraryDocument sexes = library.AddProfile("sexes.cxp", p =>
+                {
+                    Almevan.Shared.Table.Table table = p.TableLibrary.CreateTableIfMissing("0001").Table;
+                    table.Entries.Add(new Almevan.Shared.Table.TableEntry("F", "Female", null));
+                    table.Entries.Add(new Almevan.Shared.Table.TableEntry("M", "Male", null));
+                });
+                string tables = DocumentLibraryUtilProvider.ExportDocumentToLocalFolder(sexes, folder).LocalFullName;
+                try
+                {
+                    var presenter = new MessageGeneratorControlPresenter();
+                    form.Controls.Add(new MessageGeneratorControl(presenter) { Dock = DockStyle.Fill });
+                    form.Show();
+                    presenter.DisplayData(null);
+                    MessageGeneratorRulesControl rules = DialogWatcher.Descendants(form).OfType<MessageGeneratorRulesControl>().Single();
+                    var grid = DialogWatcher.Descendants(rules).OfType<Almevan.Shared.UI.CxGridView>().Single(p => p.Name == "grdFields");
+                    grid.CurrentRow = grid.Rows.Single(p => ((FieldGeneratorModel)p.DataBoundItem).Segment == "PID" && ((FieldGeneratorModel)p.DataBoundItem).FieldValue == 8);
+                    Application.DoEvents();
+
+                    DialogSteps.Get<TextBox>(form, "txtFilePath").Text = tables;
+                    DialogSteps.Get<RadioButton>(form, "rdbSequentially").Checked = true;
+                    Assert.Equal("0001", DialogSteps.Get<ComboBox>(form, "cbxTable").SelectedValue);
+                    Assert.False(DialogSteps.Get<RadioButton>(form, "rdbRandomly").Checked);
+                    Assert.True(DialogSteps.Get<LinkLabel>(form, "btnEditTable").Enabled);
+                    Assert.Empty(dialogs.Closed);
+
+                    List<Message> templates = Message.CreateMessagesFromString("MSH|^~\\&|APP|FAC|RCV|RFAC|20240101120000||ADT^A01|MSG0001|P|2.5\rPID|1||123^^^H||Doe^John||19800101|U\r");
+                    var configuration = new HL7MessageGeneratorConfiguration { GenerationNumber = 4, MessageGenerationOptions = Context.Instance.MessageGenerationOptions };
+                    string resultFile = Path.Combine(folder, "generated.hl7");
+                    using (IFileWriter fileWriter = FileWriterFactory.GetFileWriter(SplitResultsOptions.NoSplit, new OpenSaveEntry(resultFile), 0, 0))
+                    {
+                        new HL7MessageGenerator().GenerateMessages(rules.MessageGeneratorRules.ToMessageGeneratorRules(true), templates, configuration,
+                            results => fileWriter.WriteEntry(HL7MessageWriter.WriteHL7Message(results.Select(x => x.GeneratedMessage).ToList(), null)));
+                    }
+
+                    List<string> sexesGenerated = Message.CreateMessagesFromString(File.ReadAllText(resultFile))
+                        .Select(m => HL7MessageWriter.WriteHL7Message(m).Split('\r').Single(segment => segment.StartsWith("PID|")).Split('|')[8]).ToList();
+                    Assert.Equal(new[] { "F", "M", "F", "M" }, sexesGenerated);
+                }
+                finally
+                {
+                    Directory.Delete(folder, true);
+                }
             }
         }
     }

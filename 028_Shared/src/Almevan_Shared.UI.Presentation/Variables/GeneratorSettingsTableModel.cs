@@ -13,6 +13,16 @@ namespace Almevan.Shared.UI.Presentation
         public const string PROPERTY_FILE_PATH = "FilePath";
         public const string PROPERTY_LIBRARY_FILE_PATH = "LibraryFilePath";
         public const string PROPERTY_TABLE_ID = "TableId";
+        public const string PROPERTY_DISPLAY_FILE_PATH = "DisplayFilePath";
+        public const string PROPERTY_IS_EDIT_TABLE_ENABLED = "IsEditTableEnabled";
+        public const string PROPERTY_IS_RANDOM = "IsRandom";
+        public const string PROPERTY_IS_SEQUENCE = "IsSequence";
+        public const string PROPERTY_IS_SEQUENCE_NEW = "IsSequenceNew";
+        public const string PROPERTY_IS_SEQUENCE_CONTINUE = "IsSequenceContinue";
+        public const string PROPERTY_ALLOW_NULL = "AllowNull";
+        public const string PROPERTY_USE_LIMITATION = "UseLimitation";
+        public const string PROPERTY_LIMITATION_MIN = "LimitationMin";
+        public const string PROPERTY_LIMITATION_MAX = "LimitationMax";
 
         #endregion
 
@@ -58,8 +68,33 @@ namespace Almevan.Shared.UI.Presentation
                 {
                     _variable.FilePath = value;
                     OnPropertyChanged(PROPERTY_FILE_PATH);
+                    OnPropertyChanged(PROPERTY_DISPLAY_FILE_PATH);
+                    OnPropertyChanged(PROPERTY_IS_EDIT_TABLE_ENABLED);
                 }
             }
+        }
+
+        /// <summary>
+        /// The table library as shown: the library file, else the local file; a path typed there is a local file.
+        /// </summary>
+        public string DisplayFilePath
+        {
+            get { return string.IsNullOrEmpty(_variable.LibraryFilePath) ? _variable.FilePath : _variable.LibraryFilePath; }
+            set
+            {
+                if (value != DisplayFilePath)
+                {
+                    SetFilePath(value, string.Empty);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Tells whether the table library can be opened in the table editor: a file is set.
+        /// </summary>
+        public bool IsEditTableEnabled
+        {
+            get { return !string.IsNullOrEmpty(_variable.FilePath); }
         }
 
         public string LibraryFilePath
@@ -76,6 +111,119 @@ namespace Almevan.Shared.UI.Presentation
                 {
                     _variable.TableId = value;
                     OnPropertyChanged(PROPERTY_TABLE_ID);
+                }
+            }
+        }
+
+        public bool IsRandom
+        {
+            get { return !_variable.IsSequence; }
+            set
+            {
+                if (!IsReadOnly && value && value != IsRandom)
+                {
+                    _variable.IsSequence = false;
+                    OnPropertyChanged(PROPERTY_IS_RANDOM);
+                    OnPropertyChanged(PROPERTY_IS_SEQUENCE);
+                }
+            }
+        }
+
+        public bool IsSequence
+        {
+            get { return _variable.IsSequence; }
+            set
+            {
+                if (!IsReadOnly && value && value != IsSequence)
+                {
+                    _variable.IsSequence = true;
+                    OnPropertyChanged(PROPERTY_IS_SEQUENCE);
+                    OnPropertyChanged(PROPERTY_IS_RANDOM);
+                }
+            }
+        }
+
+        public bool IsSequenceNew
+        {
+            get { return _variable.IsSequenceRecycling; }
+            set
+            {
+                if (!IsReadOnly && value && value != IsSequenceNew)
+                {
+                    _variable.IsSequenceRecycling = true;
+                    _variable.SequenceValue = null;
+                    OnPropertyChanged(PROPERTY_IS_SEQUENCE_NEW);
+                    OnPropertyChanged(PROPERTY_IS_SEQUENCE_CONTINUE);
+                    OnPropertyChanged(PROPERTY_PREVIOUS_VALUE);
+                }
+            }
+        }
+
+        public bool IsSequenceContinue
+        {
+            get { return !_variable.IsSequenceRecycling; }
+            set
+            {
+                if (!IsReadOnly && value && value != IsSequenceContinue)
+                {
+                    _variable.IsSequenceRecycling = false;
+                    OnPropertyChanged(PROPERTY_IS_SEQUENCE_CONTINUE);
+                    OnPropertyChanged(PROPERTY_IS_SEQUENCE_NEW);
+                }
+            }
+        }
+
+        public bool AllowNull
+        {
+            get { return _variable.AllowNull; }
+            set
+            {
+                if (!IsReadOnly && value != _variable.AllowNull)
+                {
+                    _variable.AllowNull = value;
+                    OnPropertyChanged(PROPERTY_ALLOW_NULL);
+                }
+            }
+        }
+
+        public bool UseLimitation
+        {
+            get { return _variable.LimitationMin > 0 || _variable.LimitationMax > 0; }
+            set
+            {
+                if (!IsReadOnly && value != UseLimitation)
+                {
+                    LimitationMin = _variable.GetDefaultLimitationMin(value);
+                    LimitationMax = _variable.GetDefaultLimitationMax(value);
+                    OnPropertyChanged(PROPERTY_USE_LIMITATION);
+                }
+            }
+        }
+
+        public long LimitationMin
+        {
+            get { return (long)_variable.LimitationMin; }
+            set
+            {
+                value = value > 0 ? value : 0;
+
+                if (!IsReadOnly && value != LimitationMin)
+                {
+                    _variable.LimitationMin = value;
+                    OnPropertyChanged(PROPERTY_LIMITATION_MIN);
+                }
+            }
+        }
+
+        public long LimitationMax
+        {
+            get { return (long)_variable.LimitationMax; }
+            set
+            {
+                if (!IsReadOnly && value != LimitationMax)
+                {
+                    _variable.LimitationMax = value;
+                    OnPropertyChanged(PROPERTY_LIMITATION_MAX);
                 }
             }
         }
@@ -97,6 +245,8 @@ namespace Almevan.Shared.UI.Presentation
                 _variable.FilePath = filePath;
                 OnPropertyChanged(PROPERTY_LIBRARY_FILE_PATH);
                 OnPropertyChanged(PROPERTY_FILE_PATH);
+                OnPropertyChanged(PROPERTY_DISPLAY_FILE_PATH);
+                OnPropertyChanged(PROPERTY_IS_EDIT_TABLE_ENABLED);
             }
         }
 
