@@ -25,16 +25,19 @@ namespace Almevan.Tests
     public class MessagePlayerTests
     {
         [Fact]
-        public void Play_SendsEachMessageOfTheFileToTheMllpPeer()
+        public void PlayTwice_SendsEachMessageOfTheFilesToTheMllpPeerCountingThePlaylistFromZero()
         {
             string file = Path.Combine(Path.GetTempPath(), "player_" + Guid.NewGuid().ToString("N") + ".hl7");
+            string second = Path.Combine(Path.GetTempPath(), "player_" + Guid.NewGuid().ToString("N") + ".hl7");
             File.WriteAllText(file,
                 "MSH|^~\\&|APP|FAC|RCV|RFAC|20240101120000||ADT^A01|MSG0001|P|2.5\rPID|1||123^^^H||Doe^John\r\n" +
                 "MSH|^~\\&|APP|FAC|RCV|RFAC|20240101120100||ADT^A01|MSG0002|P|2.5\rPID|1||456^^^H||Roe^Jane\r\n");
+            File.WriteAllText(second, "MSH|^~\\&|APP|FAC|RCV|RFAC|20240101120200||ADT^A01|MSG0003|P|2.5\rPID|1||789^^^H||Poe^Ann\r\n");
             var listener = new TcpListener(IPAddress.Loopback, 0);
             listener.Start();
             var received = new List<string>();
-            new Thread(() => ReceiveAndAcknowledge(listener, received)) { IsBackground = true }.Start();
+            var acknowledge = new ManualResetEvent(true);
+            new Thread(() => ReceiveAndAcknowledge(listener, received, acknowledge)) { IsBackground = true }.Start();
 
             // The options the user saved: the peer, no option dialog before playing.
             var settings = ApplicationContext.Instance.AppSettings;
@@ -50,30 +53,34 @@ namespace Almevan.Tests
                     var control = new HL7MessagePlayerControl(presenter);
                     form.AddControl(control);
                     form.Show();
-                    presenter.AddFilesToList(new List<OpenSaveEntry> { new OpenSaveEntry(file) });
-
-                    control.Controls.OfType<FlowLayoutPanel>().Single().Controls.OfType<System.Windows.Forms.Button>().Single(c => c.Text == "Play").PerformClick();
+                    presenter.AddFilesToList(new List<OpenSaveEntry> { new OpenSaveEntry(file), new OpenSaveEntry(second) });
 
                     // The form stays open until the player is done: the sender thread reports to it.
-                    DateTime end = DateTime.Now.AddSeconds(20);
-                    while ((ReceivedCount(received) < 2 || model.PlayerFilename != "Done playing!") && DateTime.Now < end)
-                    {
-                        Application.DoEvents();
-                        Thread.Sleep(20);
-                    }
-                    // The status line says so.
-                    Assert.StartsWith("Done playing!", StatusLine(control));
+                    PlayerButton(control, "Play").PerformClick();
+                    PumpUntil(() => ReceivedCount(received) == 3 && model.PlayerFilename == "Done playing!");
+                    // The status line says so, with the messages played of the playlist (as its progress bar).
+                    Assert.Equal("Done playing! (3/3)", StatusLine(control));
+
+                    // Played again, the count starts from 0 (the peer holds its first acknowledgement).
+                    acknowledge.Reset();
+                    PlayerButton(control, "Play").PerformClick();
+                    PumpUntil(() => ReceivedCount(received) == 4 && StatusLine(control).StartsWith("Playing: "));
+                    Assert.EndsWith("(0/3)", StatusLine(control));
+                    acknowledge.Set();
+                    PumpUntil(() => ReceivedCount(received) == 6 && model.PlayerFilename == "Done playing!");
+                    PumpUntil(() => StatusLine(control) == "Done playing! (3/3)");
                 }
 
-                Assert.Equal("Done playing!", model.PlayerFilename);
-                Assert.Equal(2, received.Count);
                 Assert.Contains("|MSG0001|", received[0]);
                 Assert.Contains("PID|1||456^^^H||Roe^Jane", received[1]);
+                Assert.Contains("|MSG0003|", received[5]);
             }
             finally
             {
+                acknowledge.Set();
                 listener.Stop();
                 File.Delete(file);
+                File.Delete(second);
             }
         }
 

@@ -236,7 +236,7 @@ namespace Almevan.Shared.HL7.UI
                 PlayerFilename = _messagePlayer.PlayerFilename;
                 PlayingFileMessageQtePlayed = _messagePlayer.FileMessageCount <= 0 ? string.Empty
                     : _messagePlayer.Type == HL7MessagePlayerType.Recording ? string.Format("({0})", _messagePlayer.FileMessageCount)
-                    : string.Format("({0}/{1})", _messagePlayer.PlayerProgressionValue, _messagePlayer.FileMessageCount);
+                    : string.Format("({0}/{1})", _messagePlayer.PlayerProgressionValue, _messagePlayer.TotalMessagesCount);
                 PlayingProgressMaximum = _messagePlayer.PlayerProgressionMaximum;
                 PlayingProgressValue = _messagePlayer.PlayerProgressionValue;
             }
