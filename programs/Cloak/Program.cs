@@ -34,6 +34,7 @@ namespace Almevan.Cloak
                 ServerAdapter.DocumentLibraryUtilProvider.AddProvider(DocumentPackageType.HL7, typeof(Almevan.ServerAdapter.HL7.DocumentLibraryHL7Util));
                 LibraryEntryTreeTagProvider.AddProvider(DocumentPackageType.HL7, typeof(Almevan.Shared.HL7.UI.Presentation.SpecificationTreeTag));
                 DocumentSelectionTreeModelUtilProvider.AddProvider(DocumentPackageType.HL7, typeof(Almevan.Shared.HL7.UI.Presentation.Util.DocumentSelectionTreeModelHL7Util));
+                TableLibraryProvider.AddProvider(DocumentPackageType.HL7, Almevan.Shared.HL7.Util.SpecificationDefinitionUtil.GetTableLibrary);
                 ApplicationInitializer.Initialize();
 
                 Application.Run(new Main(new MainPresenter()));
