@@ -297,7 +297,7 @@ namespace Almevan.Shared.UI.Presentation
 
             if (!long.TryParse(text, out testValue))
             {
-                tooltip = ResourceUtil.GetResource(global::Almevan.Shared.UI.Presentation.Resources.Resource.ResourceManager, "lblGeneratorSettingsConstraint_IntegerValueNeeded");
+                tooltip = ResourceUtil.GetResource(global::Almevan.Shared.UI.Presentation.Resources.Resource.ResourceManager, "lblGeneratorSettingsConstraint_IntegerValueNeeded", text, long.MinValue, long.MaxValue);
                 return false;
             }
 
@@ -314,13 +314,13 @@ namespace Almevan.Shared.UI.Presentation
 
             if (!long.TryParse(text, out testValue))
             {
-                tooltip = ResourceUtil.GetResource(global::Almevan.Shared.UI.Presentation.Resources.Resource.ResourceManager, "lblGeneratorSettingsConstraint_IntegerValueNeeded");
+                tooltip = ResourceUtil.GetResource(global::Almevan.Shared.UI.Presentation.Resources.Resource.ResourceManager, "lblGeneratorSettingsConstraint_IntegerValueNeeded", text, long.MinValue, long.MaxValue);
                 return false;
             }
 
             if (testValue < LimitationMin)
             {
-                tooltip = ResourceUtil.GetResource(global::Almevan.Shared.UI.Presentation.Resources.Resource.ResourceManager, "lblGeneratorSettingsConstraint_MaxLessThanMin");
+                tooltip = ResourceUtil.GetResource(global::Almevan.Shared.UI.Presentation.Resources.Resource.ResourceManager, "lblGeneratorSettingsConstraint_MaxLessThanMin", testValue, LimitationMin);
                 return false;
             }
 

@@ -72,19 +72,19 @@ namespace Almevan.Shared.UI.Presentation
 
             if (!long.TryParse(text, out testValue) || (isIndex && (testValue < int.MinValue || testValue > int.MaxValue)))
             {
-                tooltip = ResourceUtil.GetResource(global::Almevan.Shared.UI.Presentation.Resources.Resource.ResourceManager, "lblGeneratorSettingsConstraint_IntegerValueNeeded");
+                tooltip = ResourceUtil.GetResource(global::Almevan.Shared.UI.Presentation.Resources.Resource.ResourceManager, "lblGeneratorSettingsConstraint_IntegerValueNeeded", text, 0, isIndex ? int.MaxValue : long.MaxValue);
                 return false;
             }
 
             if (testValue < 0)
             {
-                tooltip = ResourceUtil.GetResource(global::Almevan.Shared.UI.Presentation.Resources.Resource.ResourceManager, minimum.HasValue ? "lblGeneratorSettingsConstraint_MaxLessThanZero" : "lblGeneratorSettingsConstraint_MinLessThanZero");
+                tooltip = ResourceUtil.GetResource(global::Almevan.Shared.UI.Presentation.Resources.Resource.ResourceManager, minimum.HasValue ? "lblGeneratorSettingsConstraint_MaxLessThanZero" : "lblGeneratorSettingsConstraint_MinLessThanZero", testValue);
                 return false;
             }
 
             if (testValue < minimum)
             {
-                tooltip = ResourceUtil.GetResource(global::Almevan.Shared.UI.Presentation.Resources.Resource.ResourceManager, "lblGeneratorSettingsConstraint_MaxLessThanMin");
+                tooltip = ResourceUtil.GetResource(global::Almevan.Shared.UI.Presentation.Resources.Resource.ResourceManager, "lblGeneratorSettingsConstraint_MaxLessThanMin", testValue, minimum);
                 return false;
             }
 

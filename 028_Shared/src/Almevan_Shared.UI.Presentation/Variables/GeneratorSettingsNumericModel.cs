@@ -172,7 +172,7 @@ namespace Almevan.Shared.UI.Presentation
 
             if (!double.TryParse(text, out testValue))
             {
-                tooltip = ResourceUtil.GetResource(global::Almevan.Shared.UI.Presentation.Resources.Resource.ResourceManager, "lblGeneratorSettingsConstraint_DecimalValueNeeded");
+                tooltip = ResourceUtil.GetResource(global::Almevan.Shared.UI.Presentation.Resources.Resource.ResourceManager, "lblGeneratorSettingsConstraint_DecimalValueNeeded", text, System.Globalization.NumberFormatInfo.CurrentInfo.NumberDecimalSeparator);
                 return false;
             }
 
@@ -189,13 +189,13 @@ namespace Almevan.Shared.UI.Presentation
 
             if (!double.TryParse(text, out testValue))
             {
-                tooltip = ResourceUtil.GetResource(global::Almevan.Shared.UI.Presentation.Resources.Resource.ResourceManager, "lblGeneratorSettingsConstraint_DecimalValueNeeded");
+                tooltip = ResourceUtil.GetResource(global::Almevan.Shared.UI.Presentation.Resources.Resource.ResourceManager, "lblGeneratorSettingsConstraint_DecimalValueNeeded", text, System.Globalization.NumberFormatInfo.CurrentInfo.NumberDecimalSeparator);
                 return false;
             }
 
             if (testValue < _variable.LimitationMin)
             {
-                tooltip = ResourceUtil.GetResource(global::Almevan.Shared.UI.Presentation.Resources.Resource.ResourceManager, "lblGeneratorSettingsConstraint_MaxLessThanMin");
+                tooltip = ResourceUtil.GetResource(global::Almevan.Shared.UI.Presentation.Resources.Resource.ResourceManager, "lblGeneratorSettingsConstraint_MaxLessThanMin", testValue, _variable.LimitationMin);
                 return false;
             }
 
@@ -212,7 +212,7 @@ namespace Almevan.Shared.UI.Presentation
 
             if (!double.TryParse(text, out testValue) || testValue == 0)
             {
-                tooltip = ResourceUtil.GetResource(global::Almevan.Shared.UI.Presentation.Resources.Resource.ResourceManager, "lblGeneratorSettingsConstraint_IncrementValueNotZero");
+                tooltip = ResourceUtil.GetResource(global::Almevan.Shared.UI.Presentation.Resources.Resource.ResourceManager, "lblGeneratorSettingsConstraint_IncrementValueNotZero", text, System.Globalization.NumberFormatInfo.CurrentInfo.NumberDecimalSeparator);
                 return false;
             }
 

@@ -134,6 +134,8 @@ namespace Almevan.Shared.UI
                     TextBoxElement.Border.BoxStyle = Telerik.WinControls.BorderBoxStyle.SingleBorder;
                     TextBoxElement.Border.ForeColor = Color.Red;
                     ElementTree.ComponentTreeHandler.Behavior.ToolTip.InitialDelay = 50;
+                    // The tool tip first: a text the bound property cannot take ('abc' for a number) makes the value's binding throw.
+                    TextBoxElement.ToolTipText = toolTipMessage;
                     // The value follows the text shown, refused or not, so that the form's own checks see it (an empty file name).
                     Value = Text;
                 }

@@ -88,11 +88,9 @@ namespace Almevan.Shared.UI.Presentation.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to The {0} value {1} is invalid.  
+        ///   Looks up a localized string similar to The value '{0}' is invalid.  
         ///It should be a decimal value.  
-        ///Valid values are decimal numbers between {2} and {3} 
-        ///with a maximum of {4} characters.  
-        ///Decimals should be separated by the {5} symbol.
+        ///Decimals should be separated by the '{1}' symbol.
         /// </summary>
         internal static string lblGeneratorSettingsConstraint_DecimalValueNeeded {
             get {
@@ -101,10 +99,9 @@ namespace Almevan.Shared.UI.Presentation.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to The {0} value {1} is invalid.  
+        ///   Looks up a localized string similar to The value '{0}' is invalid.  
         ///It should be a non-zero integer or decimal value.  
-        ///Valid values are numbers between {2} and {3} with a maximum of {4} characters.  
-        ///Decimals should be separated by the {5} symbol.
+        ///Decimals should be separated by the '{1}' symbol.
         /// </summary>
         internal static string lblGeneratorSettingsConstraint_IncrementValueNotZero {
             get {
@@ -113,9 +110,9 @@ namespace Almevan.Shared.UI.Presentation.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to The {0} value {1} is invalid.  
-        ///It should be a positive integer.  
-        ///Valid values are numbers between {2} and {3} with a maximum of {4} characters.
+        ///   Looks up a localized string similar to The value '{0}' is invalid.  
+        ///It should be an integer.  
+        ///Valid values are numbers between {1} and {2}.
         /// </summary>
         internal static string lblGeneratorSettingsConstraint_IntegerValueNeeded {
             get {
@@ -134,7 +131,7 @@ namespace Almevan.Shared.UI.Presentation.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to The {0} value {1} is smaller than the {2} value.
+        ///   Looks up a localized string similar to The value {0} is smaller than the minimum value {1}.
         /// </summary>
         internal static string lblGeneratorSettingsConstraint_MaxLessThanMin {
             get {
@@ -143,11 +140,8 @@ namespace Almevan.Shared.UI.Presentation.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to The {0} value is smaller than zero. 
-        ///It should be a positive decimal value.  
-        ///Valid values are decimal numbers between {1} and {2} 
-        ///with a maximum of {3} characters.  
-        ///Decimals should be separated by the {4} symbol.
+        ///   Looks up a localized string similar to The value {0} is smaller than zero.  
+        ///It should be zero or a positive integer.
         /// </summary>
         internal static string lblGeneratorSettingsConstraint_MaxLessThanZero {
             get {
@@ -156,8 +150,8 @@ namespace Almevan.Shared.UI.Presentation.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to The {0} value {1} is smaller than zero.  
-        ///It should be a positive decimal value.
+        ///   Looks up a localized string similar to The value {0} is smaller than zero.  
+        ///It should be zero or a positive integer.
         /// </summary>
         internal static string lblGeneratorSettingsConstraint_MinLessThanZero {
             get {
