@@ -930,7 +930,7 @@ namespace Almevan.Shared.HL7.UI.Presentation
             try
             {
                 var message = ResourceUtil.GetResource(_resourceManager, "lblMessageGeneratorProcessingMessagesTemplate");
-                ShowProgressIcon(message, configuration.GenerationNumber, true, true);
+                ShowProgressIcon(string.Format(message, 1, configuration.GenerationNumber), configuration.GenerationNumber, true, true);
 
                 ProgressUtil.Cancel_Clicked += cancelClickedHandler;
 
@@ -941,7 +941,7 @@ namespace Almevan.Shared.HL7.UI.Presentation
                     var callback = new MessagesGeneratedCallback((generatedMessageResults) =>
                     {
                         SaveMessages(generatedMessageResults.Select(x => x.GeneratedMessage).ToList(), fileWriter);
-                        UpdateProgressIcon(message, ++progress, configuration.GenerationNumber);
+                        UpdateProgressIcon(string.Format(message, ++progress, configuration.GenerationNumber), progress, configuration.GenerationNumber);
                     });
 
                     messageGenerator.GenerateMessages(messageGeneratorRules, templates, configuration, callback);
@@ -963,7 +963,7 @@ namespace Almevan.Shared.HL7.UI.Presentation
                                     break;
                                 }
 
-                                UpdateProgressIcon(message, ++progress, resultFiles.Count);
+                                UpdateProgressIcon(string.Format(message, ++progress, resultFiles.Count), progress, resultFiles.Count);
 
                                 string fileName = Path.GetFileName(resultFile);
                                 DocumentLibraryUtil.Instance.ImportOrReplaceDocument(new OpenSaveEntry(new FileInfo(resultFile), new LibraryFileInfo(splitResult.FileName.LibraryFile.LibraryFolder, fileName)));

@@ -1823,7 +1823,7 @@ namespace Almevan.Shared.HL7.UI.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Loading {0} of {1} message templates....
+        ///   Looks up a localized string similar to Importing file {0} of {1} into the document library....
         /// </summary>
         public static string lblMessageGeneratorImportingFilesToDocumentLibrary {
             get {
