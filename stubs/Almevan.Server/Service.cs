@@ -199,7 +199,7 @@ namespace Almevan.Server
                 foreach (LibraryFolder libraryFolder in library.GetFolders())
                 {
                     RoleType? role = GetRole(settings, libraryFolder.GetRootNameAndName(), username);
-                    libraryFolder.IsReadOnly = role == RoleType.Guest || role == RoleType.Reader;
+                    libraryFolder.IsReadOnly = role == RoleType.Guest;
                     libraryFolder.IsWriteOnly = role == RoleType.Contributor;
                 }
                 library.UpdateDocumentReadOnly();

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -9,6 +10,7 @@ using Almevan.Shared;
 using Almevan.Shared.UI;
 using Almevan.Shared.UI.Presentation;
 using Almevan.Workgroup.Presentation;
+using Telerik.WinControls.UI;
 using Xunit;
 using Adapter = Almevan.ServerAdapter.Adapter;
 
@@ -59,7 +61,7 @@ namespace Almevan.Tests
                     ServerLibraryTests.DropFile(tree, profilePath, DocumentLibraryTests.Find(tree.Nodes, "Interfaces"), DialogResult.Yes);
                     answering = false;
 
-                    // Manage library: Bob added as a user, a Reader of the library's folder; a group Reviewers with a member.
+                    // Manage library: Bob added as a user, a Guest of the library's folder; a group Reviewers with a member.
                     DialogSteps.Run<ManageLibrary>(item("mnuMenuManageLibrary"),
                         dialog => dialog.ManageLibraryModel != null,
                         dialog =>
@@ -83,7 +85,7 @@ namespace Almevan.Tests
                     Assert.Equal(new[] { "ann@example.org", "bob@example.org" }, settings.Users.Select(p => p.UserId));
                     Assert.Equal("Reviewers", settings.Groups.Single().Name);
                     PermissionEntry permission = settings.RootFolders.Single().Permissions.Single();
-                    Assert.Equal("bob@example.org Reader", ((User)permission.Member).UserId + " " + permission.Role);
+                    Assert.Equal("bob@example.org Guest", ((User)permission.Member).UserId + " " + permission.Role);
 
                     // Bob logs in and opens the library: its folder is read-only for him, the profile opens read-only.
                     item("mnuMenuLogout")();
@@ -111,6 +113,17 @@ namespace Almevan.Tests
                     Assert.False(DialogWatcher.Descendants(editor).OfType<ToolStrip>().First().Items.Cast<ToolStripItem>().Single(p => p.Text == "Save").Enabled);
                     Assert.StartsWith("Administration: No library is available", watcher.Closed.Single());
                 }
+            }
+        }
+
+        [Fact]
+        public void PermissionRoleList_OffersGuestManagerAndContributor()
+        {
+            using (var dialog = new ManageLibrary(new ManageLibraryPresenter(new ManageLibraryModel { Type = ManageLibrarySelectionType.LIBRARY })))
+            {
+                dialog.Show();
+                var role = DialogWatcher.WaitFor(() => dialog.ManageLibraryModel != null ? Grid(dialog, "grdUserPermissions").Columns["Role"] as GridViewComboBoxColumn : null);
+                Assert.Equal(new[] { "Guest", "Manager", "Contributor" }, ((IEnumerable<KeyValuePair<string, RoleType>>)role.DataSource).Select(p => p.Key));
             }
         }
 

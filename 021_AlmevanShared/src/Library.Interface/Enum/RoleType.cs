@@ -10,10 +10,6 @@ namespace Almevan.Shared
         [EnumMember]
         Manager = 1,
         [EnumMember]
-        Contributor = 2,
-        [EnumMember]
-        Administrator,
-        [EnumMember]
-        Reader
+        Contributor = 2
     }
 }

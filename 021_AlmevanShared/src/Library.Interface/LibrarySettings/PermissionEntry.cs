@@ -41,7 +41,7 @@ namespace Almevan.Shared
 
         protected override void ReadValue(XmlReader reader)
         {
-            Role = EnumUtil.TryParse(reader[XML_ATTRIBUTE_ROLE], RoleType.Reader);
+            Role = EnumUtil.TryParse(reader[XML_ATTRIBUTE_ROLE], RoleType.Guest);
         }
 
         protected override void WriteValue(XmlWriter writer)

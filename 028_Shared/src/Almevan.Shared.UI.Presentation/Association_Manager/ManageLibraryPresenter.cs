@@ -344,7 +344,7 @@ namespace Almevan.Shared.UI.Presentation
                 {
                     newMember = availableUser;
                 }
-                var permissionEntry = new PermissionEntry(newMember, RoleType.Reader);
+                var permissionEntry = new PermissionEntry(newMember, RoleType.Guest);
                 this._view.ManageLibraryModel.SelectedFolder.Permissions.Add(permissionEntry);
                 this._view.ManageLibraryModel.CurrentFolderPermissions.Add(new PermissionEntryModel(permissionEntry, this._view.ManageLibraryModel.SelectedFolder, false));
             }
@@ -830,7 +830,7 @@ namespace Almevan.Shared.UI.Presentation
                     {
                         if (permissionChanging.Folder != null && permissionChanging.Folder.Owner != null)
                         {
-                            var isManager = permissionChanging.Role.Equals(RoleType.Administrator);
+                            var isManager = permissionChanging.Role.Equals(RoleType.Manager);
                             var isFolderOwner = permissionChanging.Folder.Owner.Equals(permissionChanging.Member);
                             if (isManager && isFolderOwner)
                             {
@@ -1101,7 +1101,7 @@ namespace Almevan.Shared.UI.Presentation
         {
             if (permissionEntry.Folder != null && permissionEntry.Folder.Owner != null)
             {
-                var isManager = permissionEntry.Role.Equals(RoleType.Administrator);
+                var isManager = permissionEntry.Role.Equals(RoleType.Manager);
                 var isFolderOwner = permissionEntry.Folder.Owner.Equals(permissionEntry.Member);
                 if (isManager && isFolderOwner)
                 {
@@ -1150,7 +1150,7 @@ namespace Almevan.Shared.UI.Presentation
                 this._view.ShowWarning(new WarningMessage(ttlMessage, message));
                 return false;
             }
-            var permissionEntry = new PermissionEntry(newMember, RoleType.Reader);
+            var permissionEntry = new PermissionEntry(newMember, RoleType.Guest);
             folderThatCanGetPermissions.Permissions.Add(permissionEntry);
             currentList.Add(new PermissionEntryModel(permissionEntry, folderThatCanGetPermissions, false));
             return true;
