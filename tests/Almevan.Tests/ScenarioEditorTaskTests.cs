@@ -252,6 +252,16 @@ namespace Almevan.Tests
         }
 
         [Fact]
+        public void RestWebServiceTask_VerbListOffersEachHttpMethodOnce()
+        {
+            using (var editor = new Editor())
+            {
+                editor.AddTask<WebServiceTaskDefinition>("WebService");
+                Assert.Equal(new[] { "GET", "POST", "PUT", "PATCH", "DELETE" }, editor.Find<ComboBox>("cboVerbs").Items.Cast<KeyValuePair<string, HttpMethodType>>().Select(p => p.Key));
+            }
+        }
+
+        [Fact]
         public void SoapWebServiceTask_PostsTheTypedEnvelopeAndChecksTheResponseWithAnXmlValidation()
         {
             using (var server = new HttpServer())

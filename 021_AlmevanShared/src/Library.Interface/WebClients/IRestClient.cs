@@ -6,7 +6,6 @@ namespace Almevan.Shared
         Post,
         Put,
         Patch,
-        Delete,
-        GET
+        Delete
     }
 }

@@ -863,7 +863,7 @@ namespace Almevan.Test.BusinessObject
                 result.NetworkConnectionId = reader[XML_ATTRIBUTE_NETWORK_CONNECTION_ID];
                 result.Uri = reader[XML_ATTRIBUTE_URI];
                 result.SOAPAction = reader[XML_ATTRIBUTE_SOAP_ACTION];
-                result.HttpMethod = reader[XML_ATTRIBUTE_HTTP_METHOD].TryParse(HttpMethodType.GET);
+                result.HttpMethod = reader[XML_ATTRIBUTE_HTTP_METHOD].TryParse(HttpMethodType.Get);
 
 
                 reader.ReadStartElement();
@@ -1180,7 +1180,7 @@ namespace Almevan.Test.BusinessObject
                 result.NetworkConnectionId = reader[XML_ATTRIBUTE_NETWORK_CONNECTION_ID];
                 result.Uri = reader[XML_ATTRIBUTE_URI];
                 result.SOAPAction = reader[XML_ATTRIBUTE_SOAP_ACTION];
-                result.HttpMethod = reader[XML_ATTRIBUTE_HTTP_METHOD].TryParse(HttpMethodType.GET);
+                result.HttpMethod = reader[XML_ATTRIBUTE_HTTP_METHOD].TryParse(HttpMethodType.Get);
                 reader.ReadStartElement();
 
                 if (!isEmptyElement)

@@ -1605,7 +1605,7 @@ namespace Almevan.Test.BusinessObject
                 result.NetworkConnectionId = (reader[XML_ATTRIBUTE_NETWORK_CONNECTION_ID]);
                 result.Uri = (reader[XML_ATTRIBUTE_URI]);
                 result.SOAPAction = (reader[XML_ATTRIBUTE_SOAP_ACTION]);
-                result.HttpMethod = (EnumUtil.TryParse<HttpMethodType>(reader[XML_ATTRIBUTE_HTTP_METHOD], HttpMethodType.GET));
+                result.HttpMethod = (EnumUtil.TryParse<HttpMethodType>(reader[XML_ATTRIBUTE_HTTP_METHOD], HttpMethodType.Get));
 
                 // Go to next node
                 reader.ReadStartElement();
@@ -2022,7 +2022,7 @@ namespace Almevan.Test.BusinessObject
                 result.NetworkConnectionId = (reader[XML_ATTRIBUTE_NETWORK_CONNECTION_ID]);
                 result.Uri = (reader[XML_ATTRIBUTE_URI]);
                 result.SOAPAction = (reader[XML_ATTRIBUTE_SOAP_ACTION]);
-                result.HttpMethod = (EnumUtil.TryParse<HttpMethodType>(reader[XML_ATTRIBUTE_HTTP_METHOD], HttpMethodType.GET));
+                result.HttpMethod = (EnumUtil.TryParse<HttpMethodType>(reader[XML_ATTRIBUTE_HTTP_METHOD], HttpMethodType.Get));
 
                 // Go to next node
                 reader.ReadStartElement();

@@ -1061,7 +1061,7 @@ namespace Almevan.Test.BusinessObject
 				result.NetworkConnectionId 		= reader[ScenarioSuiteReader_v4_3.XML_ATTRIBUTE_NETWORK_CONNECTION_ID];
 				result.Uri 						= reader[ScenarioSuiteReader_v4_3.XML_ATTRIBUTE_URI];
 				result.SOAPAction 				= reader[ScenarioSuiteReader_v4_3.XML_ATTRIBUTE_SOAP_ACTION];
-				result.HttpMethod 				= EnumUtil.TryParse(reader[ScenarioSuiteReader_v4_3.XML_ATTRIBUTE_HTTP_METHOD], HttpMethodType.GET);
+				result.HttpMethod 				= EnumUtil.TryParse(reader[ScenarioSuiteReader_v4_3.XML_ATTRIBUTE_HTTP_METHOD], HttpMethodType.Get);
 
 				reader.ReadStartElement();
 				if (!isEmpty)
@@ -1389,7 +1389,7 @@ namespace Almevan.Test.BusinessObject
 				result.NetworkConnectionId 		= reader[ScenarioSuiteReader_v4_3.XML_ATTRIBUTE_NETWORK_CONNECTION_ID];
 				result.Uri 						= reader[ScenarioSuiteReader_v4_3.XML_ATTRIBUTE_URI];
 				result.SOAPAction 				= reader[ScenarioSuiteReader_v4_3.XML_ATTRIBUTE_SOAP_ACTION];
-				result.HttpMethod 				= EnumUtil.TryParse(reader[ScenarioSuiteReader_v4_3.XML_ATTRIBUTE_HTTP_METHOD], HttpMethodType.GET);
+				result.HttpMethod 				= EnumUtil.TryParse(reader[ScenarioSuiteReader_v4_3.XML_ATTRIBUTE_HTTP_METHOD], HttpMethodType.Get);
 
 				reader.ReadStartElement();
 				if (!isEmpty)
