@@ -1,17 +1,23 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.IO.Compression;
 using System.Linq;
+using System.Windows.Forms;
 using Almevan.Shared;
 using Almevan.Shared.HL7.Specification;
 using Almevan.Shared.HL7.Util;
+using Almevan.Shared.UI;
+using Almevan.Shared.UI.Presentation;
 using Xunit;
+using ApplicationContext = Almevan.Shared.ApplicationContext;
 
 namespace Almevan.Tests
 {
     /// <summary>
     /// W9: extra content (a custom template) made for profiles and assigned to a profile travels with the profile file.
     /// </summary>
+    [Collection(FormsCollection.Name)]
     public class ExtraContentTests
     {
         [Fact]
@@ -35,6 +41,17 @@ namespace Almevan.Tests
             finally
             {
                 ApplicationContext.Instance.CommonSettings.CustomTemplates.Remove(template);
+            }
+        }
+
+        [Fact]
+        public void ImportDialog_DataSourceList_OffersExcelAndSql()
+        {
+            using (var dialog = new ExtraContentImport(new ExtraContentImportPresenter(new CustomControlValueGrid("Table"))))
+            {
+                dialog.Show();
+                ComboBox list = DialogWatcher.WaitFor(() => DialogSteps.Get<ComboBox>(dialog, "cbxDataSourceType").Items.Count > 0 ? DialogSteps.Get<ComboBox>(dialog, "cbxDataSourceType") : null);
+                Assert.Equal(new[] { "Excel", "SQL" }, list.Items.Cast<KeyValuePair<string, ImportExtraContentEntryType>>().Select(p => p.Key));
             }
         }
     }

@@ -89,7 +89,7 @@ namespace Almevan.Shared.UI.Presentation
                     columnCount++;
                 }
                 ExtraContentImportSQLModel data2Display = new ExtraContentImportSQLModel();
-                if (data != null && data.ContainsImportExtraContentInfos && data.ImportExtraContentInfos.ImportType == ImportExtraContentEntryType.SQLQuery)
+                if (data != null && data.ContainsImportExtraContentInfos && data.ImportExtraContentInfos.ImportType == ImportExtraContentEntryType.SQL)
                 {
                     data2Display.DatabaseConnectionName = data.ImportExtraContentInfos.DatabaseConnectionName;
                     data2Display.SQLQuery = data.ImportExtraContentInfos.SQLQuery;

@@ -32,7 +32,7 @@ namespace Almevan.Shared.UI
       {
         if (this.cbxDataSourceType.SelectedValue == null)
         {
-          return ImportExtraContentEntryType.None;
+          return ImportExtraContentEntryType.Excel;
         }
         else
         {

@@ -3,8 +3,6 @@ namespace Almevan.Shared
     public enum ImportExtraContentEntryType
     {
         Excel,
-        SQL,
-        None,
-        SQLQuery
+        SQL
     }
 }
