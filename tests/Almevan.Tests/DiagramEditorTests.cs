@@ -7,6 +7,7 @@ using System.Linq;
 using System.Reflection;
 using System.Resources;
 using System.Windows.Forms;
+using Almevan.AssetManagement.Shared;
 using Almevan.AssetManagement.Shared.Presentation;
 using Almevan.Shared;
 using Almevan.Shared.UI;
@@ -182,10 +183,30 @@ namespace Almevan.Tests
             Assert.False(view.DataflowSegments.Entries.Single(p => p.DataflowId == "Orders").Enabled);
         }
 
+        [Fact]
+        public void EditSegmentAndEndpoint_TypeListsOfferEachTypeOnce()
+        {
+            Dataflow dataflow = NewDataflow("Orders", "Lab", "Engine");
+            using (var segment = new EditDataflowSegment(new EditDataflowSegmentPresenter(new DataflowSegmentInformationModel(dataflow, 0))))
+            using (var endpoint = new EditDataflowSegmentItem(new EditDataflowSegmentItemPresenter(new DataflowSegmentItemInformationModel(dataflow, 0, false))))
+            {
+                segment.Show();
+                endpoint.Show();
+                Assert.Equal(new[] { "Other", "HL7 V 2 0", "HL7 V 3 0", "SOAP", "REST XML", "REST JSON" }, TypeList<DataflowSegmentType>(segment));
+                Assert.Equal(new[] { "Unknown", "Other", "Interface Engine", "File", "Web Service", "Java Script", "LLP", "TCP", "HTTP", "HTTPS", "Database", "Dicom", "Email", "FTP", "Channel", "Plugin", "Translator" }, TypeList<DataflowSegmentItemType>(endpoint));
+            }
+        }
+
+        private static IEnumerable<string> TypeList<T>(Form dialog)
+        {
+            ComboBox type = DialogWatcher.WaitFor(() => DialogSteps.Get<ComboBox>(dialog, "cbxType").Items.Count > 0 ? DialogSteps.Get<ComboBox>(dialog, "cbxType") : null);
+            return type.Items.Cast<KeyValuePair<string, T>>().Select(p => p.Key);
+        }
+
         private static Dataflow NewDataflow(string name, string sourceId, string destinationId)
         {
             var dataflow = new Dataflow(name, name) { Id = name };
-            dataflow.Segments.Add(new DataflowSegment(new DataflowSegmentItem(sourceId, DataflowSegmentItemType.Llp), new DataflowSegmentItem(destinationId, DataflowSegmentItemType.Llp)));
+            dataflow.Segments.Add(new DataflowSegment(new DataflowSegmentItem(sourceId, DataflowSegmentItemType.LLP), new DataflowSegmentItem(destinationId, DataflowSegmentItemType.LLP)));
             return dataflow;
         }
 

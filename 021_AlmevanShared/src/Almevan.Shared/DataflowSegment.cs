@@ -156,7 +156,7 @@ namespace Almevan.Shared
       if (other != null)
       {
         DisplayName = string.IsNullOrEmpty(DisplayName) ? other.DisplayName : DisplayName;
-        Type = (this.Type == DataflowSegmentType.Undefined) ? other.Type : this.Type;
+        Type = (this.Type == DataflowSegmentType.Other) ? other.Type : this.Type;
 
         if (!ContainsImportContext)
         {

@@ -376,28 +376,28 @@ namespace Almevan.Connectors.Util
             {
                 case BaseDataflowSegmentType.ADT:
                     {
-                        return DataflowSegmentType.ADT;
+                        return DataflowSegmentType.HL7v2_0;
                     }
                 case BaseDataflowSegmentType.ORU:
                     {
-                        return DataflowSegmentType.ORU;
+                        return DataflowSegmentType.HL7v2_0;
                     }
                 case BaseDataflowSegmentType.ORM:
                     {
-                        return DataflowSegmentType.ORM;
+                        return DataflowSegmentType.HL7v2_0;
                     }
                 case BaseDataflowSegmentType.RAS:
                     {
-                        return DataflowSegmentType.RAS;
+                        return DataflowSegmentType.HL7v2_0;
                     }
                 case BaseDataflowSegmentType.RDE:
                     {
-                        return DataflowSegmentType.RDE;
+                        return DataflowSegmentType.HL7v2_0;
                     }
                 case BaseDataflowSegmentType.Unknown:
                 default:
                     {
-                        return DataflowSegmentType.Unknown;
+                        return DataflowSegmentType.Other;
                     }
             }
         }
@@ -405,70 +405,6 @@ namespace Almevan.Connectors.Util
         {
             switch (baseDataflowSegmentItemType)
             {
-                case BaseDataflowSegmentItemType.MSH:
-                    {
-                        return DataflowSegmentItemType.MSH;
-                    }
-                case BaseDataflowSegmentItemType.EVN:
-                    {
-                        return DataflowSegmentItemType.EVN;
-                    }
-                case BaseDataflowSegmentItemType.MSA:
-                    {
-                        return DataflowSegmentItemType.MSA;
-                    }
-                case BaseDataflowSegmentItemType.ERR:
-                    {
-                        return DataflowSegmentItemType.ERR;
-                    }
-                case BaseDataflowSegmentItemType.AL1:
-                    {
-                        return DataflowSegmentItemType.AL1;
-                    }
-                case BaseDataflowSegmentItemType.NK1:
-                    {
-                        return DataflowSegmentItemType.NK1;
-                    }
-                case BaseDataflowSegmentItemType.PID:
-                    {
-                        return DataflowSegmentItemType.PID;
-                    }
-                case BaseDataflowSegmentItemType.PV1:
-                    {
-                        return DataflowSegmentItemType.PV1;
-                    }
-                case BaseDataflowSegmentItemType.OBX:
-                    {
-                        return DataflowSegmentItemType.OBX;
-                    }
-                case BaseDataflowSegmentItemType.ORC:
-                    {
-                        return DataflowSegmentItemType.ORC;
-                    }
-                case BaseDataflowSegmentItemType.OBR:
-                    {
-                        return DataflowSegmentItemType.OBR;
-                    }
-                case BaseDataflowSegmentItemType.NTE:
-                    {
-                        return DataflowSegmentItemType.NTE;
-                    }
-                case BaseDataflowSegmentItemType.FT1:
-                    {
-                        return DataflowSegmentItemType.FT1;
-                    }
-                case BaseDataflowSegmentItemType.AIL:
-                    {
-                        return DataflowSegmentItemType.AIL;
-                    }
-                case BaseDataflowSegmentItemType.AIG:
-                    {
-                        return DataflowSegmentItemType.AIG;
-                    }
-                case BaseDataflowSegmentItemType.BLG:
-                    {
-                        return DataflowSegmentItemType.BLG;
-                    }
                 case BaseDataflowSegmentItemType.Unknown:
                 default:
                     {
@@ -481,83 +417,11 @@ namespace Almevan.Connectors.Util
         {
             switch (baseDataflowSegmentItemPropertyType)
             {
-                case BaseDataflowSegmentItemPropertyType.MessageType:
-                    {
-                        return DataflowSegmentItemPropertyType.MessageType;
-                    }
-                case BaseDataflowSegmentItemPropertyType.TriggerEvent:
-                    {
-                        return DataflowSegmentItemPropertyType.TriggerEvent;
-                    }
-                case BaseDataflowSegmentItemPropertyType.AckCode:
-                    {
-                        return DataflowSegmentItemPropertyType.AckCode;
-                    }
-                case BaseDataflowSegmentItemPropertyType.AckMessage:
-                    {
-                        return DataflowSegmentItemPropertyType.AckMessage;
-                    }
-                case BaseDataflowSegmentItemPropertyType.OBRName:
-                    {
-                        return DataflowSegmentItemPropertyType.OBRName;
-                    }
-                case BaseDataflowSegmentItemPropertyType.SegmentName:
-                    {
-                        return DataflowSegmentItemPropertyType.SegmentName;
-                    }
-                case BaseDataflowSegmentItemPropertyType.OrderCode:
-                    {
-                        return DataflowSegmentItemPropertyType.OrderCode;
-                    }
-                case BaseDataflowSegmentItemPropertyType.AssignedNumber:
-                    {
-                        return DataflowSegmentItemPropertyType.AssignedNumber;
-                    }
-                case BaseDataflowSegmentItemPropertyType.PlacerOrderNumber:
-                    {
-                        return DataflowSegmentItemPropertyType.PlacerOrderNumber;
-                    }
-                case BaseDataflowSegmentItemPropertyType.FillerOrderNumber:
-                    {
-                        return DataflowSegmentItemPropertyType.FillerOrderNumber;
-                    }
-                case BaseDataflowSegmentItemPropertyType.OrderStatus:
-                    {
-                        return DataflowSegmentItemPropertyType.OrderStatus;
-                    }
-                case BaseDataflowSegmentItemPropertyType.ServiceCode:
-                    {
-                        return DataflowSegmentItemPropertyType.ServiceCode;
-                    }
-                case BaseDataflowSegmentItemPropertyType.AlertCode:
-                    {
-                        return DataflowSegmentItemPropertyType.AlertCode;
-                    }
-                case BaseDataflowSegmentItemPropertyType.OBRId:
-                    {
-                        return DataflowSegmentItemPropertyType.OBRId;
-                    }
-                case BaseDataflowSegmentItemPropertyType.OBXId:
-                    {
-                        return DataflowSegmentItemPropertyType.OBXId;
-                    }
-                case BaseDataflowSegmentItemPropertyType.ObservationValue:
-                    {
-                        return DataflowSegmentItemPropertyType.ObservationValue;
-                    }
-                case BaseDataflowSegmentItemPropertyType.FillerSubId:
-                    {
-                        return DataflowSegmentItemPropertyType.FillerSubId;
-                    }
-                case BaseDataflowSegmentItemPropertyType.NTEName:
-                    {
-                        return DataflowSegmentItemPropertyType.NTEName;
-                    }
                 case BaseDataflowSegmentItemPropertyType.Unknown:
                 default:
                     {
                         DataflowSegmentItemPropertyType dataflowSegmentItemPropertyType;
-                        return Enum.TryParse(baseDataflowSegmentItemPropertyType.ToString(), out dataflowSegmentItemPropertyType) ? dataflowSegmentItemPropertyType : DataflowSegmentItemPropertyType.Unknown;
+                        return Enum.TryParse(baseDataflowSegmentItemPropertyType.ToString(), out dataflowSegmentItemPropertyType) ? dataflowSegmentItemPropertyType : DataflowSegmentItemPropertyType.Other;
                     }
             }
         }
@@ -882,27 +746,7 @@ namespace Almevan.Connectors.Util
         {
             switch (dataflowSegmentType)
             {
-                case DataflowSegmentType.ADT:
-                    {
-                        return BaseDataflowSegmentType.ADT;
-                    }
-                case DataflowSegmentType.ORU:
-                    {
-                        return BaseDataflowSegmentType.ORU;
-                    }
-                case DataflowSegmentType.ORM:
-                    {
-                        return BaseDataflowSegmentType.ORM;
-                    }
-                case DataflowSegmentType.RAS:
-                    {
-                        return BaseDataflowSegmentType.RAS;
-                    }
-                case DataflowSegmentType.RDE:
-                    {
-                        return BaseDataflowSegmentType.RDE;
-                    }
-                case DataflowSegmentType.Unknown:
+                case DataflowSegmentType.Other:
                 default:
                     {
                         return BaseDataflowSegmentType.Unknown;
@@ -913,70 +757,6 @@ namespace Almevan.Connectors.Util
         {
             switch (dataflowSegmentItemType)
             {
-                case DataflowSegmentItemType.MSH:
-                    {
-                        return BaseDataflowSegmentItemType.MSH;
-                    }
-                case DataflowSegmentItemType.EVN:
-                    {
-                        return BaseDataflowSegmentItemType.EVN;
-                    }
-                case DataflowSegmentItemType.MSA:
-                    {
-                        return BaseDataflowSegmentItemType.MSA;
-                    }
-                case DataflowSegmentItemType.ERR:
-                    {
-                        return BaseDataflowSegmentItemType.ERR;
-                    }
-                case DataflowSegmentItemType.AL1:
-                    {
-                        return BaseDataflowSegmentItemType.AL1;
-                    }
-                case DataflowSegmentItemType.NK1:
-                    {
-                        return BaseDataflowSegmentItemType.NK1;
-                    }
-                case DataflowSegmentItemType.PID:
-                    {
-                        return BaseDataflowSegmentItemType.PID;
-                    }
-                case DataflowSegmentItemType.PV1:
-                    {
-                        return BaseDataflowSegmentItemType.PV1;
-                    }
-                case DataflowSegmentItemType.OBX:
-                    {
-                        return BaseDataflowSegmentItemType.OBX;
-                    }
-                case DataflowSegmentItemType.ORC:
-                    {
-                        return BaseDataflowSegmentItemType.ORC;
-                    }
-                case DataflowSegmentItemType.OBR:
-                    {
-                        return BaseDataflowSegmentItemType.OBR;
-                    }
-                case DataflowSegmentItemType.NTE:
-                    {
-                        return BaseDataflowSegmentItemType.NTE;
-                    }
-                case DataflowSegmentItemType.FT1:
-                    {
-                        return BaseDataflowSegmentItemType.FT1;
-                    }
-                case DataflowSegmentItemType.AIL:
-                    {
-                        return BaseDataflowSegmentItemType.AIL;
-                    }
-                case DataflowSegmentItemType.AIG:
-                    {
-                        return BaseDataflowSegmentItemType.AIG;
-                    }
-                case DataflowSegmentItemType.BLG:
-                    {
-                        return BaseDataflowSegmentItemType.BLG;
-                    }
                 case DataflowSegmentItemType.Unknown:
                 default:
                     {
@@ -989,79 +769,6 @@ namespace Almevan.Connectors.Util
         {
             switch (dataflowSegmentItemPropertyType)
             {
-                case DataflowSegmentItemPropertyType.MessageType:
-                    {
-                        return BaseDataflowSegmentItemPropertyType.MessageType;
-                    }
-                case DataflowSegmentItemPropertyType.TriggerEvent:
-                    {
-                        return BaseDataflowSegmentItemPropertyType.TriggerEvent;
-                    }
-                case DataflowSegmentItemPropertyType.AckCode:
-                    {
-                        return BaseDataflowSegmentItemPropertyType.AckCode;
-                    }
-                case DataflowSegmentItemPropertyType.AckMessage:
-                    {
-                        return BaseDataflowSegmentItemPropertyType.AckMessage;
-                    }
-                case DataflowSegmentItemPropertyType.OBRName:
-                    {
-                        return BaseDataflowSegmentItemPropertyType.OBRName;
-                    }
-                case DataflowSegmentItemPropertyType.SegmentName:
-                    {
-                        return BaseDataflowSegmentItemPropertyType.SegmentName;
-                    }
-                case DataflowSegmentItemPropertyType.OrderCode:
-                    {
-                        return BaseDataflowSegmentItemPropertyType.OrderCode;
-                    }
-                case DataflowSegmentItemPropertyType.AssignedNumber:
-                    {
-                        return BaseDataflowSegmentItemPropertyType.AssignedNumber;
-                    }
-                case DataflowSegmentItemPropertyType.PlacerOrderNumber:
-                    {
-                        return BaseDataflowSegmentItemPropertyType.PlacerOrderNumber;
-                    }
-                case DataflowSegmentItemPropertyType.FillerOrderNumber:
-                    {
-                        return BaseDataflowSegmentItemPropertyType.FillerOrderNumber;
-                    }
-                case DataflowSegmentItemPropertyType.OrderStatus:
-                    {
-                        return BaseDataflowSegmentItemPropertyType.OrderStatus;
-                    }
-                case DataflowSegmentItemPropertyType.ServiceCode:
-                    {
-                        return BaseDataflowSegmentItemPropertyType.ServiceCode;
-                    }
-                case DataflowSegmentItemPropertyType.AlertCode:
-                    {
-                        return BaseDataflowSegmentItemPropertyType.AlertCode;
-                    }
-                case DataflowSegmentItemPropertyType.OBRId:
-                    {
-                        return BaseDataflowSegmentItemPropertyType.OBRId;
-                    }
-                case DataflowSegmentItemPropertyType.OBXId:
-                    {
-                        return BaseDataflowSegmentItemPropertyType.OBXId;
-                    }
-                case DataflowSegmentItemPropertyType.ObservationValue:
-                    {
-                        return BaseDataflowSegmentItemPropertyType.ObservationValue;
-                    }
-                case DataflowSegmentItemPropertyType.FillerSubId:
-                    {
-                        return BaseDataflowSegmentItemPropertyType.FillerSubId;
-                    }
-                case DataflowSegmentItemPropertyType.NTEName:
-                    {
-                        return BaseDataflowSegmentItemPropertyType.NTEName;
-                    }
-                case DataflowSegmentItemPropertyType.Unknown:
                 default:
                     {
                         BaseDataflowSegmentItemPropertyType baseDataflowSegmentItemPropertyType;

@@ -1580,18 +1580,18 @@ namespace Almevan.AssetManagement.Shared.Presentation
             {
                 var firstDataflowSegment = dataflow.Segments.Count > 0 ? dataflow.Segments[0] : null;
                 var lastDataflowSegment = dataflow.Segments.Count > 0 ? dataflow.Segments[dataflow.Segments.Count - 1] : null;
-                var firstIpAddress = firstDataflowSegment != null && firstDataflowSegment.Item1 != null ? firstDataflowSegment.Item1.GetProperty<string>(DataflowSegmentItemPropertyType.IpAddress) : string.Empty;
+                var firstIpAddress = firstDataflowSegment != null && firstDataflowSegment.Item1 != null ? firstDataflowSegment.Item1.GetProperty<string>(DataflowSegmentItemPropertyType.Host) : string.Empty;
                 var firstPort = firstDataflowSegment != null && firstDataflowSegment.Item1 != null ? firstDataflowSegment.Item1.GetProperty<string>(DataflowSegmentItemPropertyType.Port) : string.Empty;
-                var lastIpAddress = lastDataflowSegment != null && lastDataflowSegment.Item2 != null ? lastDataflowSegment.Item2.GetProperty<string>(DataflowSegmentItemPropertyType.IpAddress) : string.Empty;
+                var lastIpAddress = lastDataflowSegment != null && lastDataflowSegment.Item2 != null ? lastDataflowSegment.Item2.GetProperty<string>(DataflowSegmentItemPropertyType.Host) : string.Empty;
                 var lastPort = lastDataflowSegment != null && lastDataflowSegment.Item2 != null ? lastDataflowSegment.Item2.GetProperty<string>(DataflowSegmentItemPropertyType.Port) : string.Empty;
 
                 foreach(var dfl in dataflows)
                 {
                     var fDfltSgmt = dfl.Segments.Count > 0 ? dfl.Segments[0] : null;
                     var lDfltSgmt = dfl.Segments.Count > 0 ? dfl.Segments[dfl.Segments.Count - 1] : null;
-                    var fDfltSgmtIpAddress = fDfltSgmt != null && fDfltSgmt.Item1 != null ? fDfltSgmt.Item1.GetProperty<string>(DataflowSegmentItemPropertyType.IpAddress) : string.Empty;
+                    var fDfltSgmtIpAddress = fDfltSgmt != null && fDfltSgmt.Item1 != null ? fDfltSgmt.Item1.GetProperty<string>(DataflowSegmentItemPropertyType.Host) : string.Empty;
                     var fDfltSgmtPort = fDfltSgmt != null && fDfltSgmt.Item1 != null ? fDfltSgmt.Item1.GetProperty<string>(DataflowSegmentItemPropertyType.Port) : string.Empty;
-                    var lDfltSgmtIpAddress = lDfltSgmt != null && lDfltSgmt.Item2 != null ? lDfltSgmt.Item2.GetProperty<string>(DataflowSegmentItemPropertyType.IpAddress) : string.Empty;
+                    var lDfltSgmtIpAddress = lDfltSgmt != null && lDfltSgmt.Item2 != null ? lDfltSgmt.Item2.GetProperty<string>(DataflowSegmentItemPropertyType.Host) : string.Empty;
                     var lDfltSgmtPort = lDfltSgmt != null && lDfltSgmt.Item2 != null ? lDfltSgmt.Item2.GetProperty<string>(DataflowSegmentItemPropertyType.Port) : string.Empty;
 
                     if (!string.IsNullOrEmpty(fDfltSgmtIpAddress) && !string.IsNullOrEmpty(lastIpAddress) && !string.IsNullOrEmpty(fDfltSgmtPort) && !string.IsNullOrEmpty(lastPort) &&
@@ -1610,8 +1610,8 @@ namespace Almevan.AssetManagement.Shared.Presentation
 
         private void InterconnectDataflow(DataflowModel startingDataflow, DataflowModel continuingDataflow, DataflowSegment startingLastDataflowSegment, DataflowSegment continuingFirstDataflowSegment)
         {
-            var startingIpAddress = startingLastDataflowSegment != null && startingLastDataflowSegment.Item2 != null ? startingLastDataflowSegment.Item2.GetProperty<string>(DataflowSegmentItemPropertyType.IpAddress) : string.Empty;
-            var continuingIpAddress = continuingFirstDataflowSegment != null && continuingFirstDataflowSegment.Item1 != null ? continuingFirstDataflowSegment.Item1.GetProperty<string>(DataflowSegmentItemPropertyType.IpAddress) : string.Empty;
+            var startingIpAddress = startingLastDataflowSegment != null && startingLastDataflowSegment.Item2 != null ? startingLastDataflowSegment.Item2.GetProperty<string>(DataflowSegmentItemPropertyType.Host) : string.Empty;
+            var continuingIpAddress = continuingFirstDataflowSegment != null && continuingFirstDataflowSegment.Item1 != null ? continuingFirstDataflowSegment.Item1.GetProperty<string>(DataflowSegmentItemPropertyType.Host) : string.Empty;
             var lastDataflowSegmentItem1 = startingLastDataflowSegment.Item1 != null ? _view.Diagram.CurrentDiagramGroup.GetItemById(startingLastDataflowSegment.Item1.Id) : null;
             var firstDataflowSegmentItem2 = continuingFirstDataflowSegment.Item2 != null ? _view.Diagram.CurrentDiagramGroup.GetItemById(continuingFirstDataflowSegment.Item2.Id) : null;
 

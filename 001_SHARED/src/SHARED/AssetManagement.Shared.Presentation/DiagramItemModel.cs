@@ -149,7 +149,7 @@ namespace Almevan.AssetManagement.Shared.Presentation
                 var properties = new Dictionary<DataflowSegmentItemPropertyType, object>();
                 if (!string.IsNullOrEmpty(IpAddress))
                 {
-                    properties[DataflowSegmentItemPropertyType.IpAddress] = IpAddress;
+                    properties[DataflowSegmentItemPropertyType.Host] = IpAddress;
                 }
                 return properties;
             }

@@ -7,14 +7,6 @@ namespace Almevan.Shared
     HL7v3_0,
     SOAP,
     REST_XML,
-    REST_JSON,
-    ADT,
-    ORM,
-    ORU,
-    RAS,
-    RDE,
-    Uml,
-    Undefined,
-    Unknown
+    REST_JSON
   }
 }

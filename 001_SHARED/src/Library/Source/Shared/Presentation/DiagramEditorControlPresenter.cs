@@ -557,8 +557,8 @@ namespace Almevan.AssetManagement.Shared.Presentation
                 Dataflow dataflow = _diagram.GetDataflowWithSegmentItem(sendingDiagramItem.Id, receivingDiagramItem.Id).FirstOrDefault();
                 if (dataflow == null)
                 {
-                    DataflowSegmentItem sendingDataflowSegmentItem = new DataflowSegmentItem(sendingDiagramItem.Id, DataflowSegmentItemType.Uml);
-                    DataflowSegmentItem receivingDataflowSegmentItem = new DataflowSegmentItem(receivingDiagramItem.Id, DataflowSegmentItemType.Uml);
+                    DataflowSegmentItem sendingDataflowSegmentItem = new DataflowSegmentItem(sendingDiagramItem.Id, DataflowSegmentItemType.Unknown);
+                    DataflowSegmentItem receivingDataflowSegmentItem = new DataflowSegmentItem(receivingDiagramItem.Id, DataflowSegmentItemType.Unknown);
 
                     string name = string.Format("{0} to {1}", sendingApplicationName, receivingApplicationName);
 
@@ -665,7 +665,7 @@ namespace Almevan.AssetManagement.Shared.Presentation
                                     Uid = dataflowUid.GetUid()
                                 };
                                 ExcelFileDataflowSegmentUid dataflowSegmentUid = new ExcelFileDataflowSegmentUid(openEntry.DisplayFullName, dataflowName);
-                                DataflowSegmentType dataflowSegmentType = EnumUtil.TryParse<DataflowSegmentType>(excelWorksheet.GetValue(1, i), DataflowSegmentType.Uml);
+                                DataflowSegmentType dataflowSegmentType = EnumUtil.TryParse<DataflowSegmentType>(excelWorksheet.GetValue(1, i), DataflowSegmentType.Other);
                                 DataflowSegment dataflowSegment = new DataflowSegment(sourceSegmentItem, targetSegmentItem)
                                 {
                                     Uid = dataflowSegmentUid.GetUid(),
@@ -768,32 +768,32 @@ namespace Almevan.AssetManagement.Shared.Presentation
                     int lastSeparatorIndex = connectionInfo.LastIndexOf('/');
                     string path = lastSeparatorIndex > 0 ? connectionInfo.Substring(0, lastSeparatorIndex) : connectionInfo;
                     string filter = lastSeparatorIndex > 0 ? connectionInfo.Substring(lastSeparatorIndex + 1) : string.Empty;
-                    dataflowSegmentItem.SetProperty(DataflowSegmentItemPropertyType.FilePath, path);
-                    dataflowSegmentItem.SetProperty(DataflowSegmentItemPropertyType.Filter, filter);
+                    dataflowSegmentItem.SetProperty(DataflowSegmentItemPropertyType.Directory, path);
+                    dataflowSegmentItem.SetProperty(DataflowSegmentItemPropertyType.ExtensionFilter, filter);
                     return;
                 case DataflowSegmentItemType.WebService:
-                    dataflowSegmentItem.SetProperty(DataflowSegmentItemPropertyType.BaseUri, connectionInfo);
-                    dataflowSegmentItem.SetProperty(DataflowSegmentItemPropertyType.PropertyName, connectionExtraInfo);
+                    dataflowSegmentItem.SetProperty(DataflowSegmentItemPropertyType.Url, connectionInfo);
+                    dataflowSegmentItem.SetProperty(DataflowSegmentItemPropertyType.Method, connectionExtraInfo);
                     return;
-                case DataflowSegmentItemType.Smtp:
-                case DataflowSegmentItemType.FtpFileTransfer:
-                    dataflowSegmentItem.SetProperty(DataflowSegmentItemPropertyType.BaseUri, connectionInfo);
+                case DataflowSegmentItemType.Email:
+                case DataflowSegmentItemType.FTP:
+                    dataflowSegmentItem.SetProperty(DataflowSegmentItemPropertyType.Url, connectionInfo);
                     return;
                 case DataflowSegmentItemType.JavaScript:
-                    dataflowSegmentItem.SetProperty(DataflowSegmentItemPropertyType.PropertyName, connectionInfo);
+                    dataflowSegmentItem.SetProperty(DataflowSegmentItemPropertyType.Path, connectionInfo);
                     return;
-                case DataflowSegmentItemType.Llp:
-                case DataflowSegmentItemType.Tcp:
-                case DataflowSegmentItemType.Http:
-                case DataflowSegmentItemType.Https:
-                case DataflowSegmentItemType.FileWatcherDicom:
+                case DataflowSegmentItemType.LLP:
+                case DataflowSegmentItemType.TCP:
+                case DataflowSegmentItemType.HTTP:
+                case DataflowSegmentItemType.HTTPS:
+                case DataflowSegmentItemType.Dicom:
                     string[] addressValues = connectionInfo.Split(':');
-                    dataflowSegmentItem.SetProperty(DataflowSegmentItemPropertyType.Address, addressValues[0]);
+                    dataflowSegmentItem.SetProperty(DataflowSegmentItemPropertyType.Host, addressValues[0]);
                     dataflowSegmentItem.SetProperty(DataflowSegmentItemPropertyType.Port, addressValues.Length > 1 ? addressValues[1] : string.Empty);
                     return;
                 case DataflowSegmentItemType.Database:
-                    dataflowSegmentItem.SetProperty(DataflowSegmentItemPropertyType.ToRecipients, connectionInfo);
-                    dataflowSegmentItem.SetProperty(DataflowSegmentItemPropertyType.CcRecipients, connectionExtraInfo);
+                    dataflowSegmentItem.SetProperty(DataflowSegmentItemPropertyType.ConnectionString, connectionInfo);
+                    dataflowSegmentItem.SetProperty(DataflowSegmentItemPropertyType.Query, connectionExtraInfo);
                     return;
             }
         }
@@ -860,7 +860,7 @@ namespace Almevan.AssetManagement.Shared.Presentation
             switch (value)
             {
                 default:
-                    return DataflowSegmentItemType.Uml;
+                    return DataflowSegmentItemType.Unknown;
                 case "File":
                     return DataflowSegmentItemType.File;
                 case "WebService":
@@ -868,21 +868,21 @@ namespace Almevan.AssetManagement.Shared.Presentation
                 case "JavaScript":
                     return DataflowSegmentItemType.JavaScript;
                 case "LLP":
-                    return DataflowSegmentItemType.Llp;
+                    return DataflowSegmentItemType.LLP;
                 case "TCP":
-                    return DataflowSegmentItemType.Tcp;
+                    return DataflowSegmentItemType.TCP;
                 case "HTTP":
-                    return DataflowSegmentItemType.Http;
+                    return DataflowSegmentItemType.HTTP;
                 case "HTTPS":
-                    return DataflowSegmentItemType.Https;
+                    return DataflowSegmentItemType.HTTPS;
                 case "Database":
                     return DataflowSegmentItemType.Database;
                 case "Dicom":
-                    return DataflowSegmentItemType.FileWatcherDicom;
+                    return DataflowSegmentItemType.Dicom;
                 case "Email":
-                    return DataflowSegmentItemType.Smtp;
+                    return DataflowSegmentItemType.Email;
                 case "FTP":
-                    return DataflowSegmentItemType.FtpFileTransfer;
+                    return DataflowSegmentItemType.FTP;
                 case "Other":
                     return DataflowSegmentItemType.Unknown;
             }
