@@ -237,6 +237,8 @@ namespace Almevan.Tests
 
                     // PID-5.1: the type Static chosen, ANONYMOUS typed; PID-7: another output format chosen.
                     var type = DialogSteps.Get<ComboBox>(select(settings().Fields.Single(f => f.Name == "Patient Last Name")), "cbxType");
+                    // The Type list offers each variable type once.
+                    Assert.Equal("Boolean DateTime DecryptValue DirectoryListing EncryptValue EnvironmentVariable ExcelFile HL7Field KeepOriginal LoremIpsum Numeric SQLQuery Static String Substring Table TextFile XmlField UnstructuredData", string.Join(" ", ((IEnumerable<KeyValuePair<string, VariableType>>)type.DataSource).Select(p => p.Value)));
                     type.SelectedValue = VariableType.Static;
                     typeof(ComboBox).GetMethod("OnSelectionChangeCommitted", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(type, new object[] { EventArgs.Empty });
                     DialogSteps.Get<TextBox>(main, "txtValueContent").Text = "ANONYMOUS";

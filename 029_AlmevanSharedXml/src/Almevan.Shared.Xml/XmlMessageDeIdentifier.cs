@@ -64,7 +64,7 @@ namespace Almevan.Shared.Xml
                             {
                                 enabledFields_variablesEncrypted.Add(field);
                             }
-                            else if (field.Generator.ContainsVariableType(VariableType.XMLField))
+                            else if (field.Generator.ContainsVariableType(VariableType.XmlField))
                             {
                                 enabledFields_variablesFile.Add(field);
                             }
@@ -348,7 +348,7 @@ namespace Almevan.Shared.Xml
                             // random/increment variable can use a new value for each occurrences if each occurrence is a new value and not an already known value (as in processed elements)
                             context.VariableContext.ResetSequences();
 
-                            if (variable.Type == VariableType.EntireValue)
+                            if (variable.Type == VariableType.KeepOriginal)
                             {
                                 argumentList[argIndex] = processedValue;
                             }
@@ -418,7 +418,7 @@ namespace Almevan.Shared.Xml
 
                                 argumentList[argIndex] = unstructuredData;
                             }
-                            else if (variable.Type == VariableType.XMLField)
+                            else if (variable.Type == VariableType.XmlField)
                             {
                                 argumentList[argIndex] = GetValueFromCopyField(xPathNavigator, namespaceManager, variable as XmlFieldVariable);
                                 variableUsed = true;
@@ -429,11 +429,11 @@ namespace Almevan.Shared.Xml
                                 try
                                 {
                                     // required for specific variables
-                                    if (variable.Type == VariableType.EncryptedValue)
+                                    if (variable.Type == VariableType.EncryptValue)
                                     {
                                         (variable as EncryptValueVariable).Reference = processedValue;
                                     }
-                                    else if (variable.Type == VariableType.DecryptedValue)
+                                    else if (variable.Type == VariableType.DecryptValue)
                                     {
                                         (variable as DecryptValueVariable).Reference = processedValue;
                                     }

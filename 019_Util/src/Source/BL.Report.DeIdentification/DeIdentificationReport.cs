@@ -618,7 +618,7 @@ namespace Almevan.Report.DeIdentification
                         }
                         break;
 
-                    case VariableType.ExcelCellRange:
+                    case VariableType.ExcelFile:
                         ExcelFileVariable excelCellRangeVariable = (ExcelFileVariable)variable;
 
                         stringBuilder.AppendLine(String.Format(ResourceUtil.GetResource(Resources.Resource.ResourceManager, "FilePath"), excelCellRangeVariable.FilePath));
@@ -662,11 +662,11 @@ namespace Almevan.Report.DeIdentification
                         }
                         break;
 
-                    case VariableType.Large:
+                    case VariableType.UnstructuredData:
                         stringBuilder.AppendLine(ResourceUtil.GetResource(Resources.Resource.ResourceManager, "UnstructuredData"));
                         break;
 
-                    case VariableType.KeepOriginalData:
+                    case VariableType.KeepOriginal:
                         stringBuilder.AppendLine(ResourceUtil.GetResource(Resources.Resource.ResourceManager, "KeepOriginal"));
                         break;
 

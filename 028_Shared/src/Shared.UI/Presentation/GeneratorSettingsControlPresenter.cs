@@ -657,7 +657,7 @@ namespace Almevan.Shared.UI.Presentation
          _generatorSettingsTextFileControlPresenter = (variableType == VariableType.TextFile) ? _generatorSettingsTextFileControlPresenter : null;
          _generatorSettingsExcelFileControlPresenter = (variableType == VariableType.ExcelFile) ? _generatorSettingsExcelFileControlPresenter : null;
          _generatorSettingsSubstringControlPresenter = (variableType == VariableType.Substring) ? _generatorSettingsSubstringControlPresenter : null;
-         _generatorSettingsEncryptionControlPresenter = (variableType == VariableType.EncryptValue || variableType == VariableType.WrapValue) ? _generatorSettingsEncryptionControlPresenter : null;
+         _generatorSettingsEncryptionControlPresenter = (variableType == VariableType.EncryptValue) ? _generatorSettingsEncryptionControlPresenter : null;
          _generatorSettingsHL7FieldControlPresenter = (variableType == VariableType.HL7Field) ? _generatorSettingsHL7FieldControlPresenter : null;
          _generatorSettingsUnstructuredDataControlPresenter = (variableType == VariableType.UnstructuredData) ? _generatorSettingsUnstructuredDataControlPresenter : null;
          _generatorSettingsKeepOriginalControlPresenter = (variableType == VariableType.KeepOriginal) ? _generatorSettingsKeepOriginalControlPresenter : null;
@@ -898,7 +898,6 @@ namespace Almevan.Shared.UI.Presentation
                      }
                      break;
                   case VariableType.EncryptValue:
-                  case VariableType.WrapValue:
                      {
                         if (_generatorSettingsEncryptionControlPresenter == null)
                         {

@@ -323,89 +323,74 @@ namespace Almevan.Test.Shared.Presentation
 					case GeneratorValueType.Numeric:
 						return new List<VariableType>()
 						{
-							VariableType.Heap,
-							VariableType.Iterator,
-							VariableType.Random,
+							VariableType.Numeric,
 							VariableType.String,
-							VariableType.Constant,
+							VariableType.Static,
 							VariableType.DateTime,
-							VariableType.GeneratorReference,
-							VariableType.File,
-							VariableType.StringList,
-							VariableType.Mapping,
-							VariableType.Replacement,
-							VariableType.Sequence
+							VariableType.Substring,
+							VariableType.TextFile,
+							VariableType.Table
 						};
 					case GeneratorValueType.HL7Field:
 						return new List<VariableType>()
 						{
-							VariableType.Heap,
-							VariableType.Random,
-							VariableType.Constant,
+							VariableType.Numeric,
+							VariableType.Static,
 							VariableType.DateTime,
-							VariableType.GeneratorReference,
-							VariableType.File,
-							VariableType.StringList,
-							VariableType.Mapping,
-							VariableType.Replacement
+							VariableType.Substring,
+							VariableType.TextFile,
+							VariableType.Table
 						};
 					case GeneratorValueType.XMLField:
 						return new List<VariableType>()
 						{
-							VariableType.Heap,
-							VariableType.Random,
-							VariableType.Constant,
+							VariableType.Numeric,
+							VariableType.Static,
 							VariableType.DateTime,
-							VariableType.GeneratorReference,
-							VariableType.File,
-							VariableType.Mapping,
-							VariableType.Replacement
+							VariableType.Substring,
+							VariableType.TextFile,
+							VariableType.Table
 						};
 					case GeneratorValueType.JSONField:
 						return new List<VariableType>()
 						{
-							VariableType.Heap,
-							VariableType.Random,
-							VariableType.Constant,
+							VariableType.Numeric,
+							VariableType.Static,
 							VariableType.DateTime,
-							VariableType.GeneratorReference,
-							VariableType.File,
-							VariableType.Mapping,
-							VariableType.Replacement
+							VariableType.Substring,
+							VariableType.TextFile,
+							VariableType.Table
 						};
 					case GeneratorValueType.JSON:
 					case GeneratorValueType.XML:
 						return new List<VariableType>()
 						{
-							VariableType.Random,
-							VariableType.Constant,
+							VariableType.Numeric,
+							VariableType.Static,
 							VariableType.DateTime,
-							VariableType.GeneratorReference,
-							VariableType.File,
-							VariableType.Mapping,
-							VariableType.Replacement
+							VariableType.Substring,
+							VariableType.TextFile,
+							VariableType.Table
 						};
 					case GeneratorValueType.Value:
 						return new List<VariableType>()
 						{
-							VariableType.Iterator,
-							VariableType.Random,
-							VariableType.Constant,
+							VariableType.Numeric,
+							VariableType.Static,
 							VariableType.DateTime,
-							VariableType.GeneratorReference,
-							VariableType.File,
-							VariableType.Mapping,
-							VariableType.Replacement
+							VariableType.Substring,
+							VariableType.TextFile,
+							VariableType.Table
 						};
 					case GeneratorValueType.Dataset:
 						return new List<VariableType>()
 						{
-							VariableType.Random
+							VariableType.Numeric
 						};
 					case GeneratorValueType.Field:
 						return new List<VariableType>()
 						{
-							VariableType.FieldValue
+							VariableType.HL7Field
 						};
 				}
 			}

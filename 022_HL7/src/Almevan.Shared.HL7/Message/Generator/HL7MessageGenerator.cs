@@ -159,8 +159,8 @@ namespace Almevan.Shared.HL7
             }
 
             // Generators that use a linked field variable go last, so that the others are generated first
-            var orderedGenerators = generators.Where(x => !x.Generator.ContainsVariableType(VariableType.LinkField)).ToList();
-            orderedGenerators.AddRange(generators.Where(x => x.Generator.ContainsVariableType(VariableType.LinkField)));
+            var orderedGenerators = generators.Where(x => !x.Generator.ContainsVariableType(VariableType.HL7Field)).ToList();
+            orderedGenerators.AddRange(generators.Where(x => x.Generator.ContainsVariableType(VariableType.HL7Field)));
 
             return orderedGenerators;
         }
@@ -324,7 +324,7 @@ namespace Almevan.Shared.HL7
 
                             try
                             {
-                                if (variable.Type == VariableType.LinkField)
+                                if (variable.Type == VariableType.HL7Field)
                                 {
                                     var hl7FieldVariable = variable as HL7FieldVariable;
                                     if (hl7FieldVariable != null)

@@ -731,7 +731,6 @@ namespace Almevan.Shared.HL7.UI.Presentation
                 }
 
                 GeneratorSettingsHL7FieldProvider fieldProvider = this.GetGeneratorSettingsHL7FieldProvider();
-                List<VariableType> excludedVariableTypes = new List<VariableType>() { VariableType.AddressFirstComponent, VariableType.AddressSecondComponent, VariableType.AddressThirdComponent, VariableType.DateTimeHours, VariableType.DateTimeMinutes, VariableType.DateTimeSeconds, VariableType.DateTimeMilliseconds, VariableType.DateTimeFirstOffsetIndicator, VariableType.DateTimeSecondOffsetIndicator, VariableType.DateTimeFirstOffset, VariableType.DateTimeSecondOffset, VariableType.DateTimeTz };
 
                 switch (_view.SelectedTab)
                 {
@@ -740,7 +739,7 @@ namespace Almevan.Shared.HL7.UI.Presentation
                         if (_view.SelectedFieldGenerator != null && _view.SelectedFieldGenerator.Generator.ContainsVariable)
                         {
                             this.ShowGeneratorSettingsControl();
-                            _generatorSettingsPresenter.DisplayData(_view.SelectedFieldGenerator.Generator, fieldProvider, EnumUtil.GetAll<VariableType>().Except(excludedVariableTypes).ToList(), true, false, null);
+                            _generatorSettingsPresenter.DisplayData(_view.SelectedFieldGenerator.Generator, fieldProvider, EnumUtil.GetAll<VariableType>(), true, false, null);
                         }
 
                         break;
@@ -750,7 +749,7 @@ namespace Almevan.Shared.HL7.UI.Presentation
                         if (_view.SelectedDataTypeGenerator != null && _view.SelectedDataTypeGenerator.Generator.ContainsVariable)
                         {
                             this.ShowGeneratorSettingsControl();
-                            _generatorSettingsPresenter.DisplayData(_view.SelectedDataTypeGenerator.Generator, fieldProvider, EnumUtil.GetAll<VariableType>().Except(excludedVariableTypes).ToList(), false, false, null);
+                            _generatorSettingsPresenter.DisplayData(_view.SelectedDataTypeGenerator.Generator, fieldProvider, EnumUtil.GetAll<VariableType>(), false, false, null);
                         }
 
                         break;

@@ -202,7 +202,7 @@ namespace Almevan.Shared
                 if (ContainsVariable)
                 {
                     return Variables.Any(
-                        p => p.Type == VariableType.DateTime || p.Type == VariableType.None || p.Type == VariableType.Numeric || p.Type == VariableType.ExcelFile || p.Type == VariableType.TextFile || p.Type == VariableType.Table || p.Type == VariableType.HL7Field || p.Type == VariableType.KeepOriginal || p.Type == VariableType.SQLQuery);
+                        p => p.Type == VariableType.DateTime || p.Type == VariableType.Numeric || p.Type == VariableType.ExcelFile || p.Type == VariableType.TextFile || p.Type == VariableType.Table || p.Type == VariableType.HL7Field || p.Type == VariableType.KeepOriginal || p.Type == VariableType.SQLQuery);
                 }
                 return false;
             }

@@ -23,7 +23,7 @@ namespace Almevan.Shared.UI
     private GeneratorSettingsControlPresenter _presenter;
     private GeneratorModel _generator;
     private Variable _selectedVariable;
-    private static KeyValuePair<string, VariableType> KVP_UNSTRUCTURED_DATA = new KeyValuePair<string, VariableType>(VariableTypeUtil.GetDisplayName(VariableType.Unstructured_Data), VariableType.Unstructured_Data);
+    private static KeyValuePair<string, VariableType> KVP_UNSTRUCTURED_DATA = new KeyValuePair<string, VariableType>(VariableTypeUtil.GetDisplayName(VariableType.UnstructuredData), VariableType.UnstructuredData);
 
     private BasicAdvancedMode _generatorSettingMode;
     private bool _preconditionButtonsVisible;
@@ -197,7 +197,7 @@ namespace Almevan.Shared.UI
         value = value ?? new List<VariableType>();
 
         BindingList<KeyValuePair<string, VariableType>> dataSource = new BindingList<KeyValuePair<string, VariableType>>(VariableTypeUtil.GetKeyValuePairs(value.ToArray()).OrderBy(entry => entry.Key).ToList());
-        if (value.Contains(VariableType.Unstructured_Data))
+        if (value.Contains(VariableType.UnstructuredData))
         {
           dataSource.Remove(KVP_UNSTRUCTURED_DATA);
           dataSource.Add(KVP_UNSTRUCTURED_DATA);

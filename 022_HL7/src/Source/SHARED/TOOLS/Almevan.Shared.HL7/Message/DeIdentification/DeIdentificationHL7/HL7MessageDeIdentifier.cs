@@ -585,7 +585,7 @@ namespace Almevan.Shared.HL7
                         {
                             foreach (var variable in deIdentificationField.Generator.Variables)
                             {
-                                if (variable.Type == VariableType.FilePath)
+                                if (variable.Type == VariableType.TextFile)
                                 {
                                     var variableInstance = variable as TextFileVariable;
                                     TextFileValues.SetResetPoint(variableInstance.InstantiatedFilePath, variableInstance.ColumnId - 1);
@@ -711,7 +711,7 @@ namespace Almevan.Shared.HL7
                             addToProcessedElements = true;
                             context.VariableContext.ResetSequences();
 
-                            if (variable.Type == VariableType.Self)
+                            if (variable.Type == VariableType.KeepOriginal)
                             {
                                 parameters[i] = processedValue;
                             }
