@@ -57,6 +57,23 @@ namespace Almevan.Tests
             }
         }
 
+        [Fact]
+        public void CriteriaEditor_TypeList_OffersEachTestCriteriaTypeOnce()
+        {
+            using (var owner = new Form())
+            using (var dialogs = new DialogWatcher(f => f == owner || f is TestCriteriaEditor))
+            {
+                owner.Show();
+                NavigationManager.Instance.ShowCriteriaEditor(owner, new TestCriteriaEditorModel(false) { ScenarioSuiteDefinition = new ScenarioSuiteDefinition() });
+                Application.RaiseIdle(EventArgs.Empty);
+                using (var editor = Application.OpenForms.OfType<TestCriteriaEditor>().Single())
+                {
+                    var types = (ComboBox)editor.Controls.Find("cboCriteriaType", true).Single();
+                    Assert.Equal(new[] { "HL7 Field", "XML Field", "JSON Field", "Data Set Field", "Value Field" }, ((IEnumerable<KeyValuePair<string, CriteriaType>>)types.DataSource).Select(entry => entry.Key));
+                }
+            }
+        }
+
         /// <summary>Selects a node of the suite and clicks an entry of the Action menu (through its sub-menus).</summary>
         private static void ClickAction(ScenarioEditorControl editor, TreeNode node, params string[] entryKeys)
         {

@@ -73,7 +73,7 @@ namespace Almevan.Shared.UI.Presentation
                     
                     InitializeDisplay();
                     
-                    _data.CriteriaType = CriteriaType.BasicRegex;
+                    _data.CriteriaType = CriteriaType.PhoneNumberRegex;
                     _view.CriteriaEditorData = _data;
                     ShowCriteriaTypeControl(_view.CriteriaEditorData.CriteriaType);
                 }
@@ -257,7 +257,7 @@ namespace Almevan.Shared.UI.Presentation
         /// </summary>
         protected virtual void InitializeDisplay()
         {
-            _view.CriteriaTypes = new List<CriteriaType>{ CriteriaType.BasicRegex, CriteriaType.CcsfRegex, CriteriaType.RegexExpression };
+            _view.CriteriaTypes = new List<CriteriaType>{ CriteriaType.PhoneNumberRegex, CriteriaType.DateTimeRegex, CriteriaType.CustomRegex };
         }
 
         /// <summary>
@@ -267,18 +267,18 @@ namespace Almevan.Shared.UI.Presentation
         protected virtual void ShowCriteriaTypeControl(CriteriaType type)
         {
             UnregisterCriteriaTypePresenter();
-            if (type == CriteriaType.BasicRegex)
+            if (type == CriteriaType.PhoneNumberRegex)
             {
-                _criteriaTypePresenter = _view.ShowRegexCriteriaControl(CriteriaType.BasicRegex);
+                _criteriaTypePresenter = _view.ShowRegexCriteriaControl(CriteriaType.PhoneNumberRegex);
             }
-            else if(type == CriteriaType.CcsfRegex)
+            else if(type == CriteriaType.DateTimeRegex)
             {
-                _criteriaTypePresenter = _view.ShowRegexCriteriaControl(CriteriaType.CcsfRegex);
+                _criteriaTypePresenter = _view.ShowRegexCriteriaControl(CriteriaType.DateTimeRegex);
             }
 
-            if(type == CriteriaType.RegexExpression)
+            if(type == CriteriaType.CustomRegex)
             {
-                _criteriaTypePresenter = _view.ShowRegexCriteriaControl(CriteriaType.RegexExpression);
+                _criteriaTypePresenter = _view.ShowRegexCriteriaControl(CriteriaType.CustomRegex);
             }
 
         }

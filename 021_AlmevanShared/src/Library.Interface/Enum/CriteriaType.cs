@@ -10,14 +10,6 @@ namespace Almevan.Shared
     ValueField,
     PhoneNumberRegex,
     DateTimeRegex,
-    CustomRegex,
-    BasicRegex,
-    CcsfRegex,
-    Dataset,
-    MappingRule,
-    Record,
-    RegexExpression,
-    Script,
-    Value
+    CustomRegex
   }
 }

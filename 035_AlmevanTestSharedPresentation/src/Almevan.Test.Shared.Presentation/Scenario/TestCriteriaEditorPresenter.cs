@@ -21,7 +21,7 @@ namespace Almevan.Test.Shared.Presentation
 			{
 				_view.CriteriaTypes = new List<CriteriaType>
 				{
-					CriteriaType.HL7Field, CriteriaType.XMLField, CriteriaType.JSONField, CriteriaType.Dataset, CriteriaType.Value, CriteriaType.Record, CriteriaType.Script, CriteriaType.MappingRule
+					CriteriaType.HL7Field, CriteriaType.XMLField, CriteriaType.JSONField, CriteriaType.DataSetField, CriteriaType.ValueField
 				};
 
 
@@ -69,7 +69,7 @@ namespace Almevan.Test.Shared.Presentation
 					((JSONFieldCriteriaTypeControlPresenter)_criteriaTypePresenter).DisplayData(jSONFieldCriteriaTypeData);
 					((JSONFieldCriteriaTypeControlPresenter)_criteriaTypePresenter).SetValue(_view.CriteriaEditorData.Criteria);
 				}
-				else if (type == CriteriaType.Dataset)
+				else if (type == CriteriaType.DataSetField)
 				{
 					_criteriaTypePresenter = view.ShowDataSetCriteriaTypeControl();
 					DataSetCriteriaTypeModel dataSetCriteriaTypeData = new DataSetCriteriaTypeModel(isReadOnly, scenarioSuite);
@@ -77,7 +77,7 @@ namespace Almevan.Test.Shared.Presentation
 					((DataSetCriteriaTypeControlPresenter)_criteriaTypePresenter).DisplayData(dataSetCriteriaTypeData);
 					((DataSetCriteriaTypeControlPresenter)_criteriaTypePresenter).SetValue(_view.CriteriaEditorData.Criteria);
 				}
-				else if (type == CriteriaType.Value)
+				else if (type == CriteriaType.ValueField)
 				{
 					_criteriaTypePresenter = view.ShowValueFieldCriteriaTypeControl();
 					ValueFieldCriteriaTypeModel jSONFieldCriteriaTypeData = new ValueFieldCriteriaTypeModel(isReadOnly, scenarioSuite);
