@@ -70,6 +70,7 @@ namespace Almevan.Tests
                 {
                     var types = (ComboBox)editor.Controls.Find("cboCriteriaType", true).Single();
                     Assert.Equal(new[] { "HL7 Field", "XML Field", "JSON Field", "Data Set Field", "Value Field" }, ((IEnumerable<KeyValuePair<string, CriteriaType>>)types.DataSource).Select(entry => entry.Key));
+                    Assert.Empty(dialogs.Closed);
                 }
             }
         }

@@ -12,7 +12,7 @@ namespace Almevan.Shared.UI.Presentation
     {
         #region Members
 
-        private CriteriaEditorModel _data;
+        protected CriteriaEditorModel _data;
         protected ICriteriaEditorView _view;
         protected System.Resources.ResourceManager _resourceManager;
         protected BaseCriteriaTypeControlPresenter _criteriaTypePresenter;
@@ -71,9 +71,9 @@ namespace Almevan.Shared.UI.Presentation
                     _view.Apply_Clicked += View_Apply_Clicked;
                     _view.Cancel_Clicked += View_Cancel_Clicked;
                     
+                    _data.CriteriaType = CriteriaType.PhoneNumberRegex;
                     InitializeDisplay();
                     
-                    _data.CriteriaType = CriteriaType.PhoneNumberRegex;
                     _view.CriteriaEditorData = _data;
                     ShowCriteriaTypeControl(_view.CriteriaEditorData.CriteriaType);
                 }

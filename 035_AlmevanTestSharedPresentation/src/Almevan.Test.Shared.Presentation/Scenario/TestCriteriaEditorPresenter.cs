@@ -23,6 +23,7 @@ namespace Almevan.Test.Shared.Presentation
 				{
 					CriteriaType.HL7Field, CriteriaType.XMLField, CriteriaType.JSONField, CriteriaType.DataSetField, CriteriaType.ValueField
 				};
+				_data.CriteriaType = CriteriaType.HL7Field;
 
 
 			}
