@@ -233,7 +233,7 @@ namespace Almevan.Shared.UI
 					if (grdCustomControls.GetCurrentDataBoundItem() is CustomControlTemplateEntryModel model)
 					{
 						var val = editor.Value?.ToString() ?? string.Empty;
-						model.Type = EnumUtil.TryParse<CustomControlType>(val,CustomControlType.Table);
+						model.Type = EnumUtil.TryParse<CustomControlType>(val,CustomControlType.Grid);
 					}
 				}
 			}
@@ -791,16 +791,12 @@ namespace Almevan.Shared.UI
 
 			foreach (CustomControlType controlType in Enum.GetValues(typeof(CustomControlType)))
 			{
-				// Skip all formats
-				if (controlType != CustomControlType.Format)
-					types.Add(new KeyValuePair<string, CustomControlType>(CustomControlTypeUtil.GetDisplayName(controlType), controlType));
+				types.Add(new KeyValuePair<string, CustomControlType>(CustomControlTypeUtil.GetDisplayName(controlType), controlType));
 			}
 
 			foreach (CustomColumnType columnType in Enum.GetValues(typeof(CustomColumnType)))
 			{
-				// Skip all formats
-				if (columnType != CustomColumnType.Format)
-					colTypes.Add(new KeyValuePair<string, CustomColumnType>(CustomColumnTypeUtil.GetDisplayName(columnType), columnType));
+				colTypes.Add(new KeyValuePair<string, CustomColumnType>(CustomColumnTypeUtil.GetDisplayName(columnType), columnType));
 			}
 
 			if (controlCol != null)

@@ -362,6 +362,10 @@ namespace Almevan.Tests
                     CustomTemplateEditor templates = Application.OpenForms.OfType<CustomTemplateEditor>().Single();
                     ListBox list = DialogWatcher.Descendants(templates).OfType<ListBox>().Single(p => p.Name == "lstTemplates");
                     Assert.Contains("Default", list.Items.Cast<object>().Select(p => list.GetItemText(p)));
+                    // The Type columns of the controls and columns grids offer the first commit's control and column types, each once.
+                    Func<string, object> types = grid => ((Telerik.WinControls.UI.GridViewComboBoxColumn)((CxGridView)typeof(CustomTemplateEditor).GetField(grid, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(templates)).Columns["Type"]).DataSource;
+                    Assert.Equal("Grid Image Text List", string.Join(" ", ((List<KeyValuePair<string, CustomControlType>>)types("grdCustomControls")).Select(p => p.Value)));
+                    Assert.Equal("Text ComboBox CheckBox TableEntries Date Link", string.Join(" ", ((List<KeyValuePair<string, CustomColumnType>>)types("grdCustomColumns")).Select(p => p.Value)));
                     ((ToolStripMenuItem)typeof(CustomTemplateEditor).GetField("ctxTemplateNew", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(templates)).PerformClick();
                     Application.DoEvents();
                     NameCustomTemplate name = Application.OpenForms.OfType<NameCustomTemplate>().Single();

@@ -192,7 +192,7 @@ namespace Almevan.Shared.UI.Presentation
                             for (int iColVGrid = 0; iColVGrid < _view.ValueGrid.VisibleCustomColumns.Count; iColVGrid++)
                             {
                                 CustomColumn customColumn = _view.ValueGrid.VisibleCustomColumns[iColVGrid];
-                                if (customColumn.Type == CustomColumnType.Selection && customColumn.PossibleValues != null)
+                                if (customColumn.Type == CustomColumnType.ComboBox && customColumn.PossibleValues != null)
                                 {
                                     var customColumnCustomPossibleValues = customColumn.PossibleValues.Select(p => p.Value);
 

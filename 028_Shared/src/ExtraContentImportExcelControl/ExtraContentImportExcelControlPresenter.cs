@@ -136,7 +136,7 @@ namespace Almevan.Shared.UI.Presentation
                     for (int ctrlValueGridCustomColIndex = 0; ctrlValueGridCustomColIndex < _view.ValueGrid.VisibleCustomColumns.Count; ctrlValueGridCustomColIndex++)
                     {
                         var customColumn = _view.ValueGrid.VisibleCustomColumns[ctrlValueGridCustomColIndex];
-                        if (customColumn.Type == CustomColumnType.List && customColumn.PossibleValues != null)
+                        if (customColumn.Type == CustomColumnType.ComboBox && customColumn.PossibleValues != null)
                         {
                             var possibleValues = customColumn.PossibleValues.Select(p => p.Value);
                             var fileValues = columnNameValuesDictionary.ContainsKey(customColumn.Name) ? columnNameValuesDictionary[customColumn.Name].Distinct().ToList() : new List<string>();

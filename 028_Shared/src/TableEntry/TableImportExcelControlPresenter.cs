@@ -162,7 +162,7 @@ namespace Almevan.Shared.UI.Presentation
                     for (var i = 0; i < _view.Table.VisibleCustomColumns.Count; i++)
                     {
                         var customColumn = _view.Table.VisibleCustomColumns[i];
-                        if (customColumn.Type == CustomColumnType.List && customColumn.PossibleValues != null)
+                        if (customColumn.Type == CustomColumnType.ComboBox && customColumn.PossibleValues != null)
                         {
                             var possibleValues = customColumn.PossibleValues.Select(p => p.Value);
                             var columnsValue = columns.ContainsKey(customColumn.Name) ? columns[customColumn.Name].Distinct().ToList() : new List<string>();

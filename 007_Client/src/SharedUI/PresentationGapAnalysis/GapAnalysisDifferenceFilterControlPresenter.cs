@@ -477,13 +477,13 @@ namespace Almevan.Conformance.Shared.Presentation
         {
             if (customColumn != null)
             {
-                if (customColumn.Type == CustomColumnType.StaticList)
+                if (customColumn.Type == CustomColumnType.ComboBox)
                 {
                     e.DisplayMember = "Key";
                     e.ValueMember = "Value";
                     e.DataDomain = customColumn.PossibleValues;
                 }
-                else if (customColumn.Type == CustomColumnType.Table)
+                else if (customColumn.Type == CustomColumnType.TableEntries)
                 {
                     Almevan.Shared.Table.TableMetadata tableMetadata = filter.GapAnalysisSide == GapAnalysisSide.Left ? _view.GapAnalysisDifferenceFilterModel.LeftSpecificationDefinition.GetTableMetadataById(customColumn.TableId) : _view.GapAnalysisDifferenceFilterModel.RightSpecificationDefinition.GetTableMetadataById(customColumn.TableId);
                     Almevan.Shared.Table.Table table = tableMetadata != null ? tableMetadata.Table : null;

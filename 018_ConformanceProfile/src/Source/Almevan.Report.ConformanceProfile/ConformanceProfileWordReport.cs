@@ -345,7 +345,7 @@ namespace Almevan.Report.ConformanceProfile
                                             }
                                         }
                                         break;
-                                    case CustomControlType.Picture:
+                                    case CustomControlType.Image:
                                         {
                                             var customControlValueImage = customControlValue as CustomControlValueImage;
 

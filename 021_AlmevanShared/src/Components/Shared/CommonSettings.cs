@@ -320,9 +320,9 @@ namespace Almevan.Shared
             if (template != null && template.CustomControls.ContainsKey(customControlName))
             {
                 CustomControl customControl = template.CustomControls[customControlName];
-                if (customControl != null && customControl.Type == CustomControlType.Tab && customControl.ContainsControl)
+                if (customControl != null && customControl.Type == CustomControlType.Grid && customControl.ContainsControl)
                 {
-                    CustomControlGrid customControlGrid = customControl.Controls.FirstOrDefault(p => p.Type == CustomControlType.Tab && p.Name == customControlGridName) as CustomControlGrid;
+                    CustomControlGrid customControlGrid = customControl.Controls.FirstOrDefault(p => p.Type == CustomControlType.Grid && p.Name == customControlGridName) as CustomControlGrid;
                     if (customControlGrid != null && customControlGrid.CustomColumns != null)
                     {
                         CustomColumn customColumn = customControlGrid.CustomColumns.FirstOrDefault(p => p.Name == columnName);

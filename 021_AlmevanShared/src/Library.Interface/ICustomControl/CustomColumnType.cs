@@ -7,17 +7,6 @@ namespace Almevan.Shared
         CheckBox,
         TableEntries,
         Date,
-        Link,
-        Boolean,
-        Common,
-        Format,
-        HeaderLeft,
-        LOV,
-        List,
-        Selection,
-        Single,
-        StaticList,
-        Table,
-        Url
+        Link
     }
 }

@@ -5,14 +5,6 @@ namespace Almevan.Shared
     Grid,
     Image,
     Text,
-    List,
-    Column,
-    Format,
-    GridControl,
-    Picture,
-    Tab,
-    Table,
-    TextControl,
-    TextLabel
+    List
   }
 }

@@ -100,7 +100,7 @@ namespace Almevan.Shared.UI.Presentation
                   case CustomControlType.Grid:
                     newValue = new CustomControlValueGrid(control.Name);
                     break;
-                  case CustomControlType.TextLabel:
+                  case CustomControlType.Text:
                     newValue = new CustomControlValueText(control.Name);
                     break;
                 }

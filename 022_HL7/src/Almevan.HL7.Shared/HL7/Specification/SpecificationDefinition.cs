@@ -2629,32 +2629,32 @@ namespace Almevan.Shared.HL7.Specification
                 switch (type)
                 {
                     case SpecificationDefinitionCustomControlType.SpecificationDefinitionCustomControls:
-                        controlType = CustomControlType.Column;
+                        controlType = CustomControlType.List;
                         break;
                     case SpecificationDefinitionCustomControlType.MessageCustomControls:
                         controlType = CustomControlType.Grid;
                         List<CustomColumn> customColumnsMessage = new List<CustomColumn>();
-                        customColumnsMessage.Add(new CustomColumn(0, "Sequence", "SEQ", CustomColumnType.HeaderLeft, true, true));
-                        customColumnsMessage.Add(new CustomColumn(1, "Ignore", "IGNORE", CustomColumnType.Boolean, true, true));
-                        customColumnsMessage.Add(new CustomColumn(2, "Usage", "OPT", CustomColumnType.HeaderLeft, true, true));
-                        customColumnsMessage.Add(new CustomColumn(3, "Max", "RPT / #", CustomColumnType.HeaderLeft, true, true));
-                        customColumnsMessage.Add(new CustomColumn(4, "IsGroup", "GROUP", CustomColumnType.Single, true, true));
-                        customColumnsMessage.Add(new CustomColumn(5, "SegmentId", "ID", CustomColumnType.Single, true, true));
-                        customColumnsMessage.Add(new CustomColumn(6, "Name", "NAME", CustomColumnType.Single, true, true));
+                        customColumnsMessage.Add(new CustomColumn(0, "Sequence", "SEQ", CustomColumnType.Text, true, true));
+                        customColumnsMessage.Add(new CustomColumn(1, "Ignore", "IGNORE", CustomColumnType.CheckBox, true, true));
+                        customColumnsMessage.Add(new CustomColumn(2, "Usage", "OPT", CustomColumnType.Text, true, true));
+                        customColumnsMessage.Add(new CustomColumn(3, "Max", "RPT / #", CustomColumnType.Text, true, true));
+                        customColumnsMessage.Add(new CustomColumn(4, "IsGroup", "GROUP", CustomColumnType.Text, true, true));
+                        customColumnsMessage.Add(new CustomColumn(5, "SegmentId", "ID", CustomColumnType.Text, true, true));
+                        customColumnsMessage.Add(new CustomColumn(6, "Name", "NAME", CustomColumnType.Text, true, true));
                         existingControl = new CustomControl(string.Empty, CustomControlType.Grid);
                         existingControl.Controls.Add(new CustomControlGrid(string.Empty, customColumnsMessage));
                         break;
                     case SpecificationDefinitionCustomControlType.FieldCustomControls:
                         controlType = CustomControlType.Grid;
                         List<CustomColumn> customColumnsField = new List<CustomColumn>();
-                        customColumnsField.Add(new CustomColumn(0, "Sequence", "SEQ", CustomColumnType.HeaderLeft, true, true));
-                        customColumnsField.Add(new CustomColumn(1, "Ignore", "IGNORE", CustomColumnType.Boolean, true, true));
-                        customColumnsField.Add(new CustomColumn(2, "Length", "LENGTH", CustomColumnType.Single, true, true));
-                        customColumnsField.Add(new CustomColumn(3, "DataType", "DT", CustomColumnType.HeaderLeft, true, true));
-                        customColumnsField.Add(new CustomColumn(4, "Usage", "OPT", CustomColumnType.HeaderLeft, true, true));
-                        customColumnsField.Add(new CustomColumn(5, "Max", "RPT / #", CustomColumnType.HeaderLeft, true, true));
-                        customColumnsField.Add(new CustomColumn(6, "Table", "TBL #", CustomColumnType.Single, true, true));
-                        customColumnsField.Add(new CustomColumn(7, "Name", "NAME", CustomColumnType.Single, true, true));
+                        customColumnsField.Add(new CustomColumn(0, "Sequence", "SEQ", CustomColumnType.Text, true, true));
+                        customColumnsField.Add(new CustomColumn(1, "Ignore", "IGNORE", CustomColumnType.CheckBox, true, true));
+                        customColumnsField.Add(new CustomColumn(2, "Length", "LENGTH", CustomColumnType.Text, true, true));
+                        customColumnsField.Add(new CustomColumn(3, "DataType", "DT", CustomColumnType.Text, true, true));
+                        customColumnsField.Add(new CustomColumn(4, "Usage", "OPT", CustomColumnType.Text, true, true));
+                        customColumnsField.Add(new CustomColumn(5, "Max", "RPT / #", CustomColumnType.Text, true, true));
+                        customColumnsField.Add(new CustomColumn(6, "Table", "TBL #", CustomColumnType.Text, true, true));
+                        customColumnsField.Add(new CustomColumn(7, "Name", "NAME", CustomColumnType.Text, true, true));
                         existingControl = new CustomControl(string.Empty, CustomControlType.Grid);
                         existingControl.Controls.Add(new CustomControlGrid(string.Empty, customColumnsField));
                         break;

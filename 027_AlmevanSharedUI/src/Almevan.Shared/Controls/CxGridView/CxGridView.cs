@@ -1604,7 +1604,7 @@ namespace Almevan.Shared.UI
                                 column = new GridViewTextBoxColumn();
                                 break;
                             case CustomColumnType.ComboBox:
-                            case CustomColumnType.Table:
+                            case CustomColumnType.TableEntries:
                                 column = new GridViewComboBoxColumn();
                                 break;
                             case CustomColumnType.CheckBox:
@@ -1615,7 +1615,7 @@ namespace Almevan.Shared.UI
                                 ((GridViewDateTimeColumn)column).Format = DateTimePickerFormat.Short;
                                 ((GridViewDateTimeColumn)column).FormatString = "{0:d}";
                                 break;
-                            case CustomColumnType.Url:
+                            case CustomColumnType.Link:
                                 column = new GridViewHyperlinkColumn();
                                 ((GridViewHyperlinkColumn)column).HyperlinkOpenAction = HyperlinkOpenAction.SingleClick;
                                 break;
@@ -1730,7 +1730,7 @@ namespace Almevan.Shared.UI
                                 column.DisplayMember = "Key";
                                 column.ValueMember = "Value";
                                 break;
-                            case CustomColumnType.Table:
+                            case CustomColumnType.TableEntries:
                                 if (CustomColumnModel.TableLibrary != null && !string.IsNullOrEmpty(customColumn.TableId))
                                 {
                                     var table = CustomColumnModel.TableLibrary.GetTableById(customColumn.TableId);
@@ -2358,7 +2358,7 @@ namespace Almevan.Shared.UI
                                         possibleValues = new List<KeyValuePair<string, string>>(customColumn.PossibleValues);
                                     }
                                     break;
-                                case CustomColumnType.Table:
+                                case CustomColumnType.TableEntries:
                                     if (CustomColumnModel.TableLibrary != null && !string.IsNullOrEmpty(customColumn.TableId))
                                     {
                                         var table = CustomColumnModel.TableLibrary.GetTableById(customColumn.TableId);
@@ -2544,7 +2544,7 @@ namespace Almevan.Shared.UI
                                 {
                                     case CustomColumnType.Text:
                                     case CustomColumnType.ComboBox:
-                                    case CustomColumnType.Table:
+                                    case CustomColumnType.TableEntries:
                                         {
                                             if (StringUtil.Compare(cell.Value as string, value))
                                             {
@@ -2586,7 +2586,7 @@ namespace Almevan.Shared.UI
                                             cell.Value = result.ToShortDateString();
                                             break;
                                         }
-                                    case CustomColumnType.Url:
+                                    case CustomColumnType.Link:
                                         {
                                             value = (value ?? string.Empty);
                                             string displayName = value;

@@ -200,7 +200,7 @@ namespace Almevan.Shared.UI.Presentation
 							for (int i = 0; i < _view.Table.VisibleCustomColumns.Count; i++)
 							{
 								CustomColumn customColumn = _view.Table.VisibleCustomColumns[i];
-								if (customColumn.Type == CustomColumnType.LOV && customColumn.PossibleValues != null)
+								if (customColumn.Type == CustomColumnType.ComboBox && customColumn.PossibleValues != null)
 								{
 									IEnumerable<string> possibleValues = customColumn.PossibleValues.Select(p => p.Value);
 									List<string> distinctValues = dataRows.Count > (i + 3) ? dataRows[i + 3].Distinct().ToList() : new List<string>();

@@ -212,9 +212,9 @@ namespace Almevan.Report.GapAnalysis
                     CustomControlGrid grid2 = customTemplate?.FirstOrDefault<CustomControlGrid>(SpecificationDefinitionCustomControlType.Segment.ToString());
                     CustomControlGrid grid3 = customTemplate?.FirstOrDefault<CustomControlGrid>(SpecificationDefinitionCustomControlType.Field.ToString());
 
-                    List<CustomColumn> customColumns1 = grid1?.CustomColumns != null ? grid1.CustomColumns.Where(p => p.Type == CustomColumnType.Common && p.Visible).ToList() : new List<CustomColumn>();
-                    List<CustomColumn> customColumns2 = grid2?.CustomColumns != null ? grid2.CustomColumns.Where(p => p.Type == CustomColumnType.Common && p.Visible).ToList() : new List<CustomColumn>();
-                    List<CustomColumn> customColumns3 = grid3?.CustomColumns != null ? grid3.CustomColumns.Where(p => p.Type == CustomColumnType.Common && p.Visible).ToList() : new List<CustomColumn>();
+                    List<CustomColumn> customColumns1 = grid1?.CustomColumns != null ? grid1.CustomColumns.Where(p => p.Type == CustomColumnType.ComboBox && p.Visible).ToList() : new List<CustomColumn>();
+                    List<CustomColumn> customColumns2 = grid2?.CustomColumns != null ? grid2.CustomColumns.Where(p => p.Type == CustomColumnType.ComboBox && p.Visible).ToList() : new List<CustomColumn>();
+                    List<CustomColumn> customColumns3 = grid3?.CustomColumns != null ? grid3.CustomColumns.Where(p => p.Type == CustomColumnType.ComboBox && p.Visible).ToList() : new List<CustomColumn>();
 
                     List<CustomColumn> customColumns = new List<CustomColumn>(customColumns1);
                     customColumns.AddRange(customColumns2);
