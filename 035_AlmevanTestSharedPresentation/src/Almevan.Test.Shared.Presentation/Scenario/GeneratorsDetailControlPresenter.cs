@@ -332,46 +332,10 @@ namespace Almevan.Test.Shared.Presentation
 							VariableType.Table
 						};
 					case GeneratorValueType.HL7Field:
-						return new List<VariableType>()
-						{
-							VariableType.Numeric,
-							VariableType.Static,
-							VariableType.DateTime,
-							VariableType.Substring,
-							VariableType.TextFile,
-							VariableType.Table
-						};
 					case GeneratorValueType.XMLField:
-						return new List<VariableType>()
-						{
-							VariableType.Numeric,
-							VariableType.Static,
-							VariableType.DateTime,
-							VariableType.Substring,
-							VariableType.TextFile,
-							VariableType.Table
-						};
 					case GeneratorValueType.JSONField:
-						return new List<VariableType>()
-						{
-							VariableType.Numeric,
-							VariableType.Static,
-							VariableType.DateTime,
-							VariableType.Substring,
-							VariableType.TextFile,
-							VariableType.Table
-						};
 					case GeneratorValueType.JSON:
 					case GeneratorValueType.XML:
-						return new List<VariableType>()
-						{
-							VariableType.Numeric,
-							VariableType.Static,
-							VariableType.DateTime,
-							VariableType.Substring,
-							VariableType.TextFile,
-							VariableType.Table
-						};
 					case GeneratorValueType.Value:
 						return new List<VariableType>()
 						{
