@@ -594,7 +594,7 @@ namespace Almevan.Test.BusinessObject
                 string receivedPacket = string.Empty;
                 string returnedPacket = string.Empty;
                 ExecutionStatus verdict = EnumUtil.TryParse(reader["Verdict"], ExecutionStatus.NotStarted);
-                taskDefinition.ReceiverType = ReceiverType.LLP;
+                taskDefinition.ReceiverType = ReceiverType.MLLPr2;
 
                 reader.ReadStartElement();
                 
@@ -627,7 +627,7 @@ namespace Almevan.Test.BusinessObject
                         Verdict = verdict,
                         Result = receivedPacket,
                         ReturnedMessage = returnedPacket,
-                        ReceiverType = ReceiverType.LLP
+                        ReceiverType = ReceiverType.MLLPr2
                     });
                 }
             }

@@ -99,6 +99,16 @@ namespace Almevan.Tests
         }
 
         [Fact]
+        public void InboundHL7Task_ReceiverListOffersTheTwoMllpReleases()
+        {
+            using (var editor = new Editor())
+            {
+                editor.AddTask<InboundMessageTaskDefinition>("InboundHL7");
+                Assert.Equal(new[] { "MLLP Release 1", "MLLP Release 2" }, editor.Find<ComboBox>("cboReceiverType").Items.Cast<KeyValuePair<string, Almevan.Shared.HL7.ReceiverType>>().Select(p => p.Key));
+            }
+        }
+
+        [Fact]
         public void OutboundHL7TaskOnTheDefaultConnection_SendsToTheConnectionChosenInTheOptions()
         {
             // No default connection yet.

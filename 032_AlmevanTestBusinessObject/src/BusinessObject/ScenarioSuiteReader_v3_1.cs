@@ -527,7 +527,7 @@ namespace Almevan.Test.BusinessObject
 				inboundMessageTaskDefinition.SpecificationId = reader["SpecificationId"];
 				inboundMessageTaskDefinition.ListenToMessageCount = FormatUtil.TryParseInt(reader["ListenToMessageCount"], 1);
 				inboundMessageTaskDefinition.ListenUntilTimeout = FormatUtil.TryParseBool(reader["ListenUntilTimeout"]);
-				inboundMessageTaskDefinition.ReceiverType = ReceiverType.Hl7;
+				inboundMessageTaskDefinition.ReceiverType = ReceiverType.MLLPr2;
 				inboundMessageTaskDefinition.ExpectedMessageCount = FormatUtil.TryParseInt(reader["ExpectedMessageCount"], -1);
 				inboundMessageTaskDefinition.LogsFileAppend = FormatUtil.TryParseBool(reader["LogsFileAppend"]);
 				inboundMessageTaskDefinition.PurgePendingMessages = FormatUtil.TryParseBool(reader["PurgePendingMessages"]);
@@ -561,7 +561,7 @@ namespace Almevan.Test.BusinessObject
 						Verdict = executionStatus,
 						Result = result,
 						ReturnedMessage = returnedMessage,
-						ReceiverType = ReceiverType.Hl7
+						ReceiverType = ReceiverType.MLLPr2
 					});
 				}
 			}

@@ -630,7 +630,7 @@ namespace Almevan.Test.BusinessObject
                 taskDef.SpecificationId = reader[XML_ATTRIBUTE_SPECIFICATION_ID];
                 taskDef.ListenToMessageCount = FormatUtil.TryParseInt(reader[XML_ATTRIBUTE_LISTEN_TO_MESSAGE_COUNT], 1);
                 taskDef.ListenUntilTimeout = FormatUtil.TryParseBool(reader[XML_ATTRIBUTE_LISTEN_UNTIL_TIMEOUT]);
-                taskDef.ReceiverType = ReceiverType.MLLP;
+                taskDef.ReceiverType = ReceiverType.MLLPr2;
                 taskDef.ExpectedMessageCount = FormatUtil.TryParseInt(reader[XML_ATTRIBUTE_EXPECTED_MESSAGE_COUNT], -1);
                 taskDef.LogsFileAppend = FormatUtil.TryParseBool(reader[XML_ATTRIBUTE_LOGS_FILE_APPEND]);
                 taskDef.PurgePendingMessages = FormatUtil.TryParseBool(reader[XML_ATTRIBUTE_PURGE_PENDING_MESSAGES]);
@@ -667,7 +667,7 @@ namespace Almevan.Test.BusinessObject
                         Verdict = verdict,
                         Result = resultMessage,
                         ReturnedMessage = callResultMessage,
-                        ReceiverType = ReceiverType.MLLP
+                        ReceiverType = ReceiverType.MLLPr2
                     });
                 }
             }

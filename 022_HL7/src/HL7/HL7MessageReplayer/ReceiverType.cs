@@ -6,25 +6,6 @@ namespace Almevan.Shared.HL7
     public enum ReceiverType
     {
         MLLPr1,
-        MLLPr2,
-        AutoIdentify,
-        Automatic,
-        File,
-        HL7,
-        Hl7,
-        Hl7v2,
-        LLP,
-        Listener,
-        MLLP,
-        MLLP1,
-        MLLP2,
-        Message,
-        Receiver,
-        Server,
-        ServerChannel,
-        SingleMessageReceiver,
-        Sync,
-        SynchronousMllp,
-        TCPIP
+        MLLPr2
     }
 }

@@ -618,7 +618,7 @@ namespace Almevan.Test.BusinessObject
                 var receivedMessage = string.Empty;
                 var returnedMessage = string.Empty;
                 var verdict = EnumUtil.TryParse(reader["Verdict"], ExecutionStatus.NotStarted);
-                result.ReceiverType = ReceiverType.File;
+                result.ReceiverType = ReceiverType.MLLPr2;
 
                 if (!reader.IsEmptyElement)
                 {
@@ -660,7 +660,7 @@ namespace Almevan.Test.BusinessObject
                         Verdict = verdict,
                         Result = receivedMessage,
                         ReturnedMessage = returnedMessage,
-                        ReceiverType = ReceiverType.File // Only reception of the file name is currently stored, so we need to set the current receiver type.
+                        ReceiverType = ReceiverType.MLLPr2 // Only reception of the file name is currently stored, so we need to set the current receiver type.
                     });
                 }
             }

@@ -755,7 +755,7 @@ namespace Almevan.Test.BusinessObject
                 result.NetworkConnectionId = reader[XML_ATTRIBUTE_NETWORK_CONNECTION_ID];
                 result.ListenToMessageCount = reader[XML_ATTRIBUTE_LISTEN_TO_MESSAGE_COUNT].TryParseInt(1);
                 result.ListenUntilTimeout = reader[XML_ATTRIBUTE_LISTEN_UNTIL_TIMEOUT].TryParseBool();
-                result.ReceiverType = reader[XML_ATTRIBUTE_RECEIVER_TYPE].TryParse(ReceiverType.AutoIdentify);
+                result.ReceiverType = reader[XML_ATTRIBUTE_RECEIVER_TYPE].TryParse(ReceiverType.MLLPr2);
                 result.PurgePendingMessages = reader[XML_ATTRIBUTE_PURGE_PENDING_MESSAGES].TryParseBool();
                 result.UseCustomResponse = reader[XML_ATTRIBUTE_USE_CUSTOM_RESPONSE].TryParseBool();
                 result.UseXmlFormat = reader[XML_ATTRIBUTE_USE_XML_FORMAT].TryParseBool();
@@ -1033,7 +1033,7 @@ namespace Almevan.Test.BusinessObject
                 result.PurgePendingMessages = reader[XML_ATTRIBUTE_PURGE_PENDING_MESSAGES].TryParseBool();
                 result.ListenToMessageCount = reader[XML_ATTRIBUTE_LISTEN_TO_MESSAGE_COUNT].TryParseInt();
                 result.ListenUntilTimeout = reader[XML_ATTRIBUTE_LISTEN_UNTIL_TIMEOUT].TryParseBool();
-                result.ReceiverType = reader[XML_ATTRIBUTE_RECEIVER_TYPE].TryParse(ReceiverType.AutoIdentify);
+                result.ReceiverType = reader[XML_ATTRIBUTE_RECEIVER_TYPE].TryParse(ReceiverType.MLLPr2);
                 result.UseCustomResponse = reader[XML_ATTRIBUTE_USE_CUSTOM_RESPONSE].TryParseBool();
                 result.UseXmlFormat = reader[XML_ATTRIBUTE_USE_XML_FORMAT].TryParseBool();
                 result.CustomResponseSpecificationId = reader[XML_ATTRIBUTE_CUSTOM_RESPONSE_SPECIFICATION_ID];

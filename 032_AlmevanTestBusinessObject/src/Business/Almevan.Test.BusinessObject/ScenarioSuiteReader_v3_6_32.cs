@@ -717,7 +717,7 @@ namespace Almevan.Test.BusinessObject
                 result.ListenUntilTimeout = reader[XML_ATTRIBUTE_LISTEN_UNTIL_TIMEOUT].TryParseBool();
 
                 //ReceiverType was added in 3.3.18. For older scenario suite, set default used before 3.3.18 : Manual = 0, Automatic = 1 
-                result.ReceiverType = ReceiverType.Automatic;
+                result.ReceiverType = ReceiverType.MLLPr2;
 
                 result.PurgePendingMessages = reader[XML_ATTRIBUTE_PURGE_PENDING_MESSAGES].TryParseBool();
 
@@ -965,7 +965,7 @@ namespace Almevan.Test.BusinessObject
                 result.ListenUntilTimeout = reader[XML_ATTRIBUTE_LISTEN_UNTIL_TIMEOUT].TryParseBool();
 
                 //ReceiverType was added in 3.3.18. For older scenario suite, set default used before 3.3.18 : Manual = 0, Automatic = 1 
-                result.ReceiverType = ReceiverType.Automatic;
+                result.ReceiverType = ReceiverType.MLLPr2;
 
                 reader.ReadStartElement();
 

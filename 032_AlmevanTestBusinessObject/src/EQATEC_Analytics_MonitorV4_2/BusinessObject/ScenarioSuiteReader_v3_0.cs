@@ -608,7 +608,7 @@ namespace Almevan.Test.BusinessObject
                 var receivedMessage = string.Empty;
                 var returnedMessage = string.Empty;
                 var verdict = reader[XML_ATTRIBUTE_VERDICT].TryParse<ExecutionStatus>(ExecutionStatus.NotStarted);
-                inboundMessageTaskDefinition.ReceiverType = ReceiverType.Receiver;
+                inboundMessageTaskDefinition.ReceiverType = ReceiverType.MLLPr2;
 
                 reader.ReadStartElement();
 
@@ -636,7 +636,7 @@ namespace Almevan.Test.BusinessObject
                         Verdict = verdict,
                         Result = receivedMessage,
                         ReturnedMessage = returnedMessage,
-                        ReceiverType = ReceiverType.Receiver
+                        ReceiverType = ReceiverType.MLLPr2
                     });
             }
 

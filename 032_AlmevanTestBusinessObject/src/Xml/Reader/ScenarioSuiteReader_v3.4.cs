@@ -729,7 +729,7 @@ namespace Almevan.Test.BusinessObject
                 inboundMessageTask.SpecificationId = reader[XML_ATTRIBUTE_SPECIFICATION_ID];
                 inboundMessageTask.ListenToMessageCount = FormatUtil.TryParseInt(reader[XML_ATTRIBUTE_LISTEN_TO_MESSAGE_COUNT], 1);
                 inboundMessageTask.ListenUntilTimeout = FormatUtil.TryParseBool(reader[XML_ATTRIBUTE_LISTEN_UNTIL_TIMEOUT]);
-                inboundMessageTask.ReceiverType = ReceiverType.Hl7v2;
+                inboundMessageTask.ReceiverType = ReceiverType.MLLPr2;
                 inboundMessageTask.ExpectedMessageCount = FormatUtil.TryParseInt(reader[XML_ATTRIBUTE_EXPECTED_MESSAGE_COUNT], -1);
                 inboundMessageTask.LogsFileAppend = FormatUtil.TryParseBool(reader[XML_ATTRIBUTE_LOGS_FILE_APPEND]);
                 inboundMessageTask.PurgePendingMessages = FormatUtil.TryParseBool(reader[XML_ATTRIBUTE_PURGE_PENDING_MESSAGES]);
@@ -762,7 +762,7 @@ namespace Almevan.Test.BusinessObject
                 // This task is reported as executed, we add it to the list of execution
                 if (verdict != ExecutionStatus.NotStarted)
                 {
-                    inboundMessageTask.TaskExecutions.Add(new InboundMessageTaskExecution { Verdict = verdict, StartTime = lastExecutionTime, Error = lastExecutionError, Result = lastResult, ReturnedMessage = lastReturnedMessage, ReceiverType = ReceiverType.Hl7v2 });
+                    inboundMessageTask.TaskExecutions.Add(new InboundMessageTaskExecution { Verdict = verdict, StartTime = lastExecutionTime, Error = lastExecutionError, Result = lastResult, ReturnedMessage = lastReturnedMessage, ReceiverType = ReceiverType.MLLPr2 });
                 }
             }
 

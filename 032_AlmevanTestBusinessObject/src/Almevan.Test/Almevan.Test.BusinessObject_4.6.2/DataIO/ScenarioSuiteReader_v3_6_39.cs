@@ -742,7 +742,7 @@ namespace Almevan.Test.BusinessObject
                 objToReturn.NetworkConnectionId = reader[XML_ATTRIBUTE_NETWORK_CONNECTION_ID];
                 objToReturn.ListenToMessageCount = FormatUtil.TryParseInt(reader[XML_ATTRIBUTE_LISTEN_TO_MESSAGE_COUNT], 1);
                 objToReturn.ListenUntilTimeout = FormatUtil.TryParseBool(reader[XML_ATTRIBUTE_LISTEN_UNTIL_TIMEOUT]);
-                objToReturn.ReceiverType = EnumUtil.TryParse<ReceiverType>(reader[XML_ATTRIBUTE_RECEIVER_TYPE], ReceiverType.SingleMessageReceiver);
+                objToReturn.ReceiverType = EnumUtil.TryParse<ReceiverType>(reader[XML_ATTRIBUTE_RECEIVER_TYPE], ReceiverType.MLLPr2);
                 objToReturn.PurgePendingMessages = FormatUtil.TryParseBool(reader[XML_ATTRIBUTE_PURGE_PENDING_MESSAGES]);
 
                 reader.ReadStartElement();
@@ -979,7 +979,7 @@ namespace Almevan.Test.BusinessObject
                 objToReturn.PurgePendingMessages = FormatUtil.TryParseBool(reader[XML_ATTRIBUTE_PURGE_PENDING_MESSAGES]);
                 objToReturn.ListenToMessageCount = FormatUtil.TryParseInt(reader[XML_ATTRIBUTE_LISTEN_TO_MESSAGE_COUNT]);
                 objToReturn.ListenUntilTimeout = FormatUtil.TryParseBool(reader[XML_ATTRIBUTE_LISTEN_UNTIL_TIMEOUT]);
-                objToReturn.ReceiverType = EnumUtil.TryParse<ReceiverType>(reader[XML_ATTRIBUTE_RECEIVER_TYPE], ReceiverType.SingleMessageReceiver);
+                objToReturn.ReceiverType = EnumUtil.TryParse<ReceiverType>(reader[XML_ATTRIBUTE_RECEIVER_TYPE], ReceiverType.MLLPr2);
 
                 reader.ReadStartElement();
 

@@ -714,7 +714,7 @@ namespace Almevan.Test.BusinessObject
                 result.LogsFilePath = reader[XML_ATTRIBUTE_LOGS_FILE_PATH];
                 result.ListenToMessageCount = FormatUtil.TryParseInt(reader[XML_ATTRIBUTE_LISTEN_TO_MESSAGE_COUNT], 1);
                 result.ListenUntilTimeout = FormatUtil.TryParseBool(reader[XML_ATTRIBUTE_LISTEN_UNTIL_TIMEOUT]);
-                result.ReceiverType = ReceiverType.Receiver; //attribute not set in XML
+                result.ReceiverType = ReceiverType.MLLPr2; //attribute not set in XML
                 result.LogsFileAppend = FormatUtil.TryParseBool(reader[XML_ATTRIBUTE_LOGS_FILE_APPEND]);
                 result.PurgePendingMessages = FormatUtil.TryParseBool(reader[XML_ATTRIBUTE_PURGE_PENDING_MESSAGES]);
 
@@ -960,7 +960,7 @@ namespace Almevan.Test.BusinessObject
                 result.PurgePendingMessages = FormatUtil.TryParseBool(reader[XML_ATTRIBUTE_PURGE_PENDING_MESSAGES]);
                 result.ListenToMessageCount = FormatUtil.TryParseInt(reader[XML_ATTRIBUTE_LISTEN_TO_MESSAGE_COUNT]);
                 result.ListenUntilTimeout = FormatUtil.TryParseBool(reader[XML_ATTRIBUTE_LISTEN_UNTIL_TIMEOUT]);
-                result.ReceiverType = ReceiverType.Receiver; //attribute not set in XML
+                result.ReceiverType = ReceiverType.MLLPr2; //attribute not set in XML
                 result.LogsFilePath = reader[XML_ATTRIBUTE_LOGS_FILE_PATH];
                 result.LogsFileAppend = FormatUtil.TryParseBool(reader[XML_ATTRIBUTE_LOGS_FILE_APPEND]);
 

@@ -741,7 +741,7 @@ namespace Almevan.Test.BusinessObject
             result.NetworkConnectionId                = reader[XML_ATTRIBUTE_NETWORK_CONNECTION_ID];
             result.ListenToMessageCount               = FormatUtil.TryParseInt (reader[XML_ATTRIBUTE_LISTEN_TO_MESSAGE_COUNT], 1);
             result.ListenUntilTimeout                 = FormatUtil.TryParseBool (reader[XML_ATTRIBUTE_LISTEN_UNTIL_TIMEOUT]);
-            result.ReceiverType                       = ReceiverType.HL7;
+            result.ReceiverType                       = ReceiverType.MLLPr2;
             result.PurgePendingMessages               = FormatUtil.TryParseBool (reader[XML_ATTRIBUTE_PURGE_PENDING_MESSAGES]);
             reader.ReadStartElement();
 
@@ -991,7 +991,7 @@ namespace Almevan.Test.BusinessObject
             result.PurgePendingMessages               = FormatUtil.TryParseBool (reader[XML_ATTRIBUTE_PURGE_PENDING_MESSAGES]);
             result.ListenToMessageCount               = FormatUtil.TryParseInt (reader[XML_ATTRIBUTE_LISTEN_TO_MESSAGE_COUNT]);
             result.ListenUntilTimeout                 = FormatUtil.TryParseBool (reader[XML_ATTRIBUTE_LISTEN_UNTIL_TIMEOUT]);
-            result.ReceiverType                       = ReceiverType.HL7;
+            result.ReceiverType                       = ReceiverType.MLLPr2;
             reader.ReadStartElement();
 
             if (!isEmptyElement)

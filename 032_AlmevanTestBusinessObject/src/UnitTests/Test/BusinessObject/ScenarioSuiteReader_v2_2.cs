@@ -560,7 +560,7 @@ namespace Almevan.Test.BusinessObject
 				var receivedMessage = String.Empty;
 				var returnedMessage = String.Empty;
 				var verdict = EnumUtil.TryParse(reader["Verdict"], ExecutionStatus.NotStarted);
-                task.ReceiverType = ReceiverType.Listener; // Default value
+                task.ReceiverType = ReceiverType.MLLPr2; // Default value
 
 				// Receiver type is missing in earlier TestPad file version even if the concept was there.
 				if (!reader.IsEmptyElement)
@@ -591,7 +591,7 @@ namespace Almevan.Test.BusinessObject
 					} // while
 				}
 				if (verdict != ExecutionStatus.NotStarted)
-					task.TaskExecutions.Add(new InboundMessageTaskExecution { Verdict = verdict, Result = receivedMessage, ReturnedMessage = returnedMessage, ReceiverType = ReceiverType.Listener});
+					task.TaskExecutions.Add(new InboundMessageTaskExecution { Verdict = verdict, Result = receivedMessage, ReturnedMessage = returnedMessage, ReceiverType = ReceiverType.MLLPr2});
 			} // outer if
 			return task;
 		}

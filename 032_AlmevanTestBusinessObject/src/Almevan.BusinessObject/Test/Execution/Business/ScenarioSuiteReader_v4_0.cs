@@ -1471,7 +1471,7 @@ namespace Almevan.Test.BusinessObject
                 result.NetworkConnectionId = (reader[XML_ATTRIBUTE_NETWORK_CONNECTION_ID]);
                 result.ListenToMessageCount = (FormatUtil.TryParseInt(reader[XML_ATTRIBUTE_LISTEN_TO_MESSAGE_COUNT], 1));
                 result.ListenUntilTimeout = (FormatUtil.TryParseBool(reader[XML_ATTRIBUTE_LISTEN_UNTIL_TIMEOUT]));
-                result.ReceiverType = (EnumUtil.TryParse<ReceiverType>(reader[XML_ATTRIBUTE_RECEIVER_TYPE], ReceiverType.TCPIP));
+                result.ReceiverType = (EnumUtil.TryParse<ReceiverType>(reader[XML_ATTRIBUTE_RECEIVER_TYPE], ReceiverType.MLLPr2));
                 result.PurgePendingMessages = FormatUtil.TryParseBool(reader[XML_ATTRIBUTE_PURGE_PENDING_MESSAGES]);
                 result.UseCustomResponse = FormatUtil.TryParseBool(reader[XML_ATTRIBUTE_USE_CUSTOM_RESPONSE]);
                 result.UseXmlFormat = (FormatUtil.TryParseBool(reader[XML_ATTRIBUTE_USE_XML_FORMAT]));
@@ -1836,7 +1836,7 @@ namespace Almevan.Test.BusinessObject
                 result.PurgePendingMessages = (FormatUtil.TryParseBool(reader[XML_ATTRIBUTE_PURGE_PENDING_MESSAGES]));
                 result.ListenToMessageCount = (FormatUtil.TryParseInt(reader[XML_ATTRIBUTE_LISTEN_TO_MESSAGE_COUNT]));
                 result.ListenUntilTimeout = (FormatUtil.TryParseBool(reader[XML_ATTRIBUTE_LISTEN_UNTIL_TIMEOUT]));
-                result.ReceiverType = (EnumUtil.TryParse<ReceiverType>(reader[XML_ATTRIBUTE_RECEIVER_TYPE], ReceiverType.TCPIP));
+                result.ReceiverType = (EnumUtil.TryParse<ReceiverType>(reader[XML_ATTRIBUTE_RECEIVER_TYPE], ReceiverType.MLLPr2));
                 result.UseCustomResponse = FormatUtil.TryParseBool(reader[XML_ATTRIBUTE_USE_CUSTOM_RESPONSE]);
                 result.UseXmlFormat = (FormatUtil.TryParseBool(reader[XML_ATTRIBUTE_USE_XML_FORMAT]));
                 result.CustomResponseSpecificationId = (reader[XML_ATTRIBUTE_CUSTOM_RESPONSE_SPECIFICATION_ID]);

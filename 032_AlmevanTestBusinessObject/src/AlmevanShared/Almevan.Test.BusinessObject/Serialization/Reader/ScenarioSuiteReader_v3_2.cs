@@ -699,7 +699,7 @@ namespace Almevan.Test.BusinessObject
                 inboundMessageTaskDefinition.SpecificationId = reader[XML_ATTRIBUTE_SPECIFICATION_ID];
                 inboundMessageTaskDefinition.ListenToMessageCount = FormatUtil.TryParseInt(reader[XML_ATTRIBUTE_LISTEN_TO_MESSAGE_COUNT], 1);
                 inboundMessageTaskDefinition.ListenUntilTimeout = FormatUtil.TryParseBool(reader[XML_ATTRIBUTE_LISTEN_UNTIL_TIMEOUT]);
-                inboundMessageTaskDefinition.ReceiverType = ReceiverType.ServerChannel;
+                inboundMessageTaskDefinition.ReceiverType = ReceiverType.MLLPr2;
                 inboundMessageTaskDefinition.ExpectedMessageCount = FormatUtil.TryParseInt(reader[XML_ATTRIBUTE_EXPECTED_MESSAGE_COUNT], -1);
                 inboundMessageTaskDefinition.LogsFileAppend = FormatUtil.TryParseBool(reader[XML_ATTRIBUTE_LOGS_FILE_APPEND]);
                 inboundMessageTaskDefinition.PurgePendingMessages = FormatUtil.TryParseBool(reader[XML_ATTRIBUTE_PURGE_PENDING_MESSAGES]);
@@ -733,7 +733,7 @@ namespace Almevan.Test.BusinessObject
 
                 if (verdict != ExecutionStatus.NotStarted)
                 {
-                    inboundMessageTaskDefinition.TaskExecutions.Add(new InboundMessageTaskExecution { Verdict = verdict, Result = receivedMessage, ReturnedMessage = returnedMessage, ReceiverType = ReceiverType.ServerChannel });
+                    inboundMessageTaskDefinition.TaskExecutions.Add(new InboundMessageTaskExecution { Verdict = verdict, Result = receivedMessage, ReturnedMessage = returnedMessage, ReceiverType = ReceiverType.MLLPr2 });
                 }
             }
 

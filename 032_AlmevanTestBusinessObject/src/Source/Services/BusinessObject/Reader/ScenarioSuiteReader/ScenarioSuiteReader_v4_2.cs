@@ -954,7 +954,7 @@ namespace Almevan.Test.BusinessObject
 				result.NetworkConnectionId				= reader[ScenarioSuiteReader_v4_3.XML_ATTRIBUTE_NETWORK_CONNECTION_ID];
 				result.ListenToMessageCount				= FormatUtil.TryParseInt(reader[ScenarioSuiteReader_v4_3.XML_ATTRIBUTE_LISTEN_TO_MESSAGE_COUNT], 1);
 				result.ListenUntilTimeout				= FormatUtil.TryParseBool(reader[ScenarioSuiteReader_v4_3.XML_ATTRIBUTE_LISTEN_UNTIL_TIMEOUT]);
-				result.ReceiverType						= EnumUtil.TryParse(reader[ScenarioSuiteReader_v4_3.XML_ATTRIBUTE_RECEIVER_TYPE], ReceiverType.Server);
+				result.ReceiverType						= EnumUtil.TryParse(reader[ScenarioSuiteReader_v4_3.XML_ATTRIBUTE_RECEIVER_TYPE], ReceiverType.MLLPr2);
 				result.PurgePendingMessages				= FormatUtil.TryParseBool(reader[ScenarioSuiteReader_v4_3.XML_ATTRIBUTE_PURGE_PENDING_MESSAGES]);
 
 				result.UseCustomResponse = FormatUtil.TryParseBool(reader[XML_ATTRIBUTE_USE_CUSTOM_RESPONSE]);
@@ -1240,7 +1240,7 @@ namespace Almevan.Test.BusinessObject
 				result.PurgePendingMessages		= FormatUtil.TryParseBool(reader[ScenarioSuiteReader_v4_3.XML_ATTRIBUTE_PURGE_PENDING_MESSAGES]);
 				result.ListenToMessageCount		= FormatUtil.TryParseInt(reader[ScenarioSuiteReader_v4_3.XML_ATTRIBUTE_LISTEN_TO_MESSAGE_COUNT]);
 				result.ListenUntilTimeout		= FormatUtil.TryParseBool(reader[ScenarioSuiteReader_v4_3.XML_ATTRIBUTE_LISTEN_UNTIL_TIMEOUT]);
-				result.ReceiverType				= EnumUtil.TryParse(reader[ScenarioSuiteReader_v4_3.XML_ATTRIBUTE_RECEIVER_TYPE], ReceiverType.Server);
+				result.ReceiverType				= EnumUtil.TryParse(reader[ScenarioSuiteReader_v4_3.XML_ATTRIBUTE_RECEIVER_TYPE], ReceiverType.MLLPr2);
 
 				result.UseCustomResponse = FormatUtil.TryParseBool(reader[XML_ATTRIBUTE_USE_CUSTOM_RESPONSE]);
 				result.UseXmlFormat = FormatUtil.TryParseBool(reader[XML_ATTRIBUTE_USE_XML_FORMAT]);
