@@ -179,7 +179,7 @@ namespace Almevan.Tests
         /// <summary>
         /// Two profiles (the second with PID-3 longer and PID-5 required and repeated): the element filter's Select all and Apply show
         /// both fields in the field grid; the grid's filter "Fields - OPT O vs. R" (its dialog's OK and Cancel inside it, its
-        /// grid's headers from the resources) keeps PID-5 only.
+        /// grid's headers from the resources, its Side column Left and Right) keeps PID-5 only.
         /// </summary>
         [Fact]
         public void TwoProfiles_ShowTheFieldsThatDiffer_AndADifferenceFilterKeepsTheUsageChange()
@@ -197,6 +197,8 @@ namespace Almevan.Tests
             Assert.Empty(FormLayout.Problems(filter.FindForm(), false));
             DataGridView grid = DialogWatcher.Descendants(filter).OfType<DataGridView>().Single();
             Assert.Equal(new[] { "", "SIDE", "COLUMN", "IS", "OPERATOR", "CRITERIA" }, grid.Columns.Cast<DataGridViewColumn>().Where(c => c.Visible).OrderBy(c => c.DisplayIndex).Select(c => c.HeaderText));
+            // The template's filters test the left profile's usage, then the right one's.
+            Assert.Equal(new[] { "Left", "Right" }, grid.Rows.Cast<DataGridViewRow>().Select(row => row.Cells["GapAnalysisSide"].FormattedValue));
             DialogWatcher.Descendants(filter).OfType<Button>().Single(b => b.Text == "OK").PerformClick();
 
             Assert.Equal(new[] { false, true }, fields.Rows.Select(row => row.IsVisible).ToArray());

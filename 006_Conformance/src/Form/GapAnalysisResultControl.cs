@@ -54,7 +54,7 @@ namespace Almevan.Conformance.Shared {
     }
 
     private void grdField2_Actions_Needed(object sender, GridViewActionsNeededEventArgs e) {
-      OnFieldEntry_Actions_Needed(new GapAnalysisResultActionsNeededEventArgs(e, GapAnalysisSide.Query));
+      OnFieldEntry_Actions_Needed(new GapAnalysisResultActionsNeededEventArgs(e, GapAnalysisSide.Right));
     }
 
     private void grdFieldTasks_Actions_Needed(object sender, GridViewActionsNeededEventArgs e) {
@@ -213,7 +213,7 @@ namespace Almevan.Conformance.Shared {
     }
 
     private void grdTable1_Actions_Needed(object sender, GridViewActionsNeededEventArgs e) {
-      OnTableEntry_Actions_Needed(new GapAnalysisResultActionsNeededEventArgs(e, GapAnalysisSide.Reference));
+      OnTableEntry_Actions_Needed(new GapAnalysisResultActionsNeededEventArgs(e, GapAnalysisSide.Left));
     }
 
     private void grdTable2_CellBeginEdit(object sender, GridViewCellCancelEventArgs e) {
@@ -325,7 +325,7 @@ namespace Almevan.Conformance.Shared {
     }
 
     private void grdTable2_Actions_Needed(object sender, GridViewActionsNeededEventArgs e) {
-      OnTableEntry_Actions_Needed(new GapAnalysisResultActionsNeededEventArgs(e, GapAnalysisSide.Query));
+      OnTableEntry_Actions_Needed(new GapAnalysisResultActionsNeededEventArgs(e, GapAnalysisSide.Right));
     }
 
     private void grdTableTasks_Actions_Needed(object sender, GridViewActionsNeededEventArgs e) {

@@ -121,7 +121,7 @@ namespace Almevan.Conformance.Shared
 
         private void grdTriggerEvent2_Actions_Needed(object sender, GridViewActionsNeededEventArgs e)
         {
-            OnTriggerEventEntry_Actions_Needed(new GapAnalysisResultActionsNeededEventArgs(e, GapAnalysisSide.Query));
+            OnTriggerEventEntry_Actions_Needed(new GapAnalysisResultActionsNeededEventArgs(e, GapAnalysisSide.Right));
         }
 
         #endregion
@@ -386,7 +386,7 @@ namespace Almevan.Conformance.Shared
 
         private void grdSegment1_Actions_Needed(object sender, GridViewActionsNeededEventArgs e)
         {
-            OnSegmentEntry_Actions_Needed(new GapAnalysisResultActionsNeededEventArgs(e, GapAnalysisSide.Reference));
+            OnSegmentEntry_Actions_Needed(new GapAnalysisResultActionsNeededEventArgs(e, GapAnalysisSide.Left));
         }
 
         #endregion

@@ -76,7 +76,7 @@ private void grdSegment2_ColumnVisibilityChanged(object sender, RadPropertyChang
 
 private void grdSegment2_Actions_Needed(object sender, GridViewActionsNeededEventArgs e)
 {
-    this.OnSegmentEntry_Actions_Needed(new GapAnalysisResultActionsNeededEventArgs(e, GapAnalysisSide.Query));
+    this.OnSegmentEntry_Actions_Needed(new GapAnalysisResultActionsNeededEventArgs(e, GapAnalysisSide.Right));
 }
 
 private void grdSegmentTasks_Actions_Needed(object sender, GridViewActionsNeededEventArgs e)
@@ -381,7 +381,7 @@ private void grdField1_ColumnVisibilityChanged(object sender, RadPropertyChanged
 
 private void grdField1_Actions_Needed(object sender, GridViewActionsNeededEventArgs e)
 {
-    this.OnFieldEntry_Actions_Needed(new GapAnalysisResultActionsNeededEventArgs(e, GapAnalysisSide.Reference));
+    this.OnFieldEntry_Actions_Needed(new GapAnalysisResultActionsNeededEventArgs(e, GapAnalysisSide.Left));
 }
 
 private void grdField2_CellBeginEdit(object sender, GridViewCellCancelEventArgs e)

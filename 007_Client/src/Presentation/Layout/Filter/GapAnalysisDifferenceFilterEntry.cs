@@ -105,7 +105,9 @@ namespace Almevan.Conformance.Shared.Presentation
                 OpeningParentheses = reader[XML_ATTRIBUTE_OPENING_PARENTHESES];
                 OperatorType = EnumUtil.TryParse(reader[XML_ATTRIBUTE_OPERATOR_TYPE], default(OperatorType));
                 GridType = EnumUtil.TryParse(reader[XML_ATTRIBUTE_GRID_TYPE], default(GapAnalysisDifferenceGridType));
-                GapAnalysisSide = EnumUtil.TryParse(reader[XML_ATTRIBUTE_GAP_ANALYSIS_SIDE], default(GapAnalysisSide));
+                // Files written while the sides were also named Reference (left) and Query (right) may hold those names.
+                string side = reader[XML_ATTRIBUTE_GAP_ANALYSIS_SIDE];
+                GapAnalysisSide = side == "Query" ? GapAnalysisSide.Right : EnumUtil.TryParse(side, default(GapAnalysisSide));
                 PropertyName = reader[XML_ATTRIBUTE_PROPERTY_NAME];
                 IsType = EnumUtil.TryParse(reader[XML_ATTRIBUTE_IS_TYPE], default(FilterIsType));
                 OperationTypeValue = reader[XML_ATTRIBUTE_OPERATION_TYPE];
