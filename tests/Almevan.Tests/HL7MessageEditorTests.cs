@@ -78,6 +78,8 @@ namespace Almevan.Tests
                     MessageStructureControl structure = DialogWatcher.Descendants(forms[0]).OfType<MessageStructureControl>().Single();
                     Assert.Equal(2, structure.RootNodes.Count);
                     Assert.Equal(new[] { "MSH", "PID" }, structure.RootNodes[0].Nodes.Cast<BaseEditorNode>().Select(n => n.Name));
+                    // Its Show list: content, empty, optional and required elements.
+                    Assert.Equal(new[] { "Show Content", "Show Empty", "Show Optional", "Show Required" }, DialogWatcher.Descendants(structure).OfType<RadCheckedDropDownList>().Single().Items.Select(i => i.Text));
                     HL7MessageValidationError error = Assert.Single(DialogWatcher.Descendants(forms[0]).OfType<MessageValidationControl>().Single().MessageValidation.Errors);
                     Assert.Equal("MSG0002", error.MessageControlId);
                     Assert.Equal("PID.3", error.Position);
