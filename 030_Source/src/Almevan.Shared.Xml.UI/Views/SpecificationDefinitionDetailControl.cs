@@ -60,7 +60,7 @@ namespace Almevan.Shared.Xml.UI
             set
             {
                 _specificationDefinitionDetail = value;
-                lblEntity.Text = value != null && value.Entity != null ? string.Format("{0} ({1})", GetName(value.Entity), value.Entity.GetType().Name) : string.Empty;
+                lblEntity.Text = value != null && value.Entity != null ? string.Format("{0} ({1})", GetName(value.Entity), GetKind(value.Entity)) : string.Empty;
                 btnViewHierarchy.Enabled = value != null && value.Entity is Item;
             }
         }
@@ -100,7 +100,21 @@ namespace Almevan.Shared.Xml.UI
             return entity is Item ? ((Item)entity).Name
                 : entity is Element ? ((Element)entity).Name
                 : entity is Attribute ? ((Attribute)entity).Name
+                : entity is SpecificationSchemaReference ? ((SpecificationSchemaReference)entity).Path
+                : entity is ElementGroupReference ? ((ElementGroupReference)entity).Ref
                 : string.Empty;
+        }
+
+        private static string GetKind(object entity)
+        {
+            return entity is SpecificationSchemaReference ? "Schema"
+                : entity is ElementGroupReference ? "Group reference"
+                : entity.GetType().Name;
+        }
+
+        private static DataGridViewTextBoxColumn CreateAttributeColumn(string property)
+        {
+            return new DataGridViewTextBoxColumn { Name = "col" + property, DataPropertyName = property, HeaderText = property };
         }
 
         private void btnAddAttribute_Click(object sender, EventArgs e)
@@ -131,7 +145,8 @@ namespace Almevan.Shared.Xml.UI
         private void InitializeComponent()
         {
             lblEntity = new Label { Dock = DockStyle.Top, Height = 24, Name = "lblEntity" };
-            grdAttributes = new DataGridView { Dock = DockStyle.Fill, Name = "grdAttributes", AllowUserToAddRows = false, AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.Fill };
+            grdAttributes = new DataGridView { Dock = DockStyle.Fill, Name = "grdAttributes", AllowUserToAddRows = false, AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.Fill, AutoGenerateColumns = false };
+            grdAttributes.Columns.AddRange(new DataGridViewColumn[] { CreateAttributeColumn("Name"), CreateAttributeColumn("Type"), CreateAttributeColumn("Description"), CreateAttributeColumn("Use"), CreateAttributeColumn("Default"), CreateAttributeColumn("Fixed") });
             btnAddAttribute = new System.Windows.Forms.Button { Name = "btnAddAttribute", Text = "Add attribute", AutoSize = true };
             btnDeleteAttributes = new System.Windows.Forms.Button { Name = "btnDeleteAttributes", Text = "Delete attribute", AutoSize = true };
             btnViewHierarchy = new System.Windows.Forms.Button { Name = "btnViewHierarchy", Text = "View hierarchy", AutoSize = true };
