@@ -545,6 +545,37 @@ namespace Almevan.Tests
             }
         }
 
+        [Fact]
+        public void ProfileEditor_UsageListOfAFieldRow_OffersTheNineUsages()
+        {
+            var form = new Form { Size = new System.Drawing.Size(1024, 768) };
+            using (new DialogWatcher(open => !(open is Almevan.Shared.UI.MessageBox)))
+            {
+                try
+                {
+                    // PID selected in the profile's tree: its fields in the children grid; the Usage cell of its first field edited.
+                    TreeView tree = DialogWatcher.Descendants(OpenFromHub(form, "adt.cxp")).OfType<TreeView>().First();
+                    TreeNode message = Nodes(tree.Nodes).First(p => SpecificationDefinitionTreeModel.IsMessageNode(p));
+                    message.Expand();
+                    tree.SelectedNode = message.Nodes.Cast<TreeNode>().First(p => p.Text.StartsWith("PID"));
+                    Application.DoEvents();
+                    CxGridView fields = DialogSteps.Get<CxGridView>(DialogWatcher.Descendants(form).OfType<ElementChildrenControl>().Single(), "grdChildren");
+                    fields.CurrentRow = fields.Rows[0];
+                    fields.CurrentColumn = fields.Columns[ElementChildrenControl.COLUMN_USAGE];
+                    ComboBox usages = null;
+                    fields.CellEditorInitialized += (sender, e) => usages = (ComboBox)((Telerik.WinControls.UI.RadDropDownListEditorElement)e.ActiveEditor.EditorElement).HostedControl;
+                    Assert.True(fields.BeginEdit());
+
+                    Assert.Equal(new[] { "R - Required", "RE - Required or Empty", "O - Optional", "C - Conditional", "CE - Conditional or Empty", "X - Not Supported", "W - Withdrawn", "B - Backward Compatible", "NONE - None" },
+                        usages.Items.Cast<object>().Select(p => usages.GetItemText(p)).ToArray());
+                }
+                finally
+                {
+                    form.Dispose();
+                }
+            }
+        }
+
         /// <summary>
         /// Opens the profile of that name from the library hub, made as Conformance's NavigationManager makes it, in the form.
         /// </summary>

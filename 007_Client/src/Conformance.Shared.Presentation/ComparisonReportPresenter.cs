@@ -1852,7 +1852,7 @@ namespace Almevan.Conformance.Shared.Presentation
                                     Name = name,
                                     Min = "0",
                                     Max = "1",
-                                    Usage = UsageType.Optional
+                                    Usage = UsageType.O
                                 };
 
                                 if (segmentTreeTag.SegmentDefinition.FieldReferences == null)
@@ -1875,7 +1875,7 @@ namespace Almevan.Conformance.Shared.Presentation
                                 {
                                     DataType = fieldDefinition.DataType,
                                     Name = name,
-                                    Usage = UsageType.Optional
+                                    Usage = UsageType.O
                                 };
 
                                 if (fieldTreeTag.FieldDefinition.FieldReferences == null)
@@ -1911,7 +1911,7 @@ namespace Almevan.Conformance.Shared.Presentation
                                 {
                                     DataType = fieldDefinition.DataType,
                                     Name = name,
-                                    Usage = UsageType.Optional
+                                    Usage = UsageType.O
                                 };
 
                                 if (fieldTreeTag.FieldDefinition.FieldReferences == null)
@@ -2563,7 +2563,7 @@ namespace Almevan.Conformance.Shared.Presentation
             {
                 Length = newField.Length ?? 0,
                 DataType = newField.DataType,
-                Usage = newField.Usage ?? UsageType.Optional,
+                Usage = newField.Usage ?? UsageType.O,
                 Max = newField.Max,
                 Table = newField.TableId,
                 Name = newField.Name,

@@ -172,24 +172,29 @@ namespace Almevan.Connectors.HL7.Util
         {
             switch (baseUsageType)
             {
+                case BaseUsageType.R:
                 case BaseUsageType.Required:
-                    return UsageType.Required;
+                    return UsageType.R;
+                case BaseUsageType.O:
                 case BaseUsageType.Optional:
-                    return UsageType.Optional;
                 case BaseUsageType.Supported:
-                    return UsageType.Supported;
-                case BaseUsageType.NotSupported:
-                    return UsageType.NotSupported;
+                    return UsageType.O;
+                case BaseUsageType.C:
+                case BaseUsageType.Conditional:
                 case BaseUsageType.ConditionalRequired:
-                    return UsageType.ConditionalRequired;
+                    return UsageType.C;
+                case BaseUsageType.CE:
                 case BaseUsageType.ConditionalOptional:
-                    return UsageType.ConditionalOptional;
+                    return UsageType.CE;
+                case BaseUsageType.RE:
                 case BaseUsageType.RequiredButEmpty:
-                    return UsageType.RequiredButEmpty;
-                case BaseUsageType.WillNotBeValued:
-                    return UsageType.WillNotBeValued;
+                    return UsageType.RE;
+                case BaseUsageType.W:
+                    return UsageType.W;
+                case BaseUsageType.B:
+                    return UsageType.B;
                 default:
-                    return UsageType.NotSupported;
+                    return UsageType.X;
             }
         }
 
@@ -409,24 +414,22 @@ namespace Almevan.Connectors.HL7.Util
         {
             switch (usageType)
             {
-                case UsageType.Required:
-                    return BaseUsageType.Required;
-                case UsageType.Optional:
-                    return BaseUsageType.Optional;
-                case UsageType.Supported:
-                    return BaseUsageType.Supported;
-                case UsageType.NotSupported:
-                    return BaseUsageType.NotSupported;
-                case UsageType.ConditionalRequired:
-                    return BaseUsageType.ConditionalRequired;
-                case UsageType.ConditionalOptional:
-                    return BaseUsageType.ConditionalOptional;
-                case UsageType.RequiredButEmpty:
-                    return BaseUsageType.RequiredButEmpty;
-                case UsageType.WillNotBeValued:
-                    return BaseUsageType.WillNotBeValued;
+                case UsageType.R:
+                    return BaseUsageType.R;
+                case UsageType.O:
+                    return BaseUsageType.O;
+                case UsageType.C:
+                    return BaseUsageType.C;
+                case UsageType.CE:
+                    return BaseUsageType.CE;
+                case UsageType.RE:
+                    return BaseUsageType.RE;
+                case UsageType.W:
+                    return BaseUsageType.W;
+                case UsageType.B:
+                    return BaseUsageType.B;
                 default:
-                    return BaseUsageType.NotSupported;
+                    return BaseUsageType.X;
             }
         }
 

@@ -986,7 +986,7 @@ namespace Almevan.Conformance.Shared.Presentation
                         segmentReference.Name = segment.Name;
                         segmentReference.Min = "1";
                         segmentReference.Max = "1";
-                        segmentReference.Usage = UsageType.Required;
+                        segmentReference.Usage = UsageType.R;
                         message.SegmentReference = segmentReference;
                     }
 
@@ -1034,7 +1034,7 @@ namespace Almevan.Conformance.Shared.Presentation
                         segmentGroup.Name = newName;
                         segmentGroup.Min = "0";
                         segmentGroup.Max = "1";
-                        segmentGroup.Usage = UsageType.Optional;
+                        segmentGroup.Usage = UsageType.O;
 
                         // add it to the specification model
                         if (SpecificationDefinitionTreeModel.IsMessageNode(treeNode))

@@ -13,20 +13,6 @@ namespace Almevan.Shared.HL7.Specification
         X,
         W,
         B,
-        NONE,
-        ConditionalOptional,
-        ConditionalRequired,
-        NotSupported,
-        NotUsed,
-        OPTIONAL,
-        Optional,
-        Q,
-        REQ,
-        Required,
-        RequiredButEmpty,
-        Supported,
-        UNKNOWN,
-        Undefined,
-        WillNotBeValued
+        NONE
     }
 }

@@ -258,7 +258,7 @@ namespace Almevan.Conformance.Shared.Presentation
 						}
 					}
 				}
-				return UsageType.UNKNOWN.ToString();
+				return UsageType.NONE.ToString();
 			}
 			set
 			{
@@ -273,14 +273,14 @@ namespace Almevan.Conformance.Shared.Presentation
 						object val = pInfo.GetValue(_element, null);
 						if (val == null || value != val.ToString())
 						{
-							UsageType oldUsage = EnumUtil.TryParse<UsageType>(val, UsageType.OPTIONAL);
-							UsageType newUsage = EnumUtil.TryParse<UsageType>(value, UsageType.OPTIONAL);
+							UsageType oldUsage = EnumUtil.TryParse<UsageType>(val, UsageType.O);
+							UsageType newUsage = EnumUtil.TryParse<UsageType>(value, UsageType.O);
 							pInfo.SetValue(_element, newUsage, null);
-							if (newUsage == UsageType.REQ)
+							if (newUsage == UsageType.R)
 							{
 								Min = "1";
 							}
-							else if (newUsage == UsageType.OPTIONAL)
+							else if (newUsage == UsageType.O)
 							{
 								Min = "0";
 							}
@@ -291,11 +291,11 @@ namespace Almevan.Conformance.Shared.Presentation
 							{
 								pInfo.SetValue(_element, e.OldValue, null);
 								newUsage = (UsageType)e.OldValue;
-								if (newUsage == UsageType.REQ)
+								if (newUsage == UsageType.R)
 								{
 									Min = "1";
 								}
-								else if (newUsage == UsageType.OPTIONAL)
+								else if (newUsage == UsageType.O)
 								{
 									Min = "0";
 								}

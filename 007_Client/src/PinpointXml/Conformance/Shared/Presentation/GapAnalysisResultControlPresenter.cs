@@ -51,7 +51,7 @@ namespace Almevan.Conformance.Shared.Presentation
 
                         bool queryExistingKeyWithMaxUsage = (queryProperties != null && queryProperties.ContainsKey(referenceProperty.Key));
                         UsageType queryMaxUsage = queryExistingKeyWithMaxUsage ?
-                                                queryProperties[referenceProperty.Key].Usage : (queryProperties != null ? UsageType.Optional : tempFieldLink.Usage);
+                                                queryProperties[referenceProperty.Key].Usage : (queryProperties != null ? UsageType.O : tempFieldLink.Usage);
 
                         model.MaxLength = Math.Max(model.MaxLength, Math.Max(referenceMaxLength, queryMaxLength));
                         model.MaxUsage = UsageTypeUtil.GetSimplestUsage(model.MaxUsage, UsageTypeUtil.GetSimplestUsage(referenceMaxUsage, queryMaxUsage));
@@ -84,7 +84,7 @@ namespace Almevan.Conformance.Shared.Presentation
 
                             bool referenceExistingKeyWithMaxUsage = (referenceProperties != null && referenceProperties.ContainsKey(queryProperty.Key));
                             UsageType referenceMaxUsage = referenceExistingKeyWithMaxUsage ?
-                                                    referenceProperties[queryProperty.Key].Usage : (referenceProperties != null ? UsageType.Optional : tempFieldLink.Usage);
+                                                    referenceProperties[queryProperty.Key].Usage : (referenceProperties != null ? UsageType.O : tempFieldLink.Usage);
 
                             bool queryExistingKeyWithMaxUsage = (queryProperties != null && queryProperties.ContainsKey(queryProperty.Key));
                             UsageType queryMaxUsage = queryExistingKeyWithMaxUsage ?

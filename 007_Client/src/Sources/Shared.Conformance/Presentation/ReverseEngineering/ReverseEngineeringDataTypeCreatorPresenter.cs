@@ -238,7 +238,7 @@ namespace Almevan.Conformance.Shared.Presentation
 						FieldLink fieldLink = new FieldLink();
 						fieldLink.DataType = fieldDefinition.DataType;
 						fieldLink.Name     = fieldDefinition.Name;
-						fieldLink.Usage    = UsageType.Optional;
+						fieldLink.Usage    = UsageType.O;
 
 						//Retrieving the field definition to update
 						FieldDefinition parentTag = this._view.DataTypeCreationTree.GetFieldDefinitionFromNode(this._view.SelectedDataTypeCreationNode);
@@ -446,7 +446,7 @@ namespace Almevan.Conformance.Shared.Presentation
 					FieldLink fieldLink = new FieldLink();
 					fieldLink.DataType = fieldDefinition.DataType;
 					fieldLink.Name     = fieldDefinition.Name;
-					fieldLink.Usage    = UsageType.Optional;
+					fieldLink.Usage    = UsageType.O;
 
 					//Retrieving the field definition to update
 					FieldDefinition parentTag = this._view.DataTypeCreationTree.GetFieldDefinitionFromNode(this._view.SelectedDataTypeCreationNode);
@@ -503,7 +503,7 @@ namespace Almevan.Conformance.Shared.Presentation
 					FieldLink fieldLink = new FieldLink();
 					fieldLink.DataType = fieldDefinition.DataType;
 					fieldLink.Name     = fieldDefinition.Name;
-					fieldLink.Usage    = UsageType.Optional;
+					fieldLink.Usage    = UsageType.O;
 
 					//Retrieving the selected field definition to update
 					FieldDefinition elementDefinition = this._view.DataTypeCreationTree.GetFieldDefinitionFromNode(this._view.SelectedDataTypeCreationNode);

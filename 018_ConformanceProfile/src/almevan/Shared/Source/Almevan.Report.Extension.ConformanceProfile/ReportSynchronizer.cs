@@ -716,7 +716,7 @@ namespace Almevan.Report.ConformanceProfile
 
                                         fieldLink.Ignored = ignored.HasValue ? ignored.Value : fieldLink.Ignored;
                                         fieldLink.Length = length.HasValue ? length.Value : fieldLink.Length;
-                                        fieldLink.Usage = usage.HasValue ? usage.Value : UsageType.Optional;
+                                        fieldLink.Usage = usage.HasValue ? usage.Value : UsageType.O;
                                         fieldLink.Min = fieldLink.IsUsageROrRE() ? "1" : "0";
                                         fieldLink.Max = !string.IsNullOrEmpty(max) ? max : "1";
                                         fieldLink.Table = table != null ? table : string.Empty; // Clear Table if needed
@@ -893,7 +893,7 @@ namespace Almevan.Report.ConformanceProfile
                                         };
                                         fieldLink.Ignored = ignored.HasValue ? ignored.Value : fieldLink.Ignored;
                                         fieldLink.Length = length.HasValue ? length.Value : fieldLink.Length;
-                                        fieldLink.Usage = usage.HasValue ? usage.Value : UsageType.Optional;
+                                        fieldLink.Usage = usage.HasValue ? usage.Value : UsageType.O;
                                         fieldLink.Min = fieldLink.IsUsageROrRE() ? "1" : "0";
                                         fieldLink.Table = table != null ? table : string.Empty; // Clear Table if needed
 

@@ -266,12 +266,10 @@ namespace Almevan.Shared.HL7.UI
                                 if (filter.Enabled)
                                 {
                                     MessageStructure.UsageTypeToHide.Remove(Almevan.Shared.HL7.Specification.UsageType.O);
-                                    MessageStructure.UsageTypeToHide.Remove(Almevan.Shared.HL7.Specification.UsageType.Q);
                                 }
                                 else
                                 {
                                     MessageStructure.UsageTypeToHide.Add(Almevan.Shared.HL7.Specification.UsageType.O);
-                                    MessageStructure.UsageTypeToHide.Add(Almevan.Shared.HL7.Specification.UsageType.Q);
                                 }
                                 break;
 

@@ -212,7 +212,7 @@ namespace Almevan.Conformance.Shared
                 switch (currentCell.ColumnInfo.Name)
                 {
                     case "Usage":
-                        toolTip = UsageTypeUtil.GetDisplayName(EnumUtil.TryParse(cellValueAsString, UsageType.Undefined));
+                        toolTip = UsageTypeUtil.GetDisplayName(EnumUtil.TryParse(cellValueAsString, UsageType.NONE));
                         break;
                     case COLUMN_FIELD_DT:
                         if (specificationDefinition != null && specificationDefinition.Fields.ContainsKey(cellValueAsString))

@@ -540,7 +540,7 @@ namespace Almevan.Conformance.Shared.Presentation
 											Name = segmentDefinition.Name,
 											Min = "0",
 											Max = "1",
-											Usage = UsageType.Optional
+											Usage = UsageType.O
 										};
 
 										bool isNodeReplaced = false;

@@ -176,7 +176,7 @@ namespace Almevan.Shared.HL7.UI.Presentation
                 }
                 else
                 {
-                    return UsageType.NotUsed;
+                    return UsageType.X;
                 }
             }
             set

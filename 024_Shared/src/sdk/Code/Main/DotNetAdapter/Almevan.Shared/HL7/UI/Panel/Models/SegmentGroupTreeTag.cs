@@ -95,7 +95,7 @@ namespace Almevan.Shared.HL7.UI.Presentation
                     return SegmentGroupLink.Usage;
                 }
 
-                return UsageType.Optional;
+                return UsageType.O;
             }
             set
             {

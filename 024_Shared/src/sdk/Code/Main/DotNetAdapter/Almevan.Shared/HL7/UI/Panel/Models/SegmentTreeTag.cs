@@ -201,7 +201,7 @@ namespace Almevan.Shared.HL7.UI.Presentation
                     return SegmentLink.Usage;
                 }
 
-                return UsageType.Optional;
+                return UsageType.O;
             }
             set
             {
