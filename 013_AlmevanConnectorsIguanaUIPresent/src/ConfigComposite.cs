@@ -108,7 +108,7 @@ namespace Almevan.Connectors.Iguana.UI.Presentation
                         field = new ConfigCompositeField();
                         field.Name = XmlUtil.SanitizeForUTF8(item.Name);
                         field.MaxLength = item.Length;
-                        field.IsRequired = item.Usage == BaseUsageType.Required;
+                        field.IsRequired = item.Usage == BaseUsageType.Required || item.Usage == BaseUsageType.R;
                         field.DataType = FieldDataType.Composite;
                         field.CompositeRef = item.DataType;
                         retval.Fields.Add(field);

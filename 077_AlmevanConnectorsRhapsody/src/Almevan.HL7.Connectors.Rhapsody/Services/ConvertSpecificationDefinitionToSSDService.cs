@@ -505,7 +505,7 @@ namespace Almevan.Connectors.Rhapsody.Services
 
         private string GetRequired(BaseUsageType usage)
         {
-            return usage == BaseUsageType.Required ?
+            return usage == BaseUsageType.Required || usage == BaseUsageType.R ?
                 "1" :
                 DEFAULT_VALUE_BOOLEAN_ZERO;
         }
