@@ -366,6 +366,9 @@ namespace Almevan.Tests
                     Func<string, object> types = grid => ((Telerik.WinControls.UI.GridViewComboBoxColumn)((CxGridView)typeof(CustomTemplateEditor).GetField(grid, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(templates)).Columns["Type"]).DataSource;
                     Assert.Equal("Grid Image Text List", string.Join(" ", ((List<KeyValuePair<string, CustomControlType>>)types("grdCustomControls")).Select(p => p.Value)));
                     Assert.Equal("Text ComboBox CheckBox TableEntries Date Link", string.Join(" ", ((List<KeyValuePair<string, CustomColumnType>>)types("grdCustomColumns")).Select(p => p.Value)));
+                    // Its tabs: the first commit's four kinds of custom controls.
+                    var tabs = (Almevan.Shared.UI.TabControl)DialogWatcher.Descendants(templates).Single(p => p.Name == "tabCustomControls");
+                    Assert.Equal("Specification Definition Custom Controls|Message Custom Controls|Field Custom Controls|Table Custom Controls", string.Join("|", tabs.TabPages.Select(p => p.Text)));
                     ((ToolStripMenuItem)typeof(CustomTemplateEditor).GetField("ctxTemplateNew", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(templates)).PerformClick();
                     Application.DoEvents();
                     NameCustomTemplate name = Application.OpenForms.OfType<NameCustomTemplate>().Single();

@@ -34,20 +34,20 @@ namespace Almevan.Conformance.Shared.Presentation
         {
             if (_view.SelectedNode.IsSpecificationNode())
             {
-                return SpecificationDefinitionCustomControlType.SpecificationControl.ToString();
+                return SpecificationDefinitionCustomControlType.SpecificationDefinitionCustomControls.ToString();
             }
 
             if (SpecificationDefinitionTreeModel.IsMessageNode(_view.SelectedNode))
             {
-                return SpecificationDefinitionCustomControlType.MessageControl.ToString();
+                return SpecificationDefinitionCustomControlType.MessageCustomControls.ToString();
             }
 
             if (SpecificationDefinitionTreeModel.IsSegmentGroupNode(_view.SelectedNode))
             {
-                return SpecificationDefinitionCustomControlType.MessageControl.ToString();
+                return SpecificationDefinitionCustomControlType.MessageCustomControls.ToString();
             }
 
-            return SpecificationDefinitionCustomControlType.FieldControl.ToString();
+            return SpecificationDefinitionCustomControlType.FieldCustomControls.ToString();
         }
 
         private void ExpandNode(TreeNode node)
@@ -622,16 +622,16 @@ namespace Almevan.Conformance.Shared.Presentation
                                     if (node.Tag is SegmentGroupTreeTag
                                         || node.Tag is SegmentTreeTag)
                                     {
-                                        if (tpl.CustomControls.ContainsKey(SpecificationDefinitionCustomControlType.MessageControl.ToString()))
+                                        if (tpl.CustomControls.ContainsKey(SpecificationDefinitionCustomControlType.MessageCustomControls.ToString()))
                                         {
-                                            elementDetailModel.CustomColumns = tpl.CustomControls[SpecificationDefinitionCustomControlType.MessageControl.ToString()].GetCustomColumn(string.Empty);
+                                            elementDetailModel.CustomColumns = tpl.CustomControls[SpecificationDefinitionCustomControlType.MessageCustomControls.ToString()].GetCustomColumn(string.Empty);
                                         }
                                     }
                                     else if (node.Tag is FieldTreeTag)
                                     {
-                                        if (tpl.CustomControls.ContainsKey(SpecificationDefinitionCustomControlType.FieldControl.ToString()))
+                                        if (tpl.CustomControls.ContainsKey(SpecificationDefinitionCustomControlType.FieldCustomControls.ToString()))
                                         {
-                                            elementDetailModel.CustomColumns = tpl.CustomControls[SpecificationDefinitionCustomControlType.FieldControl.ToString()].GetCustomColumn(string.Empty);
+                                            elementDetailModel.CustomColumns = tpl.CustomControls[SpecificationDefinitionCustomControlType.FieldCustomControls.ToString()].GetCustomColumn(string.Empty);
                                         }
                                     }
                                 }

@@ -1030,7 +1030,7 @@ namespace Almevan.Conformance.Shared.Presentation
                     CustomTemplateType = CustomTemplateType.SpecificationDefinition,
                     TableIds = tableIds,
                     CurrentTemplateId = customTemplateId,
-                    CurrentCustomType = SpecificationDefinitionCustomControlType.Segment.ToString()
+                    CurrentCustomType = SpecificationDefinitionCustomControlType.FieldCustomControls.ToString()
                 };
 
                 var view = _view.ShowCustomTemplateEditor(customTemplateModel);
@@ -1331,7 +1331,7 @@ namespace Almevan.Conformance.Shared.Presentation
                 CustomTemplateModel customTemplateModel = new CustomTemplateModel
                 {
                     AllCustomControlTypes = SpecificationDefinition.GetAllCustomControlTypes(),
-                    CurrentCustomType = SpecificationDefinitionCustomControlType.Segment.ToString(),
+                    CurrentCustomType = SpecificationDefinitionCustomControlType.FieldCustomControls.ToString(),
                     CurrentTemplateId = _view.LibraryEditorData.SpecificationDefinition?.CustomTemplateId,
                     CustomTemplateType = CustomTemplateType.SpecificationDefinition,
                     ManageAllTemplates = false,
@@ -1985,16 +1985,16 @@ namespace Almevan.Conformance.Shared.Presentation
                             {
                                 if (node.Tag is MessageTreeTag || node.Tag is SegmentGroupTreeTag)
                                 {
-                                    if (customTemplateById.CustomControls.ContainsKey(SpecificationDefinitionCustomControlType.Message.ToString()))
+                                    if (customTemplateById.CustomControls.ContainsKey(SpecificationDefinitionCustomControlType.MessageCustomControls.ToString()))
                                     {
-                                        elementChildrenModel.CustomColumns = customTemplateById.CustomControls[SpecificationDefinitionCustomControlType.Message.ToString()].GetCustomColumn(string.Empty);
+                                        elementChildrenModel.CustomColumns = customTemplateById.CustomControls[SpecificationDefinitionCustomControlType.MessageCustomControls.ToString()].GetCustomColumn(string.Empty);
                                     }
                                 }
                                 else if (node.Tag is SegmentTreeTag || node.Tag is FieldTreeTag)
                                 {
-                                    if (customTemplateById.CustomControls.ContainsKey(SpecificationDefinitionCustomControlType.Segment.ToString()))
+                                    if (customTemplateById.CustomControls.ContainsKey(SpecificationDefinitionCustomControlType.FieldCustomControls.ToString()))
                                     {
-                                        elementChildrenModel.CustomColumns = customTemplateById.CustomControls[SpecificationDefinitionCustomControlType.Segment.ToString()].GetCustomColumn(string.Empty);
+                                        elementChildrenModel.CustomColumns = customTemplateById.CustomControls[SpecificationDefinitionCustomControlType.FieldCustomControls.ToString()].GetCustomColumn(string.Empty);
                                     }
                                 }
                             }

@@ -493,14 +493,14 @@
                         if (GapAnalysisFilter.CustomTemplate is null)
                             GapAnalysisFilter.CustomTemplate = ApplicationContext.Instance.CommonSettings.GetCustomTemplateById(specification1.CustomTemplateId, CustomTemplateType.Profile);
 
-                        foreach (var customColumn in GapAnalysisFilter.GetCustomColumns(SpecificationDefinitionCustomControlType.CustomSegmentGroup))
+                        foreach (var customColumn in GapAnalysisFilter.GetCustomColumns(SpecificationDefinitionCustomControlType.MessageCustomControls))
                         {
                             GapAnalysisFilter.SegmentGroupLinkAttributes.Add(DifferenceAttributeType.CreateCustomAttributeType(customColumn.Name));
                             GapAnalysisFilter.SegmentLinkAttributes.Add(DifferenceAttributeType.CreateCustomAttributeType(customColumn.Name));
                         }
-                        foreach (var customColumn in GapAnalysisFilter.GetCustomColumns(SpecificationDefinitionCustomControlType.CustomSegmentLink))
+                        foreach (var customColumn in GapAnalysisFilter.GetCustomColumns(SpecificationDefinitionCustomControlType.FieldCustomControls))
                             GapAnalysisFilter.FieldLinkAttributes.Add(DifferenceAttributeType.CreateCustomAttributeType(customColumn.Name));
-                        foreach (var customColumn in GapAnalysisFilter.GetCustomColumns(SpecificationDefinitionCustomControlType.CustomTableEntry))
+                        foreach (var customColumn in GapAnalysisFilter.GetCustomColumns(SpecificationDefinitionCustomControlType.TableCustomControls))
                             GapAnalysisFilter.TableEntryAttributes.Add(DifferenceAttributeType.CreateCustomAttributeType(customColumn.Name));
                     }
                 }
@@ -1370,9 +1370,9 @@
                 if (ReferenceSpecificationDefinition != null && !string.IsNullOrEmpty(ReferenceSpecificationDefinition.CustomTemplateId))
                 {
                     GapAnalysisFilter.CustomTemplate = ApplicationContext.Instance.CommonSettings.GetCustomTemplateById(ReferenceSpecificationDefinition.CustomTemplateId, CustomTemplateType.Profile);
-                    var customSegmentGroupColumnsLeft = GapAnalysisFilter.GetCustomColumnDifferenceAttributeList(SpecificationDefinitionCustomControlType.CustomSegmentGroup);
-                    var customSegmentLinkColumnsLeft = GapAnalysisFilter.GetCustomColumnDifferenceAttributeList(SpecificationDefinitionCustomControlType.CustomSegmentLink);
-                    var customTableEntryColumnsLeft = GapAnalysisFilter.GetCustomColumnDifferenceAttributeList(SpecificationDefinitionCustomControlType.CustomTableEntry);
+                    var customSegmentGroupColumnsLeft = GapAnalysisFilter.GetCustomColumnDifferenceAttributeList(SpecificationDefinitionCustomControlType.MessageCustomControls);
+                    var customSegmentLinkColumnsLeft = GapAnalysisFilter.GetCustomColumnDifferenceAttributeList(SpecificationDefinitionCustomControlType.FieldCustomControls);
+                    var customTableEntryColumnsLeft = GapAnalysisFilter.GetCustomColumnDifferenceAttributeList(SpecificationDefinitionCustomControlType.TableCustomControls);
                     GapAnalysisFilter.CustomTemplate = null;
                     foreach (var differenceAttributeType in customSegmentGroupColumnsLeft)
                     {
@@ -1401,9 +1401,9 @@
                 if (QuerySpecificationDefinition != null && !string.IsNullOrEmpty(QuerySpecificationDefinition.CustomTemplateId))
                 {
                     GapAnalysisFilter.CustomTemplate = ApplicationContext.Instance.CommonSettings.GetCustomTemplateById(QuerySpecificationDefinition.CustomTemplateId, CustomTemplateType.Profile);
-                    var customSegmentGroupColumnsRight = GapAnalysisFilter.GetCustomColumnDifferenceAttributeList(SpecificationDefinitionCustomControlType.CustomSegmentGroup);
-                    var customSegmentLinkColumnsRight = GapAnalysisFilter.GetCustomColumnDifferenceAttributeList(SpecificationDefinitionCustomControlType.CustomSegmentLink);
-                    var customTableEntryColumnsRight = GapAnalysisFilter.GetCustomColumnDifferenceAttributeList(SpecificationDefinitionCustomControlType.CustomTableEntry);
+                    var customSegmentGroupColumnsRight = GapAnalysisFilter.GetCustomColumnDifferenceAttributeList(SpecificationDefinitionCustomControlType.MessageCustomControls);
+                    var customSegmentLinkColumnsRight = GapAnalysisFilter.GetCustomColumnDifferenceAttributeList(SpecificationDefinitionCustomControlType.FieldCustomControls);
+                    var customTableEntryColumnsRight = GapAnalysisFilter.GetCustomColumnDifferenceAttributeList(SpecificationDefinitionCustomControlType.TableCustomControls);
                     var theSameProfileAsReference = ReferenceSpecificationDefinition != null && ReferenceSpecificationDefinition.CustomTemplateId == QuerySpecificationDefinition.CustomTemplateId;
                     if (!theSameProfileAsReference)
                     {

@@ -381,7 +381,7 @@ namespace Almevan.Conformance.Shared.Presentation
         {
             try
             {
-                OpenCustomTemplateEditor(showTemplateList, SpecificationDefinitionCustomControlType.ConformanceProfileEditor);
+                OpenCustomTemplateEditor(showTemplateList, SpecificationDefinitionCustomControlType.SpecificationDefinitionCustomControls);
             }
             catch (Exception ex)
             {
@@ -393,7 +393,7 @@ namespace Almevan.Conformance.Shared.Presentation
         {
             try
             {
-                OpenCustomTemplateSelector(SpecificationDefinitionCustomControlType.ConformanceProfileEditor.ToString());
+                OpenCustomTemplateSelector(SpecificationDefinitionCustomControlType.SpecificationDefinitionCustomControls.ToString());
             }
             catch (Exception ex)
             {

@@ -105,7 +105,7 @@ namespace Almevan.Report.ConformanceProfile
 
             if (specificationDefinition.CustomControlValues != null)
             {
-                var customControl = customTemplate?.CustomControls.ContainsKey(SpecificationDefinitionCustomControlType.Profile.ToString()) == true ? customTemplate.CustomControls[SpecificationDefinitionCustomControlType.Profile.ToString()] : null;
+                var customControl = customTemplate?.CustomControls.ContainsKey(SpecificationDefinitionCustomControlType.SpecificationDefinitionCustomControls.ToString()) == true ? customTemplate.CustomControls[SpecificationDefinitionCustomControlType.SpecificationDefinitionCustomControls.ToString()] : null;
 
                 if (customControl?.ContainsControl == true)
                 {
@@ -211,7 +211,7 @@ namespace Almevan.Report.ConformanceProfile
             SpreadsheetUtil.CreateColumn(sheet, 0, 0, 3);
             SpreadsheetUtil.CreateColumn(sheet, 1, 1, 40);
 
-            var customControl = customTemplate?.FirstOrDefault<CustomControlGrid>(SpecificationDefinitionCustomControlType.TriggerEvent.ToString());
+            var customControl = customTemplate?.FirstOrDefault<CustomControlGrid>(SpecificationDefinitionCustomControlType.MessageCustomControls.ToString());
             List<CustomColumn> customColumns = customControl?.CustomColumns != null ? customControl.CustomColumns.Where(p => p.Printed).ToList() : new List<CustomColumn>();
             for (int columnIndex = 0; columnIndex < customColumns.Count; columnIndex++)
             {
@@ -314,7 +314,7 @@ namespace Almevan.Report.ConformanceProfile
             SpreadsheetUtil.CreateColumn(sheet, 7, 7, 40);
             SpreadsheetUtil.CreateColumn(sheet, 8, 8, 40);
 
-            var customControl = customTemplate?.FirstOrDefault<CustomControlGrid>(SpecificationDefinitionCustomControlType.Segment.ToString());
+            var customControl = customTemplate?.FirstOrDefault<CustomControlGrid>(SpecificationDefinitionCustomControlType.FieldCustomControls.ToString());
             List<CustomColumn> customColumns = customControl?.CustomColumns != null ? customControl.CustomColumns.Where(p => p.Printed).ToList() : new List<CustomColumn>();
             for (int columnIndex = 0; columnIndex < customColumns.Count; columnIndex++)
             {
@@ -514,7 +514,7 @@ namespace Almevan.Report.ConformanceProfile
             SpreadsheetUtil.CreateColumn(worksheet, 6, 6, 40);
             SpreadsheetUtil.CreateColumn(worksheet, 7, 7, 40);
 
-            var customControl = customTemplate?.FirstOrDefault<CustomControlGrid>(SpecificationDefinitionCustomControlType.Segment.ToString());
+            var customControl = customTemplate?.FirstOrDefault<CustomControlGrid>(SpecificationDefinitionCustomControlType.FieldCustomControls.ToString());
             List<CustomColumn> customColumns = customControl?.CustomColumns != null ? customControl.CustomColumns.Where(p => p.Printed).ToList() : new List<CustomColumn>();
             for (int columnIndex = 0; columnIndex < customColumns.Count; columnIndex++)
             {
@@ -624,7 +624,7 @@ namespace Almevan.Report.ConformanceProfile
             SpreadsheetUtil.CreateColumn(sheet, 2, 2, 40);
             SpreadsheetUtil.CreateColumn(sheet, 3, 3, 40);
 
-            var customControl = customTemplate?.FirstOrDefault<CustomControlGrid>(SpecificationDefinitionCustomControlType.Table.ToString());
+            var customControl = customTemplate?.FirstOrDefault<CustomControlGrid>(SpecificationDefinitionCustomControlType.TableCustomControls.ToString());
             List<CustomColumn> customColumns = customControl?.CustomColumns != null ? customControl.CustomColumns.Where(p => p.Printed).ToList() : new List<CustomColumn>();
             for (int columnIndex = 0; columnIndex < customColumns.Count; columnIndex++)
             {

@@ -271,9 +271,9 @@ namespace Almevan.Report.ConformanceProfile
 
                 if (customTemplate != null)
                 {
-                    if (customTemplate.CustomControls.ContainsKey(SpecificationDefinitionCustomControlType.SpecificationDefinition.ToString()))
+                    if (customTemplate.CustomControls.ContainsKey(SpecificationDefinitionCustomControlType.SpecificationDefinitionCustomControls.ToString()))
                     {
-                        customTemplateSpecification = customTemplate.CustomControls[SpecificationDefinitionCustomControlType.SpecificationDefinition.ToString()];
+                        customTemplateSpecification = customTemplate.CustomControls[SpecificationDefinitionCustomControlType.SpecificationDefinitionCustomControls.ToString()];
                     }
                 }
 
@@ -422,7 +422,7 @@ namespace Almevan.Report.ConformanceProfile
                 if (specificationDefinition.Messages != null)
                 {
                     //Gets custom controls for messages tab if exist
-                    var customControlGridMessage = customTemplate != null ? customTemplate.FirstOrDefault<CustomControlGrid>(SpecificationDefinitionCustomControlType.MessageDefinition.ToString()) : null;
+                    var customControlGridMessage = customTemplate != null ? customTemplate.FirstOrDefault<CustomControlGrid>(SpecificationDefinitionCustomControlType.MessageCustomControls.ToString()) : null;
 
                     foreach (KeyValuePair<string, MessageDefinition> key in specificationDefinition.Messages.OrderBy(p => p.Key))
                     {
@@ -505,7 +505,7 @@ namespace Almevan.Report.ConformanceProfile
                 if (specificationDefinition.Segments != null)
                 {
                     //Gets custom controls for Fields tab if exist
-                    var customControlGridFields = customTemplate != null ? customTemplate.FirstOrDefault<CustomControlGrid>(SpecificationDefinitionCustomControlType.MessageFieldDefinition.ToString()) : null;
+                    var customControlGridFields = customTemplate != null ? customTemplate.FirstOrDefault<CustomControlGrid>(SpecificationDefinitionCustomControlType.FieldCustomControls.ToString()) : null;
 
                     foreach (KeyValuePair<string, SegmentDefinition> key in specificationDefinition.Segments.OrderBy(p => p.Value.ReportOrder).ThenBy(p => p.Key))
                     {
@@ -778,7 +778,7 @@ namespace Almevan.Report.ConformanceProfile
                 if (specificationDefinition.Fields != null)
                 {
                     //Gets custom controls for fields details tab if exist
-                    var customControlGridFields = customTemplate != null ? customTemplate.FirstOrDefault<CustomControlGrid>(SpecificationDefinitionCustomControlType.MessageFieldDefinition.ToString()) : null;
+                    var customControlGridFields = customTemplate != null ? customTemplate.FirstOrDefault<CustomControlGrid>(SpecificationDefinitionCustomControlType.FieldCustomControls.ToString()) : null;
 
                     foreach (KeyValuePair<string, FieldDefinition> key in specificationDefinition.Fields.OrderBy(p => p.Key))
                     {
@@ -932,7 +932,7 @@ namespace Almevan.Report.ConformanceProfile
         private void InsertTable(SpecificationDefinition specificationDefinition, CustomTemplate customTemplate, ref int bookmarkId)
         {
             //Gets custom controls for Tables tab if exist
-            var customControlGrid = customTemplate != null ? customTemplate.FirstOrDefault<CustomControlGrid>(SpecificationDefinitionCustomControlType.Table.ToString()) : null;
+            var customControlGrid = customTemplate != null ? customTemplate.FirstOrDefault<CustomControlGrid>(SpecificationDefinitionCustomControlType.TableCustomControls.ToString()) : null;
 
             //Add all types of tables
             AddTableListByType(TableType.User, specificationDefinition.GetTableMetadataByType(TableType.User), customControlGrid, ref bookmarkId);

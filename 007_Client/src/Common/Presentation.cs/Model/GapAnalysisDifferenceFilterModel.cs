@@ -80,7 +80,7 @@ namespace Almevan.Conformance.Shared.Presentation
                     _segmentCustomColumns = LeftSpecificationDefinition.CustomTemplateId == RightSpecificationDefinition.CustomTemplateId
                         ? LeftSpecificationDefinition
                             .GetCustomColumns(
-                                SpecificationDefinitionCustomControlType.SegmentGrid
+                                SpecificationDefinitionCustomControlType.MessageCustomControls
                             ).ToDictionary(entry => entry.Name)
                         : new Dictionary<string, CustomColumn>();
                 }
@@ -100,7 +100,7 @@ namespace Almevan.Conformance.Shared.Presentation
                     _fieldCustomColumns = LeftSpecificationDefinition.CustomTemplateId == RightSpecificationDefinition.CustomTemplateId
                         ? LeftSpecificationDefinition
                             .GetCustomColumns(
-                                SpecificationDefinitionCustomControlType.FieldGrid
+                                SpecificationDefinitionCustomControlType.FieldCustomControls
                             ).ToDictionary(entry => entry.Name)
                         : new Dictionary<string, CustomColumn>();
                 }
@@ -120,7 +120,7 @@ namespace Almevan.Conformance.Shared.Presentation
                     _tableCustomColumns = LeftSpecificationDefinition.CustomTemplateId == RightSpecificationDefinition.CustomTemplateId
                         ? LeftSpecificationDefinition
                             .GetCustomColumns(
-                                SpecificationDefinitionCustomControlType.TableGrid
+                                SpecificationDefinitionCustomControlType.TableCustomControls
                             ).ToDictionary(entry => entry.Name)
                         : new Dictionary<string, CustomColumn>();
                 }

@@ -208,9 +208,9 @@ namespace Almevan.Report.GapAnalysis
                 CustomTemplate customTemplate = !string.IsNullOrEmpty(referenceSpecification.CustomTemplateId) ? ApplicationContext.Instance.CommonSettings.GetCustomTemplateById(referenceSpecification.CustomTemplateId, CustomTemplateType.SpecificationDefinition) : null;
                 if (customTemplate != null)
                 {
-                    CustomControlGrid grid1 = customTemplate?.FirstOrDefault<CustomControlGrid>(SpecificationDefinitionCustomControlType.Message.ToString());
-                    CustomControlGrid grid2 = customTemplate?.FirstOrDefault<CustomControlGrid>(SpecificationDefinitionCustomControlType.Segment.ToString());
-                    CustomControlGrid grid3 = customTemplate?.FirstOrDefault<CustomControlGrid>(SpecificationDefinitionCustomControlType.Field.ToString());
+                    CustomControlGrid grid1 = customTemplate?.FirstOrDefault<CustomControlGrid>(SpecificationDefinitionCustomControlType.MessageCustomControls.ToString());
+                    CustomControlGrid grid2 = customTemplate?.FirstOrDefault<CustomControlGrid>(SpecificationDefinitionCustomControlType.FieldCustomControls.ToString());
+                    CustomControlGrid grid3 = customTemplate?.FirstOrDefault<CustomControlGrid>(SpecificationDefinitionCustomControlType.TableCustomControls.ToString());
 
                     List<CustomColumn> customColumns1 = grid1?.CustomColumns != null ? grid1.CustomColumns.Where(p => p.Type == CustomColumnType.ComboBox && p.Visible).ToList() : new List<CustomColumn>();
                     List<CustomColumn> customColumns2 = grid2?.CustomColumns != null ? grid2.CustomColumns.Where(p => p.Type == CustomColumnType.ComboBox && p.Visible).ToList() : new List<CustomColumn>();

@@ -52,7 +52,7 @@ namespace Almevan.Conformance.Shared.Presentation {
                                 foreach (var pair in SegmentLink.GetGapAnalysisDifferenceAttributeDictionary()) {
                                     difDico.Add(pair.Key, pair.Value);
                                 }
-                                cusCols = _view.GapAnalysisData.GapAnalysisFilter.GetCustomColumns(SpecificationDefinitionCustomControlType.Segment);
+                                cusCols = _view.GapAnalysisData.GapAnalysisFilter.GetCustomColumns(SpecificationDefinitionCustomControlType.MessageCustomControls);
                                 foreach (string readOnlyProperty in SEGMENT_READ_ONLY_PROPERTIES) { readOnlyProperties.Add(readOnlyProperty); }
                                 break;
                             case GapAnalysisDifferenceGridType.Field:
@@ -60,7 +60,7 @@ namespace Almevan.Conformance.Shared.Presentation {
                                 foreach (var pair in FieldLink.GetGapAnalysisDifferenceAttributeDictionary(_view.GapAnalysisData.GapAnalysisOptions)) {
                                     difDico.Add(pair.Key, pair.Value);
                                 }
-                                cusCols = _view.GapAnalysisData.GapAnalysisFilter.GetCustomColumns(SpecificationDefinitionCustomControlType.Field);
+                                cusCols = _view.GapAnalysisData.GapAnalysisFilter.GetCustomColumns(SpecificationDefinitionCustomControlType.FieldCustomControls);
                                 foreach (string readOnlyProperty in FIELD_READ_ONLY_PROPERTIES) { readOnlyProperties.Add(readOnlyProperty); }
                                 if (!_view.GapAnalysisData.CompareFieldByPosition) { readOnlyProperties.Add("Name"); }
                                 break;
@@ -69,7 +69,7 @@ namespace Almevan.Conformance.Shared.Presentation {
                                 foreach (var pair in TableEntry.GetGapAnalysisDifferenceAttributeDictionary()) {
                                     difDico.Add(pair.Key, pair.Value);
                                 }
-                                cusCols = _view.GapAnalysisData.GapAnalysisFilter.GetCustomColumns(SpecificationDefinitionCustomControlType.Table);
+                                cusCols = _view.GapAnalysisData.GapAnalysisFilter.GetCustomColumns(SpecificationDefinitionCustomControlType.TableCustomControls);
                                 foreach (string readOnlyProperty in TABLE_READ_ONLY_PROPERTIES) { readOnlyProperties.Add(readOnlyProperty); }
                                 break;
                         }

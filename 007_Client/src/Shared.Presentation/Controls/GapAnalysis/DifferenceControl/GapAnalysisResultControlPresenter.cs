@@ -481,13 +481,13 @@ namespace Almevan.Conformance.Shared.Presentation
 			model.GapAnalysisDifferences2.GapAnalysisFilterModel = gapAnalysisFilterModel.GapAnalysisFilter;
 
 			// Custom columns
-			model.GapAnalysisDifferences1.SegmentComparisonsModel.CustomColumns.AddRange(specificationDefinitionRef.GetCustomColumns(SpecificationDefinitionCustomControlType.Segment));
-			model.GapAnalysisDifferences1.FieldComparisonsModel.CustomColumns.AddRange(specificationDefinitionRef.GetCustomColumns(SpecificationDefinitionCustomControlType.Field));
-			model.GapAnalysisDifferences1.TableComparisonsModel.CustomColumns.AddRange(specificationDefinitionRef.GetCustomColumns(SpecificationDefinitionCustomControlType.Table));
+			model.GapAnalysisDifferences1.SegmentComparisonsModel.CustomColumns.AddRange(specificationDefinitionRef.GetCustomColumns(SpecificationDefinitionCustomControlType.MessageCustomControls));
+			model.GapAnalysisDifferences1.FieldComparisonsModel.CustomColumns.AddRange(specificationDefinitionRef.GetCustomColumns(SpecificationDefinitionCustomControlType.FieldCustomControls));
+			model.GapAnalysisDifferences1.TableComparisonsModel.CustomColumns.AddRange(specificationDefinitionRef.GetCustomColumns(SpecificationDefinitionCustomControlType.TableCustomControls));
 
-			model.GapAnalysisDifferences2.SegmentComparisonsModel.CustomColumns.AddRange(specificationDefinitionComp.GetCustomColumns(SpecificationDefinitionCustomControlType.Segment));
-			model.GapAnalysisDifferences2.FieldComparisonsModel.CustomColumns.AddRange(specificationDefinitionComp.GetCustomColumns(SpecificationDefinitionCustomControlType.Field));
-			model.GapAnalysisDifferences2.TableComparisonsModel.CustomColumns.AddRange(specificationDefinitionComp.GetCustomColumns(SpecificationDefinitionCustomControlType.Table));
+			model.GapAnalysisDifferences2.SegmentComparisonsModel.CustomColumns.AddRange(specificationDefinitionComp.GetCustomColumns(SpecificationDefinitionCustomControlType.MessageCustomControls));
+			model.GapAnalysisDifferences2.FieldComparisonsModel.CustomColumns.AddRange(specificationDefinitionComp.GetCustomColumns(SpecificationDefinitionCustomControlType.FieldCustomControls));
+			model.GapAnalysisDifferences2.TableComparisonsModel.CustomColumns.AddRange(specificationDefinitionComp.GetCustomColumns(SpecificationDefinitionCustomControlType.TableCustomControls));
 
 			// Always compare entries for tables
 			if (!gapAnalysisFilterModel.TableAttributes.Contains(DifferenceAttributeType.Entries))

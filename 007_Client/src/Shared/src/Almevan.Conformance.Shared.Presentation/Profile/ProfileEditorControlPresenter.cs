@@ -261,15 +261,15 @@ namespace Almevan.Conformance.Shared.Presentation
         {
             try
             {
-                var type = SpecificationDefinitionCustomControlType.Unknown;
+                var type = SpecificationDefinitionCustomControlType.FieldCustomControls;
 
                 if (_view.SelectedNode.IsSpecificationNode())
                 {
-                    type = SpecificationDefinitionCustomControlType.Specification;
+                    type = SpecificationDefinitionCustomControlType.SpecificationDefinitionCustomControls;
                 }
                 else if (SpecificationDefinitionTreeModel.IsMessageNode(_view.SelectedNode))
                 {
-                    type = SpecificationDefinitionCustomControlType.Message;
+                    type = SpecificationDefinitionCustomControlType.MessageCustomControls;
                 }
 
                 var oPresenter = this.OpenCustomTemplateEditor(false, type);

@@ -365,9 +365,9 @@ namespace Almevan.Report.ConformanceProfile
 
                 if (specificationDefinition.CustomControlValues != null && existingCustomTemplate != null)
                 {
-                    if (existingCustomTemplate.CustomControls.ContainsKey(SpecificationDefinitionCustomControlType.None.ToString()))
+                    if (existingCustomTemplate.CustomControls.ContainsKey(SpecificationDefinitionCustomControlType.SpecificationDefinitionCustomControls.ToString()))
                     {
-                        CustomControl customControlRoot = existingCustomTemplate.CustomControls[SpecificationDefinitionCustomControlType.None.ToString()];
+                        CustomControl customControlRoot = existingCustomTemplate.CustomControls[SpecificationDefinitionCustomControlType.SpecificationDefinitionCustomControls.ToString()];
                         if (customControlRoot != null && customControlRoot.ContainsControl)
                         {
                             foreach (ICustomControl customControl in customControlRoot.Controls)

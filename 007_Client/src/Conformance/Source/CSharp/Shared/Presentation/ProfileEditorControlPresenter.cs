@@ -314,16 +314,16 @@ namespace Almevan.Conformance.Shared.Presentation
                                 {
                                     if (node.Tag is MessageTreeTag || node.Tag is SegmentGroupTreeTag)
                                     {
-                                        if (template.CustomControls.ContainsKey(SpecificationDefinitionCustomControlType.HL7_RelationshipChildrenControl.ToString()))
+                                        if (template.CustomControls.ContainsKey(SpecificationDefinitionCustomControlType.MessageCustomControls.ToString()))
                                         {
-                                            model.CustomColumns = template.CustomControls[SpecificationDefinitionCustomControlType.HL7_RelationshipChildrenControl.ToString()].GetCustomColumn(string.Empty);
+                                            model.CustomColumns = template.CustomControls[SpecificationDefinitionCustomControlType.MessageCustomControls.ToString()].GetCustomColumn(string.Empty);
                                         }
                                     }
                                     else if (node.Tag is SegmentTreeTag || node.Tag is FieldTreeTag)
                                     {
-                                        if (template.CustomControls.ContainsKey(SpecificationDefinitionCustomControlType.HL7_DefinitionChildrenControl.ToString()))
+                                        if (template.CustomControls.ContainsKey(SpecificationDefinitionCustomControlType.FieldCustomControls.ToString()))
                                         {
-                                            model.CustomColumns = template.CustomControls[SpecificationDefinitionCustomControlType.HL7_DefinitionChildrenControl.ToString()].GetCustomColumn(string.Empty);
+                                            model.CustomColumns = template.CustomControls[SpecificationDefinitionCustomControlType.FieldCustomControls.ToString()].GetCustomColumn(string.Empty);
                                         }
                                     }
                                 }
@@ -366,9 +366,9 @@ namespace Almevan.Conformance.Shared.Presentation
                                 CustomTemplate template = Almevan.Shared.ApplicationContext.Instance.CommonSettings.GetCustomTemplateById(specificationDefinition.CustomTemplateId, CustomTemplateType.SpecificationDefinition);
                                 if (template != null)
                                 {
-                                    if (template.CustomControls.ContainsKey(SpecificationDefinitionCustomControlType.HL7.ToString()))
+                                    if (template.CustomControls.ContainsKey(SpecificationDefinitionCustomControlType.SpecificationDefinitionCustomControls.ToString()))
                                     {
-                                        model.CustomControl = template.CustomControls[SpecificationDefinitionCustomControlType.HL7.ToString()];
+                                        model.CustomControl = template.CustomControls[SpecificationDefinitionCustomControlType.SpecificationDefinitionCustomControls.ToString()];
                                     }
                                 }
                             }
@@ -378,7 +378,7 @@ namespace Almevan.Conformance.Shared.Presentation
                             model.TableLibrary = specificationDefinition.TableLibrary;
                             model.CustomTemplateType = specificationDefinition.CustomTemplateType;
                             model.CurrentTemplateId = specificationDefinition.CustomTemplateId;
-                            model.CurrentCustomType = SpecificationDefinitionCustomControlType.HL7.ToString();
+                            model.CurrentCustomType = SpecificationDefinitionCustomControlType.SpecificationDefinitionCustomControls.ToString();
                             model.AllCustomControlTypes = specificationDefinition.AllCustomControlTypes;
                             model.TableIds = specificationDefinition.GetAllTableMetadata().Select(p => new KeyValuePair<string, string>(string.Format("{0} - {1}", p.Key, p.Value.Name), p.Key)).ToList();
                             model.CustomTemplateEditorTitle = ResourceUtil.GetResource(_resourceManager, "ttlSpecificationDefinitionCustomControlType_CustomTemplateEditor_" + model.CurrentCustomType);

@@ -341,7 +341,7 @@ namespace Almevan.Conformance.Shared
                     {
                         items.Add(kvp.Value);
                     }
-                    foreach (CustomColumn c in GapAnalysisFilter.GetCustomColumns(SpecificationDefinitionCustomControlType.Segment))
+                    foreach (CustomColumn c in GapAnalysisFilter.GetCustomColumns(SpecificationDefinitionCustomControlType.MessageCustomControls))
                     {
                         items.Add(c.DisplayName);
                     }
@@ -355,7 +355,7 @@ namespace Almevan.Conformance.Shared
                     {
                         items.Add(kvp.Value);
                     }
-                    foreach (CustomColumn c in GapAnalysisFilter.GetCustomColumns(SpecificationDefinitionCustomControlType.Field))
+                    foreach (CustomColumn c in GapAnalysisFilter.GetCustomColumns(SpecificationDefinitionCustomControlType.FieldCustomControls))
                     {
                         items.Add(c.DisplayName);
                     }
@@ -369,7 +369,7 @@ namespace Almevan.Conformance.Shared
                     {
                         items.Add(kvp.Value);
                     }
-                    foreach (CustomColumn c in GapAnalysisFilter.GetCustomColumns(SpecificationDefinitionCustomControlType.Table))
+                    foreach (CustomColumn c in GapAnalysisFilter.GetCustomColumns(SpecificationDefinitionCustomControlType.TableCustomControls))
                     {
                         items.Add(c.DisplayName);
                     }
@@ -435,7 +435,7 @@ namespace Almevan.Conformance.Shared
 
                     differenceAttributeIndex += defDifferenceAttributes.Count;
                     
-                    defDifferenceAttributes = GapAnalysisFilter.GetCustomColumnDifferenceAttributeList(SpecificationDefinitionCustomControlType.Segment);
+                    defDifferenceAttributes = GapAnalysisFilter.GetCustomColumnDifferenceAttributeList(SpecificationDefinitionCustomControlType.MessageCustomControls);
 
                     for (int i = 0; i < defDifferenceAttributes.Count && i < lstAttributes.Items.Count; i++)
                     {
@@ -471,7 +471,7 @@ namespace Almevan.Conformance.Shared
 
                     differenceAttributeIndex += defDifferenceAttributes.Count;
 
-                    defDifferenceAttributes = GapAnalysisFilter.GetCustomColumnDifferenceAttributeList(SpecificationDefinitionCustomControlType.Field);
+                    defDifferenceAttributes = GapAnalysisFilter.GetCustomColumnDifferenceAttributeList(SpecificationDefinitionCustomControlType.FieldCustomControls);
 
                     for (int i = 0; i < defDifferenceAttributes.Count && i < lstAttributes.Items.Count; i++)
                     {
@@ -507,7 +507,7 @@ namespace Almevan.Conformance.Shared
 
                     differenceAttributeIndex += defDifferenceAttributes.Count;
                     
-                    defDifferenceAttributes = GapAnalysisFilter.GetCustomColumnDifferenceAttributeList(SpecificationDefinitionCustomControlType.Table);
+                    defDifferenceAttributes = GapAnalysisFilter.GetCustomColumnDifferenceAttributeList(SpecificationDefinitionCustomControlType.TableCustomControls);
 
                     for (int i = 0; i < defDifferenceAttributes.Count && i < lstAttributes.Items.Count; i++)
                     {
@@ -586,7 +586,7 @@ namespace Almevan.Conformance.Shared
                     {
                         defDifferenceAttributes = SegmentDefinition.GetGapAnalysisDifferenceAttributeList();
                         fieldLinkDefDifferenceAttributes = SegmentLink.GetGapAnalysisDifferenceAttributeList();
-                        customColumnDifferenceAttributes = GapAnalysisFilter.GetCustomColumnDifferenceAttributeList(SpecificationDefinitionCustomControlType.Segment);
+                        customColumnDifferenceAttributes = GapAnalysisFilter.GetCustomColumnDifferenceAttributeList(SpecificationDefinitionCustomControlType.MessageCustomControls);
 
                         referenceDifferenceAttributes = new HashSet<DifferenceAttributeType>();
                         fieldLinkReferenceDifferenceAttributes = new HashSet<DifferenceAttributeType>();
@@ -634,7 +634,7 @@ namespace Almevan.Conformance.Shared
                     {
                         defDifferenceAttributes = FieldDefinition.GetGapAnalysisDifferenceAttributeList();
                         fieldLinkDefDifferenceAttributes = FieldLink.GetGapAnalysisDifferenceAttributeList(GapAnalysisFilter.GapAnalysisOptions);
-                        customColumnDifferenceAttributes = GapAnalysisFilter.GetCustomColumnDifferenceAttributeList(SpecificationDefinitionCustomControlType.Field);
+                        customColumnDifferenceAttributes = GapAnalysisFilter.GetCustomColumnDifferenceAttributeList(SpecificationDefinitionCustomControlType.FieldCustomControls);
 
                         referenceDifferenceAttributes = new HashSet<DifferenceAttributeType>();
                         fieldLinkReferenceDifferenceAttributes = new HashSet<DifferenceAttributeType>();
@@ -676,7 +676,7 @@ namespace Almevan.Conformance.Shared
                     {
                         defDifferenceAttributes = Almevan.Shared.Table.Table.GetGapAnalysisDifferenceAttributeList();
                         tableEntryDefDifferenceAttributes = TableEntry.GetGapAnalysisDifferenceAttributeList();
-                        customColumnDifferenceAttributes = GapAnalysisFilter.GetCustomColumnDifferenceAttributeList(SpecificationDefinitionCustomControlType.Table);
+                        customColumnDifferenceAttributes = GapAnalysisFilter.GetCustomColumnDifferenceAttributeList(SpecificationDefinitionCustomControlType.TableCustomControls);
 
                         tableEntryReferenceDifferenceAttributes = new HashSet<DifferenceAttributeType>();
                         referenceDifferenceAttributes = new HashSet<DifferenceAttributeType>();
