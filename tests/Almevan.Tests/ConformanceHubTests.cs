@@ -369,6 +369,7 @@ namespace Almevan.Tests
                     // Its tabs: the first commit's four kinds of custom controls.
                     var tabs = (Almevan.Shared.UI.TabControl)DialogWatcher.Descendants(templates).Single(p => p.Name == "tabCustomControls");
                     Assert.Equal("Specification Definition Custom Controls|Message Custom Controls|Field Custom Controls|Table Custom Controls", string.Join("|", tabs.TabPages.Select(p => p.Text)));
+                    Assert.True(tabs.GetTabRect(3).Right <= tabs.Width, "the Table tab ends at " + tabs.GetTabRect(3).Right + " of " + tabs.Width);
                     ((ToolStripMenuItem)typeof(CustomTemplateEditor).GetField("ctxTemplateNew", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(templates)).PerformClick();
                     Application.DoEvents();
                     NameCustomTemplate name = Application.OpenForms.OfType<NameCustomTemplate>().Single();

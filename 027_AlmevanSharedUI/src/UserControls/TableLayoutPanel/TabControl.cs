@@ -236,6 +236,7 @@ namespace Almevan.Shared.UI
 
         /// <summary>
         /// Bounds of the tab of the page at the given index (empty when the page is not displayed).
+        /// Tabs wider together than the strip are narrowed in proportion, so that every tab shows.
         /// </summary>
         public Rectangle GetTabRect(int index)
         {
@@ -247,6 +248,8 @@ namespace Almevan.Shared.UI
             int x = 2;
             using (Graphics graphics = CreateGraphics())
             {
+                int total = _tabPages.Where(p => p.Displayed).Sum(p => GetTabWidth(graphics, p));
+                int room = Width - 4;
                 for (int i = 0; i < _tabPages.Count; i++)
                 {
                     if (!_tabPages[i].Displayed)
@@ -255,6 +258,10 @@ namespace Almevan.Shared.UI
                     }
 
                     int width = GetTabWidth(graphics, _tabPages[i]);
+                    if (total > room && room > 0)
+                    {
+                        width = width * room / total;
+                    }
                     if (i == index)
                     {
                         return new Rectangle(x, 2, width, TabHeight);
@@ -444,7 +451,7 @@ namespace Almevan.Shared.UI
                     }
 
                     Rectangle textRect = new Rectangle(textLeft, rect.Top, rect.Right - textLeft, rect.Height);
-                    TextRenderer.DrawText(graphics, tabPage.Text, TabFont, textRect, selected ? ForeColor : _unselectedColor, TextFormatFlags.VerticalCenter | TextFormatFlags.Left | TextFormatFlags.SingleLine);
+                    TextRenderer.DrawText(graphics, tabPage.Text, TabFont, textRect, selected ? ForeColor : _unselectedColor, TextFormatFlags.VerticalCenter | TextFormatFlags.Left | TextFormatFlags.SingleLine | TextFormatFlags.EndEllipsis);
                 }
             }
         }
