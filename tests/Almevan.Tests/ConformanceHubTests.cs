@@ -416,6 +416,44 @@ namespace Almevan.Tests
         }
 
         [Fact]
+        public void TableEditor_AddNewTable_PutsEachTableUnderItsKind()
+        {
+            var form = new Form { Size = new System.Drawing.Size(1024, 768) };
+            using (new DialogWatcher(open => !(open is Almevan.Shared.UI.MessageBox)))
+            {
+                try
+                {
+                    var presenter = new ProfileEditorControlPresenter();
+                    var editor = new ProfileEditorControl(presenter) { Dock = DockStyle.Fill };
+                    form.Controls.Add(editor);
+                    form.Show();
+                    TreeView tree = DialogWatcher.Descendants(editor).OfType<TreeView>().First();
+
+                    // A new profile's Manage Data Tables: Add New Table > HL7 Standard, User Defined, Local and Pre-Loaded, once each.
+                    Command(editor, "New");
+                    tree.SelectedNode = tree.Nodes[0];
+                    ContextMenu(tree, "Manage Data Tables..");
+                    Form tables = Application.OpenForms.OfType<TableEditor>().Single();
+                    foreach (string item in new[] { "ctxTableAddTableHL7", "ctxTableAddTableUser", "ctxTableAddTableLocal", "ctxTableAddTablePreLoaded" })
+                    {
+                        ((ToolStripMenuItem)typeof(TableEditor).GetField(item, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(tables)).PerformClick();
+                        Application.DoEvents();
+                    }
+                    TreeView kinds = DialogWatcher.Descendants(tables).OfType<TreeView>().First();
+                    Assert.Equal("HL7: 1|User: 1|Local: 1|Pre Loaded: 1", string.Join("|", kinds.Nodes.Cast<TreeNode>().Select(p => p.Text + ": " + p.Nodes.Count)));
+                }
+                finally
+                {
+                    foreach (Form open in Application.OpenForms.Cast<Form>().Where(p => p is TableEditor).ToList())
+                    {
+                        open.Dispose();
+                    }
+                    form.Dispose();
+                }
+            }
+        }
+
+        [Fact]
         public void Hub_ProfileOpened_IsLaidOutAndImportsATableOfAnotherLibraryProfile()
         {
             _library.AddProfile("lab.cxp", p => p.TableLibrary.CreateTableIfMissing("0001").Table.Entries.Add(new Almevan.Shared.Table.TableEntry("F", "Female", null)));

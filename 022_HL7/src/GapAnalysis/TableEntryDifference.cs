@@ -113,7 +113,7 @@ namespace Almevan.Shared.HL7.Comparison
                 {
                     if (Table2 == null)
                     {
-                        return TableType.UserDefined;
+                        return TableType.User;
                     }
                     else
                     {

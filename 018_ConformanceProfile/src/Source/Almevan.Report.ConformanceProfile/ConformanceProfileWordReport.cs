@@ -936,7 +936,7 @@ namespace Almevan.Report.ConformanceProfile
 
             //Add all types of tables
             AddTableListByType(TableType.User, specificationDefinition.GetTableMetadataByType(TableType.User), customControlGrid, ref bookmarkId);
-            AddTableListByType(TableType.Hl7, specificationDefinition.GetTableMetadataByType(TableType.Hl7), customControlGrid, ref bookmarkId);
+            AddTableListByType(TableType.HL7, specificationDefinition.GetTableMetadataByType(TableType.HL7), customControlGrid, ref bookmarkId);
             AddTableListByType(TableType.External, specificationDefinition.GetTableMetadataByType(TableType.External), customControlGrid, ref bookmarkId);
             AddTableListByType(TableType.Local, specificationDefinition.GetTableMetadataByType(TableType.Local), customControlGrid, ref bookmarkId);
         }

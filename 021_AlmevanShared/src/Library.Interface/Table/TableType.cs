@@ -7,14 +7,6 @@ namespace Almevan.Shared.Table
         User,
         Local,
         PreLoaded,
-        EXTERNAL_URL,
-        External,
-        GlobalPreLoaded,
-        HL7Standard,
-        Hl7,
-        ICD,
-        LocalUser,
-        USER,
-        UserDefined
+        External
     }
 }

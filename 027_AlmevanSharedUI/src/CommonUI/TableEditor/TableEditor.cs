@@ -401,8 +401,8 @@ namespace Almevan.Shared.UI {
       private TreeNode HL7TableMainNode {
          get {
             if (this.trvTable.Nodes.Count < 1) {
-               TreeNode HL7TableMainNode = new TreeNode(Almevan.Shared.Table.TableTypeUtil.GetDisplayName(TableType.HL7Standard));
-               HL7TableMainNode.ToolTipText = Almevan.Shared.Table.TableTypeUtil.GetToolTip(TableType.HL7Standard);
+               TreeNode HL7TableMainNode = new TreeNode(Almevan.Shared.Table.TableTypeUtil.GetDisplayName(TableType.HL7));
+               HL7TableMainNode.ToolTipText = Almevan.Shared.Table.TableTypeUtil.GetToolTip(TableType.HL7);
                this.trvTable.Nodes.Add(HL7TableMainNode);
             }
             return this.trvTable.Nodes[0];
@@ -418,8 +418,8 @@ namespace Almevan.Shared.UI {
       private TreeNode UserTableMainNode {
          get {
             if (this.HL7TableMainNode != null && this.trvTable.Nodes.Count < 2) {
-               TreeNode UserTableMainNode = new TreeNode(Almevan.Shared.Table.TableTypeUtil.GetDisplayName(TableType.UserDefined));
-               UserTableMainNode.ToolTipText = Almevan.Shared.Table.TableTypeUtil.GetToolTip(TableType.UserDefined);
+               TreeNode UserTableMainNode = new TreeNode(Almevan.Shared.Table.TableTypeUtil.GetDisplayName(TableType.User));
+               UserTableMainNode.ToolTipText = Almevan.Shared.Table.TableTypeUtil.GetToolTip(TableType.User);
                this.trvTable.Nodes.Add(UserTableMainNode);
             }
             return this.trvTable.Nodes[1];
@@ -452,8 +452,8 @@ namespace Almevan.Shared.UI {
       private TreeNode PreLoadedTableMainNode {
          get {
             if (this.LocalTableMainNode != null && this.trvTable.Nodes.Count < 4) {
-               TreeNode PreLoadedTableMainNode = new TreeNode(Almevan.Shared.Table.TableTypeUtil.GetDisplayName(TableType.GlobalPreLoaded));
-               PreLoadedTableMainNode.ToolTipText = Almevan.Shared.Table.TableTypeUtil.GetToolTip(TableType.GlobalPreLoaded);
+               TreeNode PreLoadedTableMainNode = new TreeNode(Almevan.Shared.Table.TableTypeUtil.GetDisplayName(TableType.PreLoaded));
+               PreLoadedTableMainNode.ToolTipText = Almevan.Shared.Table.TableTypeUtil.GetToolTip(TableType.PreLoaded);
                this.trvTable.Nodes.Add(PreLoadedTableMainNode);
             }
             return this.trvTable.Nodes[3];

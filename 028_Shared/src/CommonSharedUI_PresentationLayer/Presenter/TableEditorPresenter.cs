@@ -199,7 +199,7 @@ namespace Almevan.Shared.UI.Presentation
         {
             try
             {
-                AddTableToCategory(TableType.HL7Standard);
+                AddTableToCategory(TableType.HL7);
             }
             catch (Exception e1)
             {
@@ -223,7 +223,7 @@ namespace Almevan.Shared.UI.Presentation
         {
             try
             {
-                AddTableToCategory(TableType.LocalUser);
+                AddTableToCategory(TableType.Local);
             }
             catch (Exception e1)
             {
@@ -810,11 +810,11 @@ namespace Almevan.Shared.UI.Presentation
         {
             switch (type)
             {
-                case TableType.HL7Standard:
+                case TableType.HL7:
                     Expand(name, tableTreeModel.HL7TableMainNode);
                     break;
 
-                case TableType.LocalUser:
+                case TableType.Local:
                     Expand(name, tableTreeModel.LocalTableMainNode);
                     break;
 

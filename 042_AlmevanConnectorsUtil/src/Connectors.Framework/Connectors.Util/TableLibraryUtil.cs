@@ -49,14 +49,14 @@ namespace Almevan.Connectors.Util
 				case BaseTableType.HL7:
 					return TableType.HL7;
 				case BaseTableType.ICD:
-					return TableType.ICD;
+					return TableType.External;
 				case BaseTableType.USER:
-					return TableType.USER;
+					return TableType.User;
 				case BaseTableType.EXTERNAL_URL:
-					return TableType.EXTERNAL_URL;
+					return TableType.External;
 
 				default:
-					return TableType.USER;
+					return TableType.User;
 			}
 		}
 
@@ -132,11 +132,9 @@ namespace Almevan.Connectors.Util
 			{
 				case TableType.HL7:
 					return BaseTableType.HL7;
-				case TableType.ICD:
-					return BaseTableType.ICD;
-				case TableType.USER:
+				case TableType.User:
 					return BaseTableType.USER;
-				case TableType.EXTERNAL_URL:
+				case TableType.External:
 					return BaseTableType.EXTERNAL_URL;
 
 				default:
