@@ -166,6 +166,8 @@ namespace Almevan.Tests
                     FindAndReplace replace = Application.OpenForms.OfType<FindAndReplace>().Single();
                     Application.RaiseIdle(EventArgs.Empty);
                     ((Almevan.Shared.UI.TabControl)DialogWatcher.Descendants(replace).Single(p => p.Name == "tabFindAndReplace")).SelectedIndex = 1;
+                    ComboBox findTypes = DialogWatcher.Descendants(replace).OfType<ComboBox>().Single(p => p.Name == "cbxFindObjectType2");
+                    Assert.Equal("Segment|Data Type|Table", string.Join("|", findTypes.Items.Cast<object>().Select(p => findTypes.GetItemText(p))));
                     Combo(replace, "cbxFindObjectType2", "Data Type");
                     Combo(replace, "cbxFindObject2", "ST - ");
                     Button(replace, "btnFind2");

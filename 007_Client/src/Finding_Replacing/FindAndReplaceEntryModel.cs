@@ -61,7 +61,7 @@ namespace Almevan.Conformance.Shared.Presentation
         #region Methods
 
         /// <summary>
-        /// The position as the 1-based positions of each level.
+        /// The position as the index in its parent's tree node of each level (the positions are 1-based).
         /// </summary>
         public List<int> GetPositionHierarchy()
         {
@@ -69,7 +69,7 @@ namespace Almevan.Conformance.Shared.Presentation
             {
                 return new List<int>();
             }
-            return Position.Split('.').Select(part => int.TryParse(part, out var value) ? value : 0).ToList();
+            return Position.Split('.').Select(part => int.TryParse(part, out var value) ? value - 1 : 0).ToList();
         }
 
         /// <summary>

@@ -810,7 +810,7 @@ namespace Almevan.Conformance.Shared.Presentation
             if (item != null)
             {
                 // Go to Message Definition
-                if (item.ElementType == FindObjectType.Message)
+                if (item.ElementType == FindObjectType.Segment)
                 {
                     SelectMessageDefinition(item.Parent);
                     SelectChildrenElement(item.GetPositionHierarchy());

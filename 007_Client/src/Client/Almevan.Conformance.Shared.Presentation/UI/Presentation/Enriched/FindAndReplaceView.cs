@@ -100,7 +100,7 @@ namespace Almevan.Conformance.Shared.Presentation
 
 	}
 
-	public enum FindObjectType { Segment = 0, DataType = 1, Table = 2, Message = 3 }
+	public enum FindObjectType { Segment = 0, DataType = 1, Table = 2 }
 
 	public enum FindAndReplaceType { Find = 0, Replace = 1 }
 }
