@@ -166,6 +166,8 @@ namespace Almevan.Tests
                     FindAndReplace replace = Application.OpenForms.OfType<FindAndReplace>().Single();
                     Application.RaiseIdle(EventArgs.Empty);
                     ((Almevan.Shared.UI.TabControl)DialogWatcher.Descendants(replace).Single(p => p.Name == "tabFindAndReplace")).SelectedIndex = 1;
+                    ComboBox findTypes = DialogWatcher.Descendants(replace).OfType<ComboBox>().Single(p => p.Name == "cbxFindObjectType2");
+                    Assert.Equal("Segment|Data Type|Table", string.Join("|", findTypes.Items.Cast<object>().Select(p => findTypes.GetItemText(p))));
                     Combo(replace, "cbxFindObjectType2", "Data Type");
                     Combo(replace, "cbxFindObject2", "ST - ");
                     Button(replace, "btnFind2");
@@ -366,6 +368,10 @@ namespace Almevan.Tests
                     Func<string, object> types = grid => ((Telerik.WinControls.UI.GridViewComboBoxColumn)((CxGridView)typeof(CustomTemplateEditor).GetField(grid, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(templates)).Columns["Type"]).DataSource;
                     Assert.Equal("Grid Image Text List", string.Join(" ", ((List<KeyValuePair<string, CustomControlType>>)types("grdCustomControls")).Select(p => p.Value)));
                     Assert.Equal("Text ComboBox CheckBox TableEntries Date Link", string.Join(" ", ((List<KeyValuePair<string, CustomColumnType>>)types("grdCustomColumns")).Select(p => p.Value)));
+                    // Its tabs: the first commit's four kinds of custom controls.
+                    var tabs = (Almevan.Shared.UI.TabControl)DialogWatcher.Descendants(templates).Single(p => p.Name == "tabCustomControls");
+                    Assert.Equal("Specification Definition Custom Controls|Message Custom Controls|Field Custom Controls|Table Custom Controls", string.Join("|", tabs.TabPages.Select(p => p.Text)));
+                    Assert.True(tabs.GetTabRect(3).Right <= tabs.Width, "the Table tab ends at " + tabs.GetTabRect(3).Right + " of " + tabs.Width);
                     ((ToolStripMenuItem)typeof(CustomTemplateEditor).GetField("ctxTemplateNew", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(templates)).PerformClick();
                     Application.DoEvents();
                     NameCustomTemplate name = Application.OpenForms.OfType<NameCustomTemplate>().Single();
@@ -403,6 +409,44 @@ namespace Almevan.Tests
                 finally
                 {
                     foreach (Form open in Application.OpenForms.Cast<Form>().Where(p => p is CustomTemplateEditor || p is NameCustomTemplate || p is CustomTemplateSelector).ToList())
+                    {
+                        open.Dispose();
+                    }
+                    form.Dispose();
+                }
+            }
+        }
+
+        [Fact]
+        public void TableEditor_AddNewTable_PutsEachTableUnderItsKind()
+        {
+            var form = new Form { Size = new System.Drawing.Size(1024, 768) };
+            using (new DialogWatcher(open => !(open is Almevan.Shared.UI.MessageBox)))
+            {
+                try
+                {
+                    var presenter = new ProfileEditorControlPresenter();
+                    var editor = new ProfileEditorControl(presenter) { Dock = DockStyle.Fill };
+                    form.Controls.Add(editor);
+                    form.Show();
+                    TreeView tree = DialogWatcher.Descendants(editor).OfType<TreeView>().First();
+
+                    // A new profile's Manage Data Tables: Add New Table > HL7 Standard, User Defined, Local and Pre-Loaded, once each.
+                    Command(editor, "New");
+                    tree.SelectedNode = tree.Nodes[0];
+                    ContextMenu(tree, "Manage Data Tables..");
+                    Form tables = Application.OpenForms.OfType<TableEditor>().Single();
+                    foreach (string item in new[] { "ctxTableAddTableHL7", "ctxTableAddTableUser", "ctxTableAddTableLocal", "ctxTableAddTablePreLoaded" })
+                    {
+                        ((ToolStripMenuItem)typeof(TableEditor).GetField(item, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(tables)).PerformClick();
+                        Application.DoEvents();
+                    }
+                    TreeView kinds = DialogWatcher.Descendants(tables).OfType<TreeView>().First();
+                    Assert.Equal("HL7: 1|User: 1|Local: 1|Pre Loaded: 1", string.Join("|", kinds.Nodes.Cast<TreeNode>().Select(p => p.Text + ": " + p.Nodes.Count)));
+                }
+                finally
+                {
+                    foreach (Form open in Application.OpenForms.Cast<Form>().Where(p => p is TableEditor).ToList())
                     {
                         open.Dispose();
                     }
