@@ -127,6 +127,17 @@ namespace Almevan.Tests
             }
         }
 
+        [Fact]
+        public void NotificationAlertList_OffersModificationCreationAndDeletion()
+        {
+            using (var dialog = new ManageLibrary(new ManageLibraryPresenter(new ManageLibraryModel { Type = ManageLibrarySelectionType.FOLDER })))
+            {
+                dialog.Show();
+                var alert = DialogWatcher.WaitFor(() => dialog.ManageLibraryModel != null ? Grid(dialog, "grdNotifications").Columns["Alert"] as GridViewComboBoxColumn : null);
+                Assert.Equal(new[] { "Modification requests", "Creation requests", "Deletion requests" }, ((IEnumerable<KeyValuePair<string, AlertType>>)alert.DataSource).Select(p => p.Key));
+            }
+        }
+
         private static CxGridView Grid(Form dialog, string name)
         {
             return DialogSteps.Get<CxGridView>(dialog, name);

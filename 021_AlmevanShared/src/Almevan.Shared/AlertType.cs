@@ -10,8 +10,6 @@ namespace Almevan.Shared
         [EnumMember]
         Creation = 1,
         [EnumMember]
-        Deletion = 2,
-        [EnumMember]
-        NewShareCreated
+        Deletion = 2
     }
 }

@@ -386,7 +386,7 @@ namespace Almevan.Shared.UI.Presentation
                     return;
                 }
                 IMember newMember = null;
-                var alerType = AlertType.NewShareCreated;
+                var alerType = AlertType.Creation;
                 foreach (AlertType alertType in Enum.GetValues(typeof(AlertType)))
                 {
                     newMember = this._view.ManageLibraryModel.Library.Managers.FirstOrDefault(manager => 
@@ -1210,7 +1210,7 @@ namespace Almevan.Shared.UI.Presentation
                 return false;
             }
             FolderSettings folderAssociableForNotification = null;
-            var alerType = AlertType.NewShareCreated;
+            var alerType = AlertType.Creation;
             foreach (AlertType alertType in Enum.GetValues(typeof(AlertType)))
             {
                 folderAssociableForNotification = foldersThatNewMemberCanView.FirstOrDefault(folder => !folder.Notifications.Any(notification =>
