@@ -61,6 +61,34 @@ namespace Almevan.Tests
         }
 
         /// <summary>
+        /// MM1: Generate asks how to save the results: all in one file (chosen), split by size or by message count.
+        /// </summary>
+        [Fact]
+        public void GenerateMessages_SaveResults_OffersNoSplitSizeAndMessageCount()
+        {
+            using (var form = new Form { Size = new System.Drawing.Size(1400, 900) })
+            {
+                var presenter = new MessageGeneratorControlPresenter();
+                form.Controls.Add(new MessageGeneratorControl(presenter) { Dock = DockStyle.Fill });
+                form.Show();
+                presenter.DisplayData(null);
+                string[] options = null;
+                DialogSteps.Run<Almevan.Shared.UI.SplittedResultsFile>(DialogSteps.Get<Button>(form, "btnGenerateMessages").PerformClick,
+                    dialog =>
+                    {
+                        if (dialog.SplittedResultsFileData == null)
+                        {
+                            return false;
+                        }
+                        options = DialogWatcher.Descendants(dialog).OfType<RadioButton>().Where(p => p.Visible).Select(p => p.Text.Trim() + (p.Checked ? " (chosen)" : string.Empty)).ToArray();
+                        DialogSteps.Click(dialog, "btnCancel");
+                        return true;
+                    });
+                Assert.Equal(new[] { "No Split - All in one file (chosen)", "Size:", "Messages per file:" }, options);
+            }
+        }
+
+        /// <summary>
         /// W22: the PID-8 rule of the default rules (Table) selected shows its table settings; a table library typed as its
         /// source and sequential values chosen, the generated messages take the table's values in turn.
         /// </summary>

@@ -6,14 +6,7 @@ namespace Almevan.Shared
     CustomizedSize,
     MessageCount,
     NoSplit,
-    FileStructure,
-    MaximumFileSize,
-    NumberMessagePerFile,
     OneFolderPerFilter,
-    OneFolderPerTriggerAndAllInOneFile,
-    OneMessagePerFile,
-    SplitByMessageCount,
-    SplitByMessageLogFile,
-    SplitBySize
+    OneFolderPerTriggerAndAllInOneFile
   }
 }

@@ -887,7 +887,7 @@ namespace Almevan.Shared.HL7.UI.Presentation
                 {
                     DisplayedOptions = new HashSet<SplitResultsOptions>
                     {
-                        SplitResultsOptions.OneMessagePerFile,
+                        SplitResultsOptions.NoSplit,
                         SplitResultsOptions.MessageCount,
                         SplitResultsOptions.CustomizedSize
                     },

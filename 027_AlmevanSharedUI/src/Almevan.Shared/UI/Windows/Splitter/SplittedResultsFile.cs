@@ -187,11 +187,11 @@ namespace Almevan.Shared.UI
             if (SplittedResultsFileData.DisplayedOptions != null)
             {
                 this.SuspendLayout();
-                rbFileStructure.Visible        = SplittedResultsFileData.DisplayedOptions.Contains(SplitResultsOptions.FileStructure);
+                rbFileStructure.Visible        = SplittedResultsFileData.DisplayedOptions.Contains(SplitResultsOptions.InitialFileStructure);
                 flpCustomizedSize.Visible      = SplittedResultsFileData.DisplayedOptions.Contains(SplitResultsOptions.CustomizedSize);
                 flpMessageCount.Visible        = SplittedResultsFileData.DisplayedOptions.Contains(SplitResultsOptions.MessageCount);
                 rbNoSplit.Visible              = SplittedResultsFileData.DisplayedOptions.Contains(SplitResultsOptions.NoSplit);
-                if (false == SplittedResultsFileData.DisplayedOptions.Contains(SplitResultsOptions.FileStructure)) {
+                if (false == SplittedResultsFileData.DisplayedOptions.Contains(SplitResultsOptions.InitialFileStructure)) {
                     rbNoSplit.Checked = true;
                 }
                 this.Height -= ((4 - SplittedResultsFileData.DisplayedOptions.Count) * 29);
