@@ -425,18 +425,22 @@ namespace Almevan.Tests
                     TreeView tree = DialogWatcher.Descendants(editor).OfType<TreeView>().First();
                     Assert.True(editor.Width > 600 && tree.Height > 500, editor.Bounds + " " + tree.Bounds);
 
-                    // Export Specification XML Schema.. offered; Import > Import Table..: the other profile picked in the library, its table chosen, Apply.
+                    // Export Specification XML Schema.. offered; Import > Import Table..: the other profile picked in the library (its
+                    // type list offers all files and profiles), its table chosen, Apply.
                     tree.SelectedNode = tree.Nodes[0];
                     tree.ContextMenuStrip.Show(tree, new System.Drawing.Point(10, 10));
                     Assert.True(DialogWatcher.MenuItems(tree.ContextMenuStrip.Items).Single(p => p.Text == "Export Specification XML Schema..").Enabled);
                     tree.ContextMenuStrip.Close();
+                    string[] types = null;
                     DialogSteps.Run<OpenSaveLibraryItem>(() => ContextMenu(tree, "Import", "Import Table.."), picker =>
                     {
+                        types = DialogSteps.Get<ComboBox>(picker, "cboFilters").Items.Cast<KeyValuePair<string, DocumentPackageType>>().Select(p => p.Key).ToArray();
                         TreeView documents = DialogWatcher.Descendants(picker).OfType<TreeView>().First();
                         documents.SelectedNode = Nodes(documents.Nodes).Single(p => p.Text == "lab.cxp");
                         Button(picker, "btnOk");
                         return true;
                     });
+                    Assert.Equal(new[] { "All files (*.*)", "Conformance Profile (*.cxp;*.crx)" }, types);
                     Control filter = Application.OpenForms.OfType<GenericDialog>().SelectMany(p => DialogWatcher.Descendants(p)).OfType<Almevan.Conformance.Shared.SpecificationFilterSelector>().Single();
                     DialogWatcher.Descendants(filter).OfType<CheckBox>().Single(p => p.Text == "Select all elements" && p.Visible).Checked = true;
                     Button(filter, "btnApply");

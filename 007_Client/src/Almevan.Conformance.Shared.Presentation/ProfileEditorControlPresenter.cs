@@ -106,7 +106,7 @@ namespace Almevan.Conformance.Shared.Presentation
 				if (_view.SpecificationDefinitionTree.SpecificationDefinition != null)
 				{
 					var title = ResourceUtil.GetResource(_resourceManager, "ttlImportElement_SelectSpecificationDefinitionTitle");
-					var openDialogResult = selectedSpecificationFilterType == SpecificationFilterType.Table ? _view.ShowLibraryOpenDialog(title, new HashSet<DocumentPackageType>() { DocumentPackageType.SpecificationDefinition, DocumentPackageType.CloakSpecificationDefinition }, OpenDialogType.OpenDocument, _view.SpecificationDefinitionTree.LibraryDocument)
+					var openDialogResult = selectedSpecificationFilterType == SpecificationFilterType.Table ? _view.ShowLibraryOpenDialog(title, new HashSet<DocumentPackageType>() { DocumentPackageType.SpecificationDefinition, DocumentPackageType.ConformanceProfile }, OpenDialogType.OpenDocument, _view.SpecificationDefinitionTree.LibraryDocument)
 						: _view.ShowLibraryOpenDialog(title, new HashSet<DocumentPackageType>() { DocumentPackageType.SpecificationDefinition }, OpenDialogType.OpenDocument, _view.SpecificationDefinitionTree.LibraryDocument);
 
 					if (openDialogResult != null && !string.IsNullOrEmpty(openDialogResult.LocalFullName))

@@ -27,7 +27,6 @@ namespace Almevan.Shared
         Diagram,
         MessageGeneratorSettings,
         All,
-        CloakSpecificationDefinition,
         CsLibrary,
         DOCUMENTFOLDER,
         DeIdentificationMessage,
