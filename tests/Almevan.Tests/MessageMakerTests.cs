@@ -89,6 +89,25 @@ namespace Almevan.Tests
         }
 
         /// <summary>
+        /// W22: the MSH-7 rule of the default rules (a date) selected shows the date it is relative to: Now.
+        /// </summary>
+        [Fact]
+        public void DateRuleSelected_ShowsItRelativeToNow()
+        {
+            using (var form = new Form { Size = new System.Drawing.Size(1400, 900) })
+            {
+                var presenter = new MessageGeneratorControlPresenter();
+                form.Controls.Add(new MessageGeneratorControl(presenter) { Dock = DockStyle.Fill });
+                form.Show();
+                presenter.DisplayData(null);
+                var grid = DialogWatcher.Descendants(form).OfType<Almevan.Shared.UI.CxGridView>().Single(p => p.Name == "grdFields");
+                grid.CurrentRow = grid.Rows.Single(p => ((FieldGeneratorModel)p.DataBoundItem).Segment == "MSH" && ((FieldGeneratorModel)p.DataBoundItem).FieldValue == 7);
+                Application.DoEvents();
+                Assert.True(DialogSteps.Get<RadioButton>(form, "rdbReferenceNow").Checked);
+            }
+        }
+
+        /// <summary>
         /// W22: the PID-8 rule of the default rules (Table) selected shows its table settings; a table library typed as its
         /// source and sequential values chosen, the generated messages take the table's values in turn.
         /// </summary>

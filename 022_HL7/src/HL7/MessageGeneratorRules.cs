@@ -134,7 +134,7 @@ namespace Almevan.Shared.HL7
                                     LimitationMin = 1,
                                     LimitationMax = 24,
                                     DateModifier = DateGeneratorInterval.Hour,
-                                    DateReferenceBase = DateGeneratorReferenceBase.NOW,
+                                    DateReferenceBase = DateGeneratorReferenceBase.Now,
                                     DateInputFormat = "yyyyMMddHHmmss",
                                     DateOutputFormat = "yyyyMMddHHmmss"
                                 }
@@ -293,7 +293,7 @@ namespace Almevan.Shared.HL7
                                     LimitationMin = -65,
                                     LimitationMax = 0,
                                     DateModifier = DateGeneratorInterval.Year,
-                                    DateReferenceBase = DateGeneratorReferenceBase.NOW,
+                                    DateReferenceBase = DateGeneratorReferenceBase.Now,
                                     DateInputFormat = "yyyyMMdd",
                                     DateOutputFormat = ""
                                 }

@@ -439,7 +439,7 @@ namespace Almevan.Shared.Xml
                                     }
                                     else if (variable.Type == VariableType.DateTime)
                                     {
-                                        if ((variable as DateTimeVariable).DateReferenceBase == DateGeneratorReferenceBase.Original || string.IsNullOrEmpty((variable as DateTimeVariable).DateOutputFormat))
+                                        if ((variable as DateTimeVariable).DateReferenceBase == DateGeneratorReferenceBase.ActualValue || string.IsNullOrEmpty((variable as DateTimeVariable).DateOutputFormat))
                                         {
                                             (variable as DateTimeVariable).Reference = processedValue;
                                         }

@@ -5,21 +5,6 @@ namespace Almevan.Shared
         Now,
         ActualValue,
         SpecificDate,
-        Variable,
-        Current,
-        CurrentDate,
-        CurrentDateTime,
-        EnteredDate,
-        InputDate,
-        NOW,
-        None,
-        Original,
-        PreviousValue,
-        RANDOMDATE,
-        Random,
-        RandomSeedPlusNumericKey,
-        SamplePattern,
-        Self,
-        SystemDateAndTime
+        Variable
     }
 }

@@ -100,7 +100,7 @@ namespace Almevan.Shared.HL7
 								IncrementSequenceValue = 0,
 								IsSequenceRecycling = false,
 								DateModifier = DateGeneratorInterval.Year,
-								DateReferenceBase = DateGeneratorReferenceBase.Random,
+								DateReferenceBase = DateGeneratorReferenceBase.Now,
 								IncrementSequenceDateModifier = DateGeneratorInterval.Day,
 								DateInputFormat = "yyyyMMdd",
 								DateOutputFormat = "yyyyMMdd"
@@ -421,7 +421,7 @@ namespace Almevan.Shared.HL7
 								IncrementSequenceValue = 0,
 								IsSequenceRecycling = false,
 								DateModifier = DateGeneratorInterval.Year,
-								DateReferenceBase = DateGeneratorReferenceBase.Random,
+								DateReferenceBase = DateGeneratorReferenceBase.Now,
 								IncrementSequenceDateModifier = DateGeneratorInterval.Day,
 								DateInputFormat = "yyyyMMdd",
 								DateOutputFormat = "yyyyMMdd"
@@ -657,7 +657,7 @@ namespace Almevan.Shared.HL7
 								IncrementSequenceValue = 0,
 								IsSequenceRecycling = false,
 								DateModifier = DateGeneratorInterval.Year,
-								DateReferenceBase = DateGeneratorReferenceBase.Random,
+								DateReferenceBase = DateGeneratorReferenceBase.Now,
 								IncrementSequenceDateModifier = DateGeneratorInterval.Day,
 								DateInputFormat = "yyyyMMdd",
 								DateOutputFormat = "yyyyMMdd"
@@ -897,7 +897,7 @@ namespace Almevan.Shared.HL7
 								IncrementSequenceValue = 0,
 								IsSequenceRecycling = false,
 								DateModifier = DateGeneratorInterval.Year,
-								DateReferenceBase = DateGeneratorReferenceBase.Random,
+								DateReferenceBase = DateGeneratorReferenceBase.Now,
 								IncrementSequenceDateModifier = DateGeneratorInterval.Day,
 								DateInputFormat = "yyyyMMddHHmmss",
 								DateOutputFormat = "yyyyMMddHHmmss"
@@ -1006,7 +1006,7 @@ namespace Almevan.Shared.HL7
 								IncrementSequenceValue = 0,
 								IsSequenceRecycling = false,
 								DateModifier = DateGeneratorInterval.Second,
-								DateReferenceBase = DateGeneratorReferenceBase.Random,
+								DateReferenceBase = DateGeneratorReferenceBase.Now,
 								IncrementSequenceDateModifier = DateGeneratorInterval.Day,
 								DateInputFormat = "yyyyMMddHHmmss",
 								DateOutputFormat = "yyyyMMddHHmmss"
@@ -1040,7 +1040,7 @@ namespace Almevan.Shared.HL7
 								IncrementSequenceValue = 0,
 								IsSequenceRecycling = false,
 								DateModifier = DateGeneratorInterval.Second,
-								DateReferenceBase = DateGeneratorReferenceBase.Random,
+								DateReferenceBase = DateGeneratorReferenceBase.Now,
 								IncrementSequenceDateModifier = DateGeneratorInterval.Day,
 								DateInputFormat = "yyyyMMddHHmmss",
 								DateOutputFormat = "yyyyMMddHHmmss"
@@ -1074,7 +1074,7 @@ namespace Almevan.Shared.HL7
 								IncrementSequenceValue = 0,
 								IsSequenceRecycling = false,
 								DateModifier = DateGeneratorInterval.Year,
-								DateReferenceBase = DateGeneratorReferenceBase.Random,
+								DateReferenceBase = DateGeneratorReferenceBase.Now,
 								IncrementSequenceDateModifier = DateGeneratorInterval.Day,
 								DateInputFormat = "yyyyMMddHHmmss",
 								DateOutputFormat = "yyyyMMddHHmmss"

@@ -34,7 +34,7 @@ namespace Almevan.Shared.HL7
 
         //#4
             new DeIdentificationField { Enabled = true, Segment = "GT1", Field = 8, Component = -1, SubComponent = -1, IsId = false, Generator = new Generator { Id = "3dd1a49e-603e-45e8-bba1-abc06eefc19b", Name = "", Format = "", ValueType = GeneratorValueType.Undefined, Variables = new List<Variable>() {
-                new DateTimeVariable { Id = "9fee97ff-528c-463b-a3d5-9df32a20a375", LimitationMin = -180, LimitationMax = 180, AllowNull = false, IsSequence = false, IncrementSequenceValue = 0, IsSequenceRecycling = false, DateModifier = DateGeneratorInterval.Day, DateReferenceBase = DateGeneratorReferenceBase.Current, IncrementSequenceDateModifier = DateGeneratorInterval.Year, DateInputFormat = "yyyyMMddHHmmss", DateOutputFormat = "yyyyMMddHHmmss", }}}},
+                new DateTimeVariable { Id = "9fee97ff-528c-463b-a3d5-9df32a20a375", LimitationMin = -180, LimitationMax = 180, AllowNull = false, IsSequence = false, IncrementSequenceValue = 0, IsSequenceRecycling = false, DateModifier = DateGeneratorInterval.Day, DateReferenceBase = DateGeneratorReferenceBase.Now, IncrementSequenceDateModifier = DateGeneratorInterval.Year, DateInputFormat = "yyyyMMddHHmmss", DateOutputFormat = "yyyyMMddHHmmss", }}}},
 
         //#5
             new DeIdentificationField { Enabled = true, Segment = "GT1", Field = 12, Component = -1, SubComponent = -1, IsId = false, Generator = new Generator { Id = "1144be01-fe02-482b-bc2d-436a8f7b8c2f", Name = "", Format = "{0}-{1}-{2}", ValueType = GeneratorValueType.Undefined, Variables = new List<Variable>() {
@@ -44,7 +44,7 @@ namespace Almevan.Shared.HL7
 
         //#6
             new DeIdentificationField { Enabled = true, Segment = "GT1", Field = 24, Component = -1, SubComponent = -1, IsId = false, Generator = new Generator { Id = "4b3e17e0-4c98-4c6c-9ba7-45b309f2cdf6", Name = "", Format = "", ValueType = GeneratorValueType.Undefined, Variables = new List<Variable>() {
-                new DateTimeVariable { Id = "2ce60060-3d19-44ba-8ea8-8c90194ecef7", LimitationMin = -180, LimitationMax = 180, AllowNull = false, IsSequence = false, IncrementSequenceValue = 0, IsSequenceRecycling = false, DateModifier = DateGeneratorInterval.Day, DateReferenceBase = DateGeneratorReferenceBase.Current, IncrementSequenceDateModifier = DateGeneratorInterval.Year, DateInputFormat = "yyyyMMddHHmmss", DateOutputFormat = "yyyyMMddHHmmss", }}}},
+                new DateTimeVariable { Id = "2ce60060-3d19-44ba-8ea8-8c90194ecef7", LimitationMin = -180, LimitationMax = 180, AllowNull = false, IsSequence = false, IncrementSequenceValue = 0, IsSequenceRecycling = false, DateModifier = DateGeneratorInterval.Day, DateReferenceBase = DateGeneratorReferenceBase.Now, IncrementSequenceDateModifier = DateGeneratorInterval.Year, DateInputFormat = "yyyyMMddHHmmss", DateOutputFormat = "yyyyMMddHHmmss", }}}},
 
         //#7
             new DeIdentificationField { Enabled = true, Segment = "GT1", Field = 56, Component = -1, SubComponent = -1, IsId = false, Generator = new Generator { Id = "686fb6c8-9e0e-4532-ab16-c7885160167a", Name = "", Format = "", ValueType = GeneratorValueType.Undefined, Variables = new List<Variable>(){new StaticVariable { Id = "263f05da-a134-4319-9830-8824f0ba199c"}}}},
@@ -55,7 +55,7 @@ namespace Almevan.Shared.HL7
 
         //#9
             new DeIdentificationField { Enabled = true, Segment = "IN1", Field = 18, Component = -1, SubComponent = -1, IsId = false, Generator = new Generator { Id = "cb250c91-a2f4-4372-85bf-13d33fbb62d5", Name = "", Format = "", ValueType = GeneratorValueType.Undefined, Variables = new List<Variable>() {
-                new DateTimeVariable { Id = "6fd10408-5d05-42ee-9cbc-8e1e2aa805ab", LimitationMin = -180, LimitationMax = 180, AllowNull = false, IsSequence = false, IncrementSequenceValue = 0, IsSequenceRecycling = false, DateModifier = DateGeneratorInterval.Day, DateReferenceBase = DateGeneratorReferenceBase.Current, IncrementSequenceDateModifier = DateGeneratorInterval.Year, DateInputFormat = "yyyyMMdd", DateOutputFormat = "yyyyMMdd", }}}},
+                new DateTimeVariable { Id = "6fd10408-5d05-42ee-9cbc-8e1e2aa805ab", LimitationMin = -180, LimitationMax = 180, AllowNull = false, IsSequence = false, IncrementSequenceValue = 0, IsSequenceRecycling = false, DateModifier = DateGeneratorInterval.Day, DateReferenceBase = DateGeneratorReferenceBase.Now, IncrementSequenceDateModifier = DateGeneratorInterval.Year, DateInputFormat = "yyyyMMdd", DateOutputFormat = "yyyyMMdd", }}}},
 
         //#10
             new DeIdentificationField { Enabled = true, Segment = "IN1", Field = 36, Component = -1, SubComponent = -1, IsId = false, Generator = new Generator { Id = "77bb8aa3-cf73-4d22-ac33-c8e70ff0d49e", Name = "", Format = "", ValueType = GeneratorValueType.Undefined, Variables = new List<Variable>() {
@@ -87,14 +87,14 @@ namespace Almevan.Shared.HL7
 
         //#17
             new DeIdentificationField { Enabled = true, Segment = "IN2", Field = 17, Component = -1, SubComponent = -1, IsId = false, Generator = new Generator { Id = "5e8d7088-ee4b-438e-9c77-42a2924bb6be", Name = "", Format = "", ValueType = GeneratorValueType.Undefined, Variables = new List<Variable>() {
-                new DateTimeVariable { Id = "bc88f77e-504f-4335-85c3-83c9b112a88e", LimitationMin = -180, LimitationMax = 180, AllowNull = false, IsSequence = false, IncrementSequenceValue = 0, IsSequenceRecycling = false, DateModifier = DateGeneratorInterval.Day, DateReferenceBase = DateGeneratorReferenceBase.Current, IncrementSequenceDateModifier = DateGeneratorInterval.Year, DateInputFormat = "yyyyMMddHHmmss", DateOutputFormat = "yyyyMMddHHmmss", }}}},
+                new DateTimeVariable { Id = "bc88f77e-504f-4335-85c3-83c9b112a88e", LimitationMin = -180, LimitationMax = 180, AllowNull = false, IsSequence = false, IncrementSequenceValue = 0, IsSequenceRecycling = false, DateModifier = DateGeneratorInterval.Day, DateReferenceBase = DateGeneratorReferenceBase.Now, IncrementSequenceDateModifier = DateGeneratorInterval.Year, DateInputFormat = "yyyyMMddHHmmss", DateOutputFormat = "yyyyMMddHHmmss", }}}},
 
         //#18
             new DeIdentificationField { Enabled = true, Segment = "IN3", Field = 15, Component = -1, SubComponent = -1, IsId = false, Generator = new Generator { Id = "83e2bc73-87cd-41dc-98a3-b74167c43573", Name = "", Format = "", ValueType = GeneratorValueType.Undefined, Variables = new List<Variable>(){new StaticVariable { Id = "1a9a049d-675e-4f31-89e9-3770dce79270"}}}},
 
         //#19
             new DeIdentificationField { Enabled = true, Segment = "NK1", Field = 16, Component = -1, SubComponent = -1, IsId = false, Generator = new Generator { Id = "43abf4ee-9cf3-4464-9733-6b18b2431963", Name = "", Format = "", ValueType = GeneratorValueType.Undefined, Variables = new List<Variable>() {
-                new DateTimeVariable { Id = "4d17a7b3-d7c1-491f-81d5-e5ec49a37b40", LimitationMin = -180, LimitationMax = 180, AllowNull = false, IsSequence = false, IncrementSequenceValue = 0, IsSequenceRecycling = false, DateModifier = DateGeneratorInterval.Day, DateReferenceBase = DateGeneratorReferenceBase.Current, IncrementSequenceDateModifier = DateGeneratorInterval.Year, DateInputFormat = "yyyyMMddHHmmss", DateOutputFormat = "yyyyMMddHHmmss", }}}},
+                new DateTimeVariable { Id = "4d17a7b3-d7c1-491f-81d5-e5ec49a37b40", LimitationMin = -180, LimitationMax = 180, AllowNull = false, IsSequence = false, IncrementSequenceValue = 0, IsSequenceRecycling = false, DateModifier = DateGeneratorInterval.Day, DateReferenceBase = DateGeneratorReferenceBase.Now, IncrementSequenceDateModifier = DateGeneratorInterval.Year, DateInputFormat = "yyyyMMddHHmmss", DateOutputFormat = "yyyyMMddHHmmss", }}}},
 
         //#20
             new DeIdentificationField { Enabled = true, Segment = "NK1", Field = 37, Component = -1, SubComponent = -1, IsId = false, Generator = new Generator { Id = "e3ebfcd3-55f7-41ec-a1cd-7edfc76148a9", Name = "", Format = "{0}-{1}-{2}", ValueType = GeneratorValueType.Undefined, Variables = new List<Variable>() {
@@ -110,7 +110,7 @@ namespace Almevan.Shared.HL7
 
         //#23
             new DeIdentificationField { Enabled = true, Segment = "PID", Field = 7, Component = -1, SubComponent = -1, IsId = false, Generator = new Generator { Id = "e7d42e0f-bce9-48ff-9539-c092cbccca8c", Name = "", Format = "", ValueType = GeneratorValueType.Undefined, Variables = new List<Variable>() {
-                new DateTimeVariable { Id = "6fdf07ca-d786-48d2-8562-7ddcb8167bdc", LimitationMin = -180, LimitationMax = 180, AllowNull = false, IsSequence = false, IncrementSequenceValue = 0, IsSequenceRecycling = false, DateModifier = DateGeneratorInterval.Day, DateReferenceBase = DateGeneratorReferenceBase.Current, IncrementSequenceDateModifier = DateGeneratorInterval.Year, DateInputFormat = "yyyyMMddHHmmss", DateOutputFormat = "yyyyMMddHHmmss", }}}},
+                new DateTimeVariable { Id = "6fdf07ca-d786-48d2-8562-7ddcb8167bdc", LimitationMin = -180, LimitationMax = 180, AllowNull = false, IsSequence = false, IncrementSequenceValue = 0, IsSequenceRecycling = false, DateModifier = DateGeneratorInterval.Day, DateReferenceBase = DateGeneratorReferenceBase.Now, IncrementSequenceDateModifier = DateGeneratorInterval.Year, DateInputFormat = "yyyyMMddHHmmss", DateOutputFormat = "yyyyMMddHHmmss", }}}},
 
         //#24
             new DeIdentificationField { Enabled = true, Segment = "PID", Field = 19, Component = -1, SubComponent = -1, IsId = false, Generator = new Generator { Id = "47e5d488-0db2-42c1-892a-5ceb430863ce", Name = "", Format = "{0}-{1}-{2}", ValueType = GeneratorValueType.Undefined, Variables = new List<Variable>() {
@@ -123,26 +123,26 @@ namespace Almevan.Shared.HL7
 
         //#26
             new DeIdentificationField { Enabled = true, Segment = "PID", Field = 29, Component = -1, SubComponent = -1, IsId = false, Generator = new Generator { Id = "a772d3d6-53c3-473e-94f9-777b1a6fb927", Name = "", Format = "", ValueType = GeneratorValueType.Undefined, Variables = new List<Variable>() {
-                new DateTimeVariable { Id = "254373b0-6c30-449e-ba80-217763b815eb", LimitationMin = -180, LimitationMax = 180, AllowNull = false, IsSequence = false, IncrementSequenceValue = 0, IsSequenceRecycling = false, DateModifier = DateGeneratorInterval.Day, DateReferenceBase = DateGeneratorReferenceBase.Current, IncrementSequenceDateModifier = DateGeneratorInterval.Year, DateInputFormat = "yyyyMMddHHmmss", DateOutputFormat = "yyyyMMddHHmmss", }}}},
+                new DateTimeVariable { Id = "254373b0-6c30-449e-ba80-217763b815eb", LimitationMin = -180, LimitationMax = 180, AllowNull = false, IsSequence = false, IncrementSequenceValue = 0, IsSequenceRecycling = false, DateModifier = DateGeneratorInterval.Day, DateReferenceBase = DateGeneratorReferenceBase.Now, IncrementSequenceDateModifier = DateGeneratorInterval.Year, DateInputFormat = "yyyyMMddHHmmss", DateOutputFormat = "yyyyMMddHHmmss", }}}},
 
         //#27
             new DeIdentificationField { Enabled = true, Segment = "PV1", Field = 44, Component = -1, SubComponent = -1, IsId = false, Generator = new Generator { Id = "a0d7be1f-1d8f-431d-a6d5-35f54cd4c3d2", Name = "", Format = "", ValueType = GeneratorValueType.Undefined, Variables = new List<Variable>() {
-                new DateTimeVariable { Id = "b1839ce5-0c75-456d-bba0-3f26000b45b0", LimitationMin = -168, LimitationMax = 0, AllowNull = false, IsSequence = false, IncrementSequenceValue = 0, IsSequenceRecycling = false, DateModifier = DateGeneratorInterval.Hour, DateReferenceBase = DateGeneratorReferenceBase.Current, IncrementSequenceDateModifier = DateGeneratorInterval.Year, DateInputFormat = "yyyyMMddHHmmss", DateOutputFormat = "yyyyMMddHHmmss", }}}},
+                new DateTimeVariable { Id = "b1839ce5-0c75-456d-bba0-3f26000b45b0", LimitationMin = -168, LimitationMax = 0, AllowNull = false, IsSequence = false, IncrementSequenceValue = 0, IsSequenceRecycling = false, DateModifier = DateGeneratorInterval.Hour, DateReferenceBase = DateGeneratorReferenceBase.Now, IncrementSequenceDateModifier = DateGeneratorInterval.Year, DateInputFormat = "yyyyMMddHHmmss", DateOutputFormat = "yyyyMMddHHmmss", }}}},
 
         //#28
             new DeIdentificationField { Enabled = true, Segment = "PV1", Field = 45, Component = -1, SubComponent = -1, IsId = false, Generator = new Generator { Id = "fdf6cef0-c148-42d9-83f2-ace5e2fc6000", Name = "", Format = "", ValueType = GeneratorValueType.Undefined, Variables = new List<Variable>() {
-                new DateTimeVariable { Id = "777b908e-cb1e-4c2f-9f7c-97933f0841fa", LimitationMin = 0, LimitationMax = 168, AllowNull = false, IsSequence = false, IncrementSequenceValue = 0, IsSequenceRecycling = false, DateModifier = DateGeneratorInterval.Hour, DateReferenceBase = DateGeneratorReferenceBase.Current, IncrementSequenceDateModifier = DateGeneratorInterval.Year, DateInputFormat = "yyyyMMddHHmmss", DateOutputFormat = "yyyyMMddHHmmss", }}}},
+                new DateTimeVariable { Id = "777b908e-cb1e-4c2f-9f7c-97933f0841fa", LimitationMin = 0, LimitationMax = 168, AllowNull = false, IsSequence = false, IncrementSequenceValue = 0, IsSequenceRecycling = false, DateModifier = DateGeneratorInterval.Hour, DateReferenceBase = DateGeneratorReferenceBase.Now, IncrementSequenceDateModifier = DateGeneratorInterval.Year, DateInputFormat = "yyyyMMddHHmmss", DateOutputFormat = "yyyyMMddHHmmss", }}}},
 
         //#29
             new DeIdentificationField { Enabled = true, Segment = "STF", Field = 6, Component = -1, SubComponent = -1, IsId = false, Generator = new Generator { Id = "aa5ae479-c118-4d22-9e15-879b9a447606", Name = "", Format = "", ValueType = GeneratorValueType.Undefined, Variables = new List<Variable>() {
-                new DateTimeVariable { Id = "8a5fbd6c-384a-4570-836d-c7120c2efafc", LimitationMin = -180, LimitationMax = 180, AllowNull = false, IsSequence = false, IncrementSequenceValue = 0, IsSequenceRecycling = false, DateModifier = DateGeneratorInterval.Day, DateReferenceBase = DateGeneratorReferenceBase.Current, IncrementSequenceDateModifier = DateGeneratorInterval.Year, DateInputFormat = "yyyyMMddHHmmss", DateOutputFormat = "yyyyMMddHHmmss", }}}},
+                new DateTimeVariable { Id = "8a5fbd6c-384a-4570-836d-c7120c2efafc", LimitationMin = -180, LimitationMax = 180, AllowNull = false, IsSequence = false, IncrementSequenceValue = 0, IsSequenceRecycling = false, DateModifier = DateGeneratorInterval.Day, DateReferenceBase = DateGeneratorReferenceBase.Now, IncrementSequenceDateModifier = DateGeneratorInterval.Year, DateInputFormat = "yyyyMMddHHmmss", DateOutputFormat = "yyyyMMddHHmmss", }}}},
 
         //#30
             new DeIdentificationField { Enabled = true, Segment = "STF", Field = 15, Component = -1, SubComponent = -1, IsId = false, Generator = new Generator { Id = "45879d52-d7a2-410e-8ebd-b97a9c60ed34", Name = "", Format = "", ValueType = GeneratorValueType.Undefined, Variables = new List<Variable>(){new StaticVariable { Id = "9caa20be-0384-43a8-9c96-a55c7721dfa9"}}}},
 
         //#31
             new DeIdentificationField { Enabled = true, Segment = "STF", Field = 31, Component = -1, SubComponent = -1, IsId = false, Generator = new Generator { Id = "c5c98c65-f210-4e37-9a79-5c807d45147b", Name = "", Format = "", ValueType = GeneratorValueType.Undefined, Variables = new List<Variable>() {
-                new DateTimeVariable { Id = "774bb90e-c818-4381-9105-692956fad837", LimitationMin = -180, LimitationMax = 180, AllowNull = false, IsSequence = false, IncrementSequenceValue = 0, IsSequenceRecycling = false, DateModifier = DateGeneratorInterval.Day, DateReferenceBase = DateGeneratorReferenceBase.Current, IncrementSequenceDateModifier = DateGeneratorInterval.Year, DateInputFormat = "yyyyMMddHHmmss", DateOutputFormat = "yyyyMMddHHmmss", }}}}
+                new DateTimeVariable { Id = "774bb90e-c818-4381-9105-692956fad837", LimitationMin = -180, LimitationMax = 180, AllowNull = false, IsSequence = false, IncrementSequenceValue = 0, IsSequenceRecycling = false, DateModifier = DateGeneratorInterval.Day, DateReferenceBase = DateGeneratorReferenceBase.Now, IncrementSequenceDateModifier = DateGeneratorInterval.Year, DateInputFormat = "yyyyMMddHHmmss", DateOutputFormat = "yyyyMMddHHmmss", }}}}
             });
 
             result.DataTypes.AddRange(new[]
@@ -185,7 +185,7 @@ new DeIdentificationDataType { Enabled = true, DataType = "DLN", Component = 1, 
                                 new StringVariable { Id = "2c004713-9ced-43d4-8121-83aa7c9ddd3f", LimitationMin = 9, LimitationMax = 9, IncludeLowercaseLetter = false, IncludeUppercaseLetter = false, IncludeDigit = true, IncludeSpecialCharacter = false, AllowNull = false }}}},
 
 new DeIdentificationDataType { Enabled = true, DataType = "DLN", Component = 3, Generator = new Generator { Id = "3e6f7c6f-99c9-4f4f-a77f-a1d10e4b12ac", Name = "", Format = "", ValueType = GeneratorValueType.Undefined, Variables = new List<Variable>() {
-                                new DateTimeVariable { Id = "f7041c58-158c-4d1e-a5e7-6c26c05f726c", LimitationMin = -7, LimitationMax = 7, AllowNull = false, IsSequence = false, IncrementSequenceValue = 0, IsSequenceRecycling = false, DateModifier = DateGeneratorInterval.Day, DateReferenceBase = DateGeneratorReferenceBase.Current, IncrementSequenceDateModifier = DateGeneratorInterval.Year, DateInputFormat = "yyyyMMdd", DateOutputFormat = "yyyyMMdd", }}}},
+                                new DateTimeVariable { Id = "f7041c58-158c-4d1e-a5e7-6c26c05f726c", LimitationMin = -7, LimitationMax = 7, AllowNull = false, IsSequence = false, IncrementSequenceValue = 0, IsSequenceRecycling = false, DateModifier = DateGeneratorInterval.Day, DateReferenceBase = DateGeneratorReferenceBase.Now, IncrementSequenceDateModifier = DateGeneratorInterval.Year, DateInputFormat = "yyyyMMdd", DateOutputFormat = "yyyyMMdd", }}}},
 
 new DeIdentificationDataType { Enabled = true, DataType = "FN", Component = 1, Generator = new Generator { Id = "9027d681-a38b-4111-8bd3-0dbba1b69497", Name = "", Format = "", ValueType = GeneratorValueType.Undefined, Variables = new List<Variable>() {
                                 new ExcelFileVariable { Id = "a488bf14-26ed-4938-8009-7b2fb78c7381", LimitationMin = 0, LimitationMax = 0, AllowNull = false, IsSequence = false, IsSequenceRecycling = false, FilePath = "%AllUsersProfile%\\Application Data\\Almevan\\Common\\Samples\\Excel\\PatientProfile.xlsx", WorksheetName = "Demographics3", ColumnId = 2 }}}},

@@ -71,7 +71,7 @@ namespace Almevan.Shared.HL7 {
                                 IncrementSequenceValue=0d, 
                                 IsSequenceRecycling=false, 
                                 DateModifier=DateGeneratorInterval.Day, 
-                                DateReferenceBase=DateGeneratorReferenceBase.EnteredDate, 
+                                DateReferenceBase=DateGeneratorReferenceBase.Now, 
                                 IncrementSequenceDateModifier=DateGeneratorInterval.Millisecond, 
                                 DateInputFormat="yyyyMMddHHmmss", 
                                 DateOutputFormat="yyyyMMddHHmmss"
@@ -147,7 +147,7 @@ namespace Almevan.Shared.HL7 {
                                 IncrementSequenceValue=0d, 
                                 IsSequenceRecycling=false, 
                                 DateModifier=DateGeneratorInterval.Day, 
-                                DateReferenceBase=DateGeneratorReferenceBase.EnteredDate, 
+                                DateReferenceBase=DateGeneratorReferenceBase.Now, 
                                 IncrementSequenceDateModifier=DateGeneratorInterval.Millisecond, 
                                 DateInputFormat="yyyyMMddHHmmss", 
                                 DateOutputFormat="yyyyMMddHHmmss"
@@ -203,7 +203,7 @@ namespace Almevan.Shared.HL7 {
                                 IncrementSequenceValue=0d, 
                                 IsSequenceRecycling=false, 
                                 DateModifier=DateGeneratorInterval.Day, 
-                                DateReferenceBase=DateGeneratorReferenceBase.EnteredDate, 
+                                DateReferenceBase=DateGeneratorReferenceBase.Now, 
                                 IncrementSequenceDateModifier=DateGeneratorInterval.Millisecond, 
                                 DateInputFormat="yyyyMMdd", 
                                 DateOutputFormat="yyyyMMdd"
@@ -402,7 +402,7 @@ namespace Almevan.Shared.HL7 {
                                 IncrementSequenceValue=0d, 
                                 IsSequenceRecycling=false, 
                                 DateModifier=DateGeneratorInterval.Day, 
-                                DateReferenceBase=DateGeneratorReferenceBase.EnteredDate, 
+                                DateReferenceBase=DateGeneratorReferenceBase.Now, 
                                 IncrementSequenceDateModifier=DateGeneratorInterval.Millisecond, 
                                 DateInputFormat="yyyyMMdd", 
                                 DateOutputFormat="yyyyMMdd"
@@ -470,7 +470,7 @@ namespace Almevan.Shared.HL7 {
                                 IncrementSequenceValue=0d, 
                                 IsSequenceRecycling=false, 
                                 DateModifier=DateGeneratorInterval.Day, 
-                                DateReferenceBase=DateGeneratorReferenceBase.EnteredDate, 
+                                DateReferenceBase=DateGeneratorReferenceBase.Now, 
                                 IncrementSequenceDateModifier=DateGeneratorInterval.Millisecond, 
                                 DateInputFormat="yyyyMMddHHmmss", 
                                 DateOutputFormat="yyyyMMddHHmmss"
@@ -565,7 +565,7 @@ namespace Almevan.Shared.HL7 {
                                 IncrementSequenceValue=0d, 
                                 IsSequenceRecycling=false, 
                                 DateModifier=DateGeneratorInterval.Day, 
-                                DateReferenceBase=DateGeneratorReferenceBase.EnteredDate, 
+                                DateReferenceBase=DateGeneratorReferenceBase.Now, 
                                 IncrementSequenceDateModifier=DateGeneratorInterval.Millisecond, 
                                 DateInputFormat="yyyyMMddHHmmss", 
                                 DateOutputFormat="yyyyMMddHHmmss"
@@ -660,7 +660,7 @@ namespace Almevan.Shared.HL7 {
                                 IncrementSequenceValue=0d, 
                                 IsSequenceRecycling=false, 
                                 DateModifier=DateGeneratorInterval.Day, 
-                                DateReferenceBase=DateGeneratorReferenceBase.EnteredDate, 
+                                DateReferenceBase=DateGeneratorReferenceBase.Now, 
                                 IncrementSequenceDateModifier=DateGeneratorInterval.Millisecond, 
                                 DateInputFormat="yyyyMMddHHmmss", 
                                 DateOutputFormat="yyyyMMddHHmmss"
@@ -690,7 +690,7 @@ namespace Almevan.Shared.HL7 {
                                 IncrementSequenceValue=0d, 
                                 IsSequenceRecycling=false, 
                                 DateModifier=DateGeneratorInterval.Hour, 
-                                DateReferenceBase=DateGeneratorReferenceBase.EnteredDate, 
+                                DateReferenceBase=DateGeneratorReferenceBase.Now, 
                                 IncrementSequenceDateModifier=DateGeneratorInterval.Millisecond, 
                                 DateInputFormat="yyyyMMddHHmmss", 
                                 DateOutputFormat="yyyyMMddHHmmss"
@@ -720,7 +720,7 @@ namespace Almevan.Shared.HL7 {
                                 IncrementSequenceValue=0d, 
                                 IsSequenceRecycling=false, 
                                 DateModifier=DateGeneratorInterval.Hour, 
-                                DateReferenceBase=DateGeneratorReferenceBase.EnteredDate, 
+                                DateReferenceBase=DateGeneratorReferenceBase.Now, 
                                 IncrementSequenceDateModifier=DateGeneratorInterval.Millisecond, 
                                 DateInputFormat="yyyyMMddHHmmss", 
                                 DateOutputFormat="yyyyMMddHHmmss"
@@ -750,7 +750,7 @@ namespace Almevan.Shared.HL7 {
                                 IncrementSequenceValue=0d, 
                                 IsSequenceRecycling=false, 
                                 DateModifier=DateGeneratorInterval.Day, 
-                                DateReferenceBase=DateGeneratorReferenceBase.EnteredDate, 
+                                DateReferenceBase=DateGeneratorReferenceBase.Now, 
                                 IncrementSequenceDateModifier=DateGeneratorInterval.Millisecond, 
                                 DateInputFormat="yyyyMMddHHmmss", 
                                 DateOutputFormat="yyyyMMddHHmmss"
@@ -1161,7 +1161,7 @@ namespace Almevan.Shared.HL7 {
                                 IncrementSequenceValue=0d,
                                 IsSequenceRecycling=false,
                                 DateModifier=DateGeneratorInterval.Day,
-                                DateReferenceBase=DateGeneratorReferenceBase.EnteredDate,
+                                DateReferenceBase=DateGeneratorReferenceBase.Now,
                                 IncrementSequenceDateModifier=DateGeneratorInterval.Millisecond,
                                 DateInputFormat="yyyyMMdd",
                                 DateOutputFormat="yyyyMMdd"

@@ -27,7 +27,7 @@ namespace Almevan.Shared.HL7 {
                     LimitationMin = 1.0,
                     LimitationMax = 24.0,
                     DateModifier = DateGeneratorInterval.Hour,
-                    DateReferenceBase = DateGeneratorReferenceBase.None,
+                    DateReferenceBase = DateGeneratorReferenceBase.Now,
                     DateInputFormat = "yyyyMMddHHmmss",
                     DateOutputFormat = "yyyyMMddHHmmsszz00"
                   }
@@ -140,7 +140,7 @@ namespace Almevan.Shared.HL7 {
                     LimitationMin = -65.0,
                     LimitationMax = 0.0,
                     DateModifier = DateGeneratorInterval.Second,
-                    DateReferenceBase = DateGeneratorReferenceBase.None,
+                    DateReferenceBase = DateGeneratorReferenceBase.Now,
                     DateInputFormat = "yyyyMMddHHmmss",
                     DateOutputFormat = "yyyyMMddHHmmss"
                   }

@@ -165,7 +165,7 @@ namespace Almevan.Shared.HL7
                                 IncrementSequenceValue = 0,
                                 IsSequenceRecycling = false,
                                 DateModifier = DateGeneratorInterval.Year,
-                                DateReferenceBase = DateGeneratorReferenceBase.InputDate,
+                                DateReferenceBase = DateGeneratorReferenceBase.Now,
                                 IncrementSequenceDateModifier = DateGeneratorInterval.Day,
                                 DateInputFormat = "yyyyMMddHHmmss",
                                 DateOutputFormat = "yyyyMMddHHmmss"
@@ -251,7 +251,7 @@ namespace Almevan.Shared.HL7
                                 IncrementSequenceValue = 0,
                                 IsSequenceRecycling = false,
                                 DateModifier = DateGeneratorInterval.Year,
-                                DateReferenceBase = DateGeneratorReferenceBase.InputDate,
+                                DateReferenceBase = DateGeneratorReferenceBase.Now,
                                 IncrementSequenceDateModifier = DateGeneratorInterval.Day,
                                 DateInputFormat = "yyyyMMddHHmmss",
                                 DateOutputFormat = "yyyyMMddHHmmss"
@@ -338,7 +338,7 @@ namespace Almevan.Shared.HL7
                                 IncrementSequenceValue = 0,
                                 IsSequenceRecycling = false,
                                 DateModifier = DateGeneratorInterval.Year,
-                                DateReferenceBase = DateGeneratorReferenceBase.InputDate,
+                                DateReferenceBase = DateGeneratorReferenceBase.Now,
                                 IncrementSequenceDateModifier = DateGeneratorInterval.Day,
                                 DateInputFormat = "yyyyMMdd",
                                 DateOutputFormat = "yyyyMMddHHmmss"
@@ -590,7 +590,7 @@ namespace Almevan.Shared.HL7
                                 IncrementSequenceValue = 0,
                                 IsSequenceRecycling = false,
                                 DateModifier = DateGeneratorInterval.Year,
-                                DateReferenceBase = DateGeneratorReferenceBase.InputDate,
+                                DateReferenceBase = DateGeneratorReferenceBase.Now,
                                 IncrementSequenceDateModifier = DateGeneratorInterval.Day,
                                 DateInputFormat = "yyyyMMdd",
                                 DateOutputFormat = "yyyyMMdd"
@@ -716,7 +716,7 @@ namespace Almevan.Shared.HL7
                                 IncrementSequenceValue = 0,
                                 IsSequenceRecycling = false,
                                 DateModifier = DateGeneratorInterval.Year,
-                                DateReferenceBase = DateGeneratorReferenceBase.InputDate,
+                                DateReferenceBase = DateGeneratorReferenceBase.Now,
                                 IncrementSequenceDateModifier = DateGeneratorInterval.Day,
                                 DateInputFormat = "yyyyMMddHHmmss",
                                 DateOutputFormat = "yyyyMMddHHmmss"
@@ -848,7 +848,7 @@ namespace Almevan.Shared.HL7
                                 IncrementSequenceValue = 0,
                                 IsSequenceRecycling = false,
                                 DateModifier = DateGeneratorInterval.Year,
-                                DateReferenceBase = DateGeneratorReferenceBase.InputDate,
+                                DateReferenceBase = DateGeneratorReferenceBase.Now,
                                 IncrementSequenceDateModifier = DateGeneratorInterval.Day,
                                 DateInputFormat = "yyyyMMddHHmmss",
                                 DateOutputFormat = "yyyyMMddHHmmss"
@@ -957,7 +957,7 @@ namespace Almevan.Shared.HL7
                                 IncrementSequenceValue = 0,
                                 IsSequenceRecycling = false,
                                 DateModifier = DateGeneratorInterval.Year,
-                                DateReferenceBase = DateGeneratorReferenceBase.InputDate,
+                                DateReferenceBase = DateGeneratorReferenceBase.Now,
                                 IncrementSequenceDateModifier = DateGeneratorInterval.Day,
                                 DateInputFormat = "yyyyMMddHHmmss",
                                 DateOutputFormat = "yyyyMMddHHmmss"
@@ -991,7 +991,7 @@ namespace Almevan.Shared.HL7
                                 IncrementSequenceValue = 0,
                                 IsSequenceRecycling = false,
                                 DateModifier = DateGeneratorInterval.Hour,
-                                DateReferenceBase = DateGeneratorReferenceBase.InputDate,
+                                DateReferenceBase = DateGeneratorReferenceBase.Now,
                                 IncrementSequenceDateModifier = DateGeneratorInterval.Day,
                                 DateInputFormat = "yyyyMMddHHmmss",
                                 DateOutputFormat = "yyyyMMddHHmmss"
@@ -1025,7 +1025,7 @@ namespace Almevan.Shared.HL7
                                 IncrementSequenceValue = 0,
                                 IsSequenceRecycling = false,
                                 DateModifier = DateGeneratorInterval.Hour,
-                                DateReferenceBase = DateGeneratorReferenceBase.InputDate,
+                                DateReferenceBase = DateGeneratorReferenceBase.Now,
                                 IncrementSequenceDateModifier = DateGeneratorInterval.Day,
                                 DateInputFormat = "yyyyMMddHHmmss",
                                 DateOutputFormat = "yyyyMMddHHmmss"
@@ -1059,7 +1059,7 @@ namespace Almevan.Shared.HL7
                                 IncrementSequenceValue = 0,
                                 IsSequenceRecycling = false,
                                 DateModifier = DateGeneratorInterval.Year,
-                                DateReferenceBase = DateGeneratorReferenceBase.InputDate,
+                                DateReferenceBase = DateGeneratorReferenceBase.Now,
                                 IncrementSequenceDateModifier = DateGeneratorInterval.Day,
                                 DateInputFormat = "yyyyMMddHHmmss",
                                 DateOutputFormat = "yyyyMMddHHmmss"
@@ -1116,7 +1116,7 @@ namespace Almevan.Shared.HL7
                                 IncrementSequenceValue = 0,
                                 IsSequenceRecycling = false,
                                 DateModifier = DateGeneratorInterval.Year,
-                                DateReferenceBase = DateGeneratorReferenceBase.InputDate,
+                                DateReferenceBase = DateGeneratorReferenceBase.Now,
                                 IncrementSequenceDateModifier = DateGeneratorInterval.Day,
                                 DateInputFormat = "yyyyMMddHHmmss",
                                 DateOutputFormat = "yyyyMMddHHmmss"
@@ -1460,7 +1460,7 @@ namespace Almevan.Shared.HL7
                                 IncrementSequenceValue = 0,
                                 IsSequenceRecycling = false,
                                 DateModifier = DateGeneratorInterval.Year,
-                                DateReferenceBase = DateGeneratorReferenceBase.InputDate,
+                                DateReferenceBase = DateGeneratorReferenceBase.Now,
                                 IncrementSequenceDateModifier = DateGeneratorInterval.Day,
                                 DateInputFormat = "yyyyMMdd",
                                 DateOutputFormat = "yyyyMMdd"

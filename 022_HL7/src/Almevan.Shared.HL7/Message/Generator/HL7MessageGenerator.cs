@@ -337,7 +337,7 @@ namespace Almevan.Shared.HL7
                                 {
                                     if (variable.Type == VariableType.DateTime)
                                     {
-                                        if ((variable as DateTimeVariable).DateReferenceBase == DateGeneratorReferenceBase.SamplePattern || string.IsNullOrEmpty((variable as DateTimeVariable).DateOutputFormat))
+                                        if ((variable as DateTimeVariable).DateReferenceBase == DateGeneratorReferenceBase.ActualValue || string.IsNullOrEmpty((variable as DateTimeVariable).DateOutputFormat))
                                         {
                                             (variable as DateTimeVariable).Reference = originalValue;
                                         }

@@ -41,7 +41,7 @@ namespace Almevan.Shared.HL7
                                     LimitationMin = 1,
                                     LimitationMax = 24,
                                     DateModifier = DateGeneratorInterval.Hour,
-                                    DateReferenceBase = DateGeneratorReferenceBase.CurrentDate,
+                                    DateReferenceBase = DateGeneratorReferenceBase.Now,
                                     DateInputFormat = "yyyyMMddHHmmss",
                                     DateOutputFormat = "yyyyMMddHHmmss"
                                 }
@@ -161,7 +161,7 @@ namespace Almevan.Shared.HL7
                                     LimitationMin = -65,
                                     LimitationMax = 0,
                                     DateModifier = DateGeneratorInterval.Millisecond,
-                                    DateReferenceBase = DateGeneratorReferenceBase.CurrentDate,
+                                    DateReferenceBase = DateGeneratorReferenceBase.Now,
                                     DateInputFormat = "yyyyMMddHHmmss",
                                     DateOutputFormat = "yyyyMMddHHmmss"
                                 }

@@ -111,7 +111,7 @@ namespace Almevan.Shared.HL7
                             IsSequenceRecycling =           false,
 
                             DateModifier =                  DateGeneratorInterval.Day,
-                            DateReferenceBase =             DateGeneratorReferenceBase.RandomSeedPlusNumericKey,
+                            DateReferenceBase =             DateGeneratorReferenceBase.Now,
                             IncrementSequenceDateModifier = DateGeneratorInterval.Day,
 
                             DateInputFormat =   "yyyyMMddHHmmss",
@@ -204,7 +204,7 @@ namespace Almevan.Shared.HL7
                             IsSequenceRecycling =           false,
 
                             DateModifier =                  DateGeneratorInterval.Day,
-                            DateReferenceBase =             DateGeneratorReferenceBase.RandomSeedPlusNumericKey,
+                            DateReferenceBase =             DateGeneratorReferenceBase.Now,
                             IncrementSequenceDateModifier = DateGeneratorInterval.Day,
 
                             DateInputFormat =   "yyyyMMddHHmmss",
@@ -275,7 +275,7 @@ namespace Almevan.Shared.HL7
                             IsSequenceRecycling =           false,
 
                             DateModifier =                  DateGeneratorInterval.Day,
-                            DateReferenceBase =             DateGeneratorReferenceBase.RandomSeedPlusNumericKey,
+                            DateReferenceBase =             DateGeneratorReferenceBase.Now,
                             IncrementSequenceDateModifier = DateGeneratorInterval.Day,
 
                             DateInputFormat =   "yyyyMMddHHmmss",
@@ -496,7 +496,7 @@ namespace Almevan.Shared.HL7
                             IsSequenceRecycling =           false,
 
                             DateModifier =                  DateGeneratorInterval.Day,
-                            DateReferenceBase =             DateGeneratorReferenceBase.RandomSeedPlusNumericKey,
+                            DateReferenceBase =             DateGeneratorReferenceBase.Now,
                             IncrementSequenceDateModifier = DateGeneratorInterval.Day,
 
                             DateInputFormat =   "yyyyMMdd",
@@ -585,7 +585,7 @@ namespace Almevan.Shared.HL7
                             IsSequenceRecycling =           false,
 
                             DateModifier =                  DateGeneratorInterval.Day,
-                            DateReferenceBase =             DateGeneratorReferenceBase.RandomSeedPlusNumericKey,
+                            DateReferenceBase =             DateGeneratorReferenceBase.Now,
                             IncrementSequenceDateModifier = DateGeneratorInterval.Day,
 
                             DateInputFormat =   "yyyyMMddHHmmss",
@@ -703,7 +703,7 @@ namespace Almevan.Shared.HL7
                             IsSequenceRecycling =           false,
 
                             DateModifier =                  DateGeneratorInterval.Day,
-                            DateReferenceBase =             DateGeneratorReferenceBase.RandomSeedPlusNumericKey,
+                            DateReferenceBase =             DateGeneratorReferenceBase.Now,
                             IncrementSequenceDateModifier = DateGeneratorInterval.Day,
 
                             DateInputFormat =   "yyyyMMddHHmmss",
@@ -821,7 +821,7 @@ namespace Almevan.Shared.HL7
                             IsSequenceRecycling =           false,
 
                             DateModifier =                  DateGeneratorInterval.Day,
-                            DateReferenceBase =             DateGeneratorReferenceBase.RandomSeedPlusNumericKey,
+                            DateReferenceBase =             DateGeneratorReferenceBase.Now,
                             IncrementSequenceDateModifier = DateGeneratorInterval.Day,
 
                             DateInputFormat =   "yyyyMMddHHmmss",
@@ -860,7 +860,7 @@ namespace Almevan.Shared.HL7
                             IsSequenceRecycling =           false,
 
                             DateModifier =                  DateGeneratorInterval.Hour,
-                            DateReferenceBase =             DateGeneratorReferenceBase.RandomSeedPlusNumericKey,
+                            DateReferenceBase =             DateGeneratorReferenceBase.Now,
                             IncrementSequenceDateModifier = DateGeneratorInterval.Day,
 
                             DateInputFormat =   "yyyyMMddHHmmss",
@@ -899,7 +899,7 @@ namespace Almevan.Shared.HL7
                             IsSequenceRecycling =           false,
 
                             DateModifier =                  DateGeneratorInterval.Hour,
-                            DateReferenceBase =             DateGeneratorReferenceBase.RandomSeedPlusNumericKey,
+                            DateReferenceBase =             DateGeneratorReferenceBase.Now,
                             IncrementSequenceDateModifier = DateGeneratorInterval.Day,
 
                             DateInputFormat =   "yyyyMMddHHmmss",
@@ -938,7 +938,7 @@ namespace Almevan.Shared.HL7
                             IsSequenceRecycling =           false,
 
                             DateModifier =                  DateGeneratorInterval.Day,
-                            DateReferenceBase =             DateGeneratorReferenceBase.RandomSeedPlusNumericKey,
+                            DateReferenceBase =             DateGeneratorReferenceBase.Now,
                             IncrementSequenceDateModifier = DateGeneratorInterval.Day,
 
                             DateInputFormat =   "yyyyMMddHHmmss",
@@ -1439,7 +1439,7 @@ namespace Almevan.Shared.HL7
                             IsSequenceRecycling =           false,
 
                             DateModifier =                  DateGeneratorInterval.Day,
-                            DateReferenceBase =             DateGeneratorReferenceBase.RandomSeedPlusNumericKey,
+                            DateReferenceBase =             DateGeneratorReferenceBase.Now,
                             IncrementSequenceDateModifier = DateGeneratorInterval.Day,
 
                             DateInputFormat =   "yyyyMMdd",

@@ -103,7 +103,7 @@ namespace Almevan.Shared.HL7.Entity.DeIdentification.DefaultSettings
                                     IncrementSequenceValue = 0,
                                     IsSequenceRecycling = false,
                                     DateModifier = DateGeneratorInterval.Year,
-                                    DateReferenceBase = DateGeneratorReferenceBase.SystemDateAndTime,
+                                    DateReferenceBase = DateGeneratorReferenceBase.Now,
                                     IncrementSequenceDateModifier = DateGeneratorInterval.Day,
                                     DateInputFormat = "yyyyMMddHHmmss",
                                     DateOutputFormat = "yyyyMMddHHmmss"
@@ -192,7 +192,7 @@ namespace Almevan.Shared.HL7.Entity.DeIdentification.DefaultSettings
                                     IncrementSequenceValue = 0,
                                     IsSequenceRecycling = false,
                                     DateModifier = DateGeneratorInterval.Year,
-                                    DateReferenceBase = DateGeneratorReferenceBase.SystemDateAndTime,
+                                    DateReferenceBase = DateGeneratorReferenceBase.Now,
                                     IncrementSequenceDateModifier = DateGeneratorInterval.Day,
                                     DateInputFormat = "yyyyMMddHHmmss",
                                     DateOutputFormat = "yyyyMMddHHmmss"
@@ -260,7 +260,7 @@ namespace Almevan.Shared.HL7.Entity.DeIdentification.DefaultSettings
                                         IncrementSequenceValue = 0,
                                         IsSequenceRecycling = false,
                                         DateModifier = DateGeneratorInterval.Year,
-                                        DateReferenceBase = DateGeneratorReferenceBase.SystemDateAndTime,
+                                        DateReferenceBase = DateGeneratorReferenceBase.Now,
                                         IncrementSequenceDateModifier = DateGeneratorInterval.Day,
                                         DateInputFormat = "yyyyMMdd",
                                         DateOutputFormat = "yyyyMMddHHmmss"
@@ -497,7 +497,7 @@ namespace Almevan.Shared.HL7.Entity.DeIdentification.DefaultSettings
                                     IncrementSequenceValue = 0,
                                     IsSequenceRecycling = false,
                                     DateModifier = DateGeneratorInterval.Year,
-                                    DateReferenceBase = DateGeneratorReferenceBase.SystemDateAndTime,
+                                    DateReferenceBase = DateGeneratorReferenceBase.Now,
                                     IncrementSequenceDateModifier = DateGeneratorInterval.Day,
                                     DateInputFormat = "yyyyMMdd",
                                     DateOutputFormat = "yyyyMMdd"
@@ -581,7 +581,7 @@ namespace Almevan.Shared.HL7.Entity.DeIdentification.DefaultSettings
                                     IncrementSequenceValue = 0,
                                     IsSequenceRecycling = false,
                                     DateModifier = DateGeneratorInterval.Year,
-                                    DateReferenceBase = DateGeneratorReferenceBase.SystemDateAndTime,
+                                    DateReferenceBase = DateGeneratorReferenceBase.Now,
                                     IncrementSequenceDateModifier = DateGeneratorInterval.Day,
                                     DateInputFormat = "yyyyMMddHHmmss",
                                     DateOutputFormat = "yyyyMMddHHmmss"
@@ -905,7 +905,7 @@ namespace Almevan.Shared.HL7.Entity.DeIdentification.DefaultSettings
                                     IncrementSequenceValue = 0,
                                     IsSequenceRecycling = false,
                                     DateModifier = DateGeneratorInterval.Year,
-                                    DateReferenceBase = DateGeneratorReferenceBase.SystemDateAndTime,
+                                    DateReferenceBase = DateGeneratorReferenceBase.Now,
                                     IncrementSequenceDateModifier = DateGeneratorInterval.Day,
                                     DateInputFormat = "yyyyMMddHHmmss",
                                     DateOutputFormat = "yyyyMMddHHmmss"
@@ -1390,7 +1390,7 @@ namespace Almevan.Shared.HL7.Entity.DeIdentification.DefaultSettings
                                     IncrementSequenceValue = 1,
                                     IsSequenceRecycling = false,
                                     DateModifier = DateGeneratorInterval.Year,
-                                    DateReferenceBase = DateGeneratorReferenceBase.SystemDateAndTime,
+                                    DateReferenceBase = DateGeneratorReferenceBase.Now,
                                     IncrementSequenceDateModifier = DateGeneratorInterval.Month,
                                     DateInputFormat = "yyyyMMddHHmmss",
                                     DateOutputFormat = "yyyyMMddHHmmss"
@@ -1481,7 +1481,7 @@ namespace Almevan.Shared.HL7.Entity.DeIdentification.DefaultSettings
                                     IncrementSequenceValue = 0,
                                     IsSequenceRecycling = false,
                                     DateModifier = DateGeneratorInterval.Year,
-                                    DateReferenceBase = DateGeneratorReferenceBase.SystemDateAndTime,
+                                    DateReferenceBase = DateGeneratorReferenceBase.Now,
                                     IncrementSequenceDateModifier = DateGeneratorInterval.Day,
                                     DateInputFormat = "yyyyMMddHHmmss",
                                     DateOutputFormat = "yyyyMMddHHmmss"
@@ -1517,7 +1517,7 @@ namespace Almevan.Shared.HL7.Entity.DeIdentification.DefaultSettings
                                     IncrementSequenceValue = 0,
                                     IsSequenceRecycling = false,
                                     DateModifier = DateGeneratorInterval.Hour,
-                                    DateReferenceBase = DateGeneratorReferenceBase.SystemDateAndTime,
+                                    DateReferenceBase = DateGeneratorReferenceBase.Now,
                                     IncrementSequenceDateModifier = DateGeneratorInterval.Day,
                                     DateInputFormat = "yyyyMMddHHmmss",
                                     DateOutputFormat = "yyyyMMddHHmmss"
@@ -1553,7 +1553,7 @@ namespace Almevan.Shared.HL7.Entity.DeIdentification.DefaultSettings
                                     IncrementSequenceValue = 0,
                                     IsSequenceRecycling = false,
                                     DateModifier = DateGeneratorInterval.Hour,
-                                    DateReferenceBase = DateGeneratorReferenceBase.SystemDateAndTime,
+                                    DateReferenceBase = DateGeneratorReferenceBase.Now,
                                     IncrementSequenceDateModifier = DateGeneratorInterval.Day,
                                     DateInputFormat = "yyyyMMddHHmmss",
                                     DateOutputFormat = "yyyyMMddHHmmss"
@@ -1589,7 +1589,7 @@ namespace Almevan.Shared.HL7.Entity.DeIdentification.DefaultSettings
                                     IncrementSequenceValue = 0,
                                     IsSequenceRecycling = false,
                                     DateModifier = DateGeneratorInterval.Year,
-                                    DateReferenceBase = DateGeneratorReferenceBase.SystemDateAndTime,
+                                    DateReferenceBase = DateGeneratorReferenceBase.Now,
                                     IncrementSequenceDateModifier = DateGeneratorInterval.Day,
                                     DateInputFormat = "yyyyMMddHHmmss",
                                     DateOutputFormat = "yyyyMMddHHmmss"
@@ -2055,7 +2055,7 @@ namespace Almevan.Shared.HL7.Entity.DeIdentification.DefaultSettings
                                   IncrementSequenceValue = 0,
                                   IsSequenceRecycling = false,
                                   DateModifier = DateGeneratorInterval.Year,
-                                  DateReferenceBase = DateGeneratorReferenceBase.SystemDateAndTime,
+                                  DateReferenceBase = DateGeneratorReferenceBase.Now,
                                   IncrementSequenceDateModifier = DateGeneratorInterval.Day,
                                   DateInputFormat = "yyyyMMdd",
                                   DateOutputFormat = "yyyyMMdd"

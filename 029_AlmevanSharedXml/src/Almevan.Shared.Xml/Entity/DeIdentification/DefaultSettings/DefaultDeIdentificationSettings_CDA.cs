@@ -150,7 +150,7 @@ namespace Almevan.Shared.Xml.Entity.DeIdentification.DefaultSettings
                                 IncrementSequenceValue = 0,
                                 IsSequenceRecycling = false,
                                 DateModifier = DateGeneratorInterval.Month,
-                                DateReferenceBase = DateGeneratorReferenceBase.RANDOMDATE,
+                                DateReferenceBase = DateGeneratorReferenceBase.ActualValue,
                                 IncrementSequenceDateModifier = DateGeneratorInterval.Second,
                                 DateInputFormat = @"yyyyMMdd",
                                 DateOutputFormat = string.Empty
@@ -189,7 +189,7 @@ namespace Almevan.Shared.Xml.Entity.DeIdentification.DefaultSettings
                                 IncrementSequenceValue = 0,
                                 IsSequenceRecycling = false,
                                 DateModifier = DateGeneratorInterval.Hour,
-                                DateReferenceBase = DateGeneratorReferenceBase.RANDOMDATE,
+                                DateReferenceBase = DateGeneratorReferenceBase.ActualValue,
                                 IncrementSequenceDateModifier = DateGeneratorInterval.Second,
                                 DateInputFormat = @"yyyyMMddHHmmss",
                                 DateOutputFormat = string.Empty
@@ -449,7 +449,7 @@ namespace Almevan.Shared.Xml.Entity.DeIdentification.DefaultSettings
                                 IncrementSequenceValue = 0,
                                 IsSequenceRecycling = false,
                                 DateModifier = DateGeneratorInterval.Month,
-                                DateReferenceBase = DateGeneratorReferenceBase.RANDOMDATE,
+                                DateReferenceBase = DateGeneratorReferenceBase.ActualValue,
                                 IncrementSequenceDateModifier = DateGeneratorInterval.Second,
                                 DateInputFormat = @"yyyyMMdd",
                                 DateOutputFormat = string.Empty
@@ -488,7 +488,7 @@ namespace Almevan.Shared.Xml.Entity.DeIdentification.DefaultSettings
                                 IncrementSequenceValue = 0,
                                 IsSequenceRecycling = false,
                                 DateModifier = DateGeneratorInterval.Hour,
-                                DateReferenceBase = DateGeneratorReferenceBase.RANDOMDATE,
+                                DateReferenceBase = DateGeneratorReferenceBase.ActualValue,
                                 IncrementSequenceDateModifier = DateGeneratorInterval.Second,
                                 DateInputFormat = @"yyyyMMddHHmmss",
                                 DateOutputFormat = string.Empty
@@ -527,7 +527,7 @@ namespace Almevan.Shared.Xml.Entity.DeIdentification.DefaultSettings
                                 IncrementSequenceValue = 0,
                                 IsSequenceRecycling = false,
                                 DateModifier = DateGeneratorInterval.Month,
-                                DateReferenceBase = DateGeneratorReferenceBase.RANDOMDATE,
+                                DateReferenceBase = DateGeneratorReferenceBase.ActualValue,
                                 IncrementSequenceDateModifier = DateGeneratorInterval.Second,
                                 DateInputFormat = @"yyyyMMdd",
                                 DateOutputFormat = string.Empty

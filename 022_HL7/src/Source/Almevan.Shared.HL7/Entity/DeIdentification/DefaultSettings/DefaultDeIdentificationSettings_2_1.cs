@@ -163,7 +163,7 @@ namespace Almevan.Shared.HL7.Entity.DeIdentification.DefaultSettings
 								IncrementSequenceValue = 0.0,
 								IsSequenceRecycling = false,
 								DateModifier = DateGeneratorInterval.Year,
-								DateReferenceBase = DateGeneratorReferenceBase.CurrentDate,
+								DateReferenceBase = DateGeneratorReferenceBase.Now,
 								IncrementSequenceDateModifier = DateGeneratorInterval.Millisecond,
 								DateInputFormat = "yyyyMMddHHmmss",
 								DateOutputFormat = "yyyyMMddHHmmss"
@@ -471,7 +471,7 @@ namespace Almevan.Shared.HL7.Entity.DeIdentification.DefaultSettings
 								IncrementSequenceValue = 0.0,
 								IsSequenceRecycling = false,
 								DateModifier = DateGeneratorInterval.Year,
-								DateReferenceBase = DateGeneratorReferenceBase.CurrentDate,
+								DateReferenceBase = DateGeneratorReferenceBase.Now,
 								IncrementSequenceDateModifier = DateGeneratorInterval.Millisecond,
 								DateInputFormat = "yyyyMMdd",
 								DateOutputFormat = "yyyyMMddHHmmss"
@@ -792,7 +792,7 @@ namespace Almevan.Shared.HL7.Entity.DeIdentification.DefaultSettings
 								IncrementSequenceValue = 0.0,
 								IsSequenceRecycling = false,
 								DateModifier = DateGeneratorInterval.Year,
-								DateReferenceBase = DateGeneratorReferenceBase.CurrentDate,
+								DateReferenceBase = DateGeneratorReferenceBase.Now,
 								IncrementSequenceDateModifier = DateGeneratorInterval.Millisecond,
 								DateInputFormat = "yyyyMMddHHmmss",
 								DateOutputFormat = "yyyyMMddHHmmss"
@@ -1266,7 +1266,7 @@ namespace Almevan.Shared.HL7.Entity.DeIdentification.DefaultSettings
 								IncrementSequenceValue = 1.0,
 								IsSequenceRecycling = false,
 								DateModifier = DateGeneratorInterval.Year,
-								DateReferenceBase = DateGeneratorReferenceBase.CurrentDate,
+								DateReferenceBase = DateGeneratorReferenceBase.Now,
 								IncrementSequenceDateModifier = DateGeneratorInterval.Month,
 								DateInputFormat = "yyyyMMddHHmmss",
 								DateOutputFormat = "yyyyMMddHHmmss"
@@ -1356,7 +1356,7 @@ namespace Almevan.Shared.HL7.Entity.DeIdentification.DefaultSettings
 								IncrementSequenceValue = 0.0,
 								IsSequenceRecycling = false,
 								DateModifier = DateGeneratorInterval.Year,
-								DateReferenceBase = DateGeneratorReferenceBase.CurrentDate,
+								DateReferenceBase = DateGeneratorReferenceBase.Now,
 								IncrementSequenceDateModifier = DateGeneratorInterval.Millisecond,
 								DateInputFormat = "yyyyMMddHHmmss",
 								DateOutputFormat = "yyyyMMddHHmmss"
@@ -1391,7 +1391,7 @@ namespace Almevan.Shared.HL7.Entity.DeIdentification.DefaultSettings
 								IncrementSequenceValue = 0.0,
 								IsSequenceRecycling = false,
 								DateModifier = DateGeneratorInterval.Day,
-								DateReferenceBase = DateGeneratorReferenceBase.CurrentDate,
+								DateReferenceBase = DateGeneratorReferenceBase.Now,
 								IncrementSequenceDateModifier = DateGeneratorInterval.Millisecond,
 								DateInputFormat = "yyyyMMddHHmmss",
 								DateOutputFormat = "yyyyMMddHHmmss"
@@ -1426,7 +1426,7 @@ namespace Almevan.Shared.HL7.Entity.DeIdentification.DefaultSettings
 								IncrementSequenceValue = 0.0,
 								IsSequenceRecycling = false,
 								DateModifier = DateGeneratorInterval.Day,
-								DateReferenceBase = DateGeneratorReferenceBase.CurrentDate,
+								DateReferenceBase = DateGeneratorReferenceBase.Now,
 								IncrementSequenceDateModifier = DateGeneratorInterval.Millisecond,
 								DateInputFormat = "yyyyMMddHHmmss",
 								DateOutputFormat = "yyyyMMddHHmmss"

@@ -801,7 +801,7 @@ namespace Almevan.Shared.HL7
                                     // Check if this must override existing variable reference (can be supplied by filter)
                                     else if (variable.Type == VariableType.DateTime)
                                     {
-                                        if (((variable as DateTimeVariable).DateReferenceBase == DateGeneratorReferenceBase.Self || string.IsNullOrEmpty((variable as DateTimeVariable).DateOutputFormat)))
+                                        if (((variable as DateTimeVariable).DateReferenceBase == DateGeneratorReferenceBase.ActualValue || string.IsNullOrEmpty((variable as DateTimeVariable).DateOutputFormat)))
                                             (variable as DateTimeVariable).Reference = processedValue;
                                     }
 
