@@ -120,5 +120,57 @@ namespace Almevan.Tests
                 }
             }
         }
+
+        /// <summary>
+        /// W22: the MSH-7 rule of the default rules (DateTime) set to Sequentially shows only that choice ticked and its
+        /// sequence settings; one minute chosen as their increment, the generated messages' dates follow each other by a minute.
+        /// </summary>
+        [Fact]
+        public void DateTimeRuleSelected_Sequentially_GivesDatesInSequence()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "generator_" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            using (var form = new Form { Size = new System.Drawing.Size(1400, 900) })
+            using (var dialogs = new DialogWatcher(p => p == form))
+            {
+                try
+                {
+                    var presenter = new MessageGeneratorControlPresenter();
+                    form.Controls.Add(new MessageGeneratorControl(presenter) { Dock = DockStyle.Fill });
+                    form.Show();
+                    presenter.DisplayData(null);
+                    MessageGeneratorRulesControl rules = DialogWatcher.Descendants(form).OfType<MessageGeneratorRulesControl>().Single();
+                    var grid = DialogWatcher.Descendants(rules).OfType<Almevan.Shared.UI.CxGridView>().Single(p => p.Name == "grdFields");
+                    grid.CurrentRow = grid.Rows.Single(p => ((FieldGeneratorModel)p.DataBoundItem).Segment == "MSH" && ((FieldGeneratorModel)p.DataBoundItem).FieldValue == 7);
+                    Application.DoEvents();
+
+                    DialogSteps.Get<RadioButton>(form, "rdbSequentially").PerformClick();
+                    Application.DoEvents();
+                    Assert.False(DialogSteps.Get<RadioButton>(form, "rdbRandomly").Checked);
+                    Assert.True(DialogSteps.Get<Control>(form, "panSequence").Visible);
+                    Assert.False(DialogSteps.Get<Control>(form, "panRandom").Visible);
+                    // Its sequence panel's unit: a minute between the dates.
+                    DialogSteps.Get<ComboBox>(form, "cbxIncrementSequenceDateModifier").SelectedValue = DateGeneratorInterval.Minute;
+                    Assert.Empty(dialogs.Closed);
+
+                    List<Message> templates = Message.CreateMessagesFromString("MSH|^~\\&|APP|FAC|RCV|RFAC|20240101120000||ADT^A01|MSG0001|P|2.5\rPID|1||123^^^H||Doe^John\r");
+                    var configuration = new HL7MessageGeneratorConfiguration { GenerationNumber = 3, MessageGenerationOptions = Context.Instance.MessageGenerationOptions };
+                    string resultFile = Path.Combine(folder, "generated.hl7");
+                    using (IFileWriter fileWriter = FileWriterFactory.GetFileWriter(SplitResultsOptions.NoSplit, new OpenSaveEntry(resultFile), 0, 0))
+                    {
+                        new HL7MessageGenerator().GenerateMessages(rules.MessageGeneratorRules.ToMessageGeneratorRules(true), templates, configuration,
+                            results => fileWriter.WriteEntry(HL7MessageWriter.WriteHL7Message(results.Select(x => x.GeneratedMessage).ToList(), null)));
+                    }
+
+                    List<DateTime> dates = Message.CreateMessagesFromString(File.ReadAllText(resultFile))
+                        .Select(m => DateTime.ParseExact(HL7MessageWriter.WriteHL7Message(m).Split('|')[6].Substring(0, 12), "yyyyMMddHHmm", System.Globalization.CultureInfo.InvariantCulture)).ToList();
+                    Assert.Equal(new[] { TimeSpan.FromMinutes(1), TimeSpan.FromMinutes(1) }, dates.Skip(1).Select((date, i) => date - dates[i]));
+                }
+                finally
+                {
+                    Directory.Delete(folder, true);
+                }
+            }
+        }
     }
 }

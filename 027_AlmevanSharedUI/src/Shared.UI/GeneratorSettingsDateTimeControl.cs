@@ -41,6 +41,8 @@ namespace Almevan.Shared.UI
 
         private void generatorSettings_PropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
         {
+            // Mono's bindings follow no PropertyChanged of their object: the controls read the settings again.
+            ReadBindings(this);
             this.OnGeneratorSettings_PropertyChanged(sender, e);
         }
 

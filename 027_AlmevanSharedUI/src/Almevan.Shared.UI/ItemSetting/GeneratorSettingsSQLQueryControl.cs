@@ -32,6 +32,8 @@ namespace Almevan.Shared.UI {
         }
 
         private void GeneratorSettingsModel_PropertyChanged(object sender, PropertyChangedEventArgs e) {
+            // Mono's bindings follow no PropertyChanged of their object: the controls read the settings again.
+            ReadBindings(this);
             OnGeneratorSettings_PropertyChanged(sender, e);
         }
 

@@ -823,6 +823,28 @@ namespace Almevan.Shared.UI
             }
         }
 
+        /// <summary>
+        /// Reads the values of the bindings of controls and of their children again from their objects: Mono's bindings
+        /// follow no PropertyChanged of their object.
+        /// </summary>
+        /// <param name="controls">The controls whose bound values are read.</param>
+        protected static void ReadBindings(params Control[] controls)
+        {
+            foreach (Control control in controls)
+            {
+                Binding[] bindings = new Binding[control.DataBindings.Count];
+                control.DataBindings.CopyTo(bindings, 0);
+                foreach (Binding binding in bindings)
+                {
+                    binding.ReadValue();
+                }
+
+                Control[] children = new Control[control.Controls.Count];
+                control.Controls.CopyTo(children, 0);
+                ReadBindings(children);
+            }
+        }
+
         protected override void Dispose(bool disposing)
         {
             if (disposing)

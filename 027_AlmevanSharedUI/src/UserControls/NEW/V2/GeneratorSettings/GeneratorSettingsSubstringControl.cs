@@ -66,6 +66,8 @@ namespace Almevan.Shared.UI
         #region PropertyChanged handler
         private void generatorSettings_PropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
         {
+            // Mono's bindings follow no PropertyChanged of their object: the controls read the settings again.
+            ReadBindings(this);
             OnGeneratorSettings_PropertyChanged(sender, e);
         }
         #endregion
