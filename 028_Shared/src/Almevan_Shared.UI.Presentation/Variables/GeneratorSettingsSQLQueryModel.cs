@@ -13,6 +13,8 @@ namespace Almevan.Shared.UI.Presentation
         public const string PROPERTY_SQL_QUERY = "SQLQuery";
         public const string PROPERTY_IS_RANDOM = "IsRandom";
         public const string PROPERTY_IS_SEQUENCE = "IsSequence";
+        public const string PROPERTY_IS_SEQUENCE_NEW = "IsSequenceNew";
+        public const string PROPERTY_IS_SEQUENCE_CONTINUE = "IsSequenceContinue";
         public const string PROPERTY_ALLOW_NULL = "AllowNull";
         public const string PROPERTY_USE_LIMITATION = "UseLimitation";
         public const string PROPERTY_LIMITATION_MIN = "LimitationMin";
@@ -82,6 +84,36 @@ namespace Almevan.Shared.UI.Presentation
                 {
                     _variable.IsSequence = true;
                     OnPropertyChanged(PROPERTY_IS_SEQUENCE);
+                }
+            }
+        }
+
+        public bool IsSequenceNew
+        {
+            get { return _variable.IsSequenceRecycling; }
+            set
+            {
+                if (!IsReadOnly && value && value != IsSequenceNew)
+                {
+                    _variable.IsSequenceRecycling = true;
+                    _variable.SequenceValue = null;
+                    OnPropertyChanged(PROPERTY_IS_SEQUENCE_NEW);
+                    OnPropertyChanged(PROPERTY_IS_SEQUENCE_CONTINUE);
+                    OnPropertyChanged(PROPERTY_PREVIOUS_VALUE);
+                }
+            }
+        }
+
+        public bool IsSequenceContinue
+        {
+            get { return !_variable.IsSequenceRecycling; }
+            set
+            {
+                if (!IsReadOnly && value && value != IsSequenceContinue)
+                {
+                    _variable.IsSequenceRecycling = false;
+                    OnPropertyChanged(PROPERTY_IS_SEQUENCE_CONTINUE);
+                    OnPropertyChanged(PROPERTY_IS_SEQUENCE_NEW);
                 }
             }
         }
