@@ -43,6 +43,8 @@ namespace Almevan.Shared.UI
 
         private void generatorSettings_PropertyChanged(object sender, PropertyChangedEventArgs e)
         {
+            // Mono's bindings follow no PropertyChanged of their object: the controls read the settings again.
+            ReadBindings(this);
             OnGeneratorSettings_PropertyChanged(sender, e);
         }
 
