@@ -274,7 +274,7 @@ namespace Almevan.Shared.UI
                 }
             }
 
-            cbxDateFormat.DataBindings.Add("SelectedValue", GeneratorSettings, GeneratorSettingsDateTimeModel.PROPERTY_DATE_FORMAT, false, DataSourceUpdateMode.OnPropertyChanged);
+            cbxDateFormat.DataBindings.Add(new Binding("SelectedValue", GeneratorSettings, GeneratorSettingsDateTimeModel.PROPERTY_DATE_FORMAT, false, DataSourceUpdateMode.OnPropertyChanged) { DataSourceNullValue = null });
         }
 
         private void ListVariableNames()

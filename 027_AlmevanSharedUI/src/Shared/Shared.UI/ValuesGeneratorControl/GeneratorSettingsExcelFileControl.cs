@@ -114,7 +114,7 @@ namespace Almevan.Shared.UI
                 cboWorksheet.DisplayMember = "Key";
                 cboWorksheet.ValueMember = "Value";
                 cboWorksheet.DataSource = newWorksheets;
-                cboWorksheet.DataBindings.Add("SelectedValue", GeneratorSettings, "WorksheetName", false, DataSourceUpdateMode.OnPropertyChanged);
+                cboWorksheet.DataBindings.Add(new Binding("SelectedValue", GeneratorSettings, "WorksheetName", false, DataSourceUpdateMode.OnPropertyChanged) { DataSourceNullValue = null });
             }
         }
 
