@@ -112,7 +112,10 @@ namespace Almevan.Tests
                             DialogWatcher.Descendants(selector).OfType<RadioButton>().Single(radio => radio.Text == "Database").PerformClick();
                             PinpointTests.MakeConnections(selector, "Mirth made", "Mirth Connect", new DatabaseConnection(null, DatabaseType.PostgreSQL, database.ConnectionString), editor =>
                             {
+                                // Another database made through Mirth's own Connections link: Mirth's box shows the one the connection now holds.
+                                PinpointTests.MakeDatabaseConnection(editor, new DatabaseConnection(null, DatabaseType.PostgreSQL, database.ConnectionString));
                                 string mirthDatabase = ApplicationContext.Instance.CommonSettings.DatabaseConnections.Last().Name;
+                                Assert.Equal(mirthDatabase, DialogWatcher.Descendants(editor).OfType<ComboBox>().Single(combo => combo.Name == "cbxDatabaseConnection" && combo.Visible).Text);
                                 DialogSteps.Click(editor, "btnNew");
                                 DialogSteps.Type(editor, "txtName", "Custom made");
                                 ComboBox databases = DialogWatcher.Descendants(editor).OfType<ComboBox>().Single(combo => combo.Name == "cbxDatabaseConnection" && combo.Visible);

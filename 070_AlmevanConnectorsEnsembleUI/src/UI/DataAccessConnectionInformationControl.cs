@@ -28,6 +28,8 @@ namespace Almevan.Connectors.Ensemble.UI
 
         private void DataAccessConnectionInformationModel_PropertyChanged(object sender, PropertyChangedEventArgs e)
         {
+            // Mono's bindings follow no PropertyChanged of their object: the box reads the database the connection holds again.
+            ReadBindings(cbxDatabaseConnection);
             this.OnDataAccessConnectionInformation_PropertyChanged(sender, e);
         }
 

@@ -31,6 +31,8 @@ namespace Almevan.Connectors.Mirth.UI
 
         private void DataAccessConnectionInformationModel_PropertyChanged(object sender, PropertyChangedEventArgs e)
         {
+            // Mono's bindings follow no PropertyChanged of their object: the box reads the database the connection holds again.
+            ReadBindings(cbxDatabaseConnection);
             OnDataAccessConnectionInformation_PropertyChanged(sender, e);
         }
 
