@@ -100,7 +100,8 @@ namespace Almevan.Tests
         }
 
         /// <summary>
-        /// Filter... opens the options on their filters, with the filter's type (Exclude by default) ticked and no error.
+        /// Filter... opens the options on their filters, with the filter's type (Exclude by default) ticked and no error;
+        /// Include clicked, only Include is ticked.
         /// </summary>
         [Fact]
         public void Filter_OpensTheOptionsWithTheFilterTypeTicked()
@@ -118,6 +119,9 @@ namespace Almevan.Tests
                         Application.RaiseIdle(EventArgs.Empty);
                         Assert.True(DialogWatcher.Descendants(options).OfType<RadioButton>().Single(r => r.Name == "rbFilterExclude").Checked);
                         Assert.False(DialogWatcher.Descendants(options).OfType<RadioButton>().Single(r => r.Name == "rbFilterInclude").Checked);
+                        // Include clicked: Exclude, in its own panel, is no longer ticked.
+                        DialogWatcher.Descendants(options).OfType<RadioButton>().Single(r => r.Name == "rbFilterInclude").PerformClick();
+                        Assert.False(DialogWatcher.Descendants(options).OfType<RadioButton>().Single(r => r.Name == "rbFilterExclude").Checked);
                     }
                     Assert.Empty(dialogs.Closed);
                 }

@@ -457,8 +457,16 @@ namespace Almevan.Shared.HL7.UI
 			}
 			set
 			{
+				if (_filter != null)
+				{
+					_filter.PropertyChanged -= Filter_PropertyChanged;
+				}
 				_filter = value;
 				ResetFiltersBindings();
+				if (_filter != null)
+				{
+					_filter.PropertyChanged += Filter_PropertyChanged;
+				}
 			}
 		}
 
@@ -747,6 +755,15 @@ namespace Almevan.Shared.HL7.UI
 				grdFilters.DataSource = new BindingSource { DataSource = Filter.Entries };
 				rbFilterInclude.DataBindings.Add("Checked", Filter, "HL7MessageComparisonFilterTypeIncludeSelected", false, DataSourceUpdateMode.OnPropertyChanged);
 				rbFilterExclude.DataBindings.Add("Checked", Filter, "HL7MessageComparisonFilterTypeExcludeSelected", false, DataSourceUpdateMode.OnPropertyChanged);
+			}
+		}
+
+		private void Filter_PropertyChanged(object sender, PropertyChangedEventArgs e)
+		{
+			// Mono's bindings follow no PropertyChanged of their object: each choice, in its own panel, is read again.
+			foreach (Binding binding in rbFilterInclude.DataBindings.Cast<Binding>().Concat(rbFilterExclude.DataBindings.Cast<Binding>()).ToList())
+			{
+				binding.ReadValue();
 			}
 		}
 

@@ -8,8 +8,10 @@ namespace Almevan.Shared.HL7.UI.Presentation
     /// The filter of the elements compared by the message gap analysis: the entries, and whether they are
     /// excluded from or the only ones included in the comparison.
     /// </summary>
-    public class HL7MessageComparisonFilterModel
+    public class HL7MessageComparisonFilterModel : INotifyPropertyChanged
     {
+        private HL7MessageComparisonFilterType _hl7MessageComparisonFilterType;
+
         public HL7MessageComparisonFilterModel()
         {
             Entries = new BindingList<HL7MessageComparisonFilterEntryModel>();
@@ -30,7 +32,24 @@ namespace Almevan.Shared.HL7.UI.Presentation
 
         public BindingList<HL7MessageComparisonFilterEntryModel> Entries { get; private set; }
 
-        public HL7MessageComparisonFilterType HL7MessageComparisonFilterType { get; set; }
+        public event PropertyChangedEventHandler PropertyChanged;
+
+        /// <summary>
+        /// Gets or sets whether the entries are excluded or the only ones included; a change tells both choices.
+        /// </summary>
+        public HL7MessageComparisonFilterType HL7MessageComparisonFilterType
+        {
+            get { return _hl7MessageComparisonFilterType; }
+            set
+            {
+                if (value != _hl7MessageComparisonFilterType)
+                {
+                    _hl7MessageComparisonFilterType = value;
+                    OnPropertyChanged("HL7MessageComparisonFilterTypeIncludeSelected");
+                    OnPropertyChanged("HL7MessageComparisonFilterTypeExcludeSelected");
+                }
+            }
+        }
 
         /// <summary>
         /// Gets or sets a value indicating whether only the entries are compared.
@@ -71,6 +90,14 @@ namespace Almevan.Shared.HL7.UI.Presentation
             foreach (var entry in Entries)
             {
                 entry.ResetAdvancedSettings();
+            }
+        }
+
+        private void OnPropertyChanged(string propertyName)
+        {
+            if (PropertyChanged != null)
+            {
+                PropertyChanged(this, new PropertyChangedEventArgs(propertyName));
             }
         }
 
