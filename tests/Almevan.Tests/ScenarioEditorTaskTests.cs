@@ -179,6 +179,7 @@ namespace Almevan.Tests
                 var task = editor.AddTask<JavascriptTaskDefinition>("Javascript");
                 editor.Type(editor.Find<RichTextBox>(null), "callback('ADT^A01 sent');");
                 editor.Validation("rbValidationTypeJavascript");
+                Assert.False(editor.Find<RadioButton>("rbValidationTypeBasic").Checked);
                 editor.Click(editor.Find<System.Windows.Forms.LinkLabel>("btnAdd"));
                 editor.OnDialog<Almevan.Shared.UI.GenericDialog>(dialog =>
                 {

@@ -47,6 +47,8 @@ namespace Almevan.Test.Shared
 
         private void validationDetail_PropertyChanged(object sender, PropertyChangedEventArgs e)
         {
+            // Mono's bindings follow no PropertyChanged of their object: the validation types, each in its own panel, are read again.
+            ReadBindings(flpValidationType);
             OnValidationDetail_PropertyChanged(sender, e);
         }
 
