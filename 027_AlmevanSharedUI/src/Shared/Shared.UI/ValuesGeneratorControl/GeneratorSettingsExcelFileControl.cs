@@ -50,6 +50,9 @@ namespace Almevan.Shared.UI
                 _refreshCancelled = true;
             }
 
+            // Mono's bindings follow no PropertyChanged of their object: the controls read the settings again (the worksheet
+            // and column lists are bound when they are filled).
+            ReadBindings(panFilePath, panGenerate, panRestriction, chkAllowNulls, panSequence);
             this.OnGeneratorSettings_PropertyChanged(sender, e);
         }
 
@@ -111,7 +114,7 @@ namespace Almevan.Shared.UI
                 cboWorksheet.DisplayMember = "Key";
                 cboWorksheet.ValueMember = "Value";
                 cboWorksheet.DataSource = newWorksheets;
-                cboWorksheet.DataBindings.Add("SelectedValue", GeneratorSettings, "WorksheetName", false, DataSourceUpdateMode.OnPropertyChanged);
+                cboWorksheet.DataBindings.Add(new Binding("SelectedValue", GeneratorSettings, "WorksheetName", false, DataSourceUpdateMode.OnPropertyChanged) { DataSourceNullValue = null });
             }
         }
 
