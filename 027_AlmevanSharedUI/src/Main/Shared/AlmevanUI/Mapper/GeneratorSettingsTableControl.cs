@@ -82,13 +82,7 @@ namespace Almevan.Shared.UI
         private void generatorSettings_PropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
         {
             // Mono's bindings follow no PropertyChanged of their object: the controls read the settings again.
-            foreach (Control control in new Control[] { txtFilePath, rdbRandomly, rdbSequentially, btnEditTable, chkUseLimitation, txtLimitationMin, txtLimitationMax, panRandom, chkAllowNulls, panSequence, rdbIsSequenceNew, rdbIsSequenceContinue, panPreviousValue })
-            {
-                foreach (Binding binding in control.DataBindings)
-                {
-                    binding.ReadValue();
-                }
-            }
+            ReadBindings(txtFilePath, rdbRandomly, rdbSequentially, btnEditTable, chkUseLimitation, txtLimitationMin, txtLimitationMax, panRandom, chkAllowNulls, panSequence, rdbIsSequenceNew, rdbIsSequenceContinue, panPreviousValue);
             OnGeneratorSettings_PropertyChanged(sender, e);
         }
         private void cbxTable_SelectedIndexChanged(object sender, EventArgs e)
