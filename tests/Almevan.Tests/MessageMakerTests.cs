@@ -219,5 +219,38 @@ namespace Almevan.Tests
                 }
             }
         }
+
+        /// <summary>
+        /// W22: the PID-8 rule's type changed to Excel file reads its default workbook, the sample of names shipped with the
+        /// program, with no error; the generated messages take its names.
+        /// </summary>
+        [Fact]
+        public void ExcelFileRuleChosen_ReadsTheDefaultSampleWorkbook()
+        {
+            using (var form = new Form { Size = new System.Drawing.Size(1400, 900) })
+            using (var dialogs = new DialogWatcher(p => p == form))
+            {
+                var presenter = new MessageGeneratorControlPresenter();
+                form.Controls.Add(new MessageGeneratorControl(presenter) { Dock = DockStyle.Fill });
+                form.Show();
+                presenter.DisplayData(null);
+                MessageGeneratorRulesControl rules = DialogWatcher.Descendants(form).OfType<MessageGeneratorRulesControl>().Single();
+                var grid = DialogWatcher.Descendants(rules).OfType<Almevan.Shared.UI.CxGridView>().Single(p => p.Name == "grdFields");
+                grid.CurrentRow = grid.Rows.Single(p => ((FieldGeneratorModel)p.DataBoundItem).Segment == "PID" && ((FieldGeneratorModel)p.DataBoundItem).FieldValue == 8);
+                Application.DoEvents();
+                var type = DialogSteps.Get<ComboBox>(form, "cbxType");
+                type.SelectedValue = VariableType.ExcelFile;
+                typeof(ComboBox).GetMethod("OnSelectionChangeCommitted", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(type, new object[] { EventArgs.Empty });
+                Application.DoEvents();
+                Assert.Empty(dialogs.Closed);
+
+                var names = new List<string>();
+                var configuration = new HL7MessageGeneratorConfiguration { GenerationNumber = 3, MessageGenerationOptions = Context.Instance.MessageGenerationOptions };
+                new HL7MessageGenerator().GenerateMessages(rules.MessageGeneratorRules.ToMessageGeneratorRules(true), Message.CreateMessagesFromString("MSH|^~\\&|APP|FAC|RCV|RFAC|20240101120000||ADT^A01|MSG0001|P|2.5\rPID|1||123^^^H||Doe^John||19800101|U\r"), configuration,
+                    results => names.AddRange(results.Select(x => HL7MessageWriter.WriteHL7Message(x.GeneratedMessage).Split('\r').Single(segment => segment.StartsWith("PID|")).Split('|')[8])));
+                Assert.Equal(3, names.Count);
+                Assert.DoesNotContain(names, name => name == "U" || string.IsNullOrEmpty(name));
+            }
+        }
     }
 }

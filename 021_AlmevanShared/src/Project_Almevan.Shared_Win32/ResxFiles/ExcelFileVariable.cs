@@ -96,7 +96,7 @@ namespace Almevan.Shared
             this.LimitationMax = 0;
             this.MinRow = -1;
             this.MaxRow = -1;
-            this.FilePath = @"C:\ProgramData\Almevan\Common\Samples\Excel\PatientProfile.xlsx";
+            this.FilePath = @"%AllUsersProfile%\Application Data\Almevan\Common\Samples\Excel\PatientProfile.xlsx";
         }
 
         /// <summary>
