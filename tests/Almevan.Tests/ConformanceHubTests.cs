@@ -418,6 +418,47 @@ namespace Almevan.Tests
         }
 
         [Fact]
+        public void ExtraContent_TemplateAssignedToTheProfile_AddsItsFieldColumnToTheFieldsElementDetail()
+        {
+            // A template with a Field custom column, of the type Manage extra content keeps it under.
+            var template = new CustomTemplate { Id = Guid.NewGuid().ToString(), Name = "Lab notes", Type = CustomTemplateType.SpecificationDefinition, LastUpdatedDate = DateTime.Now };
+            var fieldControls = new CustomControl(string.Empty, CustomControlType.Grid);
+            fieldControls.Controls.Add(new CustomControlGrid(string.Empty, new List<CustomColumn> { new CustomColumn(0, "Reviewer", "Reviewer", CustomColumnType.Text, true, true) }));
+            template.CustomControls.Add(Almevan.Shared.HL7.Specification.SpecificationDefinitionCustomControlType.FieldCustomControls.ToString(), fieldControls);
+            Almevan.Shared.ApplicationContext.Instance.CommonSettings.CustomTemplates.Add(template);
+            var form = new Form { Size = new System.Drawing.Size(1024, 768) };
+            using (new DialogWatcher(open => !(open is Almevan.Shared.UI.MessageBox)))
+            {
+                try
+                {
+                    // The profile opened from the hub; its node's menu, Assign extra content: the template picked.
+                    TreeView tree = DialogWatcher.Descendants(OpenFromHub(form, "adt.cxp")).OfType<TreeView>().First();
+                    tree.SelectedNode = tree.Nodes[0];
+                    ContextMenu(tree, "Assign extra content");
+                    Form selector = Application.OpenForms.OfType<CustomTemplateSelector>().Single();
+                    ListBox choices = DialogWatcher.Descendants(selector).OfType<ListBox>().Single();
+                    choices.SelectedIndex = choices.Items.Cast<object>().ToList().FindIndex(p => choices.GetItemText(p) == "Lab notes");
+                    Button(selector, "Ok");
+
+                    // A field of PID selected: its element detail grid has the template's column.
+                    TreeNode message = Nodes(tree.Nodes).First(p => SpecificationDefinitionTreeModel.IsMessageNode(p));
+                    message.Expand();
+                    TreeNode pid = message.Nodes.Cast<TreeNode>().First(p => p.Text.StartsWith("PID"));
+                    pid.Expand();
+                    tree.SelectedNode = pid.Nodes[0];
+                    Application.DoEvents();
+                    CxGridView element = DialogSteps.Get<CxGridView>(DialogWatcher.Descendants(form).OfType<ElementControl>().Single(), "grdElement");
+                    Assert.Contains("Reviewer", element.Columns.Select(p => p.HeaderText));
+                }
+                finally
+                {
+                    Almevan.Shared.ApplicationContext.Instance.CommonSettings.CustomTemplates.Remove(template);
+                    form.Dispose();
+                }
+            }
+        }
+
+        [Fact]
         public void TableEditor_AddNewTable_PutsEachTableUnderItsKind()
         {
             var form = new Form { Size = new System.Drawing.Size(1024, 768) };

@@ -209,6 +209,37 @@ namespace Almevan.Tests
         }
 
         /// <summary>
+        /// Two profiles assigned the same extra content, whose template has a Message custom column: the element filter's
+        /// Segment attributes offer that column after the segment's own.
+        /// </summary>
+        [Fact]
+        public void TwoProfilesOfOneExtraContent_TheSegmentAttributesOfferItsMessageColumn()
+        {
+            // The template as Manage extra content keeps it.
+            var template = new CustomTemplate { Id = Guid.NewGuid().ToString(), Name = "Lab notes", Type = CustomTemplateType.SpecificationDefinition, LastUpdatedDate = DateTime.Now };
+            var messageControls = new CustomControl(string.Empty, CustomControlType.Grid);
+            messageControls.Controls.Add(new CustomControlGrid(string.Empty, new List<CustomColumn> { new CustomColumn(0, "Reviewer", "Reviewer", CustomColumnType.Text, true, true) }));
+            template.CustomControls.Add(SpecificationDefinitionCustomControlType.MessageCustomControls.ToString(), messageControls);
+            Almevan.Shared.ApplicationContext.Instance.CommonSettings.CustomTemplates.Add(template);
+            try
+            {
+                LogReferenceSelectorControl selector = OpenSelector();
+                List<TreeView> trees = DialogWatcher.Descendants(selector).OfType<TreeView>().ToList();
+                Click(trees[0], _library.AddProfile("lab1.cxp", profile => profile.CustomTemplateId = template.Id));
+                Click(trees[1], _library.AddProfile("lab2.cxp", profile => profile.CustomTemplateId = template.Id));
+                GapAnalysisResultControl result = Compare(selector);
+
+                ListBox segmentAttributes = DialogWatcher.Descendants(result).OfType<GapAnalysisFilterAttributeControl>().Select(p => DialogWatcher.Descendants(p).OfType<ListBox>().Single()).Single(p => p.Items.Contains("Position"));
+                Assert.Equal(new[] { "Position", "Usage", "Max", "Reviewer" }, segmentAttributes.Items.Cast<string>());
+                Assert.Empty(_dialogs.Closed);
+            }
+            finally
+            {
+                Almevan.Shared.ApplicationContext.Instance.CommonSettings.CustomTemplates.Remove(template);
+            }
+        }
+
+        /// <summary>
         /// The reference profile with a log dropped on the selector's file list: the profile the messages show is compared.
         /// </summary>
         [Fact]

@@ -616,7 +616,7 @@ namespace Almevan.Conformance.Shared.Presentation
 
                             if (specificationDefinition != null && !string.IsNullOrEmpty(specificationDefinition.CustomTemplateId))
                             {
-                                CustomTemplate tpl = ApplicationContext.Instance.CommonSettings.GetCustomTemplateById(specificationDefinition.CustomTemplateId, CustomTemplateType.Profile);
+                                CustomTemplate tpl = ApplicationContext.Instance.CommonSettings.GetCustomTemplateById(specificationDefinition.CustomTemplateId, CustomTemplateType.SpecificationDefinition);
                                 if (tpl != null)
                                 {
                                     if (node.Tag is SegmentGroupTreeTag

@@ -491,7 +491,7 @@
                     if (specification1.CustomTemplateId != null && specification1.CustomTemplateId == specification2.CustomTemplateId)
                     {
                         if (GapAnalysisFilter.CustomTemplate is null)
-                            GapAnalysisFilter.CustomTemplate = ApplicationContext.Instance.CommonSettings.GetCustomTemplateById(specification1.CustomTemplateId, CustomTemplateType.Profile);
+                            GapAnalysisFilter.CustomTemplate = ApplicationContext.Instance.CommonSettings.GetCustomTemplateById(specification1.CustomTemplateId, CustomTemplateType.SpecificationDefinition);
 
                         foreach (var customColumn in GapAnalysisFilter.GetCustomColumns(SpecificationDefinitionCustomControlType.MessageCustomControls))
                         {
@@ -509,7 +509,7 @@
                     if (specification1.CustomTemplateId != null && specification1.CustomTemplateId == specification2.CustomTemplateId)
                     {
                         if (GapAnalysisFilter.CustomTemplate is null)
-                            GapAnalysisFilter.CustomTemplate = ApplicationContext.Instance.CommonSettings.GetCustomTemplateById(specification1.CustomTemplateId, CustomTemplateType.Profile);
+                            GapAnalysisFilter.CustomTemplate = ApplicationContext.Instance.CommonSettings.GetCustomTemplateById(specification1.CustomTemplateId, CustomTemplateType.SpecificationDefinition);
                     }
                 }
 
@@ -1369,7 +1369,7 @@
 
                 if (ReferenceSpecificationDefinition != null && !string.IsNullOrEmpty(ReferenceSpecificationDefinition.CustomTemplateId))
                 {
-                    GapAnalysisFilter.CustomTemplate = ApplicationContext.Instance.CommonSettings.GetCustomTemplateById(ReferenceSpecificationDefinition.CustomTemplateId, CustomTemplateType.Profile);
+                    GapAnalysisFilter.CustomTemplate = ApplicationContext.Instance.CommonSettings.GetCustomTemplateById(ReferenceSpecificationDefinition.CustomTemplateId, CustomTemplateType.SpecificationDefinition);
                     var customSegmentGroupColumnsLeft = GapAnalysisFilter.GetCustomColumnDifferenceAttributeList(SpecificationDefinitionCustomControlType.MessageCustomControls);
                     var customSegmentLinkColumnsLeft = GapAnalysisFilter.GetCustomColumnDifferenceAttributeList(SpecificationDefinitionCustomControlType.FieldCustomControls);
                     var customTableEntryColumnsLeft = GapAnalysisFilter.GetCustomColumnDifferenceAttributeList(SpecificationDefinitionCustomControlType.TableCustomControls);
@@ -1400,7 +1400,7 @@
                 }
                 if (QuerySpecificationDefinition != null && !string.IsNullOrEmpty(QuerySpecificationDefinition.CustomTemplateId))
                 {
-                    GapAnalysisFilter.CustomTemplate = ApplicationContext.Instance.CommonSettings.GetCustomTemplateById(QuerySpecificationDefinition.CustomTemplateId, CustomTemplateType.Profile);
+                    GapAnalysisFilter.CustomTemplate = ApplicationContext.Instance.CommonSettings.GetCustomTemplateById(QuerySpecificationDefinition.CustomTemplateId, CustomTemplateType.SpecificationDefinition);
                     var customSegmentGroupColumnsRight = GapAnalysisFilter.GetCustomColumnDifferenceAttributeList(SpecificationDefinitionCustomControlType.MessageCustomControls);
                     var customSegmentLinkColumnsRight = GapAnalysisFilter.GetCustomColumnDifferenceAttributeList(SpecificationDefinitionCustomControlType.FieldCustomControls);
                     var customTableEntryColumnsRight = GapAnalysisFilter.GetCustomColumnDifferenceAttributeList(SpecificationDefinitionCustomControlType.TableCustomControls);

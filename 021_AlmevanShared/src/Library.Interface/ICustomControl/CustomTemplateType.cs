@@ -4,11 +4,6 @@ namespace Almevan.Shared
     {
         NA,
         SpecificationDefinition,
-        TableLibrary,
-        Column,
-        ConformanceProfile,
-        HL7Profile,
-        Profile,
-        Specification
+        TableLibrary
     }
 }
