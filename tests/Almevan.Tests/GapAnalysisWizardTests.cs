@@ -210,7 +210,7 @@ namespace Almevan.Tests
 
         /// <summary>
         /// Two profiles assigned the same extra content, whose template has a Message custom column: the element filter's
-        /// Segment attributes offer that column after the segment's own.
+        /// Segment attributes offer that column after the segment's own (and the DataType page its field attributes).
         /// </summary>
         [Fact]
         public void TwoProfilesOfOneExtraContent_TheSegmentAttributesOfferItsMessageColumn()
@@ -229,8 +229,10 @@ namespace Almevan.Tests
                 Click(trees[1], _library.AddProfile("lab2.cxp", profile => profile.CustomTemplateId = template.Id));
                 GapAnalysisResultControl result = Compare(selector);
 
-                ListBox segmentAttributes = DialogWatcher.Descendants(result).OfType<GapAnalysisFilterAttributeControl>().Select(p => DialogWatcher.Descendants(p).OfType<ListBox>().Single()).Single(p => p.Items.Contains("Position"));
-                Assert.Equal(new[] { "Position", "Usage", "Max", "Reviewer" }, segmentAttributes.Items.Cast<string>());
+                List<ListBox> attributes = DialogWatcher.Descendants(result).OfType<GapAnalysisFilterAttributeControl>().Select(p => DialogWatcher.Descendants(p).OfType<ListBox>().Single()).ToList();
+                Assert.Equal(new[] { "Message", "Segment", "DataType", "Table" }, attributes.Select(p => p.Parent.Parent.Text));
+                Assert.Equal(new[] { "Position", "Usage", "Max", "Reviewer" }, attributes[1].Items.Cast<string>());
+                Assert.Equal(new[] { "Position", "Usage", "Max", "Length", "Data Type", "Table", "Entries" }, attributes[2].Items.Cast<string>());
                 Assert.Empty(_dialogs.Closed);
             }
             finally

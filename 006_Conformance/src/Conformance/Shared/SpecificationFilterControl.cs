@@ -176,7 +176,7 @@ namespace Almevan.Conformance.Shared
         {
             switch (type)
             {
-                case SpecificationFilterType.TriggerEvent:
+                case SpecificationFilterType.Message:
 
                     tabTriggerEvents.Displayed = visible;
 
@@ -212,7 +212,7 @@ namespace Almevan.Conformance.Shared
 
             switch (specificationFilterType)
             {
-                case SpecificationFilterType.TriggerEvent:
+                case SpecificationFilterType.Message:
 
                     tabTriggerEvents.Controls.Clear();
                     tabTriggerEvents.Controls.Add(control);

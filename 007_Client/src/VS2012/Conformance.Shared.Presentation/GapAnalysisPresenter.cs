@@ -691,7 +691,7 @@ namespace Almevan.Conformance.Shared.Presentation
                         _gapAnalysisResultControlPresenter.SyncColumnsWithAttributes(
                             SpecificationFilterType.Segment);
                         _gapAnalysisResultControlPresenter.SyncColumnsWithAttributes(
-                            SpecificationFilterType.Field);
+                            SpecificationFilterType.DataType);
                         _gapAnalysisResultControlPresenter.SyncColumnsWithAttributes(
                             SpecificationFilterType.Table);
 

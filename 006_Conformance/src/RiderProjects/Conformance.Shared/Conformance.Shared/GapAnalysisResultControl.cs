@@ -353,7 +353,7 @@ namespace Almevan.Conformance.Shared
             EventHandler<RadPropertyChangedEventArgs> grid1ColumnVisibilityChanged = null, grid2ColumnVisibilityChanged = null;
             switch (gridType)
             {
-                case SpecificationFilterType.TriggerEvent:
+                case SpecificationFilterType.Message:
                     grid1 = grdTriggerEvent1;
                     grid2 = grdTriggerEvent2;
                     grid1ColumnVisibilityChanged = grdTriggerEvent1_ColumnVisibilityChanged;
@@ -367,7 +367,7 @@ namespace Almevan.Conformance.Shared
                     grid2ColumnVisibilityChanged = grdSegment2_ColumnVisibilityChanged;
                     break;
 
-                case SpecificationFilterType.Field:
+                case SpecificationFilterType.DataType:
                     grid1 = grdField1;
                     grid2 = grdField2;
                     grid1ColumnVisibilityChanged = grdField1_ColumnVisibilityChanged;

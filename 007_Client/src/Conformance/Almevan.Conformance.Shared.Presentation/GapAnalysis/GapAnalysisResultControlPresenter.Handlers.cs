@@ -197,7 +197,6 @@ namespace Almevan.Conformance.Shared.Presentation
                         _view.SetPanelVisible(GapAnalysisDifferenceGridType.Segment);
                         break;
                     case SpecificationFilterType.DataType:
-                    case SpecificationFilterType.Field:
                         _view.SetPanelVisible(GapAnalysisDifferenceGridType.Field);
                         break;
                     case SpecificationFilterType.Table:

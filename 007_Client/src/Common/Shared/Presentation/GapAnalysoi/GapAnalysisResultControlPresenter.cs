@@ -274,11 +274,11 @@ namespace Almevan.Conformance.Shared.Presentation {
 
         private GapAnalysisDifferenceGridType SpecificationFilterTypeToGapAnalysisDifferenceGridType(SpecificationFilterType specificationFilterType) {
             switch (specificationFilterType) {
-                case SpecificationFilterType.Trigger:
+                case SpecificationFilterType.Message:
                     return GapAnalysisDifferenceGridType.TriggerEvent;
                 case SpecificationFilterType.Segment:
                     return GapAnalysisDifferenceGridType.Segment;
-                case SpecificationFilterType.Field:
+                case SpecificationFilterType.DataType:
                     return GapAnalysisDifferenceGridType.Field;
                 case SpecificationFilterType.Table:
                     return GapAnalysisDifferenceGridType.Table;
@@ -290,11 +290,11 @@ namespace Almevan.Conformance.Shared.Presentation {
         private SpecificationFilterType GapAnalysisDifferenceGridTypeToSpecificationFilterType(GapAnalysisDifferenceGridType gapAnalysisDifferenceGridType) {
             switch (gapAnalysisDifferenceGridType) {
                 case GapAnalysisDifferenceGridType.TriggerEvent:
-                    return SpecificationFilterType.Trigger;
+                    return SpecificationFilterType.Message;
                 case GapAnalysisDifferenceGridType.Segment:
                     return SpecificationFilterType.Segment;
                 case GapAnalysisDifferenceGridType.Field:
-                    return SpecificationFilterType.Field;
+                    return SpecificationFilterType.DataType;
                 case GapAnalysisDifferenceGridType.Table:
                     return SpecificationFilterType.Table;
                 default:

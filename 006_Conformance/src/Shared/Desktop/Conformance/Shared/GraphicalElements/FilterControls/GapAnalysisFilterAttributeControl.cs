@@ -55,7 +55,7 @@ namespace Almevan.Conformance.Shared
                             OnGapAnalysisFilter_DataChanged(sender, e);
                         }
                         break;
-                    case SpecificationFilterType.Field:
+                    case SpecificationFilterType.DataType:
                         if (sender.ToString() == "DataTypeAttributes" || sender.ToString() == "FieldLinkAttributes")
                         {
                             OnGapAnalysisFilter_DataChanged(sender, e);
@@ -346,7 +346,7 @@ namespace Almevan.Conformance.Shared
                         items.Add(c.DisplayName);
                     }
                     break;
-                case SpecificationFilterType.Field:
+                case SpecificationFilterType.DataType:
                     foreach (KeyValuePair<DifferenceAttributeType, string> kvp in FieldDefinition.GetGapAnalysisDifferenceAttributeDictionary())
                     {
                         items.Add(kvp.Value);
@@ -449,7 +449,7 @@ namespace Almevan.Conformance.Shared
                     chkMissingInComparedProfile.Checked = GapAnalysisFilter.SegmentLinkAttributes.Contains(DifferenceAttributeType.PresenceInReference);
 
                     break;
-                case SpecificationFilterType.Field:
+                case SpecificationFilterType.DataType:
                     defDifferenceAttributes = FieldDefinition.GetGapAnalysisDifferenceAttributeList();
 
                     for (int i = 0; i < defDifferenceAttributes.Count && i < lstAttributes.Items.Count; i++)
@@ -630,7 +630,7 @@ namespace Almevan.Conformance.Shared
 
                         break;
                     }
-                case SpecificationFilterType.Field:
+                case SpecificationFilterType.DataType:
                     {
                         defDifferenceAttributes = FieldDefinition.GetGapAnalysisDifferenceAttributeList();
                         fieldLinkDefDifferenceAttributes = FieldLink.GetGapAnalysisDifferenceAttributeList(GapAnalysisFilter.GapAnalysisOptions);
