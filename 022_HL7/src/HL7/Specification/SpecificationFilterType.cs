@@ -5,7 +5,6 @@ namespace Almevan.Shared.HL7
         Message,
         Segment,
         DataType,
-        Table,
-        Elements
+        Table
     }
 }

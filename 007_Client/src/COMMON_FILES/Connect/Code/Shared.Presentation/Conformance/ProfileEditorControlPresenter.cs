@@ -516,7 +516,7 @@ namespace Almevan.Conformance.Shared.Presentation
 					//Give dictionaries to messages after all tables, datatype and segments are imported to import only the messages that may be need.
 					specificationDefinitionToSave.ImportMessages(_view.SpecificationDefinitionTree.LibraryDocument, filter, savedSegmentNames, importedSegmentNames);
 
-					if (e.SpecificationFilter.SpecificationFilterTypes.Contains(SpecificationFilterType.Elements))
+					if (e.SpecificationFilter.SpecificationFilterTypes.Contains(SpecificationFilterType.Segment))
 					{
 						//Add imported nodes to the specification tree.
 						if (SpecificationDefinitionTreeModel.IsMessageNode(resultTreeNode) || SpecificationDefinitionTreeModel.IsSegmentGroupNode(resultTreeNode))
