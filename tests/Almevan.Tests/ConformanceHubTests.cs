@@ -597,7 +597,7 @@ namespace Almevan.Tests
         public void ProfileEditor_UsageListOfAFieldRow_OffersTheNineUsages()
         {
             var form = new Form { Size = new System.Drawing.Size(1024, 768) };
-            using (new DialogWatcher(open => !(open is Almevan.Shared.UI.MessageBox)))
+            using (var watcher = new DialogWatcher(open => !(open is Almevan.Shared.UI.MessageBox)))
             {
                 try
                 {
@@ -616,6 +616,9 @@ namespace Almevan.Tests
 
                     Assert.Equal(new[] { "R - Required", "RE - Required or Empty", "O - Optional", "C - Conditional", "CE - Conditional or Empty", "X - Not Supported", "W - Withdrawn", "B - Backward Compatible", "NONE - None" },
                         usages.Items.Cast<object>().Select(p => usages.GetItemText(p)).ToArray());
+                    // The list opened on the field's own usage: nothing changed, so no question and the list stays open.
+                    Assert.Empty(watcher.Closed);
+                    Assert.True(fields.IsInEditMode);
                 }
                 finally
                 {

@@ -110,6 +110,17 @@ namespace Telerik.WinControls.UI
             }
         }
 
+        /// <summary>Raises no ValueChanged until EndInit (while the grid's CellEditorInitialized handlers set the editor up).</summary>
+        public void BeginInit()
+        {
+            _suppressCount++;
+        }
+
+        public void EndInit()
+        {
+            _suppressCount--;
+        }
+
         public virtual void BeginEdit()
         {
         }

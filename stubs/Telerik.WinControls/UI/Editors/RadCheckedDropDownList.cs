@@ -59,7 +59,7 @@ namespace Telerik.WinControls.UI
             _list = new CheckedListBox { CheckOnClick = true, BorderStyle = BorderStyle.None, IntegralHeight = false };
             _list.ItemCheck += List_ItemCheck;
             _dropDown = new ToolStripDropDown { Padding = Padding.Empty, AutoSize = false };
-            _dropDown.Items.Add(new ToolStripControlHost(_list) { Padding = Padding.Empty, Margin = Padding.Empty, AutoSize = false });
+            _dropDown.Items.Add(new ToolStripControlHost(_list) { Padding = Padding.Empty, Margin = Padding.Empty, AutoSize = false, ControlAlign = ContentAlignment.TopLeft });
             Size = new Size(150, 20);
         }
 
@@ -198,6 +198,7 @@ namespace Telerik.WinControls.UI
         /// <summary>Opens the list under the box.</summary>
         public void ShowDropDown()
         {
+            _dropDown.Font = Font;
             int height = Math.Min(12, Math.Max(1, _items.Count)) * _list.ItemHeight + 6;
             Size size = new Size(Math.Max(Width, 120), height);
             _list.Size = size;

@@ -164,7 +164,15 @@ namespace Telerik.WinControls.UI
                 }
             }
             editor.BeginEdit();
-            OnCellEditorInitialized(this, new GridViewCellEventArgs(row, column, editor));
+            editor.BeginInit();
+            try
+            {
+                OnCellEditorInitialized(this, new GridViewCellEventArgs(row, column, editor));
+            }
+            finally
+            {
+                editor.EndInit();
+            }
             return true;
         }
 

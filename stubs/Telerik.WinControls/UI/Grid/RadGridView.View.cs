@@ -233,6 +233,8 @@ namespace Telerik.WinControls.UI
             _view.AllowUserToResizeRows = _template.AllowRowResize;
             _view.AutoSizeColumnsMode = _template.AutoSizeColumnsMode == GridViewAutoSizeColumnsMode.Fill
                 ? DataGridViewAutoSizeColumnsMode.Fill : DataGridViewAutoSizeColumnsMode.None;
+            // Mono fills the columns only at the view's next layout (an editor added, say): laid out now.
+            _view.PerformLayout();
         }
 
         private void RebuildColumns()
