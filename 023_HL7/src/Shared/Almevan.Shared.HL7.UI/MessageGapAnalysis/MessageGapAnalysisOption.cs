@@ -761,10 +761,7 @@ namespace Almevan.Shared.HL7.UI
 		private void Filter_PropertyChanged(object sender, PropertyChangedEventArgs e)
 		{
 			// Mono's bindings follow no PropertyChanged of their object: each choice, in its own panel, is read again.
-			foreach (Binding binding in rbFilterInclude.DataBindings.Cast<Binding>().Concat(rbFilterExclude.DataBindings.Cast<Binding>()).ToList())
-			{
-				binding.ReadValue();
-			}
+			BaseControl.ReadBindings(rbFilterInclude, rbFilterExclude);
 		}
 
 		private void UpdateReferenceDisplay()

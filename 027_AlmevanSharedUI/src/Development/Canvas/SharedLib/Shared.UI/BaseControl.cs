@@ -828,7 +828,7 @@ namespace Almevan.Shared.UI
         /// follow no PropertyChanged of their object.
         /// </summary>
         /// <param name="controls">The controls whose bound values are read.</param>
-        protected static void ReadBindings(params Control[] controls)
+        public static void ReadBindings(params Control[] controls)
         {
             foreach (Control control in controls)
             {
