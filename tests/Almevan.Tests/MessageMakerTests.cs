@@ -148,17 +148,8 @@ namespace Almevan.Tests
                     Assert.True(DialogSteps.Get<LinkLabel>(form, "btnEditTable").Enabled);
                     Assert.Empty(dialogs.Closed);
 
-                    List<Message> templates = Message.CreateMessagesFromString("MSH|^~\\&|APP|FAC|RCV|RFAC|20240101120000||ADT^A01|MSG0001|P|2.5\rPID|1||123^^^H||Doe^John||19800101|U\r");
-                    var configuration = new HL7MessageGeneratorConfiguration { GenerationNumber = 4, MessageGenerationOptions = Context.Instance.MessageGenerationOptions };
-                    string resultFile = Path.Combine(folder, "generated.hl7");
-                    using (IFileWriter fileWriter = FileWriterFactory.GetFileWriter(SplitResultsOptions.NoSplit, new OpenSaveEntry(resultFile), 0, 0))
-                    {
-                        new HL7MessageGenerator().GenerateMessages(rules.MessageGeneratorRules.ToMessageGeneratorRules(true), templates, configuration,
-                            results => fileWriter.WriteEntry(HL7MessageWriter.WriteHL7Message(results.Select(x => x.GeneratedMessage).ToList(), null)));
-                    }
-
-                    List<string> sexesGenerated = Message.CreateMessagesFromString(File.ReadAllText(resultFile))
-                        .Select(m => HL7MessageWriter.WriteHL7Message(m).Split('\r').Single(segment => segment.StartsWith("PID|")).Split('|')[8]).ToList();
+                    List<string> sexesGenerated = Generate(rules, "MSH|^~\\&|APP|FAC|RCV|RFAC|20240101120000||ADT^A01|MSG0001|P|2.5\rPID|1||123^^^H||Doe^John||19800101|U\r", 4)
+                        .Select(m => m.Split('\r').Single(segment => segment.StartsWith("PID|")).Split('|')[8]).ToList();
                     Assert.Equal(new[] { "F", "M", "F", "M" }, sexesGenerated);
                 }
                 finally
@@ -175,48 +166,30 @@ namespace Almevan.Tests
         [Fact]
         public void DateTimeRuleSelected_Sequentially_GivesDatesInSequence()
         {
-            string folder = Path.Combine(Path.GetTempPath(), "generator_" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(folder);
             using (var form = new Form { Size = new System.Drawing.Size(1400, 900) })
             using (var dialogs = new DialogWatcher(p => p == form))
             {
-                try
-                {
-                    var presenter = new MessageGeneratorControlPresenter();
-                    form.Controls.Add(new MessageGeneratorControl(presenter) { Dock = DockStyle.Fill });
-                    form.Show();
-                    presenter.DisplayData(null);
-                    MessageGeneratorRulesControl rules = DialogWatcher.Descendants(form).OfType<MessageGeneratorRulesControl>().Single();
-                    var grid = DialogWatcher.Descendants(rules).OfType<Almevan.Shared.UI.CxGridView>().Single(p => p.Name == "grdFields");
-                    grid.CurrentRow = grid.Rows.Single(p => ((FieldGeneratorModel)p.DataBoundItem).Segment == "MSH" && ((FieldGeneratorModel)p.DataBoundItem).FieldValue == 7);
-                    Application.DoEvents();
+                var presenter = new MessageGeneratorControlPresenter();
+                form.Controls.Add(new MessageGeneratorControl(presenter) { Dock = DockStyle.Fill });
+                form.Show();
+                presenter.DisplayData(null);
+                MessageGeneratorRulesControl rules = DialogWatcher.Descendants(form).OfType<MessageGeneratorRulesControl>().Single();
+                var grid = DialogWatcher.Descendants(rules).OfType<Almevan.Shared.UI.CxGridView>().Single(p => p.Name == "grdFields");
+                grid.CurrentRow = grid.Rows.Single(p => ((FieldGeneratorModel)p.DataBoundItem).Segment == "MSH" && ((FieldGeneratorModel)p.DataBoundItem).FieldValue == 7);
+                Application.DoEvents();
 
-                    DialogSteps.Get<RadioButton>(form, "rdbSequentially").PerformClick();
-                    Application.DoEvents();
-                    Assert.False(DialogSteps.Get<RadioButton>(form, "rdbRandomly").Checked);
-                    Assert.True(DialogSteps.Get<Control>(form, "panSequence").Visible);
-                    Assert.False(DialogSteps.Get<Control>(form, "panRandom").Visible);
-                    // Its sequence panel's unit: a minute between the dates.
-                    DialogSteps.Get<ComboBox>(form, "cbxIncrementSequenceDateModifier").SelectedValue = DateGeneratorInterval.Minute;
-                    Assert.Empty(dialogs.Closed);
+                DialogSteps.Get<RadioButton>(form, "rdbSequentially").PerformClick();
+                Application.DoEvents();
+                Assert.False(DialogSteps.Get<RadioButton>(form, "rdbRandomly").Checked);
+                Assert.True(DialogSteps.Get<Control>(form, "panSequence").Visible);
+                Assert.False(DialogSteps.Get<Control>(form, "panRandom").Visible);
+                // Its sequence panel's unit: a minute between the dates.
+                DialogSteps.Get<ComboBox>(form, "cbxIncrementSequenceDateModifier").SelectedValue = DateGeneratorInterval.Minute;
+                Assert.Empty(dialogs.Closed);
 
-                    List<Message> templates = Message.CreateMessagesFromString("MSH|^~\\&|APP|FAC|RCV|RFAC|20240101120000||ADT^A01|MSG0001|P|2.5\rPID|1||123^^^H||Doe^John\r");
-                    var configuration = new HL7MessageGeneratorConfiguration { GenerationNumber = 3, MessageGenerationOptions = Context.Instance.MessageGenerationOptions };
-                    string resultFile = Path.Combine(folder, "generated.hl7");
-                    using (IFileWriter fileWriter = FileWriterFactory.GetFileWriter(SplitResultsOptions.NoSplit, new OpenSaveEntry(resultFile), 0, 0))
-                    {
-                        new HL7MessageGenerator().GenerateMessages(rules.MessageGeneratorRules.ToMessageGeneratorRules(true), templates, configuration,
-                            results => fileWriter.WriteEntry(HL7MessageWriter.WriteHL7Message(results.Select(x => x.GeneratedMessage).ToList(), null)));
-                    }
-
-                    List<DateTime> dates = Message.CreateMessagesFromString(File.ReadAllText(resultFile))
-                        .Select(m => DateTime.ParseExact(HL7MessageWriter.WriteHL7Message(m).Split('|')[6].Substring(0, 12), "yyyyMMddHHmm", System.Globalization.CultureInfo.InvariantCulture)).ToList();
-                    Assert.Equal(new[] { TimeSpan.FromMinutes(1), TimeSpan.FromMinutes(1) }, dates.Skip(1).Select((date, i) => date - dates[i]));
-                }
-                finally
-                {
-                    Directory.Delete(folder, true);
-                }
+                List<DateTime> dates = Generate(rules, "MSH|^~\\&|APP|FAC|RCV|RFAC|20240101120000||ADT^A01|MSG0001|P|2.5\rPID|1||123^^^H||Doe^John\r", 3)
+                    .Select(m => DateTime.ParseExact(m.Split('|')[6].Substring(0, 12), "yyyyMMddHHmm", System.Globalization.CultureInfo.InvariantCulture)).ToList();
+                Assert.Equal(new[] { TimeSpan.FromMinutes(1), TimeSpan.FromMinutes(1) }, dates.Skip(1).Select((date, i) => date - dates[i]));
             }
         }
 
@@ -244,13 +217,23 @@ namespace Almevan.Tests
                 Application.DoEvents();
                 Assert.Empty(dialogs.Closed);
 
-                var names = new List<string>();
-                var configuration = new HL7MessageGeneratorConfiguration { GenerationNumber = 3, MessageGenerationOptions = Context.Instance.MessageGenerationOptions };
-                new HL7MessageGenerator().GenerateMessages(rules.MessageGeneratorRules.ToMessageGeneratorRules(true), Message.CreateMessagesFromString("MSH|^~\\&|APP|FAC|RCV|RFAC|20240101120000||ADT^A01|MSG0001|P|2.5\rPID|1||123^^^H||Doe^John||19800101|U\r"), configuration,
-                    results => names.AddRange(results.Select(x => HL7MessageWriter.WriteHL7Message(x.GeneratedMessage).Split('\r').Single(segment => segment.StartsWith("PID|")).Split('|')[8])));
+                List<string> names = Generate(rules, "MSH|^~\\&|APP|FAC|RCV|RFAC|20240101120000||ADT^A01|MSG0001|P|2.5\rPID|1||123^^^H||Doe^John||19800101|U\r", 3)
+                    .Select(m => m.Split('\r').Single(segment => segment.StartsWith("PID|")).Split('|')[8]).ToList();
                 Assert.Equal(3, names.Count);
                 Assert.DoesNotContain(names, name => name == "U" || string.IsNullOrEmpty(name));
             }
+        }
+
+        /// <summary>
+        /// The messages the rules of the rules control generate from one template, each as written.
+        /// </summary>
+        private static List<string> Generate(MessageGeneratorRulesControl rules, string template, int count)
+        {
+            var generated = new List<string>();
+            var configuration = new HL7MessageGeneratorConfiguration { GenerationNumber = count, MessageGenerationOptions = Context.Instance.MessageGenerationOptions };
+            new HL7MessageGenerator().GenerateMessages(rules.MessageGeneratorRules.ToMessageGeneratorRules(true), Message.CreateMessagesFromString(template), configuration,
+                results => generated.AddRange(results.Select(x => HL7MessageWriter.WriteHL7Message(x.GeneratedMessage))));
+            return generated;
         }
     }
 }
