@@ -59,6 +59,15 @@ namespace Almevan.Shared
             { DocumentPackageType.Diagram, new[] { "cxdg" } },
         };
 
+        /// <summary>
+        /// Display names of the types whose name, in capitals only, does not show its words.
+        /// </summary>
+        private static readonly Dictionary<DocumentPackageType, string> _displayNames = new Dictionary<DocumentPackageType, string>
+        {
+            { DocumentPackageType.DOCUMENTFOLDER, "Document Folder" },
+            { DocumentPackageType.PROFILELIBRARY, "Profile Library" },
+        };
+
         #endregion
 
         #region Methods
@@ -145,6 +154,11 @@ namespace Almevan.Shared
         /// </summary>
         public static string GetDisplayName(DocumentPackageType type)
         {
+            string displayName;
+            if (_displayNames.TryGetValue(type, out displayName))
+            {
+                return displayName;
+            }
             return Regex.Replace(GetName(type).Replace("_", " "), "(?<=[a-z0-9])(?=[A-Z])|(?<=[A-Z])(?=[A-Z][a-z])", " ");
         }
 
