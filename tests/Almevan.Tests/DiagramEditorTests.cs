@@ -192,7 +192,7 @@ namespace Almevan.Tests
             {
                 segment.Show();
                 endpoint.Show();
-                Assert.Equal(new[] { "Other", "HL7 V 2 0", "HL7 V 3 0", "SOAP", "REST XML", "REST JSON" }, TypeList<DataflowSegmentType>(segment));
+                Assert.Equal(new[] { "Other", "HL7 v2.x", "HL7 v3", "SOAP", "REST XML", "REST JSON" }, TypeList<DataflowSegmentType>(segment));
                 Assert.Equal(new[] { "Unknown", "Other", "Interface Engine", "File", "Web Service", "Java Script", "LLP", "TCP", "HTTP", "HTTPS", "Database", "Dicom", "Email", "FTP", "Channel", "Plugin", "Translator" }, TypeList<DataflowSegmentItemType>(endpoint));
             }
         }
