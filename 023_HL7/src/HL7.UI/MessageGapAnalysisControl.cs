@@ -95,7 +95,7 @@ namespace Almevan.Shared.HL7.UI
             _btnCompare = new Button { Text = "Compare" };
             _btnOptions = new Button { Text = "Options..." };
             _btnRefresh = new Button { Text = "Refresh", Enabled = false };
-            _btnCreateReport = new Button { Text = "Create report", Name = "btnCreateReport", Enabled = false };
+            _btnCreateReport = new Button { Text = "Create report", Name = "btnCreateReport", Enabled = false, AutoSize = true };
             _mnuCreateReport = new ContextMenuStrip();
             _mnuCreateReport.Items.Add(new ToolStripMenuItem("PDF report...", null, (sender, e) => CreateReport_Clicked?.Invoke(this, new ObjectEventArgs(DocumentPackageType.PDF))) { Name = "mnuCreateReportPdf" });
             _mnuCreateReport.Items.Add(new ToolStripMenuItem("Excel report...", null, (sender, e) => CreateReport_Clicked?.Invoke(this, new ObjectEventArgs(DocumentPackageType.Spreadsheet))) { Name = "mnuCreateReportExcel" });
