@@ -253,7 +253,6 @@ namespace Almevan.Shared.UI
             this.Controls.Add(this.panRight);
             this.Controls.Add(this.panLeft);
             this.Margin = new System.Windows.Forms.Padding(0);
-            this.MaximumSize = new System.Drawing.Size(0, 26);
             this.MinimumSize = new System.Drawing.Size(24, 26);
             this.Name = "InformationBox";
             this.Size = new System.Drawing.Size(65, 26);
