@@ -1415,6 +1415,12 @@ namespace Almevan.Test.Shared.Resources {
             }
         }
         
+        internal static string lblValidationType_SwitchValidationDetailType_HttpRequestResult {
+            get {
+                return ResourceManager.GetString("lblValidationType_SwitchValidationDetailType_HttpRequestResult", resourceCulture);
+            }
+        }
+        
         internal static string lblValidationType_SwitchValidationDetailType_Javascript {
             get {
                 return ResourceManager.GetString("lblValidationType_SwitchValidationDetailType_Javascript", resourceCulture);
@@ -1424,6 +1430,12 @@ namespace Almevan.Test.Shared.Resources {
         internal static string lblValidationType_SwitchValidationDetailType_Json {
             get {
                 return ResourceManager.GetString("lblValidationType_SwitchValidationDetailType_Json", resourceCulture);
+            }
+        }
+        
+        internal static string lblValidationType_SwitchValidationDetailType_JsonComparison {
+            get {
+                return ResourceManager.GetString("lblValidationType_SwitchValidationDetailType_JsonComparison", resourceCulture);
             }
         }
         
