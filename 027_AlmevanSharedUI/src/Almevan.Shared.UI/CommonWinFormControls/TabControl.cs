@@ -54,6 +54,12 @@ namespace Almevan.Shared.UI
             set
             {
                 _displayed = value;
+                // The tab strip shows the tabs of the displayed pages only.
+                if (Parent != null)
+                {
+                    Parent.PerformLayout();
+                    Parent.Invalidate();
+                }
             }
         }
 

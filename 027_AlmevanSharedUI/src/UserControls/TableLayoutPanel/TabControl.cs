@@ -211,11 +211,19 @@ namespace Almevan.Shared.UI
         }
 
         /// <summary>
-        /// Height of the tab strip.
+        /// Height of a row of tabs.
         /// </summary>
         private int TabHeight
         {
             get { return Math.Max(26, TabFont.Height + 2 * _tabMargin + 6); }
+        }
+
+        /// <summary>
+        /// Height of the tab strip: its rows of tabs.
+        /// </summary>
+        private int StripHeight
+        {
+            get { return Math.Max(TabHeight, GetTabRects().Select(rect => rect.Bottom - 2).DefaultIfEmpty(0).Max()); }
         }
 
         /// <summary>
@@ -225,7 +233,7 @@ namespace Almevan.Shared.UI
         {
             get
             {
-                int top = TabHeight + 4;
+                int top = StripHeight + 4;
                 return new Rectangle(4, top, Math.Max(0, Width - 8), Math.Max(0, Height - top - 4));
             }
         }
@@ -236,45 +244,53 @@ namespace Almevan.Shared.UI
 
         /// <summary>
         /// Bounds of the tab of the page at the given index (empty when the page is not displayed).
-        /// Tabs wider together than the strip are narrowed in proportion, so that every tab shows.
         /// </summary>
         public Rectangle GetTabRect(int index)
         {
-            if (index < 0 || index >= _tabPages.Count || !_tabPages[index].Displayed)
-            {
-                return Rectangle.Empty;
-            }
-
-            int x = 2;
-            using (Graphics graphics = CreateGraphics())
-            {
-                int total = _tabPages.Where(p => p.Displayed).Sum(p => GetTabWidth(graphics, p));
-                int room = Width - 4;
-                for (int i = 0; i < _tabPages.Count; i++)
-                {
-                    if (!_tabPages[i].Displayed)
-                    {
-                        continue;
-                    }
-
-                    int width = GetTabWidth(graphics, _tabPages[i]);
-                    if (total > room && room > 0)
-                    {
-                        width = width * room / total;
-                    }
-                    if (i == index)
-                    {
-                        return new Rectangle(x, 2, width, TabHeight);
-                    }
-                    x += width;
-                }
-            }
-            return Rectangle.Empty;
+            return index >= 0 && index < _tabPages.Count ? GetTabRects()[index] : Rectangle.Empty;
         }
 
-        private int GetTabWidth(Graphics graphics, TabPage page)
+        /// <summary>
+        /// Bounds of the tabs of the pages (empty for a page not displayed): each tab as wide as its text, a tab that would
+        /// pass the right edge of the strip starting a new row, so that every tab shows its whole text.
+        /// </summary>
+        private Rectangle[] GetTabRects()
         {
-            int width = TextRenderer.MeasureText(graphics, page.Text ?? string.Empty, TabFont).Width + 2 * _tabMargin + 12;
+            var rects = new Rectangle[_tabPages.Count];
+            int x = 2;
+            int y = 2;
+            for (int i = 0; i < rects.Length; i++)
+            {
+                if (!_tabPages[i].Displayed)
+                {
+                    continue;
+                }
+
+                int width = GetTabWidth(_tabPages[i]);
+                if (x > 2 && x + width > Width - 2)
+                {
+                    x = 2;
+                    y += TabHeight;
+                }
+                rects[i] = new Rectangle(x, y, width, TabHeight);
+                x += width;
+            }
+
+            // The row of the selected tab is the one next to the pages: it changes places with the last row.
+            int selectedY = _selectedIndex >= 0 && _selectedIndex < rects.Length && !rects[_selectedIndex].IsEmpty ? rects[_selectedIndex].Y : y;
+            for (int i = 0; i < rects.Length && selectedY != y; i++)
+            {
+                if (!rects[i].IsEmpty && (rects[i].Y == selectedY || rects[i].Y == y))
+                {
+                    rects[i].Y = rects[i].Y == y ? selectedY : y;
+                }
+            }
+            return rects;
+        }
+
+        private int GetTabWidth(TabPage page)
+        {
+            int width = TextRenderer.MeasureText(page.Text ?? string.Empty, TabFont).Width + 2 * _tabMargin + 12;
             if (GetTabImage(page) != null)
             {
                 width += _imageList.ImageSize.Width + _tabMargin;
@@ -366,6 +382,7 @@ namespace Almevan.Shared.UI
 
         private void Page_TextChanged(object sender, EventArgs e)
         {
+            PerformLayout();
             Invalidate();
         }
 
@@ -389,7 +406,7 @@ namespace Almevan.Shared.UI
             if (index != _hotIndex)
             {
                 _hotIndex = index;
-                Invalidate(new Rectangle(0, 0, Width, TabHeight + 4));
+                Invalidate(new Rectangle(0, 0, Width, StripHeight + 4));
             }
         }
 
@@ -399,7 +416,7 @@ namespace Almevan.Shared.UI
             if (_hotIndex >= 0)
             {
                 _hotIndex = -1;
-                Invalidate(new Rectangle(0, 0, Width, TabHeight + 4));
+                Invalidate(new Rectangle(0, 0, Width, StripHeight + 4));
             }
         }
 
@@ -418,9 +435,10 @@ namespace Almevan.Shared.UI
             {
                 graphics.DrawRectangle(border, page.X - 1, page.Y - 1, page.Width + 1, page.Height + 1);
 
-                for (int i = 0; i < _tabPages.Count; i++)
+                Rectangle[] rects = GetTabRects();
+                for (int i = 0; i < rects.Length; i++)
                 {
-                    Rectangle rect = GetTabRect(i);
+                    Rectangle rect = rects[i];
                     if (rect.IsEmpty)
                     {
                         continue;
