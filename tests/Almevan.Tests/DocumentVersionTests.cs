@@ -59,6 +59,8 @@ namespace Almevan.Tests
                                 DialogSteps.Get<Control>(dialog, "txtAddComment").Text = kind + " change";
                                 DialogSteps.Get<RadioButton>(dialog, "rdb" + kind + "Version").Focus();
                                 DialogSteps.Get<RadioButton>(dialog, "rdb" + kind + "Version").Checked = true;
+                                // Only the version chosen is ticked (each choice sits in its own panel).
+                                Assert.False(DialogSteps.Get<RadioButton>(dialog, kind == "Minor" ? "rdbMajorVersion" : "rdbMinorVersion").Checked);
                                 Assert.False(DialogSteps.Get<Label>(dialog, "lblAddComment").Visible);
                                 DialogSteps.Click(dialog, "btnApply");
                                 return true;

@@ -100,6 +100,12 @@ namespace Almevan.Shared.UI
             OnAddComment_Leave(sender, e);
         }
 
+        private void CurrentServerCommit_PropertyChanged(object sender, PropertyChangedEventArgs e)
+        {
+            // Mono's bindings follow no PropertyChanged of their object: each version choice, in its own panel, is read again.
+            BaseControl.ReadBindings(rdbMajorVersion, rdbMinorVersion, rdbWithoutVersionning);
+        }
+
         #endregion Event
 
         #region IMethodeView
@@ -108,8 +114,16 @@ namespace Almevan.Shared.UI
             get { return _currentServerCommit; }
             set
             {
+                if (_currentServerCommit != null)
+                {
+                    _currentServerCommit.PropertyChanged -= CurrentServerCommit_PropertyChanged;
+                }
                 _currentServerCommit = value;
                 ResetAllBindings();
+                if (_currentServerCommit != null)
+                {
+                    _currentServerCommit.PropertyChanged += CurrentServerCommit_PropertyChanged;
+                }
             }
         }
 
