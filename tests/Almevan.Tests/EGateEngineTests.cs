@@ -27,7 +27,7 @@ namespace Almevan.Tests
                 registry.AddMessage("archive", "2", new DateTime(2024, 1, 1, 13, 0, 0));
                 registry.AddMessage("live", "3", new DateTime(2023, 6, 1, 12, 0, 0));
 
-                Assert.Equal(new[] { "1", "2" }, MirthEngineTests.ReadMessages(registry.DataAccessConnection, selector => PickPublisherMessage(selector, "IQ_ADT"), new DateTime(2024, 1, 1), madeInEditor: true).OrderBy(id => id).ToArray());
+                Assert.Equal(new[] { "1", "2" }, MirthEngineTests.ReadMessages(registry.DataAccessConnection, selector => PickPublisherMessage(selector, "IQ_ADT"), new DateTime(2024, 1, 1), madeInEditor: true, browsed: "WorkingPath").OrderBy(id => id).ToArray());
                 // Archived messages only (stciqutil -ar).
                 Assert.Equal(new[] { "2" }, MirthEngineTests.ReadMessages(registry.DataAccessConnection, selector =>
                 {

@@ -155,9 +155,10 @@ namespace Almevan.Tests
         /// connector's configuration, messages received on the day given; returns the MSH-10 of the messages listed (or,
         /// given the start of the text of a dialog the reading shows instead, the texts of the dialogs shown up to it).
         /// Made in the editor: the connection is taken out of the settings and made again in the log selector's editors with
-        /// its values, on a new database connection with its database connection's values (the settings put back after).
+        /// its values, on a new database connection with its database connection's values (the settings put back after); a
+        /// folder parameter given as browsed is chosen with the editor's Browse button instead of typed (its box then shows it).
         /// </summary>
-        internal static string[] ReadMessages(DataAccessConnection dataAccessConnection, Action<LogReferenceSelectorControl> chooseChannel, DateTime day, string dialog = null, bool madeInEditor = false)
+        internal static string[] ReadMessages(DataAccessConnection dataAccessConnection, Action<LogReferenceSelectorControl> chooseChannel, DateTime day, string dialog = null, bool madeInEditor = false, string browsed = null)
         {
             DatabaseConnection databaseConnection = ApplicationContext.Instance.CommonSettings.GetDatabaseConnectionByName(dataAccessConnection.GetParameterValue("DatabaseConnectionName"));
             if (madeInEditor)
@@ -180,7 +181,7 @@ namespace Almevan.Tests
                 LogFilterSelectionModel shown = null;
                 presenter.FilterSelection_Changed += (sender, e) => shown = e.LogFilterSelection;
 
-                using (var watcher = new DialogWatcher(f => f == form || f is HL7ReferenceSelector || f is DataAccessConnectionEditor || f is DatabaseConnectionEditor))
+                using (var watcher = new DialogWatcher(f => f == form || f is HL7ReferenceSelector || f is DataAccessConnectionEditor || f is DatabaseConnectionEditor || (browsed != null && f.GetType().FullName == "System.Windows.Forms.CommonDialog+DialogForm")))
                 {
                     PinpointTests.OpenLog(presenter, form, PinpointTests.CreateSelection(), selector =>
                     {
@@ -188,7 +189,24 @@ namespace Almevan.Tests
                         if (madeInEditor)
                         {
                             PinpointTests.MakeConnections(selector, dataAccessConnection.Name, dataAccessConnection.Type, databaseConnection, editor =>
-                                dataAccessConnection.Parameters.Where(parameter => parameter.Name != "DatabaseConnectionName").ToList().ForEach(parameter => DialogSteps.Type(editor, "txt" + parameter.Name, parameter.Value)));
+                                dataAccessConnection.Parameters.Where(parameter => parameter.Name != "DatabaseConnectionName").ToList().ForEach(parameter =>
+                                {
+                                    if (parameter.Name != browsed)
+                                    {
+                                        DialogSteps.Type(editor, "txt" + parameter.Name, parameter.Value);
+                                        return;
+                                    }
+                                    string folder = Path.GetFullPath(parameter.Value);
+                                    DialogSteps.Type(editor, "txt" + parameter.Name, folder + "-typed");
+                                    int ticks = 0;
+                                    using (var timer = new System.Windows.Forms.Timer { Interval = 200 })
+                                    {
+                                        timer.Tick += (sender, e) => XmlSearchAndFilterTests.AnswerFolderDialog(folder, ref ticks);
+                                        timer.Start();
+                                        DialogSteps.Get<System.Windows.Forms.Button>(editor, "btnBrowse").PerformClick();
+                                    }
+                                    Assert.Equal(folder, DialogSteps.Get<Control>(editor, "txt" + parameter.Name).Text);
+                                }));
                         }
                         ComboBox connections = DialogWatcher.Descendants(selector).OfType<ComboBox>().First(combo => combo.Items.OfType<DataAccessConnection>().Any());
                         connections.SelectedItem = connections.Items.OfType<DataAccessConnection>().Single(connection => connection.Name == dataAccessConnection.Name);

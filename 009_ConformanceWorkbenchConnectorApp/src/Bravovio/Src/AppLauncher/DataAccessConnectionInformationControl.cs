@@ -79,6 +79,8 @@ namespace Almevan.Connectors.EGate.UI
 
         private void DataAccessConnectionInformationModel_PropertyChanged(object sender, PropertyChangedEventArgs e)
         {
+            // Mono's bindings follow no PropertyChanged of their object: the box reads the working path Browse chose again.
+            ReadBindings(txtWorkingPath);
             OnDataAccessConnectionInformation_PropertyChanged(sender, e);
         }
 
