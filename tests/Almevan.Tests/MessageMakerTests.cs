@@ -194,11 +194,12 @@ namespace Almevan.Tests
         }
 
         /// <summary>
-        /// W22: the PID-8 rule's type changed to Excel file reads its default workbook, the sample of names shipped with the
-        /// program, with no error; the generated messages take its names.
+        /// W22: the PID-8 rule's type changed to DateTime shows the format its dates are generated in; changed to Excel file,
+        /// it reads its default workbook, the sample of names shipped with the program, with no error, and shows its first
+        /// worksheet, chosen, without a mapping table's columns and rows; the generated messages take its names.
         /// </summary>
         [Fact]
-        public void ExcelFileRuleChosen_ReadsTheDefaultSampleWorkbook()
+        public void RuleTypeChanged_DateTimeShowsItsFormat_ExcelFileReadsTheDefaultSampleWorkbook()
         {
             using (var form = new Form { Size = new System.Drawing.Size(1400, 900) })
             using (var dialogs = new DialogWatcher(p => p == form))
@@ -212,10 +213,19 @@ namespace Almevan.Tests
                 grid.CurrentRow = grid.Rows.Single(p => ((FieldGeneratorModel)p.DataBoundItem).Segment == "PID" && ((FieldGeneratorModel)p.DataBoundItem).FieldValue == 8);
                 Application.DoEvents();
                 var type = DialogSteps.Get<ComboBox>(form, "cbxType");
-                type.SelectedValue = VariableType.ExcelFile;
-                typeof(ComboBox).GetMethod("OnSelectionChangeCommitted", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(type, new object[] { EventArgs.Empty });
-                Application.DoEvents();
+                Action<VariableType> choose = variableType =>
+                {
+                    type.SelectedValue = variableType;
+                    typeof(ComboBox).GetMethod("OnSelectionChangeCommitted", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(type, new object[] { EventArgs.Empty });
+                    Application.DoEvents();
+                };
+                choose(VariableType.DateTime);
+                Assert.Equal("yyyyMMddHHmmss", DialogSteps.Get<ComboBox>(form, "cbxDateFormat").Text);
+                choose(VariableType.ExcelFile);
                 Assert.Empty(dialogs.Closed);
+                Assert.Equal("Demographics1", DialogSteps.Get<ComboBox>(form, "cboWorksheet").Text);
+                Assert.False(DialogSteps.Get<Control>(form, "panMappingColumns").Visible);
+                Assert.False(DialogSteps.Get<Control>(form, "flpRowMinMax").Visible);
 
                 List<string> names = Generate(rules, "MSH|^~\\&|APP|FAC|RCV|RFAC|20240101120000||ADT^A01|MSG0001|P|2.5\rPID|1||123^^^H||Doe^John||19800101|U\r", 3)
                     .Select(m => m.Split('\r').Single(segment => segment.StartsWith("PID|")).Split('|')[8]).ToList();

@@ -263,14 +263,15 @@ namespace Almevan.Shared.UI.Presentation
         }
 
         /// <summary>
-        /// Gets or sets the format of the values generated.
+        /// Gets or sets the format of the values generated: without one, the format of their reference date when it is the
+        /// actual value or another generator's (empty: "keep actual field format"), the default format otherwise.
         /// </summary>
         public string DateFormat
         {
-            get { return _variable.DateOutputFormat; }
+            get { return string.IsNullOrEmpty(_variable.DateOutputFormat) && (IsReferenceActualValue || IsReferenceVariable) ? string.Empty : DateFormatOrDefault; }
             set
             {
-                if (!IsReadOnly && value != _variable.DateOutputFormat)
+                if (!IsReadOnly && value != DateFormat)
                 {
                     _variable.DateOutputFormat = value;
                     OnPropertyChanged(PROPERTY_DATE_FORMAT);

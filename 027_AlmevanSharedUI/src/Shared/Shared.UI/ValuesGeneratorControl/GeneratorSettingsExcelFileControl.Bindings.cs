@@ -23,6 +23,11 @@ namespace Almevan.Shared.UI
             Enabled = !GeneratorSettings.IsReadOnly;
             txtFilePath.DataBindings.Add("Text", GeneratorSettings, BaseGeneratorSettingsExcelModel.PROPERTY_FILE_PATH, false, DataSourceUpdateMode.OnValidation);
 
+            // The key and value columns and the row range are a mapping table's only.
+            bool mappingFile = GeneratorSettings is GeneratorSettingsMappingFileModel;
+            panMappingColumns.Visible = mappingFile;
+            flpRowMinMax.Visible = mappingFile;
+
             GeneratorSettingsExcelFileModel excelFile = GeneratorSettings as GeneratorSettingsExcelFileModel;
             if (excelFile == null)
             {

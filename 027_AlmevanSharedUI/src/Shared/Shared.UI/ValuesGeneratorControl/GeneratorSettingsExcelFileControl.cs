@@ -50,9 +50,9 @@ namespace Almevan.Shared.UI
                 _refreshCancelled = true;
             }
 
-            // Mono's bindings follow no PropertyChanged of their object: the controls read the settings again (the worksheet
-            // and column lists are bound when they are filled).
-            ReadBindings(panFilePath, panGenerate, panRestriction, chkAllowNulls, panSequence);
+            // Mono's bindings follow no PropertyChanged of their object: the controls read the settings again (the worksheet,
+            // chosen once its list is filled, too; the column lists are bound when they are filled).
+            ReadBindings(panFilePath, cboWorksheet, panGenerate, panRestriction, chkAllowNulls, panSequence);
             this.OnGeneratorSettings_PropertyChanged(sender, e);
         }
 
