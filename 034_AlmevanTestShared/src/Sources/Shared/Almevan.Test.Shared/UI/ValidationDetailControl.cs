@@ -43,6 +43,11 @@ namespace Almevan.Test.Shared
         private void validationDetail_PropertyChanging(object sender, PropertyChangingEventArgs e)
         {
             OnValidationDetail_PropertyChanging(sender, e);
+            if ((e as Almevan.Shared.DataChangingEventArgs)?.Cancel == true)
+            {
+                // A refused change raises no PropertyChanged: the validation types show the model's type again.
+                ReadBindings(flpValidationType);
+            }
         }
 
         private void validationDetail_PropertyChanged(object sender, PropertyChangedEventArgs e)
