@@ -162,6 +162,30 @@ namespace Almevan.Tests
         }
 
         [Fact]
+        public void CommandLineTask_SaveResultToFile_ShowsItsFileKeepsTheChoiceAndWritesTheResultThere()
+        {
+            string logsPath = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "command-" + Guid.NewGuid().ToString("N") + ".log");
+            using (var editor = new Editor())
+            {
+                var task = editor.AddTask<CommandLineTaskDefinition>("CommandLine");
+                editor.Type("txtPath", "/bin/echo");
+                editor.Type("txtParameters", "ADT^A01 sent");
+                editor.Check("chkLogsEnabled", true);
+                Assert.True(editor.Find<Control>("panLogsFilePath").Visible);
+                // Another task shown, then this one again: "Save result to file" is still ticked.
+                editor.AddTask<CommandLineTaskDefinition>("CommandLine");
+                editor.Show(task);
+                Assert.True(editor.Find<CheckBox>("chkLogsEnabled").Checked);
+                editor.Type("txtLogsFilePath", logsPath);
+
+                editor.Run(task);
+
+                Assert.Equal("ADT^A01 sent", System.IO.File.ReadAllText(logsPath).Trim());
+            }
+            System.IO.File.Delete(logsPath);
+        }
+
+        [Fact]
         public void StopExecution_EndsARunningCommandWithAStoppedVerdict()
         {
             using (var editor = new Editor())
@@ -200,6 +224,11 @@ namespace Almevan.Tests
                 scripts.CurrentCell = scripts.Rows[0].Cells["colName"];
                 editor.Click(editor.Find<System.Windows.Forms.LinkLabel>("btnEdit"));
                 editor.WaitUntil(() => !Application.OpenForms.OfType<Almevan.Shared.UI.GenericDialog>().Any());
+                // String Comparison clicked, "switch and lose the validation?" answered No: JavaScript Validation stays, alone ticked.
+                editor.AnswerQuestions(DialogResult.No);
+                editor.Validation("rbValidationTypeBasic");
+                Assert.False(editor.Find<RadioButton>("rbValidationTypeBasic").Checked);
+                Assert.True(editor.Find<RadioButton>("rbValidationTypeJavascript").Checked);
 
                 BaseTaskExecution execution = editor.Run(task);
 
@@ -733,6 +762,16 @@ namespace Almevan.Tests
                 _view.SelectedSuiteSourceNode = _taskNode;
                 Tab(ScenarioEditorTabPage.Configuration);
                 return (T)_taskNode.Tag;
+            }
+
+            /// <summary>
+            /// Selects the node of a task of the action and shows its configuration.
+            /// </summary>
+            public void Show(BaseTaskDefinition task)
+            {
+                _taskNode = _actionNode.Nodes.Cast<TreeNode>().Single(node => node.Tag == task);
+                _view.SelectedSuiteSourceNode = _taskNode;
+                Tab(ScenarioEditorTabPage.Configuration);
             }
 
             public void Tab(ScenarioEditorTabPage tab)

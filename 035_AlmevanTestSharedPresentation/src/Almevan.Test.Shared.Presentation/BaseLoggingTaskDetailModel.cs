@@ -7,12 +7,6 @@ namespace Almevan.Test.Shared.Presentation
     /// </summary>
     public abstract class BaseLoggingTaskDetailModel<TTask> : BaseTaskDetailModel<TTask> where TTask : BaseTaskDefinition
     {
-        #region Members
-
-        private bool _logsEnabled;
-
-        #endregion
-
         #region Constructors
 
         /// <summary>
@@ -21,7 +15,6 @@ namespace Almevan.Test.Shared.Presentation
         protected BaseLoggingTaskDetailModel(TTask task, bool isReadOnly, ScenarioSuiteDefinition scenarioSuite)
             : base(task, isReadOnly, scenarioSuite)
         {
-            _logsEnabled = !string.IsNullOrEmpty(task.LogsFilePath);
         }
 
         #endregion
@@ -101,19 +94,19 @@ namespace Almevan.Test.Shared.Presentation
         }
 
         /// <summary>
-        /// Whether the task writes logs (a logs file is set); disabling clears the logs file.
+        /// Whether the task writes logs (ticked in the task, or a logs file is set); disabling clears the logs file.
         /// </summary>
         public bool LogsEnabled
         {
-            get { return _logsEnabled; }
+            get { return Task.LogsEnabled || !string.IsNullOrEmpty(Task.LogsFilePath); }
             set
             {
-                if (IsReadOnly || value == _logsEnabled)
+                if (IsReadOnly || value == LogsEnabled)
                 {
                     return;
                 }
 
-                _logsEnabled = value;
+                Task.LogsEnabled = value;
                 if (!value)
                 {
                     Task.LogsFilePath = null;

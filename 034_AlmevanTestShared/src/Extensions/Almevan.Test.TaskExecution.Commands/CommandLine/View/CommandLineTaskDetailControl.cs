@@ -124,6 +124,8 @@ namespace Almevan.Test.Shared
         /// <param name="e">PropertyChangedEventArgs</param>
         private void CommandLineTaskDetailModel_PropertyChanged( object sender, PropertyChangedEventArgs e )
         {
+            // Mono's bindings follow no PropertyChanged of their object: the logs choice and its file box are read again.
+            ReadBindings( this.chkLogsEnabled, this.panLogsFilePath );
             this.OnCommandLineTaskDetail_DataChanged( sender, e );
         }
 

@@ -75,6 +75,12 @@ public abstract class BaseTaskDefinition : IXmlSerializable
     public string LogsFilePath { get; set; }
     public bool LogsFileAppend { get; set; }
     public string LogsFileEncoding { get; set; }
+
+    /// <summary>
+    /// Whether the task's logs are saved, ticked before a logs file is chosen (not written: a logs file path says it).
+    /// </summary>
+    public bool LogsEnabled { get; set; }
+
     public bool ShouldFakeTaskExecution { get { return FakeExecution?.Enabled ?? false; } }
 
     private JsScript _fakeExecution;
