@@ -41,6 +41,7 @@ namespace Almevan.Shared.Xml.UI.Presentation
                     _view.DeleteDataFilter_Clicked += View_DeleteDataFilter_Clicked;
                     _view.DeleteAllDataFilters_Clicked += View_DeleteAllDataFilters_Clicked;
                     _view.DataFilter = new DataFilterModel(null);
+                    _view.AdvancedMode = false;
                 }
             }
             catch (Exception ex)
