@@ -418,6 +418,102 @@ namespace Almevan.Tests
         }
 
         [Fact]
+        public void ExtraContent_ManageExtraContent_FieldTabShowsTheTemplatesColumns_AddedColumnAndItsTableAreSaved()
+        {
+            CustomTemplate template = AddTemplate("Field", new CustomControlGrid(string.Empty, new List<CustomColumn> { new CustomColumn(8, "Reviewer", "Reviewer", CustomColumnType.Text, true, true) }));
+            var form = new Form { Size = new System.Drawing.Size(1024, 768) };
+            using (var dialogs = new DialogWatcher(open => !(open is Almevan.Shared.UI.MessageBox)))
+            {
+                try
+                {
+                    // Tools > Manage extra content, the template picked, its Field tab: the columns every field grid has, then the template's.
+                    CustomTemplateEditor editor = OpenTemplate(form, template);
+                    Tab(editor, "Field Custom Controls");
+                    CxGridView columns = DialogSteps.Get<CxGridView>(editor, "grdCustomColumns");
+                    Assert.Equal("SEQ IGNORE LENGTH DT OPT RPT / # TBL # NAME Reviewer", string.Join(" ", columns.Rows.Select(p => p.Cells["DisplayName"].Value)));
+
+                    // Add: a column, typed Table entries, the table entered for its values; OK.
+                    typeof(CxGridView).GetMethod("OnAddClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(columns, new object[] { columns, EventArgs.Empty });
+                    Telerik.WinControls.UI.GridViewRowInfo added = columns.Rows.Last();
+                    Assert.Equal("Column 2", added.Cells["DisplayName"].Value);
+                    added.Cells["Type"].Value = CustomColumnType.TableEntries;
+                    columns.CurrentRow = added;
+                    Application.DoEvents();
+                    ComboBox table = DialogSteps.Get<ComboBox>(editor, "cbxCustomColumnsTableValues");
+                    Assert.True(table.Visible, "the table of the values is not offered");
+                    table.Text = "0001";
+                    typeof(Control).GetMethod("OnValidated", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(table, new object[] { EventArgs.Empty });
+                    Button(editor, "OK");
+
+                    // Kept in the common settings: the template's field grid holds both columns, the new one with its table.
+                    CustomTemplate saved = Almevan.Shared.ApplicationContext.Instance.CommonSettings.CustomTemplates.Single(p => p.Id == template.Id);
+                    List<CustomColumn> fields = saved.CustomControls["FieldCustomControls"].GetCustomColumn(string.Empty);
+                    Assert.Equal("Reviewer Column 2", string.Join(" ", fields.Select(p => p.DisplayName)));
+                    Assert.Equal("0001", fields[1].TableId);
+                    Assert.Empty(dialogs.Closed);
+                }
+                finally
+                {
+                    Almevan.Shared.ApplicationContext.Instance.CommonSettings.CustomTemplates.RemoveAll(p => p.Id == template.Id);
+                    Application.OpenForms.OfType<CustomTemplateEditor>().ToList().ForEach(p => p.Dispose());
+                    form.Dispose();
+                }
+            }
+        }
+
+        [Fact]
+        public void ExtraContent_ManageExtraContent_AddControlAndDeleteAll_EmptyTheTemplatesProfileControls()
+        {
+            var status = new CustomColumn(0, "Status", "Status", CustomColumnType.ComboBox, true, true);
+            status.PossibleValues.Add(new KeyValuePair<string, string>("D", "Draft"));
+            status.PossibleValues.Add(new KeyValuePair<string, string>("F", "Final"));
+            CustomTemplate template = AddTemplate("SpecificationDefinition", new CustomControlGrid("Notes", new List<CustomColumn> { status }));
+            var form = new Form { Size = new System.Drawing.Size(1024, 768) };
+            bool answering = false;
+            using (var dialogs = new DialogWatcher(open => !(open is Almevan.Shared.UI.MessageBox) || answering))
+            {
+                try
+                {
+                    // The profile tab lists the template's controls; Add puts a grid control after them.
+                    CustomTemplateEditor editor = OpenTemplate(form, template);
+                    Tab(editor, "Specification Definition Custom Controls");
+                    CxGridView controls = DialogSteps.Get<CxGridView>(editor, "grdCustomControls");
+                    typeof(CxGridView).GetMethod("OnAddClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(controls, new object[] { controls, EventArgs.Empty });
+                    Assert.Equal("Notes Sub Control 2", string.Join(" ", controls.Rows.Select(p => p.Cells["Name"].Value)));
+
+                    // The grid control selected shows its columns, its combo box column its possible values.
+                    controls.CurrentRow = controls.Rows[0];
+                    CxGridView columns = DialogSteps.Get<CxGridView>(editor, "grdCustomColumns");
+                    Assert.Equal("Status", columns.Rows.Single().Cells["DisplayName"].Value);
+                    columns.CurrentRow = columns.Rows[0];
+                    CxGridView values = DialogSteps.Get<CxGridView>(editor, "grdCustomColumnsPossibleValues");
+                    Assert.Equal(2, values.Rows.Count);
+
+                    // Each grid's Delete all (as its header's image raises it), confirmed where it deletes more than one entry.
+                    answering = true;
+                    Assert.True(DeleteAll(values));
+                    Assert.Empty(values.Rows);
+                    Assert.False(DeleteAll(columns));
+                    Assert.Empty(columns.Rows);
+                    Assert.True(DeleteAll(controls));
+                    Assert.Empty(controls.Rows);
+                    answering = false;
+                    Button(editor, "OK");
+                    Assert.Empty(dialogs.Closed);
+
+                    CustomTemplate saved = Almevan.Shared.ApplicationContext.Instance.CommonSettings.CustomTemplates.Single(p => p.Id == template.Id);
+                    Assert.Empty(saved.CustomControls["SpecificationDefinitionCustomControls"].Controls);
+                }
+                finally
+                {
+                    Almevan.Shared.ApplicationContext.Instance.CommonSettings.CustomTemplates.RemoveAll(p => p.Id == template.Id);
+                    Application.OpenForms.OfType<CustomTemplateEditor>().ToList().ForEach(p => p.Dispose());
+                    form.Dispose();
+                }
+            }
+        }
+
+        [Fact]
         public void ExtraContent_TemplateAssignedToTheProfile_AddsItsFieldColumnToTheFieldsElementDetail()
         {
             // A template with a Field custom column, of the type Manage extra content keeps it under.
@@ -666,6 +762,70 @@ namespace Almevan.Tests
                     form.Dispose();
                 }
             }
+        }
+
+        /// <summary>
+        /// Adds to the common settings a profile template holding the grid control in its custom control of that kind.
+        /// </summary>
+        private static CustomTemplate AddTemplate(string kind, CustomControlGrid grid)
+        {
+            var template = new CustomTemplate { Id = Guid.NewGuid().ToString(), Name = "Lab notes " + Guid.NewGuid().ToString("N").Substring(0, 6), Type = CustomTemplateType.SpecificationDefinition, LastUpdatedDate = DateTime.Now };
+            var customControl = new CustomControl(string.Empty, kind == "SpecificationDefinition" ? CustomControlType.List : CustomControlType.Grid);
+            customControl.Controls.Add(grid);
+            template.CustomControls.Add(kind + "CustomControls", customControl);
+            Almevan.Shared.ApplicationContext.Instance.CommonSettings.CustomTemplates.Add(template);
+            return template;
+        }
+
+        /// <summary>
+        /// The hub's Tools > Manage extra content, on the library, with the template picked in its list.
+        /// </summary>
+        private static CustomTemplateEditor OpenTemplate(Form form, CustomTemplate template)
+        {
+            Almevan.ServerAdapter.DocumentLibraryUtilProvider.AddProvider(DocumentPackageType.HL7, typeof(DocumentLibraryHL7Util));
+            Almevan.Shared.UI.Presentation.LibraryEntryTreeTagProvider.AddProvider(DocumentPackageType.HL7, typeof(SpecificationTreeTag));
+            var hubPresenter = new DocumentLibraryControlPresenter { CustomTemplateEnabled = true };
+            form.Controls.Add(new DocumentLibraryControl(hubPresenter) { Dock = DockStyle.Fill });
+            form.Show();
+            hubPresenter.OpenLocalLibrary(Almevan.ServerAdapter.Adapter.Instance.LocalLibraryPath);
+            hubPresenter.OpenCustomTemplateEditor(true);
+            Application.DoEvents();
+            Application.RaiseIdle(EventArgs.Empty);
+            CustomTemplateEditor editor = Application.OpenForms.OfType<CustomTemplateEditor>().Single();
+            ListBox list = DialogSteps.Get<ListBox>(editor, "lstTemplates");
+            list.SelectedIndex = list.Items.Cast<object>().ToList().FindIndex(p => list.GetItemText(p) == template.Name);
+            Application.DoEvents();
+            return editor;
+        }
+
+        /// <summary>
+        /// Selects the tab of that text in the custom template editor.
+        /// </summary>
+        private static void Tab(CustomTemplateEditor editor, string text)
+        {
+            var tabs = DialogSteps.Get<Almevan.Shared.UI.TabControl>(editor, "tabCustomControls");
+            tabs.SelectedTab = tabs.TabPages.Single(p => p.Text == text);
+            Application.DoEvents();
+        }
+
+        /// <summary>
+        /// The grid's Delete all (as its header's image raises it), a question asked answered Yes; tells whether one was asked.
+        /// </summary>
+        private static bool DeleteAll(CxGridView grid)
+        {
+            bool asked = false;
+            using (var timer = new System.Windows.Forms.Timer { Interval = 200 })
+            {
+                timer.Tick += (sender, e) =>
+                {
+                    asked |= Application.OpenForms.OfType<Almevan.Shared.UI.MessageBox>().Any(p => p.Visible);
+                    DocumentLibraryTests.AnswerQuestion(DialogResult.Yes);
+                };
+                timer.Start();
+                grid.OnDeleteAll_Clicked();
+            }
+            Application.DoEvents();
+            return asked;
         }
 
         /// <summary>
