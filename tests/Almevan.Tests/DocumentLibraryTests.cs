@@ -291,6 +291,65 @@ namespace Almevan.Tests
             }
         }
 
+        [Fact]
+        public void LibraryDialog_FolderRenamedAndProfileDragged_AreWrittenToTheLibrary_KeysBrowseTheFolders()
+        {
+            string root = Path.Combine(Path.GetTempPath(), "AlmevanDialog_" + Guid.NewGuid().ToString("N"));
+            string libraryFolder = Path.Combine(root, "Library");
+            Directory.CreateDirectory(Path.Combine(libraryFolder, "Interfaces"));
+            Directory.CreateDirectory(Path.Combine(libraryFolder, "Archive"));
+            string libraryPath = Path.Combine(libraryFolder, "library.cxl");
+            File.WriteAllText(libraryPath, "<Library><Folder Name=\"Interfaces\"><Document Id=\"1\" Name=\"Admission.cxp\" Type=\"HL7\" /></Folder><Folder Name=\"Archive\" /></Library>");
+            SaveProfile(Path.Combine(libraryFolder, "Interfaces", "Admission.cxp"));
+            Start(ApplicationCode.Workgroup, root);
+            ApplicationContext.Instance.AppSettings.SetAppSettingsEntry(AppSettingType.AllowAccessReferenceLibrary, true);
+            Almevan.ServerAdapter.Adapter.Instance.SetLocalLibraryPath(libraryPath);
+
+            var form = new Form();
+            try
+            {
+                form.Show();
+                // A program's Open, the Workgroup's library shown in its dialog.
+                int steps = DialogSteps.Run<OpenSaveLibraryItem>(() => Almevan.Shared.UI.Util.FormUtil.ShowOpenDialog(form, "Open", DocumentPackageType.HL7, OpenDialogType.Single), dialog =>
+                {
+                    TreeView tree = DialogSteps.Get<TreeView>(dialog, "trvLibrary");
+                    tree.ExpandAll();
+
+                    // Right-click on Interfaces, Rename, the new name typed: the folder renamed on the disk.
+                    Assert.Equal(new[] { "New", "Rename", "Delete", "Refresh" }, LibraryDialogMenu(dialog, Find(tree.Nodes, "Interfaces"), false, "Rename"));
+                    EditLabel(tree, "Inbound");
+                    Assert.True(Directory.Exists(Path.Combine(libraryFolder, "Inbound")), "not renamed on the disk");
+
+                    // The profile dragged onto Archive: moved there.
+                    Assert.Equal(DragDropEffects.Move, DragInTree(tree, Find(tree.Nodes, "Admission.cxp"), Find(tree.Nodes, "Archive")));
+                    Assert.True(File.Exists(Path.Combine(libraryFolder, "Archive", "Admission.cxp")), "not moved on the disk");
+
+                    // Backspace on the profile goes to its folder; Enter on a closed folder opens it.
+                    tree.SelectedNode = Find(tree.Nodes, "Admission.cxp");
+                    KeyDown(tree, Keys.Back);
+                    Assert.Equal("Archive", tree.SelectedNode.Text);
+                    tree.CollapseAll();
+                    KeyDown(tree, Keys.Enter);
+                    Assert.True(tree.SelectedNode.IsExpanded, "Enter left the folder closed");
+                    DialogSteps.Click(dialog, "btnCancel");
+                    return true;
+                });
+                Assert.Equal(1, steps);
+
+                // The library file holds the folder's new name and the profile in Archive.
+                Library written = LoadLibrary(libraryPath);
+                Assert.NotNull(written.GetFolder("Inbound", true));
+                Assert.Null(written.GetFolder("Interfaces", true));
+                Assert.Equal(new[] { "Admission.cxp" }, written.GetFolder("Archive", true).LibraryDocuments.Select(p => p.Name).ToArray());
+            }
+            finally
+            {
+                form.Dispose();
+                Almevan.ServerAdapter.Adapter.Instance.ResetLocalLibraryPath();
+                Directory.Delete(root, true);
+            }
+        }
+
         /// <summary>
         /// What the program's Main does before its main form (its settings in the test's folder).
         /// </summary>
@@ -337,9 +396,68 @@ namespace Almevan.Tests
         }
 
         /// <summary>
+        /// In the library's open/save dialog, opens the menu of the node (a right-click on it, or the Actions button once
+        /// it is selected) and clicks the item of that path; gives the texts of the menu's entries.
+        /// </summary>
+        internal static string[] LibraryDialogMenu(OpenSaveLibraryItem dialog, TreeNode node, bool actionsButton, params string[] path)
+        {
+            TreeView tree = node.TreeView;
+            var menu = (ContextMenuStrip)typeof(OpenSaveLibraryItem).GetField("ctxMenu", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dialog);
+            tree.SelectedNode = node;
+            if (actionsButton)
+            {
+                typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(DialogSteps.Get<Control>(dialog, "pbActions"), new object[] { EventArgs.Empty });
+            }
+            else
+            {
+                typeof(Control).GetMethod("OnMouseUp", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(tree, new object[] { new MouseEventArgs(MouseButtons.Right, 1, node.Bounds.X + 5, node.Bounds.Y + 5, 0) });
+            }
+            string[] texts = menu.Items.OfType<ToolStripMenuItem>().Select(p => p.Text).ToArray();
+            ToolStripItemCollection items = menu.Items;
+            ToolStripItem item = null;
+            foreach (string text in path)
+            {
+                item = items.Cast<ToolStripItem>().First(p => p.Text == text);
+                items = (item as ToolStripMenuItem)?.DropDownItems;
+            }
+            menu.Close();
+            item.PerformClick();
+            Application.DoEvents();
+            return texts;
+        }
+
+        /// <summary>
+        /// Types the text in the tree's label editor and leaves it.
+        /// </summary>
+        internal static void EditLabel(TreeView tree, string text)
+        {
+            Descendants(tree).OfType<TextBox>().First().Text = text;
+            tree.SelectedNode.EndEdit(false);
+            Application.DoEvents();
+        }
+
+        /// <summary>
+        /// Drags a node of the tree onto another (the node, as the tree's drag carries it); gives the drop's effect.
+        /// </summary>
+        internal static DragDropEffects DragInTree(TreeView tree, TreeNode node, TreeNode target)
+        {
+            var dragged = new DataObject();
+            dragged.SetData(node);
+            System.Drawing.Point point = tree.PointToScreen(target.Bounds.Location + new System.Drawing.Size(5, 5));
+            var drag = new DragEventArgs(dragged, 0, point.X, point.Y, DragDropEffects.Move, DragDropEffects.None);
+            typeof(Control).GetMethod("OnDragOver", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(tree, new object[] { drag });
+            if (drag.Effect != DragDropEffects.None)
+            {
+                typeof(Control).GetMethod("OnDragDrop", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(tree, new object[] { drag });
+            }
+            Application.DoEvents();
+            return drag.Effect;
+        }
+
+        /// <summary>
         /// A key pressed in the control (its KeyDown, as the control raises it).
         /// </summary>
-        private static void KeyDown(Control control, Keys keys)
+        internal static void KeyDown(Control control, Keys keys)
         {
             typeof(Control).GetMethod("OnKeyDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(control, new object[] { new KeyEventArgs(keys) });
         }

@@ -121,6 +121,51 @@ namespace Almevan.Tests
         }
 
         [Fact]
+        public void LibraryDialog_NewFolderNamedAndProfileDragged_AreKeptByTheServer()
+        {
+            using (var server = new LibraryServer())
+            {
+                FillLibrary(server);
+                using (var main = new Form())
+                {
+                    DocumentLibraryAndInterfaceViewControlPresenter presenter = ShowWorkgroup(main, server);
+                    using (var watcher = new DialogWatcher(p => p == main || p is ServerLogin || p is OpenSaveLibraryItem))
+                    {
+                        // Logged in, Ann's library opened; then a program's Open: the server library in the dialog.
+                        DialogSteps.Run<ServerLogin>(presenter.Login,
+                            dialog => dialog.ServerLoginData != null,
+                            dialog =>
+                            {
+                                DialogSteps.Type(dialog, "txtUrl", server.Url);
+                                DialogSteps.Type(dialog, "txtUsername", "ann@example.org");
+                                DialogSteps.Type(dialog, "txtPassword", "secret");
+                                DialogSteps.Click(dialog, "btnLogin");
+                                return true;
+                            });
+                        OpenLibrary(presenter.OpenLibrary, "secret", "Interfaces");
+                        DialogSteps.Run<OpenSaveLibraryItem>(() => Almevan.Shared.UI.Util.FormUtil.ShowOpenDialog(main, "Open", DocumentPackageType.HL7, OpenDialogType.Single), dialog =>
+                        {
+                            // The Actions button on Interfaces, New > New folder, named Inbound; the profile dragged onto it.
+                            TreeView tree = DialogSteps.Get<TreeView>(dialog, "trvLibrary");
+                            tree.ExpandAll();
+                            DocumentLibraryTests.LibraryDialogMenu(dialog, DocumentLibraryTests.Find(tree.Nodes, "Interfaces"), true, "New", "New folder");
+                            DocumentLibraryTests.EditLabel(tree, "Inbound");
+                            DocumentLibraryTests.DragInTree(tree, DocumentLibraryTests.Find(tree.Nodes, "Admission.cxp"), DocumentLibraryTests.Find(tree.Nodes, "Inbound"));
+                            DialogSteps.Click(dialog, "btnCancel");
+                            return true;
+                        });
+
+                        // The server keeps the folder and the profile in it.
+                        string libraryFolder = Path.Combine(server.DataFolder, "libraries", "ann@example.org", "Interfaces");
+                        Assert.NotNull(StoredLibrary(libraryFolder).GetDocumentByRootNameAndName("Interfaces/Inbound", "Admission.cxp"));
+                        Assert.True(File.Exists(Path.Combine(libraryFolder, "Interfaces", "Inbound", "Admission.cxp")));
+                        Assert.Empty(watcher.Closed);
+                    }
+                }
+            }
+        }
+
+        [Fact]
         public void LoginDialog_CreatesAUser_RefusesAWrongPassword_ResetsThePassword()
         {
             using (var server = new LibraryServer())
