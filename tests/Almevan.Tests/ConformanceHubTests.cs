@@ -480,6 +480,8 @@ namespace Almevan.Tests
                     CxGridView controls = DialogSteps.Get<CxGridView>(editor, "grdCustomControls");
                     typeof(CxGridView).GetMethod("OnAddClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(controls, new object[] { controls, EventArgs.Empty });
                     Assert.Equal("Notes Sub Control 2", string.Join(" ", controls.Rows.Select(p => p.Cells["Name"].Value)));
+                    // In a group of its own (the profile shows each control under its group).
+                    Assert.Equal("Sub Control 2", controls.Rows[1].Cells["Group"].Value);
 
                     // The grid control selected shows its columns, its combo box column its possible values.
                     controls.CurrentRow = controls.Rows[0];

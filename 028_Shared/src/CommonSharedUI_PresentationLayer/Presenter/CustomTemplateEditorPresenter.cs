@@ -357,7 +357,7 @@ namespace Almevan.Shared.UI.Presentation
         }
 
         /// <summary>
-        /// Adds a grid control at the end of the list.
+        /// Adds a grid control at the end of the list, in a group of its name (the profile shows a control in its group).
         /// </summary>
         private void View_CustomControls_AddClicked(object sender, EventArgs e)
         {
@@ -366,10 +366,12 @@ namespace Almevan.Shared.UI.Presentation
                 if (_view.CustomControls != null)
                 {
                     int count = _view.CustomControls.Entries.Count;
+                    string name = string.Format(ResourceUtil.GetResource(_resourceManager, "namCustomTemplateEditorNewCustomControlName"), count + 1);
                     CustomControlGrid customControlGrid = new CustomControlGrid
                     {
                         Sequence = count,
-                        Name = string.Format(ResourceUtil.GetResource(_resourceManager, "namCustomTemplateEditorNewCustomControlName"), count + 1),
+                        Group = name,
+                        Name = name,
                         Visible = true,
                         Printed = true
                     };
