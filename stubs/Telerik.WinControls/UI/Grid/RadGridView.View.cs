@@ -312,6 +312,10 @@ namespace Telerik.WinControls.UI
             }
         }
 
+        /// <summary>
+        /// Makes the header cell of the type the column names (a check box, an image button). IsCompatible is not
+        /// asked: it only tells whether a cell may be reused for another column, and each column gets its own here.
+        /// </summary>
         private void CreateHeaderCell(GridViewColumn column)
         {
             Type cellType = column.GetCellType(MasterView.TableHeaderRow);
@@ -322,11 +326,6 @@ namespace Telerik.WinControls.UI
             try
             {
                 GridHeaderCellElement header = (GridHeaderCellElement)Activator.CreateInstance(cellType, column, (GridRowElement)_headerRowElement);
-                if (!header.IsCompatible(column, _headerRowElement))
-                {
-                    header.Dispose();
-                    return;
-                }
                 _headerRowElement.Children.Add(header);
                 header.Attach(column, _headerRowElement);
                 _headerCells[column] = header;
