@@ -295,6 +295,32 @@ namespace Almevan.Tests
         }
 
         /// <summary>
+        /// The default rules: a mouse click on a rule picks it and leaves the rules in their order (the press and release
+        /// were once taken for a drag of the rule onto itself, which moved it and left no rule current).
+        /// </summary>
+        [Fact]
+        public void EditRules_AClickOnARulePicksItAndKeepsTheOrder()
+        {
+            using (var form = new Form { ClientSize = new System.Drawing.Size(1000, 700), StartPosition = FormStartPosition.Manual })
+            {
+                var control = new DeIdentificationControl(new DeIdentificationControlPresenter(), "Cloak") { Dock = DockStyle.Fill };
+                form.Controls.Add(control);
+                form.Show();
+                DialogWatcher.MenuItems(control.Controls.OfType<MenuStrip>().Single().Items).Single(item => item.Name == "mnuMenuFileOpenDefaultDeIdentificationSettings").PerformClick();
+                var grid = DialogWatcher.Descendants(form).OfType<Almevan.Shared.UI.CxGridView>().Single(c => c.Name == "grdDataElement");
+                Application.DoEvents();
+                Func<string[]> names = () => grid.Rows.Select(row => ((DeIdentificationFieldModel)row.DataBoundItem).Name).ToArray();
+                string[] before = names();
+
+                Telerik.WinControls.UI.GridViewRowInfo rule = grid.Rows[2];
+                DialogWatcher.ClickCell(grid, rule, "Name");
+
+                Assert.Same(rule, grid.CurrentRow);
+                Assert.Equal(before, names());
+            }
+        }
+
+        /// <summary>
         /// The three messages of <see cref="LOG"/> de-identified with the default rules but a Static ANONYMOUS for PID-5.1
         /// and the output format yyyy-MM-dd for PID-7: those two in every message, the other rules' values elsewhere,
         /// one patient (messages 1 and 3) given the same values, the MSH and the fields without a rule kept.

@@ -77,6 +77,22 @@ namespace Almevan.Tests
         }
 
         /// <summary>
+        /// Clicks a cell of a grid with the mouse (xdotool, at the cell's middle on the screen) and runs the forms' events.
+        /// </summary>
+        public static void ClickCell(Telerik.WinControls.UI.RadGridView grid, Telerik.WinControls.UI.GridViewRowInfo row, string column)
+        {
+            var view = Descendants(grid).OfType<DataGridView>().First();
+            System.Drawing.Rectangle cell = view.GetCellDisplayRectangle(view.Columns[column].Index, grid.ChildRows.ToList().IndexOf(row), false);
+            System.Drawing.Point point = view.PointToScreen(new System.Drawing.Point(cell.X + cell.Width / 2, cell.Y + cell.Height / 2));
+            Process.Start("xdotool", "mousemove " + point.X + " " + point.Y + " click 1").WaitForExit();
+            for (int i = 0; i < 25; i++)
+            {
+                Application.DoEvents();
+                Thread.Sleep(20);
+            }
+        }
+
+        /// <summary>
         /// Runs the forms' events, idle included, until the value is there (20 seconds at most).
         /// </summary>
         public static T WaitFor<T>(Func<T> value) where T : class

@@ -594,6 +594,31 @@ namespace Almevan.Tests
             }
         }
 
+        /// <summary>
+        /// The HL7 v2.x validation grid, whose basic mode hides columns left of Criteria: a mouse click on a rule's
+        /// Criteria cell names that cell and picks that rule, which stays (the click once landed on Delete).
+        /// </summary>
+        [Fact]
+        public void HL7Validation_AClickOnACriteriaCellPicksThatRuleAndKeepsIt()
+        {
+            using (var editor = new Editor())
+            {
+                editor.AddTask<OutboundMessageTaskDefinition>("OutboundHL7");
+                editor.FieldCriteria("MSA", 1, "AA");
+                editor.FieldCriteria("PID", 3, "123");
+                var grid = editor.Find<Almevan.Shared.UI.CxGridView>("grdDataFilters");
+                var clicked = new List<string>();
+                grid.CellClick += (sender, e) => clicked.Add(e.Column.Name);
+
+                Telerik.WinControls.UI.GridViewRowInfo rule = grid.Rows[0];
+                DialogWatcher.ClickCell(grid, rule, "Criteria");
+
+                Assert.Equal(new[] { "Criteria" }, clicked);
+                Assert.Equal(new[] { "AA", "123" }, grid.Rows.Select(row => row.Cells["Criteria"].Value));
+                Assert.Same(rule, grid.CurrentRow);
+            }
+        }
+
         private static int FreePort()
         {
             var listener = new TcpListener(IPAddress.Loopback, 0);
@@ -614,7 +639,8 @@ namespace Almevan.Tests
             /// </summary>
             private const string FileDialogForm = "System.Windows.Forms.CommonDialog+DialogForm";
             private static readonly ResourceManager EditorResources = new ResourceManager("Almevan.Test.Shared.Resources.Resource", typeof(ScenarioEditorControl).Assembly);
-            private readonly Form _form = new Form { Width = 1280, Height = 900 };
+            // At the screen's top left: the cells clicked with the mouse are on the screen.
+            private readonly Form _form = new Form { Width = 1280, Height = 900, StartPosition = FormStartPosition.Manual };
             private readonly List<NetworkConnection> _connections = new List<NetworkConnection>();
             private readonly TreeNode _actionNode;
             private readonly Dictionary<Type, Action<Form>> _dialogs = new Dictionary<Type, Action<Form>>();

@@ -455,6 +455,7 @@ namespace Telerik.WinControls.UI
                     _view.Columns[column.Index].DisplayIndex = displayIndex.Value;
                 }
             }
+            SyncDisplayOrder();
         }
 
         public void LoadLayout(string fileName)

@@ -264,6 +264,7 @@ namespace Telerik.WinControls.UI
                     SyncColumn(column);
                     CreateHeaderCell(column);
                 }
+                SyncDisplayOrder();
             }
             finally
             {
@@ -295,7 +296,16 @@ namespace Telerik.WinControls.UI
                 viewColumn.MinimumWidth = Math.Max(2, column.MinWidth);
                 viewColumn.Width = Math.Max(viewColumn.MinimumWidth, column.Width);
                 viewColumn.FillWeight = Math.Max(1, column.Width);
-                viewColumn.Visible = column.IsVisible;
+                if (viewColumn.Visible != column.IsVisible)
+                {
+                    viewColumn.Visible = column.IsVisible;
+                    if (column.IsVisible)
+                    {
+                        // Shown again: back after the shown columns that come before it in the grid's columns.
+                        viewColumn.DisplayIndex = _view.Columns.Cast<DataGridViewColumn>().Count(entry => entry.Visible && entry.Index < index);
+                    }
+                    SyncDisplayOrder();
+                }
                 viewColumn.Resizable = column.AllowResize && _template.AllowColumnResize ? DataGridViewTriState.True : DataGridViewTriState.False;
                 viewColumn.HeaderCell.Style.Alignment = ToCellAlignment(column.HeaderTextAlignment);
                 viewColumn.DefaultCellStyle.Alignment = ToCellAlignment(column.TextAlignment);
@@ -304,6 +314,30 @@ namespace Telerik.WinControls.UI
                 if (dataColumn != null && !string.IsNullOrEmpty(dataColumn.FormatString) && !dataColumn.FormatString.Contains("{"))
                 {
                     viewColumn.DefaultCellStyle.Format = dataColumn.FormatString;
+                }
+            }
+            finally
+            {
+                _syncingView = syncing;
+            }
+        }
+
+        /// <summary>
+        /// Puts the hidden columns after the shown ones in the view's display order (the shown ones keep theirs).
+        /// Mono's DataGridView, making a clicked cell current, takes a column whose display index (hidden columns
+        /// counted) passes the number of shown columns for one cut off on the right and scrolls before the click is
+        /// raised: a click right of hidden columns then named another column (Delete), and the row moved under it.
+        /// </summary>
+        private void SyncDisplayOrder()
+        {
+            List<DataGridViewColumn> order = _view.Columns.Cast<DataGridViewColumn>().OrderBy(entry => entry.Visible ? 0 : 1).ThenBy(entry => entry.DisplayIndex).ToList();
+            bool syncing = _syncingView;
+            _syncingView = true;
+            try
+            {
+                for (int i = 0; i < order.Count; i++)
+                {
+                    order[i].DisplayIndex = i;
                 }
             }
             finally

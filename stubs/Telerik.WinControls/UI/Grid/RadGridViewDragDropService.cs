@@ -57,15 +57,18 @@ namespace Telerik.WinControls.UI
     }
 
     /// <summary>
-    /// Drags a row element: started by a row behaviour (Start), it follows the mouse over any grid of the
-    /// form, asking PreviewDragOver whether the element under the mouse accepts it, and on release
-    /// raises PreviewDragDrop with that target.
+    /// Drags a row element: started by a row behaviour (Start, on the press), it drags once the mouse has moved
+    /// past the system's drag size, follows the mouse over any grid of the form, asking PreviewDragOver whether
+    /// the element under the mouse accepts it, and on release raises PreviewDragDrop with that target (a press
+    /// and release in place is a click, not a drop).
     /// </summary>
     public class RadGridViewDragDropService
     {
         private readonly RadGridView _grid;
         private object _dragInstance;
         private bool _canDrop;
+        private bool _dragging;
+        private Rectangle _clickBounds;
 
         internal RadGridViewDragDropService(RadGridView grid)
         {
@@ -86,6 +89,9 @@ namespace Telerik.WinControls.UI
                 return;
             }
             _dragInstance = dragInstance;
+            _dragging = false;
+            Size dragSize = SystemInformation.DragSize;
+            _clickBounds = new Rectangle(Cursor.Position.X - dragSize.Width / 2, Cursor.Position.Y - dragSize.Height / 2, dragSize.Width, dragSize.Height);
             _grid.BeginRowDrag();
         }
 
@@ -99,7 +105,8 @@ namespace Telerik.WinControls.UI
 
         internal void OnMouseMove(Point screenPoint)
         {
-            if (_dragInstance == null)
+            _dragging = _dragging || !_clickBounds.Contains(screenPoint);
+            if (_dragInstance == null || !_dragging)
             {
                 return;
             }
@@ -122,8 +129,9 @@ namespace Telerik.WinControls.UI
             Point location;
             FindTarget(screenPoint, out target, out location);
             object instance = _dragInstance;
+            bool dragged = _dragging || !_clickBounds.Contains(screenPoint);
             Stop(false);
-            if (target == null)
+            if (target == null || !dragged)
             {
                 return;
             }
