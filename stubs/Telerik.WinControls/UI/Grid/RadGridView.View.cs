@@ -264,6 +264,7 @@ namespace Telerik.WinControls.UI
                     SyncColumn(column);
                     CreateHeaderCell(column);
                 }
+                SyncDisplayOrder();
             }
             finally
             {
@@ -295,7 +296,16 @@ namespace Telerik.WinControls.UI
                 viewColumn.MinimumWidth = Math.Max(2, column.MinWidth);
                 viewColumn.Width = Math.Max(viewColumn.MinimumWidth, column.Width);
                 viewColumn.FillWeight = Math.Max(1, column.Width);
-                viewColumn.Visible = column.IsVisible;
+                if (viewColumn.Visible != column.IsVisible)
+                {
+                    viewColumn.Visible = column.IsVisible;
+                    if (column.IsVisible)
+                    {
+                        // Shown again: back after the shown columns that come before it in the grid's columns.
+                        viewColumn.DisplayIndex = _view.Columns.Cast<DataGridViewColumn>().Count(entry => entry.Visible && entry.Index < index);
+                    }
+                    SyncDisplayOrder();
+                }
                 viewColumn.Resizable = column.AllowResize && _template.AllowColumnResize ? DataGridViewTriState.True : DataGridViewTriState.False;
                 viewColumn.HeaderCell.Style.Alignment = ToCellAlignment(column.HeaderTextAlignment);
                 viewColumn.DefaultCellStyle.Alignment = ToCellAlignment(column.TextAlignment);
@@ -312,6 +322,34 @@ namespace Telerik.WinControls.UI
             }
         }
 
+        /// <summary>
+        /// Puts the hidden columns after the shown ones in the view's display order (the shown ones keep theirs).
+        /// Mono's DataGridView, making a clicked cell current, takes a column whose display index (hidden columns
+        /// counted) passes the number of shown columns for one cut off on the right and scrolls before the click is
+        /// raised: a click right of hidden columns then named another column (Delete), and the row moved under it.
+        /// </summary>
+        private void SyncDisplayOrder()
+        {
+            List<DataGridViewColumn> order = _view.Columns.Cast<DataGridViewColumn>().OrderBy(entry => entry.Visible ? 0 : 1).ThenBy(entry => entry.DisplayIndex).ToList();
+            bool syncing = _syncingView;
+            _syncingView = true;
+            try
+            {
+                for (int i = 0; i < order.Count; i++)
+                {
+                    order[i].DisplayIndex = i;
+                }
+            }
+            finally
+            {
+                _syncingView = syncing;
+            }
+        }
+
+        /// <summary>
+        /// Makes the header cell of the type the column names (a check box, an image button). IsCompatible is not
+        /// asked: it only tells whether a cell may be reused for another column, and each column gets its own here.
+        /// </summary>
         private void CreateHeaderCell(GridViewColumn column)
         {
             Type cellType = column.GetCellType(MasterView.TableHeaderRow);
@@ -322,11 +360,6 @@ namespace Telerik.WinControls.UI
             try
             {
                 GridHeaderCellElement header = (GridHeaderCellElement)Activator.CreateInstance(cellType, column, (GridRowElement)_headerRowElement);
-                if (!header.IsCompatible(column, _headerRowElement))
-                {
-                    header.Dispose();
-                    return;
-                }
                 _headerRowElement.Children.Add(header);
                 header.Attach(column, _headerRowElement);
                 _headerCells[column] = header;
