@@ -522,6 +522,11 @@ namespace Almevan.Shared.UI
 				if (SubCustomControlDetailEnabled != value)
 				{
 					sptCustomControlDetails.Panel2Collapsed = !value;
+					if (value)
+					{
+						// The columns and their values share the height (Mono keeps the splitter where the designer's 46 px tall container had it)
+						sptCustomControlDetails.SplitterDistance = sptCustomControlDetails.Height / 2;
+					}
 				}
 			}
 		}
