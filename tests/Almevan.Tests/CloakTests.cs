@@ -295,6 +295,88 @@ namespace Almevan.Tests
         }
 
         /// <summary>
+        /// A right click on a rule of the Fields grid offers to copy it, import and export the rules; Copy adds the rule
+        /// again under a name of its own, with a generator of its own, and selects it.
+        /// </summary>
+        [Fact]
+        public void RulesGrid_RightClickCopyField_AddsTheRuleAgainUnderANameOfItsOwn()
+        {
+            using (var form = new Form { ClientSize = new System.Drawing.Size(1000, 700) })
+            {
+                var control = new DeIdentificationControl(new DeIdentificationControlPresenter(), "Cloak") { Dock = DockStyle.Fill };
+                form.Controls.Add(control);
+                form.Show();
+                DialogWatcher.MenuItems(control.Controls.OfType<MenuStrip>().Single().Items).Single(item => item.Name == "mnuMenuFileOpenDefaultDeIdentificationSettings").PerformClick();
+                DeIdentificationSettingsModel settings = control.LogDeIdentifier.DeIdentificationSettings;
+                var grid = DialogWatcher.Descendants(form).OfType<Almevan.Shared.UI.CxGridView>().Single(c => c.Name == "grdDataElement");
+                Application.DoEvents();
+                DeIdentificationFieldModel first = settings.Fields[0];
+                int count = settings.Fields.Count;
+
+                // The right button pressed on the first row's second cell, as the grid's view reports it.
+                DataGridView view = grid.Controls.OfType<DataGridView>().Single();
+                System.Drawing.Rectangle cell = view.GetCellDisplayRectangle(1, 0, false);
+                typeof(Control).GetMethod("OnMouseDown", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(view, new object[] { new MouseEventArgs(MouseButtons.Right, 1, cell.X + 5, cell.Y + 5, 0) });
+                grid.ContextMenuStrip.Close();
+                List<ToolStripItem> menu = DialogWatcher.MenuItems(grid.ContextMenuStrip.Items).Where(item => !(item is ToolStripSeparator)).ToList();
+                Assert.Equal(new[] { "Copy Field De-identification Rule", "Import De-Identification Settings", "Export De-Identification Settings" }, menu.Select(item => item.Text));
+                menu[0].PerformClick();
+
+                Assert.Equal(count + 1, settings.Fields.Count);
+                DeIdentificationFieldModel copy = settings.Fields.Last();
+                Assert.NotEqual(first.Name, copy.Name);
+                Assert.Equal(first.Segment + "-" + first.Field + "." + first.Component, copy.Segment + "-" + copy.Field + "." + copy.Component);
+                Assert.NotSame(first.Generator, copy.Generator);
+                Assert.Equal(first.Generator.Variables[0].Type, copy.Generator.Variables[0].Type);
+                Assert.Same(copy, grid.CurrentRow.DataBoundItem);
+            }
+        }
+
+        /// <summary>
+        /// File > Open De-Identification Rules on a file that holds no rules (a log): the user is told it cannot be read,
+        /// and the rules shown stay.
+        /// </summary>
+        [Fact]
+        public void OpenRules_FileThatIsNotARulesFile_SaysSoAndKeepsTheRules()
+        {
+            string root = Path.Combine(Path.GetTempPath(), "AlmevanCloak_" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(root);
+            string logPath = Path.Combine(root, "adt.hl7");
+            File.WriteAllText(logPath, LOG);
+            Form form = new Form();
+            try
+            {
+                using (var dialogs = new DialogWatcher(f => f == form || f.GetType().FullName == "System.Windows.Forms.CommonDialog+DialogForm"))
+                using (var timer = new System.Windows.Forms.Timer { Interval = 200 })
+                {
+                    var control = new DeIdentificationControl(new DeIdentificationControlPresenter(), "Cloak") { Dock = DockStyle.Fill };
+                    form.Controls.Add(control);
+                    form.Show();
+                    List<ToolStripItem> menu = DialogWatcher.MenuItems(control.Controls.OfType<MenuStrip>().Single().Items).ToList();
+                    menu.Single(item => item.Name == "mnuMenuFileOpenDefaultDeIdentificationSettings").PerformClick();
+                    DeIdentificationSettingsModel settings = control.LogDeIdentifier.DeIdentificationSettings;
+                    int count = settings.Fields.Count;
+
+                    int ticks = 0;
+                    timer.Tick += (sender, e) => DocumentLibraryTests.AnswerOpenDialog(logPath, ref ticks, true);
+                    timer.Start();
+                    menu.Single(item => item.Name == "mnuMenuFileOpenDeIdentificationSettings").PerformClick();
+                    DialogWatcher.WaitFor(() => dialogs.Closed.FirstOrDefault());
+
+                    Assert.StartsWith("Cannot load De-Identification rules file.", Assert.Single(dialogs.Closed));
+                    Assert.Contains("adt.hl7", dialogs.Closed[0]);
+                    Assert.Same(settings, control.LogDeIdentifier.DeIdentificationSettings);
+                    Assert.Equal(count, settings.Fields.Count);
+                }
+            }
+            finally
+            {
+                form.Dispose();
+                Directory.Delete(root, true);
+            }
+        }
+
+        /// <summary>
         /// The three messages of <see cref="LOG"/> de-identified with the default rules but a Static ANONYMOUS for PID-5.1
         /// and the output format yyyy-MM-dd for PID-7: those two in every message, the other rules' values elsewhere,
         /// one patient (messages 1 and 3) given the same values, the MSH and the fields without a rule kept.

@@ -91,6 +91,8 @@ namespace Almevan.Shared.HL7.UI.Presentation
                     _view.DeIdentify_Clicked += View_DeIdentify_Clicked;
                     _view.HL7MessageDeIdentifier_LoadingCancel_Clicked += View_LoadingCancel_Clicked;
                     _view.SetReferenceProfile_Clicked += View_SetReferenceProfile_Clicked;
+                    _view.Field_Actions_Needed += View_Field_Actions_Needed;
+                    _view.DataType_Actions_Needed += View_DataType_Actions_Needed;
                 }
             }
             catch (Exception ex)
@@ -123,6 +125,8 @@ namespace Almevan.Shared.HL7.UI.Presentation
                 _view.DeIdentify_Clicked -= View_DeIdentify_Clicked;
                 _view.HL7MessageDeIdentifier_LoadingCancel_Clicked -= View_LoadingCancel_Clicked;
                 _view.SetReferenceProfile_Clicked -= View_SetReferenceProfile_Clicked;
+                _view.Field_Actions_Needed -= View_Field_Actions_Needed;
+                _view.DataType_Actions_Needed -= View_DataType_Actions_Needed;
             }
         }
 
@@ -267,7 +271,11 @@ namespace Almevan.Shared.HL7.UI.Presentation
             {
                 return;
             }
-            UseSettings(XmlUtil.Deserialize<DeIdentificationSettings>(openEntry.UsableFullName), openEntry);
+            DeIdentificationSettings settings = LoadSettings(openEntry);
+            if (settings != null)
+            {
+                UseSettings(settings, openEntry);
+            }
         }
 
         /// <summary>
@@ -281,7 +289,7 @@ namespace Almevan.Shared.HL7.UI.Presentation
             {
                 return;
             }
-            var imported = XmlUtil.Deserialize<DeIdentificationSettings>(entry.UsableFullName);
+            var imported = LoadSettings(entry);
             if (imported != null)
             {
                 foreach (var field in imported.Fields.Where(field => !current.ContainsDataElement(field)))
@@ -420,6 +428,22 @@ namespace Almevan.Shared.HL7.UI.Presentation
             string title = ResourceUtil.GetResource(_resourceManager, titleKey);
             OpenDialogResult result = _view.ShowOpenDialog(title, DocumentPackageType.DeIdentificationSettings, OpenDialogType.Simple);
             return result != null && result.OpenEntries != null ? result.OpenEntries.FirstOrDefault() : null;
+        }
+
+        /// <summary>
+        /// Reads a settings file; tells the user when it is not a de-identification rules file.
+        /// </summary>
+        /// <returns>The settings, or null when the file cannot be read.</returns>
+        private DeIdentificationSettings LoadSettings(OpenSaveEntry entry)
+        {
+            DeIdentificationSettings settings = Almevan.Shared.HL7.Util.DeIdentificationSettingsUtil.LoadDeIdentificationSettings(entry.UsableFullName);
+            if (settings == null)
+            {
+                string title = ResourceUtil.GetResource(_resourceManager, "ttlDeIdentificationProcessControl_CannotLoadDeIdentificationRules");
+                string message = string.Format(ResourceUtil.GetResource(_resourceManager, "lblDeIdentificationProcessControl_CannotLoadDeIdentificationRules"), entry.DisplayFullName);
+                _view.ShowError(new ErrorMessage(ErrorType.Error, title, message));
+            }
+            return settings;
         }
 
         /// <summary>
@@ -758,6 +782,88 @@ namespace Almevan.Shared.HL7.UI.Presentation
         private void View_SetReferenceProfile_Clicked(object sender, EventArgs e)
         {
             SetReferenceProfile_Clicked?.Invoke(this, e);
+        }
+
+        /// <summary>
+        /// Right click in the field rules: copy the rule, import or export the settings.
+        /// </summary>
+        private void View_Field_Actions_Needed(object sender, GridViewActionsNeededEventArgs e)
+        {
+            try
+            {
+                if (e.DataBoundItem != null)
+                {
+                    string copyField = ResourceUtil.GetResource(_resourceManager, "lblLogDataElementControl_MenuEntry_CopyField");
+                    e.Actions.Add(new MenuEntry { DisplayName = copyField, GroupID = 0, Value = e.DataBoundItem, EventHandler = CopyField });
+                }
+                AddSettingsActions(e);
+            }
+            catch (Exception ex)
+            {
+                ManageException(ErrorType.Functionnal, ex);
+            }
+        }
+
+        /// <summary>
+        /// Right click in the data type rules: copy the rule, import or export the settings.
+        /// </summary>
+        private void View_DataType_Actions_Needed(object sender, GridViewActionsNeededEventArgs e)
+        {
+            try
+            {
+                if (e.DataBoundItem != null)
+                {
+                    string copyDataType = ResourceUtil.GetResource(_resourceManager, "lblLogDataElementControl_MenuEntry_CopyDataType");
+                    e.Actions.Add(new MenuEntry { DisplayName = copyDataType, GroupID = 0, Value = e.DataBoundItem, EventHandler = CopyDataType });
+                }
+                AddSettingsActions(e);
+            }
+            catch (Exception ex)
+            {
+                ManageException(ErrorType.Functionnal, ex);
+            }
+        }
+
+        private void AddSettingsActions(GridViewActionsNeededEventArgs e)
+        {
+            string import = ResourceUtil.GetResource(_resourceManager, "lblLogDataElementControl_MenuEntry_ImportDeIdentificationSettings");
+            e.Actions.Add(new MenuEntry { DisplayName = import, GroupID = 1, EventHandler = args => ImportDeIdentificationSettings() });
+            string export = ResourceUtil.GetResource(_resourceManager, "lblLogDataElementControl_MenuEntry_ExportDeIdentificationSettings");
+            e.Actions.Add(new MenuEntry { DisplayName = export, GroupID = 1, EventHandler = args => SaveAsDeIdentificationSettings() });
+        }
+
+        /// <summary>
+        /// Adds a copy of a field rule, with its own generator and a name of its own, and selects it.
+        /// </summary>
+        private void CopyField(MenuEntryEventArgs e)
+        {
+            var field = e.MenuEntry.Value as DeIdentificationFieldModel;
+            var settings = _view.DeIdentificationSettings;
+            if (field != null && settings != null)
+            {
+                DeIdentificationField rule = field.GetObjectFromModel();
+                rule.Generator = new Generator(rule.Generator, true);
+                var copy = new DeIdentificationFieldModel(rule) { Name = settings.GetAvailableFieldName(field.Name) };
+                settings.Fields.Add(copy);
+                _view.SelectedField = copy;
+            }
+        }
+
+        /// <summary>
+        /// Adds a copy of a data type rule, with its own generator, and selects it.
+        /// </summary>
+        private void CopyDataType(MenuEntryEventArgs e)
+        {
+            var dataType = e.MenuEntry.Value as DeIdentificationDataTypeModel;
+            var settings = _view.DeIdentificationSettings;
+            if (dataType != null && settings != null)
+            {
+                DeIdentificationDataType rule = dataType.GetObjectFromModel();
+                rule.Generator = new Generator(rule.Generator, true);
+                var copy = new DeIdentificationDataTypeModel(rule);
+                settings.DataTypes.Add(copy);
+                _view.SelectedDataType = copy;
+            }
         }
 
         #endregion

@@ -223,7 +223,7 @@ namespace Almevan.Shared.HL7.UI.Presentation
 
         public string GetAvailableFieldName(string desiredName)
         {
-            return FieldReferences.Select<DeIdentificationField, DeIdentificationFieldBase>(field => field).ToList().GetAvailableName(desiredName);
+            return GetDeIdentificationFieldObjectFromModel().Select<DeIdentificationField, DeIdentificationFieldBase>(field => field).ToList().GetAvailableName(desiredName);
         }
 
         public DeIdentificationField GetEquivalentDataElement(DeIdentificationField toFind)
