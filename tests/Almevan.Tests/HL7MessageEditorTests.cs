@@ -92,6 +92,7 @@ namespace Almevan.Tests
                     typeof(Control).GetMethod("OnMouseUp", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(text, new object[] { new MouseEventArgs(MouseButtons.Right, 1, 5, 5, 0) });
                     var actions = (ContextMenuStrip)typeof(LogMessageListControl).GetField("_ctxMenuActions", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(DialogWatcher.Descendants(forms[0]).OfType<LogMessageListControl>().Single());
                     ToolStripItem send = actions.Items.Cast<ToolStripItem>().Single(i => i.Text.StartsWith("Send"));
+                    Assert.Single(actions.Items.Cast<ToolStripItem>(), i => i.Text == "Add Data Filter To Selection");
                     actions.Close();
                     send.PerformClick();
                     forms.Add(Application.OpenForms.Cast<Form>().Single(f => DialogWatcher.Descendants(f).OfType<HL7MessageSenderControl>().Any()));

@@ -205,6 +205,97 @@ namespace Almevan.Tests
             }
         }
 
+        /// <summary>
+        /// The mouse over a patient's name in the message list: its tip gives the field and its value.
+        /// </summary>
+        [Fact]
+        public void SearchAndFilter_MessageListHoveredOnAName_TipGivesTheFieldAndItsValue()
+        {
+            ShowLog((list, context) =>
+            {
+                System.Drawing.Point name = list.GetPositionFromCharIndex(list.Text.IndexOf("DOE^JANE") + 1);
+                typeof(Control).GetMethod("OnMouseMove", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(list, new object[] { new MouseEventArgs(MouseButtons.None, 0, name.X + 2, name.Y + 2, 0) });
+                var tip = (ToolTip)typeof(CxRichTextBox).GetField("_toolTipControl", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(list);
+                // The tip shown (Mono's tool tip window).
+                var window = (Control)typeof(ToolTip).GetField("tooltip_window", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(tip);
+                Assert.True(window.Visible);
+                Assert.Equal("PID.5.1 = DOE", window.Text);
+            });
+        }
+
+        /// <summary>
+        /// Right click on a message of the list, Message Definition: the structure of that message opens, its
+        /// segments under it.
+        /// </summary>
+        [Fact]
+        public void SearchAndFilter_MessageListRightClickMessageDefinition_ShowsTheStructureOfThatMessage()
+        {
+            ShowLog((list, context) =>
+            {
+                list.Select(list.Text.IndexOf("DOE^JANE"), 0);
+                typeof(Control).GetMethod("OnMouseUp", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(list, new object[] { new MouseEventArgs(MouseButtons.Right, 1, 5, 5, 0) });
+                var actions = (ContextMenuStrip)typeof(LogMessageListControl).GetField("_ctxMenuActions", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(list.Parent);
+                actions.Close();
+                Assert.Single(actions.Items.Cast<ToolStripItem>(), item => item.Text == "Message Definition").PerformClick();
+                Form structure = Application.OpenForms.Cast<Form>().Single(form => Descendants(form).OfType<MessageStructureControl>().Any());
+                try
+                {
+                    BaseEditorNode message = Assert.Single(Descendants(structure).OfType<MessageStructureControl>().Single().RootNodes);
+                    Assert.Equal(new[] { "MSH", "PID" }, message.Nodes.Cast<BaseEditorNode>().Select(node => node.Name));
+                    Assert.Contains("A08", Descendants(structure).OfType<TreeView>().Single().Nodes[0].Text);
+                }
+                finally
+                {
+                    structure.Dispose();
+                }
+            });
+        }
+
+        /// <summary>
+        /// Cancel while a log of 36,000 messages loads: the loading stops at the next message, and the messages read
+        /// so far are shown.
+        /// </summary>
+        [Fact]
+        public void SearchAndFilter_CancelWhileALargeLogLoads_StopsAtTheNextMessage()
+        {
+            string logPath = Path.Combine(Path.GetTempPath(), "pinpoint-" + Guid.NewGuid().ToString("N") + ".hl7");
+            File.WriteAllText(logPath, string.Concat(Enumerable.Repeat(LOG, 12000)));
+            SynchronizationContext previousContext = SynchronizationContext.Current;
+            var context = new PumpedSynchronizationContext();
+            var form = new Form();
+            try
+            {
+                var presenter = new LogFilterSelectorControlPresenter();
+                form.Controls.Add(new LogFilterSelectorControl(presenter) { Dock = DockStyle.Fill });
+                form.Show();
+                WindowsFormsSynchronizationContext.AutoInstall = false;
+                SynchronizationContext.SetSynchronizationContext(context);
+                LogFilterSelectionModel shown = null;
+                presenter.FilterSelection_Changed += (sender, e) => shown = e.LogFilterSelection;
+                // Cancel as Pinpoint's loading bar asks it, at the first message read.
+                presenter.Loading_Step += (sender, e) =>
+                {
+                    if (!e.Finished && e.IndexCurrentElement == 1)
+                    {
+                        presenter.CancelLoading();
+                    }
+                };
+                LogFilterSelectionModel selection = CreateSelection();
+                selection.FileMessages.Add(Almevan.ServerAdapter.DocumentLibraryUtil.GetOpenSaveEntryFromFileName(logPath), new List<string>());
+                presenter.DisplayData(selection, false);
+                context.PumpUntil(() => shown != null && shown.Messages != null);
+
+                Assert.InRange(shown.Messages.Count, 1, 35999);
+            }
+            finally
+            {
+                form.Dispose();
+                WindowsFormsSynchronizationContext.AutoInstall = true;
+                SynchronizationContext.SetSynchronizationContext(previousContext);
+                File.Delete(logPath);
+            }
+        }
+
         [Fact]
         public void SearchAndFilter_SaveSettingsThenOpenThem_FilterAndSortComeBackAndApply()
         {
@@ -741,6 +832,44 @@ namespace Almevan.Tests
                 ApplicationContext.Instance.CommonSettings.DatabaseConnections.RemoveAll(connection => connection.Name == dataAccessConnection.GetParameterValue("DatabaseConnectionName"));
                 ApplicationContext.Instance.CommonSettings.DataAccessConnections.Remove(dataAccessConnection);
                 ApplicationContext.Instance.SaveCommonSettings();
+            }
+        }
+
+        /// <summary>
+        /// Shows <see cref="LOG"/> in the search and filter panel, then does what is given with its message list's text.
+        /// </summary>
+        private static void ShowLog(Action<RichTextBox, PumpedSynchronizationContext> then)
+        {
+            string logPath = Path.Combine(Path.GetTempPath(), "pinpoint-" + Guid.NewGuid().ToString("N") + ".hl7");
+            File.WriteAllText(logPath, LOG);
+            SynchronizationContext previousContext = SynchronizationContext.Current;
+            var context = new PumpedSynchronizationContext();
+            var form = new Form();
+            try
+            {
+                var presenter = new LogFilterSelectorControlPresenter();
+                form.Controls.Add(new LogFilterSelectorControl(presenter) { Dock = DockStyle.Fill });
+                form.Show();
+                WindowsFormsSynchronizationContext.AutoInstall = false;
+                SynchronizationContext.SetSynchronizationContext(context);
+                LogFilterSelectionModel shown = null;
+                presenter.FilterSelection_Changed += (sender, e) => shown = e.LogFilterSelection;
+                LogFilterSelectionModel selection = CreateSelection();
+                selection.FileMessages.Add(Almevan.ServerAdapter.DocumentLibraryUtil.GetOpenSaveEntryFromFileName(logPath), new List<string>());
+                presenter.DisplayData(selection, false);
+                context.PumpUntil(() => shown != null && shown.TotalMessageQuantity == 3);
+                using (var dialogs = new DialogWatcher(f => f == form || Descendants(f).OfType<MessageStructureControl>().Any()))
+                {
+                    then(Descendants(Descendants(form).OfType<LogMessageListControl>().Single()).OfType<RichTextBox>().Single(), context);
+                    Assert.Empty(dialogs.Closed);
+                }
+            }
+            finally
+            {
+                form.Dispose();
+                WindowsFormsSynchronizationContext.AutoInstall = true;
+                SynchronizationContext.SetSynchronizationContext(previousContext);
+                File.Delete(logPath);
             }
         }
 

@@ -22,7 +22,7 @@ namespace Almevan.Shared.HL7.UI
         #region Members
 
         private readonly LogMessageListControlPresenter _presenter;
-        private readonly RichTextBox _txtMessages;
+        private readonly CxRichTextBox _txtMessages;
         private readonly FlowLayoutPanel _flpPageNavigation;
         private readonly LinkLabel _btnFirstPage;
         private readonly LinkLabel _btnPreviousPage;
@@ -71,7 +71,7 @@ namespace Almevan.Shared.HL7.UI
         {
             _presenter = presenter;
 
-            _txtMessages = new RichTextBox { Dock = DockStyle.Fill, DetectUrls = false, WordWrap = false, Font = new Font(FontFamily.GenericMonospace, 9F), HideSelection = false };
+            _txtMessages = new CxRichTextBox { Dock = DockStyle.Fill, DetectUrls = false, WordWrap = false, Font = new Font(FontFamily.GenericMonospace, 9F), HideSelection = false };
             _ctxMenuActions = new ContextMenuStrip();
             _flpPageNavigation = new FlowLayoutPanel { Dock = DockStyle.Bottom, AutoSize = true, WrapContents = false };
             _btnFirstPage = new LinkLabel { Text = "<<", AutoSize = true };
@@ -99,6 +99,7 @@ namespace Almevan.Shared.HL7.UI
             _txtMessages.TextChanged += TxtMessages_TextChanged;
             _txtMessages.MouseUp += TxtMessages_MouseUp;
             _txtMessages.KeyDown += TxtMessages_KeyDown;
+            _txtMessages.ToolTip_Needed += (sender, e) => ToolTip_Needed?.Invoke(this, e);
             _txtMessages.VScroll += (sender, e) => Scroll?.Invoke(this, new ScrollEventArgs(ScrollEventType.ThumbPosition, ScrollPosition));
             _txtMessages.AllowDrop = true;
             _txtMessages.DragEnter += TxtMessages_DragEnter;

@@ -143,6 +143,7 @@ namespace Almevan.Shared.HL7.UI.Presentation
                     _view.Messages_DragDrop += View_Messages_DragDrop;
                     _view.SelectionChanged += View_SelectionChanged;
                     _view.LoadMessage_Clicked += View_LoadMessage_Clicked;
+                    _view.ToolTip_Needed += View_ToolTip_Needed;
                     _view.NoMessageLoadedText = ResourceUtil.GetResource(_resourceManager, "msgLogMessageListControl_NoMessageLoaded");
                     _view.TotalPage = 1;
                     _view.CurrentPage = 1;
@@ -732,7 +733,8 @@ namespace Almevan.Shared.HL7.UI.Presentation
                 var args = new MessageSelectionActionsNeededEventArgs(messageSelection, e);
                 if (messageSelection != null)
                 {
-                    OnMessageDefinition_Actions_Needed(this, args);
+                    string messageDefinition = ResourceUtil.GetResource(_resourceManager, "lblLogMessageListControl_MenuEntry_MessageDefinition");
+                    args.Actions.Add(new MenuEntry { DisplayName = messageDefinition, GroupID = 1, Enabled = true, Value = messageSelection, EventHandler = ShowMessageDefinition });
                     if (_data != null && _data.SpecificationDefinition != null && !string.IsNullOrEmpty(messageSelection.Segment))
                     {
                         string showProfileDefinition = ResourceUtil.GetResource(_resourceManager, "lblLogMessageListControl_MenuEntry_ShowProfileDefinition");
@@ -750,6 +752,41 @@ namespace Almevan.Shared.HL7.UI.Presentation
         private void ShowProfileDefinition(MenuEntryEventArgs e)
         {
             OnShowProfileDefinition_Clicked(this, new LogMessageListSelectionEventArgs(e.MenuEntry.Value as MessageSelectionArgs));
+        }
+
+        /// <summary>
+        /// Shows the structure of the message under the cursor, its element selected; a right click in the structure
+        /// asks the screen that owns the list for the actions of that element.
+        /// </summary>
+        private void ShowMessageDefinition(MenuEntryEventArgs e)
+        {
+            var messageSelection = e.MenuEntry.Value as MessageSelectionArgs;
+            MessageStructureControlPresenter presenter = _view.ShowMessageStructure();
+            presenter.Actions_Needed += (sender, args) => OnMessageDefinition_Actions_Needed(this, args);
+            presenter.UpdateSpecificationDefinition(_data.SpecificationDocument, _data.SpecificationDefinition);
+            presenter.UpdateMessages(new List<Message.Message> { messageSelection.Message });
+            messageSelection.MessageIndex = 0;
+            presenter.SelectElement(messageSelection);
+        }
+
+        /// <summary>
+        /// Gives the element under the mouse (its position, name in the profile and value) as the tip of the text.
+        /// </summary>
+        private void View_ToolTip_Needed(object sender, ToolTipNeededEventArgs e)
+        {
+            try
+            {
+                MessageSelectionArgs messageSelection = GetMessageSelection(e.CharIndex);
+                if (messageSelection != null && messageSelection.Message != null)
+                {
+                    int position = e.CharIndex - messageSelection.MessageStartPosition;
+                    e.ToolTipText = HL7Util.CreateMessageSelectionArgs(messageSelection.Message, messageSelection.MessageIndex, position, position, messageSelection.MessageStartPosition, _data.SpecificationDocument, _data.SpecificationDefinition).Text;
+                }
+            }
+            catch (Exception ex)
+            {
+                ManageException(ErrorType.Functionnal, ex);
+            }
         }
 
         private void View_Text_Changed(object sender, NumeredTextBoxSelectionEventArgs e)

@@ -381,18 +381,26 @@ namespace Almevan.Shared.HL7.UI.Presentation
                 }
                 else
                 {
-                    var fileMessages = HL7MessageReader.LoadMessagesFromFile(file.UsableFullName, MessageBeginningDelimiterRegex, MessageEndingDelimiterRegex, SegmentEndingDelimiterRegex, true, null);
-                    FileMessages[file] = fileMessages.Select(m => m.ToString()).ToList();
-                    foreach (var message in fileMessages)
+                    // The reader hands each message as it is read, and stops at the next one once the loading is cancelled.
+                    var fileMessages = new List<Message.Message>();
+                    var readerHandler = new HL7MessageReaderHandler();
+                    readerHandler.LoadMessage_Read += (sender, e) =>
                     {
-                        message.OpenSourceEntry = file;
-                        messages.Add(message);
+                        e.Message.OpenSourceEntry = file;
+                        fileMessages.Add(e.Message);
+                        messages.Add(e.Message);
                         index++;
                         if (worker != null)
                         {
-                            worker.ReportProgress(0, new LoadingProgressEventArgs(message, index, total));
+                            worker.ReportProgress(0, new LoadingProgressEventArgs(e.Message, index, total));
+                            if (worker.CancellationPending)
+                            {
+                                readerHandler.RequestStop();
+                            }
                         }
-                    }
+                    };
+                    HL7MessageReader.LoadMessagesFromFile(file.UsableFullName, MessageBeginningDelimiterRegex, MessageEndingDelimiterRegex, SegmentEndingDelimiterRegex, true, readerHandler);
+                    FileMessages[file] = fileMessages.Select(m => m.ToString()).ToList();
                 }
             }
 
