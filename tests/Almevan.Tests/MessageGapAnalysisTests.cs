@@ -520,6 +520,72 @@ namespace Almevan.Tests
         }
 
         /// <summary>
+        /// A log dropped on the right of a pair becomes the right log: the logs are compared again, so that the pair
+        /// that differed is identical.
+        /// </summary>
+        [Fact]
+        public void LogDroppedOnTheRightOfAPair_IsComparedInstead()
+        {
+            Compare(new[] { "SMITH" }, new[] { "SMYTHE" }, (control, context, dialogs) =>
+            {
+                string log = Path.Combine(Path.GetTempPath(), "AlmevanMessageGapAnalysis_" + Guid.NewGuid().ToString("N") + ".hl7");
+                File.WriteAllText(log, "MSH|^~\\&|LAB|HOSP|EHR|HOSP|20240101120000||ADT^A01|0|P|2.5\rPID|1||12345||SMITH^JOHN\r");
+                try
+                {
+                    MessageComparisonControl pair = DialogWatcher.Descendants(control).OfType<MessageComparisonControl>().Single();
+                    typeof(Control).GetMethod("OnDragDrop", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(DialogWatcher.Descendants(pair).OfType<RichTextBox>().Last(), new object[] { new DragEventArgs(new DataObject(DataFormats.FileDrop, new[] { log }), 0, 0, 0, DragDropEffects.Copy, DragDropEffects.Copy) });
+                    MessageGapAnalysisTests.PumpUntil(() => Counts(control).EndsWith("0 changed, 0 unmatched, 1 identical"), context, dialogs);
+                    Assert.Equal(log, DialogWatcher.Descendants(DialogWatcher.Descendants(control).OfType<FileSelectorControl>().Last()).OfType<TextBox>().Single().Text);
+                }
+                finally
+                {
+                    File.Delete(log);
+                }
+            });
+        }
+
+        /// <summary>
+        /// The mouse over the changed name in a pair's right message: its tip gives the field and its value.
+        /// </summary>
+        [Fact]
+        public void PairHoveredOnAName_TipGivesTheFieldAndItsValue()
+        {
+            Compare(new[] { "SMITH" }, new[] { "SMYTHE" }, (control, context, dialogs) =>
+            {
+                MessageComparisonControl pair = DialogWatcher.Descendants(control).OfType<MessageComparisonControl>().Single();
+                RichTextBox right = DialogWatcher.Descendants(pair).OfType<RichTextBox>().Last();
+                Point name = right.GetPositionFromCharIndex(right.Text.IndexOf("SMYTHE") + 1);
+                typeof(Control).GetMethod("OnMouseMove", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(right, new object[] { new MouseEventArgs(MouseButtons.None, 0, name.X + 2, name.Y + 2, 0) });
+                var tip = (ToolTip)typeof(MessageComparisonControl).GetField("_toolTip", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(pair);
+                Assert.Equal("PID.5.1 = SMYTHE", tip.GetToolTip(right));
+            });
+        }
+
+        /// <summary>
+        /// Right click on a side's files: the logs opened lately; the reference log clicked on the right side is compared
+        /// with itself.
+        /// </summary>
+        [Fact]
+        public void FileSelectorRightClick_RecentLogClicked_IsSelectedAndCompared()
+        {
+            Compare(new[] { "SMITH" }, new[] { "SMYTHE" }, (control, context, dialogs) =>
+            {
+                FileSelectorControl right = DialogWatcher.Descendants(control).OfType<FileSelectorControl>().Last();
+                TextBox path = DialogWatcher.Descendants(right).OfType<TextBox>().Single();
+                string reference = DialogWatcher.Descendants(DialogWatcher.Descendants(control).OfType<FileSelectorControl>().First()).OfType<TextBox>().Single().Text;
+                Almevan.Shared.ActionsNeededEventArgs actions = null;
+                right.Actions_Needed += (sender, e) => actions = e;
+                typeof(Control).GetMethod("OnMouseUp", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(path, new object[] { new MouseEventArgs(MouseButtons.Right, 1, 5, 5, 0) });
+                Assert.Equal(new[] { path.Text, reference }, actions.Actions.Select(a => a.DisplayName).Take(2));
+
+                actions.Actions.Single(a => a.DisplayName == reference).PerformAction();
+                Assert.Equal(reference, path.Text);
+                DialogWatcher.Descendants(control).OfType<Button>().Single(b => b.Text == "Compare").PerformClick();
+                MessageGapAnalysisTests.PumpUntil(() => Counts(control).EndsWith("0 changed, 0 unmatched, 1 identical"), context, dialogs);
+            });
+        }
+
+        /// <summary>
         /// Right click at the text in a pair's left message, then the pair menu's action of that name.
         /// </summary>
         private static void PairAction(MessageGapAnalysisControl control, int pairIndex, string text, string action)

@@ -31,6 +31,7 @@ namespace Almevan.Shared.HL7.UI
         public event EventHandler<MessageComparisonToolTipNeededEventArgs> ToolTip_Needed;
         public event EventHandler<MessageComparisonActionsNeededEventArgs> Actions_Needed;
         public event EventHandler<LibraryDragDropEventArgs> LeftDrag_Drop;
+        public event EventHandler<LibraryDragDropEventArgs> RightDrag_Drop;
         public event EventHandler<MessageComparisonTextChangedEventArgs> Text_Changed;
 
         #endregion
@@ -53,6 +54,9 @@ namespace Almevan.Shared.HL7.UI
             _rtbLeft.AllowDrop = true;
             _rtbLeft.DragEnter += (sender, e) => e.Effect = e.Data.GetDataPresent(DataFormats.FileDrop) ? DragDropEffects.Copy : DragDropEffects.None;
             _rtbLeft.DragDrop += rtbLeft_DragDrop;
+            _rtbRight.AllowDrop = true;
+            _rtbRight.DragEnter += (sender, e) => e.Effect = e.Data.GetDataPresent(DataFormats.FileDrop) ? DragDropEffects.Copy : DragDropEffects.None;
+            _rtbRight.DragDrop += rtbRight_DragDrop;
             _rtbLeft.TextChanged += (sender, e) => OnText_Changed(MessageComparisonSide.Left, _rtbLeft.Text);
             _rtbRight.TextChanged += (sender, e) => OnText_Changed(MessageComparisonSide.Right, _rtbRight.Text);
             _rtbLeft.MouseMove += (sender, e) => ShowToolTip(_rtbLeft, MessageComparisonSide.Left, e.Location);
@@ -289,6 +293,15 @@ namespace Almevan.Shared.HL7.UI
             if (files != null && LeftDrag_Drop != null)
             {
                 LeftDrag_Drop(this, new LibraryDragDropEventArgs(files));
+            }
+        }
+
+        private void rtbRight_DragDrop(object sender, DragEventArgs e)
+        {
+            string[] files = e.Data.GetData(DataFormats.FileDrop) as string[];
+            if (files != null && RightDrag_Drop != null)
+            {
+                RightDrag_Drop(this, new LibraryDragDropEventArgs(files));
             }
         }
 

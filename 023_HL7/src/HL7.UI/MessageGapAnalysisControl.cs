@@ -322,6 +322,7 @@ namespace Almevan.Shared.HL7.UI
                     control.ToolTip_Needed += (sender, e) => MessageComparison_ToolTip_Needed?.Invoke(this, e);
                     control.Actions_Needed += (sender, e) => MessageComparison_Actions_Needed?.Invoke(this, e);
                     control.LeftDrag_Drop += (sender, e) => MessageComparison_LeftDrag_Drop?.Invoke(this, e);
+                    control.RightDrag_Drop += (sender, e) => MessageComparison_RightDrag_Drop?.Invoke(this, e);
                     _panComparisons.Controls.Add(control);
                 }
             }

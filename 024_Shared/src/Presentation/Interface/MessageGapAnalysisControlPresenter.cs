@@ -65,6 +65,9 @@ namespace Almevan.Shared.HL7.UI.Presentation
                     _view.MessageComparedTypeAction_Clicked += View_MessageComparedTypeAction_Clicked;
                     _view.MessageComparison_Actions_Needed += View_MessageComparison_Actions_Needed;
                     _view.MessageComparisonWarning_LinkClicked += (sender, e) => ShowOptions(MessageComparisonOptionsSection.Settings);
+                    _view.MessageComparison_LeftDrag_Drop += View_MessageComparison_LeftDrag_Drop;
+                    _view.MessageComparison_RightDrag_Drop += View_MessageComparison_RightDrag_Drop;
+                    _view.MessageComparison_ToolTip_Needed += View_MessageComparison_ToolTip_Needed;
 
                     _fileSelectorControlPresenter1 = _view.ShowFileSelectorControl1(ResourceUtil.GetResource(_resourceManager, "lblAddComparedMessagesHint"));
                     _fileSelectorControlPresenter1.LogReferenceSelection_Changed += FileSelectorControlPresenter1_LogReferenceSelection_Changed;
@@ -125,6 +128,57 @@ namespace Almevan.Shared.HL7.UI.Presentation
             catch (Exception ex)
             {
                 _view.HideLoadingIcon();
+                ManageException(ErrorType.ErrorTechnical, ex);
+            }
+        }
+
+        /// <summary>
+        /// A log dropped on the left of a pair: it becomes the left log, and the logs are compared again.
+        /// </summary>
+        private void View_MessageComparison_LeftDrag_Drop(object sender, LibraryDragDropEventArgs e)
+        {
+            DropLog(_fileSelectorControlPresenter1, e);
+        }
+
+        /// <summary>
+        /// A log dropped on the right of a pair: it becomes the right log, and the logs are compared again.
+        /// </summary>
+        private void View_MessageComparison_RightDrag_Drop(object sender, LibraryDragDropEventArgs e)
+        {
+            DropLog(_fileSelectorControlPresenter2, e);
+        }
+
+        private void DropLog(FileSelectorControlPresenter fileSelectorControlPresenter, LibraryDragDropEventArgs e)
+        {
+            try
+            {
+                if (e.ContainsOpenEntry)
+                {
+                    fileSelectorControlPresenter.SetFiles(e.OpenEntries);
+                    View_Compare_Clicked(this, EventArgs.Empty);
+                }
+            }
+            catch (Exception ex)
+            {
+                ManageException(ErrorType.ErrorTechnical, ex);
+            }
+        }
+
+        /// <summary>
+        /// Gives the element under the mouse in a message of a pair (its position and value) as its tip.
+        /// </summary>
+        private void View_MessageComparison_ToolTip_Needed(object sender, MessageComparisonToolTipNeededEventArgs e)
+        {
+            try
+            {
+                var message = e.MessageComparisonSide == MessageComparisonSide.Left ? e.HL7MessageComparisonEntry.Message1 : e.HL7MessageComparisonEntry.Message2;
+                if (message != null)
+                {
+                    e.ToolTipText = HL7Util.CreateMessageSelectionArgs(message, 0, e.StartPosition, e.EndPosition, 0, null, null).Text;
+                }
+            }
+            catch (Exception ex)
+            {
                 ManageException(ErrorType.ErrorTechnical, ex);
             }
         }

@@ -2,7 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Resources;
+using Almevan.ServerAdapter;
 using Almevan.Shared.UI.Presentation;
+using Almevan.Shared.Util;
 
 namespace Almevan.Shared.HL7.UI.Presentation
 {
@@ -66,12 +68,25 @@ namespace Almevan.Shared.HL7.UI.Presentation
                     _view.PathEmpty = true;
                     _view.Browse_Clicked += View_Browse_Clicked;
                     _view.Drag_Drop += View_Drag_Drop;
+                    _view.Actions_Needed += View_Actions_Needed;
                 }
             }
             catch (Exception ex)
             {
                 ManageException(ErrorType.Functionnal, ex);
             }
+        }
+
+        /// <summary>
+        /// Selects the log of these files, as a drop of them on the selector does.
+        /// </summary>
+        /// <param name="files">Files of the log.</param>
+        public void SetFiles(List<OpenSaveEntry> files)
+        {
+            var selection = new LogReferenceSelectionModel(_view.LogReferenceSelection);
+            selection.SetFileMessages(files);
+            SetSelection(selection);
+            RecentlyOpenedFiles.AddRecentFile(DocumentPackageType.HL7Messages, files, Adapter.Instance.CurrentLibraryPath);
         }
 
         private void SetSelection(LogReferenceSelectionModel selection)
@@ -117,9 +132,42 @@ namespace Almevan.Shared.HL7.UI.Presentation
         {
             if (e != null && e.ContainsOpenEntry)
             {
-                var selection = new LogReferenceSelectionModel(_view.LogReferenceSelection);
-                selection.SetFileMessages(e.OpenEntries);
-                SetSelection(selection);
+                SetFiles(e.OpenEntries);
+            }
+        }
+
+        /// <summary>
+        /// Right click on the files: the logs opened lately, each selected by a click.
+        /// </summary>
+        private void View_Actions_Needed(object sender, ActionsNeededEventArgs e)
+        {
+            try
+            {
+                foreach (string file in ApplicationContext.Instance.RecentFiles.GetFiles(DocumentPackageType.HL7Messages, Adapter.Instance.CurrentLibraryPath))
+                {
+                    e.Actions.Add(new MenuEntry { DisplayName = file, Value = file, EventHandler = OpenRecentFile });
+                }
+            }
+            catch (Exception ex)
+            {
+                ManageException(ErrorType.Functionnal, ex);
+            }
+        }
+
+        private void OpenRecentFile(MenuEntryEventArgs e)
+        {
+            string file = e.MenuEntry.Value as string;
+            OpenSaveEntry openEntry = DocumentLibraryUtil.GetOpenSaveEntryFromFileName(file);
+            if (openEntry != null)
+            {
+                SetFiles(new List<OpenSaveEntry> { openEntry });
+            }
+            else
+            {
+                string title = ResourceUtil.GetResource(_resourceManager, "ttlFileSelectorControl_RecentFileNotFound");
+                string message = ResourceUtil.GetResource(_resourceManager, "lblFileSelectorControl_RecentFileNotFound");
+                _view.ShowWarning(new WarningMessage(title, message));
+                RecentlyOpenedFiles.RemoveRecentFile(DocumentPackageType.HL7Messages, file, Adapter.Instance.CurrentLibraryPath);
             }
         }
 
