@@ -557,7 +557,10 @@ namespace Almevan.Tests
                 Point name = right.GetPositionFromCharIndex(right.Text.IndexOf("SMYTHE") + 1);
                 typeof(Control).GetMethod("OnMouseMove", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(right, new object[] { new MouseEventArgs(MouseButtons.None, 0, name.X + 2, name.Y + 2, 0) });
                 var tip = (ToolTip)typeof(MessageComparisonControl).GetField("_toolTip", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(pair);
-                Assert.Equal("PID.5.1 = SMYTHE", tip.GetToolTip(right));
+                // The tip shown (Mono's tool tip window).
+                var window = (Control)typeof(ToolTip).GetField("tooltip_window", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(tip);
+                Assert.True(window.Visible);
+                Assert.Equal("PID.5.1 = SMYTHE", window.Text);
             });
         }
 
@@ -573,12 +576,11 @@ namespace Almevan.Tests
                 FileSelectorControl right = DialogWatcher.Descendants(control).OfType<FileSelectorControl>().Last();
                 TextBox path = DialogWatcher.Descendants(right).OfType<TextBox>().Single();
                 string reference = DialogWatcher.Descendants(DialogWatcher.Descendants(control).OfType<FileSelectorControl>().First()).OfType<TextBox>().Single().Text;
-                Almevan.Shared.ActionsNeededEventArgs actions = null;
-                right.Actions_Needed += (sender, e) => actions = e;
-                typeof(Control).GetMethod("OnMouseUp", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(path, new object[] { new MouseEventArgs(MouseButtons.Right, 1, 5, 5, 0) });
-                Assert.Equal(new[] { path.Text, reference }, actions.Actions.Select(a => a.DisplayName).Take(2));
+                typeof(ContextMenu).GetMethod("OnPopup", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(path.ContextMenu, new object[] { EventArgs.Empty });
+                List<MenuItem> recent = path.ContextMenu.MenuItems.Cast<MenuItem>().ToList();
+                Assert.Equal(new[] { path.Text, reference }, recent.Select(item => item.Text).Take(2));
 
-                actions.Actions.Single(a => a.DisplayName == reference).PerformAction();
+                recent[1].PerformClick();
                 Assert.Equal(reference, path.Text);
                 DialogWatcher.Descendants(control).OfType<Button>().Single(b => b.Text == "Compare").PerformClick();
                 MessageGapAnalysisTests.PumpUntil(() => Counts(control).EndsWith("0 changed, 0 unmatched, 1 identical"), context, dialogs);

@@ -215,7 +215,7 @@ namespace Almevan.Tests
             {
                 System.Drawing.Point name = list.GetPositionFromCharIndex(list.Text.IndexOf("DOE^JANE") + 1);
                 typeof(Control).GetMethod("OnMouseMove", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(list, new object[] { new MouseEventArgs(MouseButtons.None, 0, name.X + 2, name.Y + 2, 0) });
-                var tip = (ToolTip)typeof(CxRichTextBox).GetField("_toolTipControl", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(list);
+                var tip = (ToolTip)typeof(LogMessageListControl).GetField("_toolTip", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(list.Parent);
                 // The tip shown (Mono's tool tip window).
                 var window = (Control)typeof(ToolTip).GetField("tooltip_window", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(tip);
                 Assert.True(window.Visible);

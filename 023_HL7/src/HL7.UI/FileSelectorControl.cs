@@ -53,7 +53,9 @@ namespace Almevan.Shared.HL7.UI
             _btnBrowse.Click += (sender, e) => Browse_Clicked?.Invoke(this, EventArgs.Empty);
             _txtPath.DragEnter += (sender, e) => e.Effect = e.Data.GetDataPresent(DataFormats.FileDrop) ? DragDropEffects.Copy : DragDropEffects.None;
             _txtPath.DragDrop += TxtPath_DragDrop;
-            _txtPath.MouseUp += TxtPath_MouseUp;
+            // Its own menu, in place of the text box's edit menu (Undo, Cut, Copy...), which Mono shows over a ContextMenuStrip.
+            _txtPath.ContextMenu = new ContextMenu();
+            _txtPath.ContextMenu.Popup += TxtPath_ContextMenu_Popup;
 
             _presenter.RegisterView(this, Resources.Resource.ResourceManager);
         }
@@ -97,25 +99,15 @@ namespace Almevan.Shared.HL7.UI
             }
         }
 
-        private void TxtPath_MouseUp(object sender, MouseEventArgs e)
+        private void TxtPath_ContextMenu_Popup(object sender, EventArgs e)
         {
-            if (e.Button != MouseButtons.Right)
-            {
-                return;
-            }
             var args = new ActionsNeededEventArgs();
             Actions_Needed?.Invoke(this, args);
-            if (args.ContainsAction)
+            _txtPath.ContextMenu.MenuItems.Clear();
+            foreach (var action in args.Actions)
             {
-                var menu = new ContextMenuStrip();
-                foreach (var action in args.Actions)
-                {
-                    var entry = action;
-                    var item = new ToolStripMenuItem(entry.DisplayName) { Enabled = entry.Enabled };
-                    item.Click += (s, a) => entry.PerformAction();
-                    menu.Items.Add(item);
-                }
-                menu.Show(_txtPath, e.Location);
+                var entry = action;
+                _txtPath.ContextMenu.MenuItems.Add(new MenuItem(entry.DisplayName, (s, a) => entry.PerformAction()) { Enabled = entry.Enabled });
             }
         }
 

@@ -22,7 +22,7 @@ namespace Almevan.Shared.HL7.UI
         #region Members
 
         private readonly LogMessageListControlPresenter _presenter;
-        private readonly CxRichTextBox _txtMessages;
+        private readonly RichTextBox _txtMessages;
         private readonly FlowLayoutPanel _flpPageNavigation;
         private readonly LinkLabel _btnFirstPage;
         private readonly LinkLabel _btnPreviousPage;
@@ -34,6 +34,8 @@ namespace Almevan.Shared.HL7.UI
         private readonly Label _lblDisplayedMessage;
         private readonly LinkLabel _lnkNoMessageLoaded;
         private readonly ContextMenuStrip _ctxMenuActions;
+        private readonly ToolTip _toolTip;
+        private string _toolTipText;
         private List<StringPart> _messageParts = new List<StringPart>();
         private LogMessageListModel _logMessageList;
         private bool _writing;
@@ -71,8 +73,9 @@ namespace Almevan.Shared.HL7.UI
         {
             _presenter = presenter;
 
-            _txtMessages = new CxRichTextBox { Dock = DockStyle.Fill, DetectUrls = false, WordWrap = false, Font = new Font(FontFamily.GenericMonospace, 9F), HideSelection = false };
+            _txtMessages = new RichTextBox { Dock = DockStyle.Fill, DetectUrls = false, WordWrap = false, Font = new Font(FontFamily.GenericMonospace, 9F), HideSelection = false };
             _ctxMenuActions = new ContextMenuStrip();
+            _toolTip = new ToolTip();
             _flpPageNavigation = new FlowLayoutPanel { Dock = DockStyle.Bottom, AutoSize = true, WrapContents = false };
             _btnFirstPage = new LinkLabel { Text = "<<", AutoSize = true };
             _btnPreviousPage = new LinkLabel { Text = "<", AutoSize = true };
@@ -99,7 +102,9 @@ namespace Almevan.Shared.HL7.UI
             _txtMessages.TextChanged += TxtMessages_TextChanged;
             _txtMessages.MouseUp += TxtMessages_MouseUp;
             _txtMessages.KeyDown += TxtMessages_KeyDown;
-            _txtMessages.ToolTip_Needed += (sender, e) => ToolTip_Needed?.Invoke(this, e);
+            _txtMessages.MouseMove += TxtMessages_MouseMove;
+            _txtMessages.MouseDown += (sender, e) => HideToolTip();
+            _txtMessages.MouseLeave += (sender, e) => HideToolTip();
             _txtMessages.VScroll += (sender, e) => Scroll?.Invoke(this, new ScrollEventArgs(ScrollEventType.ThumbPosition, ScrollPosition));
             _txtMessages.AllowDrop = true;
             _txtMessages.DragEnter += TxtMessages_DragEnter;
@@ -405,6 +410,34 @@ namespace Almevan.Shared.HL7.UI
             {
                 _ctxMenuActions.Show(_txtMessages, e.Location);
             }
+        }
+
+        /// <summary>
+        /// Shows the tip of the character under the mouse, as the screen that owns the list gives it (below the mouse,
+        /// as CxRichTextBox shows it).
+        /// </summary>
+        private void TxtMessages_MouseMove(object sender, MouseEventArgs e)
+        {
+            if (ToolTip_Needed != null && e.Button == MouseButtons.None)
+            {
+                var args = new ToolTipNeededEventArgs(_txtMessages.GetCharIndexFromPosition(e.Location));
+                ToolTip_Needed(this, args);
+                if (string.IsNullOrEmpty(args.ToolTipText))
+                {
+                    HideToolTip();
+                }
+                else if (args.ToolTipText != _toolTipText)
+                {
+                    _toolTipText = args.ToolTipText;
+                    _toolTip.Show(args.ToolTipText, _txtMessages, e.X - 13, e.Y + 12, 10000);
+                }
+            }
+        }
+
+        private void HideToolTip()
+        {
+            _toolTipText = null;
+            _toolTip.Hide(_txtMessages);
         }
 
         private void TxtMessages_KeyDown(object sender, KeyEventArgs e)

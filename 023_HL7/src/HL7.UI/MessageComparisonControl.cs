@@ -20,6 +20,7 @@ namespace Almevan.Shared.HL7.UI
         private readonly RichTextBox _rtbLeft;
         private readonly RichTextBox _rtbRight;
         private readonly ToolTip _toolTip;
+        private string _toolTipText;
         private bool _selected;
         private bool _writing;
 
@@ -61,6 +62,8 @@ namespace Almevan.Shared.HL7.UI
             _rtbRight.TextChanged += (sender, e) => OnText_Changed(MessageComparisonSide.Right, _rtbRight.Text);
             _rtbLeft.MouseMove += (sender, e) => ShowToolTip(_rtbLeft, MessageComparisonSide.Left, e.Location);
             _rtbRight.MouseMove += (sender, e) => ShowToolTip(_rtbRight, MessageComparisonSide.Right, e.Location);
+            _rtbLeft.MouseLeave += (sender, e) => HideToolTip(_rtbLeft);
+            _rtbRight.MouseLeave += (sender, e) => HideToolTip(_rtbRight);
             _rtbLeft.MouseUp += (sender, e) => ShowActions(_rtbLeft, MessageComparisonSide.Left, e);
             _rtbRight.MouseUp += (sender, e) => ShowActions(_rtbRight, MessageComparisonSide.Right, e);
             _rtbLeft.Enter += (sender, e) => Selected = true;
@@ -259,11 +262,23 @@ namespace Almevan.Shared.HL7.UI
                 int position = textBox.GetCharIndexFromPosition(location);
                 var args = new MessageComparisonToolTipNeededEventArgs(MessageComparisonEntry, side, position, position);
                 ToolTip_Needed(this, args);
-                if (_toolTip.GetToolTip(textBox) != (args.ToolTipText ?? string.Empty))
+                // Shown below the mouse, as CxRichTextBox shows it (Mono shows no tip set while the mouse is already in).
+                if (string.IsNullOrEmpty(args.ToolTipText))
                 {
-                    _toolTip.SetToolTip(textBox, args.ToolTipText);
+                    HideToolTip(textBox);
+                }
+                else if (args.ToolTipText != _toolTipText)
+                {
+                    _toolTipText = args.ToolTipText;
+                    _toolTip.Show(args.ToolTipText, textBox, location.X - 13, location.Y + 12, 10000);
                 }
             }
+        }
+
+        private void HideToolTip(RichTextBox textBox)
+        {
+            _toolTipText = null;
+            _toolTip.Hide(textBox);
         }
 
         private void ShowActions(RichTextBox textBox, MessageComparisonSide side, MouseEventArgs e)
