@@ -162,6 +162,138 @@ namespace Almevan.Tests
         }
 
         [Fact]
+        public void CommandLineTask_VariableInsertedInItsParametersAndInABasicValidationIsRunWithItsValue()
+        {
+            using (var editor = new Editor())
+            {
+                var task = editor.AddTask<CommandLineTaskDefinition>("CommandLine");
+                var generator = new Almevan.Shared.Generator { Name = "${Event}", Format = "{0}" };
+                generator.Variables.Add(new Almevan.Shared.StaticVariable { ValueContent = "A01" });
+                editor.View.ScenarioSuiteTree.ScenarioSuite.Generators.Add(generator);
+                editor.OnDialog<GeneratorsDetail>(dialog =>
+                {
+                    // The dialog registers with its presenter once idle.
+                    Application.RaiseIdle(EventArgs.Empty);
+                    DialogWatcher.Descendants(dialog).OfType<Button>().Single(button => button.Name == "btnOK").PerformClick();
+                });
+                editor.Type("txtPath", "/bin/echo");
+                var parameters = editor.Find<Almevan.Shared.UI.CxRichTextBox>("txtParameters");
+                editor.Type(parameters, "ADT^");
+                parameters.Select(4, 0);
+
+                editor.TextMenu(parameters, "lblTaskDetailControl_MenuEntry_InsertVariable").PerformClick();
+                editor.WaitUntil(() => task.Parameters == "ADT^${Event}");
+                editor.Validation("rbValidationTypeBasic");
+                editor.AddRow("grdValidation", ("Operator", ValidationOperationType.MustContain));
+                editor.GridMenu("grdValidation", "Value", "lblTaskDetailControl_MenuEntry_InsertVariable").PerformClick();
+                editor.WaitUntil(() => task.Validations.OfType<BasicValidation>().Single().Value == "${Event}");
+                BaseTaskExecution execution = editor.Run(task);
+
+                Assert.Equal("ADT^A01", execution.Result.Trim());
+                Assert.Equal(ExecutionStatus.Succeeded, execution.Verdict);
+                Assert.Empty(editor.Watcher.Closed);
+            }
+        }
+
+        [Fact]
+        public void ValidationGridsAndTexts_RightClickOffersInsertVariableAndInsertCriteria_CriteriaIsWrittenInTheCell()
+        {
+            using (var editor = new Editor())
+            {
+                // Yes to "the validations of the other type are lost".
+                editor.AnswerQuestions(DialogResult.Yes);
+                editor.AddTask<CommandLineTaskDefinition>("CommandLine");
+                editor.Validation("rbValidationTypeBasic");
+                editor.AddRow("grdValidation");
+                var menus = new List<ToolStripItem[]>
+                {
+                    editor.GridMenuItems("grdValidation", "Value"),
+                    editor.TextMenuItems(editor.Find<Almevan.Shared.UI.CxRichTextBox>("txtLastResult")),
+                };
+                editor.Validation("rbValidationTypeER7");
+                editor.AddRow("grdDataFilters", ("Segment", "MSH"), ("Field", 9));
+                menus.Add(editor.GridMenuItems("grdDataFilters", "Criteria"));
+                var sql = editor.AddTask<SQLQueryTaskDefinition>("SQLQuery");
+                editor.Validation("rbValidationTypeDataSet");
+                editor.AddRow("grdValidations", ("ColumnName", "name"));
+                menus.Add(editor.GridMenuItems("grdValidations", "RightCriteria"));
+                editor.AddTask<ManualTaskDefinition>("Manual");
+                editor.Validation("rbValidationTypeCheckList");
+                editor.AddRow("grdValidations");
+                menus.Add(editor.GridMenuItems("grdValidations", "Validation"));
+
+                string variable = Editor.EditorResources.GetString("lblTaskDetailControl_MenuEntry_InsertVariable");
+                string criteria = Editor.EditorResources.GetString("lblTaskDetailControl_MenuEntry_InsertCriteria");
+                Assert.All(menus, items => Assert.Equal(new[] { variable, criteria }, items.Take(2).Select(item => item.Text)));
+                // Insert criteria on the data set row: the criteria editor's Apply writes its criteria in the cell.
+                editor.View.SelectedSuiteSourceNode = editor.View.ScenarioSuiteTree.ScenarioSuiteMainNode.LastNode.LastNode.Nodes.Cast<TreeNode>().Single(node => node.Tag == sql);
+                editor.Tab(ScenarioEditorTabPage.Validation);
+                editor.OnDialog<TestCriteriaEditor>(dialog =>
+                {
+                    Application.RaiseIdle(EventArgs.Empty);
+                    dialog.CriteriaEditorData.Criteria = "${Doe}";
+                    DialogWatcher.Descendants(dialog).OfType<Button>().Single(button => button.Name == "btnApply").PerformClick();
+                    dialog.Close();
+                });
+                editor.GridMenu("grdValidations", "RightCriteria", "lblTaskDetailControl_MenuEntry_InsertCriteria").PerformClick();
+                editor.WaitUntil(() => sql.Validations.OfType<DataSetValidation>().Single().RightCriteria == "${Doe}");
+                Assert.Equal("${Doe}", sql.Validations.OfType<DataSetValidation>().Single().RightCriteria);
+            }
+        }
+
+        [Fact]
+        public void ValidationGrids_HeaderCheckBoxTicksEveryRowAndDeleteAllClearsThemOnceConfirmed()
+        {
+            using (var editor = new Editor())
+            {
+                foreach (var screen in new[] { ("CommandLine", "rbValidationTypeBasic", "grdValidation", ValidationType.Default), ("SQLQuery", "rbValidationTypeDataSet", "grdValidations", ValidationType.DataSet), ("Manual", "rbValidationTypeCheckList", "grdValidations", ValidationType.CheckList), ("CommandLine", "rbValidationTypeER7", "grdDataFilters", ValidationType.HL7) })
+                {
+                    BaseTaskDefinition task = screen.Item1 == "SQLQuery" ? (BaseTaskDefinition)editor.AddTask<SQLQueryTaskDefinition>(screen.Item1)
+                        : screen.Item1 == "Manual" ? editor.AddTask<ManualTaskDefinition>(screen.Item1) : editor.AddTask<CommandLineTaskDefinition>(screen.Item1);
+                    editor.Validation(screen.Item2);
+                    editor.AddRow(screen.Item3);
+                    editor.AddRow(screen.Item3);
+
+                    editor.HeaderCheck(screen.Item3, false);
+                    Assert.True(task.Validations.All(validation => !validation.Enabled), screen.Item4 + ": a row stayed ticked");
+                    editor.HeaderCheck(screen.Item3, true);
+                    Assert.True(task.Validations.Where(validation => validation.Type == screen.Item4).All(validation => validation.Enabled), screen.Item4 + ": a row stayed unticked");
+                    // No to "delete all?" keeps the rows, Yes clears them.
+                    editor.AnswerQuestions(DialogResult.No);
+                    editor.DeleteAll(screen.Item3);
+                    Assert.Equal(2, task.Validations.Count(validation => validation.Type == screen.Item4));
+                    editor.AnswerQuestions(DialogResult.Yes);
+                    editor.DeleteAll(screen.Item3);
+                    Assert.DoesNotContain(task.Validations, validation => validation.Type == screen.Item4);
+                    Assert.Equal(0, editor.Find<Almevan.Shared.UI.CxGridView>(screen.Item3).Rows.Count);
+                }
+            }
+        }
+
+        [Fact]
+        public void BasicValidation_AfterTwoRunsThePagesGoBackToTheFirstExecutionsResult()
+        {
+            using (var editor = new Editor())
+            {
+                var task = editor.AddTask<CommandLineTaskDefinition>("CommandLine");
+                editor.Type("txtPath", "/bin/date");
+                editor.Type("txtParameters", "+%N");
+                BaseTaskExecution first = editor.Run(task);
+                editor.Tab(ScenarioEditorTabPage.Execution);
+                editor.ExecutionAction("ReRunExecution");
+                BaseTaskExecution second = editor.WaitForVerdict(task, 1);
+
+                editor.Validation("rbValidationTypeBasic");
+                var lastResult = editor.Find<Almevan.Shared.UI.CxRichTextBox>("txtLastResult");
+                Assert.Equal(second.Result.Trim(), lastResult.Text.Trim());
+                editor.Click(editor.Find<System.Windows.Forms.LinkLabel>("btnPreviousPage"));
+
+                Assert.NotEqual(second.Result, first.Result);
+                Assert.Equal(first.Result.Trim(), lastResult.Text.Trim());
+            }
+        }
+
+        [Fact]
         public void StopExecution_EndsARunningCommandWithAStoppedVerdict()
         {
             using (var editor = new Editor())
@@ -613,7 +745,7 @@ namespace Almevan.Tests
             /// The form of Mono's open and save dialogs, which the tests answer themselves.
             /// </summary>
             private const string FileDialogForm = "System.Windows.Forms.CommonDialog+DialogForm";
-            private static readonly ResourceManager EditorResources = new ResourceManager("Almevan.Test.Shared.Resources.Resource", typeof(ScenarioEditorControl).Assembly);
+            public static readonly ResourceManager EditorResources = new ResourceManager("Almevan.Test.Shared.Resources.Resource", typeof(ScenarioEditorControl).Assembly);
             private readonly Form _form = new Form { Width = 1280, Height = 900 };
             private readonly List<NetworkConnection> _connections = new List<NetworkConnection>();
             private readonly TreeNode _actionNode;
@@ -833,6 +965,69 @@ namespace Almevan.Tests
                 {
                     row.Cells[cell.Column].Value = cell.Value;
                 }
+                Pump();
+            }
+
+            /// <summary>
+            /// Shows a task of the action on a tab.
+            /// </summary>
+            public void Show(BaseTaskDefinition task, ScenarioEditorTabPage tab)
+            {
+                _taskNode = _actionNode.Nodes.Cast<TreeNode>().Single(node => node.Tag == task);
+                _view.SelectedSuiteSourceNode = _taskNode;
+                Tab(tab);
+            }
+
+            /// <summary>
+            /// Right-clicks a cell of the last row of a grid: the entries of its menu.
+            /// </summary>
+            public ToolStripItem[] GridMenuItems(string gridName, string column)
+            {
+                var grid = Find<Almevan.Shared.UI.CxGridView>(gridName);
+                typeof(Almevan.Shared.UI.CxGridView).GetMethod("ShowCtxActions", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                    .Invoke(grid, new object[] { Almevan.Shared.UI.Presentation.GridViewSelectionType.Row, column, grid.Rows.Last().DataBoundItem });
+                ToolStripItem[] items = DialogWatcher.MenuItems(grid.ContextMenuStrip.Items).ToArray();
+                grid.ContextMenuStrip.Hide();
+                return items;
+            }
+
+            public ToolStripItem GridMenu(string gridName, string column, string entryKey)
+            {
+                return GridMenuItems(gridName, column).First(item => item.Text == EditorResources.GetString(entryKey));
+            }
+
+            /// <summary>
+            /// Right-clicks a text box: the entries of its menu.
+            /// </summary>
+            public ToolStripItem[] TextMenuItems(Almevan.Shared.UI.CxRichTextBox text)
+            {
+                typeof(Control).GetMethod("OnMouseUp", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                    .Invoke(text, new object[] { new MouseEventArgs(MouseButtons.Right, 1, 5, 5, 0) });
+                ToolStripItem[] items = DialogWatcher.MenuItems(text.ContextMenuStrip.Items).ToArray();
+                text.ContextMenuStrip.Hide();
+                return items;
+            }
+
+            public ToolStripItem TextMenu(Almevan.Shared.UI.CxRichTextBox text, string entryKey)
+            {
+                return TextMenuItems(text).First(item => item.Text == EditorResources.GetString(entryKey));
+            }
+
+            /// <summary>
+            /// Clicks the check box of a grid's header (as its header cell raises it).
+            /// </summary>
+            public void HeaderCheck(string gridName, bool isChecked)
+            {
+                Find<Almevan.Shared.UI.CxGridView>(gridName).OnCheckAll_Clicked(new Almevan.Shared.UI.Presentation.CheckAllClickedEventArgs(isChecked));
+                Pump();
+            }
+
+            /// <summary>
+            /// Clicks the delete-all image of a grid's header (as its header cell raises it) and waits for the question's answer.
+            /// </summary>
+            public void DeleteAll(string gridName)
+            {
+                Find<Almevan.Shared.UI.CxGridView>(gridName).OnDeleteAll_Clicked();
                 Pump();
             }
 

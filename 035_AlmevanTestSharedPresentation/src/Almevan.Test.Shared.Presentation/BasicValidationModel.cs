@@ -10,6 +10,12 @@ namespace Almevan.Test.Shared.Presentation
     /// </summary>
     public class BasicValidationModel : INotifyPropertyChanged
     {
+        #region Private Fields
+
+        private string _result;
+
+        #endregion
+
         #region Constructors
 
         /// <summary>
@@ -18,7 +24,7 @@ namespace Almevan.Test.Shared.Presentation
         public BasicValidationModel(List<BasicValidation> validations, string result)
         {
             Entries = new BindingList<BasicValidation>(validations ?? new List<BasicValidation>());
-            Result = result;
+            _result = result;
         }
 
         #endregion
@@ -31,9 +37,17 @@ namespace Almevan.Test.Shared.Presentation
         public BindingList<BasicValidation> Entries { get; private set; }
 
         /// <summary>
-        /// The result of the last execution of the validations.
+        /// The result the validations are tried on: the last execution's, or another execution's chosen in the pages.
         /// </summary>
-        public string Result { get; private set; }
+        public string Result
+        {
+            get { return _result; }
+            set
+            {
+                _result = value;
+                OnPropertyChanged(nameof(Result));
+            }
+        }
 
         #endregion
 

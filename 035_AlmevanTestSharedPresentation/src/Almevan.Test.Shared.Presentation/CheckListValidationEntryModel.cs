@@ -67,6 +67,19 @@ namespace Almevan.Test.Shared.Presentation
         }
 
         /// <summary>
+        /// The document attached to the check.
+        /// </summary>
+        public ScenarioSuiteDocument Document
+        {
+            get { return CheckListValidation.Document; }
+            set
+            {
+                CheckListValidation.Document = value;
+                OnPropertyChanged(nameof(DocumentName));
+            }
+        }
+
+        /// <summary>
         /// The name of the document attached to the check.
         /// </summary>
         public string DocumentName => CheckListValidation.Document?.Name;

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using Almevan.Test.BusinessObject;
+using Message = Almevan.Shared.HL7.Message.Message;
 
 namespace Almevan.Test.Shared.Presentation
 {
@@ -10,6 +11,12 @@ namespace Almevan.Test.Shared.Presentation
     /// </summary>
     public class ER7ValidationModel : INotifyPropertyChanged
     {
+        #region Members
+
+        private string _messageString;
+
+        #endregion
+
         #region Constructors
 
         /// <summary>
@@ -23,6 +30,24 @@ namespace Almevan.Test.Shared.Presentation
 
         #region Properties
 
+        /// <summary>
+        /// The HL7 v2 messages validated.
+        /// </summary>
+        public List<Message> Messages { get; private set; } = new List<Message>();
+
+        /// <summary>
+        /// The text of the messages validated (a result of the task); setting it reads the messages.
+        /// </summary>
+        public string MessageString
+        {
+            get { return _messageString; }
+            set
+            {
+                _messageString = value;
+                Messages = Message.CreateMessagesFromString(value ?? string.Empty);
+                OnPropertyChanged(nameof(MessageString));
+            }
+        }
 
         #endregion
 

@@ -18,6 +18,7 @@ namespace Almevan.Test.Shared.Presentation
 
         private IInboundHL7TaskDetailControlView _view;
         private ResourceManager _resourceManager;
+        private MessageConfigurationControlPresenter _messageConfigurationPresenter;
 
         #endregion
 
@@ -69,6 +70,12 @@ namespace Almevan.Test.Shared.Presentation
                 _view.EditNetworkConnections_Clicked -= View_EditNetworkConnections_Clicked;
                 _view.BrowseLogsFilePath_Clicked -= View_BrowseLogsFilePath_Clicked;
             }
+
+            if (_messageConfigurationPresenter != null)
+            {
+                _messageConfigurationPresenter.MessageConfiguration_Changed -= MessageConfigurationPresenter_MessageConfiguration_Changed;
+                _messageConfigurationPresenter.ShowProfileDefinition_Clicked -= MessageConfigurationPresenter_ShowProfileDefinition_Clicked;
+            }
         }
 
         /// <summary>
@@ -79,6 +86,7 @@ namespace Almevan.Test.Shared.Presentation
             try
             {
                 _view.InboundHL7TaskDetail = data;
+                ShowMessageConfiguration();
             }
             catch (Exception ex)
             {
@@ -90,6 +98,12 @@ namespace Almevan.Test.Shared.Presentation
         {
             try
             {
+                if (e.PropertyName == nameof(InboundHL7TaskDetailModel.UseCustomResponse) || e.PropertyName == nameof(InboundHL7TaskDetailModel.ReceiverType))
+                {
+                    _view.SetCustomResponseVisibility();
+                    ShowMessageConfiguration();
+                }
+
                 if (InboundHL7TaskDetail_DataChanged != null)
                 {
                     InboundHL7TaskDetail_DataChanged(this, new InboundHL7TaskDetailDataChangedEventArgs(_view.InboundHL7TaskDetail));
@@ -155,6 +169,41 @@ namespace Almevan.Test.Shared.Presentation
             catch (Exception ex)
             {
                 base.ManageException(ErrorType.Blocking, ex);
+            }
+        }
+
+        private void MessageConfigurationPresenter_MessageConfiguration_Changed(object sender, EventArgs e)
+        {
+            try
+            {
+                if (InboundHL7TaskDetail_DataChanged != null)
+                {
+                    InboundHL7TaskDetail_DataChanged(this, new InboundHL7TaskDetailDataChangedEventArgs(_view.InboundHL7TaskDetail));
+                }
+            }
+            catch (Exception ex)
+            {
+                base.ManageException(ErrorType.Blocking, ex);
+            }
+        }
+
+        private void MessageConfigurationPresenter_ShowProfileDefinition_Clicked(object sender, LogMessageListSelectionEventArgs e)
+        {
+            ShowProfileDefinition_Clicked?.Invoke(this, e);
+        }
+
+        /// <summary>
+        /// Shows the custom response in the message configuration panel, once the task sends one.
+        /// </summary>
+        private void ShowMessageConfiguration()
+        {
+            InboundHL7TaskDetailModel data = _view.InboundHL7TaskDetail;
+            if (data.CustomResponseAllowed && data.UseCustomResponse && _messageConfigurationPresenter == null)
+            {
+                _messageConfigurationPresenter = _view.ShowMessageConfigurationControl();
+                _messageConfigurationPresenter.MessageConfiguration_Changed += MessageConfigurationPresenter_MessageConfiguration_Changed;
+                _messageConfigurationPresenter.ShowProfileDefinition_Clicked += MessageConfigurationPresenter_ShowProfileDefinition_Clicked;
+                _messageConfigurationPresenter.DisplayData(data);
             }
         }
 

@@ -1,6 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using Almevan.Shared;
+using Almevan.Shared.HL7.Specification;
+using Almevan.Shared.Xml;
 using Almevan.Test.BusinessObject;
 
 namespace Almevan.Test.Shared.Presentation
@@ -8,7 +11,7 @@ namespace Almevan.Test.Shared.Presentation
     /// <summary>
     /// Model of the inbound HL7 message task detail.
     /// </summary>
-    public class InboundHL7TaskDetailModel : BaseLoggingTaskDetailModel<InboundMessageTaskDefinition>, INotifyPropertyChanging
+    public class InboundHL7TaskDetailModel : BaseLoggingTaskDetailModel<InboundMessageTaskDefinition>, INotifyPropertyChanging, IMessageConfigurationModel
     {
         #region Constructors
 
@@ -53,6 +56,103 @@ namespace Almevan.Test.Shared.Presentation
 
                 Task.UseCustomResponse = value;
                 OnPropertyChanged(nameof(UseCustomResponse));
+            }
+        }
+
+        /// <summary>
+        /// Whether the custom response is an XML message.
+        /// </summary>
+        public bool UseXmlFormat
+        {
+            get { return Task.UseXmlFormat; }
+            set
+            {
+                if (IsReadOnly || Equals(value, UseXmlFormat))
+                {
+                    return;
+                }
+
+                Task.UseXmlFormat = value;
+                OnPropertyChanged(nameof(UseXmlFormat));
+            }
+        }
+
+        /// <summary>
+        /// The library profile of the custom response.
+        /// </summary>
+        public string SpecificationId
+        {
+            get { return Task.CustomResponseSpecificationId; }
+            set
+            {
+                if (IsReadOnly || Equals(value, SpecificationId))
+                {
+                    return;
+                }
+
+                Task.CustomResponseSpecificationId = value;
+                OnPropertyChanged(nameof(SpecificationId));
+                OnPropertyChanged(nameof(SpecificationName));
+            }
+        }
+
+        /// <summary>
+        /// The name of the profile of the custom response in the library.
+        /// </summary>
+        public string SpecificationName => SpecificationDocument?.Name;
+
+        /// <summary>
+        /// The custom response sent to each message received.
+        /// </summary>
+        public string Message
+        {
+            get { return Task.CustomResponseTemplate; }
+            set
+            {
+                if (IsReadOnly || Equals(value, Message))
+                {
+                    return;
+                }
+
+                Task.CustomResponseTemplate = value;
+                OnPropertyChanged(nameof(Message));
+            }
+        }
+
+        /// <summary>
+        /// The HL7 v2 profile of the custom response, read from the library.
+        /// </summary>
+        public SpecificationDefinition SpecificationDefinition
+        {
+            get
+            {
+                LibraryDocument document;
+                return SpecificationLibraryUtil.GetSpecificationDefinition(SpecificationId, out document);
+            }
+        }
+
+        /// <summary>
+        /// The library document of the HL7 v2 profile of the custom response.
+        /// </summary>
+        public LibraryDocument SpecificationDocument
+        {
+            get
+            {
+                LibraryDocument document;
+                SpecificationLibraryUtil.GetSpecificationDefinition(SpecificationId, out document);
+                return document;
+            }
+        }
+
+        /// <summary>
+        /// The XML profile of the custom response, read from the library.
+        /// </summary>
+        public SpecificationDefinitionXml SpecificationDefinitionXml
+        {
+            get
+            {
+                LibraryDocument document;
+                return SpecificationLibraryUtil.GetSpecificationDefinitionXml(SpecificationId, out document);
             }
         }
 

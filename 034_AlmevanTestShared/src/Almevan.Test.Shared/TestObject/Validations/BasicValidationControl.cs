@@ -50,6 +50,8 @@ namespace Almevan.Test.Shared
 
         private void basicValidationDetail_PropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
         {
+            // Mono's bindings follow no PropertyChanged of their object: the result shown is read again.
+            ReadBindings(txtLastResult);
             OnValidations_PropertyChanged(
                 sender,
                 e);

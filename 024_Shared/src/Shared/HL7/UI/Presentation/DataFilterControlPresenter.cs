@@ -5,6 +5,7 @@ using System.Linq;
 using System.Resources;
 using Almevan.Shared.HL7.Specification;
 using Almevan.Shared.UI.Presentation;
+using Almevan.Shared.Util;
 
 namespace Almevan.Shared.HL7.UI.Presentation
 {
@@ -29,6 +30,11 @@ namespace Almevan.Shared.HL7.UI.Presentation
         /// </summary>
         public event EventHandler<ObjectEventArgs> DataFilters_Changed;
 
+        /// <summary>
+        /// Occurs when the filter grid is right-clicked: the actions added are its menu.
+        /// </summary>
+        public event EventHandler<GridViewActionsNeededEventArgs> DataFilters_Actions_Needed;
+
         #endregion
 
         #region Methods
@@ -45,6 +51,7 @@ namespace Almevan.Shared.HL7.UI.Presentation
                     _view.DataFilter = new DataFilterModel();
                     _view.SearchAndFilterSettings_DragDrop += View_SearchAndFilterSettings_DragDrop;
                     _view.DataFilters_Changed += View_DataFilters_Changed;
+                    _view.DataFilters_Actions_Needed += View_DataFilters_Actions_Needed;
                     _view.AddDataFilter_Clicked += View_AddDataFilter_Clicked;
                     _view.CheckAllDataFilters_Clicked += View_CheckAllDataFilters_Clicked;
                     _view.DeleteDataFilter_Clicked += View_DeleteDataFilter_Clicked;
@@ -66,6 +73,7 @@ namespace Almevan.Shared.HL7.UI.Presentation
             {
                 _view.SearchAndFilterSettings_DragDrop -= View_SearchAndFilterSettings_DragDrop;
                 _view.DataFilters_Changed -= View_DataFilters_Changed;
+                _view.DataFilters_Actions_Needed -= View_DataFilters_Actions_Needed;
                 _view.AddDataFilter_Clicked -= View_AddDataFilter_Clicked;
                 _view.CheckAllDataFilters_Clicked -= View_CheckAllDataFilters_Clicked;
                 _view.DeleteDataFilter_Clicked -= View_DeleteDataFilter_Clicked;
@@ -160,6 +168,11 @@ namespace Almevan.Shared.HL7.UI.Presentation
             }
         }
 
+        private void View_DataFilters_Actions_Needed(object sender, GridViewActionsNeededEventArgs e)
+        {
+            DataFilters_Actions_Needed?.Invoke(this, e);
+        }
+
         private void View_AddDataFilter_Clicked(object sender, EventArgs e)
         {
             _view.DataFilter.Entries.Add(new LogDataFilterEntryModel { Segment = _view.DataFilter.SegmentNames != null ? _view.DataFilter.SegmentNames.FirstOrDefault() : string.Empty });
@@ -188,6 +201,16 @@ namespace Almevan.Shared.HL7.UI.Presentation
 
         private void View_DeleteAllDataFilters_Clicked(object sender, EventArgs e)
         {
+            if (_view.DataFilter.Entries.Count > 1)
+            {
+                string title = ResourceUtil.GetResource(_resourceManager, "ttlLogDataFilterControlDeleteAllFilters");
+                string message = ResourceUtil.GetResource(_resourceManager, "lblLogDataFilterControlDeleteAllFilters");
+                if (_view.ShowQuestion(new QuestionMessage(title, message, MessageBoxButton.YesNo)) != System.Windows.Forms.DialogResult.Yes)
+                {
+                    return;
+                }
+            }
+
             _view.DataFilter.Entries.Clear();
         }
 

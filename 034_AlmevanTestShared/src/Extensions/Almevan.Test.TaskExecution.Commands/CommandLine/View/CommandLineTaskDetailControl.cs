@@ -124,6 +124,8 @@ namespace Almevan.Test.Shared
         /// <param name="e">PropertyChangedEventArgs</param>
         private void CommandLineTaskDetailModel_PropertyChanged( object sender, PropertyChangedEventArgs e )
         {
+            // Mono's bindings follow no PropertyChanged of their object: the paths and parameters the presenter sets are read again.
+            ReadBindings( this.txtPath, this.txtParameters, this.txtLogsFilePath );
             this.OnCommandLineTaskDetail_DataChanged( sender, e );
         }
 
