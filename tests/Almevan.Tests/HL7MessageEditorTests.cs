@@ -362,7 +362,7 @@ namespace Almevan.Tests
         /// <summary>
         /// Selects the document of that name in the library dialog shown, and clicks OK (Cancel when OK stays disabled).
         /// </summary>
-        private static void AnswerLibraryDialog(string name)
+        internal static void AnswerLibraryDialog(string name)
         {
             OpenSaveLibraryItem dialog = Application.OpenForms.OfType<OpenSaveLibraryItem>().FirstOrDefault(f => f.Visible);
             if (dialog != null)

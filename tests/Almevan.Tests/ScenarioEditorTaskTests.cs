@@ -294,6 +294,131 @@ namespace Almevan.Tests
         }
 
         [Fact]
+        public void CommandLineTask_BrowseChoosesTheProgramAndTheLogFile()
+        {
+            string folder = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "commands_" + Guid.NewGuid().ToString("N"));
+            System.IO.Directory.CreateDirectory(folder);
+            string program = System.IO.Path.Combine(folder, "notify.sh");
+            System.IO.File.WriteAllText(program, "#!/bin/sh\necho notified\n");
+            try
+            {
+                using (var editor = new Editor())
+                {
+                    var task = editor.AddTask<CommandLineTaskDefinition>("CommandLine");
+                    editor.AnswerFileDialog(program, () => editor.ClickControl("btnBrowse"));
+                    editor.AnswerFileDialog(System.IO.Path.Combine(folder, "commands.log"), () => editor.ClickControl("btnBrowseLogsFilePath"));
+
+                    Assert.Equal(program, task.FilePath);
+                    Assert.Equal(program, editor.Find<TextBox>("txtPath").Text);
+                    Assert.Equal(System.IO.Path.Combine(folder, "commands.log"), task.LogsFilePath);
+                    Assert.Empty(editor.Watcher.Closed);
+                }
+            }
+            finally
+            {
+                System.IO.Directory.Delete(folder, true);
+            }
+        }
+
+        [Fact]
+        public void ER7Validation_ProfileBrowsedInTheLibraryChecksTheResultsConformance()
+        {
+            // A message without PID-3, which the profile requires.
+            string file = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "result_" + Guid.NewGuid().ToString("N") + ".hl7");
+            System.IO.File.WriteAllText(file, ADT.Replace("123^^^H", string.Empty));
+            // As the Test program starts: the library's documents are read through their providers.
+            Almevan.Shared.UI.Util.ApplicationInitializer.Initialize();
+            using (var library = new ProfileLibrary())
+            using (var editor = new Editor())
+            {
+                var task = editor.AddTask<CommandLineTaskDefinition>("CommandLine");
+                editor.Type("txtPath", "/bin/cat");
+                editor.Type("txtParameters", file);
+                editor.Validation("rbValidationTypeER7");
+                using (var timer = new System.Windows.Forms.Timer { Interval = 200 })
+                {
+                    timer.Tick += (sender, e) => HL7MessageEditorTests.AnswerLibraryDialog("adt.cxp");
+                    timer.Start();
+                    editor.ClickControl("btnBrowseProfile");
+                }
+                editor.Check("ckUseMessageConformance", true);
+                Assert.Equal(library.Document.Id, task.SpecificationId);
+                Assert.Equal("adt.cxp", editor.Find<Label>("lblProfile").Text);
+
+                BaseTaskExecution execution = editor.Run(task);
+                System.IO.File.Delete(file);
+                editor.Tab(ScenarioEditorTabPage.Configuration);
+                editor.Tab(ScenarioEditorTabPage.Validation);
+                var tabs = editor.Find<Almevan.Shared.UI.TabControl>("tabControlValidation");
+                tabs.SelectedTab = editor.Find<Almevan.Shared.UI.TabPage>("tabPageMessageConformance");
+                Editor.Pump();
+
+                Assert.Equal(ExecutionStatus.ValidationFailed, execution.Verdict);
+                Assert.Contains("PID.3", execution.Error);
+                Assert.Contains("PID|1", DialogWatcher.Descendants(editor.Find<GroupBox>("panLastResult")).OfType<RichTextBox>().Single().Text);
+                var error = Assert.Single(DialogWatcher.Descendants(editor.View).OfType<Almevan.Shared.HL7.UI.MessageValidationControl>().Single().MessageValidation.Errors);
+                Assert.Equal("PID.3", error.Position);
+                // The comparison tab holds the message comparison.
+                tabs.SelectedTab = editor.Find<Almevan.Shared.UI.TabPage>("tabPageMessageComparison");
+                Editor.Pump();
+                Assert.Single(DialogWatcher.Descendants(tabs.SelectedTab).OfType<Almevan.Shared.HL7.UI.MessageGapAnalysisControl>());
+            }
+        }
+
+        [Fact]
+        public void DataSetValidation_AdvancedLinkShowsTheOperatorsAndBasicLinkDropsThemOnceConfirmed()
+        {
+            using (var editor = new Editor())
+            {
+                var task = editor.AddTask<SQLQueryTaskDefinition>("SQLQuery");
+                editor.Validation("rbValidationTypeDataSet");
+                editor.AddRow("grdValidations", ("ColumnName", "name"));
+                editor.AddRow("grdValidations", ("ColumnName", "id"));
+                var grid = editor.Find<Almevan.Shared.UI.CxGridView>("grdValidations");
+                Assert.False(grid.Columns["OperatorType"].IsVisible);
+
+                editor.Click(editor.Find<System.Windows.Forms.LinkLabel>("btnAdvancedMode"));
+                Assert.True(grid.Columns["OperatorType"].IsVisible);
+                grid.Rows[1].Cells["OperatorType"].Value = OperatorType.Or;
+                editor.AnswerQuestions(DialogResult.No);
+                editor.Click(editor.Find<System.Windows.Forms.LinkLabel>("btnBasicMode"));
+                Assert.True(grid.Columns["OperatorType"].IsVisible);
+                editor.AnswerQuestions(DialogResult.Yes);
+                editor.Click(editor.Find<System.Windows.Forms.LinkLabel>("btnBasicMode"));
+
+                Assert.False(grid.Columns["OperatorType"].IsVisible);
+                Assert.Equal(OperatorType.And, task.Validations.OfType<DataSetValidation>().Last().OperatorType);
+            }
+        }
+
+        [Fact]
+        public void InboundHL7Task_CustomResponseTypedInItsMessageConfigurationIsSentBack()
+        {
+            const string response = "MSH|^~\\&|RCV|RFAC|APP|FAC|20240101120001||ACK^A01|CUSTOM01|P|2.5\rMSA|AE|MSG0001\r";
+            using (var editor = new Editor())
+            {
+                var connection = editor.AddConnection(FreePort());
+                var task = editor.AddTask<InboundMessageTaskDefinition>("InboundHL7");
+                editor.Check("chkUseDefaultConnection", false);
+                editor.Select("cboNetworkConnection", connection.Id);
+                editor.Type("txtListenToMessageCount", "1");
+                editor.Check("ckUseCustomResponse", true);
+                var configuration = editor.Find<Control>("panMessageConfiguration");
+                Assert.True(configuration.Visible, "the message configuration stays hidden");
+                RichTextBox text = DialogWatcher.Descendants(configuration).OfType<Almevan.Shared.HL7.UI.LogMessageListControl>().Single().Controls.OfType<RichTextBox>().Single();
+                text.Text = response.Replace("\r", "\n");
+                Editor.Pump();
+
+                int runs = editor.Start(task);
+                string acknowledgement = Almevan.Shared.Util.NetworkUtil.SendHL7MessagesToOpenSocket("127.0.0.1", connection.Port, ADT, Encoding.UTF8, 10000, 10, true);
+                editor.WaitForVerdict(task, runs);
+
+                Assert.Contains("CUSTOM01", task.CustomResponseTemplate);
+                Assert.Contains("MSA|AE|MSG0001", acknowledgement);
+            }
+        }
+
+        [Fact]
         public void StopExecution_EndsARunningCommandWithAStoppedVerdict()
         {
             using (var editor = new Editor())
@@ -484,9 +609,14 @@ namespace Almevan.Tests
                     editor.AddRow("grdValidations", ("ColumnName", "name"), ("IsType", FilterIsType.Is), ("OperationType", FilterOperationType.Equals), ("RightCriteria", "Doe"));
 
                     BaseTaskExecution execution = editor.Run(task);
+                    editor.Tab(ScenarioEditorTabPage.Configuration);
+                    editor.Tab(ScenarioEditorTabPage.Validation);
 
                     Assert.Contains("Doe", execution.Result);
                     Assert.Equal(ExecutionStatus.Succeeded, execution.Verdict);
+                    // The validation tab shows the data set read.
+                    var dataSet = DialogWatcher.Descendants(editor.Find<GroupBox>("panDataSetResults")).OfType<Almevan.Shared.UI.CxGridView>().Single();
+                    Assert.Equal("Doe", dataSet.Rows[0].Cells["name"].Value);
                 }
                 finally
                 {
@@ -965,6 +1095,15 @@ namespace Almevan.Tests
                 {
                     row.Cells[cell.Column].Value = cell.Value;
                 }
+                Pump();
+            }
+
+            /// <summary>
+            /// Clicks a control of the editor (a button, an image button) as the user does.
+            /// </summary>
+            public void ClickControl(string name)
+            {
+                typeof(Control).GetMethod("OnClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(Find<Control>(name), new object[] { EventArgs.Empty });
                 Pump();
             }
 
