@@ -124,8 +124,9 @@ namespace Almevan.Test.Shared
         /// <param name="e">PropertyChangedEventArgs</param>
         private void CommandLineTaskDetailModel_PropertyChanged( object sender, PropertyChangedEventArgs e )
         {
-            // Mono's bindings follow no PropertyChanged of their object: the logs choice and its file box are read again.
-            ReadBindings( this.chkLogsEnabled, this.panLogsFilePath );
+            // Mono's bindings follow no PropertyChanged of their object: the logs choice, its file box, the paths and parameters the
+            // presenter sets are read again.
+            ReadBindings( this.chkLogsEnabled, this.panLogsFilePath, this.txtPath, this.txtParameters );
             this.OnCommandLineTaskDetail_DataChanged( sender, e );
         }
 
