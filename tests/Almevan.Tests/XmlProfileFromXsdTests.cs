@@ -5,8 +5,11 @@ using System.Windows.Forms;
 using Almevan.Shared;
 using Almevan.Shared.UI;
 using Almevan.Shared.Xml;
+using Almevan.Shared.Xml.UI;
 using Almevan.Shared.Xml.UI.Presentation;
+using Almevan.Shared.Xml.Util;
 using Xunit;
+using Timer = System.Windows.Forms.Timer;
 
 namespace Almevan.Tests
 {
@@ -19,7 +22,8 @@ namespace Almevan.Tests
         private const string XSD = "<?xml version=\"1.0\"?><xs:schema xmlns:xs=\"http://www.w3.org/2001/XMLSchema\">"
             + "<xs:element name=\"order\" type=\"OrderType\"/>"
             + "<xs:complexType name=\"OrderType\"><xs:sequence><xs:element name=\"item\" type=\"xs:string\" maxOccurs=\"unbounded\"/></xs:sequence>"
-            + "<xs:attribute name=\"id\" type=\"xs:ID\" use=\"required\"/></xs:complexType></xs:schema>";
+            + "<xs:attribute name=\"id\" type=\"xs:ID\" use=\"required\"/></xs:complexType>"
+            + "<xs:complexType name=\"RushOrderType\"><xs:complexContent><xs:extension base=\"OrderType\"/></xs:complexContent></xs:complexType></xs:schema>";
 
         [Fact]
         public void ImportSpecificationFromXsd_PickedSchema_GivesTheRootElementAndItsTypeAsItem()
@@ -133,6 +137,250 @@ namespace Almevan.Tests
                 editor.Dispose();
             }
             File.Delete(path);
+        }
+
+        [Fact]
+        public void ImportSpecificationFromXsd_NotASchema_SaysWhyInsteadOfAGenericError()
+        {
+            string text = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".xsd");
+            string xml = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".xsd");
+            File.WriteAllText(text, "not a schema");
+            File.WriteAllText(xml, "<order><item/></order>");
+            try
+            {
+                // A text file (the parser's error) and an XML file that is no schema (the schema reader's): each is named with its reason.
+                foreach (string path in new[] { text, xml })
+                {
+                    var view = new XsdPickingView(path);
+                    Assert.Null(ProfileEditorControlPresenter.ImportSpecificationFromXsd(view));
+                    Assert.StartsWith(Path.GetFileName(path) + ": ", view.Errors.Single().Message);
+                    Assert.Equal(ErrorType.Message, view.Errors.Single().ErrorType);
+                }
+            }
+            finally
+            {
+                File.Delete(text);
+                File.Delete(xml);
+            }
+        }
+
+        [Fact]
+        public void ProfileEditor_ElementDetail_AttributesAddedDeletedAndAllDeletedAreSaved()
+        {
+            using (var profile = new EditedProfile())
+            {
+                // OrderType selected: Add attribute, then the "id" row deleted, FILE > Save.
+                Select(profile.Editor, "OrderType");
+                DialogSteps.Click(profile.Editor, "btnAddAttribute");
+                DataGridView attributes = DialogSteps.Get<DataGridView>(profile.Editor, "grdAttributes");
+                attributes.CurrentCell = attributes.Rows[0].Cells[0];
+                DialogSteps.Click(profile.Editor, "btnDeleteAttributes");
+                Save(profile.Owner);
+                Assert.Equal(new[] { "NewAttribute" }, profile.Saved().GetDefinition("OrderType").Attributes.Select(p => p.Name).ToArray());
+
+                // Delete all attributes asks first; Yes empties the list.
+                Answering(DialogResult.Yes, () => DialogSteps.Click(profile.Editor, "btnDeleteAllAttributes"));
+                Save(profile.Owner);
+                Assert.False(profile.Saved().GetDefinition("OrderType").ContainsAttribute);
+                Assert.Empty(profile.Dialogs.Closed);
+            }
+        }
+
+        [Fact]
+        public void ProfileEditor_ViewHierarchyAndViewType_ShowTheBaseTypesAndTheTypeInTheItemEditor()
+        {
+            using (var profile = new EditedProfile())
+            {
+                // RushOrderType > View hierarchy: its base type above it.
+                Select(profile.Editor, "RushOrderType");
+                DialogSteps.Click(profile.Editor, "btnViewHierarchy");
+                Form hierarchy = profile.Editor.OwnedForms.Single();
+                TreeNode top = DialogWatcher.Descendants(hierarchy).OfType<TreeView>().Single().Nodes.Cast<TreeNode>().Single();
+                Assert.Equal("OrderType", top.Text);
+                Assert.Equal("RushOrderType", top.Nodes.Cast<TreeNode>().Single().Text);
+                DialogSteps.Click(hierarchy, "btnOK");
+
+                // The element "order" > View type: the item editor on its type.
+                Select(profile.Editor, "order");
+                DialogSteps.Click(profile.Editor, "btnViewType");
+                ItemEditorControl items = DialogWatcher.Descendants(profile.Editor.OwnedForms.Last()).OfType<ItemEditorControl>().Single();
+                Assert.Equal("OrderType", items.SelectedNodes.Single().Text);
+                Assert.Empty(profile.Dialogs.Closed);
+            }
+        }
+
+        [Fact]
+        public void ItemEditor_ItemAdded_CancelDropsItAndTheCloseQuestionAppliesIt()
+        {
+            using (var profile = new EditedProfile())
+            {
+                // An item added, then Cancel: the profile has no such item; added again and the window closed: Yes applies it.
+                foreach (bool cancel in new[] { true, false })
+                {
+                    // The element "order" > View type opens the item editor; its tree's menu > Add, a name.
+                    Select(profile.Editor, "order");
+                    DialogSteps.Click(profile.Editor, "btnViewType");
+                    Form editor = profile.Editor.OwnedForms.Last();
+                    DialogSteps.Run<CreateElementDialog>(() => TreeAction(editor, "Add"), dialog =>
+                    {
+                        DialogSteps.Type(dialog, "txtName", "ShipmentType");
+                        dialog.AcceptButton.PerformClick();
+                        return true;
+                    });
+                    if (cancel)
+                    {
+                        DialogSteps.Click(editor, "btnCancel");
+                        Assert.Null(profile.Schema().GetDefinition("ShipmentType"));
+                    }
+                    else
+                    {
+                        Answering(DialogResult.Yes, editor.Close);
+                        Assert.NotNull(profile.Schema().GetDefinition("ShipmentType"));
+                    }
+                }
+                Assert.Empty(profile.Dialogs.Closed);
+            }
+        }
+
+        [Fact]
+        public void SchematronEditor_RuleAddedAndPasted_CancelRevertsOkAppliesAndTheProfileAsksToBeSaved()
+        {
+            using (var profile = new EditedProfile())
+            {
+                foreach (bool ok in new[] { false, true })
+                {
+                    // ACTIONS > Schematrons...: a Schematron, its phase, pattern and rule, the rule's context typed, the rule copied and pasted.
+                    var actions = (ToolStripMenuItem)DialogWatcher.Descendants(profile.Editor).OfType<MenuStrip>().First().Items["mnuMenuActions"];
+                    actions.ShowDropDown();
+                    actions.HideDropDown();
+                    actions.DropDownItems.Cast<ToolStripItem>().Single(p => p.Text == "Schematrons...").PerformClick();
+                    Form editor = profile.Editor.OwnedForms.Last();
+                    foreach (string action in new[] { "Create New Schematron", "Add  Phase", "Add Pattern", "Add Rule" })
+                    {
+                        TreeAction(editor, action);
+                    }
+                    DialogSteps.Type(editor, "txtContext", "o:order");
+                    TreeAction(editor, "Copy");
+                    TreeAction(editor, "Paste");
+                    DialogSteps.Click(editor, ok ? "btnOK" : "btnCancel");
+                    Assert.Equal(ok ? 1 : 0, profile.Profile().SchematronLibrary.Schematrons.Count);
+                }
+
+                // Closing the editor asks whether to save the changed profile: Yes saves it.
+                Answering(DialogResult.Yes, profile.Editor.Close);
+                SchematronPattern pattern = SpecificationDefinitionUtil.LoadSpecificationDefinitionPackage(profile.Path).SchematronLibrary.Schematrons.Single().Phases.Single().Patterns.Single();
+                Assert.Equal(new[] { "o:order", "o:order" }, pattern.Rules.Select(p => p.Context).ToArray());
+                Assert.Empty(profile.Dialogs.Closed);
+            }
+        }
+
+        /// <summary>
+        /// Selects the node of that text in the tree of the XML profile editor (the items and elements under the schema).
+        /// </summary>
+        private static void Select(Form editor, string text)
+        {
+            TreeView tree = DialogWatcher.Descendants(editor).OfType<TreeView>().First(p => p.Parent is CxTreeView);
+            tree.SelectedNode = DocumentLibraryTests.Find(tree.Nodes, text);
+        }
+
+        /// <summary>
+        /// Right-click in the tree of an item or Schematron editor, then the action of that name in its menu.
+        /// </summary>
+        private static void TreeAction(Form editor, string action)
+        {
+            CxTreeView tree = DialogWatcher.Descendants(editor).OfType<CxTreeView>().Single();
+            typeof(CxTreeView).GetMethod("OnMouseUp", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(tree, new object[] { new MouseEventArgs(MouseButtons.Right, 1, 5, 5, 0) });
+            ToolStripItem item = tree.ContextMenuStrip.Items.Cast<ToolStripItem>().Single(p => p.Text == action);
+            tree.ContextMenuStrip.Close();
+            item.PerformClick();
+        }
+
+        /// <summary>
+        /// Runs an action that asks a question, answering it.
+        /// </summary>
+        private static void Answering(DialogResult answer, Action action)
+        {
+            using (var timer = new Timer { Interval = 200 })
+            {
+                timer.Tick += (sender, e) => DocumentLibraryTests.AnswerQuestion(answer);
+                timer.Start();
+                action();
+            }
+        }
+
+        /// <summary>
+        /// An XML profile made from the XSD, saved to a file and opened from it in the XML profile editor (as the hub opens a
+        /// local profile), FILE > Save writing back to it.
+        /// </summary>
+        private sealed class EditedProfile : IDisposable
+        {
+            public EditedProfile()
+            {
+                string xsd = System.IO.Path.Combine(System.IO.Path.GetTempPath(), Guid.NewGuid() + ".xsd");
+                File.WriteAllText(xsd, XSD);
+                Path = System.IO.Path.ChangeExtension(xsd, ".cxpx");
+                using (Stream stream = File.Create(Path))
+                {
+                    SpecificationDefinitionUtil.SaveSpecificationDefinitionPackage(XmlSchemaReader.ReadSpecificationDefinition(xsd), stream);
+                }
+                File.Delete(xsd);
+                Owner.Show();
+                Presenter = Almevan.Shared.Xml.UI.NavigationManager.Instance.ShowProfileEditor(Owner, true);
+                Presenter.OpenExistingProfile(new OpenSaveEntry(Path));
+                Editor = Owner.OwnedForms.Last();
+            }
+
+            public string Path { get; }
+            public Form Owner { get; } = new Form();
+            public Form Editor { get; }
+            public ProfileEditorControlPresenter Presenter { get; }
+            /// <summary>
+            /// Closes and keeps any box but the questions the tests answer (titled "Attributes" and "Close").
+            /// </summary>
+            public DialogWatcher Dialogs { get; } = new DialogWatcher(open => !(open is Almevan.Shared.UI.MessageBox) || open.Text == "Attributes" || open.Text == "Close");
+
+            /// <summary>
+            /// The profile being edited.
+            /// </summary>
+            public SpecificationDefinitionXml Profile()
+            {
+                return DialogWatcher.Descendants(Editor).OfType<IProfileEditorControlView>().Single().SpecificationDefinitionModel.SpecificationDefinition;
+            }
+
+            /// <summary>
+            /// The schema of the profile being edited.
+            /// </summary>
+            public SpecificationSchema Schema()
+            {
+                return Profile().Schemas.Single().SpecificationSchema;
+            }
+
+            /// <summary>
+            /// The schema of the profile as saved.
+            /// </summary>
+            public SpecificationSchema Saved()
+            {
+                return SpecificationDefinitionUtil.LoadSpecificationDefinitionPackage(Path).Schemas.Single().SpecificationSchema;
+            }
+
+            public void Dispose()
+            {
+                Dialogs.Dispose();
+                DisposeWithOwnedForms(Owner);
+                File.Delete(Path);
+            }
+
+            /// <summary>
+            /// Disposes a form and the forms it owns (the editors and dialogs opened from it).
+            /// </summary>
+            private static void DisposeWithOwnedForms(Form form)
+            {
+                foreach (Form owned in form.OwnedForms)
+                {
+                    DisposeWithOwnedForms(owned);
+                }
+                form.Dispose();
+            }
         }
 
         /// <summary>

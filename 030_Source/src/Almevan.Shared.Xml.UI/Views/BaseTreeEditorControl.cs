@@ -10,8 +10,9 @@ using Almevan.Shared.Xml.UI.Presentation;
 namespace Almevan.Shared.Xml.UI
 {
     /// <summary>
-    /// Base of the editors of an XML library shown as a tree: the tree of nodes, the detail of the selected one,
-    /// the search results below them and the OK and Cancel buttons.
+    /// Base of the editors of an XML library shown as a tree: the search box, the tree of nodes (with the actions of the
+    /// selected ones as its right-click menu), the detail of the selected one, the search results below them and the
+    /// OK and Cancel buttons. The hosting form's closing is raised as ParentForm_Closing (<see cref="GenericDialogControl"/>).
     /// </summary>
     public abstract class BaseTreeEditorControl : GenericDialogControl
     {
@@ -20,6 +21,8 @@ namespace Almevan.Shared.Xml.UI
         private CxTreeView _tree;
         private Panel panDetail;
         private Panel panSearchResults;
+        private Panel panSearch;
+        private SearchBox txtSearch;
         private FlowLayoutPanel flpDialogActions;
         private System.Windows.Forms.Button btnOK;
         private System.Windows.Forms.Button btnCancel;
@@ -28,7 +31,6 @@ namespace Almevan.Shared.Xml.UI
 
         #region Events
 
-        public event EventHandler<CancelEventArgs> ParentForm_Closing;
         public event EventHandler<ActionsNeededEventArgs> Actions_Needed;
         public event EventHandler<SearchStringEventArgs> Search_Clicked;
         public event EventHandler<EventArgs> Search_Closed;
@@ -47,6 +49,7 @@ namespace Almevan.Shared.Xml.UI
         public void HideSearchResultsControl()
         {
             panSearchResults.Controls.Clear();
+            txtSearch.Clear();
             panSearchResults.Visible = false;
         }
 
@@ -82,18 +85,40 @@ namespace Almevan.Shared.Xml.UI
             _tree = tree;
             panDetail = new Panel { Dock = DockStyle.Fill, Name = "panDetail" };
             panSearchResults = new Panel { Dock = DockStyle.Bottom, Height = 150, Visible = false, Name = "panSearchResults" };
+            txtSearch = new SearchBox { Dock = DockStyle.Fill, Name = "txtSearch", NullText = "Search", SearchButtonEnabled = true, ClearButtonEnabled = true };
+            panSearch = new Panel { Dock = DockStyle.Top, Height = 30, Padding = new Padding(4), Name = "panSearch" };
+            panSearch.Controls.Add(txtSearch);
             btnOK = new System.Windows.Forms.Button { Name = "btnOK", Text = "OK" };
             btnCancel = new System.Windows.Forms.Button { Name = "btnCancel", Text = "Cancel" };
             flpDialogActions = new FlowLayoutPanel { Dock = DockStyle.Bottom, AutoSize = true, FlowDirection = FlowDirection.RightToLeft, Name = "flpDialogActions" };
             flpDialogActions.Controls.AddRange(new Control[] { btnCancel, btnOK });
             _tree.SelectedNodeChanged += tree_SelectedNodeChanged;
+            _tree.Actions_Needed += tree_Actions_Needed;
+            txtSearch.Search_Clicked += txtSearch_Search_Clicked;
+            txtSearch.Clear_Clicked += txtSearch_Clear_Clicked;
             btnOK.Click += btnOK_Click;
             btnCancel.Click += btnCancel_Click;
             Controls.Add(panDetail);
             Controls.Add(_tree);
             Controls.Add(panSearchResults);
+            Controls.Add(panSearch);
             Controls.Add(flpDialogActions);
             Name = name;
+        }
+
+        private void tree_Actions_Needed(object sender, NodeSelectionActionsNeededEventArgs e)
+        {
+            Actions_Needed?.Invoke(this, e);
+        }
+
+        private void txtSearch_Search_Clicked(object sender, SearchStringEventArgs e)
+        {
+            Search_Clicked?.Invoke(this, e);
+        }
+
+        private void txtSearch_Clear_Clicked(object sender, EventArgs e)
+        {
+            Search_Closed?.Invoke(this, e);
         }
 
         private void tree_SelectedNodeChanged(object sender, EventArgs e)
@@ -122,6 +147,9 @@ namespace Almevan.Shared.Xml.UI
             if (disposing)
             {
                 _tree.SelectedNodeChanged -= tree_SelectedNodeChanged;
+                _tree.Actions_Needed -= tree_Actions_Needed;
+                txtSearch.Search_Clicked -= txtSearch_Search_Clicked;
+                txtSearch.Clear_Clicked -= txtSearch_Clear_Clicked;
                 btnOK.Click -= btnOK_Click;
                 btnCancel.Click -= btnCancel_Click;
             }

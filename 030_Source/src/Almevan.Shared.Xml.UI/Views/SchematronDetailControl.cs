@@ -1,5 +1,7 @@
 using System;
 using System.ComponentModel;
+using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using Almevan.Shared.UI;
 using Almevan.Shared.Xml.UI.Presentation;
@@ -7,7 +9,7 @@ using Almevan.Shared.Xml.UI.Presentation;
 namespace Almevan.Shared.Xml.UI
 {
     /// <summary>
-    /// Detail of the Schematron selected in the Schematron editor: its id and title.
+    /// Detail of the part selected in the Schematron editor: a text box for each of its texts (id, title, context, test...).
     /// </summary>
     public class SchematronDetailControl : BaseControl, ISchematronDetailControlView
     {
@@ -15,8 +17,8 @@ namespace Almevan.Shared.Xml.UI
 
         private readonly SchematronDetailControlPresenter _presenter;
         private SchematronDetailModel _schematronDetail;
-        private TextBox txtId;
-        private TextBox txtTitle;
+        private TableLayoutPanel tlpMain;
+        private bool _isReadOnly;
 
         #endregion
 
@@ -46,24 +48,38 @@ namespace Almevan.Shared.Xml.UI
             set
             {
                 _schematronDetail = value;
-                txtId.DataBindings.Clear();
-                txtTitle.DataBindings.Clear();
-
-                if (value != null && value.Schematron != null)
+                foreach (TextBox textBox in tlpMain.Controls.OfType<TextBox>())
                 {
-                    txtId.DataBindings.Add("Text", value.Schematron, nameof(Schematron.Id), false, DataSourceUpdateMode.OnPropertyChanged);
-                    txtTitle.DataBindings.Add("Text", value.Schematron, nameof(Schematron.Title), false, DataSourceUpdateMode.OnPropertyChanged);
+                    textBox.TextChanged -= txtProperty_TextChanged;
+                }
+                tlpMain.Controls.Clear();
+                tlpMain.RowCount = 0;
+
+                if (value != null && value.Entity != null)
+                {
+                    foreach (PropertyInfo property in value.Entity.GetType().GetProperties().Where(entry => entry.PropertyType == typeof(string) && entry.CanWrite))
+                    {
+                        TextBox textBox = new TextBox { Dock = DockStyle.Fill, Name = "txt" + property.Name, ReadOnly = _isReadOnly };
+                        tlpMain.Controls.Add(new Label { Text = property.Name, AutoSize = true, Anchor = AnchorStyles.Left }, 0, tlpMain.RowCount);
+                        tlpMain.Controls.Add(textBox, 1, tlpMain.RowCount);
+                        tlpMain.RowCount++;
+                        textBox.DataBindings.Add("Text", value.Entity, property.Name, false, DataSourceUpdateMode.OnPropertyChanged);
+                        textBox.TextChanged += txtProperty_TextChanged;
+                    }
                 }
             }
         }
 
         public bool IsReadOnly
         {
-            get { return txtId.ReadOnly; }
+            get { return _isReadOnly; }
             set
             {
-                txtId.ReadOnly = value;
-                txtTitle.ReadOnly = value;
+                _isReadOnly = value;
+                foreach (TextBox textBox in tlpMain.Controls.OfType<TextBox>())
+                {
+                    textBox.ReadOnly = value;
+                }
             }
         }
 
@@ -71,21 +87,16 @@ namespace Almevan.Shared.Xml.UI
 
         #region Private Methods
 
-        private void txtTitle_TextChanged(object sender, EventArgs e)
+        private void txtProperty_TextChanged(object sender, EventArgs e)
         {
-            SchematronDetail_PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(Schematron.Title)));
+            SchematronDetail_PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(((TextBox)sender).Name.Substring(3)));
         }
 
         private void InitializeComponent()
         {
-            TableLayoutPanel tlpMain = new TableLayoutPanel { Dock = DockStyle.Fill, ColumnCount = 2, Name = "tlpMain" };
-            txtId = new TextBox { Dock = DockStyle.Fill, Name = "txtId" };
-            txtTitle = new TextBox { Dock = DockStyle.Fill, Name = "txtTitle" };
-            tlpMain.Controls.Add(new Label { Text = "Id", AutoSize = true }, 0, 0);
-            tlpMain.Controls.Add(txtId, 1, 0);
-            tlpMain.Controls.Add(new Label { Text = "Title", AutoSize = true }, 0, 1);
-            tlpMain.Controls.Add(txtTitle, 1, 1);
-            txtTitle.TextChanged += txtTitle_TextChanged;
+            tlpMain = new TableLayoutPanel { Dock = DockStyle.Top, AutoSize = true, ColumnCount = 2, Name = "tlpMain" };
+            tlpMain.ColumnStyles.Add(new ColumnStyle(SizeType.AutoSize));
+            tlpMain.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 100F));
             Controls.Add(tlpMain);
             Name = "SchematronDetailControl";
         }
@@ -98,7 +109,10 @@ namespace Almevan.Shared.Xml.UI
         {
             if (disposing)
             {
-                txtTitle.TextChanged -= txtTitle_TextChanged;
+                foreach (TextBox textBox in tlpMain.Controls.OfType<TextBox>())
+                {
+                    textBox.TextChanged -= txtProperty_TextChanged;
+                }
                 _presenter?.UnregisterView();
             }
 

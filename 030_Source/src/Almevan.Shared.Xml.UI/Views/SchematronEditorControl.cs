@@ -35,7 +35,11 @@ namespace Almevan.Shared.Xml.UI
         public SchematronLibraryModel SchematronLibrary
         {
             get { return _schematronLibrary; }
-            set { _schematronLibrary = value; }
+            set
+            {
+                _schematronLibrary = value;
+                trvSchematrons.Nodes.Clear();
+            }
         }
 
         public SchematronDetailControlPresenter ShowSchematronDetail()
@@ -50,7 +54,7 @@ namespace Almevan.Shared.Xml.UI
 
         public void AddRootNode(BaseNode baseNode)
         {
-            trvSchematrons.Nodes.Add(new CxTreeNode(baseNode));
+            trvSchematrons.Nodes.Add(CreateTreeNode(baseNode));
         }
 
         #endregion
@@ -65,6 +69,19 @@ namespace Almevan.Shared.Xml.UI
         #endregion
 
         #region Private Methods
+
+        /// <summary>
+        /// Returns the tree node of a base node with the nodes of all its children (a Schematron is shown whole).
+        /// </summary>
+        private static CxTreeNode CreateTreeNode(BaseNode baseNode)
+        {
+            CxTreeNode node = new CxTreeNode(baseNode);
+            foreach (BaseNode childNode in baseNode.Nodes)
+            {
+                node.Nodes.Add(CreateTreeNode(childNode));
+            }
+            return node;
+        }
 
         private void InitializeComponent()
         {

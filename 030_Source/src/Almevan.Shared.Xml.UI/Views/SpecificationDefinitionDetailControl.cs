@@ -23,7 +23,9 @@ namespace Almevan.Shared.Xml.UI
         private FlowLayoutPanel flpAttributeActions;
         private System.Windows.Forms.Button btnAddAttribute;
         private System.Windows.Forms.Button btnDeleteAttributes;
+        private System.Windows.Forms.Button btnDeleteAllAttributes;
         private System.Windows.Forms.Button btnViewHierarchy;
+        private System.Windows.Forms.Button btnViewType;
 
         #endregion
 
@@ -62,6 +64,7 @@ namespace Almevan.Shared.Xml.UI
                 _specificationDefinitionDetail = value;
                 lblEntity.Text = value != null && value.Entity != null ? string.Format("{0} ({1})", GetName(value.Entity), GetKind(value.Entity)) : string.Empty;
                 btnViewHierarchy.Enabled = value != null && value.Entity is Item;
+                btnViewType.Enabled = value != null && value.Entity is Element && !string.IsNullOrEmpty(((Element)value.Entity).Type);
             }
         }
 
@@ -130,6 +133,24 @@ namespace Almevan.Shared.Xml.UI
             }
         }
 
+        private void btnDeleteAllAttributes_Click(object sender, EventArgs e)
+        {
+            DeleteAttributes_Clicked?.Invoke(this, e);
+        }
+
+        private void btnViewType_Click(object sender, EventArgs e)
+        {
+            ViewType_Clicked?.Invoke(this, new ObjectEventArgs(_specificationDefinitionDetail != null ? _specificationDefinitionDetail.Entity : null));
+        }
+
+        private void grdAttributes_CellValueChanged(object sender, DataGridViewCellEventArgs e)
+        {
+            if (e.ColumnIndex >= 0)
+            {
+                AttributeEntries_PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(grdAttributes.Columns[e.ColumnIndex].DataPropertyName));
+            }
+        }
+
         private void btnViewHierarchy_Click(object sender, EventArgs e)
         {
             try
@@ -149,12 +170,17 @@ namespace Almevan.Shared.Xml.UI
             grdAttributes.Columns.AddRange(new DataGridViewColumn[] { CreateAttributeColumn("Name"), CreateAttributeColumn("Type"), CreateAttributeColumn("Description"), CreateAttributeColumn("Use"), CreateAttributeColumn("Default"), CreateAttributeColumn("Fixed") });
             btnAddAttribute = new System.Windows.Forms.Button { Name = "btnAddAttribute", Text = "Add attribute", AutoSize = true };
             btnDeleteAttributes = new System.Windows.Forms.Button { Name = "btnDeleteAttributes", Text = "Delete attribute", AutoSize = true };
+            btnDeleteAllAttributes = new System.Windows.Forms.Button { Name = "btnDeleteAllAttributes", Text = "Delete all attributes", AutoSize = true };
             btnViewHierarchy = new System.Windows.Forms.Button { Name = "btnViewHierarchy", Text = "View hierarchy", AutoSize = true };
+            btnViewType = new System.Windows.Forms.Button { Name = "btnViewType", Text = "View type", AutoSize = true };
             flpAttributeActions = new FlowLayoutPanel { Dock = DockStyle.Bottom, AutoSize = true, Name = "flpAttributeActions" };
-            flpAttributeActions.Controls.AddRange(new Control[] { btnAddAttribute, btnDeleteAttributes, btnViewHierarchy });
+            flpAttributeActions.Controls.AddRange(new Control[] { btnAddAttribute, btnDeleteAttributes, btnDeleteAllAttributes, btnViewHierarchy, btnViewType });
             btnAddAttribute.Click += btnAddAttribute_Click;
             btnDeleteAttributes.Click += btnDeleteAttributes_Click;
+            btnDeleteAllAttributes.Click += btnDeleteAllAttributes_Click;
             btnViewHierarchy.Click += btnViewHierarchy_Click;
+            btnViewType.Click += btnViewType_Click;
+            grdAttributes.CellValueChanged += grdAttributes_CellValueChanged;
             Controls.Add(grdAttributes);
             Controls.Add(flpAttributeActions);
             Controls.Add(lblEntity);
@@ -171,7 +197,10 @@ namespace Almevan.Shared.Xml.UI
             {
                 btnAddAttribute.Click -= btnAddAttribute_Click;
                 btnDeleteAttributes.Click -= btnDeleteAttributes_Click;
+                btnDeleteAllAttributes.Click -= btnDeleteAllAttributes_Click;
                 btnViewHierarchy.Click -= btnViewHierarchy_Click;
+                btnViewType.Click -= btnViewType_Click;
+                grdAttributes.CellValueChanged -= grdAttributes_CellValueChanged;
                 _presenter?.UnregisterView();
             }
 

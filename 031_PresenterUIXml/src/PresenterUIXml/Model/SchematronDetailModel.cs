@@ -2,7 +2,7 @@
 namespace Almevan.Shared.Xml.UI.Presentation
 {
     /// <summary>
-    /// The selected Schematron of the Schematron editor.
+    /// The selected part of the Schematron editor: a Schematron, phase, pattern, rule or rule entry.
     /// </summary>
     public class SchematronDetailModel
     {
@@ -11,9 +11,9 @@ namespace Almevan.Shared.Xml.UI.Presentation
         /// <summary>
         /// Initializes a new instance of the <see cref="SchematronDetailModel"/> class.
         /// </summary>
-        public SchematronDetailModel(Schematron schematron)
+        public SchematronDetailModel(object entity)
         {
-            Schematron = schematron;
+            Entity = entity;
         }
 
         #endregion
@@ -21,9 +21,9 @@ namespace Almevan.Shared.Xml.UI.Presentation
         #region Properties
 
         /// <summary>
-        /// The edited Schematron.
+        /// The edited part.
         /// </summary>
-        public Schematron Schematron { get; private set; }
+        public object Entity { get; private set; }
 
         #endregion
     }

@@ -4,6 +4,9 @@ using System.IO;
 using System.Resources;
 using System.Collections.Generic;
 using System.Linq;
+using System.Windows.Forms;
+using System.Xml;
+using System.Xml.Schema;
 using Almevan.ServerAdapter;
 using Almevan.Shared;
 using Almevan.Shared.UI.Presentation;
@@ -24,6 +27,7 @@ namespace Almevan.Shared.Xml.UI.Presentation
         private ResourceManager _resourceManager;
         private SpecificationDefinitionDetailControlPresenter _detailPresenter;
         private bool _isReadOnly;
+        private bool _isModified;
         private OpenSaveEntry _openEntry;
 
         #endregion
@@ -98,6 +102,7 @@ namespace Almevan.Shared.Xml.UI.Presentation
         public void DisplayData(SpecificationDefinitionXml specificationDefinition, bool isReadOnly)
         {
             _isReadOnly = isReadOnly;
+            _isModified = false;
             _view.SpecificationDefinitionModel = new SpecificationDefinitionModel(specificationDefinition);
         }
 
@@ -194,7 +199,16 @@ namespace Almevan.Shared.Xml.UI.Presentation
             {
                 return null;
             }
-            return XmlSchemaReader.ReadSpecificationDefinition(result.LocalFullName);
+            try
+            {
+                return XmlSchemaReader.ReadSpecificationDefinition(result.LocalFullName);
+            }
+            catch (Exception ex) when (ex is XmlException || ex is XmlSchemaException)
+            {
+                // Not an XML schema: the user is told why, in the parser's words.
+                view.ShowError(new ErrorMessage(ErrorType.Message, title, string.Format("{0}: {1}", Path.GetFileName(result.LocalFullName), ex.Message), ex));
+                return null;
+            }
         }
 
         /// <summary>
@@ -207,6 +221,31 @@ namespace Almevan.Shared.Xml.UI.Presentation
 
         private void View_ParentForm_Closing(object sender, CancelEventArgs e)
         {
+            try
+            {
+                if (_isModified && !_isReadOnly && e != null)
+                {
+                    string title = ResourceUtil.GetResource(_resourceManager, "ttlProfileEditorControl_CloseWithoutSaving");
+                    string message = ResourceUtil.GetResource(_resourceManager, "lblProfileEditorControl_CloseWithoutSaving");
+                    switch (_view.ShowQuestion(new QuestionMessage(title, message, MessageBoxButton.YesNoCancel)))
+                    {
+                        case DialogResult.Yes:
+                            View_Save_Clicked(sender, e);
+                            e.Cancel = _isModified;
+                            break;
+                        case DialogResult.No:
+                            break;
+                        default:
+                            e.Cancel = true;
+                            break;
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                ManageException(ErrorType.ErrorTechnical, ex);
+            }
+
             if (e == null || !e.Cancel)
             {
                 Closed?.Invoke(this, EventArgs.Empty);
@@ -289,6 +328,12 @@ namespace Almevan.Shared.Xml.UI.Presentation
             {
                 e.Actions.Add(new MenuEntry { DisplayName = ResourceUtil.GetResource(_resourceManager, "lblProfileEditorControl_MenuEntry_AddRootSchema"), Enabled = !_isReadOnly, EventHandler = AddRootSchema });
                 e.Actions.Add(new MenuEntry { DisplayName = ResourceUtil.GetResource(_resourceManager, "lblProfileEditorControl_MenuEntry_ViewSchematrons"), EventHandler = ViewSchematrons });
+
+                BaseNode node = _view.SelectedNodes.FirstOrDefault();
+                if (node != null && (node.Tag is Item || node.Tag is Element && !string.IsNullOrEmpty(((Element)node.Tag).Type)))
+                {
+                    e.Actions.Add(new MenuEntry { DisplayName = ResourceUtil.GetResource(_resourceManager, "lblBaseEditorControl_MenuEntry_ViewType"), GroupID = 1, Value = node, EventHandler = ViewType });
+                }
             }
         }
 
@@ -302,6 +347,7 @@ namespace Almevan.Shared.Xml.UI.Presentation
                     SpecificationDefinitionXml specificationDefinition = _view.SpecificationDefinitionModel.SpecificationDefinition;
                     specificationDefinition.Schemas.AddRange(imported.Schemas);
                     DisplayData(specificationDefinition, _isReadOnly);
+                    _isModified = true;
                 }
             }
             catch (Exception ex)
@@ -312,7 +358,61 @@ namespace Almevan.Shared.Xml.UI.Presentation
 
         private void ViewSchematrons(MenuEntryEventArgs e)
         {
-            _view.ShowSchematronEditor().DisplayData(new SchematronLibraryModel(_view.SpecificationDefinitionModel.SpecificationDefinition.SchematronLibrary));
+            SchematronEditorControlPresenter presenter = _view.ShowSchematronEditor();
+            presenter.Applied += Editor_Applied;
+            presenter.DisplayData(new SchematronLibraryModel(_view.SpecificationDefinitionModel.SpecificationDefinition.SchematronLibrary), _isReadOnly);
+        }
+
+        private void ViewType(MenuEntryEventArgs e)
+        {
+            BaseNode node = (BaseNode)e.MenuEntry.Value;
+            SpecificationSchemaReference schemaReference = _view.SpecificationDefinitionModel.GetSpecificationSchemaReference(node);
+            ShowItemEditor(node.Tag, schemaReference != null ? schemaReference.SpecificationSchema : null);
+        }
+
+        /// <summary>
+        /// Opens the item editor on the items of a schema, with the item (or the type of the element) selected.
+        /// </summary>
+        public void ShowItemEditor(object entity, SpecificationSchema specificationSchema)
+        {
+            try
+            {
+                if (specificationSchema != null)
+                {
+                    ItemEditorControlPresenter presenter = _view.ShowItemEditor();
+                    presenter.Applied += Editor_Applied;
+                    presenter.DisplayData(new ItemsModel(specificationSchema), _isReadOnly);
+                    presenter.SelectItem(entity is Item ? ((Item)entity).Name : entity is Element ? ((Element)entity).Type : null);
+                }
+            }
+            catch (Exception ex)
+            {
+                ManageException(ErrorType.ErrorTechnical, ex);
+            }
+        }
+
+        /// <summary>
+        /// The item or Schematron editor applied its changes to the profile: the tree shows them, the profile is changed.
+        /// </summary>
+        private void Editor_Applied(object sender, EventArgs e)
+        {
+            if (sender is ItemEditorControlPresenter)
+            {
+                DisplayData(_view.SpecificationDefinitionModel.SpecificationDefinition, _isReadOnly);
+            }
+            _isModified = true;
+        }
+
+        private void DetailPresenter_AttributeEntries_Changed(object sender, EventArgs e)
+        {
+            _isModified = true;
+        }
+
+        private void DetailPresenter_ViewType_Clicked(object sender, ObjectEventArgs e)
+        {
+            BaseNode node = _view.SelectedNodes.FirstOrDefault();
+            SpecificationSchemaReference schemaReference = node != null ? _view.SpecificationDefinitionModel.GetSpecificationSchemaReference(node) : null;
+            ShowItemEditor(e.Object, schemaReference != null ? schemaReference.SpecificationSchema : null);
         }
 
         /// <summary>
@@ -346,6 +446,7 @@ namespace Almevan.Shared.Xml.UI.Presentation
             {
                 DocumentLibraryUtil.Instance.ImportOrReplaceDocument(saveEntry);
             }
+            _isModified = false;
         }
 
         private void View_Element_SelectionChanged(object sender, EventArgs e)
@@ -357,11 +458,13 @@ namespace Almevan.Shared.Xml.UI.Presentation
                 if (_detailPresenter == null)
                 {
                     _detailPresenter = _view.ShowSpecificationDefinitionDetailControl();
+                    _detailPresenter.AttributeEntries_Changed += DetailPresenter_AttributeEntries_Changed;
+                    _detailPresenter.ViewType_Clicked += DetailPresenter_ViewType_Clicked;
                 }
 
                 SpecificationSchemaReference schemaReference = _view.SpecificationDefinitionModel.GetSpecificationSchemaReference(node);
                 List<Attribute> attributes = node.Tag is Element ? ((Element)node.Tag).Attributes : node.Tag is Item ? ((Item)node.Tag).Attributes : new List<Attribute>();
-                _detailPresenter.DisplayData(new SpecificationDefinitionDetailModel(node.Tag, GetRootEntity(node), schemaReference != null ? schemaReference.SpecificationSchema : null), new AttributeEntriesModel(attributes), _isReadOnly);
+                _detailPresenter.DisplayData(new SpecificationDefinitionDetailModel(node.Tag, GetRootEntity(node), schemaReference != null ? schemaReference.SpecificationSchema : null), new AttributeEntriesModel(attributes), _isReadOnly || !(node.Tag is Element || node.Tag is Item));
             }
         }
         #endregion

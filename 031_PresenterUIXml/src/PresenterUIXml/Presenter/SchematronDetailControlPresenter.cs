@@ -1,4 +1,5 @@
 using System;
+using System.ComponentModel;
 using System.Resources;
 using Almevan.Shared.UI.Presentation;
 
@@ -13,6 +14,15 @@ namespace Almevan.Shared.Xml.UI.Presentation
 
         private ISchematronDetailControlView _view;
         private ResourceManager _resourceManager;
+
+        #endregion
+
+        #region Events
+
+        /// <summary>
+        /// Raised when a text of the part shown is edited.
+        /// </summary>
+        public event EventHandler<PropertyChangedEventArgs> SchematronDetail_Changed;
 
         #endregion
 
@@ -31,6 +41,7 @@ namespace Almevan.Shared.Xml.UI.Presentation
                 {
                     _view = view;
                     _resourceManager = resourceManager;
+                    _view.SchematronDetail_PropertyChanged += View_SchematronDetail_PropertyChanged;
                 }
             }
             catch (Exception ex)
@@ -44,16 +55,26 @@ namespace Almevan.Shared.Xml.UI.Presentation
         /// </summary>
         public void UnregisterView()
         {
+            if (_view != null)
+            {
+                _view.SchematronDetail_PropertyChanged -= View_SchematronDetail_PropertyChanged;
+            }
+
             _view = null;
         }
 
         /// <summary>
-        /// Shows a Schematron.
+        /// Shows a part of a Schematron.
         /// </summary>
         public void DisplayData(SchematronDetailModel data, bool isReadOnly)
         {
             _view.SchematronDetail = data;
             _view.IsReadOnly = isReadOnly;
+        }
+
+        private void View_SchematronDetail_PropertyChanged(object sender, PropertyChangedEventArgs e)
+        {
+            SchematronDetail_Changed?.Invoke(this, e);
         }
         #endregion
     }

@@ -1,4 +1,6 @@
+using System;
 using System.Collections.Generic;
+using System.Linq;
 using Almevan.Shared;
 
 namespace Almevan.Shared.Xml.UI.Presentation
@@ -23,6 +25,31 @@ namespace Almevan.Shared.Xml.UI.Presentation
             }
 
             return string.Join("/", texts);
+        }
+
+        /// <summary>
+        /// Returns the nodes and, after each, the nodes below it.
+        /// </summary>
+        public static IEnumerable<BaseNode> GetNodes(IEnumerable<BaseNode> nodes)
+        {
+            foreach (BaseNode node in nodes ?? Enumerable.Empty<BaseNode>())
+            {
+                yield return node;
+                foreach (BaseNode childNode in GetNodes(node.Nodes.OfType<BaseNode>()))
+                {
+                    yield return childNode;
+                }
+            }
+        }
+
+        /// <summary>
+        /// Returns the nodes, and the nodes below them, whose text holds a search value (case ignored).
+        /// </summary>
+        public static List<BaseNode> Find(IEnumerable<BaseNode> nodes, string searchValue)
+        {
+            return string.IsNullOrEmpty(searchValue)
+                ? new List<BaseNode>()
+                : GetNodes(nodes).Where(node => node.Text != null && node.Text.IndexOf(searchValue, StringComparison.OrdinalIgnoreCase) >= 0).ToList();
         }
 
         #endregion
