@@ -72,7 +72,8 @@ namespace Almevan.Shared.UI.Util
                 }
                 groupID = entry.GroupID;
 
-                ToolStripMenuItem item = new ToolStripMenuItem(entry.DisplayName)
+                // The display name is shown as written: an ampersand is not a mnemonic ("Find & Replace").
+                ToolStripMenuItem item = new ToolStripMenuItem(entry.DisplayName != null ? entry.DisplayName.Replace("&", "&&") : null)
                 {
                     Enabled = entry.Enabled,
                     Checked = entry.Checked,

@@ -5,12 +5,13 @@ using System.Windows.Forms;
 using Almevan.Shared.UI;
 using Almevan.Shared.UI.Presentation;
 using Almevan.Shared.UI.Util;
+using Almevan.Shared.Util;
 using Almevan.Shared.Xml.UI.Presentation;
 
 namespace Almevan.Shared.Xml.UI
 {
     /// <summary>
-    /// The XML message editor: the messages, their validation against a profile and the selected element.
+    /// The XML message editor: the messages, their validation against a profile and the selected element with its attributes.
     /// </summary>
     public class MessageEditorControl : GenericDialogControl, IMessageEditorControlView
     {
@@ -27,7 +28,18 @@ namespace Almevan.Shared.Xml.UI
         private ToolStripMenuItem mnuMenuFileSave;
         private ToolStripMenuItem mnuMenuFileSaveAs;
         private ToolStripSeparator mnuMenuFileSeparator1;
+        private System.Windows.Forms.TabControl tabControlDetail;
+        private System.Windows.Forms.TabPage tabPageValidation;
+        private System.Windows.Forms.TabPage tabPageDetail;
+        private Label lblElement;
+        private DataGridView grdAttributes;
+        private FlowLayoutPanel flpAttributeActions;
+        private System.Windows.Forms.Button btnNewAttribute;
+        private System.Windows.Forms.Button btnDeleteAttribute;
+        private System.Windows.Forms.Button btnDeleteAllAttributes;
+        private System.Windows.Forms.Button btnViewType;
         private bool _fileManagementAvailable;
+        private MessageElementModel _messageElement;
 
         #endregion
 
@@ -71,7 +83,18 @@ namespace Almevan.Shared.Xml.UI
             set { lblSpecificationName.Text = value; }
         }
 
-        public MessageElementModel MessageElement { get; set; }
+        public MessageElementModel MessageElement
+        {
+            get { return _messageElement; }
+            set
+            {
+                _messageElement = value;
+                MessageElement element = value != null ? value.Element : null;
+                lblElement.Text = element != null ? element.XPath ?? element.Name : string.Empty;
+                grdAttributes.DataSource = element != null ? new BindingSource { DataSource = new BindingList<MessageAttribute>(element.Attributes) } : null;
+                flpAttributeActions.Enabled = element != null;
+            }
+        }
 
         public bool FileManagementAvailable
         {
@@ -119,9 +142,9 @@ namespace Almevan.Shared.Xml.UI
 
         internal void AddMessageValidationControl(MessageValidationControl control)
         {
-            sptMain.Panel2.Controls.Clear();
+            tabPageValidation.Controls.Clear();
             control.Dock = DockStyle.Fill;
-            sptMain.Panel2.Controls.Add(control);
+            tabPageValidation.Controls.Add(control);
         }
 
         #endregion
@@ -131,6 +154,37 @@ namespace Almevan.Shared.Xml.UI
         private void btnBrowseProfile_Click(object sender, EventArgs e)
         {
             BrowseProfile_Clicked?.Invoke(this, e);
+        }
+
+        private void btnNewAttribute_Click(object sender, EventArgs e)
+        {
+            AddAttribute_Clicked?.Invoke(this, e);
+        }
+
+        private void btnDeleteAttribute_Click(object sender, EventArgs e)
+        {
+            if (grdAttributes.CurrentRow != null && grdAttributes.CurrentRow.DataBoundItem != null)
+            {
+                DeleteAttribute_Clicked?.Invoke(this, new ObjectEventArgs(grdAttributes.CurrentRow.DataBoundItem));
+            }
+        }
+
+        private void btnDeleteAllAttributes_Click(object sender, EventArgs e)
+        {
+            DeleteAttributes_Clicked?.Invoke(this, e);
+        }
+
+        private void btnViewType_Click(object sender, EventArgs e)
+        {
+            ViewType_Clicked?.Invoke(this, new ObjectEventArgs(_messageElement != null ? _messageElement.Element : null));
+        }
+
+        private void grdAttributes_CellValueChanged(object sender, DataGridViewCellEventArgs e)
+        {
+            if (e.ColumnIndex >= 0)
+            {
+                MessageElement_PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(grdAttributes.Columns[e.ColumnIndex].DataPropertyName));
+            }
         }
 
         private void mnuMenuFile_DropDownOpening(object sender, EventArgs e)
@@ -182,6 +236,33 @@ namespace Almevan.Shared.Xml.UI
             mnuMenuFile = new ToolStripMenuItem("FILE") { Name = "mnuMenuFile" };
             mnuMenuFile.DropDownItems.AddRange(new ToolStripItem[] { mnuMenuFileNew, mnuMenuFileOpen, mnuMenuFileSave, mnuMenuFileSaveAs, mnuMenuFileSeparator1 });
             mnuMenuFile.DropDownOpening += mnuMenuFile_DropDownOpening;
+            lblElement = new Label { Dock = DockStyle.Top, Height = 24, Name = "lblElement" };
+            grdAttributes = new DataGridView { Dock = DockStyle.Fill, Name = "grdAttributes", AllowUserToAddRows = false, AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.Fill, AutoGenerateColumns = false };
+            grdAttributes.Columns.AddRange(new DataGridViewColumn[]
+            {
+                new DataGridViewTextBoxColumn { Name = "colPrefix", DataPropertyName = "Prefix", HeaderText = "Prefix" },
+                new DataGridViewTextBoxColumn { Name = "colName", DataPropertyName = "Name", HeaderText = "Name" },
+                new DataGridViewTextBoxColumn { Name = "colValue", DataPropertyName = "Value", HeaderText = "Value" }
+            });
+            btnNewAttribute = new System.Windows.Forms.Button { Name = "btnNewAttribute", Text = ResourceUtil.GetResource(Resources.Resource.ResourceManager, "lblMessageEditorControl_NewAttribute"), AutoSize = true };
+            btnDeleteAttribute = new System.Windows.Forms.Button { Name = "btnDeleteAttribute", Text = "Delete attribute", AutoSize = true };
+            btnDeleteAllAttributes = new System.Windows.Forms.Button { Name = "btnDeleteAllAttributes", Text = "Delete all attributes", AutoSize = true };
+            btnViewType = new System.Windows.Forms.Button { Name = "btnViewType", Text = "View type", AutoSize = true };
+            flpAttributeActions = new FlowLayoutPanel { Dock = DockStyle.Bottom, AutoSize = true, Enabled = false, Name = "flpAttributeActions" };
+            flpAttributeActions.Controls.AddRange(new Control[] { btnNewAttribute, btnDeleteAttribute, btnDeleteAllAttributes, btnViewType });
+            btnNewAttribute.Click += btnNewAttribute_Click;
+            btnDeleteAttribute.Click += btnDeleteAttribute_Click;
+            btnDeleteAllAttributes.Click += btnDeleteAllAttributes_Click;
+            btnViewType.Click += btnViewType_Click;
+            grdAttributes.CellValueChanged += grdAttributes_CellValueChanged;
+            tabPageValidation = new System.Windows.Forms.TabPage { Name = "tabPageValidation", Text = "Validation" };
+            tabPageDetail = new System.Windows.Forms.TabPage { Name = "tabPageDetail", Text = ResourceUtil.GetResource(Resources.Resource.ResourceManager, "lblMessageEditorControl_TabDetailText") };
+            tabPageDetail.Controls.Add(grdAttributes);
+            tabPageDetail.Controls.Add(flpAttributeActions);
+            tabPageDetail.Controls.Add(lblElement);
+            tabControlDetail = new System.Windows.Forms.TabControl { Dock = DockStyle.Fill, Name = "tabControlDetail" };
+            tabControlDetail.TabPages.AddRange(new System.Windows.Forms.TabPage[] { tabPageValidation, tabPageDetail });
+            sptMain.Panel2.Controls.Add(tabControlDetail);
             mnuMenu = new MenuStrip { Name = "mnuMenu", Visible = false };
             mnuMenu.Items.Add(mnuMenuFile);
             Controls.Add(sptMain);
@@ -199,6 +280,11 @@ namespace Almevan.Shared.Xml.UI
             if (disposing)
             {
                 btnBrowseProfile.Click -= btnBrowseProfile_Click;
+                btnNewAttribute.Click -= btnNewAttribute_Click;
+                btnDeleteAttribute.Click -= btnDeleteAttribute_Click;
+                btnDeleteAllAttributes.Click -= btnDeleteAllAttributes_Click;
+                btnViewType.Click -= btnViewType_Click;
+                grdAttributes.CellValueChanged -= grdAttributes_CellValueChanged;
                 MenuUtil.UnbindEvent(mnuMenuFile, mnuMenuFile_RecentFile_Clicked);
                 mnuMenuFile.DropDownOpening -= mnuMenuFile_DropDownOpening;
                 mnuMenuFileNew.Click -= mnuMenuFileNew_Click;

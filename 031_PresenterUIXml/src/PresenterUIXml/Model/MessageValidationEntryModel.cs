@@ -1,5 +1,3 @@
-using System.Net;
-
 namespace Almevan.Shared.Xml.UI.Presentation
 {
     /// <summary>
@@ -27,9 +25,10 @@ namespace Almevan.Shared.Xml.UI.Presentation
         public XmlMessageValidationError Error { get; private set; }
 
         /// <summary>
-        /// The message of the error, HTML-encoded for the grid's HTML cell.
+        /// The message of the error, as the grid's message cell shows it (plain text: the cell renders markup only
+        /// in a text that starts with &lt;html&gt;).
         /// </summary>
-        public string HtmlMessage => WebUtility.HtmlEncode(Error.Message ?? string.Empty);
+        public string HtmlMessage => Error.Message ?? string.Empty;
 
         /// <summary>
         /// The tool tip of the row: the message and the place of the error.

@@ -3,6 +3,8 @@ using System.Resources;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
+using System.Text;
+using System.Xml;
 using Almevan.ServerAdapter;
 using Almevan.Shared.UI.Presentation;
 using Almevan.Shared.Util;
@@ -15,6 +17,12 @@ namespace Almevan.Shared.Xml.UI.Presentation
     /// </summary>
     public class MessageEditorControlPresenter : PresenterBase
     {
+        #region Constants
+
+        private const string NEW_ATTRIBUTE_NAME = "NewAttribute";
+
+        #endregion
+
         #region Members
 
         private IMessageEditorControlView _view;
@@ -22,6 +30,7 @@ namespace Almevan.Shared.Xml.UI.Presentation
         private MessageListControlPresenter _messageListPresenter;
         private MessageValidationControlPresenter _messageValidationPresenter;
         private OpenSaveEntry _openEntry;
+        private OpenSaveEntry _profileEntry;
 
         #endregion
 
@@ -48,6 +57,12 @@ namespace Almevan.Shared.Xml.UI.Presentation
                     _view.Open_Clicked += View_Open_Clicked;
                     _view.Save_Clicked += View_Save_Clicked;
                     _view.SaveAs_Clicked += View_SaveAs_Clicked;
+                    _view.AddAttribute_Clicked += View_AddAttribute_Clicked;
+                    _view.DeleteAttribute_Clicked += View_DeleteAttribute_Clicked;
+                    _view.DeleteAttributes_Clicked += View_DeleteAttributes_Clicked;
+                    _view.ViewType_Clicked += View_ViewType_Clicked;
+                    _view.MessageElement_PropertyChanged += View_MessageElement_PropertyChanged;
+                    LoadDefaultProfile();
                 }
             }
             catch (Exception ex)
@@ -71,6 +86,11 @@ namespace Almevan.Shared.Xml.UI.Presentation
                 _view.Open_Clicked -= View_Open_Clicked;
                 _view.Save_Clicked -= View_Save_Clicked;
                 _view.SaveAs_Clicked -= View_SaveAs_Clicked;
+                _view.AddAttribute_Clicked -= View_AddAttribute_Clicked;
+                _view.DeleteAttribute_Clicked -= View_DeleteAttribute_Clicked;
+                _view.DeleteAttributes_Clicked -= View_DeleteAttributes_Clicked;
+                _view.ViewType_Clicked -= View_ViewType_Clicked;
+                _view.MessageElement_PropertyChanged -= View_MessageElement_PropertyChanged;
             }
 
             _view = null;
@@ -95,9 +115,21 @@ namespace Almevan.Shared.Xml.UI.Presentation
         /// </summary>
         public void OpenFile(OpenSaveEntry openEntry, List<string> variables)
         {
+            Message message;
+            try
+            {
+                message = XmlMessageReader.ReadMessageFromPath(openEntry.LocalFullName);
+            }
+            catch (XmlException ex)
+            {
+                // A malformed file: the user is told why it cannot be opened (as the search and filter does); it is not listed as recent.
+                string text = string.Format("- {0}: {1}", openEntry.DisplayFullName, ex.Message);
+                _view.ShowError(new ErrorMessage(ErrorType.Message, ResourceUtil.GetResource(_resourceManager, "ttlMessageEditorControl_Open"), text, ex));
+                return;
+            }
             _openEntry = openEntry;
             RecentlyOpenedFiles.AddRecentFile(DocumentPackageType.Xml, openEntry, Adapter.Instance.CurrentLibraryPath);
-            DisplayData(XmlMessageReader.ReadMessageFromPath(openEntry.LocalFullName), variables);
+            DisplayData(message, variables);
         }
 
         /// <summary>
@@ -148,6 +180,9 @@ namespace Almevan.Shared.Xml.UI.Presentation
             if (_messageListPresenter == null)
             {
                 _messageListPresenter = _view.ShowMessageList();
+                _messageListPresenter.Element_SelectionChanged += MessageListPresenter_Element_SelectionChanged;
+                _messageListPresenter.Element_ToolTipNeeded += MessageListPresenter_Element_ToolTipNeeded;
+                _messageListPresenter.Actions_Needed += MessageListPresenter_Actions_Needed;
                 _messageValidationPresenter = _view.ShowMessageValidation();
             }
 
@@ -168,9 +203,7 @@ namespace Almevan.Shared.Xml.UI.Presentation
 
                 if (result != null && result.OpenEntry != null)
                 {
-                    SpecificationDefinitionXml specificationDefinition = SpecificationDefinitionUtil.LoadSpecificationDefinitionPackage(result.OpenEntry.LocalFullName);
-                    _view.SpecificationName = result.OpenEntry.DisplayName;
-                    DisplayData(_messageListPresenter != null ? _messageListPresenter.GetDisplayedMessages() : new List<IMessage>(), specificationDefinition);
+                    LoadProfile(result.OpenEntry);
                 }
             }
             catch (Exception ex)
@@ -276,6 +309,249 @@ namespace Almevan.Shared.Xml.UI.Presentation
         #endregion
 
         #region Private methods
+
+        /// <summary>
+        /// Validates the messages against a profile and shows its name.
+        /// </summary>
+        private void LoadProfile(OpenSaveEntry profileEntry)
+        {
+            SpecificationDefinitionXml specificationDefinition = SpecificationDefinitionUtil.LoadSpecificationDefinitionPackage(profileEntry.LocalFullName);
+            _profileEntry = profileEntry;
+            _view.SpecificationName = profileEntry.DisplayName;
+            DisplayData(_messageListPresenter != null ? _messageListPresenter.GetDisplayedMessages() : new List<IMessage>(), specificationDefinition);
+        }
+
+        /// <summary>
+        /// Loads the profile set as default (Set as default profile), when there is one.
+        /// </summary>
+        private void LoadDefaultProfile()
+        {
+            string fileName = ApplicationContext.Instance.AppSettings.GetAppSettingsEntry<string>(AppSettingType.ReferenceSpecificationXmlId);
+            OpenSaveEntry profileEntry = !string.IsNullOrEmpty(fileName) ? DocumentLibraryUtil.GetOpenSaveEntryFromFileName(fileName) : null;
+            if (profileEntry != null)
+            {
+                LoadProfile(profileEntry);
+            }
+        }
+
+        private MessageElement SelectedElement
+        {
+            get { return _view.MessageElement != null ? _view.MessageElement.Element : null; }
+        }
+
+        private void MessageListPresenter_Element_SelectionChanged(object sender, EventArgs e)
+        {
+            MessageElement element = _messageListPresenter.GetSelectedMessageElements().FirstOrDefault();
+            if (element != SelectedElement)
+            {
+                _view.MessageElement = element != null ? new MessageElementModel(element) : null;
+            }
+        }
+
+        /// <summary>
+        /// The tip of an element: its definition in the profile (type, occurrences, default and fixed values, description,
+        /// schema file), then the type, use and description of each of its attributes.
+        /// </summary>
+        private void MessageListPresenter_Element_ToolTipNeeded(object sender, MessageElementToolTipNeededEventArgs e)
+        {
+            SpecificationDefinitionXml specificationDefinition = _view.SpecificationDefinition;
+            if (specificationDefinition == null || e.MessageElement == null)
+            {
+                return;
+            }
+
+            foreach (SpecificationSchemaReference schemaReference in specificationDefinition.Schemas.Where(entry => entry.SpecificationSchema != null))
+            {
+                string type, minOccurs, maxOccurs, defaultValue, fixedValue, description;
+                if (e.MessageElement.GetDefinition(schemaReference.SpecificationSchema, out type, out minOccurs, out maxOccurs, out defaultValue, out fixedValue, out description))
+                {
+                    StringBuilder toolTip = new StringBuilder();
+                    AppendToolTipLine(toolTip, "lblMessageEditorControl_MessageElementToolTip_Type", type);
+                    AppendToolTipLine(toolTip, "lblMessageEditorControl_MessageElementToolTip_Occurs", string.Format("{0}..{1}", minOccurs, maxOccurs));
+                    AppendToolTipLine(toolTip, "lblMessageEditorControl_MessageElementToolTip_DefaultValue", defaultValue);
+                    AppendToolTipLine(toolTip, "lblMessageEditorControl_MessageElementToolTip_FixedValue", fixedValue);
+                    AppendToolTipLine(toolTip, "lblMessageEditorControl_MessageElementToolTip_Description", description);
+                    AppendToolTipLine(toolTip, "lblMessageEditorControl_MessageElementToolTip_File", schemaReference.Path);
+
+                    Element element;
+                    Item item;
+                    e.MessageElement.FindDefinition(schemaReference.SpecificationSchema, out element, out item);
+                    List<Attribute> attributes = schemaReference.SpecificationSchema.GetAttributes(element, item);
+                    foreach (MessageAttribute messageAttribute in e.MessageElement.Attributes)
+                    {
+                        Attribute attribute = attributes != null ? attributes.FirstOrDefault(entry => entry.Name == messageAttribute.Name) : null;
+                        if (attribute != null)
+                        {
+                            toolTip.AppendLine().AppendLine("@" + attribute.Name);
+                            AppendToolTipLine(toolTip, "lblMessageEditorControl_MessageAttributeToolTip_Type", attribute.Type);
+                            AppendToolTipLine(toolTip, "lblMessageEditorControl_MessageAttributeToolTip_Use", attribute.Use.HasValue ? attribute.Use.Value.ToString() : null);
+                            AppendToolTipLine(toolTip, "lblMessageEditorControl_MessageAttributeToolTip_Description", attribute.Description);
+                        }
+                    }
+
+                    e.ToolTip = toolTip.ToString().TrimEnd();
+                    return;
+                }
+            }
+        }
+
+        private void AppendToolTipLine(StringBuilder toolTip, string labelKey, string value)
+        {
+            if (!string.IsNullOrEmpty(value))
+            {
+                toolTip.AppendLine(string.Format("{0} {1}", ResourceUtil.GetResource(_resourceManager, labelKey), value));
+            }
+        }
+
+        /// <summary>
+        /// The message list's menu: a new attribute on the selected element, the validation run again, the profile set as default.
+        /// </summary>
+        private void MessageListPresenter_Actions_Needed(object sender, MessageListActionsNeededEventArgs e)
+        {
+            e.Actions.Add(new MenuEntry { DisplayName = ResourceUtil.GetResource(_resourceManager, "lblMessageEditorControl_NewAttribute"), GroupID = 1, Enabled = e.SelectedElements.Count == 1, Value = e.SelectedElements.FirstOrDefault(), EventHandler = NewAttribute });
+            e.Actions.Add(new MenuEntry { DisplayName = ResourceUtil.GetResource(_resourceManager, "lblMessageEditorControl_RefreshValidation"), GroupID = 2, Enabled = _view.SpecificationDefinition != null, EventHandler = RefreshValidation });
+            e.Actions.Add(new MenuEntry { DisplayName = ResourceUtil.GetResource(_resourceManager, "lblMessageEditorControl_SetAsDefaultProfile"), GroupID = 2, Enabled = _profileEntry != null, EventHandler = SetAsDefaultProfile });
+        }
+
+        private void NewAttribute(MenuEntryEventArgs e)
+        {
+            try
+            {
+                AddAttribute(e.MenuEntry.Value as MessageElement);
+            }
+            catch (Exception ex)
+            {
+                ManageException(ErrorType.ErrorTechnical, ex);
+            }
+        }
+
+        private void RefreshValidation(MenuEntryEventArgs e)
+        {
+            try
+            {
+                _messageValidationPresenter.ValidateMessages(_messageListPresenter.GetDisplayedMessages(), _view.SpecificationDefinition);
+            }
+            catch (Exception ex)
+            {
+                ManageException(ErrorType.ErrorTechnical, ex);
+            }
+        }
+
+        private void SetAsDefaultProfile(MenuEntryEventArgs e)
+        {
+            ApplicationContext.Instance.AppSettings.SetAppSettingsEntry(AppSettingType.ReferenceSpecificationXmlId, _profileEntry.UseLibrary ? _profileEntry.DisplayFullName : _profileEntry.LocalFullName);
+        }
+
+        /// <summary>
+        /// Adds an attribute to an element (renamed and valued in the detail tab), then shows it in the detail and the list.
+        /// </summary>
+        private void AddAttribute(MessageElement element)
+        {
+            if (element != null)
+            {
+                element.Attributes.Add(new MessageAttribute(null, NEW_ATTRIBUTE_NAME, string.Empty));
+                ShowElementChanges(element);
+            }
+        }
+
+        /// <summary>
+        /// Shows the messages again with the element selected, and its attributes in the detail tab.
+        /// </summary>
+        private void ShowElementChanges(MessageElement element)
+        {
+            _messageListPresenter.RefreshDisplayedMessages();
+            _messageListPresenter.SelectMessageElements(new List<MessageElement> { element });
+            _view.MessageElement = new MessageElementModel(element);
+        }
+
+        private void View_AddAttribute_Clicked(object sender, EventArgs e)
+        {
+            try
+            {
+                AddAttribute(SelectedElement);
+            }
+            catch (Exception ex)
+            {
+                ManageException(ErrorType.ErrorTechnical, ex);
+            }
+        }
+
+        private void View_DeleteAttribute_Clicked(object sender, ObjectEventArgs e)
+        {
+            try
+            {
+                MessageElement element = SelectedElement;
+                if (element != null && element.Attributes.Remove(e.Object as MessageAttribute))
+                {
+                    ShowElementChanges(element);
+                }
+            }
+            catch (Exception ex)
+            {
+                ManageException(ErrorType.ErrorTechnical, ex);
+            }
+        }
+
+        private void View_DeleteAttributes_Clicked(object sender, EventArgs e)
+        {
+            try
+            {
+                MessageElement element = SelectedElement;
+                if (element != null)
+                {
+                    element.Attributes.Clear();
+                    ShowElementChanges(element);
+                }
+            }
+            catch (Exception ex)
+            {
+                ManageException(ErrorType.ErrorTechnical, ex);
+            }
+        }
+
+        private void View_MessageElement_PropertyChanged(object sender, PropertyChangedEventArgs e)
+        {
+            try
+            {
+                _messageListPresenter.RefreshDisplayedMessages();
+            }
+            catch (Exception ex)
+            {
+                ManageException(ErrorType.ErrorTechnical, ex);
+            }
+        }
+
+        /// <summary>
+        /// Opens the profile (read-only) on the type of the element.
+        /// </summary>
+        private void View_ViewType_Clicked(object sender, ObjectEventArgs e)
+        {
+            try
+            {
+                MessageElement element = e.Object as MessageElement;
+                SpecificationDefinitionXml specificationDefinition = _view.SpecificationDefinition;
+                if (element != null && specificationDefinition != null)
+                {
+                    ProfileEditorControlPresenter presenter = _view.ShowProfileEditor();
+                    presenter.DisplayData(specificationDefinition, true);
+                    foreach (SpecificationSchemaReference schemaReference in specificationDefinition.Schemas.Where(entry => entry.SpecificationSchema != null))
+                    {
+                        Element definition;
+                        Item item;
+                        element.FindDefinition(schemaReference.SpecificationSchema, out definition, out item);
+                        if (item != null)
+                        {
+                            presenter.ShowItemEditor(item, schemaReference.SpecificationSchema);
+                            break;
+                        }
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                ManageException(ErrorType.ErrorTechnical, ex);
+            }
+        }
 
         private void SaveAs()
         {

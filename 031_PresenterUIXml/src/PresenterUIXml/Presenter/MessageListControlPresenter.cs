@@ -41,6 +41,8 @@ namespace Almevan.Shared.Xml.UI.Presentation
                     _view.LoadMessage_Clicked += View_LoadMessage_Clicked;
                     _view.Messages_DragDrop += View_Messages_DragDrop;
                     _view.Actions_Needed += View_Actions_Needed;
+                    _view.Element_SelectionChanged += View_Element_SelectionChanged;
+                    _view.Element_ToolTipNeeded += View_Element_ToolTipNeeded;
                 }
             }
             catch (Exception ex)
@@ -59,6 +61,8 @@ namespace Almevan.Shared.Xml.UI.Presentation
                 _view.LoadMessage_Clicked -= View_LoadMessage_Clicked;
                 _view.Messages_DragDrop -= View_Messages_DragDrop;
                 _view.Actions_Needed -= View_Actions_Needed;
+                _view.Element_SelectionChanged -= View_Element_SelectionChanged;
+                _view.Element_ToolTipNeeded -= View_Element_ToolTipNeeded;
             }
 
             _view = null;
@@ -87,6 +91,24 @@ namespace Almevan.Shared.Xml.UI.Presentation
         /// Raised when the list needs the actions of its context menu.
         /// </summary>
         public event EventHandler<MessageListActionsNeededEventArgs> Actions_Needed;
+
+        /// <summary>
+        /// Raised when the selected elements change.
+        /// </summary>
+        public event EventHandler<EventArgs> Element_SelectionChanged;
+
+        /// <summary>
+        /// Raised when the tool tip of an element is needed.
+        /// </summary>
+        public event EventHandler<MessageElementToolTipNeededEventArgs> Element_ToolTipNeeded;
+
+        /// <summary>
+        /// Shows the messages again, after their elements were edited.
+        /// </summary>
+        public void RefreshDisplayedMessages()
+        {
+            _view.RefreshDisplayedMessages();
+        }
 
         /// <summary>
         /// Shows one message.
@@ -196,6 +218,16 @@ namespace Almevan.Shared.Xml.UI.Presentation
         private void View_Messages_DragDrop(object sender, LibraryDragDropEventArgs e)
         {
             Messages_DragDrop?.Invoke(this, e);
+        }
+
+        private void View_Element_SelectionChanged(object sender, EventArgs e)
+        {
+            Element_SelectionChanged?.Invoke(this, e);
+        }
+
+        private void View_Element_ToolTipNeeded(object sender, MessageElementToolTipNeededEventArgs e)
+        {
+            Element_ToolTipNeeded?.Invoke(this, e);
         }
 
         private static IEnumerable<BaseNode> GetLoadedNodes(IEnumerable<BaseNode> nodes)
