@@ -455,7 +455,6 @@ namespace Telerik.WinControls.UI
                     _view.Columns[column.Index].DisplayIndex = displayIndex.Value;
                 }
             }
-            SyncDisplayOrder();
         }
 
         public void LoadLayout(string fileName)

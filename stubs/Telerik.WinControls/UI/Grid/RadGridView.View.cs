@@ -299,11 +299,6 @@ namespace Telerik.WinControls.UI
                 if (viewColumn.Visible != column.IsVisible)
                 {
                     viewColumn.Visible = column.IsVisible;
-                    if (column.IsVisible)
-                    {
-                        // Shown again: back after the shown columns that come before it in the grid's columns.
-                        viewColumn.DisplayIndex = _view.Columns.Cast<DataGridViewColumn>().Count(entry => entry.Visible && entry.Index < index);
-                    }
                     SyncDisplayOrder();
                 }
                 viewColumn.Resizable = column.AllowResize && _template.AllowColumnResize ? DataGridViewTriState.True : DataGridViewTriState.False;
@@ -323,21 +318,27 @@ namespace Telerik.WinControls.UI
         }
 
         /// <summary>
-        /// Puts the hidden columns after the shown ones in the view's display order (the shown ones keep theirs).
-        /// Mono's DataGridView, making a clicked cell current, takes a column whose display index (hidden columns
-        /// counted) passes the number of shown columns for one cut off on the right and scrolls before the click is
-        /// raised: a click right of hidden columns then named another column (Delete), and the row moved under it.
+        /// Shows the columns in the order of the grid's columns, the hidden ones after the shown ones. Mono's DataGridView,
+        /// making a clicked cell current, takes a column whose display index (hidden columns counted) passes the number
+        /// of shown columns for one cut off on the right and scrolls before the click is raised: a click right of hidden
+        /// columns then named another column (Delete), and the row moved under it.
         /// </summary>
         private void SyncDisplayOrder()
         {
-            List<DataGridViewColumn> order = _view.Columns.Cast<DataGridViewColumn>().OrderBy(entry => entry.Visible ? 0 : 1).ThenBy(entry => entry.DisplayIndex).ToList();
+            List<DataGridViewColumn> order = _view.Columns.Cast<DataGridViewColumn>().OrderBy(entry => entry.Visible ? 0 : 1).ThenBy(entry => entry.Index).ToList();
+            if (order.Select((entry, position) => entry.DisplayIndex == position).All(entry => entry))
+            {
+                return;
+            }
             bool syncing = _syncingView;
             _syncingView = true;
             try
             {
-                for (int i = 0; i < order.Count; i++)
+                foreach (DataGridViewColumn viewColumn in order)
                 {
-                    order[i].DisplayIndex = i;
+                    // Past the others: Mono sorts the columns by display index and numbers them again without moving
+                    // the others aside, so the column goes after those placed before it.
+                    viewColumn.DisplayIndex = order.Count;
                 }
             }
             finally
