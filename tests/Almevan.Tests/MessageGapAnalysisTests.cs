@@ -8,6 +8,7 @@ using System.Reflection;
 using System.Text;
 using System.Threading;
 using System.Windows.Forms;
+using Almevan.Shared;
 using Almevan.Shared.HL7;
 using Almevan.Shared.HL7.UI;
 using Almevan.Shared.HL7.UI.Presentation;
@@ -196,11 +197,11 @@ namespace Almevan.Tests
     public class MessageGapAnalysisConfigurationTests
     {
         /// <summary>
-        /// Load configuration... reads the options of a message comparison configuration file, and Save configuration...
-        /// writes them back.
+        /// File > Load configuration... reads the options of a message comparison configuration file, and File > Save
+        /// configuration... writes them back; the File menu then lists both files, the last one first.
         /// </summary>
         [Fact]
-        public void LoadConfiguration_ThenSaveConfiguration_WritesTheOptionsLoaded()
+        public void FileMenuLoadConfiguration_ThenSaveConfiguration_WritesTheOptionsLoadedAndListsBoth()
         {
             string folder = Path.Combine(Path.GetTempPath(), "AlmevanMessageGapAnalysis_" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(folder);
@@ -232,11 +233,12 @@ namespace Almevan.Tests
                     answers.Tick += (sender, e) => MessageGapAnalysisTests.AnswerDialogs(null, path, ref ticks);
                     answers.Start();
 
-                    DialogWatcher.Descendants(control).OfType<Button>().Single(b => b.Name == "btnLoadConfiguration").PerformClick();
+                    ClickFileMenu(control, "mnuFileLoadConfiguration");
                     ticks = 0;
                     path = savedPath;
-                    DialogWatcher.Descendants(control).OfType<Button>().Single(b => b.Name == "btnSaveConfiguration").PerformClick();
+                    ClickFileMenu(control, "mnuFileSaveConfiguration");
                     answers.Stop();
+                    Assert.Equal(new[] { "&1 saved.xml", "&2 loaded.xml" }, ClickFileMenu(control, null).Skip(3).Select(item => item.Text));
 
                     Assert.Empty(dialogs.Closed);
                     MessageComparisonConfiguration saved = MessageComparisonConfigurationUtil.LoadMessageComparisonConfiguration(savedPath);
@@ -253,6 +255,20 @@ namespace Almevan.Tests
                 Directory.Delete(folder, true);
             }
         }
+
+        /// <summary>
+        /// Opens the window's File menu (the recent configurations listed), then clicks its item of that name; gives the
+        /// menu's items.
+        /// </summary>
+        internal static List<ToolStripItem> ClickFileMenu(MessageGapAnalysisControl control, string name)
+        {
+            ToolStripMenuItem file = DialogWatcher.Descendants(control).OfType<MenuStrip>().Single().Items.OfType<ToolStripMenuItem>().Single(item => item.Name == "mnuFile");
+            file.ShowDropDown();
+            List<ToolStripItem> items = file.DropDownItems.Cast<ToolStripItem>().ToList();
+            file.HideDropDown();
+            items.SingleOrDefault(item => item.Name == name || item.Text.EndsWith(" " + name))?.PerformClick();
+            return items;
+        }
     }
 
     /// <summary>
@@ -262,11 +278,11 @@ namespace Almevan.Tests
     public class MessageGapAnalysisFilterTests
     {
         /// <summary>
-        /// A configuration excluding MSH-7 (the whole field: its component left empty) loaded, then two logs that differ
-        /// only in MSH-7 compared: the pair is identical.
+        /// A configuration excluding MSH-7 (the whole field: its component left empty) loaded from the File menu's recent
+        /// configurations, then two logs that differ only in MSH-7 compared: the pair is identical.
         /// </summary>
         [Fact]
-        public void LoadedConfigurationExcludingAField_Compare_ReportsThePairIdentical()
+        public void RecentConfigurationExcludingAField_Compare_ReportsThePairIdentical()
         {
             string folder = Path.Combine(Path.GetTempPath(), "AlmevanMessageGapAnalysis_" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(folder);
@@ -282,23 +298,17 @@ namespace Almevan.Tests
             };
             configuration.MessageComparisonFilter.Fields.Add(new HL7MessageComparisonFilterEntry { Segment = "MSH", Field = 7 });
             MessageComparisonConfigurationUtil.SaveMessageComparisonConfiguration(configurationPath, configuration);
+            RecentlyOpenedFiles.AddRecentFile(DocumentPackageType.Xml, new OpenSaveEntry(configurationPath), null);
             Form form = null;
-            string desktop = Environment.GetEnvironmentVariable("XDG_DESKTOP_DIR");
-            Environment.SetEnvironmentVariable("XDG_DESKTOP_DIR", folder);
             SynchronizationContext testContext = SynchronizationContext.Current;
             try
             {
-                using (var dialogs = new DialogWatcher(f => f == form || f.GetType().FullName == "System.Windows.Forms.CommonDialog+DialogForm"))
-                using (var answers = new Timer { Interval = 200 })
+                using (var dialogs = new DialogWatcher(f => f == form))
                 {
                     NavigationManager.Instance.ShowMessageGapAnalysis(null);
                     form = Application.OpenForms.Cast<Form>().Single(f => DialogWatcher.Descendants(f).OfType<MessageGapAnalysisControl>().Any());
                     MessageGapAnalysisControl control = DialogWatcher.Descendants(form).OfType<MessageGapAnalysisControl>().Single();
-                    int ticks = 0;
-                    answers.Tick += (sender, e) => MessageGapAnalysisTests.AnswerDialogs(null, configurationPath, ref ticks);
-                    answers.Start();
-                    DialogWatcher.Descendants(control).OfType<Button>().Single(b => b.Name == "btnLoadConfiguration").PerformClick();
-                    answers.Stop();
+                    MessageGapAnalysisConfigurationTests.ClickFileMenu(control, "exclude-msh7.xml");
 
                     List<FileSelectorControl> selectors = DialogWatcher.Descendants(control).OfType<FileSelectorControl>().ToList();
                     MessageGapAnalysisTests.Drop(selectors[0], log1);
@@ -320,7 +330,6 @@ namespace Almevan.Tests
                 form?.Dispose();
                 WindowsFormsSynchronizationContext.AutoInstall = true;
                 SynchronizationContext.SetSynchronizationContext(testContext);
-                Environment.SetEnvironmentVariable("XDG_DESKTOP_DIR", desktop);
                 Directory.Delete(folder, true);
             }
         }
@@ -360,7 +369,7 @@ namespace Almevan.Tests
                     int ticks = 0;
                     answers.Tick += (sender, e) => MessageGapAnalysisTests.AnswerDialogs(null, configurationPath, ref ticks);
                     answers.Start();
-                    DialogWatcher.Descendants(control).OfType<Button>().Single(b => b.Name == "btnLoadConfiguration").PerformClick();
+                    MessageGapAnalysisConfigurationTests.ClickFileMenu(control, "mnuFileLoadConfiguration");
                     answers.Stop();
 
                     List<FileSelectorControl> selectors = DialogWatcher.Descendants(control).OfType<FileSelectorControl>().ToList();
@@ -588,6 +597,73 @@ namespace Almevan.Tests
         }
 
         /// <summary>
+        /// A log without message compared on the right: that side's tip says no message was found, and its links offer
+        /// the logs opened lately and the database selection; the reference log's link chosen, it is compared with itself.
+        /// </summary>
+        [Fact]
+        public void LogWithoutMessageCompared_SideTipAndLinksOfferAnotherLog()
+        {
+            Compare(new[] { "SMITH" }, new string[0], (control, context, dialogs) =>
+            {
+                Assert.EndsWith("0 changed, 1 unmatched, 0 identical", Counts(control));
+                var tip = (ToolTip)typeof(MessageGapAnalysisControl).GetField("_toolTip", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(control);
+                var window = (Control)typeof(ToolTip).GetField("tooltip_window", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(tip);
+                Assert.True(window.Visible);
+                Assert.Equal("No message found.", window.Text);
+                List<System.Windows.Forms.LinkLabel> links = DialogWatcher.Descendants(control).OfType<System.Windows.Forms.LinkLabel>().Where(label => label.Parent is FlowLayoutPanel && label.Parent.Visible).ToList();
+                Assert.Equal(new[] { "compared.hl7", "reference.hl7" }, links.Take(2).Select(link => link.Text));
+                Assert.Equal("Database selection", links.Last().Text);
+
+                Control panel = links[1].Parent;
+                typeof(System.Windows.Forms.LinkLabel).GetMethod("OnLinkClicked", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(links[1], new object[] { new LinkLabelLinkClickedEventArgs(links[1].Links[0]) });
+                MessageGapAnalysisTests.PumpUntil(() => !panel.Visible, context, dialogs);
+                DialogWatcher.Descendants(control).OfType<Button>().Single(b => b.Text == "Compare").PerformClick();
+                MessageGapAnalysisTests.PumpUntil(() => Counts(control).EndsWith("0 changed, 0 unmatched, 1 identical"), context, dialogs);
+            });
+        }
+
+        /// <summary>
+        /// Right click on the right side's files, Database selection: the log selector opens on Database; a connection made
+        /// there to a PostgreSQL query returning the reference message, Next: the side reads the query's messages, which are
+        /// compared identical.
+        /// </summary>
+        [Fact]
+        public void FileSelectorRightClick_DatabaseSelection_ComparesTheMessagesOfTheQuery()
+        {
+            using (var database = new PostgreSqlServer())
+            {
+                database.Run("CREATE TABLE messages (id serial primary key, content text); INSERT INTO messages (content) VALUES ('MSH|^~\\&|LAB|HOSP|EHR|HOSP|20240101120000||ADT^A01|0|P|2.5' || chr(13) || 'PID|1||12345||SMITH^JOHN');");
+                // The database connections' handlers, as the program's start sets them.
+                Almevan.Shared.UI.Util.ApplicationInitializer.Initialize();
+                try
+                {
+                    Compare(new[] { "SMITH" }, new[] { "SMYTHE" }, (control, context, dialogs) =>
+                    {
+                        TextBox path = DialogWatcher.Descendants(DialogWatcher.Descendants(control).OfType<FileSelectorControl>().Last()).OfType<TextBox>().Single();
+                        typeof(ContextMenu).GetMethod("OnPopup", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(path.ContextMenu, new object[] { EventArgs.Empty });
+                        path.ContextMenu.MenuItems.Cast<MenuItem>().Last(item => item.Text == "Database selection").PerformClick();
+                        LogReferenceSelectorControl selector = DialogWatcher.Descendants(Application.OpenForms.OfType<HL7ReferenceSelector>().Last()).OfType<LogReferenceSelectorControl>().Single();
+                        Assert.True(DialogWatcher.Descendants(selector).OfType<RadioButton>().Single(radio => radio.Text == "Database").Checked);
+                        PinpointTests.MakeConnections(selector, "Messages of hl7log", Almevan.Connectors.Util.DataImporterUtil.CustomDataAccessProviderName, new DatabaseConnection(null, DatabaseType.PostgreSQL, database.ConnectionString),
+                            editor => DialogSteps.Get<Control>(editor, "txtQuery").Text = "SELECT content FROM messages ORDER BY id");
+                        ComboBox connections = DialogWatcher.Descendants(selector).OfType<ComboBox>().Single();
+                        connections.SelectedItem = connections.Items.OfType<DataAccessConnection>().Single(connection => connection.Name == "Messages of hl7log");
+                        typeof(ComboBox).GetMethod("OnSelectionChangeCommitted", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(connections, new object[] { EventArgs.Empty });
+                        DialogWatcher.Descendants(selector).OfType<Button>().Single(button => button.Text == "Next").PerformClick();
+                        Assert.Equal("Messages of hl7log", path.Text);
+
+                        DialogWatcher.Descendants(control).OfType<Button>().Single(b => b.Text == "Compare").PerformClick();
+                        MessageGapAnalysisTests.PumpUntil(() => Counts(control).EndsWith("0 changed, 0 unmatched, 1 identical"), context, dialogs);
+                    }, f => f is HL7ReferenceSelector || f is Almevan.Shared.UI.DataAccessConnectionEditor || f is Almevan.Shared.UI.DatabaseConnectionEditor);
+                }
+                finally
+                {
+                    PinpointTests.RemoveConnections("Messages of hl7log");
+                }
+            }
+        }
+
+        /// <summary>
         /// Right click at the text in a pair's left message, then the pair menu's action of that name.
         /// </summary>
         private static void PairAction(MessageGapAnalysisControl control, int pairIndex, string text, string action)
@@ -611,7 +687,7 @@ namespace Almevan.Tests
         /// Opens the window, compares a log of one message per name with a log of the other names (changed where they
         /// differ), then does what is given.
         /// </summary>
-        private static void Compare(string[] names1, string[] names2, Action<MessageGapAnalysisControl, TestThreadContext, DialogWatcher> then)
+        private static void Compare(string[] names1, string[] names2, Action<MessageGapAnalysisControl, TestThreadContext, DialogWatcher> then, Func<Form, bool> alsoExpected = null)
         {
             string folder = Path.Combine(Path.GetTempPath(), "AlmevanMessageGapAnalysis_" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(folder);
@@ -624,7 +700,7 @@ namespace Almevan.Tests
             SynchronizationContext testContext = SynchronizationContext.Current;
             try
             {
-                using (var dialogs = new DialogWatcher(f => f == form))
+                using (var dialogs = new DialogWatcher(f => f == form || alsoExpected != null && alsoExpected(f)))
                 {
                     NavigationManager.Instance.ShowMessageGapAnalysis(null);
                     form = Application.OpenForms.Cast<Form>().Single(f => DialogWatcher.Descendants(f).OfType<MessageGapAnalysisControl>().Any());

@@ -24,6 +24,8 @@ namespace Almevan.Shared.HL7.UI
         private readonly ListBox _lstFiles;
         private readonly ComboBox _cboDataAccessConnections;
         private readonly CheckBox _chkLowMemoryUsageMode;
+        private readonly RadioButton _rbFiles;
+        private readonly RadioButton _rbDatabase;
         private readonly Panel _panConfiguration;
         private readonly FlowLayoutPanel _panActions;
         private readonly Button _btnPrevious;
@@ -32,6 +34,7 @@ namespace Almevan.Shared.HL7.UI
         private DocumentSelectionTreeModel _queryDocumentSelectionTree;
         private FilesModel _files;
         private List<DataAccessConnection> _dataAccessConnections;
+        private LogReferenceSelectionModel _logReferenceSelection;
 
         #endregion
 
@@ -74,14 +77,14 @@ namespace Almevan.Shared.HL7.UI
             fileButtons.Controls.AddRange(new Control[] { btnAdd, btnDeleteAll, btnEditConnection });
 
             var panQueryType = new FlowLayoutPanel { Dock = DockStyle.Top, AutoSize = true };
-            var rbFiles = new RadioButton { Text = "Files", Checked = true, AutoSize = true };
-            var rbDatabase = new RadioButton { Text = "Database", AutoSize = true };
-            panQueryType.Controls.AddRange(new Control[] { rbFiles, rbDatabase });
-            rbDatabase.CheckedChanged += (sender, e) =>
+            _rbFiles = new RadioButton { Text = "Files", Checked = true, AutoSize = true };
+            _rbDatabase = new RadioButton { Text = "Database", AutoSize = true };
+            panQueryType.Controls.AddRange(new Control[] { _rbFiles, _rbDatabase });
+            _rbDatabase.CheckedChanged += (sender, e) =>
             {
                 if (LogReferenceSelection != null)
                 {
-                    LogReferenceSelection.SelectionType = rbDatabase.Checked ? LogReferenceSelectionType.DatabaseOrFile : LogReferenceSelectionType.FileOrDatabase;
+                    LogReferenceSelection.SelectionType = _rbDatabase.Checked ? LogReferenceSelectionType.DatabaseOrFile : LogReferenceSelectionType.FileOrDatabase;
                     QueryType_SelectionChanged?.Invoke(this, EventArgs.Empty);
                 }
             };
@@ -159,7 +162,20 @@ namespace Almevan.Shared.HL7.UI
             set { _chkLowMemoryUsageMode.Checked = value; }
         }
 
-        public LogReferenceSelectionModel LogReferenceSelection { get; set; }
+        /// <summary>
+        /// Gets or sets the log chosen; a log of a database ticks Database.
+        /// </summary>
+        public LogReferenceSelectionModel LogReferenceSelection
+        {
+            get { return _logReferenceSelection; }
+            set
+            {
+                _logReferenceSelection = null;
+                _rbDatabase.Checked = value != null && value.SelectionType == LogReferenceSelectionType.DatabaseOrFile;
+                _rbFiles.Checked = !_rbDatabase.Checked;
+                _logReferenceSelection = value;
+            }
+        }
 
         public DocumentSelectionTreeModel ReferenceDocumentSelectionTree
         {

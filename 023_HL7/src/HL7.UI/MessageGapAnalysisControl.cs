@@ -6,6 +6,7 @@ using Almevan.Shared.Entity;
 using Almevan.Shared.HL7.UI.Presentation;
 using Almevan.Shared.UI;
 using Almevan.Shared.UI.Presentation;
+using Almevan.Shared.UI.Util;
 using Button = Almevan.Shared.UI.Button;
 using LinkLabel = System.Windows.Forms.LinkLabel;
 
@@ -28,12 +29,14 @@ namespace Almevan.Shared.HL7.UI
         private readonly Label _lblLeftHeader;
         private readonly Label _lblRightHeader;
         private readonly LinkLabel _lnkWarning;
+        private readonly FlowLayoutPanel _flpLinks1;
+        private readonly FlowLayoutPanel _flpLinks2;
         private readonly Button _btnCompare;
         private readonly Button _btnOptions;
         private readonly Button _btnRefresh;
         private readonly Button _btnCreateReport;
-        private readonly Button _btnLoadConfiguration;
-        private readonly Button _btnSaveConfiguration;
+        private readonly ToolStripMenuItem _mnuFile;
+        private readonly ToolStripSeparator _mnuFileSeparator;
         private readonly Button _btnFilter;
         private readonly CheckBox _chkHideChanged;
         private readonly CheckBox _chkHideUnmatched;
@@ -53,6 +56,7 @@ namespace Almevan.Shared.HL7.UI
         public event EventHandler<EventArgs> MenuFile_DropDownOpening;
         public event EventHandler<EventArgs> LoadConfiguration_Clicked;
         public event EventHandler<EventArgs> SaveConfiguration_Clicked;
+        public event EventHandler<ObjectEventArgs> RecentFile_Clicked;
         public event EventHandler<ObjectEventArgs> CreateReport_Clicked;
         public event EventHandler<EventArgs> Options_Clicked;
         public event EventHandler<EventArgs> Page_SelectionChanged;
@@ -77,11 +81,12 @@ namespace Almevan.Shared.HL7.UI
             _presenter = presenter;
             _toolTip = new ToolTip();
 
-            var tlpFiles = new TableLayoutPanel { Dock = DockStyle.Top, Height = 120, ColumnCount = 2, RowCount = 2 };
+            var tlpFiles = new TableLayoutPanel { Dock = DockStyle.Top, Height = 120, ColumnCount = 2, RowCount = 3 };
             tlpFiles.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 50));
             tlpFiles.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 50));
             tlpFiles.RowStyles.Add(new RowStyle(SizeType.AutoSize));
             tlpFiles.RowStyles.Add(new RowStyle(SizeType.Percent, 100));
+            tlpFiles.RowStyles.Add(new RowStyle(SizeType.AutoSize));
             _lblLeftHeader = new Label { Dock = DockStyle.Fill, AutoSize = true };
             _lblRightHeader = new Label { Dock = DockStyle.Fill, AutoSize = true };
             _panFileSelector1 = new Panel { Dock = DockStyle.Fill };
@@ -90,6 +95,10 @@ namespace Almevan.Shared.HL7.UI
             tlpFiles.Controls.Add(_lblRightHeader, 1, 0);
             tlpFiles.Controls.Add(_panFileSelector1, 0, 1);
             tlpFiles.Controls.Add(_panFileSelector2, 1, 1);
+            _flpLinks1 = new FlowLayoutPanel { Dock = DockStyle.Fill, AutoSize = true, Visible = false };
+            _flpLinks2 = new FlowLayoutPanel { Dock = DockStyle.Fill, AutoSize = true, Visible = false };
+            tlpFiles.Controls.Add(_flpLinks1, 0, 2);
+            tlpFiles.Controls.Add(_flpLinks2, 1, 2);
 
             var buttons = new FlowLayoutPanel { Dock = DockStyle.Top, AutoSize = true };
             _btnCompare = new Button { Text = "Compare" };
@@ -99,13 +108,11 @@ namespace Almevan.Shared.HL7.UI
             _mnuCreateReport = new ContextMenuStrip();
             _mnuCreateReport.Items.Add(new ToolStripMenuItem("PDF report...", null, (sender, e) => CreateReport_Clicked?.Invoke(this, new ObjectEventArgs(DocumentPackageType.PDF))) { Name = "mnuCreateReportPdf" });
             _mnuCreateReport.Items.Add(new ToolStripMenuItem("Excel report...", null, (sender, e) => CreateReport_Clicked?.Invoke(this, new ObjectEventArgs(DocumentPackageType.Spreadsheet))) { Name = "mnuCreateReportExcel" });
-            _btnLoadConfiguration = new Button { Text = "Load configuration...", Name = "btnLoadConfiguration", AutoSize = true };
-            _btnSaveConfiguration = new Button { Text = "Save configuration...", Name = "btnSaveConfiguration", AutoSize = true };
             _btnFilter = new Button { Text = "Filter...", Name = "btnFilter" };
             _chkHideChanged = new CheckBox { Text = "Hide changed", AutoSize = true };
             _chkHideUnmatched = new CheckBox { Text = "Hide unmatched", AutoSize = true };
             _chkHideIdentical = new CheckBox { Text = "Hide identical", AutoSize = true };
-            buttons.Controls.AddRange(new Control[] { _btnCompare, _btnRefresh, _btnOptions, _btnFilter, _btnCreateReport, _btnLoadConfiguration, _btnSaveConfiguration, _chkHideChanged, _chkHideUnmatched, _chkHideIdentical });
+            buttons.Controls.AddRange(new Control[] { _btnCompare, _btnRefresh, _btnOptions, _btnFilter, _btnCreateReport, _chkHideChanged, _chkHideUnmatched, _chkHideIdentical });
 
             _lnkWarning = new LinkLabel { Dock = DockStyle.Top, Visible = false };
             _lblCounts = new Label { Dock = DockStyle.Bottom, AutoSize = false, Height = 20 };
@@ -119,12 +126,21 @@ namespace Almevan.Shared.HL7.UI
             Controls.Add(buttons);
             Controls.Add(tlpFiles);
 
+            // File: the configuration loaded or saved, then the configurations used lately.
+            var mnuMain = new MenuStrip { Dock = DockStyle.Top };
+            _mnuFile = new ToolStripMenuItem("File") { Name = "mnuFile" };
+            _mnuFileSeparator = new ToolStripSeparator { Visible = false };
+            _mnuFile.DropDownItems.Add(new ToolStripMenuItem("Load configuration...", null, (sender, e) => LoadConfiguration_Clicked?.Invoke(this, EventArgs.Empty)) { Name = "mnuFileLoadConfiguration" });
+            _mnuFile.DropDownItems.Add(new ToolStripMenuItem("Save configuration...", null, (sender, e) => SaveConfiguration_Clicked?.Invoke(this, EventArgs.Empty)) { Name = "mnuFileSaveConfiguration" });
+            _mnuFile.DropDownItems.Add(_mnuFileSeparator);
+            _mnuFile.DropDownOpening += (sender, e) => MenuFile_DropDownOpening?.Invoke(this, EventArgs.Empty);
+            mnuMain.Items.Add(_mnuFile);
+            Controls.Add(mnuMain);
+
             _btnCompare.Click += (sender, e) => Compare_Clicked?.Invoke(this, EventArgs.Empty);
             _btnOptions.Click += (sender, e) => Options_Clicked?.Invoke(this, EventArgs.Empty);
             _btnRefresh.Click += (sender, e) => Refresh_Clicked?.Invoke(this, EventArgs.Empty);
             _btnCreateReport.Click += (sender, e) => _mnuCreateReport.Show(_btnCreateReport, new System.Drawing.Point(0, _btnCreateReport.Height));
-            _btnLoadConfiguration.Click += (sender, e) => LoadConfiguration_Clicked?.Invoke(this, EventArgs.Empty);
-            _btnSaveConfiguration.Click += (sender, e) => SaveConfiguration_Clicked?.Invoke(this, EventArgs.Empty);
             _btnFilter.Click += (sender, e) => Filter_Clicked?.Invoke(this, EventArgs.Empty);
             _chkHideChanged.CheckedChanged += (sender, e) => OnHideChanged(MessageComparedType.Changed, _chkHideChanged);
             _chkHideUnmatched.CheckedChanged += (sender, e) => OnHideChanged(MessageComparedType.Unmatched, _chkHideUnmatched);
@@ -145,6 +161,11 @@ namespace Almevan.Shared.HL7.UI
         public bool CreateReportEnabled
         {
             set { _btnCreateReport.Enabled = value; }
+        }
+
+        public List<string> RecentFiles
+        {
+            set { MenuUtil.UpdateRecentFiles(_mnuFile, value, MnuFileRecentFile_Click, _mnuFileSeparator, _mnuFileSeparator); }
         }
 
         public LogReferenceSelectionModel LogReferenceSelection1 { get; set; }
@@ -346,21 +367,26 @@ namespace Almevan.Shared.HL7.UI
             _toolTip.Show(message, side == MessageComparisonSide.Left ? _panFileSelector1 : _panFileSelector2, 3000);
         }
 
+        /// <summary>
+        /// Shows the links under the files of a side, one after the other, each entry's link area a link; none hides them.
+        /// </summary>
         public void ShowLinks(IEnumerable<LinkMenuEntry> links, MessageComparisonSide side)
         {
-            var menu = new ContextMenuStrip();
+            FlowLayoutPanel panel = side == MessageComparisonSide.Left ? _flpLinks1 : _flpLinks2;
+            foreach (Control control in panel.Controls.Cast<Control>().ToList())
+            {
+                panel.Controls.Remove(control);
+                control.Dispose();
+            }
             foreach (LinkMenuEntry link in links ?? Enumerable.Empty<LinkMenuEntry>())
             {
-                var entry = link;
-                var item = new ToolStripMenuItem(entry.DisplayName) { Enabled = entry.Enabled };
-                item.Click += (s, a) => entry.PerformAction();
-                menu.Items.Add(item);
+                LinkMenuEntry entry = link;
+                var label = new LinkLabel { Text = entry.DisplayName, LinkArea = new LinkArea(entry.LinkAreaStart, entry.LinkAreaLength), AutoSize = true };
+                // The action runs once the click is over: it may change the links, this one among them.
+                label.LinkClicked += (sender, e) => BeginInvoke((Action)(() => entry.PerformAction()));
+                panel.Controls.Add(label);
             }
-            if (menu.Items.Count > 0)
-            {
-                Control target = side == MessageComparisonSide.Left ? _panFileSelector1 : _panFileSelector2;
-                menu.Show(target, new System.Drawing.Point(0, target.Height));
-            }
+            panel.Visible = panel.Controls.Count > 0;
         }
 
         #endregion
@@ -379,6 +405,11 @@ namespace Almevan.Shared.HL7.UI
                 _selectionIndex = _panComparisons.Controls.Count - 1 - _panComparisons.Controls.GetChildIndex(selected);
                 Messages_SelectionChanged?.Invoke(this, EventArgs.Empty);
             }
+        }
+
+        private void MnuFileRecentFile_Click(object sender, EventArgs e)
+        {
+            RecentFile_Clicked?.Invoke(this, new ObjectEventArgs(((ToolStripItem)sender).Tag));
         }
 
         private void OnHideChanged(MessageComparedType type, CheckBox checkBox)

@@ -11,6 +11,7 @@ namespace Almevan.Shared.HL7.UI.Presentation
         event EventHandler<EventArgs> MenuFile_DropDownOpening;
         event EventHandler<EventArgs> LoadConfiguration_Clicked;
         event EventHandler<EventArgs> SaveConfiguration_Clicked;
+        event EventHandler<ObjectEventArgs> RecentFile_Clicked;
         event EventHandler<ObjectEventArgs> CreateReport_Clicked;
         event EventHandler<EventArgs> Options_Clicked;
         event EventHandler<EventArgs> Page_SelectionChanged;
@@ -27,6 +28,7 @@ namespace Almevan.Shared.HL7.UI.Presentation
         event EventHandler<LibraryDragDropEventArgs> MessageComparison_RightDrag_Drop;
 
         bool CreateReportEnabled { set; }
+        List<string> RecentFiles { set; }
 
         LogReferenceSelectionModel LogReferenceSelection1 { get; set; }
         LogReferenceSelectionModel LogReferenceSelection2 { get; set; }

@@ -5,6 +5,8 @@ using System.Linq;
 using System.Resources;
 using System.Windows.Forms;
 using Almevan.Report.MessageComparison;
+using Almevan.ServerAdapter;
+using Almevan.Shared.Entity;
 using Almevan.Shared.HL7.Comparison;
 using Almevan.Shared.HL7.Message;
 using Almevan.Shared.UI.Presentation;
@@ -61,6 +63,8 @@ namespace Almevan.Shared.HL7.UI.Presentation
                     _view.Page_SelectionChanged += View_Page_SelectionChanged;
                     _view.LoadConfiguration_Clicked += View_LoadConfiguration_Clicked;
                     _view.SaveConfiguration_Clicked += View_SaveConfiguration_Clicked;
+                    _view.MenuFile_DropDownOpening += View_MenuFile_DropDownOpening;
+                    _view.RecentFile_Clicked += View_RecentFile_Clicked;
                     _view.Filter_Clicked += View_Filter_Clicked;
                     _view.MessageComparedTypeAction_Clicked += View_MessageComparedTypeAction_Clicked;
                     _view.MessageComparison_Actions_Needed += View_MessageComparison_Actions_Needed;
@@ -93,12 +97,14 @@ namespace Almevan.Shared.HL7.UI.Presentation
         {
             _view.LogReferenceSelection1 = e.LogReferenceSelection;
             UpdateCompareEnabled();
+            ShowSideLinks(MessageComparisonSide.Left, null);
         }
 
         private void FileSelectorControlPresenter2_LogReferenceSelection_Changed(object sender, LogReferenceSelectionEventArgs e)
         {
             _view.LogReferenceSelection2 = e.LogReferenceSelection;
             UpdateCompareEnabled();
+            ShowSideLinks(MessageComparisonSide.Right, null);
         }
 
         private void View_Compare_Clicked(object sender, EventArgs e)
@@ -205,6 +211,7 @@ namespace Almevan.Shared.HL7.UI.Presentation
         {
             _view.HideLoadingIcon();
             UpdateCompareEnabled();
+            ShowSideLinks(sender == _view.LogReferenceSelection1 ? MessageComparisonSide.Left : MessageComparisonSide.Right, e.Exception.Message);
         }
 
         private void View_Options_Clicked(object sender, EventArgs e)
@@ -420,29 +427,9 @@ namespace Almevan.Shared.HL7.UI.Presentation
                     Title = ResourceUtil.GetResource(_resourceManager, "ttlMessageGapAnalysisControlPresenter_LoadMessageComparisonConfiguration"),
                     Filter = DocumentPackageType.Xml
                 });
-                if (result == null || string.IsNullOrEmpty(result.LocalFullName))
+                if (result != null && !string.IsNullOrEmpty(result.LocalFullName))
                 {
-                    return;
-                }
-
-                MessageComparisonConfiguration configuration = MessageComparisonConfigurationUtil.LoadMessageComparisonConfiguration(result.LocalFullName, args => _view.ShowWarning(new WarningMessage(
-                    ResourceUtil.GetResource(_resourceManager, "ttlMessageGapAnalysisControl_MessageComparisonConfigurationUnknownVersion"),
-                    ResourceUtil.GetResource(_resourceManager, "lblMessageGapAnalysisControl_MessageComparisonConfigurationUnknownVersion"))));
-                if (configuration != null)
-                {
-                    _config = new MessageGapAnalysisConfigModel(_config)
-                    {
-                        IgnoreEmptyFields = configuration.IgnoreEmptyFields,
-                        IgnoreWhiteSpace = configuration.IgnoreWhiteSpace,
-                        CaseSensitiveComparison = configuration.CaseSensitiveComparison,
-                        CompareSegmentPosition = configuration.CompareSegmentPosition,
-                        CompareMessageByType = configuration.CompareMessageBy,
-                        MaximumDifferencesEnabled = configuration.MaximumDifferencesCount > 0,
-                        MaximumDifferencesCount = configuration.MaximumDifferencesCount,
-                        MessageComparisonIdentification = new HL7MessageComparisonIdentificationModel(configuration.MessageComparisonIdentification),
-                        MessageComparisonFilter = new HL7MessageComparisonFilterModel(configuration.MessageComparisonFilter)
-                    };
-                    _view.RefreshNeeded = _comparisonEntries.Count > 0;
+                    LoadConfiguration(result.OpenEntry);
                 }
             }
             catch (Exception ex)
@@ -465,6 +452,49 @@ namespace Almevan.Shared.HL7.UI.Presentation
                 if (result != null && !string.IsNullOrEmpty(result.LocalFullName))
                 {
                     MessageComparisonConfigurationUtil.SaveMessageComparisonConfiguration(result.LocalFullName, CreateComparisonConfiguration());
+                    RecentlyOpenedFiles.AddRecentFile(DocumentPackageType.Xml, result.SaveEntry, Adapter.Instance.CurrentLibraryPath);
+                }
+            }
+            catch (Exception ex)
+            {
+                ManageException(ErrorType.ErrorTechnical, ex);
+            }
+        }
+
+        /// <summary>
+        /// The File menu opens: it lists the configurations loaded or saved lately.
+        /// </summary>
+        private void View_MenuFile_DropDownOpening(object sender, EventArgs e)
+        {
+            try
+            {
+                _view.RecentFiles = ApplicationContext.Instance.RecentFiles.GetFiles(DocumentPackageType.Xml, Adapter.Instance.CurrentLibraryPath);
+            }
+            catch (Exception ex)
+            {
+                ManageException(ErrorType.ErrorTechnical, ex);
+            }
+        }
+
+        /// <summary>
+        /// A configuration of the File menu clicked: its options are read; one no longer found is removed from the list.
+        /// </summary>
+        private void View_RecentFile_Clicked(object sender, ObjectEventArgs e)
+        {
+            try
+            {
+                string file = e.Object as string;
+                OpenSaveEntry openEntry = DocumentLibraryUtil.GetOpenSaveEntryFromFileName(file);
+                if (openEntry != null)
+                {
+                    LoadConfiguration(openEntry);
+                }
+                else
+                {
+                    _view.ShowWarning(new WarningMessage(
+                        ResourceUtil.GetResource(_resourceManager, "ttlFileSelectorControl_RecentFileNotFound"),
+                        ResourceUtil.GetResource(_resourceManager, "lblFileSelectorControl_RecentFileNotFound")));
+                    RecentlyOpenedFiles.RemoveRecentFile(DocumentPackageType.Xml, file, Adapter.Instance.CurrentLibraryPath);
                 }
             }
             catch (Exception ex)
@@ -476,6 +506,33 @@ namespace Almevan.Shared.HL7.UI.Presentation
         #endregion
 
         #region Private methods
+
+        /// <summary>
+        /// Reads the options from a message comparison configuration file, which joins the configurations used lately.
+        /// </summary>
+        private void LoadConfiguration(OpenSaveEntry openEntry)
+        {
+            MessageComparisonConfiguration configuration = MessageComparisonConfigurationUtil.LoadMessageComparisonConfiguration(openEntry.UsableFullName, args => _view.ShowWarning(new WarningMessage(
+                ResourceUtil.GetResource(_resourceManager, "ttlMessageGapAnalysisControl_MessageComparisonConfigurationUnknownVersion"),
+                ResourceUtil.GetResource(_resourceManager, "lblMessageGapAnalysisControl_MessageComparisonConfigurationUnknownVersion"))));
+            if (configuration != null)
+            {
+                _config = new MessageGapAnalysisConfigModel(_config)
+                {
+                    IgnoreEmptyFields = configuration.IgnoreEmptyFields,
+                    IgnoreWhiteSpace = configuration.IgnoreWhiteSpace,
+                    CaseSensitiveComparison = configuration.CaseSensitiveComparison,
+                    CompareSegmentPosition = configuration.CompareSegmentPosition,
+                    CompareMessageByType = configuration.CompareMessageBy,
+                    MaximumDifferencesEnabled = configuration.MaximumDifferencesCount > 0,
+                    MaximumDifferencesCount = configuration.MaximumDifferencesCount,
+                    MessageComparisonIdentification = new HL7MessageComparisonIdentificationModel(configuration.MessageComparisonIdentification),
+                    MessageComparisonFilter = new HL7MessageComparisonFilterModel(configuration.MessageComparisonFilter)
+                };
+                _view.RefreshNeeded = _comparisonEntries.Count > 0;
+                RecentlyOpenedFiles.AddRecentFile(DocumentPackageType.Xml, openEntry, Adapter.Instance.CurrentLibraryPath);
+            }
+        }
 
         private void UpdateCompareEnabled()
         {
@@ -489,6 +546,8 @@ namespace Almevan.Shared.HL7.UI.Presentation
                 try
                 {
                     Compare(_view.LogReferenceSelection1.Messages ?? new List<Message.Message>(), _view.LogReferenceSelection2.Messages ?? new List<Message.Message>());
+                    ShowSideLinks(MessageComparisonSide.Left, _view.LogReferenceSelection1.Messages.IsNotEmpty() ? null : ResourceUtil.GetResource(_resourceManager, "msgNoMessagesFound"));
+                    ShowSideLinks(MessageComparisonSide.Right, _view.LogReferenceSelection2.Messages.IsNotEmpty() ? null : ResourceUtil.GetResource(_resourceManager, "msgNoMessagesFound"));
                 }
                 catch (Exception ex)
                 {
@@ -500,6 +559,26 @@ namespace Almevan.Shared.HL7.UI.Presentation
                     UpdateCompareEnabled();
                 }
             }
+        }
+
+        /// <summary>
+        /// A side whose log gave no message, or could not be read: its tip says why, and its links offer the logs opened
+        /// lately and the database selection (as the side's right click does). Without a tip, the side's links are removed.
+        /// </summary>
+        private void ShowSideLinks(MessageComparisonSide side, string tip)
+        {
+            var links = new List<LinkMenuEntry>();
+            if (tip != null)
+            {
+                _view.ShowTip(tip, side);
+                FileSelectorControlPresenter fileSelectorControlPresenter = side == MessageComparisonSide.Left ? _fileSelectorControlPresenter1 : _fileSelectorControlPresenter2;
+                foreach (MenuEntry action in fileSelectorControlPresenter.GetActions())
+                {
+                    string displayName = action.Value is string ? Path.GetFileName((string)action.Value) : action.DisplayName;
+                    links.Add(new LinkMenuEntry { DisplayName = displayName, Value = action.Value, EventHandler = action.EventHandler, LinkAreaLength = displayName.Length });
+                }
+            }
+            _view.ShowLinks(links, side);
         }
 
         private void Compare(List<Message.Message> messages1, List<Message.Message> messages2)

@@ -64,7 +64,7 @@ namespace Almevan.Shared.HL7.UI.Presentation
                     _view = view;
                     _resourceManager = resourceManager;
                     _view.Hint = _hintLabel;
-                    _view.LogReferenceSelection = new LogReferenceSelectionModel(LogReferenceSelectionType.File);
+                    _view.LogReferenceSelection = new LogReferenceSelectionModel(LogReferenceSelectionType.FileOrDatabase);
                     _view.PathEmpty = true;
                     _view.Browse_Clicked += View_Browse_Clicked;
                     _view.Drag_Drop += View_Drag_Drop;
@@ -83,16 +83,34 @@ namespace Almevan.Shared.HL7.UI.Presentation
         /// <param name="files">Files of the log.</param>
         public void SetFiles(List<OpenSaveEntry> files)
         {
-            var selection = new LogReferenceSelectionModel(_view.LogReferenceSelection);
+            var selection = new LogReferenceSelectionModel(_view.LogReferenceSelection) { SelectionType = LogReferenceSelectionType.FileOrDatabase };
             selection.SetFileMessages(files);
             SetSelection(selection);
             RecentlyOpenedFiles.AddRecentFile(DocumentPackageType.HL7Messages, files, Adapter.Instance.CurrentLibraryPath);
+        }
+
+        /// <summary>
+        /// Gets the actions of a right click on the files: the logs opened lately, then the database selection.
+        /// </summary>
+        public List<MenuEntry> GetActions()
+        {
+            var actions = new List<MenuEntry>();
+            foreach (string file in ApplicationContext.Instance.RecentFiles.GetFiles(DocumentPackageType.HL7Messages, Adapter.Instance.CurrentLibraryPath))
+            {
+                actions.Add(new MenuEntry { DisplayName = file, Value = file, EventHandler = OpenRecentFile });
+            }
+            actions.Add(new MenuEntry { DisplayName = ResourceUtil.GetResource(_resourceManager, "lblFileSelectorControl_DatabaseSelection"), EventHandler = args => ShowHL7ReferenceSelector(LogReferenceSelectionType.DatabaseOrFile) });
+            return actions;
         }
 
         private void SetSelection(LogReferenceSelectionModel selection)
         {
             _view.LogReferenceSelection = selection;
             var files = selection != null && selection.FileMessages != null ? selection.FileMessages.Keys.Select(file => file.DisplayFullName).ToList() : new List<string>();
+            if (selection != null && selection.SelectionType == LogReferenceSelectionType.DatabaseOrFile && selection.DataAccessConnection != null)
+            {
+                files.Add(selection.DataAccessConnection.Name);
+            }
             _view.PathEmpty = files.Count == 0;
             _view.PathText = string.Join("; ", files);
             LogReferenceSelection_Changed?.Invoke(this, new LogReferenceSelectionEventArgs(selection));
@@ -104,9 +122,17 @@ namespace Almevan.Shared.HL7.UI.Presentation
 
         private void View_Browse_Clicked(object sender, EventArgs e)
         {
+            ShowHL7ReferenceSelector(_view.LogReferenceSelection.SelectionType);
+        }
+
+        /// <summary>
+        /// Opens the HL7 reference selector on the log of the side, its files or its database (the query of a data access connection).
+        /// </summary>
+        private void ShowHL7ReferenceSelector(LogReferenceSelectionType selectionType)
+        {
             try
             {
-                HL7ReferenceSelectorPresenter presenter = _view.ShowHL7ReferenceSelector(new LogReferenceSelectionModel(_view.LogReferenceSelection));
+                HL7ReferenceSelectorPresenter presenter = _view.ShowHL7ReferenceSelector(new LogReferenceSelectionModel(_view.LogReferenceSelection) { SelectionType = selectionType });
                 presenter.Reference_Selected += ReferenceSelector_Reference_Selected;
             }
             catch (Exception ex)
@@ -137,16 +163,13 @@ namespace Almevan.Shared.HL7.UI.Presentation
         }
 
         /// <summary>
-        /// Right click on the files: the logs opened lately, each selected by a click.
+        /// Right click on the files: the logs opened lately, each selected by a click, and the database selection.
         /// </summary>
         private void View_Actions_Needed(object sender, ActionsNeededEventArgs e)
         {
             try
             {
-                foreach (string file in ApplicationContext.Instance.RecentFiles.GetFiles(DocumentPackageType.HL7Messages, Adapter.Instance.CurrentLibraryPath))
-                {
-                    e.Actions.Add(new MenuEntry { DisplayName = file, Value = file, EventHandler = OpenRecentFile });
-                }
+                e.Actions.AddRange(GetActions());
             }
             catch (Exception ex)
             {
