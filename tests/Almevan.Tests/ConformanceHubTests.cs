@@ -637,6 +637,52 @@ namespace Almevan.Tests
             }
         }
 
+        /// <summary>
+        /// A profile built from a log (the log kept as its source, as the reverse engineering wizard keeps it) opened from
+        /// the hub, PID-8 (a field of table 0001) selected: the Data Distribution tab counts its values in the log, in all
+        /// messages, then in those of the trigger event only.
+        /// </summary>
+        [Fact]
+        public void ProfileEditor_FieldOfATableInAProfileBuiltFromALog_DataDistributionCountsItsValuesInTheLog()
+        {
+            string logPath = Path.Combine(_folder, "adt.hl7");
+            File.WriteAllText(logPath, LOG + LOG.Substring(LOG.IndexOf("\r\n") + 2).Replace("ADT^A01^ADT_A01|2|", "ADT^A04^ADT_A04|3|"));
+            _library.AddProfile("lab.cxp", profile =>
+            {
+                List<Almevan.Shared.HL7.Specification.FieldLink> fields = profile.Segments["PID"].FieldReferences;
+                fields.Add(new Almevan.Shared.HL7.Specification.FieldLink { Name = "Mother's Maiden Name", DataType = "ST" });
+                fields.Add(new Almevan.Shared.HL7.Specification.FieldLink { Name = "Date/Time of Birth", DataType = "ST" });
+                fields.Add(new Almevan.Shared.HL7.Specification.FieldLink { Name = "Administrative Sex", DataType = "ST", Table = "0001" });
+                profile.TableLibrary.CreateTableIfMissing("0001");
+                profile.ReverseEngineeringSourceFiles.Add(new OpenSaveEntry(logPath));
+            });
+            var form = new Form { Size = new System.Drawing.Size(1024, 768) };
+            using (var dialogs = new DialogWatcher(open => !(open is Almevan.Shared.UI.MessageBox)))
+            {
+                try
+                {
+                    TreeView tree = DialogWatcher.Descendants(OpenFromHub(form, "lab.cxp")).OfType<TreeView>().First();
+                    tree.SelectedNode = Nodes(tree.Nodes).First(p => SpecificationDefinitionTreeModel.IsMessageNode(p) && p.Text.Contains("ADT_A01"));
+                    tree.SelectedNode.ExpandAll();
+                    tree.SelectedNode = Nodes(tree.SelectedNode.Nodes).First(p => p.Text.Contains("Administrative Sex"));
+                    Application.DoEvents();
+
+                    ElementTableDetailControl detail = DialogWatcher.Descendants(form).OfType<ElementTableDetailControl>().Single();
+                    Almevan.Shared.UI.CxGridView distribution = DialogWatcher.Descendants(detail).OfType<Almevan.Shared.UI.CxGridView>().Single(grid => grid.Name == "grdDataDistribution");
+                    Func<string[]> counts = () => distribution.Rows.Select(row => row.Cells["PID_8"].Value + " " + row.Cells["Occurences"].Value).OrderBy(text => text).ToArray();
+                    Assert.Equal(new[] { "F 2", "M 1" }, counts());
+                    Link(detail, "Show values for trigger event only");
+                    Assert.Equal(new[] { "F 1", "M 1" }, counts());
+                    Assert.Contains("trigger event ADT_A01.", DialogWatcher.Descendants(detail).OfType<Label>().Single(label => label.Name == "lblDataDistribution").Text);
+                    Assert.True(dialogs.Closed.Count == 0, string.Join(" | ", dialogs.Closed));
+                }
+                finally
+                {
+                    form.Dispose();
+                }
+            }
+        }
+
         [Fact]
         public void Hub_ProfileOpenedWhileATriggerEventIsSelected_TakesTheEditorsPlaceWithNoError()
         {
