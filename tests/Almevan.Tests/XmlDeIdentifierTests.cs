@@ -181,6 +181,177 @@ namespace Almevan.Tests
             }
         }
 
+        [Fact]
+        public void DeIdentificationSettings_DataTypeSelectedAndTabSwitched_ShowTheGeneratorOfTheRowShown()
+        {
+            var form = new Form();
+            var watcher = new DialogWatcher(p => p == form || p.Owner == form);
+            try
+            {
+                Form window = ShowDefaultRules(form);
+                var fields = DialogWatcher.Descendants(window).OfType<Telerik.WinControls.UI.RadGridView>().Single(p => p.Name == "grdFields");
+                var dataTypes = DialogWatcher.Descendants(window).OfType<Telerik.WinControls.UI.RadGridView>().Single(p => p.Name == "grdDataTypes");
+                var tabs = DialogWatcher.Descendants(window).OfType<Almevan.Shared.UI.TabControl>().Single(p => p.Name == "tabControlSettings");
+                Control generator = DialogWatcher.Descendants(window).First(p => p.Name == "panGeneratorSettings");
+                Func<object> type = () => DialogWatcher.Descendants(window).OfType<ComboBox>().Single(p => p.Name == "cbxType").SelectedValue;
+                fields.CurrentRow = fields.Rows.First(p => ((DeIdentificationFieldModel)p.DataBoundItem).Name == "Last Name");
+                object lastNameType = ((DeIdentificationFieldModel)fields.CurrentRow.DataBoundItem).Field.Generator.Variables[0].Type;
+
+                // The Data types tab with no data type: no generator; a data type added and selected: its generator.
+                tabs.SelectedIndex = 1;
+                Assert.False(generator.Visible);
+                typeof(Almevan.Shared.UI.CxGridView).GetMethod("OnAddClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(dataTypes, new object[] { dataTypes, EventArgs.Empty });
+                dataTypes.CurrentRow = dataTypes.Rows[0];
+                Assert.True(generator.Visible);
+                object dataTypeType = ((DeIdentificationDataTypeModel)dataTypes.CurrentRow.DataBoundItem).Entry.Generator.Variables[0].Type;
+                Assert.Equal(dataTypeType, type());
+                Assert.NotEqual(lastNameType, dataTypeType);
+
+                // Back to the Fields tab: the generator of Last Name, still selected there.
+                tabs.SelectedIndex = 0;
+                Assert.True(generator.Visible);
+                Assert.Equal(lastNameType, type());
+                Assert.Empty(watcher.Closed);
+            }
+            finally
+            {
+                watcher.Dispose();
+                form.OwnedForms.ToList().ForEach(p => p.Dispose());
+                form.Dispose();
+            }
+        }
+
+        [Fact]
+        public void DeIdentificationSettings_HeaderCheckBoxesMenusAndDrop_TickCopySaveAndReopenTheRules()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "xmldeidrules-" + Guid.NewGuid().ToString("N"));
+            string rules = Path.Combine(folder, "rules.cxdx");
+            Directory.CreateDirectory(folder);
+            var form = new Form();
+            var watcher = new DialogWatcher(p => p == form || p.Owner == form || p.GetType().FullName == "System.Windows.Forms.CommonDialog+DialogForm");
+            try
+            {
+                Form window = ShowDefaultRules(form);
+                var fieldsGrid = DialogWatcher.Descendants(window).OfType<Almevan.Shared.UI.CxGridView>().Single(p => p.Name == "grdFields");
+                var dataTypesGrid = DialogWatcher.Descendants(window).OfType<Almevan.Shared.UI.CxGridView>().Single(p => p.Name == "grdDataTypes");
+                DeIdentificationSettingsModel settings() => DialogWatcher.Descendants(window).OfType<IDeIdentificationSettingsControlView>().Single().DeIdentificationSettings;
+                int count = settings().Fields.Count;
+
+                // The header check boxes untick every field, then every data type.
+                typeof(Almevan.Shared.UI.CxGridView).GetMethod("OnAddClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(dataTypesGrid, new object[] { dataTypesGrid, EventArgs.Empty });
+                fieldsGrid.OnCheckAll_Clicked(new Almevan.Shared.UI.Presentation.CheckAllClickedEventArgs(false));
+                dataTypesGrid.OnCheckAll_Clicked(new Almevan.Shared.UI.Presentation.CheckAllClickedEventArgs(false));
+                Assert.All(settings().Settings.Fields, p => Assert.False(p.Enabled));
+                Assert.False(Assert.Single(settings().Settings.DataTypes).Enabled);
+
+                // Right-click > Copy on the first field and on the data type.
+                ContextMenu(fieldsGrid, settings().Fields[0], "Copy").PerformClick();
+                ContextMenu(dataTypesGrid, settings().DataTypes[0], "Copy").PerformClick();
+                Assert.StartsWith(settings().Fields[0].Name, settings().Fields[count].Name);
+                Assert.Equal(2, settings().DataTypes.Count);
+
+                // Right-click > Save De-Identification settings..., the rules emptied, then Open De-Identification settings...: all back.
+                int ticks = 0;
+                using (var timer = new Timer { Interval = 200 })
+                {
+                    timer.Tick += (sender, e) => XmlSearchAndFilterTests.AnswerOpenDialog(null, rules, ref ticks);
+                    timer.Start();
+                    ContextMenu(fieldsGrid, null, "Save De-Identification settings...").PerformClick();
+                }
+                settings().Fields.Clear();
+                ticks = 0;
+                using (var timer = new Timer { Interval = 200 })
+                {
+                    timer.Tick += (sender, e) => XmlSearchAndFilterTests.AnswerOpenDialog(folder, "rules.cxdx", ref ticks);
+                    timer.Start();
+                    ContextMenu(dataTypesGrid, null, "Open De-Identification settings...").PerformClick();
+                }
+                Assert.Equal(count + 1, settings().Fields.Count);
+                Assert.Equal(2, settings().DataTypes.Count);
+
+                // The rules file dropped on the fields grid opens it too.
+                settings().Fields.Clear();
+                var drop = new DragEventArgs(new DataObject(DataFormats.FileDrop, new[] { rules }), 0, 0, 0, DragDropEffects.All, DragDropEffects.All);
+                typeof(Control).GetMethod("OnDragDrop", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(fieldsGrid, new object[] { drop });
+                Assert.Equal(count + 1, settings().Fields.Count);
+                Assert.Empty(watcher.Closed);
+            }
+            finally
+            {
+                watcher.Dispose();
+                form.OwnedForms.ToList().ForEach(p => p.Dispose());
+                form.Dispose();
+                Directory.Delete(folder, true);
+            }
+        }
+
+        [Fact]
+        public void ViewExample_ListScrolled_TheOtherListFollows()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "xmldeidscroll-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            File.WriteAllText(Path.Combine(folder, "long.xml"), "<ClinicalDocument xmlns=\"urn:hl7-org:v3\">" + string.Concat(Enumerable.Range(1, 80).Select(p => "<title>Line " + p + "</title>")) + "</ClinicalDocument>");
+            var form = new Form();
+            var watcher = new DialogWatcher(p => p == form || p.Owner == form);
+            try
+            {
+                // The window opened on a document (as Workgroup opens one from the library), with the default rules.
+                form.Show();
+                Almevan.CloakXml.Shared.NavigationManager.Instance.ShowDeIdentificationControl(form).OpenMessage(new OpenSaveEntry(Path.Combine(folder, "long.xml")));
+                Form window = form.OwnedForms.Single();
+                FileMenuItem(window, "mnuMenuFileOpenDefaultDeIdentificationSettings").PerformClick();
+                DialogWatcher.Descendants(window).OfType<System.Windows.Forms.Button>().Single(p => p.Name == "btnViewExample").PerformClick();
+                List<Telerik.WinControls.UI.RadTreeView> trees = DialogWatcher.Descendants(window).OfType<Almevan.Shared.Xml.UI.MessageListControl>()
+                    .Select(p => DialogWatcher.Descendants(p).OfType<Telerik.WinControls.UI.RadTreeView>().Single()).ToList();
+                trees.ForEach(p => p.Nodes[0].Expand());
+
+                // The list before scrolled down: the list after shows the same lines; and back the other way.
+                trees[0].VScrollBar.Value = 30;
+                Assert.Equal(30, trees[1].VScrollBar.Value);
+                trees[1].VScrollBar.Value = 10;
+                Assert.Equal(10, trees[0].VScrollBar.Value);
+                Assert.Empty(watcher.Closed);
+            }
+            finally
+            {
+                watcher.Dispose();
+                form.OwnedForms.ToList().ForEach(p => p.Dispose());
+                form.Dispose();
+                Directory.Delete(folder, true);
+            }
+        }
+
+        /// <summary>
+        /// Workgroup's XML de-identification window with File > Open default rules (CDA) clicked.
+        /// </summary>
+        private static Form ShowDefaultRules(Form form)
+        {
+            form.Show();
+            Almevan.CloakXml.Shared.NavigationManager.Instance.ShowDeIdentificationControl(form);
+            Form window = form.OwnedForms.Single();
+            FileMenuItem(window, "mnuMenuFileOpenDefaultDeIdentificationSettings").PerformClick();
+            return window;
+        }
+
+        /// <summary>
+        /// The item of the window's File menu.
+        /// </summary>
+        private static ToolStripItem FileMenuItem(Form window, string name)
+        {
+            ToolStripMenuItem file = DialogWatcher.Descendants(window).OfType<MenuStrip>().Single().Items.OfType<ToolStripMenuItem>().First();
+            return DialogWatcher.MenuItems(file.DropDownItems).Single(p => p.Name == name);
+        }
+
+        /// <summary>
+        /// The item of the grid's right-click menu on a row (or below the rows).
+        /// </summary>
+        private static ToolStripMenuItem ContextMenu(Almevan.Shared.UI.CxGridView grid, object row, string text)
+        {
+            typeof(Almevan.Shared.UI.CxGridView).GetMethod("ShowCtxActions", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(grid, new object[] { Almevan.Shared.UI.Presentation.GridViewSelectionType.Row, null, row });
+            grid.ContextMenuStrip.Close();
+            return grid.ContextMenuStrip.Items.OfType<ToolStripMenuItem>().Single(p => p.Text == text);
+        }
+
         /// <summary>
         /// Picks the folder in the folder dialog, the report's path in the save dialog, and answers Yes (or OK) to a box, keeping its texts.
         /// </summary>

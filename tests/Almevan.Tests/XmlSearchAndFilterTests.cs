@@ -250,11 +250,221 @@ namespace Almevan.Tests
                 Form dialog = ShowSearchAndFilter(form);
                 Open(dialog, "mnuMenuFileOpenMessage", folder, "bad.xml");
                 Assert.Contains(watcher.Closed, p => p.Contains("patient"));
+
+                // Refresh with that file listed: the same message, not a generic error.
+                DialogWatcher.Descendants(dialog).OfType<Button>().Single(p => p.Name == "btnRefresh").PerformClick();
+                DialogWatcher.WaitFor(() => watcher.Closed.Count == 2 ? watcher.Closed : null);
+                Assert.StartsWith("Open Messages", watcher.Closed[1]);
+                Assert.Contains("patient", watcher.Closed[1]);
             }
             finally
             {
                 watcher.Dispose();
                 Application.OpenForms.Cast<Form>().Where(p => p.Owner == form || p is MessageFindReplace).ToList().ForEach(p => p.Close());
+                form.Dispose();
+                Directory.Delete(folder, true);
+            }
+        }
+
+        [Fact]
+        public void SearchAndFilter_MessagesRightClickAndHover_AddsTheReportFieldAndDataFilterAndTipsTheElementFile()
+        {
+            string folder = WriteOrders("xmlmessages", "SMITH", "DOE");
+            var form = new Form();
+            var watcher = new DialogWatcher(p => p == form || p.Owner == form || p.GetType().FullName == "System.Windows.Forms.CommonDialog+DialogForm");
+            try
+            {
+                Form dialog = ShowSearchAndFilter(form);
+                Open(dialog, "mnuMenuFileOpenMessage", folder, "\"order0.xml\" \"order1.xml\"");
+                MessageListControl messageList = DialogWatcher.Descendants(dialog).OfType<MessageListControl>().Single();
+
+                // Right-click the patient > Add Report Field: the field listed, the report shows each message's patient.
+                MessageAction(messageList, "patient", "Add Report Field").PerformAction();
+                Assert.Equal("/order/patient", Assert.Single(DialogWatcher.Descendants(dialog).OfType<ReportFieldControl>().Single().ReportField.Entries).XPath);
+                Assert.Equal(new[] { "SMITH", "DOE" }, GridColumn(dialog, "grdReportView", "_order_patient"));
+
+                // Right-click the status > Add Data Filter: a filter on the status holding its value.
+                MessageAction(messageList, "status", "Add Data Filter").PerformAction();
+                DataFilterEntryModel filter = Assert.Single(DialogWatcher.Descendants(dialog).OfType<DataFilterControl>().Single().DataFilter.Entries);
+                Assert.Equal(new[] { "/order/status", "NEW" }, new[] { filter.XPath, filter.Criteria });
+
+                // Hovering the patient: its tip names the message's file.
+                SelectElement(messageList, "patient");
+                var tree = DialogWatcher.Descendants(messageList).OfType<Telerik.WinControls.UI.RadTreeView>().Single();
+                var tip = new Telerik.WinControls.ToolTipTextNeededEventArgs(new ToolTip(), string.Empty);
+                typeof(Telerik.WinControls.RadControl).GetMethod("OnToolTipTextNeeded", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(tree, new object[] { new Telerik.WinControls.UI.TreeNodeElement(tree.SelectedNode), tip });
+                Assert.Equal("File: " + Path.Combine(folder, "order0.xml"), tip.ToolTipText);
+                Assert.Empty(watcher.Closed);
+            }
+            finally
+            {
+                watcher.Dispose();
+                Application.OpenForms.Cast<Form>().Where(p => p.Owner == form).ToList().ForEach(p => p.Close());
+                form.Dispose();
+                Directory.Delete(folder, true);
+            }
+        }
+
+        [Fact]
+        public void SearchAndFilter_ReportFieldsGrid_AddsTicksDeletesAndOpensDroppedRules()
+        {
+            string folder = WriteOrders("xmlfields", "SMITH", "DOE");
+            string rules = Path.Combine(folder, "rules.cxfx");
+            MessageFilterPreferenceUtil.SaveMessageFilterPreference(rules, new MessageFilterPreference
+            {
+                DataFilters = new List<DataFilter> { new DataFilter { Enabled = true, XPath = "/order/patient", OperationType = FilterOperationType.Equals, Criteria = "DOE" } },
+                ReportFields = new List<ReportField> { new ReportField { Enabled = true, XPath = "/order/status" } }
+            });
+            var form = new Form();
+            var boxes = new List<string>();
+            var watcher = new DialogWatcher(p => p == form || p.Owner == form || p is Almevan.Shared.UI.MessageBox || p.GetType().FullName == "System.Windows.Forms.CommonDialog+DialogForm");
+            try
+            {
+                Form dialog = ShowSearchAndFilter(form);
+                Open(dialog, "mnuMenuFileOpenMessage", folder, "\"order0.xml\" \"order1.xml\"");
+                ReportFieldControl control = DialogWatcher.Descendants(dialog).OfType<ReportFieldControl>().Single();
+                var grid = DialogWatcher.Descendants(control).OfType<Almevan.Shared.UI.CxGridView>().Single();
+
+                // Add twice, the XPaths typed; the header check box clears both; the row delete and then delete all (Yes).
+                for (int index = 0; index < 3; index++)
+                {
+                    typeof(Almevan.Shared.UI.CxGridView).GetMethod("OnAddClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(grid, new object[] { grid, EventArgs.Empty });
+                    control.ReportField.Entries[index].XPath = "/order/patient" + index;
+                }
+                grid.OnCheckAll_Clicked(new Almevan.Shared.UI.Presentation.CheckAllClickedEventArgs(false));
+                Assert.All(control.ReportField.Entries, p => Assert.False(p.Enabled));
+                typeof(Almevan.Shared.UI.CxGridView).GetMethod("OnDeleteClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(grid, new object[] { grid, new Telerik.WinControls.UI.GridViewCellEventArgs(grid.Rows[0], null, null) });
+                Assert.Equal(new[] { "/order/patient1", "/order/patient2" }, control.ReportField.Entries.Select(p => p.XPath));
+                using (var timer = new Timer { Interval = 200 })
+                {
+                    timer.Tick += (sender, e) => AnswerYes(boxes);
+                    timer.Start();
+                    grid.OnDeleteAll_Clicked();
+                }
+                Assert.Contains(boxes, p => p.Contains("Delete all fields?"));
+                Assert.Empty(control.ReportField.Entries);
+
+                // The rules file dropped on the grid: its filter and report field replace the current ones, the messages filtered again.
+                typeof(Control).GetMethod("OnDragDrop", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(grid, new object[] { FileDrop(rules) });
+                Assert.Equal("/order/status", Assert.Single(control.ReportField.Entries).XPath);
+                Assert.Equal("1 / 2", DialogWatcher.Descendants(dialog).OfType<Label>().Single(p => p.Name == "lblDisplayedMessageCount").Text);
+                Assert.Empty(watcher.Closed);
+            }
+            finally
+            {
+                watcher.Dispose();
+                Application.OpenForms.Cast<Form>().Where(p => p.Owner == form).ToList().ForEach(p => p.Close());
+                form.Dispose();
+                Directory.Delete(folder, true);
+            }
+        }
+
+        [Fact]
+        public void SearchAndFilter_Report_ShowsTheValuesDistinctCountsTopTenAndExportsThem()
+        {
+            string[] names = new[] { "SMITH", "DOE", "SMITH", "SMITH" }.Concat(Enumerable.Range(1, 10).Select(p => "P" + p.ToString("00"))).ToArray();
+            string folder = WriteOrders("xmlreport", names);
+            string csv = Path.Combine(folder, "report.csv");
+            var form = new Form();
+            var watcher = new DialogWatcher(p => p == form || p.Owner == form || p.GetType().FullName == "System.Windows.Forms.CommonDialog+DialogForm");
+            try
+            {
+                Form dialog = ShowSearchAndFilter(form);
+                Open(dialog, "mnuMenuFileOpenMessage", folder, string.Join(" ", names.Select((p, index) => "\"order" + index + ".xml\"")));
+                ReportControl report = DialogWatcher.Descendants(dialog).OfType<ReportControl>().Single();
+
+                // Without report fields the link leads to the Messages tab.
+                DialogWatcher.Descendants(dialog).OfType<System.Windows.Forms.TabControl>().Single(p => p.Name == "tabResult").SelectedIndex = 1;
+                ClickLink(report, "lnkEmptyReportFields");
+                Assert.Equal("tabPageMessageList", DialogWatcher.Descendants(dialog).OfType<System.Windows.Forms.TabControl>().Single(p => p.Name == "tabResult").SelectedTab.Name);
+
+                // The patient as report field: one row a message, then the distinct values.
+                DialogWatcher.Descendants(dialog).OfType<ReportFieldControl>().Single().ReportField.Entries.Add(new ReportField { Enabled = true, XPath = "/order/patient" });
+                DialogWatcher.Descendants(dialog).OfType<Button>().Single(p => p.Name == "btnRefresh").PerformClick();
+                Assert.Equal(names, GridColumn(dialog, "grdReportView", "_order_patient"));
+                ClickLink(report, "btnShowDistinct");
+                Assert.Equal(names.Distinct(), GridColumn(dialog, "grdReportView", "_order_patient"));
+
+                // Data Distribution: each value with its count and percentage, most frequent first; Show Top 10 keeps ten.
+                ClickLink(report, "btnShowAll");
+                ClickLink(report, "btnDataDistributionView");
+                Assert.Equal(new[] { "SMITH", "DOE", "P01" }, GridColumn(dialog, "grdDataDistributionView", "_order_patient").Take(3));
+                Assert.Equal(new object[] { 3, 21m }, new[] { "Occurences", "Percent" }.Select(p => Grid(dialog, "grdDataDistributionView").Rows[0].Cells[p].Value));
+                Assert.Equal(12, GridColumn(dialog, "grdDataDistributionView", "_order_patient").Count);
+                ClickLink(report, "btnShowTop10");
+                Assert.Equal(10, GridColumn(dialog, "grdDataDistributionView", "_order_patient").Count);
+
+                // Right-click > Export > CSV, into the file typed.
+                var grid = Grid(dialog, "grdDataDistributionView");
+                typeof(Almevan.Shared.UI.CxGridView).GetMethod("ShowCtxActions", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(grid, new object[] { Almevan.Shared.UI.Presentation.GridViewSelectionType.Row, null, null });
+                ToolStripMenuItem export = grid.ContextMenuStrip.Items.OfType<ToolStripMenuItem>().Single(p => p.Text == "Export");
+                grid.ContextMenuStrip.Close();
+                int ticks = 0;
+                using (var timer = new Timer { Interval = 200 })
+                {
+                    timer.Tick += (sender, e) => AnswerOpenDialog(null, csv, ref ticks);
+                    timer.Start();
+                    export.DropDownItems.OfType<ToolStripMenuItem>().Single(p => p.Text == "CSV").PerformClick();
+                }
+                Assert.Contains("SMITH", File.ReadAllLines(csv)[1]);
+                Assert.Equal(11, File.ReadAllLines(csv).Length);
+                Assert.Empty(watcher.Closed);
+            }
+            finally
+            {
+                watcher.Dispose();
+                Application.OpenForms.Cast<Form>().Where(p => p.Owner == form).ToList().ForEach(p => p.Close());
+                form.Dispose();
+                Directory.Delete(folder, true);
+            }
+        }
+
+        [Fact]
+        public void SearchAndFilter_FileListAndDataFilterHeader_FilterOnlyTheTickedFilesAndFiltersAndEditAMessage()
+        {
+            string folder = WriteOrders("xmlfiles", "SMITH", "DOE", "SMITH");
+            var form = new Form();
+            var watcher = new DialogWatcher(p => p == form || p.Owner == form || p.Owner?.Owner == form || p.GetType().FullName == "System.Windows.Forms.CommonDialog+DialogForm");
+            try
+            {
+                Form dialog = ShowSearchAndFilter(form);
+                Open(dialog, "mnuMenuFileOpenMessage", folder, "\"order0.xml\" \"order1.xml\"");
+                DataFilterControl dataFilterControl = DialogWatcher.Descendants(dialog).OfType<DataFilterControl>().Single();
+                AddDataFilter(dataFilterControl, OperatorType.None, "/order/patient", "SMITH");
+                Button refresh = DialogWatcher.Descendants(dialog).OfType<Button>().Single(p => p.Name == "btnRefresh");
+                Func<string> count = () => { refresh.PerformClick(); return DialogWatcher.Descendants(dialog).OfType<Label>().Single(p => p.Name == "lblDisplayedMessageCount").Text; };
+
+                // The data filters' header check box off: every message kept; on again: the filter applies.
+                var filterGrid = DialogWatcher.Descendants(dataFilterControl).OfType<Almevan.Shared.UI.CxGridView>().Single();
+                filterGrid.OnCheckAll_Clicked(new Almevan.Shared.UI.Presentation.CheckAllClickedEventArgs(false));
+                Assert.Equal("2 / 2", count());
+                filterGrid.OnCheckAll_Clicked(new Almevan.Shared.UI.Presentation.CheckAllClickedEventArgs(true));
+                Assert.Equal("1 / 2", count());
+
+                // order2.xml dropped on the file list; order0.xml ticked off; then all files ticked off and on again with the box above.
+                var files = DialogWatcher.Descendants(dialog).OfType<CheckedListBox>().Single(p => p.Name == "lstFiles");
+                typeof(Control).GetMethod("OnDragDrop", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(files, new object[] { FileDrop(Path.Combine(folder, "order2.xml")) });
+                Assert.Equal("2 / 3", DialogWatcher.Descendants(dialog).OfType<Label>().Single(p => p.Name == "lblDisplayedMessageCount").Text);
+                files.SetItemChecked(0, false);
+                Assert.Equal("1 / 2", count());
+                CheckBox allFiles = DialogWatcher.Descendants(dialog).OfType<CheckBox>().Single(p => p.Name == "chkAllFiles");
+                Action clickAllFiles = () => typeof(CheckBox).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(allFiles, new object[] { EventArgs.Empty });
+                clickAllFiles();
+                Assert.Equal(new[] { false, false, false }, Enumerable.Range(0, 3).Select(files.GetItemChecked));
+                clickAllFiles();
+                Assert.Equal("2 / 3", count());
+
+                // Right-click a message's patient > Edit selected message: the XML message editor shows that file's message.
+                MessageListControl messageList = DialogWatcher.Descendants(dialog).OfType<MessageListControl>().Single();
+                MessageAction(messageList, "patient", "Edit selected message").PerformAction();
+                MessageListControl edited = DialogWatcher.Descendants(dialog.OwnedForms.Single()).OfType<MessageListControl>().Single();
+                Assert.Contains("<patient>SMITH</patient>", Assert.Single(edited.MessageList.DisplayedMessages).GetXmlDocumentWithNamespaces().Document.OuterXml);
+                Assert.Empty(watcher.Closed);
+            }
+            finally
+            {
+                watcher.Dispose();
+                Application.OpenForms.Cast<Form>().Where(p => p.Owner == form).ToList().ForEach(p => p.Close());
                 form.Dispose();
                 Directory.Delete(folder, true);
             }
@@ -361,6 +571,89 @@ namespace Almevan.Tests
             return DialogWatcher.Descendants(dialog).OfType<MenuStrip>().Single().Items.Cast<ToolStripMenuItem>().First()
                 .DropDownItems.OfType<ToolStripMenuItem>().Single(p => p.Name == subMenu)
                 .DropDownItems.OfType<ToolStripMenuItem>().Single(p => p.Name == item);
+        }
+
+        /// <summary>
+        /// Writes an order document a name into a new folder (order0.xml, order1.xml, ...), the first status NEW.
+        /// </summary>
+        private static string WriteOrders(string prefix, params string[] names)
+        {
+            string folder = Path.Combine(Path.GetTempPath(), prefix + "-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            for (int index = 0; index < names.Length; index++)
+            {
+                File.WriteAllText(Path.Combine(folder, "order" + index + ".xml"), "<order><patient>" + names[index] + "</patient><status>NEW</status></order>");
+            }
+            return folder;
+        }
+
+        /// <summary>
+        /// The entry of the message list's menu, the first message's element of that name selected (as a right-click selects it).
+        /// </summary>
+        private static MenuEntry MessageAction(MessageListControl messageList, string elementName, string action)
+        {
+            SelectElement(messageList, elementName);
+            var args = (MessageListActionsNeededEventArgs)typeof(MessageListControl).GetMethod("CreateMessageListActionsNeededArgs", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(messageList, null);
+            typeof(MessageListControl).GetMethod("OnActions_Needed", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(messageList, new object[] { messageList, args });
+            return args.Actions.Single(p => p.DisplayName == action);
+        }
+
+        /// <summary>
+        /// Selects the first message's element of that name in the message list and returns it.
+        /// </summary>
+        private static MessageElement SelectElement(MessageListControl messageList, string elementName)
+        {
+            var tree = (Telerik.WinControls.UI.RadTreeView)typeof(MessageListControl).GetField("trvMessages", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(messageList);
+            tree.Nodes[0].Expand();
+            tree.SelectedNode = tree.Nodes[0].Nodes.First(p => ((MessageElement)((Almevan.Shared.UI.CxTreeNode)p).BaseNode.Tag).Name == elementName);
+            return (MessageElement)((Almevan.Shared.UI.CxTreeNode)tree.SelectedNode).BaseNode.Tag;
+        }
+
+        /// <summary>
+        /// Clicks a link of the report.
+        /// </summary>
+        private static void ClickLink(ReportControl report, string name)
+        {
+            LinkLabel link = DialogWatcher.Descendants(report).OfType<LinkLabel>().Single(p => p.Name == name);
+            typeof(LinkLabel).GetMethod("OnLinkClicked", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(link, new object[] { new LinkLabelLinkClickedEventArgs(link.Links[0]) });
+        }
+
+        /// <summary>
+        /// The grid of that name in the window.
+        /// </summary>
+        private static Almevan.Shared.UI.CxGridView Grid(Form dialog, string name)
+        {
+            return DialogWatcher.Descendants(dialog).OfType<Almevan.Shared.UI.CxGridView>().Single(p => p.Name == name);
+        }
+
+        /// <summary>
+        /// The values of a column of the grid, row by row.
+        /// </summary>
+        private static List<string> GridColumn(Form dialog, string grid, string column)
+        {
+            return Grid(dialog, grid).Rows.Select(p => (string)p.Cells[column].Value).ToList();
+        }
+
+        /// <summary>
+        /// The drop of a file from a file manager.
+        /// </summary>
+        private static DragEventArgs FileDrop(string path)
+        {
+            var data = new DataObject(DataFormats.FileDrop, new[] { path });
+            return new DragEventArgs(data, 0, 0, 0, DragDropEffects.All, DragDropEffects.All);
+        }
+
+        /// <summary>
+        /// Answers Yes to the question box shown, keeping its texts.
+        /// </summary>
+        private static void AnswerYes(List<string> boxes)
+        {
+            Almevan.Shared.UI.MessageBox box = Application.OpenForms.OfType<Almevan.Shared.UI.MessageBox>().FirstOrDefault(p => p.Visible);
+            if (box != null)
+            {
+                boxes.Add(string.Join(" ", DialogWatcher.Descendants(box).Select(p => p.Text)));
+                DialogWatcher.Descendants(box).OfType<Button>().First(p => p.DialogResult == DialogResult.Yes).PerformClick();
+            }
         }
 
         /// <summary>

@@ -3,7 +3,7 @@ using Telerik.WinControls.UI;
 namespace Almevan.Shared.UI
 {
     /// <summary>
-    /// Node of a <see cref="CxTreeView"/> showing a <see cref="Almevan.Shared.BaseNode"/>: its text is the base node's;
+    /// Node of a <see cref="CxTreeView"/> showing a <see cref="Almevan.Shared.BaseNode"/>: its text and tag are the base node's;
     /// its children are created from the base node's children when the tree needs them.
     /// </summary>
     public class CxTreeNode : RadTreeNode
@@ -20,6 +20,7 @@ namespace Almevan.Shared.UI
             if (baseNode != null)
             {
                 baseNode.SelectRequested += BaseNode_SelectRequested;
+                Tag = baseNode.Tag;
             }
         }
 

@@ -34,6 +34,10 @@ namespace Almevan.Shared.Xml
                             var dataFilter = ReadDataFilter(reader);
                             preference.DataFilters.Add(dataFilter);
                         }
+                        else if (reader.LocalName == MessageFilterPreference.XML_ELEMENT_REPORT_FIELD)
+                        {
+                            preference.ReportFields.Add(ReadReportField(reader));
+                        }
                         else
                         {
                             reader.Skip();

@@ -1,4 +1,8 @@
 using System.Collections.Generic;
+using System.Linq;
+using System.Xml;
+using System.Xml.XPath;
+using Almevan.Shared.Util;
 
 namespace Almevan.Shared.Xml
 {
@@ -29,12 +33,29 @@ namespace Almevan.Shared.Xml
 
             if (messageDocument != null)
             {
-                if (messageDocument.Document != null)
+                if (messageDocument.Document != null && reportFields.Count > 0)
                 {
+                    XmlNamespaceManager namespaceManager = messageDocument.GetNamespaceManager();
+                    XPathNavigator navigator = messageDocument.CreateXPathNavigator();
+
+                    // One value a field: the content of the first node of its XPath, empty when none.
+                    reportValues.Add(new ReportValue { FieldValues = reportFields.Select(reportField => GetFieldValue(navigator, namespaceManager, messageDocument, reportField)).ToList() });
                 }
             }
 
             return reportValues;
+        }
+
+        private static string GetFieldValue(XPathNavigator navigator, XmlNamespaceManager namespaceManager, XmlDocumentWithNamespaces messageDocument, ReportField reportField)
+        {
+            try
+            {
+                return XPathUtil.GetNavigatorContent(navigator.SelectSingleNode(XPathUtil.NormalizeXPath(reportField.XPath), namespaceManager), messageDocument) ?? string.Empty;
+            }
+            catch (XPathException)
+            {
+                return string.Empty;
+            }
         }
     }
 }

@@ -1,7 +1,9 @@
 using System;
+using System.ComponentModel;
 using System.Windows.Forms;
 using Almevan.Shared.UI;
 using Almevan.Shared.UI.Presentation;
+using Almevan.Shared.UI.Presentation.Util;
 using Almevan.Shared.Xml.UI.Presentation;
 
 namespace Almevan.Shared.Xml.UI
@@ -16,7 +18,9 @@ namespace Almevan.Shared.Xml.UI
         private readonly MessageFilterControlPresenter _presenter;
         private MessageFilterModel _messageFilter;
         private SplitContainer sptMain;
-        private ListBox lstFiles;
+        private Panel panFiles;
+        private CheckBox chkAllFiles;
+        private CheckedListBox lstFiles;
         private System.Windows.Forms.TabControl tabFilter;
         private System.Windows.Forms.TabPage tabPageDataFilter;
         private System.Windows.Forms.TabPage tabPageReportField;
@@ -77,9 +81,20 @@ namespace Almevan.Shared.Xml.UI
             get { return _messageFilter; }
             set
             {
+                if (_messageFilter != null)
+                {
+                    _messageFilter.Files.ListChanged -= Files_ListChanged;
+                }
+
                 _messageFilter = value;
                 lstFiles.DataSource = value != null ? new BindingSource { DataSource = value.Files } : null;
                 lstFiles.DisplayMember = nameof(OpenSaveEntry.DisplayFullName);
+
+                if (_messageFilter != null)
+                {
+                    _messageFilter.Files.ListChanged += Files_ListChanged;
+                    RefreshFileChecks();
+                }
             }
         }
 
@@ -169,6 +184,56 @@ namespace Almevan.Shared.Xml.UI
             }
         }
 
+        /// <summary>
+        /// Ticks the files of the list that are not ticked off in the model.
+        /// </summary>
+        private void RefreshFileChecks()
+        {
+            for (int index = 0; index < lstFiles.Items.Count; index++)
+            {
+                lstFiles.SetItemChecked(index, !_messageFilter.UncheckedFiles.Contains((OpenSaveEntry)lstFiles.Items[index]));
+            }
+            chkAllFiles.Checked = _messageFilter.UncheckedFiles.Count == 0;
+        }
+
+        private void Files_ListChanged(object sender, ListChangedEventArgs e)
+        {
+            RefreshFileChecks();
+        }
+
+        private void lstFiles_ItemCheck(object sender, ItemCheckEventArgs e)
+        {
+            OpenSaveEntry file = (OpenSaveEntry)lstFiles.Items[e.Index];
+            if (e.NewValue == CheckState.Checked)
+            {
+                _messageFilter.UncheckedFiles.Remove(file);
+            }
+            else
+            {
+                _messageFilter.UncheckedFiles.Add(file);
+            }
+            Files_Changed?.Invoke(this, EventArgs.Empty);
+        }
+
+        private void chkAllFiles_Click(object sender, EventArgs e)
+        {
+            CheckAllFiles_Clicked?.Invoke(this, new ObjectEventArgs(chkAllFiles.Checked));
+        }
+
+        private void lstFiles_DragEnter(object sender, DragEventArgs e)
+        {
+            LibraryDragDropUtil.ManageDragEnter(e);
+        }
+
+        private void lstFiles_DragDrop(object sender, DragEventArgs e)
+        {
+            LibraryDragDropEventArgs args = LibraryDragDropUtil.ManageDragDrop(e);
+            if (args != null)
+            {
+                Files_DragDrop?.Invoke(this, args);
+            }
+        }
+
         private void btnRefresh_Click(object sender, EventArgs e)
         {
             Refresh_Clicked?.Invoke(this, e);
@@ -189,7 +254,11 @@ namespace Almevan.Shared.Xml.UI
         private void InitializeComponent()
         {
             sptMain = new SplitContainer { Dock = DockStyle.Fill, Orientation = Orientation.Horizontal, Name = "sptMain" };
-            lstFiles = new ListBox { Dock = DockStyle.Left, Width = 250, Name = "lstFiles" };
+            lstFiles = new CheckedListBox { Dock = DockStyle.Fill, CheckOnClick = true, AllowDrop = true, Name = "lstFiles" };
+            chkAllFiles = new CheckBox { Dock = DockStyle.Top, Checked = true, Name = "chkAllFiles", Text = "All files" };
+            panFiles = new Panel { Dock = DockStyle.Left, Width = 250, Name = "panFiles" };
+            panFiles.Controls.Add(lstFiles);
+            panFiles.Controls.Add(chkAllFiles);
             tabPageDataFilter = new System.Windows.Forms.TabPage { Text = "Data filters", Name = "tabPageDataFilter" };
             tabPageReportField = new System.Windows.Forms.TabPage { Text = "Report fields", Name = "tabPageReportField" };
             tabFilter = new System.Windows.Forms.TabControl { Dock = DockStyle.Fill, Name = "tabFilter" };
@@ -205,11 +274,15 @@ namespace Almevan.Shared.Xml.UI
             flpActions = new FlowLayoutPanel { Dock = DockStyle.Top, AutoSize = true, Name = "flpActions" };
             flpActions.Controls.AddRange(new Control[] { btnDeleteFile, chkAdvancedMode, btnRefresh, lblDisplayedMessageCount });
             sptMain.Panel1.Controls.Add(tabFilter);
-            sptMain.Panel1.Controls.Add(lstFiles);
+            sptMain.Panel1.Controls.Add(panFiles);
             sptMain.Panel2.Controls.Add(tabResult);
             btnDeleteFile.Click += btnDeleteFile_Click;
             btnRefresh.Click += btnRefresh_Click;
             chkAdvancedMode.Click += chkAdvancedMode_Click;
+            lstFiles.ItemCheck += lstFiles_ItemCheck;
+            lstFiles.DragEnter += lstFiles_DragEnter;
+            lstFiles.DragDrop += lstFiles_DragDrop;
+            chkAllFiles.Click += chkAllFiles_Click;
             Controls.Add(sptMain);
             Controls.Add(flpActions);
             Name = "MessageFilterControl";
@@ -226,6 +299,10 @@ namespace Almevan.Shared.Xml.UI
                 btnDeleteFile.Click -= btnDeleteFile_Click;
                 btnRefresh.Click -= btnRefresh_Click;
                 chkAdvancedMode.Click -= chkAdvancedMode_Click;
+                lstFiles.ItemCheck -= lstFiles_ItemCheck;
+                lstFiles.DragEnter -= lstFiles_DragEnter;
+                lstFiles.DragDrop -= lstFiles_DragDrop;
+                chkAllFiles.Click -= chkAllFiles_Click;
                 _presenter?.UnregisterView();
             }
 

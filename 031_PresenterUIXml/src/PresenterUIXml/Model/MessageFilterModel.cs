@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Linq;
 using Almevan.Shared;
 
 namespace Almevan.Shared.Xml.UI.Presentation
@@ -27,6 +28,19 @@ namespace Almevan.Shared.Xml.UI.Presentation
         /// The files whose messages are filtered.
         /// </summary>
         public BindingList<OpenSaveEntry> Files { get; private set; }
+
+        /// <summary>
+        /// The files ticked off in the list, whose messages are left out.
+        /// </summary>
+        public HashSet<OpenSaveEntry> UncheckedFiles { get; } = new HashSet<OpenSaveEntry>();
+
+        /// <summary>
+        /// The files ticked in the list.
+        /// </summary>
+        public List<OpenSaveEntry> CheckedFiles
+        {
+            get { return Files.Where(file => !UncheckedFiles.Contains(file)).ToList(); }
+        }
 
         #endregion
     }

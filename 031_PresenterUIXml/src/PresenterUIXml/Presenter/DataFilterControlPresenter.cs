@@ -40,6 +40,7 @@ namespace Almevan.Shared.Xml.UI.Presentation
                     _view.AddDataFilter_Clicked += View_AddDataFilter_Clicked;
                     _view.DeleteDataFilter_Clicked += View_DeleteDataFilter_Clicked;
                     _view.DeleteAllDataFilters_Clicked += View_DeleteAllDataFilters_Clicked;
+                    _view.CheckAllDataFilters_Clicked += View_CheckAllDataFilters_Clicked;
                     _view.DataFilter = new DataFilterModel(null);
                 }
             }
@@ -62,6 +63,7 @@ namespace Almevan.Shared.Xml.UI.Presentation
                 _view.AddDataFilter_Clicked -= View_AddDataFilter_Clicked;
                 _view.DeleteDataFilter_Clicked -= View_DeleteDataFilter_Clicked;
                 _view.DeleteAllDataFilters_Clicked -= View_DeleteAllDataFilters_Clicked;
+                _view.CheckAllDataFilters_Clicked -= View_CheckAllDataFilters_Clicked;
             }
 
             _view = null;
@@ -209,6 +211,14 @@ namespace Almevan.Shared.Xml.UI.Presentation
             }
 
             _view.DataFilter.Entries.Clear();
+        }
+
+        private void View_CheckAllDataFilters_Clicked(object sender, ObjectEventArgs e)
+        {
+            foreach (DataFilterEntryModel entry in _view.DataFilter.Entries)
+            {
+                entry.Enabled = (bool)e.Object;
+            }
         }
         #endregion
     }

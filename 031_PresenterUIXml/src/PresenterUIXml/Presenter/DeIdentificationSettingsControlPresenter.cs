@@ -45,6 +45,13 @@ namespace Almevan.Shared.Xml.UI.Presentation
                     _view.DeleteAllDataTypes_Clicked += View_DeleteAllDataTypes_Clicked;
                     _view.SetReferenceProfile_Clicked += View_SetReferenceProfile_Clicked;
                     _view.Field_SelectionChanged += View_Field_SelectionChanged;
+                    _view.DataType_SelectionChanged += View_DataType_SelectionChanged;
+                    _view.SelectedDeIdentificationSettingsTab_Changed += View_SelectedDeIdentificationSettingsTab_Changed;
+                    _view.CheckAllFields_Clicked += View_CheckAllFields_Clicked;
+                    _view.CheckAllDataTypes_Clicked += View_CheckAllDataTypes_Clicked;
+                    _view.FieldActions_Needed += View_FieldActions_Needed;
+                    _view.DataTypeActions_Needed += View_DataTypeActions_Needed;
+                    _view.DeIdentificationSettings_DragDrop += View_DeIdentificationSettings_DragDrop;
                 }
             }
             catch (Exception ex)
@@ -69,6 +76,13 @@ namespace Almevan.Shared.Xml.UI.Presentation
                 _view.DeleteAllDataTypes_Clicked -= View_DeleteAllDataTypes_Clicked;
                 _view.SetReferenceProfile_Clicked -= View_SetReferenceProfile_Clicked;
                 _view.Field_SelectionChanged -= View_Field_SelectionChanged;
+                _view.DataType_SelectionChanged -= View_DataType_SelectionChanged;
+                _view.SelectedDeIdentificationSettingsTab_Changed -= View_SelectedDeIdentificationSettingsTab_Changed;
+                _view.CheckAllFields_Clicked -= View_CheckAllFields_Clicked;
+                _view.CheckAllDataTypes_Clicked -= View_CheckAllDataTypes_Clicked;
+                _view.FieldActions_Needed -= View_FieldActions_Needed;
+                _view.DataTypeActions_Needed -= View_DataTypeActions_Needed;
+                _view.DeIdentificationSettings_DragDrop -= View_DeIdentificationSettings_DragDrop;
             }
 
             _view = null;
@@ -83,6 +97,21 @@ namespace Almevan.Shared.Xml.UI.Presentation
         /// Raised when the user asks to set the reference profile.
         /// </summary>
         public event EventHandler<EventArgs> SetReferenceProfile_Clicked;
+
+        /// <summary>
+        /// Raised when the user asks to open settings from a file.
+        /// </summary>
+        public event EventHandler<EventArgs> OpenDeIdentificationSettings_Clicked;
+
+        /// <summary>
+        /// Raised when the user asks to save the settings into a file.
+        /// </summary>
+        public event EventHandler<EventArgs> SaveDeIdentificationSettings_Clicked;
+
+        /// <summary>
+        /// Raised when settings files are dropped on the grids.
+        /// </summary>
+        public event EventHandler<LibraryDragDropEventArgs> DeIdentificationSettings_DragDrop;
 
         /// <summary>
         /// Shows settings, with the profile their XPaths and data types come from.
@@ -146,11 +175,40 @@ namespace Almevan.Shared.Xml.UI.Presentation
         /// </summary>
         private void View_Field_SelectionChanged(object sender, ObjectEventArgs e)
         {
+            var field = e.Object as DeIdentificationFieldModel;
+            ShowGeneratorSettings(field != null ? field.Field.Generator : null);
+        }
+
+        /// <summary>
+        /// Shows the generator of the data type selected in the generator panel below the grid.
+        /// </summary>
+        private void View_DataType_SelectionChanged(object sender, ObjectEventArgs e)
+        {
+            var dataType = e.Object as DeIdentificationDataTypeModel;
+            ShowGeneratorSettings(dataType != null ? dataType.Entry.Generator : null);
+        }
+
+        /// <summary>
+        /// Shows the generator of the row selected in the tab shown.
+        /// </summary>
+        private void View_SelectedDeIdentificationSettingsTab_Changed(object sender, EventArgs e)
+        {
+            if (_view.SelectedDeIdentificationSettingsTab == DeIdentificationSettingsTab.Field)
+            {
+                ShowGeneratorSettings(_view.SelectedField != null ? _view.SelectedField.Field.Generator : null);
+            }
+            else
+            {
+                ShowGeneratorSettings(_view.SelectedDataType != null ? _view.SelectedDataType.Entry.Generator : null);
+            }
+        }
+
+        private void ShowGeneratorSettings(Generator generator)
+        {
             try
             {
-                var field = e.Object as DeIdentificationFieldModel;
-                _view.GeneratorSettingsVisible = field != null && field.Field.Generator != null;
-                if (field == null || field.Field.Generator == null)
+                _view.GeneratorSettingsVisible = generator != null;
+                if (generator == null)
                 {
                     return;
                 }
@@ -160,12 +218,87 @@ namespace Almevan.Shared.Xml.UI.Presentation
                     _generatorSettingsPresenter.GeneratorSettings_PropertyChanged += GeneratorSettingsPresenter_GeneratorSettings_PropertyChanged;
                 }
                 _generatorSettingsPresenter.UpdateSpecificationDefinition(_view.SpecificationDefinition);
-                _generatorSettingsPresenter.DisplayData(new GeneratorModel(field.Field.Generator), EnumUtil.GetAll<VariableType>(), false, true, true, null);
+                _generatorSettingsPresenter.DisplayData(new GeneratorModel(generator), EnumUtil.GetAll<VariableType>(), false, true, true, null);
             }
             catch (Exception ex)
             {
                 ManageException(ErrorType.ErrorTechnical, ex);
             }
+        }
+
+        private void View_CheckAllFields_Clicked(object sender, CheckAllClickedEventArgs e)
+        {
+            foreach (DeIdentificationFieldModel field in _view.DeIdentificationSettings.Fields)
+            {
+                field.Enabled = e.IsChecked;
+            }
+            _view.DeIdentificationSettings.Fields.ResetBindings();
+        }
+
+        private void View_CheckAllDataTypes_Clicked(object sender, CheckAllClickedEventArgs e)
+        {
+            foreach (DeIdentificationDataTypeModel dataType in _view.DeIdentificationSettings.DataTypes)
+            {
+                dataType.Enabled = e.IsChecked;
+            }
+            _view.DeIdentificationSettings.DataTypes.ResetBindings();
+        }
+
+        private void View_FieldActions_Needed(object sender, GridViewActionsNeededEventArgs e)
+        {
+            if (e.DataBoundItem != null)
+            {
+                e.Actions.Add(new MenuEntry { DisplayName = ResourceUtil.GetResource(_resourceManager, "lblDeIdentificationSettingsControl_MenuEntry_CopyDeIdentificationField"), GroupID = 0, Value = e.DataBoundItem, EventHandler = CopyField });
+            }
+            AddSettingsActions(e);
+        }
+
+        private void View_DataTypeActions_Needed(object sender, GridViewActionsNeededEventArgs e)
+        {
+            if (e.DataBoundItem != null)
+            {
+                e.Actions.Add(new MenuEntry { DisplayName = ResourceUtil.GetResource(_resourceManager, "lblDeIdentificationSettingsControl_MenuEntry_CopyDeIdentificationDataType"), GroupID = 0, Value = e.DataBoundItem, EventHandler = CopyDataType });
+            }
+            AddSettingsActions(e);
+        }
+
+        private void AddSettingsActions(GridViewActionsNeededEventArgs e)
+        {
+            e.Actions.Add(new MenuEntry { DisplayName = ResourceUtil.GetResource(_resourceManager, "lblDeIdentificationSettingsControl_MenuEntry_OpenDeIdentificationSettings"), GroupID = 1, EventHandler = OpenDeIdentificationSettings });
+            e.Actions.Add(new MenuEntry { DisplayName = ResourceUtil.GetResource(_resourceManager, "lblDeIdentificationSettingsControl_MenuEntry_SaveDeIdentificationSettings"), GroupID = 1, EventHandler = SaveDeIdentificationSettings });
+        }
+
+        private void CopyField(MenuEntryEventArgs e)
+        {
+            var field = e.MenuEntry.Value as DeIdentificationFieldModel;
+            if (field != null)
+            {
+                _view.DeIdentificationSettings.Fields.Add(new DeIdentificationFieldModel(new DeIdentificationField(field.Field, true)));
+            }
+        }
+
+        private void CopyDataType(MenuEntryEventArgs e)
+        {
+            var dataType = e.MenuEntry.Value as DeIdentificationDataTypeModel;
+            if (dataType != null)
+            {
+                _view.DeIdentificationSettings.DataTypes.Add(new DeIdentificationDataTypeModel(new DeIdentificationDataType(dataType.Entry, true)));
+            }
+        }
+
+        private void OpenDeIdentificationSettings(MenuEntryEventArgs e)
+        {
+            OpenDeIdentificationSettings_Clicked?.Invoke(this, EventArgs.Empty);
+        }
+
+        private void SaveDeIdentificationSettings(MenuEntryEventArgs e)
+        {
+            SaveDeIdentificationSettings_Clicked?.Invoke(this, EventArgs.Empty);
+        }
+
+        private void View_DeIdentificationSettings_DragDrop(object sender, LibraryDragDropEventArgs e)
+        {
+            DeIdentificationSettings_DragDrop?.Invoke(this, e);
         }
 
         private void GeneratorSettingsPresenter_GeneratorSettings_PropertyChanged(object sender, PropertyChangedEventArgs e)

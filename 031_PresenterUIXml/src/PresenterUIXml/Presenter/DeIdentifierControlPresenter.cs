@@ -71,9 +71,14 @@ namespace Almevan.Shared.Xml.UI.Presentation
                     _deIdentificationSettingsPresenter = _view.ShowDeIdentificationSettings();
                     _deIdentificationSettingsPresenter.DeIdentificationSettings_Changed += DeIdentificationSettingsPresenter_DeIdentificationSettings_Changed;
                     _deIdentificationSettingsPresenter.SetReferenceProfile_Clicked += DeIdentificationSettingsPresenter_SetReferenceProfile_Clicked;
+                    _deIdentificationSettingsPresenter.OpenDeIdentificationSettings_Clicked += DeIdentificationSettingsPresenter_OpenDeIdentificationSettings_Clicked;
+                    _deIdentificationSettingsPresenter.SaveDeIdentificationSettings_Clicked += DeIdentificationSettingsPresenter_SaveDeIdentificationSettings_Clicked;
+                    _deIdentificationSettingsPresenter.DeIdentificationSettings_DragDrop += DeIdentificationSettingsPresenter_DeIdentificationSettings_DragDrop;
                     _messageListBeforePresenter = _view.ShowMessageListBefore();
                     _messageListAfterPresenter = _view.ShowMessageListAfter();
                     _messageListBeforePresenter.LoadMessage_Clicked += MessageListBeforePresenter_LoadMessage_Clicked;
+                    _messageListBeforePresenter.Messages_Scroll += MessageListBeforePresenter_Messages_Scroll;
+                    _messageListAfterPresenter.Messages_Scroll += MessageListAfterPresenter_Messages_Scroll;
 
                     StartNewDeIdentificationSettings(false);
                 }
@@ -99,11 +104,16 @@ namespace Almevan.Shared.Xml.UI.Presentation
             {
                 _deIdentificationSettingsPresenter.DeIdentificationSettings_Changed -= DeIdentificationSettingsPresenter_DeIdentificationSettings_Changed;
                 _deIdentificationSettingsPresenter.SetReferenceProfile_Clicked -= DeIdentificationSettingsPresenter_SetReferenceProfile_Clicked;
+                _deIdentificationSettingsPresenter.OpenDeIdentificationSettings_Clicked -= DeIdentificationSettingsPresenter_OpenDeIdentificationSettings_Clicked;
+                _deIdentificationSettingsPresenter.SaveDeIdentificationSettings_Clicked -= DeIdentificationSettingsPresenter_SaveDeIdentificationSettings_Clicked;
+                _deIdentificationSettingsPresenter.DeIdentificationSettings_DragDrop -= DeIdentificationSettingsPresenter_DeIdentificationSettings_DragDrop;
             }
 
             if (_messageListBeforePresenter != null)
             {
                 _messageListBeforePresenter.LoadMessage_Clicked -= MessageListBeforePresenter_LoadMessage_Clicked;
+                _messageListBeforePresenter.Messages_Scroll -= MessageListBeforePresenter_Messages_Scroll;
+                _messageListAfterPresenter.Messages_Scroll -= MessageListAfterPresenter_Messages_Scroll;
             }
 
             _view = null;
@@ -396,6 +406,61 @@ namespace Almevan.Shared.Xml.UI.Presentation
         private void DeIdentificationSettingsPresenter_SetReferenceProfile_Clicked(object sender, EventArgs e)
         {
             SetReferenceProfile_Clicked?.Invoke(this, e);
+        }
+
+        private void DeIdentificationSettingsPresenter_OpenDeIdentificationSettings_Clicked(object sender, EventArgs e)
+        {
+            try
+            {
+                OpenDeIdentificationSettings();
+            }
+            catch (Exception ex)
+            {
+                ManageException(ErrorType.ErrorTechnical, ex);
+            }
+        }
+
+        private void DeIdentificationSettingsPresenter_SaveDeIdentificationSettings_Clicked(object sender, EventArgs e)
+        {
+            try
+            {
+                SaveAsDeIdentificationSettings();
+            }
+            catch (Exception ex)
+            {
+                ManageException(ErrorType.ErrorTechnical, ex);
+            }
+        }
+
+        private void DeIdentificationSettingsPresenter_DeIdentificationSettings_DragDrop(object sender, LibraryDragDropEventArgs e)
+        {
+            try
+            {
+                if (e.ContainsOpenEntry)
+                {
+                    OpenDeIdentificationSettings(e.OpenEntries.First());
+                }
+            }
+            catch (Exception ex)
+            {
+                ManageException(ErrorType.ErrorTechnical, ex);
+            }
+        }
+
+        /// <summary>
+        /// The list of the messages after de-identification follows the list before as it is scrolled.
+        /// </summary>
+        private void MessageListBeforePresenter_Messages_Scroll(object sender, CxScrollEventArgs e)
+        {
+            _messageListAfterPresenter.SetMessagesScrollPosition(e);
+        }
+
+        /// <summary>
+        /// The list of the messages before de-identification follows the list after as it is scrolled.
+        /// </summary>
+        private void MessageListAfterPresenter_Messages_Scroll(object sender, CxScrollEventArgs e)
+        {
+            _messageListBeforePresenter.SetMessagesScrollPosition(e);
         }
 
         #endregion

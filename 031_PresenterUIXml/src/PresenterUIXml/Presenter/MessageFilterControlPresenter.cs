@@ -47,10 +47,16 @@ namespace Almevan.Shared.Xml.UI.Presentation
                     _view.DataFilterModeAdvanced_Clicked += View_DataFilterModeAdvanced_Clicked;
                     _view.DeleteFile_Clicked += View_DeleteFile_Clicked;
                     _view.DeleteAllFiles_Clicked += View_DeleteAllFiles_Clicked;
+                    _view.CheckAllFiles_Clicked += View_CheckAllFiles_Clicked;
+                    _view.Files_DragDrop += View_Files_DragDrop;
                     _dataFilterPresenter = _view.ShowDataFilter();
                     _reportFieldPresenter = _view.ShowReportField();
                     _messageListPresenter = _view.ShowMessageList();
                     _reportPresenter = _view.ShowReport();
+                    _dataFilterPresenter.SearchAndFilterSettings_DragDrop += SearchAndFilterSettings_DragDrop;
+                    _reportFieldPresenter.SearchAndFilterSettings_DragDrop += SearchAndFilterSettings_DragDrop;
+                    _messageListPresenter.Actions_Needed += MessageListPresenter_Actions_Needed;
+                    _reportPresenter.EmptyReportFields_Clicked += ReportPresenter_EmptyReportFields_Clicked;
                 }
             }
             catch (Exception ex)
@@ -71,6 +77,12 @@ namespace Almevan.Shared.Xml.UI.Presentation
                 _view.DataFilterModeAdvanced_Clicked -= View_DataFilterModeAdvanced_Clicked;
                 _view.DeleteFile_Clicked -= View_DeleteFile_Clicked;
                 _view.DeleteAllFiles_Clicked -= View_DeleteAllFiles_Clicked;
+                _view.CheckAllFiles_Clicked -= View_CheckAllFiles_Clicked;
+                _view.Files_DragDrop -= View_Files_DragDrop;
+                _dataFilterPresenter.SearchAndFilterSettings_DragDrop -= SearchAndFilterSettings_DragDrop;
+                _reportFieldPresenter.SearchAndFilterSettings_DragDrop -= SearchAndFilterSettings_DragDrop;
+                _messageListPresenter.Actions_Needed -= MessageListPresenter_Actions_Needed;
+                _reportPresenter.EmptyReportFields_Clicked -= ReportPresenter_EmptyReportFields_Clicked;
             }
 
             _view = null;
@@ -110,15 +122,14 @@ namespace Almevan.Shared.Xml.UI.Presentation
         /// </summary>
         public List<MessageFilterResult> ApplyFilters()
         {
-            List<IMessage> messages = _view.MessageFilter.Files.Select(entry => (IMessage)new MessagePointer { OpenSourceEntry = entry }).ToList();
+            List<IMessage> messages = _view.MessageFilter.CheckedFiles.Select(entry => (IMessage)new MessagePointer { OpenSourceEntry = entry }).ToList();
             List<DataFilter> dataFilters = _dataFilterPresenter.GetDataFilters();
             List<MessageFilterResult> results = dataFilters.Count > 0
                 ? XmlMessageFilter.FilterMessages(dataFilters, messages, false)
                 : messages.Select(message => new MessageFilterResult(message)).ToList();
 
             _messageListPresenter.DisplayData(results.Select(result => result.Message).ToList(), results.Select(result => new IMessageWithSpecialParts(result.Message, result.Elements, StringPartType.SpecialType1)).ToList());
-            List<ReportField> reportFields = _reportFieldPresenter.GetReportFields();
-            _reportPresenter.DisplayData(reportFields, XmlMessageReport.ExtractReportValues(reportFields, results.Select(result => result.Message.GetMessagePointer()).ToList()));
+            RefreshReport(results.Select(result => result.Message).ToList());
             _view.DisplayedMessageCount = string.Format("{0} / {1}", results.Count, messages.Count);
 
             return results;
@@ -191,11 +202,24 @@ namespace Almevan.Shared.Xml.UI.Presentation
             return newDataFilters;
         }
 
+        /// <summary>
+        /// Shows the report of the report fields' values in the messages.
+        /// </summary>
+        private void RefreshReport(List<IMessage> messages)
+        {
+            List<ReportField> reportFields = _reportFieldPresenter.GetReportFields();
+            _reportPresenter.DisplayData(reportFields, XmlMessageReport.ExtractReportValues(reportFields, messages.Select(message => message.GetMessagePointer()).ToList()));
+        }
+
         private void View_Refresh_Clicked(object sender, EventArgs e)
         {
             try
             {
                 ApplyFilters();
+            }
+            catch (LoadMessageException ex)
+            {
+                _view.ShowError(new ErrorMessage(ErrorType.Message, ResourceUtil.GetResource(_resourceManager, "ttlDeIdentifierControl_OpenMessages"), ex.Message, ex));
             }
             catch (Exception ex)
             {
@@ -223,6 +247,127 @@ namespace Almevan.Shared.Xml.UI.Presentation
         private void View_DeleteAllFiles_Clicked(object sender, EventArgs e)
         {
             _view.MessageFilter.Files.Clear();
+        }
+
+        private void View_CheckAllFiles_Clicked(object sender, ObjectEventArgs e)
+        {
+            _view.MessageFilter.UncheckedFiles.Clear();
+            if (!(bool)e.Object)
+            {
+                _view.MessageFilter.UncheckedFiles.UnionWith(_view.MessageFilter.Files);
+            }
+            _view.MessageFilter.Files.ResetBindings();
+        }
+
+        /// <summary>
+        /// Adds the files dropped on the list (those not listed yet) and filters them with the others.
+        /// </summary>
+        private void View_Files_DragDrop(object sender, LibraryDragDropEventArgs e)
+        {
+            try
+            {
+                if (e.ContainsOpenEntry)
+                {
+                    foreach (OpenSaveEntry openEntry in e.OpenEntries.Where(entry => !_view.MessageFilter.Files.Any(file => file.LocalFullName == entry.LocalFullName)))
+                    {
+                        _view.MessageFilter.Files.Add(openEntry);
+                    }
+                    ApplyFilters();
+                }
+            }
+            catch (LoadMessageException ex)
+            {
+                _view.ShowError(new ErrorMessage(ErrorType.Message, ResourceUtil.GetResource(_resourceManager, "ttlDeIdentifierControl_OpenMessages"), ex.Message, ex));
+            }
+            catch (Exception ex)
+            {
+                ManageException(ErrorType.ErrorTechnical, ex);
+            }
+        }
+
+        /// <summary>
+        /// Opens the search-and-filter rules dropped on the data filters or the report fields: their filters and fields replace the current ones.
+        /// </summary>
+        private void SearchAndFilterSettings_DragDrop(object sender, LibraryDragDropEventArgs e)
+        {
+            try
+            {
+                MessageFilterPreference preference = e.ContainsOpenEntry ? MessageFilterPreferenceUtil.LoadMessageFilterPreference(e.OpenEntries.First().UsableFullName) : null;
+
+                if (preference != null)
+                {
+                    DisplayFilters(preference.DataFilters, preference.ReportFields);
+                    ApplyFilters();
+                }
+            }
+            catch (Exception ex)
+            {
+                ManageException(ErrorType.ErrorTechnical, ex);
+            }
+        }
+
+        /// <summary>
+        /// The message list's menu on the elements selected: add them as report fields or data filters, or edit their message.
+        /// </summary>
+        private void MessageListPresenter_Actions_Needed(object sender, MessageListActionsNeededEventArgs e)
+        {
+            if (e.SelectedElements != null && e.SelectedElements.Count > 0)
+            {
+                e.Actions.Add(new MenuEntry { DisplayName = ResourceUtil.GetResource(_resourceManager, "lblMessageFilterControl_AddReportField"), GroupID = 1, Value = e.SelectedElements, EventHandler = AddReportField });
+                e.Actions.Add(new MenuEntry { DisplayName = ResourceUtil.GetResource(_resourceManager, "lblMessageFilterControl_AddDataFilter"), GroupID = 1, Value = e.SelectedElements, EventHandler = AddDataFilter });
+                e.Actions.Add(new MenuEntry { DisplayName = ResourceUtil.GetResource(_resourceManager, "lblMessageFilterControl_EditMessage"), GroupID = 2, Value = e.SelectedElements[0].GetRootElement(), EventHandler = EditMessage });
+            }
+        }
+
+        private void AddReportField(MenuEntryEventArgs e)
+        {
+            try
+            {
+                _reportFieldPresenter.AddReportFields(((List<MessageElement>)e.MenuEntry.Value).Select(element => element.XPath));
+                _view.SelectedMessageFilterTab = MessageFilterTab.ReportField;
+                RefreshReport(_messageListPresenter.GetDisplayedMessages());
+            }
+            catch (Exception ex)
+            {
+                ManageException(ErrorType.ErrorTechnical, ex);
+            }
+        }
+
+        private void AddDataFilter(MenuEntryEventArgs e)
+        {
+            try
+            {
+                DataFilter newDataFilter;
+                List<DataFilter> newDataFilters = CreateDataFiltersFromMessageElements((List<MessageElement>)e.MenuEntry.Value, _dataFilterPresenter.GetDataFilters(), out newDataFilter);
+                _dataFilterPresenter.AddDataFilters(newDataFilters, false);
+                _dataFilterPresenter.SelectDataFilter(newDataFilter);
+                _view.SelectedMessageFilterTab = MessageFilterTab.DataFilter;
+            }
+            catch (Exception ex)
+            {
+                ManageException(ErrorType.ErrorTechnical, ex);
+            }
+        }
+
+        /// <summary>
+        /// Opens the message of the selected element from its file in the XML message editor.
+        /// </summary>
+        private void EditMessage(MenuEntryEventArgs e)
+        {
+            try
+            {
+                MessagePointer messagePointer = ((IMessage)e.MenuEntry.Value).GetMessagePointer();
+                _view.ShowMessageEditor().OpenFile(messagePointer.OpenSourceEntry, null);
+            }
+            catch (Exception ex)
+            {
+                ManageException(ErrorType.ErrorTechnical, ex);
+            }
+        }
+
+        private void ReportPresenter_EmptyReportFields_Clicked(object sender, EventArgs e)
+        {
+            _view.SelectedMessageFilterResultTab = MessageFilterResultTab.MessageList;
         }
         #endregion
     }

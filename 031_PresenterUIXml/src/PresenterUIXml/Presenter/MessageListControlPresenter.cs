@@ -41,6 +41,8 @@ namespace Almevan.Shared.Xml.UI.Presentation
                     _view.LoadMessage_Clicked += View_LoadMessage_Clicked;
                     _view.Messages_DragDrop += View_Messages_DragDrop;
                     _view.Actions_Needed += View_Actions_Needed;
+                    _view.Element_ToolTipNeeded += View_Element_ToolTipNeeded;
+                    _view.Messages_Scroll += View_Messages_Scroll;
                 }
             }
             catch (Exception ex)
@@ -59,6 +61,8 @@ namespace Almevan.Shared.Xml.UI.Presentation
                 _view.LoadMessage_Clicked -= View_LoadMessage_Clicked;
                 _view.Messages_DragDrop -= View_Messages_DragDrop;
                 _view.Actions_Needed -= View_Actions_Needed;
+                _view.Element_ToolTipNeeded -= View_Element_ToolTipNeeded;
+                _view.Messages_Scroll -= View_Messages_Scroll;
             }
 
             _view = null;
@@ -73,6 +77,19 @@ namespace Almevan.Shared.Xml.UI.Presentation
         /// Raised when files are dropped on the list.
         /// </summary>
         public event EventHandler<LibraryDragDropEventArgs> Messages_DragDrop;
+
+        /// <summary>
+        /// Raised when the user scrolls the list.
+        /// </summary>
+        public event EventHandler<CxScrollEventArgs> Messages_Scroll;
+
+        /// <summary>
+        /// Scrolls the list to a position (that of another list scrolled by the user).
+        /// </summary>
+        public void SetMessagesScrollPosition(CxScrollEventArgs e)
+        {
+            _view.SetMessagesScrollPosition(e);
+        }
 
         /// <summary>
         /// Shows messages, with their highlighted parts when given.
@@ -196,6 +213,47 @@ namespace Almevan.Shared.Xml.UI.Presentation
         private void View_Messages_DragDrop(object sender, LibraryDragDropEventArgs e)
         {
             Messages_DragDrop?.Invoke(this, e);
+        }
+
+        private void View_Messages_Scroll(object sender, CxScrollEventArgs e)
+        {
+            Messages_Scroll?.Invoke(this, e);
+        }
+
+        /// <summary>
+        /// The tip of an element: its definition in the profile (description, type, occurrences, default and fixed values) and its message's file.
+        /// </summary>
+        private void View_Element_ToolTipNeeded(object sender, MessageElementToolTipNeededEventArgs e)
+        {
+            try
+            {
+                MessageElement rootElement = e.MessageElement.GetRootElement();
+                SpecificationSchema specificationSchema = _view.SpecificationDefinition != null ? _view.SpecificationDefinition.GetSpecificationSchema(rootElement.Name) : null;
+                string type, minOccurs, maxOccurs, defaultValue, fixedValue, description;
+                e.MessageElement.GetDefinition(specificationSchema, out type, out minOccurs, out maxOccurs, out defaultValue, out fixedValue, out description);
+                MessagePointer messagePointer = rootElement is IMessage ? ((IMessage)rootElement).GetMessagePointer() : null;
+
+                List<string> lines = new List<string>();
+                AddToolTipLine(lines, "lblMessageEditorControl_MessageElementToolTip_Description", description);
+                AddToolTipLine(lines, "lblMessageEditorControl_MessageElementToolTip_Type", type);
+                AddToolTipLine(lines, "lblMessageEditorControl_MessageElementToolTip_Occurs", string.IsNullOrEmpty(minOccurs) ? null : minOccurs + ".." + maxOccurs);
+                AddToolTipLine(lines, "lblMessageEditorControl_MessageElementToolTip_DefaultValue", defaultValue);
+                AddToolTipLine(lines, "lblMessageEditorControl_MessageElementToolTip_FixedValue", fixedValue);
+                AddToolTipLine(lines, "lblMessageEditorControl_MessageElementToolTip_File", messagePointer != null && messagePointer.OpenSourceEntry != null ? messagePointer.OpenSourceEntry.DisplayFullName : null);
+                e.ToolTip = string.Join(Environment.NewLine, lines);
+            }
+            catch (Exception ex)
+            {
+                ErrorUtil.LogError(ex);
+            }
+        }
+
+        private void AddToolTipLine(List<string> lines, string labelResource, string value)
+        {
+            if (!string.IsNullOrEmpty(value))
+            {
+                lines.Add(ResourceUtil.GetResource(_resourceManager, labelResource) + " " + value);
+            }
         }
 
         private static IEnumerable<BaseNode> GetLoadedNodes(IEnumerable<BaseNode> nodes)

@@ -49,8 +49,8 @@ namespace Telerik.WinControls.UI
             _nodes = new RadTreeNodeCollection(null, this);
             _treeViewElement = new RadTreeViewElement(this);
             RootElement.Children.Add(_treeViewElement);
-            HScrollBar = new RadScrollBarElement();
-            VScrollBar = new RadScrollBarElement();
+            HScrollBar = CreateScrollBar("hbar");
+            VScrollBar = CreateScrollBar("vbar");
             _treeViewElement.Children.Add(HScrollBar);
             _treeViewElement.Children.Add(VScrollBar);
 
@@ -67,6 +67,22 @@ namespace Telerik.WinControls.UI
             _tree.AfterLabelEdit += Tree_AfterLabelEdit;
             _tree.ItemDrag += Tree_ItemDrag;
             _tree.NodeMouseHover += Tree_NodeMouseHover;
+        }
+
+        /// <summary>
+        /// A scroll bar element on a scroll bar of the TreeView (Mono's TreeView keeps them in the fields "hbar" and "vbar"):
+        /// its value is the bar's, and it tells when the bar moves; without that field, a bar that never moves.
+        /// </summary>
+        private RadScrollBarElement CreateScrollBar(string fieldName)
+        {
+            ScrollBar bar = typeof(TreeView).GetField(fieldName, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)?.GetValue(_tree) as ScrollBar;
+            if (bar == null)
+            {
+                return new RadScrollBarElement();
+            }
+            RadScrollBarElement element = new RadScrollBarElement(() => bar.Value, value => bar.Value = value, () => bar.Maximum);
+            bar.ValueChanged += (sender, e) => element.RaiseValueChanged(null);
+            return element;
         }
 
         #endregion

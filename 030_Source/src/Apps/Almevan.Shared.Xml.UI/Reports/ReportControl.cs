@@ -146,7 +146,7 @@ namespace Almevan.Shared.Xml.UI
 			if (e.SelectionType == GridViewSelectionType.Cell && this.grdReportView.CurrentCell != null)
 				parameter = this.grdReportView.CurrentCell.Value as string;
 
-            OnActions_Needed(new ReportActionsNeededEventArgs(e, ReportTab.DataDistribution, reportField, parameter));
+            OnActions_Needed(new ReportActionsNeededEventArgs(e, ReportTab.Report, reportField, parameter));
 		}
         private void btnCopyToClipboard_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
@@ -325,10 +325,10 @@ namespace Almevan.Shared.Xml.UI
             btnDataDistributionView.Visible = hasReportFields && this.ReportTab != ReportTab.DataDistribution;
             btnReportView.Visible = hasReportFields && this.ReportTab != ReportTab.Report;
             btnCopyToClipboard.Visible = false;
-            btnShowTop10.Visible = hasReportFields && this.ShowType == Almevan.Shared.ShowType.Subset &&
+            btnShowTop10.Visible = hasReportFields && this.ShowType == Almevan.Shared.ShowType.All &&
                 ((this.ReportTab == ReportTab.Chart) || (this.ReportTab == ReportTab.DataDistribution));
-            btnShowAll.Visible = hasReportFields && this.ShowType != Almevan.Shared.ShowType.Subset;
-            btnShowDistinct.Visible = hasReportFields && this.ShowType == Almevan.Shared.ShowType.Subset && (this.ReportTab == ReportTab.Report);
+            btnShowAll.Visible = hasReportFields && this.ShowType != Almevan.Shared.ShowType.All;
+            btnShowDistinct.Visible = hasReportFields && this.ShowType == Almevan.Shared.ShowType.All && (this.ReportTab == ReportTab.Report);
         }
         /// <summary>
         /// Creates the columns of the Data Distribution grid with supplied report fields.
