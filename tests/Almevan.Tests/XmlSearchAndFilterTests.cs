@@ -441,7 +441,7 @@ namespace Almevan.Tests
                 filterGrid.OnCheckAll_Clicked(new Almevan.Shared.UI.Presentation.CheckAllClickedEventArgs(true));
                 Assert.Equal("1 / 2", count());
 
-                // order2.xml dropped on the file list; order0.xml ticked off; then all files ticked off and on again with the box above.
+                // order2.xml dropped on the file list; order0.xml ticked off; then all files ticked on and off again with the box above.
                 var files = DialogWatcher.Descendants(dialog).OfType<CheckedListBox>().Single(p => p.Name == "lstFiles");
                 typeof(Control).GetMethod("OnDragDrop", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(files, new object[] { FileDrop(Path.Combine(folder, "order2.xml")) });
                 Assert.Equal("2 / 3", DialogWatcher.Descendants(dialog).OfType<Label>().Single(p => p.Name == "lblDisplayedMessageCount").Text);
@@ -450,9 +450,10 @@ namespace Almevan.Tests
                 CheckBox allFiles = DialogWatcher.Descendants(dialog).OfType<CheckBox>().Single(p => p.Name == "chkAllFiles");
                 Action clickAllFiles = () => typeof(CheckBox).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(allFiles, new object[] { EventArgs.Empty });
                 clickAllFiles();
+                Assert.Equal("2 / 3", count());
+                clickAllFiles();
                 Assert.Equal(new[] { false, false, false }, Enumerable.Range(0, 3).Select(files.GetItemChecked));
                 clickAllFiles();
-                Assert.Equal("2 / 3", count());
 
                 // Right-click a message's patient > Edit selected message: the XML message editor shows that file's message.
                 MessageListControl messageList = DialogWatcher.Descendants(dialog).OfType<MessageListControl>().Single();

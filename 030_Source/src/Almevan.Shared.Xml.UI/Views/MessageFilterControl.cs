@@ -212,6 +212,7 @@ namespace Almevan.Shared.Xml.UI
             {
                 _messageFilter.UncheckedFiles.Add(file);
             }
+            chkAllFiles.Checked = _messageFilter.UncheckedFiles.Count == 0;
             Files_Changed?.Invoke(this, EventArgs.Empty);
         }
 
