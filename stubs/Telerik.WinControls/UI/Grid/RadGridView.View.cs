@@ -264,6 +264,7 @@ namespace Telerik.WinControls.UI
                     SyncColumn(column);
                     CreateHeaderCell(column);
                 }
+                SyncDisplayOrder();
             }
             finally
             {
@@ -295,7 +296,11 @@ namespace Telerik.WinControls.UI
                 viewColumn.MinimumWidth = Math.Max(2, column.MinWidth);
                 viewColumn.Width = Math.Max(viewColumn.MinimumWidth, column.Width);
                 viewColumn.FillWeight = Math.Max(1, column.Width);
-                viewColumn.Visible = column.IsVisible;
+                if (viewColumn.Visible != column.IsVisible)
+                {
+                    viewColumn.Visible = column.IsVisible;
+                    SyncDisplayOrder();
+                }
                 viewColumn.Resizable = column.AllowResize && _template.AllowColumnResize ? DataGridViewTriState.True : DataGridViewTriState.False;
                 viewColumn.HeaderCell.Style.Alignment = ToCellAlignment(column.HeaderTextAlignment);
                 viewColumn.DefaultCellStyle.Alignment = ToCellAlignment(column.TextAlignment);
@@ -312,6 +317,40 @@ namespace Telerik.WinControls.UI
             }
         }
 
+        /// <summary>
+        /// Shows the columns in the order of the grid's columns, the hidden ones after the shown ones. Mono's DataGridView,
+        /// making a clicked cell current, takes a column whose display index (hidden columns counted) passes the number
+        /// of shown columns for one cut off on the right and scrolls before the click is raised: a click right of hidden
+        /// columns then named another column (Delete), and the row moved under it.
+        /// </summary>
+        private void SyncDisplayOrder()
+        {
+            List<DataGridViewColumn> order = _view.Columns.Cast<DataGridViewColumn>().OrderBy(entry => entry.Visible ? 0 : 1).ThenBy(entry => entry.Index).ToList();
+            if (order.Select((entry, position) => entry.DisplayIndex == position).All(entry => entry))
+            {
+                return;
+            }
+            bool syncing = _syncingView;
+            _syncingView = true;
+            try
+            {
+                foreach (DataGridViewColumn viewColumn in order)
+                {
+                    // Past the others: Mono sorts the columns by display index and numbers them again without moving
+                    // the others aside, so the column goes after those placed before it.
+                    viewColumn.DisplayIndex = order.Count;
+                }
+            }
+            finally
+            {
+                _syncingView = syncing;
+            }
+        }
+
+        /// <summary>
+        /// Makes the header cell of the type the column names (a check box, an image button). IsCompatible is not
+        /// asked: it only tells whether a cell may be reused for another column, and each column gets its own here.
+        /// </summary>
         private void CreateHeaderCell(GridViewColumn column)
         {
             Type cellType = column.GetCellType(MasterView.TableHeaderRow);
@@ -322,11 +361,6 @@ namespace Telerik.WinControls.UI
             try
             {
                 GridHeaderCellElement header = (GridHeaderCellElement)Activator.CreateInstance(cellType, column, (GridRowElement)_headerRowElement);
-                if (!header.IsCompatible(column, _headerRowElement))
-                {
-                    header.Dispose();
-                    return;
-                }
                 _headerRowElement.Children.Add(header);
                 header.Attach(column, _headerRowElement);
                 _headerCells[column] = header;
