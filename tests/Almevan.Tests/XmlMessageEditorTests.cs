@@ -182,11 +182,11 @@ namespace Almevan.Tests
         {
             using (var editor = new EditedMessage(true))
             {
-                // The tip of "order": its type, occurrences, schema file, then its attribute "id".
+                // The tip of "order" (a message read here, from no opened file): its type, occurrences, then its attribute "id".
                 MessageListControl messageList = DialogWatcher.Descendants(editor.Dialog).OfType<MessageListControl>().Single();
                 var tip = new MessageElementToolTipNeededEventArgs(XmlMessageReader.ReadMessageFromPath(editor.MessagePath));
                 typeof(MessageListControl).GetMethod("OnElement_ToolTipNeeded", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(messageList, new object[] { messageList, tip });
-                Assert.Equal("Type: OrderType\r\nOccurences: 1..1\r\nFile: order.xsd\r\n\r\n@id\r\nType: xs:ID\r\nUse: Required".Replace("\r\n", Environment.NewLine), tip.ToolTip);
+                Assert.Equal("Type: OrderType\r\nOccurences: 1..1\r\n\r\n@id\r\nType: xs:ID\r\nUse: Required".Replace("\r\n", Environment.NewLine), tip.ToolTip);
 
                 // "order" selected, Message Details > View type: the profile, read-only, with the item editor on OrderType.
                 Select(editor.Dialog, "1 - order");

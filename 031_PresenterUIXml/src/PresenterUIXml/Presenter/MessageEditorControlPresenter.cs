@@ -181,7 +181,6 @@ namespace Almevan.Shared.Xml.UI.Presentation
             {
                 _messageListPresenter = _view.ShowMessageList();
                 _messageListPresenter.Element_SelectionChanged += MessageListPresenter_Element_SelectionChanged;
-                _messageListPresenter.Element_ToolTipNeeded += MessageListPresenter_Element_ToolTipNeeded;
                 _messageListPresenter.Actions_Needed += MessageListPresenter_Actions_Needed;
                 _messageValidationPresenter = _view.ShowMessageValidation();
             }
@@ -345,61 +344,6 @@ namespace Almevan.Shared.Xml.UI.Presentation
             if (element != SelectedElement)
             {
                 _view.MessageElement = element != null ? new MessageElementModel(element) : null;
-            }
-        }
-
-        /// <summary>
-        /// The tip of an element: its definition in the profile (type, occurrences, default and fixed values, description,
-        /// schema file), then the type, use and description of each of its attributes.
-        /// </summary>
-        private void MessageListPresenter_Element_ToolTipNeeded(object sender, MessageElementToolTipNeededEventArgs e)
-        {
-            SpecificationDefinitionXml specificationDefinition = _view.SpecificationDefinition;
-            if (specificationDefinition == null || e.MessageElement == null)
-            {
-                return;
-            }
-
-            foreach (SpecificationSchemaReference schemaReference in specificationDefinition.Schemas.Where(entry => entry.SpecificationSchema != null))
-            {
-                string type, minOccurs, maxOccurs, defaultValue, fixedValue, description;
-                if (e.MessageElement.GetDefinition(schemaReference.SpecificationSchema, out type, out minOccurs, out maxOccurs, out defaultValue, out fixedValue, out description))
-                {
-                    StringBuilder toolTip = new StringBuilder();
-                    AppendToolTipLine(toolTip, "lblMessageEditorControl_MessageElementToolTip_Type", type);
-                    AppendToolTipLine(toolTip, "lblMessageEditorControl_MessageElementToolTip_Occurs", string.Format("{0}..{1}", minOccurs, maxOccurs));
-                    AppendToolTipLine(toolTip, "lblMessageEditorControl_MessageElementToolTip_DefaultValue", defaultValue);
-                    AppendToolTipLine(toolTip, "lblMessageEditorControl_MessageElementToolTip_FixedValue", fixedValue);
-                    AppendToolTipLine(toolTip, "lblMessageEditorControl_MessageElementToolTip_Description", description);
-                    AppendToolTipLine(toolTip, "lblMessageEditorControl_MessageElementToolTip_File", schemaReference.Path);
-
-                    Element element;
-                    Item item;
-                    e.MessageElement.FindDefinition(schemaReference.SpecificationSchema, out element, out item);
-                    List<Attribute> attributes = schemaReference.SpecificationSchema.GetAttributes(element, item);
-                    foreach (MessageAttribute messageAttribute in e.MessageElement.Attributes)
-                    {
-                        Attribute attribute = attributes != null ? attributes.FirstOrDefault(entry => entry.Name == messageAttribute.Name) : null;
-                        if (attribute != null)
-                        {
-                            toolTip.AppendLine().AppendLine("@" + attribute.Name);
-                            AppendToolTipLine(toolTip, "lblMessageEditorControl_MessageAttributeToolTip_Type", attribute.Type);
-                            AppendToolTipLine(toolTip, "lblMessageEditorControl_MessageAttributeToolTip_Use", attribute.Use.HasValue ? attribute.Use.Value.ToString() : null);
-                            AppendToolTipLine(toolTip, "lblMessageEditorControl_MessageAttributeToolTip_Description", attribute.Description);
-                        }
-                    }
-
-                    e.ToolTip = toolTip.ToString().TrimEnd();
-                    return;
-                }
-            }
-        }
-
-        private void AppendToolTipLine(StringBuilder toolTip, string labelKey, string value)
-        {
-            if (!string.IsNullOrEmpty(value))
-            {
-                toolTip.AppendLine(string.Format("{0} {1}", ResourceUtil.GetResource(_resourceManager, labelKey), value));
             }
         }
 

@@ -43,6 +43,7 @@ namespace Almevan.Shared.Xml.UI.Presentation
                     _view.Actions_Needed += View_Actions_Needed;
                     _view.Element_SelectionChanged += View_Element_SelectionChanged;
                     _view.Element_ToolTipNeeded += View_Element_ToolTipNeeded;
+                    _view.Messages_Scroll += View_Messages_Scroll;
                 }
             }
             catch (Exception ex)
@@ -63,6 +64,7 @@ namespace Almevan.Shared.Xml.UI.Presentation
                 _view.Actions_Needed -= View_Actions_Needed;
                 _view.Element_SelectionChanged -= View_Element_SelectionChanged;
                 _view.Element_ToolTipNeeded -= View_Element_ToolTipNeeded;
+                _view.Messages_Scroll -= View_Messages_Scroll;
             }
 
             _view = null;
@@ -77,6 +79,19 @@ namespace Almevan.Shared.Xml.UI.Presentation
         /// Raised when files are dropped on the list.
         /// </summary>
         public event EventHandler<LibraryDragDropEventArgs> Messages_DragDrop;
+
+        /// <summary>
+        /// Raised when the user scrolls the list.
+        /// </summary>
+        public event EventHandler<CxScrollEventArgs> Messages_Scroll;
+
+        /// <summary>
+        /// Scrolls the list to a position (that of another list scrolled by the user).
+        /// </summary>
+        public void SetMessagesScrollPosition(CxScrollEventArgs e)
+        {
+            _view.SetMessagesScrollPosition(e);
+        }
 
         /// <summary>
         /// Shows messages, with their highlighted parts when given.
@@ -96,11 +111,6 @@ namespace Almevan.Shared.Xml.UI.Presentation
         /// Raised when the selected elements change.
         /// </summary>
         public event EventHandler<EventArgs> Element_SelectionChanged;
-
-        /// <summary>
-        /// Raised when the tool tip of an element is needed.
-        /// </summary>
-        public event EventHandler<MessageElementToolTipNeededEventArgs> Element_ToolTipNeeded;
 
         /// <summary>
         /// Shows the messages again, after their elements were edited.
@@ -225,9 +235,66 @@ namespace Almevan.Shared.Xml.UI.Presentation
             Element_SelectionChanged?.Invoke(this, e);
         }
 
+        private void View_Messages_Scroll(object sender, CxScrollEventArgs e)
+        {
+            Messages_Scroll?.Invoke(this, e);
+        }
+
+        /// <summary>
+        /// The tip of an element: its definition in the profile (description, type, occurrences, default and fixed values),
+        /// its message's file, then the type, use and description of each of its attributes.
+        /// </summary>
         private void View_Element_ToolTipNeeded(object sender, MessageElementToolTipNeededEventArgs e)
         {
-            Element_ToolTipNeeded?.Invoke(this, e);
+            try
+            {
+                MessageElement rootElement = e.MessageElement.GetRootElement();
+                SpecificationSchema specificationSchema = _view.SpecificationDefinition != null ? _view.SpecificationDefinition.GetSpecificationSchema(rootElement.Name) : null;
+                string type, minOccurs, maxOccurs, defaultValue, fixedValue, description;
+                e.MessageElement.GetDefinition(specificationSchema, out type, out minOccurs, out maxOccurs, out defaultValue, out fixedValue, out description);
+                MessagePointer messagePointer = rootElement is IMessage ? ((IMessage)rootElement).GetMessagePointer() : null;
+
+                List<string> lines = new List<string>();
+                AddToolTipLine(lines, "lblMessageEditorControl_MessageElementToolTip_Description", description);
+                AddToolTipLine(lines, "lblMessageEditorControl_MessageElementToolTip_Type", type);
+                AddToolTipLine(lines, "lblMessageEditorControl_MessageElementToolTip_Occurs", string.IsNullOrEmpty(minOccurs) ? null : minOccurs + ".." + maxOccurs);
+                AddToolTipLine(lines, "lblMessageEditorControl_MessageElementToolTip_DefaultValue", defaultValue);
+                AddToolTipLine(lines, "lblMessageEditorControl_MessageElementToolTip_FixedValue", fixedValue);
+                AddToolTipLine(lines, "lblMessageEditorControl_MessageElementToolTip_File", messagePointer != null && messagePointer.OpenSourceEntry != null ? messagePointer.OpenSourceEntry.DisplayFullName : null);
+
+                if (specificationSchema != null)
+                {
+                    Element element;
+                    Item item;
+                    e.MessageElement.FindDefinition(specificationSchema, out element, out item);
+                    List<Attribute> attributes = specificationSchema.GetAttributes(element, item);
+                    foreach (MessageAttribute messageAttribute in e.MessageElement.Attributes)
+                    {
+                        Attribute attribute = attributes != null ? attributes.FirstOrDefault(entry => entry.Name == messageAttribute.Name) : null;
+                        if (attribute != null)
+                        {
+                            lines.Add(string.Empty);
+                            lines.Add("@" + attribute.Name);
+                            AddToolTipLine(lines, "lblMessageEditorControl_MessageAttributeToolTip_Type", attribute.Type);
+                            AddToolTipLine(lines, "lblMessageEditorControl_MessageAttributeToolTip_Use", attribute.Use.HasValue ? attribute.Use.Value.ToString() : null);
+                            AddToolTipLine(lines, "lblMessageEditorControl_MessageAttributeToolTip_Description", attribute.Description);
+                        }
+                    }
+                }
+                e.ToolTip = string.Join(Environment.NewLine, lines);
+            }
+            catch (Exception ex)
+            {
+                ErrorUtil.LogError(ex);
+            }
+        }
+
+        private void AddToolTipLine(List<string> lines, string labelResource, string value)
+        {
+            if (!string.IsNullOrEmpty(value))
+            {
+                lines.Add(ResourceUtil.GetResource(_resourceManager, labelResource) + " " + value);
+            }
         }
 
         private static IEnumerable<BaseNode> GetLoadedNodes(IEnumerable<BaseNode> nodes)
