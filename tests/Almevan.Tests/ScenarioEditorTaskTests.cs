@@ -241,7 +241,7 @@ namespace Almevan.Tests
                 editor.Validation("rbValidationTypeDataSet");
                 editor.AddRow("grdValidations", ("ColumnName", "name"));
                 menus.Add(editor.GridMenuItems("grdValidations", "RightCriteria"));
-                editor.AddTask<ManualTaskDefinition>("Manual");
+                var manual = editor.AddTask<ManualTaskDefinition>("Manual");
                 editor.Validation("rbValidationTypeCheckList");
                 editor.AddRow("grdValidations");
                 menus.Add(editor.GridMenuItems("grdValidations", "Validation"));
@@ -262,6 +262,8 @@ namespace Almevan.Tests
                 editor.GridMenu("grdValidations", "RightCriteria", "lblTaskDetailControl_MenuEntry_InsertCriteria").PerformClick();
                 editor.WaitUntil(() => sql.Validations.OfType<DataSetValidation>().Single().RightCriteria == "${Doe}");
                 Assert.Equal("${Doe}", sql.Validations.OfType<DataSetValidation>().Single().RightCriteria);
+                // Showing another task leaves the type of the task shown before.
+                Assert.Equal(ValidationType.CheckList, manual.ValidationType);
             }
         }
 

@@ -179,6 +179,8 @@ namespace Almevan.Test.Shared
 
         private void ClearValidationDetailBindings()
         {
+            // Under Mono the cleared bindings would go on writing the radios' next values into the task shown before.
+            Almevan.Shared.UI.Util.FormUtil.StopBindings(new Control[] { rbValidationTypeBasic, rbValidationTypeCheckList, rbValidationTypeDataSet, rbValidationTypeER7, rbValidationTypeXML, rbValidationTypeJson, rbValidationTypeHttpRequestResult, rbValidationTypeJavascript });
             rbValidationTypeBasic.DataBindings.Clear();
             rbValidationTypeCheckList.DataBindings.Clear();
             rbValidationTypeDataSet.DataBindings.Clear();
