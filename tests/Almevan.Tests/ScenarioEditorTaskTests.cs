@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
@@ -516,6 +517,52 @@ namespace Almevan.Tests
                 BaseTaskExecution execution = editor.Run(task);
 
                 Assert.Equal(ExecutionStatus.Succeeded, execution.Verdict);
+            }
+        }
+
+        [Fact]
+        public void ManualTask_DocumentBrowsedForACheckIsOpenedFromTheRunsCheckList()
+        {
+            // The desktop's opener (xdg-open) stands first on the path and notes the document it is given.
+            string folder = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "opener_" + Guid.NewGuid().ToString("N"));
+            System.IO.Directory.CreateDirectory(folder);
+            string document = System.IO.Path.Combine(folder, "ward procedure.txt");
+            System.IO.File.WriteAllText(document, "Admit the patient in the ward");
+            System.IO.File.WriteAllText(System.IO.Path.Combine(folder, "xdg-open"), "#!/bin/sh\necho \"$1\" > \"" + folder + "/opened\"\n");
+            Process.Start("chmod", "+x \"" + System.IO.Path.Combine(folder, "xdg-open") + "\"").WaitForExit();
+            string path = Environment.GetEnvironmentVariable("PATH");
+            Environment.SetEnvironmentVariable("PATH", folder + ":" + path);
+            try
+            {
+                using (var editor = new Editor())
+                {
+                    var task = editor.AddTask<ManualTaskDefinition>("Manual");
+                    editor.Validation("rbValidationTypeCheckList");
+                    editor.AddRow("grdValidations", ("Validation", "The patient is in the ward"));
+                    var grid = editor.Find<Almevan.Shared.UI.CxGridView>("grdValidations");
+                    // The edit button of the document cell (as the grid raises it) browses for the document.
+                    editor.AnswerFileDialog(document, () => typeof(Almevan.Shared.UI.CxGridView).GetMethod("OnEditCellClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                        .Invoke(grid, new object[] { grid, new Telerik.WinControls.UI.GridViewCellEventArgs(grid.Rows[0], grid.Columns["EditDocument"], null) }));
+                    Assert.Equal(document, task.Validations.OfType<CheckListValidation>().Single().Document.FilePath);
+
+                    editor.OnDialog<Almevan.Shared.UI.GenericDialog>(dialog =>
+                    {
+                        var checks = DialogWatcher.Descendants(dialog).OfType<Almevan.Shared.UI.CxGridView>().First();
+                        DialogWatcher.ClickCell(checks, checks.Rows[0], "BrowseDocument");
+                        editor.WaitUntil(() => System.IO.File.Exists(System.IO.Path.Combine(folder, "opened")));
+                        checks.Rows[0].Cells["Status"].Value = ExecutionStatus.Succeeded;
+                        dialog.Close();
+                    });
+                    editor.Run(task);
+
+                    Assert.Equal(document, System.IO.File.ReadAllText(System.IO.Path.Combine(folder, "opened")).Trim());
+                    Assert.Empty(editor.Watcher.Closed);
+                }
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("PATH", path);
+                System.IO.Directory.Delete(folder, true);
             }
         }
 

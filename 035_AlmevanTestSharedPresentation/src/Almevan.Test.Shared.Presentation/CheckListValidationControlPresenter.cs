@@ -268,7 +268,15 @@ namespace Almevan.Test.Shared.Presentation
 
                     if (result.Found && System.IO.File.Exists(result.LocalPath))
                     {
-                        Process.Start(result.LocalPath);
+                        // Mono's shell execute never starts the desktop's opener for a document ("Access denied"): it is started itself.
+                        if (Environment.OSVersion.Platform == PlatformID.Unix)
+                        {
+                            Process.Start("xdg-open", "\"" + result.LocalPath + "\"");
+                        }
+                        else
+                        {
+                            Process.Start(result.LocalPath);
+                        }
                     }
                 }
             }
