@@ -306,6 +306,7 @@ namespace Almevan.Tests
                 editor.Type("txtPath", "/bin/date");
                 editor.Type("txtParameters", "+%N");
                 BaseTaskExecution first = editor.Run(task);
+                // Action > Run starts the suite's executions anew (the executor clears them first); Re Run adds one.
                 editor.Tab(ScenarioEditorTabPage.Execution);
                 editor.ExecutionAction("ReRunExecution");
                 BaseTaskExecution second = editor.WaitForVerdict(task, 1);
