@@ -258,6 +258,9 @@ namespace Almevan.Tests
                     grid.Rows[0].Cells["Component"].Value = "1";
                     grid.Rows[0].Cells["Criteria"].Value = "Roe";
                     PumpUntil(() => !text.Text.Contains("Doe"));
+                    // A right click in the grid, where the editor offers no entry, shows no empty menu.
+                    typeof(Almevan.Shared.UI.CxGridView).GetMethod("ShowCtxActions", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(grid, new object[] { Almevan.Shared.UI.Presentation.GridViewSelectionType.Row, "Criteria", grid.Rows[0].DataBoundItem });
+                    Assert.False(grid.ContextMenuStrip.Visible);
                     Assert.Equal(new[] { "MSG0001" }, Message.CreateMessagesFromString(text.Text).Select(m => HL7MessageWriter.WriteHL7Message(m).Split('|')[9]));
 
                     // Is Not: the others.
