@@ -599,6 +599,31 @@ namespace Almevan.Tests
         }
 
         [Fact]
+        public void JsonValidation_ExpectedDocumentTypedInTheComparisonIsComparedWithTheResult()
+        {
+            using (var editor = new Editor())
+            {
+                var task = editor.AddTask<JavascriptTaskDefinition>("Javascript");
+                editor.Type(editor.Find<RichTextBox>(null), "callback('{\"name\": \"Doe\", \"ward\": 3}');");
+                editor.Validation("rbValidationTypeJson");
+                var documents = DialogWatcher.Descendants(editor.Find<Almevan.Shared.Json.UI.JsonComparisonControl>(null)).OfType<Almevan.Shared.UI.SynchronizedScrollsRichTextBox>().ToList();
+                RichTextBox expected = documents.Single(text => text.Parent.Name == "baseJsonEditor");
+                editor.Type(expected, "{\"name\": \"Roe\", \"ward\": 3}");
+                editor.WaitUntil(() => task.Validations.OfType<JsonComparisonValidation>().Any(validation => validation.Enabled));
+
+                BaseTaskExecution execution = editor.Run(task);
+                editor.Tab(ScenarioEditorTabPage.Configuration);
+                editor.Tab(ScenarioEditorTabPage.Validation);
+
+                Assert.Equal(ExecutionStatus.ValidationFailed, execution.Verdict);
+                Assert.Contains("name", execution.Error);
+                // The comparison shows the result beside the expected document.
+                Assert.Contains("Roe", expected.Text);
+                Assert.Contains("Doe", documents.Single(text => text.Parent.Name == "compareToJsonEditor").Text);
+            }
+        }
+
+        [Fact]
         public void RestWebServiceTask_VerbListOffersEachHttpMethodOnce()
         {
             using (var editor = new Editor())

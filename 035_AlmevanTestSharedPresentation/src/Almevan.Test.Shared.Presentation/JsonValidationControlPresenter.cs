@@ -6,6 +6,7 @@ using Almevan.Shared;
 using Almevan.Shared.Json.UI.Presentation;
 using Almevan.Shared.UI.Presentation;
 using Almevan.Test.BusinessObject;
+using Newtonsoft.Json.Linq;
 
 namespace Almevan.Test.Shared.Presentation
 {
@@ -19,6 +20,7 @@ namespace Almevan.Test.Shared.Presentation
         private IJsonValidationControlView _view;
         private ResourceManager _resourceManager;
         private JsonEvaluationControlPresenter _jsonEvaluationPresenter;
+        private JsonComparisonControlPresenter _jsonComparisonPresenter;
         private JsonEvaluationCriteriaModel _criteria;
 
         #endregion
@@ -56,8 +58,9 @@ namespace Almevan.Test.Shared.Presentation
         /// </summary>
         public void UnregisterView()
         {
-            if (_view != null)
+            if (_jsonComparisonPresenter != null)
             {
+                _jsonComparisonPresenter.BaseJson_Changed -= JsonComparisonPresenter_BaseJson_Changed;
             }
         }
 
@@ -82,6 +85,16 @@ namespace Almevan.Test.Shared.Presentation
                 }
                 _criteria.Criteria.ListChanged += Criteria_ListChanged;
                 _jsonEvaluationPresenter.DisplayCriteria(_criteria, data is ValidationExecutionDetailModel);
+
+                // The comparison: the task's expected document and the result.
+                if (_jsonComparisonPresenter == null)
+                {
+                    _jsonComparisonPresenter = _view.ShowJsonComparisonControl();
+                    _jsonComparisonPresenter.BaseJson_Changed += JsonComparisonPresenter_BaseJson_Changed;
+                }
+
+                JsonComparisonValidation comparison = data.JsonComparisonValidation;
+                _jsonComparisonPresenter.DisplayData(ParseJson(comparison?.ExpectedJson), ParseJson(data.Result), comparison?.Options, data is ValidationExecutionDetailModel);
             }
             catch (Exception ex)
             {
@@ -104,6 +117,40 @@ namespace Almevan.Test.Shared.Presentation
             catch (Exception ex)
             {
                 base.ManageException(ErrorType.Blocking, ex);
+            }
+        }
+
+        private void JsonComparisonPresenter_BaseJson_Changed(object sender, ObjectEventArgs<JToken> e)
+        {
+            try
+            {
+                var model = _view.ValidationDetail as ValidationDefinitionDetailModel;
+                if (model != null && model.TaskDefinition != null && !JToken.DeepEquals(e.Object, ParseJson(model.JsonComparisonValidation.ExpectedJson)))
+                {
+                    // The comparison is made once an expected document is given.
+                    model.JsonComparisonValidation.ExpectedJson = e.Object?.ToString();
+                    model.JsonComparisonValidation.Enabled = e.Object != null;
+                    OnDataChanged();
+                }
+            }
+            catch (Exception ex)
+            {
+                base.ManageException(ErrorType.Blocking, ex);
+            }
+        }
+
+        /// <summary>
+        /// The document of a text; null when the text is empty or no JSON.
+        /// </summary>
+        private static JToken ParseJson(string text)
+        {
+            try
+            {
+                return string.IsNullOrEmpty(text) ? null : JToken.Parse(text);
+            }
+            catch (Newtonsoft.Json.JsonReaderException)
+            {
+                return null;
             }
         }
 

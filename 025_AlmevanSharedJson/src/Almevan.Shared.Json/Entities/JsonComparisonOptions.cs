@@ -33,7 +33,7 @@ namespace Almevan.Shared.Json.Entities
         /// <param name="copy">The options copied.</param>
         public JsonComparisonOptions(JsonComparisonOptions copy)
         {
-            this.Filter = copy.Filter != null ? new JsonComparisonFilter(copy.Filter) : null;
+            this.Filter = copy?.Filter != null ? new JsonComparisonFilter(copy.Filter) : null;
         }
 
         #endregion Constructors

@@ -4,6 +4,7 @@ using System.Linq;
 using Almevan.Shared.Json.Entities;
 using Almevan.Shared.Json.Services;
 using Almevan.Shared.UI.Presentation;
+using Newtonsoft.Json.Linq;
 
 namespace Almevan.Shared.Json.UI.Presentation
 {
@@ -19,6 +20,15 @@ namespace Almevan.Shared.Json.UI.Presentation
 
         #endregion
         private readonly IJsonComparisonService _jsonComparisonService;
+
+        #region Events
+
+        /// <summary>
+        /// Raised when the base document is edited.
+        /// </summary>
+        public event EventHandler<ObjectEventArgs<JToken>> BaseJson_Changed;
+
+        #endregion
 
         #region Constructors
 
@@ -49,6 +59,7 @@ namespace Almevan.Shared.Json.UI.Presentation
                     _resourceManager = resourceManager;
                     _view.Refresh_Clicked += View_Refresh_Clicked;
                     _view.Options_Clicked += View_Options_Clicked;
+                    _view.BaseJson_Changed += View_BaseJson_Changed;
                 }
             }
             catch (Exception ex)
@@ -66,9 +77,23 @@ namespace Almevan.Shared.Json.UI.Presentation
             {
                 _view.Refresh_Clicked -= View_Refresh_Clicked;
                 _view.Options_Clicked -= View_Options_Clicked;
+                _view.BaseJson_Changed -= View_BaseJson_Changed;
             }
 
             _view = null;
+        }
+
+        /// <summary>
+        /// Shows the base and the compared document, compared with the options; the base is edited unless read only.
+        /// </summary>
+        public void DisplayData(JToken baseJson, JToken compareToJson, JsonComparisonOptions options, bool readOnly)
+        {
+            _view.BaseJson = baseJson;
+            _view.CompareToJson = compareToJson;
+            _view.BaseJsonReadOnly = readOnly;
+            _view.CompareToJsonReadOnly = true;
+            _view.Options = options;
+            Compare();
         }
 
         /// <summary>
@@ -90,6 +115,18 @@ namespace Almevan.Shared.Json.UI.Presentation
             try
             {
                 Compare();
+            }
+            catch (Exception ex)
+            {
+                ManageException(ErrorType.ErrorTechnical, ex);
+            }
+        }
+
+        private void View_BaseJson_Changed(object sender, ObjectEventArgs<JToken> e)
+        {
+            try
+            {
+                BaseJson_Changed?.Invoke(this, e);
             }
             catch (Exception ex)
             {
