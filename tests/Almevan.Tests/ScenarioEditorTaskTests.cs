@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
@@ -241,7 +242,7 @@ namespace Almevan.Tests
                 editor.Validation("rbValidationTypeDataSet");
                 editor.AddRow("grdValidations", ("ColumnName", "name"));
                 menus.Add(editor.GridMenuItems("grdValidations", "RightCriteria"));
-                editor.AddTask<ManualTaskDefinition>("Manual");
+                var manual = editor.AddTask<ManualTaskDefinition>("Manual");
                 editor.Validation("rbValidationTypeCheckList");
                 editor.AddRow("grdValidations");
                 menus.Add(editor.GridMenuItems("grdValidations", "Validation"));
@@ -262,6 +263,8 @@ namespace Almevan.Tests
                 editor.GridMenu("grdValidations", "RightCriteria", "lblTaskDetailControl_MenuEntry_InsertCriteria").PerformClick();
                 editor.WaitUntil(() => sql.Validations.OfType<DataSetValidation>().Single().RightCriteria == "${Doe}");
                 Assert.Equal("${Doe}", sql.Validations.OfType<DataSetValidation>().Single().RightCriteria);
+                // Showing another task leaves the type of the task shown before.
+                Assert.Equal(ValidationType.CheckList, manual.ValidationType);
             }
         }
 
@@ -303,6 +306,7 @@ namespace Almevan.Tests
                 editor.Type("txtPath", "/bin/date");
                 editor.Type("txtParameters", "+%N");
                 BaseTaskExecution first = editor.Run(task);
+                // Action > Run starts the suite's executions anew (the executor clears them first); Re Run adds one.
                 editor.Tab(ScenarioEditorTabPage.Execution);
                 editor.ExecutionAction("ReRunExecution");
                 BaseTaskExecution second = editor.WaitForVerdict(task, 1);
@@ -518,6 +522,52 @@ namespace Almevan.Tests
         }
 
         [Fact]
+        public void ManualTask_DocumentBrowsedForACheckIsOpenedFromTheRunsCheckList()
+        {
+            // The desktop's opener (xdg-open) stands first on the path and notes the document it is given.
+            string folder = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "opener_" + Guid.NewGuid().ToString("N"));
+            System.IO.Directory.CreateDirectory(folder);
+            string document = System.IO.Path.Combine(folder, "ward procedure.txt");
+            System.IO.File.WriteAllText(document, "Admit the patient in the ward");
+            System.IO.File.WriteAllText(System.IO.Path.Combine(folder, "xdg-open"), "#!/bin/sh\necho \"$1\" > \"" + folder + "/opened\"\n");
+            Process.Start("chmod", "+x \"" + System.IO.Path.Combine(folder, "xdg-open") + "\"").WaitForExit();
+            string path = Environment.GetEnvironmentVariable("PATH");
+            Environment.SetEnvironmentVariable("PATH", folder + ":" + path);
+            try
+            {
+                using (var editor = new Editor())
+                {
+                    var task = editor.AddTask<ManualTaskDefinition>("Manual");
+                    editor.Validation("rbValidationTypeCheckList");
+                    editor.AddRow("grdValidations", ("Validation", "The patient is in the ward"));
+                    var grid = editor.Find<Almevan.Shared.UI.CxGridView>("grdValidations");
+                    // The edit button of the document cell (as the grid raises it) browses for the document.
+                    editor.AnswerFileDialog(document, () => typeof(Almevan.Shared.UI.CxGridView).GetMethod("OnEditCellClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                        .Invoke(grid, new object[] { grid, new Telerik.WinControls.UI.GridViewCellEventArgs(grid.Rows[0], grid.Columns["EditDocument"], null) }));
+                    Assert.Equal(document, task.Validations.OfType<CheckListValidation>().Single().Document.FilePath);
+
+                    editor.OnDialog<Almevan.Shared.UI.GenericDialog>(dialog =>
+                    {
+                        var checks = DialogWatcher.Descendants(dialog).OfType<Almevan.Shared.UI.CxGridView>().First();
+                        DialogWatcher.ClickCell(checks, checks.Rows[0], "BrowseDocument");
+                        editor.WaitUntil(() => System.IO.File.Exists(System.IO.Path.Combine(folder, "opened")));
+                        checks.Rows[0].Cells["Status"].Value = ExecutionStatus.Succeeded;
+                        dialog.Close();
+                    });
+                    editor.Run(task);
+
+                    Assert.Equal(document, System.IO.File.ReadAllText(System.IO.Path.Combine(folder, "opened")).Trim());
+                    Assert.Empty(editor.Watcher.Closed);
+                }
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("PATH", path);
+                System.IO.Directory.Delete(folder, true);
+            }
+        }
+
+        [Fact]
         public void RestWebServiceTasks_GetFromTheLocalServerAndCheckTheJsonAndTheStatusCode()
         {
             using (var server = new HttpServer())
@@ -545,6 +595,31 @@ namespace Almevan.Tests
                 Assert.Contains("\"Doe\"", found.Result);
                 Assert.Equal(ExecutionStatus.Succeeded, found.Verdict);
                 Assert.Equal(ExecutionStatus.Succeeded, notFound.Verdict);
+            }
+        }
+
+        [Fact]
+        public void JsonValidation_ExpectedDocumentTypedInTheComparisonIsComparedWithTheResult()
+        {
+            using (var editor = new Editor())
+            {
+                var task = editor.AddTask<JavascriptTaskDefinition>("Javascript");
+                editor.Type(editor.Find<RichTextBox>(null), "callback('{\"name\": \"Doe\", \"ward\": 3}');");
+                editor.Validation("rbValidationTypeJson");
+                var documents = DialogWatcher.Descendants(editor.Find<Almevan.Shared.Json.UI.JsonComparisonControl>(null)).OfType<Almevan.Shared.UI.SynchronizedScrollsRichTextBox>().ToList();
+                RichTextBox expected = documents.Single(text => text.Parent.Name == "baseJsonEditor");
+                editor.Type(expected, "{\"name\": \"Roe\", \"ward\": 3}");
+                editor.WaitUntil(() => task.Validations.OfType<JsonComparisonValidation>().Any(validation => validation.Enabled));
+
+                BaseTaskExecution execution = editor.Run(task);
+                editor.Tab(ScenarioEditorTabPage.Configuration);
+                editor.Tab(ScenarioEditorTabPage.Validation);
+
+                Assert.Equal(ExecutionStatus.ValidationFailed, execution.Verdict);
+                Assert.Contains("name", execution.Error);
+                // The comparison shows the result beside the expected document.
+                Assert.Contains("Roe", expected.Text);
+                Assert.Contains("Doe", documents.Single(text => text.Parent.Name == "compareToJsonEditor").Text);
             }
         }
 
