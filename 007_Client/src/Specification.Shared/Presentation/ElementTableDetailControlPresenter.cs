@@ -171,23 +171,7 @@ namespace Almevan.Conformance.Shared.Presentation
                     SpecificationDefinition = data.SpecificationDefinition
                 };
                 var distribution = new LogDataDistributionModel { Fields = new List<DataDistributionFieldModel> { field } };
-                foreach (Message message in GetSourceMessages(data.SpecificationDefinition).Where(message => !specificTriggerEvent || message.MsgStructID == data.Message))
-                {
-                    var values = new DataDistributionGroupValue(distribution.Fields);
-                    foreach (Segment segment in message.Segments.Where(segment => segment.Name == field.Segment))
-                    {
-                        values.GetSpecificValue(field, segment).Values.Add(segment.GetElementValue(field.FieldValue, field.ComponentValue, field.SubComponentValue, message.FieldDelimiter, message.CharacterEncoding));
-                    }
-                    foreach (DataDistributionEntry entry in values.GetAllPossibleEntries())
-                    {
-                        int count;
-                        distribution.Dictionary.TryGetValue(entry, out count);
-                        distribution.Dictionary[entry] = count + 1;
-                        distribution.Entries.Add(entry);
-                    }
-                    distribution.NumberOfMessage++;
-                }
-                distribution.TotalCount = distribution.Entries.Count;
+                distribution.Count(GetSourceMessages(data.SpecificationDefinition).Where(message => !specificTriggerEvent || message.MsgStructID == data.Message));
                 _logDataDistributionControlPresenter.DisplayData(distribution);
             }
             catch (Exception exception)

@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
+using Almevan.Shared.HL7.Message;
 
 namespace Almevan.Shared.HL7.UI.Presentation
 {
@@ -47,5 +49,33 @@ namespace Almevan.Shared.HL7.UI.Presentation
         /// Gets or sets a value indicating whether the description of the elements is shown.
         /// </summary>
         public bool DescriptionEnabled { get; set; }
+
+        /// <summary>
+        /// Counts how often each combination of values of the fields occurs in the messages: one combination per message,
+        /// or per occurrence of the segments of the fields.
+        /// </summary>
+        public void Count(IEnumerable<Message.Message> messages)
+        {
+            foreach (Message.Message message in messages)
+            {
+                var values = new DataDistributionGroupValue(Fields);
+                foreach (DataDistributionFieldModel field in Fields)
+                {
+                    foreach (Segment segment in message.Segments.Where(segment => segment.Name == field.Segment))
+                    {
+                        values.GetSpecificValue(field, segment).Values.Add(segment.GetElementValue(field.FieldValue, field.ComponentValue, field.SubComponentValue, message.FieldDelimiter, message.CharacterEncoding));
+                    }
+                }
+                foreach (DataDistributionEntry entry in values.GetAllPossibleEntries())
+                {
+                    int count;
+                    Dictionary.TryGetValue(entry, out count);
+                    Dictionary[entry] = count + 1;
+                    Entries.Add(entry);
+                }
+                NumberOfMessage++;
+            }
+            TotalCount = Entries.Count;
+        }
     }
 }

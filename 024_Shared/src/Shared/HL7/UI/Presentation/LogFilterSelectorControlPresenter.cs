@@ -765,26 +765,7 @@ namespace Almevan.Shared.HL7.UI.Presentation
         {
             LogDataOrderModel order = _dataOrderPresenter.GetData();
             var distribution = new LogDataDistributionModel { Fields = _dataDistributionFields.ToList() };
-            foreach (Message.Message message in order != null && order.SelectedMessages != null ? order.SelectedMessages : new List<Message.Message>())
-            {
-                var values = new DataDistributionGroupValue(distribution.Fields);
-                foreach (DataDistributionFieldModel field in distribution.Fields)
-                {
-                    foreach (Segment segment in message.Segments.Where(segment => segment.Name == field.Segment))
-                    {
-                        values.GetSpecificValue(field, segment).Values.Add(segment.GetElementValue(field.FieldValue, field.ComponentValue, field.SubComponentValue, message.FieldDelimiter, message.CharacterEncoding));
-                    }
-                }
-                foreach (DataDistributionEntry entry in values.GetAllPossibleEntries())
-                {
-                    int count;
-                    distribution.Dictionary.TryGetValue(entry, out count);
-                    distribution.Dictionary[entry] = count + 1;
-                    distribution.Entries.Add(entry);
-                }
-                distribution.NumberOfMessage++;
-            }
-            distribution.TotalCount = distribution.Entries.Count;
+            distribution.Count(order != null && order.SelectedMessages != null ? order.SelectedMessages : new List<Message.Message>());
             _dataDistributionPresenter.DisplayData(distribution);
         }
 
