@@ -321,6 +321,64 @@ namespace Almevan.Tests
         }
 
         /// <summary>
+        /// A mouse click on an element of the Original list (as Program.Main builds the window, the log on its command line)
+        /// selects that element in both lists and Cloak goes on (each selection the lists made raised SelectionChanged
+        /// again under Mono, until the stack overflowed).
+        /// </summary>
+        [Fact]
+        public void MessageList_AClickOnAnElementSelectsItInBothLists()
+        {
+            Almevan.Shared.ApplicationContext.Instance.ApplicationCode = ApplicationCode.Cloak;
+            string logPath = Path.Combine(Path.GetTempPath(), "AlmevanCloak_" + Guid.NewGuid().ToString("N") + ".hl7");
+            File.WriteAllText(logPath, LOG);
+            SynchronizationContext testContext = SynchronizationContext.Current;
+            var context = new TestThreadContext();
+            WindowsFormsSynchronizationContext.AutoInstall = false;
+            SynchronizationContext.SetSynchronizationContext(context);
+            Almevan.Shared.ApplicationContext.Instance.StartApplicationArgs = new[] { logPath };
+            try
+            {
+                using (var main = new Main(new MainPresenter()))
+                {
+                    main.Show();
+                    DeIdentificationControl control = Find<DeIdentificationControl>(main).Single();
+                    var stopwatch = Stopwatch.StartNew();
+                    RichTextBox[] lists = Find<LogMessageListControl>(main).Select(list => DialogWatcher.Descendants(list).OfType<RichTextBox>().Single()).ToArray();
+                    // The log loads in the background; then File > Open default rules, until the name is de-identified.
+                    for (int step = 0; step < 2; step++)
+                    {
+                        while (lists.Count(list => list.Text.Contains("DOE^JOHN")) != 2 - step && stopwatch.Elapsed < TimeSpan.FromSeconds(60))
+                        {
+                            Application.DoEvents();
+                            context.RunPosted();
+                        }
+                        if (step == 0)
+                        {
+                            DialogWatcher.MenuItems(control.Controls.OfType<MenuStrip>().Single().Items).Single(item => item.Name == "mnuMenuFileOpenDefaultDeIdentificationSettings").PerformClick();
+                        }
+                    }
+                    RichTextBox original = lists.Single(list => list.Text.Contains("DOE^JOHN"));
+                    System.Drawing.Point point = original.PointToScreen(original.GetPositionFromCharIndex(original.Text.IndexOf("HOSP") + 1));
+                    Process.Start("xdotool", "mousemove " + (point.X + 2) + " " + (point.Y + original.Font.Height / 2) + " click 1").WaitForExit();
+                    for (int i = 0; i < 25; i++)
+                    {
+                        Application.DoEvents();
+                        Thread.Sleep(20);
+                    }
+
+                    Assert.Equal(2, lists.Length);
+                    Assert.All(lists, list => Assert.Equal("HOSP", list.SelectedText));
+                }
+            }
+            finally
+            {
+                WindowsFormsSynchronizationContext.AutoInstall = true;
+                SynchronizationContext.SetSynchronizationContext(testContext);
+                File.Delete(logPath);
+            }
+        }
+
+        /// <summary>
         /// A right click on a rule of the Fields grid offers to copy it, import and export the rules; Copy adds the rule
         /// again under a name of its own, with a generator of its own, and selects it.
         /// </summary>

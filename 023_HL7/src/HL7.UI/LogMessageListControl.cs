@@ -305,9 +305,9 @@ namespace Almevan.Shared.HL7.UI
         {
             int selectionStart = _txtMessages.SelectionStart;
             int selectionLength = _txtMessages.SelectionLength;
-            _txtMessages.Select(indexStart, Math.Max(0, indexEnd - indexStart));
+            SelectRange(indexStart, Math.Max(0, indexEnd - indexStart));
             _txtMessages.SelectionFont = new Font(_txtMessages.Font, FontStyle.Underline);
-            _txtMessages.Select(selectionStart, selectionLength);
+            SelectRange(selectionStart, selectionLength);
             ScrollTo(scrollToIndex);
         }
 
@@ -315,15 +315,15 @@ namespace Almevan.Shared.HL7.UI
         {
             foreach (var range in indexList ?? new List<KeyValuePair<int, int>>())
             {
-                _txtMessages.Select(range.Key, Math.Max(0, range.Value - range.Key));
+                SelectRange(range.Key, Math.Max(0, range.Value - range.Key));
                 _txtMessages.SelectionBackColor = Color.Yellow;
             }
-            _txtMessages.Select(0, 0);
+            SelectRange(0, 0);
         }
 
         public void SelectText(int indexStart, int indexEnd, int scrollToIndex)
         {
-            _txtMessages.Select(indexStart, Math.Max(0, indexEnd - indexStart));
+            SelectRange(indexStart, Math.Max(0, indexEnd - indexStart));
             ScrollTo(scrollToIndex);
         }
 
@@ -333,12 +333,12 @@ namespace Almevan.Shared.HL7.UI
             {
                 ResetOldSelection();
             }
-            _txtMessages.Select(indexStart, Math.Max(0, indexEnd - indexStart));
+            SelectRange(indexStart, Math.Max(0, indexEnd - indexStart));
         }
 
         public void ResetOldSelection()
         {
-            _txtMessages.Select(0, 0);
+            SelectRange(0, 0);
         }
 
         private void ScrollTo(int index)
@@ -347,9 +347,32 @@ namespace Almevan.Shared.HL7.UI
             {
                 int selectionStart = _txtMessages.SelectionStart;
                 int selectionLength = _txtMessages.SelectionLength;
-                _txtMessages.Select(index, 0);
-                _txtMessages.ScrollToCaret();
-                _txtMessages.Select(selectionStart, selectionLength);
+                SelectRange(index, 0);
+                WithoutSelectionChanged(_txtMessages.ScrollToCaret);
+                SelectRange(selectionStart, selectionLength);
+            }
+        }
+
+        private void SelectRange(int start, int length)
+        {
+            WithoutSelectionChanged(() => _txtMessages.Select(start, length));
+        }
+
+        /// <summary>
+        /// Runs a change of the selection that the list makes itself without raising SelectionChanged: it is no user's
+        /// selection (Mono raises SelectionChanged on every Select and ScrollToCaret, even an unchanged one).
+        /// </summary>
+        private void WithoutSelectionChanged(Action change)
+        {
+            bool writing = _writing;
+            _writing = true;
+            try
+            {
+                change();
+            }
+            finally
+            {
+                _writing = writing;
             }
         }
 

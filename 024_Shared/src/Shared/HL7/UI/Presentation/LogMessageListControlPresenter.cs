@@ -384,11 +384,11 @@ namespace Almevan.Shared.HL7.UI.Presentation
             }
 
             int pageIndex = _messageStartPositions.FindLastIndex(start => start <= position);
-            if (pageIndex < 0)
+            int messageIndex = (CurrentPage - 1) * PAGE_SIZE + pageIndex;
+            if (pageIndex < 0 || messageIndex >= _data.MessageCount)
             {
                 return null;
             }
-            int messageIndex = (CurrentPage - 1) * PAGE_SIZE + pageIndex;
             Message.Message message = _data.GetMessage(messageIndex);
             int messageStart = _messageStartPositions[pageIndex];
             int messageEnd = pageIndex + 1 < _messageStartPositions.Count ? _messageStartPositions[pageIndex + 1] : text.Length;
