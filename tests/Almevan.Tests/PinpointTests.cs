@@ -252,6 +252,31 @@ namespace Almevan.Tests
         }
 
         /// <summary>
+        /// Right click on a given name in the message list, each Add Data ... To Selection: PID-5.2 lands in the data
+        /// filters, the data order and the data distribution's fields.
+        /// </summary>
+        [Fact]
+        public void SearchAndFilter_MessageListRightClickAddData_PutsTheFieldInTheFilterOrderAndDistributionTabs()
+        {
+            ShowLog((list, context) =>
+            {
+                foreach (string entry in new[] { "Add Data Filter To Selection", "Add Data Order To Selection", "Add Data Distribution To Selection" })
+                {
+                    list.Select(list.Text.IndexOf("JANE"), 0);
+                    typeof(Control).GetMethod("OnMouseUp", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(list, new object[] { new MouseEventArgs(MouseButtons.Right, 1, 5, 5, 0) });
+                    var actions = (ContextMenuStrip)typeof(LogMessageListControl).GetField("_ctxMenuActions", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(list.Parent);
+                    actions.Close();
+                    Assert.Single(actions.Items.Cast<ToolStripItem>(), item => item.Text == entry).PerformClick();
+                }
+                Form form = list.FindForm();
+                LogDataFilterEntryModel filter = Assert.Single(Descendants(form).OfType<LogDataFilterControl>().Single().LogDataFilter.DataFilters);
+                LogDataOrderEntryModel order = Assert.Single(Descendants(form).OfType<LogDataOrderControl>().Single().LogDataOrder.DataOrders);
+                DataDistributionFieldModel field = Assert.Single(Descendants(form).OfType<DataDistributionFieldsControl>().Single().DataDistributionFields.Fields);
+                Assert.Equal(new[] { "PID-5.2", "PID-5.2", "PID-5.2" }, new[] { filter.Segment + "-" + filter.Field + "." + filter.Component, order.Segment + "-" + order.Field + "." + order.Component, field.Segment + "-" + field.Field + "." + field.Component });
+            });
+        }
+
+        /// <summary>
         /// Cancel while a log of 36,000 messages loads: the loading stops at the next message, and the messages read
         /// so far are shown.
         /// </summary>

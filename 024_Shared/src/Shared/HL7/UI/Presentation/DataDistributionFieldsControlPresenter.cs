@@ -85,6 +85,16 @@ namespace Almevan.Shared.HL7.UI.Presentation
             _view.DataDistributionFields = _view.DataDistributionFields;
         }
 
+        /// <summary>
+        /// Adds an element to the chosen ones, named from the specification of the log.
+        /// </summary>
+        /// <param name="field">Element added.</param>
+        public void AddField(DataDistributionFieldModel field)
+        {
+            field.SpecificationDefinition = _view.DataDistributionFields.SpecificationDefinition;
+            _view.DataDistributionFields.Fields.Add(field);
+        }
+
         #endregion
 
         #region View events

@@ -114,6 +114,7 @@ namespace Almevan.Shared.HL7.UI.Presentation
                     _messageListPresenter.LoadMessage_Clicked += MessageListPresenter_LoadMessage_Clicked;
                     _messageListPresenter.ShowProfileDefinition_Clicked += MessageListPresenter_ShowProfileDefinition_Clicked;
                     _messageListPresenter.SaveResult_Done += MessageListPresenter_SaveResult_Done;
+                    _messageListPresenter.Actions_Needed += MessageListPresenter_Actions_Needed;
                     _segmentFilterPresenter.ReloadLog_Required += SegmentFilterPresenter_ReloadLog_Required;
                     _dataFilterPresenter.AddFilter_Clicked += DataFilterPresenter_AddFilter_Clicked;
                     _dataOrderPresenter.AddOrder_Clicked += DataOrderPresenter_AddOrder_Clicked;
@@ -194,6 +195,7 @@ namespace Almevan.Shared.HL7.UI.Presentation
                 _messageListPresenter.LoadMessage_Clicked -= MessageListPresenter_LoadMessage_Clicked;
                 _messageListPresenter.ShowProfileDefinition_Clicked -= MessageListPresenter_ShowProfileDefinition_Clicked;
                 _messageListPresenter.SaveResult_Done -= MessageListPresenter_SaveResult_Done;
+                _messageListPresenter.Actions_Needed -= MessageListPresenter_Actions_Needed;
             }
         }
 
@@ -886,6 +888,110 @@ namespace Almevan.Shared.HL7.UI.Presentation
         private void MessageListPresenter_SaveResult_Done(object sender, EventArgs e)
         {
             SaveResult_Done?.Invoke(this, e);
+        }
+
+        /// <summary>
+        /// A right click on an element of a message offers to add it to the data filters, the data order and the data
+        /// distribution, as the tabs shown allow.
+        /// </summary>
+        private void MessageListPresenter_Actions_Needed(object sender, MessageSelectionActionsNeededEventArgs e)
+        {
+            try
+            {
+                if (e.MessageSelection != null && !string.IsNullOrEmpty(e.MessageSelection.Segment))
+                {
+                    string displayName = ResourceUtil.GetResource(_resourceManager, "lblLogFilterSelectorControl_MenuEntry_AddDataFilter");
+                    e.Actions.Add(new MenuEntry { DisplayName = displayName, Value = e.MessageSelection, EventHandler = AddDataFilter });
+                    if (!_view.LogFilterSelection.LowMemoryUsageModeEnabled)
+                    {
+                        displayName = ResourceUtil.GetResource(_resourceManager, "lblLogFilterSelectorControl_MenuEntry_AddDataOrder");
+                        e.Actions.Add(new MenuEntry { DisplayName = displayName, Value = e.MessageSelection, EventHandler = AddDataOrder });
+                    }
+                    if (_view.ShowDataDistribution)
+                    {
+                        displayName = ResourceUtil.GetResource(_resourceManager, "lblLogFilterSelectorControl_MenuEntry_AddDataDistribution");
+                        e.Actions.Add(new MenuEntry { DisplayName = displayName, Value = e.MessageSelection, EventHandler = AddDataDistribution });
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                ManageException(ErrorType.Functionnal, ex);
+            }
+        }
+
+        /// <summary>
+        /// Adds the element right-clicked to the data filters (not empty), as the HL7 message editor does.
+        /// </summary>
+        private void AddDataFilter(MenuEntryEventArgs e)
+        {
+            try
+            {
+                var messageSelection = (MessageSelectionArgs)e.MenuEntry.Value;
+                _view.SelectedTabLogData = TabLogData.LogDataFilter;
+                _dataFilterPresenter.AddFilter(new LogDataFilterEntryModel(new DataFilter
+                {
+                    Enabled = true,
+                    Segment = messageSelection.Segment,
+                    Field = messageSelection.Field.GetValueOrDefault(),
+                    Component = messageSelection.Component.GetValueOrDefault(-1),
+                    SubComponent = messageSelection.SubComponent.GetValueOrDefault(-1),
+                    IsType = string.IsNullOrEmpty(messageSelection.Content) ? FilterIsType.IsNot : FilterIsType.Is,
+                    OperationType = string.IsNullOrEmpty(messageSelection.Content) ? FilterOperationType.Empty : FilterOperationType.Like,
+                    Criteria = messageSelection.Content
+                }));
+            }
+            catch (Exception ex)
+            {
+                ManageException(ErrorType.Functionnal, ex);
+            }
+        }
+
+        /// <summary>
+        /// Adds the element right-clicked to the data order, as the HL7 message editor does.
+        /// </summary>
+        private void AddDataOrder(MenuEntryEventArgs e)
+        {
+            try
+            {
+                var messageSelection = (MessageSelectionArgs)e.MenuEntry.Value;
+                _view.SelectedTabLogData = TabLogData.LogDataOrder;
+                _dataOrderPresenter.AddOrder(new LogDataOrderEntryModel(new DataOrder
+                {
+                    Enabled = true,
+                    Segment = messageSelection.Segment,
+                    Field = messageSelection.Field.GetValueOrDefault(),
+                    Component = messageSelection.Component.GetValueOrDefault(-1),
+                    SubComponent = messageSelection.SubComponent.GetValueOrDefault(-1)
+                }));
+            }
+            catch (Exception ex)
+            {
+                ManageException(ErrorType.Functionnal, ex);
+            }
+        }
+
+        /// <summary>
+        /// Adds the element right-clicked to the fields of the data distribution, whose values are then counted.
+        /// </summary>
+        private void AddDataDistribution(MenuEntryEventArgs e)
+        {
+            try
+            {
+                var messageSelection = (MessageSelectionArgs)e.MenuEntry.Value;
+                _view.SelectedTabLogData = TabLogData.DataDistribution;
+                _dataDistributionFieldsPresenter.AddField(new DataDistributionFieldModel
+                {
+                    Segment = messageSelection.Segment,
+                    Field = messageSelection.Field.GetValueOrDefault(-1),
+                    Component = messageSelection.Component.GetValueOrDefault(-1),
+                    SubComponent = messageSelection.SubComponent.GetValueOrDefault(-1)
+                });
+            }
+            catch (Exception ex)
+            {
+                ManageException(ErrorType.Functionnal, ex);
+            }
         }
 
         #endregion
