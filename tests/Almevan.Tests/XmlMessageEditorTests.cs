@@ -178,6 +178,33 @@ namespace Almevan.Tests
         }
 
         [Fact]
+        public void MessageEditor_SecondRepeatedElementExpanded_NewAttributeAndOpenRedrawTheTreeKeepingItExpanded()
+        {
+            using (var editor = new EditedMessage(false))
+            {
+                // A message whose elements have attributes, its second item expanded and selected: New attribute, FILE > Save.
+                string itemsPath = Path.Combine(editor.Folder, "items.xml");
+                File.WriteAllText(itemsPath, "<order id=\"o1\"><item code=\"A\"><name>pen</name></item><item code=\"B\"><name>ink</name></item></order>");
+                editor.Presenter.OpenFile(new OpenSaveEntry(itemsPath), null);
+                TreeView tree = DialogWatcher.Descendants(DialogWatcher.Descendants(editor.Dialog).OfType<MessageListControl>().Single()).OfType<TreeView>().Single();
+                tree.SelectedNode = tree.Nodes[0].Nodes.Cast<TreeNode>().Where(p => p.Text == "item").ElementAt(1);
+                tree.SelectedNode.Expand();
+                DialogSteps.Get<TabControl>(editor.Dialog, "tabControlDetail").SelectedIndex = 1;
+                DialogSteps.Click(editor.Dialog, "btnNewAttribute");
+                editor.Save();
+
+                // The list drawn again: the second item still expanded, with its new attribute; then the first file opened.
+                TreeNode second = tree.Nodes[0].Nodes.Cast<TreeNode>().Where(p => p.Text == "item").ElementAt(1);
+                Assert.True(second.IsExpanded);
+                Assert.Equal(new[] { "@code = B", "@NewAttribute = ", "name = ink" }, second.Nodes.Cast<TreeNode>().Select(p => p.Text));
+                editor.Presenter.OpenFile(new OpenSaveEntry(editor.MessagePath), null);
+                Assert.Equal(new[] { "@xmlns = urn:hl7-org:v3", "@id = o1", "item = pen" }, tree.Nodes[0].Nodes.Cast<TreeNode>().Select(p => p.Text));
+                Assert.Equal("", XmlMessageReader.ReadMessageFromPath(itemsPath).Elements[1].Attributes.Single(p => p.Name == "NewAttribute").Value);
+                Assert.Empty(editor.Dialogs.Closed);
+            }
+        }
+
+        [Fact]
         public void MessageEditor_TipAndViewType_ShowTheDefinitionAndOpenTheProfileOnTheType()
         {
             using (var editor = new EditedMessage(true))

@@ -650,7 +650,7 @@ namespace Almevan.Shared.Xml.UI
                     string elementName = nodePaths[i].Groups["ElementName"].Value;
                     int repetitionIndex = FormatUtil.TryParseInt(nodePaths[i].Groups["ElementRepetitionIndex"].Value, 1) - 1;
 
-                    List<RadTreeNode> matchingNodes = node.Nodes.Where(entry => ((MessageElement)((CxTreeNode)entry).BaseNode.Tag).Name == elementName)
+                    List<RadTreeNode> matchingNodes = node.Nodes.Where(entry => (((CxTreeNode)entry).BaseNode.Tag as MessageElement)?.Name == elementName)
                                                                 .ToList();
                     node = repetitionIndex < matchingNodes.Count ? matchingNodes[repetitionIndex] : null;
                 }

@@ -28,11 +28,12 @@ namespace Almevan.Shared.Util
         }
 
         /// <summary>
-        /// Returns the steps of an XPath.
+        /// Returns the steps of an XPath, each with its element name (without prefix) and repetition index as the groups
+        /// ElementName and ElementRepetitionIndex.
         /// </summary>
         public static MatchCollection GetXPathParts(string xPath)
         {
-            return Regex.Matches(xPath ?? string.Empty, @"[^/]+");
+            return Regex.Matches(xPath ?? string.Empty, @"(?:[^/:\[]+:)?(?<ElementName>[^/\[]+)(?:\[(?<ElementRepetitionIndex>\d+)\])?");
         }
 
         /// <summary>
