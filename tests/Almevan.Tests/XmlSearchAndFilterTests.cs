@@ -267,6 +267,36 @@ namespace Almevan.Tests
         }
 
         [Fact]
+        public void SearchAndFilter_FilterSetAndAnHL7FileDropped_RefreshNamesTheUnreadFileAndCountsOnlyTheFilesRead()
+        {
+            string folder = WriteOrders("xmlunread", "SMITH", "DOE");
+            File.WriteAllText(Path.Combine(folder, "adt.hl7"), "MSH|^~\\&|HIS|H|LAB|L|202401011200||ADT^A01|1|P|2.5");
+            var form = new Form();
+            var watcher = new DialogWatcher(p => p == form || p.Owner == form || p.GetType().FullName == "System.Windows.Forms.CommonDialog+DialogForm");
+            try
+            {
+                // Both orders opened, a filter on the patient, then the HL7 file dropped on the file list and Refresh.
+                Form dialog = ShowSearchAndFilter(form);
+                Open(dialog, "mnuMenuFileOpenMessage", folder, "\"order0.xml\" \"order1.xml\"");
+                AddDataFilter(DialogWatcher.Descendants(dialog).OfType<DataFilterControl>().Single(), OperatorType.None, "/order/patient", "SMITH");
+                var files = DialogWatcher.Descendants(dialog).OfType<CheckedListBox>().Single(p => p.Name == "lstFiles");
+                typeof(Control).GetMethod("OnDragDrop", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(files, new object[] { FileDrop(Path.Combine(folder, "adt.hl7")) });
+                DialogWatcher.Descendants(dialog).OfType<Button>().Single(p => p.Name == "btnRefresh").PerformClick();
+                DialogWatcher.WaitFor(() => watcher.Closed.Count == 2 ? watcher.Closed : null);
+
+                Assert.All(watcher.Closed, p => Assert.StartsWith("Open Messages...: - " + Path.Combine(folder, "adt.hl7") + ": ", p));
+                Assert.Equal("1 / 2", DialogWatcher.Descendants(dialog).OfType<Label>().Single(p => p.Name == "lblDisplayedMessageCount").Text);
+            }
+            finally
+            {
+                watcher.Dispose();
+                Application.OpenForms.Cast<Form>().Where(p => p.Owner == form).ToList().ForEach(p => p.Close());
+                form.Dispose();
+                Directory.Delete(folder, true);
+            }
+        }
+
+        [Fact]
         public void SearchAndFilter_MessagesRightClickAndHover_AddsTheReportFieldAndDataFilterAndTipsTheElementFile()
         {
             string folder = WriteOrders("xmlmessages", "SMITH", "DOE");

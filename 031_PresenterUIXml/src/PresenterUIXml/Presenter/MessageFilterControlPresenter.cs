@@ -124,13 +124,22 @@ namespace Almevan.Shared.Xml.UI.Presentation
         {
             List<IMessage> messages = _view.MessageFilter.CheckedFiles.Select(entry => (IMessage)new MessagePointer { OpenSourceEntry = entry }).ToList();
             List<DataFilter> dataFilters = _dataFilterPresenter.GetDataFilters();
+            // The files the filter cannot read are reported as the list reports them without a filter, and not counted.
+            List<LoadMessageException> loadErrors = new List<LoadMessageException>();
+            EventHandler<LoadMessagesErrorEventArgs> loadMessagesError = (sender, e) => loadErrors.AddRange(e.MessageErrors);
+            XmlMessageFilter.LoadMessages_Error += loadMessagesError;
             List<MessageFilterResult> results = dataFilters.Count > 0
                 ? XmlMessageFilter.FilterMessages(dataFilters, messages, false)
                 : messages.Select(message => new MessageFilterResult(message)).ToList();
+            XmlMessageFilter.LoadMessages_Error -= loadMessagesError;
 
             _messageListPresenter.DisplayData(results.Select(result => result.Message).ToList(), results.Select(result => new IMessageWithSpecialParts(result.Message, result.Elements, StringPartType.SpecialType1)).ToList());
             RefreshReport(results.Select(result => result.Message).ToList());
-            _view.DisplayedMessageCount = string.Format("{0} / {1}", results.Count, messages.Count);
+            _view.DisplayedMessageCount = string.Format("{0} / {1}", results.Count, messages.Count - loadErrors.Count);
+            if (loadErrors.Count > 0)
+            {
+                _view.ShowError(new ErrorMessage(ErrorType.Message, ResourceUtil.GetResource(_resourceManager, "ttlDeIdentifierControl_OpenMessages"), string.Join(Environment.NewLine, loadErrors.Select(error => error.Message)), loadErrors[0]));
+            }
 
             return results;
         }
