@@ -187,6 +187,26 @@ namespace Almevan.Tests
         }
 
         [Fact]
+        public void ProfileEditor_ElementDetail_AttributeAddedAndDeleted_TheTreeShowsTheAttributesItNowHas()
+        {
+            using (var profile = new EditedProfile())
+            {
+                // OrderType selected and expanded (@id, item): Add attribute, then the "id" row deleted.
+                Select(profile.Editor, "OrderType");
+                TreeView tree = DialogWatcher.Descendants(profile.Editor).OfType<TreeView>().First(p => p.Parent is CxTreeView);
+                tree.SelectedNode.Expand();
+                DialogSteps.Click(profile.Editor, "btnAddAttribute");
+                DataGridView attributes = DialogSteps.Get<DataGridView>(profile.Editor, "grdAttributes");
+                attributes.CurrentCell = attributes.Rows[0].Cells[0];
+                DialogSteps.Click(profile.Editor, "btnDeleteAttributes");
+
+                Assert.True(tree.SelectedNode.IsExpanded);
+                Assert.Equal(new[] { "@NewAttribute", "item" }, tree.SelectedNode.Nodes.Cast<TreeNode>().Select(p => p.Text).ToArray());
+                Assert.Empty(profile.Dialogs.Closed);
+            }
+        }
+
+        [Fact]
         public void ProfileEditor_ViewHierarchyAndViewType_ShowTheBaseTypesAndTheTypeInTheItemEditor()
         {
             using (var profile = new EditedProfile())

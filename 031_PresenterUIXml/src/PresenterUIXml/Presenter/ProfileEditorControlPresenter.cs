@@ -405,6 +405,7 @@ namespace Almevan.Shared.Xml.UI.Presentation
 
         private void DetailPresenter_AttributeEntries_Changed(object sender, EventArgs e)
         {
+            _view.RefreshNode(_view.SelectedNodes.FirstOrDefault());
             _isModified = true;
         }
 

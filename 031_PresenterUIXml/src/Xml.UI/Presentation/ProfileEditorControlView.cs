@@ -58,5 +58,9 @@ namespace Almevan.Shared.Xml.UI.Presentation
         /// </summary>
         /// <returns></returns>
         SchematronEditorControlPresenter ShowSchematronEditor();
+        /// <summary>
+        /// Shows the child nodes of a node anew from its entity (its attributes once changed).
+        /// </summary>
+        void RefreshNode(BaseNode node);
     }
 }

@@ -418,6 +418,30 @@ namespace Almevan.Shared.Xml.UI
                 this.trvSpecificationDefinition.Nodes[0].Nodes.Add(new CxTreeNode(node));
             }
         }
+
+        /// <summary>
+        /// Shows the child nodes of a node anew from its entity (its attributes once changed), the expanded nodes kept.
+        /// </summary>
+        public void RefreshNode(BaseNode node)
+        {
+            RadTreeNode treeNode = this.trvSpecificationDefinition.Find(entry => ((CxTreeNode)entry).BaseNode == node);
+            if (treeNode != null)
+            {
+                List<CxTreeViewExpandedNode> expandedNodes = this.trvSpecificationDefinition.GetExpandedNodes();
+                node.Nodes.Clear();
+                SpecificationDefinitionModel.ProcessSubNodes(node);
+                foreach (RadTreeNode childNode in treeNode.Nodes.ToList())
+                {
+                    childNode.Remove();
+                }
+                foreach (BaseNode childNode in node.Nodes)
+                {
+                    SpecificationDefinitionModel.ProcessSubNodes(childNode);
+                    treeNode.Nodes.Add(new CxTreeNode(childNode));
+                }
+                this.trvSpecificationDefinition.ExpandNodes(expandedNodes);
+            }
+        }
         #endregion
         #endregion
 
