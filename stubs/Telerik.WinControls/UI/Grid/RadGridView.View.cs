@@ -468,6 +468,9 @@ namespace Telerik.WinControls.UI
             }
             _view.ResetStaleScroll();
             _view.Invalidate();
+            // Mono shows or hides its vertical scroll bar as it paints, and then fills the columns again in the width
+            // the bar leaves: painted now, before the rows' owner sizes the columns from their widths.
+            _view.Update();
         }
 
         /// <summary>Repaints the row of a row info.</summary>

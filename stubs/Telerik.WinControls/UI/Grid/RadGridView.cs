@@ -472,7 +472,23 @@ namespace Telerik.WinControls.UI
         public override ContextMenuStrip ContextMenuStrip
         {
             get { return base.ContextMenuStrip; }
-            set { base.ContextMenuStrip = value; }
+            set
+            {
+                if (value != null)
+                {
+                    value.Opening += ContextMenuStrip_Opening;
+                }
+                base.ContextMenuStrip = value;
+            }
+        }
+
+        /// <summary>
+        /// Mono shows the grid's menu by itself on a right click, even with no entry (an empty box); Windows opens
+        /// no menu without an entry.
+        /// </summary>
+        private static void ContextMenuStrip_Opening(object sender, CancelEventArgs e)
+        {
+            e.Cancel |= ((ContextMenuStrip)sender).Items.Count == 0;
         }
 
         public override Font Font
