@@ -4,11 +4,6 @@
 set -uo pipefail
 cd "$(dirname "$0")"
 
-# Every run starts from the state of a new machine: what the programs saved between runs is removed (their settings
-# folders under Mono's common data folder /usr/share and under $HOME, and the common settings file an older build wrote
-# beside /usr/share with backslashes in its name); the report templates the build installs (/usr/share/Caristix) stay.
-rm -rf /usr/share/Almevan/* "$HOME/.config/Almevan" "$HOME/.local/share/Almevan" '/usr/share\Almevan\Common\common.config'
-
 dotnet build Almevan.sln -nologo -v q || { echo "0 passed, 1 failed"; exit 1; }
 
 # The runner runs from the tests' folder, so that it is the program whose Connectors/ folder ConnectorUtil scans.
@@ -20,6 +15,11 @@ status=0
 # as ProgressIcon is, or libgdiplus crashes drawing text on two threads at once) runs its class again, up to four more
 # times.
 run_class() {
+    # Each run of a class, and each run again, starts from the state of a new machine: what the programs saved is removed
+    # (their settings folders under Mono's common data folder /usr/share and under $HOME, with their recent files, and the
+    # common settings file an older build wrote beside /usr/share with backslashes in its name), so that a runner that
+    # died leaves no recent file beside the next run's; the report templates the build installs (/usr/share/Caristix) stay.
+    rm -rf /usr/share/Almevan/* "$HOME/.config/Almevan" "$HOME/.local/share/Almevan" '/usr/share\Almevan\Common\common.config'
     # Mono's file dialog keeps the names typed into it (~/.mono/mwf_config) and the files it opened (~/.recently-used);
     # with those another class left behind, its Open button no longer closes the dialog and a test typing a name waits.
     rm -f "$HOME/.mono/mwf_config" "$HOME/.recently-used"

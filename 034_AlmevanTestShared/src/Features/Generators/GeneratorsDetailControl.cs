@@ -56,7 +56,7 @@ namespace Almevan.Test.Shared
             _tlsGenerators = new ToolStrip { Dock = DockStyle.Top, GripStyle = ToolStripGripStyle.Hidden };
             _btnAdd = new ToolStripButton(ResourceUtil.GetResource(Resource.ResourceManager, "lblVariablesDetailControlAddVariable"));
             _btnCopy = new ToolStripButton(ResourceUtil.GetResource(Resource.ResourceManager, "lblVariablesDetailControlCopyVariable"));
-            _btnDeleteAll = new ToolStripButton(ResourceUtil.GetResource(Resource.ResourceManager, "lblVariablesDetailControlDeleteAllVariables"));
+            _btnDeleteAll = new ToolStripButton(ResourceUtil.GetResource(Resource.ResourceManager, "lblVariablesDetailControlDeleteAll"));
             _lstGenerators = new ListBox { Dock = DockStyle.Fill, DisplayMember = "Name", IntegralHeight = false };
 
             _tlsGenerators.Items.AddRange(new ToolStripItem[] { _btnAdd, _btnCopy, _btnDeleteAll });

@@ -154,7 +154,8 @@ namespace Almevan.Shared.UI.Presentation
 
             if (!succeeded)
             {
-                ShowMessage("ttlServerLoginUnauthorized", "lblServerLoginUnauthorized");
+                // A refused Create user (the names given): the account exists already.
+                ShowMessage("ttlServerLoginUnauthorized", firstName == null ? "lblServerLoginUnauthorized" : "lblServerLoginUnauthorizedUserAlreadyExists");
             }
             else if (_librarySelection)
             {
