@@ -419,6 +419,50 @@ namespace Almevan.Tests
             }
         }
 
+        /// <summary>
+        /// The Delete key on a validation row, through the program's message loop (Application.Run, which hands keys to
+        /// CxGridView.ProcessCmdKey first; Application.DoEvents does not under Mono): the validation leaves the task.
+        /// </summary>
+        [Fact]
+        public void DataSetValidation_DeleteKeyOnARowRemovesTheValidationFromTheTask()
+        {
+            using (var editor = new Editor())
+            {
+                var task = editor.AddTask<SQLQueryTaskDefinition>("SQLQuery");
+                editor.Validation("rbValidationTypeDataSet");
+                editor.AddRow("grdValidations", ("ColumnName", "name"));
+                editor.AddRow("grdValidations", ("ColumnName", "id"));
+                var view = DialogWatcher.Descendants(editor.Find<Almevan.Shared.UI.CxGridView>("grdValidations")).OfType<DataGridView>().First();
+                System.Drawing.Rectangle cell = view.RectangleToScreen(view.GetCellDisplayRectangle(view.Columns["ColumnName"].Index, 0, false));
+                // A click on the first row and the Delete key in the loop (the click also closes the Action menu the
+                // editor's helpers left holding the keys, as a click does in the program), then the loop ends.
+                var loop = new System.Windows.Forms.ApplicationContext();
+                int ticks = 0;
+                using (var timer = new System.Windows.Forms.Timer { Interval = 500 })
+                {
+                    timer.Tick += (sender, e) =>
+                    {
+                        if (ticks++ == 0)
+                        {
+                            Process.Start("xdotool", "mousemove " + (cell.X + cell.Width / 2) + " " + (cell.Y + cell.Height / 2) + " click 1 key Delete").WaitForExit();
+                        }
+                        else
+                        {
+                            loop.ExitThread();
+                        }
+                    };
+                    timer.Start();
+                    Application.Run(loop);
+                }
+                // Another task shown, then this one again.
+                editor.AddTask<CommandLineTaskDefinition>("CommandLine");
+                editor.Show(task, ScenarioEditorTabPage.Validation);
+
+                Assert.Equal(new[] { "id" }, task.Validations.OfType<DataSetValidation>().Select(validation => validation.ColumnName));
+                Assert.Equal(new object[] { "id" }, editor.Find<Almevan.Shared.UI.CxGridView>("grdValidations").Rows.Select(row => row.Cells["ColumnName"].Value));
+            }
+        }
+
         [Fact]
         public void InboundHL7Task_CustomResponseTypedInItsMessageConfigurationIsSentBack()
         {
