@@ -469,8 +469,13 @@ namespace Telerik.WinControls.UI
             _view.ResetStaleScroll();
             _view.Invalidate();
             // Mono shows or hides its vertical scroll bar as it paints, and then fills the columns again in the width
-            // the bar leaves: painted now, before the rows' owner sizes the columns from their widths.
-            _view.Update();
+            // the bar leaves: painted now, before the rows' owner sizes the columns from their widths. Only on the grid's
+            // own thread: a wait icon's thread disabling the form refreshes the grid too, and libgdiplus crashes drawing
+            // text on two threads at once.
+            if (!_view.InvokeRequired)
+            {
+                _view.Update();
+            }
         }
 
         /// <summary>Repaints the row of a row info.</summary>
