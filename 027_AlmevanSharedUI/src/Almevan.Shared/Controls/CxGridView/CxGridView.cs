@@ -2783,11 +2783,7 @@ namespace Almevan.Shared.UI
             if (OnActions_Needed(actionsNeededEventArgs))
             {
                 MenuUtil.AddToolStripItemsToCollection(ContextMenuStrip.Items, actionsNeededEventArgs.Actions, true, ctxActions_Item_Clicked);
-                // Mono shows a menu with no entry as an empty box; Windows shows none.
-                if (ContextMenuStrip.Items.Count > 0)
-                {
-                    ContextMenuStrip.Show(MousePosition);
-                }
+                ContextMenuStrip.Show(MousePosition);
             }
         }
 
