@@ -403,6 +403,82 @@ namespace Almevan.Shared.UI.Presentation.Util
 
         #endregion
 
+        #region Node operations
+
+        /// <summary>
+        /// Renames the document or folder of a node in the library, and the node once renamed.
+        /// </summary>
+        /// <param name="libraryTree">The <see cref="DocumentSelectionTreeModel"/> holding the node</param>
+        /// <param name="node">The node of the document or folder</param>
+        /// <param name="newName">The new name</param>
+        /// <returns>True when renamed</returns>
+        public static bool RenameNode(DocumentSelectionTreeModel libraryTree, TreeNode node, string newName)
+        {
+            bool renamed = false;
+            if (DocumentSelectionTreeModel.IsLibraryEntryNode(node))
+            {
+                renamed = DocumentSelectionTreeModelUtilProvider.RenameDocument(libraryTree, node, newName);
+            }
+            else if (DocumentSelectionTreeModel.IsFolderNode(node))
+            {
+                var folder = (node.Tag as FolderTreeTag).LibraryFolder;
+                folder.Name = newName;
+                renamed = DocumentLibraryUtil.RenameFolder(libraryTree.Library, folder, true);
+            }
+
+            if (renamed)
+            {
+                node.Text = newName;
+            }
+            return renamed;
+        }
+
+        /// <summary>
+        /// Moves the document or folder of a node into the folder of another node.
+        /// </summary>
+        /// <param name="libraryTree">The <see cref="DocumentSelectionTreeModel"/> holding the nodes</param>
+        /// <param name="node">The node moved</param>
+        /// <param name="targetNode">The target node (a folder, or a node inside it)</param>
+        /// <returns>True when moved</returns>
+        public static bool MoveNode(DocumentSelectionTreeModel libraryTree, TreeNode node, TreeNode targetNode)
+        {
+            TreeNode folderNode = DocumentSelectionTreeModel.FindFolderNode(targetNode);
+            if (node == null || folderNode == null || node == folderNode || node.Parent == folderNode)
+            {
+                return false;
+            }
+
+            if (DocumentSelectionTreeModel.IsLibraryEntryNode(node))
+            {
+                return DocumentSelectionTreeModelUtilProvider.MoveDocument(libraryTree, node, folderNode);
+            }
+            return DocumentSelectionTreeModel.IsFolderNode(node) && MoveFolder(libraryTree, node, folderNode);
+        }
+
+        /// <summary>
+        /// Copies the document or folder of a node into the folder of another node (under a free name there).
+        /// </summary>
+        /// <param name="libraryTree">The <see cref="DocumentSelectionTreeModel"/> holding the nodes</param>
+        /// <param name="node">The node copied</param>
+        /// <param name="targetNode">The target node (a folder, or a node inside it)</param>
+        /// <returns>True when copied</returns>
+        public static bool CopyNode(DocumentSelectionTreeModel libraryTree, TreeNode node, TreeNode targetNode)
+        {
+            TreeNode folderNode = DocumentSelectionTreeModel.FindFolderNode(targetNode);
+            if (node == null || folderNode == null || node == folderNode)
+            {
+                return false;
+            }
+
+            if (DocumentSelectionTreeModel.IsLibraryEntryNode(node))
+            {
+                return DocumentSelectionTreeModelUtilProvider.CopyDocument(libraryTree, node, folderNode, node.Text) != null;
+            }
+            return DocumentSelectionTreeModel.IsFolderNode(node) && CopyFolder(libraryTree, node, folderNode, node.Text) != null;
+        }
+
+        #endregion
+
         #region Folder operations
 
         /// <summary>

@@ -314,67 +314,15 @@ namespace Almevan.Shared.UI.Presentation
                 return false;
             }
 
-            bool renamed = false;
             try
             {
                 _view.ShowWaitIcon(ResourceUtil.GetResource(_resourceManager, "lblRenameDocumentWaitIconRenameDocument"));
-                if (DocumentSelectionTreeModel.IsLibraryEntryNode(node))
-                {
-                    renamed = DocumentSelectionTreeModelUtilProvider.RenameDocument(_view.DocumentSelectionTree, node, newName);
-                }
-                else if (DocumentSelectionTreeModel.IsFolderNode(node))
-                {
-                    LibraryFolder folder = (node.Tag as FolderTreeTag).LibraryFolder;
-                    folder.Name = newName;
-                    renamed = DocumentLibraryUtil.RenameFolder(_view.DocumentSelectionTree.Library, folder, true);
-                }
-
-                if (renamed)
-                {
-                    node.Text = newName;
-                }
+                return DocumentSelectionTreeModelUtil.RenameNode(_view.DocumentSelectionTree, node, newName);
             }
             finally
             {
                 _view.HideWaitIcon();
             }
-            return renamed;
-        }
-
-        /// <summary>
-        /// Moves the document or folder of a node into the folder of another node.
-        /// </summary>
-        private bool Move(TreeNode node, TreeNode targetNode)
-        {
-            TreeNode folderNode = DocumentSelectionTreeModel.FindFolderNode(targetNode);
-            if (node == null || folderNode == null || node == folderNode || node.Parent == folderNode)
-            {
-                return false;
-            }
-
-            if (DocumentSelectionTreeModel.IsLibraryEntryNode(node))
-            {
-                return DocumentSelectionTreeModelUtilProvider.MoveDocument(_view.DocumentSelectionTree, node, folderNode);
-            }
-            return DocumentSelectionTreeModel.IsFolderNode(node) && DocumentSelectionTreeModelUtil.MoveFolder(_view.DocumentSelectionTree, node, folderNode);
-        }
-
-        /// <summary>
-        /// Copies the document or folder of a node into the folder of another node.
-        /// </summary>
-        private bool Copy(TreeNode node, TreeNode targetNode)
-        {
-            TreeNode folderNode = DocumentSelectionTreeModel.FindFolderNode(targetNode);
-            if (node == null || folderNode == null || node == folderNode)
-            {
-                return false;
-            }
-
-            if (DocumentSelectionTreeModel.IsLibraryEntryNode(node))
-            {
-                return DocumentSelectionTreeModelUtilProvider.CopyDocument(_view.DocumentSelectionTree, node, folderNode, node.Text) != null;
-            }
-            return DocumentSelectionTreeModel.IsFolderNode(node) && DocumentSelectionTreeModelUtil.CopyFolder(_view.DocumentSelectionTree, node, folderNode, node.Text) != null;
         }
 
         #endregion
@@ -659,11 +607,11 @@ namespace Almevan.Shared.UI.Presentation
 
                 if (draggedNode != null && ((e.KeyState & 8) == 8 || (Control.ModifierKeys & Keys.Control) == Keys.Control))
                 {
-                    Copy(draggedNode, selectedNode);
+                    DocumentSelectionTreeModelUtil.CopyNode(_view.DocumentSelectionTree, draggedNode, selectedNode);
                 }
                 else if (draggedNode != null)
                 {
-                    Move(draggedNode, selectedNode);
+                    DocumentSelectionTreeModelUtil.MoveNode(_view.DocumentSelectionTree, draggedNode, selectedNode);
                 }
 
                 _view.DocumentSelectionTree.RefreshLibraryEntries(false);

@@ -408,31 +408,15 @@ namespace Almevan.Shared.HL7.UI.Presentation.Util
                 return false;
             }
 
-            bool renamed = false;
             try
             {
                 _view.ShowWaitIcon(ResourceUtil.GetResource(_baseResourceManager, "lblRenameDocumentWaitIconRenameDocument"));
-                if (DocumentSelectionTreeModel.IsLibraryEntryNode(node))
-                {
-                    renamed = DocumentSelectionTreeModelUtilProvider.RenameDocument(_view.DocumentSelectionTree, node, newName);
-                }
-                else if (DocumentSelectionTreeModel.IsFolderNode(node))
-                {
-                    var folder = (node.Tag as FolderTreeTag).LibraryFolder;
-                    folder.Name = newName;
-                    renamed = DocumentLibraryUtil.RenameFolder(_view.DocumentSelectionTree.Library, folder, true);
-                }
-
-                if (renamed)
-                {
-                    node.Text = newName;
-                }
+                return DocumentSelectionTreeModelUtil.RenameNode(_view.DocumentSelectionTree, node, newName);
             }
             finally
             {
                 _view.HideWaitIcon();
             }
-            return renamed;
         }
 
         /// <summary>
@@ -443,21 +427,7 @@ namespace Almevan.Shared.HL7.UI.Presentation.Util
         /// <returns>True when moved.</returns>
         protected bool Move(TreeNode node, TreeNode targetNode)
         {
-            var folderNode = DocumentSelectionTreeModel.FindFolderNode(targetNode);
-            if (node == null || folderNode == null || node == folderNode || node.Parent == folderNode)
-            {
-                return false;
-            }
-
-            if (DocumentSelectionTreeModel.IsLibraryEntryNode(node))
-            {
-                return DocumentSelectionTreeModelUtilProvider.MoveDocument(_view.DocumentSelectionTree, node, folderNode);
-            }
-            if (DocumentSelectionTreeModel.IsFolderNode(node))
-            {
-                return DocumentSelectionTreeModelUtil.MoveFolder(_view.DocumentSelectionTree, node, folderNode);
-            }
-            return false;
+            return DocumentSelectionTreeModelUtil.MoveNode(_view.DocumentSelectionTree, node, targetNode);
         }
 
         /// <summary>
@@ -468,21 +438,7 @@ namespace Almevan.Shared.HL7.UI.Presentation.Util
         /// <returns>True when copied.</returns>
         protected bool Copy(TreeNode node, TreeNode targetNode)
         {
-            var folderNode = DocumentSelectionTreeModel.FindFolderNode(targetNode);
-            if (node == null || folderNode == null || node == folderNode)
-            {
-                return false;
-            }
-
-            if (DocumentSelectionTreeModel.IsLibraryEntryNode(node))
-            {
-                return DocumentSelectionTreeModelUtilProvider.CopyDocument(_view.DocumentSelectionTree, node, folderNode, node.Text) != null;
-            }
-            if (DocumentSelectionTreeModel.IsFolderNode(node))
-            {
-                return DocumentSelectionTreeModelUtil.CopyFolder(_view.DocumentSelectionTree, node, folderNode, node.Text) != null;
-            }
-            return false;
+            return DocumentSelectionTreeModelUtil.CopyNode(_view.DocumentSelectionTree, node, targetNode);
         }
 
         /// <summary>
