@@ -379,6 +379,61 @@ namespace Almevan.Tests
         }
 
         /// <summary>
+        /// Tools > Options, with the mouse: "Use a reference specification" ticked makes the library tree usable at once, a
+        /// profile clicked in it becomes the reference profile on OK, whose data types the rules are then given.
+        /// </summary>
+        [Fact]
+        public void Options_ReferenceProfileTickedAndClicked_BecomesTheReferenceOnOk()
+        {
+            Almevan.Shared.ApplicationContext.Instance.ApplicationCode = ApplicationCode.Cloak;
+            // The profiles' tree tag, as Cloak's start registers it.
+            LibraryEntryTreeTagProvider.AddProvider(DocumentPackageType.HL7, typeof(SpecificationTreeTag));
+            using (var library = new ProfileLibrary())
+            using (var form = new Form { ClientSize = new System.Drawing.Size(1000, 700) })
+            {
+                var control = new DeIdentificationControl(new DeIdentificationControlPresenter(), "Cloak") { Dock = DockStyle.Fill };
+                form.Controls.Add(control);
+                form.Show();
+                TreeView tree = null;
+                Action<Control> click = target =>
+                {
+                    System.Drawing.Rectangle bounds = target is TreeView ? ((TreeView)target).Nodes[0].Nodes[0].Bounds : target.ClientRectangle;
+                    System.Drawing.Point point = target.PointToScreen(new System.Drawing.Point(bounds.X + 8, bounds.Y + bounds.Height / 2));
+                    Process.Start("xdotool", "mousemove " + point.X + " " + point.Y + " click 1").WaitForExit();
+                };
+                DialogSteps.Run<Option>(DialogWatcher.MenuItems(control.Controls.OfType<MenuStrip>().Single().Items).Single(item => item.Name == "mnuMenuToolsOptions").PerformClick,
+                    dialog =>
+                    {
+                        tree = DialogWatcher.Descendants(dialog).OfType<TreeView>().SingleOrDefault();
+                        if (tree == null || tree.Nodes.Count == 0)
+                        {
+                            return false;
+                        }
+                        click(DialogWatcher.Descendants(dialog).OfType<CheckBox>().Single(box => box.Name == "chkUseReferenceSpecification"));
+                        return true;
+                    },
+                    dialog =>
+                    {
+                        tree.ExpandAll();
+                        click(tree);
+                        return true;
+                    },
+                    dialog =>
+                    {
+                        if (tree.SelectedNode == null)
+                        {
+                            return false;
+                        }
+                        DialogWatcher.Descendants(dialog).OfType<Button>().Single(button => button.Name == "btnOk").PerformClick();
+                        return true;
+                    });
+
+                Assert.Equal(library.Document.Id, Almevan.Shared.HL7.UI.Presentation.Context.Instance.ReferenceSpecificationId);
+                Assert.True(control.LogDeIdentifier.ReferenceSpecificationDefinition.Fields.ContainsKey("XPN"));
+            }
+        }
+
+        /// <summary>
         /// A right click on a rule of the Fields grid offers to copy it, import and export the rules; Copy adds the rule
         /// again under a name of its own, with a generator of its own, and selects it.
         /// </summary>

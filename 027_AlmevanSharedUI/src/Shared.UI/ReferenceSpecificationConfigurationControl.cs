@@ -64,7 +64,7 @@ namespace Almevan.Shared.UI
                 if (value != null)
                 {
                     chkUseReferenceSpecification.DataBindings.Add("Checked", value, BaseReferenceSpecificationConfigurationModel.PROPERTY_USE_REFERENCE_SPECIFICATION, false, DataSourceUpdateMode.OnPropertyChanged);
-                    trvSpecifications.DataBindings.Add("Enabled", value, BaseReferenceSpecificationConfigurationModel.PROPERTY_USE_REFERENCE_SPECIFICATION, false, DataSourceUpdateMode.Never);
+                    trvSpecifications.Enabled = value.UseReferenceSpecification;
                     value.PropertyChanged += ReferenceSpecificationConfiguration_PropertyChangedHandler;
                 }
             }
@@ -113,6 +113,7 @@ namespace Almevan.Shared.UI
 
         private void ReferenceSpecificationConfiguration_PropertyChangedHandler(object sender, PropertyChangedEventArgs e)
         {
+            trvSpecifications.Enabled = _referenceSpecificationConfiguration.UseReferenceSpecification;
             ReferenceSpecificationConfiguration_PropertyChanged?.Invoke(sender, e);
         }
 

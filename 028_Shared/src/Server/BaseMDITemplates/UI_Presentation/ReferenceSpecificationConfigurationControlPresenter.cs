@@ -117,7 +117,7 @@ namespace Almevan.Shared.UI.Presentation
             try
             {
                 LibraryEntryTreeTag tag = e != null && e.Node != null ? e.Node.Tag as LibraryEntryTreeTag : null;
-                if (tag != null && DocumentSelectionTreeModel.IsDocumentNode(e.Node))
+                if (tag != null)
                 {
                     SetReferenceSpecification(tag.Id);
                 }
