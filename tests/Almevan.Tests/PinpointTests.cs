@@ -277,6 +277,26 @@ namespace Almevan.Tests
         }
 
         /// <summary>
+        /// JANE selected in the message list, right click, Add Data Filter To Selection, Refresh: only her message stays.
+        /// </summary>
+        [Fact]
+        public void SearchAndFilter_MessageListValueSelectedAddDataFilter_RefreshKeepsOnlyItsMessage()
+        {
+            ShowLog((list, context) =>
+            {
+                list.Select(list.Text.IndexOf("JANE"), 4);
+                typeof(Control).GetMethod("OnMouseUp", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(list, new object[] { new MouseEventArgs(MouseButtons.Right, 1, 5, 5, 0) });
+                var actions = (ContextMenuStrip)typeof(LogMessageListControl).GetField("_ctxMenuActions", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(list.Parent);
+                actions.Close();
+                actions.Items.Cast<ToolStripItem>().Single(item => item.Text == "Add Data Filter To Selection").PerformClick();
+                Control refresh = Descendants(list.FindForm()).Single(control => control.Name == "btnApplyChanges");
+                typeof(Control).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(refresh, new object[] { EventArgs.Empty });
+                context.PumpUntil(() => !list.Text.Contains("SMITH"));
+                Assert.Contains("DOE^JANE", list.Text);
+            });
+        }
+
+        /// <summary>
         /// Cancel while a log of 36,000 messages loads: the loading stops at the next message, and the messages read
         /// so far are shown.
         /// </summary>

@@ -733,6 +733,7 @@ namespace Almevan.Shared.HL7.UI.Presentation
                 var args = new MessageSelectionActionsNeededEventArgs(messageSelection, e);
                 if (messageSelection != null)
                 {
+                    messageSelection.Content = e.SelectedText;
                     string messageDefinition = ResourceUtil.GetResource(_resourceManager, "lblLogMessageListControl_MenuEntry_MessageDefinition");
                     args.Actions.Add(new MenuEntry { DisplayName = messageDefinition, GroupID = 1, Enabled = true, Value = messageSelection, EventHandler = ShowMessageDefinition });
                     if (_data != null && _data.SpecificationDefinition != null && !string.IsNullOrEmpty(messageSelection.Segment))
