@@ -288,6 +288,7 @@ namespace Almevan.Tests
                     // No to "delete all?" keeps the rows, Yes clears them.
                     editor.AnswerQuestions(DialogResult.No);
                     editor.DeleteAll(screen.Item3);
+                    Assert.Contains("Do you want to delete all the", editor.Asked);
                     Assert.Equal(2, task.Validations.Count(validation => validation.Type == screen.Item4));
                     editor.AnswerQuestions(DialogResult.Yes);
                     editor.DeleteAll(screen.Item3);
@@ -1103,6 +1104,8 @@ namespace Almevan.Tests
 
             public DialogWatcher Watcher { get; }
 
+            public string Asked { get; private set; }
+
             /// <summary>
             /// Answers each dialog of a type, once shown, as the user would.
             /// </summary>
@@ -1124,6 +1127,7 @@ namespace Almevan.Tests
                         box.Close();
                         throw new InvalidOperationException(box.Text + ": " + string.Join(" ", DialogWatcher.Descendants(box).Select(control => control.Text)));
                     }
+                    Asked = string.Join(" ", DialogWatcher.Descendants(box).Select(control => control.Text));
                     button.PerformClick();
                 });
             }

@@ -482,6 +482,7 @@ namespace Almevan.Test.Shared.Presentation
             {
                 _hl7ValidationPresenter = _view.ShowHL7ValidationControl(_view.ValidationDetail is ValidationExecutionDetailModel);
                 _hl7ValidationPresenter.DataFilters_Actions_Needed += HL7ValidationPresenter_DataFilters_Actions_Needed;
+                _hl7ValidationPresenter.DeleteAllQuestion = new QuestionMessage(ResourceUtil.GetResource(_resourceManager, "ttlER7ValidationControl_DeleteAllHL7Validations"), ResourceUtil.GetResource(_resourceManager, "lblER7ValidationControl_DeleteAllHL7Validations"), MessageBoxButton.YesNo);
             }
 
             List<DataFilter> dataFilters = _view.ValidationDetail.HL7Validations.Select(entry => entry.ToDataFilter()).ToList();

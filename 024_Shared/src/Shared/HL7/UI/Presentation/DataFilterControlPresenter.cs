@@ -37,6 +37,15 @@ namespace Almevan.Shared.HL7.UI.Presentation
 
         #endregion
 
+        #region Properties
+
+        /// <summary>
+        /// Gets or sets the question asked before all the filters are deleted; null asks the log data filter's.
+        /// </summary>
+        public QuestionMessage DeleteAllQuestion { get; set; }
+
+        #endregion
+
         #region Methods
 
         public void RegisterView(IDataFilterControlView view, ResourceManager resourceManager)
@@ -205,7 +214,7 @@ namespace Almevan.Shared.HL7.UI.Presentation
             {
                 string title = ResourceUtil.GetResource(_resourceManager, "ttlLogDataFilterControlDeleteAllFilters");
                 string message = ResourceUtil.GetResource(_resourceManager, "lblLogDataFilterControlDeleteAllFilters");
-                if (_view.ShowQuestion(new QuestionMessage(title, message, MessageBoxButton.YesNo)) != System.Windows.Forms.DialogResult.Yes)
+                if (_view.ShowQuestion(DeleteAllQuestion ?? new QuestionMessage(title, message, MessageBoxButton.YesNo)) != System.Windows.Forms.DialogResult.Yes)
                 {
                     return;
                 }
