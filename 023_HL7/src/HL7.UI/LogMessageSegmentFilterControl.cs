@@ -256,6 +256,7 @@ namespace Almevan.Shared.HL7.UI
         private void FillKeys(CheckedListBox list, IEnumerable<string> keys)
         {
             _updating = true;
+            list.BeginUpdate();
             try
             {
                 list.Items.Clear();
@@ -266,6 +267,7 @@ namespace Almevan.Shared.HL7.UI
             }
             finally
             {
+                list.EndUpdate();
                 _updating = false;
             }
         }
