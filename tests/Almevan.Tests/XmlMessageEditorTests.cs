@@ -205,6 +205,22 @@ namespace Almevan.Tests
         }
 
         [Fact]
+        public void MessageEditor_ElementSelectedThenOtherFileOpened_DetailTabShowsNoElement()
+        {
+            using (var editor = new EditedMessage(false))
+            {
+                // "item" selected, Message Details, then another file opened: no element shown, its buttons off.
+                string otherPath = Path.Combine(editor.Folder, "other.xml");
+                File.WriteAllText(otherPath, "<order><item>ink</item></order>");
+                Select(editor.Dialog, "item = pen");
+                DialogSteps.Get<TabControl>(editor.Dialog, "tabControlDetail").SelectedIndex = 1;
+                editor.Presenter.OpenFile(new OpenSaveEntry(otherPath), null);
+                Assert.Equal("", DialogSteps.Get<Label>(editor.Dialog, "lblElement").Text);
+                Assert.False(DialogSteps.Get<Button>(editor.Dialog, "btnNewAttribute").Enabled);
+            }
+        }
+
+        [Fact]
         public void MessageEditor_TipAndViewType_ShowTheDefinitionAndOpenTheProfileOnTheType()
         {
             using (var editor = new EditedMessage(true))

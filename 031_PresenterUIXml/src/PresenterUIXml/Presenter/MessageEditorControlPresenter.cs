@@ -107,6 +107,7 @@ namespace Almevan.Shared.Xml.UI.Presentation
         public void DisplayData(IMessage message, List<string> variables)
         {
             _view.Variables = variables;
+            _view.MessageElement = null;
             DisplayData(message != null ? new List<IMessage> { message } : new List<IMessage>(), _view.SpecificationDefinition);
         }
 
