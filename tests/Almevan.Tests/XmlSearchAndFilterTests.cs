@@ -297,6 +297,33 @@ namespace Almevan.Tests
         }
 
         [Fact]
+        public void SearchAndFilter_NoFilterAndAnHL7FileOpened_ListsAndCountsTheOrdersAndNamesTheUnreadFile()
+        {
+            string folder = WriteOrders("xmlunreadall", "SMITH", "DOE");
+            File.WriteAllText(Path.Combine(folder, "adt.hl7"), "MSH|^~\\&|HIS|H|LAB|L|202401011200||ADT^A01|1|P|2.5");
+            var form = new Form();
+            var watcher = new DialogWatcher(p => p == form || p.Owner == form || p.GetType().FullName == "System.Windows.Forms.CommonDialog+DialogForm");
+            try
+            {
+                // No data filter: File > Open > Messages... with both orders and the HL7 file picked.
+                Form dialog = ShowSearchAndFilter(form);
+                Open(dialog, "mnuMenuFileOpenMessage", folder, "\"order0.xml\" \"order1.xml\" \"adt.hl7\"");
+                DialogWatcher.WaitFor(() => watcher.Closed.Count == 1 ? watcher.Closed : null);
+
+                Assert.Equal(2, DialogWatcher.Descendants(dialog).OfType<MessageListControl>().Single().MessageList.DisplayedMessages.Count);
+                Assert.Equal("2 / 2", DialogWatcher.Descendants(dialog).OfType<Label>().Single(p => p.Name == "lblDisplayedMessageCount").Text);
+                Assert.StartsWith("Open Messages...: - " + Path.Combine(folder, "adt.hl7") + ": ", watcher.Closed[0]);
+            }
+            finally
+            {
+                watcher.Dispose();
+                Application.OpenForms.Cast<Form>().Where(p => p.Owner == form).ToList().ForEach(p => p.Close());
+                form.Dispose();
+                Directory.Delete(folder, true);
+            }
+        }
+
+        [Fact]
         public void SearchAndFilter_MessagesRightClickAndHover_AddsTheReportFieldAndDataFilterAndTipsTheElementFile()
         {
             string folder = WriteOrders("xmlmessages", "SMITH", "DOE");

@@ -124,13 +124,14 @@ namespace Almevan.Shared.Xml.UI.Presentation
         {
             List<IMessage> messages = _view.MessageFilter.CheckedFiles.Select(entry => (IMessage)new MessagePointer { OpenSourceEntry = entry }).ToList();
             List<DataFilter> dataFilters = _dataFilterPresenter.GetDataFilters();
-            // The files the filter cannot read are reported as the list reports them without a filter, and not counted.
-            List<LoadMessageException> loadErrors = new List<LoadMessageException>();
+            // The files that cannot be read, with a filter or without, are named in one box and not counted.
+            LoadMessagesErrorEventArgs unreadFiles = new LoadMessagesErrorEventArgs();
+            List<LoadMessageException> loadErrors = unreadFiles.MessageErrors;
             EventHandler<LoadMessagesErrorEventArgs> loadMessagesError = (sender, e) => loadErrors.AddRange(e.MessageErrors);
             XmlMessageFilter.LoadMessages_Error += loadMessagesError;
             List<MessageFilterResult> results = dataFilters.Count > 0
                 ? XmlMessageFilter.FilterMessages(dataFilters, messages, false)
-                : messages.Select(message => new MessageFilterResult(message)).ToList();
+                : messages.Where(message => message.GetXmlDocumentWithNamespaces(ref unreadFiles) != null).Select(message => new MessageFilterResult(message)).ToList();
             XmlMessageFilter.LoadMessages_Error -= loadMessagesError;
 
             _messageListPresenter.DisplayData(results.Select(result => result.Message).ToList(), results.Select(result => new IMessageWithSpecialParts(result.Message, result.Elements, StringPartType.SpecialType1)).ToList());
