@@ -380,6 +380,53 @@ namespace Almevan.Tests
         }
 
         /// <summary>
+        /// The XML de-identification window's Tools > Options: the reference profile is picked among the library's XML profiles
+        /// and kept, on OK, as the XML reference profile.
+        /// </summary>
+        [Fact]
+        public void Options_ReferenceProfile_IsPickedAmongTheLibrarysXmlProfiles()
+        {
+            string xsd = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".xsd");
+            File.WriteAllText(xsd, "<xs:schema xmlns:xs=\"http://www.w3.org/2001/XMLSchema\"><xs:element name=\"order\" type=\"xs:string\"/></xs:schema>");
+            var form = new Form();
+            using (var library = new ProfileLibrary())
+            using (var package = new MemoryStream())
+            {
+                // The library holds an XML profile beside its HL7 one.
+                Almevan.Shared.Xml.Util.SpecificationDefinitionUtil.SaveSpecificationDefinitionPackage(XmlSchemaReader.ReadSpecificationDefinition(xsd), package);
+                package.Position = 0;
+                Library documents = Almevan.ServerAdapter.DocumentLibraryUtil.ReuseOrGetLibrary();
+                LibraryDocument profile = Almevan.ServerAdapter.DocumentLibraryUtil.AddDocumentPackageToFolder(documents, library.Document.Parent, documents.GetNextId(), "order.cxpx", new DocumentPackage(package), true);
+                try
+                {
+                    form.Show();
+                    Almevan.CloakXml.Shared.NavigationManager.Instance.ShowDeIdentificationControl(form);
+                    ToolStripItem options = DialogWatcher.MenuItems(DialogWatcher.Descendants(form.OwnedForms.Single()).OfType<MenuStrip>().Single().Items).Single(p => p.Name == "mnuMenuToolsOptions");
+                    DialogSteps.Run<Almevan.CloakXml.Shared.Option>(options.PerformClick, dialog =>
+                    {
+                        TreeView tree = DialogWatcher.Descendants(dialog).OfType<TreeView>().SingleOrDefault();
+                        if (tree == null || tree.Nodes.Count == 0)
+                        {
+                            return false;
+                        }
+                        DialogWatcher.Descendants(dialog).OfType<CheckBox>().Single(p => p.Name == "chkUseReferenceSpecification").Checked = true;
+                        tree.SelectedNode = tree.Nodes[0].Nodes.Cast<TreeNode>().Single();
+                        DialogWatcher.Descendants(dialog).OfType<System.Windows.Forms.Button>().Single(p => p.Name == "btnOK").PerformClick();
+                        return true;
+                    });
+
+                    Assert.Equal(profile.Id, Almevan.Shared.ApplicationContext.Instance.AppSettings.GetAppSettingsEntry<string>(AppSettingType.ReferenceSpecificationXmlId));
+                }
+                finally
+                {
+                    form.OwnedForms.ToList().ForEach(p => p.Dispose());
+                    form.Dispose();
+                    File.Delete(xsd);
+                }
+            }
+        }
+
+        /// <summary>
         /// The XML de-identification window's File > Configure WebService...: the rules exported (one deleted) are what the
         /// Cloak service holds until reset to its defaults; its statistics show the calls counted; its licence is refused.
         /// </summary>

@@ -13,6 +13,8 @@ namespace Almevan.Shared.Xml.UI.Presentation
         public ReferenceSpecificationConfigurationModel(AppSettings appSettings)
             : base(appSettings)
         {
+            _referenceSpecificationIdSetting = AppSettingType.ReferenceSpecificationXmlId;
+            SpecificationType = DocumentPackageType.ConformanceProfileXml;
         }
 
         #endregion

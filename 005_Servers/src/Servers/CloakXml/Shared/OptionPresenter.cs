@@ -8,7 +8,6 @@ using System.Windows.Forms;
 using Almevan.Shared.Xml.UI.Presentation;
 using Almevan.Shared;
 using ApplicationContext = Almevan.Shared.ApplicationContext;
-using ReferenceSpecificationConfigurationModel = Almevan.Shared.HL7.UI.Presentation.ReferenceSpecificationConfigurationModel;
 
 namespace Almevan.CloakXml.Shared.Presentation
 {

@@ -18,6 +18,7 @@ namespace Almevan.Shared.UI.Presentation
         #region Variables
 
         protected readonly AppSettings _appSettings;
+        protected AppSettingType _referenceSpecificationIdSetting = AppSettingType.ReferenceSpecificationId;
 
         #endregion
 
@@ -51,16 +52,21 @@ namespace Almevan.Shared.UI.Presentation
 
         public string ReferenceSpecificationId
         {
-            get { return _appSettings.GetAppSettingsEntry<string>(AppSettingType.ReferenceSpecificationId, string.Empty); }
+            get { return _appSettings.GetAppSettingsEntry<string>(_referenceSpecificationIdSetting, string.Empty); }
             set
             {
                 if (value != ReferenceSpecificationId)
                 {
-                    _appSettings.SetAppSettingsEntry(AppSettingType.ReferenceSpecificationId, value);
+                    _appSettings.SetAppSettingsEntry(_referenceSpecificationIdSetting, value);
                     OnPropertyChanged(PROPERTY_REFERENCE_SPECIFICATION_ID);
                 }
             }
         }
+
+        /// <summary>
+        /// Gets the type of the library's specifications the reference one is picked among.
+        /// </summary>
+        public DocumentPackageType SpecificationType { get; protected set; } = DocumentPackageType.HL7;
 
         #endregion
 

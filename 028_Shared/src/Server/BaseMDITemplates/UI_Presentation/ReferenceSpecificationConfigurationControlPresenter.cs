@@ -70,7 +70,7 @@ namespace Almevan.Shared.UI.Presentation
                 _view.ReferenceSpecificationConfiguration = data;
 
                 _view.ShowLoadingIcon();
-                _view.DocumentSelectionTree.CreateTree(DocumentLibraryUtil.ReuseOrGetLibrary(), null, DocumentPackageType.HL7);
+                _view.DocumentSelectionTree.CreateTree(DocumentLibraryUtil.ReuseOrGetLibrary(), null, data != null ? data.SpecificationType : DocumentPackageType.HL7);
                 _view.HideLoadingIcon();
 
                 SelectSpecification(data != null ? data.ReferenceSpecificationId : null);
