@@ -52,7 +52,7 @@ namespace Almevan.PinpointXml.Shared.Presentation
 
                     AppSettings appSettings = new AppSettings(Almevan.Shared.ApplicationContext.Instance.AppSettings);
                     _view.Config = new ConfigModel(appSettings);
-                    _referenceSpecificationConfigurationPresenter.DisplayData(new BaseReferenceSpecificationConfigurationModel(appSettings));
+                    _referenceSpecificationConfigurationPresenter.DisplayData(new Almevan.Shared.Xml.UI.Presentation.ReferenceSpecificationConfigurationModel(appSettings));
                 }
             }
             catch (Exception ex)
