@@ -59,7 +59,6 @@ namespace Almevan.Shared.UI
 
                 _referenceSpecificationConfiguration = value;
                 chkUseReferenceSpecification.DataBindings.Clear();
-                trvSpecifications.DataBindings.Clear();
 
                 if (value != null)
                 {
