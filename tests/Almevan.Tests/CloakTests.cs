@@ -379,8 +379,9 @@ namespace Almevan.Tests
         }
 
         /// <summary>
-        /// Tools > Options, with the mouse: "Use a reference specification" ticked makes the library tree usable at once, a
-        /// profile clicked in it becomes the reference profile on OK, whose data types the rules are then given.
+        /// Tools > Options, with the mouse: "Use a reference specification" is shown ticked, as Cloak reads it by default;
+        /// unticked and ticked again it makes the library tree usable at once, a profile clicked in it becomes the reference
+        /// profile on OK, whose data types the rules are then given.
         /// </summary>
         [Fact]
         public void Options_ReferenceProfileTickedAndClicked_BecomesTheReferenceOnOk()
@@ -395,6 +396,8 @@ namespace Almevan.Tests
                 form.Controls.Add(control);
                 form.Show();
                 TreeView tree = null;
+                CheckBox box = null;
+                bool shownTicked = false;
                 Action<Control> click = target =>
                 {
                     System.Drawing.Rectangle bounds = target is TreeView ? ((TreeView)target).Nodes[0].Nodes[0].Bounds : target.ClientRectangle;
@@ -409,7 +412,14 @@ namespace Almevan.Tests
                         {
                             return false;
                         }
-                        click(DialogWatcher.Descendants(dialog).OfType<CheckBox>().Single(box => box.Name == "chkUseReferenceSpecification"));
+                        box = DialogWatcher.Descendants(dialog).OfType<CheckBox>().Single(p => p.Name == "chkUseReferenceSpecification");
+                        shownTicked = box.Checked;
+                        click(box);
+                        return true;
+                    },
+                    dialog =>
+                    {
+                        click(box);
                         return true;
                     },
                     dialog =>
@@ -428,6 +438,7 @@ namespace Almevan.Tests
                         return true;
                     });
 
+                Assert.True(shownTicked);
                 Assert.Equal(library.Document.Id, Almevan.Shared.HL7.UI.Presentation.Context.Instance.ReferenceSpecificationId);
                 Assert.True(control.LogDeIdentifier.ReferenceSpecificationDefinition.Fields.ContainsKey("XPN"));
             }

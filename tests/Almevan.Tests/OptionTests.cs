@@ -1,8 +1,12 @@
 using System;
+using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using Almevan.Shared;
+using Almevan.Shared.HL7.UI.Presentation;
+using Almevan.Shared.UI.Presentation;
 using Almevan.Shared.Util;
 using Almevan.Test.Shared;
 using Xunit;
@@ -61,6 +65,98 @@ namespace Almevan.Tests
                     Assert.Equal(logFolder, shownFolder);
                     Assert.False(verified);
                     Assert.Empty(watcher.Closed);
+                }
+                finally
+                {
+                    ApplicationContext.Instance.AppSettings = before;
+                }
+            }
+        }
+
+        /// <summary>
+        /// The Test tool's Options on a new machine, with the mouse: its HL7 and XML reference panes show "Use a reference
+        /// specification" ticked, as the tools read it; unticked in the HL7 pane it shows unticked in the XML one, ticked there
+        /// it shows ticked in the HL7 one, and both trees answer at once: the profile clicked in each is kept on OK.
+        /// </summary>
+        [Fact]
+        public void TestToolOptions_TickSharedByTheReferencePanes_BothProfilesPickedAreKept()
+        {
+            ApplicationContext.Instance.ApplicationCode = ApplicationCode.Test;
+            AppSettingsUtil.SetFilePath(Path.Combine(ApplicationContext.Instance.AppFilePath, ApplicationContext.Instance.ApplicationCodeValue + ".config"));
+            ApplicationContext.Instance.ResetAppSettings();
+            var before = new AppSettings(ApplicationContext.Instance.AppSettings);
+            // The profiles' tree tag, as the Test tool's start registers it.
+            LibraryEntryTreeTagProvider.AddProvider(DocumentPackageType.HL7, typeof(SpecificationTreeTag));
+            using (var library = new ProfileLibrary())
+            using (var form = new Form { ClientSize = new System.Drawing.Size(1000, 700) })
+            {
+                LibraryDocument xmlProfile = library.AddXmlProfile("order.cxpx");
+                ScenarioEditorControl editor = null;
+                Almevan.Test.Shared.NavigationManager.Instance.ShowScenarioEditorControl(control => form.Controls.Add(editor = control)).CreateNewSuite(null);
+                form.Show();
+                ToolStripMenuItem options = DialogWatcher.Descendants(editor).OfType<MenuStrip>().SelectMany(strip => DialogWatcher.MenuItems(strip.Items)).OfType<ToolStripMenuItem>().Single(item => item.Name == "mnuMenuToolsOptions");
+                List<Almevan.Shared.UI.ReferenceSpecificationConfigurationControl> panes = null;
+                var shown = new List<bool>();
+                // A click on the control (the tree's profile node), the pane scrolled into view first.
+                Action<int, Control> click = (pane, target) =>
+                {
+                    ((ScrollableControl)panes[pane].Parent).ScrollControlIntoView(panes[pane]);
+                    System.Drawing.Rectangle bounds = target is TreeView ? ((TreeView)target).Nodes[0].Nodes[0].Bounds : target.ClientRectangle;
+                    System.Drawing.Point point = target.PointToScreen(new System.Drawing.Point(bounds.X + 8, bounds.Y + bounds.Height / 2));
+                    Process.Start("xdotool", "mousemove " + point.X + " " + point.Y + " click 1").WaitForExit();
+                };
+                Func<int, CheckBox> box = pane => DialogWatcher.Descendants(panes[pane]).OfType<CheckBox>().Single();
+                Func<int, TreeView> tree = pane => DialogWatcher.Descendants(panes[pane]).OfType<TreeView>().Single();
+                try
+                {
+                    DialogSteps.Run<Option>(options.PerformClick,
+                        dialog =>
+                        {
+                            panes = DialogWatcher.Descendants(dialog).OfType<Almevan.Shared.UI.ReferenceSpecificationConfigurationControl>().ToList();
+                            if (panes.Count < 2 || tree(0).Nodes.Count == 0 || tree(1).Nodes.Count == 0)
+                            {
+                                return false;
+                            }
+                            shown.AddRange(new[] { box(0).Checked, box(1).Checked });
+                            return true;
+                        },
+                        dialog =>
+                        {
+                            click(0, box(0));
+                            return true;
+                        },
+                        dialog =>
+                        {
+                            shown.Add(box(1).Checked);
+                            click(1, box(1));
+                            return true;
+                        },
+                        dialog =>
+                        {
+                            shown.Add(box(0).Checked);
+                            tree(1).ExpandAll();
+                            click(1, tree(1));
+                            return true;
+                        },
+                        dialog =>
+                        {
+                            tree(0).ExpandAll();
+                            click(0, tree(0));
+                            return true;
+                        },
+                        dialog =>
+                        {
+                            if (tree(0).SelectedNode == null || tree(1).SelectedNode == null)
+                            {
+                                return false;
+                            }
+                            ((Button)dialog.AcceptButton).PerformClick();
+                            return true;
+                        });
+
+                    Assert.Equal(new[] { true, true, false, true }, shown);
+                    Assert.Equal(library.Document.Id, ApplicationContext.Instance.AppSettings.GetAppSettingsEntry<string>(AppSettingType.ReferenceSpecificationId));
+                    Assert.Equal(xmlProfile.Id, ApplicationContext.Instance.AppSettings.GetAppSettingsEntry<string>(AppSettingType.ReferenceSpecificationXmlId));
                 }
                 finally
                 {

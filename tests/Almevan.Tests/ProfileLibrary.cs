@@ -57,6 +57,22 @@ namespace Almevan.Tests
         }
 
         /// <summary>
+        /// Adds to the library's folder an XML profile of that name, read from a schema of one element, order.
+        /// </summary>
+        public LibraryDocument AddXmlProfile(string name)
+        {
+            string xsd = Path.Combine(_folder, "order.xsd");
+            File.WriteAllText(xsd, "<xs:schema xmlns:xs=\"http://www.w3.org/2001/XMLSchema\"><xs:element name=\"order\" type=\"xs:string\"/></xs:schema>");
+            using (var package = new MemoryStream())
+            {
+                Almevan.Shared.Xml.Util.SpecificationDefinitionUtil.SaveSpecificationDefinitionPackage(Almevan.Shared.Xml.XmlSchemaReader.ReadSpecificationDefinition(xsd), package);
+                package.Position = 0;
+                Library library = DocumentLibraryUtil.ReuseOrGetLibrary();
+                return DocumentLibraryUtil.AddDocumentPackageToFolder(library, Document.Parent, library.GetNextId(), name, new DocumentPackage(package), true);
+            }
+        }
+
+        /// <summary>
         /// Puts back the reference profile and library the settings had (the program saves them at once).
         /// </summary>
         public void Dispose()

@@ -381,22 +381,16 @@ namespace Almevan.Tests
 
         /// <summary>
         /// The XML de-identification window's Tools > Options: the reference profile is picked among the library's XML profiles
-        /// and kept, on OK, as the XML reference profile.
+        /// and kept, on OK, as the XML reference profile, with which the XML message editor then opens.
         /// </summary>
         [Fact]
-        public void Options_ReferenceProfile_IsPickedAmongTheLibrarysXmlProfiles()
+        public void Options_ReferenceProfile_IsPickedAmongTheLibrarysXmlProfilesAndIsTheXmlMessageEditorsProfile()
         {
-            string xsd = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".xsd");
-            File.WriteAllText(xsd, "<xs:schema xmlns:xs=\"http://www.w3.org/2001/XMLSchema\"><xs:element name=\"order\" type=\"xs:string\"/></xs:schema>");
             var form = new Form();
             using (var library = new ProfileLibrary())
-            using (var package = new MemoryStream())
             {
                 // The library holds an XML profile beside its HL7 one.
-                Almevan.Shared.Xml.Util.SpecificationDefinitionUtil.SaveSpecificationDefinitionPackage(XmlSchemaReader.ReadSpecificationDefinition(xsd), package);
-                package.Position = 0;
-                Library documents = Almevan.ServerAdapter.DocumentLibraryUtil.ReuseOrGetLibrary();
-                LibraryDocument profile = Almevan.ServerAdapter.DocumentLibraryUtil.AddDocumentPackageToFolder(documents, library.Document.Parent, documents.GetNextId(), "order.cxpx", new DocumentPackage(package), true);
+                LibraryDocument profile = library.AddXmlProfile("order.cxpx");
                 try
                 {
                     form.Show();
@@ -416,12 +410,14 @@ namespace Almevan.Tests
                     });
 
                     Assert.Equal(profile.Id, Almevan.Shared.ApplicationContext.Instance.AppSettings.GetAppSettingsEntry<string>(AppSettingType.ReferenceSpecificationXmlId));
+                    // The XML message editor opened then validates against it.
+                    Almevan.Shared.Xml.UI.NavigationManager.Instance.ShowMessageEditor(form, true, true);
+                    Assert.Equal("order.cxpx", DialogWatcher.Descendants(form.OwnedForms.Last()).OfType<Label>().Single(p => p.Name == "lblSpecificationName").Text);
                 }
                 finally
                 {
                     form.OwnedForms.ToList().ForEach(p => p.Dispose());
                     form.Dispose();
-                    File.Delete(xsd);
                 }
             }
         }

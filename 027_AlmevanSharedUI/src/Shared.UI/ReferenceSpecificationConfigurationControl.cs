@@ -112,6 +112,8 @@ namespace Almevan.Shared.UI
 
         private void ReferenceSpecificationConfiguration_PropertyChangedHandler(object sender, PropertyChangedEventArgs e)
         {
+            // The tick may come from another pane of the same settings; Mono does not read the binding again.
+            chkUseReferenceSpecification.Checked = _referenceSpecificationConfiguration.UseReferenceSpecification;
             trvSpecifications.Enabled = _referenceSpecificationConfiguration.UseReferenceSpecification;
             ReferenceSpecificationConfiguration_PropertyChanged?.Invoke(sender, e);
         }

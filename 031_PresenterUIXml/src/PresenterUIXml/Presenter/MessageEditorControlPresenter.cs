@@ -326,8 +326,10 @@ namespace Almevan.Shared.Xml.UI.Presentation
         /// </summary>
         private void LoadDefaultProfile()
         {
-            string fileName = ApplicationContext.Instance.AppSettings.GetAppSettingsEntry<string>(AppSettingType.ReferenceSpecificationXmlId);
-            OpenSaveEntry profileEntry = !string.IsNullOrEmpty(fileName) ? DocumentLibraryUtil.GetOpenSaveEntryFromFileName(fileName) : null;
+            // A library profile is kept by its id, as the XML tools' options keep it; a profile in no library by its path.
+            string profile = ApplicationContext.Instance.AppSettings.GetAppSettingsEntry<string>(AppSettingType.ReferenceSpecificationXmlId);
+            OpenSaveEntry profileEntry = DocumentLibraryUtil.Instance.GetOpenSaveEntry(DocumentLibraryUtil.GetLibraryDocumentById(profile))
+                ?? (!string.IsNullOrEmpty(profile) ? DocumentLibraryUtil.GetOpenSaveEntryFromFileName(profile) : null);
             if (profileEntry != null)
             {
                 LoadProfile(profileEntry);
@@ -384,7 +386,7 @@ namespace Almevan.Shared.Xml.UI.Presentation
 
         private void SetAsDefaultProfile(MenuEntryEventArgs e)
         {
-            ApplicationContext.Instance.AppSettings.SetAppSettingsEntry(AppSettingType.ReferenceSpecificationXmlId, _profileEntry.UseLibrary ? _profileEntry.DisplayFullName : _profileEntry.LocalFullName);
+            ApplicationContext.Instance.AppSettings.SetAppSettingsEntry(AppSettingType.ReferenceSpecificationXmlId, _profileEntry.UseLibrary ? _profileEntry.LibraryFile.LibraryDocument.Id : _profileEntry.LocalFullName);
         }
 
         /// <summary>

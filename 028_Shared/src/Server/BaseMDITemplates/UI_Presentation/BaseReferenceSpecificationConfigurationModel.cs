@@ -1,4 +1,6 @@
+using System.Collections.Generic;
 using System.ComponentModel;
+using System.Runtime.CompilerServices;
 
 namespace Almevan.Shared.UI.Presentation
 {
@@ -19,6 +21,13 @@ namespace Almevan.Shared.UI.Presentation
 
         protected readonly AppSettings _appSettings;
         protected AppSettingType _referenceSpecificationIdSetting = AppSettingType.ReferenceSpecificationId;
+        protected string _referenceSpecificationIdDefault = string.Empty;
+
+        /// <summary>
+        /// The models made on each settings (an options dialog may show several, the Test tool's HL7 and XML ones): their
+        /// settings have one tick, so each of them tells its change.
+        /// </summary>
+        private static readonly ConditionalWeakTable<AppSettings, List<BaseReferenceSpecificationConfigurationModel>> _modelsOfSettings = new ConditionalWeakTable<AppSettings, List<BaseReferenceSpecificationConfigurationModel>>();
 
         #endregion
 
@@ -31,28 +40,32 @@ namespace Almevan.Shared.UI.Presentation
         public BaseReferenceSpecificationConfigurationModel(AppSettings appSettings)
         {
             _appSettings = appSettings;
+            _modelsOfSettings.GetOrCreateValue(appSettings).Add(this);
         }
 
         #endregion
 
         #region Properties
 
+        /// <summary>
+        /// Gets/sets whether a reference specification is used; on by default, as the programs read it.
+        /// </summary>
         public bool UseReferenceSpecification
         {
-            get { return _appSettings.GetAppSettingsEntry<bool>(AppSettingType.UseReferenceSpecification, false); }
+            get { return _appSettings.GetAppSettingsEntry<bool>(AppSettingType.UseReferenceSpecification, true); }
             set
             {
                 if (value != UseReferenceSpecification)
                 {
                     _appSettings.SetAppSettingsEntry(AppSettingType.UseReferenceSpecification, value);
-                    OnPropertyChanged(PROPERTY_USE_REFERENCE_SPECIFICATION);
+                    _modelsOfSettings.GetOrCreateValue(_appSettings).ForEach(p => p.OnPropertyChanged(PROPERTY_USE_REFERENCE_SPECIFICATION));
                 }
             }
         }
 
         public string ReferenceSpecificationId
         {
-            get { return _appSettings.GetAppSettingsEntry<string>(_referenceSpecificationIdSetting, string.Empty); }
+            get { return _appSettings.GetAppSettingsEntry<string>(_referenceSpecificationIdSetting, _referenceSpecificationIdDefault); }
             set
             {
                 if (value != ReferenceSpecificationId)

@@ -1,5 +1,6 @@
 using System;
 using Almevan.Shared.UI.Presentation;
+using Almevan.ServerAdapter.HL7;
 
 namespace Almevan.Shared.HL7.UI.Presentation
 {
@@ -13,6 +14,7 @@ namespace Almevan.Shared.HL7.UI.Presentation
         public ReferenceSpecificationConfigurationModel(AppSettings appSettings)
             : base(appSettings)
         {
+            _referenceSpecificationIdDefault = Adapter.DefaultSpecificationId;
         }
 
         #endregion
