@@ -25,20 +25,12 @@ namespace Almevan.Tests
         [Fact]
         public void TestToolOptionsSavedWithOk_AreStillSetAtTheNextStart()
         {
-            // The Test tool's settings file, in its folder of the common data folder (none on a new machine).
-            ApplicationContext.Instance.ApplicationCode = ApplicationCode.Test;
-            AppSettingsUtil.SetFilePath(Path.Combine(ApplicationContext.Instance.AppFilePath, ApplicationContext.Instance.ApplicationCodeValue + ".config"));
-            ApplicationContext.Instance.ResetAppSettings();
-            var before = new AppSettings(ApplicationContext.Instance.AppSettings);
+            AppSettings before = ResetTestToolSettings();
             string logFolder = Path.Combine(Path.GetTempPath(), "executions_" + Guid.NewGuid().ToString("N"));
             using (var form = new Form())
             using (var watcher = new DialogWatcher(shown => shown == form || shown is Option))
             {
-                // The scenario editor as the Test tool's main presenter shows it.
-                ScenarioEditorControl editor = null;
-                Almevan.Test.Shared.NavigationManager.Instance.ShowScenarioEditorControl(control => form.Controls.Add(editor = control)).CreateNewSuite(null);
-                form.Show();
-                ToolStripMenuItem options = DialogWatcher.Descendants(editor).OfType<MenuStrip>().SelectMany(strip => DialogWatcher.MenuItems(strip.Items)).OfType<ToolStripMenuItem>().Single(item => item.Name == "mnuMenuToolsOptions");
+                ToolStripMenuItem options = ShowScenarioEditor(form);
                 try
                 {
                     // Tools > Options: the execution log folder typed, the certificate verification unticked, OK.
@@ -81,20 +73,14 @@ namespace Almevan.Tests
         [Fact]
         public void TestToolOptions_TickSharedByTheReferencePanes_BothProfilesPickedAreKept()
         {
-            ApplicationContext.Instance.ApplicationCode = ApplicationCode.Test;
-            AppSettingsUtil.SetFilePath(Path.Combine(ApplicationContext.Instance.AppFilePath, ApplicationContext.Instance.ApplicationCodeValue + ".config"));
-            ApplicationContext.Instance.ResetAppSettings();
-            var before = new AppSettings(ApplicationContext.Instance.AppSettings);
+            AppSettings before = ResetTestToolSettings();
             // The profiles' tree tag, as the Test tool's start registers it.
             LibraryEntryTreeTagProvider.AddProvider(DocumentPackageType.HL7, typeof(SpecificationTreeTag));
             using (var library = new ProfileLibrary())
             using (var form = new Form { ClientSize = new System.Drawing.Size(1000, 700) })
             {
                 LibraryDocument xmlProfile = library.AddXmlProfile("order.cxpx");
-                ScenarioEditorControl editor = null;
-                Almevan.Test.Shared.NavigationManager.Instance.ShowScenarioEditorControl(control => form.Controls.Add(editor = control)).CreateNewSuite(null);
-                form.Show();
-                ToolStripMenuItem options = DialogWatcher.Descendants(editor).OfType<MenuStrip>().SelectMany(strip => DialogWatcher.MenuItems(strip.Items)).OfType<ToolStripMenuItem>().Single(item => item.Name == "mnuMenuToolsOptions");
+                ToolStripMenuItem options = ShowScenarioEditor(form);
                 List<Almevan.Shared.UI.ReferenceSpecificationConfigurationControl> panes = null;
                 var shown = new List<bool>();
                 // A click on the control (the tree's profile node), the pane scrolled into view first.
@@ -198,6 +184,29 @@ namespace Almevan.Tests
             {
                 Directory.Delete(folder, true);
             }
+        }
+
+        /// <summary>
+        /// Reads the Test tool's settings file, in its folder of the common data folder (none on a new machine); gives a copy
+        /// of the settings read, to put back.
+        /// </summary>
+        private static AppSettings ResetTestToolSettings()
+        {
+            ApplicationContext.Instance.ApplicationCode = ApplicationCode.Test;
+            AppSettingsUtil.SetFilePath(Path.Combine(ApplicationContext.Instance.AppFilePath, ApplicationContext.Instance.ApplicationCodeValue + ".config"));
+            ApplicationContext.Instance.ResetAppSettings();
+            return new AppSettings(ApplicationContext.Instance.AppSettings);
+        }
+
+        /// <summary>
+        /// Shows the scenario editor in the form as the Test tool's main presenter shows it; gives its Tools > Options.
+        /// </summary>
+        private static ToolStripMenuItem ShowScenarioEditor(Form form)
+        {
+            ScenarioEditorControl editor = null;
+            Almevan.Test.Shared.NavigationManager.Instance.ShowScenarioEditorControl(control => form.Controls.Add(editor = control)).CreateNewSuite(null);
+            form.Show();
+            return DialogWatcher.Descendants(editor).OfType<MenuStrip>().SelectMany(strip => DialogWatcher.MenuItems(strip.Items)).OfType<ToolStripMenuItem>().Single(item => item.Name == "mnuMenuToolsOptions");
         }
     }
 }
