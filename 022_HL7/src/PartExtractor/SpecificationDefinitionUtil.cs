@@ -134,7 +134,7 @@ namespace Almevan.Shared.HL7.Util
         /// <returns>the reference specificationDefinition</returns>
         public static SpecificationDefinition LoadReferenceSpecificationDefinition()
         {
-            string specificationDefinitionId = ApplicationContext.Instance.AppSettings.GetAppSettingsEntry<string>(AppSettingType.ReferenceSpecificationDefinition);
+            string specificationDefinitionId = ApplicationContext.Instance.AppSettings.GetAppSettingsEntry<string>(AppSettingType.ReferenceSpecificationId);
             if (!String.IsNullOrEmpty(specificationDefinitionId))
             {
                 GetLibraryDocumentResult getLibraryDocumentResult = LibraryUtil.GetLibraryDocument(specificationDefinitionId, null);

@@ -772,7 +772,7 @@ namespace Almevan.Conformance.Presentation
                         if(Adapter.Instance.IsConnected)
                         {
                             _documentLibraryControlPresenter.IsReadOnly = false;
-                            string library = ApplicationContext.Instance.AppSettings.GetAppSettingsEntry(AppSettingType.ServerLibrary);
+                            string library = ApplicationContext.Instance.AppSettings.GetAppSettingsEntry(AppSettingType.LibraryName);
                             _view.UpdateLibraryNameHeader(library);
                         }
                     }

@@ -438,7 +438,7 @@ namespace Almevan.Reader.Presentation
 						if (Adapter.Instance.IsConnected)
 						{
 							_documentLibraryControlPresenter.IsReadOnly = false;
-							String libraryFileName = ApplicationContext.Instance.AppSettings.GetAppSettingsEntry(AppSettingType.CurrentLibrary);
+							String libraryFileName = ApplicationContext.Instance.AppSettings.GetAppSettingsEntry(AppSettingType.LibraryName);
 							_view.UpdateLibraryNameHeader(libraryFileName);
 						}
 					}

@@ -39,7 +39,7 @@ namespace Almevan.Shared.HL7.Entity.JavascriptEngine
         [JSFunctionAttribute( Name = "getReferenceProfile")]
         public SpecificationDefinitionObjectInstance GetReferenceProfile()
         {
-            var referenceProfileId = _appSettingsAdapter.GetAppSettingsEntry<string>(AppSettingType.ReferenceProfile);
+            var referenceProfileId = _appSettingsAdapter.GetAppSettingsEntry<string>(AppSettingType.ReferenceSpecificationId);
             var specificationDefinition = _hl7LibraryUtilAdapter.GetSpecificationDefinitionFromId(referenceProfileId);
 
             return specificationDefinition == null

@@ -294,7 +294,8 @@ namespace Almevan.Shared.HL7.UI.Presentation
             {
                 foreach (var field in imported.Fields.Where(field => !current.ContainsDataElement(field)))
                 {
-                    current.Fields.Add(new DeIdentificationFieldModel(field) { Name = current.GetAvailableFieldName(field.Name) });
+                    bool nameTaken = current.GetDeIdentificationFieldObjectFromModel().Any(rule => rule.EqualName(field.Name));
+                    current.Fields.Add(new DeIdentificationFieldModel(field) { Name = nameTaken ? current.GetAvailableFieldName(field.Name) : field.Name });
                 }
                 foreach (var dataType in imported.DataTypes.Where(dataType => !current.ContainsDataTypeElement(dataType)))
                 {

@@ -2600,7 +2600,7 @@ namespace Almevan.Test.Shared.Presentation
 
         private SpecificationDefinition GetSpecificationDefinition(String specificationId)
         {
-            specificationId = !String.IsNullOrEmpty(specificationId) ? specificationId : ApplicationContext.Instance.AppSettings.GetAppSettingsEntry<String>(AppSettingType.ServerSpecificationId);
+            specificationId = !String.IsNullOrEmpty(specificationId) ? specificationId : ApplicationContext.Instance.AppSettings.GetAppSettingsEntry<String>(AppSettingType.ReferenceSpecificationId);
 
             if (!String.IsNullOrEmpty(specificationId))
             {
@@ -2644,7 +2644,7 @@ namespace Almevan.Test.Shared.Presentation
 
         private SpecificationDefinitionXml GetSpecificationDefinitionXml(String specificationId)
         {
-            specificationId = !String.IsNullOrEmpty(specificationId) ? specificationId : ApplicationContext.Instance.AppSettings.GetAppSettingsEntry<String>(AppSettingType.ServerSpecificationXmlId);
+            specificationId = !String.IsNullOrEmpty(specificationId) ? specificationId : ApplicationContext.Instance.AppSettings.GetAppSettingsEntry<String>(AppSettingType.ReferenceSpecificationXmlId);
 
             if (!String.IsNullOrEmpty(specificationId))
             {
