@@ -483,6 +483,61 @@ namespace Almevan.Tests
         }
 
         /// <summary>
+        /// The default rules with a rule copied, exported from the Fields grid's right-click menu, all deleted from its
+        /// header, then imported (File > Import De-id Rules...): every rule is back under its own name, the copy too (each
+        /// was renamed with "_1", and the renamed original then equalled the copy, which was left out).
+        /// </summary>
+        [Fact]
+        public void RulesGrid_ExportDeleteAllThenImport_BringsEveryRuleBackUnderItsOwnName()
+        {
+            string root = Path.Combine(Path.GetTempPath(), "AlmevanCloak_" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(root);
+            string rulesPath = Path.Combine(root, "rules.cxd");
+            try
+            {
+                using (var form = new Form { ClientSize = new System.Drawing.Size(1000, 700) })
+                using (var timer = new System.Windows.Forms.Timer { Interval = 200 })
+                {
+                    var control = new DeIdentificationControl(new DeIdentificationControlPresenter(), "Cloak") { Dock = DockStyle.Fill };
+                    form.Controls.Add(control);
+                    form.Show();
+                    List<ToolStripItem> menu = DialogWatcher.MenuItems(control.Controls.OfType<MenuStrip>().Single().Items).ToList();
+                    menu.Single(item => item.Name == "mnuMenuFileOpenDefaultDeIdentificationSettings").PerformClick();
+                    DeIdentificationSettingsModel settings = control.LogDeIdentifier.DeIdentificationSettings;
+                    var grid = DialogWatcher.Descendants(form).OfType<Almevan.Shared.UI.CxGridView>().Single(c => c.Name == "grdDataElement");
+                    Application.DoEvents();
+                    // The right button pressed on the first row, as the grid's view reports it, and an entry of its menu clicked.
+                    Action<string> rightClick = text =>
+                    {
+                        DataGridView view = grid.Controls.OfType<DataGridView>().Single();
+                        System.Drawing.Rectangle cell = view.GetCellDisplayRectangle(1, 0, false);
+                        typeof(Control).GetMethod("OnMouseDown", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(view, new object[] { new MouseEventArgs(MouseButtons.Right, 1, cell.X + 5, cell.Y + 5, 0) });
+                        grid.ContextMenuStrip.Close();
+                        DialogWatcher.MenuItems(grid.ContextMenuStrip.Items).Single(item => item.Text == text).PerformClick();
+                    };
+                    rightClick("Copy Field De-identification Rule");
+                    List<string> names = settings.Fields.Select(field => field.Name).ToList();
+
+                    int ticks = 0;
+                    timer.Tick += (sender, e) => DocumentLibraryTests.AnswerOpenDialog(rulesPath, ref ticks, true);
+                    timer.Start();
+                    rightClick("Export De-Identification Settings");
+                    Assert.True(File.Exists(rulesPath));
+                    grid.OnDeleteAll_Clicked();
+                    Assert.Empty(settings.Fields);
+                    ticks = 0;
+                    menu.Single(item => item.Name == "mnuMenuFileImportDeIdentificationSettings").PerformClick();
+
+                    Assert.Equal(names, settings.Fields.Select(field => field.Name));
+                }
+            }
+            finally
+            {
+                Directory.Delete(root, true);
+            }
+        }
+
+        /// <summary>
         /// File > Open De-Identification Rules on a file that holds no rules (a log): the user is told it cannot be read,
         /// and the rules shown stay.
         /// </summary>
