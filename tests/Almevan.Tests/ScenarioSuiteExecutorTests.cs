@@ -143,6 +143,39 @@ namespace Almevan.Tests
             }
         }
 
+        /// <summary>
+        /// A task with no profile of its own is judged with the HL7 reference profile the Test tool's Options keep: MSH-11 in
+        /// its table 0103, a table only that profile has.
+        /// </summary>
+        [Fact]
+        public void RunTask_TaskWithNoProfile_IsJudgedWithTheOptionsReferenceProfile()
+        {
+            string file = Path.Combine(Path.GetTempPath(), "reader_" + Guid.NewGuid().ToString("N") + ".hl7");
+            File.WriteAllText(file, ADT);
+            var before = new AppSettings(ApplicationContext.Instance.AppSettings);
+            // As the Test program starts: the library's documents are read through their providers.
+            Almevan.Shared.UI.Util.ApplicationInitializer.Initialize();
+            try
+            {
+                using (var library = new ProfileLibrary())
+                {
+                    LibraryDocument profile = library.AddProfile("processing.cxp", p => p.TableLibrary.CreateTableIfMissing("0103").Table.Entries.Add(new Almevan.Shared.Table.TableEntry("P", "Production", null)));
+                    ApplicationContext.Instance.AppSettings.SetAppSettingsEntry(AppSettingType.ReferenceSpecificationId, profile.Id);
+                    var task = new FileReaderTaskDefinition { Name = "Read", HL7FileReaderType = HL7FileReaderType.File, Filename = file, ValidationType = ValidationType.HL7 };
+                    task.Validations.Add(new HL7Validation { Enabled = true, Segment = "MSH", Field = 11, IsType = FilterIsType.Is, OperationType = FilterOperationType.InTable, RightCriteria = "0103" });
+
+                    new ScenarioSuiteExecutor().RunTask(new ScenarioSuiteDefinition { Name = "Suite" }, new ScenarioDefinition { Name = "Scenario" }, new ActionDefinition { Name = "Action" }, task);
+
+                    Assert.Equal(ExecutionStatus.Succeeded, task.TaskExecutions.Last().Verdict);
+                }
+            }
+            finally
+            {
+                ApplicationContext.Instance.AppSettings = before;
+                File.Delete(file);
+            }
+        }
+
         [Fact]
         public void RunTask_CommandLineTask_ValidatesWhatTheProcessWrites()
         {
