@@ -235,6 +235,48 @@ namespace Almevan.Tests
         }
 
         /// <summary>
+        /// W22: the library's profile picked in the generator's Tools > Options and kept with OK is the generator's profile:
+        /// its rules take it with no error, its Data Types tab asks for no reference profile and offers the profile's data types.
+        /// </summary>
+        [Fact]
+        public void Options_ReferenceProfilePicked_MakesTheDataTypesTabAvailable()
+        {
+            // As Workgroup, whose HL7 Messaging menu opens the message generator, starts: the library's profiles are read
+            // through their providers.
+            DocumentLibraryUtilProvider.AddProvider(DocumentPackageType.HL7, typeof(Almevan.ServerAdapter.HL7.DocumentLibraryHL7Util));
+            Almevan.Shared.UI.Presentation.LibraryEntryTreeTagProvider.AddProvider(DocumentPackageType.HL7, typeof(SpecificationTreeTag));
+            Almevan.Shared.UI.Util.ApplicationInitializer.Initialize();
+            using (var library = new ProfileLibrary())
+            using (var form = new Form { Size = new System.Drawing.Size(1400, 900) })
+            using (var dialogs = new DialogWatcher(p => p == form || p is Almevan.Shared.UI.GenericDialog))
+            {
+                var presenter = new MessageGeneratorControlPresenter();
+                form.Controls.Add(new MessageGeneratorControl(presenter) { Dock = DockStyle.Fill });
+                form.Show();
+                presenter.DisplayData(null);
+                ToolStripItem options = DialogWatcher.MenuItems(DialogWatcher.Descendants(form).OfType<MenuStrip>().Single().Items).Single(p => p.Name == "mnuMenuToolsOptions");
+                DialogSteps.Run<Almevan.Shared.UI.GenericDialog>(options.PerformClick, dialog =>
+                {
+                    TreeView tree = DialogWatcher.Descendants(dialog).OfType<TreeView>().SingleOrDefault();
+                    if (tree == null || tree.Nodes.Count == 0)
+                    {
+                        return false;
+                    }
+                    tree.SelectedNode = tree.Nodes[0].Nodes.Cast<TreeNode>().Single();
+                    DialogSteps.Click(dialog, "btnOK");
+                    return true;
+                });
+
+                DialogSteps.Get<Almevan.Shared.UI.TabControl>(form, "tabControlFields").SelectedIndex = 1;
+                Application.DoEvents();
+                Assert.Empty(dialogs.Closed);
+                Assert.False(DialogSteps.Get<LinkLabel>(form, "lblReferenceProfileNeeded").Visible);
+                var column = (Telerik.WinControls.UI.GridViewComboBoxColumn)DialogSteps.Get<Almevan.Shared.UI.CxGridView>(form, "grdDataTypes").Columns["DataType"];
+                Assert.Subset(new HashSet<string>(((IEnumerable<KeyValuePair<string, string>>)column.DataSource).Select(p => p.Key)), new HashSet<string> { "MSG", "ST", "XPN" });
+            }
+        }
+
+        /// <summary>
         /// The messages the rules of the rules control generate from one template, each as written.
         /// </summary>
         private static List<string> Generate(MessageGeneratorRulesControl rules, string template, int count)

@@ -36,7 +36,7 @@ namespace Almevan.Shared.HL7.UI.Presentation
       }
       set
       {
-        FieldValue = value.TryParseInt(1);
+        FieldValue = value.TryParseInt(FieldValue);
       }
     }
 
@@ -50,7 +50,7 @@ namespace Almevan.Shared.HL7.UI.Presentation
       }
       set
       {
-        ComponentValue = value.TryParseInt(-1);
+        ComponentValue = value.TryParseInt(ComponentValue);
       }
     }
 
@@ -64,7 +64,7 @@ namespace Almevan.Shared.HL7.UI.Presentation
       }
       set
       {
-        SubComponentValue = value.TryParseInt(-1);
+        SubComponentValue = value.TryParseInt(SubComponentValue);
       }
     }
 
