@@ -280,10 +280,7 @@ namespace Almevan.Tests
         {
             using (var form = new Form { ClientSize = new System.Drawing.Size(1000, 700) })
             {
-                var control = new DeIdentificationControl(new DeIdentificationControlPresenter(), "Cloak") { Dock = DockStyle.Fill };
-                form.Controls.Add(control);
-                form.Show();
-                DialogWatcher.MenuItems(control.Controls.OfType<MenuStrip>().Single().Items).Single(item => item.Name == "mnuMenuFileOpenDefaultDeIdentificationSettings").PerformClick();
+                ShowDefaultRules(form, out _);
                 var grid = DialogWatcher.Descendants(form).OfType<Almevan.Shared.UI.CxGridView>().Single(c => c.Name == "grdDataElement");
                 Application.DoEvents();
                 grid.CurrentRow = grid.Rows.Single(row => ((DeIdentificationFieldModel)row.DataBoundItem).Name == "Patient Date/Time Of Birth");
@@ -303,10 +300,7 @@ namespace Almevan.Tests
         {
             using (var form = new Form { ClientSize = new System.Drawing.Size(1000, 700), StartPosition = FormStartPosition.Manual })
             {
-                var control = new DeIdentificationControl(new DeIdentificationControlPresenter(), "Cloak") { Dock = DockStyle.Fill };
-                form.Controls.Add(control);
-                form.Show();
-                DialogWatcher.MenuItems(control.Controls.OfType<MenuStrip>().Single().Items).Single(item => item.Name == "mnuMenuFileOpenDefaultDeIdentificationSettings").PerformClick();
+                ShowDefaultRules(form, out _);
                 var grid = DialogWatcher.Descendants(form).OfType<Almevan.Shared.UI.CxGridView>().Single(c => c.Name == "grdDataElement");
                 Application.DoEvents();
                 Func<string[]> names = () => grid.Rows.Select(row => ((DeIdentificationFieldModel)row.DataBoundItem).Name).ToArray();
@@ -453,22 +447,14 @@ namespace Almevan.Tests
         {
             using (var form = new Form { ClientSize = new System.Drawing.Size(1000, 700) })
             {
-                var control = new DeIdentificationControl(new DeIdentificationControlPresenter(), "Cloak") { Dock = DockStyle.Fill };
-                form.Controls.Add(control);
-                form.Show();
-                DialogWatcher.MenuItems(control.Controls.OfType<MenuStrip>().Single().Items).Single(item => item.Name == "mnuMenuFileOpenDefaultDeIdentificationSettings").PerformClick();
+                DeIdentificationControl control = ShowDefaultRules(form, out _);
                 DeIdentificationSettingsModel settings = control.LogDeIdentifier.DeIdentificationSettings;
                 var grid = DialogWatcher.Descendants(form).OfType<Almevan.Shared.UI.CxGridView>().Single(c => c.Name == "grdDataElement");
                 Application.DoEvents();
                 DeIdentificationFieldModel first = settings.Fields[0];
                 int count = settings.Fields.Count;
 
-                // The right button pressed on the first row's second cell, as the grid's view reports it.
-                DataGridView view = grid.Controls.OfType<DataGridView>().Single();
-                System.Drawing.Rectangle cell = view.GetCellDisplayRectangle(1, 0, false);
-                typeof(Control).GetMethod("OnMouseDown", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(view, new object[] { new MouseEventArgs(MouseButtons.Right, 1, cell.X + 5, cell.Y + 5, 0) });
-                grid.ContextMenuStrip.Close();
-                List<ToolStripItem> menu = DialogWatcher.MenuItems(grid.ContextMenuStrip.Items).Where(item => !(item is ToolStripSeparator)).ToList();
+                List<ToolStripItem> menu = RightClickFirstRow(grid).Where(item => !(item is ToolStripSeparator)).ToList();
                 Assert.Equal(new[] { "Copy Field De-identification Rule", "Import De-Identification Settings", "Export De-Identification Settings" }, menu.Select(item => item.Text));
                 menu[0].PerformClick();
 
@@ -498,23 +484,11 @@ namespace Almevan.Tests
                 using (var form = new Form { ClientSize = new System.Drawing.Size(1000, 700) })
                 using (var timer = new System.Windows.Forms.Timer { Interval = 200 })
                 {
-                    var control = new DeIdentificationControl(new DeIdentificationControlPresenter(), "Cloak") { Dock = DockStyle.Fill };
-                    form.Controls.Add(control);
-                    form.Show();
-                    List<ToolStripItem> menu = DialogWatcher.MenuItems(control.Controls.OfType<MenuStrip>().Single().Items).ToList();
-                    menu.Single(item => item.Name == "mnuMenuFileOpenDefaultDeIdentificationSettings").PerformClick();
+                    DeIdentificationControl control = ShowDefaultRules(form, out List<ToolStripItem> menu);
                     DeIdentificationSettingsModel settings = control.LogDeIdentifier.DeIdentificationSettings;
                     var grid = DialogWatcher.Descendants(form).OfType<Almevan.Shared.UI.CxGridView>().Single(c => c.Name == "grdDataElement");
                     Application.DoEvents();
-                    // The right button pressed on the first row, as the grid's view reports it, and an entry of its menu clicked.
-                    Action<string> rightClick = text =>
-                    {
-                        DataGridView view = grid.Controls.OfType<DataGridView>().Single();
-                        System.Drawing.Rectangle cell = view.GetCellDisplayRectangle(1, 0, false);
-                        typeof(Control).GetMethod("OnMouseDown", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(view, new object[] { new MouseEventArgs(MouseButtons.Right, 1, cell.X + 5, cell.Y + 5, 0) });
-                        grid.ContextMenuStrip.Close();
-                        DialogWatcher.MenuItems(grid.ContextMenuStrip.Items).Single(item => item.Text == text).PerformClick();
-                    };
+                    Action<string> rightClick = text => RightClickFirstRow(grid).Single(item => item.Text == text).PerformClick();
                     rightClick("Copy Field De-identification Rule");
                     List<string> names = settings.Fields.Select(field => field.Name).ToList();
 
@@ -554,11 +528,7 @@ namespace Almevan.Tests
                 using (var dialogs = new DialogWatcher(f => f == form || f.GetType().FullName == "System.Windows.Forms.CommonDialog+DialogForm"))
                 using (var timer = new System.Windows.Forms.Timer { Interval = 200 })
                 {
-                    var control = new DeIdentificationControl(new DeIdentificationControlPresenter(), "Cloak") { Dock = DockStyle.Fill };
-                    form.Controls.Add(control);
-                    form.Show();
-                    List<ToolStripItem> menu = DialogWatcher.MenuItems(control.Controls.OfType<MenuStrip>().Single().Items).ToList();
-                    menu.Single(item => item.Name == "mnuMenuFileOpenDefaultDeIdentificationSettings").PerformClick();
+                    DeIdentificationControl control = ShowDefaultRules(form, out List<ToolStripItem> menu);
                     DeIdentificationSettingsModel settings = control.LogDeIdentifier.DeIdentificationSettings;
                     int count = settings.Fields.Count;
 
@@ -605,6 +575,33 @@ namespace Almevan.Tests
                 Assert.NotEqual(original[i][1].Split('|')[11].Split('^')[0], pid[11].Split('^')[0]);
                 Assert.Equal(original[i][1].Split('|')[8], pid[8]);
             }
+        }
+
+        /// <summary>
+        /// Shows Cloak's de-identification control in the form and opens the default rules from its File menu, whose entries
+        /// it gives.
+        /// </summary>
+        private static DeIdentificationControl ShowDefaultRules(Form form, out List<ToolStripItem> menu)
+        {
+            var control = new DeIdentificationControl(new DeIdentificationControlPresenter(), "Cloak") { Dock = DockStyle.Fill };
+            form.Controls.Add(control);
+            form.Show();
+            menu = DialogWatcher.MenuItems(control.Controls.OfType<MenuStrip>().Single().Items).ToList();
+            menu.Single(item => item.Name == "mnuMenuFileOpenDefaultDeIdentificationSettings").PerformClick();
+            return control;
+        }
+
+        /// <summary>
+        /// Presses the right button on the first row's second cell of the rules grid, as the grid's view reports it, and gives
+        /// the entries of the menu it shows.
+        /// </summary>
+        private static IEnumerable<ToolStripItem> RightClickFirstRow(Almevan.Shared.UI.CxGridView grid)
+        {
+            DataGridView view = grid.Controls.OfType<DataGridView>().Single();
+            System.Drawing.Rectangle cell = view.GetCellDisplayRectangle(1, 0, false);
+            typeof(Control).GetMethod("OnMouseDown", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(view, new object[] { new MouseEventArgs(MouseButtons.Right, 1, cell.X + 5, cell.Y + 5, 0) });
+            grid.ContextMenuStrip.Close();
+            return DialogWatcher.MenuItems(grid.ContextMenuStrip.Items);
         }
 
         private static IEnumerable<T> Find<T>(Control parent) where T : Control
