@@ -1,6 +1,9 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using Almevan.Shared.HL7.Specification;
+using Almevan.Shared.HL7.Util;
 using Xunit;
 
 namespace Almevan.Tests
@@ -68,6 +71,50 @@ namespace Almevan.Tests
             {
                 // The console's context lives as long as the process: the next run in this one is without -pi.
                 Almevan.Cloak.Console.Context.Instance.PersistentDictionaryPath = null;
+                Directory.Delete(root, true);
+            }
+        }
+
+        /// <summary>
+        /// With a profile in which PID-11 is XAD and XAD.1 is SAD, the default rules give a plain street address the full
+        /// street (SAD.1), and a street address with its three sub-components each of them (SAD.1, SAD.2, SAD.3).
+        /// </summary>
+        [Fact]
+        public void Main_WithAProfileWhoseStreetIsSAD_PlainStreetGetsAWholeStreetAndSubComponentsEachTheirOwn()
+        {
+            string root = Path.Combine(Path.GetTempPath(), "AlmevanCloakConsole_" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(root);
+            string source = Path.Combine(root, "adt.hl7");
+            File.WriteAllText(source,
+                "MSH|^~\\&|LAB|HOSP|EHR|HOSP|20240101120000||ADT^A01|MSG0001|P|2.5\rPID|1||123456^^^HOSP^MR||DOE^JOHN||19700101|M|||12 ELM STREET^^SPRINGFIELD^IL^62701\r" +
+                "MSH|^~\\&|LAB|HOSP|EHR|HOSP|20240101120000||ADT^A01|MSG0002|P|2.5\rPID|1||654321^^^HOSP^MR||ROE^JANE||19800101|F|||12 ELM STREET&ELM STREET&12^^SPRINGFIELD^IL^62701\r");
+            SpecificationDefinition profile = ProfileLibrary.CreateProfile();
+            profile.Fields.Add("SAD", new FieldDefinition { DataType = "SAD", Name = "Street Address", FieldReferences = new List<FieldLink> { new FieldLink { Name = "Street Or Mailing Address", DataType = "ST" }, new FieldLink { Name = "Street Name", DataType = "ST" }, new FieldLink { Name = "Dwelling Number", DataType = "ST" } } });
+            profile.Fields.Add("XAD", new FieldDefinition { DataType = "XAD", Name = "Extended Address", FieldReferences = new List<FieldLink> { new FieldLink { Name = "Street Address", DataType = "SAD" } } });
+            profile.Segments["PID"].FieldReferences.AddRange(Enumerable.Range(6, 5).Select(i => new FieldLink { Name = "PID-" + i, DataType = "ST" }));
+            profile.Segments["PID"].FieldReferences.Add(new FieldLink { Name = "Patient Address", DataType = "XAD" });
+            string profilePath = Path.Combine(root, "address.cxp");
+            using (var stream = File.Create(profilePath))
+            {
+                SpecificationDefinitionUtil.SaveSpecificationDefinitionPackage(profile, stream);
+            }
+            try
+            {
+                Almevan.Cloak.Console.Program.Main(new[] { source, "-cp", profilePath, "-r", Path.Combine(root, "result.txt"), "-rt", "NoSplit" });
+
+                string[] streets = File.ReadAllText(Path.Combine(root, "result.txt")).Split('\r').Where(s => s.StartsWith("PID")).Select(s => s.Split('|')[11].Split('^')[0]).ToArray();
+                Assert.Equal(2, streets.Length);
+                Assert.Matches("^[0-9]+ [^&]+$", streets[0]);
+                Assert.NotEqual("12 ELM STREET", streets[0]);
+                string[] parts = streets[1].Split('&');
+                Assert.Equal(3, parts.Length);
+                Assert.NotEqual("ELM STREET", parts[1]);
+                Assert.Equal(parts[2] + " " + parts[1], parts[0]);
+            }
+            finally
+            {
+                // The console's context lives as long as the process: the next run in this one is without -cp.
+                Almevan.Cloak.Console.Context.Instance.ReferenceSpecificationDefinitionPath = null;
                 Directory.Delete(root, true);
             }
         }

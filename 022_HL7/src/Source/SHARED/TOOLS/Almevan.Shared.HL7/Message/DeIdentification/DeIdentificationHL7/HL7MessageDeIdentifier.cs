@@ -394,7 +394,7 @@ namespace Almevan.Shared.HL7
         /// <returns>boolean</returns>
         private bool ValueExists(DeIdentificationField deIdentificationField, Message.Field field)
         {
-            return deIdentificationField.Component <= 1 || (field.Components != null && field.Components.Count >= deIdentificationField.Component &&
+            return (deIdentificationField.Component <= 1 && deIdentificationField.SubComponent <= 1) || (field.Components != null && field.Components.Count >= deIdentificationField.Component &&
                    (deIdentificationField.SubComponent <= 1 || (deIdentificationField.Component > 0 && field.Components != null && field.Components.Count >= deIdentificationField.Component && field.Components[deIdentificationField.Component - 1].SubComponents != null && field.Components[deIdentificationField.Component - 1].SubComponents.Count >= deIdentificationField.SubComponent)));
         }
 
