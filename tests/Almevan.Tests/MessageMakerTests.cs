@@ -241,32 +241,11 @@ namespace Almevan.Tests
         [Fact]
         public void Options_ReferenceProfilePicked_MakesTheDataTypesTabAvailable()
         {
-            // As Workgroup, whose HL7 Messaging menu opens the message generator, starts: the library's profiles are read
-            // through their providers.
-            DocumentLibraryUtilProvider.AddProvider(DocumentPackageType.HL7, typeof(Almevan.ServerAdapter.HL7.DocumentLibraryHL7Util));
-            Almevan.Shared.UI.Presentation.LibraryEntryTreeTagProvider.AddProvider(DocumentPackageType.HL7, typeof(SpecificationTreeTag));
-            Almevan.Shared.UI.Util.ApplicationInitializer.Initialize();
             using (var library = new ProfileLibrary())
             using (var form = new Form { Size = new System.Drawing.Size(1400, 900) })
             using (var dialogs = new DialogWatcher(p => p == form || p is Almevan.Shared.UI.GenericDialog))
             {
-                var presenter = new MessageGeneratorControlPresenter();
-                form.Controls.Add(new MessageGeneratorControl(presenter) { Dock = DockStyle.Fill });
-                form.Show();
-                presenter.DisplayData(null);
-                ToolStripItem options = DialogWatcher.MenuItems(DialogWatcher.Descendants(form).OfType<MenuStrip>().Single().Items).Single(p => p.Name == "mnuMenuToolsOptions");
-                DialogSteps.Run<Almevan.Shared.UI.GenericDialog>(options.PerformClick, dialog =>
-                {
-                    TreeView tree = DialogWatcher.Descendants(dialog).OfType<TreeView>().SingleOrDefault();
-                    if (tree == null || tree.Nodes.Count == 0)
-                    {
-                        return false;
-                    }
-                    tree.SelectedNode = tree.Nodes[0].Nodes.Cast<TreeNode>().Single();
-                    DialogSteps.Click(dialog, "btnOK");
-                    return true;
-                });
-
+                ShowWithOptionsReferenceProfile(form);
                 DialogSteps.Get<Almevan.Shared.UI.TabControl>(form, "tabControlFields").SelectedIndex = 1;
                 Application.DoEvents();
                 Assert.Empty(dialogs.Closed);
@@ -277,12 +256,77 @@ namespace Almevan.Tests
         }
 
         /// <summary>
-        /// The messages the rules of the rules control generate from one template, each as written.
+        /// W22: with the profile picked in Options, a Data Types rule's component picked by its name in the grid's list is the
+        /// rule's component, beside the default XPN.2 rule (no duplicate), and the cells show the profile's names; the rule
+        /// gives the patient a new family name.
+        /// </summary>
+        [Fact]
+        public void DataTypesRule_ComponentPickedByName_IsKeptAndGeneratesThatComponent()
+        {
+            using (var library = new ProfileLibrary())
+            using (var form = new Form { Size = new System.Drawing.Size(1400, 900) })
+            using (var dialogs = new DialogWatcher(p => p == form || p is Almevan.Shared.UI.GenericDialog))
+            {
+                MessageGeneratorRulesControl rules = ShowWithOptionsReferenceProfile(form);
+                DialogSteps.Get<Almevan.Shared.UI.TabControl>(form, "tabControlFields").SelectedIndex = 1;
+                var grid = DialogSteps.Get<Almevan.Shared.UI.CxGridView>(form, "grdDataTypes");
+                typeof(Almevan.Shared.UI.CxGridView).GetMethod("OnAddClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(grid, new object[] { grid, EventArgs.Empty });
+                Telerik.WinControls.UI.GridViewRowInfo row = grid.Rows.Last();
+                row.Cells["DataType"].Value = "XPN";
+                grid.CurrentRow = row;
+                grid.CurrentColumn = grid.Columns["Component"];
+                ComboBox components = null;
+                grid.CellEditorInitialized += (sender, e) => components = (ComboBox)((Telerik.WinControls.UI.RadDropDownListEditorElement)e.ActiveEditor.EditorElement).HostedControl;
+                Assert.True(grid.BeginEdit());
+                components.SelectedIndex = components.Items.Cast<object>().Select(p => components.GetItemText(p)).ToList().IndexOf("1 - Family Name");
+                grid.EndEdit();
+                Application.DoEvents();
+
+                Assert.Empty(dialogs.Closed);
+                Assert.Equal(1, ((DataTypeGeneratorModel)row.DataBoundItem).ComponentValue);
+                Assert.Equal(new[] { "2 - Given Name", "1 - Family Name" }, grid.Rows.Where(p => ((DataTypeGeneratorModel)p.DataBoundItem).DataType == "XPN").Select(p => p.Cells["Component"].Value).ToArray());
+                string name = Generate(rules, "MSH|^~\\&|APP|FAC|RCV|RFAC|20240101120000||ADT^A01|MSG0001|P|2.5\rPID|1||123^^^H||DOE^JOHN\r", 1).Single()
+                    .Split('\r').Single(segment => segment.StartsWith("PID|")).Split('|')[5];
+                Assert.NotEqual("DOE", name.Split('^')[0]);
+            }
+        }
+
+        /// <summary>
+        /// Shows the message generator as Workgroup's HL7 Messaging menu does, and picks the library's profile in its Tools > Options.
+        /// </summary>
+        private static MessageGeneratorRulesControl ShowWithOptionsReferenceProfile(Form form)
+        {
+            // As Workgroup, whose HL7 Messaging menu opens the message generator, starts: the library's profiles are read
+            // through their providers.
+            DocumentLibraryUtilProvider.AddProvider(DocumentPackageType.HL7, typeof(Almevan.ServerAdapter.HL7.DocumentLibraryHL7Util));
+            Almevan.Shared.UI.Presentation.LibraryEntryTreeTagProvider.AddProvider(DocumentPackageType.HL7, typeof(SpecificationTreeTag));
+            Almevan.Shared.UI.Util.ApplicationInitializer.Initialize();
+            var presenter = new MessageGeneratorControlPresenter();
+            form.Controls.Add(new MessageGeneratorControl(presenter) { Dock = DockStyle.Fill });
+            form.Show();
+            presenter.DisplayData(null);
+            ToolStripItem options = DialogWatcher.MenuItems(DialogWatcher.Descendants(form).OfType<MenuStrip>().Single().Items).Single(p => p.Name == "mnuMenuToolsOptions");
+            DialogSteps.Run<Almevan.Shared.UI.GenericDialog>(options.PerformClick, dialog =>
+            {
+                TreeView tree = DialogWatcher.Descendants(dialog).OfType<TreeView>().SingleOrDefault();
+                if (tree == null || tree.Nodes.Count == 0)
+                {
+                    return false;
+                }
+                tree.SelectedNode = tree.Nodes[0].Nodes.Cast<TreeNode>().Single();
+                DialogSteps.Click(dialog, "btnOK");
+                return true;
+            });
+            return DialogWatcher.Descendants(form).OfType<MessageGeneratorRulesControl>().Single();
+        }
+
+        /// <summary>
+        /// The messages the rules of the rules control generate from one template with its profile, each as written.
         /// </summary>
         private static List<string> Generate(MessageGeneratorRulesControl rules, string template, int count)
         {
             var generated = new List<string>();
-            var configuration = new HL7MessageGeneratorConfiguration { GenerationNumber = count, MessageGenerationOptions = Context.Instance.MessageGenerationOptions };
+            var configuration = new HL7MessageGeneratorConfiguration { GenerationNumber = count, MessageGenerationOptions = Context.Instance.MessageGenerationOptions, SpecificationDefinition = rules.MessageGeneratorRules.SpecificationDefinition };
             new HL7MessageGenerator().GenerateMessages(rules.MessageGeneratorRules.ToMessageGeneratorRules(true), Message.CreateMessagesFromString(template), configuration,
                 results => generated.AddRange(results.Select(x => HL7MessageWriter.WriteHL7Message(x.GeneratedMessage))));
             return generated;

@@ -45,7 +45,7 @@ namespace Telerik.WinControls.UI
 
         internal override string BindingName
         {
-            get { return string.IsNullOrEmpty(FieldName) ? Name : FieldName; }
+            get { return FieldName; }
         }
     }
 

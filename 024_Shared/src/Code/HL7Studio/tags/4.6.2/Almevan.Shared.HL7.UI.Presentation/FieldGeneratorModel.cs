@@ -36,7 +36,7 @@ namespace Almevan.Shared.HL7.UI.Presentation
       }
       set
       {
-        FieldValue = value.TryParseInt(FieldValue);
+        FieldValue = value.TryParseInt(1);
       }
     }
 
@@ -50,7 +50,7 @@ namespace Almevan.Shared.HL7.UI.Presentation
       }
       set
       {
-        ComponentValue = value.TryParseInt(ComponentValue);
+        ComponentValue = value.TryParseInt(-1);
       }
     }
 
@@ -64,7 +64,7 @@ namespace Almevan.Shared.HL7.UI.Presentation
       }
       set
       {
-        SubComponentValue = value.TryParseInt(SubComponentValue);
+        SubComponentValue = value.TryParseInt(-1);
       }
     }
 
