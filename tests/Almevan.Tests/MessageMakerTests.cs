@@ -256,9 +256,9 @@ namespace Almevan.Tests
         }
 
         /// <summary>
-        /// W22: with the profile picked in Options, a Data Types rule's component picked by its name in the grid's list is the
-        /// rule's component, beside the default XPN.2 rule (no duplicate), and the cells show the profile's names; the rule
-        /// gives the patient a new family name.
+        /// W22: with the profile picked in Options, a Data Types rule added shows no component ("-"); its component picked by
+        /// its name in the grid's list is the rule's component, beside the default XPN.2 rule (no duplicate), and the cells show
+        /// the profile's names; the rule gives the patient a new family name.
         /// </summary>
         [Fact]
         public void DataTypesRule_ComponentPickedByName_IsKeptAndGeneratesThatComponent()
@@ -272,6 +272,7 @@ namespace Almevan.Tests
                 var grid = DialogSteps.Get<Almevan.Shared.UI.CxGridView>(form, "grdDataTypes");
                 typeof(Almevan.Shared.UI.CxGridView).GetMethod("OnAddClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(grid, new object[] { grid, EventArgs.Empty });
                 Telerik.WinControls.UI.GridViewRowInfo row = grid.Rows.Last();
+                Assert.Equal("-", row.Cells["Component"].Value);
                 row.Cells["DataType"].Value = "XPN";
                 grid.CurrentRow = row;
                 grid.CurrentColumn = grid.Columns["Component"];

@@ -439,7 +439,16 @@ namespace Telerik.WinControls.UI
             {
                 return;
             }
-            LoadRows();
+            if (e.ListChangedType == ListChangedType.ItemAdded && e.NewIndex >= 0 && e.NewIndex < _boundList.Count)
+            {
+                // An item added to the list adds its row (Rows raises Add, not Reset).
+                LoadRowsQuietly();
+                OnRowsChanged(NotifyCollectionChangedAction.Add, new[] { _rows.First(entry => entry.DataBoundItem == _boundList[e.NewIndex]) });
+            }
+            else
+            {
+                LoadRows();
+            }
             if (Owner != null)
             {
                 Owner.OnTemplateDataBound(e.ListChangedType);
