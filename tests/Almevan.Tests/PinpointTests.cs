@@ -277,6 +277,25 @@ namespace Almevan.Tests
         }
 
         /// <summary>
+        /// With a reference profile, right click on a family name in the message list, Add Data Order To Selection: the new
+        /// order's Field and Component cells, which the grid writes itself, show the profile's names.
+        /// </summary>
+        [Fact]
+        public void SearchAndFilter_MessageListRightClickAddDataOrder_CellsShowTheProfileNames()
+        {
+            ShowLog((list, context) =>
+            {
+                list.Select(list.Text.IndexOf("DOE"), 0);
+                typeof(Control).GetMethod("OnMouseUp", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(list, new object[] { new MouseEventArgs(MouseButtons.Right, 1, 5, 5, 0) });
+                var actions = (ContextMenuStrip)typeof(LogMessageListControl).GetField("_ctxMenuActions", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(list.Parent);
+                actions.Close();
+                actions.Items.Cast<ToolStripItem>().Single(item => item.Text == "Add Data Order To Selection").PerformClick();
+                var grid = Descendants(Descendants(list.FindForm()).OfType<LogDataOrderControl>().Single()).OfType<Almevan.Shared.UI.CxGridView>().Single();
+                Assert.Equal(new object[] { "PID", "5 - Patient Name", "1 - Family Name" }, new[] { "Segment", "Field", "Component" }.Select(column => Assert.Single(grid.Rows).Cells[column].Value));
+            }, ProfileLibrary.CreateProfile());
+        }
+
+        /// <summary>
         /// JANE selected in the message list, right click, Add Data Filter To Selection, Refresh: only her message stays.
         /// </summary>
         [Fact]
@@ -881,9 +900,10 @@ namespace Almevan.Tests
         }
 
         /// <summary>
-        /// Shows <see cref="LOG"/> in the search and filter panel, then does what is given with its message list's text.
+        /// Shows <see cref="LOG"/> in the search and filter panel (with the reference profile given), then does what is given
+        /// with its message list's text.
         /// </summary>
-        private static void ShowLog(Action<RichTextBox, PumpedSynchronizationContext> then)
+        private static void ShowLog(Action<RichTextBox, PumpedSynchronizationContext> then, Almevan.Shared.HL7.Specification.SpecificationDefinition profile = null)
         {
             string logPath = Path.Combine(Path.GetTempPath(), "pinpoint-" + Guid.NewGuid().ToString("N") + ".hl7");
             File.WriteAllText(logPath, LOG);
@@ -900,6 +920,7 @@ namespace Almevan.Tests
                 LogFilterSelectionModel shown = null;
                 presenter.FilterSelection_Changed += (sender, e) => shown = e.LogFilterSelection;
                 LogFilterSelectionModel selection = CreateSelection();
+                selection.ReferenceSpecificationDefinition = profile;
                 selection.FileMessages.Add(Almevan.ServerAdapter.DocumentLibraryUtil.GetOpenSaveEntryFromFileName(logPath), new List<string>());
                 presenter.DisplayData(selection, false);
                 context.PumpUntil(() => shown != null && shown.TotalMessageQuantity == 3);

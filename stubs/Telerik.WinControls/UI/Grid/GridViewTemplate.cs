@@ -440,6 +440,11 @@ namespace Telerik.WinControls.UI
                 return;
             }
             LoadRows();
+            if (e.ListChangedType == ListChangedType.ItemAdded && e.NewIndex >= 0 && e.NewIndex < _rows.Count)
+            {
+                // The row of an item added to the list is an added row, as in Telerik (grids fill their unbound cells then)
+                _rows.RaiseCollectionChanged(NotifyCollectionChangedAction.Add, new[] { _rows[e.NewIndex] });
+            }
             if (Owner != null)
             {
                 Owner.OnTemplateDataBound(e.ListChangedType);
