@@ -253,7 +253,8 @@ namespace Almevan.Tests
 
         /// <summary>
         /// Right click on a given name in the message list, each Add Data ... To Selection: PID-5.2 lands in the data
-        /// filters, the data order and the data distribution's fields.
+        /// filters, the data order and the data distribution's fields; with a reference profile the data order's Field and
+        /// Component cells, which its grid writes itself, show the profile's names.
         /// </summary>
         [Fact]
         public void SearchAndFilter_MessageListRightClickAddData_PutsTheFieldInTheFilterOrderAndDistributionTabs()
@@ -273,25 +274,8 @@ namespace Almevan.Tests
                 LogDataOrderEntryModel order = Assert.Single(Descendants(form).OfType<LogDataOrderControl>().Single().LogDataOrder.DataOrders);
                 DataDistributionFieldModel field = Assert.Single(Descendants(form).OfType<DataDistributionFieldsControl>().Single().DataDistributionFields.Fields);
                 Assert.Equal(new[] { "PID-5.2", "PID-5.2", "PID-5.2" }, new[] { filter.Segment + "-" + filter.Field + "." + filter.Component, order.Segment + "-" + order.Field + "." + order.Component, field.Segment + "-" + field.Field + "." + field.Component });
-            });
-        }
-
-        /// <summary>
-        /// With a reference profile, right click on a family name in the message list, Add Data Order To Selection: the new
-        /// order's Field and Component cells, which the grid writes itself, show the profile's names.
-        /// </summary>
-        [Fact]
-        public void SearchAndFilter_MessageListRightClickAddDataOrder_CellsShowTheProfileNames()
-        {
-            ShowLog((list, context) =>
-            {
-                list.Select(list.Text.IndexOf("DOE"), 0);
-                typeof(Control).GetMethod("OnMouseUp", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(list, new object[] { new MouseEventArgs(MouseButtons.Right, 1, 5, 5, 0) });
-                var actions = (ContextMenuStrip)typeof(LogMessageListControl).GetField("_ctxMenuActions", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(list.Parent);
-                actions.Close();
-                actions.Items.Cast<ToolStripItem>().Single(item => item.Text == "Add Data Order To Selection").PerformClick();
-                var grid = Descendants(Descendants(list.FindForm()).OfType<LogDataOrderControl>().Single()).OfType<Almevan.Shared.UI.CxGridView>().Single();
-                Assert.Equal(new object[] { "PID", "5 - Patient Name", "1 - Family Name" }, new[] { "Segment", "Field", "Component" }.Select(column => Assert.Single(grid.Rows).Cells[column].Value));
+                var grid = Descendants(Descendants(form).OfType<LogDataOrderControl>().Single()).OfType<Almevan.Shared.UI.CxGridView>().Single();
+                Assert.Equal(new object[] { "PID", "5 - Patient Name", "2 - Given Name" }, new[] { "Segment", "Field", "Component" }.Select(column => Assert.Single(grid.Rows).Cells[column].Value));
             }, ProfileLibrary.CreateProfile());
         }
 
