@@ -28,7 +28,8 @@ run_class() {
     local status=$?
     # A runner ended by its timeout leaves its mono process and the stand-ins its tests started, on their fixed ports
     # (http://localhost/): they would refuse the next class's.
-    pkill -f "xunit.console.exe tests/Almevan.Tests/bin/Almevan.Tests.dll .*-class Almevan.Tests.$1 " || true
+    # Mono blocks SIGTERM, so the runner is killed.
+    pkill -KILL -f "xunit.console.exe tests/Almevan.Tests/bin/Almevan.Tests.dll .*-class Almevan.Tests.$1 " || true
     pkill -f "$PWD/tests/Almevan.Tests/bin/Almevan\.(Server|WebServices)\.exe" || true
     return $status
 }
