@@ -62,6 +62,8 @@ namespace Almevan.Tests
                 () => Host(new GeneratorSettingsDateTimeControl(new GeneratorSettingsDateTimeControlPresenter())),
                 () => Host(new GeneratorSettingsNumericControl(new GeneratorSettingsNumericControlPresenter())),
                 () => Host(new GeneratorSettingsSQLQueryControl(new GeneratorSettingsSQLQueryControlPresenter())),
+                () => new LibraryElementSelector(new LibraryElementSelectorPresenter(new LibraryElementSelectorModel())),
+                () => new TableImport(new TableImportPresenter()),
             };
 
             var problems = new List<string>();

@@ -175,6 +175,7 @@ namespace Almevan.Shared.UI
 
             tabTableImportPage.BackColor = Color.White;
             tabTableImportPage.Name = "tabTableImportPage";
+            tabTableImportPage.Size = new Size(576, 346);
             tabTableImportPage.Text = "Import";
             tabTableImportPage.Controls.Add(panSettings);
             tabTableImportPage.Controls.Add(chkKeepCurrentValues);
@@ -183,6 +184,7 @@ namespace Almevan.Shared.UI
 
             tabTableImport.Dock = DockStyle.Fill;
             tabTableImport.Name = "tabTableImport";
+            tabTableImport.Size = new Size(584, 380);
             tabTableImport.Controls.Add(tabTableImportPage);
             tabTableImport.SelectedIndex = 0;
 
@@ -203,7 +205,7 @@ namespace Almevan.Shared.UI
             btnCancel.Click += btnCancel_Click;
 
             panelMenu.Dock = DockStyle.Bottom;
-            panelMenu.Height = 40;
+            panelMenu.Size = new Size(584, 40);
             panelMenu.Name = "panelMenu";
             panelMenu.Controls.Add(btnOk);
             panelMenu.Controls.Add(btnCancel);
