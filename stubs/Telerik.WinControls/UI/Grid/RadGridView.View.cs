@@ -149,6 +149,19 @@ namespace Telerik.WinControls.UI
                 base.OnKeyDown(e);
             }
 
+            /// <summary>
+            /// Return in the grid's editor reaches the view here (not the editor's KeyDown): the editor commits, as
+            /// Telerik's does in every row, before the view moves down (in the last row it cannot move).
+            /// </summary>
+            protected override bool ProcessDialogKey(Keys keyData)
+            {
+                if ((keyData & Keys.KeyCode) == Keys.Enter && !_owner.EndEdit())
+                {
+                    return true;
+                }
+                return base.ProcessDialogKey(keyData);
+            }
+
             protected override void OnKeyUp(KeyEventArgs e)
             {
                 base.OnKeyUp(e);
