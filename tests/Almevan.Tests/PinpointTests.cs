@@ -280,6 +280,30 @@ namespace Almevan.Tests
         }
 
         /// <summary>
+        /// The Filter tab's Add..., then the Sort tab's Add...: the new row's SEGMENT list offers the log's segments.
+        /// </summary>
+        [Fact]
+        public void SearchAndFilter_FilterAndSortTabsAdd_NewRowsSegmentListOffersTheLogsSegments()
+        {
+            ShowLog((list, context) =>
+            {
+                Form form = list.FindForm();
+                foreach (Control tab in new Control[] { Descendants(form).OfType<LogDataFilterControl>().Single(), Descendants(form).OfType<LogDataOrderControl>().Single() })
+                {
+                    var grid = Descendants(tab).OfType<Almevan.Shared.UI.CxGridView>().Single();
+                    typeof(Almevan.Shared.UI.CxGridView).GetMethod("OnAddClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(grid, new object[] { grid, EventArgs.Empty });
+                    grid.CurrentRow = Assert.Single(grid.Rows);
+                    grid.CurrentColumn = grid.Columns["Segment"];
+                    ComboBox segments = null;
+                    grid.CellEditorInitialized += (sender, e) => segments = (ComboBox)((Telerik.WinControls.UI.RadDropDownListEditorElement)e.ActiveEditor.EditorElement).HostedControl;
+                    Assert.True(grid.BeginEdit());
+                    Assert.Equal(new[] { "MSH", "PID" }, segments.Items.Cast<object>().Select(segments.GetItemText).Where(name => name != "-"));
+                    grid.EndEdit();
+                }
+            });
+        }
+
+        /// <summary>
         /// JANE selected in the message list, right click, Add Data Filter To Selection, Refresh: only her message stays.
         /// </summary>
         [Fact]

@@ -31,6 +31,7 @@ namespace Almevan.Shared.HL7.UI.Presentation
         public LogDataFilterEntryModel()
         {
             Enabled = true;
+            Segment = "-";
             OpeningParentheses = string.Empty;
             ClosingParentheses = string.Empty;
         }

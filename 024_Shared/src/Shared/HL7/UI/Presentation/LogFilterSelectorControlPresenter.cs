@@ -664,6 +664,7 @@ namespace Almevan.Shared.HL7.UI.Presentation
                     selection.MessagePointers = segmentFilter.SelectedMessagePointers != null ? segmentFilter.SelectedMessagePointers.Values.SelectMany(pointers => pointers).Distinct().ToList() : new List<MessagePointer>();
                     selection.SegmentPointers = segmentFilter.SelectedSegmentPointers;
                 }
+                selection.LogDataFilter.SegmentNames = selection.SegmentNames;
                 _dataFilterPresenter.UpdateFilter(selection, false);
             }
             catch (Exception ex)
