@@ -8,10 +8,13 @@ using System.Threading;
 using System.Windows.Forms;
 using Almevan.Conformance.Shared.Presentation;
 using Almevan.Shared;
+using Almevan.ServerAdapter;
 using Almevan.Shared.HL7.UI;
 using Almevan.Shared.HL7.UI.Presentation;
 using Almevan.Shared.UI.Presentation;
 using Xunit;
+using ApplicationContext = Almevan.Shared.ApplicationContext;
+using OpenSaveLibraryItem = Almevan.Shared.UI.OpenSaveLibraryItem;
 
 namespace Almevan.Tests
 {
@@ -68,6 +71,48 @@ namespace Almevan.Tests
                         wizard.Dispose();
                         File.Delete(logPath);
                     }
+                }
+            }
+        }
+
+        [Fact]
+        public void AddFiles_LibrarySide_OffersALogImportedIntoTheLibrary()
+        {
+            string logPath = Path.Combine(Path.GetTempPath(), "imported_" + Guid.NewGuid().ToString("N") + ".hl7");
+            File.WriteAllText(logPath, LOG);
+            ApplicationCode code = ApplicationContext.Instance.ApplicationCode;
+            using (var library = new ProfileLibrary())
+            {
+                // The log imported into the library's folder as the hub's Import does; Workgroup opens the library side.
+                object package;
+                DocumentLibraryUtil.Instance.ImportDocument(DocumentLibraryUtil.ReuseOrGetLibrary(), library.Document.Parent, new FileInfo(logPath), true, out package);
+                ApplicationContext.Instance.ApplicationCode = ApplicationCode.Workgroup;
+                var wizard = new Almevan.Conformance.Shared.ReverseEngineering(new ReverseEngineeringPresenter(null));
+                try
+                {
+                    wizard.Show();
+                    LogReferenceSelectorControl selector = WaitFor<LogReferenceSelectorControl>(wizard, null);
+
+                    // Add files...: the library side lists the folder's documents; the log picked, OK.
+                    List<string> offered = null;
+                    DialogSteps.Run<OpenSaveLibraryItem>(() => DialogWatcher.Descendants(selector).OfType<System.Windows.Forms.Button>().Single(button => button.Text == "Add files...").PerformClick(), dialog =>
+                    {
+                        TreeView tree = DialogWatcher.Descendants(dialog).OfType<TreeView>().Single(t => t.Name == "trvLibrary");
+                        List<TreeNode> documents = tree.Nodes.Cast<TreeNode>().SelectMany(folder => folder.Nodes.Cast<TreeNode>()).ToList();
+                        offered = documents.Select(node => node.Text).ToList();
+                        tree.SelectedNode = documents.FirstOrDefault(node => node.Text == Path.GetFileName(logPath));
+                        DialogWatcher.Descendants(dialog).OfType<System.Windows.Forms.Button>().Single(b => b.Name == (tree.SelectedNode != null ? "btnOk" : "btnCancel")).PerformClick();
+                        return true;
+                    });
+                    Assert.Equal(new[] { Path.GetFileName(logPath) }, offered);
+                    Assert.EndsWith(Path.GetFileName(logPath), Assert.Single(selector.Files.Files).DisplayFullName);
+                }
+                finally
+                {
+                    ApplicationContext.Instance.ApplicationCode = code;
+                    wizard.Close();
+                    wizard.Dispose();
+                    File.Delete(logPath);
                 }
             }
         }

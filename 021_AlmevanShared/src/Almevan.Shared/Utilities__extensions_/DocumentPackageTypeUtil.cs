@@ -35,7 +35,7 @@ namespace Almevan.Shared
             { DocumentPackageType.Excel, new[] { "xlsx", "xls" } },
             { DocumentPackageType.GapAnalysisSpreadsheetReport, new[] { "xlsx" } },
             { DocumentPackageType.PDF, new[] { "pdf" } },
-            { DocumentPackageType.HL7Messages, new[] { "hl7", "txt", "log" } },
+            { DocumentPackageType.HL7Messages, new[] { "hl7", "txt", "log", "seg" } },
             { DocumentPackageType.GapAnalysis, new[] { "cxg" } },
             { DocumentPackageType.GapAnalysisFilters, new[] { "cxgf" } },
             { DocumentPackageType.DeIdentificationSettings, new[] { "cxd" } },
@@ -55,7 +55,6 @@ namespace Almevan.Shared
             { DocumentPackageType.PortableNetworkGraphic, new[] { "png" } },
             { DocumentPackageType.CSV, new[] { "csv" } },
             { DocumentPackageType.Zip, new[] { "zip" } },
-            { DocumentPackageType.SegFile, new[] { "seg" } },
             { DocumentPackageType.Diagram, new[] { "cxdg" } },
         };
 

@@ -44,7 +44,6 @@ namespace Almevan.Shared
         HL7LibraryTestCase,
         HL7MessageSetSingleContent,
         HL7MessageValidation,
-        HL7XmlMessageLog,
         HL7XmlSpecification,
         HL7_SCRIPT,
         HL7_SCRIPT_MODULE,
@@ -90,7 +89,6 @@ namespace Almevan.Shared
         XlsToHL7Converter,
         XmlMessageDeId,
         XmlReferenceDefinition,
-        SegFile,
         ExecutionReport,
 
         // Names other versions of the code use for a kind of document above: each equals the name of its kind.
@@ -127,6 +125,8 @@ namespace Almevan.Shared
         SearchAndFilter = HL7Messages,
         SearchAndFilterLog = HL7Messages,
         CloakReportLogPackage = HL7Messages,
+        HL7XmlMessageLog = HL7Messages,
+        SegFile = HL7Messages,
         DeIdentification = DeIdentificationSettings,
         DeIdentificationRules = DeIdentificationSettings,
         CloakRulesPackage = DeIdentificationSettings,
