@@ -208,7 +208,7 @@ namespace Almevan.Shared.UI.Presentation
 
             string fileName = _data.FileName;
             string extension = _data.Filters != null ? DocumentPackageTypeUtil.GetDefaultExtension(_data.Filters) : null;
-            if (!string.IsNullOrEmpty(extension) && !fileName.EndsWith("." + extension, StringComparison.OrdinalIgnoreCase))
+            if (!string.IsNullOrEmpty(extension) && !_data.Filters.SelectMany(DocumentPackageTypeUtil.GetAlternateExtensions).Any(p => fileName.EndsWith(p, StringComparison.OrdinalIgnoreCase)))
             {
                 fileName += "." + extension;
             }
