@@ -280,7 +280,8 @@ namespace Almevan.Tests
         }
 
         /// <summary>
-        /// The Filter tab's Add..., then the Sort tab's Add...: the new row's SEGMENT list offers the log's segments.
+        /// The Filter tab's Add..., then the Sort tab's Add...: the new row's SEGMENT list offers the log's segments (and the
+        /// new filter row, made current, starts unticked: the messages all stay).
         /// </summary>
         [Fact]
         public void SearchAndFilter_FilterAndSortTabsAdd_NewRowsSegmentListOffersTheLogsSegments()
@@ -292,6 +293,11 @@ namespace Almevan.Tests
                 {
                     var grid = Descendants(tab).OfType<Almevan.Shared.UI.CxGridView>().Single();
                     typeof(Almevan.Shared.UI.CxGridView).GetMethod("OnAddClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(grid, new object[] { grid, EventArgs.Empty });
+                    if (tab is LogDataFilterControl)
+                    {
+                        // The new filter row is made current and so handled (unticked, first segment, Exists): all the messages stay.
+                        Assert.All(new[] { "SMITH^JOHN", "DOE^JANE", "SMITH^ANNA" }, name => Assert.Contains(name, list.Text));
+                    }
                     grid.CurrentRow = Assert.Single(grid.Rows);
                     grid.CurrentColumn = grid.Columns["Segment"];
                     ComboBox segments = null;

@@ -439,11 +439,13 @@ namespace Telerik.WinControls.UI
             {
                 return;
             }
+            GridViewRowInfo added = null;
             if (e.ListChangedType == ListChangedType.ItemAdded && e.NewIndex >= 0 && e.NewIndex < _boundList.Count)
             {
                 // An item added to the list adds its row (Rows raises Add, not Reset).
                 LoadRowsQuietly();
-                OnRowsChanged(NotifyCollectionChangedAction.Add, new[] { _rows.First(entry => entry.DataBoundItem == _boundList[e.NewIndex]) });
+                added = _rows.First(entry => entry.DataBoundItem == _boundList[e.NewIndex]);
+                OnRowsChanged(NotifyCollectionChangedAction.Add, new[] { added });
             }
             else
             {
@@ -451,7 +453,7 @@ namespace Telerik.WinControls.UI
             }
             if (Owner != null)
             {
-                Owner.OnTemplateDataBound(e.ListChangedType);
+                Owner.OnTemplateDataBound(e.ListChangedType, added);
             }
         }
 

@@ -818,7 +818,7 @@ namespace Telerik.WinControls.UI
             RowsChanged?.Invoke(this, e);
         }
 
-        internal void OnTemplateDataBound(ListChangedType type)
+        internal void OnTemplateDataBound(ListChangedType type, GridViewRowInfo added = null)
         {
             RefreshView();
             if (type == ListChangedType.Reset && _currentRow == null && _deferCount == 0 && !IsUpdating)
@@ -828,6 +828,11 @@ namespace Telerik.WinControls.UI
                 {
                     SetCurrent(first, FirstVisibleColumn(), true);
                 }
+            }
+            // A row added to the bound list becomes current, as Telerik's SelectLastAddedRow (true by default) makes it.
+            if (added != null && _deferCount == 0 && !IsUpdating)
+            {
+                SetCurrent(added, CurrentColumn, true);
             }
             OnDataBindingComplete(this, new GridViewBindingCompleteEventArgs(type));
         }
