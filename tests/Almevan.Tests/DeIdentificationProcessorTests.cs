@@ -2,11 +2,13 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using Almevan.ServerAdapter;
 using Almevan.Shared;
 using Almevan.Shared.HL7;
 using Almevan.Shared.HL7.UI.Presentation;
 using Almevan.Shared.HL7.UI.Presentation.Util;
 using Almevan.Shared.UI.Presentation;
+using Almevan.Shared.Util;
 using Xunit;
 
 namespace Almevan.Tests
@@ -47,6 +49,53 @@ namespace Almevan.Tests
                 Assert.Contains("PID|1||456||ANONYMOUS", result);
                 Assert.DoesNotContain("DOE", result);
                 Assert.DoesNotContain("ROE", result);
+            }
+            finally
+            {
+                Directory.Delete(root, true);
+            }
+        }
+
+        /// <summary>
+        /// Issue 98.1: results saved into a library folder (the entry the Save Results dialog gives), two messages per file:
+        /// each file, the last one too (imported while the writer still holds it), is a document of library.cxl holding its messages.
+        /// </summary>
+        [Fact]
+        public void StartDeIdentification_IntoALibraryFolderTwoPerFile_EveryFileArrivesInTheLibrary()
+        {
+            string root = Path.Combine(Path.GetTempPath(), "AlmevanDeIdentification_" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(root);
+            string logPath = Path.Combine(root, "adt.hl7");
+            File.WriteAllText(logPath, string.Concat(new[] { "123", "456", "789" }.Select(id => "MSH|^~\\&|LAB|HOSP|EHR|HOSP|20240101120000||ADT^A01|" + id + "|P|2.5\rPID|1||" + id + "||DOE^JOHN\r\n")));
+            try
+            {
+                using (var library = new ProfileLibrary())
+                {
+                    var logSelection = new LogReferenceSelectionModel(LogReferenceSelectionType.File);
+                    logSelection.SetFileMessages(new List<OpenSaveEntry> { new OpenSaveEntry(new FileInfo(logPath)) });
+                    var rule = new DeIdentificationField("PID", 5, 0, string.Empty, null, new List<Variable> { new StaticVariable { ValueContent = "ANONYMOUS" } }, null);
+                    var splitResult = new SplittedResultsFileModel
+                    {
+                        SplitResultsOption = SplitResultsOptions.MessageCount,
+                        MessageCount = 2,
+                        FileName = new OpenSaveEntry(new FileInfo(Path.Combine(LibraryUtil.TempPath, "deid.seg")), new LibraryFileInfo(library.Document.Parent, "deid.seg"))
+                    };
+                    var processor = new DeIdentificationProcessor();
+                    var errors = new List<ShowErrorEventArgs>();
+                    processor.Error += (sender, e) => errors.Add(e);
+                    processor.StartDeIdentification(logSelection, new DeIdentificationSettingsModel(new List<DeIdentificationField> { rule }, null), splitResult);
+
+                    Assert.Empty(errors.Select(e => e.ErrorMessage.Message));
+                    Library saved;
+                    using (Stream stream = File.OpenRead(Adapter.Instance.LocalLibraryPath))
+                    {
+                        saved = LibraryUtil.LoadLibraryXml(stream);
+                    }
+                    LibraryDocument[] documents = saved.GetFolder("Profiles", true).LibraryDocuments.Where(p => p.Name.StartsWith("deid_")).OrderBy(p => p.Name).ToArray();
+                    Assert.Equal(new[] { "deid_1.seg", "deid_2.seg" }, documents.Select(p => p.Name).ToArray());
+                    Assert.Equal(new[] { "123 456", "789" }, documents.Select(p => string.Join(" ",
+                        File.ReadAllText(DocumentLibraryUtilProvider.ExportDocumentToLocalFolder(p, root).LocalFullName).Split('\r').Where(s => s.StartsWith("PID")).Select(s => s.Split('|')[3]))).ToArray());
+                }
             }
             finally
             {

@@ -65,7 +65,7 @@ namespace Almevan.Shared {
         }
 
         private void CreateNewFileStream() {
-            _fileStream = new System.IO.FileStream(_filePath, System.IO.FileMode.Create, System.IO.FileAccess.Write);
+            _fileStream = new System.IO.FileStream(_filePath, System.IO.FileMode.Create, System.IO.FileAccess.Write, System.IO.FileShare.Read);
             byte[] preambleBytes = _encoding.GetPreamble();
             if (preambleBytes.IsNotEmpty()) {
                 _fileStream.Write(preambleBytes, 0, preambleBytes.Length);

@@ -685,7 +685,7 @@ namespace Almevan.Shared.Util
 				{
 					return false;
 				}
-				if (errorMessage.Contains("The process cannot access the file"))
+				if (errorMessage.Contains("The process cannot access the file") || errorMessage.Contains("Sharing violation on path"))
 				{
 					return true;
 				}
@@ -703,7 +703,7 @@ namespace Almevan.Shared.Util
 			if (File.Exists(pathSource) && !string.IsNullOrEmpty(pathSource))
 			{
 				var f = new FileInfo(pathSource);
-				var destination = string.Format("{0}CopyFolder\\{1}", LibraryUtil.TempPath, f.Name.Replace(f.Extension, string.Empty));
+				var destination = Path.Combine(LibraryUtil.TempPath, "CopyFolder", f.Name.Replace(f.Extension, string.Empty));
 				destination = GetUnusedFileName(destination, f.Extension.TrimStart('.'));
 				var directoryPath = new FileInfo(destination).DirectoryName;
 				if (!Directory.Exists(directoryPath))
