@@ -58,6 +58,11 @@ namespace Almevan.Shared.UI.Presentation
                 {
                     _splitResultsOption = value;
                     OnDataChanged(EventArgs.Empty);
+                    // The dialog's bindings of the choices read them again (Mono refreshes a binding on its property's Changed event only).
+                    IsCustomizedSizeSelectedChanged?.Invoke(this, EventArgs.Empty);
+                    IsMessageCountSelectedChanged?.Invoke(this, EventArgs.Empty);
+                    IsInitialFileStructureSelectedChanged?.Invoke(this, EventArgs.Empty);
+                    IsNoSplitSelectedChanged?.Invoke(this, EventArgs.Empty);
                 }
             }
         }
@@ -117,6 +122,11 @@ namespace Almevan.Shared.UI.Presentation
         #region Events
 
         public event EventHandler<EventArgs> DataChanged;
+
+        public event EventHandler IsCustomizedSizeSelectedChanged;
+        public event EventHandler IsMessageCountSelectedChanged;
+        public event EventHandler IsInitialFileStructureSelectedChanged;
+        public event EventHandler IsNoSplitSelectedChanged;
 
         #endregion
 

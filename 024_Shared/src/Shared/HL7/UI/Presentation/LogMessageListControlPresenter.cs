@@ -323,6 +323,15 @@ namespace Almevan.Shared.HL7.UI.Presentation
                     {
                         fileWriter.WriteEntry(HL7MessageWriter.WriteHL7Message(data.GetMessage(index)));
                     }
+
+                    // Import result files in the library.
+                    if (splitResult.FileName.UseLibrary)
+                    {
+                        foreach (string resultFile in fileWriter.GetResultFiles())
+                        {
+                            DocumentLibraryUtil.Instance.ImportOrReplaceDocument(new OpenSaveEntry(new FileInfo(resultFile), new LibraryFileInfo(splitResult.FileName.LibraryFile.LibraryFolder, Path.GetFileName(resultFile))));
+                        }
+                    }
                 }
                 OnSaveResult_Done(this, EventArgs.Empty);
             }
