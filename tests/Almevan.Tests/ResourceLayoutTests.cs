@@ -28,6 +28,7 @@ namespace Almevan.Tests
         public void FormsLaidOutFromResources_ShowEveryControlWithASizeInsideTheForm()
         {
             using (var service = new WebServicesStandIn())
+            using (new ProfileLibrary())
             {
                 AssertLaidOut(service);
             }
@@ -64,6 +65,14 @@ namespace Almevan.Tests
                 () => Host(new GeneratorSettingsSQLQueryControl(new GeneratorSettingsSQLQueryControlPresenter())),
                 () => new LibraryElementSelector(new LibraryElementSelectorPresenter(new LibraryElementSelectorModel())),
                 () => new TableImport(new TableImportPresenter()),
+                // The validation's profile picker, with its check box, as its BrowseProfiles fills it, without the breadcrumb (as outside Workgroup).
+                () => LibraryOpenDialog(new OpenSaveLibraryItemModel
+                {
+                    Type = OpenSaveLibraryItemType.Open,
+                    Filter = DocumentPackageType.Specification,
+                    OpenType = OpenDialogType.Open,
+                    CustomProperty1 = new CustomProperty { DisplayName = Almevan.Shared.HL7.UI.Resources.Resource.lblHL7MessageValidationUseAsReferenceProfile, Value = true }
+                }),
             };
 
             var problems = new List<string>();
@@ -106,6 +115,17 @@ namespace Almevan.Tests
         {
             Almevan.Connectors.Mirth.UI.NavigationManager.Instance.ShowDataImporterConfigurationControl(selector);
             return selector;
+        }
+
+        /// <summary>
+        /// The library open dialog, as FormUtil.ShowLibraryOpenDialog makes it.
+        /// </summary>
+        private static Form LibraryOpenDialog(OpenSaveLibraryItemModel model)
+        {
+            var presenter = new OpenSaveLibraryItemPresenter();
+            var dialog = new OpenSaveLibraryItem(presenter);
+            presenter.DisplayData(model);
+            return dialog;
         }
 
         /// <summary>

@@ -796,6 +796,7 @@ namespace Almevan.Shared.UI
             this.tableLayoutPanel1.Controls.Add(this.txtFilename, 1, 1);
             this.tableLayoutPanel1.Controls.Add(this.btnCancel, 3, 1);
             this.tableLayoutPanel1.Controls.Add(this.btnOk, 4, 1);
+            this.tableLayoutPanel1.SetColumnSpan(this.ckCustomProperty1, 5);
             this.tableLayoutPanel1.Dock = System.Windows.Forms.DockStyle.Bottom;
             this.tableLayoutPanel1.Location = new System.Drawing.Point(8, 366);
             this.tableLayoutPanel1.Name = "tableLayoutPanel1";
@@ -831,7 +832,6 @@ namespace Almevan.Shared.UI
             // 
             // panTop
             // 
-            this.panTop.AutoSize = true;
             this.panTop.Controls.Add(this.pbActions);
             this.panTop.Controls.Add(this.btnBrowseLocal);
             this.panTop.Controls.Add(this.breadcrumb);
