@@ -86,11 +86,7 @@ namespace Almevan.Tests
                     processor.StartDeIdentification(logSelection, new DeIdentificationSettingsModel(new List<DeIdentificationField> { rule }, null), splitResult);
 
                     Assert.Empty(errors.Select(e => e.ErrorMessage.Message));
-                    Library saved;
-                    using (Stream stream = File.OpenRead(Adapter.Instance.LocalLibraryPath))
-                    {
-                        saved = LibraryUtil.LoadLibraryXml(stream);
-                    }
+                    Library saved = DocumentLibraryTests.LoadLibrary(Adapter.Instance.LocalLibraryPath);
                     LibraryDocument[] documents = saved.GetFolder("Profiles", true).LibraryDocuments.Where(p => p.Name.StartsWith("deid_")).OrderBy(p => p.Name).ToArray();
                     Assert.Equal(new[] { "deid_1.seg", "deid_2.seg" }, documents.Select(p => p.Name).ToArray());
                     Assert.Equal(new[] { "123 456", "789" }, documents.Select(p => string.Join(" ",

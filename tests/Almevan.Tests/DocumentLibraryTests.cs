@@ -371,7 +371,7 @@ namespace Almevan.Tests
             }
         }
 
-        private static Library LoadLibrary(string path)
+        internal static Library LoadLibrary(string path)
         {
             using (var stream = File.OpenRead(path))
             {

@@ -8,7 +8,6 @@ using Almevan.Shared;
 using Almevan.Shared.HL7;
 using Almevan.Shared.HL7.UI;
 using Almevan.Shared.HL7.UI.Presentation;
-using Almevan.Shared.Util;
 using Xunit;
 
 namespace Almevan.Tests
@@ -134,11 +133,7 @@ namespace Almevan.Tests
 
                     Assert.Equal(new[] { false, true }, afterClick);
                     Assert.Empty(dialogs.Closed);
-                    Library saved;
-                    using (Stream stream = File.OpenRead(Adapter.Instance.LocalLibraryPath))
-                    {
-                        saved = LibraryUtil.LoadLibraryXml(stream);
-                    }
+                    Library saved = DocumentLibraryTests.LoadLibrary(Adapter.Instance.LocalLibraryPath);
                     LibraryDocument[] documents = saved.GetFolder("Profiles", true).LibraryDocuments.Where(p => p.Name.StartsWith("made")).OrderBy(p => p.Name).ToArray();
                     Assert.Equal(new[] { "made_1.seg", "made_2.seg" }, documents.Select(p => p.Name).ToArray());
                     Assert.Equal(presenter.Messages.Select(m => HL7MessageWriter.WriteHL7Message(m).TrimEnd('\r')),
