@@ -530,13 +530,15 @@ namespace Almevan.Tests
         }
 
         [Fact]
-        public void SearchAndFilter_OpenTwoLogFilesInTheSelectorThenOpenItAgain_ListsTheirMessagesEachTime()
+        public void SearchAndFilter_OpenTwoLogFilesInTheSelectorThenOpenItAgainThenAnotherLog_ListsTheirMessagesEachTime()
         {
             string folder = Path.Combine(Path.GetTempPath(), "pinpoint-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(folder);
             string[] logPaths = { Path.Combine(folder, "adt1.hl7"), Path.Combine(folder, "adt2.hl7") };
             File.WriteAllText(logPaths[0], LOG);
             File.WriteAllText(logPaths[1], LOG.Replace("|100", "|200"));
+            string otherPath = Path.Combine(folder, "adt3.hl7");
+            File.WriteAllText(otherPath, LOG.Replace("|100", "|300"));
 
             SynchronizationContext previousContext = SynchronizationContext.Current;
             var context = new PumpedSynchronizationContext();
@@ -553,7 +555,7 @@ namespace Almevan.Tests
                 LogFilterSelectionModel selection = CreateSelection();
                 presenter.DisplayData(selection, false);
 
-                using (var watcher = new DialogWatcher(f => f == form || f is HL7ReferenceSelector))
+                using (var watcher = new DialogWatcher(f => f == form || f is HL7ReferenceSelector || f is Almevan.Shared.UI.MessageBox && f.Text == "Remove all files"))
                 {
                     // File > Open: the two logs dropped on the selector's file list, which offers Next.
                     OpenLog(presenter, form, selection, selector =>
@@ -568,6 +570,21 @@ namespace Almevan.Tests
                     OpenLog(presenter, form, selection, selector => Assert.Equal(logPaths, DialogWatcher.Descendants(selector).OfType<ListBox>().Single().Items.Cast<string>().ToArray()));
                     context.PumpUntil(() => shown != null && shown.LogDataOrder.SelectedMessages.Count == 6 || watcher.Closed.Count > 0);
                     Assert.Equal(new[] { "1001", "1002", "1003", "2001", "2002", "2003" }, shown.LogDataOrder.SelectedMessages.Select(message => message.GetFieldFirstValue("PID", 3)).OrderBy(id => id).ToArray());
+
+                    // File > Open again: Remove all, its question answered Yes, another log dropped: that log alone is listed.
+                    shown = null;
+                    OpenLog(presenter, form, selection, selector =>
+                    {
+                        DialogSteps.Run<Almevan.Shared.UI.MessageBox>(() => DialogWatcher.Descendants(selector).OfType<System.Windows.Forms.Button>().Single(button => button.Text == "Remove all").PerformClick(), question =>
+                        {
+                            DocumentLibraryTests.AnswerQuestion(DialogResult.Yes);
+                            return true;
+                        });
+                        Drop(DialogWatcher.Descendants(selector).OfType<ListBox>().Single(), otherPath);
+                    });
+                    context.PumpUntil(() => shown != null && shown.LogDataOrder.SelectedMessages.Count == 3 || watcher.Closed.Count > 0);
+                    Assert.Equal(new[] { "3001", "3002", "3003" }, shown.LogDataOrder.SelectedMessages.Select(message => message.GetFieldFirstValue("PID", 3)).OrderBy(id => id).ToArray());
+                    Assert.Equal(new[] { otherPath }, DialogWatcher.Descendants(DialogWatcher.Descendants(form).OfType<LogMessageSegmentFilterControl>().Single()).OfType<ListBox>().Single(list => !(list is CheckedListBox)).Items.Cast<string>().ToArray());
 
                     // File > New as SearchAndFilterControlPresenter does it, then the first log opened again: all its messages and types.
                     presenter.ClearMessages(true);

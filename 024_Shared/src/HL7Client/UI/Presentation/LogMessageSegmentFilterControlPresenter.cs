@@ -521,15 +521,18 @@ namespace Almevan.Shared.HL7.UI.Presentation
             if (_view.LogFilterSelection != null && !_view.LogFilterSelection.IsDatabaseSelection)
             {
                 FilesModel files = _view.Files;
+                // Read once: each change of the list below makes UpdateFiles give the selection a new FileMessages built from
+                // the list as it then stands
+                Dictionary<OpenSaveEntry, List<string>> fileMessages = _view.LogFilterSelection.FileMessages;
 
                 // The files no longer in the log (File > New, another log opened) leave the list: a file opened again is listed
                 // with the entry its messages now come from
-                foreach (FileModel oldFile in files.Files.Where(p => !_view.LogFilterSelection.FileMessages.ContainsKey(p.File)).ToList())
+                foreach (FileModel oldFile in files.Files.Where(p => !fileMessages.ContainsKey(p.File)).ToList())
                 {
                     files.Files.Remove(oldFile);
                 }
 
-                foreach (KeyValuePair<OpenSaveEntry, List<string>> f in _view.LogFilterSelection.FileMessages)
+                foreach (KeyValuePair<OpenSaveEntry, List<string>> f in fileMessages)
                 {
                     FileModel newFile = new FileModel(f.Key);
     
