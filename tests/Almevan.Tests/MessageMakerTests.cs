@@ -293,9 +293,48 @@ namespace Almevan.Tests
         }
 
         /// <summary>
-        /// Shows the message generator as Workgroup's HL7 Messaging menu does, and picks the library's profile in its Tools > Options.
+        /// Issue 101.2: the message count box emptied (Ctrl+A, BackSpace), then a number typed, by the keys in the program's
+        /// message loop, with the program's exception handler: no box, the generator stays open, and its count takes the number.
         /// </summary>
-        private static MessageGeneratorRulesControl ShowWithOptionsReferenceProfile(Form form)
+        [Fact]
+        public void MessageCountEmptiedThenANumberTyped_NoErrorBoxAndTheCountTakesTheNumber()
+        {
+            using (var form = new Form { Size = new System.Drawing.Size(1024, 768), StartPosition = FormStartPosition.Manual })
+            using (var dialogs = new DialogWatcher(p => p == form))
+            {
+                MessageGeneratorControl generator = Show(form);
+                var count = DialogSteps.Get<TextBox>(form, "txtMessageCount");
+                System.Drawing.Point point = count.PointToScreen(new System.Drawing.Point(count.Width / 2, count.Height / 2));
+                var loop = new System.Windows.Forms.ApplicationContext();
+                int ticks = 0;
+                using (var timer = new Timer { Interval = 500 })
+                {
+                    timer.Tick += (sender, e) =>
+                    {
+                        // The click and the keys at the first tick, through X; the loop ends a second and a half later.
+                        if (ticks++ == 0)
+                        {
+                            System.Diagnostics.Process.Start("xdotool", "mousemove " + point.X + " " + point.Y + " click 1 key ctrl+a BackSpace 7").WaitForExit();
+                        }
+                        else if (ticks == 4)
+                        {
+                            loop.ExitThread();
+                        }
+                    };
+                    timer.Start();
+                    Application.Run(loop);
+                }
+
+                Assert.Empty(dialogs.Closed);
+                Assert.True(form.Visible, "the generator closed");
+                Assert.Equal(7, generator.MessageGenerator.GenerationNumber);
+            }
+        }
+
+        /// <summary>
+        /// Shows the message generator as Workgroup's HL7 Messaging menu does.
+        /// </summary>
+        private static MessageGeneratorControl Show(Form form)
         {
             // As Workgroup, whose HL7 Messaging menu opens the message generator, starts: the library's profiles are read
             // through their providers.
@@ -303,9 +342,19 @@ namespace Almevan.Tests
             Almevan.Shared.UI.Presentation.LibraryEntryTreeTagProvider.AddProvider(DocumentPackageType.HL7, typeof(SpecificationTreeTag));
             Almevan.Shared.UI.Util.ApplicationInitializer.Initialize();
             var presenter = new MessageGeneratorControlPresenter();
-            form.Controls.Add(new MessageGeneratorControl(presenter) { Dock = DockStyle.Fill });
+            var generator = new MessageGeneratorControl(presenter) { Dock = DockStyle.Fill };
+            form.Controls.Add(generator);
             form.Show();
             presenter.DisplayData(null);
+            return generator;
+        }
+
+        /// <summary>
+        /// Shows the message generator as Workgroup's HL7 Messaging menu does, and picks the library's profile in its Tools > Options.
+        /// </summary>
+        private static MessageGeneratorRulesControl ShowWithOptionsReferenceProfile(Form form)
+        {
+            Show(form);
             ToolStripItem options = DialogWatcher.MenuItems(DialogWatcher.Descendants(form).OfType<MenuStrip>().Single().Items).Single(p => p.Name == "mnuMenuToolsOptions");
             DialogSteps.Run<Almevan.Shared.UI.GenericDialog>(options.PerformClick, dialog =>
             {

@@ -8,6 +8,13 @@ namespace Almevan.Shared
     {
         public static void Application_ThreadException(object sender, ThreadExceptionEventArgs e)
         {
+            // A bound box's text that its property's type does not take (an emptied number box, a letter): .NET's Binding keeps
+            // the property as it was; Mono's Binding.PullData throws the converter's exception (wrapped) out of the box's event.
+            // A setter's own exception (not wrapped) stays fatal.
+            if (e.Exception.TargetSite != null && e.Exception.TargetSite.DeclaringType == typeof(Binding) && e.Exception.TargetSite.Name == "PullData" && e.Exception.InnerException != null)
+            {
+                return;
+            }
             try
             {
                 Util.ErrorUtil.LogError(e.Exception);
