@@ -121,7 +121,7 @@ namespace Telerik.WinControls.UI
             _editOldValue = row.Cells[column].Value;
             GridCellElement cellElement = GetCellElement(row, column);
             editor.Initialize(cellElement, _editOldValue);
-            if (typedText != null && !(editor is RadDropDownListEditor && ((RadDropDownListEditor)editor).DropDownStyle == RadDropDownStyle.DropDownList))
+            if (typedText != null && !(editor is RadDropDownListEditor))
             {
                 editor.Value = typedText;
             }
@@ -168,6 +168,14 @@ namespace Telerik.WinControls.UI
             try
             {
                 OnCellEditorInitialized(this, new GridViewCellEventArgs(row, column, editor));
+                // A key typed over a list cell reaches its editor after CellEditorInitialized, as in Telerik's grid, with the caret
+                // after it: the handlers there set the list from the cell's value (CxGridView, the network connections' HOST).
+                ComboBox comboBox = control as ComboBox;
+                if (typedText != null && comboBox != null && comboBox.DropDownStyle == ComboBoxStyle.DropDown)
+                {
+                    editor.Value = typedText;
+                    comboBox.Select(comboBox.Text.Length, 0);
+                }
             }
             finally
             {
