@@ -17,6 +17,7 @@ namespace Telerik.WinControls.UI
         #region Fields
 
         private bool _cellWasCurrentOnMouseDown;
+        private bool _editingOnPress;
         private GridCellElement _hoveredElement;
         private bool _rowDragActive;
 
@@ -575,8 +576,10 @@ namespace Telerik.WinControls.UI
             {
                 ToggleCheckBoxCell(row, (GridViewCheckBoxColumn)column);
             }
-            else if (_cellWasCurrentOnMouseDown)
+            else if (_cellWasCurrentOnMouseDown || _editingOnPress)
             {
+                // A cell clicked while an editor was open is edited too, as Telerik's grid moves the editing on to it (a list
+                // cell clicked from another cell's editor opened nothing, and Down/Up then moved the grid's current row).
                 BeginEdit();
             }
         }

@@ -81,6 +81,19 @@ namespace Telerik.WinControls.UI
                 }
             }
 
+            /// <summary>
+            /// Notes whether an editor is open when the left button is pressed: Mono focuses the view (the editor is left
+            /// and closes) before OnMouseDown.
+            /// </summary>
+            protected override void WndProc(ref Message m)
+            {
+                if (m.Msg == 0x0201)
+                {
+                    _owner._editingOnPress = _owner.IsInEditMode;
+                }
+                base.WndProc(ref m);
+            }
+
             protected override void OnMouseDown(MouseEventArgs e)
             {
                 _owner.OnViewMouseDown(e);
