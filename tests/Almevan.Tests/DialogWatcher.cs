@@ -93,6 +93,32 @@ namespace Almevan.Tests
         }
 
         /// <summary>
+        /// Sends the mouse and keys given through X (xdotool) from the program's message loop (Application.Run) at its first
+        /// half-second tick; the loop then runs on for the ticks given, so that what they raise goes where the program sends it.
+        /// </summary>
+        public static void XdotoolInLoop(string arguments, int ticksAfter)
+        {
+            var loop = new ApplicationContext();
+            int ticks = 0;
+            using (var timer = new Timer { Interval = 500 })
+            {
+                timer.Tick += (sender, e) =>
+                {
+                    if (ticks++ == 0)
+                    {
+                        Process.Start("xdotool", arguments).WaitForExit();
+                    }
+                    else if (ticks > ticksAfter)
+                    {
+                        loop.ExitThread();
+                    }
+                };
+                timer.Start();
+                Application.Run(loop);
+            }
+        }
+
+        /// <summary>
         /// Runs the forms' events, idle included, until the value is there (20 seconds at most).
         /// </summary>
         public static T WaitFor<T>(Func<T> value) where T : class

@@ -305,25 +305,8 @@ namespace Almevan.Tests
                 MessageGeneratorControl generator = Show(form);
                 var count = DialogSteps.Get<TextBox>(form, "txtMessageCount");
                 System.Drawing.Point point = count.PointToScreen(new System.Drawing.Point(count.Width / 2, count.Height / 2));
-                var loop = new System.Windows.Forms.ApplicationContext();
-                int ticks = 0;
-                using (var timer = new Timer { Interval = 500 })
-                {
-                    timer.Tick += (sender, e) =>
-                    {
-                        // The click and the keys at the first tick, through X; the loop ends a second and a half later.
-                        if (ticks++ == 0)
-                        {
-                            System.Diagnostics.Process.Start("xdotool", "mousemove " + point.X + " " + point.Y + " click 1 key ctrl+a BackSpace 7").WaitForExit();
-                        }
-                        else if (ticks == 4)
-                        {
-                            loop.ExitThread();
-                        }
-                    };
-                    timer.Start();
-                    Application.Run(loop);
-                }
+                // The click and the keys through X in the loop, which ends a second and a half later.
+                DialogWatcher.XdotoolInLoop("mousemove " + point.X + " " + point.Y + " click 1 key ctrl+a BackSpace 7", 3);
 
                 Assert.Empty(dialogs.Closed);
                 Assert.True(form.Visible, "the generator closed");

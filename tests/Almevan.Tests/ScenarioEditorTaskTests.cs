@@ -437,24 +437,7 @@ namespace Almevan.Tests
                 System.Drawing.Rectangle cell = view.RectangleToScreen(view.GetCellDisplayRectangle(view.Columns["ColumnName"].Index, 0, false));
                 // A click on the first row and the Delete key in the loop (the click also closes the Action menu the
                 // editor's helpers left holding the keys, as a click does in the program), then the loop ends.
-                var loop = new System.Windows.Forms.ApplicationContext();
-                int ticks = 0;
-                using (var timer = new System.Windows.Forms.Timer { Interval = 500 })
-                {
-                    timer.Tick += (sender, e) =>
-                    {
-                        if (ticks++ == 0)
-                        {
-                            Process.Start("xdotool", "mousemove " + (cell.X + cell.Width / 2) + " " + (cell.Y + cell.Height / 2) + " click 1 key Delete").WaitForExit();
-                        }
-                        else
-                        {
-                            loop.ExitThread();
-                        }
-                    };
-                    timer.Start();
-                    Application.Run(loop);
-                }
+                DialogWatcher.XdotoolInLoop("mousemove " + (cell.X + cell.Width / 2) + " " + (cell.Y + cell.Height / 2) + " click 1 key Delete", 1);
                 // Another task shown, then this one again.
                 editor.AddTask<CommandLineTaskDefinition>("CommandLine");
                 editor.Show(task, ScenarioEditorTabPage.Validation);
