@@ -330,6 +330,23 @@ namespace Almevan.Tests
         }
 
         /// <summary>
+        /// A message added to the log on disk, then the file list's Refresh: the message is listed and counted.
+        /// </summary>
+        [Fact]
+        public void SearchAndFilter_LogGrownOnDiskThenRefresh_CountsItsNewMessage()
+        {
+            ShowLog((list, context) =>
+            {
+                Form form = list.FindForm();
+                Control files = Descendants(form).OfType<LogMessageSegmentFilterControl>().Single();
+                File.AppendAllText(Descendants(files).OfType<ListBox>().Single(box => !(box is CheckedListBox)).Items.Cast<string>().Single(), LOG.Replace("|100", "|400"));
+                Descendants(files).OfType<System.Windows.Forms.Button>().Single(button => button.Text == "Refresh").PerformClick();
+                context.PumpUntil(() => list.Text.Contains("4003"));
+                Assert.Equal("Message 6 of 6", Descendants(form).OfType<Almevan.Shared.UI.TabPage>().Single(tab => tab.Name == "tabMessagePage").Text);
+            });
+        }
+
+        /// <summary>
         /// Cancel while a log of 36,000 messages loads: the loading stops at the next message, and the messages read
         /// so far are shown.
         /// </summary>

@@ -354,12 +354,10 @@ namespace Almevan.Shared.HL7.UI.Presentation
             var messagePointers = new List<MessagePointer>();
             var files = FileMessages != null ? FileMessages.Keys.ToList() : new List<OpenSaveEntry>();
 
+            // Each file is counted as it is read now (it may have grown since it was last loaded).
             foreach (var file in files)
             {
-                if (!MessageQuantityPerFile.ContainsKey(file.DisplayFullName))
-                {
-                    MessageQuantityPerFile[file.DisplayFullName] = HL7MessageReader.CountMessageInFile(file.UsableFullName, MessageBeginningDelimiterRegex);
-                }
+                MessageQuantityPerFile[file.DisplayFullName] = HL7MessageReader.CountMessageInFile(file.UsableFullName, MessageBeginningDelimiterRegex);
             }
             OnPreLoadingEnd();
 
