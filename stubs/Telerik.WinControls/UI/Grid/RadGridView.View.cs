@@ -83,7 +83,9 @@ namespace Telerik.WinControls.UI
 
             /// <summary>
             /// Notes whether an editor is open when the left button is pressed: Mono focuses the view (the editor is left
-            /// and closes) before OnMouseDown.
+            /// and closes) before OnMouseDown. Mono grabs the pointer for the view after that focus: when a dialog shown
+            /// as the editor closed (a question on the value it commits) took the release, nothing lets the grab go, and
+            /// the next click, on the list the press dropped, went to the view; so it is let go here.
             /// </summary>
             protected override void WndProc(ref Message m)
             {
@@ -92,6 +94,10 @@ namespace Telerik.WinControls.UI
                     _owner._editingOnPress = _owner.IsInEditMode;
                 }
                 base.WndProc(ref m);
+                if (m.Msg == 0x0201 && (MouseButtons & MouseButtons.Left) == 0)
+                {
+                    Capture = false;
+                }
             }
 
             protected override void OnMouseDown(MouseEventArgs e)
