@@ -75,6 +75,8 @@ namespace Almevan.Shared.UI
 
         private void ResetBindings()
         {
+            // Under Mono a binding cleared from its box still follows it: it would write the next table's values into the one shown before.
+            Util.FormUtil.StopBindings(new Control[] { txtId, txtName, txtLongName, lblTypeValue });
             txtId.DataBindings.Clear();
             txtName.DataBindings.Clear();
             txtLongName.DataBindings.Clear();
