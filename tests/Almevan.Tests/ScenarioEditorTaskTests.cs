@@ -110,6 +110,25 @@ namespace Almevan.Tests
         }
 
         [Fact]
+        public void OutboundHL7Tasks_ShownInTurn_TheFirstKeepsItsValuesWhenTheSecondIsEdited()
+        {
+            using (var editor = new Editor())
+            {
+                var first = editor.AddTask<OutboundMessageTaskDefinition>("OutboundHL7");
+                var second = editor.AddTask<OutboundMessageTaskDefinition>("OutboundHL7");
+                editor.Show(first);
+                editor.Type("txtMaxWaitBeforeStart", "11");
+                editor.Type("txtConnectionAttempts", "2");
+                editor.Show(second);
+                editor.Type("txtMaxWaitBeforeStart", "44");
+                editor.Type("txtConnectionAttempts", "5");
+
+                Assert.Equal(new[] { 11, 2 }, new[] { first.MaxWaitBeforeStart, first.ConnectionAttempts });
+                Assert.Equal(new[] { 44, 5 }, new[] { second.MaxWaitBeforeStart, second.ConnectionAttempts });
+            }
+        }
+
+        [Fact]
         public void OutboundHL7TaskOnTheDefaultConnection_SendsToTheConnectionChosenInTheOptions()
         {
             // No default connection yet.

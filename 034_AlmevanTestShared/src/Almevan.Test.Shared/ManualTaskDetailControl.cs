@@ -125,6 +125,7 @@ namespace Almevan.Test.Shared
 
         private void ClearManualTaskDetailBindings()
         {
+            Almevan.Shared.UI.Util.FormUtil.StopBindings(new Control[] { this.txtInstruction });
             this.txtInstruction.DataBindings.Clear();
         }
 

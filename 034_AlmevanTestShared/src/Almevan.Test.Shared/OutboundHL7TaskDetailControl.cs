@@ -311,6 +311,7 @@ namespace Almevan.Test.Shared
 
         private void ClearAllBinding()
         {
+            FormUtil.StopBindings(new Control[] { cboNetworkConnection, txtMinWaitBeforeStart, txtMaxWaitBeforeStart, txtMinWaitAfterEnd, txtMaxWaitAfterEnd, chkUseDefaultConnection, txtConnectionAttempts, ckWaitForResponse, radUseER7Format, radUseXmlFormat, lblBrowseProfileValue, txtMessageFreeText, cboSegmentDelimiter, btnEdit, btnGenerateMessage, cboEncoding, chkLogsEnabled, panLogsFilePath, txtLogsFilePath, ckLogFileAppend });
             ClearNetworkConnectionsBinding();
             txtMinWaitBeforeStart.DataBindings.Clear();
             txtMaxWaitBeforeStart.DataBindings.Clear();

@@ -341,6 +341,7 @@ namespace Almevan.Test.Shared
         /// </summary>
         private void ClearAllBinding()
         {
+            Almevan.Shared.UI.Util.FormUtil.StopBindings(new Control[] { txtMinWaitBeforeStart, txtMaxWaitBeforeStart, txtMinWaitAfterEnd, txtMaxWaitAfterEnd, chkUseDefaultConnection, cboNetworkConnection, txtConnectionAttempts, ckWaitForResponse, chkLogsEnabled, panLogsFilePath, txtLogsFilePath, ckLogFileAppend, flpSegmentDelimiter, radUseER7Format, radUseXmlFormat, txtFilePath, cboSegmentDelimiter, cboEncoding });
             txtMinWaitBeforeStart.DataBindings.Clear();
             txtMaxWaitBeforeStart.DataBindings.Clear();
             txtMinWaitAfterEnd.DataBindings.Clear();

@@ -152,6 +152,7 @@ namespace Almevan.Test.Shared
 
         private void ClearSQLQueryTaskDetailBindings()
         {
+            Almevan.Shared.UI.Util.FormUtil.StopBindings(new Control[] { txtMinWaitBeforeStart, txtMaxWaitBeforeStart, txtMinWaitAfterEnd, txtMaxWaitAfterEnd, chkUseDefaultConnection, chkLogsEnabled, panLogsFilePath, txtLogsFilePath, ckLogFileAppend });
             SQLQueryControl control = GetSQLQueryControl();
             if (control != null)
             {

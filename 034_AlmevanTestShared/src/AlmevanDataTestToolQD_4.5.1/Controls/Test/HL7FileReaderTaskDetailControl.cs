@@ -232,6 +232,7 @@ namespace Almevan.Test.Shared
 
 		private void ClearHL7FileReaderTaskDetailBindings()
 		{
+			Almevan.Shared.UI.Util.FormUtil.StopBindings(new Control[] { this, txtMinWaitBeforeStart, txtMaxWaitBeforeStart, txtMinWaitAfterEnd, txtMaxWaitAfterEnd, cboMethod, txtFilename, txtDirectoryPath, chkRecursive, txtFilenamePattern, chkUseRegex, txtUsername, txtPassword, txtTimeout, cboEncoding });
 			DataBindings.Clear();
 			txtMinWaitBeforeStart.DataBindings.Clear();
 			txtMaxWaitBeforeStart.DataBindings.Clear();

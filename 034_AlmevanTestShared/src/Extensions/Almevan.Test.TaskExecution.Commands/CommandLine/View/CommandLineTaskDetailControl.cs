@@ -196,6 +196,7 @@ namespace Almevan.Test.Shared
         /// </summary>
         private void ClearCommandLineTaskDetailBindings()
         {
+            Almevan.Shared.UI.Util.FormUtil.StopBindings( new Control[] { this.txtMinWaitBeforeStart, this.txtMaxWaitBeforeStart, this.txtMinWaitAfterEnd, this.txtMaxWaitAfterEnd, this.txtPath, this.txtParameters, this.btnBrowse, this.chkLogsEnabled, this.panLogsFilePath, this.txtLogsFilePath, this.ckLogFileAppend } );
             this.txtMinWaitBeforeStart.DataBindings.Clear();
             this.txtMaxWaitBeforeStart.DataBindings.Clear();
             this.txtMinWaitAfterEnd.DataBindings.Clear();

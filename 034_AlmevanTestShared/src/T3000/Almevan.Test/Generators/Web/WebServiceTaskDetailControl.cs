@@ -345,6 +345,7 @@ namespace Almevan.Test.Shared
 
         private void ClearWebServiceTaskDetailBindings()
         {
+            Almevan.Shared.UI.Util.FormUtil.StopBindings(new Control[] { cboNetworkConnection, txtMinWaitBeforeStart, txtMaxWaitBeforeStart, txtMinWaitAfterEnd, txtMaxWaitAfterEnd, cboWebServiceType, ckUseDefaultConnection, chkLogsEnabled, panLogsFilePath, txtLogsFilePath, ckLogFileAppend });
             ClearHostBinding();
 
             txtMinWaitBeforeStart.DataBindings.Clear();

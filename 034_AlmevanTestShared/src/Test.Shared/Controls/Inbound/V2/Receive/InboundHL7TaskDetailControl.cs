@@ -228,6 +228,7 @@ namespace Almevan.Test.Shared
 
         private void ClearAllBinding()
         {
+            Almevan.Shared.UI.Util.FormUtil.StopBindings(new Control[] { chkUseDefaultConnection, cboNetworkConnection, cboReceiverType, chkLogsEnabled, panLogsFilePath, txtLogsFilePath, txtListenToMessageCount, rdbListenCountPrefix, rdbListenUntilTimeout, cboEncoding, ckLogFileAppend, chkPurgePendingMessages, ckUseCustomResponse, cboCustomResponseSegmentDelimiter });
             chkUseDefaultConnection.DataBindings.Clear();
             ClearNetworkConnectionsBinding();
             ClearReceiverTypeBinding();

@@ -112,6 +112,7 @@ namespace Almevan.Test.Shared
                     JavascriptTaskDetail.PropertyChanged -= JavascriptTaskDetailOnPropertyChanged;
                 }
 
+                Almevan.Shared.UI.Util.FormUtil.StopBindings(new Control[] { txtMinWaitBeforeStart, txtMaxWaitBeforeStart, txtMinWaitAfterEnd, txtMaxWaitAfterEnd });
                 txtMinWaitBeforeStart.DataBindings.Clear();
                 txtMaxWaitBeforeStart.DataBindings.Clear();
                 txtMinWaitAfterEnd.DataBindings.Clear();
