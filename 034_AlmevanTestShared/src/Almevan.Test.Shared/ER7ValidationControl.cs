@@ -375,6 +375,8 @@ namespace Almevan.Test.Shared
 
         private void ClearValidationDetailBindings()
         {
+            // Under Mono the cleared bindings would go on writing the boxes' next values into the task shown before.
+            Almevan.Shared.UI.Util.FormUtil.StopBindings(new Control[] { lblProfile, ckUseMessageConformance, ckUseExpectedMessageCount, txtExpectedMessageCount });
             lblProfile.DataBindings.Clear();
             ckUseMessageConformance.DataBindings.Clear();
             ckUseExpectedMessageCount.DataBindings.Clear();

@@ -175,6 +175,8 @@ namespace Almevan.Test.Shared
         {
             try
             {
+                // Under Mono the cleared binding would go on writing the box's next values into the node shown before.
+                FormUtil.StopBindings(new Control[] { cxEnabled });
                 cxEnabled.DataBindings.Clear();
             }
             catch (Exception error)

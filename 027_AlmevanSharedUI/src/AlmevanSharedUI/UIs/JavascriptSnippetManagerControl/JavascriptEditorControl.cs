@@ -250,6 +250,8 @@ namespace Almevan.Shared.UI
           this.JavascriptEditor.PropertyChanged -= JavascriptEditorOnPropertyChanged;
         }
 
+        // Under Mono the cleared bindings would go on writing the editor's next script into the script shown before.
+        FormUtil.StopBindings(new Control[] { this.javascriptTextBox });
         this.javascriptTextBox.DataBindings.Clear();
       }
       catch (Exception ex)
