@@ -112,6 +112,44 @@ namespace Almevan.Tests
         }
 
         /// <summary>
+        /// Issue 107.1: in a diagram opened as Workgroup opens a .cxdg file, a click on the Lab, then on the HIS, then the
+        /// HIS's vendor typed in the information panel (mouse and keys through X in the program's loop): the Lab keeps its own values.
+        /// </summary>
+        [Fact]
+        public void InformationPanel_TwoSystemsClickedInTurnAndTheSecondEdited_TheFirstIsUnchanged()
+        {
+            DocumentLibraryTests.Start(ApplicationCode.Workgroup, _folder);
+            string path = Path.Combine(_folder, "interfaces.cxdg");
+            var saved = new Diagram { RootItem = new DiagramItem("Home", "Home") { Id = "root" } };
+            saved.RootItem.AddItem(new DiagramItem("Lab", "Lab System") { Id = "lab", Vendor = "VendorA", IconId = DiagramItemIcon.CommonSystem.Id, Location = new Point(200, 60) });
+            saved.RootItem.AddItem(new DiagramItem("HIS", "HIS System") { Id = "his", Vendor = "VendorB", IconId = DiagramItemIcon.HL7System.Id, Location = new Point(450, 60) });
+            DiagramUtil.SaveDiagram(path, saved);
+            ApplicationContext.Instance.AppSettings.SetAppSettingsEntry(AppSettingType.AllowAccessReferenceLibrary, true);
+            using (new ProfileLibrary())
+            using (var host = new Form { StartPosition = FormStartPosition.Manual, Location = Point.Empty, Size = new Size(1200, 900) })
+            {
+                var workArea = new DocumentLibraryAndInterfaceViewControlPresenter();
+                host.Controls.Add(new DocumentLibraryAndInterfaceViewControl(workArea) { Dock = DockStyle.Fill });
+                host.Show();
+                workArea.ParseArguments(new[] { path });
+                Application.DoEvents();
+                using (GenericDialog window = Application.OpenForms.OfType<GenericDialog>().Single())
+                {
+                    Func<string, Point> centre = name => DialogWatcher.Descendants(window).Where(p => (p as DiagramItemControl)?.ItemModel?.Name == name || p.Name == name)
+                        .Select(p => p.PointToScreen(new Point(p.Width / 2, Math.Min(20, p.Height / 2)))).Single();
+                    DialogWatcher.XdotoolInLoop("mousemove " + centre("Lab").X + " " + centre("Lab").Y + " click 1 sleep 0.5 mousemove " + centre("HIS").X + " " + centre("HIS").Y + " click 1", 2);
+                    DialogWatcher.XdotoolInLoop("mousemove " + centre("txtVendor").X + " " + centre("txtVendor").Y + " click 1 key ctrl+a type VendorB2", 2);
+                    DialogWatcher.XdotoolInLoop("key Tab", 1);
+
+                    var items = DialogWatcher.Descendants(window).OfType<Almevan.AssetManagement.Shared.DiagramControl>().Single().Diagram.RootItem.Items;
+                    Assert.Equal("VendorB2", items.Single(p => p.Name == "HIS").Vendor);
+                    DiagramItemModel lab = items.Single(p => p.Name == "Lab");
+                    Assert.Equal("Lab System, VendorA, " + DiagramItemIcon.CommonSystem.Id, lab.DisplayName + ", " + lab.Vendor + ", " + lab.IconId);
+                }
+            }
+        }
+
+        /// <summary>
         /// Answers the library's open or save dialog the action shows: the node of that name selected, the file name typed
         /// (saving), OK clicked. Fails when the dialog does not list the node.
         /// </summary>

@@ -194,6 +194,8 @@ namespace Almevan.AssetManagement.Shared
             this.panDevice.Visible = false;
             this.panDescription.Visible = false;
 
+            // Under Mono a binding cleared from its control would go on writing the control's next values into the item shown before.
+            Almevan.Shared.UI.Util.FormUtil.StopBindings(new Control[] { txtName, txtDisplayName, cbxIcon, txtIPAddress, txtVendor, txtDescription });
             this.txtName.DataBindings.Clear();
             this.txtDisplayName.DataBindings.Clear();
             this.cbxIcon.DataBindings.Clear();
@@ -305,6 +307,7 @@ namespace Almevan.AssetManagement.Shared
 
                 this.cbxIcon.SelectedIndexChanged -= this.cbxIcon_SelectedIndexChanged;
 
+                Almevan.Shared.UI.Util.FormUtil.StopBindings(new Control[] { cbxIcon });
                 this.cbxIcon.DataBindings.Clear();
                 this.cbxIcon.DisplayMember = "Key";
                 this.cbxIcon.ValueMember = "Value";
