@@ -494,6 +494,29 @@ namespace Almevan.Tests
         }
 
         [Fact]
+        public void InboundHL7Tasks_ShownInTurn_TheFirstKeepsItsCustomResponseWhenTheSecondIsEdited()
+        {
+            using (var editor = new Editor())
+            {
+                Action<string> typeResponse = response =>
+                {
+                    editor.Check("ckUseCustomResponse", true);
+                    DialogWatcher.Descendants(editor.Find<Control>("panMessageConfiguration")).OfType<Almevan.Shared.HL7.UI.LogMessageListControl>().Single().Controls.OfType<RichTextBox>().Single().Text = response;
+                    Editor.Pump();
+                };
+                var first = editor.AddTask<InboundMessageTaskDefinition>("InboundHL7");
+                var second = editor.AddTask<InboundMessageTaskDefinition>("InboundHL7");
+                editor.Show(first);
+                typeResponse("MSH|^~\\&|RCV|RFAC|APP|FAC|20240101120001||ACK^A01|FIRST01|P|2.5\n");
+                editor.Show(second);
+                typeResponse("MSH|^~\\&|RCV|RFAC|APP|FAC|20240101120002||ACK^A01|SECOND02|P|2.5\n");
+
+                Assert.Contains("FIRST01", first.CustomResponseTemplate);
+                Assert.Contains("SECOND02", second.CustomResponseTemplate);
+            }
+        }
+
+        [Fact]
         public void StopExecution_EndsARunningCommandWithAStoppedVerdict()
         {
             using (var editor = new Editor())

@@ -198,11 +198,14 @@ namespace Almevan.Test.Shared.Presentation
         private void ShowMessageConfiguration()
         {
             InboundHL7TaskDetailModel data = _view.InboundHL7TaskDetail;
-            if (data.CustomResponseAllowed && data.UseCustomResponse && _messageConfigurationPresenter == null)
+            if (data.CustomResponseAllowed && data.UseCustomResponse)
             {
-                _messageConfigurationPresenter = _view.ShowMessageConfigurationControl();
-                _messageConfigurationPresenter.MessageConfiguration_Changed += MessageConfigurationPresenter_MessageConfiguration_Changed;
-                _messageConfigurationPresenter.ShowProfileDefinition_Clicked += MessageConfigurationPresenter_ShowProfileDefinition_Clicked;
+                if (_messageConfigurationPresenter == null)
+                {
+                    _messageConfigurationPresenter = _view.ShowMessageConfigurationControl();
+                    _messageConfigurationPresenter.MessageConfiguration_Changed += MessageConfigurationPresenter_MessageConfiguration_Changed;
+                    _messageConfigurationPresenter.ShowProfileDefinition_Clicked += MessageConfigurationPresenter_ShowProfileDefinition_Clicked;
+                }
                 _messageConfigurationPresenter.DisplayData(data);
             }
         }

@@ -354,6 +354,7 @@ namespace Almevan.Test.Shared
         {
             try
             {
+                Almevan.Shared.UI.Util.FormUtil.StopBindings(new Control[] { radUseER7Format, radUseXmlFormat, lblBrowseProfileValue });
                 radUseER7Format.DataBindings.Clear();
                 radUseXmlFormat.DataBindings.Clear();
 
