@@ -174,6 +174,8 @@ namespace Almevan.Test.Shared
             set
             {
                 _messageConfiguration = value;
+                // The free text label is bound to the configuration it was made for: another task's gets its own.
+                _freeTextControl = null;
                 ResetAllBindings();
             }
         }
