@@ -813,6 +813,52 @@ namespace Almevan.Tests
         }
 
         /// <summary>
+        /// The profile editor's children grid (multi-select) by the mouse: a field clicked, then another with Ctrl held: both
+        /// are selected (the Telerik stand-in selected the second alone as the grid's MouseDown made it current, and the
+        /// press then took it out of the selection: nothing selected).
+        /// </summary>
+        [Fact]
+        public void ProfileEditor_FieldClickedThenAnotherCtrlClicked_BothAreSelected()
+        {
+            var form = new Form { Size = new System.Drawing.Size(1024, 768) };
+            using (new DialogWatcher(open => !(open is Almevan.Shared.UI.MessageBox)))
+            {
+                try
+                {
+                    TreeView tree = DialogWatcher.Descendants(OpenFromHub(form, "adt.cxp")).OfType<TreeView>().First();
+                    TreeNode message = Nodes(tree.Nodes).First(p => SpecificationDefinitionTreeModel.IsMessageNode(p));
+                    message.Expand();
+                    tree.SelectedNode = message.Nodes.Cast<TreeNode>().First(p => p.Text.StartsWith("MSH"));
+                    Application.DoEvents();
+                    CxGridView fields = DialogSteps.Get<CxGridView>(DialogWatcher.Descendants(form).OfType<ElementChildrenControl>().Single(), "grdChildren");
+                    DialogWatcher.ClickCell(fields, fields.Rows[1], ElementChildrenControl.COLUMN_SEQUENCE);
+                    // Ctrl held through X (as the library hub's Ctrl+drag test holds it) while the other field is clicked.
+                    Process.Start("xdotool", "keydown ctrl").WaitForExit();
+                    try
+                    {
+                        for (int i = 0; i < 50 && Control.ModifierKeys != Keys.Control; i++)
+                        {
+                            Application.DoEvents();
+                            Thread.Sleep(20);
+                        }
+                        DialogWatcher.ClickCell(fields, fields.Rows[5], ElementChildrenControl.COLUMN_SEQUENCE);
+                    }
+                    finally
+                    {
+                        Process.Start("xdotool", "keyup ctrl").WaitForExit();
+                        Application.DoEvents();
+                    }
+
+                    Assert.Equal(new[] { fields.Rows[1], fields.Rows[5] }, fields.SelectedRows.ToArray());
+                }
+                finally
+                {
+                    form.Dispose();
+                }
+            }
+        }
+
+        /// <summary>
         /// Adds to the common settings a profile template holding the grid control in its custom control of that kind.
         /// </summary>
         private static CustomTemplate AddTemplate(string kind, CustomControlGrid grid)

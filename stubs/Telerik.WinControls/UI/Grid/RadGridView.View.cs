@@ -100,10 +100,23 @@ namespace Telerik.WinControls.UI
                 }
             }
 
+            /// <summary>Makes a cell current leaving the selection as it is (the CurrentCell setter selects the cell's row alone).</summary>
+            public void SetCurrentCellKeepingSelection(int columnIndex, int rowIndex)
+            {
+                SetCurrentCellAddressCore(columnIndex, rowIndex, true, false, false);
+            }
+
             protected override void OnMouseDown(MouseEventArgs e)
             {
                 _owner.OnViewMouseDown(e);
                 if (_owner.HandleBehaviorMouseDown(e))
+                {
+                    return;
+                }
+                // A right press on one of several selected rows keeps them selected for the menu, as Telerik's does (the
+                // DataGridView selects the row alone on any button).
+                int row = HitTest(e.X, e.Y).RowIndex;
+                if (e.Button == MouseButtons.Right && row >= 0 && Rows[row].Selected && SelectedRows.Count > 1)
                 {
                     return;
                 }
@@ -600,8 +613,20 @@ namespace Telerik.WinControls.UI
             {
                 return;
             }
-            _view.CurrentCell = _view.Rows[index].Cells[column.Index];
-            if (select && !_view.Rows[index].Selected)
+            // In a multi-select grid a Ctrl+click, and a right click on a selected row, keep the selection, as Telerik's press
+            // leaves it before the grid's MouseDown (CxGridView) makes the row current: the DataGridView's press then adds the
+            // row or takes it out (the CurrentCell setter selected the row alone first, which that press took out: nothing).
+            bool keepSelection = _template.MultiSelect && (((ModifierKeys & Keys.Control) != 0 && (MouseButtons & MouseButtons.Left) != 0)
+                || ((MouseButtons & MouseButtons.Right) != 0 && _view.Rows[index].Selected));
+            if (keepSelection)
+            {
+                _view.SetCurrentCellKeepingSelection(column.Index, index);
+            }
+            else
+            {
+                _view.CurrentCell = _view.Rows[index].Cells[column.Index];
+            }
+            if (select && !keepSelection && !_view.Rows[index].Selected)
             {
                 if (!_template.MultiSelect || (ModifierKeys & (Keys.Control | Keys.Shift)) == 0)
                 {
