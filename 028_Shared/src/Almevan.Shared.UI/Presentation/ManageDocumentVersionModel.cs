@@ -15,10 +15,11 @@ namespace Almevan.Shared.UI.Presentation
         /// Initializes a new instance of the <see cref="ManageDocumentVersionModel"/> class.
         /// </summary>
         /// <param name="documentVersions">The versions of the document.</param>
-        /// <param name="compareEnabled">if set to <c>true</c> the versions can be compared.</param>
-        public ManageDocumentVersionModel(List<DocumentVersion> documentVersions, bool compareEnabled)
+        /// <param name="isXmlReferenceDefinition">if set to <c>true</c> the document is an XML profile, whose versions are not
+        /// compared (the library hub compares versions of a profile as HL7 profiles).</param>
+        public ManageDocumentVersionModel(List<DocumentVersion> documentVersions, bool isXmlReferenceDefinition)
         {
-            CompareEnabled = compareEnabled;
+            CompareEnabled = !isXmlReferenceDefinition;
             DocumentVersions = new BindingList<DocumentVersionModel>(
                 (documentVersions ?? new List<DocumentVersion>()).Select(entry => new DocumentVersionModel(entry)).ToList());
         }
