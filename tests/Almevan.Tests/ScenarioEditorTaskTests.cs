@@ -182,6 +182,24 @@ namespace Almevan.Tests
         }
 
         [Fact]
+        public void CommandLineTask_UseFakeExecutionScriptTicked_RunGivesTheScriptsResult()
+        {
+            using (var editor = new Editor())
+            {
+                var task = editor.AddTask<CommandLineTaskDefinition>("CommandLine");
+                editor.Type("txtPath", "/bin/echo");
+                editor.Type("txtParameters", "real run");
+                editor.Tab(ScenarioEditorTabPage.FakeExecution);
+                editor.Check("cxEnabled", true);
+
+                BaseTaskExecution execution = editor.Run(task);
+
+                // The command line task's fake execution script: callback(`0`).
+                Assert.Equal("0", execution.Result);
+            }
+        }
+
+        [Fact]
         public void CommandLineTask_SaveResultToFile_ShowsItsFileKeepsTheChoiceAndWritesTheResultThere()
         {
             string logsPath = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "command-" + Guid.NewGuid().ToString("N") + ".log");

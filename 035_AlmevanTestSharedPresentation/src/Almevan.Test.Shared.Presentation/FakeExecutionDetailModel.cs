@@ -39,6 +39,18 @@ namespace Almevan.Test.Shared.Presentation
         /// </summary>
         public bool IsReadOnly { get; set; }
 
+        /// <summary>
+        /// Whether the task's fake execution script is run instead of the task.
+        /// </summary>
+        public bool Enabled
+        {
+            get { return Task.FakeExecution.Enabled; }
+            set
+            {
+                Task.FakeExecution.Enabled = value;
+                OnPropertyChanged(nameof(Enabled));
+            }
+        }
 
         #endregion
 
