@@ -432,6 +432,25 @@ namespace Almevan.Tests
         }
 
         [Fact]
+        public void ER7Validation_ExpectedMessageCountIsKeptWhenTheTaskIsShownAgain()
+        {
+            using (var editor = new Editor())
+            {
+                var first = editor.AddTask<FileReaderTaskDefinition>("HL7FileReader");
+                editor.Validation("rbValidationTypeER7");
+                editor.Check("ckUseExpectedMessageCount", true);
+                editor.Type("txtExpectedMessageCount", "3");
+                // Another task's ER7 validation, expecting no count, unticks the box.
+                editor.AddTask<FileReaderTaskDefinition>("HL7FileReader");
+                editor.Validation("rbValidationTypeER7");
+                editor.Show(first, ScenarioEditorTabPage.Validation);
+
+                Assert.Equal("3", editor.Find<Control>("txtExpectedMessageCount").Text);
+                Assert.Equal(3, first.ExpectedMessageCount);
+            }
+        }
+
+        [Fact]
         public void DataSetValidation_AdvancedLinkShowsTheOperatorsAndBasicLinkDropsThemOnceConfirmed()
         {
             using (var editor = new Editor())

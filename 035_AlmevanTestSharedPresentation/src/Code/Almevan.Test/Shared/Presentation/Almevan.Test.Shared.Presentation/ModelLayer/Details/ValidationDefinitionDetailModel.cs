@@ -429,7 +429,7 @@ namespace Almevan.Test.Shared.Presentation {
                 return !string.IsNullOrEmpty(ExpectedMessageCount);
             }
             set {
-                if (IsReadOnly) {
+                if (IsReadOnly || value == UseExpectedMessageCount) {
                     return;
                 }
 
