@@ -182,6 +182,24 @@ namespace Almevan.Tests
         }
 
         [Fact]
+        public void CommandLineTask_UseFakeExecutionScriptTicked_RunGivesTheScriptsResult()
+        {
+            using (var editor = new Editor())
+            {
+                var task = editor.AddTask<CommandLineTaskDefinition>("CommandLine");
+                editor.Type("txtPath", "/bin/echo");
+                editor.Type("txtParameters", "real run");
+                editor.Tab(ScenarioEditorTabPage.FakeExecution);
+                editor.Check("cxEnabled", true);
+
+                BaseTaskExecution execution = editor.Run(task);
+
+                // The command line task's fake execution script: callback(`0`).
+                Assert.Equal("0", execution.Result);
+            }
+        }
+
+        [Fact]
         public void CommandLineTask_SaveResultToFile_ShowsItsFileKeepsTheChoiceAndWritesTheResultThere()
         {
             string logsPath = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "command-" + Guid.NewGuid().ToString("N") + ".log");
@@ -410,6 +428,25 @@ namespace Almevan.Tests
                 tabs.SelectedTab = editor.Find<Almevan.Shared.UI.TabPage>("tabPageMessageComparison");
                 Editor.Pump();
                 Assert.Single(DialogWatcher.Descendants(tabs.SelectedTab).OfType<Almevan.Shared.HL7.UI.MessageGapAnalysisControl>());
+            }
+        }
+
+        [Fact]
+        public void ER7Validation_ExpectedMessageCountIsKeptWhenTheTaskIsShownAgain()
+        {
+            using (var editor = new Editor())
+            {
+                var first = editor.AddTask<FileReaderTaskDefinition>("HL7FileReader");
+                editor.Validation("rbValidationTypeER7");
+                editor.Check("ckUseExpectedMessageCount", true);
+                editor.Type("txtExpectedMessageCount", "3");
+                // Another task's ER7 validation, expecting no count, unticks the box.
+                editor.AddTask<FileReaderTaskDefinition>("HL7FileReader");
+                editor.Validation("rbValidationTypeER7");
+                editor.Show(first, ScenarioEditorTabPage.Validation);
+
+                Assert.Equal("3", editor.Find<Control>("txtExpectedMessageCount").Text);
+                Assert.Equal(3, first.ExpectedMessageCount);
             }
         }
 
