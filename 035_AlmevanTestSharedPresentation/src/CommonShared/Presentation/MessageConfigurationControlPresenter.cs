@@ -95,6 +95,11 @@ namespace Almevan.Test.Shared.Presentation
         {
             try
             {
+                if (this._view.MessageConfiguration != null)
+                {
+                    this._view.MessageConfiguration.PropertyChanged -= new PropertyChangedEventHandler(MessageConfigurationModel_PropertyChanged);
+                }
+
                 this._view.MessageConfiguration = data;
                 data.PropertyChanged += new PropertyChangedEventHandler(MessageConfigurationModel_PropertyChanged);
 
