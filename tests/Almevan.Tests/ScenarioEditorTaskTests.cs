@@ -877,6 +877,51 @@ namespace Almevan.Tests
         }
 
         /// <summary>
+        /// A query typed with the keys into the SQL task's query box (clicked with the mouse, in the program's loop) is the
+        /// task's: shown again after another task.
+        /// </summary>
+        [Fact]
+        public void SQLQueryTask_QueryTypedInTheBoxIsKeptWhenTheTaskIsShownAgain()
+        {
+            using (var editor = new Editor())
+            {
+                var task = editor.AddTask<SQLQueryTaskDefinition>("SQLQuery");
+                var box = editor.Find<Control>("txtQuery");
+                System.Drawing.Point centre = box.PointToScreen(new System.Drawing.Point(box.Width / 2, box.Height / 2));
+                DialogWatcher.XdotoolInLoop("mousemove " + centre.X + " " + centre.Y + " click 1 type \"SELECT name FROM patient\"", 2);
+                editor.AddTask<CommandLineTaskDefinition>("CommandLine");
+                editor.Show(task);
+
+                Assert.Equal("SELECT name FROM patient", editor.Find<Control>("txtQuery").Text);
+                Assert.Equal("SELECT name FROM patient", task.SQLQuery);
+            }
+        }
+
+        /// <summary>
+        /// "Use default connection" and "Save result to file" unticked and ticked with the mouse, in the program's loop: the
+        /// connection list is enabled and the log file box shown (each read again from the changed task).
+        /// </summary>
+        [Fact]
+        public void SQLQueryTask_DefaultConnectionUntickedAndLogsTicked_EnablesTheConnectionListAndShowsTheLogFileBox()
+        {
+            using (var editor = new Editor())
+            {
+                var task = editor.AddTask<SQLQueryTaskDefinition>("SQLQuery");
+                Func<string, string> click = name =>
+                {
+                    Control box = editor.Find<Control>(name);
+                    System.Drawing.Point point = box.PointToScreen(new System.Drawing.Point(8, box.Height / 2));
+                    return "mousemove " + point.X + " " + point.Y + " click 1 sleep 0.3 ";
+                };
+                DialogWatcher.XdotoolInLoop(click("chkUseDefaultConnection") + click("chkLogsEnabled"), 2);
+
+                Assert.False(task.UseDefaultConnection);
+                Assert.True(editor.Find<ComboBox>("cbxDatabaseConnection").Enabled, "the connection list stays disabled");
+                Assert.True(editor.Find<Control>("panLogsFilePath").Visible, "the log file box stays hidden");
+            }
+        }
+
+        /// <summary>
         /// The SQL task's database connection editor tests a connection with a wrong password: the error says so, and the
         /// editor and the window behind it are enabled again after it (the user tests again: the editor takes the click).
         /// </summary>

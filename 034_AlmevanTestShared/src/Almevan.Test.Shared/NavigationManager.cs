@@ -343,6 +343,7 @@ namespace Almevan.Test.Shared
         {
             var presenter = new SQLQueryControlPresenter();
             var control = new SQLQueryControl(presenter);
+            control.QueryEnabled = true;
             view.AddControl(control);
             return presenter;
         }

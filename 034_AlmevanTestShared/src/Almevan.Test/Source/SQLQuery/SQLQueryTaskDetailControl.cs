@@ -88,6 +88,9 @@ namespace Almevan.Test.Shared
         #region - Event Handler -
         private void sQLQueryTaskDetail_PropertyChanged(object sender, PropertyChangedEventArgs e)
         {
+            // Mono's bindings follow no PropertyChanged of their object: the connection choice, the query and the log file
+            // box the model changes are read again.
+            ReadBindings(GetSQLQueryControl(), panLogsFilePath);
             this.OnSQLQueryTaskDetail_PropertyChanged(sender, e);
         }
 
