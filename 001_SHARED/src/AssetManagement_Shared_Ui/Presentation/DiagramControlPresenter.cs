@@ -1505,6 +1505,20 @@ namespace Almevan.AssetManagement.Shared.Presentation
             }
             else
             {
+                var lastDataflowSegment = dataflow.Segments.Count > 0 ? dataflow.Segments[dataflow.Segments.Count - 1] : null;
+                if (lastDataflowSegment != null && lastDataflowSegment.Item2 == null)
+                {
+                    if (dataflow.Segments.Count > 1)
+                    {
+                        dataflow.Segments.Remove(lastDataflowSegment);
+                    }
+                    else
+                    {
+                        CancelDataflow(dataflow);
+                        return;
+                    }
+                }
+
                 var doSaveDataflow = true;
                 if (IsDataflowAlreadyExists(dataflow))
                 {
@@ -1612,10 +1626,11 @@ namespace Almevan.AssetManagement.Shared.Presentation
         {
             var startingIpAddress = startingLastDataflowSegment != null && startingLastDataflowSegment.Item2 != null ? startingLastDataflowSegment.Item2.GetProperty<string>(DataflowSegmentItemPropertyType.Host) : string.Empty;
             var continuingIpAddress = continuingFirstDataflowSegment != null && continuingFirstDataflowSegment.Item1 != null ? continuingFirstDataflowSegment.Item1.GetProperty<string>(DataflowSegmentItemPropertyType.Host) : string.Empty;
-            var lastDataflowSegmentItem1 = startingLastDataflowSegment.Item1 != null ? _view.Diagram.CurrentDiagramGroup.GetItemById(startingLastDataflowSegment.Item1.Id) : null;
-            var firstDataflowSegmentItem2 = continuingFirstDataflowSegment.Item2 != null ? _view.Diagram.CurrentDiagramGroup.GetItemById(continuingFirstDataflowSegment.Item2.Id) : null;
+            var lastDataflowSegmentItem1 = startingLastDataflowSegment.Item1 != null ? _view.Diagram.GetDiagramItem(startingLastDataflowSegment.Item1.Id) : null;
+            var firstDataflowSegmentItem2 = continuingFirstDataflowSegment.Item2 != null ? _view.Diagram.GetDiagramItem(continuingFirstDataflowSegment.Item2.Id) : null;
 
-            if (lastDataflowSegmentItem1.IpAddress == startingIpAddress && firstDataflowSegmentItem2.IpAddress == continuingIpAddress &&
+            if (lastDataflowSegmentItem1 != null && firstDataflowSegmentItem2 != null &&
+                lastDataflowSegmentItem1.IpAddress == startingIpAddress && firstDataflowSegmentItem2.IpAddress == continuingIpAddress &&
                 startingLastDataflowSegment.Item1.Type == continuingFirstDataflowSegment.Item2.Type)
             {
                 var startingId = startingLastDataflowSegment.Item2.Id;
