@@ -112,6 +112,32 @@ namespace Almevan.Tests
         }
 
         /// <summary>
+        /// A diagram file that cannot be read, opened: the empty diagram shown instead is saved under a name asked for,
+        /// that file is left as it was.
+        /// </summary>
+        [Fact]
+        public void OpenAnUnreadableDiagram_ThenSave_AsksForANameAndLeavesTheFileAsItWas()
+        {
+            DocumentLibraryTests.Start(ApplicationCode.Workgroup, _folder);
+            ApplicationContext.Instance.AppSettings.SetAppSettingsEntry(AppSettingType.AllowAccessReferenceLibrary, true);
+            string path = Path.Combine(_folder, "broken.cxdg");
+            File.WriteAllText(path, "not a diagram");
+            using (new ProfileLibrary())
+            using (var host = new Form())
+            {
+                host.Show();
+                var editorView = new EditorView(host);
+                var editor = new DiagramEditorControlPresenter();
+                editor.RegisterView(editorView, Resources);
+                editor.StartNewDiagram();
+
+                editor.OpenDiagram(new OpenSaveEntry(path));
+                AnswerLibraryDialog(() => editorView.Raise("Save_Clicked"), "Profiles", "Interfaces");
+                Assert.Equal("not a diagram", File.ReadAllText(path));
+            }
+        }
+
+        /// <summary>
         /// Issue 107.1: in a diagram opened as Workgroup opens a .cxdg file, a click on the Lab, then on the HIS, then the
         /// HIS's vendor typed in the information panel (mouse and keys through X in the program's loop): the Lab keeps its own values.
         /// </summary>

@@ -120,6 +120,7 @@ namespace Almevan.AssetManagement.Shared.Presentation
 
         public void OpenDiagram(OpenSaveEntry openEntry)
         {
+            OpenSaveEntry previousDiagramFile = _currentDiagramFile;
             _currentDiagramFile = openEntry;
             try
             {
@@ -147,11 +148,14 @@ namespace Almevan.AssetManagement.Shared.Presentation
                         _view.HideLoadingIcon();
                     }
                 }
+                if (diagram == null)
+                    _currentDiagramFile = null;
                 _view.UpdateFileNameHeader(fileName);
                 LoadDiagram(diagram);
             }
             catch (Exception ex)
             {
+                _currentDiagramFile = previousDiagramFile;
                 ManageException(ErrorType.WarningToUser, ex);
             }
         }
@@ -410,7 +414,7 @@ namespace Almevan.AssetManagement.Shared.Presentation
                         _view.HideLoadingIcon();
                     }
 
-                    if (_diagram != null)
+                    if (_diagram != null && !(e.ImportInterfaceEngineSelector.SelectionType == InterfaceEngineSelectionType.Log && e.ImportInterfaceEngineSelector.LogReferenceSelection.SelectionType == LogReferenceSelectionType.DatabaseOrFile))
                         DisplayImportDiagramSelector(e.ImportInterfaceEngineSelector.SelectionType, _diagram, _insertedItems);
                 }
             }
@@ -1029,7 +1033,7 @@ namespace Almevan.AssetManagement.Shared.Presentation
                 {
                     case System.Windows.Forms.DialogResult.Yes:
                         SaveDiagram(false);
-                        return true;
+                        return !_dataChanged;
                     case System.Windows.Forms.DialogResult.No:
                         return true;
                     default:
@@ -1072,6 +1076,8 @@ namespace Almevan.AssetManagement.Shared.Presentation
                     if (progress.Finished ||
                         progress.IndexCurrentElement == progress.TotalElement)
                         _view.HideProgressIcon();
+                    if (progress.Finished)
+                        DisplayImportDiagramSelector(InterfaceEngineSelectionType.Log, _diagram, _insertedItems);
                 }
             }
             catch (Exception ex)
