@@ -129,7 +129,7 @@ namespace Almevan.Conformance.Shared
 
         public void HideAboutControl()
         {
-            _detailPanel.Controls.Clear();
+            CloseDetails();
         }
 
         public void RefreshAboutControl(LibraryDocument libraryDocument)
@@ -220,7 +220,7 @@ namespace Almevan.Conformance.Shared
 
         public void HideSearchResults()
         {
-            _detailPanel.Controls.Clear();
+            CloseDetails();
         }
 
         public Almevan.Shared.HL7.UI.Presentation.HL7MessageValidationPresenter ShowHL7MessageValidation()
