@@ -108,22 +108,22 @@ namespace Almevan.Conformance.Shared
 
         public bool Segment_DataTableEnabled
         {
-            set { _toolStrip.SetEnabled("Segment_DataTable_Clicked", value); }
+            set { _toolStrip.SetEnabled("OpenTableEditor_Clicked", value); }
         }
 
         public bool Segment_OpenCustomTemplateEditorEnabled
         {
-            set { _toolStrip.SetEnabled("Segment_OpenCustomTemplateEditor_Clicked", value); }
+            set { _toolStrip.SetEnabled("OpenCustomTemplateEditor_Clicked", value); }
         }
 
         public bool Segment_FindEnabled
         {
-            set { _toolStrip.SetEnabled("Segment_Find_Clicked", value); }
+            set { _toolStrip.SetEnabled("Find_Clicked", value); }
         }
 
         public bool Segment_ReplaceEnabled
         {
-            set { _toolStrip.SetEnabled("Segment_Replace_Clicked", value); }
+            set { _toolStrip.SetEnabled("Replace_Clicked", value); }
         }
 
         public bool Segment_CopyEnabled
@@ -163,22 +163,22 @@ namespace Almevan.Conformance.Shared
 
         public bool DataType_DataTableEnabled
         {
-            set { _toolStrip.SetEnabled("DataType_DataTable_Clicked", value); }
+            set { _toolStrip.SetEnabled("OpenTableEditor_Clicked", value); }
         }
 
         public bool DataType_OpenCustomTemplateEditorEnabled
         {
-            set { _toolStrip.SetEnabled("DataType_OpenCustomTemplateEditor_Clicked", value); }
+            set { _toolStrip.SetEnabled("OpenCustomTemplateEditor_Clicked", value); }
         }
 
         public bool DataType_FindEnabled
         {
-            set { _toolStrip.SetEnabled("DataType_Find_Clicked", value); }
+            set { _toolStrip.SetEnabled("Find_Clicked", value); }
         }
 
         public bool DataType_ReplaceEnabled
         {
-            set { _toolStrip.SetEnabled("DataType_Replace_Clicked", value); }
+            set { _toolStrip.SetEnabled("Replace_Clicked", value); }
         }
 
         public bool DataType_CopyEnabled
