@@ -67,7 +67,7 @@ namespace Almevan.Conformance.Shared {
         if (e.ColumnIndex == 0 && rowIndex > -1 && rowIndex < grdField1.VirtualDataSource.Count) {
           var entry = grdField1.VirtualDataSource[rowIndex] as BaseComparisonEntry;
           if (entry.IsDifferent) {
-            e.Value = false;
+            e.Value = true;
           } else {
 
             //Check if the diffs only contain read-only properties
