@@ -395,14 +395,14 @@ namespace Almevan.Conformance.Shared
 
                     if (column1 != null)
                     {
-                        column1.IsVisible = column1.AllowHide && visibleColumns.Contains(key);
+                        column1.IsVisible = !column1.AllowHide || visibleColumns.Contains(key);
                     }
 
                     var column2 = grid2.Columns[key];
 
                     if (column2 != null)
                     {
-                        column2.IsVisible = column2.AllowHide && visibleColumns.Contains(key);
+                        column2.IsVisible = !column2.AllowHide || visibleColumns.Contains(key);
                     }
                 }
 
