@@ -226,6 +226,7 @@ namespace Almevan.Conformance.Shared {
                     editor.ValueChanged -= combo_Sequence_ValueChanged;
                     string text = editor.Value != null ? editor.Value.ToString() : string.Empty;
                     entry.Sequence = (!string.IsNullOrEmpty(text)) ? int.Parse(text) : 1;
+                    editor.ValueChanged += combo_Sequence_ValueChanged;
                 }
             } catch (Exception ex) {
                 ErrorUtil.LogError(ex);
@@ -239,6 +240,7 @@ namespace Almevan.Conformance.Shared {
                 if (editor != null && entry != null) {
                     editor.ValueChanged -= combo_DataType_ValueChanged;
                     entry.DataType = editor.Value != null ? editor.Value.ToString() : string.Empty;
+                    editor.ValueChanged += combo_DataType_ValueChanged;
                 }
             } catch (Exception ex) {
                 ErrorUtil.LogError(ex);
@@ -252,6 +254,7 @@ namespace Almevan.Conformance.Shared {
                 if (editor != null && entry != null) {
                     editor.ValueChanged -= combo_Usage_ValueChanged;
                     entry.Usage = editor.Value != null ? editor.Value.ToString() : string.Empty;
+                    editor.ValueChanged += combo_Usage_ValueChanged;
                 }
             } catch (Exception ex) {
                 ErrorUtil.LogError(ex);
@@ -289,6 +292,7 @@ namespace Almevan.Conformance.Shared {
                 if (editor != null && entry != null) {
                     editor.ValueChanged -= combo_Table_ValueChanged;
                     entry.Table = editor.Value != null ? editor.Value.ToString() : string.Empty;
+                    editor.ValueChanged += combo_Table_ValueChanged;
                 }
             } catch (Exception ex) {
                 ErrorUtil.LogError(ex);
