@@ -290,6 +290,7 @@ namespace Almevan.Conformance.Shared.Presentation
                         OnLockSpecification_Required(this, eventArgs);
                         if (!eventArgs.Cancel)
                         {
+                            bool isTableChangeCancelled = false;
                             //Check for field table modification
                             if ((kvpNewValue.Key == "DataType") &&
                                 (selectedEntries.Any(entry => entry.IsField && (!string.IsNullOrEmpty(entry.Table)) && (!string.IsNullOrEmpty(entry.DataType)) && (entry.DataType != (kvpNewValue.Value as string)))))
@@ -307,9 +308,15 @@ namespace Almevan.Conformance.Shared.Presentation
                                         {
                                             string caption = ResourceUtil.GetResource(_resourceManager, "ttlFieldLinkInvalidTableContentQuestion");
                                             string message = string.Format(ResourceUtil.GetResource(_resourceManager, "lblFieldLinkInvalidTableContentQuestion"), entry.Name);
-                                            if (_view.ShowQuestion(new QuestionMessage(caption, message, Almevan.Shared.MessageBoxButton.YesNoCancel)) == DialogResult.Yes)
+                                            var answer = _view.ShowQuestion(new QuestionMessage(caption, message, Almevan.Shared.MessageBoxButton.YesNoCancel));
+                                            if (answer == DialogResult.Yes)
                                             {
                                                 entry.ResetTable();
+                                            }
+                                            else if (answer == DialogResult.Cancel)
+                                            {
+                                                isTableChangeCancelled = true;
+                                                break;
                                             }
                                         }
                                     }
@@ -317,12 +324,19 @@ namespace Almevan.Conformance.Shared.Presentation
                             }
 
                             //Set new value
-                            foreach (var entry in selectedEntries)
+                            if (isTableChangeCancelled)
                             {
-                                SetPropertyValue(entry, kvpNewValue.Key, kvpNewValue.Value);
+                                _view.RefreshSelectedRows();
                             }
+                            else
+                            {
+                                foreach (var entry in selectedEntries)
+                                {
+                                    SetPropertyValue(entry, kvpNewValue.Key, kvpNewValue.Value);
+                                }
 
-                            OnElementChildren_DataChanged(this, new ElementChildrenEventArgs(kvpNewValue.Key, kvpNewValue.Value, _view.ElementChildren.SpecificationDefinition));
+                                OnElementChildren_DataChanged(this, new ElementChildrenEventArgs(kvpNewValue.Key, kvpNewValue.Value, _view.ElementChildren.SpecificationDefinition));
+                            }
                         }
                     }
                     //Refresh entries previous value
