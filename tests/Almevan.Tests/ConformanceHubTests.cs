@@ -638,6 +638,23 @@ namespace Almevan.Tests
         }
 
         /// <summary>
+        /// Export Specification XML Schema.. of a profile whose trigger event holds a segment group: the schema written loads.
+        /// </summary>
+        [Fact]
+        public void ExportSpecificationXmlSchema_TriggerEventWithASegmentGroup_WritesASchemaThatLoads()
+        {
+            SpecificationDefinition profile = ProfileLibrary.CreateProfile();
+            var patient = new Almevan.Shared.HL7.Specification.SegmentGroupLink { Name = "PATIENT", Usage = Almevan.Shared.HL7.Specification.UsageType.R, Max = "1" };
+            patient.SegmentGroupOrSegmentReferences = new List<Almevan.Shared.HL7.Specification.SegmentGroupOrSegmentLink> { profile.Messages["ADT_A01"].SegmentGroupOrSegmentReferences[1] };
+            profile.Messages["ADT_A01"].SegmentGroupOrSegmentReferences = new List<Almevan.Shared.HL7.Specification.SegmentGroupOrSegmentLink> { profile.Messages["ADT_A01"].SegmentGroupOrSegmentReferences[0], new Almevan.Shared.HL7.Specification.SegmentGroupOrSegmentLink(patient) };
+
+            var schemas = new System.Xml.Schema.XmlSchemaSet();
+            schemas.Add(System.Xml.Schema.XmlSchema.Read(new StringReader(XsdSpecificationWriter.WriteXmlSchemaForSpecification(profile)), null));
+            schemas.Compile();
+            Assert.True(schemas.IsCompiled);
+        }
+
+        /// <summary>
         /// A profile built from a log (the log kept as its source, as the reverse engineering wizard keeps it) opened from
         /// the hub, PID-8 (a field of table 0001) selected: the Data Distribution tab counts its values in the log, in all
         /// messages, then in those of the trigger event only.

@@ -124,6 +124,7 @@ namespace Almevan.Conformance.Shared.Presentation
                         AddSegmentGroupOrSegments(groupContent, messageName, group.SegmentGroupOrSegmentReferences);
                     }
                     XmlSchemaElement groupElement = CreateElement(string.Format("{0}.{1}", messageName, GetName(group.Name)), null, group.Usage, group.Max);
+                    groupElement.SchemaTypeName = XmlQualifiedName.Empty;
                     groupElement.SchemaType = new XmlSchemaComplexType { Particle = groupContent };
                     sequence.Items.Add(groupElement);
                 }
