@@ -79,7 +79,7 @@ namespace Almevan.Conformance.Shared.Presentation
             mime.Append("--").Append(boundary).Append("--\r\n");
 
             string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".eml");
-            File.WriteAllText(path, mime.ToString(), Encoding.ASCII);
+            File.WriteAllText(path, mime.ToString(), new UTF8Encoding(false));
             return path;
         }
 
