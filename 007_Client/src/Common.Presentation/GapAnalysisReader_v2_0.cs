@@ -221,7 +221,9 @@ namespace Almevan.Conformance.Shared.Presentation
 
           int fileExpected = 0;
 
-          while (reader.Read() && (((reader.MoveToContent() == XmlNodeType.Element) && (reader.LocalName == LOCAL_NAME_FILE))))
+          reader.Read();
+
+          while (((reader.MoveToContent() == XmlNodeType.Element) && (reader.LocalName == LOCAL_NAME_FILE)))
           {
             fileExpected++;
 
@@ -259,7 +261,9 @@ namespace Almevan.Conformance.Shared.Presentation
       {
         gapAnalysisFilterModel.SavedMsgTypeNodes = new List<MsgTypeNode>();
 
-        while (reader.Read() && ((reader.MoveToContent() == XmlNodeType.Element) && (reader.Name == MessageFilterNode.XML_ATTRIBUTE_MESSAGE_FILTER)))
+        reader.Read();
+
+        while ((reader.MoveToContent() == XmlNodeType.Element) && (reader.Name == MessageFilterNode.XML_ATTRIBUTE_MESSAGE_FILTER))
         {
           string msgType = reader["Name"].Substring(0, 3);
 
@@ -270,7 +274,12 @@ namespace Almevan.Conformance.Shared.Presentation
             gapAnalysisFilterModel.SavedMsgTypeNodes.Add(msgTypeNode);
           }
 
+          bool isEmptyElement = reader.IsEmptyElement;
           MessageFilterNode messageFilterNode = ReadMessageFilterNode(reader, msgTypeNode);
+          if (isEmptyElement)
+          {
+            reader.Read();
+          }
 
           msgTypeNode.MessageFilterNodes.Add(messageFilterNode);
         }
@@ -319,8 +328,6 @@ namespace Almevan.Conformance.Shared.Presentation
             {
               gapAnalysisFilterModel.MessageAttributes.Add(DifferenceAttributeType.Read(reader.ReadString()));
             }
-
-            reader.ReadEndElement();
           }
           reader.Read();
         }
@@ -334,8 +341,6 @@ namespace Almevan.Conformance.Shared.Presentation
             {
               gapAnalysisFilterModel.SegmentGroupLinkAttributes.Add(DifferenceAttributeType.Read(reader.ReadString()));
             }
-
-            reader.ReadEndElement();
           }
           reader.Read();
         }
@@ -349,8 +354,6 @@ namespace Almevan.Conformance.Shared.Presentation
             {
               gapAnalysisFilterModel.SegmentAttributes.Add(DifferenceAttributeType.Read(reader.ReadString()));
             }
-
-            reader.ReadEndElement();
           }
           reader.Read();
         }
@@ -364,8 +367,6 @@ namespace Almevan.Conformance.Shared.Presentation
             {
               gapAnalysisFilterModel.SegmentLinkAttributes.Add(DifferenceAttributeType.Read(reader.ReadString()));
             }
-
-            reader.ReadEndElement();
           }
           reader.Read();
         }
@@ -379,8 +380,6 @@ namespace Almevan.Conformance.Shared.Presentation
             {
               gapAnalysisFilterModel.DataTypeAttributes.Add(DifferenceAttributeType.Read(reader.ReadString()));
             }
-
-            reader.ReadEndElement();
           }
           reader.Read();
         }
@@ -394,8 +393,6 @@ namespace Almevan.Conformance.Shared.Presentation
             {
               gapAnalysisFilterModel.FieldLinkAttributes.Add(DifferenceAttributeType.Read(reader.ReadString()));
             }
-
-            reader.ReadEndElement();
           }
           reader.Read();
         }
@@ -409,8 +406,6 @@ namespace Almevan.Conformance.Shared.Presentation
             {
               gapAnalysisFilterModel.TableAttributes.Add(DifferenceAttributeType.Read(reader.ReadString()));
             }
-
-            reader.ReadEndElement();
           }
           reader.Read();
         }
@@ -424,8 +419,6 @@ namespace Almevan.Conformance.Shared.Presentation
             {
               gapAnalysisFilterModel.TableEntryAttributes.Add(DifferenceAttributeType.Read(reader.ReadString()));
             }
-
-            reader.ReadEndElement();
           }
           reader.Read();
         }
@@ -459,9 +452,16 @@ namespace Almevan.Conformance.Shared.Presentation
 
       if (!reader.IsEmptyElement)
       {
-        while (reader.Read() && ((reader.MoveToContent() == XmlNodeType.Element) && (reader.Name == SegmentLinkFilterNode.XML_ATTRIBUTE_SEGMENT_LINK_FILTER)))
+        reader.Read();
+
+        while ((reader.MoveToContent() == XmlNodeType.Element) && (reader.Name == SegmentLinkFilterNode.XML_ATTRIBUTE_SEGMENT_LINK_FILTER))
         {
+          bool isEmptyElement = reader.IsEmptyElement;
           messageFilterNode.SegmentLinkFilterNodes.Add(ReadSegmentLinkFilterNode(reader, messageFilterNode));
+          if (isEmptyElement)
+          {
+            reader.Read();
+          }
         }
 
         reader.ReadEndElement();    
@@ -485,8 +485,12 @@ namespace Almevan.Conformance.Shared.Presentation
 
       if (!reader.IsEmptyElement)
       {
-        while (reader.Read() && (reader.MoveToContent() == XmlNodeType.Element))
+        reader.Read();
+
+        while (reader.MoveToContent() == XmlNodeType.Element)
         {
+          bool readNext = reader.IsEmptyElement;
+
           if (reader.Name == SegmentLinkFilterNode.XML_ATTRIBUTE_SEGMENT_LINK_FILTER)
           {
             segmentLinkFilterNode.SegmentLinkFilterNodes.Add(ReadSegmentLinkFilterNode(reader, segmentLinkFilterNode));
@@ -494,6 +498,15 @@ namespace Almevan.Conformance.Shared.Presentation
           else if (reader.Name == FieldLinkFilterNode.XML_ATTRIBUTE_FIELD_LINK_FILTER)
           {
             segmentLinkFilterNode.FieldLinkFilterNodes.Add(ReadFieldLinkFilterNode(reader, segmentLinkFilterNode));
+          }
+          else
+          {
+            readNext = true;
+          }
+
+          if (readNext)
+          {
+            reader.Read();
           }
         }
 
@@ -518,9 +531,16 @@ namespace Almevan.Conformance.Shared.Presentation
 
       if (!reader.IsEmptyElement)
       {
-        while (reader.Read() && ((reader.MoveToContent() == XmlNodeType.Element) && (reader.Name == FieldLinkFilterNode.XML_ATTRIBUTE_FIELD_LINK_FILTER)))
+        reader.Read();
+
+        while ((reader.MoveToContent() == XmlNodeType.Element) && (reader.Name == FieldLinkFilterNode.XML_ATTRIBUTE_FIELD_LINK_FILTER))
         {
+          bool isEmptyElement = reader.IsEmptyElement;
           fieldLinkFilterNode.FieldLinkFilterNodes.Add(ReadFieldLinkFilterNode(reader, fieldLinkFilterNode));
+          if (isEmptyElement)
+          {
+            reader.Read();
+          }
         }
 
         reader.ReadEndElement();    
