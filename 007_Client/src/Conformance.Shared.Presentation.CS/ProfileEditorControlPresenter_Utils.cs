@@ -84,6 +84,7 @@ namespace Almevan.Conformance.Shared.Presentation
                 bool displayLoadingLabel, expectCallback, isReadOnly;
                 string extraInformationForNodeType;
                 currentNode.GetSpecificationDefinition(out displayLoadingLabel, out expectCallback, out isReadOnly, out extraInformationForNodeType);
+                isReadOnly = displayLoadingLabel || IsReadOnly;
 
                 if (!IsReadOnly)
                 {
@@ -356,12 +357,12 @@ namespace Almevan.Conformance.Shared.Presentation
 
                     resourceName = ResourceUtil.GetResource(_resourceManager, "lblProfileEditorControl_MenuEntry_Paste");
                     contextMenuEntries.Add(
-                        new MenuEntry { DisplayName = resourceName, Enabled = CanPasteElement(currentNode), GroupID = 4, EventHandler = Paste }
+                        new MenuEntry { DisplayName = resourceName, Enabled = !isReadOnly && CanPasteElement(currentNode), GroupID = 4, EventHandler = Paste }
                     );
                 }
 
                 //Operations on the current selected node
-                if (!IsReadOnly)
+                if (!isReadOnly)
                 {
                     if (!SpecificationDefinitionTreeModel.IsSegmentNode(currentNode))
                     {
