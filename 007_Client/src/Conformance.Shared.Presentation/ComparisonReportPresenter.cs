@@ -1379,7 +1379,7 @@ namespace Almevan.Conformance.Shared.Presentation
         {
             try
             {
-                System.Windows.Forms.TreeNode node = _view.SelectedSegmentNode;
+                System.Windows.Forms.TreeNode node = _view.SelectedTabLibrary == TabLibrary.Segment ? _view.SelectedSegmentNode : _view.SelectedDataTypeNode;
                 if (node != null)
                 {
                     //Lock document
@@ -2311,7 +2311,7 @@ namespace Almevan.Conformance.Shared.Presentation
             }
 
             //-2- Affect change everywhere (if accepted)
-            if (isChangeAccepted && _view.SelectedSegmentNode != null)
+            if (isChangeAccepted && (_view.SelectedTabLibrary == TabLibrary.Segment ? _view.SelectedSegmentNode : _view.SelectedDataTypeNode) != null)
             {
                 DisplayDataTypeSelector(selectElement);
             }
@@ -2331,7 +2331,7 @@ namespace Almevan.Conformance.Shared.Presentation
             }
 
             //-2- Affect change everywhere (if accepted)
-            if (isChangeAccepted && _view.SelectedSegmentNode != null)
+            if (isChangeAccepted && (_view.SelectedTabLibrary == TabLibrary.Segment ? _view.SelectedSegmentNode : _view.SelectedDataTypeNode) != null)
             {
                 DisplayDataTypeSelector(selectElement);
             }
