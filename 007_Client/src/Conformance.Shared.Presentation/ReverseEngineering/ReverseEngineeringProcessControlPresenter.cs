@@ -428,9 +428,7 @@ namespace Almevan.Conformance.Shared.Presentation {
 
         private ReverseEngineeringDataTypeSelectionModel ShowReverseEngineeringDataTypeSelector(ReverseEngineeringDataTypeSelectionModel reverseEngineeringDataTypeSelection) {
             if (_view.InvokeMethodRequired) {
-                DelegateShowReverseEngineeringDataTypeSelector showError = _view.ShowReverseEngineeringDataTypeSelector;
-                IAsyncResult asyncResult = showError.BeginInvoke(reverseEngineeringDataTypeSelection, null, null);
-                return showError.EndInvoke(asyncResult);
+                return (ReverseEngineeringDataTypeSelectionModel)_view.InvokeMethod(new DelegateShowReverseEngineeringDataTypeSelector(ShowReverseEngineeringDataTypeSelector), reverseEngineeringDataTypeSelection);
             } else {
                 return _view.ShowReverseEngineeringDataTypeSelector(reverseEngineeringDataTypeSelection);
             }
