@@ -67,7 +67,8 @@ namespace Almevan.Conformance.Shared.Presentation
             {
                 return;
             }
-            UpdateLibraryEntries(DocumentLibraryUtil.GetLibrary(false), _lastRefreshLoop);
+            long lastRefreshLoop = _lastRefreshLoop;
+            UpdateLibraryEntries(DocumentLibraryUtil.GetLibrary(false), lastRefreshLoop);
         }
 
         /// <summary>
