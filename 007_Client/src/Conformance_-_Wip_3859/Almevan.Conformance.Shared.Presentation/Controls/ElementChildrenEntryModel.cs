@@ -593,6 +593,7 @@ namespace Almevan.Conformance.Shared.Presentation
             {
                 bool datachanged = false;
                 string oldValue = string.Empty;
+                bool hadKey = CustomPropertyValues.ContainsKey(key);
 
                 if (!CustomPropertyValues.ContainsKey(key))
                 {
@@ -606,6 +607,7 @@ namespace Almevan.Conformance.Shared.Presentation
                 {
                     if (string.IsNullOrEmpty(value))
                     {
+                        oldValue = CustomPropertyValues[key];
                         CustomPropertyValues.Remove(key);
                         datachanged = true;
                     }
@@ -626,7 +628,14 @@ namespace Almevan.Conformance.Shared.Presentation
                     OnData_Changed(key, e);
                     if (e.Cancelled)
                     {
-                        CustomPropertyValues[key] = oldValue;
+                        if (hadKey)
+                        {
+                            CustomPropertyValues[key] = oldValue;
+                        }
+                        else
+                        {
+                            CustomPropertyValues.Remove(key);
+                        }
                     }
                 }
             }
