@@ -86,6 +86,7 @@ namespace Almevan.Conformance.Shared.Presentation
     {
       return new ImportFieldsModel
       {
+        InputTextContainsHeaderRow    = configuration.SkipFirstLine,
         ImportPosition                = configuration.AttributeIndexes.Position != -1,
         ImportLength                  = configuration.AttributeIndexes.Length != -1,
         ImportDataType                = configuration.AttributeIndexes.DataType != -1,
