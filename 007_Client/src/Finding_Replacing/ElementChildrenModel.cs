@@ -53,11 +53,11 @@ namespace Almevan.Conformance.Shared.Presentation
 
 								if (stct.IsSegmentReference)
 								{
-									_elementChildrenEntryList.Add(new ElementChildrenEntryModel(i + 2, GetSegment(stct.SegmentReference), isReadOnly));
+									_elementChildrenEntryList.Add(new ElementChildrenEntryModel(i + (messageTreeTag.MessageDefinition.ContainsSegmentReference ? 2 : 1), GetSegment(stct.SegmentReference), isReadOnly));
 								}
 								else if (stct.IsSegmentGroupReference)
 								{
-									_elementChildrenEntryList.Add(new ElementChildrenEntryModel(i + 2, GetSegmentGroup(stct.SegmentGroupReference), isReadOnly));
+									_elementChildrenEntryList.Add(new ElementChildrenEntryModel(i + (messageTreeTag.MessageDefinition.ContainsSegmentReference ? 2 : 1), GetSegmentGroup(stct.SegmentGroupReference), isReadOnly));
 								}
 							}
 						}
