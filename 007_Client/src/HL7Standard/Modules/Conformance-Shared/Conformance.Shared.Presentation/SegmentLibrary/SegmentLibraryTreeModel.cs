@@ -187,8 +187,8 @@ namespace Almevan.Conformance.Shared.Presentation
 										}
 
 									}
-									childCount++;
 								}
+								childCount++;
 							}
 						}
 						while (currentNode.Nodes.Count > childCount)
@@ -348,7 +348,7 @@ namespace Almevan.Conformance.Shared.Presentation
 		public static void MoveElementUp(TreeNode currentNode)
 		{
 			if (currentNode != null && currentNode.Tag != null && currentNode.Parent != null &&
-				currentNode.Parent.Tag != null && IsFieldNode(currentNode))
+				currentNode.Parent.Tag != null && currentNode.Parent.Nodes.IndexOf(currentNode) > 0 && IsFieldNode(currentNode))
 			{
 				MoveFieldUp(currentNode);
 			}
