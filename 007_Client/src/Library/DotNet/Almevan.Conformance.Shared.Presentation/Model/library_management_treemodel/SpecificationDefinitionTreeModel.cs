@@ -1060,7 +1060,7 @@ namespace Almevan.Conformance.Shared.Presentation
                         for (int i = 0; i < messageDefinition.SegmentGroupOrSegmentReferences.Count; i++)
                         {
                             SegmentGroupOrSegmentLink segmentGroupOrSegment = messageDefinition.SegmentGroupOrSegmentReferences[i];
-                            if (currentNode.Nodes.Count > i + 1)
+                            if (currentNode.Nodes.Count > nodeIndex)
                             {
                                 if (segmentGroupOrSegment.IsSegmentReference == true)
                                 {
@@ -1094,9 +1094,9 @@ namespace Almevan.Conformance.Shared.Presentation
                                 }
                             }
                         }
-                        while (currentNode.Nodes.Count > messageDefinition.SegmentGroupOrSegmentReferences.Count + 1)
+                        while (currentNode.Nodes.Count > nodeIndex)
                         {
-                            currentNode.Nodes.RemoveAt(messageDefinition.SegmentGroupOrSegmentReferences.Count + 1);
+                            currentNode.Nodes.RemoveAt(nodeIndex);
                         }
                     }
                 }
