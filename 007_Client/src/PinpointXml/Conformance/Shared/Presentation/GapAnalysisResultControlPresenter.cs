@@ -25,6 +25,7 @@ namespace Almevan.Conformance.Shared.Presentation
             {
                 FieldLengthAndUsageComparisonModel model = new FieldLengthAndUsageComparisonModel();
                 model.FieldPosition = fieldComparisonEntry.Position;
+                List<Func<FieldLengthAndUsageComparisonEntryModel>> pendingEntries = new List<Func<FieldLengthAndUsageComparisonEntryModel>>();
                 
                 Dictionary<string, ReverseEngineeringComponentProperty> referenceProperties = _view.GapAnalysisData.ReferenceSpecificationDefinition.ContainsReverseEngineeringComponentProperties ?
                                                                                                     _view.GapAnalysisData.ReferenceSpecificationDefinition.ReverseEngineeringComponentProperties.GetPropertiesByPosition(fieldComparisonEntry.Position) : null;
@@ -56,7 +57,7 @@ namespace Almevan.Conformance.Shared.Presentation
                         model.MaxLength = Math.Max(model.MaxLength, Math.Max(referenceMaxLength, queryMaxLength));
                         model.MaxUsage = UsageTypeUtil.GetSimplestUsage(model.MaxUsage, UsageTypeUtil.GetSimplestUsage(referenceMaxUsage, queryMaxUsage));
 
-                        model.Entries.Add(new FieldLengthAndUsageComparisonEntryModel(referenceProperty.Key, true, queryContainsProperty,
+                        pendingEntries.Add(() => new FieldLengthAndUsageComparisonEntryModel(referenceProperty.Key, true, queryContainsProperty,
                                                                                   referenceMaxLength, queryMaxLength,
                                                                                   referenceMaxLength == model.MaxLength, queryMaxLength == model.MaxLength,
                                                                                   referenceMaxUsage, queryMaxUsage, 
@@ -93,13 +94,18 @@ namespace Almevan.Conformance.Shared.Presentation
                             model.MaxLength = Math.Max(model.MaxLength, Math.Max(referenceMaxLength, queryMaxLength));
                             model.MaxUsage = UsageTypeUtil.GetSimplestUsage(model.MaxUsage, UsageTypeUtil.GetSimplestUsage(referenceMaxUsage, queryMaxUsage));
 
-                            model.Entries.Add(new FieldLengthAndUsageComparisonEntryModel(queryProperty.Key, referenceContainsProperty, true,
+                            pendingEntries.Add(() => new FieldLengthAndUsageComparisonEntryModel(queryProperty.Key, referenceContainsProperty, true,
                                                                                       referenceMaxLength, queryMaxLength,
                                                                                       referenceMaxLength == model.MaxLength, queryMaxLength == model.MaxLength,
                                                                                       referenceMaxUsage, queryMaxUsage,
                                                                                       referenceMaxUsage == model.MaxUsage, queryMaxUsage == model.MaxUsage));
                         }
                     } 
+                }
+
+                foreach (Func<FieldLengthAndUsageComparisonEntryModel> createEntry in pendingEntries)
+                {
+                    model.Entries.Add(createEntry());
                 }
 
                 return model;
