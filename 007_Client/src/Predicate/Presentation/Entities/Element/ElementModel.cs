@@ -114,6 +114,7 @@ namespace Almevan.Conformance.Shared.Presentation
 
                                 tempData.RemoveAt(entry.OldSequence - 1);
                                 tempData.Insert(entry.Sequence - 1, movedLink);
+                                tag.MessageDefinition.SegmentReference = null;
                                 if (tempData.Count > 0 && tempData[0].IsSegmentReference)
                                 {
                                     // Only the first element can be a segment reference
