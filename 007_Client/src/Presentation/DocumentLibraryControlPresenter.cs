@@ -465,7 +465,10 @@ namespace Almevan.Conformance.Shared.Presentation
 
                     DialogResult result = ShowQuestion(message);
 
-                    ImportFiles(fileNames, selectedNode, result == DialogResult.No);
+                    if (result != DialogResult.Cancel)
+                    {
+                        ImportFiles(fileNames, selectedNode, result == DialogResult.No);
+                    }
                 }
 
                 RefreshLibraryEntries();
