@@ -529,7 +529,7 @@ namespace Almevan.Conformance.Shared.Presentation
                         else if (reader.LocalName == XML_ELEMENT_FIELD_LINK_FILTER)
                         {
                             //the parent is not a tree node, but the segment node
-                            segmentLinkFilterNode.FieldLinkFilterNodes.Add(ReadFieldLinkFilter(reader, parent));
+                            segmentLinkFilterNode.FieldLinkFilterNodes.Add(ReadFieldLinkFilter(reader, segmentLinkFilterNode));
                         }
                         else
                         {

@@ -490,7 +490,7 @@ namespace Almevan.Conformance.Shared.Presentation
                         }
                         else if (reader.LocalName == XML_ELEMENT_FIELD_LINK_FILTER)
                         {
-                            segmentLinkFilterNode.FieldLinkFilterNodes.Add(ReadFieldLinkFilter(reader, parent));
+                            segmentLinkFilterNode.FieldLinkFilterNodes.Add(ReadFieldLinkFilter(reader, segmentLinkFilterNode));
                         }
                         else
                         {
