@@ -402,6 +402,10 @@ namespace Almevan.Conformance.Shared.Presentation
 
 				reader.ReadEndElement();
 			}
+			else
+			{
+				reader.Read();
+			}
 		}
 
 		private void ReadFileMessage(XmlReader reader, ref GapAnalysisModel gapAnalysisModel)
