@@ -63,7 +63,7 @@ namespace Almevan.Conformance.Shared.Presentation
 
                     UpdateNode(node, tag);
 
-                    if (DocumentSelectionTreeModel.IsLoaded(node) && tag != null && tag.FieldDefinition != null && fieldUpdated.FieldReferences != null)
+                    if (DocumentSelectionTreeModel.IsLoaded(node) && tag != null && tag.FieldDefinition != null && fieldUpdated != null && fieldUpdated.FieldReferences != null)
                     {
                         tag.FieldDefinition = fieldUpdated;
 
@@ -220,7 +220,7 @@ namespace Almevan.Conformance.Shared.Presentation
 
         public static void MoveElementUp(TreeNode currentNode)
         {
-            if (currentNode != null && currentNode.Tag != null && currentNode.Parent != null && currentNode.Parent.Tag != null)
+            if (currentNode != null && currentNode.Tag != null && currentNode.Parent != null && currentNode.Parent.Tag != null && currentNode.Parent.Nodes.IndexOf(currentNode) > 0)
             {
                 if (IsFieldNode(currentNode))
                     MoveFieldUp(currentNode);
