@@ -386,6 +386,7 @@ namespace Almevan.Conformance.Shared.Presentation
             OnClosed(this, new GapAnalysisDifferenceFilterClosedEventArgs(_view.GapAnalysisDifferenceFilterModel.GridType, filters));
             // Closed by OK or Cancel: the question on unsaved changes is for the window closed without them.
             _view.ParentForm_Closing -= View_ParentForm_Closing;
+            _view.ParentForm_Closed -= View_ParentForm_Closed;
             _view.CloseForm();
         }
 
