@@ -40,18 +40,23 @@ namespace Almevan.Conformance.Shared.Presentation
         public GapAnalysisFilters ReadGapAnalysisFilters(XmlReader reader)
         {
             var gapAnalysisFilters = new GapAnalysisFilters();
-            while (reader.Read() && reader.MoveToContent() == XmlNodeType.Element)
+            var elementConsumed = false;
+            while ((elementConsumed || reader.Read()) && reader.MoveToContent() == XmlNodeType.Element)
             {
+                elementConsumed = false;
                 switch (reader.LocalName)
                 {
                     case XML_ELEMENT_SENDING_SYSTEM_TYPE:
                         gapAnalysisFilters.SendingSystemType = EnumUtil.TryParse(reader.ReadElementContentAsString(), default(ComparisonSendingSystemType));
+                        elementConsumed = true;
                         break;
                     case XML_ELEMENT_SYNC_COLUMNS_WITH_ATTRIBUTES:
                         gapAnalysisFilters.SyncColumnsWithAttributes = FormatUtil.TryParseBool(reader.ReadElementContentAsString());
+                        elementConsumed = true;
                         break;
                     case XML_ELEMENT_GAP_ANALYSIS_OPTIONS:
                         gapAnalysisFilters.GapAnalysisOptions = EnumUtil.TryParse(reader.ReadElementContentAsString(), default(GapAnalysisOptions));
+                        elementConsumed = true;
                         break;
                     case XML_ELEMENT_MESSAGE_ATTRIBUTES:
                         gapAnalysisFilters.MessageAttributes = ReadDifferenceAttributeTypeList(reader);
@@ -115,7 +120,8 @@ namespace Almevan.Conformance.Shared.Presentation
             if (!reader.IsEmptyElement)
             {
                 list = new System.Collections.Generic.HashSet<DifferenceAttributeType>();
-                while (reader.Read() && reader.MoveToContent() == XmlNodeType.Element && reader.LocalName == XML_ELEMENT_DIFFERENCE_ATTRIBUTE_TYPE)
+                reader.Read();
+                while (reader.MoveToContent() == XmlNodeType.Element && reader.LocalName == XML_ELEMENT_DIFFERENCE_ATTRIBUTE_TYPE)
                 {
                     list.Add(DifferenceAttributeType.Read(reader.ReadElementContentAsString()));
                 }
@@ -129,7 +135,8 @@ namespace Almevan.Conformance.Shared.Presentation
             if (!reader.IsEmptyElement)
             {
                 list = new System.Collections.Generic.HashSet<string>();
-                while (reader.Read() && reader.MoveToContent() == XmlNodeType.Element && reader.LocalName == XML_ELEMENT_COLUMN)
+                reader.Read();
+                while (reader.MoveToContent() == XmlNodeType.Element && reader.LocalName == XML_ELEMENT_COLUMN)
                 {
                     list.Add(reader.ReadElementContentAsString());
                 }
@@ -143,7 +150,8 @@ namespace Almevan.Conformance.Shared.Presentation
             if (!reader.IsEmptyElement)
             {
                 list = new System.Collections.Generic.List<GapAnalysisDifferenceFilterEntry>();
-                while (reader.Read() && reader.MoveToContent() == XmlNodeType.Element && reader.LocalName == XML_ELEMENT_GAP_ANALYSIS_DIFFERENCE_FILTER_ENTRY)
+                reader.Read();
+                while (reader.MoveToContent() == XmlNodeType.Element && reader.LocalName == XML_ELEMENT_GAP_ANALYSIS_DIFFERENCE_FILTER_ENTRY)
                 {
                     var entry = new GapAnalysisDifferenceFilterEntry();
                     entry.ReadXml(reader);
