@@ -550,6 +550,10 @@ namespace Almevan.Conformance.Shared.Presentation
 
 									DocumentSelectionTreeModelUtil.Instance.ReplaceDocument(_view.DocumentSelectionTree, documentNode, new FileInfo(e.FileWatcherEntry.FullPath));
 
+									_view.ShowLoadingIcon();
+									DocumentLibraryUtil.UnlockDocument(currentLibraryDocument);
+									_view.HideLoadingIcon();
+
 									#endregion Document is up to date
 								}
 							}
