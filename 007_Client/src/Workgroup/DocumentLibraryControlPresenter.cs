@@ -334,7 +334,7 @@ namespace Almevan.Conformance.Shared.Presentation
 				//#4 Version + Unlock
 				if (Adapter.Instance.UseServer)
 				{
-					if (!isSaved)
+					if (isSaved)
 					{
 						resource = ResourceUtil.GetResource(_resourceManager, "lblDocumentLibraryControl_MenuEntry_CreateVersion");
 						contextMenuEntries.Add(new MenuEntry { DisplayName = resource, Enabled = !isReadOnly, GroupID = 6, Sequence = 1, EventHandler = CreateDocumentVersion });
