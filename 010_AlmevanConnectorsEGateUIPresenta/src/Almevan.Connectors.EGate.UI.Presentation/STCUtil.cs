@@ -316,14 +316,17 @@ namespace Almevan.Connectors.EGate.UI.Presentation {
                 if (result.Contains(ERROR_CONNECTION_FAILED)) {
                     var message = ResourceUtil.GetResource(Resources.Resource.ResourceManager, "lblSTCUtil_ExtractMessages_ConnectionFailed");
                     OnExtractMessages_Finished(sender, new ExtractMessagesEventArgs(ExtractMesagesStatus.Failed));
+                    return;
                 }
                 else if (result.Contains(ERROR_ACCESS_DENIED)) {
                     var message = ResourceUtil.GetResource(Resources.Resource.ResourceManager, "lblSTCUtil_ExtractMessages_AccessDenied");
                     OnExtractMessages_Finished(sender, new ExtractMessagesEventArgs(ExtractMesagesStatus.Failed));
+                    return;
                 }
                 else if (Regex.Match(result, ERROR_SCHEMA_NOT_FOUND).Success) {
                     var message = ResourceUtil.GetResource(Resources.Resource.ResourceManager, "lblSTCUtil_ExtractMessages_SchemaNotFound");
                     OnExtractMessages_Finished(sender, new ExtractMessagesEventArgs(ExtractMesagesStatus.Failed));
+                    return;
                 }
             }
 
