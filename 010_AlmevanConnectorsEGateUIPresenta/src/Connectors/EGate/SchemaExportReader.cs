@@ -198,7 +198,7 @@ namespace Almevan.Connectors.EGate.UI.Presentation
                 context.IQueueStart = true;
             else if (line.StartsWith(SECTION_MESSAGE))
                 context.MessageStart = true;
-            else if (line.StartsWith(SECTION_COLLABORATION))
+            else if (line.StartsWith(SECTION_COLLABORATION) && !line.StartsWith(SECTION_COLLABORATION_SERVICE))
                 context.CollaborationStart = true;
             else if (line.StartsWith(SECTION_HOST))
                 context.HostStart = true;
