@@ -1,5 +1,6 @@
 using System;
 using System.Diagnostics;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Net;
@@ -37,6 +38,25 @@ namespace Almevan.Tests
             {
                 Assert.Equal(new[] { "1", "2", "3" }, MirthEngineTests.ReadMessages(engine.DataAccessConnection, selector => PickChannel(selector, "ADT in"), DateTime.Today, madeInEditor: true));
                 Assert.Empty(MirthEngineTests.ReadMessages(engine.DataAccessConnection, selector => PickChannel(selector, "ADT in"), DateTime.Today.AddDays(-2)));
+            }
+        }
+
+        [Fact]
+        public void Iguana_SearchAndFilter_OnAMachineWritingDatesWithDots_ListsTheChannelsMessagesOfThatDay()
+        {
+            CultureInfo culture = CultureInfo.CurrentCulture;
+            CultureInfo.DefaultThreadCurrentCulture = CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                using (var engine = new Engine())
+                {
+                    Assert.Equal(new[] { "1", "2", "3" }, MirthEngineTests.ReadMessages(engine.DataAccessConnection, selector => PickChannel(selector, "ADT in"), DateTime.Today));
+                }
+            }
+            finally
+            {
+                CultureInfo.DefaultThreadCurrentCulture = null;
+                CultureInfo.CurrentCulture = culture;
             }
         }
 

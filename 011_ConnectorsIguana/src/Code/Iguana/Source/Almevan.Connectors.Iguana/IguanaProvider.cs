@@ -8,6 +8,7 @@ using Almevan.Shared.UI.Util;
 using Almevan.Shared.Util;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Text;
@@ -278,8 +279,8 @@ namespace Almevan.Connectors.Iguana
                                HttpUtility.UrlEncode(configuration.Password));
             
             query.AppendFormat("&after={0}&before={1}",
-                               configuration.StartDate.ToString("yyyy/MM/dd HH:mm:ss"),
-                               configuration.EndDate.ToString("yyyy/MM/dd HH:mm:ss"));
+                               HttpUtility.UrlEncode(configuration.StartDate.ToString("yyyy/MM/dd HH:mm:ss", CultureInfo.InvariantCulture)),
+                               HttpUtility.UrlEncode(configuration.EndDate.ToString("yyyy/MM/dd HH:mm:ss", CultureInfo.InvariantCulture)));
             
             if (!string.IsNullOrEmpty(configuration.ChannelName))
             {
