@@ -31,7 +31,7 @@ namespace Almevan.Connectors.Iguana.UI.Presentation
 
       public static string PROPERTY_EOF_CHARACTER = "EOFCharacter";
 
-      public static string PROPERTY_FTP_DOWNLOADED_FILES_ACTION_DELETE_FILE_SELECTED = "FTPDownloadedFilesActionsDeleteFileSelected";
+      public static string PROPERTY_FTP_DOWNLOADED_FILES_ACTION_DELETE_FILE_SELECTED = "FTPDownloadedFilesActionDeleteFileSelected";
 
       public static string PROPERTY_FTP_DOWNLOADED_FILES_ACTION_MOVE_FILE_SELECTED = "FTPDownloadedFilesActionMoveFileSelected";
 
