@@ -80,7 +80,7 @@ namespace Almevan.Connectors.Iguana.UI.Presentation {
                         case "config_mapset":
                             var configMapsetXmlSerializer = new XmlSerializer(typeof(ConfigTableConfigMapset));
                             ConfigMapset = configMapsetXmlSerializer.Deserialize(reader) as ConfigTableConfigMapset;
-                            reader.Read();
+                            reader.MoveToContent();
                             break;
                         case "column":
                             var columnXmlSerializer = new XmlSerializer(typeof(ConfigTableColumn));
@@ -91,7 +91,7 @@ namespace Almevan.Connectors.Iguana.UI.Presentation {
                                 Columns.Add(column);
                             }
 
-                            reader.Read();
+                            reader.MoveToContent();
                             break;
                         default:
                             reader.Skip();

@@ -137,7 +137,6 @@ namespace Almevan.Connectors.Iguana.UI.Presentation {
                                 Messages.Add(message);
                             }
 
-                            reader.Read();
                             break;
                         default:
                             reader.Skip();

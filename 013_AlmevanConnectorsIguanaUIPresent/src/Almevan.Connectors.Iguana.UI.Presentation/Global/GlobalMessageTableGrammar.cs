@@ -100,16 +100,15 @@ namespace Almevan.Connectors.Iguana.UI.Presentation {
                                 TableGrammars.Add(tableGrammar);
                             }
 
-                            reader.Read();
                             break;
                         default:
                             reader.Skip();
                             break;
                     }
                 }
-
-                reader.Read();
             }
+
+            reader.Read();
         }
 
         /// <summary>

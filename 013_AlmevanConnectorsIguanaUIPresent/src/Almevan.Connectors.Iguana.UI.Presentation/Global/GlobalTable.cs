@@ -100,7 +100,6 @@ namespace Almevan.Connectors.Iguana.UI.Presentation {
                                 Columns.Add(column);
                             }
 
-                            reader.Read();
                             break;
                         default:
                             reader.Skip();

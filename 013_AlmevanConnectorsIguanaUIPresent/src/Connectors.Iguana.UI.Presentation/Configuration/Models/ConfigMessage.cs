@@ -234,7 +234,6 @@ namespace Almevan.Connectors.Iguana.UI.Presentation
                         {
                             this.Identifiers.Add(identifier);
                         }
-                        reader.Read();
                     }
                     else if (reader.LocalName == "table_grammar")
                     {
