@@ -72,17 +72,14 @@ namespace Almevan.Connectors.Iguana.UI.Presentation
                     if (reader.LocalName == "description")
                     {
                         this.Description = reader.ReadElementString();
-                        reader.Read();
                     }
                     else if (reader.LocalName == "fields_required")
                     {
                         FieldsRequired = FormatUtil.TryParseBool(reader.ReadElementString());
-                        reader.Read();
                     }
                     else if (reader.LocalName == "mask")
                     {
                         this.Masks.Add(reader.ReadElementString());
-                        reader.Read();
                     }
                     else
                     {

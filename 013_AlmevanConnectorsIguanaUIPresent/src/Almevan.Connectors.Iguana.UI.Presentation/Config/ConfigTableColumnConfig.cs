@@ -61,19 +61,19 @@ namespace Almevan.Connectors.Iguana.UI.Presentation {
                     switch (reader.LocalName) {
                         case "name":
                             Name = reader.ReadElementString();
-                            reader.Read();
+                            reader.MoveToContent();
                             break;
 						case "is_key":
 							IsKey = FormatUtil.TryParseBool(reader.ReadElementString());
-							reader.Read();
+							reader.MoveToContent();
 							break;
 						case "in_equation":
                             InEquation = reader.ReadElementString();
-                            reader.Read();
+                            reader.MoveToContent();
                             break;
                         case "out_equation":
                             OutEquation = reader.ReadElementString();
-                            reader.Read();
+                            reader.MoveToContent();
                             break;
                         default:
                             reader.Skip();

@@ -129,35 +129,27 @@ namespace Almevan.Connectors.Iguana.UI.Presentation {
 					switch (reader.LocalName) {
 						case "strict_grammar_checking":
 							StrictGrammarChecking = FormatUtil.TryParseBool(reader.ReadElementString());
-							reader.Read();
 							break;
 						case "java_use_native_double":
 							JavaUseNativeDouble = FormatUtil.TryParseBool(reader.ReadElementString());
-							reader.Read();
 							break;
 						case "use_passthrough_mapping":
 							UsePassthroughMapping = FormatUtil.TryParseBool(reader.ReadElementString());
-							reader.Read();
 							break;
 						case "current_config":
 							CurrentConfig = FormatUtil.TryParseInt(reader.ReadElementString());
-							reader.Read();
 							break;
 						case "incoming_config":
 							IncomingConfig = FormatUtil.TryParseInt(reader.ReadElementString());
-							reader.Read();
 							break;
 						case "outgoing_config":
 							OutgoingConfig = FormatUtil.TryParseInt(reader.ReadElementString());
-							reader.Read();
 							break;
                         case "vmd_description":
                             VmdDescription = reader.ReadElementString();
-                            reader.Read();
                             break;
                         case "use_dotnet_properties":
                             UseDotnetProperties = FormatUtil.TryParseBool(reader.ReadElementString());
-                            reader.Read();
                             break;
                         case "global":
 							XmlSerializer globalXmlSerializer = new XmlSerializer(typeof(Global));

@@ -85,11 +85,9 @@ namespace Almevan.Connectors.Iguana.UI.Presentation {
                     switch (reader.LocalName) {
                         case "type":
                             Type = reader.ReadElementString();
-                            reader.Read();
                             break;
                         case "table_ref":
                             TableRef = reader.ReadElementString();
-                            reader.Read();
                             break;
                         case "table_grammar":
                             var tableGrammarXmlSerializer = new XmlSerializer(typeof(GlobalMessageTableGrammar));

@@ -85,11 +85,9 @@ namespace Almevan.Connectors.Iguana.UI.Presentation {
                     switch (reader.LocalName) {
                         case "description":
                             Description = reader.ReadElementString();
-                            reader.Read();
                             break;
                         case "action":
                             Action = FormatUtil.TryParseInt(reader.ReadElementString());
-                            reader.Read();
                             break;
                         case "column":
                             var columnXmlSerializer = new XmlSerializer(typeof(GlobalTableColumn));

@@ -203,22 +203,18 @@ namespace Almevan.Connectors.Iguana.UI.Presentation
                     if(reader.LocalName == "ignore_unknown_segments")
                     {
                         this.IgnoreUnknownSegments = FormatUtil.TryParseBool(reader.ReadElementString());
-                        reader.Read();
                     }
                     else if(reader.LocalName == "ignore_segment_order")
                     {
                         this.IgnoreSegmentOrder = FormatUtil.TryParseBool(reader.ReadElementString());
-                        reader.Read();
                     }
                     else if (reader.LocalName == "in_equation")
                     {
                         this.InEquation = reader.ReadElementString();
-                        reader.Read();
                     }
                     else if (reader.LocalName == "out_equation")
                     {
                         this.OutEquation = reader.ReadElementString();
-                        reader.Read();
                     }
                     else if (reader.LocalName == "message_grammar")
                     {

@@ -78,17 +78,14 @@ namespace Almevan.Connectors.Iguana.UI.Presentation
                     if (reader.LocalName == "type")
                     {
                         this.Type = reader.ReadElementString();
-                        reader.Read();
                     }
                     else if (reader.LocalName == "grammar_field_index")
                     {
                         this.GrammarFieldIndex = FormatUtil.TryParseInt(reader.ReadElementString());
-                        reader.Read();
                     }
                     else if (reader.LocalName == "grammar_root_ref")
                     {
                         this.GrammarRootRef = FormatUtil.TryParseInt(reader.ReadElementString());
-                        reader.Read();
                     }
                     else if (reader.LocalName == "table_grammar")
                     {

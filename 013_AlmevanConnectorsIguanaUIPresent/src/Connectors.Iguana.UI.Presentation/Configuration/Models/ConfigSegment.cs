@@ -151,17 +151,14 @@ namespace Almevan.Connectors.Iguana.UI.Presentation
                     if(reader.LocalName == "name")
                     {
                         this.Name = reader.ReadElementString();
-                        reader.Read();
                     }
                     else if(reader.LocalName == "description")
                     {
                         this.Description = reader.ReadElementString();
-                        reader.Read();
                     }
                     else if(reader.LocalName == "has_delimiters")
                     {
                         this.HasDelimiters = FormatUtil.TryParseBool(reader.ReadElementString());
-                        reader.Read();
                     }
                     else if(reader.LocalName == "field")
                     {
