@@ -73,7 +73,6 @@ namespace Almevan.Connectors.Iguana.UI.Presentation {
                                 Pairs.Add(nodeAddressPair);
                             }
 
-                            reader.Read();
                             break;
                         default:
                             reader.Skip();
