@@ -413,7 +413,7 @@ namespace Almevan.Connectors.Iguana.UI.Presentation
             set { _dstHostAddress = value; }
         }
 
-        private string _dstLlpEnd = "\\x1C\\0D";
+        private string _dstLlpEnd = "\\x1C\\x0D";
         public string DstLlpEnd
         {
             get { return _dstLlpEnd; }
