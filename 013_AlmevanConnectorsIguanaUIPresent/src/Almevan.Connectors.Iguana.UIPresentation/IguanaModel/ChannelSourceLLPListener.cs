@@ -51,7 +51,7 @@ namespace Almevan.Connectors.Iguana.UI.Presentation
             set { _srcEscapeChar = value; }
         }
 
-        private string _srcLlpEnd = "\\x1C\\0D";
+        private string _srcLlpEnd = "\\x1C\\x0D";
         public string SrcLlpEnd
         {
             get { return _srcLlpEnd; }
