@@ -18,5 +18,17 @@ namespace Almevan.Tests
             Assert.Equal("6000", status.GetProperty(ChannelStatusPropertyType.Port));
             Assert.Equal("30", status.GetProperty(ChannelStatusPropertyType.ConnectionTimeout));
         }
+
+        /// <summary>
+        /// A tooltip whose link is not a mapper's (no MapperGuid) still gives the end point's properties.
+        /// </summary>
+        [Fact]
+        public void ChannelEndPointStatus_LinkWithoutMapper_ReadsPropertiesOfTooltip()
+        {
+            var status = new ChannelEndPointStatus("<table class=\"ComponentToolTip\"><tr><th>Source: LLP Listener<tr><td><a href=\"/channel.html?Channel=A\">Edit</a><tr><th>Port<td>6000<tr></table>");
+
+            Assert.Null(status.MapperGuid);
+            Assert.Equal("6000", status.GetProperty(ChannelStatusPropertyType.Port));
+        }
     }
 }
