@@ -29,7 +29,7 @@ namespace Almevan.Connectors.Iguana.UI.Presentation
                         {
                             string mapper = content1.Substring(fromIndex + 6, toIndex - fromIndex - 6);
                             int mapperKeyIndex = mapper.IndexOf("MapperGuid=");
-                            int mapperKeyEndIndex = mapper.IndexOf("&", mapperKeyIndex);
+                            int mapperKeyEndIndex = (mapperKeyIndex >= 0) ? mapper.IndexOf("&", mapperKeyIndex) : -1;
 
                             if (mapperKeyIndex >= 0 && mapperKeyIndex + 11 < mapper.Length)
                             {
