@@ -20,6 +20,19 @@ namespace Almevan.Tests
         }
 
         /// <summary>
+        /// A tooltip written with closing tags gives the same type, mapper and properties.
+        /// </summary>
+        [Fact]
+        public void ChannelEndPointStatus_TooltipWithClosingTags_ReadsTypeMapperAndProperties()
+        {
+            var status = new ChannelEndPointStatus("<table class=\"ComponentToolTip\"><tr><th>Source: From File</th></tr><tr><td><a href=\"/mapper.html?MapperGuid=M1&Channel=A\">Edit</a></td></tr><tr><th>Port</th><td>6000</td></tr></table>");
+
+            Assert.Equal(FromChannelType.FromFile, status.FromChannelType);
+            Assert.Equal("M1", status.MapperGuid);
+            Assert.Equal("6000", status.GetProperty(ChannelStatusPropertyType.Port));
+        }
+
+        /// <summary>
         /// A tooltip whose link is not a mapper's (no MapperGuid) still gives the end point's properties.
         /// </summary>
         [Fact]

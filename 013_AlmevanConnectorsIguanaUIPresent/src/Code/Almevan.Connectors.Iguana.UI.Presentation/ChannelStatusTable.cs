@@ -85,7 +85,7 @@ namespace Almevan.Connectors.Iguana.UI.Presentation
                                 break;
                         }
                     }
-                    else
+                    else if (!element.StartsWith("/tr") && !element.StartsWith("/th") && !element.StartsWith("/td"))
                     {
                         builder.AppendFormat("<{0}>", element);
                     }
