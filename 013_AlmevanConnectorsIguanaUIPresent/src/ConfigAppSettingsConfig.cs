@@ -203,150 +203,125 @@ namespace Almevan.Connectors.Iguana.UI.Presentation
                 reader.Read();
                 while (reader.MoveToContent() == XmlNodeType.Element)
                 {
-                    if (reader.LocalName == "octal_escape_char")
+                    if (reader.LocalName == "eom_char")
+                    {
+                        EomChar = FormatUtil.TryParseInt(reader.ReadElementString());
+                    }
+                    else if (reader.LocalName == "octal_escape_char")
                     {
                         OctalEscapeChar = FormatUtil.TryParseInt(reader.ReadElementString());
-                        reader.Read();
                     }
                     else if (reader.LocalName == "escape_default")
                     {
                         EscapeDefault = FormatUtil.TryParseInt(reader.ReadElementString());
-                        reader.Read();
                     }
                     else if (reader.LocalName == "escape_escape_char")
                     {
                         EscapeEscapeChar = FormatUtil.TryParseInt(reader.ReadElementString());
-                        reader.Read();
                     }
                     else if (reader.LocalName == "escape_position")
                     {
                         EscapePosition = FormatUtil.TryParseInt(reader.ReadElementString());
-                        reader.Read();
                     }
                     else if (reader.LocalName == "stub_file_dir")
                     {
                         StubFileDir = reader.ReadElementString();
-                        reader.Read();
                     }
                     else if (reader.LocalName == "stub_file_language")
                     {
                         StubFileLanguage = reader.ReadElementString();
-                        reader.Read();
                     }
                     else if (reader.LocalName == "stub_file_prefix")
                     {
                         StubFilePrefix = reader.ReadElementString();
-                        reader.Read();
                     }
                     else if (reader.LocalName == "output_trailing_separators")
                     {
                         OutputTrailingSeparators = FormatUtil.TryParseBool(reader.ReadElementString());
-                        reader.Read();
                     }
                     else if (reader.LocalName == "parse_separator_chars")
                     {
                         ParseSeparatorChars = FormatUtil.TryParseBool(reader.ReadElementString());
-                        reader.Read();
                     }
                     else if (reader.LocalName == "lowest_unescaped_char")
                     {
                         LowestUnescapedChar = FormatUtil.TryParseInt(reader.ReadElementString());
-                        reader.Read();
                     }
                     else if (reader.LocalName == "highest_unescaped_char")
                     {
                         HighestUnescapedChar = FormatUtil.TryParseInt(reader.ReadElementString());
-                        reader.Read();
                     }
                     else if (reader.LocalName == "preset_config")
                     {
                         PresetConfig = reader.ReadElementString();
-                        reader.Read();
                     }
                     else if (reader.LocalName == "main_equation")
                     {
                         MainEquation = reader.ReadElementString();
-                        reader.Read();
                     }
                     else if (reader.LocalName == "postprocess_equation")
                     {
                         PostprocessEquation = reader.ReadElementString();
-                        reader.Read();
                     }
                     else if (reader.LocalName == "main_out_equation")
                     {
                         MainOutEquation = reader.ReadElementString();
-                        reader.Read();
                     }
                     else if (reader.LocalName == "postprocess_out_equation")
                     {
                         PostprocessOutEquation = reader.ReadElementString();
-                        reader.Read();
                     }
                     else if (reader.LocalName == "output_segment_line_feed")
                     {
                         OutputSegmentLineFeed = FormatUtil.TryParseBool(reader.ReadElementString());
-                        reader.Read();
                     }
                     else if (reader.LocalName == "xml_delimiter")
                     {
                         XmlDelimiter = FormatUtil.TryParseInt(reader.ReadElementString());
-                        reader.Read();
                     }
                     else if (reader.LocalName == "xml_translation_type")
                     {
                         XmlTranslationType = reader.ReadElementString();
-                        reader.Read();
                     }
                     else if (reader.LocalName == "use_segment_checker3")
                     {
                         UseSegmentChecker3 = FormatUtil.TryParseBool(reader.ReadElementString());
-                        reader.Read();
                     }
                     else if (reader.LocalName == "xml_schema_single_file")
                     {
                         XmlSchemaSingleFile = FormatUtil.TryParseBool(reader.ReadElementString());
-                        reader.Read();
                     }
                     else if (reader.LocalName == "header_fields_to_skip")
                     {
                         HeaderFieldsToSkip = FormatUtil.TryParseInt(reader.ReadElementString());
-                        reader.Read();
                     }
                     else if (reader.LocalName == "disable_untyped_tree_in_exception")
                     {
                         DisableUntypedTreeInException = FormatUtil.TryParseBool(reader.ReadElementString());
-                        reader.Read();
                     }
                     else if (reader.LocalName == "maximum_repeat_mapping_limit")
                     {
                         MaximumRepeatMappingLimit = FormatUtil.TryParseInt(reader.ReadElementString());
-                        reader.Read();
                     }
                     else if (reader.LocalName == "database_equation_on")
                     {
                         DatabaseEquationOn = FormatUtil.TryParseBool(reader.ReadElementString());
-                        reader.Read();
                     }
                     else if (reader.LocalName == "disable_python_none")
                     {
                         DisablePythonNone = FormatUtil.TryParseBool(reader.ReadElementString());
-                        reader.Read();
                     }
                     else if (reader.LocalName == "header_segment")
                     {
                         HeaderSegment = reader.ReadElementString();
-                        reader.Read();
                     }
                     else if (reader.LocalName == "last_message_matches_all")
                     {
                         LastMessageMatchesAll = FormatUtil.TryParseBool(reader.ReadElementString());
-                        reader.Read();
                     }
                     else if (reader.LocalName == "parser_version")
                     {
                         ParserVersion = reader.ReadElementString();
-                        reader.Read();
                     }
                     else if (reader.LocalName == "separator_info")
                     {
@@ -356,23 +331,19 @@ namespace Almevan.Connectors.Iguana.UI.Presentation
                         {
                             SeparatorInfos.Add(item);
                         }
-                        reader.Read();
                     }
                     else if (reader.LocalName == "connection_info")
                     {
                         XmlSerializer serializer = new XmlSerializer(typeof(ConfigAppSettingsConfigConnectionInfo));
                         ConnectionInfo = serializer.Deserialize(reader) as ConfigAppSettingsConfigConnectionInfo;
-                        reader.Read();
                     }
                     else if (reader.LocalName == "escape_data_for_xml_to_hl7")
                     {
                         EscapeDataForXmlToHl7 = FormatUtil.TryParseBool(reader.ReadElementString());
-                        reader.Read();
                     }
                     else if (reader.LocalName == "validate_data_for_xml_to_hl7")
                     {
                         ValidateDataForXmlToHl7 = FormatUtil.TryParseBool(reader.ReadElementString());
-                        reader.Read();
                     }
                     else
                     {
