@@ -108,6 +108,7 @@ namespace Almevan.Connectors.Iguana.UI.Presentation
                         field = new ConfigCompositeField();
                         field.Name = XmlUtil.SanitizeForUTF8(item.Name);
                         field.MaxLength = item.Length;
+                        field.IsLengthRestricted = item.Length > 0;
                         field.IsRequired = item.Usage == BaseUsageType.Required || item.Usage == BaseUsageType.R;
                         field.DataType = FieldDataType.Composite;
                         field.CompositeRef = item.DataType;
@@ -148,7 +149,6 @@ namespace Almevan.Connectors.Iguana.UI.Presentation
                     if (reader.LocalName == "description")
                     {
                         this.Description = reader.ReadElementString();
-                        reader.Read();
                     }
                     else if (reader.LocalName == "field")
                     {
@@ -232,37 +232,30 @@ namespace Almevan.Connectors.Iguana.UI.Presentation
                     if (reader.LocalName == "name")
                     {
                         this.Name = reader.ReadElementString();
-                        reader.Read();
                     }
                     else if (reader.LocalName == "max_length")
                     {
                         MaxLength = FormatUtil.TryParseInt(reader.ReadElementString());
-                        reader.Read();
                     }
                     else if (reader.LocalName == "is_required")
                     {
                         IsRequired = FormatUtil.TryParseBool(reader.ReadElementString());
-                        reader.Read();
                     }
                     else if (reader.LocalName == "is_length_restricted")
                     {
                         IsLengthRestricted = FormatUtil.TryParseBool(reader.ReadElementString());
-                        reader.Read();
                     }
                     else if (reader.LocalName == "data_type")
                     {
                         this.DataType = EnumUtil.TryParse<FieldDataType>(reader.ReadElementString(), FieldDataType.String);
-                        reader.Read();
                     }
                     else if (reader.LocalName == "composite_ref")
                     {
                         this.CompositeRef = reader.ReadElementString();
-                        reader.Read();
                     }
                     else if (reader.LocalName == "datetime_ref")
                     {
                         this.DateTimeRef = reader.ReadElementString();
-                        reader.Read();
                     }
                     else
                     {
