@@ -205,37 +205,37 @@ namespace Almevan.Connectors.Iguana.UI.Presentation
                     if (reader.LocalName == "name")
                     {
                         this.Name = reader.ReadElementString();
-                        reader.Read();
+                        reader.MoveToContent();
                     }
                     else if (reader.LocalName == "is_optional")
                     {
                         this.IsOptional = FormatUtil.TryParseBool(reader.ReadElementString());
-                        reader.Read();
+                        reader.MoveToContent();
                     }
                     else if (reader.LocalName == "is_repeating")
                     {
                         this.IsRepeating = FormatUtil.TryParseBool(reader.ReadElementString());
-                        reader.Read();
+                        reader.MoveToContent();
                     }
                     else if (reader.LocalName == "ignore_segment_order")
                     {
                         this.IgnoreSegmentOrder = FormatUtil.TryParseBool(reader.ReadElementString());
-                        reader.Read();
+                        reader.MoveToContent();
                     }
                     else if (reader.LocalName == "max_repeats")
                     {
                         this.MaxRepeats = FormatUtil.TryParseInt(reader.ReadElementString());
-                        reader.Read();
+                        reader.MoveToContent();
                     }
                     else if (reader.LocalName == "type")
                     {
                         this.Type = EnumUtil.TryParse<MessageGrammarType>(reader.ReadElementString(), MessageGrammarType.segment);
-                        reader.Read();
+                        reader.MoveToContent();
                     }
                     else if (reader.LocalName == "segment_ref")
                     {
                         this.SegmentRef = FormatUtil.TryParseInt(reader.ReadElementString(), -1);
-                        reader.Read();
+                        reader.MoveToContent();
                     }
                     else if (reader.LocalName == "message_grammar")
                     {
