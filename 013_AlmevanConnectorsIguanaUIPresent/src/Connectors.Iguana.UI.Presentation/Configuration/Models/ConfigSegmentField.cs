@@ -69,37 +69,30 @@ namespace Almevan.Connectors.Iguana.UI.Presentation
                     if (reader.LocalName == "name")
                     {
                         this.Name = reader.ReadElementString();
-                        reader.Read();
                     }
                     else if (reader.LocalName == "max_repeats")
                     {
                         this.MaxRepeats = FormatUtil.TryParseInt(reader.ReadElementString());
-                        reader.Read();
                     }
                     else if (reader.LocalName == "is_required")
                     {
                         this.IsRequired = FormatUtil.TryParseBool(reader.ReadElementString());
-                        reader.Read();
                     }
                     else if (reader.LocalName == "width")
                     {
                         this.Width = FormatUtil.TryParseInt(reader.ReadElementString());
-                        reader.Read();
                     }
                     else if (reader.LocalName == "in_equation")
                     {
                         this.InEquation = reader.ReadElementString();
-                        reader.Read();
                     }
                     else if (reader.LocalName == "out_equation")
                     {
                         this.OutEquation = reader.ReadElementString();
-                        reader.Read();
                     }
                     else if (reader.LocalName == "composite_ref")
                     {
                         this.CompositeRef = reader.ReadElementString();
-                        reader.Read();
                     }
                     else
                     {
