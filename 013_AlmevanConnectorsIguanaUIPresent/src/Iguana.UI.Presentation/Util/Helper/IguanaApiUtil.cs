@@ -16,14 +16,14 @@ namespace Almevan.Connectors.Iguana.UI.Presentation.Util
         /// Logs passed parameters to get a cookies container. Server is List as a Client and is not expecting URL Encoded data
         /// Data is passed, which is not a safe string and is suppose to be URL Encoded
         /// Server eventually decodes it
-        /// To have the code working, the password would have to be passed in uencoded.
+        /// The username and password are URL Encoded before being passed in.
         /// this might be security breach
         /// </summary>
         public static string Login(string url, string username, string password)
         {
             string cookies = null;
 
-            string loginUri = string.Format("{0}/login.html?username={1}&password={2}", url, username, password);
+            string loginUri = string.Format("{0}/login.html?username={1}&password={2}", url, HttpUtility.UrlEncode(username), HttpUtility.UrlEncode(password));
             HttpWebRequest loginRequest = WebRequest.Create(loginUri) as HttpWebRequest;
             loginRequest.UserAgent = "Mozilla/4.0+(compatible;+MSIE+6.0;+Windows+NT+5.1;+.NET+CLR+1.1.4322)";
             loginRequest.Accept = "text/html,application/xhtml+xml,application/xml;q=0.9,*/*;q=0.8";
