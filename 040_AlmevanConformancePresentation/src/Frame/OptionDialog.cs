@@ -124,7 +124,7 @@ namespace Almevan.Conformance.Presentation
             get => _appSettings.GetAppSettingsEntry(AppSettingType.CheckForUpdate, true);
             set
             {
-                if (!value.Equals(_appSettings.GetAppSettingsEntry<bool>(AppSettingType.CheckForUpdate)))
+                if (!value.Equals(CheckForUpdate))
                 {
                     _appSettings.SetAppSettingsEntry(AppSettingType.CheckForUpdate, value);
                     HasChanged = true;

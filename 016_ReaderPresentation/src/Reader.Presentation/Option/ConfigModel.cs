@@ -38,7 +38,7 @@ namespace Almevan.Reader.Presentation
 			}
 			set
 			{
-				if (!value.Equals(_appSettings.GetAppSettingsEntry<Boolean>(AppSettingType.CheckForUpdate)))
+				if (!value.Equals(CheckForUpdate))
 				{
 					_appSettings.SetAppSettingsEntry(AppSettingType.CheckForUpdate, value);
 					HasChanged = true;
@@ -55,7 +55,7 @@ namespace Almevan.Reader.Presentation
 			}
 			set
 			{
-				if (!value.Equals(_appSettings.GetAppSettingsEntry<Boolean>(AppSettingType.ShowTips)))
+				if (!value.Equals(ShowTips))
 				{
 					_appSettings.SetAppSettingsEntry(AppSettingType.ShowTips, value);
 					HasChanged = true;
