@@ -345,7 +345,7 @@ namespace Almevan.Report.Util
             if (body != null && bookmarkRefs != null && bookmarkRefs.Count > 0)
             {
                 var paragraphs = body.ToList().Where(p => p.ToList().Where(e => e is BookmarkStart ? !exact ? bookmarkRefs.Where(b => ((BookmarkStart)e).Name.ToString().Contains(b)).Count() > 0 : bookmarkRefs.Contains(((BookmarkStart)e).Name.ToString()) : false
-                                                                             ).Count() > 0).Select(p => p as Paragraph);
+                                                                             ).Count() > 0).Select(p => p as Paragraph).Where(p => p != null);
 
                 if (paragraphs.Count() > 0)
                 {
@@ -723,8 +723,7 @@ namespace Almevan.Report.Util
             bookmarkRef = !bookmarkId.HasValue ? string.Empty : string.IsNullOrEmpty(bookmarkRef) ? GetNewBookmarkRef() : bookmarkRef;
             placeHolderId = Guid.NewGuid().ToString().Replace("-", string.Empty);
 
-            Paragraph paragraph = new Paragraph(
-                                    new SdtBlock(
+            SdtBlock paragraph = new SdtBlock(
                                         new SdtProperties(
                                             new SdtAlias() { Val = sdtAlias },
                                             new Tag() { Val = sdtTag },
@@ -734,11 +733,10 @@ namespace Almevan.Report.Util
                                             ),
                                             new ShowingPlaceholder()
                                         )
-                                    )
                                 );
 
             SdtContentBlock sdtContentBlock = new SdtContentBlock();
-            paragraph.ElementAt(0).Append(sdtContentBlock);
+            paragraph.Append(sdtContentBlock);
 
             if (bookmarkId.HasValue)
             {
@@ -876,7 +874,7 @@ namespace Almevan.Report.Util
                 {
                     List<TableRow> result = new List<TableRow>();
 
-                    var sourceParagraphs = tableRow.ElementAt(sequenceColumnIndex).Where(p => p is Paragraph);
+                    var sourceParagraphs = cells[sequenceColumnIndex].Where(p => p is Paragraph);
                     var indexSequence = 0;
                     while (indexSequence < sourceParagraphs.Count())
                     {
@@ -889,22 +887,22 @@ namespace Almevan.Report.Util
                             newTableRow.Append(tableRow.ElementAt(0).CloneNode(true));
                         }
 
-                        for (var indexCell = sequenceColumnIndex; indexCell < tableRow.Count(); indexCell++)
+                        for (var indexCell = 0; indexCell < cells.Count; indexCell++)
                         {
-                            var newCell = tableRow.ElementAt(indexCell).CloneNode(false);
+                            var newCell = cells[indexCell].CloneNode(false);
                             newTableRow.Append(newCell);
 
                             var paragraphOffset = 0;
                             // If tableCell contains table cell properties
-                            if (tableRow.ElementAt(indexCell).Count() > 0
-                                && tableRow.ElementAt(indexCell).ElementAt(0) is TableCellProperties)
+                            if (cells[indexCell].Count() > 0
+                                && cells[indexCell].ElementAt(0) is TableCellProperties)
                             {
-                                newCell.Append(tableRow.ElementAt(indexCell).ElementAt(0).CloneNode(true));
+                                newCell.Append(cells[indexCell].ElementAt(0).CloneNode(true));
                                 paragraphOffset = 1;
                             }
 
-                            var paragraph = tableRow.ElementAt(indexCell).Where(p => p is Paragraph)
-                                .Where(p => tableRow.ElementAt(indexCell).ToList().IndexOf(p) == (indexSequence + paragraphOffset))
+                            var paragraph = cells[indexCell].Where(p => p is Paragraph)
+                                .Where(p => cells[indexCell].ToList().IndexOf(p) == (indexSequence + paragraphOffset))
                                 .FirstOrDefault();
 
                             if (paragraph != null)
