@@ -14,7 +14,7 @@ namespace Almevan.Report
 
         public void AddDefinedName(string name, string sheetName, int left, int top, int right, int bottom)
         {
-            string reference = string.Format("{0}!${1}${2}:${3}${4}", sheetName, StringUtil.GetBase26(left), top, StringUtil.GetBase26(right), bottom);
+            string reference = string.Format("'{0}'!${1}${2}:${3}${4}", sheetName.Replace("'", "''"), StringUtil.GetBase26(left), top, StringUtil.GetBase26(right), bottom);
             _content.Append(new DocumentFormat.OpenXml.Spreadsheet.DefinedName() { Name = name, Text = reference });
         }
 
