@@ -378,6 +378,7 @@ namespace Almevan.Report.Util
 			var writer = new XmlTextWriter(vmlDrawingPart.GetStream(FileMode.Create), Encoding.UTF8);
 			var vmlDrawingText = "<xml xmlns:v=\"urn:schemas-microsoft-com:vml\" xmlns:o=\"urn:schemas-microsoft-com:office:office\" xmlns:x=\"urn:schemas-microsoft-com:office:excel\"><o:shapelayout v:ext=\"edit\"><o:idmap v:ext=\"edit\" data=\"1\"/></o:shapelayout><v:shapetype id=\"_x0000_t202\" coordsize=\"21600,21600\" o:spt=\"202\" path=\"m,l,21600r21600,l21600,xe\"><v:stroke joinstyle=\"miter\"/><v:path gradientshapeok=\"t\" o:connecttype=\"rect\"/></v:shapetype>";
 
+			var shapeId = 1025;
 			foreach(var cell in cellComments) {
 				var comment = new Comment { Reference = GetCellAddress(cell.RowIndex, cell.ColumnIndex), AuthorId = 0 };
 				var commentText = new CommentText();
@@ -389,7 +390,7 @@ namespace Almevan.Report.Util
 				commentPart.Comments.CommentList.Append(comment);
 
 				// VML file body
-				vmlDrawingText += string.Format("<v:shape id=\"_x0000_s1025\" type=\"#_x0000_t202\" style='position:absolute;margin-left:65.25pt;margin-top:1.5pt;width:270pt;height:59.25pt;z-index:1;visibility:hidden;mso-wrap-style:tight' fillcolor=\"#ffffe1\" o:insetmode=\"auto\"><v:fill color2=\"#ffffe1\"/><v:shadow on=\"t\" color=\"black\" obscured=\"t\"/><v:path o:connecttype=\"none\"/><v:textbox style='mso-direction-alt:auto'><div style='text-align:left'></div></v:textbox><x:ClientData ObjectType=\"Note\"><x:MoveWithCells/><x:SizeWithCells/><x:Anchor>1, 15, 0, 2, 6, 15, 4, 9</x:Anchor><x:AutoFill>False</x:AutoFill><x:Row>{0}</x:Row><x:Column>{1}</x:Column></x:ClientData></v:shape>", cell.RowIndex, cell.ColumnIndex);
+				vmlDrawingText += string.Format("<v:shape id=\"_x0000_s{2}\" type=\"#_x0000_t202\" style='position:absolute;margin-left:65.25pt;margin-top:1.5pt;width:270pt;height:59.25pt;z-index:1;visibility:hidden;mso-wrap-style:tight' fillcolor=\"#ffffe1\" o:insetmode=\"auto\"><v:fill color2=\"#ffffe1\"/><v:shadow on=\"t\" color=\"black\" obscured=\"t\"/><v:path o:connecttype=\"none\"/><v:textbox style='mso-direction-alt:auto'><div style='text-align:left'></div></v:textbox><x:ClientData ObjectType=\"Note\"><x:MoveWithCells/><x:SizeWithCells/><x:Anchor>1, 15, 0, 2, 6, 15, 4, 9</x:Anchor><x:AutoFill>False</x:AutoFill><x:Row>{0}</x:Row><x:Column>{1}</x:Column></x:ClientData></v:shape>", cell.RowIndex, cell.ColumnIndex, shapeId++);
 			}
 
 			vmlDrawingText += "</xml>";
@@ -609,7 +610,7 @@ namespace Almevan.Report.Util
 
 				// Add each text to shared string item
 				foreach(var stringPart in stringParts.Parts) {
-					if(stylesPart != null && (cellFormat == null || font == null || cellFormat.FormatId.Value != stringPart.FormatId)) {
+					if(stylesPart != null && (cellFormat == null || font == null || !ReferenceEquals(cellFormat, stylesPart.Stylesheet.CellFormats.ElementAtOrDefault((int)stringPart.FormatId)))) {
 						cellFormat = stylesPart.Stylesheet.CellFormats.ElementAtOrDefault((int)stringPart.FormatId) as CellFormat;
 						font = cellFormat != null && cellFormat.FontId.HasValue ? stylesPart.Stylesheet.Fonts.ElementAtOrDefault((int)cellFormat.FontId.Value) as Font : null;
 					}
@@ -618,11 +619,13 @@ namespace Almevan.Report.Util
 					if(font != null) {
 						var runProperties = new RunProperties();
 						runProperties.Append(new FontSize { Val = font.FontSize.Val });
-						if(font.Color.Rgb != null) {
+						if(font.Color != null && font.Color.Rgb != null) {
 							runProperties.Append(new Color { Rgb = font.Color.Rgb });
 						}
 						runProperties.Append(new RunFont { Val = font.FontName.Val });
-						runProperties.Append(new FontFamilyNumbering { Val = font.FontFamilyNumbering.Val });
+						if(font.FontFamilyNumbering != null) {
+							runProperties.Append(new FontFamilyNumbering { Val = font.FontFamilyNumbering.Val });
+						}
 						if(font.Bold != null) {
 							runProperties.Append(new Bold());
 						}
