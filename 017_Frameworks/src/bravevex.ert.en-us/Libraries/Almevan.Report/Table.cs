@@ -377,8 +377,8 @@ namespace Almevan.Report
                         lastRow.Append(
                                     new TableCell(
                                         new TableCellProperties(
-                                            new TableCellWidth() { Width = widths[i].ToString(), Type = TableWidthUnitValues.Dxa },
-                                            DocumentUtil.CreateTextParagraph(string.Empty, string.Empty)))
+                                            new TableCellWidth() { Width = widths[i].ToString(), Type = TableWidthUnitValues.Dxa }),
+                                        DocumentUtil.CreateTextParagraph(string.Empty, string.Empty))
                             );
                     }
                     else
