@@ -81,6 +81,31 @@ namespace Almevan.Tests
         }
 
         [Fact]
+        public void ExportProfile_Docx_TheReportHasOneBodyEndingWithItsSectionProperties()
+        {
+            string wordPath = Path.Combine(_folder, "adt.docx");
+
+            var form = new Form { Size = new System.Drawing.Size(1024, 768) };
+            using (new DialogWatcher(open => open == form || open is GenericDialog))
+            {
+                try
+                {
+                    Export(ShowHub(form), "DOCX", wordPath);
+
+                    using (WordprocessingDocument word = WordprocessingDocument.Open(wordPath, false))
+                    {
+                        Body body = Assert.Single(word.MainDocumentPart.Document.Elements<Body>());
+                        Assert.IsType<SectionProperties>(body.LastChild);
+                    }
+                }
+                finally
+                {
+                    form.Dispose();
+                }
+            }
+        }
+
+        [Fact]
         public void ExportProfile_Xlsx_WritesTheExcelReportOfTheProfile()
         {
             string excelPath = Path.Combine(_folder, "adt.xlsx");

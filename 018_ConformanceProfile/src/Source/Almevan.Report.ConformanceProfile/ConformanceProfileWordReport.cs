@@ -183,7 +183,7 @@ namespace Almevan.Report.ConformanceProfile
             //Only if exist some content in document progress
             if (_content != null && _content.Count() > 0)
             {
-                _content.Append(new Body(
+                Body.Append(
                                         new SectionProperties(
                                                                   new HeaderReference
                                                                   {
@@ -220,7 +220,6 @@ namespace Almevan.Report.ConformanceProfile
                                                                       LinePitch = 360
                                                                   }
                                                               )
-                                  )
                                 );
             }
         }
