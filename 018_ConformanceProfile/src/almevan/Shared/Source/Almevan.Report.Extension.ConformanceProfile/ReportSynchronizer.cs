@@ -571,6 +571,7 @@ namespace Almevan.Report.ConformanceProfile
 
                     foreach (var segmentDefinition in new List<SegmentDefinition>((specificationDefinition.Segments.Values).ToList()))
                     {
+                        var segmentBookmarkName = segmentDefinition.Name;
                         var segmentNameParagraphs = _segmentNameParagraph.FindSpecificBookmarkedParagraph(string.Format("SegmentName_{0}", segmentDefinition.Name));
                         var segmentIdParagraphs = _segmentIdParagraph.FindSpecificBookmarkedParagraph(string.Format("SegmentId_{0}", segmentDefinition.Name));
                         var segmentDescriptionParagraphs = _segmentDescriptionParagraph.FindSpecificBookmarkedParagraph(string.Format("SegmentDescription_{0}", segmentDefinition.Name));
@@ -606,20 +607,20 @@ namespace Almevan.Report.ConformanceProfile
                         if (segmentDefinition.FieldReferences != null)
                         {
                             List<Int32> orderFieldSynchronized = new List<int>();
-                            var tableSegmentExtraContentColumnName = (_segmentExtraContentTable.ContainsKey(string.Format("ExtraContent_Segment_{0}", segmentDefinition.Name)) ? _segmentExtraContentTable[string.Format("ExtraContent_Segment_{0}", segmentDefinition.Name)] : null).GetColumnName(1);
+                            var tableSegmentExtraContentColumnName = (_segmentExtraContentTable.ContainsKey(string.Format("ExtraContent_Segment_{0}", segmentBookmarkName)) ? _segmentExtraContentTable[string.Format("ExtraContent_Segment_{0}", segmentBookmarkName)] : null).GetColumnName(1);
 
                             for (int i = 0; i < segmentDefinition.FieldReferences.Count; i++)
                             {
                                 var isUpdatedNameByFieldName = false;
-                                var fieldId = string.Format("{0}.{1}", segmentDefinition.Name, i + 1);
+                                var fieldId = string.Format("{0}.{1}", segmentBookmarkName, i + 1);
                                 var segmentFieldNameParagraphs = _segmentFieldNameParagraph.FindSpecificBookmarkedParagraph(string.Format("SegmentFieldName_{0}", fieldId));
                                 var segmentFieldDescriptionParagraphs = _segmentFieldDescriptionParagraph.FindSpecificBookmarkedParagraph(string.Format("SegmentFieldDescription_{0}", fieldId));
 
                                 //Table segment element
-                                var tableSegmentElement = _segmentTable.FindBookmarkedTable(string.Format("SegmentTable_{0}", segmentDefinition.Name), 0, (i + 1));
+                                var tableSegmentElement = _segmentTable.FindBookmarkedTable(string.Format("SegmentTable_{0}", segmentBookmarkName), 0, (i + 1));
 
                                 //Table segment extra content element
-                                var tableSegmentExtraContentElement = _segmentExtraContentTable.FindBookmarkedTable(string.Format("ExtraContent_Segment_{0}", segmentDefinition.Name), 0, (i + 1));
+                                var tableSegmentExtraContentElement = _segmentExtraContentTable.FindBookmarkedTable(string.Format("ExtraContent_Segment_{0}", segmentBookmarkName), 0, (i + 1));
 
                                 //Field link object
                                 FieldLink fieldLink = segmentDefinition.FieldReferences[i];
@@ -690,7 +691,7 @@ namespace Almevan.Report.ConformanceProfile
 
                             }
 
-                            var remainingTableRows = _segmentTable.FindRemainingBookmarkedTable(string.Format("SegmentTable_{0}", segmentDefinition.Name), 0, orderFieldSynchronized);
+                            var remainingTableRows = _segmentTable.FindRemainingBookmarkedTable(string.Format("SegmentTable_{0}", segmentBookmarkName), 0, orderFieldSynchronized);
                             if (remainingTableRows != null)
                             {
                                 foreach (var tableDataTypeRow in remainingTableRows)
@@ -759,6 +760,7 @@ namespace Almevan.Report.ConformanceProfile
 
                     foreach (var fieldDefinition in new List<FieldDefinition>((specificationDefinition.Fields.Values).ToList()))
                     {
+                        var dataTypeBookmarkName = fieldDefinition.DataType;
                         var dataTypeNameParagraphs = _dataTypeNameParagraph.FindSpecificBookmarkedParagraph(string.Format("DataTypeName_{0}", fieldDefinition.DataType));
                         var dataTypeDescriptionParagraphs = _dataTypeDescriptionParagraph.FindSpecificBookmarkedParagraph(string.Format("DataTypeDescription_{0}", fieldDefinition.DataType));
 
@@ -787,20 +789,20 @@ namespace Almevan.Report.ConformanceProfile
                         if (fieldDefinition.FieldReferences != null)
                         {
                             List<Int32> orderFieldSynchronized = new List<int>();
-                            var tableSegmentExtraContentColumnName = (_dataTypeExtraContentTable.ContainsKey(string.Format("ExtraContent_DataType_{0}", fieldDefinition.DataType)) ? _dataTypeExtraContentTable[string.Format("ExtraContent_DataType_{0}", fieldDefinition.DataType)] : null).GetColumnName(1);
+                            var tableSegmentExtraContentColumnName = (_dataTypeExtraContentTable.ContainsKey(string.Format("ExtraContent_DataType_{0}", dataTypeBookmarkName)) ? _dataTypeExtraContentTable[string.Format("ExtraContent_DataType_{0}", dataTypeBookmarkName)] : null).GetColumnName(1);
 
                             for (int i = 0; i < fieldDefinition.FieldReferences.Count; i++)
                             {
                                 var isUpdatedNameByFieldName = false;
-                                var fieldId = string.Format("{0}.{1}", fieldDefinition.DataType, i + 1);
+                                var fieldId = string.Format("{0}.{1}", dataTypeBookmarkName, i + 1);
                                 var dataTypeFieldNameParagraphs = _dataTypeFieldNameParagraph.FindSpecificBookmarkedParagraph(string.Format("DataTypeFieldName_{0}", fieldId));
                                 var dataTypeFieldDescriptionParagraphs = _dataTypeFieldDescriptionParagraph.FindSpecificBookmarkedParagraph(string.Format("DataTypeFieldDescription_{0}", fieldId));
 
                                 //Table data type element
-                                var tableDataTypeElement = _dataTypeTable.FindBookmarkedTable(string.Format("DataTypeTable_{0}", fieldDefinition.DataType), 0, (i + 1));
+                                var tableDataTypeElement = _dataTypeTable.FindBookmarkedTable(string.Format("DataTypeTable_{0}", dataTypeBookmarkName), 0, (i + 1));
 
                                 //Table data type extra content element
-                                var tableDataTypeExtraContentElement = _dataTypeExtraContentTable.FindBookmarkedTable(string.Format("ExtraContent_DataType_{0}", fieldDefinition.DataType), 0, (i + 1));
+                                var tableDataTypeExtraContentElement = _dataTypeExtraContentTable.FindBookmarkedTable(string.Format("ExtraContent_DataType_{0}", dataTypeBookmarkName), 0, (i + 1));
 
                                 //Field link object
                                 FieldLink fieldLink = fieldDefinition.FieldReferences[i];
@@ -868,7 +870,7 @@ namespace Almevan.Report.ConformanceProfile
                                 }
                             }
 
-                            var remainingTableRows = _dataTypeTable.FindRemainingBookmarkedTable(string.Format("DataTypeTable_{0}", fieldDefinition.DataType), 0, orderFieldSynchronized);
+                            var remainingTableRows = _dataTypeTable.FindRemainingBookmarkedTable(string.Format("DataTypeTable_{0}", dataTypeBookmarkName), 0, orderFieldSynchronized);
                             if (remainingTableRows != null)
                             {
                                 foreach (var tableDataTypeRow in remainingTableRows)
@@ -907,7 +909,7 @@ namespace Almevan.Report.ConformanceProfile
 
                     if (isUpdateDictionary)
                     {
-                        specificationDefinition.Fields = specificationDefinition.Fields.Values.ToDictionary(p => p.Name, p => p);
+                        specificationDefinition.Fields = specificationDefinition.Fields.Values.ToDictionary(p => p.DataType, p => p);
                     }
                 }
             }
