@@ -85,6 +85,15 @@ namespace Almevan.Report.ConformanceProfile
             PAGE_FIELD = ResourceUtil.GetResource(Resource.ResourceManager, "lblExcelReport_PageField");
             PAGE_TABLE = ResourceUtil.GetResource(Resource.ResourceManager, "lblExcelReport_PageTable");
             CONFORMANCE_PROFILE_REPORT_TEMPLATE_PATH = System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "Caristix", "Common", "Report", "ConformanceProfile", "Template - Conformance Profile Report.xlsx");
+            TITLE_STYLE = 2;
+            NORMAL_STYLE = 1;
+            GRID_TEXT_STYLE = 9;
+            HEADER_STYLE = 8;
+            LINK_GRID_TEXT_STYLE = 11;
+            HEADER_LEFT_STYLE = 4;
+            HEADER_CENTER_STYLE = 5;
+            HEADER_RIGHT_STYLE = 6;
+            HEADER_SINGLE_STYLE = 7;
         }
 
         private static void CreateProfilePage(SpreadsheetDocument document, SimpleSpecificationFilter specificationFilter, CustomTemplate customTemplate)

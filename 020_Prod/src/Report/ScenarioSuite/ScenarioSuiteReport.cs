@@ -142,6 +142,24 @@ namespace Almevan.Report.ScenarioSuite
         {
             PAGE_SUMMARY = ResourceUtil.GetResource(Resources.Resource.ResourceManager, "lblPageSummary");
             PAGE_EXECUTION_DETAILS = ResourceUtil.GetResource(Resources.Resource.ResourceManager, "lblPageExecutionDetails");
+
+            HEADER1_FORMAT = 2;
+            HEADER2_FORMAT = 3;
+            COLUMN_A_HEADER_FORMAT = 12;
+            COLUMN_B_HEADER_FORMAT = 13;
+            COLUMN_C_HEADER_FORMAT = 14;
+            CELL_TEXT_FORMAT = 4;
+            CELL_TEXT_RED_FORMAT = 5;
+            CELL_TEXT_BOLD_ALIGN_RIGHT_FORMAT = 6;
+            CELL_TEXT_COURRIER_8_FORMAT = 7;
+            CELL_TEXT_SCENARIO_SUITE_FORMAT = 8;
+            CELL_TEXT_SCENARIO_FORMAT = 9;
+            CELL_TEXT_ACTION_FORMAT = 10;
+            CELL_TEXT_TASK_FORMAT = 11;
+            CELL_TEXT_SCENARIO_SUITE_RED_FORMAT = 17;
+            CELL_TEXT_SCENARIO_RED_FORMAT = 18;
+            CELL_TEXT_ACTION_RED_FORMAT = 19;
+            CELL_TEXT_TASK_RED_FORMAT = 20;
         }
 
         private static void CreateSummaryPage(SpreadsheetDocument document, ScenarioSuiteDefinition scenarioSuite)

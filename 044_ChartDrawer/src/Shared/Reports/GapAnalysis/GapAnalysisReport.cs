@@ -122,6 +122,15 @@ namespace Almevan.Report.GapAnalysis
             PAGE_TABLE = ResourceUtil.GetResource(Resource.ResourceManager, "lblPageTable");
 
             GAP_ANALYSIS_REPORT_TEMPLATE_PATH = string.Format(@"{0}\Caristix\Common\Report\GapAnalysis\Template - Gap Analysis Report.xlsx", Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData));
+
+            HEADER1_STYLE = 8;
+            NORMAL_STYLE = 7;
+            HEADER_A_STYLE = 6;
+            HEADER_B_STYLE = 5;
+            HEADER_C_STYLE = 4;
+            SAME_VALUE_STYLE = 1;
+            DIFFERENT_VALUE_STYLE = 2;
+            IGNORED_VALUE_STYLE = 3;
         }
 
         private static void CreateSummaryPage(SpreadsheetDocument document, string leftSpecificationName, string rightSpecificationName, SpecificationDefinition referenceSpecification, SpecificationDefinition comparedSpecification, GapAnalysisDifferences gapAnalysisDifferences)
