@@ -38,6 +38,14 @@ namespace Almevan.Shared.Util
         [MethodImpl(MethodImplOptions.Synchronized)]
         public static AppSettings LoadAppSettingsXml(string pathSource)
         {
+            bool loaded;
+            return LoadAppSettingsXml(pathSource, out loaded);
+        }
+
+        [MethodImpl(MethodImplOptions.Synchronized)]
+        private static AppSettings LoadAppSettingsXml(string pathSource, out bool loaded)
+        {
+            loaded = true;
             AppSettings appSettings = new AppSettings { FilePath = pathSource };
             try
             {
@@ -51,6 +59,8 @@ namespace Almevan.Shared.Util
             catch (System.IO.IOException)
             {
                 // Let it go...
+                loaded = false;
+                appSettings.FilePath = null;
             }
             catch (Exception ex)
             {
@@ -86,7 +96,8 @@ namespace Almevan.Shared.Util
         public static string GetAppSettingsEntry(string pathSource, AppSettingType key, string defaultValue)
         {
             string returnedValue = defaultValue;
-            AppSettings appSettings = LoadAppSettingsXml(pathSource);
+            bool loaded;
+            AppSettings appSettings = LoadAppSettingsXml(pathSource, out loaded);
             if (appSettings != null && appSettings.Settings != null && appSettings.Settings.Count > 0)
             {
                 var occurences = from e in appSettings.Settings where e.Key.Equals(key) select e;
@@ -95,7 +106,7 @@ namespace Almevan.Shared.Util
                     return occurences.First().Value;
                 }
             }
-            if (!string.IsNullOrEmpty(defaultValue)) // Set the new settings to reflect the new app setting
+            if (loaded && !string.IsNullOrEmpty(defaultValue)) // Set the new settings to reflect the new app setting
             {
                 if (appSettings == null)
                 {
@@ -109,7 +120,12 @@ namespace Almevan.Shared.Util
 
         public static void SetAppSettingsEntry(string pathDestination, AppSettingType key, string value)
         {
-            AppSettings appSettings = LoadAppSettingsXml(pathDestination);
+            bool loaded;
+            AppSettings appSettings = LoadAppSettingsXml(pathDestination, out loaded);
+            if (!loaded)
+            {
+                return;
+            }
             if (appSettings != null && appSettings.Settings != null && appSettings.Settings.Count > 0)
             {
                 var occurences = from e in appSettings.Settings where e.Key.Equals(key) select e;
