@@ -64,6 +64,7 @@ namespace Almevan.Shared
                 this.Id = otherDataflow.Id;
                 this.Uid = otherDataflow.Uid;
                 this.Name = otherDataflow.Name;
+                this.DisplayName = otherDataflow.DisplayName;
                 this.Description = otherDataflow.Description;
                 this.LastModifiedDate = lastModifiedDate;
                 this._segments = otherDataflow.Segments;
