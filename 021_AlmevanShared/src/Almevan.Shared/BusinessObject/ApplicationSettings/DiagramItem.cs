@@ -113,7 +113,7 @@ namespace Almevan.Shared
                 this.InnerLocation = other.InnerLocation;
                 // Note, we skip the sub items in the update, because when a sub item is created or updated it calls this method as well, 
                 // and there they call their AddItem or UpdateItem method on the parent item themselves
-                this.LastModifiedDate = other.LastModifiedDate;
+                this.LastModifiedDate = lastModifiedDate;
             }
         }
 
@@ -158,7 +158,7 @@ namespace Almevan.Shared
             {
                 // Find the one at the id[0] level, such that id[n] have id[(n+1)] as child id
                 DiagramItem item = GetItem(ids[0]);
-                if (item != null && item.ContainsItem)
+                if (item != null)
                 {
                     // Check if we can still go down the hierarchy
                     if (ids.Count > 1)
