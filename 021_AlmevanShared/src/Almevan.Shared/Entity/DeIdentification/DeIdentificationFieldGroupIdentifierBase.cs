@@ -60,7 +60,7 @@ namespace Almevan.Shared.Entity.DeIdentification
                             item.InsertNullElement(i);
                             item.OriginalValues.Insert(i, null);
                             item.ProcessedValues.Insert(i, null);
-                            item.FieldIndexes.Add(allIndexesOrdered[i]);
+                            item.FieldIndexes.Insert(i, allIndexesOrdered[i]);
                         }
                     }
 
@@ -136,7 +136,7 @@ namespace Almevan.Shared.Entity.DeIdentification
                 for (var i = 0; i < item.Count(); i++)
                 {
                     var id = item.ElementAt(i);
-                    var idToCompare = otherIdentifiers.Where(x => x.DeIdentificationField.EqualName(id.Name)).FirstOrDefault();
+                    var idToCompare = otherIdentifiers.ElementAt(i);
 
                     if (idToCompare == null)
                     {
