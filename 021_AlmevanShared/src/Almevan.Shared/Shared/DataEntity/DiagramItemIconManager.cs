@@ -64,8 +64,8 @@ namespace Almevan.Shared
                     int newHeight = image.Height * newWidth / image.Width;
                     if (newHeight > newWidth)
                     {
-                        newWidth = image.Width * newWidth / image.Height;
-                        newHeight = newWidth;
+                        newHeight = 64;
+                        newWidth = image.Width * newHeight / image.Height;
                     }
                     image = new Bitmap(image.GetThumbnailImage(newWidth, newHeight, null, IntPtr.Zero));
                 }
@@ -151,7 +151,7 @@ namespace Almevan.Shared
                 {
                     if (GetExistingIcon(entry.Value) == null)
                     {
-                        Icons.Add(entry.Key, entry.Value);
+                        Icons[entry.Key] = entry.Value;
                     }
                 }
             }
