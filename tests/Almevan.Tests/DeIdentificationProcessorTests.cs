@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.IO.Compression;
 using System.Linq;
 using Almevan.ServerAdapter;
 using Almevan.Shared;
@@ -49,6 +50,49 @@ namespace Almevan.Tests
                 Assert.Contains("PID|1||456||ANONYMOUS", result);
                 Assert.DoesNotContain("DOE", result);
                 Assert.DoesNotContain("ROE", result);
+            }
+            finally
+            {
+                Directory.Delete(root, true);
+            }
+        }
+
+        /// <summary>
+        /// A zipped log as zip tools write it, its folder an entry of its own, a file of one name in two of its folders: the
+        /// messages of both files are de-identified.
+        /// </summary>
+        [Fact]
+        public void StartDeIdentification_ZippedLogWithFolders_WritesTheMessagesOfEveryFile()
+        {
+            string root = Path.Combine(Path.GetTempPath(), "AlmevanDeIdentification_" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(root);
+            string zipPath = Path.Combine(root, "logs.zip");
+            using (ZipArchive zip = ZipFile.Open(zipPath, ZipArchiveMode.Create))
+            {
+                zip.CreateEntry("logs/");
+                foreach (string folder in new[] { "a", "b" })
+                {
+                    using (var writer = new StreamWriter(zip.CreateEntry("logs/" + folder + "/adt.hl7").Open()))
+                    {
+                        writer.Write("MSH|^~\\&|LAB|HOSP|EHR|HOSP|20240101120000||ADT^A01|" + folder + "|P|2.5\rPID|1||123||DOE^JOHN\r\n");
+                    }
+                }
+            }
+            try
+            {
+                var logSelection = new LogReferenceSelectionModel(LogReferenceSelectionType.File);
+                logSelection.SetFileMessages(new List<OpenSaveEntry> { new OpenSaveEntry(new FileInfo(zipPath)) });
+                var rule = new DeIdentificationField("PID", 5, 0, string.Empty, null, new List<Variable> { new StaticVariable { ValueContent = "ANONYMOUS" } }, null);
+                var processor = new DeIdentificationProcessor();
+                DeIdentificationFinishedEventArgs finished = null;
+                processor.Finished += (sender, e) => finished = e;
+                processor.StartDeIdentification(logSelection, new DeIdentificationSettingsModel(new List<DeIdentificationField> { rule }, null),
+                    new SplittedResultsFileModel { FileName = new OpenSaveEntry(new FileInfo(Path.Combine(root, "result.hl7"))) });
+
+                string result = string.Concat(finished.ResultFiles.Select(File.ReadAllText));
+                Assert.Contains("ADT^A01|a|P", result);
+                Assert.Contains("ADT^A01|b|P", result);
+                Assert.DoesNotContain("DOE", result);
             }
             finally
             {

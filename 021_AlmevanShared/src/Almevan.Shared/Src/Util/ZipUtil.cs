@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.IO;
 using System.IO.Compression;
@@ -14,7 +15,7 @@ namespace Almevan.Shared.Util
 				!string.IsNullOrEmpty(pathFolderDestination) &&
 				File.Exists(pathSource))
 			{
-				ZipArchive archive = ZipFile.OpenRead(pathSource);
+				using (ZipArchive archive = ZipFile.OpenRead(pathSource))
 				if (archive != null)
 				{
 					if (!Directory.Exists(pathFolderDestination))
@@ -22,7 +23,15 @@ namespace Almevan.Shared.Util
 
 					foreach (ZipArchiveEntry entry in archive.Entries)
 					{
-						string path = Path.Combine(pathFolderDestination, entry.Name);
+						if (string.IsNullOrEmpty(entry.Name))
+							continue;
+
+						string root = Path.GetFullPath(pathFolderDestination).TrimEnd(Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar) + Path.DirectorySeparatorChar;
+						string path = Path.GetFullPath(Path.Combine(pathFolderDestination, entry.FullName));
+						if (!path.StartsWith(root, StringComparison.OrdinalIgnoreCase))
+							continue;
+
+						Directory.CreateDirectory(Path.GetDirectoryName(path));
 						entry.ExtractToFile(path, true);
 
 						extractedFileInformations.Add(new FileInfo(path));
