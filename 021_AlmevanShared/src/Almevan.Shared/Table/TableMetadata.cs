@@ -153,6 +153,7 @@ namespace Almevan.Shared.Table
 
 				Chapters = reader[XML_ATTRIBUTE_CHAPTERS].FromCSV<HashSet<string>>();
 				_id = reader[XML_ATTRIBUTE_ID];
+				_oldId = _id;
 				Name = reader[XML_ATTRIBUTE_NAME];
 
 				// Check for legacy enum values
