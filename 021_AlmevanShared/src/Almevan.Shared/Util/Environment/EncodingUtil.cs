@@ -41,6 +41,22 @@ namespace Almevan.Shared.Util
             // Read the stream
             int numbytes = stream.Read(buffer, 0, BUFFER_SIZE);
 
+            // A full buffer may end in the middle of a multi-byte character; leave that character out
+            if (numbytes == BUFFER_SIZE)
+            {
+                int start = numbytes - 1;
+                while (start > numbytes - 4 && (buffer[start] & 0xC0) == 0x80)
+                {
+                    start--;
+                }
+
+                int needed = (buffer[start] & 0xE0) == 0xC0 ? 2 : (buffer[start] & 0xF0) == 0xE0 ? 3 : (buffer[start] & 0xF8) == 0xF0 ? 4 : 1;
+                if (start + needed > numbytes)
+                {
+                    numbytes = start;
+                }
+            }
+
             // Check if it's UTF-8
             return IsUtf8(buffer, numbytes);
         }
@@ -306,6 +322,9 @@ namespace Almevan.Shared.Util
 
             if (value.StartsWith(UTF_8, StringComparison.InvariantCultureIgnoreCase))
                 return new UTF8Encoding(value.WithBOM());
+
+            if (value.StartsWith("utf-16be", StringComparison.InvariantCultureIgnoreCase))
+                return new UnicodeEncoding(bigEndian: true, byteOrderMark: value.WithBOM());
 
             if (value.StartsWith("utf-16", StringComparison.InvariantCultureIgnoreCase))
                 return new UnicodeEncoding(bigEndian: false, byteOrderMark: value.WithBOM());
