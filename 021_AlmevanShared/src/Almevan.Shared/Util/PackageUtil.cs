@@ -24,7 +24,7 @@ namespace Almevan.Shared.Util
                 File.Delete(tempPath);
 
                 File.Copy(path, tempPath);
-                package = Package.Open(tempPath, fileMode);
+                package = Package.Open(tempPath, fileMode, FileAccess.Read);
             }
             return package;
         }
