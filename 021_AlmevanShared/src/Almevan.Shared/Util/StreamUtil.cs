@@ -1,6 +1,7 @@
 namespace Almevan.Shared.Util
 {
     using System;
+    using System.Collections.Generic;
     using System.IO;
     using System.Runtime.CompilerServices;
     using System.Xml;
@@ -123,6 +124,23 @@ namespace Almevan.Shared.Util
             }
         }
 
+        private static readonly Dictionary<String, XmlSerializer> RootSerializers = new Dictionary<String, XmlSerializer>();
+
+        private static XmlSerializer GetRootSerializer(Type type, String rootName)
+        {
+            String key = type.AssemblyQualifiedName + "|" + rootName;
+            lock (RootSerializers)
+            {
+                XmlSerializer serializer;
+                if (!RootSerializers.TryGetValue(key, out serializer))
+                {
+                    serializer = new XmlSerializer(type, new XmlRootAttribute(rootName));
+                    RootSerializers.Add(key, serializer);
+                }
+                return serializer;
+            }
+        }
+
         public static T GetObjectFromStream<T>(this Stream stream)
         {
 			return GetObjectFromStream<T>(stream, false);
@@ -147,7 +165,7 @@ namespace Almevan.Shared.Util
 					
 					if (!String.IsNullOrEmpty(rootName))
 					{
-						serializer = new XmlSerializer(typeof(T), new XmlRootAttribute(rootName));
+						serializer = GetRootSerializer(typeof(T), rootName);
 					}					
 					else
 					{
