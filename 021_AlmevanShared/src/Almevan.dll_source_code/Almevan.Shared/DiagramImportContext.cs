@@ -101,6 +101,7 @@ namespace Almevan.Shared
             if (copy != null)
             {
                 this.ImportSourceId = copy.ImportSourceId;
+                this._contentBytes = copy._contentBytes;
             }
         }
 
