@@ -58,7 +58,7 @@ namespace Almevan.Shared
         public override string ToString()
         {
             StringBuilder builder = new StringBuilder();
-            builder.AppendFormat("@{0}(", "Count");
+            builder.AppendFormat("@{0}(", "List");
             builder.AppendFormat("\"{0}\"", this.GeneratorName);
 
             if (!string.IsNullOrEmpty(Index))
