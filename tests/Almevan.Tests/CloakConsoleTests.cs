@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Threading.Tasks;
 using Almevan.Shared.HL7.Specification;
 using Almevan.Shared.HL7.Util;
 using Xunit;
@@ -38,6 +39,35 @@ namespace Almevan.Tests
             }
             finally
             {
+                Directory.Delete(root, true);
+            }
+        }
+
+        /// <summary>
+        /// Rules (-de) whose variable version 2.6 wrote, with its field in an HL7Field element: they load (the reader looped on
+        /// that element), and the rule takes the value of the field the variable names.
+        /// </summary>
+        [Fact]
+        public void Main_WithRulesWhoseVariableIsOfVersion2_6_LoadsThemAndTakesTheFieldNamed()
+        {
+            string root = Path.Combine(Path.GetTempPath(), "AlmevanCloakConsole_" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(root);
+            string source = Path.Combine(root, "adt.hl7");
+            File.WriteAllText(source, "MSH|^~\\&|LAB|HOSP|EHR|HOSP|20240101120000||ADT^A01|MSG0001|P|2.5\rPID|1|777|123456^^^HOSP^MR||DOE^JOHN||19700101|M\r");
+            string rules = Path.Combine(root, "rules.cxd");
+            File.WriteAllText(rules,
+                "<DeIdentificationRules Version=\"3.0\"><DataElement Enabled=\"True\" Segment=\"PID\" Field=\"5\" IsId=\"False\">" +
+                "<Variable Version=\"2.6\" Id=\"1\" GeneratorType=\"HL7Field\"><HL7Field Segment=\"PID\" Field=\"2\" /></Variable></DataElement></DeIdentificationRules>");
+            try
+            {
+                Assert.True(Task.Run(() => Almevan.Cloak.Console.Program.Main(new[] { source, "-de", rules, "-r", Path.Combine(root, "result.txt"), "-rt", "NoSplit" })).Wait(TimeSpan.FromSeconds(60)));
+
+                Assert.EndsWith("777", File.ReadAllText(Path.Combine(root, "result.txt")).Split('\r')[1].Split('|')[5]);
+            }
+            finally
+            {
+                // The console's context lives as long as the process: the next run in this one is without -de.
+                Almevan.Cloak.Console.Context.Instance.DeIdentificationRulesPath = null;
                 Directory.Delete(root, true);
             }
         }

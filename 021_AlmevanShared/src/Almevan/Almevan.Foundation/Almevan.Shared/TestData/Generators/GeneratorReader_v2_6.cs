@@ -87,6 +87,8 @@ namespace Almevan.Shared
 								hl7FieldVariable.SubComponent = FormatUtil.TryParseInt( reader[XML_ATTRIBUTE_SUB_COMPONENT] );
 								}
 
+							reader.Skip();
+
 							}
 
 						// unknown elements are skipped
