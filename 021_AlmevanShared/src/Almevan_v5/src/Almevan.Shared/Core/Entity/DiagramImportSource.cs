@@ -23,7 +23,7 @@ namespace Almevan.Shared
             SourceType = sourceType;
             OpenEntry = openEntry;
         }
-        public DiagramImportSource(DataAccessConnection dataAccessConnection)
+        public DiagramImportSource(DataAccessConnection dataAccessConnection) : this()
         {
             SourceType = DiagramImportSourceType.Messages;
             DataAccessConnection = dataAccessConnection;
