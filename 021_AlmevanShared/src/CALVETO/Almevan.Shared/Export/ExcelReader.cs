@@ -145,7 +145,7 @@ namespace Almevan.Shared
             List<string> values = new List<string>();
             columnIndex -= Left;
             columnIndex = columnIndex < 0 ? 0 : (Values.Count <= columnIndex ? (Values.Count - 1) : columnIndex);
-            if (Values.Count > columnIndex)
+            if (columnIndex >= 0 && Values.Count > columnIndex)
             {
                 values = Values[columnIndex];
 
