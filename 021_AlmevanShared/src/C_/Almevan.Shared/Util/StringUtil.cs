@@ -70,6 +70,11 @@ namespace Almevan.Shared.Util
                 }
             }
 
+            if (!canMerge)
+            {
+                results.Add(mergedString.ToString(0, mergedString.Length - 1));
+            }
+
             return results.ToArray();
         }
 
@@ -144,6 +149,8 @@ namespace Almevan.Shared.Util
                 case StringComparison.CurrentCulture:
                 case StringComparison.InvariantCulture:
                 case StringComparison.Ordinal:
+                    if (matchAllWordOnly || (findPatterns != null && findPatterns.Count > 0))
+                        break;
                     var result = input.Replace(oldValue, newValue);
                     replaced = result != input;
                     return result;
@@ -160,7 +167,8 @@ namespace Almevan.Shared.Util
             string oldString = oldValue.ToUpper();
             int maxRemappedLength = input.Length / oldValue.Length * (newValue.Length - oldValue.Length);
             char[] newChars = new char[input.Length + Math.Max(0, maxRemappedLength)];
-            while ((index = newString.IndexOf(oldString, oldIndex, StringComparison.Ordinal)) != -1)
+            bool caseSensitive = option == StringComparison.CurrentCulture || option == StringComparison.InvariantCulture || option == StringComparison.Ordinal;
+            while ((index = (caseSensitive ? input : newString).IndexOf(caseSensitive ? oldValue : oldString, oldIndex, StringComparison.Ordinal)) != -1)
             {
                 bool replace = true;
 
@@ -467,7 +475,7 @@ namespace Almevan.Shared.Util
             {
                 modifiedString.Append(appendNumber++);
             }
-            return modifiedString.ToString().Substring(0, totalLength);
+            return appendNumber > 0 ? modifiedString.ToString().Substring(0, totalLength) : modifiedString.ToString();
         }
 
         /// <summary>
@@ -932,7 +940,7 @@ namespace Almevan.Shared.Util
 
             while (start != -1 && count < maxLines)
             {
-                start = value.IndexOf(Environment.NewLine, start + len);
+                start = value.IndexOf(Environment.NewLine, count == 0 ? 0 : start + len);
                 if (start != -1)
                 {
                     count++;
