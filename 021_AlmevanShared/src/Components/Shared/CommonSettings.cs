@@ -62,6 +62,10 @@ namespace Almevan.Shared
                         DataAccessConnections.Add(new DataAccessConnection(dataAccessConnection));
                     }
                 }
+                if (copy.ContainsJavascriptCodeSnippets)
+                {
+                    JavascriptCodeSnippets.AddRange(copy.JavascriptCodeSnippets.Select(entry => new JsScript(entry)));
+                }
             }
         }
 
