@@ -60,7 +60,7 @@ namespace Almevan.Shared
 		#region Methods
 		private static IDevelopmentEnvironmentReader GetReader(string version)
 		{
-			if (version == "3.8")
+			if (version == "4.2" || version == "3.8")
 			{
 				return new DevelopmentEnvironmentReader_v4_2();
 			}
