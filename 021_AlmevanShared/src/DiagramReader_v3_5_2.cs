@@ -64,7 +64,7 @@ namespace Almevan.Shared
 		/// <summary>
 		/// Name of the attribute <see cref="DiagramItem.InnerLocation"/> in the XML Markup.
 		/// </summary>
-		public const string XML_ATTRIBUTE_INNER_LOCATION_Y = "InnerLocationX";
+		public const string XML_ATTRIBUTE_INNER_LOCATION_Y = "InnerLocationY";
 		/// <summary>
 		/// Name of the attribute <see cref="DiagramItemIcon.Image"/> in the XML Markup.
 		/// </summary>
@@ -253,10 +253,10 @@ namespace Almevan.Shared
 				item.Vendor = reader[XML_ATTRIBUTE_VENDOR];
 				item.Location = new Point(FormatUtil.TryParseInt(reader[XML_ATTRIBUTE_LOCATION_X]),
 									   FormatUtil.TryParseInt(reader[XML_ATTRIBUTE_LOCATION_Y]));
-				if (!String.IsNullOrEmpty(reader[XML_ATTRIBUTE_INNER_LOCATION_X]) && !String.IsNullOrEmpty(reader[XML_ATTRIBUTE_INNER_LOCATION_X]))
+				if (!String.IsNullOrEmpty(reader[XML_ATTRIBUTE_INNER_LOCATION_X]) && !String.IsNullOrEmpty(reader[XML_ATTRIBUTE_INNER_LOCATION_Y]))
 				{
 					item.InnerLocation = new Point(FormatUtil.TryParseInt(reader[XML_ATTRIBUTE_INNER_LOCATION_X]),
-											    FormatUtil.TryParseInt(reader[XML_ATTRIBUTE_INNER_LOCATION_X]));
+											    FormatUtil.TryParseInt(reader[XML_ATTRIBUTE_INNER_LOCATION_Y]));
 				}
 				#endregion Identification
 

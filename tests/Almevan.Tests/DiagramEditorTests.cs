@@ -138,6 +138,22 @@ namespace Almevan.Tests
         }
 
         /// <summary>
+        /// Issue 113: a group saved with the place its systems are drawn from inside it (its inner location) opens with that place.
+        /// </summary>
+        [Fact]
+        public void SaveAndOpen_AGroupKeepsItsInnerLocation()
+        {
+            string path = Path.Combine(_folder, "groups.cxdg");
+            var saved = new Diagram { RootItem = new DiagramItem("Home", "Home") { Id = "root" } };
+            var group = new DiagramItem("Lab", "Lab") { Id = "lab", Location = new Point(200, 60), InnerLocation = new Point(30, 90) };
+            group.AddItem(new DiagramItem("Analyzer", "Analyzer") { Id = "analyzer", Location = new Point(100, 100) });
+            saved.RootItem.AddItem(group);
+            DiagramUtil.SaveDiagram(path, saved);
+
+            Assert.Equal(new Point(30, 90), DiagramUtil.LoadDiagram(path).RootItem.Items["lab"].InnerLocation);
+        }
+
+        /// <summary>
         /// Issue 107.1: in a diagram opened as Workgroup opens a .cxdg file, a click on the Lab, then on the HIS, then the
         /// HIS's vendor typed in the information panel (mouse and keys through X in the program's loop): the Lab keeps its own values.
         /// </summary>
