@@ -330,6 +330,10 @@ namespace Almevan.Shared
                         icon.Image = Image.FromStream(stream) as Bitmap;
                     }
                 }
+                else
+                {
+                    reader.Skip();
+                }
             }
 
             return icon;
