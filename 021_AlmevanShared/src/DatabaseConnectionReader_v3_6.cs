@@ -43,13 +43,7 @@ namespace Almevan.Shared
 				returnedDatabaseConnection.ConnectionString = reader[XML_ATTRIBUTE_CONNECTION_STRING];
 				if (String.IsNullOrEmpty(returnedDatabaseConnection.ConnectionString))
 				{
-					System.Text.StringBuilder connectionStringBuilder = new System.Text.StringBuilder();
-					connectionStringBuilder.Append(!String.IsNullOrEmpty(reader[XML_ATTRIBUTE_PROVIDER]) ? $"Provider={reader[XML_ATTRIBUTE_PROVIDER]};" : String.Empty);
-					connectionStringBuilder.Append(!String.IsNullOrEmpty(reader[XML_ATTRIBUTE_SERVER]) ? $"Data Source={reader[XML_ATTRIBUTE_SERVER]};" : String.Empty);
-					connectionStringBuilder.Append(!String.IsNullOrEmpty(reader[XML_ATTRIBUTE_SCHEMA]) ? $"Initial Catalog={reader[XML_ATTRIBUTE_SCHEMA]};" : String.Empty);
-					connectionStringBuilder.Append(!String.IsNullOrEmpty(reader[XML_ATTRIBUTE_USERNAME]) ? $"User Id={reader[XML_ATTRIBUTE_USERNAME]};" : String.Empty);
-					connectionStringBuilder.Append(!String.IsNullOrEmpty(reader[XML_ATTRIBUTE_PASSWORD]) ? $"Password={reader[XML_ATTRIBUTE_PASSWORD]};" : String.Empty);
-					returnedDatabaseConnection.ConnectionString = connectionStringBuilder.ToString();
+					returnedDatabaseConnection.ConnectionString = new DatabaseConnection(null, new string[] { "Provider", reader[XML_ATTRIBUTE_PROVIDER], "Data Source", reader[XML_ATTRIBUTE_SERVER], "Initial Catalog", reader[XML_ATTRIBUTE_SCHEMA], "User Id", reader[XML_ATTRIBUTE_USERNAME], "Password", reader[XML_ATTRIBUTE_PASSWORD] }).ConnectionString;
 				}
 				reader.ReadStartElement();
 				if (!isEmptyElement)

@@ -71,7 +71,8 @@ namespace Almevan.Shared
                 {
                     if (!string.IsNullOrEmpty(keyValues[i + 1]))
                     {
-                        connectionString.AppendFormat("{0}={1};", keyValues[i], keyValues[i + 1]);
+                        DbConnectionStringBuilder.AppendKeyValuePair(connectionString, keyValues[i], keyValues[i + 1]);
+                        connectionString.Append(';');
                     }
                 }
             }
