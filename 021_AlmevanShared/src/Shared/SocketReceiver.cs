@@ -287,31 +287,36 @@ namespace Almevan.Shared
 					ErrorUtil.LogDebug("  stream ready");
 					OnConnectionStatus_Changed(this, new SocketReceiverConnectionEventArgs(remoteEndPoint, SocketReceiverConnectionStatus.Connected));
 
-					do
+					try
 					{
-						ErrorUtil.LogDebug("  start of stream reading");
-
-						// Wait for next block data
-						string blockData = Replier.GetNextBlockData(stream);
-
-						ErrorUtil.LogDebug("  end of stream reading");
-
-						if (!string.IsNullOrEmpty(blockData))
+						do
 						{
-							ErrorUtil.LogDebug(string.Format("  received message:'{0}'", blockData));
+							ErrorUtil.LogDebug("  start of stream reading");
 
-							string responseMessage = Replier.SendReply(blockData, stream);
+							// Wait for next block data
+							string blockData = Replier.GetNextBlockData(stream);
 
-							StartTime = DateTime.Now; ReceivedMessageCount++;
-							OnMessage_Received(this, new SocketReceiverEventArgs(remoteEndPoint, blockData, responseMessage, Callback));
-						}
-					} while (CanContinueLoop && NetworkUtil.CheckTcpClientConnectionState(tcpClient));
+							ErrorUtil.LogDebug("  end of stream reading");
 
-					// Clean up
-					tcpClient.Close();
-					ErrorUtil.LogDebug("  stream closed");
-					RemoveStream(stream);
-					OnConnectionStatus_Changed(this, new SocketReceiverConnectionEventArgs(remoteEndPoint, SocketReceiverConnectionStatus.Disconnected));
+							if (!string.IsNullOrEmpty(blockData))
+							{
+								ErrorUtil.LogDebug(string.Format("  received message:'{0}'", blockData));
+
+								string responseMessage = Replier.SendReply(blockData, stream);
+
+								StartTime = DateTime.Now; ReceivedMessageCount++;
+								OnMessage_Received(this, new SocketReceiverEventArgs(remoteEndPoint, blockData, responseMessage, Callback));
+							}
+						} while (CanContinueLoop && NetworkUtil.CheckTcpClientConnectionState(tcpClient));
+					}
+					finally
+					{
+						// Clean up
+						tcpClient.Close();
+						ErrorUtil.LogDebug("  stream closed");
+						RemoveStream(stream);
+						OnConnectionStatus_Changed(this, new SocketReceiverConnectionEventArgs(remoteEndPoint, SocketReceiverConnectionStatus.Disconnected));
+					}
 				}
 			}
 			catch (Exception ex)
