@@ -325,7 +325,7 @@ namespace Almevan.Shared.Util
 		{
 			if (!string.IsNullOrEmpty(pathDestination) && files != null)
 			{
-				using (Stream streamDestination = File.OpenWrite(pathDestination))
+				using (Stream streamDestination = File.Create(pathDestination))
 				{
 					foreach (FileInfo file in files)
 					{
@@ -644,7 +644,7 @@ namespace Almevan.Shared.Util
 			if (file.Exists)
 			{
 				// Create backup file containing the file datetime and the original file extension.
-				string backupFile = file.Name.Replace(file.Extension, string.Empty) +
+				string backupFile = Path.GetFileNameWithoutExtension(file.Name) +
 					string.Format("{0:yyyyMMddHHmmss}", file.LastAccessTime) + file.Extension;
 
 				// Move to the new name.
@@ -681,11 +681,12 @@ namespace Almevan.Shared.Util
 			{
 				//Another IOException, that mean that the path is not valid(not found) or the file is used(on Vista/2008 Server/SSD) or any other thing can be happen.
 				var errorMessage = e.Message.ToString();
-				if (errorMessage.Contains("Could not find a part of the path"))
+				var errorCode = e.HResult & 0xFFFF;
+				if (e is DirectoryNotFoundException || errorMessage.Contains("Could not find a part of the path"))
 				{
 					return false;
 				}
-				if (errorMessage.Contains("The process cannot access the file") || errorMessage.Contains("Sharing violation on path"))
+				if (errorCode == 32 || errorCode == 33 || errorMessage.Contains("The process cannot access the file") || errorMessage.Contains("Sharing violation on path"))
 				{
 					return true;
 				}
@@ -703,7 +704,7 @@ namespace Almevan.Shared.Util
 			if (File.Exists(pathSource) && !string.IsNullOrEmpty(pathSource))
 			{
 				var f = new FileInfo(pathSource);
-				var destination = Path.Combine(LibraryUtil.TempPath, "CopyFolder", f.Name.Replace(f.Extension, string.Empty));
+				var destination = Path.Combine(LibraryUtil.TempPath, "CopyFolder", Path.GetFileNameWithoutExtension(f.Name));
 				destination = GetUnusedFileName(destination, f.Extension.TrimStart('.'));
 				var directoryPath = new FileInfo(destination).DirectoryName;
 				if (!Directory.Exists(directoryPath))
@@ -733,7 +734,7 @@ namespace Almevan.Shared.Util
 		public static string GetUnusedFileName(string fullName)
 		{
 			var fileInfo = new FileInfo(fullName);
-			var name = fileInfo.FullName.Replace(fileInfo.Extension, string.Empty);
+			var name = fileInfo.FullName.Substring(0, fileInfo.FullName.Length - fileInfo.Extension.Length);
 			var extension = fileInfo.Extension.ReplaceFirstOccurrence(".", string.Empty);
 			return GetUnusedFileName(name, extension);
 		}
