@@ -21,7 +21,7 @@ namespace Almevan.Shared.Util
          /// <returns>true if the email contain at least one @ and end with xxx.xx</returns>
         public static bool IsValidEmail(string email)
         {
-            string strRegex = "(^[a-zA-Z0-9]+([-_.]?[a-zA-Z0-9]+)*[@][a-zA-Z0-9]+([-_]?[a-zA-Z0-9.]+)?[.][a-zA-Z]{2,63}$)";
+            string strRegex = "(^[a-zA-Z0-9]+([-_.][a-zA-Z0-9]+)*[@][a-zA-Z0-9]+([-_]?[a-zA-Z0-9.]+)?[.][a-zA-Z]{2,63}$)";
 
             Regex re = new Regex(strRegex);
 
@@ -301,7 +301,7 @@ namespace Almevan.Shared.Util
 
 			const string strFormatPattern = (
 				// Look for a non zero number of characters that are not opening or closing bracket, between two indexes.
-				@"^(?:[^{}]*(?:{{)*(?:}})*(?:\$\{[a-zA-Z0-9 _-]+\})*(?:\{[0-9]+(?:,-?[0-9]+)?(?::.+)?\})*)+$");
+				@"^(?:[^{}]|{{|}}|\$\{[a-zA-Z0-9 _-]+\}|\{[0-9]+(?:,-?[0-9]+)?(?::.+)?\})*$");
 
 			return Regex.IsMatch(value, strFormatPattern);
 		}
@@ -336,7 +336,7 @@ namespace Almevan.Shared.Util
 			if (value == null)
 				return false;
 
-			const string strFormamPattern = @"{(?:(?<index>[0-9]+)(?:,-?[0-9]+)?(?::.+)?)}";
+			const string strFormamPattern = @"{(?:(?<index>[0-9]+)(?:,-?[0-9]+)?(?::.+?)?)}";
 			var matches = Regex.Matches(value, strFormamPattern);
 			foreach (Match match in matches)
 			{
