@@ -241,7 +241,17 @@ namespace Almevan.Shared.Util
                 {
                     continue;
                 }
-                foreach (FileInfo file in new DirectoryInfo(folder).GetFiles("*", SearchOption.AllDirectories))
+                FileInfo[] files;
+                try
+                {
+                    files = new DirectoryInfo(folder).GetFiles("*", SearchOption.AllDirectories);
+                }
+                catch (Exception ex)
+                {
+                    ErrorUtil.LogDebug(ex.Message);
+                    continue;
+                }
+                foreach (FileInfo file in files)
                 {
                     try
                     {
