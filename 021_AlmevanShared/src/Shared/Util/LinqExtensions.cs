@@ -21,7 +21,7 @@ namespace Almevan.Shared.Util
         public static IEnumerable<TSource> Intersect<TSource>(this IEnumerable<TSource> first,
             IEnumerable<TSource> second, Func<TSource, TSource, bool> comparer)
         {
-            return first.Where(x => second.Count(y => comparer(x, y)) == 1);
+            return first.Where(x => second.Any(y => comparer(x, y)));
         }
 
         public static IEnumerable<TSource> Union<TSource>(
@@ -39,11 +39,10 @@ namespace Almevan.Shared.Util
         public static void RemoveAll<TSource>(this IList<TSource> list, TSource itemToRemove,
             Func<TSource, TSource, bool> comparer)
         {
-            var itemMatchingThePredicate = list.FirstOrDefault(entry => comparer(entry, itemToRemove));
-            while (itemMatchingThePredicate != null)
+            for (var i = list.Count - 1; i >= 0; i--)
             {
-                list.Remove(itemMatchingThePredicate);
-                itemMatchingThePredicate = list.FirstOrDefault(entry => comparer(entry, itemToRemove));
+                if (comparer(list[i], itemToRemove))
+                    list.RemoveAt(i);
             }
         }
 
