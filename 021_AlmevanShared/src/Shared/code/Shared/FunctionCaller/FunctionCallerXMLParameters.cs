@@ -21,7 +21,7 @@ namespace Almevan.Shared {
 
 		public FunctionCallerXMLParameters(string parameterString) {
 			parameterString = parameterString ?? string.Empty;
-			var userInput = parameterString.Split(new char[] { ',' });
+			var userInput = Regex.Split(parameterString, @",(?=(?:[^""]*""[^""]*"")*[^""]*$)");
 			var taskPathParameter = userInput.Length == 2 ? userInput[0] : string.Empty;
 			var messageTypeParameter = userInput.Length == 2 ? userInput[1] : userInput.Length == 1 ? userInput[0] : string.Empty;
 
