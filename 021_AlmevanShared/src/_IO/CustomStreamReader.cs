@@ -67,7 +67,7 @@ namespace Almevan.Shared
         public string ReadLine(out string endOfLineDelimiter)
         {
             // Set the first read character index
-            _firstLineCharacterPosition = (_readerPosition >= 0) ? _readerPosition : 0;
+            _firstLineCharacterPosition = (_readerPosition >= 0) ? _readerPosition + 1 : 0;
             endOfLineDelimiter = string.Empty;
 
             // Store the first character
