@@ -114,7 +114,7 @@ namespace Almevan.Shared.HL7
 			if (messageSegmentErrors != null && messageDefinition != null)
 			{
 				return messageSegmentErrors.Where(s => (s.SegmentPointers == null || s.SegmentPointers.Count == 0) &&
-				                                       ((s.SegmentLink != null && s.SegmentLink.Usage == Specification.UsageType.O) ||
+				                                       ((s.SegmentLink != null && s.SegmentLink.Usage == Specification.UsageType.R) ||
 				                                        (s.SegmentGroupLink != null && s.SegmentGroupLink.Usage == UsageType.R))).ToList();
 			}
 			return new List<MessageSegmentValidationError>();
