@@ -88,7 +88,7 @@ namespace Almevan.Shared.HL7
 
         public override int GetHashCode()
         {
-            return Enabled.GetHashCode() ^ NameForComparison.GetHashCode() ^ Segment.GetHashCode() ^ Field ^ Component ^ SubComponent ^ IsId.GetHashCode();
+            return Enabled.GetHashCode() ^ NameForComparison.GetHashCode() ^ (Segment?.GetHashCode() ?? 0) ^ Field ^ Component ^ SubComponent ^ IsId.GetHashCode();
         }
 
         private void GenerateName()
