@@ -120,12 +120,12 @@ namespace Almevan.Shared.HL7
         public static HL7Field CreateSubField(HL7Field parentField, int fieldPosition)
         {
             if (parentField.Field == null)
-                return new HL7Field(parentField.Segment, fieldPosition);
+                return new HL7Field(parentField.Segment, parentField.SegmentRepetition, fieldPosition, null, null, null);
 
             if (parentField.Component == null)
-                return new HL7Field(parentField.Segment, parentField.Field.Value, fieldPosition);
+                return new HL7Field(parentField.Segment, parentField.SegmentRepetition, parentField.Field.Value, parentField.FieldRepetition, fieldPosition, null);
 
-            return new HL7Field(parentField.Segment, parentField.Field.Value, parentField.Component.Value, fieldPosition);
+            return new HL7Field(parentField.Segment, parentField.SegmentRepetition, parentField.Field.Value, parentField.FieldRepetition, parentField.Component.Value, fieldPosition);
         }
         #endregion Constructors
 
