@@ -77,6 +77,26 @@ namespace Almevan.Tests
         }
 
         /// <summary>
+        /// PID-3's validation rules "is 123 or (is 9 and is 8)": PID-3 is 123, so no validation rule error is reported.
+        /// </summary>
+        [Fact]
+        public void ValidationRules_OrAFailingGroup_ReportNoErrorWhenTheFirstRuleHolds()
+        {
+            var profile = ProfileLibrary.CreateProfile();
+            profile.GetSegment("PID").FieldReferences[2].ValidationRules = new List<HL7FieldValidationRule>
+            {
+                new HL7FieldValidationRule { Enabled = true, Criteria = "123" },
+                new HL7FieldValidationRule { Enabled = true, OperatorType = Almevan.Shared.OperatorType.Or, OpeningParentheses = "(", Criteria = "9" },
+                new HL7FieldValidationRule { Enabled = true, OperatorType = Almevan.Shared.OperatorType.And, Criteria = "8", ClosingParentheses = ")" }
+            };
+            var errors = new List<HL7MessageValidationErrorEventArgs>();
+
+            HL7MessageValidator.ValidateMessage(Almevan.Shared.HL7.Message.Message.CreateMessagesFromString("MSH|^~\\&|APP|FAC|RCV|RFAC|20240101120000||ADT^A01|MSG0001|P|2.5\rPID|1||123||Doe^John\r")[0], profile, null, errors);
+
+            Assert.DoesNotContain(errors, error => error.Type == ValidationErrorType.ValidationRule);
+        }
+
+        /// <summary>
         /// File > Configure web service...: the reference profile exported is what the HL7 validation service holds until
         /// reset; its statistics show the calls counted; its licence is refused; once stopped, the dialog's own error.
         /// </summary>

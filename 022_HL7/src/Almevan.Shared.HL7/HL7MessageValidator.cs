@@ -73,6 +73,9 @@ namespace Almevan.Shared.HL7
                 {
                     ValidateMessage(message.GetMessageObject(), specificationDefinition, variables, options, errorEvents);
 
+                    if (_stopLoading)
+                        break;
+
                     if (!showAll)
                     {
                         if (errorEvents.Count >= _MAXIMUM_ERROR_NUMBER_TO_DISPLAY)
@@ -961,15 +964,15 @@ namespace Almevan.Shared.HL7
                     }
                     else if (groupingEntry.Grouping != null)
                     {
-                        bool result = ValidateValidationRules(value, groupingEntry.Grouping, specificationDefinition, errorEntry, errorEvents);
+                        bool result = ValidateValidationRules(value, groupingEntry.Grouping, specificationDefinition, errorEntry, validationRuleErrorEntries);
                         valid = (hl7FieldValidationRuleGrouping.OperatorType == OperatorType.Or) ? (valid || result) : ((index == 0 || valid) && result);
                     }
                 }
             }
 
             // Add validation rule errors when the filter does not validate
-            if (!valid && errorEvents != null)
-                errorEvents.AddRange(validationRuleErrorEntries);
+            if (!valid)
+                validationRuleErrorEntries.ForEach(entry => AddErrorEvent(errorEvents, entry));
 
             return valid;
         }
@@ -1458,9 +1461,13 @@ namespace Almevan.Shared.HL7
         {
             try
             {
-                return Newtonsoft.Json.JsonConvert.DeserializeObject<Entity.JavascriptEngine.ValidationError>(errorMessage);
+                return Newtonsoft.Json.JsonConvert.DeserializeObject<Entity.JavascriptEngine.ValidationError>(errorMessage) ?? new Entity.JavascriptEngine.ValidationError
+                {
+                    Summary = defaultSummary,
+                    Description = errorMessage,
+                };
             }
-            catch (Newtonsoft.Json.JsonReaderException)
+            catch (Newtonsoft.Json.JsonException)
             {
                 return new Entity.JavascriptEngine.ValidationError
                 {
