@@ -228,10 +228,11 @@ namespace Almevan.Shared.HL7.Service
 
         private string ReplaceStructuralEscapeSequences(string value, string fieldSeparator, EncodingCharacters encodingCharacters)
         {
-            value = value.Replace(fieldSeparator, HL7_ESCAPED_FIELD_SEPARATOR);
-            value = value.Replace(encodingCharacters.ComponentSeparator, HL7_ESCAPED_COMPONENT_SEPARATOR);
-            value = value.Replace(encodingCharacters.RepetitionSeparator, HL7_ESCAPED_REPETITION_SEPARATOR);
-            value = value.Replace(encodingCharacters.SubComponentSeparator, HL7_ESCAPED_SUB_COMPONENT_SEPARATOR);
+            string escape = encodingCharacters.EscapeCharacter;
+            value = value.Replace(fieldSeparator, HL7_ESCAPED_FIELD_SEPARATOR.Replace(@"\", escape));
+            value = value.Replace(encodingCharacters.ComponentSeparator, HL7_ESCAPED_COMPONENT_SEPARATOR.Replace(@"\", escape));
+            value = value.Replace(encodingCharacters.RepetitionSeparator, HL7_ESCAPED_REPETITION_SEPARATOR.Replace(@"\", escape));
+            value = value.Replace(encodingCharacters.SubComponentSeparator, HL7_ESCAPED_SUB_COMPONENT_SEPARATOR.Replace(@"\", escape));
             return value;
         }
     }
