@@ -179,6 +179,10 @@ namespace Almevan.Shared.HL7.Specification
                 if (attribute == null || attribute == DifferenceAttributeType.Usage)
                 {
                     Usage = otherSegmentLink.Usage;
+                    if (attribute == null)
+                    {
+                        _max = otherSegmentLink.Max;
+                    }
                     Min = otherSegmentLink.Min;
                 }
 
