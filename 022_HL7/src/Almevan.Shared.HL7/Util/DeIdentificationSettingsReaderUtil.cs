@@ -65,7 +65,7 @@ namespace Almevan.Shared.HL7
 
 		private static IDeIdentificationSettingsReader GetReader()
 		{
-			return GetReader(null);
+			return new DeIdentificationSettingsReader_v4_6();
 		}
 
 		private static IDeIdentificationSettingsReader GetReader(XmlReader reader)
