@@ -61,7 +61,7 @@ namespace Almevan.Shared.HL7
                     new FieldGenerator { Enabled = true, Segment = "PID", Field = 7, Component = 1, Generator = new Generator { Id = "eb80c32b-8afb-4791-ad50-0af2bf3c13ba", ValueType = GeneratorValueType.Generated, Variables =
                         new List<Variable>
                         {
-                            new DateTimeVariable { Id = "39521b92-03e5-4633-aa70-416333b9db02", AllowNull = false, IsSequence = false, IsSequenceRecycling = false, IncrementSequenceValue = 1, IncrementSequenceDateModifier = DateGeneratorInterval.Minute, LimitationMin = -65, LimitationMax = 0, DateModifier = DateGeneratorInterval.Minute, DateReferenceBase = DateGeneratorReferenceBase.Now, DateInputFormat = "yyyyMMdd", DateOutputFormat = "" }
+                            new DateTimeVariable { Id = "39521b92-03e5-4633-aa70-416333b9db02", AllowNull = false, IsSequence = false, IsSequenceRecycling = false, IncrementSequenceValue = 1, IncrementSequenceDateModifier = DateGeneratorInterval.Minute, LimitationMin = -65, LimitationMax = 0, DateModifier = DateGeneratorInterval.Year, DateReferenceBase = DateGeneratorReferenceBase.Now, DateInputFormat = "yyyyMMdd", DateOutputFormat = "" }
                         }
                     } },
                     // PID - administrative sex
