@@ -417,7 +417,7 @@ namespace Almevan.Shared.HL7
                 try
                 {
                     segment = new Segment();
-                    XmlAttribute attributeSegmentId = CollectionUtil.GetListFromEnumerator<XmlAttribute>(segmentNode.Attributes.GetEnumerator()).Where(a => a.Name == "SegmentId").FirstOrDefault();
+                    XmlAttribute attributeSegmentId = segmentNode.Attributes == null ? null : CollectionUtil.GetListFromEnumerator<XmlAttribute>(segmentNode.Attributes.GetEnumerator()).Where(a => a.Name == "SegmentId").FirstOrDefault();
                     if (attributeSegmentId != null)
                     {
                         segment.Name = attributeSegmentId.Value;
