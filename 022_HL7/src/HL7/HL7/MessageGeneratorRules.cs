@@ -158,7 +158,7 @@ namespace Almevan.Shared.HL7
                                     IncrementSequenceDateModifier = DateGeneratorInterval.Day,
                                     LimitationMin = -65.0,
                                     LimitationMax = 0.0,
-                                    DateModifier = DateGeneratorInterval.Day,
+                                    DateModifier = DateGeneratorInterval.Year,
                                     DateReferenceBase = DateGeneratorReferenceBase.Now,
                                     DateInputFormat = "yyyyMMdd",
                                     DateOutputFormat = string.Empty

@@ -164,7 +164,7 @@ namespace Almevan.Shared.HL7
                                 IncrementSequenceDateModifier = DateGeneratorInterval.Hour,
                                 LimitationMin = -65,
                                 LimitationMax = 0,
-                                DateModifier = DateGeneratorInterval.Hour,
+                                DateModifier = DateGeneratorInterval.Year,
                                 DateReferenceBase = DateGeneratorReferenceBase.Now,
                                 DateInputFormat = "yyyyMMdd",
                                 DateOutputFormat = ""

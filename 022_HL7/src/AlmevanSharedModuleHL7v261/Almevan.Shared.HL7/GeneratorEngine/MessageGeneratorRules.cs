@@ -160,7 +160,7 @@ namespace Almevan.Shared.HL7
                                     IncrementSequenceDateModifier = DateGeneratorInterval.Millisecond,
                                     LimitationMin = -65,
                                     LimitationMax = 0,
-                                    DateModifier = DateGeneratorInterval.Millisecond,
+                                    DateModifier = DateGeneratorInterval.Year,
                                     DateReferenceBase = DateGeneratorReferenceBase.Now,
                                     DateInputFormat = "yyyyMMddHHmmss",
                                     DateOutputFormat = "yyyyMMddHHmmss"
