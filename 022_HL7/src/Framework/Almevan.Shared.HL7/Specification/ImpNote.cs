@@ -52,6 +52,10 @@ namespace Almevan.Shared.HL7.Specification
                 Value = reader.ReadString();
                 reader.ReadEndElement();
             }
+            else if (reader.NodeType == XmlNodeType.Element)
+            {
+                reader.Read();
+            }
         }
 
         public void WriteXml(XmlWriter writer)
