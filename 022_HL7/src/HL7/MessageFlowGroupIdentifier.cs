@@ -40,6 +40,8 @@ namespace Almevan.Shared.HL7
                 int targetInsertedIndex = -1;
                 foreach (var identifierscurrently in relativeIdentifiers)
                 {
+                    if (identifierscurrently.FieldIndex == null)
+                        continue;
                     for (int i = 0; i < fieldsIndexs.Count; i++)
                     {
                         if (!identifierscurrently.FieldIndex.Contains(fieldsIndexs[i]))
