@@ -139,7 +139,7 @@ namespace Almevan.Shared.HL7 {
                     IncrementSequenceDateModifier = DateGeneratorInterval.Second,
                     LimitationMin = -65.0,
                     LimitationMax = 0.0,
-                    DateModifier = DateGeneratorInterval.Second,
+                    DateModifier = DateGeneratorInterval.Year,
                     DateReferenceBase = DateGeneratorReferenceBase.Now,
                     DateInputFormat = "yyyyMMddHHmmss",
                     DateOutputFormat = "yyyyMMddHHmmss"
