@@ -391,6 +391,20 @@ namespace Almevan.Tests
             }
         }
 
+        /// <summary>
+        /// Sort on PID-3 ascending, the identifiers numbers of different lengths: 9 comes before 10.
+        /// </summary>
+        [Fact]
+        public void SearchAndFilter_SortOnNumbersOfDifferentLengths_OrdersThemByValue()
+        {
+            var messages = Almevan.Shared.HL7.Message.Message.CreateMessagesFromString(LOG.Replace("|1001|", "|10|").Replace("|1002|", "|9|"));
+            var order = new List<DataOrder> { new DataOrder { Enabled = true, Segment = "PID", Field = 3, OrderType = LogDataOrderType.Ascending } };
+
+            var sorted = HL7MessageOrder.OrderMessages(order, messages, null, null, out List<List<object>> elements);
+
+            Assert.Equal(new[] { "9", "10", "1003" }, sorted.Select(message => HL7MessageWriter.WriteHL7Message(message).Split('\r')[1].Split('|')[3]).ToArray());
+        }
+
         [Fact]
         public void SearchAndFilter_SaveSettingsThenOpenThem_FilterAndSortComeBackAndApply()
         {

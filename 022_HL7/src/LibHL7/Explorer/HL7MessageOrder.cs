@@ -47,11 +47,11 @@ namespace Almevan.Shared.HL7
 
                     if (filteredDataOrderList[0].OrderType == LogDataOrderType.Ascending)
                     {
-                        tmpOrderedMessageList = messageList.OrderBy(m => GetFilteredContent(m, firstOrderSegment, firstOrderField, firstOrderComponent, firstOrderSubComponent));
+                        tmpOrderedMessageList = messageList.OrderBy(m => GetFilteredContent(m, firstOrderSegment, firstOrderField, firstOrderComponent, firstOrderSubComponent), new ContentComparer());
                     }
                     else
                     {
-                        tmpOrderedMessageList = messageList.OrderByDescending(m => GetFilteredContent(m, firstOrderSegment, firstOrderField, firstOrderComponent, firstOrderSubComponent));
+                        tmpOrderedMessageList = messageList.OrderByDescending(m => GetFilteredContent(m, firstOrderSegment, firstOrderField, firstOrderComponent, firstOrderSubComponent), new ContentComparer());
                     }
                     for (int i = 1; i < filteredDataOrderList.Count; i++)
                     {
@@ -62,11 +62,11 @@ namespace Almevan.Shared.HL7
                         var filterSubComponent = dataOrder.SubComponent;
                         if (filteredDataOrderList[i].OrderType == LogDataOrderType.Ascending)
                         {
-                            tmpOrderedMessageList = tmpOrderedMessageList.ThenBy(m => GetFilteredContent(m, filterSegment, filterField, filterComponent, filterSubComponent));
+                            tmpOrderedMessageList = tmpOrderedMessageList.ThenBy(m => GetFilteredContent(m, filterSegment, filterField, filterComponent, filterSubComponent), new ContentComparer());
                         }
                         else
                         {
-                            tmpOrderedMessageList = tmpOrderedMessageList.ThenByDescending(m => GetFilteredContent(m, filterSegment, filterField, filterComponent, filterSubComponent));
+                            tmpOrderedMessageList = tmpOrderedMessageList.ThenByDescending(m => GetFilteredContent(m, filterSegment, filterField, filterComponent, filterSubComponent), new ContentComparer());
                         }
                     }
                     outputMessageList = tmpOrderedMessageList.ToList();
@@ -143,12 +143,23 @@ namespace Almevan.Shared.HL7
                 CultureInfo.InvariantCulture,
                 out resultNum))
             {
-                return resultNum.ToString();
+                return resultNum;
             }
 
             if (result == null) result = string.Empty; // return empty string when nothing is found
 
             return result;
+        }
+
+        private class ContentComparer : IComparer<object>
+        {
+            public int Compare(object x, object y)
+            {
+                if (x is double && y is double) return ((double)x).CompareTo((double)y);
+                if (x is double) return -1;
+                if (y is double) return 1;
+                return Comparer<object>.Default.Compare(x, y);
+            }
         }
 
         private static Segment GetSegment(Message.Message message, string segmentName)
