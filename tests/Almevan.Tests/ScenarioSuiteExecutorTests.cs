@@ -6,6 +6,7 @@ using System.Net.Sockets;
 using System.Text;
 using System.Threading;
 using Almevan.Shared;
+using Almevan.Shared.HL7;
 using Almevan.Shared.Util;
 using Almevan.Test.BusinessObject;
 using Almevan.Test.Shared.Presentation;
@@ -111,6 +112,45 @@ namespace Almevan.Tests
                 Assert.Contains("MSA|AA|MSG0001", acknowledgement);
                 Assert.Contains("PID|1||123^^^H||Doe^John", execution.Result);
                 Assert.Equal(ExecutionStatus.Succeeded, execution.Verdict);
+            }
+            finally
+            {
+                executor.CloseExecutor();
+                ApplicationContext.Instance.CommonSettings.NetworkConnections.Remove(connection);
+            }
+        }
+
+        /// <summary>
+        /// A received message keeps its non-ASCII letters (UTF-8, two bytes each), the é of its note falling across the first
+        /// 1024 bytes read (the block's start byte included).
+        /// </summary>
+        [Theory]
+        [InlineData(ReceiverType.MLLPr2)]
+        public void RunTask_InboundHL7Task_KeepsTheNonAsciiLettersOfTheMessage(ReceiverType receiverType)
+        {
+            var free = new TcpListener(IPAddress.Loopback, 0);
+            free.Start();
+            int port = ((IPEndPoint)free.LocalEndpoint).Port;
+            free.Stop();
+            var connection = new NetworkConnection("127.0.0.1", port, 2) { Id = Guid.NewGuid().ToString(), Name = "Listen" };
+            ApplicationContext.Instance.CommonSettings.NetworkConnections.Add(connection);
+            var executor = new ScenarioSuiteExecutor();
+            string before = ADT + "NTE|1||Seen by Dr L";
+            string message = ADT + "NTE|1||" + new string(' ', 1022 - Encoding.UTF8.GetByteCount(before)) + "Seen by Dr L\u00e9vesque\r";
+            try
+            {
+                var task = new InboundMessageTaskDefinition { Name = "Receive", NetworkConnectionId = connection.Id, ReceiverType = receiverType };
+
+                executor.RunTask(new ScenarioSuiteDefinition { Name = "Suite" }, new ScenarioDefinition { Name = "Scenario" }, new ActionDefinition { Name = "Action" }, task);
+                NetworkUtil.SendHL7MessagesToOpenSocket("127.0.0.1", port, message, Encoding.UTF8, 10000, 5, receiverType == ReceiverType.MLLPr2);
+
+                BaseTaskExecution execution = task.TaskExecutions.Last();
+                DateTime end = DateTime.Now.AddSeconds(20);
+                while (execution.Verdict == ExecutionStatus.Running && DateTime.Now < end)
+                {
+                    Thread.Sleep(20);
+                }
+                Assert.Contains("Seen by Dr L\u00e9vesque", execution.Result);
             }
             finally
             {

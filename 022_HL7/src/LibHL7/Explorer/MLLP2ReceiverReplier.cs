@@ -45,13 +45,16 @@ namespace Almevan.Shared.HL7
                 if (stream.CanRead)
                 {
                     byte[] buffer = new byte[1024];
+                    Decoder decoder = Encoding.GetDecoder();
+                    char[] chars = new char[Encoding.GetMaxCharCount(buffer.Length)];
                     int byteLength = 0;
                     do
                     {
                         byteLength = stream.Read(buffer, 0, buffer.Length);
                         if (byteLength > 0)
                         {
-                            string bytes = Encoding.GetString(buffer, 0, byteLength);
+                            int charCount = decoder.GetChars(buffer, 0, byteLength, chars, 0);
+                            string bytes = new string(chars, 0, charCount);
                             stringBuilder.Append(bytes);
 
                             if (bytes.EndsWith(MLLPDelimiter.EndOfBlock))
