@@ -476,7 +476,7 @@ namespace Almevan.Shared.HL7.Util
                     break;
                 case StringGeneratorType.RandomValue:
                     var maxLength = fieldLink.Length != 0 ? fieldLink.Length : int.MaxValue;
-                    generatedString = RandomUtil.GetString(1, Math.Max(maxLength, 4), true, true, true, false);
+                    generatedString = RandomUtil.GetString(1, Math.Min(maxLength, 4), true, true, true, false);
                     break;
                 case StringGeneratorType.ProfileDefaultValue:
                     break;
@@ -2126,7 +2126,8 @@ namespace Almevan.Shared.HL7.Util
                 }
                 else if (pair.IsSegmentGroupReference)
                 {
-                    isOptional = (!isOptional && pair.SegmentGroupReference.Usage != UsageType.R);
+                    bool parentIsOptional = isOptional;
+                    isOptional = (isOptional || pair.SegmentGroupReference.Usage != UsageType.R);
                     for (int i = 0; i < pair.SegmentGroupReference.SegmentGroupOrSegmentReferences.Count; i++)
                     {
                         definitionPosition = definitionPosition + ((i > 0) ? 1 : 0);
@@ -2140,6 +2141,7 @@ namespace Almevan.Shared.HL7.Util
                             return segmentLinkFound;
                         }
                     }
+                    isOptional = parentIsOptional;
                 }
             }
             return null;
