@@ -67,7 +67,7 @@ namespace Almevan.Shared.HL7
         public void SetLength(string message, ReverseEngineeringComponentPosition position, int length)
         {
             CheckForPresence(message, position);
-            Properties[position][message].Length = length;
+            Properties[position][message ?? string.Empty].Length = length;
         }
 
         public void SetLength(ReverseEngineeringComponentPosition position, int length)
@@ -85,7 +85,7 @@ namespace Almevan.Shared.HL7
         public void SetUsage(string message, ReverseEngineeringComponentPosition position, UsageType usage)
         {
             CheckForPresence(message, position);
-            Properties[position][message].Usage = usage;
+            Properties[position][message ?? string.Empty].Usage = usage;
         }
 
         public void SetUsage(ReverseEngineeringComponentPosition position, UsageType usage)
