@@ -2064,7 +2064,7 @@ namespace Almevan.Shared.HL7
             {
                 Encoding fileEncoding = FileUtil.GetDotNetFileEncoding(pathSource, defaultEncodingIfNoBom); //workaround to read HL7 file from path as invariant culture to auto detect the encoding scheme
 
-                using (FileStream fs = new FileStream(pathSource, FileMode.Open))
+                using (FileStream fs = File.OpenRead(pathSource))
                 {
                     HL7MessageReaderHandler messageReaderHandler = new HL7MessageReaderHandler();
                     EventHandler<HL7MessagePointerEventArgs> messagePointerReadDelegate = (sender, args) => messagePointers.Add(args.MessagePointer);
