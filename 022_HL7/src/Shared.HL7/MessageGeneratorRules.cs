@@ -153,7 +153,7 @@ namespace Almevan.Shared.HL7
                                                                         IncrementSequenceDateModifier = DateGeneratorInterval.Second,
                                                                         LimitationMin = -65,
                                                                         LimitationMax = 0,
-                                                                        DateModifier = DateGeneratorInterval.Second,
+                                                                        DateModifier = DateGeneratorInterval.Year,
                                                                         DateReferenceBase = DateGeneratorReferenceBase.Now,
                                                                         DateInputFormat = "yyyyMMdd",
                                                                         DateOutputFormat = ""
