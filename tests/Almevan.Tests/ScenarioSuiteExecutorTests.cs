@@ -126,6 +126,7 @@ namespace Almevan.Tests
         /// </summary>
         [Theory]
         [InlineData(ReceiverType.MLLPr2)]
+        [InlineData(ReceiverType.MLLPr1)]
         public void RunTask_InboundHL7Task_KeepsTheNonAsciiLettersOfTheMessage(ReceiverType receiverType)
         {
             var free = new TcpListener(IPAddress.Loopback, 0);

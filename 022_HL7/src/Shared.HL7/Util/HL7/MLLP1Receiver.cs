@@ -19,6 +19,7 @@ namespace Almevan.Shared.HL7
         public string GetNextBlockData(Stream stream)
         {
             StringBuilder sb = new StringBuilder();
+            Decoder decoder = Encoding.GetDecoder();
             try
             {
                 while (stream.CanRead && !MLLPDelimiter.EndsWithEndOfBlock(sb))
@@ -29,7 +30,10 @@ namespace Almevan.Shared.HL7
                         ErrorUtil.LogDebug("  end of stream read.");
                         break;
                     }
-                    sb.Append(Encoding.GetString(new byte[] { (byte)nRead }));
+                    byte[] oneByte = new byte[] { (byte)nRead };
+                    char[] chars = new char[decoder.GetCharCount(oneByte, 0, 1)];
+                    decoder.GetChars(oneByte, 0, 1, chars, 0);
+                    sb.Append(chars);
                 }
             }
             catch (Exception ex)
