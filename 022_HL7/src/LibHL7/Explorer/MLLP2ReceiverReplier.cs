@@ -57,7 +57,7 @@ namespace Almevan.Shared.HL7
                             string bytes = new string(chars, 0, charCount);
                             stringBuilder.Append(bytes);
 
-                            if (bytes.EndsWith(MLLPDelimiter.EndOfBlock))
+                            if (bytes.EndsWith(MLLPDelimiter.EndOfBlock, StringComparison.Ordinal))
                             {
                                 byteLength = -1;
                             }

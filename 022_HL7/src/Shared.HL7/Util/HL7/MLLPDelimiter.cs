@@ -78,7 +78,7 @@ namespace Almevan.Shared.HL7
                 if (start < 0)
                     break;
                 start += StartOfBlock.Length;
-                int end = content.IndexOf(EndOfBlock, start);
+                int end = content.IndexOf(EndOfBlock, start, System.StringComparison.Ordinal);
                 if (end < 0)
                     break;
                 blocks.Add(content.Substring(start, end - start));
