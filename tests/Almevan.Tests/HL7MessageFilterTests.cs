@@ -27,6 +27,21 @@ namespace Almevan.Tests
         }
 
         [Fact]
+        public void FilterMessages_NotCaseSensitiveOnAnEmptySubComponent_KeepsTheMessagesWhereItIsEmpty()
+        {
+            var messages = new[] { "123^^^HOSP&&ISO", "456^^^HOSP&1.2.3&ISO" }
+                .Select((id, index) => Message.CreateMessageFromString("MSH|^~\\&|ADT|HOSP|LAB|HOSP|20240101120000||ADT^A01|" + index + "|P|2.5\rPID|1||" + id + "||DOE^JOHN\r"))
+                .ToList();
+            // PID-3's assigning authority without its universal id.
+            var noUniversalId = new DataFilter { Enabled = true, Segment = "PID", Field = 3, Component = 4, SubComponent = 2, IsType = FilterIsType.Is, OperationType = FilterOperationType.Empty };
+            List<List<object>> elements;
+
+            List<Message> kept = HL7MessageFilter.FilterMessages(new List<DataFilter> { noUniversalId }, messages, null, false, out elements);
+
+            Assert.Equal(new[] { messages[0] }, kept);
+        }
+
+        [Fact]
         public void FilterMessages_SingleFilterAsTheEditorAddsIt_KeepsTheMessagesHoldingTheSelection()
         {
             var messages = new[] { "SMITH^JOHN", "ROE^JANE", "" }

@@ -480,7 +480,7 @@ namespace Almevan.Shared.HL7
             {
                 // validate all element found
                 object element = foundElements[i];
-                string validationValue = foundValues.Count > i ? (caseSensitive ? foundValues[i] : foundValues[i].ToLower()) : String.Empty;
+                string validationValue = foundValues.Count > i ? (caseSensitive ? foundValues[i] : foundValues[i]?.ToLower()) : String.Empty;
 
                 if (validationValue == null)
                 {
