@@ -52,6 +52,7 @@ namespace Almevan.Shared.HL7.Specification
 				Ignored = copy.Ignored;
 				Length = copy.Length;
 				MinLength = copy.MinLength;
+				ImpNote = copy.ImpNote;
 				if (copy.ContainsCustomPropertyValues)
 				{
 					_customPropertyValues = new Dictionary<string, string>(copy._customPropertyValues);
