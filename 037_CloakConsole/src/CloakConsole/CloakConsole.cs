@@ -282,7 +282,7 @@ namespace Almevan.Cloak.Console
 
                                 if (Context.Instance.DeIdentificationResultType == SplitResultsOptions.CustomizedSize || Context.Instance.DeIdentificationResultType == SplitResultsOptions.MessageCount)
                                 {
-                                    if (args.Length > i + 2)
+                                    if (args.Length > i + 2 && int.TryParse(args[i + 2], out _))
                                     {
                                         Context.Instance.DeIdentificationResultParameter = FormatUtil.TryParseInt(args[i + 2], 1);
                                         i++;

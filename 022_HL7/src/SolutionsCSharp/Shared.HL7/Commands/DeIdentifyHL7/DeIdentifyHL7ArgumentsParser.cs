@@ -125,7 +125,7 @@ namespace Almevan.Shared.HL7.Commands.DeIdentifyHL7
                       ret.DeIdentificationResultType == SplitResultsOptions.CustomizedSize)
                   {
                     // Result Type complementary argument specified
-                    if (args.Length > i + 2)
+                    if (args.Length > i + 2 && int.TryParse(args[i + 2], out _))
                     {
                       ret.DeIdentificationResultTypeArgument = FormatUtil.TryParseInt(args[i + 2], 1);
                       ++i;

@@ -98,7 +98,7 @@ namespace Almevan.Shared.HL7.Commands.SearchAndFilterHL7
               if (ret.SplitResultType == SplitResultsOptions.MessageCount ||
                   ret.SplitResultType == SplitResultsOptions.CustomizedSize)
               {
-                if (args.Length > i + 2)
+                if (args.Length > i + 2 && int.TryParse(args[i + 2], out _))
                 {
                   ret.SplitResultTypeArgument = FormatUtil.TryParseInt(args[i + 2], 1);
                   ++i;

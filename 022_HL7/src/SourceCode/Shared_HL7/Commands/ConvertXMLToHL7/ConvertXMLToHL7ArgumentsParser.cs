@@ -51,7 +51,7 @@ namespace Almevan.Shared.HL7.Commands.ConvertXMLToHL7
 							arguments.SplitResultType = EnumUtil.TryParse<SplitResultsOptions>(resultType, SplitResultsOptions.NoSplit);
 							if (arguments.SplitResultType == SplitResultsOptions.CustomizedSize || arguments.SplitResultType == SplitResultsOptions.MessageCount)
 							{
-								if (args.Length > i + 2)
+								if (args.Length > i + 2 && int.TryParse(args[i + 2], out _))
 								{
 									arguments.SplitResultTypeArgument = args[i + 2].TryParseInt(1);
 									i++;
