@@ -766,9 +766,9 @@ namespace Almevan.Shared.HL7
                             ChangePartType(parts, type, ref lastType, ref contentBuilder);
                         }
 
-                        contentBuilder.Append(segment.Name);
+                        contentBuilder.Append(segment.Value != null ? segment.Value : segment.Name);
 
-                        if (segment.Fields != null)
+                        if (segment.Value == null && segment.Fields != null)
                         {
                             string lastField = string.Empty;
                             foreach (Field field in segment.Fields)
