@@ -83,6 +83,21 @@ namespace Almevan.Tests
             Assert.DoesNotContain("DOE", result);
         }
 
+        [Fact]
+        public void DeIdentifyHL7_GenerateValueOnEmptyFieldOption_FillsTheEmptyField()
+        {
+            File.WriteAllText(Path.Combine(_root, "source", "adt.hl7"), ADT_1.Replace("DOE^JOHN", string.Empty));
+            string rules = Path.Combine(_root, "rules.cxd");
+            XmlUtil.Serialize(rules, new DeIdentificationSettings
+            {
+                Fields = new List<DeIdentificationField> { new DeIdentificationField("PID", 5, 0, string.Empty, null, new List<Variable> { new StaticVariable { ValueContent = "ANONYMOUS" } }, null) }
+            });
+
+            Dispatch("De-Identify-HL7", Path.Combine(_root, "source"), "-de", rules, "-r", Path.Combine(_root, "result.txt"), "-opt", "GenerateValueOnEmptyField");
+
+            Assert.Contains("\rPID|1||123||ANONYMOUS\r", File.ReadAllText(Path.Combine(_root, "result.txt")));
+        }
+
         /// <summary>
         /// The identities persisted by a first run (-pi) give the same patient the same value in a second run, as within a run.
         /// </summary>

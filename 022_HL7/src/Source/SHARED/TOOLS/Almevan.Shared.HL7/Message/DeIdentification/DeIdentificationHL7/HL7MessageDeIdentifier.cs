@@ -147,7 +147,7 @@ namespace Almevan.Shared.HL7
             List<Message.Field> copies = copyMessage.Segments.SelectMany(p => p.Fields).ToList();
             List<object> elements;
 
-            return this.DeIdentifySingleMessage(deIdentificationFields, referenceMessage, copyMessage, references, copies, DeIdentificationOptions.None, out elements, context);
+            return this.DeIdentifySingleMessage(deIdentificationFields, referenceMessage, copyMessage, references, copies, options, out elements, context);
         }
 
         /// <summary>
