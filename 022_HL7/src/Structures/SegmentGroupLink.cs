@@ -297,6 +297,10 @@ namespace Almevan.Shared.HL7.Specification
                 if (attribute == null || attribute == DifferenceAttributeType.Usage)
                 {
                     Usage = otherSegmentGroupLink.Usage;
+                    if (attribute == null)
+                    {
+                        _max = otherSegmentGroupLink._max;
+                    }
                     Min = otherSegmentGroupLink.Min;
                 }
                 if (attribute == null || attribute == DifferenceAttributeType.Max)

@@ -436,6 +436,10 @@ namespace Almevan.Shared.HL7.Specification
 				if (attribute == null || attribute == DifferenceAttributeType.Usage)
 				{
 					Usage = otherFieldLink.Usage;
+					if (attribute == null)
+					{
+						_max = otherFieldLink._max;
+					}
 					Min = otherFieldLink.Min;
 				}
 
