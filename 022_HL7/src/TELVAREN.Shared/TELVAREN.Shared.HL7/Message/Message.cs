@@ -11,6 +11,7 @@ namespace Almevan.Shared.HL7.Message
         private static string _nameFirstSegment = null;
         private Segment _mshSegment = null;
         private List<Segment> _lastGetSegment = null;
+        private string _lastGetSegmentKey = null;
 
         public Message() { }
 
@@ -468,6 +469,7 @@ namespace Almevan.Shared.HL7.Message
                 if (Segments == null)
                     Segments = new List<Segment>();
                 Segments.Add(segment);
+                _lastGetSegment = null;
             }
         }
 
@@ -493,7 +495,8 @@ namespace Almevan.Shared.HL7.Message
 
         public List<Segment> GetSegment(string segmentName, int startIndex, List<string> segmentToAvoid, bool isRepeating)
         {
-            if (_lastGetSegment != null && _lastGetSegment.Count > 0 && _lastGetSegment[0].Name.Equals(segmentName))
+            string key = startIndex + "|" + isRepeating + "|" + (segmentToAvoid != null ? string.Join("\n", segmentToAvoid) : string.Empty);
+            if (_lastGetSegment != null && _lastGetSegment.Count > 0 && _lastGetSegment[0].Name.Equals(segmentName) && key == _lastGetSegmentKey)
                 return _lastGetSegment;
 
             List<Segment> result = null;
@@ -515,6 +518,7 @@ namespace Almevan.Shared.HL7.Message
             }
 
             _lastGetSegment = result;
+            _lastGetSegmentKey = key;
 
             return result;
         }
