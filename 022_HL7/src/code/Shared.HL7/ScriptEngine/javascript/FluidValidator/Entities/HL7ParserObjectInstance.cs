@@ -50,7 +50,7 @@ namespace Almevan.Shared.HL7.Entity.JavascriptEngine
         [JSFunction(Name = "isNotPopulated")]
         public bool IsNotPopulated(object element)
         {
-            if (element is Null)
+            if (element is Null || element is Undefined)
             {
                 return true;
             }
@@ -61,7 +61,7 @@ namespace Almevan.Shared.HL7.Entity.JavascriptEngine
         [JSFunction(Name = "isPopulated")]
         public bool IsPopulated(object element)
         {
-            if (element is Null)
+            if (element is Null || element is Undefined)
             {
                 return false;
             }
