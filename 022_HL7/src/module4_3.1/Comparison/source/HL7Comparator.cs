@@ -266,7 +266,7 @@ namespace Almevan.Shared.HL7
                 }
             }
             // Compare extra fields found in segment.
-            if (segment2.Fields != null && segment2.Fields.Count > index1)
+            if (segment2.Fields != null && segment2.Fields.Count > index2)
             {
                 int? previousPosition = -1;
                 int repetition = 0;
