@@ -69,6 +69,7 @@ namespace Almevan.Shared.HL7.UI
             btnCancel.Click += (sender, e) => Cancel_Clicked?.Invoke(this, EventArgs.Empty);
             FormClosed += (sender, e) => Form_Closed?.Invoke(this, EventArgs.Empty);
             _txtMessage.TextChanged += txtMessage_TextChanged;
+            _chkHideEmptyElements.CheckedChanged += (sender, e) => { if (_hl7Message != null) HL7Message_DataChanged?.Invoke(this, EventArgs.Empty); };
             _trvMessage.SelectedNodeChanged += (sender, e) => HL7Message_SelectionChanged?.Invoke(this, EventArgs.Empty);
             _trvMessage.NodeMouseDoubleClick += (sender, e) => HL7Message_NodeMouseDoubleClicked?.Invoke(this, EventArgs.Empty);
             _trvMessage.Actions_Needed += (sender, e) => HL7Message_Actions_Needed?.Invoke(this, e);
