@@ -174,7 +174,7 @@ namespace Almevan.Shared.HL7.UI
 
         public List<HL7MessageComparisonEntry> MessageComparisonEntries
         {
-            get { return _panComparisons.Controls.OfType<MessageComparisonControl>().Select(entry => entry.MessageComparisonEntry).ToList(); }
+            get { return _panComparisons.Controls.OfType<MessageComparisonControl>().Reverse().Select(entry => entry.MessageComparisonEntry).ToList(); }
         }
 
         public HL7MessageComparisonEntry SelectedMessageComparisonEntry
