@@ -280,6 +280,8 @@ namespace Almevan.Shared.HL7.UI
         public void ShowMessageComparisons(List<HL7MessageComparisonEntry> messageComparisons)
         {
             ClearMessageComparisonControls();
+            SelectedMessageComparison = null;
+            btnSendSelected.Enabled = false;
 
             panComparisons.SuspendLayout();
 
