@@ -213,6 +213,7 @@ namespace Almevan.Shared.HL7.UI
                      var node = new RadTreeNode(GetFlowName(messageFlow)) { Tag = messageFlow };
 
                      trvMessageFlows.Nodes.Add(node);
+                     break;
                   }
                }
             }
