@@ -50,6 +50,8 @@ namespace Almevan.Shared.HL7.UI
 
                 if (valueBackup != null)
                     cbxField.SelectedValue = valueBackup;
+                cbxField_SelectedValueChanged(cbxField, EventArgs.Empty);
+                cbxComponent_SelectedValueChanged(cbxComponent, EventArgs.Empty);
             }
             catch (Exception ex)
             {
