@@ -147,6 +147,59 @@ namespace Almevan.Tests
         }
 
         [Fact]
+        public void PlayThenCloseTheForm_StopsBeforeTheSecondFile()
+        {
+            string file = Path.Combine(Path.GetTempPath(), "player_" + Guid.NewGuid().ToString("N") + ".hl7");
+            string second = Path.Combine(Path.GetTempPath(), "player_" + Guid.NewGuid().ToString("N") + ".hl7");
+            File.WriteAllText(file, "MSH|^~\\&|APP|FAC|RCV|RFAC|20240101120000||ADT^A01|MSG0001|P|2.5\rPID|1||123^^^H||Doe^John\r\n");
+            File.WriteAllText(second, "MSH|^~\\&|APP|FAC|RCV|RFAC|20240101120100||ADT^A01|MSG0002|P|2.5\rPID|1||456^^^H||Roe^Jane\r\n");
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            var received = new List<string>();
+            // The peer holds its acknowledgement of the first message: the player is still playing when the form closes.
+            var acknowledge = new ManualResetEvent(false);
+            new Thread(() => ReceiveAndAcknowledge(listener, received, acknowledge)) { IsBackground = true }.Start();
+            var settings = ApplicationContext.Instance.AppSettings;
+            settings.SetAppSettingsEntry(AppSettingType.DestinationAddress, "127.0.0.1");
+            settings.SetAppSettingsEntry(AppSettingType.DestinationPort, ((IPEndPoint)listener.LocalEndpoint).Port.ToString());
+            settings.SetAppSettingsEntry(AppSettingType.AlwaysShowPlayOption, false);
+            try
+            {
+                var presenter = new HL7MessagePlayerControlPresenter(new HL7MessagePlayerModel());
+                using (var form = new GenericDialog())
+                using (var dialogs = new DialogWatcher(p => p == form))
+                {
+                    var control = new HL7MessagePlayerControl(presenter);
+                    form.AddControl(control);
+                    form.Show();
+                    presenter.AddFilesToList(new List<OpenSaveEntry> { new OpenSaveEntry(file), new OpenSaveEntry(second) });
+                    PlayerButton(control, "Play").PerformClick();
+                    PumpUntil(() => ReceivedCount(received) == 1);
+
+                    // The form closes; the peer then acknowledges: the second file is not sent.
+                    form.Close();
+                    Assert.True(form.IsDisposed);
+                    acknowledge.Set();
+                    DateTime end = DateTime.Now.AddSeconds(3);
+                    while (DateTime.Now < end)
+                    {
+                        Application.DoEvents();
+                        Thread.Sleep(20);
+                    }
+                    Assert.Equal(1, ReceivedCount(received));
+                    Assert.Empty(dialogs.Closed);
+                }
+            }
+            finally
+            {
+                acknowledge.Set();
+                listener.Stop();
+                File.Delete(file);
+                File.Delete(second);
+            }
+        }
+
+        [Fact]
         public void RecordOnAPort_ThenStop_WritesTheMessagesReceivedAndFreesThePort()
         {
             string folder = Path.Combine(Path.GetTempPath(), "player_" + Guid.NewGuid().ToString("N"));

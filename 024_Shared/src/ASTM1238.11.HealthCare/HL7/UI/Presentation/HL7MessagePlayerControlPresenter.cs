@@ -778,6 +778,7 @@ namespace Almevan.Shared.HL7.UI.Presentation
                     _view.SetButton();
 
                     _readyToPlay = true;
+                    _currentlyPlaying = true;
                     // A new play counts from 0: "Done playing!" keeps the last play's count on the model.
                     _hL7MessagePlayer.ResetModel();
                     SetViewPlayMode();
