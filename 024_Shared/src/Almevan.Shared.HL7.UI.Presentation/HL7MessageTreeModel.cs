@@ -523,7 +523,7 @@ namespace Almevan.Shared.HL7.UI.Presentation
           else if (groupOrSegmentReference.IsSegmentGroupReference)
           {
             EditorSegmentGroupTreeNode newSubGroupTreeNode = HL7MessageTreeModel.GetSegmentGroupLinkRepresentation(groupOrSegmentReference.SegmentGroupReference, segments, ref segmentIndex, specificationDefinition, showMissingElements, usageTypeToHide);
-            if (showMissingElements || !newSubGroupTreeNode.IsEmpty && !usageTypeToHide.Contains(groupOrSegmentReference.SegmentGroupReference.Usage))
+            if ((showMissingElements || !newSubGroupTreeNode.IsEmpty) && !usageTypeToHide.Contains(groupOrSegmentReference.SegmentGroupReference.Usage))
               groupTreeNode.AddChild((BaseNode) newSubGroupTreeNode);
           }
         }
