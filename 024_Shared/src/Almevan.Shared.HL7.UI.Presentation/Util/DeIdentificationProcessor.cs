@@ -165,7 +165,7 @@ namespace Almevan.Shared.HL7.UI.Presentation.Util
         {
             try
             {
-                if (e != null && e.ResultEntry != null)
+                if (!StopProcess && e != null && e.ResultEntry != null)
                 {
                     Message.Message message = Message.Message.CreateMessageFromString(e.ResultEntry, LogSelection.MessageBeginningDelimiterRegex, LogSelection.MessageEndingDelimiterRegex, LogSelection.SegmentEndingDelimiterRegex);
                     if (message != null)
