@@ -36,13 +36,13 @@ namespace Almevan.Shared.HL7.UI.Presentation
                 html.Append("<span style=\"color:#6D6862;\">");
             }
 
-            html.AppendFormat("<b>{0}</b>", this.Name);
+            html.AppendFormat("<b>{0}</b>", System.Net.WebUtility.HtmlEncode(this.Name));
 
             string longName = this.LongName;
 
             if (!String.IsNullOrEmpty(longName))
             {
-                html.AppendFormat(" - {0}", longName);
+                html.AppendFormat(" - {0}", System.Net.WebUtility.HtmlEncode(longName));
             }
 
             if (this.IsEmpty)
@@ -56,7 +56,7 @@ namespace Almevan.Shared.HL7.UI.Presentation
 
                 if (!String.IsNullOrEmpty(value))
                 {
-                    html.AppendFormat("<span style=\"color:#1674B2;\"><b> - {0}</b></span>", value);
+                    html.AppendFormat("<span style=\"color:#1674B2;\"><b> - {0}</b></span>", System.Net.WebUtility.HtmlEncode(value));
                 }
             }
 
