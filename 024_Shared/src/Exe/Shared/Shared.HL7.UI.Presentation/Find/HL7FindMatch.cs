@@ -98,6 +98,11 @@ namespace Almevan.Shared.HL7.UI.Presentation
                     return Component.Value == null ? (string.Empty) : (Component.Value);
                 }
 
+                if (Field == null)
+                {
+                    return string.Empty;
+                }
+
                 if (Field.HasChildren)
                 {
                     return HL7MessageWriter.WriteField(Field, Message.FieldDelimiter, Message.CharacterEncoding);
