@@ -670,6 +670,10 @@ namespace Almevan.Shared.HL7.UI.Presentation
                 if (String.IsNullOrEmpty(openEntry.LocalFullName) && !String.IsNullOrEmpty(openEntry.LibraryFullName))
                 {
                     finalEntry = GetOpenEntryFromFilename(openEntry.LibraryFullName);
+                    if (finalEntry == null)
+                    {
+                        continue;
+                    }
                 }
 
                 FileModel fileModel = new FileModel(finalEntry);

@@ -752,6 +752,10 @@ namespace Almevan.Shared.HL7.UI.Presentation
                 if (string.IsNullOrEmpty(f.LocalFullName) && !string.IsNullOrEmpty(f.LibraryFullName))
                 {
                     openEntry = GetOpenEntryFromFilename(f.LibraryFullName);
+                    if (openEntry == null)
+                    {
+                        continue;
+                    }
                 }
 
                 FileModel newFile = new FileModel(openEntry);
