@@ -268,7 +268,7 @@ namespace Almevan.Shared.HL7.UI.Presentation
                                 Field = e.HL7Field.Field.ToString(),
                                 Component = e.HL7Field.Component.ToString(),
                                 SubComponent = e.HL7Field.SubComponent.ToString(),
-                                IsType = FilterIsType.Is,
+                                IsType = FilterIsType.IsNot,
                                 OperationType = FilterOperationType.Empty
                             });
                         }
@@ -287,7 +287,7 @@ namespace Almevan.Shared.HL7.UI.Presentation
                                 Field = e.HL7Field.Field.ToString(),
                                 Component = e.HL7Field.Component.ToString(),
                                 SubComponent = e.HL7Field.SubComponent.ToString(),
-                                IsType = FilterIsType.Is,
+                                IsType = FilterIsType.IsNot,
                                 OperationType = FilterOperationType.In,
                                 Criteria = string.Join(",", noEmptyValues)
                             });
