@@ -343,6 +343,7 @@ namespace Almevan.Shared.HL7.UI.Presentation
 
         private void FilterMessages()
         {
+            bool waitIconShown = false;
             try
             {
                 List<DataFilter> dataFilters = new List<DataFilter>();
@@ -354,10 +355,15 @@ namespace Almevan.Shared.HL7.UI.Presentation
                         dataFilters.Add(entryModel.GetObjectFromModel());
                     }
                 }
+                if (this._view.LogDataFilter == null)
+                {
+                    return;
+                }
                 if (this._view.LogDataFilter.ContainsMessages)
                 {
                     string message = ResourceUtil.GetResource(this._resourceManager, "msgLogDataFilterControlFilterMessage");
                     this._view.ShowWaitIcon(message);
+                    waitIconShown = true;
                 }
                 if (!this._view.LogDataFilter.LowMemoryUsageModeEnabled)
                 {
@@ -371,10 +377,15 @@ namespace Almevan.Shared.HL7.UI.Presentation
                 if (this._view.LogDataFilter.ContainsMessages)
                 {
                     this._view.HideWaitIcon();
+                    waitIconShown = false;
                 }
             }
             catch (Exception ex)
             {
+                if (waitIconShown)
+                {
+                    this._view.HideWaitIcon();
+                }
                 base.ManageException(ErrorType.Functionnal, ex);
             }
         }
