@@ -348,6 +348,11 @@ namespace Almevan.Shared.HL7.UI.Presentation
                             _view.ShowError(new ErrorMessage(ErrorType.Error, ttl, lbl, null));
                             return;
                         }
+                        catch
+                        {
+                            _view.HideWaitIcon();
+                            throw;
+                        }
 
                         _view.HideWaitIcon();
                     }
@@ -397,6 +402,11 @@ namespace Almevan.Shared.HL7.UI.Presentation
                             var lbl = string.Format(ResourceUtil.GetResource(_resourceManager, "lblHL7MessageValidation_ConfigureWebServiceCannotResetToDefault"), fe.Message);
                             _view.ShowError(new ErrorMessage(ErrorType.Error, ttl, lbl, null));
                             return;
+                        }
+                        catch
+                        {
+                            _view.HideWaitIcon();
+                            throw;
                         }
 
                         _view.HideWaitIcon();
@@ -451,6 +461,11 @@ namespace Almevan.Shared.HL7.UI.Presentation
                             var lbl = string.Format(ResourceUtil.GetResource(_resourceManager, "lblHL7MessageValidation_ConfigureWebServiceCannotGetStatistics"), fe.Message);
                             _view.ShowError(new ErrorMessage(ErrorType.Error, ttl, lbl, null));
                             return;
+                        }
+                        catch
+                        {
+                            _view.HideWaitIcon();
+                            throw;
                         }
 
                         _view.HideWaitIcon();
