@@ -1516,7 +1516,14 @@ namespace Almevan.Shared.HL7.UI.Presentation
             SaveDialogResult dialogResult = _view.ShowSaveDialog(saveFileFilter, DocumentPackageType.HL7Message);
             if (dialogResult != null && dialogResult.SaveEntry != null)
             {
-                HL7MessageWriter.WriteHL7Message(_view.MessageEditor.DisplayedMessages, Almevan.ServerAdapter.HL7.Adapter.Instance.Specifications, dialogResult.LocalFullName);
+                if (_view.MessageEditor.DisplayedMessages == null && _view.MessageEditor.DisplayedMessagePointers != null)
+                {
+                    HL7MessageWriter.WriteHL7Message(_view.MessageEditor.DisplayedMessagePointers, dialogResult.LocalFullName);
+                }
+                else
+                {
+                    HL7MessageWriter.WriteHL7Message(_view.MessageEditor.DisplayedMessages, Almevan.ServerAdapter.HL7.Adapter.Instance.Specifications, dialogResult.LocalFullName);
+                }
 
                 if (dialogResult.UseLibrary)
                 {
