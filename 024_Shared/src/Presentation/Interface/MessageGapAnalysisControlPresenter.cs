@@ -40,6 +40,8 @@ namespace Almevan.Shared.HL7.UI.Presentation
         private LimitReachedArguments _limitReachedArguments;
         private bool _loaded1;
         private bool _loaded2;
+        private LogReferenceSelectionModel _comparedSelection1;
+        private LogReferenceSelectionModel _comparedSelection2;
         private readonly HashSet<MessageComparedType> _hiddenTypes = new HashSet<MessageComparedType>();
 
         #endregion
@@ -546,6 +548,8 @@ namespace Almevan.Shared.HL7.UI.Presentation
                 try
                 {
                     Compare(_view.LogReferenceSelection1.Messages ?? new List<Message.Message>(), _view.LogReferenceSelection2.Messages ?? new List<Message.Message>());
+                    _comparedSelection1 = _view.LogReferenceSelection1;
+                    _comparedSelection2 = _view.LogReferenceSelection2;
                     ShowSideLinks(MessageComparisonSide.Left, _view.LogReferenceSelection1.Messages.IsNotEmpty() ? null : ResourceUtil.GetResource(_resourceManager, "msgNoMessagesFound"));
                     ShowSideLinks(MessageComparisonSide.Right, _view.LogReferenceSelection2.Messages.IsNotEmpty() ? null : ResourceUtil.GetResource(_resourceManager, "msgNoMessagesFound"));
                 }
@@ -654,12 +658,12 @@ namespace Almevan.Shared.HL7.UI.Presentation
                 Comment = comment,
                 Configuration = _comparisonConfiguration,
                 LimitReachedArguments = _limitReachedArguments,
-                ReferenceDataAccessConnection = _view.LogReferenceSelection1.DataAccessConnection,
-                ComparedDataAccessConnection = _view.LogReferenceSelection2.DataAccessConnection,
+                ReferenceDataAccessConnection = _comparedSelection1.DataAccessConnection,
+                ComparedDataAccessConnection = _comparedSelection2.DataAccessConnection,
                 SpecificationDefinition = GetReferenceSpecificationDefinition()
             };
-            reportArgs.ReferenceFilenames.AddRange(GetFilenames(_view.LogReferenceSelection1));
-            reportArgs.ComparedFilenames.AddRange(GetFilenames(_view.LogReferenceSelection2));
+            reportArgs.ReferenceFilenames.AddRange(GetFilenames(_comparedSelection1));
+            reportArgs.ComparedFilenames.AddRange(GetFilenames(_comparedSelection2));
 
             CompareMessageByType compareMessageBy = _comparisonConfiguration.CompareMessageBy;
             if (reportType == DocumentPackageType.PDF)
