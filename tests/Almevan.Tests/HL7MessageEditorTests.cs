@@ -278,6 +278,42 @@ namespace Almevan.Tests
         }
 
         [Fact]
+        public void DeIdentifyMessagesWithARulesFile_LeavesNoCopyOfTheMessagesInTheTemporaryFolder()
+        {
+            string rules = Path.Combine(Path.GetTempPath(), "editor_" + Guid.NewGuid().ToString("N") + ".cxd");
+            Almevan.Shared.Util.XmlUtil.Serialize(rules, Almevan.Shared.HL7.Entity.DeIdentification.DefaultSettings.DefaultDeIdentificationSettings_2_5_1.CreateDefaultSettings());
+            DeIdentificationFinishedEventArgs result = null;
+            try
+            {
+                using (var library = new ProfileLibrary())
+                {
+                    // The dialog of the editor's De-identify Messages, on a message; the rules file chosen, OK.
+                    DeIdentificationProcessControlPresenter presenter = NavigationManager.Instance.ShowDeIdentificationProcess(null);
+                    presenter.Closed += (sender, e) => result = e;
+                    presenter.DisplayData(new List<Message> { Message.CreateMessageFromString("MSH|^~\\&|APP|FAC|RCV|RFAC|20240101120000||ADT^A01|MSG0001|P|2.5\rPID|1||120||Doe^John\r") },
+                        Almevan.ServerAdapter.HL7.DocumentLibraryHL7Util.GetSpecificationDefinition(library.Document.Id));
+                    DeIdentificationProcessControl process = Application.OpenForms.Cast<Form>().SelectMany(DialogWatcher.Descendants).OfType<DeIdentificationProcessControl>().Single(c => c.Visible);
+                    process.DeIdentificationProcess.DeIdentificationSettingsFile = new OpenSaveEntry(rules);
+                    DialogWatcher.Descendants(process).OfType<Button>().Single(b => b.Text == "OK").PerformClick();
+                    PumpUntil(() => result != null);
+                }
+
+                // The result file stays for the editor; the copy of the messages it was made from is gone.
+                string resultFile = result.ResultFiles.Single();
+                Assert.True(File.Exists(resultFile));
+                Assert.False(File.Exists(resultFile.Replace("_DeIdentified", string.Empty)));
+            }
+            finally
+            {
+                File.Delete(rules);
+                if (result != null)
+                {
+                    result.ResultFiles.ForEach(File.Delete);
+                }
+            }
+        }
+
+        [Fact]
         public void DeIdentifyMessagesWithARulesFile_SaysHowManyWereDeIdentified_AndListsThem()
         {
             string file = Path.Combine(Path.GetTempPath(), "editor_" + Guid.NewGuid().ToString("N") + ".hl7");

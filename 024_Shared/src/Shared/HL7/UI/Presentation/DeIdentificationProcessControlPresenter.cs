@@ -29,6 +29,7 @@ namespace Almevan.Shared.HL7.UI.Presentation
         private int _messageCount;
         private DeIdentificationProcessor _processor;
         private DeIdentificationFinishedEventArgs _result;
+        private string _sourcePath;
 
         #endregion
 
@@ -117,6 +118,7 @@ namespace Almevan.Shared.HL7.UI.Presentation
             };
 
             string sourcePath = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".hl7");
+            _sourcePath = sourcePath;
             File.WriteAllText(sourcePath, _messagesText ?? string.Empty);
             var logSelection = new LogReferenceSelectionModel(LogReferenceSelectionType.File)
             {
@@ -151,6 +153,21 @@ namespace Almevan.Shared.HL7.UI.Presentation
             _view.CloseDeIdentificationProcess();
         }
 
+        private void DeleteSourceFile()
+        {
+            if (_sourcePath != null)
+            {
+                try
+                {
+                    File.Delete(_sourcePath);
+                }
+                catch (IOException)
+                {
+                }
+                _sourcePath = null;
+            }
+        }
+
         #endregion
 
         #region Event handlers
@@ -165,6 +182,7 @@ namespace Almevan.Shared.HL7.UI.Presentation
         private void Processor_Error(object sender, ShowErrorEventArgs e)
         {
             _view.DeIdentificationProcess.IsProcessing = false;
+            DeleteSourceFile();
             _view.ShowError(e.ErrorMessage);
         }
 
@@ -176,6 +194,7 @@ namespace Almevan.Shared.HL7.UI.Presentation
                 {
                     _processor.StopDeIdentifying();
                 }
+                DeleteSourceFile();
                 Closed?.Invoke(this, _result);
             }
             catch (Exception ex)
@@ -219,6 +238,7 @@ namespace Almevan.Shared.HL7.UI.Presentation
             catch (Exception ex)
             {
                 _view.DeIdentificationProcess.IsProcessing = false;
+                DeleteSourceFile();
                 ManageException(ErrorType.User, ex);
             }
         }
