@@ -123,6 +123,48 @@ namespace Almevan.Tests
         }
 
         [Fact]
+        public void FieldTypedAtTheEndOfAMessage_ThenTheNextMessageEdited_KeepsBothMessages()
+        {
+            string file = Path.Combine(Path.GetTempPath(), "editor_" + Guid.NewGuid().ToString("N") + ".hl7");
+            File.WriteAllText(file, string.Concat(new[] { "Doe^John", "Roe^Jane" }.Select((name, i) => "MSH|^~\\&|APP|FAC|RCV|RFAC|20240101120000||ADT^A01|MSG000" + i + "|P|2.5\rPID|1||12" + i + "||" + name + "\r\n")));
+            var forms = new List<Form>();
+            try
+            {
+                using (var library = new ProfileLibrary())
+                using (var dialogs = new DialogWatcher(form => forms.Contains(form)))
+                {
+                    Context.Instance.UseReferenceSpecification = true;
+                    Context.Instance.ReferenceSpecificationId = library.Document.Id;
+                    MessageEditorControlPresenter presenter = NavigationManager.Instance.ShowMessageEditor(null);
+                    forms.Add(Application.OpenForms.Cast<Form>().Single(f => DialogWatcher.Descendants(f).OfType<MessageEditorControl>().Any()));
+                    RichTextBox text = DialogWatcher.Descendants(forms[0]).OfType<LogMessageListControl>().Single().Controls.OfType<RichTextBox>().Single();
+                    presenter.OpenFile(Almevan.ServerAdapter.DocumentLibraryUtil.GetOpenSaveEntryFromFileName(file));
+                    PumpUntil(() => text.Text.Contains("Roe^Jane"));
+
+                    // A field typed at the end of the first message, then the name of the second message changed.
+                    text.Select(text.Text.IndexOf("Doe^John") + "Doe^John".Length, 0);
+                    text.SelectedText = "|X";
+                    text.Select(text.Text.IndexOf("Roe"), 3);
+                    text.SelectedText = "Poe";
+                    Application.DoEvents();
+
+                    List<string> messages = DialogWatcher.Descendants(forms[0]).OfType<MessageEditorControl>().Single().MessageEditor.LogReferenceSelection.Messages.Select(m => HL7MessageWriter.WriteHL7Message(m)).ToList();
+                    Assert.Equal(2, messages.Count);
+                    Assert.StartsWith("MSH|", messages[0]);
+                    Assert.Contains("PID|1||120||Doe^John|X", messages[0]);
+                    Assert.StartsWith("MSH|", messages[1]);
+                    Assert.Contains("PID|1||121||Poe^Jane", messages[1]);
+                    Assert.Empty(dialogs.Closed);
+                }
+            }
+            finally
+            {
+                forms.ForEach(f => f.Dispose());
+                File.Delete(file);
+            }
+        }
+
+        [Fact]
         public void MessagesOfTriggerEventsInserted_AndAFieldEditedFromTheStructure_KeepTheirValues()
         {
             string file = Path.Combine(Path.GetTempPath(), "editor_" + Guid.NewGuid().ToString("N") + ".hl7");

@@ -38,6 +38,11 @@ namespace Almevan.Shared.HL7.UI.Presentation
         private List<int> _messageStartPositions = new List<int>();
 
         /// <summary>
+        /// Length of the displayed text the start positions were last set for.
+        /// </summary>
+        private int _displayedTextLength;
+
+        /// <summary>
         /// The find/replace dialog's presenter, told the number of occurrences (its events are raised by its view).
         /// </summary>
         private HL7FindReplacePresenter _findReplacePresenter;
@@ -371,6 +376,7 @@ namespace Almevan.Shared.HL7.UI.Presentation
                     parts.Add(new StringPart(Environment.NewLine, StringPartType.NotSpecial));
                     position += Environment.NewLine.Length;
                 }
+                _displayedTextLength = position;
             }
 
             _view.DisplayedMessageNumber = displayedMessages.Count;
@@ -470,7 +476,11 @@ namespace Almevan.Shared.HL7.UI.Presentation
 
             int messageStart = _messageStartPositions[pageIndex];
             int messageEnd = pageIndex + 1 < _messageStartPositions.Count ? _messageStartPositions[pageIndex + 1] : text.Length;
-            string messageText = text.Substring(messageStart, messageEnd - messageStart);
+            if (messageStart > text.Length)
+            {
+                return false;
+            }
+            string messageText = text.Substring(messageStart, Math.Min(messageEnd, text.Length) - messageStart);
             string[] lines = messageText.Split(new[] { '\r', '\n' });
 
             int lineStart = 0;
@@ -668,11 +678,14 @@ namespace Almevan.Shared.HL7.UI.Presentation
                     _view.StopWriting();
                     var parts = new List<StringPart>();
                     _messageStartPositions = new List<int>();
+                    var displayedMessages = new List<Message.Message>();
                     int position = 0;
                     for (int index = 0; index < _data.MessageCount; index++)
                     {
+                        Message.Message message = _data.GetMessage(index);
+                        displayedMessages.Add(message);
                         _messageStartPositions.Add(position);
-                        foreach (var part in HL7MessageWriter.WriteHL7MessageWithSpecialPart(_data.GetMessage(index), null, _data.GetHighlightedElements(index)))
+                        foreach (var part in HL7MessageWriter.WriteHL7MessageWithSpecialPart(message, null, _data.GetHighlightedElements(index)))
                         {
                             parts.Add(part);
                             position += part.Text != null ? part.Text.Length : 0;
@@ -680,12 +693,14 @@ namespace Almevan.Shared.HL7.UI.Presentation
                         parts.Add(new StringPart(Environment.NewLine, StringPartType.NotSpecial));
                         position += Environment.NewLine.Length;
                     }
+                    _displayedTextLength = position;
                     _view.TotalPage = 1;
                     _view.CurrentPage = 1;
                     _view.ShowAllEnabled = false;
                     _view.DisplayedMessageNumber = _data.MessageCount;
                     _view.MessageParts = parts;
                     _view.WriteMessageList(parts, _data.PartTypesToDisplay, _data.IsEmptySource);
+                    OnDisplayedMessages_Changed(this, new ObjectEventArgs(displayedMessages));
                 }
             }
             catch (Exception ex)
@@ -803,6 +818,16 @@ namespace Almevan.Shared.HL7.UI.Presentation
         {
             try
             {
+                string text = _view.Messages ?? string.Empty;
+                int lengthChange = text.Length - _displayedTextLength;
+                _displayedTextLength = text.Length;
+                for (int index = 0; index < _messageStartPositions.Count; index++)
+                {
+                    if (_messageStartPositions[index] > e.StartPosition - Math.Max(0, lengthChange))
+                    {
+                        _messageStartPositions[index] = Math.Max(e.StartPosition, _messageStartPositions[index] + lengthChange);
+                    }
+                }
                 // The edited message is the one of the text, which the listeners keep in place of the one read
                 MessageSelectionArgs messageSelection = GetMessageSelection(e.StartPosition);
                 if (messageSelection != null)
