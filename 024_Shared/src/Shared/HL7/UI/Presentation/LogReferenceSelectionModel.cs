@@ -359,7 +359,15 @@ namespace Almevan.Shared.HL7.UI.Presentation
             {
                 MessageQuantityPerFile[file.DisplayFullName] = HL7MessageReader.CountMessageInFile(file.UsableFullName, MessageBeginningDelimiterRegex);
             }
-            OnPreLoadingEnd();
+            if (worker != null)
+            {
+                // Raised on the thread that started the loading.
+                worker.ReportProgress(0, EventArgs.Empty);
+            }
+            else
+            {
+                OnPreLoadingEnd();
+            }
 
             int total = TotalMessageQuantityInFiles;
             int index = 0;
@@ -462,6 +470,11 @@ namespace Almevan.Shared.HL7.UI.Presentation
         {
             if (sender != _loadingWorker)
             {
+                return;
+            }
+            if (e.UserState == EventArgs.Empty)
+            {
+                OnPreLoadingEnd();
                 return;
             }
             OnLoadingProgress(e.UserState as LoadingProgressEventArgs);
