@@ -194,7 +194,8 @@ namespace Almevan.Shared.HL7.UI.Presentation
             string regex = _appSettings.GetAppSettingsEntry<string>(AppSettingType.SegmentEndingDelimiterRegex, string.Empty) ?? string.Empty;
             bool useRegex = UseRegexSegmentEndingDelimiter;
             _useSegmentEndingDelimiter = regex.Length > 0;
-            _lineEndingSegmentEndingDelimiter = !useRegex && regex.EndsWith("$");
+            // The anchor "$" follows an even number of backslashes; after an odd number it is an escaped dollar sign.
+            _lineEndingSegmentEndingDelimiter = !useRegex && Regex.IsMatch(regex, @"(?<!\\)(\\\\)*\$$");
             _segmentEndingDelimiter = useRegex ? regex : Regex.Unescape(_lineEndingSegmentEndingDelimiter ? regex.Substring(0, regex.Length - 1) : regex);
         }
 
