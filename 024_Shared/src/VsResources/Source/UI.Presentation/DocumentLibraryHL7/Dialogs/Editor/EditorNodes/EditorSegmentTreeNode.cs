@@ -135,7 +135,7 @@ namespace Almevan.Shared.HL7.UI.Presentation
                     Message message = messageNode == null ? null : messageNode.Message;
                     string fieldDelimiter = message == null ? null : message.FieldDelimiter;
                     string characterEncoding = message == null ? null : message.CharacterEncoding;
-                    return HL7MessageWriter.WriteSegment(this.Segment, string.Empty, string.Empty);
+                    return HL7MessageWriter.WriteSegment(this.Segment, fieldDelimiter ?? string.Empty, characterEncoding ?? string.Empty);
                 }
                 else
                 {
