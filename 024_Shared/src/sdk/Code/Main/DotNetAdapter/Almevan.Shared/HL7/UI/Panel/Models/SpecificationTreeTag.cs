@@ -94,9 +94,11 @@ namespace Almevan.Shared.HL7.UI.Presentation
             }
             set
             {
-                if (SpecificationDefinition != null)
+                SpecificationDefinition specificationDefinition = SpecificationDefinition;
+                if (specificationDefinition != null)
                 {
-                    SpecificationDefinition.Description = value;
+                    specificationDefinition.Description = value;
+                    SpecificationDefinition = specificationDefinition;
                 }
             }
         }
