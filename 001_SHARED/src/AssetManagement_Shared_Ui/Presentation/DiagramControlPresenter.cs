@@ -1469,22 +1469,22 @@ namespace Almevan.AssetManagement.Shared.Presentation
 
         private void SaveDataflow(DataflowModel dataflow)
         {
+            var lastDataflowSegment = dataflow.Segments.Count > 0 ? dataflow.Segments[dataflow.Segments.Count - 1] : null;
+            if (lastDataflowSegment != null && lastDataflowSegment.Item2 == null)
+            {
+                if (dataflow.Segments.Count > 1)
+                {
+                    dataflow.Segments.Remove(lastDataflowSegment);
+                }
+                else
+                {
+                    CancelDataflow(dataflow);
+                    return;
+                }
+            }
+
             if (_view.Diagram.GetDataflowById(dataflow.Id) != null)
             {
-                var lastDataflowSegment = dataflow.Segments.Count > 0 ? dataflow.Segments[dataflow.Segments.Count - 1] : null;
-                if (lastDataflowSegment != null && lastDataflowSegment.Item2 == null)
-                {
-                    if (dataflow.Segments.Count > 1)
-                    {
-                        dataflow.Segments.Remove(lastDataflowSegment);
-                    }
-                    else
-                    {
-                        CancelDataflow(dataflow);
-                        return;
-                    }
-                }
-
                 if (_view.Diagram.TempDataflow == null || ConfirmSaveDataflow(dataflow))
                 {
                     if (_view.Diagram.TempDataflow != null)
@@ -1505,20 +1505,6 @@ namespace Almevan.AssetManagement.Shared.Presentation
             }
             else
             {
-                var lastDataflowSegment = dataflow.Segments.Count > 0 ? dataflow.Segments[dataflow.Segments.Count - 1] : null;
-                if (lastDataflowSegment != null && lastDataflowSegment.Item2 == null)
-                {
-                    if (dataflow.Segments.Count > 1)
-                    {
-                        dataflow.Segments.Remove(lastDataflowSegment);
-                    }
-                    else
-                    {
-                        CancelDataflow(dataflow);
-                        return;
-                    }
-                }
-
                 var doSaveDataflow = true;
                 if (IsDataflowAlreadyExists(dataflow))
                 {
