@@ -731,6 +731,17 @@ namespace Almevan.Tests
         }
 
         [Fact]
+        public void JsonComparison_FilteredPropertyLeavesTheDifferenceOfASiblingWhoseNameStartsAlike()
+        {
+            var options = new Almevan.Shared.Json.Entities.JsonComparisonOptions();
+            options.Filter.JsonPaths.Add("$.name");
+
+            var differences = new Almevan.Shared.Json.Services.JsonComparisonService().Compare("{\"name\": \"Doe\", \"nameSuffix\": \"Jr\"}", "{\"name\": \"Roe\", \"nameSuffix\": \"Sr\"}", options);
+
+            Assert.Equal("nameSuffix", Assert.Single(differences).Path);
+        }
+
+        [Fact]
         public void RestWebServiceTask_VerbListOffersEachHttpMethodOnce()
         {
             using (var editor = new Editor())

@@ -182,14 +182,22 @@ namespace Almevan.Shared.Json.Services
             var resolvedPaths = ResolveFilterPaths(baseToken, compareToToken, filter);
             if (filter.Type != JsonComparisonFilterType.Include)
             {
-                differences = differences.Where(difference => !resolvedPaths.Any(resolvedPath => difference.Path.StartsWith(resolvedPath)));
+                differences = differences.Where(difference => !resolvedPaths.Any(resolvedPath => IsWithinPath(difference.Path, resolvedPath)));
             }
             else
             {
-                differences = differences.Where(difference => resolvedPaths.Any(resolvedPath => difference.Path.StartsWith(resolvedPath)));
+                differences = differences.Where(difference => resolvedPaths.Any(resolvedPath => IsWithinPath(difference.Path, resolvedPath)));
             }
 
             return differences;
+        }
+
+        private static bool IsWithinPath(string path, string resolvedPath)
+        {
+            return resolvedPath.Length == 0
+                || path == resolvedPath
+                || path.StartsWith(resolvedPath + ".", StringComparison.Ordinal)
+                || path.StartsWith(resolvedPath + "[", StringComparison.Ordinal);
         }
 
         private static HashSet<string> ResolveFilterPaths(JToken baseToken, JToken compareToToken, JsonComparisonFilter filter)
