@@ -268,6 +268,51 @@ namespace Almevan.Tests
         }
 
         [Fact]
+        public void DocumentLibrary_FileDroppedAndQuestionClosed_ImportsNothing()
+        {
+            string root = Path.Combine(Path.GetTempPath(), "AlmevanHub_" + Guid.NewGuid().ToString("N"));
+            string libraryFolder = Path.Combine(root, "Library");
+            Directory.CreateDirectory(Path.Combine(libraryFolder, "Interfaces"));
+            string libraryPath = Path.Combine(libraryFolder, "library.cxl");
+            File.WriteAllText(libraryPath, "<Library><Folder Name=\"Interfaces\" /></Library>");
+            string profilePath = Path.Combine(root, "Admission.cxp");
+            SaveProfile(profilePath);
+
+            Start(ApplicationCode.Workgroup, root);
+            ApplicationContext.Instance.AppSettings.SetAppSettingsEntry(AppSettingType.AllowAccessReferenceLibrary, true);
+
+            var form = new Form();
+            try
+            {
+                var presenter = new DocumentLibraryControlPresenter();
+                var control = new DocumentLibraryControl(presenter) { Dock = DockStyle.Fill };
+                form.Controls.Add(control);
+                form.Show();
+                presenter.OpenLocalLibrary(libraryPath);
+                TreeView tree = Descendants(control).OfType<TreeView>().First();
+
+                // A profile dropped from the computer on Interfaces, the import-or-shortcut question closed unanswered: nothing added.
+                var data = new DataObject();
+                data.SetData(DataFormats.FileDrop, new[] { profilePath });
+                tree.SelectedNode = Find(tree.Nodes, "Interfaces");
+                using (var timer = new Timer { Interval = 200 })
+                {
+                    timer.Tick += (sender, e) => Application.OpenForms.OfType<Almevan.Shared.UI.MessageBox>().FirstOrDefault(p => p.Visible)?.Close();
+                    timer.Start();
+                    typeof(Control).GetMethod("OnDragDrop", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(tree, new object[] { new DragEventArgs(data, 0, 0, 0, DragDropEffects.All, DragDropEffects.Copy) });
+                }
+                Application.DoEvents();
+                Assert.False(File.Exists(Path.Combine(libraryFolder, "Interfaces", "Admission.cxp")));
+                Assert.Null(Find(tree.Nodes, "Admission.cxp"));
+            }
+            finally
+            {
+                form.Dispose();
+                Directory.Delete(root, true);
+            }
+        }
+
+        [Fact]
         public void Reader_ProfileOpenedFromTheLibrary_IsReadOnly()
         {
             string root = Path.Combine(Path.GetTempPath(), "AlmevanReader_" + Guid.NewGuid().ToString("N"));

@@ -364,6 +364,7 @@ namespace Almevan.Shared.UI
                     break;
             }
 
+            _result = _buttons == MessageBoxButton.Ok ? DialogResult.OK : DialogResult.Cancel;
             if (_owner != null)
             {
                 _messageBox.ShowDialog(_owner);
