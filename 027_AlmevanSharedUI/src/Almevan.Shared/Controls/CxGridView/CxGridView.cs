@@ -519,18 +519,12 @@ namespace Almevan.Shared.UI
                             case DELETE_COLUMN_NAME:
                                 image = cellIsReadOnly ? null : DELETE_ICON;
 
+                                imageElement.MouseMove -= DeleteCellElement_MouseMove;
+                                imageElement.MouseLeave -= DeleteCellElement_MouseLeave;
                                 if (!cellIsReadOnly)
                                 {
-                                    imageElement.MouseMove += (o, args) =>
-                                                                  {
-                                                                      var element = (GridImageCellElement)o;
-                                                                      element.Image = Almevan.Shared.UI.Resources.ResourceBranding.DataGridCell_Delete_Hovered;
-                                                                  };
-                                    imageElement.MouseLeave += (o, args) =>
-                                                                   {
-                                                                       var element = (GridImageCellElement)o;
-                                                                       element.Image = Almevan.Shared.UI.Resources.ResourceBranding.DataGridCell_Delete;
-                                                                   };
+                                    imageElement.MouseMove += DeleteCellElement_MouseMove;
+                                    imageElement.MouseLeave += DeleteCellElement_MouseLeave;
                                 }
                                 break;
                             case MOVEUP_COLUMN_NAME:
@@ -641,6 +635,18 @@ namespace Almevan.Shared.UI
             }
         }
 
+        private void DeleteCellElement_MouseMove(object sender, MouseEventArgs e)
+        {
+            var element = (GridImageCellElement)sender;
+            element.Image = Almevan.Shared.UI.Resources.ResourceBranding.DataGridCell_Delete_Hovered;
+        }
+
+        private void DeleteCellElement_MouseLeave(object sender, EventArgs e)
+        {
+            var element = (GridImageCellElement)sender;
+            element.Image = Almevan.Shared.UI.Resources.ResourceBranding.DataGridCell_Delete;
+        }
+
         private void Base_GroupByChanged(object sender, GridViewCollectionChangedEventArgs e)
         {
             try
@@ -707,7 +713,8 @@ namespace Almevan.Shared.UI
                     switch (e.Action)
                     {
                         case NotifyCollectionChangedAction.Add:
-                            OnRowAdded(sender, new GridViewRowEventArgs(Rows[Rows.Count - 1]));
+                            GridViewRowInfo addedRow = (e.NewItems != null && e.NewItems.Count > 0 ? e.NewItems[0] as GridViewRowInfo : null) ?? Rows[Rows.Count - 1];
+                            OnRowAdded(sender, new GridViewRowEventArgs(addedRow));
 
                             if (RowCount > 0)
                             {
@@ -2728,7 +2735,8 @@ namespace Almevan.Shared.UI
             dragGrid.BeginUpdate();
             targetGrid.BeginUpdate();
 
-            for (int rowIndex = dragRows.Count - 1; rowIndex >= 0; rowIndex--)
+            dragRows = dragRows.ToList();
+            for (int rowIndex = 0; rowIndex < dragRows.Count; rowIndex++)
             {
                 var sourceRow = dragRows[rowIndex];
 
@@ -2748,9 +2756,13 @@ namespace Almevan.Shared.UI
                         newRow[cellIndex] = sourceRow.Cells[cellIndex].Value;
                     }
 
+                    if (sourceTable == targetTable && sourceTable.Rows.IndexOf(((DataRowView)sourceRow.DataBoundItem).Row) < index)
+                    {
+                        index--;
+                    }
                     sourceTable.Rows.Remove(((DataRowView)sourceRow.DataBoundItem).Row);
 
-                    index = Math.Min(index, targetTable.Rows.Count - 1);
+                    index = Math.Min(index, targetTable.Rows.Count);
                     targetTable.Rows.InsertAt(newRow, index);
                 }
                 else if (typeof(IList).IsAssignableFrom(targetGrid.DataSource.GetType()))
@@ -2760,6 +2772,10 @@ namespace Almevan.Shared.UI
                     int oldIndex = sourceList.IndexOf(sourceRow.DataBoundItem);
 
                     sourceList.Remove(sourceRow.DataBoundItem);
+                    if (sourceList == targetList && oldIndex >= 0 && oldIndex < index)
+                    {
+                        index--;
+                    }
 
                     index = Math.Min(index, targetList.Count);
                     targetList.Insert(index, sourceRow.DataBoundItem);
