@@ -276,7 +276,7 @@ namespace Almevan.Shared.UI
             {
                 bool oldReadOnlyVal = rtxText.ReadOnly;
                 rtxText.ReadOnly = false;
-                rtxText.Select(indexStart, indexEnd - indexStart);
+                rtxText.Select(indexStart, indexEnd - indexStart + 1);
                 rtxText.SelectedText = newText;
                 rtxText.ReadOnly = oldReadOnlyVal;
             }
@@ -405,7 +405,7 @@ namespace Almevan.Shared.UI
                 SuspendRedrawing();
 
                 // Save the current char position if one has not been specified
-                scrollToIndex = scrollToIndex >= 0 ? scrollToIndex : GetPositionFromPoint(ScrollPosition);
+                scrollToIndex = scrollToIndex >= 0 ? scrollToIndex : GetPositionFromPoint(Point.Empty);
 
                 if (!keepOldSelection)
                 {
@@ -483,7 +483,9 @@ namespace Almevan.Shared.UI
             {
                 if (scrollToIndex >= 0)
                 {
-                    ScrollPosition = rtxText.GetPositionFromCharIndex(scrollToIndex);
+                    var clientPoint = rtxText.GetPositionFromCharIndex(scrollToIndex);
+                    var currentScroll = ScrollPosition;
+                    ScrollPosition = new Point(clientPoint.X + currentScroll.X, clientPoint.Y + currentScroll.Y);
                 }
                 ResumeRedrawing();
             }
