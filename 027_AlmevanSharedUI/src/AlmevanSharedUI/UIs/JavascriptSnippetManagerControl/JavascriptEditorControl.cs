@@ -63,6 +63,7 @@ namespace Almevan.Shared.UI
 
       set
       {
+        this.ClearJavascriptEditorBindings();
         this._javascriptEditor = value;
         this.ResetJavascriptEditorBindings();
       }
