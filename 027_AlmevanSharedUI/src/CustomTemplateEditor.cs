@@ -610,7 +610,7 @@ namespace Almevan.Shared.UI
 					if (value == null)
 					{
 						// Selected Custom Control Type should never be null
-						tabCustomControls.SelectedTab = tabCustomControlDetails.TabPages[0];
+						tabCustomControls.SelectedTab = tabCustomControls.TabPages[0];
 						tabCustomControls.SelectedTab.Controls.Add(sptCustomControls);
 						return;
 					}
