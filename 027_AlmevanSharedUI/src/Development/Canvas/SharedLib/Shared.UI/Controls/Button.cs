@@ -91,11 +91,13 @@ namespace Almevan.Shared.UI
 
         protected override void OnPaint(PaintEventArgs e)
         {
-            var backColor = GetBackColor();
-            var textColor = GetTextColor();
-
-            e.Graphics.FillRectangle(backColor, 0, 0, Width, Height);
-            e.Graphics.DrawString(this.Text, new Font("Arial", 9, FontStyle.Regular, GraphicsUnit.Point, ((byte)(0))), textColor, 8, 5);
+            using (var backColor = GetBackColor())
+            using (var textColor = GetTextColor())
+            using (var font = new Font("Arial", 9, FontStyle.Regular, GraphicsUnit.Point, ((byte)(0))))
+            {
+                e.Graphics.FillRectangle(backColor, 0, 0, Width, Height);
+                e.Graphics.DrawString(this.Text, font, textColor, 8, 5);
+            }
         }
 
         private SolidBrush GetBackColor()
