@@ -452,7 +452,7 @@ namespace Almevan.Shared.UI
             //FULL FORCE REPAINT
             foreach (TreeNode node in deselectedNodes.Union(selectedNodes))
             {
-                Invalidate(new Rectangle(node.Bounds.Location, new Size(Width, node.Bounds.Y)));
+                Invalidate(new Rectangle(node.Bounds.Location, new Size(Width, node.Bounds.Height)));
             }
             Update();
             //Clear LastSelectedNodes
