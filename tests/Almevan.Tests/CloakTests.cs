@@ -292,6 +292,26 @@ namespace Almevan.Tests
         }
 
         /// <summary>
+        /// The default rules' date of birth selected: the output format picked in the list as it is shown is the rule's format.
+        /// </summary>
+        [Fact]
+        public void EditRules_DateRule_KeepsTheOutputFormatPickedAsShown()
+        {
+            using (var form = new Form { ClientSize = new System.Drawing.Size(1000, 700) })
+            {
+                ShowDefaultRules(form, out _);
+                var grid = DialogWatcher.Descendants(form).OfType<Almevan.Shared.UI.CxGridView>().Single(c => c.Name == "grdDataElement");
+                Application.DoEvents();
+                grid.CurrentRow = grid.Rows.Single(row => ((DeIdentificationFieldModel)row.DataBoundItem).Name == "Patient Date/Time Of Birth");
+                Application.DoEvents();
+
+                var formats = DialogSteps.Get<ComboBox>(form, "cbxDateFormat");
+                formats.SelectedIndex = formats.FindStringExact("yyyyMMdd HHmm");
+                Assert.Equal("yyyyMMdd HHmm", DialogWatcher.Descendants(form).OfType<Almevan.Shared.UI.GeneratorSettingsDateTimeControl>().Single().GeneratorSettings.DateFormat);
+            }
+        }
+
+        /// <summary>
         /// The default rules: a mouse click on a rule picks it and leaves the rules in their order (the press and release
         /// were once taken for a drag of the rule onto itself, which moved it and left no rule current).
         /// </summary>

@@ -111,7 +111,7 @@ namespace Almevan.Shared.UI
             dateFormat.Add(new KeyValuePair<string, string>("yyyyMMddHHmmss", "yyyyMMddHHmmss"));
             dateFormat.Add(new KeyValuePair<string, string>("yyyyMMdd HHmmss", "yyyyMMdd HHmmss"));
             dateFormat.Add(new KeyValuePair<string, string>("yyyyMMddHHmm", "yyyyMMddHHmm"));
-            dateFormat.Add(new KeyValuePair<string, string>("yyyyMM ddHHmm", "yyyyMMdd HHmm"));
+            dateFormat.Add(new KeyValuePair<string, string>("yyyyMMdd HHmm", "yyyyMMdd HHmm"));
             dateFormat.Add(new KeyValuePair<string, string>("yyyyMMdd", "yyyyMMdd"));
 
             dateFormat.Add(new KeyValuePair<string, string>("yyyy-MM-dd HH:mm:ss", "yyyy-MM-dd HH:mm:ss"));
