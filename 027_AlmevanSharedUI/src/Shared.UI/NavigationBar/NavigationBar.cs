@@ -117,6 +117,7 @@ namespace Almevan.Shared.UI
                 if (disposing)
                 {
                     breadcrumb.Breadcrumb_Clicked -= breadCrumb_Breadcrumb_Clicked;
+                    linkBar.LinkClicked -= OnLinkBarClicked;
 
                     if (components != null)
                     {
@@ -149,6 +150,7 @@ namespace Almevan.Shared.UI
             linkBar.SelectionIndex = -1;
             linkBar.Size = new System.Drawing.Size(6, 21);
             linkBar.TabIndex = 1;
+            linkBar.LinkClicked += OnLinkBarClicked;
 
             breadcrumb.AccessibleName = "breadcrumb";
             breadcrumb.Dock = DockStyle.Fill;
