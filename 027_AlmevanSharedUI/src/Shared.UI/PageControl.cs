@@ -215,7 +215,7 @@ namespace Almevan.Shared.UI
             set
             {
                 var datasource = cbxPagePosition.DataSource as List<KeyValuePair<string, int>>;
-                int currentListSize = datasource != null ? datasource.Count : 0;
+                int currentListSize = datasource != null ? datasource.Count : -1;
                 if (value != currentListSize)
                 {
                     lblTotal.Text = value.ToString();
