@@ -110,7 +110,13 @@ namespace Almevan.Shared.UI
         public void AddStep(ProgressTrackerStepStatus status, string name)
         {
             ProgressTrackerStep oNewStep = new ProgressTrackerStep(status, name);
-            Steps.Add(oNewStep);
+            if (_steps == null)
+            {
+                Steps = new BindingList<ProgressTrackerStep>();
+            }
+            _steps.RaiseListChangedEvents = false;
+            _steps.Add(oNewStep);
+            _steps.RaiseListChangedEvents = true;
             int oTop = panStep.PreferredSize.Height;
             AddTrackerControl(oNewStep, ref oTop);
             panStep.ScrollControlIntoView(oNewStep);
