@@ -28,7 +28,7 @@ namespace Almevan.Shared.UI
 
         public GridEventType DesiredEvents => GridEventType.Both;
 
-        public GridEventProcessMode DesiredProcessMode => GridEventProcessMode.PreProcess;
+        public GridEventProcessMode DesiredProcessMode => GridEventProcessMode.Process;
 
         public EventListenerPriority Priority => EventListenerPriority.Normal;
 
