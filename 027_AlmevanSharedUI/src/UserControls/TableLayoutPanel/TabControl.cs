@@ -29,6 +29,7 @@ namespace Almevan.Shared.UI
         private Color _selectedColor = Color.White;
         private Color _unselectedColor = Color.Black;
         private readonly TabPageCollection _tabPages;
+        private TabPage _selectedPage;
         #endregion
 
         #region Events
@@ -324,6 +325,7 @@ namespace Almevan.Shared.UI
         /// </summary>
         private void UpdatePageVisibility()
         {
+            _selectedPage = SelectedTab;
             for (int i = 0; i < _tabPages.Count; i++)
             {
                 _tabPages[i].Visible = i == _selectedIndex;
@@ -367,7 +369,13 @@ namespace Almevan.Shared.UI
         {
             base.OnControlRemoved(e);
             e.Control.TextChanged -= Page_TextChanged;
-            if (_selectedIndex >= _tabPages.Count)
+            int shiftedIndex = _selectedPage != null ? _tabPages.IndexOf(_selectedPage) : -1;
+            if (e.Control != _selectedPage && shiftedIndex >= 0 && shiftedIndex < _selectedIndex)
+            {
+                _selectedIndex = shiftedIndex;
+                UpdatePageVisibility();
+            }
+            else if (_selectedIndex >= _tabPages.Count)
             {
                 _selectedIndex = _tabPages.Count - 1;
                 UpdatePageVisibility();
