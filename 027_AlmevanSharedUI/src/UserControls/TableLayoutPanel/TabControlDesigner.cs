@@ -139,11 +139,12 @@ namespace Almevan.Shared.UI
         {
             int count = 1;
             Hashtable names = new Hashtable(_tabControl.Controls.Count);
+            IDesignerHost host = (IDesignerHost)GetService(typeof(IDesignerHost));
             foreach (Control control in _tabControl.Controls)
             {
                 names[control.Name] = null;
             }
-            while (names.ContainsKey("tabPage" + count))
+            while (names.ContainsKey("tabPage" + count) || (host != null && host.Container.Components["tabPage" + count] != null))
             {
                 count++;
             }
