@@ -22,7 +22,7 @@ namespace Almevan.Shared.UI
             if (DisplayCustomBorders == true)
             {
                 Pen customBorderPen = new Pen(new SolidBrush(BorderColor), 2);
-                e.Graphics.DrawRectangle(customBorderPen, e.ClipRectangle);
+                e.Graphics.DrawRectangle(customBorderPen, ClientRectangle);
             }
         }
         #endregion
