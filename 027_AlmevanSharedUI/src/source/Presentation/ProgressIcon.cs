@@ -314,6 +314,7 @@ namespace Almevan.Shared.UI
         {
             try
             {
+                this.CloseProgressIcon = true;
                 if (disposing)
                 {
                     this.FormClosed -= View_FormClosed;
