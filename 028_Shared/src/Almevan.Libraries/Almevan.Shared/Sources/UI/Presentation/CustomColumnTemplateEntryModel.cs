@@ -35,7 +35,14 @@ namespace Almevan.Shared.UI.Presentation
         public int Sequence
         {
             get { return _customColumn.Sequence; }
-            set { SetValue("Sequence", _customColumn.Sequence, value, v => _customColumn.Sequence = v); }
+            set
+            {
+                if (IsExistingColumn)
+                {
+                    return;
+                }
+                SetValue("Sequence", _customColumn.Sequence, value, v => _customColumn.Sequence = v);
+            }
         }
 
         public string Name
