@@ -204,6 +204,7 @@ namespace Almevan.Shared.UI.Presentation
                 {
                     _view.HideSavingIcon();
                     _view.ShowError(new ErrorMessage(ErrorType.Warning, gEx.Title, gEx.Message));
+                    return;
                 }
                 this._view.CloseManageLibraryDialog();
             }
