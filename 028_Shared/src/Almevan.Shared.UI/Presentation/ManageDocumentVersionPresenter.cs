@@ -202,6 +202,7 @@ namespace Almevan.Shared.UI.Presentation
           string messageLabel = ResourceUtil.GetResource(_resourceManager, "lblManageDocumentVersion_OnlySelectOneVersion");
 
           _view.ShowWarning(new WarningMessage(messageTitle, messageLabel));
+          return;
         }
 
         DocumentVersionModel documentVersionModel = _view.SelectedDocumentVersions.FirstOrDefault();
@@ -230,6 +231,7 @@ namespace Almevan.Shared.UI.Presentation
           string messageLabel = ResourceUtil.GetResource(_resourceManager, "lblManageDocumentVersion_OnlySelectOneVersion");
 
           _view.ShowWarning(new WarningMessage(messageTitle, messageLabel));
+          return;
         }
 
         DocumentVersionModel documentVersionModel = _view.SelectedDocumentVersions.FirstOrDefault();
@@ -260,6 +262,7 @@ namespace Almevan.Shared.UI.Presentation
           string messageLabel = ResourceUtil.GetResource(_resourceManager, "lblManageDocumentVersion_OnlySelectOneVersion");
 
           _view.ShowWarning(new WarningMessage(messageTitle, messageLabel));
+          return;
         }
 
         DocumentVersionModel documentVersionModel = _view.SelectedDocumentVersions.FirstOrDefault();
@@ -290,6 +293,7 @@ namespace Almevan.Shared.UI.Presentation
           string messageLabel = ResourceUtil.GetResource(_resourceManager, "lblManageDocumentVersion_OnlySelectOneVersion");
 
           _view.ShowWarning(new WarningMessage(messageTitle, messageLabel));
+          return;
         }
         DocumentVersionModel documentVersionModel = _view.SelectedDocumentVersions.FirstOrDefault();
 
