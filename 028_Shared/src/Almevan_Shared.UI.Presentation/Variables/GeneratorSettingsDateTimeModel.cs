@@ -273,7 +273,13 @@ namespace Almevan.Shared.UI.Presentation
             {
                 if (!IsReadOnly && value != DateFormat)
                 {
+                    DateTime referenceDate;
+                    bool hasReference = DateTime.TryParseExact(_variable.Reference, DateFormatOrDefault, CultureInfo.InvariantCulture, DateTimeStyles.None, out referenceDate);
                     _variable.DateOutputFormat = value;
+                    if (hasReference)
+                    {
+                        _variable.Reference = referenceDate.ToString(DateFormatOrDefault, CultureInfo.InvariantCulture);
+                    }
                     OnPropertyChanged(PROPERTY_DATE_FORMAT);
                 }
             }
