@@ -49,7 +49,7 @@ namespace Almevan.Shared.UI.Presentation
             get { return _variable.FilePath; }
             set
             {
-                if (value != _variable.FilePath)
+                if (!IsReadOnly && value != _variable.FilePath)
                 {
                     _variable.FilePath = value;
                     OnPropertyChanged(PROPERTY_FILE_PATH);
