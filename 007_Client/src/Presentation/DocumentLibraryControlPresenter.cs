@@ -408,7 +408,7 @@ namespace Almevan.Conformance.Shared.Presentation
 
                     if (DocumentSelectionTreeModel.IsFolderNode(hoveredNode))
                     {
-                        e.Cancelled = !IsCurrentUserLibraryManager() && (!targetFolderTag.IsCurrentUserFolderManager || IsNode1ParentOfNode2(draggedNode, hoveredNode));
+                        e.Cancelled = IsNode1ParentOfNode2(draggedNode, hoveredNode) || (!IsCurrentUserLibraryManager() && !targetFolderTag.IsCurrentUserFolderManager);
                     }
                     else
                     {

@@ -581,7 +581,7 @@ namespace Almevan.Shared.UI.Presentation
 
                     if (DocumentSelectionTreeModel.IsFolderNode(draggedNode))
                     {
-                        e.Cancelled = !IsCurrentUserLibraryManager() && (!targetFolderTag.IsCurrentUserFolderManager || IsNode1ParentOfNode2(targetFolder, draggedNode));
+                        e.Cancelled = IsNode1ParentOfNode2(draggedNode, targetFolder) || (!IsCurrentUserLibraryManager() && !targetFolderTag.IsCurrentUserFolderManager);
                     }
                     else
                     {
