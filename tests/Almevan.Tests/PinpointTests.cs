@@ -560,6 +560,34 @@ namespace Almevan.Tests
             }
         }
 
+        /// <summary>
+        /// File > Save > Messages onto a file that is already there: Cancel in the overwrite question saves nothing.
+        /// </summary>
+        [Fact]
+        public void SearchAndFilter_SaveResultOnAnExistingFileQuestionCancelled_SavesNothing()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "pinpoint-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            File.WriteAllText(Path.Combine(folder, "result.hl7"), LOG);
+            try
+            {
+                var view = new SplittedResultsFileView { FileName = Path.Combine(folder, "result.hl7"), Answer = DialogResult.Cancel };
+                var presenter = new Almevan.Shared.UI.Presentation.SplittedResultsFilePresenter(new Almevan.Shared.UI.Presentation.SplittedResultsFileModel { SplitResultsOption = SplitResultsOptions.NoSplit });
+                bool saved = false;
+                presenter.SplittedResultsFileOptions_Selected += (sender, e) => saved = true;
+                presenter.RegisterView(view, Almevan.Shared.UI.Resources.Resource.ResourceManager);
+
+                view.ClickSave();
+
+                Assert.False(saved);
+                Assert.Empty(view.Errors);
+            }
+            finally
+            {
+                Directory.Delete(folder, true);
+            }
+        }
+
         [Fact]
         public void SearchAndFilter_OpenTwoLogFilesInTheSelectorThenOpenItAgainThenAnotherLog_ListsTheirMessagesEachTime()
         {
@@ -1019,6 +1047,29 @@ namespace Almevan.Tests
                     yield return descendant;
                 }
             }
+        }
+
+        /// <summary>
+        /// The save-results dialog: the file picked in its save dialog, the answer given to its question.
+        /// </summary>
+        private class SplittedResultsFileView : FakeBaseView, Almevan.Shared.UI.Presentation.ISplittedResultsFileView
+        {
+            public string FileName;
+            public DialogResult Answer;
+
+            public event EventHandler<EventArgs> Save_Clicked;
+            public event EventHandler<EventArgs> Cancel_Clicked { add { } remove { } }
+            public event EventHandler<EventArgs> SplittedResultsFile_DataChanged { add { } remove { } }
+
+            public Almevan.Shared.UI.Presentation.SplittedResultsFileModel SplittedResultsFileData { get; set; }
+
+            public void CloseSplittedResultsFile() { }
+
+            public void ClickSave() { Save_Clicked(this, EventArgs.Empty); }
+
+            SaveDialogResult Almevan.Shared.UI.Presentation.IBaseView.ShowSaveDialog(Almevan.Shared.UI.Presentation.OpenSaveLibraryItemModel data) { return new SaveDialogResult(FileName); }
+
+            DialogResult Almevan.Shared.UI.Presentation.IBaseView.ShowQuestion(QuestionMessage questionMessage) { return Answer; }
         }
 
         /// <summary>

@@ -165,7 +165,7 @@ namespace Almevan.Shared.UI.Presentation
 							string title = ResourceUtil.GetResource(_resourceManager, "ttlSplittedResultsFile_DocumentAlreadyExistsQuestion");
 							string message = ResourceUtil.GetResource(_resourceManager, "lblSplittedResultsFile_DocumentMayAlreadyExistsQuestion");
 
-							if (_view.ShowQuestion(new QuestionMessage(title, message, MessageBoxButton.NoYesCancel)) == DialogResult.No)
+							if (_view.ShowQuestion(new QuestionMessage(title, message, MessageBoxButton.NoYesCancel)) != DialogResult.Yes)
 							{
 								return;
 							}
@@ -210,7 +210,7 @@ namespace Almevan.Shared.UI.Presentation
 					{
 						string title = ResourceUtil.GetResource(_resourceManager, "ttlSplittedResultsFile_DocumentAlreadyExistsQuestion");
 						string message = String.Format(ResourceUtil.GetResource(_resourceManager, "lblSplittedResultsFile_DocumentAlreadyExistsQuestion"), saveEntry.DisplayName);
-						if (_view.ShowQuestion(new QuestionMessage(title, message, MessageBoxButton.NoYesCancel)) == DialogResult.No)
+						if (_view.ShowQuestion(new QuestionMessage(title, message, MessageBoxButton.NoYesCancel)) != DialogResult.Yes)
 						{
 							// the user don't want to overwrite the file
 							return;
@@ -226,7 +226,7 @@ namespace Almevan.Shared.UI.Presentation
 							string title = ResourceUtil.GetResource(_resourceManager, "ttlSplittedResultsFile_DocumentAlreadyExistsQuestion");
 							string message = ResourceUtil.GetResource(_resourceManager, "lblSplittedResultsFile_DocumentMayAlreadyExistsQuestion");
 
-							if (_view.ShowQuestion(new QuestionMessage(title, message, MessageBoxButton.NoYesCancel)) == DialogResult.No)
+							if (_view.ShowQuestion(new QuestionMessage(title, message, MessageBoxButton.NoYesCancel)) != DialogResult.Yes)
 							{
 								return;
 							}
