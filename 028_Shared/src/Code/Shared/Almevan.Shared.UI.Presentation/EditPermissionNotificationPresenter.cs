@@ -61,6 +61,8 @@ namespace Almevan.Shared.UI.Presentation
                     this._view.Cancel_Clicked += new EventHandler<EventArgs>(View_Cancel_Clicked);
                     this._view.SelectedNode_Changed += new EventHandler<ObjectEventArgs>(View_SelectedNode_Changed);
 
+                    this.DisplayData();
+
                     _view.DocumentSelectionTree.CreateTree(Almevan.ServerAdapter.Adapter.Instance.ReuseOrGetLibrary());
                 }
             }
