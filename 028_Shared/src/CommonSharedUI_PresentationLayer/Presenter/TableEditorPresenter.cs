@@ -610,9 +610,15 @@ namespace Almevan.Shared.UI.Presentation
                                 _view.ShowSavingIcon();
                                 if(DocumentLibraryUtil.TryLockDocument(_view.TableEditorData.LibraryDocument))
                                 {
-                                    tableLibrary.Package.UpdatePart(tableLibrary);
-                                    tableLibrary.Package.SavePackage(_view.TableEditorData.LibraryDocument);
-                                    DocumentLibraryUtil.UnlockDocument(_view.TableEditorData.LibraryDocument);
+                                    try
+                                    {
+                                        tableLibrary.Package.UpdatePart(tableLibrary);
+                                        tableLibrary.Package.SavePackage(_view.TableEditorData.LibraryDocument);
+                                    }
+                                    finally
+                                    {
+                                        DocumentLibraryUtil.UnlockDocument(_view.TableEditorData.LibraryDocument);
+                                    }
                                 }
                                 _view.HideSavingIcon();
                             }
@@ -873,6 +879,7 @@ namespace Almevan.Shared.UI.Presentation
 
                     table.Table.Entries = newValues.Table.Entries;
                     var tableModelNew = new TableModel(table, _view.TableEditorData.TableLibrary, _view.TableEditorData.IsReadOnly);
+                    tableModelNew.HasChanged = true;
                     _view.TableEditorData.RemoveTable(table.Id);
                     _view.TableEditorData.TableLibrary.TableEntries.Add(table.Id, table);
                     _view.TableEditorData.AddTable(tableModelNew);
