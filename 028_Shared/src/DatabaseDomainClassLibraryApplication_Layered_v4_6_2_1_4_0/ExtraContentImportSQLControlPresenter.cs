@@ -248,6 +248,10 @@ namespace Almevan.Shared.UI.Presentation
             }
             catch (Exception ex)
             {
+                if (_view != null)
+                {
+                    _view.HideWaitIcon();
+                }
                 ManageException(ErrorType.Error, ex);
             }
 
