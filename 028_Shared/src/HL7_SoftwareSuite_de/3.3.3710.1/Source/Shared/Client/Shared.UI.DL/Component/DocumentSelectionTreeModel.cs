@@ -718,7 +718,7 @@ namespace Almevan.Shared.UI.Presentation
 					newFolderName = String.IsNullOrEmpty(newFolderName) ? ResourceUtil.GetResource(Resource.ResourceManager, "namNewSubFolderName") : newFolderName;
 
 					// Check if a folder with the same name is already there, if we do not want to create it
-					TreeNode existingNode = CollectionUtil.GetListFromEnumerator<TreeNode>(parentNode.Nodes.GetEnumerator()).FirstOrDefault(p => p.Text == newFolderName);
+					TreeNode existingNode = CollectionUtil.GetListFromEnumerator<TreeNode>(parentNode.Nodes.GetEnumerator()).FirstOrDefault(p => DocumentSelectionTreeModel.IsFolderNode(p) && p.Text == newFolderName);
 					if (!createIfAlreadyExist && existingNode != null)
 					{
 						return existingNode;
