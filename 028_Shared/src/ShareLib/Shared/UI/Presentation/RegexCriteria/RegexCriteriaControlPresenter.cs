@@ -127,6 +127,7 @@ namespace Almevan.Shared.UI.Presentation {
                     }
 
                     ResumeRegexCriteriaChangedNotification(true);
+                    _regexCriteriaManagerChanged = true;
                 }
             }
             catch (Exception exception) {
