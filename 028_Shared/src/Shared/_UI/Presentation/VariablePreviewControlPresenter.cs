@@ -23,6 +23,8 @@ namespace Almevan.Shared.UI.Presentation
         private volatile GeneratorModel _generator;
         private List<GeneratorModel> _generators;
         private Random _rand = new Random();
+        private readonly object _previewLock = new object();
+        private int _previewVersion;
 
         #endregion
 
@@ -92,6 +94,7 @@ namespace Almevan.Shared.UI.Presentation
 
         private void RefreshPreview()
         {
+            Interlocked.Increment(ref _previewVersion);
             Thread spawn = new Thread(GeneratePreviewValueThread)
             {
                 IsBackground = true
@@ -100,6 +103,14 @@ namespace Almevan.Shared.UI.Presentation
         }
 
         private void GeneratePreviewValueThread()
+        {
+            lock (_previewLock)
+            {
+                GeneratePreviewValues(Thread.VolatileRead(ref _previewVersion));
+            }
+        }
+
+        private void GeneratePreviewValues(int version)
         {
             List<string> results = new List<string>();
 
@@ -154,7 +165,10 @@ namespace Almevan.Shared.UI.Presentation
                 this.ManageException(ex);
             }
 
-            UpdatePreviewValues(results);
+            if (version == Thread.VolatileRead(ref _previewVersion))
+            {
+                UpdatePreviewValues(results);
+            }
         }
 
         private void UpdatePreviewValues(List<string> previewValues)
