@@ -103,7 +103,8 @@ namespace Almevan.Shared.UI.Presentation
         if ( defaultConfiguration.AttributeIndexes.CustomProperties.IsNotEmpty() )
         {
           foreach ( var customProperty in defaultConfiguration.AttributeIndexes.CustomProperties )
-            configurationRow[customProperty.Key] = customProperty.Value.ToString();
+            if ( configurationDataTable.Columns.Contains(customProperty.Key) )
+              configurationRow[customProperty.Key] = customProperty.Value.ToString();
         }
       }
       else
