@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Xml;
 using System.Xml.Schema;
 using System.Xml.XPath;
@@ -121,7 +122,7 @@ namespace Almevan.Shared.Xml
                                     {
                                         var newXPathNavigator = xPathNodeIterator.Current.Clone();
 
-                                        if (!processed.Contains(newXPathNavigator))
+                                        if (!processed.Any(p => p.IsSamePosition(newXPathNavigator)))
                                         {
                                             newXPathNavigators.Add(newXPathNavigator);
                                             processed.Add(newXPathNavigator);
@@ -232,7 +233,7 @@ namespace Almevan.Shared.Xml
 
             if (expression.ReturnType == XPathResultType.Boolean)
             {
-                return (bool)result;
+                return (bool)result == (type == SchematronRuleEntryType.Assert);
             }
 
             if (expression.ReturnType == XPathResultType.NodeSet)
