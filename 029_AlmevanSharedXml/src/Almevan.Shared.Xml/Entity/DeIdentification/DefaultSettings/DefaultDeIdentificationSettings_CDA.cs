@@ -134,7 +134,7 @@ namespace Almevan.Shared.Xml.Entity.DeIdentification.DefaultSettings
                             new GeneratorPreprocessor
                             {
                                 FindWhat = @"^(\d{4})$",
-                                ReplaceBy = "$10101"
+                                ReplaceBy = "${1}0101"
                             }
                         },
 
@@ -174,7 +174,7 @@ namespace Almevan.Shared.Xml.Entity.DeIdentification.DefaultSettings
                             new GeneratorPreprocessor
                             {
                                 FindWhat = @"^(\d{4})$",
-                                ReplaceBy = "$10101120000"
+                                ReplaceBy = "${1}0101120000"
                             }
                         },
                         Variables = new List<Variable>
@@ -434,7 +434,7 @@ namespace Almevan.Shared.Xml.Entity.DeIdentification.DefaultSettings
                             new GeneratorPreprocessor
                             {
                                 FindWhat = @"^(\d{4})$",
-                                ReplaceBy = "$10101"
+                                ReplaceBy = "${1}0101"
                             }
                         },
                         Variables = new List<Variable>
@@ -473,7 +473,7 @@ namespace Almevan.Shared.Xml.Entity.DeIdentification.DefaultSettings
                             new GeneratorPreprocessor
                             {
                                 FindWhat = @"^(\d{4})$",
-                                ReplaceBy = "$10101120000"
+                                ReplaceBy = "${1}0101120000"
                             }
                         },
                         Variables = new List<Variable>
@@ -512,7 +512,7 @@ namespace Almevan.Shared.Xml.Entity.DeIdentification.DefaultSettings
                             new GeneratorPreprocessor
                             {
                                 FindWhat = @"^(\d{4})$",
-                                ReplaceBy = "$10101"
+                                ReplaceBy = "${1}0101"
                             }
                         },
                         Variables = new List<Variable>
