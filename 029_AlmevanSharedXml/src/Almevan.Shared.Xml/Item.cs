@@ -304,27 +304,20 @@ namespace Almevan.Shared.Xml
             {
                 if (choice.ContainsChoice)
                 {
-                    resultPossibilities.Add(currentPossibility);
+                    //First remove possibility from collection (the subPossibility wont be valid)
+                    allPossibilities.Remove(currentPossibility);
+
                     foreach (var child in choice.Choices)
                     {
-                        var currentPossibilities = new List<ItemDefinitionPossibility>(resultPossibilities);
-                        resultPossibilities = new List<ItemDefinitionPossibility>();
+                        //Create a copy
+                        var newPossibility = new ItemDefinitionPossibility(currentPossibility);
 
-                        foreach (var currentMultiPossibility in currentPossibilities)
-                        {
-                            //First remove possibility from collection (the subPossibility wont be valid)
-                            allPossibilities.Remove(currentMultiPossibility);
+                        // Add this new copy to our list
+                        allPossibilities.Add(newPossibility);
 
-                            //Create a copy
-                            var newPossibility = new ItemDefinitionPossibility(currentMultiPossibility);
+                        newPossibility.SequencesAndChoices.Add(choice);
 
-                            // Add this new copy to our list
-                            allPossibilities.Add(newPossibility);
-
-                            newPossibility.SequencesAndChoices.Add(choice);
-
-                            resultPossibilities.AddRange(GetPossibilities(child, newPossibility, allPossibilities, specificationSchema));
-                        }
+                        resultPossibilities.AddRange(GetPossibilities(child, newPossibility, allPossibilities, specificationSchema));
                     }
                 }
             }
@@ -579,6 +572,10 @@ namespace Almevan.Shared.Xml
                 else if (ChildRestriction is Element)
                 {
                     writer.WriteStartElement(XML_ELEMENT_ELEMENT_RESTRICTION);
+                }
+                else if (ChildRestriction is ElementGroupReference)
+                {
+                    writer.WriteStartElement(XML_ELEMENT_ELEMENT_GROUP_REFERENCE);
                 }
 
                 ChildRestriction.WriteXml(writer);
