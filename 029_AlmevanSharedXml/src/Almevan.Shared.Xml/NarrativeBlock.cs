@@ -127,6 +127,7 @@ namespace Almevan.Shared.Xml
                             else
                             {
                                 var tag = ReadTag(content, ref iterator);
+                                var isSelfClosing = content[iterator - 1] == '/';
                                 var narrativeBlock = new NarrativeBlock { Name = tag, Parent = currentParentNarrativeBlock };
                                 if (currentParentNarrativeBlock != null)
                                 {
@@ -136,7 +137,10 @@ namespace Almevan.Shared.Xml
                                 {
                                     result.Add(narrativeBlock);
                                 }
-                                currentParentNarrativeBlock = narrativeBlock;
+                                if (!isSelfClosing)
+                                {
+                                    currentParentNarrativeBlock = narrativeBlock;
+                                }
                                 currentContentNarrativeBlock = null;
                             }
                         }
