@@ -94,7 +94,7 @@ namespace Almevan.Shared.Xml
         }
         public bool CheckRuleEntries(Element element)
         {
-            bool result = false;
+            bool result = element != null && ContainsPhase;
             if (element != null && ContainsPhase)
             {
                 foreach (SchematronPhase phase in Phases)
