@@ -112,6 +112,7 @@ namespace Almevan.Shared.Xml
             bool result = false;
             if (element != null && ContainsRule)
             {
+                result = true;
                 foreach (SchematronRule rule in Rules)
                 {
                     bool tmpResult = rule.CheckRuleEntries(element);
