@@ -63,6 +63,7 @@ namespace Almevan.Shared.Xml
             bool result = false;
             if (element != null && ContainsPattern)
             {
+                result = true;
                 foreach(SchematronPattern pattern in Patterns)
                 {
                     bool tmpResult=pattern.CheckRuleEntries(element);
