@@ -106,7 +106,7 @@ namespace Almevan.Shared.Xml
 		}
         public bool CheckRuleEntries(Element element)
         {
-            bool result = false;
+            bool result = element != null && ContainsEntry;
             if (element != null && ContainsEntry)
             {
                 foreach (SchematronRuleEntry entry in Entries)
