@@ -775,7 +775,7 @@ namespace Almevan.Shared.Xml
                     bool searchInDefinition = isFirstProcessedElement;
                     if (!string.IsNullOrEmpty(currentSearchElementHierarchy.Element.Name) && currentSearchElementHierarchy.Element.Name.Contains(name))
                     {
-                        results.Add(new SearchElementEntry(this, currentSearchElementHierarchy.Item, currentSearchElementHierarchy.Element, currentSearchElementHierarchy.Parents));
+                        results.Add(new SearchElementEntry(currentSearchElementHierarchy.SpecificationSchema, currentSearchElementHierarchy.Item, currentSearchElementHierarchy.Element, currentSearchElementHierarchy.Parents));
                         searchInDefinition = currentSearchElementHierarchy.Element.Name != name;
                     }
 
