@@ -1,5 +1,6 @@
 using Almevan.Shared.Util;
 using System;
+using System.Globalization;
 using System.Xml;
 using System.Xml.Schema;
 using System.Xml.Serialization;
@@ -102,19 +103,19 @@ namespace Almevan.Shared.Xml
 
             if (MinInclusive != null)
             {
-                writer.WriteAttributeString(RestrictionDigits.XML_ATTRIBUTE_MIN_INCLUSIVE, MinInclusive.Value.ToString());
+                writer.WriteAttributeString(RestrictionDigits.XML_ATTRIBUTE_MIN_INCLUSIVE, MinInclusive.Value.ToString(CultureInfo.InvariantCulture));
             }
             if (MaxInclusive != null)
             {
-                writer.WriteAttributeString(RestrictionDigits.XML_ATTRIBUTE_MAX_INCLUSIVE, MaxInclusive.Value.ToString());
+                writer.WriteAttributeString(RestrictionDigits.XML_ATTRIBUTE_MAX_INCLUSIVE, MaxInclusive.Value.ToString(CultureInfo.InvariantCulture));
             }
             if (MinExclusive != null)
             {
-                writer.WriteAttributeString(RestrictionDigits.XML_ATTRIBUTE_MIN_EXCLUSIVE, MinExclusive.Value.ToString());
+                writer.WriteAttributeString(RestrictionDigits.XML_ATTRIBUTE_MIN_EXCLUSIVE, MinExclusive.Value.ToString(CultureInfo.InvariantCulture));
             }
             if (MaxExclusive != null)
             {
-                writer.WriteAttributeString(RestrictionDigits.XML_ATTRIBUTE_MAX_EXCLUSIVE, MaxExclusive.Value.ToString());
+                writer.WriteAttributeString(RestrictionDigits.XML_ATTRIBUTE_MAX_EXCLUSIVE, MaxExclusive.Value.ToString(CultureInfo.InvariantCulture));
             }
             if (FrationDigits != null)
             {
