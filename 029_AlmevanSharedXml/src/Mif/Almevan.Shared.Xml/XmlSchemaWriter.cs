@@ -319,7 +319,14 @@ namespace Almevan.Shared.Xml
                 {
                     XmlSchemaAttributeGroupRef xmlSchemaAttributeGroupRef = CreateAttributeGroupReference(attributeGroupReference);
 
-                    xmlSchemaComplexType.Attributes.Add(xmlSchemaAttributeGroupRef);
+                    if (xmlSchemaComplexContentExtension != null)
+                        xmlSchemaComplexContentExtension.Attributes.Add(xmlSchemaAttributeGroupRef);
+                    else if (xmlSchemaSimpleContentExtension != null)
+                        xmlSchemaSimpleContentExtension.Attributes.Add(xmlSchemaAttributeGroupRef);
+                    else if (xmlSchemaComplexContentRestriction != null)
+                        xmlSchemaComplexContentRestriction.Attributes.Add(xmlSchemaAttributeGroupRef);
+                    else
+                        xmlSchemaComplexType.Attributes.Add(xmlSchemaAttributeGroupRef);
                 }
             }
 
