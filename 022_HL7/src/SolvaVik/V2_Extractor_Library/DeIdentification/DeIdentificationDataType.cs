@@ -95,7 +95,7 @@ namespace Almevan.Shared.HL7
 				{
 					foreach (string id in dataType.Generator.GetVariableIds())
 					{
-						variableIdsUsage.Add(id, 0);
+						variableIdsUsage[id] = 0;
 					}
 				}
 

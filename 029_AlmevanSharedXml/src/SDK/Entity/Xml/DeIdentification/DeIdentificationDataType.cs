@@ -60,7 +60,7 @@ namespace Almevan.Shared.Xml
                     {
                         foreach (var varId in deIdType.Generator.GetVariableIds())
                         {
-                            variableIdsUsage.Add(varId?.Trim()?.ToLowerInvariant(), 0);
+                            variableIdsUsage[varId?.Trim()?.ToLowerInvariant()] = 0;
                         }
                     }
 
