@@ -131,9 +131,10 @@ namespace Almevan.Shared.Xml
                 {
                     xPath = String.Format("{0}/@{1}", currentXPath, nodeToProcess.Name);
                 }
-                else if (previousNodeName == nodeToProcess.Name || (currentNode != null && currentNode.Name == nodeToProcess.Name))
+                else if (nodeToProcess.ParentNode != null && nodeToProcess.ParentNode.ChildNodes.Cast<XmlNode>().Count(p => p.Name == nodeToProcess.Name) > 1)
                 {
-                    xPath = String.Format("{0}/{1}[{2}]", currentXPath, GetPrefixAndName(nodeToProcess, namespaceManager), index++);
+                    index = nodeToProcess.ParentNode.ChildNodes.Cast<XmlNode>().TakeWhile(p => p != nodeToProcess).Count(p => p.Name == nodeToProcess.Name) + 1;
+                    xPath = String.Format("{0}/{1}[{2}]", currentXPath, GetPrefixAndName(nodeToProcess, namespaceManager), index);
                 }
                 else
                 {
