@@ -458,6 +458,10 @@ namespace Almevan.Shared.Xml
                 {
                     writer.WriteStartElement(XML_ELEMENT_ELEMENT_RESTRICTION);
                 }
+                else if (ChildRestriction is ElementGroupReference)
+                {
+                    writer.WriteStartElement(XML_ELEMENT_ELEMENT_GROUP_REFERENCE);
+                }
                 ChildRestriction.WriteXml(writer);
                 writer.WriteEndElement();
             }
