@@ -118,7 +118,7 @@ namespace Almevan.Shared.Xml
 
         protected void ReadXmlAttributes(XmlReader reader)
         {
-            MinOccurs = reader[XML_ATTRIBUTE_MIN_OCCURS];
+            MinOccurs = reader[XML_ATTRIBUTE_MIN_OCCURS] ?? "1";
             MaxOccurs = reader[XML_ATTRIBUTE_MAX_OCCURS];
         }
 
