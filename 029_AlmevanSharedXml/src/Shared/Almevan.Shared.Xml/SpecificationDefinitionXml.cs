@@ -259,6 +259,10 @@ namespace Almevan.Shared.Xml
 									{
 										selectedObject = elementOrder.GetElementFromName(name);
 									}
+									else
+									{
+										selectedObject = null;
+									}
 								}
 							}
 						}
