@@ -150,6 +150,18 @@ namespace Almevan.Tests
         }
 
         [Fact]
+        public void FilterMessages_ParenthesesMixingOrAndAnd_AndBindsBeforeOr()
+        {
+            var messages = new[] { "<r><d/></r>", "<r><a/></r>", "<r><x/><a/></r>" }.Select(p => (IMessage)XmlMessageReader.ReadMessageFromString(p, false)).ToList();
+            Func<string[], IMessage[]> kept = rules => XmlMessageFilter.FilterMessages(rules.Select(p => p.Split(' ')).Select(p => new DataFilter { Enabled = true, OperatorType = (OperatorType)Enum.Parse(typeof(OperatorType), p[0]),
+                OpeningParentheses = p[1].StartsWith("(") ? "(" : null, XPath = p[1].Trim('(', ')'), ClosingParentheses = p[1].EndsWith(")") ? ")" : null, IsType = FilterIsType.Is, OperationType = FilterOperationType.Exists }).ToList(), messages, false).Select(p => p.Message).ToArray();
+
+            // a Or (b Or c) And d is a Or ((b Or c) And d); x And (a Or b And c) Or d is (x And (a Or (b And c))) Or d.
+            Assert.Equal(new[] { messages[1], messages[2] }, kept(new[] { "None /r/a", "Or (/r/b", "Or /r/c)", "And /r/d" }));
+            Assert.Equal(new[] { messages[0], messages[2] }, kept(new[] { "None /r/x", "And (/r/a", "Or /r/b", "And /r/c)", "Or /r/d" }));
+        }
+
+        [Fact]
         public void SearchAndFilter_RecentMessagesAndRules_ListsTheFilesOpenedAndReopensThem()
         {
             string folder = Path.Combine(Path.GetTempPath(), "xmlrecent-" + Guid.NewGuid().ToString("N"));

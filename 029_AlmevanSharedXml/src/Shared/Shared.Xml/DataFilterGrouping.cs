@@ -121,6 +121,7 @@ namespace Almevan.Shared.Xml
         {
             var root = new DataFilterGrouping();
             var cursor = root;
+            var openedGroupings = new Stack<DataFilterGrouping>();
 
             if (dataFilters != null)
             {
@@ -159,6 +160,12 @@ namespace Almevan.Shared.Xml
                                     newUpperGrouping.Parent.Entries.Add(new DataFilterGroupingEntry(null, newUpperGrouping));
                                 }
 
+                                if (openedGroupings.Count > 0 && ReferenceEquals(openedGroupings.Peek(), cursor))
+                                {
+                                    openedGroupings.Pop();
+                                    openedGroupings.Push(newUpperGrouping);
+                                }
+
                                 cursor = newUpperGrouping;
                             }
                             else if (candidate.OperatorType == OperatorType.And && cursor.OperatorType == OperatorType.Or)
@@ -176,17 +183,12 @@ namespace Almevan.Shared.Xml
                                 }
                                 else if (cursor.ContainsFilters)
                                 {
-                                    newLowerGrouping = new DataFilterGrouping(cursor.Parent);
-
-                                    cursor.RemoveFromParent();
-
-                                    cursor.Parent = newLowerGrouping;
-                                    newLowerGrouping.Entries.Add(new DataFilterGroupingEntry(null, cursor));
-
-                                    if (newLowerGrouping.Parent != null)
-                                    {
-                                        newLowerGrouping.Parent.Entries.Add(new DataFilterGroupingEntry(null, newLowerGrouping));
-                                    }
+                                    newLowerGrouping = new DataFilterGrouping(cursor);
+                                    var lastEntry = cursor.Entries[cursor.Entries.Count - 1];
+                                    lastEntry.Grouping.Parent = newLowerGrouping;
+                                    newLowerGrouping.Entries.Add(lastEntry);
+                                    cursor.Entries.Remove(lastEntry);
+                                    cursor.Entries.Add(new DataFilterGroupingEntry(null, newLowerGrouping));
                                 }
                                 else
                                 {
@@ -204,6 +206,7 @@ namespace Almevan.Shared.Xml
                         {
                             var newGrouping = new DataFilterGrouping(cursor);
                             cursor.Entries.Add(new DataFilterGroupingEntry(null, newGrouping));
+                            openedGroupings.Push(newGrouping);
                             cursor = newGrouping;
                         }
 
@@ -216,7 +219,15 @@ namespace Almevan.Shared.Xml
                         {
                             //Just to secure the last closing one, we check if a parent is null or not. Even if there is only one
                             //closing ')' while defining that closing, the logic prevents to have an exception thrown
-                            if (cursor.Parent != null)
+                            if (openedGroupings.Count > 0)
+                            {
+                                cursor = openedGroupings.Pop();
+                                if (cursor.Parent != null)
+                                {
+                                    cursor = cursor.Parent;
+                                }
+                            }
+                            else if (cursor.Parent != null)
                             {
                                 cursor = cursor.Parent;
                             }
