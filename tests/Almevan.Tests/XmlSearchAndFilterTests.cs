@@ -150,6 +150,17 @@ namespace Almevan.Tests
         }
 
         [Fact]
+        public void FilterMessages_IsNotExistsAndCaseInsensitiveRegex_KeepTheDocumentsTheyMean()
+        {
+            var messages = new List<IMessage> { XmlMessageReader.ReadMessageFromString("<order><patient>SMITH</patient></order>", false), XmlMessageReader.ReadMessageFromString("<order><status>NEW</status></order>", false) };
+            Func<FilterIsType, FilterOperationType, string, IMessage[]> kept = (isType, operation, criteria) => XmlMessageFilter.FilterMessages(new List<DataFilter> { new DataFilter { Enabled = true, XPath = "/order/patient", IsType = isType, OperationType = operation, Criteria = criteria } }, messages, false).Select(p => p.Message).ToArray();
+
+            // Is Not Exists keeps the order without a patient; a case-insensitive regex of non-digits keeps the patient's name.
+            Assert.Equal(new[] { messages[1] }, kept(FilterIsType.IsNot, FilterOperationType.Exists, null));
+            Assert.Equal(new[] { messages[0] }, kept(FilterIsType.Is, FilterOperationType.Regex, @"^\D+$"));
+        }
+
+        [Fact]
         public void FilterMessages_ParenthesesMixingOrAndAnd_AndBindsBeforeOr()
         {
             var messages = new[] { "<r><d/></r>", "<r><a/></r>", "<r><x/><a/></r>" }.Select(p => (IMessage)XmlMessageReader.ReadMessageFromString(p, false)).ToList();

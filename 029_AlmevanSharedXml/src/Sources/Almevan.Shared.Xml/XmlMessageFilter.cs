@@ -176,8 +176,10 @@ namespace Almevan.Shared.Xml
                     XPathNavigator navigator = messageDocument.CreateXPathNavigator();
 
                     navigator.MoveToRoot();
+                    bool nodeFound = false;
                     foreach (XPathNavigator subNavigator in navigator.Select(XPathUtil.NormalizeXPath(filter.XPath), namespaceManager))
                     {
+                        nodeFound = true;
                         // get content
                         string navigatorContent = XPathUtil.GetNavigatorContent(subNavigator, messageDocument);
 
@@ -190,6 +192,11 @@ namespace Almevan.Shared.Xml
 
                             break;
                         }
+                    }
+
+                    if (!nodeFound && filter.OperationType == FilterOperationType.Exists && filter.IsType != FilterIsType.Is)
+                    {
+                        validateMessage = true;
                     }
                 }
                 catch
@@ -433,7 +440,7 @@ namespace Almevan.Shared.Xml
                 case FilterOperationType.Regex:
                     if (filter.IsType == FilterIsType.Is)
                     {
-                        Match match = Regex.Match(value, filterCriteria);
+                        Match match = Regex.Match(value, filter.Criteria ?? string.Empty, caseSensitive ? RegexOptions.None : RegexOptions.IgnoreCase);
                         if (match.Success)
                         {
                             allowMessage = true;
@@ -441,7 +448,7 @@ namespace Almevan.Shared.Xml
                     }
                     else
                     {
-                        Match match = Regex.Match(value, filterCriteria);
+                        Match match = Regex.Match(value, filter.Criteria ?? string.Empty, caseSensitive ? RegexOptions.None : RegexOptions.IgnoreCase);
                         if (!match.Success)
                         {
                             allowMessage = true;
