@@ -267,9 +267,10 @@ namespace Almevan.Shared.Xml
                             subMessageElement.XPath = messageElement.XPath + "/" + subMessageElement.GeneratedPrefixAndName + "text()";
                             index = 1;
                         }
-                        else if (subMessageElement.Name == compareNode || (i + 1 < messageElement.Elements.Count && subMessageElement.Name == messageElement.Elements[i + 1].Name))
+                        else if (messageElement.Elements.Count(e => !(e is MessageTextElement) && e.Name == subMessageElement.Name) > 1)
                         {
-                            subMessageElement.XPath = string.Format("{0}/{1}[{2}]", messageElement.XPath, subMessageElement.GeneratedPrefixAndName, index++);
+                            index = messageElement.Elements.Take(i).Count(e => !(e is MessageTextElement) && e.Name == subMessageElement.Name) + 1;
+                            subMessageElement.XPath = string.Format("{0}/{1}[{2}]", messageElement.XPath, subMessageElement.GeneratedPrefixAndName, index);
                         }
                         else
                         {
