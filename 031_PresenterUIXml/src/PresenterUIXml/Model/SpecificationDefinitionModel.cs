@@ -90,7 +90,7 @@ namespace Almevan.Shared.Xml.UI.Presentation
                 AddAttributeNodes(node, item.Attributes);
                 AddChildNodes(node, item.Child);
             }
-            else if (node.Tag is ElementChild)
+            else if (node.Tag is Sequence || node.Tag is Choice)
             {
                 AddChildNodes(node, (ElementChild)node.Tag);
             }
