@@ -256,7 +256,7 @@ namespace Almevan.Shared.Xml.UI.Presentation
         /// </summary>
         public List<MessageDeIdentificationResult> DeIdentify()
         {
-            List<IMessage> messages = _view.DeIdentifier.Messages;
+            List<IMessage> messages = new List<IMessage>(_view.DeIdentifier.Messages);
             List<MessageDeIdentificationResult> results = DeIdentify(messages);
             OpenDialogResult folder = _view.ShowSelectFolderDialog(ResourceUtil.GetResource(_resourceManager, "ttlDeIdentifierControl_DeIdentify"));
             if (folder != null && folder.OpenEntry != null)
@@ -285,13 +285,17 @@ namespace Almevan.Shared.Xml.UI.Presentation
             GenericDeIdentificationContext context = _deIdentificationContext = new GenericDeIdentificationContext();
             List<MessageDeIdentificationResult> results = new List<MessageDeIdentificationResult>();
 
-            foreach (IMessage message in messages)
+            foreach (IMessage message in messages.ToList())
             {
                 MessageDeIdentificationResult result = deIdentifier.DeIdentifySingleMessage(fields, message.GetXmlDocumentWithNamespaces(), DeIdentificationOptions.None, context);
 
                 if (result != null)
                 {
                     results.Add(result);
+                }
+                else
+                {
+                    messages.Remove(message);
                 }
             }
 
