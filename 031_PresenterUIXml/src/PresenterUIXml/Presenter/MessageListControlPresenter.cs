@@ -350,7 +350,9 @@ namespace Almevan.Shared.Xml.UI.Presentation
                 return;
             }
 
-            _foundElement = matchingElements[(matchingElements.IndexOf(_foundElement) + 1) % matchingElements.Count];
+            List<MessageElement> allElements = GetDisplayedMessages().Select(GetMessageObject).SelectMany(GetElements).ToList();
+            int foundIndex = allElements.IndexOf(_foundElement);
+            _foundElement = matchingElements.FirstOrDefault(element => allElements.IndexOf(element) > foundIndex) ?? matchingElements[0];
             int messageIndex = GetDisplayedMessages().FindIndex(message => GetElements(GetMessageObject(message)).Contains(_foundElement));
             SelectNodeFromXPath(_foundElement.XPath, true, false);
             BaseNode node = GetLoadedNodes(_view.RootNodes.Skip(messageIndex).Take(1)).FirstOrDefault(entry => entry.Tag is MessageElement && ((MessageElement)entry.Tag).XPath == _foundElement.XPath);
