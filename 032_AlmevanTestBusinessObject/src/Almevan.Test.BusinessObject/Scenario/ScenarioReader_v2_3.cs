@@ -494,7 +494,7 @@ namespace Almevan.Test.BusinessObject
         {
             var result = new OutboundMessageTaskDefinition();
 
-            if (reader.MoveToContent() == XmlNodeType.Element && reader.LocalName.Equals("OutboundPacket"))
+            if (reader.MoveToContent() == XmlNodeType.Element && (reader.LocalName.Equals("OutboundPacket") || reader.LocalName.Equals("NetPacket")))
             {
                 /* Special case: in some cases, especially for old .spa files (2.7 or lower),
                  * the use of default connection was not well detected. */
