@@ -90,7 +90,11 @@ namespace Almevan.Test.BusinessObject
                 writer.WriteStartElement(XML_ELEMENT_STREAM);
                 writer.WriteAttributeString(XML_ATTRIBUTE_LENGTH, Stream.Length.ToString());
                 StreamUtil.WriteStream(writer, Stream);
-                Stream = new MemoryStream((Stream as MemoryStream).ToArray());
+                var memoryStream = Stream as MemoryStream;
+                if (memoryStream != null)
+                {
+                    Stream = new MemoryStream(memoryStream.ToArray());
+                }
                 writer.WriteEndElement();
             }
         }
