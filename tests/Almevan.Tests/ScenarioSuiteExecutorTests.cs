@@ -231,6 +231,53 @@ namespace Almevan.Tests
         }
 
         /// <summary>
+        /// <summary>
+        /// A SQL query task's result (one row: id 1, name Doe, status A) judged by its dataset validations: AND binds tighter
+        /// than OR, and a closing parenthesis ends its group.
+        /// </summary>
+        [Fact]
+        public void GetVerdict_SQLQueryTask_AndBindsTighterThanOrAndAClosingParenthesisEndsItsGroup()
+        {
+            // id = 1 or (name = Roe or name = Poe) and status = B
+            Assert.Equal(ExecutionStatus.Succeeded, JudgeRow(
+                Filter(OperatorType.None, null, "id", "1", null),
+                Filter(OperatorType.Or, "(", "name", "Roe", null),
+                Filter(OperatorType.Or, null, "name", "Poe", ")"),
+                Filter(OperatorType.And, null, "status", "B", null)));
+            // id = 2 and (name = Roe or name = Doe and status = B) or status = A
+            Assert.Equal(ExecutionStatus.Succeeded, JudgeRow(
+                Filter(OperatorType.None, null, "id", "2", null),
+                Filter(OperatorType.And, "(", "name", "Roe", null),
+                Filter(OperatorType.Or, null, "name", "Doe", null),
+                Filter(OperatorType.And, null, "status", "B", ")"),
+                Filter(OperatorType.Or, null, "status", "A", null)));
+        }
+
+        /// <summary>
+        /// A dataset validation with its operator, parentheses and an equality to a value.
+        /// </summary>
+        private static DataSetValidation Filter(OperatorType operatorType, string openingParentheses, string columnName, string value, string closingParentheses)
+        {
+            return new DataSetValidation { Enabled = true, OperatorType = operatorType, OpeningParentheses = openingParentheses, ColumnName = columnName, IsType = FilterIsType.Is, OperationType = FilterOperationType.Equals, RightCriteria = value, ClosingParentheses = closingParentheses };
+        }
+
+        /// <summary>
+        /// The verdict of a SQL query task whose query gave one row (id 1, name Doe, status A).
+        /// </summary>
+        private static ExecutionStatus JudgeRow(params DataSetValidation[] validations)
+        {
+            var table = new System.Data.DataTable();
+            table.Columns.Add("id");
+            table.Columns.Add("name");
+            table.Columns.Add("status");
+            table.Rows.Add("1", "Doe", "A");
+            var dataSet = new System.Data.DataSet();
+            dataSet.Tables.Add(table);
+            var execution = new SQLQueryTaskExecution { ValidationType = ValidationType.DataSet, QueryResult = new CxDataSet(dataSet) };
+            execution.Validations.AddRange(validations);
+            return BaseTaskExecution.GetVerdict(execution, null, null);
+        }
+
         /// The MLLP peer: reads one framed message and answers an acknowledgement of it.
         /// </summary>
         private static string ReceiveAndAcknowledge(TcpListener listener)

@@ -141,6 +141,7 @@ namespace Almevan.Test.BusinessObject
         {
             var result = new DataSetValidationGrouping();
             var currentGrouping = result;
+            var implicitGroupings = new HashSet<DataSetValidationGrouping>();
             if (entries != null)
             {
                 foreach (var entry in entries)
@@ -180,6 +181,11 @@ namespace Almevan.Test.BusinessObject
                                     newParent.Parent.Entries.Add(new DataSetValidationGroupingEntry(null, newParent));
                                 }
 
+                                if (implicitGroupings.Contains(currentGrouping))
+                                {
+                                    implicitGroupings.Add(newParent);
+                                }
+
                                 currentGrouping = newParent;
                             }
                             // c1 or (c2 and c3)
@@ -199,14 +205,13 @@ namespace Almevan.Test.BusinessObject
                                 }
                                 else if (currentGrouping.ContainsDataSetValidation)
                                 {
-                                    newGrouping = new DataSetValidationGrouping(currentGrouping.Parent);
-                                    currentGrouping.RemoveFromParent();
-                                    currentGrouping.Parent = newGrouping;
-                                    newGrouping.Entries.Add(new DataSetValidationGroupingEntry(null, currentGrouping));
-                                    if (newGrouping.Parent != null)
-                                    {
-                                        newGrouping.Parent.Entries.Add(new DataSetValidationGroupingEntry(null, newGrouping));
-                                    }
+                                    newGrouping = new DataSetValidationGrouping(currentGrouping);
+                                    var groupingEntry = currentGrouping.Entries[currentGrouping.Entries.Count - 1];
+                                    groupingEntry.Grouping.Parent = newGrouping;
+                                    newGrouping.Entries.Add(groupingEntry);
+
+                                    currentGrouping.Entries.Remove(groupingEntry);
+                                    currentGrouping.Entries.Add(new DataSetValidationGroupingEntry(null, newGrouping));
                                 }
                                 else
                                 {
@@ -215,6 +220,7 @@ namespace Almevan.Test.BusinessObject
                                 }
 
                                 newGrouping.OperatorType = OperatorType.And;
+                                implicitGroupings.Add(newGrouping);
                                 currentGrouping = newGrouping;
                             }
                         }
@@ -236,6 +242,11 @@ namespace Almevan.Test.BusinessObject
                         // Remove grouping
                         for (int i = 0; i < closingParenthesesCount; i++)
                         {
+                            while (implicitGroupings.Contains(currentGrouping) && currentGrouping.Parent != null)
+                            {
+                                currentGrouping = currentGrouping.Parent;
+                            }
+
                             if (currentGrouping.Parent != null)
                             {
                                 currentGrouping = currentGrouping.Parent;
@@ -257,6 +268,7 @@ namespace Almevan.Test.BusinessObject
         {
             var result = new DataSetValidationGrouping();
             var currentGrouping = result;
+            var implicitGroupings = new HashSet<DataSetValidationGrouping>();
             if (entries != null)
             {
                 foreach (var entry in entries)
@@ -296,6 +308,11 @@ namespace Almevan.Test.BusinessObject
                                     newParent.Parent.Entries.Add(new DataSetValidationGroupingEntry(null, newParent));
                                 }
 
+                                if (implicitGroupings.Contains(currentGrouping))
+                                {
+                                    implicitGroupings.Add(newParent);
+                                }
+
                                 currentGrouping = newParent;
                             }
                             // c1 or (c2 and c3)
@@ -315,14 +332,13 @@ namespace Almevan.Test.BusinessObject
                                 }
                                 else if (currentGrouping.ContainsDataSetValidation)
                                 {
-                                    newGrouping = new DataSetValidationGrouping(currentGrouping.Parent);
-                                    currentGrouping.RemoveFromParent();
-                                    currentGrouping.Parent = newGrouping;
-                                    newGrouping.Entries.Add(new DataSetValidationGroupingEntry(null, currentGrouping));
-                                    if (newGrouping.Parent != null)
-                                    {
-                                        newGrouping.Parent.Entries.Add(new DataSetValidationGroupingEntry(null, newGrouping));
-                                    }
+                                    newGrouping = new DataSetValidationGrouping(currentGrouping);
+                                    var groupingEntry = currentGrouping.Entries[currentGrouping.Entries.Count - 1];
+                                    groupingEntry.Grouping.Parent = newGrouping;
+                                    newGrouping.Entries.Add(groupingEntry);
+
+                                    currentGrouping.Entries.Remove(groupingEntry);
+                                    currentGrouping.Entries.Add(new DataSetValidationGroupingEntry(null, newGrouping));
                                 }
                                 else
                                 {
@@ -331,6 +347,7 @@ namespace Almevan.Test.BusinessObject
                                 }
 
                                 newGrouping.OperatorType = OperatorType.And;
+                                implicitGroupings.Add(newGrouping);
                                 currentGrouping = newGrouping;
                             }
                         }
@@ -352,6 +369,11 @@ namespace Almevan.Test.BusinessObject
                         // Remove grouping
                         for (int i = 0; i < closingParenthesesCount; i++)
                         {
+                            while (implicitGroupings.Contains(currentGrouping) && currentGrouping.Parent != null)
+                            {
+                                currentGrouping = currentGrouping.Parent;
+                            }
+
                             if (currentGrouping.Parent != null)
                             {
                                 currentGrouping = currentGrouping.Parent;
