@@ -123,6 +123,7 @@ namespace Almevan.Test.BusinessObject
                 scenarioSuiteDefinition.MinWaitAfterEnd = (int)FormatUtil.TryParseDouble(reader[XML_ATTRIBUTE_MIN_WAIT_AFTER_END]);
                 scenarioSuiteDefinition.MaxWaitAfterEnd = (int)FormatUtil.TryParseDouble(reader[XML_ATTRIBUTE_MAX_WAIT_AFTER_END]);
                 scenarioSuiteDefinition.InstanciateGeneratedParameterValuesNow = FormatUtil.TryParseBool(reader[XML_ATTRIBUTE_INSTANTIATE_VARIABLE_NOW]);
+                ScenarioSuiteExecution scenarioSuiteExecution = null;
 
                 var lastExecutionTime = DateUtil.TryParseWithStandardFormat(reader[XML_ATTRIBUTE_LAST_EXECUTION_TIME]);
                 var lastExecutionError = reader[XML_ATTRIBUTE_LAST_EXECUTION_ERROR];
@@ -153,10 +154,12 @@ namespace Almevan.Test.BusinessObject
 
                             if (scenario.ContainsScenarioExecution)
                             {
-                                var scenarioSuiteExecution = new ScenarioSuiteExecution {StartTime = lastExecutionTime, Error = lastExecutionError};
+                                if (scenarioSuiteExecution == null)
+                                {
+                                    scenarioSuiteExecution = new ScenarioSuiteExecution {StartTime = lastExecutionTime, Error = lastExecutionError};
+                                    scenarioSuiteDefinition.ScenarioSuiteExecutions.Add(scenarioSuiteExecution);
+                                }
                                 scenario.ScenarioExecutions.ForEach(entry => entry.ParentId = scenarioSuiteExecution.Id);
-                                scenarioSuiteDefinition.ScenarioSuiteExecutions.Add(scenarioSuiteExecution);
-                                ScenarioSuiteExecution.SetVerdictAndError(scenarioSuiteDefinition, scenarioSuiteExecution);
                             }
                         }
                         else if (reader.LocalName == XML_ELEMENT_GENERATOR)
@@ -192,6 +195,11 @@ namespace Almevan.Test.BusinessObject
                     }
 
                     reader.ReadEndElement();
+                }
+
+                if (scenarioSuiteExecution != null)
+                {
+                    ScenarioSuiteExecution.SetVerdictAndError(scenarioSuiteDefinition, scenarioSuiteExecution);
                 }
 
                 if (scenarioSuiteDefinition.ContainsScenario)
