@@ -300,6 +300,7 @@ public abstract class BaseTaskDefinition : IXmlSerializable
             SpecificationId = copy.SpecificationId;
             ExpectedMessageCount = copy.ExpectedMessageCount;
             Enabled = copy.Enabled;
+            _fakeExecution = (copySubElements && copy._fakeExecution != null) ? new JsScript(copy._fakeExecution) : copy._fakeExecution;
 
             if (copy.ContainsDocument)
             {
