@@ -250,6 +250,10 @@ namespace Almevan.Test.BusinessObject
 						else if (reader.LocalName == "Task")
 						{
 							BaseTaskDefinition baseTaskDefinition = this.ReadTaskDefinition(reader);
+							if (baseTaskDefinition == null)
+							{
+								continue;
+							}
 							actionDefinition.Tasks.Add(baseTaskDefinition);
 							if (baseTaskDefinition.ContainsTaskExecution)
 							{
