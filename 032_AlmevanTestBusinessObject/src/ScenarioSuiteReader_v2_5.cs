@@ -577,7 +577,7 @@ namespace Almevan.Test.BusinessObject
         {
             InboundMessageTaskDefinition taskDefinition = new InboundMessageTaskDefinition();
 
-            if (reader.MoveToContent() == XmlNodeType.Element && reader.LocalName.Equals("InboundPacket"))
+            if (reader.MoveToContent() == XmlNodeType.Element && (reader.LocalName.Equals("InboundPacket") || reader.LocalName.Equals(typeof(InboundMessageTaskDefinition).Name)))
             {
                 bool isEmptyElement = reader.IsEmptyElement;
 
