@@ -98,6 +98,7 @@ namespace Almevan.Test.BusinessObject {
         SOAPAction = copy.SOAPAction;
         HttpMethod = copy.HttpMethod;
         Request = copy.Request;
+        RequestResult = copy.RequestResult;
         if (copy.ContainsHeader) {
           Headers.AddRange(copySubElements ? copy.Headers.Select(x => new WebServiceHeader(x)) : copy.Headers);
         }
