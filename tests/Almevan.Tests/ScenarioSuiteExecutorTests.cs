@@ -231,7 +231,6 @@ namespace Almevan.Tests
         }
 
         /// <summary>
-        /// <summary>
         /// A SQL query task's result (one row: id 1, name Doe, status A) judged by its dataset validations: AND binds tighter
         /// than OR, and a closing parenthesis ends its group.
         /// </summary>
@@ -278,6 +277,22 @@ namespace Almevan.Tests
             return BaseTaskExecution.GetVerdict(execution, null, null);
         }
 
+        /// <summary>
+        /// A task that writes nothing fails while one of its validations is enabled, though another one is disabled.
+        /// </summary>
+        [Fact]
+        public void RunTask_CommandLineTaskWritingNothing_FailsWhileOneOfItsValidationsIsEnabled()
+        {
+            var task = new CommandLineTaskDefinition { Name = "Nothing", FilePath = "/bin/true", ValidationType = ValidationType.HL7 };
+            task.Validations.Add(new HL7Validation { Enabled = true, Segment = "MSA", Field = 1, IsType = FilterIsType.Is, OperationType = FilterOperationType.Equals, RightCriteria = "AA" });
+            task.Validations.Add(new HL7Validation { Enabled = false, Segment = "MSH", Field = 12, IsType = FilterIsType.Is, OperationType = FilterOperationType.Equals, RightCriteria = "2.5" });
+
+            new ScenarioSuiteExecutor().RunTask(new ScenarioSuiteDefinition { Name = "Suite" }, new ScenarioDefinition { Name = "Scenario" }, new ActionDefinition { Name = "Action" }, task);
+
+            Assert.Equal(ExecutionStatus.ValidationFailed, task.TaskExecutions.Last().Verdict);
+        }
+
+        /// <summary>
         /// The MLLP peer: reads one framed message and answers an acknowledgement of it.
         /// </summary>
         private static string ReceiveAndAcknowledge(TcpListener listener)

@@ -299,7 +299,7 @@ namespace Almevan.Test.BusinessObject
                     errors.AppendLine(ResourceUtil.GetResource(Resource.ResourceManager,
                         nameof(Resource.lblBaseTaskExecution_CannotReadHL7Message)));
                 }
-                else if (executionTask.ExpectedMessageCount > 0 || (executionTask.ContainsValidation && executionTask.Validations.All(entry => entry.Enabled)))
+                else if (executionTask.ExpectedMessageCount > 0 || (executionTask.ContainsValidation && executionTask.Validations.Any(entry => entry.Enabled)))
                 {
                     errors.AppendLine(ResourceUtil.GetResource(Resource.ResourceManager,
                         $"lblTestElementType_BaseTaskExecution_EmptyResult_{executionTask.Type.ToString()}"));
@@ -357,7 +357,7 @@ namespace Almevan.Test.BusinessObject
                     }
 
                     var messageComparisonValidation = executionTask.Validations.OfType<MessageComparisonValidation>().FirstOrDefault(
-                        entry => !string.IsNullOrEmpty(entry.ExpectedMessage));
+                        entry => entry.Enabled && !string.IsNullOrEmpty(entry.ExpectedMessage));
                     if (messageComparisonValidation != null)
                     {
                         var options = new MessageComparisonConfiguration();
@@ -481,6 +481,7 @@ namespace Almevan.Test.BusinessObject
             catch (Exception exception)
             {
                 ErrorUtil.LogError(exception);
+                throw;
             }
             return results;
         }
