@@ -253,6 +253,20 @@ namespace Almevan.Tests
         }
 
         /// <summary>
+        /// A dataset validation that a column does not exist holds for a result without that column.
+        /// </summary>
+        [Fact]
+        public void GetVerdict_SQLQueryTask_ANegatedExistenceHoldsForAMissingColumn()
+        {
+            var zipDoesNotExist = Filter(OperatorType.None, null, "zip", null, null);
+            zipDoesNotExist.IsType = FilterIsType.IsNot;
+            zipDoesNotExist.OperationType = FilterOperationType.Exists;
+
+            // zip does not exist or id = 2
+            Assert.Equal(ExecutionStatus.Succeeded, JudgeRow(zipDoesNotExist, Filter(OperatorType.Or, null, "id", "2", null)));
+        }
+
+        /// <summary>
         /// A dataset validation with its operator, parentheses and an equality to a value.
         /// </summary>
         private static DataSetValidation Filter(OperatorType operatorType, string openingParentheses, string columnName, string value, string closingParentheses)

@@ -124,6 +124,9 @@ namespace Almevan.Test.BusinessObject
 
                     return validate;
                 }
+
+                if( dataSetValidation.OperationType == FilterOperationType.Exists && dataSetValidation.IsType != FilterIsType.Is )
+                    return true;
             }
             return false;
         }
