@@ -55,7 +55,7 @@ namespace Almevan.Test.BusinessObject
                         }
 
                         while (reader.MoveToContent() == XmlNodeType.Element &&
-                            reader.LocalName == typeof(ScenarioDefinition).Name)
+                            reader.LocalName == "Scenario")
                         {
                             var scenario = ReadScenarioDefinition(reader);
                             if (scenario != null)
@@ -185,7 +185,7 @@ namespace Almevan.Test.BusinessObject
 						}
 
 						while (reader.MoveToContent() == XmlNodeType.Element &&
-							reader.LocalName == typeof(ActionDefinition).Name)
+							reader.LocalName == "Action")
 						{
 							var action = ReadActionDefinition(reader);
 							if (action != null)
@@ -272,7 +272,7 @@ namespace Almevan.Test.BusinessObject
 						}
 
 						while (reader.MoveToContent() == XmlNodeType.Element &&
-							reader.LocalName == typeof(BaseTaskDefinition).Name)
+							reader.LocalName == "Task")
 						{
 							var task = ReadTaskDefinition(reader);
 							if (task != null)
@@ -327,7 +327,7 @@ namespace Almevan.Test.BusinessObject
 					reader.Read();
 					while (reader.NodeType != XmlNodeType.EndElement && reader.LocalName != GetType().Name)
 					{
-						if (reader.MoveToContent() == XmlNodeType.Element && reader.LocalName == typeof( SQLQueryTaskDefinition ).Name)
+						if (reader.MoveToContent() == XmlNodeType.Element && reader.LocalName == "Query")
 						{
 							task = ReadQuery(reader);
 							reader.Read();
@@ -341,14 +341,14 @@ namespace Almevan.Test.BusinessObject
 						}
 
 						if (reader.MoveToContent() == XmlNodeType.Element &&
-							reader.LocalName == typeof(ManualTaskDefinition).Name)
+							reader.LocalName == "ManualTask")
 						{
 							task = ReadManualTask(reader);
 							reader.Read();
 						}
 
 						if (reader.MoveToContent() == XmlNodeType.Element &&
-							reader.LocalName == typeof(InboundMessageTaskDefinition).Name)
+							reader.LocalName == "InboundPacket")
 						{
 							task = ReadInboundPacket(reader);
 							reader.Read();
@@ -457,7 +457,7 @@ namespace Almevan.Test.BusinessObject
 		private OutboundMessageTaskDefinition ReadOutboundPacket(XmlReader reader)
 		{
 			var task = new OutboundMessageTaskDefinition();
-			if (reader.MoveToContent() == XmlNodeType.Element && reader.LocalName.Equals("OutboundPacket"))
+			if (reader.MoveToContent() == XmlNodeType.Element && (reader.LocalName.Equals("OutboundPacket") || reader.LocalName.Equals("NetPacket")))
 			{
 				var host = reader["Host"];
 				var port = FormatUtil.TryParseInt( reader[ "Port" ] );
