@@ -465,9 +465,9 @@ namespace Almevan.Test.BusinessObject
             if (string.IsNullOrEmpty(content) == false)
             {
                 var matches = Regex.Matches(content, Almevan.Shared.Generator.PATTERN_GENERATOR_GENERIC);
-                foreach (Match match in matches)
+                foreach (string value in matches.Cast<Match>().Select(m => m.Value).Distinct())
                 {
-                    content = content.Replace(match.Value, string.Format("'{0}'", match.Value));
+                    content = content.Replace(value, string.Format("'{0}'", value));
                 }
             }
             return content;
