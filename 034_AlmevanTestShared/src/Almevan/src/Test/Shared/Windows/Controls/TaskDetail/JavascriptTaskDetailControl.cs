@@ -47,6 +47,7 @@ namespace Almevan.Test.Shared
             get { return _javascriptTaskDetail; }
             set
             {
+                ClearJavascriptTaskDetailBindings();
                 _javascriptTaskDetail = value;
                 ResetJavascriptTaskDetailBindings();
             }
