@@ -205,7 +205,7 @@ namespace Almevan.Test.Shared
         /// </summary>
         public void ShowMessageFreeText()
         {
-            if (_freeTextControl == null)
+            if (_freeTextControl == null || _freeTextControl.IsDisposed)
             {
                 _freeTextControl = new Label()
                 {
@@ -312,7 +312,10 @@ namespace Almevan.Test.Shared
 
                 foreach (object ctl in panMessage.Controls)
                 {
-                    ((Control)ctl).Dispose();
+                    if (ctl != newControl)
+                    {
+                        ((Control)ctl).Dispose();
+                    }
                 }
 
                 panMessage.Controls.Clear();
