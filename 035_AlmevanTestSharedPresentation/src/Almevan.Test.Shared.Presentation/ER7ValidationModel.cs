@@ -46,6 +46,7 @@ namespace Almevan.Test.Shared.Presentation
                 _messageString = value;
                 Messages = Message.CreateMessagesFromString(value ?? string.Empty);
                 OnPropertyChanged(nameof(MessageString));
+                OnPropertyChanged(nameof(Messages));
             }
         }
 
