@@ -45,6 +45,7 @@ namespace Almevan.Test.Shared.Presentation
 
                 Task.FilePath = value;
                 OnPropertyChanged(nameof(FilePath));
+                OnPropertyChanged(nameof(DisplayFilePath));
             }
         }
 
@@ -63,6 +64,7 @@ namespace Almevan.Test.Shared.Presentation
 
                 Task.LibraryFilePath = value;
                 OnPropertyChanged(nameof(LibraryFilePath));
+                OnPropertyChanged(nameof(DisplayFilePath));
             }
         }
 
@@ -99,6 +101,7 @@ namespace Almevan.Test.Shared.Presentation
 
                 Task.UseDefaultConnection = value;
                 OnPropertyChanged(nameof(UseDefaultConnection));
+                OnPropertyChanged(nameof(CustomConnectionEnabled));
             }
         }
 
@@ -232,6 +235,7 @@ namespace Almevan.Test.Shared.Presentation
             Task.FilePath = string.IsNullOrEmpty(libraryFullName) ? localFullName : null;
             OnPropertyChanged(nameof(FilePath));
             OnPropertyChanged(nameof(LibraryFilePath));
+            OnPropertyChanged(nameof(DisplayFilePath));
         }
 
         #endregion
