@@ -268,6 +268,7 @@ namespace Almevan.Test.Shared.Presentation {
             }
             else {
                 targetActionParent = targetNode.Tag as ActionDefinition;
+                ActionDefinition.FindActionParent(targetActionParent, out targetScenarioParent, scenarioSuite);
                 targetParentNode = targetNode;
             }
 
