@@ -82,7 +82,7 @@ namespace Almevan.Test.Shared.Presentation {
         private void View_SelectTaskData_PropertyChanged(object sender, PropertyChangedEventArgs e) {
             try {
                 if (e.PropertyName == SelectTaskModel.PROPERTY_TASK_PATH) {
-                    _view.OkEnabled = !String.IsNullOrEmpty(_data.TaskPath);
+                    _view.OkEnabled = !String.IsNullOrEmpty(_view.SelectTaskData.TaskPath);
                 }
             }
             catch (Exception ex) {
