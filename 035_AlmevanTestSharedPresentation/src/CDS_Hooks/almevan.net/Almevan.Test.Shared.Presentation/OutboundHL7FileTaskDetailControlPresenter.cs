@@ -257,7 +257,7 @@ namespace Almevan.Test.Shared.Presentation
                                               Almevan.Shared.HL7.UI.Presentation.Context.Instance.ReferenceSpecificationId :
                                               string.Empty;
 
-                            var model = new Almevan.Shared.HL7.UI.Presentation.HL7MessageEditorModel(string.Empty, openEntry, referenceId, _view.OutboundHL7FileTaskDetail.ScenarioSuite.Generators, false);
+                            var model = new Almevan.Shared.HL7.UI.Presentation.HL7MessageEditorModel(string.Empty, openEntry, referenceId, _view.OutboundHL7FileTaskDetail.ScenarioSuite?.Generators, false);
 
                             _view.ShowHL7MessageEditor(model);
                         }
