@@ -225,6 +225,31 @@ namespace Almevan.Tests
         }
 
         [Fact]
+        public void ExecuteTest_EnvironmentsSwitchRunsTheSuiteInTheNamedEnvironment()
+        {
+            var action = new ActionDefinition { Name = "Action" };
+            action.Tasks.Add(new JavascriptTaskDefinition { Name = "Send", JsScript = new JsScript { Script = "callback('ADT^A01 sent');" } });
+            var scenario = new ScenarioDefinition { Name = "Scenario" };
+            scenario.Actions.Add(action);
+            var suite = new ScenarioSuiteDefinition { Name = "Suite" };
+            suite.Scenarios.Add(scenario);
+            suite.Environments.Add(new Almevan.Shared.Entity.DevelopmentEnvironment { Name = "Staging" });
+            string suitePath = Path.Combine(_root, "suite.cxs");
+            ScenarioSuiteUtil.SaveScenarioSuite(suitePath, suite);
+            string report = Path.Combine(_root, "report.xlsx");
+
+            Dispatch("Execute-Test", suitePath, "-Environments", "Staging", "-r", "y", "-rp", report);
+
+            XDocument summary;
+            using (var archive = new ZipArchive(File.OpenRead(report)))
+            {
+                summary = XDocument.Load(archive.GetEntry("xl/worksheets/sheet1.xml").Open());
+            }
+            XElement taskRow = summary.Descendants().Single(e => e.Name.LocalName == "row" && (string)e.Attribute("r") == "7");
+            Assert.Equal(new[] { "Task", "1", "1", "0", "0" }, taskRow.Descendants().Where(e => e.Name.LocalName == "v").Select(e => e.Value));
+        }
+
+        [Fact]
         public void MessageComparisonHL7_WritesThePdfReportOfTheDifferingField()
         {
             string log1 = Path.Combine(_root, "reference.hl7");

@@ -32,10 +32,10 @@ namespace Almevan.Test.Shared.Presentation.Command.ExecuteTest
         public const string PATHS_TO_SKIP                = "-PathsToSkip";
         public const string PATHS_TO_SKIP_SHORT_SWITCH   = "-skip";
 
-        public const string EDIT_VARIABLES              = "EditVariables";
+        public const string EDIT_VARIABLES              = "-EditVariables";
         public const string EDIT_VARIABLES_SHORT_SWITCH = "-var";
 
-        public const string ENVIRONMENTS_SWITCH          = "Environments";
+        public const string ENVIRONMENTS_SWITCH          = "-Environments";
         public const string ENVIRONMENTS_SHORT_SWITCH    = "-env";
 
         private readonly IFileAdapter _fileAdapter;
