@@ -787,9 +787,9 @@ namespace Almevan.Test.Shared.Presentation
                      && string.IsNullOrEmpty(locator.Segment) == false && locator.Field.HasValue)
                     {
                         Message message = displayedMessages[this._messageSelectionArgs.MessageIndex];
-                        message.ChangeElementValue(
-                                locator.Segment,
+                        message.Segments[this._messageSelectionArgs.SegmentIndex].ChangeElementValue(
                                 locator.Field.Value,
+                                locator.FieldRepetition.GetValueOrDefault(),
                                 locator.Component.GetValueOrDefault(-1),
                                 locator.SubComponent.GetValueOrDefault(-1),
                                 criteriaModel.Criteria);
