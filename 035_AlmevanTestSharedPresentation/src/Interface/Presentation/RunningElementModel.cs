@@ -144,8 +144,11 @@ namespace Almevan.Test.Shared.Presentation
         private static RunningElementModel GetExistingRunningElement(ScenarioSuiteDefinition scenarioSuite, ScenarioDefinition scenario,
             ActionDefinition action, BaseTaskDefinition task)
         {
-            return RunningElements.FirstOrDefault(entry => entry.ScenarioSuiteDefinition == scenarioSuite &&
-                entry.ScenarioDefinition == scenario && entry.ActionDefinition == action && entry.TaskDefinition == task);
+            lock (_padLock)
+            {
+                return RunningElements.FirstOrDefault(entry => entry.ScenarioSuiteDefinition == scenarioSuite &&
+                    entry.ScenarioDefinition == scenario && entry.ActionDefinition == action && entry.TaskDefinition == task);
+            }
         }
     }
 }
