@@ -219,7 +219,7 @@ namespace Almevan.Test.Shared.Presentation
             TreeNode nodeFound = null;
             if (ScenarioSuiteMainNode != null)
             {
-                if (ScenarioSuiteMainNode.Equals(objectToFind))
+                if (ScenarioSuiteMainNode.Tag == objectToFind)
                 {
                     nodeFound = ScenarioSuiteMainNode;
                 }
