@@ -1060,6 +1060,8 @@ namespace Almevan.Test.Shared.Presentation
             {
                 _view.OutboundHL7TaskDetail_PropertyChanged -= View_OutboundHL7TaskDetail_PropertyChanged;
 
+                try
+                {
                 if (XmlUtil.IsXmlFile(file.UsableFullName) == true && Almevan.Shared.ApplicationContext.Instance.IsModuleEnabled_Xml)
                 {
                     XmlMessage xmlMessage = null;
@@ -1089,8 +1091,11 @@ namespace Almevan.Test.Shared.Presentation
 
                     ShowMessageListControlEr7(messages);
                 }
-
-                _view.OutboundHL7TaskDetail_PropertyChanged += View_OutboundHL7TaskDetail_PropertyChanged;
+                }
+                finally
+                {
+                    _view.OutboundHL7TaskDetail_PropertyChanged += View_OutboundHL7TaskDetail_PropertyChanged;
+                }
             }
         }
 
