@@ -575,7 +575,8 @@ namespace Almevan.Test.Shared.Presentation
                     _runningThread.Start();
                     do
                     {
-                    } while (!_runningThread.IsAlive);
+                        Thread.Sleep(1);
+                    } while ((_runningThread.ThreadState & ThreadState.Unstarted) != 0);
                     Thread.Sleep(2);
                 }
             }
