@@ -1161,6 +1161,7 @@ namespace Almevan.Test.Shared.Presentation
             Int32 port;
             Int32 expectedMessageCount;
             InboundHL7CallbackArgs callbackArgs;
+            Boolean startCounted = false;
 
             InboundMessageTaskExecution taskExecution = null;
             
@@ -1176,6 +1177,7 @@ namespace Almevan.Test.Shared.Presentation
                     {
                         _inboundTasksValidated = false;
                         _inboundTaskStartedOrCompleted++;
+                        startCounted = true;
 
                         ExecuteTaskFakeExecutionScript(taskLineage, taskExecution, BaseFakeExecutionCallback);
                         ManageInboundTaskExecutionCompleted(taskLineage, taskExecution);
@@ -1226,6 +1228,10 @@ namespace Almevan.Test.Shared.Presentation
             }
             catch (Exception ex)
             {
+                if (!startCounted)
+                {
+                    _inboundTaskStartedOrCompleted++;
+                }
                 ManageTaskExecutionStep(taskLineage, taskExecution, ExecutionStatus.ExecutionFailed, ex);
             }
         }
