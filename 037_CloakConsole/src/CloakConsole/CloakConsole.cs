@@ -142,6 +142,7 @@ namespace Almevan.Cloak.Console
 
         private void CancelKeyPress(object sender, ConsoleCancelEventArgs e)
         {
+            e.Cancel = true;
             _stopProcess = true;
         }
 
