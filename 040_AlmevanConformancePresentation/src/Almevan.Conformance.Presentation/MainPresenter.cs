@@ -685,6 +685,7 @@ namespace Almevan.Conformance.Presentation
                     }
                     else if (packageType == DocumentPackageType.ConformanceLibrary || (packageType == DocumentPackageType.Unknown && Library.IsLibraryFile(requestFile)))
                     {
+                        _documentLibraryControlPresenter.IsReadOnly = false;
                         _documentLibraryControlPresenter.OpenLocalLibrary(requestFile);
                         return true;
                     }
@@ -733,6 +734,7 @@ namespace Almevan.Conformance.Presentation
                             //Open a local library containing the element
                             else
                             {
+                                _documentLibraryControlPresenter.IsReadOnly = false;
                                 _documentLibraryControlPresenter.OpenLocalLibrary(localLib);
                                 _documentLibraryControlPresenter.SelectElementById(elementId, true);
                                 return true;
