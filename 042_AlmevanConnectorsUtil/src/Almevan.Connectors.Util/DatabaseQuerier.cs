@@ -104,6 +104,8 @@ namespace Almevan.Connectors.Util
                 catch
                 { }
             }
+
+            DbConnections.Clear();
         }
     }
 }
