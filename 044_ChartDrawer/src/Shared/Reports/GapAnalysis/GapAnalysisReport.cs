@@ -504,7 +504,7 @@ namespace Almevan.Report.GapAnalysis
                 }
                 if (customColumnCount2 > index)
                 {
-                    document.UpdateValue(worksheet, 1, 5 + customColumnCount1 + totalColumnCount + totalColumnCount + index, customColumn.DisplayName.ToUpper(), index < customColumnCount2 - 1 ? HEADER_B_STYLE : HEADER_C_STYLE, CellValues.String);
+                    document.UpdateValue(worksheet, 1, 5 + customColumnCount1 + totalColumnCount + totalColumnCount + index, customColumns2[index].DisplayName.ToUpper(), index < customColumnCount2 - 1 ? HEADER_B_STYLE : HEADER_C_STYLE, CellValues.String);
                 }
             }
         }
@@ -780,7 +780,7 @@ namespace Almevan.Report.GapAnalysis
 
                 if (customColumnCount2 > index)
                 {
-                    document.UpdateValue(worksheet, 1, col2DrawingColumnIndex, customColumn.DisplayName.ToUpper(), index < customColumnCount2 - 1 ? HEADER_B_STYLE : HEADER_C_STYLE, CellValues.String);
+                    document.UpdateValue(worksheet, 1, col2DrawingColumnIndex, customColumns2[index].DisplayName.ToUpper(), index < customColumnCount2 - 1 ? HEADER_B_STYLE : HEADER_C_STYLE, CellValues.String);
                 }
             }
         }
@@ -1039,7 +1039,7 @@ namespace Almevan.Report.GapAnalysis
                 }
                 if (customColumnCount2 > index)
                 {
-                    document.UpdateValue(worksheet, 1, 5 + customColumnCount1 + totalColumnCount + totalColumnCount + index, customColumn.DisplayName.ToUpper(), index < customColumnCount2 - 1 ? HEADER_B_STYLE : HEADER_C_STYLE, CellValues.String);
+                    document.UpdateValue(worksheet, 1, 5 + customColumnCount1 + totalColumnCount + totalColumnCount + index, customColumns2[index].DisplayName.ToUpper(), index < customColumnCount2 - 1 ? HEADER_B_STYLE : HEADER_C_STYLE, CellValues.String);
                 }
             }
         }
