@@ -102,12 +102,14 @@ namespace Almevan.Server.Interface
                     {
                         if (reader.LocalName == XML_ELEMENT_PARENT_IDS)
                         {
+                            var parentIdsEmpty = reader.IsEmptyElement;
                             reader.Read();
-                            while (reader.MoveToContent() == XmlNodeType.Element)
+                            while (!parentIdsEmpty && reader.MoveToContent() == XmlNodeType.Element)
                             {
                                 ParentIds.Add(reader.ReadElementString());
                             }
-                            reader.Read();
+                            if (!parentIdsEmpty)
+                                reader.Read();
                         }
                         else if (reader.LocalName == XML_ELEMENT_GROUP || reader.LocalName == XML_ELEMENT_DEVICE)
                         {
