@@ -88,12 +88,14 @@ namespace Almevan.Server.Interface
                     {
                         if (reader.LocalName == XML_ELEMENT_PARENT_IDS)
                         {
+                            var isParentIdsEmpty = reader.IsEmptyElement;
                             reader.Read();
-                            while (reader.MoveToContent() == XmlNodeType.Element)
+                            while (!isParentIdsEmpty && reader.MoveToContent() == XmlNodeType.Element)
                             {
                                 ParentIds.Add(reader.ReadElementString());
                             }
-                            reader.Read();
+                            if (!isParentIdsEmpty)
+                                reader.Read();
                         }
                         else if (reader.LocalName == XML_ELEMENT_GROUP || reader.LocalName == XML_ELEMENT_DEVICE)
                         {
