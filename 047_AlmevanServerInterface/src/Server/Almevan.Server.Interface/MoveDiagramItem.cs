@@ -102,22 +102,26 @@ namespace Almevan.Server.Interface
                     {
                         if (reader.LocalName == XML_ELEMENT_OLD_PARENT_IDS)
                         {
+                            var isEmptyList = reader.IsEmptyElement;
                             reader.Read();
-                            while (reader.MoveToContent() == XmlNodeType.Element)
+                            while (!isEmptyList && reader.MoveToContent() == XmlNodeType.Element)
                             {
                                 OldParentIds.Add(reader.ReadElementString());
                             }
-                            reader.Read();
+                            if (!isEmptyList)
+                                reader.Read();
                         }
 
                         if (reader.LocalName == XML_ELEMENT_NEW_PARENT_IDS)
                         {
+                            var isEmptyList = reader.IsEmptyElement;
                             reader.Read();
-                            while (reader.MoveToContent() == XmlNodeType.Element)
+                            while (!isEmptyList && reader.MoveToContent() == XmlNodeType.Element)
                             {
                                 NewParentIds.Add(reader.ReadElementString());
                             }
-                            reader.Read();
+                            if (!isEmptyList)
+                                reader.Read();
                         }
                         else if (reader.LocalName == XML_ELEMENT_GROUP || reader.LocalName == XML_ELEMENT_DEVICE)
                         {
