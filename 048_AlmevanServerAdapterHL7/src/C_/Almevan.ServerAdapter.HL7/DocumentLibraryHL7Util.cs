@@ -112,7 +112,7 @@ namespace Almevan.ServerAdapter.HL7
         /// <inheritdoc/>
         public bool MoveDocument(Library library, LibraryDocument libraryDocument, LibraryFolder parentDestination, bool saveLibrary, bool unlockDocument)
         {
-            return this.MoveAndRenameDocument(library, libraryDocument, parentDestination, libraryDocument.Name, saveLibrary, true);
+            return this.MoveAndRenameDocument(library, libraryDocument, parentDestination, libraryDocument.Name, saveLibrary, unlockDocument);
         }
 
         /// <inheritdoc/>
