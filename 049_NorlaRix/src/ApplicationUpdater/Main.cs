@@ -192,7 +192,7 @@ namespace Almevan.ApplicationUpdater
 
                     var uri = new Uri(_entriesToUpdate[_currentUpdateIndex].UpdateUrl);
                     var fileInfo = new FileInfo(uri.LocalPath);
-                    _entriesToUpdate[_currentUpdateIndex].DownloadPath = Path.Combine(Path.GetTempPath(), "Almevan Application Updater", string.Format("{0}{1}", fileInfo.Name.Replace(fileInfo.Extension, string.Empty), fileInfo.Extension));
+                    _entriesToUpdate[_currentUpdateIndex].DownloadPath = Path.Combine(Path.GetTempPath(), "Almevan Application Updater", string.Format("{0}{1}", Path.GetFileNameWithoutExtension(fileInfo.Name), fileInfo.Extension));
                     Directory.CreateDirectory(Path.GetDirectoryName(_entriesToUpdate[_currentUpdateIndex].DownloadPath));
 
                     _webClient.DownloadFileAsync(uri, _entriesToUpdate[_currentUpdateIndex].DownloadPath);
@@ -280,12 +280,12 @@ namespace Almevan.ApplicationUpdater
         {
             try
             {
+                _timer.Stop();
+                _timer.Start();
+
                 var progressSectionValue = 1000 / _entriesToUpdate.Count;
                 var progressBaseValue = (_currentUpdateIndex * progressSectionValue);
                 prgProgress.Value = progressBaseValue + (int)(((e.BytesReceived / 1000.00) / (e.TotalBytesToReceive / 1000.00)) * progressSectionValue);
-
-                _timer.Stop();
-                _timer.Start();
             }
             catch
             {
@@ -313,7 +313,7 @@ namespace Almevan.ApplicationUpdater
                     lblCurrentUpdateIndice.Text = "" + (_currentUpdateIndex + 1);
                     var uri = new Uri(_entriesToUpdate[_currentUpdateIndex].UpdateUrl);
                     var fileInfo = new FileInfo(uri.LocalPath);
-                    _entriesToUpdate[_currentUpdateIndex].DownloadPath = string.Format("{0}{1}{2}", Path.GetTempPath(), fileInfo.Name.Replace(fileInfo.Extension, string.Empty), fileInfo.Extension);
+                    _entriesToUpdate[_currentUpdateIndex].DownloadPath = string.Format("{0}{1}{2}", Path.GetTempPath(), Path.GetFileNameWithoutExtension(fileInfo.Name), fileInfo.Extension);
                      _webClient.DownloadFileAsync(uri, _entriesToUpdate[_currentUpdateIndex].DownloadPath);
                     _timer.Start();
                 }
