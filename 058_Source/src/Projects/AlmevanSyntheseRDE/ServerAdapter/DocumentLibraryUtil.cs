@@ -380,6 +380,7 @@ namespace Almevan.ServerAdapter
                 if(String.IsNullOrEmpty(name))
                     name = ResourceUtil.GetResource(Resource.ResourceManager, "namNewDocumentName");
                 name = parentFolder.GetUnusedName(name);
+                newLibraryDocument.Name = name;
                 SaveDocumentPackage(newLibraryDocument, documentPackage);
                 library.AddDocumentToFolder(newLibraryDocument, parentFolder);
             }
