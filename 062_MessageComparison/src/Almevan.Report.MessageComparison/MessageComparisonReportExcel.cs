@@ -127,7 +127,7 @@ namespace Almevan.Report.MessageComparison
                 STYLE_COLUMN_C = 0;
                 STYLE_ALTERNATE_VALUE = 0;
 
-                document = SpreadsheetUtil.CreateSpreadsheet(args.ReportFilename, new[] { PAGE_SUMMARY, PAGE_CONFIGURATION, PAGE_RESULTS });
+                document = SpreadsheetUtil.CreateSpreadsheet(args.ReportFilename, new[] { PAGE_SUMMARY, PAGE_CONFIGURATION, PAGE_RESULTS_TEMPLATE });
             }
 
             _document = document;

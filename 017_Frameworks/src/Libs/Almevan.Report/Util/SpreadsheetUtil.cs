@@ -112,6 +112,9 @@ namespace Almevan.Report.Util
 		}
 
 		private static void CloneImagePart(Worksheet original, Worksheet clone) {
+			if(original.WorksheetPart.DrawingsPart == null) {
+				return;
+			}
 			var drawingsPart =	clone.WorksheetPart.AddPart(original.WorksheetPart.DrawingsPart);
 			var newDrawingsPartId = clone.WorksheetPart.GetIdOfPart(drawingsPart);
 
