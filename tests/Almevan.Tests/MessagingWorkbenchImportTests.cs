@@ -50,5 +50,33 @@ namespace Almevan.Tests
                 File.Delete(path);
             }
         }
+
+        [Fact]
+        public void ImportSpecificationDefinition_AFieldWithAnEmptyImpNote_KeepsTheFieldsAndSegmentsAfterIt()
+        {
+            string path = Path.Combine(Path.GetTempPath(), "AlmevanMWB_" + Guid.NewGuid().ToString("N") + ".xml");
+            File.WriteAllText(path,
+                "<?xml version=\"1.0\" encoding=\"UTF-8\"?>\n" +
+                "<HL7v2xConformanceProfile HL7Version=\"2.5\" ProfileType=\"Implementation\">\n" +
+                "  <HL7v2xStaticDef MsgType=\"ADT\" EventType=\"A01\" MsgStructID=\"ADT_A01\">\n" +
+                "    <Segment Name=\"MSH\" LongName=\"Message Header\" Usage=\"R\" Min=\"1\" Max=\"1\">\n" +
+                "      <Field Name=\"Field Separator\" Usage=\"R\" Min=\"1\" Max=\"1\" Datatype=\"ST\" Length=\"1\"><ImpNote></ImpNote></Field>\n" +
+                "      <Field Name=\"Encoding Characters\" Usage=\"R\" Min=\"1\" Max=\"1\" Datatype=\"ST\" Length=\"4\"/>\n" +
+                "    </Segment>\n" +
+                "    <Segment Name=\"PID\" LongName=\"Patient Identification\" Usage=\"R\" Min=\"1\" Max=\"1\"/>\n" +
+                "  </HL7v2xStaticDef>\n" +
+                "</HL7v2xConformanceProfile>\n");
+            try
+            {
+                BaseSpecificationDefinition specification = new MessagingWorkbenchProvider().ImportSpecificationDefinition(new[] { path });
+
+                Assert.Equal(2, specification.GetSegment("MSH").FieldReferences.Count);
+                Assert.Equal("PID", specification.GetMessage("ADT_A01").SegmentGroupOrSegmentReferences[0].SegmentReference.Name);
+            }
+            finally
+            {
+                File.Delete(path);
+            }
+        }
     }
 }

@@ -46,7 +46,7 @@ namespace Almevan.Connectors.MessagingWorkbench.ConformanceProfile
                     {
                         this.Value = reader.ReadContentAsString();
                     }
-                    else
+                    else if (nodeType != XmlNodeType.EndElement)
                     {
                         reader.Skip();
                     }
