@@ -198,7 +198,8 @@ namespace Almevan.Connectors.MessagingWorkbench.ConformanceProfile
                                 , simpleSpecificationFilter
                                 , ref fieldChildren, ref componentChildren));
 
-                        segmentChildren.Add(segmentDefinition.Name, fields);
+                        if (segmentChildren != null)
+                            segmentChildren.Add(segmentDefinition.Name, fields);
                         segment.Fields = fields;
                     }
                 }
