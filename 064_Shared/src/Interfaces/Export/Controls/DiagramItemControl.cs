@@ -34,6 +34,7 @@ namespace Almevan.AssetManagement.Shared
             {
                 ItemModel = new DiagramItemModel();
                 ItemModel.Name = copy.ItemModel.Name;
+                ItemModel.DisplayName = copy.ItemModel.DisplayName;
 
                 // Icon
                 if (!string.IsNullOrEmpty(copy.ItemModel.IconId))
@@ -44,6 +45,7 @@ namespace Almevan.AssetManagement.Shared
                 // Other
                 ReadOnly = copy.ReadOnly;
             }
+            Initialize();
         }
 
         /// <summary>
@@ -397,9 +399,11 @@ namespace Almevan.AssetManagement.Shared
                 // building indicator
                 if (itemModel.ContainsItem)
                 {
-                    Graphics g = Graphics.FromImage(image);
-                    Bitmap resourceImage = ResourceBranding.GroupIndicator;
-                    g.DrawImage(resourceImage, new Rectangle(image.Width - resourceImage.Width - 2, 0, resourceImage.Width, resourceImage.Height), new Rectangle(0, 0, resourceImage.Width, resourceImage.Height), GraphicsUnit.Pixel);
+                    using (Graphics g = Graphics.FromImage(image))
+                    {
+                        Bitmap resourceImage = ResourceBranding.GroupIndicator;
+                        g.DrawImage(resourceImage, new Rectangle(image.Width - resourceImage.Width - 2, 0, resourceImage.Width, resourceImage.Height), new Rectangle(0, 0, resourceImage.Width, resourceImage.Height), GraphicsUnit.Pixel);
+                    }
                 }
             }
             return image;
@@ -408,16 +412,18 @@ namespace Almevan.AssetManagement.Shared
         private static Image CreateExpandedImageCanvas(Image image, int expansion, Color backcolor)
         {
             Bitmap bm = new Bitmap(image, new Size(image.Width + expansion * 2, image.Height + expansion * 2));            
-            Graphics g = Graphics.FromImage(bm);
-            g.Clear(Color.Transparent);
-            g.DrawImage(image, new Rectangle(expansion,
-                                             expansion,
-                                             image.Width,
-                                             image.Height), new Rectangle(0,
-                                                                        0,
-                                                                        image.Width,
-                                                                        image.Height),
-                                                                        GraphicsUnit.Pixel);
+            using (Graphics g = Graphics.FromImage(bm))
+            {
+                g.Clear(Color.Transparent);
+                g.DrawImage(image, new Rectangle(expansion,
+                                                 expansion,
+                                                 image.Width,
+                                                 image.Height), new Rectangle(0,
+                                                                            0,
+                                                                            image.Width,
+                                                                            image.Height),
+                                                                            GraphicsUnit.Pixel);
+            }
             return bm;
         }
     }
