@@ -85,7 +85,7 @@ namespace Almevan.AssetManagement.Shared
                             {
                                 control.MouseDown -= new MouseEventHandler(DataflowControl_MouseDown);
                             }
-                            else
+                            else if (_canCreateDataflow)
                             {
                                 control.MouseDown += new MouseEventHandler(DataflowControl_MouseDown);
                             }
