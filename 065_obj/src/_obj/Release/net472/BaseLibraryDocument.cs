@@ -29,6 +29,9 @@ namespace Almevan.Connectors
 				this.LastContributor = copy.LastContributor;
 				this.CreationDate = copy.CreationDate;
 				this.LastModifiedDate = copy.LastModifiedDate;
+				this.Size = copy.Size;
+				this.Version = copy.Version;
+				this.IsDirty = copy.IsDirty;
 				if (copy.ContainsPropertyValue)
 				{
 					this.PropertyValues = new Dictionary<BaseLibraryDocumentPropertyType, string>(copy.PropertyValues);
