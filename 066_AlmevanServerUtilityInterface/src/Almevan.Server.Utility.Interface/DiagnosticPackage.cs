@@ -84,7 +84,11 @@ namespace Almevan.Server.Utility.Interface
 
                 writer.WriteAttributeString(XML_ATTRIBUTE_LENGTH, Stream.Length.ToString());
                 StreamUtil.WriteStream(writer, Stream);
-                Stream = new MemoryStream((Stream as MemoryStream).ToArray());
+                MemoryStream memoryStream = Stream as MemoryStream;
+                if (memoryStream != null)
+                {
+                    Stream = new MemoryStream(memoryStream.ToArray());
+                }
 
                 writer.WriteEndElement();
             }
