@@ -462,7 +462,7 @@ namespace Almevan.Connectors.BizTalk
                                                 var restrictionFieldLink = fieldDefinition.FieldReferences[j];
                                                 String restrictionFieldDataType = restrictionFieldLink.DataType;
                                                 var restrictionSimpleElement = new XmlSchemaElement();
-                                                restrictionSimpleElement.MinOccursString = fieldLink.Min;
+                                                restrictionSimpleElement.MinOccursString = restrictionFieldLink.Min;
                                                 restrictionSimpleElement.Name = String.Format("{0}_{1}_{2}_{3}", dataTypeKeyValuePair.Key, i, j, XmlSchemaUtil.GetSanitizedName(restrictionFieldLink.Name));
                                                 if (!String.IsNullOrEmpty(restrictionFieldLink.Table))
                                                 {
