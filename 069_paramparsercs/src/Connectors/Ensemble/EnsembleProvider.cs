@@ -202,6 +202,7 @@ namespace Almevan.Connectors.Ensemble
                         {
                             throw new EnsembleException(ResourceUtil.GetResource(Res.ResourceManager, "lblEnsemble_GetDataAsync_AccessDenied"), EnsembleExceptionType.AccessDenied);
                         }
+                        throw new EnsembleException(ex.Message, ex, EnsembleExceptionType.Sql);
                     }
                     catch (Exception ex)
                     {
