@@ -44,6 +44,8 @@ namespace Almevan.Connectors.Ensemble
         {
             if (copy != null)
             {
+                Id = copy.Id;
+                Name = copy.Name;
                 Source = new Item(copy.Source);
                 Target = new Item(copy.Target);
             }
