@@ -232,7 +232,7 @@ namespace Almevan.Connectors.Ensemble
                     {
                         AddElement(false, false, false, match.Groups[1].Value, elements, currentGroup);
                     }
-                    else if ((match = Regex.Match(nextText, PATTERN_OPTIONAL_REPEATABLE_OPENING_GROUP)).Success)
+                    else if ((match = Regex.Match(nextText, PATTERN_OPTIONAL_REPEATABLE_OPENING_GROUP)).Success && ClosesAsOptionalRepeatableGroup(nextText))
                     {
                         currentGroup = AddElement(true, true, true, null, elements, currentGroup);
                     }
@@ -244,7 +244,7 @@ namespace Almevan.Connectors.Ensemble
                     {
                         currentGroup = AddElement(true, false, true, null, elements, currentGroup);
                     }
-                    else if ((match = Regex.Match(nextText, PATTERN_OPTIONAL_REPEATABLE_CLOSING_GROUP)).Success)
+                    else if ((match = Regex.Match(nextText, PATTERN_OPTIONAL_REPEATABLE_CLOSING_GROUP)).Success && currentGroup != null && currentGroup.IsOptional && currentGroup.IsRepeatable)
                     {
                         currentGroup = currentGroup != null ? currentGroup.Parent : null;
                     }
@@ -265,6 +265,28 @@ namespace Almevan.Connectors.Ensemble
             }
 
             return elements;
+        }
+
+        #endregion
+
+        #region ClosesAsOptionalRepeatableGroup
+
+        private static bool ClosesAsOptionalRepeatableGroup(string text)
+        {
+            int depth = 0;
+            for (int i = 2; i < text.Length; i++)
+            {
+                if (text[i] == '{')
+                {
+                    depth++;
+                }
+                else if (text[i] == '}' && --depth == 0)
+                {
+                    return i + 2 < text.Length && text[i + 1] == CHARACTER_SEPARATOR && text[i + 2] == ']';
+                }
+            }
+
+            return true;
         }
 
         #endregion
