@@ -11,7 +11,7 @@ namespace Almevan.Connectors.Iguana.UI
         public static void SetControlEmphasis(HashSet<ChannelPropertyType> channelEmphasizeProperties, Dictionary<ChannelPropertyType, Control> propertyMapping)
         {
             if (channelEmphasizeProperties != null && propertyMapping != null
-                && channelEmphasizeProperties.Count > 0 && propertyMapping.Count > 0)
+                && propertyMapping.Count > 0)
             {
                 //set emphasis of each field
                 foreach (var field in propertyMapping)
@@ -20,7 +20,7 @@ namespace Almevan.Connectors.Iguana.UI
                 }
 
                 //set focus of the 1st field
-                if (propertyMapping.ContainsKey(channelEmphasizeProperties.First()))
+                if (channelEmphasizeProperties.Count > 0 && propertyMapping.ContainsKey(channelEmphasizeProperties.First()))
                 {
                     propertyMapping[channelEmphasizeProperties.First()].Focus();
                 }

@@ -19,7 +19,7 @@ namespace Almevan.Connectors.Mirth.UI
         public static void SetControlEmphasis(HashSet<ConnectorPropertyType> emphasizeProperties, Dictionary<ConnectorPropertyType, Control> propertyMapping)
         {
             if (emphasizeProperties != null && propertyMapping != null
-                && emphasizeProperties.Count > 0 && propertyMapping.Count > 0)
+                && propertyMapping.Count > 0)
             {
                 //set emphasis of each field
                 foreach (var field in propertyMapping)
@@ -28,7 +28,7 @@ namespace Almevan.Connectors.Mirth.UI
                 }
 
                 //set focus of the 1st field
-                if (propertyMapping.ContainsKey(emphasizeProperties.First()))
+                if (emphasizeProperties.Count > 0 && propertyMapping.ContainsKey(emphasizeProperties.First()))
                 {
                     propertyMapping[emphasizeProperties.First()].Focus();
                 }
