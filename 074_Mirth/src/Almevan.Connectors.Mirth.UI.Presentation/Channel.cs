@@ -184,10 +184,27 @@ namespace Almevan.Connectors.Mirth.UI.Presentation
 
 		public void SetProperty(ChannelPropertyType property, string value)
 		{
-			ChannelProperties channelProperties = GetProperties();
+			ChannelProperties channelProperties = GetProperties() ?? (_properties = new ChannelProperties());
 			if (channelProperties != null)
 			{
 				channelProperties.SetProperty(ChannelPropertyTypeUtil.GetValue(property), value);
+				Properties = SerializeProperties(channelProperties);
+			}
+		}
+
+		private static string SerializeProperties(ChannelProperties channelProperties)
+		{
+			XmlSerializer serializer = new XmlSerializer(typeof(ChannelProperties));
+			XmlSerializerNamespaces namespaces = new XmlSerializerNamespaces();
+			namespaces.Add(string.Empty, string.Empty);
+			XmlWriterSettings settings = new XmlWriterSettings { OmitXmlDeclaration = true };
+			using (StringWriter stringWriter = new StringWriter())
+			{
+				using (XmlWriter xmlWriter = XmlWriter.Create(stringWriter, settings))
+				{
+					serializer.Serialize(xmlWriter, channelProperties, namespaces);
+				}
+				return stringWriter.ToString();
 			}
 		}
 
