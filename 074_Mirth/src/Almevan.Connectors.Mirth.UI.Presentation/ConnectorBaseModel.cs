@@ -48,6 +48,10 @@ namespace Almevan.Connectors.Mirth.UI.Presentation
                 {
                     _filter.ReadOnly = value;
                 }
+                if (_transformer != null)
+                {
+                    _transformer.ReadOnly = value;
+                }
             }
         }
         
