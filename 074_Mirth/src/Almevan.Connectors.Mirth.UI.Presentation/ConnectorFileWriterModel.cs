@@ -62,6 +62,8 @@ namespace Almevan.Connectors.Mirth.UI.Presentation
                 if (value != _connector.FileWriter.Host)
                 {
                     _connector.FileWriter.Host = value;
+                    _hostPrefix = null;
+                    _hostSuffix = null;
                     OnPropertyChanged(PROPERTY_DIRECTORY);
                 }
             }

@@ -114,6 +114,8 @@ namespace Almevan.Connectors.Mirth.UI.Presentation
                 if (value != _connector.FileReader.Host)
                 {
                     _connector.FileReader.Host = value;
+                    _hostPrefix = null;
+                    _hostSuffix = null;
                     OnPropertyChanged(PROPERTY_DIRECTORY);
                 }
             }
