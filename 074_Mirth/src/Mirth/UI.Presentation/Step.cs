@@ -50,7 +50,7 @@ namespace Almevan.Connectors.Mirth.UI.Presentation
             {
                 if (_externalScript == null)
                 {
-                    _externalScript = new StepExternalScript(Data);
+                    _externalScript = new StepExternalScript(Data ?? (Data = new Data()));
                 }
 
                 return _externalScript;
@@ -64,7 +64,7 @@ namespace Almevan.Connectors.Mirth.UI.Presentation
             {
                 if (_javaScript == null)
                 {
-                    _javaScript = new StepJavaScript(Data);
+                    _javaScript = new StepJavaScript(Data ?? (Data = new Data()));
                 }
 
                 return _javaScript;
@@ -78,7 +78,7 @@ namespace Almevan.Connectors.Mirth.UI.Presentation
             {
                 if (_mapper == null)
                 {
-                    _mapper = new StepMapper(Data);
+                    _mapper = new StepMapper(Data ?? (Data = new Data()));
                 }
 
                 return _mapper;
@@ -92,7 +92,7 @@ namespace Almevan.Connectors.Mirth.UI.Presentation
             {
                 if (_messageBuilder == null)
                 {
-                    _messageBuilder = new StepMessageBuilder(Data);
+                    _messageBuilder = new StepMessageBuilder(Data ?? (Data = new Data()));
                 }
 
                 return _messageBuilder;
@@ -106,7 +106,7 @@ namespace Almevan.Connectors.Mirth.UI.Presentation
             {
                 if (_xslt == null)
                 {
-                    _xslt = new StepXslt(Data);
+                    _xslt = new StepXslt(Data ?? (Data = new Data()));
                 }
 
                 return _xslt;
