@@ -1,9 +1,12 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Xml.Linq;
+using System.Xml.Serialization;
 using Almevan.Connectors.HL7;
 using Almevan.Connectors.Mirth;
+using Almevan.Connectors.Mirth.UI.Presentation;
 using Xunit;
 
 namespace Almevan.Tests
@@ -55,6 +58,24 @@ namespace Almevan.Tests
             {
                 Directory.Delete(folder, true);
             }
+        }
+
+        [Fact]
+        public void StepDataWithABooleanAndTwoUnnamedEntries_ReadsBack()
+        {
+            // A rule step's data as Mirth keeps it: two entries whose names the connector does not know, one of them a boolean.
+            var data = new Data("map");
+            data.Entries.Add(new Entry(new List<object> { "Accept", true }));
+            data.Entries.Add(new Entry(new List<object> { "Operator", "AND" }));
+            data.Entries.Add(new Entry(new List<object> { "Field", "msg['PID']['PID.3']" }));
+
+            var serializer = new XmlSerializer(typeof(Data));
+            var text = new StringWriter();
+            serializer.Serialize(text, data);
+            var read = (Data)serializer.Deserialize(new StringReader(text.ToString()));
+
+            Assert.Equal(true, read.Entries[0].Values[1]);
+            Assert.Equal("msg['PID']['PID.3']", read.GetProperty(EntryPropertyType.Field));
         }
     }
 }

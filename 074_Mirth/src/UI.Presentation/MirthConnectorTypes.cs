@@ -64,9 +64,9 @@ namespace Almevan.Connectors.Mirth.UI.Presentation
                         {
                             if (p.Values != null && p.Values.Count > 0)
                             {
-                                EntryPropertyType type = EnumUtil.TryParse(p.Values[0] as string, EntryPropertyType.Other, ParseEnumType.IgnoreCase);
+                                EntryPropertyType type = EnumUtil.TryParseIgnoreCase(p.Values[0] as string, EntryPropertyType.Other);
                                 object obj = p.Values.Count > 1 ? p.Values[1] : null;
-                                _properties.Add(type, obj);
+                                _properties[type] = obj;
                             }
                         }
                     }
@@ -251,10 +251,23 @@ namespace Almevan.Connectors.Mirth.UI.Presentation
 
             if (type == null)
             {
+                type = FindXmlEntryType(name);
+            }
+
+            if (type == null)
+            {
                 throw new InvalidOperationException(string.Format("Unsupported entry element '{0}'.", name));
             }
 
             return type;
+        }
+
+        private static Type FindXmlEntryType(string name)
+        {
+            Type[] simpleTypes = { typeof(bool), typeof(byte), typeof(sbyte), typeof(short), typeof(ushort), typeof(int), typeof(uint), typeof(long), typeof(ulong), typeof(float), typeof(double), typeof(decimal), typeof(DateTime), typeof(char) };
+            IEnumerable<Type> enums = typeof(Entry).Assembly.GetTypes().Concat(typeof(EntryPropertyType).Assembly.GetTypes()).Where(t => t.IsEnum && (t.IsPublic || t.IsNestedPublic));
+            XmlReflectionImporter importer = new XmlReflectionImporter();
+            return simpleTypes.Concat(enums).FirstOrDefault(t => importer.ImportTypeMapping(t).ElementName == name);
         }
     }
 
