@@ -69,11 +69,11 @@ namespace Almevan.Connectors.Mirth3
                         {
                             if (entry.Values != null && entry.Values.Count > 0)
                             {
-                                var key = EnumUtil.TryParse<EntryPropertyType>(entry.Values[0] as string, EntryPropertyType.Other, ParseEnumType.IgnoreCase);
+                                var key = EnumUtil.TryParseIgnoreCase(entry.Values[0] as string, EntryPropertyType.Other);
 
                                 var value = entry.Values.Count > 1 ? entry.Values[1] : null;
 
-                                _properties.Add(key, value);
+                                _properties[key] = value;
                             }
                         }
                     }
@@ -97,8 +97,8 @@ namespace Almevan.Connectors.Mirth3
         {
             Properties[property] = value;
 
-            // Update properties if entries exist
-            if (ContainsEntry)
+            // Update the matching entry, or add one
+            if (Entries != null)
             {
                 // Match entry with property type
                 string propertyValue = EntryPropertyTypeUtil.GetValue(property);
