@@ -32,7 +32,7 @@ namespace Almevan.Connectors.Mirth3
 
         public BaseDataflowSegmentItemType Type
         {
-            get { return BaseDataflowSegmentItemType.Database_Dispatcher; }
+            get { return BaseDataflowSegmentItemType.DatabaseReceiver; }
         }
 
         public String Class { get; set; }

@@ -26,7 +26,7 @@ namespace Almevan.Connectors.Mirth3
 
         public BaseDataflowSegmentItemType Type
         {
-            get { return BaseDataflowSegmentItemType.WEBSERVICESENDER; }
+            get { return BaseDataflowSegmentItemType.WebServiceReceiver; }
         }
 
         #endregion

@@ -19,7 +19,7 @@ namespace Almevan.Connectors.Mirth3
         {
             get
             {
-                return BaseDataflowSegmentItemType.JavaScriptDispatcher;
+                return BaseDataflowSegmentItemType.JavaScriptReceiver;
             }
         }
 
