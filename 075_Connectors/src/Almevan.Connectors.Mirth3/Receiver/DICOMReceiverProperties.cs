@@ -50,7 +50,7 @@ namespace Almevan.Connectors.Mirth3
         #region Properties
         public string Class { get; set; }
         public string Version { get; set; }
-        public BaseDataflowSegmentItemType Type { get { return BaseDataflowSegmentItemType.DICOMDispatcher; } }
+        public BaseDataflowSegmentItemType Type { get { return BaseDataflowSegmentItemType.Dicom; } }
 
         public string ApplicationEntity { get; set; }
         public string LocalHost { get; set; }
