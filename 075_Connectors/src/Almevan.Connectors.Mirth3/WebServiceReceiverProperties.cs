@@ -16,7 +16,7 @@ namespace Almevan.Connectors.Mirth3
         public const string XML_ELEMENT_CLASS_NAME = "className";
         public const string XML_ELEMENT_SERVICE_NAME = "serviceName";
         public const string XML_ELEMENT_USERNAMES = "usernames";
-        public const string XML_ELEMENT_PASSWORDS = "password";
+        public const string XML_ELEMENT_PASSWORDS = "passwords";
         public const string XML_ELEMENT_STRING = "string";
 
         private List<string> _usernames;
