@@ -93,6 +93,16 @@ namespace Almevan.Tests
         }
 
         [Fact]
+        public void Mirth3_NetworkConnections_ImportAChannelNamedWithAnAccent_ListsItUnderItsName()
+        {
+            using (var engine = new Engine("Mirth Connect 3", "Résultats in"))
+            {
+                NetworkConnectionModel connection = ImportNetworkConnection(engine.DataAccessConnection, new[] { "ADT in", "Résultats in" }, "Résultats in");
+                Assert.Equal("localhost 6663 0", connection.Ip + " " + connection.Port + " " + connection.Timeout);
+            }
+        }
+
+        [Fact]
         public void Mirth_EditConnections_CustomConnectionAfterMirthsOwn_ListsItsDatabaseAndKeepsTheOneChosen()
         {
             using (var database = new PostgreSqlServer())
@@ -376,7 +386,7 @@ namespace Almevan.Tests
 
         /// <summary>
         /// The engine's database, made by the stand-in's schema.sql and loaded by its load-log.sh with the channels ADT in
-        /// (listener 6661) and ORU in (listener 6663); a database connection to it and a data access connection "Mirth
+        /// (listener 6661) and ORU in (listener 6663; Mirth 3: the name given); a database connection to it and a data access connection "Mirth
         /// engine" of the connector's type in the common settings, as their editors keep them (not saved).
         /// </summary>
         private sealed class Engine : IDisposable
@@ -385,7 +395,7 @@ namespace Almevan.Tests
             private readonly string _folder = Path.Combine(Path.GetTempPath(), "mirth-" + Guid.NewGuid().ToString("N"));
             private readonly DatabaseConnection _databaseConnection;
 
-            public Engine(string type)
+            public Engine(string type, string oruChannel = "ORU in")
             {
                 bool mirth3 = type == "Mirth Connect 3";
                 string stubs = Path.Combine(Path.GetDirectoryName(typeof(MirthEngineTests).Assembly.Location), "..", "..", "..", "stubs", "engines", mirth3 ? "mirth3" : "mirth");
@@ -396,7 +406,7 @@ namespace Almevan.Tests
                 if (mirth3)
                 {
                     _database.RunScript(Path.Combine(stubs, "load-log.sh"), Path.Combine(_folder, "adt.hl7"), "1", "5b4ad1e6-6c8c-4b0e-9d0e-000000000001", "ADT in", "6661", "localhost", "6662");
-                    _database.RunScript(Path.Combine(stubs, "load-log.sh"), Path.Combine(_folder, "oru.hl7"), "2", "5b4ad1e6-6c8c-4b0e-9d0e-000000000002", "ORU in", "6663", "localhost", "6664");
+                    _database.RunScript(Path.Combine(stubs, "load-log.sh"), Path.Combine(_folder, "oru.hl7"), "2", "5b4ad1e6-6c8c-4b0e-9d0e-000000000002", oruChannel, "6663", "localhost", "6664");
                 }
                 else
                 {

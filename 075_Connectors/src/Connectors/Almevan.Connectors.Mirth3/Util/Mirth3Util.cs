@@ -108,7 +108,7 @@ namespace Almevan.Connectors.Mirth3.Util
 
             if (!string.IsNullOrEmpty(channelXml))
             {
-                var stream = new MemoryStream(Encoding.GetEncoding(1252).GetBytes(channelXml));
+                var stream = new StringReader(channelXml);
                 var xmlTextReader = new XmlTextReader(stream);
                 xmlTextReader.XmlResolver = null;
                 var channel = new Channel();
