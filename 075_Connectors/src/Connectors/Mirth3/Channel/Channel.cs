@@ -486,6 +486,7 @@ namespace Almevan.Connectors.Mirth3
             writer.WriteElementString(XML_ELEMENT_POST_PROCESSING_SCRIPT, PostProcessingScript);
             writer.WriteElementString(XML_ELEMENT_DEPLOY_SCRIPT, DeployScript);
             writer.WriteElementString(XML_ELEMENT_SHUTDOWN_SCRIPT, ShutdownScript);
+            writer.WriteXmlSerializable(XML_ELEMENT_PROPERTIES, Properties);
         }
 
         #endregion Methods
