@@ -149,6 +149,17 @@ namespace Almevan.Connectors.Mirth3
         /// </param>
         public void WriteXml(XmlWriter writer)
         {
+            writer.WriteElementString(XML_ELEMENT_CLASS_NAME, ClassName);
+            writer.WriteElementString(XML_ELEMENT_TYPE, Type);
+            writer.WriteStartElement(XML_ELEMENT_PROPERTIES);
+            foreach (var property in Properties)
+            {
+                writer.WriteStartElement(XML_ELEMENT_ENTRY);
+                writer.WriteElementString(XML_ELEMENT_STRING, property.Key);
+                writer.WriteElementString(XML_ELEMENT_STRING, property.Value);
+                writer.WriteEndElement();
+            }
+            writer.WriteEndElement();
         }
 
         private KeyValuePair<string, string>? ReadEntry(XmlReader reader)

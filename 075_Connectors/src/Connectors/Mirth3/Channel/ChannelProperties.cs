@@ -330,7 +330,9 @@ namespace Almevan.Connectors.Mirth3
                 writer.WriteEndElement();
             }
 
-            writer.WriteElementString(XML_ELEMENT_ATTACHMENT_PROPERTIES, AttachmentProperties.ToString());
+            writer.WriteStartElement(XML_ELEMENT_ATTACHMENT_PROPERTIES);
+            AttachmentProperties.WriteXml(writer);
+            writer.WriteEndElement();
             writer.WriteElementString(XML_ELEMENT_ARCHIVED_ENABLED, ArchiveEnabled.ToString());
         }
 
