@@ -15,7 +15,7 @@ namespace Almevan.Connectors.Mirth3
         public const string XML_ELEMENT_JNDI_PROVIDER_URL = "jndiProviderUrl";
         public const string XML_ELEMENT_JNDI_INITIAL_CONTEXT_FACTORY = "jndiInitialContextFactory";
         public const string XML_ELEMENT_JNDI_CONNECTION_FACTORY_NAME = "jndiConnectionFactoryName";
-        public const string XML_ELEMENT_CONNECTION_FACTORY_CLASS = "connectionFactoryName";
+        public const string XML_ELEMENT_CONNECTION_FACTORY_CLASS = "connectionFactoryClass";
         public const string XML_ELEMENT_CONNECTION_PROPERTIES = "connectionProperties";
         public const string XML_ELEMENT_STRING = "string";
         public const string XML_ELEMENT_USERNAME = "username";
@@ -36,7 +36,7 @@ namespace Almevan.Connectors.Mirth3
         {
             get
             {
-                return BaseDataflowSegmentItemType.JmsDispatcher;
+                return BaseDataflowSegmentItemType.Queue;
             }
         }
 
