@@ -52,7 +52,7 @@ namespace Almevan.Connectors.Mirth3
                         {
                             PollingMinute = FormatUtil.TryParseInt(reader.ReadElementString());
                         }
-                        else if (reader.LocalName == XML_ELEMENT_POLLING_FREQUENCY)
+                        else if (reader.LocalName == XML_ELEMENT_POLLING_FREQUENCY || reader.LocalName == "pollingFrequency")
                         {
                             PollingFrequency = FormatUtil.TryParseInt(reader.ReadElementString());
                         }
