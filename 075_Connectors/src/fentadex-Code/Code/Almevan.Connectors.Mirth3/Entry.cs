@@ -166,7 +166,7 @@ namespace Almevan.Connectors.Mirth3
                 return list;
             }
 
-            System.Type type = System.Type.GetType(reader.Name);
+            System.Type type = ResolveType(reader);
             if (type == null
                 || !(type.IsPrimitive || type == typeof(string) || type.Assembly == typeof(Entry).Assembly))
             {
@@ -175,6 +175,26 @@ namespace Almevan.Connectors.Mirth3
 
             XmlSerializer serializer = new XmlSerializer(type);
             return serializer.Deserialize(reader);
+        }
+
+        private static System.Type ResolveType(XmlReader reader)
+        {
+            System.Type type = System.Type.GetType(reader.Name);
+            if (type != null)
+            {
+                return type;
+            }
+
+            System.Type[] primitives = { typeof(bool), typeof(byte), typeof(sbyte), typeof(short), typeof(ushort), typeof(int), typeof(uint), typeof(long), typeof(ulong), typeof(float), typeof(double), typeof(char) };
+            foreach (System.Type candidate in primitives)
+            {
+                if (new XmlSerializer(candidate).CanDeserialize(reader))
+                {
+                    return candidate;
+                }
+            }
+
+            return null;
         }
     }
 }
