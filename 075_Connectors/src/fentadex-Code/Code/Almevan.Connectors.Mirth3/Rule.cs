@@ -1,5 +1,6 @@
 using System.Xml;
 using System.Xml.Schema;
+using System.Xml.Serialization;
 using Almevan.Shared;
 using Almevan.Shared.Util;
 
@@ -8,7 +9,7 @@ namespace Almevan.Connectors.Mirth3
     /// <summary>
     /// Rule
     /// </summary>
-    public class Rule
+    public class Rule : IXmlSerializable
     {
         /// <summary>
         /// XML element name "sequenceNumber"
@@ -92,6 +93,10 @@ namespace Almevan.Connectors.Mirth3
             {
                 if (_externalScript == null)
                 {
+                    if (Data == null)
+                    {
+                        Data = new Data();
+                    }
                     _externalScript = new RuleExternalScript(Data);
                 }
                 return _externalScript;
@@ -107,6 +112,10 @@ namespace Almevan.Connectors.Mirth3
             {
                 if (_javaScript == null)
                 {
+                    if (Data == null)
+                    {
+                        Data = new Data();
+                    }
                     _javaScript = new RuleJavaScript(Data);
                 }
                 return _javaScript;
@@ -122,6 +131,10 @@ namespace Almevan.Connectors.Mirth3
             {
                 if (_ruleBuilder == null)
                 {
+                    if (Data == null)
+                    {
+                        Data = new Data();
+                    }
                     _ruleBuilder = new RuleRuleBuilder(Data);
                 }
                 return _ruleBuilder;

@@ -96,7 +96,7 @@ namespace Almevan.Connectors.Mirth3
             {
                 if (_externalScript == null)
                 {
-                    _externalScript = new StepExternalScript(Data);
+                    _externalScript = new StepExternalScript(Data ?? (Data = new Data()));
                 }
                 return _externalScript;
             }
@@ -111,7 +111,7 @@ namespace Almevan.Connectors.Mirth3
             {
                 if (_javaScript == null)
                 {
-                    _javaScript = new StepJavaScript(Data);
+                    _javaScript = new StepJavaScript(Data ?? (Data = new Data()));
                 }
                 return _javaScript;
             }
@@ -126,7 +126,7 @@ namespace Almevan.Connectors.Mirth3
             {
                 if (_mapper == null)
                 {
-                    _mapper = new StepMapper(Data);
+                    _mapper = new StepMapper(Data ?? (Data = new Data()));
                 }
                 return _mapper;
             }
@@ -141,7 +141,7 @@ namespace Almevan.Connectors.Mirth3
             {
                 if (_messageBuilder == null)
                 {
-                    _messageBuilder = new StepMessageBuilder(Data);
+                    _messageBuilder = new StepMessageBuilder(Data ?? (Data = new Data()));
                 }
                 return _messageBuilder;
             }
@@ -156,7 +156,7 @@ namespace Almevan.Connectors.Mirth3
             {
                 if (_xslt == null)
                 {
-                    _xslt = new StepXslt(Data);
+                    _xslt = new StepXslt(Data ?? (Data = new Data()));
                 }
                 return _xslt;
             }
