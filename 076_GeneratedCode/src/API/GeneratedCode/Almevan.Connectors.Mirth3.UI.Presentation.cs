@@ -574,6 +574,7 @@ namespace Almevan.Connectors.Mirth3.UI.Presentation
                 }
                 catch (Exception ex)
                 {
+                    this._view.DataImporterConfiguration.ChannelId = this._initialSelection.ChannelId;
                     this._view.HideLoadingIcon();
                     string caption = ResourceUtil.GetResource(this._resourceManager, "ttlDataImporterConfigurationControl_GetChannelsError");
                     string errorMessage = ResourceUtil.GetResource(this._resourceManager, "lblDataImporterConfigurationControl_GetChannelsError");

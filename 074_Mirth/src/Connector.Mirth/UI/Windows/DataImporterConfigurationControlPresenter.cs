@@ -100,6 +100,7 @@ namespace Almevan.Connectors.Mirth.UI.Presentation
         {
             if (_view.DataImporterConfiguration != null)
             {
+                string channelId = _view.DataImporterConfiguration.ChannelId;
                 _initialSelection = new DataImporterConfigurationSelection(_view.DataImporterConfiguration.ChannelId);
                 _view.DataImporterConfiguration.UpdateChannelIds(null);
                 try
@@ -117,6 +118,7 @@ namespace Almevan.Connectors.Mirth.UI.Presentation
                 }
                 catch (Exception ex)
                 {
+                    _view.DataImporterConfiguration.ChannelId = channelId;
                     _view.HideLoadingIcon();
 
                     String tileMessage = ResourceUtil.GetResource(_resourceManager, "ttlDataImporterConfigurationControl_GetChannelsError");
