@@ -42,7 +42,7 @@ namespace Almevan.Connectors.Rhapsody.ConformanceProfile
                {
                   Value = reader.ReadContentAsString();
                }
-               else
+               else if (xmlNodeType != XmlNodeType.EndElement)
                {
                   reader.Skip();
                }
