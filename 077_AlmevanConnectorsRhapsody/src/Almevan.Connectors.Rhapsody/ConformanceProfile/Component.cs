@@ -292,7 +292,10 @@ namespace Almevan.Connectors.Rhapsody.ConformanceProfile
                                 subComponents.Add(SubComponent.GetFromFieldDefinition(subComponentLink, specificationDefinition, simpleSpecificationFilter, ref usedSubComponentNames));
                             }
 
-                            componentChildren.Add(componentLink.DataType, subComponents);
+                            if (componentChildren != null)
+                            {
+                                componentChildren.Add(componentLink.DataType, subComponents);
+                            }
                             component.SubComponents = subComponents;
                         }
                     }
