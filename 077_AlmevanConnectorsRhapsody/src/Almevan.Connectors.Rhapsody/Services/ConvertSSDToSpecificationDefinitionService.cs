@@ -182,7 +182,9 @@ namespace Almevan.Connectors.Rhapsody.Services
                 Description = baseFieldLink.Description,
                 Usage = usage,
                 Length = baseFieldLink.Length,
-                MinLength = baseFieldLink.MinLength
+                MinLength = baseFieldLink.MinLength,
+                Max = baseFieldLink.Max,
+                Min = baseFieldLink.Min
             };
         }
 
