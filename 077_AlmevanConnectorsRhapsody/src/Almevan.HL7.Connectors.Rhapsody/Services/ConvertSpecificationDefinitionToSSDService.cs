@@ -318,7 +318,7 @@ namespace Almevan.Connectors.Rhapsody.Services
             var isComposite = IsComposite(baseFieldDefinition);
 
             bool firstFieldTableIsOverridden = baseSegmentFieldLink.Table != null
-                && baseSegmentFieldLink.Table != baseFieldDefinition.FieldReferences.FirstOrDefault()?.Table;
+                && baseSegmentFieldLink.Table != baseFieldDefinition?.FieldReferences?.FirstOrDefault()?.Table;
 
             var instancesProperies = new List<InstancesProperties>();
 
