@@ -136,7 +136,7 @@ namespace Almevan.Connectors.Rhapsody
                 {
                     foreach (KeyValuePair<string, BaseMessageDefinition> message in specificationDefinition.Messages)
                     {
-                        if (simpleSpecificationFilter.ContainsSelectedMessageFilter(message.Key))
+                        if (simpleSpecificationFilter == null || simpleSpecificationFilter.ContainsSelectedMessageFilter(message.Key))
                         {
                             if (message.Value.ImpNote == null)
                             {
@@ -233,8 +233,15 @@ namespace Almevan.Connectors.Rhapsody
                 if (fileOpenEntries != null)
                 {
                     FormUtil.ShowLoadingIcon(param.CallerForm);
-                    SpecificationDefinitionImporterResult descriptionImported = new SpecificationDefinitionImporterResult(ImportSpecificationDefinition(fileOpenEntries));
-                    FormUtil.HideLoadingIcon(param.CallerForm);
+                    SpecificationDefinitionImporterResult descriptionImported;
+                    try
+                    {
+                        descriptionImported = new SpecificationDefinitionImporterResult(ImportSpecificationDefinition(fileOpenEntries));
+                    }
+                    finally
+                    {
+                        FormUtil.HideLoadingIcon(param.CallerForm);
+                    }
                     OnImport_Finished(this, new SpecificationDefinitionImporterEventArgs(descriptionImported));
                 }
             }
