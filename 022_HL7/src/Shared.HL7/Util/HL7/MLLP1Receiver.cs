@@ -20,6 +20,8 @@ namespace Almevan.Shared.HL7
         {
             StringBuilder sb = new StringBuilder();
             Decoder decoder = Encoding.GetDecoder();
+            byte[] oneByte = new byte[1];
+            char[] chars = new char[Encoding.GetMaxCharCount(1)];
             try
             {
                 while (stream.CanRead && !MLLPDelimiter.EndsWithEndOfBlock(sb))
@@ -30,10 +32,8 @@ namespace Almevan.Shared.HL7
                         ErrorUtil.LogDebug("  end of stream read.");
                         break;
                     }
-                    byte[] oneByte = new byte[] { (byte)nRead };
-                    char[] chars = new char[decoder.GetCharCount(oneByte, 0, 1)];
-                    decoder.GetChars(oneByte, 0, 1, chars, 0);
-                    sb.Append(chars);
+                    oneByte[0] = (byte)nRead;
+                    sb.Append(chars, 0, decoder.GetChars(oneByte, 0, 1, chars, 0));
                 }
             }
             catch (Exception ex)
