@@ -22,10 +22,7 @@ namespace Almevan.Shared.UI
         private System.ComponentModel.IContainer components;
 
         [DllImport("user32.dll", CharSet = CharSet.Auto, CallingConvention = CallingConvention.StdCall)]
-        public static extern void mouse_event(long dwFlags, long dx, long dy, long cButtons, long dwExtraInfo);
-
-        [DllImport("user32.dll", EntryPoint = "mouse_event", CallingConvention = CallingConvention.StdCall)]
-        private static extern void NativeMouseEvent(uint dwFlags, int dx, int dy, uint dwData, UIntPtr dwExtraInfo);
+        public static extern void mouse_event(uint dwFlags, int dx, int dy, uint cButtons, UIntPtr dwExtraInfo);
         #endregion Private members
 
         #region Public members
@@ -269,7 +266,7 @@ namespace Almevan.Shared.UI
         {
             if (e.Button == MouseButtons.Right)
             {
-                NativeMouseEvent(MOUSEEVENTF_LEFTDOWN | MOUSEEVENTF_LEFTUP, Cursor.Position.X, Cursor.Position.Y, 0, UIntPtr.Zero);
+                mouse_event(MOUSEEVENTF_LEFTDOWN | MOUSEEVENTF_LEFTUP, Cursor.Position.X, Cursor.Position.Y, 0, UIntPtr.Zero);
             }
         }
 
