@@ -94,9 +94,10 @@ namespace Almevan.Shared.Xml
         }
         public bool CheckRuleEntries(Element element)
         {
-            bool result = element != null && ContainsPhase;
+            bool result = false;
             if (element != null && ContainsPhase)
             {
+                result = true;
                 foreach (SchematronPhase phase in Phases)
                 {
                     bool tmpResult = phase.CheckRuleEntries(element);

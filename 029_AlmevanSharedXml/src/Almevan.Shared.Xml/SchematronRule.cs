@@ -106,9 +106,10 @@ namespace Almevan.Shared.Xml
 		}
         public bool CheckRuleEntries(Element element)
         {
-            bool result = element != null && ContainsEntry;
+            bool result = false;
             if (element != null && ContainsEntry)
             {
+                result = true;
                 foreach (SchematronRuleEntry entry in Entries)
                 {
                     bool tmpResult = entry.CheckTest(element);
