@@ -1379,7 +1379,7 @@ namespace Almevan.Conformance.Shared.Presentation
         {
             try
             {
-                System.Windows.Forms.TreeNode node = _view.SelectedTabLibrary == TabLibrary.Segment ? _view.SelectedSegmentNode : _view.SelectedDataTypeNode;
+                System.Windows.Forms.TreeNode node = GetSelectedLibraryNode();
                 if (node != null)
                 {
                     //Lock document
@@ -1665,9 +1665,17 @@ namespace Almevan.Conformance.Shared.Presentation
             _view.SelectedDataTypeNode = dataTypeNodeToSelect;
         }
 
+        /// <summary>
+        /// The selected node of the library tab shown (segments or data types).
+        /// </summary>
+        private System.Windows.Forms.TreeNode GetSelectedLibraryNode()
+        {
+            return _view.SelectedTabLibrary == TabLibrary.Segment ? _view.SelectedSegmentNode : _view.SelectedDataTypeNode;
+        }
+
         private void OpenTableEditor()
         {
-            System.Windows.Forms.TreeNode node = _view.SelectedTabLibrary == TabLibrary.Segment ? _view.SelectedSegmentNode : _view.SelectedDataTypeNode;
+            System.Windows.Forms.TreeNode node = GetSelectedLibraryNode();
             if (node != null)
             {
                 OpenTableEditor(node.Tag as FieldTreeTag);
@@ -2311,7 +2319,7 @@ namespace Almevan.Conformance.Shared.Presentation
             }
 
             //-2- Affect change everywhere (if accepted)
-            if (isChangeAccepted && (_view.SelectedTabLibrary == TabLibrary.Segment ? _view.SelectedSegmentNode : _view.SelectedDataTypeNode) != null)
+            if (isChangeAccepted && GetSelectedLibraryNode() != null)
             {
                 DisplayDataTypeSelector(selectElement);
             }
@@ -2331,7 +2339,7 @@ namespace Almevan.Conformance.Shared.Presentation
             }
 
             //-2- Affect change everywhere (if accepted)
-            if (isChangeAccepted && (_view.SelectedTabLibrary == TabLibrary.Segment ? _view.SelectedSegmentNode : _view.SelectedDataTypeNode) != null)
+            if (isChangeAccepted && GetSelectedLibraryNode() != null)
             {
                 DisplayDataTypeSelector(selectElement);
             }
