@@ -265,9 +265,8 @@ namespace Almevan.Connectors.Mirth.UI.Presentation
         private static Type FindXmlEntryType(string name)
         {
             Type[] simpleTypes = { typeof(bool), typeof(byte), typeof(sbyte), typeof(short), typeof(ushort), typeof(int), typeof(uint), typeof(long), typeof(ulong), typeof(float), typeof(double), typeof(decimal), typeof(DateTime), typeof(char) };
-            IEnumerable<Type> enums = typeof(Entry).Assembly.GetTypes().Concat(typeof(EntryPropertyType).Assembly.GetTypes()).Where(t => t.IsEnum && (t.IsPublic || t.IsNestedPublic));
             XmlReflectionImporter importer = new XmlReflectionImporter();
-            return simpleTypes.Concat(enums).FirstOrDefault(t => importer.ImportTypeMapping(t).ElementName == name);
+            return simpleTypes.FirstOrDefault(t => importer.ImportTypeMapping(t).ElementName == name);
         }
     }
 
