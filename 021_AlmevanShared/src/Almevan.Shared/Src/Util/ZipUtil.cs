@@ -21,12 +21,12 @@ namespace Almevan.Shared.Util
 					if (!Directory.Exists(pathFolderDestination))
 						Directory.CreateDirectory(pathFolderDestination);
 
+					string root = Path.GetFullPath(pathFolderDestination).TrimEnd(Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar) + Path.DirectorySeparatorChar;
 					foreach (ZipArchiveEntry entry in archive.Entries)
 					{
 						if (string.IsNullOrEmpty(entry.Name))
 							continue;
 
-						string root = Path.GetFullPath(pathFolderDestination).TrimEnd(Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar) + Path.DirectorySeparatorChar;
 						string path = Path.GetFullPath(Path.Combine(pathFolderDestination, entry.FullName));
 						if (!path.StartsWith(root, StringComparison.OrdinalIgnoreCase))
 							continue;
