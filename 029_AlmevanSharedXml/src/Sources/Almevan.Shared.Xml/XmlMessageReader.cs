@@ -255,8 +255,9 @@ namespace Almevan.Shared.Xml
 
                 if (messageElement.ContainsElement)
                 {
-                    string compareNode = string.Empty;
-                    int index = 1;
+                    // The element children of each name, and how many of them are numbered so far
+                    Dictionary<string, int> nameCounts = messageElement.Elements.Where(e => !(e is MessageTextElement)).GroupBy(e => e.Name).ToDictionary(g => g.Key, g => g.Count());
+                    Dictionary<string, int> nameIndexes = new Dictionary<string, int>();
 
                     for (int i = 0; i < messageElement.Elements.Count; i++)
                     {
@@ -265,19 +266,18 @@ namespace Almevan.Shared.Xml
                         if (subMessageElement is MessageTextElement)
                         {
                             subMessageElement.XPath = messageElement.XPath + "/" + subMessageElement.GeneratedPrefixAndName + "text()";
-                            index = 1;
                         }
-                        else if (messageElement.Elements.Count(e => !(e is MessageTextElement) && e.Name == subMessageElement.Name) > 1)
+                        else if (nameCounts[subMessageElement.Name] > 1)
                         {
-                            index = messageElement.Elements.Take(i).Count(e => !(e is MessageTextElement) && e.Name == subMessageElement.Name) + 1;
+                            int index;
+                            nameIndexes.TryGetValue(subMessageElement.Name, out index);
+                            nameIndexes[subMessageElement.Name] = ++index;
                             subMessageElement.XPath = string.Format("{0}/{1}[{2}]", messageElement.XPath, subMessageElement.GeneratedPrefixAndName, index);
                         }
                         else
                         {
                             subMessageElement.XPath = messageElement.XPath + "/" + subMessageElement.GeneratedPrefixAndName;
-                            index = 1;
                         }
-                        compareNode = subMessageElement.Name;
 
                         SetXPath(subMessageElement);
                     }
