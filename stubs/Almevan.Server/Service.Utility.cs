@@ -1,4 +1,4 @@
-// Stand-in for the maker's utility service (the global IUtilityService of 014, compiled into 066): events, errors,
+// Stand-in for the maker's utility service (the global IUtilityService of Almevan.Server.Utility.Interface): events, errors,
 // feedback, "did you know" tips and update checks.
 using System;
 using System.Collections.Generic;

@@ -1,4 +1,4 @@
-// Stand-in for the maker's library server (IServerService, 047): accounts, libraries, documents, versions, locks and settings.
+// Stand-in for the maker's library server (IServerService, Almevan.Server.Interface): accounts, libraries, documents, versions, locks and settings.
 using System;
 using System.Collections.Generic;
 using System.IO;

@@ -1,5 +1,5 @@
-// Stand-in for the maker's Cloak de-identification web service (ICloakService of 039 and 005, and the licence of
-// IHL7Service, 022; no registry serves it): it keeps the profile, the HL7 and XML rules and the message delimiters it
+// Stand-in for the maker's Cloak de-identification web service (ICloakService of Almevan.Cloak.Shared.Presentation and Almevan.CloakXml.Shared.Presentation, and the licence of
+// IHL7Service, Almevan.Shared.HL7; no registry serves it): it keeps the profile, the HL7 and XML rules and the message delimiters it
 // is sent, resets them to the built-in defaults, clears its cache of replaced identifiers and counts its calls.
 namespace Almevan.WebServices
 {

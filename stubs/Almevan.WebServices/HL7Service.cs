@@ -1,4 +1,4 @@
-// Stand-in for the maker's HL7 validation web service (IHL7Service, 022; no registry serves it): it keeps the reference
+// Stand-in for the maker's HL7 validation web service (IHL7Service, Almevan.Shared.HL7; no registry serves it): it keeps the reference
 // profile it is sent, counts the calls it answers, computes its statistics from them, answers as an unlicensed server
 // (its machine, port and id, no key) and refuses every licence key.
 namespace Almevan.WebServices

@@ -1,5 +1,5 @@
 // Stand-in for the contract of the maker's Cloak de-identification web service (no registry serves it): one contract
-// under the wire name and namespace of both client declarations of ICloakService (039 for HL7, 005 for XML), holding
+// under the wire name and namespace of both client declarations of ICloakService (Almevan.Cloak.Shared.Presentation for HL7, Almevan.CloakXml.Shared.Presentation for XML), holding
 // the operations of both, with the same operation and parameter names.
 namespace Almevan.WebServices
 {

@@ -12,7 +12,7 @@ using ApplicationContext = Almevan.Shared.ApplicationContext;
 namespace Almevan.Tests
 {
     /// <summary>
-    /// The eGate connector (008/009/010) through e*Gate's command-line tools: the plain stand-ins stubs/engines/egate
+    /// The eGate connector (Almevan.Connectors.EGate) through e*Gate's command-line tools: the plain stand-ins stubs/engines/egate
     /// (stcregutil.exe, stciqutil.exe) over a registry folder of the test (EGATE_REGISTRY), reached through a data access
     /// connection of type "Almevan EGate HL7 Connector" whose WorkingPath is the stand-ins' folder.
     /// </summary>

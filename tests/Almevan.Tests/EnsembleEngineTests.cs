@@ -12,7 +12,7 @@ using ApplicationContext = Almevan.Shared.ApplicationContext;
 namespace Almevan.Tests
 {
     /// <summary>
-    /// The Ensemble connector (069/070/071) on its engine's database: the plain stand-in stubs/engines/ensemble on a
+    /// The Ensemble connector (Almevan.Connectors.Ensemble) on its engine's database: the plain stand-in stubs/engines/ensemble on a
     /// MariaDB server of the test, loaded by its script with two interfaces of a production (ADTIn, a TCP service, to
     /// LabOut, a TCP operation; LabFileIn, a file service, to EmrOut), reached through a database connection of type
     /// MySQL and a data access connection of type Ensemble.

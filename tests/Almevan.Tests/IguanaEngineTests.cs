@@ -20,7 +20,7 @@ using ApplicationContext = Almevan.Shared.ApplicationContext;
 namespace Almevan.Tests
 {
     /// <summary>
-    /// The Iguana connector (011/012/013) on its engine's HTTP API: the plain stand-in stubs/engines/iguana on a free
+    /// The Iguana connector (Almevan.Connectors.Iguana) on its engine's HTTP API: the plain stand-in stubs/engines/iguana on a free
     /// localhost port, loaded by its --load with a channel "ADT in" of three messages, reached through a data access
     /// connection of type "Iguana".
     /// </summary>

@@ -20,7 +20,7 @@ using ApplicationContext = Almevan.Shared.ApplicationContext;
 namespace Almevan.Tests
 {
     /// <summary>
-    /// The Mirth Connect (072/073/074) and Mirth Connect 3 (075/076) connectors on their engine's database: the plain
+    /// The Mirth Connect (Almevan.Connectors.Mirth) and Mirth Connect 3 (Almevan.Connectors.Mirth3) connectors on their engine's database: the plain
     /// stand-ins stubs/engines/mirth and stubs/engines/mirth3 on a PostgreSQL server of the test, loaded by their scripts
     /// with two channels (ADT in, ORU in), and reached through a database connection and a data access connection.
     /// </summary>

@@ -1,5 +1,5 @@
 -- Stand-in for the database of an InterSystems Ensemble engine (on MariaDB): only the tables and columns that the
--- Almevan Ensemble connector (069/070/071, data access connection type "Ensemble") reads, in the exact case of its
+-- Almevan Ensemble connector (Almevan.Connectors.Ensemble, data access connection type "Ensemble") reads, in the exact case of its
 -- queries (table and database names are case-sensitive on Linux).
 --   EnsembleProvider.GetQuery   : SELECT msg.RawContent, msg.ID FROM EnsLib_HL7.Message msg, Ens.MessageHeader hd
 --                                 WHERE (hd.MessageBodyId = msg.ID) AND (hd.TimeCreated BETWEEN {ts '...'} AND {ts '...'})

@@ -1,6 +1,6 @@
 #!/usr/bin/env python3
 # Stand-in for the Iguana engine's HTTP API (iNTERFACEWARE Iguana), as the Almevan Iguana connector
-# (011/013 IguanaProvider, IguanaApiUtil) calls it: login, api_query messages, dashboard_data,
+# (Almevan.Connectors.Iguana IguanaProvider, IguanaApiUtil) calls it: login, api_query messages, dashboard_data,
 # channel_status_data, channel.html (create), init_editor, annotation_info2, ajax_file_upload, source_control.
 # State (users, channels, messages, uploaded files) is kept in a JSON file.
 # Usage: iguana_standin.py PORT STATE.json            serve on localhost:PORT

@@ -1,5 +1,5 @@
 -- Stand-in for the database of a Mirth Connect 1.x/2.x engine (PostgreSQL back end): only the tables and columns
--- that the Almevan Mirth connector (072/073/074, data access connection type "Mirth Connect") reads.
+-- that the Almevan Mirth connector (Almevan.Connectors.Mirth, data access connection type "Mirth Connect") reads.
 --   MirthProvider.GetQuery        : SELECT msg.RAW_DATA FROM message msg WHERE msg.connector_name = 'Source'
 --                                   AND (msg.DATE_CREATED BETWEEN ... AND ...) [AND msg.CHANNEL_ID IN (...)] ORDER BY msg.DATE_CREATED
 --   MirthUtil.GetChannels         : SELECT ID, NAME, DESCRIPTION, IS_ENABLED, VERSION, REVISION, LAST_MODIFIED, SOURCE_CONNECTOR,

@@ -1,5 +1,5 @@
 -- Stand-in for the database of a Mirth Connect 3.x engine (PostgreSQL back end): only the tables and columns that the
--- Almevan Mirth 3 connector (075/076, data access connection type "Mirth Connect 3") reads.
+-- Almevan Mirth 3 connector (Almevan.Connectors.Mirth3, data access connection type "Mirth Connect 3") reads.
 --   Mirth3Util.GetChannels   : SELECT ID, NAME, REVISION, CHANNEL FROM CHANNEL ORDER BY NAME (CHANNEL = the channel XML)
 --   Mirth3Provider.GetQuery  : SELECT MC.CONTENT FROM D_MC<n> AS MC, D_M<n> AS M WHERE MC.MESSAGE_ID = M.ID
 --                              AND (M.RECEIVED_DATE BETWEEN ... AND ...) AND MC.METADATA_ID = 0 AND MC.CONTENT_TYPE = 1
