@@ -428,7 +428,7 @@ namespace Almevan.Test.Shared.Presentation {
             return selectedTab;
         }
 
-        private static List<ObjectPropertyMatchPatternArgs> GetTasksUsingCarlang(ScenarioSuiteDefinition scenarioSuite) {
+        private static List<ObjectPropertyMatchPatternArgs> GetTasksUsingFunctionCaller(ScenarioSuiteDefinition scenarioSuite) {
             List<ObjectPropertyMatchPatternArgs> tasksUsingFunctionCaller = new List<ObjectPropertyMatchPatternArgs>();
 
             if (scenarioSuite.ContainsScenario) {
@@ -451,7 +451,7 @@ namespace Almevan.Test.Shared.Presentation {
         private static bool FindTaskPathInFunctionCaller(ScenarioSuiteDefinition scenarioSuite, string taskPathToFind) {
             bool pathHasBeenFound = false;
 
-            var allTasksUsingFunctionCaller = GetTasksUsingCarlang(scenarioSuite);
+            var allTasksUsingFunctionCaller = GetTasksUsingFunctionCaller(scenarioSuite);
             foreach (var propertyUsingFunctionCaller in allTasksUsingFunctionCaller) {
                 if (propertyUsingFunctionCaller.Matches != null) {
                     foreach (Match propertyMatch in propertyUsingFunctionCaller.Matches) {
@@ -486,7 +486,7 @@ namespace Almevan.Test.Shared.Presentation {
         }
 
         private static void RenameFunctionCallerTaskPath(ScenarioSuiteDefinition scenarioSuite, string oldTaskPath, string newTaskPath) {
-            var allTasksUsingFunctionCaller = GetTasksUsingCarlang(scenarioSuite);
+            var allTasksUsingFunctionCaller = GetTasksUsingFunctionCaller(scenarioSuite);
             foreach (var propertyUsingFunctionCaller in allTasksUsingFunctionCaller) {
                 if (propertyUsingFunctionCaller.Matches != null) {
                     foreach (Match propertyMatch in propertyUsingFunctionCaller.Matches) {
