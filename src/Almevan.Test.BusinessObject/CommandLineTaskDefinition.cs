@@ -50,9 +50,9 @@ namespace Almevan.Test.BusinessObject {
     public override BaseTaskDefinition CreateNewFromExecution(BaseTaskExecution taskExecution) {
       var taskDefinition = new CommandLineTaskDefinition();
       CopyTaskExecutionProperties(taskDefinition, taskExecution);
-      if (taskExecution is CommandLineTaskExecution msllpTaskExecution) {
-        taskDefinition.FilePath = msllpTaskExecution.FilePath;
-        taskDefinition.Parameters = msllpTaskExecution.Parameters;
+      if (taskExecution is CommandLineTaskExecution commandLineTaskExecution) {
+        taskDefinition.FilePath = commandLineTaskExecution.FilePath;
+        taskDefinition.Parameters = commandLineTaskExecution.Parameters;
       }
       return taskDefinition;
     }
