@@ -229,12 +229,12 @@ namespace Almevan.ApplicationUpdater
                     }
 
                     _currentUpdateIndex = 0;
-                    foreach (UpdateEntryModel updtEWntry in _entriesToUpdate)
+                    foreach (UpdateEntryModel entryToUpdate in _entriesToUpdate)
                     {
                         lblCurrentUpdateIndice.Text = "" + (_currentUpdateIndex + 1);
-                        if (File.Exists(updtEWntry.DownloadPath))
+                        if (File.Exists(entryToUpdate.DownloadPath))
                         {
-                            var process = System.Diagnostics.Process.Start(updtEWntry.DownloadPath);
+                            var process = System.Diagnostics.Process.Start(entryToUpdate.DownloadPath);
                             if (_currentUpdateIndex + 1 < _entriesToUpdate.Count)
                             {
                                 // If we have more to install, we wait until this install is done
