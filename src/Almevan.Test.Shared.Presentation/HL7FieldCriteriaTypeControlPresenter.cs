@@ -29,9 +29,9 @@ namespace Almevan.Test.Shared.Presentation
                     _view.BrowseTask_Clicked += new EventHandler<EventArgs>(View_BrowseTask_Clicked);
                 }
             }
-            catch (Exception exception1)
+            catch (Exception ex)
             {
-                base.ManageException(ErrorType.Unexpected, exception1);
+                base.ManageException(ErrorType.Unexpected, ex);
             }
         }
 
@@ -58,9 +58,9 @@ namespace Almevan.Test.Shared.Presentation
                 _view.HL7FieldCriteriaType = data;
                 UpdateAvailableSelections();
             }
-            catch (Exception exception1)
+            catch (Exception ex)
             {
-                base.ManageException(ErrorType.Unexpected, exception1);
+                base.ManageException(ErrorType.Unexpected, ex);
             }
         }
 

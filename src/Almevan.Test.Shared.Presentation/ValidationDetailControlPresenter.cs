@@ -46,9 +46,9 @@ namespace Almevan.Test.Shared.Presentation
                     _view.ValidationDetail_PropertyChanged += new EventHandler<PropertyChangedEventArgs>(View_ValidationDetail_PropertyChanged);
                 }
             }
-            catch (Exception exception1)
+            catch (Exception ex)
             {
-                base.ManageException(ErrorType.Unexpected, exception1);
+                base.ManageException(ErrorType.Unexpected, ex);
             }
         }
 
@@ -177,9 +177,9 @@ namespace Almevan.Test.Shared.Presentation
                     }
                 }
             }
-            catch (Exception exception1)
+            catch (Exception ex)
             {
-                base.ManageException(ErrorType.Unexpected, exception1);
+                base.ManageException(ErrorType.Unexpected, ex);
             }
         }
 

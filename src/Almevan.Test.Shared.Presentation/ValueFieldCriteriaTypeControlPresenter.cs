@@ -27,9 +27,9 @@ namespace Almevan.Test.Shared.Presentation
                     _view.BrowseTask_Clicked += new EventHandler<EventArgs>(View_BrowseTask_Clicked);
                 }
             }
-            catch (Exception exception1)
+            catch (Exception ex)
             {
-                base.ManageException(ErrorType.Unexpected, exception1);
+                base.ManageException(ErrorType.Unexpected, ex);
             }
         }
 
@@ -54,9 +54,9 @@ namespace Almevan.Test.Shared.Presentation
             {
                 _view.ValueFieldCriteriaType = data;
             }
-            catch (Exception exception1)
+            catch (Exception ex)
             {
-                base.ManageException(ErrorType.Unexpected, exception1);
+                base.ManageException(ErrorType.Unexpected, ex);
             }
         }
 
