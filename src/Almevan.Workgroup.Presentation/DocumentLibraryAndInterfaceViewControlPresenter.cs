@@ -302,21 +302,21 @@ namespace Almevan.Workgroup.Presentation
                 }
                 else if (args.Length > 1)
                 {
-                    int index = Array.IndexOf(args, "-i");
-                    int index2 = Array.IndexOf(args, "-l");
+                    int idArgPos = Array.IndexOf(args, "-i");
+                    int libArgPos = Array.IndexOf(args, "-l");
 
                     string id = null;
                     string libraryPath = null;
-                    if (index >= 0 && args.Length > index + 1)
+                    if (idArgPos >= 0 && args.Length > idArgPos + 1)
                     {
-                        id = args[index + 1];
-                        if (index2 >= 0 && args.Length > index2 + 1)
+                        id = args[idArgPos + 1];
+                        if (libArgPos >= 0 && args.Length > libArgPos + 1)
                         {
-                            int index3 = Array.IndexOf(args, "-s");
-                            libraryPath = args[index2 + 1];
-                            if (index3 >= 0 && args.Length > index3 + 1)
+                            int serverArgPos = Array.IndexOf(args, "-s");
+                            libraryPath = args[libArgPos + 1];
+                            if (serverArgPos >= 0 && args.Length > serverArgPos + 1)
                             {
-                                string serverUrl = args[index3 + 1];
+                                string serverUrl = args[serverArgPos + 1];
                                 _documentLibraryPresenter.OpenServerLibrary(libraryPath, serverUrl);
                                 if (Adapter.Instance.IsConnected)
                                 {
