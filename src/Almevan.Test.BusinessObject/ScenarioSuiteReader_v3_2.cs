@@ -535,8 +535,7 @@ namespace Almevan.Test.BusinessObject
 
         public ScenarioSuiteDocument ReadScenarioSuiteDocument(XmlReader reader)
         {
-            var entity = new ScenarioSuiteDocument();
-            return entity;
+            return new ScenarioSuiteDocument();
         }
 
         #endregion Document

@@ -422,8 +422,7 @@ namespace Almevan.Test.BusinessObject
 
         public ScenarioSuiteDocument ReadScenarioSuiteDocument(XmlReader reader)
         {
-            var result = new ScenarioSuiteDocument();
-            return result;
+            return new ScenarioSuiteDocument();
         }
 
         #region Execution
