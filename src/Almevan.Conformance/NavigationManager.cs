@@ -39,8 +39,7 @@ namespace Almevan.Conformance
         /// <returns>Return the Main instance.</returns>
         public Main ShowMain()
         {
-            Main newMain = new Main(new MainPresenter());
-            return newMain;
+            return new Main(new MainPresenter());
         }
 
         public void ShowOptions(System.Windows.Forms.Form formToDisable)
