@@ -615,7 +615,7 @@ namespace Almevan.Test.BusinessObject
                 // Attributes
                 outboundMessageTask.UseDefaultConnection = FormatUtil.TryParseBool(reader[XML_ATTRIBUTE_USE_DEFAULT_CONNECTION]);
                 outboundMessageTask.NetworkConnectionId = reader[XML_ATTRIBUTE_NETWORK_CONNECTION_ID];
-                outboundMessageTask.ConnectionAttempts = FormatUtil.TryParseInt(reader[XML_ATTRIBUTE_CONNECTION_ATTEMPTS], 5);
+                outboundMessageTask.ConnectionAttempts = FormatUtil.TryParseInt(reader[XML_ATTRIBUTE_CONNECTION_ATTEMPTS], OutboundMessageTaskDefinition.DEFAULT_CONNECTION_ATTEMPTS);
                 outboundMessageTask.WaitForResponse = FormatUtil.TryParseBool(reader[XML_ATTRIBUTE_WAIT_FOR_RESPONSE], true);
                 outboundMessageTask.UseXmlFormat = FormatUtil.TryParseBool(reader[XML_ATTRIBUTE_USE_XML_FORMAT]);
                 outboundMessageTask.ValidationType = FormatUtil.TryParseBool(reader[XML_ATTRIBUTE_USE_XML_VALIDATION]) ? ValidationType.XML : ValidationType.HL7;

@@ -438,7 +438,7 @@ namespace Almevan.Test.BusinessObject
 				bool isEmptyElement = reader.IsEmptyElement;
 				outboundMessageTaskDefinition.UseDefaultConnection = FormatUtil.TryParseBool(reader["UseDefaultConnection"]);
 				outboundMessageTaskDefinition.NetworkConnectionId = reader["NetworkConnectionId"];
-				outboundMessageTaskDefinition.ConnectionAttempts = FormatUtil.TryParseInt(reader["ConnectionAttempts"], 5);
+				outboundMessageTaskDefinition.ConnectionAttempts = FormatUtil.TryParseInt(reader["ConnectionAttempts"], OutboundMessageTaskDefinition.DEFAULT_CONNECTION_ATTEMPTS);
 				outboundMessageTaskDefinition.UseXmlFormat = FormatUtil.TryParseBool(reader["UseXmlFormat"]);
 				outboundMessageTaskDefinition.UseFile = FormatUtil.TryParseBool(reader["UseFile"]);
 				outboundMessageTaskDefinition.SpecificationId = reader["SpecificationId"];

@@ -599,7 +599,7 @@ namespace Almevan.Test.BusinessObject
                 // attributes
                 outboundMessageTaskDefinition.UseDefaultConnection = FormatUtil.TryParseBool(reader[XML_ATTRIBUTE_USE_DEFAULT_CONNECTION]);
                 outboundMessageTaskDefinition.NetworkConnectionId = reader[XML_ATTRIBUTE_NETWORK_CONNECTION_ID];
-                outboundMessageTaskDefinition.ConnectionAttempts = FormatUtil.TryParseInt(reader[XML_ATTRIBUTE_CONNECTION_ATTEMPTS], 5);
+                outboundMessageTaskDefinition.ConnectionAttempts = FormatUtil.TryParseInt(reader[XML_ATTRIBUTE_CONNECTION_ATTEMPTS], OutboundMessageTaskDefinition.DEFAULT_CONNECTION_ATTEMPTS);
                 outboundMessageTaskDefinition.UseXmlFormat = FormatUtil.TryParseBool(reader[XML_ATTRIBUTE_USE_XML_FORMAT]);
                 outboundMessageTaskDefinition.UseFile = FormatUtil.TryParseBool(reader[XML_ATTRIBUTE_USE_FILE]);
                 outboundMessageTaskDefinition.SpecificationId = reader[XML_ATTRIBUTE_SPECIFICATION_ID];

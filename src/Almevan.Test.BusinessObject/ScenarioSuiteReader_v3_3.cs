@@ -527,7 +527,7 @@ namespace Almevan.Test.BusinessObject
 
                 taskDef.UseDefaultConnection = FormatUtil.TryParseBool(reader[XML_ATTRIBUTE_USE_DEFAULT_CONNECTION]);
                 taskDef.NetworkConnectionId = reader[XML_ATTRIBUTE_NETWORK_CONNECTION_ID];
-                taskDef.ConnectionAttempts = FormatUtil.TryParseInt(reader[XML_ATTRIBUTE_CONNECTION_ATTEMPTS], 5);
+                taskDef.ConnectionAttempts = FormatUtil.TryParseInt(reader[XML_ATTRIBUTE_CONNECTION_ATTEMPTS], OutboundMessageTaskDefinition.DEFAULT_CONNECTION_ATTEMPTS);
                 taskDef.UseXmlFormat = FormatUtil.TryParseBool(reader[XML_ATTRIBUTE_USE_XML_FORMAT]);
                 taskDef.UseFile = FormatUtil.TryParseBool(reader[XML_ATTRIBUTE_USE_FILE]);
                 taskDef.SpecificationId = reader[XML_ATTRIBUTE_SPECIFICATION_ID];

@@ -658,7 +658,7 @@ namespace Almevan.Test.BusinessObject
             ReadTaskDefinitionAttribute(reader, result);
             result.UseDefaultConnection               = FormatUtil.TryParseBool (reader[XML_ATTRIBUTE_USE_DEFAULT_CONNECTION]);
             result.NetworkConnectionId                = reader[XML_ATTRIBUTE_NETWORK_CONNECTION_ID];
-            result.ConnectionAttempts                 = FormatUtil.TryParseInt (reader[XML_ATTRIBUTE_CONNECTION_ATTEMPTS], 5);
+            result.ConnectionAttempts                 = FormatUtil.TryParseInt (reader[XML_ATTRIBUTE_CONNECTION_ATTEMPTS], OutboundMessageTaskDefinition.DEFAULT_CONNECTION_ATTEMPTS);
             result.WaitForResponse                    = FormatUtil.TryParseBool (reader[XML_ATTRIBUTE_WAIT_FOR_RESPONSE], true);
             result.UseXmlFormat                       = FormatUtil.TryParseBool (reader[XML_ATTRIBUTE_USE_XML_FORMAT]);
             result.UseFile                            = FormatUtil.TryParseBool (reader[XML_ATTRIBUTE_USE_FILE]);

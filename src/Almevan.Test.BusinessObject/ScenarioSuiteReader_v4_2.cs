@@ -680,7 +680,7 @@ namespace Almevan.Test.BusinessObject
                 this.ReadTaskDefinitionAttribute(reader, result);
                 result.UseDefaultConnection = reader[XML_ATTRIBUTE_USE_DEFAULT_CONNECTION].TryParseBool();
                 result.NetworkConnectionId = reader[XML_ATTRIBUTE_NETWORK_CONNECTION_ID];
-                result.ConnectionAttempts = reader[XML_ATTRIBUTE_CONNECTION_ATTEMPTS].TryParseInt(5);
+                result.ConnectionAttempts = reader[XML_ATTRIBUTE_CONNECTION_ATTEMPTS].TryParseInt(OutboundMessageTaskDefinition.DEFAULT_CONNECTION_ATTEMPTS);
                 result.WaitForResponse = reader[XML_ATTRIBUTE_WAIT_FOR_RESPONSE].TryParseBool(true);
                 result.UseXmlFormat = reader[XML_ATTRIBUTE_USE_XML_FORMAT].TryParseBool();
                 result.UseFile = reader[XML_ATTRIBUTE_USE_FILE].TryParseBool();

@@ -883,7 +883,7 @@ namespace Almevan.Test.BusinessObject
 
 				result.UseDefaultConnection		= FormatUtil.TryParseBool(reader[ScenarioSuiteReader_v4_3.XML_ATTRIBUTE_USE_DEFAULT_CONNECTION]);
 				result.NetworkConnectionId		= reader[ScenarioSuiteReader_v4_3.XML_ATTRIBUTE_NETWORK_CONNECTION_ID];
-				result.ConnectionAttempts		= FormatUtil.TryParseInt(reader[ScenarioSuiteReader_v4_3.XML_ATTRIBUTE_CONNECTION_ATTEMPTS], 5);
+				result.ConnectionAttempts		= FormatUtil.TryParseInt(reader[ScenarioSuiteReader_v4_3.XML_ATTRIBUTE_CONNECTION_ATTEMPTS], OutboundMessageTaskDefinition.DEFAULT_CONNECTION_ATTEMPTS);
 				result.WaitForResponse			= FormatUtil.TryParseBool(reader[ScenarioSuiteReader_v4_3.XML_ATTRIBUTE_WAIT_FOR_RESPONSE], true);
 				result.UseXmlFormat				= FormatUtil.TryParseBool(reader[ScenarioSuiteReader_v4_3.XML_ATTRIBUTE_USE_XML_FORMAT]);
 				result.UseFile = FormatUtil.TryParseBool(reader[ScenarioSuiteReader_v4_3.XML_ATTRIBUTE_USE_FILE]);
