@@ -389,14 +389,14 @@ namespace Almevan.Test.BusinessObject
 
         public Validation ReadValidation(XmlReader reader)
         {
-            ValidationType cval = ValidationType.MessageComparison;
+            ValidationType validationType = ValidationType.MessageComparison;
             
             if (reader["ValidationType"] != "Default")
             {
-                cval = EnumUtil.TryParse(reader["ValidationType"], ValidationType.MessageComparison);
+                validationType = EnumUtil.TryParse(reader["ValidationType"], ValidationType.MessageComparison);
             }
 
-            switch (cval)
+            switch (validationType)
             {
                 case ValidationType.HL7:
                     return ReadHL7Validation(reader);

@@ -453,9 +453,9 @@ namespace Almevan.Test.BusinessObject
 
         public Validation ReadValidation(XmlReader reader)
         {
-            var with = EnumUtil.TryParse<ValidationType>(reader[XML_ATTRIBUTE_TYPE], ValidationType.Default);
+            var validationType = EnumUtil.TryParse<ValidationType>(reader[XML_ATTRIBUTE_TYPE], ValidationType.Default);
 
-            switch (with)
+            switch (validationType)
             {
                 case ValidationType.HL7:
                     return ReadHL7Validation(reader);
