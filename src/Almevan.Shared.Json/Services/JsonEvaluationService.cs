@@ -99,10 +99,10 @@ namespace Almevan.Shared.Json.Services
                 return tokens.Select(x => CreateResult(succeeded, x, "present", criterion));
             }
 
-            var isType = criterion.IsType != FilterIsType.Is;
+            var succeededWhenAbsent = criterion.IsType != FilterIsType.Is;
             return new List<JsonEvaluationResult>()
             {
-                CreateResult(isType, jsonDocument, "not present", criterion)
+                CreateResult(succeededWhenAbsent, jsonDocument, "not present", criterion)
             };
         }
 
