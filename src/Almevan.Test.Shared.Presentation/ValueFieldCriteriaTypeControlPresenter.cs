@@ -18,7 +18,7 @@ namespace Almevan.Test.Shared.Presentation
         {
             try
             {
-                base.RegisterView((IBaseView)view, resourceManager);
+                base.RegisterView(view, resourceManager);
                 if (base.IsViewRegistered)
                 {
                     _view = view;
