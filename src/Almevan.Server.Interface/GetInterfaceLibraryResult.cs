@@ -144,9 +144,9 @@ namespace Almevan.Server.Interface {
 
                 //Write interfaces
                 writer.WriteStartElement(XML_ELEMENT_INTERFACES);
-                foreach (var i in diagram.GetDataflows()) {
+                foreach (var dataflow in diagram.GetDataflows()) {
                     writer.WriteStartElement(XML_ELEMENT_INTERFACE);
-                    WriteXmlOld_InterfaceView(writer, i);
+                    WriteXmlOld_InterfaceView(writer, dataflow);
                     writer.WriteEndElement();
                 }
                 writer.WriteEndElement();
@@ -179,9 +179,9 @@ namespace Almevan.Server.Interface {
                 writer.WriteEndElement();
 
                 //Write interfaces
-                foreach (var i in diagram.GetDataflows()) {
+                foreach (var dataflow in diagram.GetDataflows()) {
                     writer.WriteStartElement(XML_ELEMENT_INTERFACE);
-                    WriteXmlOld_InterfaceView2(writer, i);
+                    WriteXmlOld_InterfaceView2(writer, dataflow);
                     writer.WriteEndElement();
                 }
 
