@@ -24,7 +24,7 @@ using WebServiceStatistics = Almevan.Cloak.Common.WebServiceStatistics;
 namespace Almevan.Tests
 {
     /// <summary>
-    /// Cloak, the HL7 de-identification program: its start and its de-identification of a message log (job K2).
+    /// Cloak, the HL7 de-identification program: its start and its de-identification of a message log.
     /// </summary>
     [Collection(FormsCollection.Name)]
     public class CloakTests
@@ -111,7 +111,7 @@ namespace Almevan.Tests
         }
 
         /// <summary>
-        /// K3: File > Configure WebService... exports the rules (the defaults but one), clears the service's cache, resets it
+        /// File > Configure WebService... exports the rules (the defaults but one), clears the service's cache, resets it
         /// to its defaults, shows the calls it counted and opens the licence, which the service refuses; once the service
         /// is stopped, the dialog's own error.
         /// </summary>
@@ -174,7 +174,7 @@ namespace Almevan.Tests
         }
 
         /// <summary>
-        /// K2 with rules edited in Cloak's window (as Program.Main builds it, the log on its command line): the rules
+        /// De-identification with rules edited in Cloak's window (as Program.Main builds it, the log on its command line): the rules
         /// selected one after another show their generator's type and stay as they were; PID-5.1 made a Static
         /// ANONYMOUS and PID-7 given the output format yyyy-MM-dd show in the preview and the written file, and in no
         /// other field.

@@ -24,7 +24,7 @@ namespace Almevan.Tests
 {
     /// <summary>
     /// The Conformance hub's editors, behind the licence check (the program creates them once registered):
-    /// W4, edit an HL7 v2 profile, and W5, reverse-engineer a profile from a message log.
+    /// an HL7 v2 profile edited, and a profile reverse-engineered from a message log.
     /// </summary>
     [Collection(FormsCollection.Name)]
     public class ConformanceHubTests : IDisposable

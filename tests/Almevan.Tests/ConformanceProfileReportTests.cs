@@ -23,7 +23,7 @@ namespace Almevan.Tests
 {
     /// <summary>
     /// The reports of a profile from the library hub, as Workgroup shows it behind its licence check:
-    /// W7, the profile exported as a Word or Excel report, and W8, a profile synchronized from an edited Word report.
+    /// the profile exported as a Word or Excel report, and a profile synchronized from an edited Word report.
     /// The report opens in the system's viewer afterwards (Process.Start); where none is installed the error shown is closed.
     /// </summary>
     [Collection(FormsCollection.Name)]

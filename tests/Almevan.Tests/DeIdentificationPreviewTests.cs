@@ -16,7 +16,7 @@ using Xunit;
 namespace Almevan.Tests
 {
     /// <summary>
-    /// The de-identification preview (job K2) of a log with names and addresses: the default rules take their
+    /// The de-identification preview of a log with names and addresses: the default rules take their
     /// replacement names and addresses from the patient profile workbook.
     /// </summary>
     [Collection(FormsCollection.Name)]

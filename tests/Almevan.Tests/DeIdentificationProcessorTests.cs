@@ -101,7 +101,7 @@ namespace Almevan.Tests
         }
 
         /// <summary>
-        /// Issue 98.1: results saved into a library folder (the entry the Save Results dialog gives), two messages per file:
+        /// Results saved into a library folder (the entry the Save Results dialog gives), two messages per file:
         /// each file, the last one too (imported while the writer still holds it), is a document of library.cxl holding its messages.
         /// </summary>
         [Fact]
@@ -144,7 +144,7 @@ namespace Almevan.Tests
         }
 
         /// <summary>
-        /// K2 with the option "persist the de-identification context" and its file: a second run gives each patient the
+        /// De-identification with the option "persist the de-identification context" and its file: a second run gives each patient the
         /// first run's value, kept in that file; without the option, runs are independent.
         /// </summary>
         [Fact]

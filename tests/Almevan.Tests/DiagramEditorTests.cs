@@ -22,7 +22,7 @@ using Timer = System.Windows.Forms.Timer;
 namespace Almevan.Tests
 {
     /// <summary>
-    /// W23, design an interface diagram: the diagram editor as the Workgroup program drives it.
+    /// Designing an interface diagram: the diagram editor as the Workgroup program drives it.
     /// </summary>
     [Collection(FormsCollection.Name)]
     public class DiagramEditorTests : IDisposable
@@ -138,7 +138,7 @@ namespace Almevan.Tests
         }
 
         /// <summary>
-        /// Issue 113: a group saved with the place its systems are drawn from inside it (its inner location) opens with that place.
+        /// A group saved with the place its systems are drawn from inside it (its inner location) opens with that place.
         /// </summary>
         [Fact]
         public void SaveAndOpen_AGroupKeepsItsInnerLocation()
@@ -154,7 +154,7 @@ namespace Almevan.Tests
         }
 
         /// <summary>
-        /// Issue 107.1: in a diagram opened as Workgroup opens a .cxdg file, a click on the Lab, then on the HIS, then the
+        /// In a diagram opened as Workgroup opens a .cxdg file, a click on the Lab, then on the HIS, then the
         /// HIS's vendor typed in the information panel (mouse and keys through X in the program's loop): the Lab keeps its own values.
         /// </summary>
         [Fact]

@@ -20,7 +20,7 @@ using Timer = System.Windows.Forms.Timer;
 namespace Almevan.Tests
 {
     /// <summary>
-    /// The document library hub (W1) as Workgroup shows it behind its licence check: a local library opened, a folder
+    /// The document library hub as Workgroup shows it behind its licence check: a local library opened, a folder
     /// added and renamed, a profile imported into it through the open dialog, the library searched, and the folder deleted.
     /// </summary>
     [Collection(FormsCollection.Name)]

@@ -19,7 +19,7 @@ using Timer = System.Windows.Forms.Timer;
 namespace Almevan.Tests
 {
     /// <summary>
-    /// W2: versions of a document of a server library (the library server stand-in): new minor and major versions, the
+    /// Versions of a document of a server library (the library server stand-in): new minor and major versions, the
     /// version history (view, restore, compare, delete a version).
     /// </summary>
     [Collection(FormsCollection.Name)]

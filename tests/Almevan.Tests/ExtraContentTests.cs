@@ -15,7 +15,7 @@ using ApplicationContext = Almevan.Shared.ApplicationContext;
 namespace Almevan.Tests
 {
     /// <summary>
-    /// W9: extra content (a custom template) made for profiles and assigned to a profile travels with the profile file.
+    /// Extra content (a custom template) made for profiles and assigned to a profile travels with the profile file.
     /// </summary>
     [Collection(FormsCollection.Name)]
     public class ExtraContentTests

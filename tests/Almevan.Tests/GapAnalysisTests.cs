@@ -13,7 +13,7 @@ using Xunit;
 namespace Almevan.Tests
 {
     /// <summary>
-    /// Gap analysis (Workgroup W11, Conformance C5): two profiles compared by the engine the result presenter runs, and
+    /// Gap analysis (Workgroup, Conformance): two profiles compared by the engine the result presenter runs, and
     /// the difference filters of a grid combined.
     /// </summary>
     public class GapAnalysisTests

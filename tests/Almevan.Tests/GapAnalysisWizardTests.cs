@@ -20,7 +20,7 @@ using Button = System.Windows.Forms.Button;
 namespace Almevan.Tests
 {
     /// <summary>
-    /// W11 gap analysis, clicked through its window (Gap Analysis > New): the selector, the filters dialog, then the result
+    /// Gap analysis, clicked through its window (Gap Analysis > New): the selector, the filters dialog, then the result
     /// screen with its element filter, difference grids, difference filters, report and profile updates.
     /// </summary>
     public abstract class GapAnalysisWizardTestBase : IDisposable
@@ -134,7 +134,7 @@ namespace Almevan.Tests
 
         /// <summary>
         /// Adds the profile's node to a tree of the selector, as the tree lists a library's profiles, and clicks it (the
-        /// trees' own listing of the library is the log selector's, issue 27).
+        /// trees' own listing of the library is the log selector's).
         /// </summary>
         protected static void Click(TreeView tree, LibraryDocument document)
         {
@@ -171,7 +171,7 @@ namespace Almevan.Tests
     }
 
     /// <summary>
-    /// W11 gap analysis: two profiles compared and a difference filter, the .xlsx report.
+    /// Gap analysis: two profiles compared and a difference filter, the .xlsx report.
     /// </summary>
     [Collection(FormsCollection.Name)]
     public class GapAnalysisWizardTests : GapAnalysisWizardTestBase
@@ -284,7 +284,7 @@ namespace Almevan.Tests
     }
 
     /// <summary>
-    /// W11 gap analysis: the profile updated from a difference (a runner of its own: the library's saved profile stays in
+    /// Gap analysis: the profile updated from a difference (a runner of its own: the library's saved profile stays in
     /// the program's caches).
     /// </summary>
     [Collection(FormsCollection.Name)]

@@ -25,7 +25,7 @@ using Timer = System.Windows.Forms.Timer;
 namespace Almevan.Tests
 {
     /// <summary>
-    /// W17, the HL7 message editor: a library profile picked shows the messages' structure and validates them, an edited
+    /// The HL7 message editor: a library profile picked shows the messages' structure and validates them, an edited
     /// message is sent to an MLLP peer; messages of trigger events inserted, a field edited from the structure; a data
     /// filter added on a selected value.
     /// </summary>

@@ -8,7 +8,7 @@ using Message = Almevan.Shared.HL7.Message.Message;
 namespace Almevan.Tests
 {
     /// <summary>
-    /// The data filter rules of the search and filter (Pinpoint P2, Workgroup W13).
+    /// The data filter rules of the search and filter (Pinpoint, Workgroup).
     /// </summary>
     public class HL7MessageFilterTests
     {

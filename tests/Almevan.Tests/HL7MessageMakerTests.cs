@@ -13,7 +13,7 @@ using Xunit;
 namespace Almevan.Tests
 {
     /// <summary>
-    /// W21: the HL7 message maker makes a message from a trigger event, or the messages of a message flow, of the reference profile.
+    /// The HL7 message maker makes a message from a trigger event, or the messages of a message flow, of the reference profile.
     /// </summary>
     [Collection(FormsCollection.Name)]
     public class HL7MessageMakerTests
@@ -77,7 +77,7 @@ namespace Almevan.Tests
         }
 
         /// <summary>
-        /// Issue 98.1: two made messages saved with File > Save results..., one per file, into a folder of the library (Workgroup's
+        /// Two made messages saved with File > Save results..., one per file, into a folder of the library (Workgroup's
         /// library save dialog): each file, the last one too (imported while the writer still holds it), is a document of library.cxl
         /// holding its message.
         /// </summary>

@@ -15,7 +15,7 @@ using GridViewSelectionType = Almevan.Shared.UI.Presentation.GridViewSelectionTy
 namespace Almevan.Tests
 {
     /// <summary>
-    /// W19: HL7 message validation reports the non-conformances of a message log against the reference profile.
+    /// HL7 message validation reports the non-conformances of a message log against the reference profile.
     /// </summary>
     [Collection(FormsCollection.Name)]
     public class HL7MessageValidationTests

@@ -19,7 +19,7 @@ using Timer = System.Windows.Forms.Timer;
 namespace Almevan.Tests
 {
     /// <summary>
-    /// W12: two message logs compared in the message gap analysis window, and the PDF report of their difference created from it.
+    /// Two message logs compared in the message gap analysis window, and the PDF report of their difference created from it.
     /// </summary>
     [Collection(FormsCollection.Name)]
     public class MessageGapAnalysisTests
@@ -190,7 +190,7 @@ namespace Almevan.Tests
     }
 
     /// <summary>
-    /// W12: the options of the message gap analysis window loaded from and saved to a configuration file (a runner of its
+    /// The options of the message gap analysis window loaded from and saved to a configuration file (a runner of its
     /// own: Mono's runner does not unload after this window and the report's, each with its file dialogs, in one process).
     /// </summary>
     [Collection(FormsCollection.Name)]
@@ -272,7 +272,7 @@ namespace Almevan.Tests
     }
 
     /// <summary>
-    /// W12: two logs compared with a loaded configuration whose filter excludes a field (a runner of its own, as above).
+    /// Two logs compared with a loaded configuration whose filter excludes a field (a runner of its own, as above).
     /// </summary>
     [Collection(FormsCollection.Name)]
     public class MessageGapAnalysisFilterTests
@@ -401,7 +401,7 @@ namespace Almevan.Tests
     }
 
     /// <summary>
-    /// W12: the compared pairs' own menus (a runner of its own, as above): the pair menu's actions and a kind's Show
+    /// The compared pairs' own menus (a runner of its own, as above): the pair menu's actions and a kind's Show
     /// next / Show previous.
     /// </summary>
     [Collection(FormsCollection.Name)]

@@ -16,8 +16,8 @@ using Message = Almevan.Shared.HL7.Message.Message;
 namespace Almevan.Tests
 {
     /// <summary>
-    /// MM1: messages generated from a template and a rules file, written to the result file, as the message generator does;
-    /// W22: a rule edited in the message generator's rules.
+    /// Messages generated from a template and a rules file, written to the result file, as the message generator does;
+    /// and a rule edited in the message generator's rules.
     /// </summary>
     [Collection(FormsCollection.Name)]
     public class MessageMakerTests
@@ -61,7 +61,7 @@ namespace Almevan.Tests
         }
 
         /// <summary>
-        /// MM1: Generate asks how to save the results: all in one file (chosen), split by size or by message count.
+        /// Generate asks how to save the results: all in one file (chosen), split by size or by message count.
         /// </summary>
         [Fact]
         public void GenerateMessages_SaveResults_OffersNoSplitSizeAndMessageCount()
@@ -89,7 +89,7 @@ namespace Almevan.Tests
         }
 
         /// <summary>
-        /// W22: the MSH-7 rule of the default rules (a date) selected shows the date it is relative to: Now.
+        /// The MSH-7 rule of the default rules (a date) selected shows the date it is relative to: Now.
         /// </summary>
         [Fact]
         public void DateRuleSelected_ShowsItRelativeToNow()
@@ -108,7 +108,7 @@ namespace Almevan.Tests
         }
 
         /// <summary>
-        /// W22: the PID-8 rule of the default rules (Table) selected shows its table settings; a table library typed as its
+        /// The PID-8 rule of the default rules (Table) selected shows its table settings; a table library typed as its
         /// source and sequential values chosen, the generated messages take the table's values in turn.
         /// </summary>
         [Fact]
@@ -160,7 +160,7 @@ namespace Almevan.Tests
         }
 
         /// <summary>
-        /// W22: the MSH-7 rule of the default rules (DateTime) set to Sequentially shows only that choice ticked and its
+        /// The MSH-7 rule of the default rules (DateTime) set to Sequentially shows only that choice ticked and its
         /// sequence settings; one minute chosen as their increment, the generated messages' dates follow each other by a minute.
         /// </summary>
         [Fact]
@@ -194,7 +194,7 @@ namespace Almevan.Tests
         }
 
         /// <summary>
-        /// W22: the PID-8 rule's type changed to DateTime shows the format its dates are generated in; changed to Excel file,
+        /// The PID-8 rule's type changed to DateTime shows the format its dates are generated in; changed to Excel file,
         /// it reads its default workbook, the sample of names shipped with the program, with no error, and shows its first
         /// worksheet, chosen, without a mapping table's columns and rows; the generated messages take its names.
         /// </summary>
@@ -235,7 +235,7 @@ namespace Almevan.Tests
         }
 
         /// <summary>
-        /// W22: the library's profile picked in the generator's Tools > Options and kept with OK is the generator's profile:
+        /// The library's profile picked in the generator's Tools > Options and kept with OK is the generator's profile:
         /// its rules take it with no error, its Data Types tab asks for no reference profile and offers the profile's data types.
         /// </summary>
         [Fact]
@@ -256,7 +256,7 @@ namespace Almevan.Tests
         }
 
         /// <summary>
-        /// W22: with the profile picked in Options, a Data Types rule added shows no component ("-"); its component picked by
+        /// With the profile picked in Options, a Data Types rule added shows no component ("-"); its component picked by
         /// its name in the grid's list is the rule's component, beside the default XPN.2 rule (no duplicate), and the cells show
         /// the profile's names; the rule gives the patient a new family name.
         /// </summary>
@@ -293,7 +293,7 @@ namespace Almevan.Tests
         }
 
         /// <summary>
-        /// Issue 101.2: the message count box emptied (Ctrl+A, BackSpace), then a number typed, by the keys in the program's
+        /// The message count box emptied (Ctrl+A, BackSpace), then a number typed, by the keys in the program's
         /// message loop, with the program's exception handler: no box, the generator stays open, and its count takes the number.
         /// </summary>
         [Fact]

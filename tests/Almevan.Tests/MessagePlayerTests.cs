@@ -19,7 +19,7 @@ using Timer = System.Windows.Forms.Timer;
 namespace Almevan.Tests
 {
     /// <summary>
-    /// MP1 (W20): the HL7 message player plays message files to an MLLP peer, and records what a peer sends to a port.
+    /// The HL7 message player plays message files to an MLLP peer, and records what a peer sends to a port.
     /// </summary>
     [Collection(FormsCollection.Name)]
     public class MessagePlayerTests

@@ -16,7 +16,7 @@ using WorkgroupContext = Almevan.Workgroup.Presentation.Context;
 namespace Almevan.Tests
 {
     /// <summary>
-    /// W26: the Workgroup's Options dialog keeps its settings under the names the tools read them by; the Test tool's
+    /// The Workgroup's Options dialog keeps its settings under the names the tools read them by; the Test tool's
     /// options are kept for its next start.
     /// </summary>
     [Collection(FormsCollection.Name)]

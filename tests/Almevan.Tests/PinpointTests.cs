@@ -19,7 +19,7 @@ using Timer = System.Windows.Forms.Timer;
 namespace Almevan.Tests
 {
     /// <summary>
-    /// Almevan Pinpoint: the program start, and the search-and-filter job (P2) behind its licence check.
+    /// Almevan Pinpoint: the program start, and the search-and-filter job behind its licence check.
     /// </summary>
     [Collection(PinpointFormsCollection.Name)]
     public class PinpointTests

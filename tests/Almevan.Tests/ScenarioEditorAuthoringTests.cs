@@ -14,7 +14,7 @@ using Xunit;
 namespace Almevan.Tests
 {
     /// <summary>
-    /// Authoring a scenario suite (job T1 of the Test tool) in the scenario editor, through its Action and File menus.
+    /// Authoring a scenario suite (with the Test tool) in the scenario editor, through its Action and File menus.
     /// </summary>
     [Collection(FormsCollection.Name)]
     public class ScenarioEditorAuthoringTests

@@ -15,7 +15,7 @@ using Xunit;
 namespace Almevan.Tests
 {
     /// <summary>
-    /// T4, the Excel report of a scenario suite's run, as the scenario editor saves it after a run (File › Save report)
+    /// The Excel report of a scenario suite's run, as the scenario editor saves it after a run (File › Save report)
     /// and Execute-Test writes it (-r y -rp).
     /// </summary>
     public class ScenarioSuiteReportTests

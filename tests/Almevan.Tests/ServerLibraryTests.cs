@@ -18,7 +18,7 @@ using ApplicationContext = Almevan.Shared.ApplicationContext;
 namespace Almevan.Tests
 {
     /// <summary>
-    /// W1: the Workgroup on a server library (the library server stand-in): the login dialog, the server-status menu,
+    /// The Workgroup on a server library (the library server stand-in): the login dialog, the server-status menu,
     /// and the hub's work on the library's folders and documents; the Reader's and the Conformance's Open library.
     /// </summary>
     [Collection(FormsCollection.Name)]

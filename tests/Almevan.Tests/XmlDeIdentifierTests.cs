@@ -22,7 +22,7 @@ namespace Almevan.Tests
 {
     /// <summary>
     /// The XML de-identification job of the XML module: a CDA document de-identified with fields added in the settings grid;
-    /// Workgroup's window (W16) with its rules edited in its grid.
+    /// Workgroup's window with its rules edited in its grid.
     /// </summary>
     [Collection("De-identification (one temporary dictionary per application)")]
     public class XmlDeIdentifierTests
@@ -114,7 +114,7 @@ namespace Almevan.Tests
                     DialogWatcher.MenuItems(file.DropDownItems).Single(p => p.Name == "mnuMenuFileOpenMessage").PerformClick();
                 }
 
-                // W16: each rule selected in the rules grid shows its generator below it (its type), the rules unchanged.
+                // Each rule selected in the rules grid shows its generator below it (its type), the rules unchanged.
                 var grid = DialogWatcher.Descendants(window).OfType<Telerik.WinControls.UI.RadGridView>().Single(p => p.Name == "grdFields");
                 Assert.True(grid.Height > 100);
                 var settings = DialogWatcher.Descendants(window).OfType<IDeIdentificationSettingsControlView>().Single().DeIdentificationSettings;

@@ -14,7 +14,7 @@ using Timer = System.Windows.Forms.Timer;
 namespace Almevan.Tests
 {
     /// <summary>
-    /// The XML message editor job of the XML module (Workgroup W18), as the library hub opens it behind the licence check.
+    /// The XML message editor job of the XML module (Workgroup), as the library hub opens it behind the licence check.
     /// </summary>
     [Collection(FormsCollection.Name)]
     public class XmlMessageEditorTests

@@ -14,7 +14,7 @@ using Timer = System.Windows.Forms.Timer;
 namespace Almevan.Tests
 {
     /// <summary>
-    /// The "new XML profile from XSD" job (W10): the schema the user picks becomes the profile's schema; the profile is saved.
+    /// The "new XML profile from XSD" job: the schema the user picks becomes the profile's schema; the profile is saved.
     /// </summary>
     [Collection(FormsCollection.Name)]
     public class XmlProfileFromXsdTests
