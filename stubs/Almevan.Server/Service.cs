@@ -264,8 +264,7 @@ namespace Almevan.Server
                 Library library;
                 string folder = OpenLibrary(param, param.LibraryPath, out library);
                 LibraryDocument document = GetDocument(library, param.LibraryDocument);
-                var result = new GetDocumentPackageResult(new DocumentPackage(new MemoryStream(File.ReadAllBytes(_store.GetDocumentFile(folder, document.RootName, document.Name)))));
-                return result;
+                return new GetDocumentPackageResult(new DocumentPackage(new MemoryStream(File.ReadAllBytes(_store.GetDocumentFile(folder, document.RootName, document.Name)))));
             }
         }
 
