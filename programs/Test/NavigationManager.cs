@@ -38,8 +38,7 @@ namespace Almevan.Test
         public Main ShowMain()
         {
             MainPresenter mainPresenter = new MainPresenter();
-            Main main = new Main(mainPresenter);
-            return main;
+            return new Main(mainPresenter);
         }
 
         #endregion Show Methods
