@@ -55,7 +55,7 @@ namespace Almevan.Conformance.Shared.Presentation
                         EventHandler = HideTableDifference
                     });
                 }
-                if (e.GapAnalysisSide == GapAnalysisSide.Left || ((LogReferenceSelectionModel)_view.GapAnalysisData).QueryLibraryDocument != null)
+                if (e.GapAnalysisSide == GapAnalysisSide.Left || _view.GapAnalysisData.QueryLibraryDocument != null)
                 {
                     string displayName2 = ResourceUtil.GetResource(_resourceManager, "lblGapAnalysisResultControl_MenuEntry_ViewTableDefinition");
                     e.Actions.Add(new MenuEntry

@@ -213,19 +213,19 @@ namespace Almevan.Conformance.Shared.Presentation
 				{
 				case (SpecificationFilterType)0:
 					columns = new HashSet<string>(from entry in _view.GapAnalysisData.GapAnalysisFilter.MessageAttributes
-					select ((BaseEnumType)entry).EnumValue);
+					select entry.EnumValue);
 					break;
 				case (SpecificationFilterType)1:
 					columns = new HashSet<string>(from entry in _view.GapAnalysisData.GapAnalysisFilter.SegmentAttributes.Union(_view.GapAnalysisData.GapAnalysisFilter.SegmentGroupLinkAttributes).Union(_view.GapAnalysisData.GapAnalysisFilter.SegmentLinkAttributes)
-					select ((BaseEnumType)entry).EnumValue);
+					select entry.EnumValue);
 					break;
 				case (SpecificationFilterType)2:
 					columns = new HashSet<string>(from entry in _view.GapAnalysisData.GapAnalysisFilter.DataTypeAttributes.Union(_view.GapAnalysisData.GapAnalysisFilter.FieldLinkAttributes)
-					select ((BaseEnumType)entry).EnumValue);
+					select entry.EnumValue);
 					break;
 				case (SpecificationFilterType)3:
 					columns = new HashSet<string>(from entry in _view.GapAnalysisData.GapAnalysisFilter.TableAttributes.Union(_view.GapAnalysisData.GapAnalysisFilter.TableEntryAttributes)
-					select ((BaseEnumType)entry).EnumValue);
+					select entry.EnumValue);
 					break;
 				}
 				if (columns != null)
@@ -244,9 +244,9 @@ namespace Almevan.Conformance.Shared.Presentation
 			try
 			{
 				GapAnalysisModel gapAnalysisModel = new GapAnalysisModel(_view.GapAnalysisData);
-				((LogReferenceSelectionModel)gapAnalysisModel).MessageEditionEnabled = false;
+				gapAnalysisModel.MessageEditionEnabled = false;
 				_logFilterSelectorPresenter = _view.ShowLogFilterSelector();
-				_logFilterSelectorPresenter.DisplayData((LogFilterSelectionModel)gapAnalysisModel, true);
+				_logFilterSelectorPresenter.DisplayData(gapAnalysisModel, true);
 				_logFilterSelectorPresenter.SetNavigationVisibility(true, false, true);
 				_logFilterSelectorPresenter.Loading_Step += new EventHandler<LoadingProgressEventArgs>(LogFilterSelectorPresenter_Loading_Step);
 				_logFilterSelectorPresenter.Cancel_Clicked += new EventHandler<EventArgs>(LogFilterSelectorPresenter_Cancel_Clicked);
@@ -280,7 +280,7 @@ namespace Almevan.Conformance.Shared.Presentation
 		{
 			try
 			{
-				GapAnalysisDifferenceGridType specFilterType = EnumUtil.TryParse<GapAnalysisDifferenceGridType>((object)e.Object, GapAnalysisDifferenceGridType.TriggerEvent);
+				GapAnalysisDifferenceGridType specFilterType = EnumUtil.TryParse<GapAnalysisDifferenceGridType>(e.Object, GapAnalysisDifferenceGridType.TriggerEvent);
 				_gapAnalysisFilterPresenter.SetAttributeTabVisible(GapAnalysisDifferenceGridTypeToSpecificationFilterType(specFilterType));
 			}
 			catch (Exception ex)
@@ -321,7 +321,7 @@ namespace Almevan.Conformance.Shared.Presentation
 						EventHandler = HideTriggerEventDifference
 					});
 				}
-				if ((e.GapAnalysisSide == GapAnalysisSide.Left && triggerEventComparisonEntry.MessageDifference.MessageDefinition1 != null) || (e.GapAnalysisSide == GapAnalysisSide.Right && ((LogReferenceSelectionModel)_view.GapAnalysisData).QueryLibraryDocument != null && triggerEventComparisonEntry.MessageDifference.MessageDefinition2 != null))
+				if ((e.GapAnalysisSide == GapAnalysisSide.Left && triggerEventComparisonEntry.MessageDifference.MessageDefinition1 != null) || (e.GapAnalysisSide == GapAnalysisSide.Right && _view.GapAnalysisData.QueryLibraryDocument != null && triggerEventComparisonEntry.MessageDifference.MessageDefinition2 != null))
 				{
 					string displayName2 = ResourceUtil.GetResource(_resourceManager, "lblGapAnalysisResultControl_MenuEntry_ViewTriggerEventDefinition");
 					e.Actions.Add(new MenuEntry
@@ -363,7 +363,7 @@ namespace Almevan.Conformance.Shared.Presentation
 				bool flag2 = (segmentComparisonEntry.SegmentLinkDifference != null && segmentComparisonEntry.SegmentLinkDifference.SegmentLink2 != null) || (segmentComparisonEntry.SegmentGroupDifference != null && segmentComparisonEntry.SegmentGroupDifference.SegmentGroupLink2 != null);
 				if ((e.GapAnalysisSide == GapAnalysisSide.Left && flag) || (e.GapAnalysisSide == GapAnalysisSide.Right && flag2))
 				{
-					if (e.ColumnName == "Usage" && segmentComparisonEntry.IsSegmentLinkDifference && (segmentComparisonEntry.IsPresenceDifference || ((BaseComparisonEntry)segmentComparisonEntry).IsPropertyDifferent(e.ColumnName)) && ((e.GapAnalysisSide == GapAnalysisSide.Left && ((LogReferenceSelectionModel)_view.GapAnalysisData).ReferenceSpecificationDefinition.ContainsReverseEngineeringSourceFiles) || (e.GapAnalysisSide == GapAnalysisSide.Right && ((LogReferenceSelectionModel)_view.GapAnalysisData).QuerySpecificationDefinition.ContainsReverseEngineeringSourceFiles)))
+					if (e.ColumnName == "Usage" && segmentComparisonEntry.IsSegmentLinkDifference && (segmentComparisonEntry.IsPresenceDifference || segmentComparisonEntry.IsPropertyDifferent(e.ColumnName)) && ((e.GapAnalysisSide == GapAnalysisSide.Left && _view.GapAnalysisData.ReferenceSpecificationDefinition.ContainsReverseEngineeringSourceFiles) || (e.GapAnalysisSide == GapAnalysisSide.Right && _view.GapAnalysisData.QuerySpecificationDefinition.ContainsReverseEngineeringSourceFiles)))
 					{
 						string displayName2 = ResourceUtil.GetResource(_resourceManager, "lblGapAnalysisResultControl_MenuEntry_ViewExamples");
 						e.Actions.Add(new MenuEntry
@@ -374,7 +374,7 @@ namespace Almevan.Conformance.Shared.Presentation
 							EventHandler = ViewExamples
 						});
 					}
-					if (e.GapAnalysisSide == GapAnalysisSide.Left || ((LogReferenceSelectionModel)_view.GapAnalysisData).QueryLibraryDocument != null)
+					if (e.GapAnalysisSide == GapAnalysisSide.Left || _view.GapAnalysisData.QueryLibraryDocument != null)
 					{
 						string displayName3 = ResourceUtil.GetResource(_resourceManager, "lblGapAnalysisResultControl_MenuEntry_ViewSegmentDefinition");
 						e.Actions.Add(new MenuEntry
@@ -427,7 +427,7 @@ namespace Almevan.Conformance.Shared.Presentation
 				}
 				if ((e.GapAnalysisSide == GapAnalysisSide.Left && fieldComparisonEntry.FieldLinkDifference.FieldLink1 != null) || (e.GapAnalysisSide == GapAnalysisSide.Right && fieldComparisonEntry.FieldLinkDifference.FieldLink2 != null))
 				{
-					if (fieldComparisonEntry.FieldType == (Almevan.Shared.HL7.Specification.FieldType)0 && (e.ColumnName == "Usage" || e.ColumnName == "Length") && (fieldComparisonEntry.IsPresenceDifference || ((BaseComparisonEntry)fieldComparisonEntry).IsPropertyDifferent(e.ColumnName)) && ((e.GapAnalysisSide == GapAnalysisSide.Left && ((LogReferenceSelectionModel)_view.GapAnalysisData).ReferenceSpecificationDefinition.ContainsReverseEngineeringSourceFiles) || (e.GapAnalysisSide == GapAnalysisSide.Right && ((LogReferenceSelectionModel)_view.GapAnalysisData).QuerySpecificationDefinition.ContainsReverseEngineeringSourceFiles)))
+					if (fieldComparisonEntry.FieldType == (Almevan.Shared.HL7.Specification.FieldType)0 && (e.ColumnName == "Usage" || e.ColumnName == "Length") && (fieldComparisonEntry.IsPresenceDifference || fieldComparisonEntry.IsPropertyDifferent(e.ColumnName)) && ((e.GapAnalysisSide == GapAnalysisSide.Left && _view.GapAnalysisData.ReferenceSpecificationDefinition.ContainsReverseEngineeringSourceFiles) || (e.GapAnalysisSide == GapAnalysisSide.Right && _view.GapAnalysisData.QuerySpecificationDefinition.ContainsReverseEngineeringSourceFiles)))
 					{
 						string displayName3 = ResourceUtil.GetResource(_resourceManager, "lblGapAnalysisResultControl_MenuEntry_ViewExamples");
 						e.Actions.Add(new MenuEntry
@@ -438,7 +438,7 @@ namespace Almevan.Conformance.Shared.Presentation
 							EventHandler = ViewExamples
 						});
 					}
-					if (fieldComparisonEntry.FieldType != (Almevan.Shared.HL7.Specification.FieldType)0 && ((BaseComparisonEntry)fieldComparisonEntry).IsPropertyDifferent(e.ColumnName) && ((BaseComparisonEntry)fieldComparisonEntry).PropertyToolTips.ContainsKey(e.ColumnName))
+					if (fieldComparisonEntry.FieldType != (Almevan.Shared.HL7.Specification.FieldType)0 && fieldComparisonEntry.IsPropertyDifferent(e.ColumnName) && fieldComparisonEntry.PropertyToolTips.ContainsKey(e.ColumnName))
 					{
 						if (e.ColumnName == "Length")
 						{
@@ -463,7 +463,7 @@ namespace Almevan.Conformance.Shared.Presentation
 							});
 						}
 					}
-					if (e.GapAnalysisSide == GapAnalysisSide.Left || ((LogReferenceSelectionModel)_view.GapAnalysisData).QueryLibraryDocument != null)
+					if (e.GapAnalysisSide == GapAnalysisSide.Left || _view.GapAnalysisData.QueryLibraryDocument != null)
 					{
 						string displayName6 = ResourceUtil.GetResource(_resourceManager, "lblGapAnalysisResultControl_MenuEntry_ViewFieldDefinition");
 						e.Actions.Add(new MenuEntry
