@@ -69,7 +69,7 @@ namespace Almevan.Conformance.Shared.Presentation
             }
             catch (Exception ex)
             {
-                base.ManageException((ErrorType)1, ex);
+                base.ManageException(ErrorType.Admin, ex);
             }
         }
 
@@ -123,7 +123,7 @@ namespace Almevan.Conformance.Shared.Presentation
             }
             catch (Exception ex)
             {
-                base.ManageException((ErrorType)1, ex);
+                base.ManageException(ErrorType.Admin, ex);
             }
         }
 
@@ -156,7 +156,7 @@ namespace Almevan.Conformance.Shared.Presentation
             catch (Exception ex)
             {
                 _view.HideWaitIcon();
-                base.ManageException((ErrorType)1, ex);
+                base.ManageException(ErrorType.Admin, ex);
             }
         }
 
@@ -183,7 +183,7 @@ namespace Almevan.Conformance.Shared.Presentation
             }
             catch (Exception ex)
             {
-                base.ManageException((ErrorType)1, ex);
+                base.ManageException(ErrorType.Admin, ex);
             }
         }
 
@@ -209,7 +209,7 @@ namespace Almevan.Conformance.Shared.Presentation
             }
             catch (Exception ex)
             {
-                base.ManageException((ErrorType)1, ex);
+                base.ManageException(ErrorType.Admin, ex);
             }
         }
 
@@ -252,7 +252,7 @@ namespace Almevan.Conformance.Shared.Presentation
             }
             catch (Exception ex)
             {
-                base.ManageException((ErrorType)1, ex);
+                base.ManageException(ErrorType.Admin, ex);
             }
         }
 
@@ -290,7 +290,7 @@ namespace Almevan.Conformance.Shared.Presentation
             }
             catch (Exception ex)
             {
-                base.ManageException((ErrorType)1, ex);
+                base.ManageException(ErrorType.Admin, ex);
             }
         }
 
@@ -382,7 +382,7 @@ namespace Almevan.Conformance.Shared.Presentation
 
         private void HideFieldDifference(MenuEntryEventArgs e)
         {
-            bool byPosition = GapAnalysisOptionsUtil.IsFlagEnabled(_view.GapAnalysisData.GapAnalysisOptions, (GapAnalysisOptions)1);
+            bool byPosition = GapAnalysisOptionsUtil.IsFlagEnabled(_view.GapAnalysisData.GapAnalysisOptions, GapAnalysisOptions.CompareFieldByPosition);
             HideDifference(e, entry => new[]
             {
                 byPosition ? new KeyValuePair<string, string>("Position", ((FieldComparisonEntry)entry).Position)
@@ -449,7 +449,7 @@ namespace Almevan.Conformance.Shared.Presentation
             }
             catch (Exception ex)
             {
-                base.ManageException((ErrorType)1, ex);
+                base.ManageException(ErrorType.Admin, ex);
             }
         }
 
@@ -468,7 +468,7 @@ namespace Almevan.Conformance.Shared.Presentation
             }
             catch (Exception ex)
             {
-                base.ManageException((ErrorType)1, ex);
+                base.ManageException(ErrorType.Admin, ex);
             }
         }
 
@@ -487,7 +487,7 @@ namespace Almevan.Conformance.Shared.Presentation
             }
             catch (Exception ex)
             {
-                base.ManageException((ErrorType)1, ex);
+                base.ManageException(ErrorType.Admin, ex);
             }
         }
 
@@ -498,12 +498,12 @@ namespace Almevan.Conformance.Shared.Presentation
                 if (e.MenuEntry.Value is GapAnalysisResultActionArgs args && args.ComparisonEntry is FieldComparisonEntry entry)
                 {
                     LibraryEditorPresenter presenter = OpenLibraryEditor(args.Side);
-                    presenter.SelectField(entry.FieldType == (Almevan.Shared.HL7.Specification.FieldType)0 ? TabLibrary.Segment : TabLibrary.DataType, entry.Position);
+                    presenter.SelectField(entry.FieldType == Almevan.Shared.HL7.Specification.FieldType.Field ? TabLibrary.Segment : TabLibrary.DataType, entry.Position);
                 }
             }
             catch (Exception ex)
             {
-                base.ManageException((ErrorType)1, ex);
+                base.ManageException(ErrorType.Admin, ex);
             }
         }
 
@@ -519,7 +519,7 @@ namespace Almevan.Conformance.Shared.Presentation
             }
             catch (Exception ex)
             {
-                base.ManageException((ErrorType)1, ex);
+                base.ManageException(ErrorType.Admin, ex);
             }
         }
 
@@ -534,7 +534,7 @@ namespace Almevan.Conformance.Shared.Presentation
             }
             catch (Exception ex)
             {
-                base.ManageException((ErrorType)1, ex);
+                base.ManageException(ErrorType.Admin, ex);
             }
         }
 
@@ -569,7 +569,7 @@ namespace Almevan.Conformance.Shared.Presentation
             }
             catch (Exception ex)
             {
-                base.ManageException((ErrorType)1, ex);
+                base.ManageException(ErrorType.Admin, ex);
             }
         }
 
@@ -586,7 +586,7 @@ namespace Almevan.Conformance.Shared.Presentation
             }
             catch (Exception ex)
             {
-                base.ManageException((ErrorType)1, ex);
+                base.ManageException(ErrorType.Admin, ex);
             }
         }
 

@@ -67,7 +67,7 @@ namespace Almevan.Conformance.Shared.Presentation
 			}
 			catch (Exception ex)
 			{
-				base.ManageException((ErrorType)1, ex);
+				base.ManageException(ErrorType.Admin, ex);
 			}
 		}
 
@@ -127,28 +127,28 @@ namespace Almevan.Conformance.Shared.Presentation
 					ApplyFilters();
 					if (_view.GapAnalysisData.SyncColumnsWithAttributes)
 					{
-						SyncColumnsWithAttributes((SpecificationFilterType)0);
-						SyncColumnsWithAttributes((SpecificationFilterType)1);
-						SyncColumnsWithAttributes((SpecificationFilterType)2);
-						SyncColumnsWithAttributes((SpecificationFilterType)3);
+						SyncColumnsWithAttributes(SpecificationFilterType.Message);
+						SyncColumnsWithAttributes(SpecificationFilterType.Segment);
+						SyncColumnsWithAttributes(SpecificationFilterType.DataType);
+						SyncColumnsWithAttributes(SpecificationFilterType.Table);
 					}
 					else
 					{
 						if (model.TriggerEventVisibleColumns != null)
 						{
-							_view.SetColumnsVisibility((SpecificationFilterType)0, model.TriggerEventVisibleColumns);
+							_view.SetColumnsVisibility(SpecificationFilterType.Message, model.TriggerEventVisibleColumns);
 						}
 						if (model.SegmentVisibleColumns != null)
 						{
-							_view.SetColumnsVisibility((SpecificationFilterType)1, model.SegmentVisibleColumns);
+							_view.SetColumnsVisibility(SpecificationFilterType.Segment, model.SegmentVisibleColumns);
 						}
 						if (model.FieldVisibleColumns != null)
 						{
-							_view.SetColumnsVisibility((SpecificationFilterType)2, model.FieldVisibleColumns);
+							_view.SetColumnsVisibility(SpecificationFilterType.DataType, model.FieldVisibleColumns);
 						}
 						if (model.TableVisibleColumns != null)
 						{
-							_view.SetColumnsVisibility((SpecificationFilterType)3, model.TableVisibleColumns);
+							_view.SetColumnsVisibility(SpecificationFilterType.Table, model.TableVisibleColumns);
 						}
 					}
 					_view.HideWaitIcon();
@@ -156,7 +156,7 @@ namespace Almevan.Conformance.Shared.Presentation
 			}
 			catch (Exception ex)
 			{
-				base.ManageException((ErrorType)1, ex);
+				base.ManageException(ErrorType.Admin, ex);
 			}
 		}
 
@@ -168,7 +168,7 @@ namespace Almevan.Conformance.Shared.Presentation
 			}
 			catch (Exception ex)
 			{
-				base.ManageException((ErrorType)1, ex);
+				base.ManageException(ErrorType.Admin, ex);
 			}
 		}
 
@@ -185,7 +185,7 @@ namespace Almevan.Conformance.Shared.Presentation
 			}
 			catch (Exception ex)
 			{
-				base.ManageException((ErrorType)1, ex);
+				base.ManageException(ErrorType.Admin, ex);
 			}
 		}
 
@@ -200,7 +200,7 @@ namespace Almevan.Conformance.Shared.Presentation
 			}
 			catch (Exception ex)
 			{
-				base.ManageException((ErrorType)1, ex);
+				base.ManageException(ErrorType.Admin, ex);
 			}
 		}
 
@@ -211,19 +211,19 @@ namespace Almevan.Conformance.Shared.Presentation
 				HashSet<string> columns = null;
 				switch (specificationFilterType)
 				{
-				case (SpecificationFilterType)0:
+				case SpecificationFilterType.Message:
 					columns = new HashSet<string>(from entry in _view.GapAnalysisData.GapAnalysisFilter.MessageAttributes
 					select entry.EnumValue);
 					break;
-				case (SpecificationFilterType)1:
+				case SpecificationFilterType.Segment:
 					columns = new HashSet<string>(from entry in _view.GapAnalysisData.GapAnalysisFilter.SegmentAttributes.Union(_view.GapAnalysisData.GapAnalysisFilter.SegmentGroupLinkAttributes).Union(_view.GapAnalysisData.GapAnalysisFilter.SegmentLinkAttributes)
 					select entry.EnumValue);
 					break;
-				case (SpecificationFilterType)2:
+				case SpecificationFilterType.DataType:
 					columns = new HashSet<string>(from entry in _view.GapAnalysisData.GapAnalysisFilter.DataTypeAttributes.Union(_view.GapAnalysisData.GapAnalysisFilter.FieldLinkAttributes)
 					select entry.EnumValue);
 					break;
-				case (SpecificationFilterType)3:
+				case SpecificationFilterType.Table:
 					columns = new HashSet<string>(from entry in _view.GapAnalysisData.GapAnalysisFilter.TableAttributes.Union(_view.GapAnalysisData.GapAnalysisFilter.TableEntryAttributes)
 					select entry.EnumValue);
 					break;
@@ -235,7 +235,7 @@ namespace Almevan.Conformance.Shared.Presentation
 			}
 			catch (Exception ex)
 			{
-				base.ManageException((ErrorType)1, ex);
+				base.ManageException(ErrorType.Admin, ex);
 			}
 		}
 
@@ -255,7 +255,7 @@ namespace Almevan.Conformance.Shared.Presentation
 			}
 			catch (Exception ex)
 			{
-				base.ManageException((ErrorType)1, ex);
+				base.ManageException(ErrorType.Admin, ex);
 			}
 		}
 
@@ -272,7 +272,7 @@ namespace Almevan.Conformance.Shared.Presentation
 			}
 			catch (Exception ex)
 			{
-				base.ManageException((ErrorType)1, ex);
+				base.ManageException(ErrorType.Admin, ex);
 			}
 		}
 
@@ -285,7 +285,7 @@ namespace Almevan.Conformance.Shared.Presentation
 			}
 			catch (Exception ex)
 			{
-				base.ManageException((ErrorType)1, ex);
+				base.ManageException(ErrorType.Admin, ex);
 			}
 		}
 
@@ -297,7 +297,7 @@ namespace Almevan.Conformance.Shared.Presentation
 			}
 			catch (Exception ex)
 			{
-				base.ManageException((ErrorType)1, ex);
+				base.ManageException(ErrorType.Admin, ex);
 			}
 		}
 
@@ -335,7 +335,7 @@ namespace Almevan.Conformance.Shared.Presentation
 			}
 			catch (Exception ex)
 			{
-				base.ManageException((ErrorType)1, ex);
+				base.ManageException(ErrorType.Admin, ex);
 			}
 		}
 
@@ -389,7 +389,7 @@ namespace Almevan.Conformance.Shared.Presentation
 			}
 			catch (Exception ex)
 			{
-				base.ManageException((ErrorType)1, ex);
+				base.ManageException(ErrorType.Admin, ex);
 			}
 		}
 
@@ -402,7 +402,7 @@ namespace Almevan.Conformance.Shared.Presentation
 					return;
 				}
 				GapAnalysisResultActionArgs value = new GapAnalysisResultActionArgs(GapAnalysisDifferenceGridType.Field, e.GapAnalysisSide, fieldComparisonEntry, e.ColumnName);
-				string text = (Almevan.Shared.HL7.GapAnalysisOptionsUtil.IsFlagEnabled(_view.GapAnalysisData.GapAnalysisOptions, (GapAnalysisOptions)1) ? fieldComparisonEntry.Position : fieldComparisonEntry.Name);
+				string text = (Almevan.Shared.HL7.GapAnalysisOptionsUtil.IsFlagEnabled(_view.GapAnalysisData.GapAnalysisOptions, GapAnalysisOptions.CompareFieldByPosition) ? fieldComparisonEntry.Position : fieldComparisonEntry.Name);
 				if (!string.IsNullOrEmpty(text))
 				{
 					string displayName = string.Format(ResourceUtil.GetResource(_resourceManager, "lblGapAnalysisResultControl_MenuEntry_HideFieldDifference"), text);
@@ -427,7 +427,7 @@ namespace Almevan.Conformance.Shared.Presentation
 				}
 				if ((e.GapAnalysisSide == GapAnalysisSide.Left && fieldComparisonEntry.FieldLinkDifference.FieldLink1 != null) || (e.GapAnalysisSide == GapAnalysisSide.Right && fieldComparisonEntry.FieldLinkDifference.FieldLink2 != null))
 				{
-					if (fieldComparisonEntry.FieldType == (Almevan.Shared.HL7.Specification.FieldType)0 && (e.ColumnName == "Usage" || e.ColumnName == "Length") && (fieldComparisonEntry.IsPresenceDifference || fieldComparisonEntry.IsPropertyDifferent(e.ColumnName)) && ((e.GapAnalysisSide == GapAnalysisSide.Left && _view.GapAnalysisData.ReferenceSpecificationDefinition.ContainsReverseEngineeringSourceFiles) || (e.GapAnalysisSide == GapAnalysisSide.Right && _view.GapAnalysisData.QuerySpecificationDefinition.ContainsReverseEngineeringSourceFiles)))
+					if (fieldComparisonEntry.FieldType == Almevan.Shared.HL7.Specification.FieldType.Field && (e.ColumnName == "Usage" || e.ColumnName == "Length") && (fieldComparisonEntry.IsPresenceDifference || fieldComparisonEntry.IsPropertyDifferent(e.ColumnName)) && ((e.GapAnalysisSide == GapAnalysisSide.Left && _view.GapAnalysisData.ReferenceSpecificationDefinition.ContainsReverseEngineeringSourceFiles) || (e.GapAnalysisSide == GapAnalysisSide.Right && _view.GapAnalysisData.QuerySpecificationDefinition.ContainsReverseEngineeringSourceFiles)))
 					{
 						string displayName3 = ResourceUtil.GetResource(_resourceManager, "lblGapAnalysisResultControl_MenuEntry_ViewExamples");
 						e.Actions.Add(new MenuEntry
@@ -438,7 +438,7 @@ namespace Almevan.Conformance.Shared.Presentation
 							EventHandler = ViewExamples
 						});
 					}
-					if (fieldComparisonEntry.FieldType != (Almevan.Shared.HL7.Specification.FieldType)0 && fieldComparisonEntry.IsPropertyDifferent(e.ColumnName) && fieldComparisonEntry.PropertyToolTips.ContainsKey(e.ColumnName))
+					if (fieldComparisonEntry.FieldType != Almevan.Shared.HL7.Specification.FieldType.Field && fieldComparisonEntry.IsPropertyDifferent(e.ColumnName) && fieldComparisonEntry.PropertyToolTips.ContainsKey(e.ColumnName))
 					{
 						if (e.ColumnName == "Length")
 						{
@@ -478,7 +478,7 @@ namespace Almevan.Conformance.Shared.Presentation
 			}
 			catch (Exception ex)
 			{
-				base.ManageException((ErrorType)1, ex);
+				base.ManageException(ErrorType.Admin, ex);
 			}
 		}
 	}
