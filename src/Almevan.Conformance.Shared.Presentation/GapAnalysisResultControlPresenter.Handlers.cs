@@ -57,10 +57,10 @@ namespace Almevan.Conformance.Shared.Presentation
                 }
                 if (e.GapAnalysisSide == GapAnalysisSide.Left || _view.GapAnalysisData.QueryLibraryDocument != null)
                 {
-                    string displayName2 = ResourceUtil.GetResource(_resourceManager, "lblGapAnalysisResultControl_MenuEntry_ViewTableDefinition");
+                    string displayName = ResourceUtil.GetResource(_resourceManager, "lblGapAnalysisResultControl_MenuEntry_ViewTableDefinition");
                     e.Actions.Add(new MenuEntry
                     {
-                        DisplayName = displayName2,
+                        DisplayName = displayName,
                         GroupID = 2,
                         Value = value,
                         EventHandler = ViewTableDefinition

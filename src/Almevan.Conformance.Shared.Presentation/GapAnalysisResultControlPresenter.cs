@@ -323,10 +323,10 @@ namespace Almevan.Conformance.Shared.Presentation
 				}
 				if ((e.GapAnalysisSide == GapAnalysisSide.Left && triggerEventComparisonEntry.MessageDifference.MessageDefinition1 != null) || (e.GapAnalysisSide == GapAnalysisSide.Right && _view.GapAnalysisData.QueryLibraryDocument != null && triggerEventComparisonEntry.MessageDifference.MessageDefinition2 != null))
 				{
-					string displayName2 = ResourceUtil.GetResource(_resourceManager, "lblGapAnalysisResultControl_MenuEntry_ViewTriggerEventDefinition");
+					string displayName = ResourceUtil.GetResource(_resourceManager, "lblGapAnalysisResultControl_MenuEntry_ViewTriggerEventDefinition");
 					e.Actions.Add(new MenuEntry
 					{
-						DisplayName = displayName2,
+						DisplayName = displayName,
 						GroupID = 2,
 						Value = value,
 						EventHandler = ViewTriggerEventDefinition
@@ -359,16 +359,16 @@ namespace Almevan.Conformance.Shared.Presentation
 						EventHandler = HideSegmentDifference
 					});
 				}
-				bool flag = (segmentComparisonEntry.SegmentLinkDifference != null && segmentComparisonEntry.SegmentLinkDifference.SegmentLink1 != null) || (segmentComparisonEntry.SegmentGroupDifference != null && segmentComparisonEntry.SegmentGroupDifference.SegmentGroupLink1 != null);
-				bool flag2 = (segmentComparisonEntry.SegmentLinkDifference != null && segmentComparisonEntry.SegmentLinkDifference.SegmentLink2 != null) || (segmentComparisonEntry.SegmentGroupDifference != null && segmentComparisonEntry.SegmentGroupDifference.SegmentGroupLink2 != null);
-				if ((e.GapAnalysisSide == GapAnalysisSide.Left && flag) || (e.GapAnalysisSide == GapAnalysisSide.Right && flag2))
+				bool hasLeftLink = (segmentComparisonEntry.SegmentLinkDifference != null && segmentComparisonEntry.SegmentLinkDifference.SegmentLink1 != null) || (segmentComparisonEntry.SegmentGroupDifference != null && segmentComparisonEntry.SegmentGroupDifference.SegmentGroupLink1 != null);
+				bool hasRightLink = (segmentComparisonEntry.SegmentLinkDifference != null && segmentComparisonEntry.SegmentLinkDifference.SegmentLink2 != null) || (segmentComparisonEntry.SegmentGroupDifference != null && segmentComparisonEntry.SegmentGroupDifference.SegmentGroupLink2 != null);
+				if ((e.GapAnalysisSide == GapAnalysisSide.Left && hasLeftLink) || (e.GapAnalysisSide == GapAnalysisSide.Right && hasRightLink))
 				{
 					if (e.ColumnName == "Usage" && segmentComparisonEntry.IsSegmentLinkDifference && (segmentComparisonEntry.IsPresenceDifference || segmentComparisonEntry.IsPropertyDifferent(e.ColumnName)) && ((e.GapAnalysisSide == GapAnalysisSide.Left && _view.GapAnalysisData.ReferenceSpecificationDefinition.ContainsReverseEngineeringSourceFiles) || (e.GapAnalysisSide == GapAnalysisSide.Right && _view.GapAnalysisData.QuerySpecificationDefinition.ContainsReverseEngineeringSourceFiles)))
 					{
-						string displayName2 = ResourceUtil.GetResource(_resourceManager, "lblGapAnalysisResultControl_MenuEntry_ViewExamples");
+						string displayName = ResourceUtil.GetResource(_resourceManager, "lblGapAnalysisResultControl_MenuEntry_ViewExamples");
 						e.Actions.Add(new MenuEntry
 						{
-							DisplayName = displayName2,
+							DisplayName = displayName,
 							GroupID = 2,
 							Value = value,
 							EventHandler = ViewExamples
@@ -376,10 +376,10 @@ namespace Almevan.Conformance.Shared.Presentation
 					}
 					if (e.GapAnalysisSide == GapAnalysisSide.Left || _view.GapAnalysisData.QueryLibraryDocument != null)
 					{
-						string displayName3 = ResourceUtil.GetResource(_resourceManager, "lblGapAnalysisResultControl_MenuEntry_ViewSegmentDefinition");
+						string displayName = ResourceUtil.GetResource(_resourceManager, "lblGapAnalysisResultControl_MenuEntry_ViewSegmentDefinition");
 						e.Actions.Add(new MenuEntry
 						{
-							DisplayName = displayName3,
+							DisplayName = displayName,
 							GroupID = 2,
 							Value = value,
 							EventHandler = ViewSegmentDefinition
@@ -402,10 +402,10 @@ namespace Almevan.Conformance.Shared.Presentation
 					return;
 				}
 				GapAnalysisResultActionArgs value = new GapAnalysisResultActionArgs(GapAnalysisDifferenceGridType.Field, e.GapAnalysisSide, fieldComparisonEntry, e.ColumnName);
-				string text = (Almevan.Shared.HL7.GapAnalysisOptionsUtil.IsFlagEnabled(_view.GapAnalysisData.GapAnalysisOptions, GapAnalysisOptions.CompareFieldByPosition) ? fieldComparisonEntry.Position : fieldComparisonEntry.Name);
-				if (!string.IsNullOrEmpty(text))
+				string fieldLabel = (Almevan.Shared.HL7.GapAnalysisOptionsUtil.IsFlagEnabled(_view.GapAnalysisData.GapAnalysisOptions, GapAnalysisOptions.CompareFieldByPosition) ? fieldComparisonEntry.Position : fieldComparisonEntry.Name);
+				if (!string.IsNullOrEmpty(fieldLabel))
 				{
-					string displayName = string.Format(ResourceUtil.GetResource(_resourceManager, "lblGapAnalysisResultControl_MenuEntry_HideFieldDifference"), text);
+					string displayName = string.Format(ResourceUtil.GetResource(_resourceManager, "lblGapAnalysisResultControl_MenuEntry_HideFieldDifference"), fieldLabel);
 					e.Actions.Add(new MenuEntry
 					{
 						DisplayName = displayName,
@@ -416,10 +416,10 @@ namespace Almevan.Conformance.Shared.Presentation
 				}
 				if (e.ColumnName == "Entries" && fieldComparisonEntry.FieldTableDifference != null)
 				{
-					string displayName2 = ResourceUtil.GetResource(_resourceManager, "lblGapAnalysisResultControl_MenuEntry_ShowFieldEntriesDifferences");
+					string displayName = ResourceUtil.GetResource(_resourceManager, "lblGapAnalysisResultControl_MenuEntry_ShowFieldEntriesDifferences");
 					e.Actions.Add(new MenuEntry
 					{
-						DisplayName = displayName2,
+						DisplayName = displayName,
 						GroupID = 3,
 						Value = value,
 						EventHandler = ShowFieldEntriesDifferences
@@ -429,10 +429,10 @@ namespace Almevan.Conformance.Shared.Presentation
 				{
 					if (fieldComparisonEntry.FieldType == Almevan.Shared.HL7.Specification.FieldType.Field && (e.ColumnName == "Usage" || e.ColumnName == "Length") && (fieldComparisonEntry.IsPresenceDifference || fieldComparisonEntry.IsPropertyDifferent(e.ColumnName)) && ((e.GapAnalysisSide == GapAnalysisSide.Left && _view.GapAnalysisData.ReferenceSpecificationDefinition.ContainsReverseEngineeringSourceFiles) || (e.GapAnalysisSide == GapAnalysisSide.Right && _view.GapAnalysisData.QuerySpecificationDefinition.ContainsReverseEngineeringSourceFiles)))
 					{
-						string displayName3 = ResourceUtil.GetResource(_resourceManager, "lblGapAnalysisResultControl_MenuEntry_ViewExamples");
+						string displayName = ResourceUtil.GetResource(_resourceManager, "lblGapAnalysisResultControl_MenuEntry_ViewExamples");
 						e.Actions.Add(new MenuEntry
 						{
-							DisplayName = displayName3,
+							DisplayName = displayName,
 							GroupID = 3,
 							Value = value,
 							EventHandler = ViewExamples
@@ -442,10 +442,10 @@ namespace Almevan.Conformance.Shared.Presentation
 					{
 						if (e.ColumnName == "Length")
 						{
-							string displayName4 = ResourceUtil.GetResource(_resourceManager, "lblGapAnalysisResultControl_MenuEntry_CompareLengthDifferenceInMessages");
+							string displayName = ResourceUtil.GetResource(_resourceManager, "lblGapAnalysisResultControl_MenuEntry_CompareLengthDifferenceInMessages");
 							e.Actions.Add(new MenuEntry
 							{
-								DisplayName = displayName4,
+								DisplayName = displayName,
 								GroupID = 2,
 								Value = value,
 								EventHandler = CompareLengthDifferenceInMessages
@@ -453,10 +453,10 @@ namespace Almevan.Conformance.Shared.Presentation
 						}
 						else if (e.ColumnName == "Usage")
 						{
-							string displayName5 = ResourceUtil.GetResource(_resourceManager, "lblGapAnalysisResultControl_MenuEntry_CompareUsageDifferenceInMessages");
+							string displayName = ResourceUtil.GetResource(_resourceManager, "lblGapAnalysisResultControl_MenuEntry_CompareUsageDifferenceInMessages");
 							e.Actions.Add(new MenuEntry
 							{
-								DisplayName = displayName5,
+								DisplayName = displayName,
 								GroupID = 2,
 								Value = value,
 								EventHandler = CompareUsageDifferenceInMessages
@@ -465,10 +465,10 @@ namespace Almevan.Conformance.Shared.Presentation
 					}
 					if (e.GapAnalysisSide == GapAnalysisSide.Left || _view.GapAnalysisData.QueryLibraryDocument != null)
 					{
-						string displayName6 = ResourceUtil.GetResource(_resourceManager, "lblGapAnalysisResultControl_MenuEntry_ViewFieldDefinition");
+						string displayName = ResourceUtil.GetResource(_resourceManager, "lblGapAnalysisResultControl_MenuEntry_ViewFieldDefinition");
 						e.Actions.Add(new MenuEntry
 						{
-							DisplayName = displayName6,
+							DisplayName = displayName,
 							GroupID = 3,
 							Value = value,
 							EventHandler = ViewFieldDefinition
