@@ -114,7 +114,7 @@ namespace Almevan.Conformance.Shared.Presentation
 				throw new XmlElementNotFoundException(LOCAL_NAME_SELECTION_TYPE, reader);
 			}
 
-			((LogReferenceSelectionModel)gapAnalysisModel).SelectionType = reader.ReadElementContentAsString().TryParse(LogReferenceSelectionType.CompareTwoHL7ValidationProfiles);
+			gapAnalysisModel.SelectionType = reader.ReadElementContentAsString().TryParse(LogReferenceSelectionType.CompareTwoHL7ValidationProfiles);
 		}
 
 		private void ReadReferenceSpecificationDefinition(XmlReader reader, ref GapAnalysisModel gapAnalysisModel)
@@ -127,10 +127,10 @@ namespace Almevan.Conformance.Shared.Presentation
 			try
 			{
 				Library library = Adapter.Instance.GetLibrary();
-				((LogReferenceSelectionModel)gapAnalysisModel).ReferenceLibraryDocument = library.GetDocumentById(reader["Id"]);
-				((LogReferenceSelectionModel)gapAnalysisModel).ReferenceSpecificationDefinition = DocumentLibraryHL7Util.GetSpecificationDefinition(reader["Id"]);
+				gapAnalysisModel.ReferenceLibraryDocument = library.GetDocumentById(reader["Id"]);
+				gapAnalysisModel.ReferenceSpecificationDefinition = DocumentLibraryHL7Util.GetSpecificationDefinition(reader["Id"]);
 
-				if (((LogReferenceSelectionModel)gapAnalysisModel).ReferenceLibraryDocument == null || ((LogReferenceSelectionModel)gapAnalysisModel).ReferenceSpecificationDefinition == null)
+				if (gapAnalysisModel.ReferenceLibraryDocument == null || gapAnalysisModel.ReferenceSpecificationDefinition == null)
 				{
 					string title = ResourceUtil.GetResource(this.ResourceManager, "ttlGapAnalysisLoadingCannotLoadProfile");
 					string message = ResourceUtil.GetResource(this.ResourceManager, "lblGapAnalysisLoadingCannotLoadProfile");
@@ -147,7 +147,7 @@ namespace Almevan.Conformance.Shared.Presentation
 
 		private void ReadQuerySpecificationDefinition(XmlReader reader, ref GapAnalysisModel gapAnalysisModel)
 		{
-			if (((LogReferenceSelectionModel)gapAnalysisModel).SelectionType == LogReferenceSelectionType.CompareTwoHL7ValidationProfiles)
+			if (gapAnalysisModel.SelectionType == LogReferenceSelectionType.CompareTwoHL7ValidationProfiles)
 			{
 				if (!reader.ReadToFollowing(LOCAL_NAME_QUERY_LIBRARY_SPECIFICATION))
 				{
@@ -157,10 +157,10 @@ namespace Almevan.Conformance.Shared.Presentation
 				try
 				{
 					Library library = Adapter.Instance.GetLibrary();
-					((LogReferenceSelectionModel)gapAnalysisModel).QueryLibraryDocument = library.GetDocumentById(reader["Id"]);
-					((LogReferenceSelectionModel)gapAnalysisModel).QuerySpecificationDefinition = DocumentLibraryHL7Util.GetSpecificationDefinition(reader["Id"]);
+					gapAnalysisModel.QueryLibraryDocument = library.GetDocumentById(reader["Id"]);
+					gapAnalysisModel.QuerySpecificationDefinition = DocumentLibraryHL7Util.GetSpecificationDefinition(reader["Id"]);
 
-					if (((LogReferenceSelectionModel)gapAnalysisModel).QueryLibraryDocument == null || ((LogReferenceSelectionModel)gapAnalysisModel).QuerySpecificationDefinition == null)
+					if (gapAnalysisModel.QueryLibraryDocument == null || gapAnalysisModel.QuerySpecificationDefinition == null)
 					{
 						string title = ResourceUtil.GetResource(this.ResourceManager, "ttlGapAnalysisLoadingCannotLoadProfile");
 						string message = ResourceUtil.GetResource(this.ResourceManager, "lblGapAnalysisLoadingCannotLoadProfile");
@@ -174,28 +174,28 @@ namespace Almevan.Conformance.Shared.Presentation
 					throw new GenericException(title, message);
 				}
 			}
-			else if (((LogReferenceSelectionModel)gapAnalysisModel).SelectionType == LogReferenceSelectionType.CompareTwoHL7FileMessages)
+			else if (gapAnalysisModel.SelectionType == LogReferenceSelectionType.CompareTwoHL7FileMessages)
 			{
 				if (!reader.ReadToFollowing(LOCAL_NAME_MESSAGE_BEGINNING_DELIMITER_REGEX))
 				{
 					throw new XmlElementNotFoundException(LOCAL_NAME_MESSAGE_BEGINNING_DELIMITER_REGEX, reader);
 				}
 
-				((LogReferenceSelectionModel)gapAnalysisModel).MessageBeginningDelimiterRegex = reader.ReadElementContentAsString();
+				gapAnalysisModel.MessageBeginningDelimiterRegex = reader.ReadElementContentAsString();
 
 				if (!reader.ReadToFollowing(LOCAL_NAME_MESSAGE_ENDING_DELIMITER_REGEX))
 				{
 					throw new XmlElementNotFoundException(LOCAL_NAME_MESSAGE_ENDING_DELIMITER_REGEX, reader);
 				}
 
-				((LogReferenceSelectionModel)gapAnalysisModel).MessageEndingDelimiterRegex = reader.ReadElementContentAsString();
+				gapAnalysisModel.MessageEndingDelimiterRegex = reader.ReadElementContentAsString();
 
 				if (!reader.ReadToFollowing(LOCAL_NAME_SEGMENT_ENDING_DELIMITER_REGEX))
 				{
 					throw new XmlElementNotFoundException(LOCAL_NAME_SEGMENT_ENDING_DELIMITER_REGEX, reader);
 				}
 
-				((LogReferenceSelectionModel)gapAnalysisModel).SegmentEndingDelimiterRegex = reader.ReadElementContentAsString();
+				gapAnalysisModel.SegmentEndingDelimiterRegex = reader.ReadElementContentAsString();
 
 				if (!reader.ReadToFollowing(LOCAL_NAME_FILE_MESSAGES))
 				{
@@ -204,7 +204,7 @@ namespace Almevan.Conformance.Shared.Presentation
 
 				if (!reader.IsEmptyElement)
 				{
-					((LogReferenceSelectionModel)gapAnalysisModel).FileMessages = new Dictionary<OpenSaveEntry, List<string>>();
+					gapAnalysisModel.FileMessages = new Dictionary<OpenSaveEntry, List<string>>();
 
 					int actualCount = 0;
 					while (reader.Read() && reader.MoveToContent() == System.Xml.XmlNodeType.Element && reader.LocalName == LOCAL_NAME_FILE)
@@ -213,14 +213,14 @@ namespace Almevan.Conformance.Shared.Presentation
 						this.ReadFileMessage(reader, ref gapAnalysisModel);
 					}
 
-					if (((LogReferenceSelectionModel)gapAnalysisModel).FileMessages.Count == 0)
+					if (gapAnalysisModel.FileMessages.Count == 0)
 					{
 						string title = ResourceUtil.GetResource(this.ResourceManager, "ttlGapAnalysisLoadingCannotLoadHL7FilesError");
 						string message = ResourceUtil.GetResource(this.ResourceManager, "lblGapAnalysisLoadingCannotLoadHL7FilesError");
 						throw new GenericException(title, message);
 					}
 
-					if (actualCount != ((LogReferenceSelectionModel)gapAnalysisModel).FileMessages.Count)
+					if (actualCount != gapAnalysisModel.FileMessages.Count)
 					{
 						this.OnGapAnalysisLoading_Error(this, null);
 					}
@@ -414,14 +414,14 @@ namespace Almevan.Conformance.Shared.Presentation
 			FileInfo fileInfo = new FileInfo(filePath);
 			if (fileInfo.Exists)
 			{
-				((LogReferenceSelectionModel)gapAnalysisModel).FileMessages.Add(new OpenSaveEntry(filePath), null);
+				gapAnalysisModel.FileMessages.Add(new OpenSaveEntry(filePath), null);
 			}
 			else   // file not in file system, but the corresponding physical file can be in the server
 			{
 				OpenSaveEntry openSaveEntry = DocumentLibraryUtil.GetOpenSaveEntryFromFileName(filePath);
 				if (openSaveEntry != null)
 				{
-					((LogReferenceSelectionModel)gapAnalysisModel).FileMessages.Add(openSaveEntry, null);
+					gapAnalysisModel.FileMessages.Add(openSaveEntry, null);
 				}
 			}
 		}
