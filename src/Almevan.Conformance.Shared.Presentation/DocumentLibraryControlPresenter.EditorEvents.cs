@@ -173,17 +173,17 @@ namespace Almevan.Conformance.Shared.Presentation
         {
             try
             {
-                var selectedSpecificationNode = ((IBaseDocumentSelectionControlView)_view).SelectedNode.FindSpecificationNode();
+                var selectedSpecificationNode = _view.SelectedNode.FindSpecificationNode();
                 var selectedSpcDef = selectedSpecificationNode?.Tag as SpecificationTreeTag;
                 if (e != null && e.SelectedCustomTemplate != null && selectedSpecificationNode != null && selectedSpcDef != null && selectedSpcDef.SpecificationDefinition != null)
                 {
-                    ((IBaseView)_view).ShowSavingIcon();
+                    _view.ShowSavingIcon();
 
                     selectedSpcDef.SpecificationDefinition.CustomTemplateId = e.SelectedCustomTemplate.Id;
 
-                    DocumentSelectionTreeModelHL7Util.SaveSpecificationDefinition(((IBaseDocumentSelectionControlView)_view).DocumentSelectionTree, selectedSpecificationNode, selectedSpcDef.SpecificationDefinition);
+                    DocumentSelectionTreeModelHL7Util.SaveSpecificationDefinition(_view.DocumentSelectionTree, selectedSpecificationNode, selectedSpcDef.SpecificationDefinition);
 
-                    ((IBaseView)_view).HideSavingIcon();
+                    _view.HideSavingIcon();
                 }
             }
             catch (Exception exception)
@@ -423,7 +423,7 @@ namespace Almevan.Conformance.Shared.Presentation
             base.Rename();
             try
             {
-                if (((IBaseDocumentSelectionControlView)_view).SelectedNode != null && !((IBaseDocumentSelectionControlView)_view).SelectedNode.IsEditing)
+                if (_view.SelectedNode != null && !_view.SelectedNode.IsEditing)
                 {
                     ProcessMenuVisibility();
                 }
@@ -444,9 +444,9 @@ namespace Almevan.Conformance.Shared.Presentation
         protected override bool Delete()
         {
             // Check if node is the folder currently used as root
-            bool folderDeleted = DocumentSelectionTreeModel.IsFolderNode(((IBaseDocumentSelectionControlView)_view).SelectedNode)
-                && ((((IBaseDocumentSelectionControlView)_view).SelectedNode.Tag as FolderTreeTag).LibraryFolder == ((IBaseDocumentSelectionControlView)_view).DocumentSelectionTree.RootLibraryFolder);
-            LibraryFolder parentFolderDeletedFolder = folderDeleted ? (((IBaseDocumentSelectionControlView)_view).SelectedNode.Tag as FolderTreeTag).LibraryFolder.Parent : null;
+            bool folderDeleted = DocumentSelectionTreeModel.IsFolderNode(_view.SelectedNode)
+                && ((_view.SelectedNode.Tag as FolderTreeTag).LibraryFolder == _view.DocumentSelectionTree.RootLibraryFolder);
+            LibraryFolder parentFolderDeletedFolder = folderDeleted ? (_view.SelectedNode.Tag as FolderTreeTag).LibraryFolder.Parent : null;
 
             // Delete node
             bool cancel = base.Delete();
@@ -547,33 +547,33 @@ namespace Almevan.Conformance.Shared.Presentation
                 if (e != null && e.SpecificationFilter != null && e.SpecificationFilter.SpecificationDefinition != null && _specificationDefinitionExporterConnector != null)
                 {
                     var ttlDialogTitle = ResourceUtil.GetResource(_resourceManager, "ttlExportSpecificationDialog");
-                    var result = ((IBaseView)_view).ShowLocalSelectFolderDialog(ttlDialogTitle);
+                    var result = _view.ShowLocalSelectFolderDialog(ttlDialogTitle);
                     if (result != null && !string.IsNullOrEmpty(result.LocalFullName))
                     {
-                        ((IBaseView)_view).ShowSavingIcon();
+                        _view.ShowSavingIcon();
 
                         // Export specification
                         try
                         {
-                            SpecificationUtil.ExportSpecificationDefinition(_specificationDefinitionExporterConnector, ((IBaseView)_view).TopForm
+                            SpecificationUtil.ExportSpecificationDefinition(_specificationDefinitionExporterConnector, _view.TopForm
                                 , result.LocalFullName, e.SpecificationFilter.LibraryDocument, e.SpecificationFilter.SpecificationDefinition, e.SpecificationFilter.SimpleSpecificationFilter);
                         }
                         catch (ConnectorException exception)
                         {
-                            ((IBaseView)_view).HideSavingIcon();
+                            _view.HideSavingIcon();
                             var ttlError = ResourceUtil.GetResource(_resourceManager, "ttlDocumentLibraryControlExportSpecificationWithConnectorError");
-                            ((IBaseView)_view).ShowError(new ErrorMessage(ErrorType.Technical, ttlError, exception.Message, null));
+                            _view.ShowError(new ErrorMessage(ErrorType.Technical, ttlError, exception.Message, null));
                             return;
                         }
                         catch (System.IO.FileNotFoundException exception)
                         {
-                            ((IBaseView)_view).HideSavingIcon();
+                            _view.HideSavingIcon();
                             var ttlError = ResourceUtil.GetResource(_resourceManager, "ttlDocumentLibraryControlExportSpecificationWithConnectorError");
                             var lblError = string.Format(ResourceUtil.GetResource(_resourceManager, "lblDocumentLibraryControlExportSpecificationWithConnector_UnableToLoadConnector"), FileUtil.GetAssemblyNameFromException(exception));
-                            ((IBaseView)_view).ShowError(new ErrorMessage(ErrorType.Operation, ttlError, lblError, exception));
+                            _view.ShowError(new ErrorMessage(ErrorType.Operation, ttlError, lblError, exception));
                             return;
                         }
-                        ((IBaseView)_view).HideSavingIcon();
+                        _view.HideSavingIcon();
                     }
                 }
 
