@@ -78,7 +78,7 @@ namespace Almevan.Conformance.Shared.Presentation
 					Tables_Selected(this, new ObjectEventArgs<ImportTablesSelection>(importTablesSelection));
 				}
 
-				((IBaseView)_view).CloseForm();
+				_view.CloseForm();
 			}
 			catch (Exception ex)
 			{
