@@ -49,15 +49,15 @@ namespace Almevan.Conformance.Shared.Presentation
 						{
 							for (int i = 0; i < messageTreeTag.MessageDefinition.SegmentGroupOrSegmentReferences.Count; i++)
 							{
-								SegmentGroupOrSegmentLink stct = messageTreeTag.MessageDefinition.SegmentGroupOrSegmentReferences[i];
+								SegmentGroupOrSegmentLink childLink = messageTreeTag.MessageDefinition.SegmentGroupOrSegmentReferences[i];
 
-								if (stct.IsSegmentReference)
+								if (childLink.IsSegmentReference)
 								{
-									_elementChildrenEntryList.Add(new ElementChildrenEntryModel(i + (messageTreeTag.MessageDefinition.ContainsSegmentReference ? 2 : 1), GetSegment(stct.SegmentReference), isReadOnly));
+									_elementChildrenEntryList.Add(new ElementChildrenEntryModel(i + (messageTreeTag.MessageDefinition.ContainsSegmentReference ? 2 : 1), GetSegment(childLink.SegmentReference), isReadOnly));
 								}
-								else if (stct.IsSegmentGroupReference)
+								else if (childLink.IsSegmentGroupReference)
 								{
-									_elementChildrenEntryList.Add(new ElementChildrenEntryModel(i + (messageTreeTag.MessageDefinition.ContainsSegmentReference ? 2 : 1), GetSegmentGroup(stct.SegmentGroupReference), isReadOnly));
+									_elementChildrenEntryList.Add(new ElementChildrenEntryModel(i + (messageTreeTag.MessageDefinition.ContainsSegmentReference ? 2 : 1), GetSegmentGroup(childLink.SegmentGroupReference), isReadOnly));
 								}
 							}
 						}
@@ -73,15 +73,15 @@ namespace Almevan.Conformance.Shared.Presentation
 						{
 							for (int i = 0; i < segmentGroupTreeTag.SegmentGroupLink.SegmentGroupOrSegmentReferences.Count; i++)
 							{
-								SegmentGroupOrSegmentLink sostl = segmentGroupTreeTag.SegmentGroupLink.SegmentGroupOrSegmentReferences[i];
+								SegmentGroupOrSegmentLink childLink = segmentGroupTreeTag.SegmentGroupLink.SegmentGroupOrSegmentReferences[i];
 
-								if (sostl.IsSegmentReference)
+								if (childLink.IsSegmentReference)
 								{
-									_elementChildrenEntryList.Add(new ElementChildrenEntryModel(i + 1, GetSegment(sostl.SegmentReference), isReadOnly));
+									_elementChildrenEntryList.Add(new ElementChildrenEntryModel(i + 1, GetSegment(childLink.SegmentReference), isReadOnly));
 								}
-								else if (sostl.IsSegmentGroupReference)
+								else if (childLink.IsSegmentGroupReference)
 								{
-									_elementChildrenEntryList.Add(new ElementChildrenEntryModel(i + 1, GetSegmentGroup(sostl.SegmentGroupReference), isReadOnly));
+									_elementChildrenEntryList.Add(new ElementChildrenEntryModel(i + 1, GetSegmentGroup(childLink.SegmentGroupReference), isReadOnly));
 								}
 							}
 						}
