@@ -378,9 +378,9 @@ namespace Almevan.Conformance.Shared.Presentation {
         private HashSet<int> CreateFilteredEntryIndexes(IList entitiesA, IList entitiesB, DataFilterGrouping filters) {
             var result = new HashSet<int>();
             for (int i = 0; i < entitiesA.Count; i++) {
-                var f = entitiesA[i] as BaseComparisonEntry;
-                var n = entitiesB[i] as BaseComparisonEntry;
-                if (ApplyFilter(f, n, filters)) {
+                var leftEntry = entitiesA[i] as BaseComparisonEntry;
+                var rightEntry = entitiesB[i] as BaseComparisonEntry;
+                if (ApplyFilter(leftEntry, rightEntry, filters)) {
                     result.Add(i);
                 }
             }
@@ -395,9 +395,9 @@ namespace Almevan.Conformance.Shared.Presentation {
                 var entry = filters.Entries[i];
                 if (entry.Filter is GapAnalysisDifferenceFilterEntry) {
                     var filterEntry = entry.Filter as GapAnalysisDifferenceFilterEntry;
-                    var a = filterEntry.GapAnalysisSide == GapAnalysisSide.Left ? leftEntry : rightEntry;
-                    var b = filterEntry.GapAnalysisSide == GapAnalysisSide.Left ? rightEntry : leftEntry;
-                    match = ValidateComparisonEntry(a, b, filterEntry);
+                    var filteredEntry = filterEntry.GapAnalysisSide == GapAnalysisSide.Left ? leftEntry : rightEntry;
+                    var otherEntry = filterEntry.GapAnalysisSide == GapAnalysisSide.Left ? rightEntry : leftEntry;
+                    match = ValidateComparisonEntry(filteredEntry, otherEntry, filterEntry);
                     if (filters.OperatorType == OperatorType.Or && match) break;
                     if (filters.OperatorType == OperatorType.And && !match) break;
 
