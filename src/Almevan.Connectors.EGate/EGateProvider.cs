@@ -302,9 +302,9 @@ namespace Almevan.Connectors.EGate
                 }
                 else
                 {
-                    var presenter2 = NavigationManager.Instance.ShowEventTypeSelector(_currentParam.CallerForm, new EventTypeModel(e.SchemaExport));
-                    presenter2.EventType_Selected += EventTypeSelectorPresenter_EventType_Selected;
-                    presenter2.Cancelled += EventTypeSelectorPresenter_Cancelled;
+                    var eventTypeSelectorPresenter = NavigationManager.Instance.ShowEventTypeSelector(_currentParam.CallerForm, new EventTypeModel(e.SchemaExport));
+                    eventTypeSelectorPresenter.EventType_Selected += EventTypeSelectorPresenter_EventType_Selected;
+                    eventTypeSelectorPresenter.Cancelled += EventTypeSelectorPresenter_Cancelled;
                 }
             }
         }
@@ -345,9 +345,9 @@ namespace Almevan.Connectors.EGate
 
                 FormUtil.HideLoadingIcon(_currentParam.CallerForm);
 
-                var presenter2 = NavigationManager.Instance.ShowTriggerEventConfiguration(_currentParam.CallerForm, new TriggerEventConfigurationModel(specificationDefinition));
-                presenter2.TriggerEvent_Configured += TriggerEventConfigurationPresenter_TriggerEvent_Configured;
-                presenter2.Cancelled += TriggerEventConfigurationPresenter_Cancelled;
+                var triggerEventConfigurationPresenter = NavigationManager.Instance.ShowTriggerEventConfiguration(_currentParam.CallerForm, new TriggerEventConfigurationModel(specificationDefinition));
+                triggerEventConfigurationPresenter.TriggerEvent_Configured += TriggerEventConfigurationPresenter_TriggerEvent_Configured;
+                triggerEventConfigurationPresenter.Cancelled += TriggerEventConfigurationPresenter_Cancelled;
             }
         }
 
