@@ -173,31 +173,31 @@ namespace Almevan.Conformance.Shared {
             foreach (TreeNode node in nodes) {
                 switch (SpecificationFilterType) {
                     case SpecificationFilterType.Message:
-                        SimpleMessageFilter sf1 = node.Tag as SimpleMessageFilter;
-                        if (sf1 != null) {
-                            filter.Add(sf1);
-                            sf1.Selected = selected;
+                        SimpleMessageFilter messageFilter = node.Tag as SimpleMessageFilter;
+                        if (messageFilter != null) {
+                            filter.Add(messageFilter);
+                            messageFilter.Selected = selected;
                         }
                         break;
                     case SpecificationFilterType.Segment:
-                        SimpleSegmentFilter sf2 = node.Tag as SimpleSegmentFilter;
-                        if (sf2 != null) {
-                            filter.Add(sf2);
-                            sf2.Selected = selected;
+                        SimpleSegmentFilter segmentFilter = node.Tag as SimpleSegmentFilter;
+                        if (segmentFilter != null) {
+                            filter.Add(segmentFilter);
+                            segmentFilter.Selected = selected;
                         }
                         break;
                     case SpecificationFilterType.DataType:
-                        SimpleDataTypeFilter sf3 = node.Tag as SimpleDataTypeFilter;
-                        if (sf3 != null) {
-                            filter.Add(sf3);
-                            sf3.Selected = selected;
+                        SimpleDataTypeFilter dataTypeFilter = node.Tag as SimpleDataTypeFilter;
+                        if (dataTypeFilter != null) {
+                            filter.Add(dataTypeFilter);
+                            dataTypeFilter.Selected = selected;
                         }
                         break;
                     case SpecificationFilterType.Table:
-                        SimpleTableFilter sf4 = node.Tag as SimpleTableFilter;
-                        if (sf4 != null) {
-                            filter.Add(sf4);
-                            sf4.Selected = selected;
+                        SimpleTableFilter tableFilter = node.Tag as SimpleTableFilter;
+                        if (tableFilter != null) {
+                            filter.Add(tableFilter);
+                            tableFilter.Selected = selected;
                         }
                         break;
                 }
