@@ -188,11 +188,11 @@ namespace Almevan.Shared.Util
                 if (replace && matchAllWordOnly)
                 {
                     bool isStandAloneWord = false;
-                    bool beforchar = !(index > 0 && ((char)(newString[index - 1]) >= 48 && (char)(newString[index - 1]) <= 57 // numeric part
-                                                        || (char)(newString[index - 1]) >= 65 && (char)(newString[index - 1]) <= 90) // characters part
+                    bool beforchar = !(index > 0 && (newString[index - 1] >= 48 && newString[index - 1] <= 57 // numeric part
+                                                        || newString[index - 1] >= 65 && newString[index - 1] <= 90) // characters part
                                                         );
-                    bool afterchar = (newString.Length <= index + oldValue.Length) || !((char)(newString[index + oldValue.Length]) >= 48 && (char)(newString[index + oldValue.Length]) <= 57
-                                                                                        || (char)(newString[index + oldValue.Length]) >= 65 && (char)(newString[index + oldValue.Length]) <= 90);
+                    bool afterchar = (newString.Length <= index + oldValue.Length) || !(newString[index + oldValue.Length] >= 48 && newString[index + oldValue.Length] <= 57
+                                                                                        || newString[index + oldValue.Length] >= 65 && newString[index + oldValue.Length] <= 90);
 
                     isStandAloneWord = beforchar && afterchar;
                     replace = isStandAloneWord;
