@@ -309,7 +309,7 @@ namespace Almevan.Report
                     {
                         if (values[i] is TextElement)
                         {
-                            TextElement textElement = (TextElement)values[i] as TextElement;
+                            TextElement textElement = (TextElement)values[i];
                             row.Append(
                                     new TableCell(
                                         new TableCellProperties(
@@ -321,7 +321,7 @@ namespace Almevan.Report
                         }
                         else if (values[i] is HyperlinkElement)
                         {
-                            HyperlinkElement hyperlinkElement = (HyperlinkElement)values[i] as HyperlinkElement;
+                            HyperlinkElement hyperlinkElement = (HyperlinkElement)values[i];
                             row.Append(
                                     new TableCell(
                                         new TableCellProperties(
