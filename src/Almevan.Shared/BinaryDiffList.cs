@@ -52,7 +52,7 @@ namespace Almevan.Shared
 
         public IComparable GetByIndex(int index)
         {
-            return (IComparable)_byteList[index];
+            return _byteList[index];
         }
     }
 }
