@@ -27,8 +27,8 @@ namespace Almevan.Shared
 
         public SQLQueryVariable()
         {
-            this.LimitationMin = (double)0;
-            this.LimitationMax = (double)0;
+            this.LimitationMin = 0;
+            this.LimitationMax = 0;
         }
         public SQLQueryVariable(SQLQueryVariable copy, ObjectIdCreationType createId) : this()
         {
