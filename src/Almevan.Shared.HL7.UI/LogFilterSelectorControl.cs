@@ -301,8 +301,8 @@ namespace Almevan.Shared.HL7.UI
     {
       if (control != null)
       {
-        control.Location = new System.Drawing.Point((int)8, (int)16);
-        control.Size = new System.Drawing.Size((int)(this.sptFilter.Panel2.Size.Width - 15), (int)(this.sptFilter.Panel2.Size.Height - 25));
+        control.Location = new System.Drawing.Point(8, 16);
+        control.Size = new System.Drawing.Size(this.sptFilter.Panel2.Size.Width - 15, this.sptFilter.Panel2.Size.Height - 25);
         control.Dock = DockStyle.Fill;
 
         foreach (var item in new List<Control>(CollectionUtil.GetListFromEnumerator<Control>(this.sptFilter.Panel1.Controls.GetEnumerator())))
@@ -322,8 +322,8 @@ namespace Almevan.Shared.HL7.UI
     {
       if (control != null)
       {
-        control.Location = new System.Drawing.Point((int)8, (int)16);
-        control.Size = new System.Drawing.Size((int)(this.tabDataFilter.Size.Width - 15), (int)(this.tabDataFilter.Size.Height - 25));
+        control.Location = new System.Drawing.Point(8, 16);
+        control.Size = new System.Drawing.Size(this.tabDataFilter.Size.Width - 15, this.tabDataFilter.Size.Height - 25);
         control.Dock = DockStyle.Fill;
 
         foreach (var item in new List<Control>(CollectionUtil.GetListFromEnumerator<Control>(this.tabDataFilter.Controls.GetEnumerator())))
@@ -351,8 +351,8 @@ namespace Almevan.Shared.HL7.UI
     {
       if (control != null)
       {
-        control.Location = new System.Drawing.Point((int)8, (int)16);
-        control.Size = new System.Drawing.Size((int)(this.tabDataOrder.Size.Width - 15), (int)(this.tabDataOrder.Size.Height - 25));
+        control.Location = new System.Drawing.Point(8, 16);
+        control.Size = new System.Drawing.Size(this.tabDataOrder.Size.Width - 15, this.tabDataOrder.Size.Height - 25);
         control.Dock = DockStyle.Fill;
 
         foreach (var item in new List<Control>(CollectionUtil.GetListFromEnumerator<Control>(this.tabDataOrder.Controls.GetEnumerator())))
