@@ -96,27 +96,27 @@ namespace Almevan.Shared
                 if (Controls.Count != obj.Controls.Count) return false;
                 for (var i = 0; i < Controls.Count; i++)
                 {
-                    var intel = Controls[i];
-                    var intel2 = obj.Controls[i];
-                    switch (intel.Type)
+                    var control = Controls[i];
+                    var otherControl = obj.Controls[i];
+                    switch (control.Type)
                     {
                         case CustomControlType.Grid:
-                            var g = intel as CustomControlGrid;
-                            if (!g.Compare(intel2 as CustomControlGrid))
+                            var g = control as CustomControlGrid;
+                            if (!g.Compare(otherControl as CustomControlGrid))
                             {
                                 return false;
                             }
                             break;
                         case CustomControlType.Text:
-                            var t = intel as CustomControlText;
-                            if (!t.Compare(intel2 as CustomControlText))
+                            var t = control as CustomControlText;
+                            if (!t.Compare(otherControl as CustomControlText))
                             {
                                 return false;
                             }
                             break;
                         case CustomControlType.Image:
-                            var i2 = intel as CustomControlImage;
-                            if (!i2.Compare(intel2 as CustomControlImage))
+                            var i2 = control as CustomControlImage;
+                            if (!i2.Compare(otherControl as CustomControlImage))
                             {
                                 return false;
                             }
