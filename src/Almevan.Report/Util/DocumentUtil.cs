@@ -673,7 +673,7 @@ namespace Almevan.Report.Util
 
             text = Almevan.Shared.Util.XmlUtil.SanitizeXmlString(text);
 
-            foreach (string text2 in !string.IsNullOrEmpty(text) ? Regex.Split(text, Environment.NewLine) : new string[] { text })
+            foreach (string line in !string.IsNullOrEmpty(text) ? Regex.Split(text, Environment.NewLine) : new string[] { text })
             {
                 if (run.Count() > 0)
                 {
@@ -683,7 +683,7 @@ namespace Almevan.Report.Util
                 }
 
                 run.Append(
-                    new Text() { Space = SpaceProcessingModeValues.Preserve, Text = text2 }
+                    new Text() { Space = SpaceProcessingModeValues.Preserve, Text = line }
                 );
             }
 
