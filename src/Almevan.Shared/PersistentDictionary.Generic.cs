@@ -266,10 +266,10 @@ namespace Almevan.Shared
 
 			// Move the cursor
 			_file.Seek(index, SeekOrigin.Begin);
-			var obj = new byte[length];
-			_file.Read(obj, 0, length);
+			var bytes = new byte[length];
+			_file.Read(bytes, 0, length);
 
-			return DeserializeValue(obj, version);
+			return DeserializeValue(bytes, version);
 		}
 
 		private void SetValue(FilePosition entry, byte[] byteArray)
