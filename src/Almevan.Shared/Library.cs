@@ -243,14 +243,14 @@ namespace Almevan.Shared {
         }
 
         public string GetUnusedDocumentName(string name) {
-            string str = name;
+            string unusedName = name;
             int counter = 1;
             List<LibraryDocument> allLibraryDocuments = GetAllLibraryDocuments();
-            while (allLibraryDocuments.Where(e => e.Name.Equals(str)).Any()) {
-                str = name + counter.ToString();
+            while (allLibraryDocuments.Where(e => e.Name.Equals(unusedName)).Any()) {
+                unusedName = name + counter.ToString();
                 ++counter;
             }
-            return str;
+            return unusedName;
         }
 
         public bool ContainsDocumentById(string id) {
