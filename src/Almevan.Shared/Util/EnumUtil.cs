@@ -130,9 +130,7 @@ namespace Almevan.Shared.Util
         {
             var values = System.Enum.GetValues(typeof(T));
 
-            var result = CollectionUtil.GetListFromEnumerator<T>(values.GetEnumerator());
-
-            return result;
+            return CollectionUtil.GetListFromEnumerator<T>(values.GetEnumerator());
         }
 
         public static List<string> GetAll(Type enumType, ParseEnumType parseEnumType)
