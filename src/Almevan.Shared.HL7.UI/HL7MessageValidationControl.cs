@@ -271,8 +271,7 @@ namespace Almevan.Shared.HL7.UI
 		{
 			get
 			{
-				HL7MessageValidationError error = grdValidator.GetCurrentDataBoundItem() as HL7MessageValidationError;
-				return error;
+				return grdValidator.GetCurrentDataBoundItem() as HL7MessageValidationError;
 			}
 
 		}
