@@ -46,8 +46,7 @@ namespace Almevan.Shared
         {
             InstantiatedObject = null;
             string valueContent = !string.IsNullOrEmpty(ValueContent) && generatorContext != null ? generatorContext.ReplaceGeneratorNames(ValueContent) : ValueContent;
-            var result = valueContent;
-            InstantiatedObject = result;
+            InstantiatedObject = valueContent;
             variableContext.AddVariable(this);
         }
 
