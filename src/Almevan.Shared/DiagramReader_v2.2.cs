@@ -76,9 +76,7 @@ namespace Almevan.Shared
         /// <returns></returns>
         public DiagramItemIconManager ReadDiagramItemIconManager(XmlReader reader)
         {
-            var diagramItemIconManager = new DiagramItemIconManager();
-
-            return diagramItemIconManager;
+            return new DiagramItemIconManager();
         }
 
         #endregion
@@ -137,9 +135,7 @@ namespace Almevan.Shared
         /// <returns></returns>
         public DiagramItemIcon ReadDiagramItemIcon(XmlReader reader)
         {
-            var diagramItemIcon = new DiagramItemIcon();
-
-            return diagramItemIcon;
+            return new DiagramItemIcon();
         }
 
         #endregion
@@ -165,9 +161,7 @@ namespace Almevan.Shared
         /// <returns></returns>
         public DataflowSegment ReadDataflowSegment(System.Xml.XmlReader reader)
         {
-            var dataflowSegment = new DataflowSegment();
-
-            return dataflowSegment;
+            return new DataflowSegment();
         }
 
         #endregion
@@ -180,9 +174,7 @@ namespace Almevan.Shared
         /// <returns></returns>
         public DataflowSegmentItem ReadDataflowSegmentItem(System.Xml.XmlReader reader)
         {
-            var dataflowSegmentItem = new DataflowSegmentItem();
-
-            return dataflowSegmentItem;
+            return new DataflowSegmentItem();
         }
 
         #endregion
@@ -195,9 +187,7 @@ namespace Almevan.Shared
         /// <returns></returns>
         public DiagramImportSource ReadDiagramImportSource(System.Xml.XmlReader reader)
         {
-            var diagramImportSource = new DiagramImportSource();
-
-            return diagramImportSource;
+            return new DiagramImportSource();
         }
 
         #endregion
@@ -210,9 +200,7 @@ namespace Almevan.Shared
         /// <returns></returns>
         public DiagramImportContext ReadDiagramImportContext(System.Xml.XmlReader reader)
         {
-            var diagramImportContext = new DiagramImportContext();
-
-            return diagramImportContext;
+            return new DiagramImportContext();
         }
 
         #endregion

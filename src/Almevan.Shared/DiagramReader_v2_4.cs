@@ -72,8 +72,7 @@ namespace Almevan.Shared
         /// <see cref="IDiagramReader.ReadDiagramItemIconManager(XmlReader)"/>
         public DiagramItemIconManager ReadDiagramItemIconManager(XmlReader reader)
         {
-            DiagramItemIconManager iconManager = new DiagramItemIconManager();
-            return iconManager;
+            return new DiagramItemIconManager();
         }
 
         /// <see cref="IDiagramReader.ReadDiagramItem(XmlReader)"/>
@@ -115,9 +114,7 @@ namespace Almevan.Shared
         /// <see cref="IDiagramReader.ReadDiagramItemIcon(XmlReader)"/>
         public DiagramItemIcon ReadDiagramItemIcon(XmlReader reader)
         {
-            DiagramItemIcon icon = new DiagramItemIcon();
-
-            return icon;
+            return new DiagramItemIcon();
         }
 
         /// <see cref="IDiagramReader.ReadDataflow(XmlReader)"/>
@@ -129,33 +126,25 @@ namespace Almevan.Shared
         /// <see cref="IDiagramReader.ReadDataflowSegment(XmlReader)"/>
         public DataflowSegment ReadDataflowSegment(XmlReader reader)
         {
-            DataflowSegment segment = new DataflowSegment();
-
-            return segment;
+            return new DataflowSegment();
         }
 
         /// <see cref="IDiagramReader.ReadDataflowSegmentItem(XmlReader)"/>
         public DataflowSegmentItem ReadDataflowSegmentItem(XmlReader reader)
         {
-            DataflowSegmentItem segmentItem = new DataflowSegmentItem();
-
-            return segmentItem;
+            return new DataflowSegmentItem();
         }
 
         /// <see cref="IDiagramReader.ReadDiagramImportSource(XmlReader)"/>
         public DiagramImportSource ReadDiagramImportSource(XmlReader reader)
         {
-            DiagramImportSource diagramImportSource = new DiagramImportSource();
-
-            return diagramImportSource;
+            return new DiagramImportSource();
         }
 
         /// <see cref="IDiagramReader.ReadDiagramImportContext(XmlReader)"/>
         public DiagramImportContext ReadDiagramImportContext(XmlReader reader)
         {
-            DiagramImportContext diagramImportContext = new DiagramImportContext();
-
-            return diagramImportContext;
+            return new DiagramImportContext();
         }
         #endregion
 
