@@ -79,7 +79,7 @@ namespace Almevan.Shared
 
 		public void StartListening(string host, int port, ISocketReceiverReplier replier)
 		{
-			StartListening(host, port, -1, -1, replier, null);
+			StartListening(host, port, INFINITE, INFINITE, replier, null);
 		}
 
 		public void StartListening(string host, int port, int timeout, int expectedMessageCount, ISocketReceiverReplier replier, object callback)
@@ -259,7 +259,7 @@ namespace Almevan.Shared
 				ErrorUtil.LogDebug("  listening stopped manually");
 				OnError_Occured(this, new SocketReceiverErrorEventArgs(new SocketReceiverException(message, null, Host, Port, SocketReceiverErrorType.Cancel), Callback));
 			}
-			else if (Timeout != -1 && (ExpectedMessageCount == -1 || ExpectedMessageCount > ReceivedMessageCount))
+			else if (Timeout != INFINITE && (ExpectedMessageCount == INFINITE || ExpectedMessageCount > ReceivedMessageCount))
 			{
 				string message = ResourceUtil.GetResource(Resource.ResourceManager, "lblSocketReceiverTimeoutReach");
 				ErrorUtil.LogDebug(string.Format("  timeout reached: Timeout={0}, ExpectedMessageCount={1}, ReceivedMessageCount={2}", Timeout, ExpectedMessageCount, ReceivedMessageCount));
@@ -334,12 +334,12 @@ namespace Almevan.Shared
 			{
 				if (IsListening)
 				{
-					if (Timeout == -1)
+					if (Timeout == INFINITE)
 					{
 						return true;
 					}
 
-					if (ExpectedMessageCount == -1 || ExpectedMessageCount > ReceivedMessageCount)
+					if (ExpectedMessageCount == INFINITE || ExpectedMessageCount > ReceivedMessageCount)
 					{
 						return (DateTime.Now - this.StartTime).TotalMilliseconds < Timeout;
 					}
