@@ -4,7 +4,7 @@ namespace Almevan.Shared.Util
 {
     public class RTFUtil
     {
-        #region Mmbr Vars
+        #region Member Variables
         private static volatile RichTextBox _richTextBox = new RichTextBox();
         #endregion
 
