@@ -409,7 +409,7 @@ namespace Almevan.Shared.Util
             {
                 if (!string.IsNullOrEmpty(inputString))
                 {
-                    int lenght = inputString.Length;
+                    int length = inputString.Length;
                     if (!caseSensitive)
                     {
                         inputString = inputString.ToLower();
@@ -417,11 +417,11 @@ namespace Almevan.Shared.Util
                     }
 
                     int index = inputString.IndexOf(stringPatern);
-                    while ((index >= 0 && index < lenght) && !indexes.Contains(index))
+                    while ((index >= 0 && index < length) && !indexes.Contains(index))
                     {
                         indexes.Add(index);
                         int position = index + stringPatern.Length;
-                        if (position < lenght)
+                        if (position < length)
                         {
                             index = inputString.IndexOf(stringPatern, position);
                         }
