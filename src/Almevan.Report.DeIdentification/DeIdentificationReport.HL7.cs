@@ -58,14 +58,14 @@ namespace Almevan.Report.DeIdentification
             }
         }
 
-        private static List<List<string>> GetStatistics(Dictionary<string, int> coutByMessage)
+        private static List<List<string>> GetStatistics(Dictionary<string, int> countByMessage)
         {
             List<List<string>> output = new List<List<string>>();
             List<string> header = new List<string>();
             header.Add(ResourceUtil.GetResource(Resource.ResourceManager, "TriggerEvent"));
             header.Add(ResourceUtil.GetResource(Resource.ResourceManager, "Count"));
             output.Add(header);
-            foreach (var itr in coutByMessage)
+            foreach (var itr in countByMessage)
             {
                 List<string> row = new List<string>();
                 row.Add(itr.Key);
