@@ -331,7 +331,7 @@ namespace Almevan.Shared.Util
             {
                 if (!string.IsNullOrEmpty(value))
                 {
-                    IEnumerable<string> values = from entry in value.Split(',') select entry.Trim() into tokes where !(string.IsNullOrEmpty(tokes)) && Enum.IsDefined(typeof(T), tokes) select tokes;
+                    IEnumerable<string> values = from entry in value.Split(',') select entry.Trim() into token where !(string.IsNullOrEmpty(token)) && Enum.IsDefined(typeof(T), token) select token;
                     return ParseFlagsEnum(string.Join(", ", values.ToArray()), defaultValue);
                 }
             }
