@@ -890,9 +890,9 @@ namespace Almevan.Report.Util
 
 			var transform = new A.Transform2D();
 			var offset = new A.Offset {X = 600075, Y = 581025};
-			var extends = new A.Extents {Cx = 1838325, Cy = 466725};
+			var extents = new A.Extents {Cx = 1838325, Cy = 466725};
 			transform.Append(offset);
-			transform.Append(extends);
+			transform.Append(extents);
 
 			var presetGeometry = new A.PresetGeometry { Preset = A.ShapeTypeValues.Rectangle };
 			presetGeometry.Append(new A.AdjustValueList());
