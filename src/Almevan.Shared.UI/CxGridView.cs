@@ -3023,9 +3023,9 @@ namespace Almevan.Shared.UI
         {
             try
             {
-                if (m.Msg == (int)PInvoke.WM_GETOBJECT)
+                if (m.Msg == PInvoke.WM_GETOBJECT)
                 {
-                    if ((int)m.LParam == (int)PInvoke.UiaRootObjectId)
+                    if ((int)m.LParam == PInvoke.UiaRootObjectId)
                     {
                         m.Result = ReturnRawElementProvider(m);
                         return;

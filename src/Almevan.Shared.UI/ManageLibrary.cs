@@ -1436,7 +1436,7 @@ namespace Almevan.Shared.UI
                 var items = e.Value.ToString().Split(new char[] { ',' });
                 if (items.Length != 0)
                 {
-                    bool readOnly = (e.Group) != null ? (bool)FormatUtil.TryParseBool(items[0]) : false;
+                    bool readOnly = (e.Group) != null ? FormatUtil.TryParseBool(items[0]) : false;
                     e.FormatString = readOnly
                         ? ResourceUtil.GetResource(Resource.ResourceManager, "lblManageLibraryReadOnlySummaryGroup")
                         : groupHeader;
