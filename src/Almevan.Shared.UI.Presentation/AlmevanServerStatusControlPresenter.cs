@@ -168,7 +168,7 @@ namespace Almevan.Shared.UI.Presentation
             {
                 if (_view.InvokeMethodRequired)
                 {
-                    ((IBaseView)_view).InvokeMethod(new MethodInvoker(UpdateAlmevanServerStatus));
+                    _view.InvokeMethod(new MethodInvoker(UpdateAlmevanServerStatus));
                     return;
                 }
 

@@ -14,7 +14,7 @@ namespace Almevan.Shared.UI.Presentation
         public CustomColumnTemplatePossibleValueModel()
         {
             _possibleValues = new BindingList<CustomColumnTemplatePossibleValueEntryModel>();
-            (_possibleValues as BindingList<CustomColumnTemplatePossibleValueEntryModel>).ListChanged += CustomColumnTemplatePossibleValueEntryList_ListChanged;
+            _possibleValues.ListChanged += CustomColumnTemplatePossibleValueEntryList_ListChanged;
         }
 
         /// <summary>

@@ -51,7 +51,7 @@ namespace Almevan.Shared.UI.Presentation
 
                 this._view.InterfaceEngineConnectionSelectorData = this._data;
 
-                ((IBaseView)this._view).ShowLoadingIcon();
+                this._view.ShowLoadingIcon();
 
                 this._view.Title = this._data.Title;
                 this._view.EngineType = this._data.EngineType;

@@ -111,7 +111,7 @@ namespace Almevan.Shared.UI.Presentation
 						FileName = DocumentPackageTypeUtil.GetNewFileName(DocumentPackageType.SegFile),
 						ShowFileOverwritePrompt = false
 					};
-					SaveDialogResult result = ((IBaseView)_view).ShowSaveDialog(options);
+					SaveDialogResult result = _view.ShowSaveDialog(options);
 					if (!(result == null) && !(String.IsNullOrEmpty(result.LocalFullName)))
 					{
 						SaveFile(result.SaveEntry);
