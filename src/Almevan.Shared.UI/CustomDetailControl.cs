@@ -574,11 +574,10 @@ namespace Almevan.Shared.UI
                 tabControl.Padding = new Padding(0, 3, 0, 0);
                 tabControl.Name = groupName + "_TabControl";
                 tabControl.Dock = DockStyle.Fill;
-                CxTabControl temp = tabControl;
-                temp.SelectedPageChanged += new EventHandler(tabControl_SelectedPageChanged);
+                tabControl.SelectedPageChanged += new EventHandler(tabControl_SelectedPageChanged);
 
-                stackPage.Controls.Add(temp);
-                TabControls.Add(groupName, temp);
+                stackPage.Controls.Add(tabControl);
+                TabControls.Add(groupName, tabControl);
             }
             stackControl.SelectedPage = stackControl.Pages.LastOrDefault();
         }

@@ -125,28 +125,27 @@ namespace Almevan.Shared.UI
         public void AddTrackerControl(ProgressTrackerStep step, ref int top)
         {
             int Space = 22;
-            ProgressTrackerStep _step = step;
-            _step.Width = Width;
-            _step.Top = top;
-            Size s = TextRenderer.MeasureText(_step.InitialItemName, _step.Font);
-            if ((s.Width + Space) > _step.Width && _step.InitialItemName.Length > 3)
+            step.Width = Width;
+            step.Top = top;
+            Size s = TextRenderer.MeasureText(step.InitialItemName, step.Font);
+            if ((s.Width + Space) > step.Width && step.InitialItemName.Length > 3)
             {
-                string szText = _step.InitialItemName.Substring(0, _step.InitialItemName.Length - 4) + "...";
-                while (TextRenderer.MeasureText(szText, _step.Font).Width + Space > _step.Width && szText.Length > 3)
+                string szText = step.InitialItemName.Substring(0, step.InitialItemName.Length - 4) + "...";
+                while (TextRenderer.MeasureText(szText, step.Font).Width + Space > step.Width && szText.Length > 3)
                 {
                     szText = szText.Substring(0, szText.Length - 4) + "...";
                 }
 
-                _step.ItemName = szText;
+                step.ItemName = szText;
             }
-            else if (_step.ItemName != _step.InitialItemName)
+            else if (step.ItemName != step.InitialItemName)
             {
-                _step.ItemName = _step.InitialItemName;
+                step.ItemName = step.InitialItemName;
             }
-            top += _step.Height;
-            _step.SizeChanged -= item_SizeChanged;
-            _step.SizeChanged += item_SizeChanged;
-            panStep.Controls.Add(_step);
+            top += step.Height;
+            step.SizeChanged -= item_SizeChanged;
+            step.SizeChanged += item_SizeChanged;
+            panStep.Controls.Add(step);
         }
 
         public void AddTrackerControls(BindingList<ProgressTrackerStep> steps)
