@@ -481,13 +481,13 @@ namespace Almevan.Shared.UI
                     // Apply the bound item's read-only state to the cell.
                     if (AllowCellReadOnlyStyle)
                     {
-                        var d = e.Row.DataBoundItem;
-                        if (d != null)
+                        var boundItem = e.Row.DataBoundItem;
+                        if (boundItem != null)
                         {
-                            var propertyInfo = d.GetType().GetProperty("IsReadOnly");
+                            var propertyInfo = boundItem.GetType().GetProperty("IsReadOnly");
                             if (propertyInfo != null)
                             {
-                                object value = propertyInfo.GetValue(d, null);
+                                object value = propertyInfo.GetValue(boundItem, null);
                                 e.Row.Cells[e.Column.Name].ReadOnly = (bool)value;
                             }
                         }
@@ -1883,12 +1883,12 @@ namespace Almevan.Shared.UI
             // Group Descriptors
             foreach (GroupDescriptor groupDescriptor in GroupDescriptors)
             {
-                GroupDescriptor temp = new GroupDescriptor(groupDescriptor.Expression, groupDescriptor.Format);
+                GroupDescriptor groupDescriptorCopy = new GroupDescriptor(groupDescriptor.Expression, groupDescriptor.Format);
                 foreach (SortDescriptor sortDescriptor in groupDescriptor.GroupNames)
                 {
-                    temp.GroupNames.Add(sortDescriptor.Clone() as SortDescriptor);
+                    groupDescriptorCopy.GroupNames.Add(sortDescriptor.Clone() as SortDescriptor);
                 }
-                groupDescriptorCollection.Add(temp);
+                groupDescriptorCollection.Add(groupDescriptorCopy);
             }
 
             // Filter Descriptors

@@ -32,10 +32,10 @@ namespace Almevan.Shared.UI
 			{
 				if (e.KeyData == (Keys.Control | Keys.C))
 				{
-					List<string> o = lstPreview.DataSource as List<string>;
-					if (o != null)
+					List<string> previewLines = lstPreview.DataSource as List<string>;
+					if (previewLines != null)
 					{
-						Clipboard.SetText(string.Join(Environment.NewLine, o.ToArray()));
+						Clipboard.SetText(string.Join(Environment.NewLine, previewLines.ToArray()));
 					}
 				}
 			}

@@ -134,9 +134,9 @@ namespace Almevan.Shared.Xml.UI
                 var sequence = (Sequence)baseElementChild;
                 if (sequence.ContainsChild)
                 {
-                    foreach (var seq in sequence.Children)
+                    foreach (var child in sequence.Children)
                     {
-                        Element element = GetElementWithName(seq, elementName);
+                        Element element = GetElementWithName(child, elementName);
                         if (element != null)
                             return element;
                     }
@@ -147,9 +147,9 @@ namespace Almevan.Shared.Xml.UI
                 var choice = (Choice)baseElementChild;
                 if (choice.ContainsChoice)
                 {
-                    foreach (var cho in choice.Choices)
+                    foreach (var child in choice.Choices)
                     {
-                        Element element = GetElementWithName(cho, elementName);
+                        Element element = GetElementWithName(child, elementName);
                         if (element != null)
                             return element;
                     }
@@ -186,9 +186,9 @@ namespace Almevan.Shared.Xml.UI
                 var sequence = (Sequence)baseElementChild;
                 if (sequence.ContainsChild)
                 {
-                    foreach (var seq in sequence.Children)
+                    foreach (var child in sequence.Children)
                     {
-                        AddChildElementsToListRec(seq, parentName, ref results);
+                        AddChildElementsToListRec(child, parentName, ref results);
                     }
                 }
             }
@@ -197,9 +197,9 @@ namespace Almevan.Shared.Xml.UI
                 var choice = (Choice)baseElementChild;
                 if (choice.ContainsChoice)
                 {
-                    foreach (var cho in choice.Choices)
+                    foreach (var child in choice.Choices)
                     {
-                        AddChildElementsToListRec(cho, parentName, ref results);
+                        AddChildElementsToListRec(child, parentName, ref results);
                     }
                 }
             }

@@ -567,11 +567,11 @@ namespace Almevan.Shared.UI.Presentation.Util
             }
 
             var docList = new List<LibraryDocument>();
-            foreach (var obj in documentNodes)
+            foreach (var documentNode in documentNodes)
             {
-                if (DocumentSelectionTreeModel.IsLibraryEntryNode(obj))
+                if (DocumentSelectionTreeModel.IsLibraryEntryNode(documentNode))
                 {
-                    var libraryDocument = (obj.Tag as LibraryEntryTreeTag).LibraryDocument;
+                    var libraryDocument = (documentNode.Tag as LibraryEntryTreeTag).LibraryDocument;
                     if (libraryDocument != null)
                     {
                         docList.Add(libraryDocument);
