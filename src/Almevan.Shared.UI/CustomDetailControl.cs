@@ -354,8 +354,7 @@ namespace Almevan.Shared.UI
                                     
                                     if (imageValue.FileStream != null && imageValue.FileStream.Length > 0)
                                     {                                        
-                                        System.Drawing.Image img = System.Drawing.Image.FromStream(imageValue.FileStream);                                        
-                                        imageBox.Image = img;                                        
+                                        imageBox.Image = System.Drawing.Image.FromStream(imageValue.FileStream);                                        
                                     }
 
                                     LinkLabel browseLink = new LinkLabel();

@@ -236,8 +236,7 @@ namespace Almevan.Shared.UI.Presentation.Util
                 return DocumentSelectionTreeModelUtil.Instance;
             }
             //create instance of provider
-            var instance = Activator.CreateInstance(Providers[type]);
-            return instance as IDocumentSelectionTreeModelUtilProvider;
+            return Activator.CreateInstance(Providers[type]) as IDocumentSelectionTreeModelUtilProvider;
         }
 
         private static DocumentPackageType GetDocumentType(TreeNode documentNode)
