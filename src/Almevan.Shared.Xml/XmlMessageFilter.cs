@@ -214,8 +214,8 @@ namespace Almevan.Shared.Xml
             string filterCriteria = filter.Criteria == null ? string.Empty : caseSensitive ? filter.Criteria : filter.Criteria.ToLower();
             value = value == null ? string.Empty : caseSensitive ? value : value.ToLower();
 
-            double dbValue01;
-            double dbValue02;
+            double numericValue;
+            double numericCriteria;
 
             switch (filter.OperationType)
             {
@@ -238,20 +238,20 @@ namespace Almevan.Shared.Xml
 
                 case FilterOperationType.GreaterThan:
                     if (double.TryParse(value, NumberStyles.AllowLeadingWhite | NumberStyles.AllowTrailingWhite | NumberStyles.AllowLeadingSign | NumberStyles.AllowDecimalPoint | NumberStyles.AllowThousands | NumberStyles.AllowExponent,
-                                            CultureInfo.InvariantCulture, out dbValue01) &&
+                                            CultureInfo.InvariantCulture, out numericValue) &&
                         double.TryParse(filterCriteria, NumberStyles.AllowLeadingWhite | NumberStyles.AllowTrailingWhite | NumberStyles.AllowLeadingSign | NumberStyles.AllowDecimalPoint | NumberStyles.AllowThousands | NumberStyles.AllowExponent,
-                                            CultureInfo.InvariantCulture, out dbValue02))
+                                            CultureInfo.InvariantCulture, out numericCriteria))
                     {
                         if (filter.IsType == FilterIsType.Is)
                         {
-                            if (dbValue01 > dbValue02)
+                            if (numericValue > numericCriteria)
                             {
                                 allowMessage = true;
                             }
                         }
                         else
                         {
-                            if (!(dbValue01 > dbValue02))
+                            if (!(numericValue > numericCriteria))
                             {
                                 allowMessage = true;
                             }
@@ -278,20 +278,20 @@ namespace Almevan.Shared.Xml
 
                 case FilterOperationType.GreaterThanOrEquals:
                     if (double.TryParse(value, NumberStyles.AllowLeadingWhite | NumberStyles.AllowTrailingWhite | NumberStyles.AllowLeadingSign | NumberStyles.AllowDecimalPoint | NumberStyles.AllowThousands | NumberStyles.AllowExponent,
-                                            CultureInfo.InvariantCulture, out dbValue01) &&
+                                            CultureInfo.InvariantCulture, out numericValue) &&
                         double.TryParse(filterCriteria, NumberStyles.AllowLeadingWhite | NumberStyles.AllowTrailingWhite | NumberStyles.AllowLeadingSign | NumberStyles.AllowDecimalPoint | NumberStyles.AllowThousands | NumberStyles.AllowExponent,
-                                            CultureInfo.InvariantCulture, out dbValue02))
+                                            CultureInfo.InvariantCulture, out numericCriteria))
                     {
                         if (filter.IsType == FilterIsType.Is)
                         {
-                            if (dbValue01 >= dbValue02)
+                            if (numericValue >= numericCriteria)
                             {
                                 allowMessage = true;
                             }
                         }
                         else
                         {
-                            if (!(dbValue01 >= dbValue02))
+                            if (!(numericValue >= numericCriteria))
                             {
                                 allowMessage = true;
                             }
@@ -318,20 +318,20 @@ namespace Almevan.Shared.Xml
 
                 case FilterOperationType.LessThan:
                     if (double.TryParse(value, NumberStyles.AllowLeadingWhite | NumberStyles.AllowTrailingWhite | NumberStyles.AllowLeadingSign | NumberStyles.AllowDecimalPoint | NumberStyles.AllowThousands | NumberStyles.AllowExponent,
-                                            CultureInfo.InvariantCulture, out dbValue01) &&
+                                            CultureInfo.InvariantCulture, out numericValue) &&
                         double.TryParse(filterCriteria, NumberStyles.AllowLeadingWhite | NumberStyles.AllowTrailingWhite | NumberStyles.AllowLeadingSign | NumberStyles.AllowDecimalPoint | NumberStyles.AllowThousands | NumberStyles.AllowExponent,
-                                            CultureInfo.InvariantCulture, out dbValue02))
+                                            CultureInfo.InvariantCulture, out numericCriteria))
                     {
                         if (filter.IsType == FilterIsType.Is)
                         {
-                            if (dbValue01 < dbValue02)
+                            if (numericValue < numericCriteria)
                             {
                                 allowMessage = true;
                             }
                         }
                         else
                         {
-                            if (!(dbValue01 < dbValue02))
+                            if (!(numericValue < numericCriteria))
                             {
                                 allowMessage = true;
                             }
@@ -358,20 +358,20 @@ namespace Almevan.Shared.Xml
 
                 case FilterOperationType.LessThanOrEquals:
                     if (double.TryParse(value, NumberStyles.AllowLeadingWhite | NumberStyles.AllowTrailingWhite | NumberStyles.AllowLeadingSign | NumberStyles.AllowDecimalPoint | NumberStyles.AllowThousands | NumberStyles.AllowExponent,
-                                            CultureInfo.InvariantCulture, out dbValue01) &&
+                                            CultureInfo.InvariantCulture, out numericValue) &&
                         double.TryParse(filterCriteria, NumberStyles.AllowLeadingWhite | NumberStyles.AllowTrailingWhite | NumberStyles.AllowLeadingSign | NumberStyles.AllowDecimalPoint | NumberStyles.AllowThousands | NumberStyles.AllowExponent,
-                                            CultureInfo.InvariantCulture, out dbValue02))
+                                            CultureInfo.InvariantCulture, out numericCriteria))
                     {
                         if (filter.IsType == FilterIsType.Is)
                         {
-                            if (dbValue01 <= dbValue02)
+                            if (numericValue <= numericCriteria)
                             {
                                 allowMessage = true;
                             }
                         }
                         else
                         {
-                            if (!(dbValue01 <= dbValue02))
+                            if (!(numericValue <= numericCriteria))
                             {
                                 allowMessage = true;
                             }
