@@ -1189,8 +1189,8 @@ namespace Almevan.Shared.UI.Presentation
 		{
 			StringBuilder tooltips = new StringBuilder();
 
-			string tooltip1 = String.Format(ResourceUtil.GetResource(Resource.ResourceManager, "lblDocumentType"), DocumentPackageTypeUtil.GetDisplayName(libraryDocument.Type));
-			tooltips.AppendLine(tooltip1);
+			string documentTypeTooltip = String.Format(ResourceUtil.GetResource(Resource.ResourceManager, "lblDocumentType"), DocumentPackageTypeUtil.GetDisplayName(libraryDocument.Type));
+			tooltips.AppendLine(documentTypeTooltip);
 			if (!exists && libraryDocument.IsSaved)
 			{
 				string tooltip = ResourceUtil.GetResource(Resource.ResourceManager, "lblDocumentIsMissing");
@@ -1244,8 +1244,8 @@ namespace Almevan.Shared.UI.Presentation
 					tooltips.AppendLine(tooltip);
 				}
 
-				string tooltip4 = String.Format(ResourceUtil.GetResource(Resource.ResourceManager, "lblDocumentLastModifiedDate"), libraryDocument.LastModifiedDate);
-				tooltips.AppendLine(tooltip4);
+				string lastModifiedTooltip = String.Format(ResourceUtil.GetResource(Resource.ResourceManager, "lblDocumentLastModifiedDate"), libraryDocument.LastModifiedDate);
+				tooltips.AppendLine(lastModifiedTooltip);
 
 				if (!String.IsNullOrEmpty(libraryDocument.LastContributor))
 				{

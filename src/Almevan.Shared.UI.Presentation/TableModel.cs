@@ -68,23 +68,23 @@ namespace Almevan.Shared.UI.Presentation
                 {
                     if (!IsReadOnly && value != _table.Id)
                     {
-                        string oldId2 = _table.Id;
+                        string oldId = _table.Id;
                         _table.Id = value;
 
-                        DataChangedEventArgs eventArgs = new DataChangedEventArgs(this, PROPERTY_ID, oldId2, value);
+                        DataChangedEventArgs eventArgs = new DataChangedEventArgs(this, PROPERTY_ID, oldId, value);
                         this.OnDataChanged(PROPERTY_ID, eventArgs);
 
                         if (eventArgs.Cancelled)
                         {
-                            _table.Id = oldId2;
+                            _table.Id = oldId;
                             return;
                         }
 
-                        TableMetadata tableMetadata = TableLibrary.TableEntries.GetValueOrDefault(oldId2);
+                        TableMetadata tableMetadata = TableLibrary.TableEntries.GetValueOrDefault(oldId);
 
                         if (tableMetadata != null)
                         {
-                            TableLibrary.TableEntries.Remove(oldId2);
+                            TableLibrary.TableEntries.Remove(oldId);
                             TableLibrary.TableEntries.Add(_table.Id, tableMetadata);
                         }
                         idChanged = true;
