@@ -2599,11 +2599,11 @@ namespace Almevan.Shared.UI
                                             string displayName = value;
                                             string url = value;
 
-                                            int index2 = value.IndexOf("|");
-                                            if (index2 > 0 && index2 + 1 < value.Length)
+                                            int separatorIndex = value.IndexOf("|");
+                                            if (separatorIndex > 0 && separatorIndex + 1 < value.Length)
                                             {
-                                                url = value.Substring(0, index2);
-                                                displayName = value.Substring(index2 + 1);
+                                                url = value.Substring(0, separatorIndex);
+                                                displayName = value.Substring(separatorIndex + 1);
                                             }
 
                                             cell.Tag = url; // temporarily store URL for Click handle
