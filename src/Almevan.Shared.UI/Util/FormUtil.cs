@@ -798,11 +798,11 @@ namespace Almevan.Shared.UI.Util
 
 		public static void SetNativeEnabled(IntPtr hWnd, Boolean enabled)
 		{
-			int CurrentFlag = GetWindowLong(hWnd, GWL_STYLE);
-			int NewFlag = (CurrentFlag & ~WS_DISABLED) | (enabled ? 0 : WS_DISABLED);
-			if (GetWindowLong(hWnd, GWL_STYLE) != NewFlag)
+			int currentStyle = GetWindowLong(hWnd, GWL_STYLE);
+			int newStyle = (currentStyle & ~WS_DISABLED) | (enabled ? 0 : WS_DISABLED);
+			if (GetWindowLong(hWnd, GWL_STYLE) != newStyle)
 			{
-				SetWindowLong(hWnd, GWL_STYLE, NewFlag);
+				SetWindowLong(hWnd, GWL_STYLE, newStyle);
 			}
 		}
 
