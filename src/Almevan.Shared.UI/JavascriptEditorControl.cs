@@ -346,7 +346,7 @@ namespace Almevan.Shared.UI
     /// <returns>The indentation.</returns>
     private int GetIndent(int line)
     {
-      return this.javascriptTextBox.DirectMessage(2127, new IntPtr(line), new IntPtr(0)).ToInt32();
+      return this.javascriptTextBox.DirectMessage(2127, new IntPtr(line), IntPtr.Zero).ToInt32();
     }
     #endregion Private Methods
 

@@ -223,7 +223,7 @@ namespace Almevan.Shared.UI
                 _vScrollSuspended = true;
                 int newPos = position << 16;
                 UInt32 moveScrollThumbPos = (uint)ScrollBarCommands.ThumbPosition | (uint)newPos;
-                SendMessage(this.Handle, (uint)Message.WmVScroll, new IntPtr(moveScrollThumbPos), new IntPtr(0));
+                SendMessage(this.Handle, (uint)Message.WmVScroll, new IntPtr(moveScrollThumbPos), IntPtr.Zero);
             }
             finally
             {
@@ -242,7 +242,7 @@ namespace Almevan.Shared.UI
                 _hScrollSuspended = true;
                 int newPos = position << 16;
                 UInt32 moveScrollThumbPos = (uint)ScrollBarCommands.ThumbPosition | (uint)newPos;
-                SendMessage(this.Handle, (uint)Message.WmHScroll, new IntPtr(moveScrollThumbPos), new IntPtr(0));
+                SendMessage(this.Handle, (uint)Message.WmHScroll, new IntPtr(moveScrollThumbPos), IntPtr.Zero);
             }
             finally
             {
