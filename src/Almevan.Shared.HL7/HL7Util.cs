@@ -173,7 +173,7 @@ namespace Almevan.Shared.HL7
 					}
 				}
 			}
-			string parent = string.Empty;
+			string tableEntryDescription = string.Empty;
 			string text = messageSelectionArgs.Position;
 			messageSelectionArgs.SpecificationDocument = specificationDocument;
 			messageSelectionArgs.SpecificationDefinition = specificationDefinition;
@@ -203,37 +203,37 @@ namespace Almevan.Shared.HL7
 					}
 				}
 				SegmentDefinition segment = messageSelectionArgs.SegmentDefinition = specificationDefinition.GetSegment(segmentName);
-				int num = messageSelectionArgs.Field.GetValueOrDefault() - 1;
-				if (segment != null && segment.FieldReferences != null && num > -1 && num < segment.FieldReferences.Count)
+				int fieldIndex = messageSelectionArgs.Field.GetValueOrDefault() - 1;
+				if (segment != null && segment.FieldReferences != null && fieldIndex > -1 && fieldIndex < segment.FieldReferences.Count)
 				{
-					FieldLink fieldLink = messageSelectionArgs.FieldLink = segment.FieldReferences[num];
+					FieldLink fieldLink = messageSelectionArgs.FieldLink = segment.FieldReferences[fieldIndex];
 					text = string.Format("{0} {1}", messageSelectionArgs.Position, fieldLink.Name);
-					string text2 = fieldLink.Table;
+					string tableId = fieldLink.Table;
 					FieldDefinition fieldDefinition = messageSelectionArgs.FieldDefinition = specificationDefinition.GetField(fieldLink.DataType);
-					int num2 = messageSelectionArgs.Component.GetValueOrDefault() - 1;
-					if (fieldDefinition != null && fieldDefinition.FieldReferences != null && num2 > -1 && num2 < fieldDefinition.FieldReferences.Count)
+					int componentIndex = messageSelectionArgs.Component.GetValueOrDefault() - 1;
+					if (fieldDefinition != null && fieldDefinition.FieldReferences != null && componentIndex > -1 && componentIndex < fieldDefinition.FieldReferences.Count)
 					{
-						FieldLink fieldLink2 = messageSelectionArgs.ComponentLink = fieldDefinition.FieldReferences[num2];
-						text = string.Format("{0} > {1}", text, fieldLink2.Name);
-						text2 = fieldLink2.Table;
-						FieldDefinition fieldDefinition2 = messageSelectionArgs.ComponentDefinition = specificationDefinition.GetField(fieldLink2.DataType);
-						int num3 = messageSelectionArgs.SubComponent.GetValueOrDefault() - 1;
-						if (fieldDefinition2 != null && fieldDefinition2.FieldReferences != null && num3 > -1 && num3 < fieldDefinition2.FieldReferences.Count)
+						FieldLink componentLink = messageSelectionArgs.ComponentLink = fieldDefinition.FieldReferences[componentIndex];
+						text = string.Format("{0} > {1}", text, componentLink.Name);
+						tableId = componentLink.Table;
+						FieldDefinition componentDefinition = messageSelectionArgs.ComponentDefinition = specificationDefinition.GetField(componentLink.DataType);
+						int subComponentIndex = messageSelectionArgs.SubComponent.GetValueOrDefault() - 1;
+						if (componentDefinition != null && componentDefinition.FieldReferences != null && subComponentIndex > -1 && subComponentIndex < componentDefinition.FieldReferences.Count)
 						{
-							FieldLink fieldLink3 = messageSelectionArgs.SubComponentLink = fieldDefinition2.FieldReferences[num3];
-							text = string.Format("{0} > {1}", text, fieldLink3.Name);
-							text2 = fieldLink3.Table;
-							messageSelectionArgs.SubComponentDefinition = specificationDefinition.GetField(fieldLink3.DataType);
+							FieldLink subComponentLink = messageSelectionArgs.SubComponentLink = componentDefinition.FieldReferences[subComponentIndex];
+							text = string.Format("{0} > {1}", text, subComponentLink.Name);
+							tableId = subComponentLink.Table;
+							messageSelectionArgs.SubComponentDefinition = specificationDefinition.GetField(subComponentLink.DataType);
 						}
 					}
-					if (!string.IsNullOrEmpty(text2))
+					if (!string.IsNullOrEmpty(tableId))
 					{
-						TableMetadata tableMetadata = messageSelectionArgs.TableMetadata = specificationDefinition.GetTableMetadataById(text2);
+						TableMetadata tableMetadata = messageSelectionArgs.TableMetadata = specificationDefinition.GetTableMetadataById(tableId);
 						Table.Table table = messageSelectionArgs.Table = ((tableMetadata != null) ? tableMetadata.Table : null);
 						if (!string.IsNullOrEmpty(messageSelectionArgs.Content))
 						{
 							TableEntry tableEntry = messageSelectionArgs.TableEntry = ((table != null && table.Entries != null) ? table.Entries.FirstOrDefault((TableEntry p) => p.Value == messageSelectionArgs.Content) : null);
-							parent = ((tableEntry != null) ? tableEntry.Description : string.Empty);
+							tableEntryDescription = ((tableEntry != null) ? tableEntry.Description : string.Empty);
 						}
 					}
 				}
@@ -241,9 +241,9 @@ namespace Almevan.Shared.HL7
 			if (!string.IsNullOrEmpty(messageSelectionArgs.Content))
 			{
 				text = text + " = " + messageSelectionArgs.Content;
-				if (!string.IsNullOrEmpty(parent))
+				if (!string.IsNullOrEmpty(tableEntryDescription))
 				{
-					text = string.Format("{0} ({1})", text, parent);
+					text = string.Format("{0} ({1})", text, tableEntryDescription);
 				}
 			}
 			messageSelectionArgs.Text = text;
