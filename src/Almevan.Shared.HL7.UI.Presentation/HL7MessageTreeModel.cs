@@ -75,7 +75,7 @@ namespace Almevan.Shared.HL7.UI.Presentation
           messageSegmentValidationList = messageDefinition.ValidateSegments(messagePointer.SegmentPointers, specificationDefinition, out segmentValidationList);
         }
         EditorMessageTreeNode newHL7Message = CreateHL7MessageNode(message, messageDefinition, specificationDefinition, messageSegmentValidationList, segmentValidationList);
-        int num1 = 0;
+        int nextLinkIndex = 0;
         int index = 0;
         while (index < message.Segments.Count)
         {
@@ -83,33 +83,33 @@ namespace Almevan.Shared.HL7.UI.Presentation
           SegmentGroupOrSegmentLink segmentLink = (SegmentGroupOrSegmentLink) null;
           if (messageLinkList != null)
           {
-            int index1 = messageLinkList.FindIndex(num1, (Predicate<SegmentGroupOrSegmentLink>) (p => HL7MessageTreeModel.IsSegmentGroupOrSegmentLinkMatchSegmentName(specificationDefinition, p, segment.Name)));
-            if (index1 == -1)
+            int matchIndex = messageLinkList.FindIndex(nextLinkIndex, (Predicate<SegmentGroupOrSegmentLink>) (p => HL7MessageTreeModel.IsSegmentGroupOrSegmentLinkMatchSegmentName(specificationDefinition, p, segment.Name)));
+            if (matchIndex == -1)
             {
-              int num2 = messageLinkList.FindIndex((Predicate<SegmentGroupOrSegmentLink>) (p => HL7MessageTreeModel.IsSegmentGroupOrSegmentLinkMatchSegmentName(specificationDefinition, p, segment.Name)));
-              if (num2 >= 0)
+              int firstMatchIndex = messageLinkList.FindIndex((Predicate<SegmentGroupOrSegmentLink>) (p => HL7MessageTreeModel.IsSegmentGroupOrSegmentLinkMatchSegmentName(specificationDefinition, p, segment.Name)));
+              if (firstMatchIndex >= 0)
               {
-                SegmentGroupOrSegmentLink groupOrSegmentLink = messageLinkList[num2];
+                SegmentGroupOrSegmentLink groupOrSegmentLink = messageLinkList[firstMatchIndex];
                 if (groupOrSegmentLink.IsSegmentGroupReference || groupOrSegmentLink.IsSegmentReference && groupOrSegmentLink.SegmentReference.Max.TryParseInt() != 1)
-                  index1 = num2;
+                  matchIndex = firstMatchIndex;
               }
             }
-            if (index1 >= 0)
+            if (matchIndex >= 0)
             {
-              if (num1 <= index1)
+              if (nextLinkIndex <= matchIndex)
               {
                 if (showEmptyElements)
                 {
-                  for (int index2 = num1; index2 < index1; ++index2)
+                  for (int index2 = nextLinkIndex; index2 < matchIndex; ++index2)
                   {
                     BaseNode representation = GetEmptySegmentGroupOrSegmentLinkRepresentation(messageLinkList[index2], specificationDefinition, usageTypeToHide);
                     if (representation != null)
                       newHL7Message.AddChild(representation);
                   }
                 }
-                num1 = index1 + 1;
+                nextLinkIndex = matchIndex + 1;
               }
-              segmentLink = messageLinkList[index1];
+              segmentLink = messageLinkList[matchIndex];
             }
           }
           if (segmentLink != null)
@@ -138,7 +138,7 @@ namespace Almevan.Shared.HL7.UI.Presentation
         }
         if (showEmptyElements && messageLinkList != null)
         {
-          for (int linkIndex = num1; linkIndex < messageLinkList.Count; ++linkIndex)
+          for (int linkIndex = nextLinkIndex; linkIndex < messageLinkList.Count; ++linkIndex)
           {
             BaseNode representation = GetEmptySegmentGroupOrSegmentLinkRepresentation(messageLinkList[linkIndex], specificationDefinition, usageTypeToHide);
             if (representation != null)
@@ -211,10 +211,10 @@ namespace Almevan.Shared.HL7.UI.Presentation
         int componentIndex = -1;
         int fieldIndex = -1;
         int segmentIndex = -1;
-        string part = string.Empty;
-        string input1 = string.Empty;
-        string input2 = string.Empty;
-        string input3 = string.Empty;
+        string segmentText = string.Empty;
+        string fieldText = string.Empty;
+        string componentText = string.Empty;
+        string subComponentText = string.Empty;
         string subComponentDelimiter = messageTreeNode1.Message.SubComponentDelimiter;
         string componentDelimiter = messageTreeNode1.Message.ComponentDelimiter;
         string fieldDelimiter = messageTreeNode1.Message.FieldDelimiter;
@@ -233,11 +233,11 @@ namespace Almevan.Shared.HL7.UI.Presentation
           if (segmentIndex >= 0)
             missingContent.Insert(0, "\n");
         }
-        bool flag1 = false;
+        bool segmentMissing = false;
         indexInsertion = 0;
         if (segment == null && segmentIndex >= 0 && message.Segments != null)
         {
-          flag1 = true;
+          segmentMissing = true;
           segment = message.Segments.ElementAt<Segment>(segmentIndex);
         }
         if (segment != null)
@@ -246,15 +246,15 @@ namespace Almevan.Shared.HL7.UI.Presentation
             segmentIndex = message.Segments.IndexOf(segment);
           int elementIndex;
           int firstSegmentSeparatorIndex;
-          part = HL7MessageReader.FindSegmentInString(segment, messageContent, segmentIndex, fieldDelimiter, escapeDelimiter, out elementIndex, out firstSegmentSeparatorIndex);
-          indexInsertion = flag1 ? firstSegmentSeparatorIndex + (string.IsNullOrEmpty(part) ? 0 : 1) : elementIndex;
-          if (!flag1 && (segment.Fields == null || segment.Fields.Count == 0))
+          segmentText = HL7MessageReader.FindSegmentInString(segment, messageContent, segmentIndex, fieldDelimiter, escapeDelimiter, out elementIndex, out firstSegmentSeparatorIndex);
+          indexInsertion = segmentMissing ? firstSegmentSeparatorIndex + (string.IsNullOrEmpty(segmentText) ? 0 : 1) : elementIndex;
+          if (!segmentMissing && (segment.Fields == null || segment.Fields.Count == 0))
             indexInsertion += 3;
         }
-        bool flag2 = false;
+        bool fieldMissing = false;
         if (field == null && fieldIndex >= 0 && segment != null && segment.Fields != null)
         {
-          flag2 = true;
+          fieldMissing = true;
           field = segment.Fields.ElementAt<Field>(fieldIndex);
         }
         if (field != null)
@@ -263,13 +263,13 @@ namespace Almevan.Shared.HL7.UI.Presentation
             fieldIndex = segment.Fields.IndexOf(field);
           int elementIndex;
           int firstSegmentSeparatorIndex;
-          input1 = HL7MessageReader.FindFieldInString(field, part, fieldIndex, fieldDelimiter, repeatDelimiter, escapeDelimiter, out elementIndex, out firstSegmentSeparatorIndex);
-          indexInsertion += flag2 ? firstSegmentSeparatorIndex + (string.IsNullOrEmpty(input1) ? 0 : 1) : elementIndex;
+          fieldText = HL7MessageReader.FindFieldInString(field, segmentText, fieldIndex, fieldDelimiter, repeatDelimiter, escapeDelimiter, out elementIndex, out firstSegmentSeparatorIndex);
+          indexInsertion += fieldMissing ? firstSegmentSeparatorIndex + (string.IsNullOrEmpty(fieldText) ? 0 : 1) : elementIndex;
         }
-        bool flag3 = false;
+        bool componentMissing = false;
         if (component == null && componentIndex >= 0 && field != null && field.Components != null)
         {
-          flag3 = true;
+          componentMissing = true;
           component = field.Components.ElementAt<Component>(componentIndex);
         }
         if (component != null)
@@ -278,13 +278,13 @@ namespace Almevan.Shared.HL7.UI.Presentation
             componentIndex = field.Components.IndexOf(component);
           int elementIndex;
           int firstSegmentSeparatorIndex;
-          input2 = HL7MessageReader.FindComponentInString(component, input1, componentIndex, componentDelimiter, escapeDelimiter, out elementIndex, out firstSegmentSeparatorIndex);
-          indexInsertion += flag3 ? firstSegmentSeparatorIndex + (string.IsNullOrEmpty(input2) ? 0 : 1) : elementIndex;
+          componentText = HL7MessageReader.FindComponentInString(component, fieldText, componentIndex, componentDelimiter, escapeDelimiter, out elementIndex, out firstSegmentSeparatorIndex);
+          indexInsertion += componentMissing ? firstSegmentSeparatorIndex + (string.IsNullOrEmpty(componentText) ? 0 : 1) : elementIndex;
         }
-        bool flag4 = false;
+        bool subComponentMissing = false;
         if (subComponent == null && subComponentIndex >= 0 && component != null && component.SubComponents != null)
         {
-          flag4 = true;
+          subComponentMissing = true;
           subComponent = component.SubComponents.ElementAt<SubComponent>(subComponentIndex);
         }
         if (subComponent != null)
@@ -293,8 +293,8 @@ namespace Almevan.Shared.HL7.UI.Presentation
             subComponentIndex = component.SubComponents.IndexOf(subComponent);
           int elementIndex;
           int firstSegmentSeparatorIndex;
-          input3 = HL7MessageReader.FindSubComponentInString(subComponent, input2, subComponentIndex, subComponentDelimiter, escapeDelimiter, out elementIndex, out firstSegmentSeparatorIndex);
-          indexInsertion += flag4 ? firstSegmentSeparatorIndex + (string.IsNullOrEmpty(input3) ? 0 : 1) : elementIndex;
+          subComponentText = HL7MessageReader.FindSubComponentInString(subComponent, componentText, subComponentIndex, subComponentDelimiter, escapeDelimiter, out elementIndex, out firstSegmentSeparatorIndex);
+          indexInsertion += subComponentMissing ? firstSegmentSeparatorIndex + (string.IsNullOrEmpty(subComponentText) ? 0 : 1) : elementIndex;
         }
       }
       return missingContent.ToString();
@@ -554,7 +554,7 @@ namespace Almevan.Shared.HL7.UI.Presentation
       {
         List<EditorFieldTreeNode> newSubNodes = new List<EditorFieldTreeNode>();
         List<FieldLink> fieldLinkList = specificationDefinition != null && segmentDefinition != null && segmentDefinition.ContainsFieldReference ? segmentDefinition.FieldReferences : (List<FieldLink>) null;
-        int num1 = 0;
+        int firstMissingPosition = 0;
         if (segment != null && segment.ContainsField)
         {
           for (int index = 0; index < segment.Fields.Count; ++index)
@@ -566,7 +566,7 @@ namespace Almevan.Shared.HL7.UI.Presentation
             {
               fieldLink = fieldLinkList[field.Position - 1];
               fieldDefinition = specificationDefinition.GetField(fieldLink.DataType);
-              num1 = field.Position;
+              firstMissingPosition = field.Position;
             }
             if (fieldLink == null || !usageTypeToHide.Contains(fieldLink.Usage))
               newSubNodes.Add(HL7MessageTreeModel.CreateFieldNode(field, index, fieldLink, fieldDefinition, segment.Name, field.Position));
@@ -574,13 +574,13 @@ namespace Almevan.Shared.HL7.UI.Presentation
         }
         if (showMissingElements && fieldLinkList != null)
         {
-          string str = segmentLink != null ? segmentLink.Name : segment.Name;
-          for (int position = num1; position < fieldLinkList.Count; ++position)
+          string segmentName = segmentLink != null ? segmentLink.Name : segment.Name;
+          for (int position = firstMissingPosition; position < fieldLinkList.Count; ++position)
           {
             FieldLink fieldLink = fieldLinkList[position];
             FieldDefinition fieldDefinition = specificationDefinition.GetField(fieldLink.DataType);
             if (!usageTypeToHide.Contains(fieldLink.Usage))
-              newSubNodes.Add(HL7MessageTreeModel.CreateFieldNode((Field) null, -1, fieldLink, fieldDefinition, str, position + 1));
+              newSubNodes.Add(HL7MessageTreeModel.CreateFieldNode((Field) null, -1, fieldLink, fieldDefinition, segmentName, position + 1));
           }
         }
         return newSubNodes;
@@ -605,32 +605,32 @@ namespace Almevan.Shared.HL7.UI.Presentation
       {
         List<EditorComponentTreeNode> newSubNodes = new List<EditorComponentTreeNode>();
         List<FieldLink> fieldLinkList = specificationDefinition != null && fieldDefinition != null && fieldDefinition.ContainsFieldReference ? fieldDefinition.FieldReferences : (List<FieldLink>) null;
-        int num1 = 0;
+        int firstMissingPosition = 0;
         if (field != null && field.HasChildren)
         {
           for (int index = 0; index < field.Components.Count; ++index)
           {
             Component component = field.Components[index];
-            FieldLink fieldLink1 = (FieldLink) null;
-            FieldDefinition fieldDefinition1 = (FieldDefinition) null;
+            FieldLink componentLink = (FieldLink) null;
+            FieldDefinition componentDefinition = (FieldDefinition) null;
             if (fieldLinkList != null && index < fieldLinkList.Count)
             {
-              fieldLink1 = fieldLinkList[index];
-              fieldDefinition1 = specificationDefinition.GetField(fieldLink1.DataType);
-              num1 = index + 1;
+              componentLink = fieldLinkList[index];
+              componentDefinition = specificationDefinition.GetField(componentLink.DataType);
+              firstMissingPosition = index + 1;
             }
-            if (fieldLink1 == null || !usageTypeToHide.Contains(fieldLink1.Usage))
-              newSubNodes.Add(HL7MessageTreeModel.CreateComponentNode(component, fieldLink1, fieldDefinition1, segmentName, fieldPosition, index + 1));
+            if (componentLink == null || !usageTypeToHide.Contains(componentLink.Usage))
+              newSubNodes.Add(HL7MessageTreeModel.CreateComponentNode(component, componentLink, componentDefinition, segmentName, fieldPosition, index + 1));
           }
         }
         if (showMissingElements && fieldLinkList != null)
         {
-          for (int position = num1; position < fieldLinkList.Count; ++position)
+          for (int position = firstMissingPosition; position < fieldLinkList.Count; ++position)
           {
             FieldLink missingFieldLink = fieldLinkList[position];
-            FieldDefinition fieldDefinition1 = specificationDefinition.GetField(missingFieldLink.DataType);
+            FieldDefinition componentDefinition = specificationDefinition.GetField(missingFieldLink.DataType);
             if (!usageTypeToHide.Contains(missingFieldLink.Usage))
-              newSubNodes.Add(HL7MessageTreeModel.CreateComponentNode((Component) null, missingFieldLink, fieldDefinition1, segmentName, fieldPosition, position + 1));
+              newSubNodes.Add(HL7MessageTreeModel.CreateComponentNode((Component) null, missingFieldLink, componentDefinition, segmentName, fieldPosition, position + 1));
           }
         }
         return newSubNodes;
@@ -656,7 +656,7 @@ namespace Almevan.Shared.HL7.UI.Presentation
       {
         List<EditorSubComponentTreeNode> newSubNodes = new List<EditorSubComponentTreeNode>();
         List<FieldLink> fieldLinkList = specificationDefinition != null && componentDefinition != null && componentDefinition.ContainsFieldReference ? componentDefinition.FieldReferences : (List<FieldLink>) null;
-        int num1 = 0;
+        int firstMissingPosition = 0;
         if (component != null && component.HasChildren)
         {
           for (int index = 0; index < component.SubComponents.Count; ++index)
@@ -668,7 +668,7 @@ namespace Almevan.Shared.HL7.UI.Presentation
             {
               fieldLink = fieldLinkList[index];
               fieldDefinition = specificationDefinition.GetField(fieldLink.DataType);
-              num1 = index + 1;
+              firstMissingPosition = index + 1;
             }
             if (fieldLink == null || !usageTypeToHide.Contains(fieldLink.Usage))
               newSubNodes.Add(HL7MessageTreeModel.CreateSubComponentNode(subComponent, fieldLink, fieldDefinition, segmentName, fieldPosition, componentPosition, index + 1));
@@ -676,7 +676,7 @@ namespace Almevan.Shared.HL7.UI.Presentation
         }
         if (showMissingElements && fieldLinkList != null)
         {
-          for (int position = num1; position < fieldLinkList.Count; ++position)
+          for (int position = firstMissingPosition; position < fieldLinkList.Count; ++position)
           {
             FieldLink fieldLink = fieldLinkList[position];
             FieldDefinition fieldDefinition = specificationDefinition.GetField(fieldLink.DataType);
