@@ -108,17 +108,13 @@ namespace Almevan.Shared.HL7.Entity.JavascriptEngine
             switch (utilField.HL7Type)
             {
                 case HL7Type.Segment:
-                    var segments = Message.GetSegmentsFromPosition(utilField.Segment, utilField.SegmentRepetition).Select(x => new SegmentObjectInstance(Engine, Message, x)).ToArray();
-                    return segments;
+                    return Message.GetSegmentsFromPosition(utilField.Segment, utilField.SegmentRepetition).Select(x => new SegmentObjectInstance(Engine, Message, x)).ToArray();
                 case HL7Type.Field:
-                    var fields = Message.GetFieldsFromPosition(utilField.Segment, utilField.SegmentRepetition, utilField.Field.GetValueOrDefault(), utilField.FieldRepetition).Select(x => new FieldObjectInstance(Engine, Message, x)).ToArray();
-                    return fields;
+                    return Message.GetFieldsFromPosition(utilField.Segment, utilField.SegmentRepetition, utilField.Field.GetValueOrDefault(), utilField.FieldRepetition).Select(x => new FieldObjectInstance(Engine, Message, x)).ToArray();
                 case HL7Type.Component:
-                    var components = Message.GetComponentsFromPosition(utilField.Segment, utilField.SegmentRepetition, utilField.Field.GetValueOrDefault(), utilField.FieldRepetition, utilField.Component.GetValueOrDefault(), true).Select(x => new ComponentObjectInstance(Engine, Message, x)).ToArray();
-                    return components;
+                    return Message.GetComponentsFromPosition(utilField.Segment, utilField.SegmentRepetition, utilField.Field.GetValueOrDefault(), utilField.FieldRepetition, utilField.Component.GetValueOrDefault(), true).Select(x => new ComponentObjectInstance(Engine, Message, x)).ToArray();
                 case HL7Type.SubComponent:
-                    var subComponents = Message.GetSubComponentsFromPosition(utilField.Segment, utilField.SegmentRepetition, utilField.Field.GetValueOrDefault(), utilField.FieldRepetition, utilField.Component.GetValueOrDefault(), utilField.SubComponent.GetValueOrDefault(), true).Select(x => new SubComponentObjectInstance(Engine, Message, x)).ToArray();
-                    return subComponents;
+                    return Message.GetSubComponentsFromPosition(utilField.Segment, utilField.SegmentRepetition, utilField.Field.GetValueOrDefault(), utilField.FieldRepetition, utilField.Component.GetValueOrDefault(), utilField.SubComponent.GetValueOrDefault(), true).Select(x => new SubComponentObjectInstance(Engine, Message, x)).ToArray();
                 default:
                     return new ObjectInstance[] { };
             }

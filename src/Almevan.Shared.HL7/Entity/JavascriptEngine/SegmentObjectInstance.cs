@@ -78,14 +78,11 @@ namespace Almevan.Shared.HL7.Entity.JavascriptEngine
             switch (utilField.HL7Type)
             {
                 case HL7Type.Field:
-                    var fields = Segment.GetFieldsFromPosition(utilField.Field.GetValueOrDefault(), utilField.FieldRepetition).Select(x => new FieldObjectInstance(Engine, Message, x)).ToArray();
-                    return fields;
+                    return Segment.GetFieldsFromPosition(utilField.Field.GetValueOrDefault(), utilField.FieldRepetition).Select(x => new FieldObjectInstance(Engine, Message, x)).ToArray();
                 case HL7Type.Component:
-                    var components = Segment.GetComponentsFromPosition(utilField.Field.GetValueOrDefault(), utilField.FieldRepetition, utilField.Component.GetValueOrDefault(), true).Select(x => new ComponentObjectInstance(Engine, Message, x)).ToArray();
-                    return components;
+                    return Segment.GetComponentsFromPosition(utilField.Field.GetValueOrDefault(), utilField.FieldRepetition, utilField.Component.GetValueOrDefault(), true).Select(x => new ComponentObjectInstance(Engine, Message, x)).ToArray();
                 case HL7Type.SubComponent:
-                    var subComponents = Segment.GetSubComponentsFromPosition(utilField.Field.GetValueOrDefault(), utilField.FieldRepetition, utilField.Component.GetValueOrDefault(), utilField.SubComponent.GetValueOrDefault(), true).Select(x => new SubComponentObjectInstance(Engine, Message, x)).ToArray();
-                    return subComponents;
+                    return Segment.GetSubComponentsFromPosition(utilField.Field.GetValueOrDefault(), utilField.FieldRepetition, utilField.Component.GetValueOrDefault(), utilField.SubComponent.GetValueOrDefault(), true).Select(x => new SubComponentObjectInstance(Engine, Message, x)).ToArray();
                 default:
                     return new ObjectInstance[] { };
             }
