@@ -46,9 +46,7 @@ namespace Almevan.Shared.HL7
 
 			if (currentReader != null)
 			{
-				var deIdentificationDataType = currentReader.ReadDeIdentificationDataType(reader);
-
-				return deIdentificationDataType;
+				return currentReader.ReadDeIdentificationDataType(reader);
 			}
 
 			return null;

@@ -181,8 +181,7 @@ namespace Almevan.Shared.HL7.Service
         private string GetDataTypeOrElementNameFromChild(XElement child)
         {
             string childElementName = child.Name.LocalName;
-            string dataTypeName = childElementName.Substring(0, childElementName.LastIndexOf(".", StringComparison.Ordinal));
-            return dataTypeName;
+            return childElementName.Substring(0, childElementName.LastIndexOf(".", StringComparison.Ordinal));
         }
 
         private string GetElementValue(XElement element, string fieldSeparator, EncodingCharacters encodingCharacters)
