@@ -116,25 +116,25 @@ namespace Almevan.Shared.HL7
                 {
                     for (var index1 = 0; index1 < message1.Segments.Count; index1++)
                     {
-                        var segmenty1 = message1.Segments[index1];
-                        var segmenty2 = GetSegment(message2, segmenty1, alreadyProcessedSegments, out var index2);
-                        var processSegment = configuration.MessageComparisonFilter == null || configuration.MessageComparisonFilter.ProcessElement(segmenty1.Name, -1, -1, -1);
-                        if (segmenty2 == null)
+                        var segment1 = message1.Segments[index1];
+                        var segment2 = GetSegment(message2, segment1, alreadyProcessedSegments, out var index2);
+                        var processSegment = configuration.MessageComparisonFilter == null || configuration.MessageComparisonFilter.ProcessElement(segment1.Name, -1, -1, -1);
+                        if (segment2 == null)
                         {
                             extraSegments.Add(index1);
                             if (processSegment)
                             {
-                                result.Add(new HL7MessageDifference(message1, message2, segmenty1, index1, HL7MessageDifferenceSide.Message1));
+                                result.Add(new HL7MessageDifference(message1, message2, segment1, index1, HL7MessageDifferenceSide.Message1));
                             }
                         }
                         else
                         {
-                            alreadyProcessedSegments.Add(segmenty2);
+                            alreadyProcessedSegments.Add(segment2);
                             if (processSegment)
                             {
-                                diffList.Add(new HL7MessageDifference(message1, message2, segmenty1, segmenty2, index1, index2));
+                                diffList.Add(new HL7MessageDifference(message1, message2, segment1, segment2, index1, index2));
                             }
-                            var segmentResult = CompareSegment(elementContext, configuration, new HL7MessageDifferenceElement(message1, segmenty1), new HL7MessageDifferenceElement(message2, segmenty2), index1, index2);
+                            var segmentResult = CompareSegment(elementContext, configuration, new HL7MessageDifferenceElement(message1, segment1), new HL7MessageDifferenceElement(message2, segment2), index1, index2);
                             result.AddRange(segmentResult);
                         }
                     }
@@ -143,15 +143,15 @@ namespace Almevan.Shared.HL7
                 {
                     for (var index = 0; index < message2.Segments.Count; index++)
                     {
-                        var segmenty2 = message2.Segments[index];
-                        if (alreadyProcessedSegments.Contains(segmenty2))
+                        var segment2 = message2.Segments[index];
+                        if (alreadyProcessedSegments.Contains(segment2))
                         {
                             continue;
                         }
                         extraSegments2.Add(index);
-                        if (configuration.MessageComparisonFilter == null || configuration.MessageComparisonFilter.ProcessElement(segmenty2.Name, -1, -1, -1))
+                        if (configuration.MessageComparisonFilter == null || configuration.MessageComparisonFilter.ProcessElement(segment2.Name, -1, -1, -1))
                         {
-                            result.Add(new HL7MessageDifference(message1, message2, segmenty2, index, HL7MessageDifferenceSide.Message2));
+                            result.Add(new HL7MessageDifference(message1, message2, segment2, index, HL7MessageDifferenceSide.Message2));
                         }
                     }
                 }
@@ -160,8 +160,8 @@ namespace Almevan.Shared.HL7
                 {
                     foreach (var diff in diffList)
                     {
-                        var relativeIndexSegmentMessage1 = GetRelativeIndexSegemnt(diff.MessagePosition1.SegmentIndex, extraSegments);
-                        var relativeIndexSegmentMessage2 = GetRelativeIndexSegemnt(diff.MessagePosition2.SegmentIndex, extraSegments2);
+                        var relativeIndexSegmentMessage1 = GetRelativeIndexSegment(diff.MessagePosition1.SegmentIndex, extraSegments);
+                        var relativeIndexSegmentMessage2 = GetRelativeIndexSegment(diff.MessagePosition2.SegmentIndex, extraSegments2);
                         if (relativeIndexSegmentMessage1 != relativeIndexSegmentMessage2)
                         {
                             result.Add(diff);
@@ -173,7 +173,7 @@ namespace Almevan.Shared.HL7
             return result;
         }
 
-        private static int GetRelativeIndexSegemnt(int absoluteIndexSegment, HashSet<int> extraSegments)
+        private static int GetRelativeIndexSegment(int absoluteIndexSegment, HashSet<int> extraSegments)
         {
             return absoluteIndexSegment - extraSegments.Sum(esi => esi < absoluteIndexSegment ? 1 : 0);
         }
