@@ -190,22 +190,22 @@ namespace Almevan.Shared.HL7.UI.Presentation
     {
       indexInsertion = -1;
       StringBuilder missingContent = new StringBuilder();
-      EditorMessageTreeNode messageTreeNode1;
-      EditorSegmentTreeNode segmentTreeNode1;
-      EditorFieldTreeNode fieldTreeNode1;
-      EditorComponentTreeNode componentTreeNode1;
-      EditorSubComponentTreeNode subComponentTreeNode1;
-      HL7MessageTreeModel.FindParent(currentNode, out messageTreeNode1, out segmentTreeNode1, out fieldTreeNode1, out componentTreeNode1, out subComponentTreeNode1);
-      SegmentDefinition segmentDefinition = segmentTreeNode1?.SegmentDefinition;
-      FieldDefinition fieldDefinition1 = fieldTreeNode1?.FieldDefinition;
-      FieldDefinition fieldDefinition2 = componentTreeNode1?.FieldDefinition;
-      FieldDefinition fieldDefinition3 = subComponentTreeNode1?.FieldDefinition;
-      Message message = messageTreeNode1?.Message;
-      Segment segment = segmentTreeNode1?.Segment;
-      Field field = fieldTreeNode1?.Field;
-      Component component = componentTreeNode1?.Component;
-      SubComponent subComponent = subComponentTreeNode1?.SubComponent;
-      if (messageTreeNode1 != null && messageTreeNode1.Message != null)
+      EditorMessageTreeNode messageTreeNode;
+      EditorSegmentTreeNode segmentTreeNode;
+      EditorFieldTreeNode fieldTreeNode;
+      EditorComponentTreeNode componentTreeNode;
+      EditorSubComponentTreeNode subComponentTreeNode;
+      HL7MessageTreeModel.FindParent(currentNode, out messageTreeNode, out segmentTreeNode, out fieldTreeNode, out componentTreeNode, out subComponentTreeNode);
+      SegmentDefinition segmentDefinition = segmentTreeNode?.SegmentDefinition;
+      FieldDefinition fieldDefinition = fieldTreeNode?.FieldDefinition;
+      FieldDefinition componentDefinition = componentTreeNode?.FieldDefinition;
+      FieldDefinition subComponentDefinition = subComponentTreeNode?.FieldDefinition;
+      Message message = messageTreeNode?.Message;
+      Segment segment = segmentTreeNode?.Segment;
+      Field field = fieldTreeNode?.Field;
+      Component component = componentTreeNode?.Component;
+      SubComponent subComponent = subComponentTreeNode?.SubComponent;
+      if (messageTreeNode != null && messageTreeNode.Message != null)
       {
         int subComponentIndex = -1;
         int componentIndex = -1;
@@ -215,20 +215,20 @@ namespace Almevan.Shared.HL7.UI.Presentation
         string fieldText = string.Empty;
         string componentText = string.Empty;
         string subComponentText = string.Empty;
-        string subComponentDelimiter = messageTreeNode1.Message.SubComponentDelimiter;
-        string componentDelimiter = messageTreeNode1.Message.ComponentDelimiter;
-        string fieldDelimiter = messageTreeNode1.Message.FieldDelimiter;
-        string repeatDelimiter = messageTreeNode1.Message.RepeatDelimiter;
-        string escapeDelimiter = messageTreeNode1.Message.EscapeDelimiter;
-        if (fieldDefinition3 != null && subComponent == null)
-          missingContent.Insert(0, SpecificationDefinitionUtil.CreateTemplateMissingContentSubComponent(fieldDefinition2, component, subComponentTreeNode1.FieldLink, subComponentDelimiter, out subComponentIndex));
-        if (fieldDefinition2 != null && component == null)
-          missingContent.Insert(0, SpecificationDefinitionUtil.CreateTemplateMissingContentComponent(fieldDefinition1, field, componentTreeNode1.FieldLink, componentDelimiter, out componentIndex));
-        if (fieldDefinition1 != null && field == null)
-          missingContent.Insert(0, SpecificationDefinitionUtil.CreateTemplateMissingContentField(segmentDefinition, segment, fieldTreeNode1.FieldLink, fieldDelimiter, out fieldIndex));
+        string subComponentDelimiter = messageTreeNode.Message.SubComponentDelimiter;
+        string componentDelimiter = messageTreeNode.Message.ComponentDelimiter;
+        string fieldDelimiter = messageTreeNode.Message.FieldDelimiter;
+        string repeatDelimiter = messageTreeNode.Message.RepeatDelimiter;
+        string escapeDelimiter = messageTreeNode.Message.EscapeDelimiter;
+        if (subComponentDefinition != null && subComponent == null)
+          missingContent.Insert(0, SpecificationDefinitionUtil.CreateTemplateMissingContentSubComponent(componentDefinition, component, subComponentTreeNode.FieldLink, subComponentDelimiter, out subComponentIndex));
+        if (componentDefinition != null && component == null)
+          missingContent.Insert(0, SpecificationDefinitionUtil.CreateTemplateMissingContentComponent(fieldDefinition, field, componentTreeNode.FieldLink, componentDelimiter, out componentIndex));
+        if (fieldDefinition != null && field == null)
+          missingContent.Insert(0, SpecificationDefinitionUtil.CreateTemplateMissingContentField(segmentDefinition, segment, fieldTreeNode.FieldLink, fieldDelimiter, out fieldIndex));
         if (segmentDefinition != null && segment == null)
         {
-          segmentIndex = HL7MessageTreeModel.GetInsertionSegmentIndex((BaseNode) messageTreeNode1, (BaseNode) segmentTreeNode1);
+          segmentIndex = HL7MessageTreeModel.GetInsertionSegmentIndex((BaseNode) messageTreeNode, (BaseNode) segmentTreeNode);
           missingContent.Insert(0, !string.IsNullOrEmpty(segmentDefinition.SegmentId) ? segmentDefinition.SegmentId : segmentDefinition.Name);
           if (segmentIndex >= 0)
             missingContent.Insert(0, "\n");
