@@ -510,8 +510,7 @@ namespace Almevan.Shared.HL7.UI.Presentation
             {
               if (!usageTypeToHide.Contains(groupOrSegmentReference.SegmentReference.Usage))
               {
-                int num = segmentIndex;
-                EditorSegmentTreeNode segmentTreeNode = HL7MessageTreeModel.CreateSegmentNode(segment, num, segmentReference, segmentDefinition);
+                EditorSegmentTreeNode segmentTreeNode = HL7MessageTreeModel.CreateSegmentNode(segment, segmentIndex, segmentReference, segmentDefinition);
                 groupTreeNode.AddChild((BaseNode) segmentTreeNode);
               }
               ++segmentIndex;
