@@ -32,13 +32,13 @@ namespace Almevan.Shared.HL7.UI.Presentation
       {
         EditorSegmentTreeNode segmentTreeNode = (EditorSegmentTreeNode) node;
         foreach (EditorFieldTreeNode subNode in GetSegmentRepresentation(segmentTreeNode.Segment, segmentTreeNode.SegmentLink, segmentTreeNode.SegmentDefinition, specificationDefinition, showEmptyElements, usageTypeToHide))
-          node.AddChild((BaseNode) subNode);
+          node.AddChild(subNode);
       }
       else if (node is EditorFieldTreeNode)
       {
         EditorFieldTreeNode fieldTreeNode = (EditorFieldTreeNode) node;
         foreach (EditorComponentTreeNode subNode in GetFieldRepresentation(fieldTreeNode.Field, fieldTreeNode.FieldLink, fieldTreeNode.FieldDefinition, fieldTreeNode.SegmentName, fieldTreeNode.FieldPosition, specificationDefinition, showEmptyElements, usageTypeToHide))
-          node.AddChild((BaseNode) subNode);
+          node.AddChild(subNode);
       }
       else
       {
@@ -46,7 +46,7 @@ namespace Almevan.Shared.HL7.UI.Presentation
           return;
         EditorComponentTreeNode componentTreeNode = (EditorComponentTreeNode) node;
         foreach (EditorSubComponentTreeNode subNode in GetComponentRepresentation(componentTreeNode.Component, componentTreeNode.FieldLink, componentTreeNode.FieldDefinition, componentTreeNode.SegmentName, componentTreeNode.FieldPosition, componentTreeNode.ComponentPosition, specificationDefinition, showEmptyElements, usageTypeToHide))
-          node.AddChild((BaseNode) subNode);
+          node.AddChild(subNode);
       }
     }
 
@@ -80,13 +80,13 @@ namespace Almevan.Shared.HL7.UI.Presentation
         while (index < message.Segments.Count)
         {
           Segment segment = message.Segments[index];
-          SegmentGroupOrSegmentLink segmentLink = (SegmentGroupOrSegmentLink) null;
+          SegmentGroupOrSegmentLink segmentLink = null;
           if (messageLinkList != null)
           {
-            int matchIndex = messageLinkList.FindIndex(nextLinkIndex, (Predicate<SegmentGroupOrSegmentLink>) (p => HL7MessageTreeModel.IsSegmentGroupOrSegmentLinkMatchSegmentName(specificationDefinition, p, segment.Name)));
+            int matchIndex = messageLinkList.FindIndex(nextLinkIndex, p => HL7MessageTreeModel.IsSegmentGroupOrSegmentLinkMatchSegmentName(specificationDefinition, p, segment.Name));
             if (matchIndex == -1)
             {
-              int firstMatchIndex = messageLinkList.FindIndex((Predicate<SegmentGroupOrSegmentLink>) (p => HL7MessageTreeModel.IsSegmentGroupOrSegmentLinkMatchSegmentName(specificationDefinition, p, segment.Name)));
+              int firstMatchIndex = messageLinkList.FindIndex(p => HL7MessageTreeModel.IsSegmentGroupOrSegmentLinkMatchSegmentName(specificationDefinition, p, segment.Name));
               if (firstMatchIndex >= 0)
               {
                 SegmentGroupOrSegmentLink groupOrSegmentLink = messageLinkList[firstMatchIndex];
@@ -119,7 +119,7 @@ namespace Almevan.Shared.HL7.UI.Presentation
               if (!usageTypeToHide.Contains(segmentLink.SegmentReference.Usage))
               {
                 SegmentDefinition segmentDefinition = specificationDefinition.GetSegment(segmentLink.SegmentReference.Name);
-                newHL7Message.AddChild((BaseNode) CreateSegmentNode(segment, index, segmentLink.SegmentReference, segmentDefinition));
+                newHL7Message.AddChild(CreateSegmentNode(segment, index, segmentLink.SegmentReference, segmentDefinition));
               }
               ++index;
             }
@@ -127,12 +127,12 @@ namespace Almevan.Shared.HL7.UI.Presentation
             {
               EditorSegmentGroupTreeNode groupTreeNode = GetSegmentGroupLinkRepresentation(segmentLink.SegmentGroupReference, message.Segments, ref index, specificationDefinition, showEmptyElements, usageTypeToHide);
               if (!usageTypeToHide.Contains(segmentLink.SegmentGroupReference.Usage))
-                newHL7Message.AddChild((BaseNode) groupTreeNode);
+                newHL7Message.AddChild(groupTreeNode);
             }
           }
           else
           {
-            newHL7Message.AddChild((BaseNode) CreateSegmentNode(segment, index, (SegmentLink) null, (SegmentDefinition) null));
+            newHL7Message.AddChild(CreateSegmentNode(segment, index, null, null));
             ++index;
           }
         }
@@ -149,7 +149,7 @@ namespace Almevan.Shared.HL7.UI.Presentation
       }
       catch (Exception ex)
       {
-        throw new HL7MessageTreeModelCreationException(ex.Message, ex, (HL7MessageTreeModel) null, typeof (Message), (object) message);
+        throw new HL7MessageTreeModelCreationException(ex.Message, ex, null, typeof (Message), message);
       }
     }
 
@@ -228,7 +228,7 @@ namespace Almevan.Shared.HL7.UI.Presentation
           missingContent.Insert(0, SpecificationDefinitionUtil.CreateTemplateMissingContentField(segmentDefinition, segment, fieldTreeNode.FieldLink, fieldDelimiter, out fieldIndex));
         if (segmentDefinition != null && segment == null)
         {
-          segmentIndex = HL7MessageTreeModel.GetInsertionSegmentIndex((BaseNode) messageTreeNode, (BaseNode) segmentTreeNode);
+          segmentIndex = HL7MessageTreeModel.GetInsertionSegmentIndex(messageTreeNode, segmentTreeNode);
           missingContent.Insert(0, !string.IsNullOrEmpty(segmentDefinition.SegmentId) ? segmentDefinition.SegmentId : segmentDefinition.Name);
           if (segmentIndex >= 0)
             missingContent.Insert(0, "\n");
@@ -346,11 +346,11 @@ namespace Almevan.Shared.HL7.UI.Presentation
       out EditorComponentTreeNode componentTreeNode,
       out EditorSubComponentTreeNode subComponentTreeNode)
     {
-      messageTreeNode = (EditorMessageTreeNode) null;
-      segmentTreeNode = (EditorSegmentTreeNode) null;
-      fieldTreeNode = (EditorFieldTreeNode) null;
-      componentTreeNode = (EditorComponentTreeNode) null;
-      subComponentTreeNode = (EditorSubComponentTreeNode) null;
+      messageTreeNode = null;
+      segmentTreeNode = null;
+      fieldTreeNode = null;
+      componentTreeNode = null;
+      subComponentTreeNode = null;
       if (HL7MessageTreeModel.IsMessageNode(currentNode))
       {
         messageTreeNode = currentNode as EditorMessageTreeNode;
@@ -401,10 +401,10 @@ namespace Almevan.Shared.HL7.UI.Presentation
           switch (node)
           {
             case EditorSegmentGroupTreeNode _:
-              segmentList.AddRange((IEnumerable<Segment>) HL7MessageTreeModel.GetSegmentObjectInGroup(node));
+              segmentList.AddRange(HL7MessageTreeModel.GetSegmentObjectInGroup(node));
               continue;
             case EditorSegmentTreeNode _:
-              if (!(bool) node.GetType().GetProperty("IsEmpty").GetValue((object) node, (object[]) null))
+              if (!(bool) node.GetType().GetProperty("IsEmpty").GetValue(node, null))
               {
                 EditorSegmentTreeNode segmentTreeNode = node as EditorSegmentTreeNode;
                 segmentList.Add(segmentTreeNode.Segment);
@@ -430,7 +430,7 @@ namespace Almevan.Shared.HL7.UI.Presentation
           if (node is EditorSegmentGroupTreeNode)
             flag = HL7MessageTreeModel.CheckSegmentGroupIsEmpty(node);
           else
-            flag = (bool) property.GetValue((object) node, (object[]) null);
+            flag = (bool) property.GetValue(node, null);
           if (!flag)
             return false;
         }
@@ -458,7 +458,7 @@ namespace Almevan.Shared.HL7.UI.Presentation
         return HL7MessageTreeModel.FindNodeFromObject<Field>(baseNodes, elementTofind, specificationDefinition, showEmptyElements, usageTypeToHide);
       if (elementTofind.SegmentObject != null || !string.IsNullOrEmpty(elementTofind.HL7Field.Segment))
         return HL7MessageTreeModel.FindNodeFromObject<Segment>(baseNodes, elementTofind, specificationDefinition, showEmptyElements, usageTypeToHide);
-      return elementTofind.Message != null ? HL7MessageTreeModel.FindNodeFromObject<Message>(baseNodes, elementTofind, specificationDefinition, showEmptyElements, usageTypeToHide) : (BaseEditorNode) null;
+      return elementTofind.Message != null ? HL7MessageTreeModel.FindNodeFromObject<Message>(baseNodes, elementTofind, specificationDefinition, showEmptyElements, usageTypeToHide) : null;
     }
 
     private static BaseNode GetEmptySegmentGroupOrSegmentLinkRepresentation(
@@ -471,7 +471,7 @@ namespace Almevan.Shared.HL7.UI.Presentation
         if (!usageTypeToHide.Contains(segmentGroupOrSegmentLink.SegmentReference.Usage))
         {
           SegmentDefinition segmentDefinition = specificationDefinition.GetSegment(segmentGroupOrSegmentLink.SegmentReference.Name);
-          return (BaseNode) HL7MessageTreeModel.CreateSegmentNode((Segment) null, -1, segmentGroupOrSegmentLink.SegmentReference, segmentDefinition);
+          return HL7MessageTreeModel.CreateSegmentNode(null, -1, segmentGroupOrSegmentLink.SegmentReference, segmentDefinition);
         }
       }
       else if (segmentGroupOrSegmentLink.IsSegmentGroupReference && !usageTypeToHide.Contains(segmentGroupOrSegmentLink.SegmentGroupReference.Usage))
@@ -483,9 +483,9 @@ namespace Almevan.Shared.HL7.UI.Presentation
           if (representation != null)
             groupTreeNode.AddChild(representation);
         }
-        return (BaseNode) groupTreeNode;
+        return groupTreeNode;
       }
-      return (BaseNode) null;
+      return null;
     }
 
     private static EditorSegmentGroupTreeNode GetSegmentGroupLinkRepresentation(
@@ -501,7 +501,7 @@ namespace Almevan.Shared.HL7.UI.Presentation
       {
         do
         {
-          Segment segment = segmentIndex < segments.Count ? segments[segmentIndex] : (Segment) null;
+          Segment segment = segmentIndex < segments.Count ? segments[segmentIndex] : null;
           if (groupOrSegmentReference.IsSegmentReference)
           {
             SegmentLink segmentReference = groupOrSegmentReference.SegmentReference;
@@ -511,19 +511,19 @@ namespace Almevan.Shared.HL7.UI.Presentation
               if (!usageTypeToHide.Contains(groupOrSegmentReference.SegmentReference.Usage))
               {
                 EditorSegmentTreeNode segmentTreeNode = HL7MessageTreeModel.CreateSegmentNode(segment, segmentIndex, segmentReference, segmentDefinition);
-                groupTreeNode.AddChild((BaseNode) segmentTreeNode);
+                groupTreeNode.AddChild(segmentTreeNode);
               }
               ++segmentIndex;
               continue;
             }
             if (showMissingElements && !usageTypeToHide.Contains(groupOrSegmentReference.SegmentReference.Usage))
-              groupTreeNode.AddChild((BaseNode) HL7MessageTreeModel.CreateSegmentNode((Segment) null, -1, segmentReference, segmentDefinition));
+              groupTreeNode.AddChild(HL7MessageTreeModel.CreateSegmentNode(null, -1, segmentReference, segmentDefinition));
           }
           else if (groupOrSegmentReference.IsSegmentGroupReference)
           {
             EditorSegmentGroupTreeNode newSubGroupTreeNode = HL7MessageTreeModel.GetSegmentGroupLinkRepresentation(groupOrSegmentReference.SegmentGroupReference, segments, ref segmentIndex, specificationDefinition, showMissingElements, usageTypeToHide);
             if ((showMissingElements || !newSubGroupTreeNode.IsEmpty) && !usageTypeToHide.Contains(groupOrSegmentReference.SegmentGroupReference.Usage))
-              groupTreeNode.AddChild((BaseNode) newSubGroupTreeNode);
+              groupTreeNode.AddChild(newSubGroupTreeNode);
           }
         }
         while (groupOrSegmentReference.IsRepeatable() && HL7MessageTreeModel.IsNextSegmentRepeatedChild(specificationDefinition, segments, segmentIndex, groupOrSegmentReference));
@@ -552,15 +552,15 @@ namespace Almevan.Shared.HL7.UI.Presentation
       try
       {
         List<EditorFieldTreeNode> newSubNodes = new List<EditorFieldTreeNode>();
-        List<FieldLink> fieldLinkList = specificationDefinition != null && segmentDefinition != null && segmentDefinition.ContainsFieldReference ? segmentDefinition.FieldReferences : (List<FieldLink>) null;
+        List<FieldLink> fieldLinkList = specificationDefinition != null && segmentDefinition != null && segmentDefinition.ContainsFieldReference ? segmentDefinition.FieldReferences : null;
         int firstMissingPosition = 0;
         if (segment != null && segment.ContainsField)
         {
           for (int index = 0; index < segment.Fields.Count; ++index)
           {
             Field field = segment.Fields[index];
-            FieldLink fieldLink = (FieldLink) null;
-            FieldDefinition fieldDefinition = (FieldDefinition) null;
+            FieldLink fieldLink = null;
+            FieldDefinition fieldDefinition = null;
             if (fieldLinkList != null && field.Position - 1 < fieldLinkList.Count)
             {
               fieldLink = fieldLinkList[field.Position - 1];
@@ -579,14 +579,14 @@ namespace Almevan.Shared.HL7.UI.Presentation
             FieldLink fieldLink = fieldLinkList[position];
             FieldDefinition fieldDefinition = specificationDefinition.GetField(fieldLink.DataType);
             if (!usageTypeToHide.Contains(fieldLink.Usage))
-              newSubNodes.Add(HL7MessageTreeModel.CreateFieldNode((Field) null, -1, fieldLink, fieldDefinition, segmentName, position + 1));
+              newSubNodes.Add(HL7MessageTreeModel.CreateFieldNode(null, -1, fieldLink, fieldDefinition, segmentName, position + 1));
           }
         }
         return newSubNodes;
       }
       catch (Exception ex)
       {
-        throw new HL7MessageTreeModelCreationException(ex.Message, ex, (HL7MessageTreeModel) null, typeof (Segment), (object) segment);
+        throw new HL7MessageTreeModelCreationException(ex.Message, ex, null, typeof (Segment), segment);
       }
     }
 
@@ -603,15 +603,15 @@ namespace Almevan.Shared.HL7.UI.Presentation
       try
       {
         List<EditorComponentTreeNode> newSubNodes = new List<EditorComponentTreeNode>();
-        List<FieldLink> fieldLinkList = specificationDefinition != null && fieldDefinition != null && fieldDefinition.ContainsFieldReference ? fieldDefinition.FieldReferences : (List<FieldLink>) null;
+        List<FieldLink> fieldLinkList = specificationDefinition != null && fieldDefinition != null && fieldDefinition.ContainsFieldReference ? fieldDefinition.FieldReferences : null;
         int firstMissingPosition = 0;
         if (field != null && field.HasChildren)
         {
           for (int index = 0; index < field.Components.Count; ++index)
           {
             Component component = field.Components[index];
-            FieldLink componentLink = (FieldLink) null;
-            FieldDefinition componentDefinition = (FieldDefinition) null;
+            FieldLink componentLink = null;
+            FieldDefinition componentDefinition = null;
             if (fieldLinkList != null && index < fieldLinkList.Count)
             {
               componentLink = fieldLinkList[index];
@@ -629,14 +629,14 @@ namespace Almevan.Shared.HL7.UI.Presentation
             FieldLink missingFieldLink = fieldLinkList[position];
             FieldDefinition componentDefinition = specificationDefinition.GetField(missingFieldLink.DataType);
             if (!usageTypeToHide.Contains(missingFieldLink.Usage))
-              newSubNodes.Add(HL7MessageTreeModel.CreateComponentNode((Component) null, missingFieldLink, componentDefinition, segmentName, fieldPosition, position + 1));
+              newSubNodes.Add(HL7MessageTreeModel.CreateComponentNode(null, missingFieldLink, componentDefinition, segmentName, fieldPosition, position + 1));
           }
         }
         return newSubNodes;
       }
       catch (Exception ex)
       {
-        throw new HL7MessageTreeModelCreationException(ex.Message, ex, (HL7MessageTreeModel) null, typeof (Field), (object) field);
+        throw new HL7MessageTreeModelCreationException(ex.Message, ex, null, typeof (Field), field);
       }
     }
 
@@ -654,15 +654,15 @@ namespace Almevan.Shared.HL7.UI.Presentation
       try
       {
         List<EditorSubComponentTreeNode> newSubNodes = new List<EditorSubComponentTreeNode>();
-        List<FieldLink> fieldLinkList = specificationDefinition != null && componentDefinition != null && componentDefinition.ContainsFieldReference ? componentDefinition.FieldReferences : (List<FieldLink>) null;
+        List<FieldLink> fieldLinkList = specificationDefinition != null && componentDefinition != null && componentDefinition.ContainsFieldReference ? componentDefinition.FieldReferences : null;
         int firstMissingPosition = 0;
         if (component != null && component.HasChildren)
         {
           for (int index = 0; index < component.SubComponents.Count; ++index)
           {
             SubComponent subComponent = component.SubComponents[index];
-            FieldLink fieldLink = (FieldLink) null;
-            FieldDefinition fieldDefinition = (FieldDefinition) null;
+            FieldLink fieldLink = null;
+            FieldDefinition fieldDefinition = null;
             if (fieldLinkList != null && index < fieldLinkList.Count)
             {
               fieldLink = fieldLinkList[index];
@@ -680,14 +680,14 @@ namespace Almevan.Shared.HL7.UI.Presentation
             FieldLink fieldLink = fieldLinkList[position];
             FieldDefinition fieldDefinition = specificationDefinition.GetField(fieldLink.DataType);
             if (!usageTypeToHide.Contains(fieldLink.Usage))
-              newSubNodes.Add(HL7MessageTreeModel.CreateSubComponentNode((SubComponent) null, fieldLink, fieldDefinition, segmentName, fieldPosition, componentPosition, position + 1));
+              newSubNodes.Add(HL7MessageTreeModel.CreateSubComponentNode(null, fieldLink, fieldDefinition, segmentName, fieldPosition, componentPosition, position + 1));
           }
         }
         return newSubNodes;
       }
       catch (Exception ex)
       {
-        throw new HL7MessageTreeModelCreationException(ex.Message, ex, (HL7MessageTreeModel) null, typeof (Component), (object) component);
+        throw new HL7MessageTreeModelCreationException(ex.Message, ex, null, typeof (Component), component);
       }
     }
 
@@ -706,8 +706,8 @@ namespace Almevan.Shared.HL7.UI.Presentation
     {
       EditorSegmentGroupTreeNode segmentGroupNode = new EditorSegmentGroupTreeNode(segmentGroupLink);
       StringBuilder stringBuilder = new StringBuilder();
-      stringBuilder.AppendLine(string.Format("Usage: {0}", (object) segmentGroupLink.Usage.GetDisplayName()));
-      stringBuilder.AppendLine(string.Format("Repeating : {0}", segmentGroupLink.Max.TryParseInt(int.MaxValue) > 1 ? (object) "Yes" : (object) "No"));
+      stringBuilder.AppendLine(string.Format("Usage: {0}", segmentGroupLink.Usage.GetDisplayName()));
+      stringBuilder.AppendLine(string.Format("Repeating : {0}", segmentGroupLink.Max.TryParseInt(int.MaxValue) > 1 ? "Yes" : "No"));
       segmentGroupNode.ToolTipText = stringBuilder.ToString();
       return segmentGroupNode;
     }
@@ -722,8 +722,8 @@ namespace Almevan.Shared.HL7.UI.Presentation
       StringBuilder stringBuilder = new StringBuilder();
       if (segmentLink != null)
       {
-        stringBuilder.AppendLine(string.Format("Usage: {0}", (object) segmentLink.Usage.GetDisplayName()));
-        stringBuilder.AppendLine(string.Format("Repeating : {0}", segmentLink.Max.TryParseInt(int.MaxValue) > 1 ? (object) "Yes" : (object) "No"));
+        stringBuilder.AppendLine(string.Format("Usage: {0}", segmentLink.Usage.GetDisplayName()));
+        stringBuilder.AppendLine(string.Format("Repeating : {0}", segmentLink.Max.TryParseInt(int.MaxValue) > 1 ? "Yes" : "No"));
       }
       segmentTreeNode.ToolTipText = stringBuilder.ToString();
       return segmentTreeNode;
@@ -740,11 +740,11 @@ namespace Almevan.Shared.HL7.UI.Presentation
       EditorFieldTreeNode fieldTreeNode = new EditorFieldTreeNode(field, fieldIndex, fieldLink, fieldDefinition, segmentName, fieldPosition);
       StringBuilder stringBuilder = new StringBuilder();
       if (fieldDefinition != null)
-        stringBuilder.AppendLine(string.Format("Data Type: {0}", (object) fieldDefinition.DataTypeAndName));
+        stringBuilder.AppendLine(string.Format("Data Type: {0}", fieldDefinition.DataTypeAndName));
       if (fieldLink != null)
       {
-        stringBuilder.AppendLine(string.Format("Usage: {0}", (object) fieldLink.Usage.GetDisplayName()));
-        stringBuilder.AppendLine(string.Format("Repeating : {0}", fieldLink.Max.TryParseInt(int.MaxValue) > 1 ? (object) "Yes" : (object) "No"));
+        stringBuilder.AppendLine(string.Format("Usage: {0}", fieldLink.Usage.GetDisplayName()));
+        stringBuilder.AppendLine(string.Format("Repeating : {0}", fieldLink.Max.TryParseInt(int.MaxValue) > 1 ? "Yes" : "No"));
       }
       fieldTreeNode.ToolTipText = stringBuilder.ToString();
       return fieldTreeNode;
@@ -761,11 +761,11 @@ namespace Almevan.Shared.HL7.UI.Presentation
       EditorComponentTreeNode componentTreeNode = new EditorComponentTreeNode(component, componentLink, componentDefinition, segmentName, fieldPosition, componentPosition);
       StringBuilder stringBuilder = new StringBuilder();
       if (componentDefinition != null)
-        stringBuilder.AppendLine(string.Format("Data Type: {0}", (object) componentDefinition.DataTypeAndName));
+        stringBuilder.AppendLine(string.Format("Data Type: {0}", componentDefinition.DataTypeAndName));
       if (componentLink != null)
       {
-        stringBuilder.AppendLine(string.Format("Usage: {0}", (object) componentLink.Usage.GetDisplayName()));
-        stringBuilder.AppendLine(string.Format("Repeating : {0}", componentLink.Max.TryParseInt(int.MaxValue) > 1 ? (object) "Yes" : (object) "No"));
+        stringBuilder.AppendLine(string.Format("Usage: {0}", componentLink.Usage.GetDisplayName()));
+        stringBuilder.AppendLine(string.Format("Repeating : {0}", componentLink.Max.TryParseInt(int.MaxValue) > 1 ? "Yes" : "No"));
       }
       componentTreeNode.ToolTipText = stringBuilder.ToString();
       return componentTreeNode;
@@ -783,11 +783,11 @@ namespace Almevan.Shared.HL7.UI.Presentation
       EditorSubComponentTreeNode subComponentTreeNode = new EditorSubComponentTreeNode(subComponent, subComponentLink, subComponentDefinition, segmentName, fieldPosition, componentPosition, subComponentPosition);
       StringBuilder stringBuilder = new StringBuilder();
       if (subComponentDefinition != null)
-        stringBuilder.AppendLine(string.Format("Data Type: {0}", (object) subComponentDefinition.DataTypeAndName));
+        stringBuilder.AppendLine(string.Format("Data Type: {0}", subComponentDefinition.DataTypeAndName));
       if (subComponentLink != null)
       {
-        stringBuilder.AppendLine(string.Format("Usage: {0}", (object) subComponentLink.Usage.GetDisplayName()));
-        stringBuilder.AppendLine(string.Format("Repeating : {0}", subComponentLink.Max.TryParseInt(int.MaxValue) > 1 ? (object) "Yes" : (object) "No"));
+        stringBuilder.AppendLine(string.Format("Usage: {0}", subComponentLink.Usage.GetDisplayName()));
+        stringBuilder.AppendLine(string.Format("Repeating : {0}", subComponentLink.Max.TryParseInt(int.MaxValue) > 1 ? "Yes" : "No"));
       }
       subComponentTreeNode.ToolTipText = stringBuilder.ToString();
       return subComponentTreeNode;
@@ -798,7 +798,7 @@ namespace Almevan.Shared.HL7.UI.Presentation
       SegmentGroupOrSegmentLink segmentGroupOrSegmentLink,
       string segmentName)
     {
-      SegmentLink segmentLink = (SegmentLink) null;
+      SegmentLink segmentLink = null;
       return HL7MessageTreeModel.IsSegmentGroupOrSegmentLinkMatchSegmentName(specificationDefinition, segmentGroupOrSegmentLink, segmentName, out segmentLink);
     }
 
@@ -808,7 +808,7 @@ namespace Almevan.Shared.HL7.UI.Presentation
       string segmentName,
       out SegmentLink segmentLink)
     {
-      segmentLink = (SegmentLink) null;
+      segmentLink = null;
       if (segmentGroupOrSegmentLink.IsSegmentReference)
       {
         SegmentDefinition segment = specificationDefinition.GetSegment(segmentGroupOrSegmentLink.SegmentReference.Name);
@@ -834,7 +834,7 @@ namespace Almevan.Shared.HL7.UI.Presentation
       BaseNode currentNode)
     {
       int count = 0;
-      Segment previousSegment = (Segment) null;
+      Segment previousSegment = null;
       if (currentNode != null && HL7MessageTreeModel.IsSegmentNode(currentNode))
       {
         HL7MessageTreeModel.GetInsertionSegmentIndex(baseMessageNode.Nodes, currentNode, out count, out previousSegment);
@@ -856,10 +856,10 @@ namespace Almevan.Shared.HL7.UI.Presentation
       out Segment previousSegment)
     {
       count = 0;
-      previousSegment = (Segment) null;
+      previousSegment = null;
       if (collection != null && currentNode != null)
       {
-        foreach (object obj in (IEnumerable) collection)
+        foreach (object obj in collection)
         {
           if (obj == currentNode)
             return true;
@@ -894,7 +894,7 @@ namespace Almevan.Shared.HL7.UI.Presentation
       int currentIndex,
       SegmentLink segmentLink)
     {
-      return segmentValidationList == null || segmentValidationList.Count <= currentIndex || segmentValidationList[currentIndex].SegmentValidation == null || segmentValidationList[currentIndex].SegmentValidation.SegmentLink != segmentLink ? (List<SegmentPointer>) null : segmentValidationList[currentIndex].SegmentValidation.SegmentPointers;
+      return segmentValidationList == null || segmentValidationList.Count <= currentIndex || segmentValidationList[currentIndex].SegmentValidation == null || segmentValidationList[currentIndex].SegmentValidation.SegmentLink != segmentLink ? null : segmentValidationList[currentIndex].SegmentValidation.SegmentPointers;
     }
 
     private static List<SegmentValidationPair> GetSegmentGroupLinkFromValidationPair(
@@ -902,7 +902,7 @@ namespace Almevan.Shared.HL7.UI.Presentation
       int currentIndex,
       SegmentGroupLink segmentGroupLink)
     {
-      return segmentValidationList == null || segmentValidationList.Count <= currentIndex || segmentValidationList[currentIndex].SegmentGroupValidation == null || segmentValidationList[currentIndex].SegmentGroupValidation.SegmentGroupLink != segmentGroupLink ? (List<SegmentValidationPair>) null : segmentValidationList[currentIndex].SegmentGroupValidation.SegmentValidationList;
+      return segmentValidationList == null || segmentValidationList.Count <= currentIndex || segmentValidationList[currentIndex].SegmentGroupValidation == null || segmentValidationList[currentIndex].SegmentGroupValidation.SegmentGroupLink != segmentGroupLink ? null : segmentValidationList[currentIndex].SegmentGroupValidation.SegmentValidationList;
     }
 
     private static List<string> GetSegmentNameToAvoid(
@@ -949,7 +949,7 @@ namespace Almevan.Shared.HL7.UI.Presentation
         if (nodeFromObject != null)
           return nodeFromObject;
       }
-      return (BaseEditorNode) null;
+      return null;
     }
 
     private static BaseEditorNode FindNodeFromObject<T>(
@@ -969,7 +969,7 @@ namespace Almevan.Shared.HL7.UI.Presentation
         return HL7MessageTreeModel.FindNodeFromObject<T>((EditorFieldTreeNode) baseNode, elementTofind, specificationDefinition, showEmptyElements, usageTypeToHide);
       if (baseNode is EditorComponentTreeNode)
         return HL7MessageTreeModel.FindNodeFromObject<T>((EditorComponentTreeNode) baseNode, elementTofind, specificationDefinition, showEmptyElements, usageTypeToHide);
-      return baseNode is EditorSubComponentTreeNode ? HL7MessageTreeModel.FindNodeFromObject<T>((EditorSubComponentTreeNode) baseNode, elementTofind, specificationDefinition, showEmptyElements, usageTypeToHide) : (BaseEditorNode) null;
+      return baseNode is EditorSubComponentTreeNode ? HL7MessageTreeModel.FindNodeFromObject<T>((EditorSubComponentTreeNode) baseNode, elementTofind, specificationDefinition, showEmptyElements, usageTypeToHide) : null;
     }
 
     private static BaseEditorNode FindNodeFromObject<T>(
@@ -979,9 +979,9 @@ namespace Almevan.Shared.HL7.UI.Presentation
       bool showEmptyElements,
       HashSet<UsageType> usageTypeToHide)
     {
-      if (typeof (T) == typeof (Message) && baseNode.Message.IMessageEquals((IMessage) elementTofind.Message))
-        return (BaseEditorNode) baseNode;
-      if (HL7MessageTreeModel.PerformDepthSearch(typeof (T), typeof (Message)) && (elementTofind.Message == null || baseNode.Message.IMessageEquals((IMessage) elementTofind.Message)) && baseNode.ContainsNode)
+      if (typeof (T) == typeof (Message) && baseNode.Message.IMessageEquals(elementTofind.Message))
+        return baseNode;
+      if (HL7MessageTreeModel.PerformDepthSearch(typeof (T), typeof (Message)) && (elementTofind.Message == null || baseNode.Message.IMessageEquals(elementTofind.Message)) && baseNode.ContainsNode)
       {
         foreach (BaseEditorNode baseNode1 in baseNode.Nodes)
         {
@@ -990,7 +990,7 @@ namespace Almevan.Shared.HL7.UI.Presentation
             return nodeFromObject;
         }
       }
-      return (BaseEditorNode) null;
+      return null;
     }
 
     private static BaseEditorNode FindNodeFromObject<T>(
@@ -1009,7 +1009,7 @@ namespace Almevan.Shared.HL7.UI.Presentation
             return nodeFromObject;
         }
       }
-      return (BaseEditorNode) null;
+      return null;
     }
 
     private static BaseEditorNode FindNodeFromObject<T>(
@@ -1020,10 +1020,10 @@ namespace Almevan.Shared.HL7.UI.Presentation
       HashSet<UsageType> usageTypeToHide)
     {
       if (typeof (T) == typeof (Segment) && (elementTofind.SegmentObject == baseNode.Segment || elementTofind.Position == baseNode.Text))
-        return (BaseEditorNode) baseNode;
+        return baseNode;
       if (HL7MessageTreeModel.PerformDepthSearch(typeof (T), typeof (Segment)) && (elementTofind.SegmentObject == baseNode.Segment || elementTofind.Position.StartsWith(baseNode.Text)))
       {
-        HL7MessageTreeModel.ProcessSubNodes((BaseNode) baseNode, specificationDefinition, showEmptyElements, usageTypeToHide);
+        HL7MessageTreeModel.ProcessSubNodes(baseNode, specificationDefinition, showEmptyElements, usageTypeToHide);
         if (baseNode.ContainsNode)
         {
           foreach (BaseEditorNode baseNode1 in baseNode.Nodes)
@@ -1034,7 +1034,7 @@ namespace Almevan.Shared.HL7.UI.Presentation
           }
         }
       }
-      return (BaseEditorNode) null;
+      return null;
     }
 
     private static BaseEditorNode FindNodeFromObject<T>(
@@ -1045,10 +1045,10 @@ namespace Almevan.Shared.HL7.UI.Presentation
       HashSet<UsageType> usageTypeToHide)
     {
       if (typeof (T) == typeof (Field) && (elementTofind.FieldObject == baseNode.Field || elementTofind.Position == baseNode.Text))
-        return (BaseEditorNode) baseNode;
+        return baseNode;
       if (HL7MessageTreeModel.PerformDepthSearch(typeof (T), typeof (Field)) && (elementTofind.FieldObject == baseNode.Field || elementTofind.Position.StartsWith(baseNode.Text)))
       {
-        HL7MessageTreeModel.ProcessSubNodes((BaseNode) baseNode, specificationDefinition, showEmptyElements, usageTypeToHide);
+        HL7MessageTreeModel.ProcessSubNodes(baseNode, specificationDefinition, showEmptyElements, usageTypeToHide);
         if (baseNode.ContainsNode)
         {
           foreach (BaseEditorNode baseNode1 in baseNode.Nodes)
@@ -1059,7 +1059,7 @@ namespace Almevan.Shared.HL7.UI.Presentation
           }
         }
       }
-      return (BaseEditorNode) null;
+      return null;
     }
 
     private static BaseEditorNode FindNodeFromObject<T>(
@@ -1070,10 +1070,10 @@ namespace Almevan.Shared.HL7.UI.Presentation
       HashSet<UsageType> usageTypeToHide)
     {
       if (typeof (T) == typeof (Component) && (elementTofind.ComponentObject == baseNode.Component || elementTofind.Position == baseNode.Text))
-        return (BaseEditorNode) baseNode;
+        return baseNode;
       if (HL7MessageTreeModel.PerformDepthSearch(typeof (T), typeof (Component)) && (elementTofind.ComponentObject == baseNode.Component || elementTofind.Position.StartsWith(baseNode.Text)))
       {
-        HL7MessageTreeModel.ProcessSubNodes((BaseNode) baseNode, specificationDefinition, showEmptyElements, usageTypeToHide);
+        HL7MessageTreeModel.ProcessSubNodes(baseNode, specificationDefinition, showEmptyElements, usageTypeToHide);
         if (baseNode.ContainsNode)
         {
           foreach (BaseEditorNode baseNode1 in baseNode.Nodes)
@@ -1084,7 +1084,7 @@ namespace Almevan.Shared.HL7.UI.Presentation
           }
         }
       }
-      return (BaseEditorNode) null;
+      return null;
     }
 
     private static BaseEditorNode FindNodeFromObject<T>(
@@ -1094,7 +1094,7 @@ namespace Almevan.Shared.HL7.UI.Presentation
       bool showEmptyElements,
       HashSet<UsageType> usageTypeToHide)
     {
-      return typeof (T) == typeof (SubComponent) && (elementTofind.SubComponentObject == baseNode.SubComponent || elementTofind.Position == baseNode.Text) ? (BaseEditorNode) baseNode : (BaseEditorNode) null;
+      return typeof (T) == typeof (SubComponent) && (elementTofind.SubComponentObject == baseNode.SubComponent || elementTofind.Position == baseNode.Text) ? baseNode : null;
     }
 
     private static bool PerformDepthSearch(Type typeToSearch, Type currentType)
