@@ -178,7 +178,7 @@ namespace Almevan.Shared.HL7.Message
                     return string.Empty;
                 }
 
-                return this.MSHSegment.GetElementValue(3, 0, 0, FieldDelimiter, CharacterEncoding);
+                return this.MSHSegment.GetElementValue((int)HL7MessageHeaderSegmentPosition.MSH3SendingApplication, 0, 0, FieldDelimiter, CharacterEncoding);
             }
         }
 
@@ -194,7 +194,7 @@ namespace Almevan.Shared.HL7.Message
                     return string.Empty;
                 }
 
-                return this.MSHSegment.GetElementValue(5, 0, 0, FieldDelimiter, CharacterEncoding);
+                return this.MSHSegment.GetElementValue((int)HL7MessageHeaderSegmentPosition.MSH5ReceivingApplication, 0, 0, FieldDelimiter, CharacterEncoding);
             }
         }
 
@@ -284,7 +284,7 @@ namespace Almevan.Shared.HL7.Message
                     return false;
                 }
 
-                List<Field> messageTypeFields = this.MSHSegment.GetFieldById(9);
+                List<Field> messageTypeFields = this.MSHSegment.GetFieldById((int)HL7MessageHeaderSegmentPosition.MSH9MessageType);
                 return messageTypeFields != null && messageTypeFields.Count > 0;
             }
         }
@@ -308,8 +308,8 @@ namespace Almevan.Shared.HL7.Message
             string name = string.Empty;
             if (this.MSHSegment != null)
             {
-                string type = this.MSHSegment.GetElementValue(9, 1, 0, FieldDelimiter, CharacterEncoding);
-                string trigger = this.MSHSegment.GetElementValue(9, 2, 0, FieldDelimiter, CharacterEncoding);
+                string type = this.MSHSegment.GetElementValue((int)HL7MessageHeaderSegmentPosition.MSH9MessageType, 1, 0, FieldDelimiter, CharacterEncoding);
+                string trigger = this.MSHSegment.GetElementValue((int)HL7MessageHeaderSegmentPosition.MSH9MessageType, 2, 0, FieldDelimiter, CharacterEncoding);
                 if (!string.IsNullOrEmpty(type) || !string.IsNullOrEmpty(trigger))
                 {
                     name = !string.IsNullOrEmpty(trigger) ? string.Format("{0}_{1}", type, trigger) : type;
