@@ -18,11 +18,11 @@ namespace Almevan.Shared.HL7
 
             if (SpecificationDefinition != null)
             {
-                foreach (KeyValuePair<string, SegmentDefinition> obj in SpecificationDefinition.Segments)
+                foreach (KeyValuePair<string, SegmentDefinition> segmentEntry in SpecificationDefinition.Segments)
                 {
-                    if (!string.IsNullOrEmpty(obj.Key) && !result.Contains(obj.Key))
+                    if (!string.IsNullOrEmpty(segmentEntry.Key) && !result.Contains(segmentEntry.Key))
                     {
-                        result.Add(obj.Key);
+                        result.Add(segmentEntry.Key);
                     }
                 }
             }
@@ -33,11 +33,11 @@ namespace Almevan.Shared.HL7
         public List<string> GetFields(string segment)
         {
             List<string> list = new List<string>();
-            if (SpecificationDefinition != null && !string.IsNullOrEmpty(segment) && SpecificationDefinition.GetSegment(segment) is SegmentDefinition segment2 && segment2.FieldReferences != null)
+            if (SpecificationDefinition != null && !string.IsNullOrEmpty(segment) && SpecificationDefinition.GetSegment(segment) is SegmentDefinition segmentDefinition && segmentDefinition.FieldReferences != null)
             {
-                for (int i = 0; i < segment2.FieldReferences.Count; i++)
+                for (int i = 0; i < segmentDefinition.FieldReferences.Count; i++)
                 {
-                    string item = $"{i + 1} - {segment2.FieldReferences[i].Name}";
+                    string item = $"{i + 1} - {segmentDefinition.FieldReferences[i].Name}";
                     list.Add(item);
                 }
             }
@@ -51,11 +51,11 @@ namespace Almevan.Shared.HL7
         public List<string> GetComponents(string segment, int field)
         {
             List<string> list = new List<string>();
-            if (SpecificationDefinition != null && !string.IsNullOrEmpty(segment) && field > 0 && SpecificationDefinition.GetSegment(segment) is SegmentDefinition segment2 && segment2.FieldReferences != null && segment2.FieldReferences.Count > field - 1 && SpecificationDefinition.GetField(segment2.FieldReferences[field - 1].DataType) is FieldDefinition field2 && field2.FieldReferences != null)
+            if (SpecificationDefinition != null && !string.IsNullOrEmpty(segment) && field > 0 && SpecificationDefinition.GetSegment(segment) is SegmentDefinition segmentDefinition && segmentDefinition.FieldReferences != null && segmentDefinition.FieldReferences.Count > field - 1 && SpecificationDefinition.GetField(segmentDefinition.FieldReferences[field - 1].DataType) is FieldDefinition fieldDefinition && fieldDefinition.FieldReferences != null)
             {
-                for (int i = 0; i < field2.FieldReferences.Count; i++)
+                for (int i = 0; i < fieldDefinition.FieldReferences.Count; i++)
                 {
-                    string item = $"{i + 1} - {field2.FieldReferences[i].Name}";
+                    string item = $"{i + 1} - {fieldDefinition.FieldReferences[i].Name}";
                     list.Add(item);
                 }
             }
@@ -69,11 +69,11 @@ namespace Almevan.Shared.HL7
         public List<string> GetSubComponents(string segment, int field, int component)
         {
             List<string> list = new List<string>();
-            if (SpecificationDefinition != null && !string.IsNullOrEmpty(segment) && field > 0 && component > 0 && SpecificationDefinition.GetSegment(segment) is SegmentDefinition segment2 && segment2.FieldReferences != null && segment2.FieldReferences.Count > field - 1 && SpecificationDefinition.GetField(segment2.FieldReferences[field - 1].DataType) is FieldDefinition field2 && field2.FieldReferences != null && field2.FieldReferences.Count > component - 1 && SpecificationDefinition.GetField(field2.FieldReferences[component - 1].DataType) is FieldDefinition field3 && field3.FieldReferences != null)
+            if (SpecificationDefinition != null && !string.IsNullOrEmpty(segment) && field > 0 && component > 0 && SpecificationDefinition.GetSegment(segment) is SegmentDefinition segmentDefinition && segmentDefinition.FieldReferences != null && segmentDefinition.FieldReferences.Count > field - 1 && SpecificationDefinition.GetField(segmentDefinition.FieldReferences[field - 1].DataType) is FieldDefinition fieldDefinition && fieldDefinition.FieldReferences != null && fieldDefinition.FieldReferences.Count > component - 1 && SpecificationDefinition.GetField(fieldDefinition.FieldReferences[component - 1].DataType) is FieldDefinition componentDefinition && componentDefinition.FieldReferences != null)
             {
-                for (int i = 0; i < field3.FieldReferences.Count; i++)
+                for (int i = 0; i < componentDefinition.FieldReferences.Count; i++)
                 {
-                    string item = $"{i + 1} - {field3.FieldReferences[i].Name}";
+                    string item = $"{i + 1} - {componentDefinition.FieldReferences[i].Name}";
                     list.Add(item);
                 }
             }
@@ -87,10 +87,10 @@ namespace Almevan.Shared.HL7
         public List<KeyValuePair<string, int>> GetKVPFields(string segment)
         {
             List<KeyValuePair<string, int>> list = new List<KeyValuePair<string, int>>();
-            int num = 0;
+            int position = 0;
             foreach (string field in GetFields(segment))
             {
-                list.Add(new KeyValuePair<string, int>(field, ++num));
+                list.Add(new KeyValuePair<string, int>(field, ++position));
             }
             return list;
         }
@@ -98,14 +98,14 @@ namespace Almevan.Shared.HL7
         public List<KeyValuePair<string, int>> GetKVPComponents(string segment, int field, bool addHyphen)
         {
             List<KeyValuePair<string, int>> list = new List<KeyValuePair<string, int>>();
-            int num = 0;
+            int position = 0;
             if (addHyphen)
             {
                 list.Add(new KeyValuePair<string, int>("-", -1));
             }
             foreach (string component in GetComponents(segment, field))
             {
-                list.Add(new KeyValuePair<string, int>(component, ++num));
+                list.Add(new KeyValuePair<string, int>(component, ++position));
             }
             return list;
         }
@@ -113,14 +113,14 @@ namespace Almevan.Shared.HL7
         public List<KeyValuePair<string, int>> GetKVPSubComponents(string segment, int field, int component, bool addHyphen)
         {
             List<KeyValuePair<string, int>> list = new List<KeyValuePair<string, int>>();
-            int num = 0;
+            int position = 0;
             if (addHyphen)
             {
                 list.Add(new KeyValuePair<string, int>("-", -1));
             }
             foreach (string subComponent in GetSubComponents(segment, field, component))
             {
-                list.Add(new KeyValuePair<string, int>(subComponent, ++num));
+                list.Add(new KeyValuePair<string, int>(subComponent, ++position));
             }
             return list;
         }
