@@ -163,11 +163,11 @@ namespace Almevan.Shared.HL7.Entity.DeIdentification.DefaultSettings
 						new DateTimeVariable
 						{
 						Id = "Guarantor Date/Time Of Birth_Variable-1",
-						LimitationMin = (double)-180,
-						LimitationMax = (double)180,
+						LimitationMin = -180,
+						LimitationMax = 180,
 						AllowNull = false,
 						IsSequence = false,
-						IncrementSequenceValue = (double)(0),
+						IncrementSequenceValue = 0,
 						IsSequenceRecycling = false,
 						DateModifier = DateGeneratorInterval.Month,
 						DateReferenceBase = DateGeneratorReferenceBase.Now,
@@ -251,11 +251,11 @@ namespace Almevan.Shared.HL7.Entity.DeIdentification.DefaultSettings
 						new DateTimeVariable
 						{
 						Id = "Guarantor Date/Time of Death_Variable-1",
-						LimitationMin = (double)-180,
-						LimitationMax = (double)180,
+						LimitationMin = -180,
+						LimitationMax = 180,
 						AllowNull = false,
 						IsSequence = false,
-						IncrementSequenceValue = (double)(0),
+						IncrementSequenceValue = 0,
 						IsSequenceRecycling = false,
 						DateModifier = DateGeneratorInterval.Month,
 						DateReferenceBase = DateGeneratorReferenceBase.Now,
@@ -341,11 +341,11 @@ namespace Almevan.Shared.HL7.Entity.DeIdentification.DefaultSettings
 						new DateTimeVariable
 						{
 						Id = "Insured's Date/Time Of Birth_Variable-1",
-						LimitationMin = (double)-180,
-						LimitationMax = (double)180,
+						LimitationMin = -180,
+						LimitationMax = 180,
 						AllowNull = false,
 						IsSequence = false,
-						IncrementSequenceValue = (double)(0),
+						IncrementSequenceValue = 0,
 						IsSequenceRecycling = false,
 						DateModifier = DateGeneratorInterval.Month,
 						DateReferenceBase = DateGeneratorReferenceBase.Now,
@@ -602,11 +602,11 @@ namespace Almevan.Shared.HL7.Entity.DeIdentification.DefaultSettings
 						new DateTimeVariable
 						{
 						Id = "Military Retire Date_Variable-1",
-						LimitationMin = (double)-180,
-						LimitationMax = (double)180,
+						LimitationMin = -180,
+						LimitationMax = 180,
 						AllowNull = false,
 						IsSequence = false,
-						IncrementSequenceValue = (double)(0),
+						IncrementSequenceValue = 0,
 						IsSequenceRecycling = false,
 						DateModifier = DateGeneratorInterval.Month,
 						DateReferenceBase = DateGeneratorReferenceBase.Now,
@@ -733,11 +733,11 @@ namespace Almevan.Shared.HL7.Entity.DeIdentification.DefaultSettings
 						new DateTimeVariable
 						{
 						Id = "Contact Person Date/Time Of Birth_Variable-1",
-						LimitationMin = (double)-180,
-						LimitationMax = (double)180,
+						LimitationMin = -180,
+						LimitationMax = 180,
 						AllowNull = false,
 						IsSequence = false,
-						IncrementSequenceValue = (double)(0),
+						IncrementSequenceValue = 0,
 						IsSequenceRecycling = false,
 						DateModifier = DateGeneratorInterval.Month,
 						DateReferenceBase = DateGeneratorReferenceBase.Now,
@@ -1107,11 +1107,11 @@ namespace Almevan.Shared.HL7.Entity.DeIdentification.DefaultSettings
 						new DateTimeVariable
 						{
 						Id = "Patient Date/Time Of Birth_Variable-1",
-						LimitationMin = (double)-180,
-						LimitationMax = (double)180,
+						LimitationMin = -180,
+						LimitationMax = 180,
 						AllowNull = false,
 						IsSequence = false,
-						IncrementSequenceValue = (double)(0),
+						IncrementSequenceValue = 0,
 						IsSequenceRecycling = false,
 						DateModifier = DateGeneratorInterval.Month,
 						DateReferenceBase = DateGeneratorReferenceBase.Now,
@@ -1581,11 +1581,11 @@ namespace Almevan.Shared.HL7.Entity.DeIdentification.DefaultSettings
 						new DateTimeVariable
 						{
 						Id = "Patient Driver License Expiration_Variable-1",
-						LimitationMin = (double)-30,
-						LimitationMax = (double)30,
+						LimitationMin = -30,
+						LimitationMax = 30,
 						AllowNull = false,
 						IsSequence = false,
-						IncrementSequenceValue = (double)(1),
+						IncrementSequenceValue = 1,
 						IsSequenceRecycling = false,
 						DateModifier = DateGeneratorInterval.Month,
 						DateReferenceBase = DateGeneratorReferenceBase.Now,
@@ -1671,11 +1671,11 @@ namespace Almevan.Shared.HL7.Entity.DeIdentification.DefaultSettings
 						new DateTimeVariable
 						{
 						Id = "Patient Date/Time Of Death_Variable-1",
-						LimitationMin = (double)-180,
-						LimitationMax = (double)180,
+						LimitationMin = -180,
+						LimitationMax = 180,
 						AllowNull = false,
 						IsSequence = false,
-						IncrementSequenceValue = (double)(0),
+						IncrementSequenceValue = 0,
 						IsSequenceRecycling = false,
 						DateModifier = DateGeneratorInterval.Month,
 						DateReferenceBase = DateGeneratorReferenceBase.Now,
@@ -1706,11 +1706,11 @@ namespace Almevan.Shared.HL7.Entity.DeIdentification.DefaultSettings
 						new DateTimeVariable
 						{
 						Id = "Patient Visit Admit Date/Time_Variable-1",
-						LimitationMin = (double)-168,
-						LimitationMax = (double)0,
+						LimitationMin = -168,
+						LimitationMax = 0,
 						AllowNull = false,
 						IsSequence = false,
-						IncrementSequenceValue = (double)(0),
+						IncrementSequenceValue = 0,
 						IsSequenceRecycling = false,
 						DateModifier = DateGeneratorInterval.Day,
 						DateReferenceBase = DateGeneratorReferenceBase.Now,
@@ -1741,11 +1741,11 @@ namespace Almevan.Shared.HL7.Entity.DeIdentification.DefaultSettings
 						new DateTimeVariable
 						{
 						Id = "Patient Visit Discharge Date/Time_Variable-1",
-						LimitationMin = (double)0,
-						LimitationMax = (double)168,
+						LimitationMin = 0,
+						LimitationMax = 168,
 						AllowNull = false,
 						IsSequence = false,
-						IncrementSequenceValue = (double)(0),
+						IncrementSequenceValue = 0,
 						IsSequenceRecycling = false,
 						DateModifier = DateGeneratorInterval.Day,
 						DateReferenceBase = DateGeneratorReferenceBase.Now,
@@ -1776,11 +1776,11 @@ namespace Almevan.Shared.HL7.Entity.DeIdentification.DefaultSettings
 						new DateTimeVariable
 						{
 						Id = "Staff member Date/Time Of Birth_Variable-1",
-						LimitationMin = (double)-180,
-						LimitationMax = (double)180,
+						LimitationMin = -180,
+						LimitationMax = 180,
 						AllowNull = false,
 						IsSequence = false,
-						IncrementSequenceValue = (double)(0),
+						IncrementSequenceValue = 0,
 						IsSequenceRecycling = false,
 						DateModifier = DateGeneratorInterval.Month,
 						DateReferenceBase = DateGeneratorReferenceBase.Now,
@@ -1835,11 +1835,11 @@ namespace Almevan.Shared.HL7.Entity.DeIdentification.DefaultSettings
 						new DateTimeVariable
 						{
 						Id = "Staff Date/Time Of Death_Variable-1",
-						LimitationMin = (double)-180,
-						LimitationMax = (double)180,
+						LimitationMin = -180,
+						LimitationMax = 180,
 						AllowNull = false,
 						IsSequence = false,
-						IncrementSequenceValue = (double)(0),
+						IncrementSequenceValue = 0,
 						IsSequenceRecycling = false,
 						DateModifier = DateGeneratorInterval.Month,
 						DateReferenceBase = DateGeneratorReferenceBase.Now,
@@ -2183,11 +2183,11 @@ namespace Almevan.Shared.HL7.Entity.DeIdentification.DefaultSettings
 						new DateTimeVariable
 						{
 						Id = "f7041c58-158c-4d1e-a5e7-6c26c05f726c",
-						LimitationMin = (double)-7,
-						LimitationMax = (double)7,
+						LimitationMin = -7,
+						LimitationMax = 7,
 						AllowNull = false,
 						IsSequence = false,
-						IncrementSequenceValue = (double)(0),
+						IncrementSequenceValue = 0,
 						IsSequenceRecycling = false,
 						DateModifier = DateGeneratorInterval.Month,
 						DateReferenceBase = DateGeneratorReferenceBase.Now,
