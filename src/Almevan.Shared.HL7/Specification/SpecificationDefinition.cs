@@ -2703,7 +2703,7 @@ namespace Almevan.Shared.HL7.Specification
         }
 
         #endregion
-        #region IXmlSerialiable
+        #region IXmlSerializable
 
         public XmlSchema GetSchema()
         {
