@@ -37,8 +37,7 @@ namespace Almevan.Shared.HL7
             {
                 for (int i = 0; i < segmentDefinition.FieldReferences.Count; i++)
                 {
-                    string item = $"{i + 1} - {segmentDefinition.FieldReferences[i].Name}";
-                    list.Add(item);
+                    list.Add($"{i + 1} - {segmentDefinition.FieldReferences[i].Name}");
                 }
             }
             for (int i = list.Count; i < 100; i++)
@@ -55,8 +54,7 @@ namespace Almevan.Shared.HL7
             {
                 for (int i = 0; i < fieldDefinition.FieldReferences.Count; i++)
                 {
-                    string item = $"{i + 1} - {fieldDefinition.FieldReferences[i].Name}";
-                    list.Add(item);
+                    list.Add($"{i + 1} - {fieldDefinition.FieldReferences[i].Name}");
                 }
             }
             for (int i = list.Count; i < 100; i++)
@@ -73,8 +71,7 @@ namespace Almevan.Shared.HL7
             {
                 for (int i = 0; i < componentDefinition.FieldReferences.Count; i++)
                 {
-                    string item = $"{i + 1} - {componentDefinition.FieldReferences[i].Name}";
-                    list.Add(item);
+                    list.Add($"{i + 1} - {componentDefinition.FieldReferences[i].Name}");
                 }
             }
             for (int i = list.Count; i < 100; i++)
