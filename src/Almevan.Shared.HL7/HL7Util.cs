@@ -183,23 +183,23 @@ namespace Almevan.Shared.HL7
 				if (messageSelectionArgs.Message != null)
 				{
 					MessageDefinition messageDefinition = messageSelectionArgs.MessageDefinition = specificationDefinition.GetMessage(messageSelectionArgs.Message.Name);
-					List<string> list = (specificationDefinition.Segments != null && specificationDefinition.Segments.Count > 0) ? (from s in specificationDefinition.Segments.Where((KeyValuePair<string, SegmentDefinition> s) => (!string.IsNullOrEmpty(s.Value.SegmentId) && s.Value.SegmentId.Equals(segmentName)) || s.Key.Equals(segmentName))
+					List<string> segmentNames = (specificationDefinition.Segments != null && specificationDefinition.Segments.Count > 0) ? (from s in specificationDefinition.Segments.Where((KeyValuePair<string, SegmentDefinition> s) => (!string.IsNullOrEmpty(s.Value.SegmentId) && s.Value.SegmentId.Equals(segmentName)) || s.Key.Equals(segmentName))
 					select s.Key).ToList() : new List<string>();
-					if (list.Count > 1 && messageDefinition != null)
+					if (segmentNames.Count > 1 && messageDefinition != null)
 					{
 						List<SegmentLink> allSegmentLink = messageDefinition.GetAllSegmentLink();
 						if (allSegmentLink.Count > 0)
 						{
-							IEnumerable<SegmentLink> source = allSegmentLink.Where((SegmentLink s) => list.Contains(s.Name));
-							if (source.Count() > 0)
+							IEnumerable<SegmentLink> segmentLinksOfName = allSegmentLink.Where((SegmentLink s) => segmentNames.Contains(s.Name));
+							if (segmentLinksOfName.Count() > 0)
 							{
-								segmentName = source.First().Name;
+								segmentName = segmentLinksOfName.First().Name;
 							}
 						}
 					}
-					else if (list.Count == 1)
+					else if (segmentNames.Count == 1)
 					{
-						segmentName = list[0];
+						segmentName = segmentNames[0];
 					}
 				}
 				SegmentDefinition segment = messageSelectionArgs.SegmentDefinition = specificationDefinition.GetSegment(segmentName);
