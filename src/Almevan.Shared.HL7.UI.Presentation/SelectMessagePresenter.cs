@@ -17,7 +17,7 @@ namespace Almevan.Shared.HL7.UI.Presentation
         #region Members
         private ISelectMessageView _view = null;
         private ResourceManager _resourceManager = null;
-        private TriggerEventListControlPresenter _triggerEventListControlPrensenter = null;
+        private TriggerEventListControlPresenter _triggerEventListControlPresenter = null;
         private string _selectedSpecificationId;
         #endregion
 
@@ -42,8 +42,8 @@ namespace Almevan.Shared.HL7.UI.Presentation
                 _view.Ok_Clicked += new EventHandler<EventArgs>(View_Ok_Clicked);
                 _view.Cancel_Clicked += new EventHandler<EventArgs>(View_Cancel_Clicked);
 
-                _triggerEventListControlPrensenter = _view.ShowTriggerEventListControl();
-                _triggerEventListControlPrensenter.TriggerEvent_Selected += new EventHandler<TriggerEventSelectionEventArgs>(TriggerEventListControlPrensenter_TriggerEvent_Selected);
+                _triggerEventListControlPresenter = _view.ShowTriggerEventListControl();
+                _triggerEventListControlPresenter.TriggerEvent_Selected += new EventHandler<TriggerEventSelectionEventArgs>(TriggerEventListControlPresenter_TriggerEvent_Selected);
 
                 List<LibraryDocument> libraryDocumentList = LoadLibraryDocuments();
 
@@ -94,9 +94,9 @@ namespace Almevan.Shared.HL7.UI.Presentation
         {
             try
             {
-                if (_triggerEventListControlPrensenter != null)
+                if (_triggerEventListControlPresenter != null)
                 {
-                    _triggerEventListControlPrensenter.SelectCurrentTriggerEvent();
+                    _triggerEventListControlPresenter.SelectCurrentTriggerEvent();
                 }
             }
             catch (Exception ex)
@@ -117,7 +117,7 @@ namespace Almevan.Shared.HL7.UI.Presentation
             }
         }
 
-        private void TriggerEventListControlPrensenter_TriggerEvent_Selected(object sender, TriggerEventSelectionEventArgs e)
+        private void TriggerEventListControlPresenter_TriggerEvent_Selected(object sender, TriggerEventSelectionEventArgs e)
         {
             try
             {
@@ -194,9 +194,9 @@ namespace Almevan.Shared.HL7.UI.Presentation
 
         private void DisplayTriggerEvent(SpecificationDefinition specificationDefinition)
         {
-            if (_triggerEventListControlPrensenter != null)
+            if (_triggerEventListControlPresenter != null)
             {
-                _triggerEventListControlPrensenter.DisplayData(specificationDefinition);
+                _triggerEventListControlPresenter.DisplayData(specificationDefinition);
             }
 
             _view.OkEnabled = specificationDefinition != null && specificationDefinition.Messages != null && specificationDefinition.Messages.Count > 0;
