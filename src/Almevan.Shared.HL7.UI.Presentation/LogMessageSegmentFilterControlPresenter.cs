@@ -636,7 +636,7 @@ namespace Almevan.Shared.HL7.UI.Presentation
                         Dictionary<string, List<Message.Message>> selectedMessages = new Dictionary<string, List<Message.Message>>();
 
                         Dictionary<string, List<MessagePointer>> messagePointers = new Dictionary<string, List<MessagePointer>>();
-                        Dictionary<string, List<MessagePointer>> selectedMesagePointers = new Dictionary<string, List<MessagePointer>>();
+                        Dictionary<string, List<MessagePointer>> selectedMessagePointers = new Dictionary<string, List<MessagePointer>>();
 
                         // Retrieve the list of open entries
                         if (!_view.LogFilterSelection.IsDatabaseSelection && files.Count > 0)
@@ -712,12 +712,12 @@ namespace Almevan.Shared.HL7.UI.Presentation
                                 if ((selectedMessagePointersInput != null && selectedMessagePointersInput.ContainsKey(messagePointerGroup.Key)) ||
                                     (data.MessagePointers == null || !data.MessagePointers.ContainsKey(messagePointerGroup.Key)))
                                 {
-                                    selectedMesagePointers.Add(messagePointerGroup.Key, messagePointerList);
+                                    selectedMessagePointers.Add(messagePointerGroup.Key, messagePointerList);
                                 };
                             }
 
                             data.MessagePointers = messagePointers;
-                            data.SelectedMessagePointers = selectedMesagePointers;
+                            data.SelectedMessagePointers = selectedMessagePointers;
 
                             // Update the segments list
                             List<MessagePointer> selectedMessagePointersList = data.SelectedMessagePointers.SelectMany(p => p.Value).ToList();

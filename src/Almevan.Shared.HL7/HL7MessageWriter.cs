@@ -714,13 +714,13 @@ namespace Almevan.Shared.HL7
 
         #region Local methods
 
-        private static void FillWithDelimiter(int lastInsertedIndex, int currentIndex, char delimiter, ref StringBuilder builder, bool toBegining)
+        private static void FillWithDelimiter(int lastInsertedIndex, int currentIndex, char delimiter, ref StringBuilder builder, bool toBeginning)
         {
             if (currentIndex > lastInsertedIndex + 1)
             {
                 for (int i = lastInsertedIndex + 1; i < currentIndex; i++)
                 {
-                    if (toBegining)
+                    if (toBeginning)
                     {
                         builder.Insert(0, delimiter);
                     }

@@ -880,9 +880,9 @@ namespace Almevan.Shared.HL7.Message
             var segments = GetSegmentsFromPosition(segmentName, segmentRepetition);
             foreach (var segment in segments)
             {
-                var foundSubecomponents = segment.GetSubComponentsFromPosition(fieldPosition, fieldRepetition,
+                var foundSubComponents = segment.GetSubComponentsFromPosition(fieldPosition, fieldRepetition,
                                               componentPosition, subComponentPosition, addFirstElementIfMissing);
-                subcomponents.AddRangeIfNotNull(foundSubecomponents);
+                subcomponents.AddRangeIfNotNull(foundSubComponents);
             }
             return subcomponents;
         }

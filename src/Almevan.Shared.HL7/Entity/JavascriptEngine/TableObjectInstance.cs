@@ -65,13 +65,13 @@ namespace Almevan.Shared.HL7.Entity.JavascriptEngine
 
         private TableEntryObjectInstance[] GetValues(string value)
         {
-            var tableEntris = Table.GetTableEntry(value, true);
-            if (!tableEntris.IsNotEmpty())
+            var tableEntries = Table.GetTableEntry(value, true);
+            if (!tableEntries.IsNotEmpty())
             {
                 return new TableEntryObjectInstance[] { };
             }
 
-            return tableEntris.Select(x =>  new TableEntryObjectInstance(Engine, x)).ToArray();
+            return tableEntries.Select(x =>  new TableEntryObjectInstance(Engine, x)).ToArray();
         }
 
         #endregion
