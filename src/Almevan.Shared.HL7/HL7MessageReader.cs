@@ -15,8 +15,8 @@ namespace Almevan.Shared.HL7
     {
         #region Public Static Properties
 
-        public static readonly string HL7MessagePrefix = Convert.ToChar(11).ToString();
-        public static readonly string HL7MessageSuffix = Convert.ToChar(28).ToString() + Convert.ToChar(13).ToString();
+        public static readonly string HL7MessagePrefix = MLLPDelimiter.StartOfBlock;
+        public static readonly string HL7MessageSuffix = MLLPDelimiter.EndOfBlock;
 
         public static readonly string DefaultFieldDelimiter = ResourceUtil.GetResource(Resource.ResourceManager, "defDefaultFieldDelimiter");
         public static readonly string DefaultComponentDelimiter = ResourceUtil.GetResource(Resource.ResourceManager, "defDefaultComponentDelimiter");
