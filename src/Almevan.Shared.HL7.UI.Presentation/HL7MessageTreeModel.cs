@@ -423,15 +423,15 @@ namespace Almevan.Shared.HL7.UI.Presentation
     {
       if (currentNode is EditorSegmentGroupTreeNode && !(currentNode as EditorSegmentGroupTreeNode).IsEmpty)
       {
-        bool flag = true;
+        bool isEmpty = true;
         PropertyInfo property = typeof (EditorSegmentTreeNode).GetProperty("IsEmpty");
         foreach (BaseNode node in currentNode.Nodes)
         {
           if (node is EditorSegmentGroupTreeNode)
-            flag = HL7MessageTreeModel.CheckSegmentGroupIsEmpty(node);
+            isEmpty = HL7MessageTreeModel.CheckSegmentGroupIsEmpty(node);
           else
-            flag = (bool) property.GetValue(node, null);
-          if (!flag)
+            isEmpty = (bool) property.GetValue(node, null);
+          if (!isEmpty)
             return false;
         }
       }
@@ -877,11 +877,11 @@ namespace Almevan.Shared.HL7.UI.Presentation
             BaseNode node = obj as BaseNode;
             int subCount;
             Segment subPreviousSegment;
-            bool insertionSegmentIndex = HL7MessageTreeModel.GetInsertionSegmentIndex(node.Nodes, currentNode, out subCount, out subPreviousSegment);
+            bool currentNodeFound = HL7MessageTreeModel.GetInsertionSegmentIndex(node.Nodes, currentNode, out subCount, out subPreviousSegment);
             count += subCount;
             if (subPreviousSegment != null)
               previousSegment = subPreviousSegment;
-            if (insertionSegmentIndex)
+            if (currentNodeFound)
               return true;
           }
         }
