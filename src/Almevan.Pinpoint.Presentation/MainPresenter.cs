@@ -71,7 +71,7 @@ namespace Almevan.Pinpoint.Presentation
             {
                 if (_view != null)
                 {
-                    ((IMainView)_view).OpenFile_Clicked -= View_OpenFile_Clicked;
+                    _view.OpenFile_Clicked -= View_OpenFile_Clicked;
                 }
 
                 if(_searchAndFilterPresenter != null)
@@ -165,7 +165,7 @@ namespace Almevan.Pinpoint.Presentation
         {
             try
             {
-                var isFilterChanged = e.Object is bool b ? (bool)e.Object : false;
+                var isFilterChanged = e.Object is bool b ? b : false;
                 this.SetFilterChangeStatus(isFilterChanged);
             }
             catch (Exception ex)
