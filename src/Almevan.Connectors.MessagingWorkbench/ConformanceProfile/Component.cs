@@ -94,7 +94,7 @@ namespace Almevan.Connectors.MessagingWorkbench.ConformanceProfile
                         fieldLink.Length = lengthValue;
                     }
 
-                    var validUsages = ((IEnumerable<object>)CollectionUtil.GetListFromEnumerator<object>(Enum.GetValues(typeof(BaseUsageType)).GetEnumerator()))
+                    var validUsages = CollectionUtil.GetListFromEnumerator<object>(Enum.GetValues(typeof(BaseUsageType)).GetEnumerator())
                         .Select(p => p.ToString());
                     fieldLink.Usage = !string.IsNullOrEmpty(subComponent.Usage) && validUsages.Contains(subComponent.Usage)
                         ? (BaseUsageType)Enum.Parse(typeof(BaseUsageType), subComponent.Usage)
