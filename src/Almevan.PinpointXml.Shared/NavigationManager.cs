@@ -39,19 +39,19 @@ namespace Almevan.PinpointXml.Shared
 
     internal MessageFilterControlPresenter ShowMessageFilter(SearchAndFilterControl searchAndFilterControl)
     {
-      MessageFilterControlPresenter searchAndFilterControlPresenter =
+      MessageFilterControlPresenter messageFilterControlPresenter =
                 new MessageFilterControlPresenter();
-      MessageFilterControl searchAndFilterControl_ = new MessageFilterControl(searchAndFilterControlPresenter);
-      searchAndFilterControl.AddMessageFilterControl(searchAndFilterControl_);
+      MessageFilterControl messageFilterControl = new MessageFilterControl(messageFilterControlPresenter);
+      searchAndFilterControl.AddMessageFilterControl(messageFilterControl);
 
-      return searchAndFilterControlPresenter;
+      return messageFilterControlPresenter;
     }
 
     internal OptionPresenter ShowOption(Form parentForm)
     {
-      OptionPresenter OptionPresenter = new OptionPresenter();
-      new Option(OptionPresenter).ShowModal(parentForm);
-      return OptionPresenter;
+      OptionPresenter optionPresenter = new OptionPresenter();
+      new Option(optionPresenter).ShowModal(parentForm);
+      return optionPresenter;
     }
 
     public SearchAndFilterControlPresenter ShowSearchAndFilterControl(Form owner)
