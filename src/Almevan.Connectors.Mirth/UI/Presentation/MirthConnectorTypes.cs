@@ -178,14 +178,14 @@ namespace Almevan.Connectors.Mirth.UI.Presentation
                         {
                             if (obj is List<object>)
                             {
-                                List<object> val1 = obj as List<object>;
+                                List<object> stringArray = obj as List<object>;
                                 writer.WriteStartElement("string-array");
-                                foreach (object obj1 in val1)
+                                foreach (object arrayItem in stringArray)
                                 {
-                                    if (obj1 != null)
+                                    if (arrayItem != null)
                                     {
-                                        XmlSerializer serializer = new XmlSerializer(obj1.GetType());
-                                        serializer.Serialize(writer, obj1, ns);
+                                        XmlSerializer serializer = new XmlSerializer(arrayItem.GetType());
+                                        serializer.Serialize(writer, arrayItem, ns);
                                     }
                                 }
                                 writer.WriteEndElement();
