@@ -134,12 +134,12 @@ namespace Almevan.Connectors.Mirth.UI.Presentation
             switch (connector.ConnectorType)
             {
                 case ConnectorType.ChannelWriter:
-                    var dcbView = _view.ShowConnectorChannelWriterControl();
-                    dcbView.DisplayData(connector as ConnectorChannelWriterModel);
+                    var channelWriterView = _view.ShowConnectorChannelWriterControl();
+                    channelWriterView.DisplayData(connector as ConnectorChannelWriterModel);
                     break;
                 case ConnectorType.FileWriter:
-                    var dcfwView = _view.ShowConnectorFileWriterControl();
-                    dcfwView.DisplayData(connector as ConnectorFileWriterModel);
+                    var fileWriterView = _view.ShowConnectorFileWriterControl();
+                    fileWriterView.DisplayData(connector as ConnectorFileWriterModel);
                     break;
             }
         }
