@@ -121,9 +121,9 @@ namespace Almevan.Connectors.Mirth.UI.Presentation
                     _view.DataImporterConfiguration.ChannelId = channelId;
                     _view.HideLoadingIcon();
 
-                    String tileMessage = ResourceUtil.GetResource(_resourceManager, "ttlDataImporterConfigurationControl_GetChannelsError");
+                    String titleMessage = ResourceUtil.GetResource(_resourceManager, "ttlDataImporterConfigurationControl_GetChannelsError");
                     String errorMessage = ResourceUtil.GetResource(_resourceManager, "lblDataImporterConfigurationControl_GetChannelsError");
-                    _view.ShowError(new ErrorMessage(ErrorType.Error, tileMessage, errorMessage, ex));
+                    _view.ShowError(new ErrorMessage(ErrorType.Error, titleMessage, errorMessage, ex));
                 }
             }
         }
