@@ -610,9 +610,9 @@ namespace Almevan.Connectors.Mirth3 {
 
         private List<Connector> GetDestinationConnectors(Channel channel, List<Channel> allChannels, string localhostIpAddress) {
             List<Connector> connectors;
-            List<Connector> connectors1 = new List<Connector>();
+            List<Connector> vmDestinationConnectors = new List<Connector>();
             List<Connector> connectorsAlreadySearchInChannelConnector = new List<Connector>();
-            List<Connector> connectors2 = new List<Connector>();
+            List<Connector> channelDestinationConnectors = new List<Connector>();
 
             connectors = channel.DestinationConnectors != null ? new List<Connector>(channel.DestinationConnectors) : null;
             if (connectors != null) {
@@ -625,15 +625,15 @@ namespace Almevan.Connectors.Mirth3 {
                             string destinationChannelId = (connector.Properties as VmDispatcherProperties).ChannelId;
                             if (destinationChannelId != "none") {
                                 var destinationChannel = allChannels.FirstOrDefault(p => p.Id == destinationChannelId);
-                                connectors1 = destinationChannel != null ? destinationChannel.DestinationConnectors : null;
-                                if (connectors1 != null) {
-                                    foreach (var connector1 in connectors1) {
-                                        if (!connectorsAlreadySearchInChannelConnector.Contains(connector1)) {
-                                            connectorsAlreadySearchInChannelConnector.Add(connector1);
-                                            connectors.Add(connector1);
+                                vmDestinationConnectors = destinationChannel != null ? destinationChannel.DestinationConnectors : null;
+                                if (vmDestinationConnectors != null) {
+                                    foreach (var vmDestinationConnector in vmDestinationConnectors) {
+                                        if (!connectorsAlreadySearchInChannelConnector.Contains(vmDestinationConnector)) {
+                                            connectorsAlreadySearchInChannelConnector.Add(vmDestinationConnector);
+                                            connectors.Add(vmDestinationConnector);
                                         }
                                         else {
-                                            connectors.Remove(connector1);
+                                            connectors.Remove(vmDestinationConnector);
                                         }
                                     }
                                 }
@@ -641,14 +641,14 @@ namespace Almevan.Connectors.Mirth3 {
                             connectors.Remove(connector);
                         }
                         else {
-                            connectors2.Add(connector);
+                            channelDestinationConnectors.Add(connector);
                             connectors.Remove(connector);
                         }
                     }
                 }
             }
 
-            return connectors2;
+            return channelDestinationConnectors;
         }
 
         private BaseDataflowSegmentItemType GetType(string mirthType) {
