@@ -2226,19 +2226,19 @@ namespace Almevan.ServerAdapter
 				{
 					using (var client = GetUtilityClient())
 					{
-						Boolean booleanInit = UseServer ? reportEventEntry.Name == "Login" : !Info.IsInitialized;
+						Boolean isSessionStart = UseServer ? reportEventEntry.Name == "Login" : !Info.IsInitialized;
 						var callContext = new Server.Utility.Interface.CallContext(Username, UserFirstName, UserLastName, UserOrganization);
-						ReportEventParam param2 = null;
+						ReportEventParam reportEventParam = null;
 						if (UseServer)
 						{
-							param2 = new ReportEventParam(callContext, Url, reportEventEntry.Name, reportEventEntry.Parameters, Info.ServerLibraryPath, booleanInit, reportEventEntry.ExecutionStart, reportEventEntry.ExecutionEnd);
+							reportEventParam = new ReportEventParam(callContext, Url, reportEventEntry.Name, reportEventEntry.Parameters, Info.ServerLibraryPath, isSessionStart, reportEventEntry.ExecutionStart, reportEventEntry.ExecutionEnd);
 						}
 						else
 						{
-							param2 = new ReportEventParam(callContext, reportEventEntry.Name, reportEventEntry.Parameters, booleanInit, reportEventEntry.ExecutionStart, reportEventEntry.ExecutionEnd);
+							reportEventParam = new ReportEventParam(callContext, reportEventEntry.Name, reportEventEntry.Parameters, isSessionStart, reportEventEntry.ExecutionStart, reportEventEntry.ExecutionEnd);
 						}
 
-						(client as IUtilityService).ReportEvent(param2);
+						(client as IUtilityService).ReportEvent(reportEventParam);
 					}
 				}
 			}
@@ -2257,8 +2257,8 @@ namespace Almevan.ServerAdapter
 				{
 					using (var client = GetUtilityClient())
 					{
-						var param2 = new ReportErrorParam(new Server.Utility.Interface.CallContext(Username, UserFirstName, UserLastName, UserOrganization), reportErrorEntry.MethodName, reportErrorEntry.LineId, reportErrorEntry.ColumnId, reportErrorEntry.ILOffset, reportErrorEntry.Message, reportErrorEntry.StackTrace);
-						(client as IUtilityService).ReportError(param2);
+						var reportErrorParam = new ReportErrorParam(new Server.Utility.Interface.CallContext(Username, UserFirstName, UserLastName, UserOrganization), reportErrorEntry.MethodName, reportErrorEntry.LineId, reportErrorEntry.ColumnId, reportErrorEntry.ILOffset, reportErrorEntry.Message, reportErrorEntry.StackTrace);
+						(client as IUtilityService).ReportError(reportErrorParam);
 					}
 				}
 			}
