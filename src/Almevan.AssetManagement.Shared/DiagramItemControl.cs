@@ -245,10 +245,10 @@ namespace Almevan.AssetManagement.Shared
                 }
 
                 Point location = model.IsParent ? model.InnerLocation : model.Location;
-                Point location2 = new Point(location.X - cellWidth / 2, location.Y - cellHeight / 2);
-                Size size2 = new Size(cellWidth, cellHeight);
+                Point cellLocation = new Point(location.X - cellWidth / 2, location.Y - cellHeight / 2);
+                Size cellSize = new Size(cellWidth, cellHeight);
 
-                return new Rectangle(location2, size2);
+                return new Rectangle(cellLocation, cellSize);
             }
             return new Rectangle();
         }
