@@ -41,9 +41,9 @@ namespace Almevan.Cloak.Shared
         {
             var p = new OptionPresenter();
             var view = new Option(p);
-            var isCloakAppicationCode = Almevan.Shared.ApplicationContext.Instance.ApplicationCode == ApplicationCode.Cloak;
-            var preffs = new OptionPreferences(isCloakAppicationCode, isCloakAppicationCode, isCloakAppicationCode);
-            view.SetControlsVisibility(preffs);
+            var isCloakApplicationCode = Almevan.Shared.ApplicationContext.Instance.ApplicationCode == ApplicationCode.Cloak;
+            var preferences = new OptionPreferences(isCloakApplicationCode, isCloakApplicationCode, isCloakApplicationCode);
+            view.SetControlsVisibility(preferences);
             view.ShowModal(owner);
             return p;
         }
