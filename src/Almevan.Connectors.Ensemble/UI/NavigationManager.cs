@@ -41,8 +41,8 @@ namespace Almevan.Connectors.Ensemble.UI
         public DatabaseConnectionEditorPresenter ShowDatabaseConnectionEditor(Form owner, DatabaseConnectionEditorModel data)
         {
             var presenter = new DatabaseConnectionEditorPresenter(data);
-            DatabaseConnectionEditor dbEd = new DatabaseConnectionEditor(presenter);
-            dbEd.ShowModal(owner);
+            DatabaseConnectionEditor view = new DatabaseConnectionEditor(presenter);
+            view.ShowModal(owner);
             return presenter;
         }
 
