@@ -57,21 +57,21 @@ namespace Almevan.Connectors.Mirth.UI.Presentation
                     {
                         if (item != null)
                         {
-                            List<string> tmp = new List<string>();
-                            List<object> tmp2 = item as List<object>;
+                            List<string> stringValues = new List<string>();
+                            List<object> values = item as List<object>;
 
-                            if (tmp2 != null)
+                            if (values != null)
                             {
-                                foreach (object item2 in tmp2)
+                                foreach (object part in values)
                                 {
-                                    if (item2 != null)
+                                    if (part != null)
                                     {
-                                        tmp.Add(item2.ToString());
+                                        stringValues.Add(part.ToString());
                                     }
                                 }
                             }
 
-                            result.Add(tmp);
+                            result.Add(stringValues);
                         }
                     }
                 }
@@ -84,14 +84,14 @@ namespace Almevan.Connectors.Mirth.UI.Presentation
 
                 foreach (List<string> item in value)
                 {
-                    List<object> tmp = new List<object>();
+                    List<object> values = new List<object>();
 
-                    foreach (string item2 in item)
+                    foreach (string part in item)
                     {
-                        tmp.Add(item2);
+                        values.Add(part);
                     }
 
-                    list.Add(tmp);
+                    list.Add(values);
                 }
 
                 Data.SetProperty(EntryPropertyType.RegularExpressions, list);
