@@ -53,8 +53,7 @@ namespace Almevan.Reader
         public Main ShowMain()
         {
             MainPresenter presenter = new MainPresenter();
-            Main view = new Main(presenter);
-            return view;
+            return new Main(presenter);
         }
 
         public void ShowOptions(Form formToDisable)
