@@ -40,8 +40,7 @@ namespace Almevan.Workgroup
         public Main ShowMain()
         {
             MainPresenter mainPresenter = new MainPresenter();
-            Main main = new Main(mainPresenter);
-            return main;
+            return new Main(mainPresenter);
         }
         public DocumentLibraryAndInterfaceViewControlPresenter ShowDocumentLibraryAndInterfaceViewControl(Main owner)
         {
