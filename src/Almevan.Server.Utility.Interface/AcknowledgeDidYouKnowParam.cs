@@ -13,10 +13,10 @@ namespace Almevan.Server.Utility.Interface
 
         public AcknowledgeDidYouKnowParam() : base() { }
 
-        public AcknowledgeDidYouKnowParam(CallContext context, int id, bool learnModeClicked, int duration) : base(context)
+        public AcknowledgeDidYouKnowParam(CallContext context, int id, bool learnMoreClicked, int duration) : base(context)
         {
             Id = id;
-            LearnMoreClicked = learnModeClicked;
+            LearnMoreClicked = learnMoreClicked;
             Duration = duration;
         }
 
