@@ -108,7 +108,7 @@ namespace Almevan.Connectors.Ensemble.UI
 
                 _sourceDefinitions = value;
 
-                grdSource.DataSource = new BindingSource { DataSource = _sourceDefinitions != null ? (object)_sourceDefinitions.Entries : null };
+                grdSource.DataSource = new BindingSource { DataSource = _sourceDefinitions != null ? _sourceDefinitions.Entries : null };
 
                 if (_sourceDefinitions != null)
                 {
@@ -128,7 +128,7 @@ namespace Almevan.Connectors.Ensemble.UI
 
                 _targetDefinitions = value;
 
-                grdTarget.DataSource = new BindingSource { DataSource = _targetDefinitions != null ? (object)_targetDefinitions.Entries : null };
+                grdTarget.DataSource = new BindingSource { DataSource = _targetDefinitions != null ? _targetDefinitions.Entries : null };
 
                 if (_targetDefinitions != null)
                 {
