@@ -192,7 +192,7 @@ namespace Almevan.ApplicationUpdater
 
                     var uri = new Uri(_entriesToUpdate[_currentUpdateIndex].UpdateUrl);
                     var fileInfo = new FileInfo(uri.LocalPath);
-                    _entriesToUpdate[_currentUpdateIndex].DownloadPath = Path.Combine(Path.GetTempPath(), "Almevan Application Updater", string.Format("{0}{1}", Path.GetFileNameWithoutExtension(fileInfo.Name), fileInfo.Extension));
+                    _entriesToUpdate[_currentUpdateIndex].DownloadPath = Path.Combine(Path.GetTempPath(), "Almevan Application Updater", fileInfo.Name);
                     Directory.CreateDirectory(Path.GetDirectoryName(_entriesToUpdate[_currentUpdateIndex].DownloadPath));
 
                     _webClient.DownloadFileAsync(uri, _entriesToUpdate[_currentUpdateIndex].DownloadPath);
@@ -313,7 +313,7 @@ namespace Almevan.ApplicationUpdater
                     lblCurrentUpdateIndice.Text = "" + (_currentUpdateIndex + 1);
                     var uri = new Uri(_entriesToUpdate[_currentUpdateIndex].UpdateUrl);
                     var fileInfo = new FileInfo(uri.LocalPath);
-                    _entriesToUpdate[_currentUpdateIndex].DownloadPath = string.Format("{0}{1}{2}", Path.GetTempPath(), Path.GetFileNameWithoutExtension(fileInfo.Name), fileInfo.Extension);
+                    _entriesToUpdate[_currentUpdateIndex].DownloadPath = string.Format("{0}{1}", Path.GetTempPath(), fileInfo.Name);
                      _webClient.DownloadFileAsync(uri, _entriesToUpdate[_currentUpdateIndex].DownloadPath);
                     _timer.Start();
                 }
