@@ -26,6 +26,10 @@ namespace Almevan.Connectors.Mirth3
         /// </summary>
         public const string XML_ELEMENT_STRING_ARRAY = "string-array";
         private List<object> _values;
+        /// <summary>
+        /// The primitive types a value element may name, by the element name the XML serializer gives each.
+        /// </summary>
+        private static readonly Dictionary<string, System.Type> _primitives = CreatePrimitives();
 
         /// <summary>
         /// Constructor
@@ -185,16 +189,21 @@ namespace Almevan.Connectors.Mirth3
                 return type;
             }
 
+            System.Type primitive;
+            return reader.NamespaceURI.Length == 0 && _primitives.TryGetValue(reader.LocalName, out primitive) ? primitive : null;
+        }
+
+        private static Dictionary<string, System.Type> CreatePrimitives()
+        {
             System.Type[] primitives = { typeof(bool), typeof(byte), typeof(sbyte), typeof(short), typeof(ushort), typeof(int), typeof(uint), typeof(long), typeof(ulong), typeof(float), typeof(double), typeof(char) };
-            foreach (System.Type candidate in primitives)
+            XmlReflectionImporter importer = new XmlReflectionImporter();
+            Dictionary<string, System.Type> result = new Dictionary<string, System.Type>();
+            foreach (System.Type primitive in primitives)
             {
-                if (new XmlSerializer(candidate).CanDeserialize(reader))
-                {
-                    return candidate;
-                }
+                result.Add(importer.ImportTypeMapping(primitive).ElementName, primitive);
             }
 
-            return null;
+            return result;
         }
     }
 }

@@ -118,6 +118,11 @@ namespace Almevan.Connectors.Mirth.UI.Presentation
     public class Entry : IXmlSerializable
     {
         /// <summary>
+        /// The simple types an entry element may name, by the element name the XML serializer gives each.
+        /// </summary>
+        private static readonly Dictionary<string, Type> _xmlEntryTypes = CreateXmlEntryTypes();
+
+        /// <summary>
         /// Initializes a new <see cref="Entry"/> instance.
         /// </summary>
         public Entry()
@@ -262,11 +267,17 @@ namespace Almevan.Connectors.Mirth.UI.Presentation
             return type;
         }
 
-        private static Type FindXmlEntryType(string name)
+        private static Dictionary<string, Type> CreateXmlEntryTypes()
         {
             Type[] simpleTypes = { typeof(bool), typeof(byte), typeof(sbyte), typeof(short), typeof(ushort), typeof(int), typeof(uint), typeof(long), typeof(ulong), typeof(float), typeof(double), typeof(decimal), typeof(DateTime), typeof(char) };
             XmlReflectionImporter importer = new XmlReflectionImporter();
-            return simpleTypes.FirstOrDefault(t => importer.ImportTypeMapping(t).ElementName == name);
+            return simpleTypes.ToDictionary(t => importer.ImportTypeMapping(t).ElementName);
+        }
+
+        private static Type FindXmlEntryType(string name)
+        {
+            Type type;
+            return _xmlEntryTypes.TryGetValue(name, out type) ? type : null;
         }
     }
 
