@@ -102,14 +102,16 @@ namespace Almevan.Server.Interface
                     {
                         if (reader.LocalName == XML_ELEMENT_PARENT_IDS)
                         {
-                            var parentIdsEmpty = reader.IsEmptyElement;
+                            var isEmptyList = reader.IsEmptyElement;
                             reader.Read();
-                            while (!parentIdsEmpty && reader.MoveToContent() == XmlNodeType.Element)
+                            if (!isEmptyList)
                             {
-                                ParentIds.Add(reader.ReadElementString());
-                            }
-                            if (!parentIdsEmpty)
+                                while (reader.MoveToContent() == XmlNodeType.Element)
+                                {
+                                    ParentIds.Add(reader.ReadElementString());
+                                }
                                 reader.Read();
+                            }
                         }
                         else if (reader.LocalName == XML_ELEMENT_GROUP || reader.LocalName == XML_ELEMENT_DEVICE)
                         {

@@ -88,14 +88,16 @@ namespace Almevan.Server.Interface
                     {
                         if (reader.LocalName == XML_ELEMENT_PARENT_IDS)
                         {
-                            var isParentIdsEmpty = reader.IsEmptyElement;
+                            var isEmptyList = reader.IsEmptyElement;
                             reader.Read();
-                            while (!isParentIdsEmpty && reader.MoveToContent() == XmlNodeType.Element)
+                            if (!isEmptyList)
                             {
-                                ParentIds.Add(reader.ReadElementString());
-                            }
-                            if (!isParentIdsEmpty)
+                                while (reader.MoveToContent() == XmlNodeType.Element)
+                                {
+                                    ParentIds.Add(reader.ReadElementString());
+                                }
                                 reader.Read();
+                            }
                         }
                         else if (reader.LocalName == XML_ELEMENT_GROUP || reader.LocalName == XML_ELEMENT_DEVICE)
                         {

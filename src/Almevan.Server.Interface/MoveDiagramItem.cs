@@ -104,24 +104,28 @@ namespace Almevan.Server.Interface
                         {
                             var isEmptyList = reader.IsEmptyElement;
                             reader.Read();
-                            while (!isEmptyList && reader.MoveToContent() == XmlNodeType.Element)
-                            {
-                                OldParentIds.Add(reader.ReadElementString());
-                            }
                             if (!isEmptyList)
+                            {
+                                while (reader.MoveToContent() == XmlNodeType.Element)
+                                {
+                                    OldParentIds.Add(reader.ReadElementString());
+                                }
                                 reader.Read();
+                            }
                         }
 
                         if (reader.LocalName == XML_ELEMENT_NEW_PARENT_IDS)
                         {
                             var isEmptyList = reader.IsEmptyElement;
                             reader.Read();
-                            while (!isEmptyList && reader.MoveToContent() == XmlNodeType.Element)
-                            {
-                                NewParentIds.Add(reader.ReadElementString());
-                            }
                             if (!isEmptyList)
+                            {
+                                while (reader.MoveToContent() == XmlNodeType.Element)
+                                {
+                                    NewParentIds.Add(reader.ReadElementString());
+                                }
                                 reader.Read();
+                            }
                         }
                         else if (reader.LocalName == XML_ELEMENT_GROUP || reader.LocalName == XML_ELEMENT_DEVICE)
                         {
