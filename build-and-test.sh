@@ -10,6 +10,11 @@ dotnet build Almevan.sln -nologo -v q || { echo "0 passed, 1 failed"; exit 1; }
 cp -u "$HOME"/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/* tests/Almevan.Tests/bin/
 # Each test class runs in a runner of its own: Mono's Windows Forms driver keeps the forms of the first thread that made one.
 results="$(mktemp -d)"
+# The tests' runner, with the stand-ins its tests start, runs on one processor. Mono's X11 driver reads the events of every
+# thread's windows from one connection and its ScrollWindow waits, outside its own lock, for the NoExpose event of the copy
+# it made: a second thread pumping at the same moment (the wait icon's, shown while the message generator fills its rules)
+# takes that event and the first waits forever. On one processor the two no longer run at the same time.
+cpu="$(taskset -cp $$ | sed 's/.*: *//; s/[-,].*//')"
 status=0
 # A runner that ends without its results (Mono's X11 driver now and then deadlocks a form shown from a second thread,
 # as ProgressIcon is, or libgdiplus crashes drawing text on two threads at once) runs its class again, up to four more
@@ -23,7 +28,7 @@ run_class() {
     # Mono's file dialog keeps the names typed into it (~/.mono/mwf_config) and the files it opened (~/.recently-used);
     # with those another class left behind, its Open button no longer closes the dialog and a test typing a name waits.
     rm -f "$HOME/.mono/mwf_config" "$HOME/.recently-used"
-    timeout 120 xvfb-run -a mono tests/Almevan.Tests/bin/xunit.console.exe tests/Almevan.Tests/bin/Almevan.Tests.dll \
+    timeout 120 xvfb-run -a taskset -c "$cpu" mono tests/Almevan.Tests/bin/xunit.console.exe tests/Almevan.Tests/bin/Almevan.Tests.dll \
         -noshadow -parallel none -class "Almevan.Tests.$1" -xml "$results/$1.xml"
     local status=$?
     # A runner ended by its timeout leaves its mono process and the stand-ins its tests started, on their fixed ports
