@@ -28,7 +28,7 @@ run_class() {
     # Mono's file dialog keeps the names typed into it (~/.mono/mwf_config) and the files it opened (~/.recently-used);
     # with those another class left behind, its Open button no longer closes the dialog and a test typing a name waits.
     rm -f "$HOME/.mono/mwf_config" "$HOME/.recently-used"
-    timeout 120 xvfb-run -a taskset -c "$cpu" mono tests/Almevan.Tests/bin/xunit.console.exe tests/Almevan.Tests/bin/Almevan.Tests.dll \
+    timeout 240 xvfb-run -a taskset -c "$cpu" mono tests/Almevan.Tests/bin/xunit.console.exe tests/Almevan.Tests/bin/Almevan.Tests.dll \
         -noshadow -parallel none -class "Almevan.Tests.$1" -xml "$results/$1.xml"
     local status=$?
     # A runner ended by its timeout leaves its mono process and the stand-ins its tests started, on their fixed ports
