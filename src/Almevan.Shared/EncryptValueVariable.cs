@@ -91,7 +91,8 @@ namespace Almevan.Shared
 
             if (!string.IsNullOrEmpty(Reference))
             {
-                InstantiatedObject = StringUtil.Encrypt(Reference);
+                string encryptionKey = !string.IsNullOrEmpty(EncryptionKey) && generatorContext != null ? generatorContext.ReplaceGeneratorNames(EncryptionKey) : EncryptionKey;
+                InstantiatedObject = string.IsNullOrEmpty(encryptionKey) ? StringUtil.Encrypt(Reference) : EncryptionUtil.Encrypt(Reference, encryptionKey);
             }
 
             variableContext.AddVariable(this);

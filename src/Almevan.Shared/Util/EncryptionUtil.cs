@@ -66,6 +66,20 @@ namespace Almevan.Shared.Util
         }
 
         /// <summary>
+        /// Encrypts a string with the AES 256 encryption service keyed by the given key.
+        /// </summary>
+        public static string Encrypt(string toEncrypt, string key)
+        {
+            if (toEncrypt == null)
+            {
+                return null;
+            }
+            IEncryptionService encryptionService = new AESCustomKeyEncryption { CustomKey = key };
+            string iv = encryptionService.GenerateIV();
+            return iv + SEPARATOR + encryptionService.EncryptData(toEncrypt, iv);
+        }
+
+        /// <summary>
         /// Decrypts the content of a file; null when the file does not exist or cannot be decrypted.
         /// </summary>
         public static string DecryptFile(string pathSource)
