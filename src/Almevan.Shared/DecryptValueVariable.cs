@@ -91,7 +91,8 @@ namespace Almevan.Shared
 
             if (!string.IsNullOrEmpty(Reference))
             {
-                InstantiatedObject = StringUtil.Decrypt(Reference);
+                string encryptionKey = !string.IsNullOrEmpty(EncryptionKey) && generatorContext != null ? generatorContext.ReplaceGeneratorNames(EncryptionKey) : EncryptionKey;
+                InstantiatedObject = string.IsNullOrEmpty(encryptionKey) ? StringUtil.Decrypt(Reference) : EncryptionUtil.Decrypt(Reference, encryptionKey);
             }
 
             variableContext.AddVariable(this);

@@ -185,5 +185,41 @@ namespace Almevan.Tests
                 Directory.Delete(root, true);
             }
         }
+
+        /// <summary>
+        /// A name encrypted with a key of its own: decrypted with that key it comes back; decrypted without it, it does not.
+        /// </summary>
+        [Fact]
+        public void StartDeIdentification_EncryptedWithAKey_OnlyThatKeyDecryptsIt()
+        {
+            string root = Path.Combine(Path.GetTempPath(), "AlmevanDeIdentification_" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(root);
+            string logPath = Path.Combine(root, "adt.hl7");
+            File.WriteAllText(logPath, "MSH|^~\\&|LAB|HOSP|EHR|HOSP|20240101120000||ADT^A01|1|P|2.5\rPID|1||123||DOE\r\n");
+            try
+            {
+                Func<string, Variable, string> run = (log, variable) =>
+                {
+                    var logSelection = new LogReferenceSelectionModel(LogReferenceSelectionType.File);
+                    logSelection.SetFileMessages(new List<OpenSaveEntry> { new OpenSaveEntry(new FileInfo(log)) });
+                    var rule = new DeIdentificationField("PID", 5, 0, string.Empty, null, new List<Variable> { variable }, null);
+                    var processor = new DeIdentificationProcessor();
+                    DeIdentificationFinishedEventArgs finished = null;
+                    processor.Finished += (sender, e) => finished = e;
+                    processor.StartDeIdentification(logSelection, new DeIdentificationSettingsModel(new List<DeIdentificationField> { rule }, null),
+                        new SplittedResultsFileModel { FileName = new OpenSaveEntry(new FileInfo(Path.Combine(root, Guid.NewGuid().ToString("N") + ".hl7"))) });
+                    return finished.ResultFiles.Single();
+                };
+
+                string encrypted = run(logPath, new EncryptValueVariable { EncryptionKey = "secret" });
+                Assert.DoesNotContain("DOE", File.ReadAllText(encrypted));
+                Assert.Contains("PID|1||123||DOE", File.ReadAllText(run(encrypted, new DecryptValueVariable { EncryptionKey = "secret" })));
+                Assert.DoesNotContain("DOE", File.ReadAllText(run(encrypted, new DecryptValueVariable())));
+            }
+            finally
+            {
+                Directory.Delete(root, true);
+            }
+        }
     }
 }

@@ -80,6 +80,34 @@ namespace Almevan.Shared.Util
         }
 
         /// <summary>
+        /// Decrypts a string made by <see cref="Encrypt(string, string)"/> with the same key; null when it is not such a string.
+        /// </summary>
+        public static string Decrypt(string toDecrypt, string key)
+        {
+            if (string.IsNullOrEmpty(toDecrypt))
+            {
+                return null;
+            }
+            int index = toDecrypt.IndexOf(SEPARATOR);
+            if (index <= 0)
+            {
+                return null;
+            }
+            try
+            {
+                return new AESCustomKeyEncryption { CustomKey = key }.DecryptData(toDecrypt.Substring(index + 1).Trim(), toDecrypt.Substring(0, index));
+            }
+            catch (FormatException)
+            {
+                return null;
+            }
+            catch (CryptographicException)
+            {
+                return null;
+            }
+        }
+
+        /// <summary>
         /// Decrypts the content of a file; null when the file does not exist or cannot be decrypted.
         /// </summary>
         public static string DecryptFile(string pathSource)
