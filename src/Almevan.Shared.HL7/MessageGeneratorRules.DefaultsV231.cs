@@ -43,7 +43,7 @@ namespace Almevan.Shared.HL7
                                 IncrementSequenceDateModifier = DateGeneratorInterval.Hour,
                                 LimitationMin = 1,
                                 LimitationMax = 24,
-                                DateModifier = DateGeneratorInterval.Year,
+                                DateModifier = DateGeneratorInterval.Hour,
                                 DateReferenceBase = DateGeneratorReferenceBase.Now,
                                 DateInputFormat = "yyyyMMddHHmmss",
                                 DateOutputFormat = "yyyyMMddHHmmsszz00"

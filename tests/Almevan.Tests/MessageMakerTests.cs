@@ -61,6 +61,21 @@ namespace Almevan.Tests
         }
 
         /// <summary>
+        /// The default v2.3.1 rules date each generated message within the next day, as the other versions' rules do.
+        /// </summary>
+        [Fact]
+        public void GenerateMessages_DefaultRulesV231_DateTheMessagesWithinTheNextDay()
+        {
+            List<Message> templates = Message.CreateMessagesFromString("MSH|^~\\&|APP|FAC|RCV|RFAC|20240101120000||ADT^A01|MSG0001|P|2.3.1\rPID|1||123^^^H||Doe^John\r");
+            var configuration = new HL7MessageGeneratorConfiguration { GenerationNumber = 5, MessageGenerationOptions = Context.Instance.MessageGenerationOptions };
+            var dates = new List<DateTime>();
+            new HL7MessageGenerator().GenerateMessages(MessageGeneratorRules.CreateDefaultMessageGeneratorRules("2.3.1"), templates, configuration,
+                results => dates.AddRange(results.Select(x => DateTime.ParseExact(HL7MessageWriter.WriteHL7Message(x.GeneratedMessage).Split('|')[6].Substring(0, 14), "yyyyMMddHHmmss", System.Globalization.CultureInfo.InvariantCulture))));
+            Assert.Equal(5, dates.Count);
+            Assert.All(dates, date => Assert.InRange(date, DateTime.Now, DateTime.Now.AddHours(25)));
+        }
+
+        /// <summary>
         /// Generate asks how to save the results: all in one file (chosen), split by size or by message count.
         /// </summary>
         [Fact]
