@@ -332,6 +332,10 @@ namespace Almevan.ServerAdapter.HL7
 
                 parentFolder = libraryFolder;
             }
+            else
+            {
+                return null;
+            }
 
             if (string.IsNullOrEmpty(name))
             {

@@ -432,6 +432,15 @@ namespace Almevan.Tests
         }
 
         /// <summary>
+        /// A profile added to no folder is not added: no document, and nothing thrown.
+        /// </summary>
+        [Fact]
+        public void AddSpecificationDefinitionToFolder_NoFolder_AddsNothing()
+        {
+            Assert.Null(Almevan.ServerAdapter.HL7.DocumentLibraryHL7Util.AddSpecificationDefinitionToFolder(new Library(), null, "Admission.cxp", new Almevan.Shared.HL7.Specification.SpecificationDefinition(), false));
+        }
+
+        /// <summary>
         /// What the program's Main does before its main form (its settings in the test's folder).
         /// </summary>
         internal static void Start(ApplicationCode code, string root)
