@@ -1048,7 +1048,6 @@ namespace Almevan.Shared.UI
                 if (_virtualDataSource != null)
                 {
                     _virtualDataSource.ListChanged -= VirtualDataSource_ListChanged;
-                    _virtualDataSource.Clear();
                     _virtualDataSource.Dispose();
                 }
 

@@ -99,6 +99,20 @@ namespace Almevan.Tests
             Assert.Equal(new[] { true, false, true, false }, shown);
         }
 
+        [Fact]
+        public void ClosingAResultGrid_KeepsTheComparisonRowsItShowed()
+        {
+            // The result control shows each model's comparison list through a grid's binding source, as RefreshGridViewData does.
+            var rows = new List<SegmentComparisonEntry> { CreateSegmentRow(UsageType.R), CreateSegmentRow(UsageType.O) };
+            var grid = new Almevan.Shared.UI.CxGridView();
+            grid.Columns.Add(new Telerik.WinControls.UI.GridViewTextBoxColumn("Name"));
+            grid.VirtualDataSource = new System.Windows.Forms.BindingSource { DataSource = rows };
+
+            grid.Dispose();
+
+            Assert.Equal(2, rows.Count);
+        }
+
         private static SegmentComparisonEntry CreateSegmentRow(UsageType usage, string max = "1")
         {
             var segmentLink = new SegmentLink { Name = "ZPI", Usage = usage, Max = max };
