@@ -146,7 +146,6 @@ namespace Almevan.Shared.UI
             LinkLabel link = new LinkLabel();
             Label descriptionLabel = new Label();
             link.Height = link.Font.Height + 1;
-            link.Links.Add(0, link.Text.Length, url);
             link.Location = new Point(2, Top + descriptionLabel.Height + 3);
             link.LinkClicked += link_LinkClicked;
             link.Width = Width - 2;
@@ -154,6 +153,7 @@ namespace Almevan.Shared.UI
             link.Font = _linkFont;
             link.ForeColor = _linkColor;
             link.Text = GetCorrectTextLength(title, link.Font, 25);
+            link.Links.Add(0, link.Text.Length, url);
             panItems.Controls.Add(link);
             descriptionLabel.Height = descriptionLabel.Font.Height;
             descriptionLabel.Location = new Point(6, link.Location.Y + link.Height + 1);
