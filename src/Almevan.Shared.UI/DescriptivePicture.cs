@@ -20,9 +20,9 @@ namespace Almevan.Shared.UI
 
         public DescriptivePicture(Image image, string text)
         {
+            Initialize();
             Text = text;
             Image = image;
-            Initialize();
         }
         #endregion
         
