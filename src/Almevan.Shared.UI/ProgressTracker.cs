@@ -234,7 +234,7 @@ namespace Almevan.Shared.UI
         {
             try
             {
-                panStep.ShowSpecificScrollBar(ScrollBarType.SB_VERT, false);
+                panStep.ShowSpecificScrollBar(ScrollBarType.Vertical, false);
             }
             catch (Exception ex)
             {

@@ -123,10 +123,10 @@ namespace Almevan.Shared.UI.Util {
         try {
           switch (scroolBarType) {
             case ScrollBarType.Horizontal:
-              ShowScrollBar(control.Handle, SB_VERT, displayScrollBar);
+              ShowScrollBar(control.Handle, SB_HORZ, displayScrollBar);
               break;
             case ScrollBarType.Vertical:
-              ShowScrollBar(control.Handle, SB_HORZ, displayScrollBar);
+              ShowScrollBar(control.Handle, SB_VERT, displayScrollBar);
               break;
             default:
               break;
