@@ -17,6 +17,9 @@ namespace Almevan.Shared.UI.Util {
     [DllImport("User32.dll")]
     private static extern IntPtr GetDCEx(IntPtr hWnd, IntPtr hRgn, int flags);
 
+    [DllImport("User32.dll")]
+    private static extern int ReleaseDC(IntPtr hWnd, IntPtr hDC);
+
     private const int SB_HORZ = 0;
     private const int SB_VERT = 1;
     private const int WM_SETREDRAW = 11;
@@ -103,17 +106,24 @@ namespace Almevan.Shared.UI.Util {
 
     public static void PaintControlBorder(this Control control, Color color) {
       if (control != null) {
+        IntPtr hdc = IntPtr.Zero;
         try {
-          using (var graphics = Graphics.FromHdc(GetDCEx(control.Handle, IntPtr.Zero, 0x00000400 | 0x00000002 | 0x00000001)))
+          hdc = GetDCEx(control.Handle, IntPtr.Zero, 0x00000400 | 0x00000002 | 0x00000001);
+          using (var graphics = Graphics.FromHdc(hdc))
+          using (var pen = new Pen(color, 1.0F))
           {
             var areaToPaint = new Rectangle(0, 0, control.Width - 1, control.Height - 1);
-            var pen = new Pen(color, 1.0F);
 
             graphics.DrawRectangle(pen, areaToPaint);
           }
         }
         catch (Exception err) {
           ErrorUtil.LogError(err);
+        }
+        finally {
+          if (hdc != IntPtr.Zero) {
+            ReleaseDC(control.Handle, hdc);
+          }
         }
       }
     }
