@@ -960,7 +960,7 @@ namespace Almevan.Connectors.BizTalk
                         foreach (var element in elements)
                         {
                             var field = new BaseFieldLink();
-                            field.Name = element.Name.Replace(String.Format("{0}_", name), String.Empty).Replace(String.Format("{0}_", i + 1), String.Empty);
+                            field.Name = element.Name.Replace(String.Format("{0}_", name), String.Empty).Replace(String.Format("{0}_", i), String.Empty);
                             field.Min = element.MinOccursString;
                             field.Usage = field.Min == "1" ? BaseUsageType.R : BaseUsageType.O;
                             if (element.MaxOccursString == "unbounded")

@@ -29,6 +29,7 @@ namespace Almevan.Tests
                     // New profile with connector > BizTalk, the folder of the schemas chosen.
                     var imported = ConformanceProfileReportTests.ImportWithConnector("HL7 2.x BizTalk Connector", (ref int ticks) => XmlSearchAndFilterTests.AnswerFolderDialog(schemas, ref ticks));
                     Assert.Equal(new[] { "ADT_A01", "ADT_A04" }, imported.Messages.Values.Select(m => m.MsgStructID).OrderBy(m => m).ToArray());
+                    Assert.Equal(new[] { "SetIDPID", "PatientID", "PatientIdentifierList", "AlternatePatientIDPID", "PatientName" }, imported.Segments["PID"].FieldReferences.Select(f => f.Name).ToArray());
                 }
             }
             finally
