@@ -167,6 +167,11 @@ namespace Almevan.Connectors.Mirth3
 
         public void WriteXml(XmlWriter writer)
         {
+            if (Class != null)
+            {
+                writer.WriteAttributeString(XML_ATTRIBUTE_CLASS, Class);
+            }
+
             if (ContainsEntry)
             {
                 foreach (Entry entry in Entries)

@@ -35,6 +35,7 @@ namespace Almevan.Tests
                 Assert.True(File.Exists(file));
                 string[] variables = XDocument.Load(file).Descendants("step").Select(step => (string)step.Element("name")).ToArray();
                 Assert.Equal(new[] { "PID_1_1_Set_Id", "PID_2_1_Family_Name", "PID_2_2_Given_Name" }, variables);
+                Assert.All(XDocument.Load(file).Descendants("step"), step => Assert.Equal("map", (string)step.Element("data").Attribute("class")));
             }
             finally
             {
