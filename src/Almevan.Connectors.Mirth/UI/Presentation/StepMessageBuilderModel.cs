@@ -32,7 +32,10 @@ namespace Almevan.Connectors.Mirth.UI.Presentation
                 value = value != null ? value : String.Empty;
                 if (!value.Equals(_step.MessageBuilder.Variable))
                 {
-                    _step.MessageBuilder.Variable = value;
+                    if (!ReadOnly)
+                    {
+                        _step.MessageBuilder.Variable = value;
+                    }
                     OnPropertyChanged(PROPERTY_MESSAGE_SEGMENT);
                 }
             }
@@ -46,7 +49,10 @@ namespace Almevan.Connectors.Mirth.UI.Presentation
                 value = value != null ? value : String.Empty;
                 if (!value.Equals(_step.MessageBuilder.Mapping))
                 {
-                    _step.MessageBuilder.Mapping = value;
+                    if (!ReadOnly)
+                    {
+                        _step.MessageBuilder.Mapping = value;
+                    }
                     OnPropertyChanged(PROPERTY_MAPPING);
                 }
             }
@@ -60,7 +66,10 @@ namespace Almevan.Connectors.Mirth.UI.Presentation
                 value = value != null ? value : String.Empty;
                 if (!value.Equals(_step.MessageBuilder.DefaultValue))
                 {
-                    _step.MessageBuilder.DefaultValue = value;
+                    if (!ReadOnly)
+                    {
+                        _step.MessageBuilder.DefaultValue = value;
+                    }
                     OnPropertyChanged(PROPERTY_DEFAULT_VALUE);
                 }
             }
