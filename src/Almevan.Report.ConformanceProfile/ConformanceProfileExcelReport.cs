@@ -255,9 +255,9 @@ namespace Almevan.Report.ConformanceProfile
                             SpreadsheetUtil.UpdateValue(document, sheet, rowIndex + 2 + rowNameSpan, 2 + columnIndex, customColumns[columnIndex].DisplayName, (columnIndex < (customColumns.Count - 1)) ? HEADER_CENTER_STYLE : HEADER_RIGHT_STYLE, CellValues.SharedString);
                         }
 
+                        rowIndex += rowNameSpan + 3;
                         if (messagePair.Value.ContainsSegmentReference)
                         {
-                            rowIndex += rowNameSpan + 3;
                             var row = SpreadsheetUtil.CreateRow(sheet, (uint)rowIndex);
                             string messageOrSegmentCell = CreateCell(document, sheet, row, rowIndex, 1, messagePair.Value.SegmentReference.Name, GRID_TEXT_STYLE);
 

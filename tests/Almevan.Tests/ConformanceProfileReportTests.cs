@@ -17,6 +17,7 @@ using DocumentFormat.OpenXml.Packaging;
 using DocumentFormat.OpenXml.Wordprocessing;
 using Xunit;
 using Adapter = Almevan.ServerAdapter.Adapter;
+using Spreadsheet = DocumentFormat.OpenXml.Spreadsheet;
 using ApplicationContext = Almevan.Shared.ApplicationContext;
 
 namespace Almevan.Tests
@@ -130,6 +131,45 @@ namespace Almevan.Tests
             }
         }
 
+        /// <summary>
+        /// A profile whose messages begin with a segment group: on the trigger event page each message's segments follow
+        /// its title and header, and no row is written twice.
+        /// </summary>
+        [Fact]
+        public void ExportProfile_Xlsx_MessagesBeginningWithAGroup_TheTriggerEventPageWritesEachRowOnce()
+        {
+            string excelPath = Path.Combine(_folder, "grouped.xlsx");
+            ApplicationContext.Instance.AppSettings.SetAppSettingsEntry(AppSettingType.EnableExcelExportGeneration, true);
+            _library.AddProfile("grouped.cxp", profile =>
+            {
+                foreach (MessageDefinition message in profile.Messages.Values.ToList())
+                {
+                    var patient = new SegmentGroupLink { Name = "PATIENT", Usage = UsageType.R, Min = "1", Max = "1", SegmentGroupOrSegmentReferences = message.SegmentGroupOrSegmentReferences };
+                    message.SegmentGroupOrSegmentReferences = new List<SegmentGroupOrSegmentLink> { new SegmentGroupOrSegmentLink(patient) };
+                }
+            });
+
+            var form = new Form { Size = new System.Drawing.Size(1024, 768) };
+            using (new DialogWatcher(open => open == form || open is GenericDialog))
+            {
+                try
+                {
+                    Export(ShowHub(form, "grouped.cxp"), "XLSX", excelPath);
+
+                    using (SpreadsheetDocument excel = SpreadsheetDocument.Open(excelPath, false))
+                    {
+                        string page = excel.WorkbookPart.Workbook.Descendants<Spreadsheet.Sheet>().Single(p => p.Name == "Trigger Event").Id;
+                        List<uint> rows = ((WorksheetPart)excel.WorkbookPart.GetPartById(page)).Worksheet.Descendants<Spreadsheet.Row>().Select(p => p.RowIndex.Value).ToList();
+                        Assert.Equal(rows.Distinct(), rows);
+                    }
+                }
+                finally
+                {
+                    form.Dispose();
+                }
+            }
+        }
+
         [Fact]
         public void SynchronizeProfile_FromAnEditedWordReport_GivesTheProfileTheNewDescription()
         {
@@ -183,16 +223,16 @@ namespace Almevan.Tests
         }
 
         /// <summary>
-        /// The hub as Workgroup's NavigationManager.ShowDocumentLibrary creates it, with the test's library opened and its profile selected.
+        /// The hub as Workgroup's NavigationManager.ShowDocumentLibrary creates it, with the test's library opened and its profile (or that given) selected.
         /// </summary>
-        private static ReportLibraryControl ShowHub(Form form)
+        private static ReportLibraryControl ShowHub(Form form, string profile = "adt.cxp")
         {
             var control = new ReportLibraryControl(new DocumentLibraryControlPresenter()) { Dock = DockStyle.Fill };
             form.Controls.Add(control);
             form.Show();
             control.Presenter.OpenLocalLibrary(Adapter.Instance.LocalLibraryPath);
             TreeView tree = DialogWatcher.Descendants(control).OfType<TreeView>().First();
-            tree.SelectedNode = Find(tree.Nodes, "adt.cxp");
+            tree.SelectedNode = Find(tree.Nodes, profile);
             Application.DoEvents();
             return control;
         }
