@@ -75,8 +75,8 @@ namespace Almevan.Shared.HL7.UI.Presentation
         {
             try
             {
-                this.UpdateSegmentList(data.SegmentNames, data.SpecificationDefinition);
                 this._view.LogDataOrder = data;
+                this.UpdateSegmentList(data.SegmentNames, data.SpecificationDefinition);
                 this.OrderMessages();
                 this.NotifyChanges();
             }

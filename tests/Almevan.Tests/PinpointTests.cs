@@ -405,6 +405,31 @@ namespace Almevan.Tests
             Assert.Equal(new[] { "9", "10", "1003" }, sorted.Select(message => HL7MessageWriter.WriteHL7Message(message).Split('\r')[1].Split('|')[3]).ToArray());
         }
 
+        /// <summary>
+        /// The sort of a log on PID-3, then that of another log without PID on MSH-10: the sort shown leaves the former
+        /// log's order as the user ticked it.
+        /// </summary>
+        [Fact]
+        public void SearchAndFilter_SortOfAnotherLogShown_LeavesTheFormerLogsOrderTicked()
+        {
+            using (var form = new Form())
+            {
+                var presenter = new LogDataOrderControlPresenter();
+                form.Controls.Add(new LogDataOrderControl(presenter));
+                form.Show();
+                var former = new LogDataOrderModel { SegmentNames = new HashSet<string> { "MSH", "PID" }, Messages = Almevan.Shared.HL7.Message.Message.CreateMessagesFromString(LOG) };
+                former.ResetDataOrders(new List<LogDataOrderEntryModel> { new LogDataOrderEntryModel(new DataOrder { Enabled = true, Segment = "PID", Field = 3, OrderType = LogDataOrderType.Ascending }) });
+                var other = new LogDataOrderModel { SegmentNames = new HashSet<string> { "MSH" }, Messages = Almevan.Shared.HL7.Message.Message.CreateMessagesFromString(LOG.Replace("PID|", "ZZZ|")) };
+                other.ResetDataOrders(new List<LogDataOrderEntryModel> { new LogDataOrderEntryModel(new DataOrder { Enabled = true, Segment = "MSH", Field = 10, OrderType = LogDataOrderType.Ascending }) });
+
+                presenter.DisplayData(former);
+                presenter.DisplayData(other);
+
+                Assert.True(Assert.Single(former.DataOrders).Enabled);
+                Assert.True(Assert.Single(other.DataOrders).Enabled);
+            }
+        }
+
         [Fact]
         public void SearchAndFilter_SaveSettingsThenOpenThem_FilterAndSortComeBackAndApply()
         {
