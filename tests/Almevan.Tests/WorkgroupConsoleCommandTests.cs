@@ -250,6 +250,25 @@ namespace Almevan.Tests
         }
 
         [Fact]
+        public void ExecuteTest_LogExecutionSwitchesSaveTheExecutedSuiteAtTheGivenPath()
+        {
+            var action = new ActionDefinition { Name = "Action" };
+            action.Tasks.Add(new JavascriptTaskDefinition { Name = "Send", JsScript = new JsScript { Script = "callback('ADT^A01 sent');" } });
+            var scenario = new ScenarioDefinition { Name = "Scenario" };
+            scenario.Actions.Add(action);
+            var suite = new ScenarioSuiteDefinition { Name = "Suite" };
+            suite.Scenarios.Add(scenario);
+            string suitePath = Path.Combine(_root, "suite.cxs");
+            ScenarioSuiteUtil.SaveScenarioSuite(suitePath, suite);
+            string result = Path.Combine(_root, "result.xml");
+
+            Dispatch("Execute-Test", suitePath, "-e", "y", "-ep", result);
+
+            BaseTaskExecution execution = ScenarioSuiteUtil.LoadScenarioSuite(result).Scenarios[0].Actions[0].Tasks[0].TaskExecutions.Single();
+            Assert.Equal(ExecutionStatus.Succeeded, execution.Verdict);
+        }
+
+        [Fact]
         public void MessageComparisonHL7_WritesThePdfReportOfTheDifferingField()
         {
             string log1 = Path.Combine(_root, "reference.hl7");

@@ -42,6 +42,11 @@ namespace Almevan.Test.Shared.Presentation.Command.ExecuteTest
 
             RunScenarioSuite(arguments, scenarioSuite);
 
+            if (arguments.LogExecutionEnabled)
+            {
+                ScenarioSuiteUtil.SaveScenarioSuite(arguments.LogExecutionPath, scenarioSuite);
+            }
+
             if (arguments.ReportingEnabled)
             {
                 ScenarioSuiteReport.CreateReport(arguments.ReportPath, scenarioSuite, arguments.ExportFullReport);
