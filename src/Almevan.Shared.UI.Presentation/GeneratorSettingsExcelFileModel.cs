@@ -63,6 +63,7 @@ namespace Almevan.Shared.UI.Presentation
                 {
                     _variable.IsSequence = false;
                     this.OnPropertyChanged(PROPERTY_IS_RANDOM);
+                    this.OnPropertyChanged(PROPERTY_IS_SEQUENCE);
                 }
             }
         }
@@ -81,6 +82,7 @@ namespace Almevan.Shared.UI.Presentation
                     this.IsSequenceNew = true;
 
                     this.OnPropertyChanged(PROPERTY_IS_SEQUENCE);
+                    this.OnPropertyChanged(PROPERTY_IS_RANDOM);
                 }
             }
         }

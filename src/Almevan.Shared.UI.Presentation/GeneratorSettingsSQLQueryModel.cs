@@ -71,6 +71,7 @@ namespace Almevan.Shared.UI.Presentation
                 {
                     _variable.IsSequence = false;
                     OnPropertyChanged(PROPERTY_IS_RANDOM);
+                    OnPropertyChanged(PROPERTY_IS_SEQUENCE);
                 }
             }
         }
@@ -84,6 +85,7 @@ namespace Almevan.Shared.UI.Presentation
                 {
                     _variable.IsSequence = true;
                     OnPropertyChanged(PROPERTY_IS_SEQUENCE);
+                    OnPropertyChanged(PROPERTY_IS_RANDOM);
                 }
             }
         }
