@@ -120,6 +120,7 @@ namespace Almevan.Test.Shared.Presentation
 
                 Task.UseXmlFormat = value;
                 OnPropertyChanged(nameof(UseXmlFormat));
+                OnPropertyChanged(nameof(UseER7Format));
             }
         }
 
@@ -197,6 +198,7 @@ namespace Almevan.Test.Shared.Presentation
 
                 Task.UseXmlFormat = !value;
                 OnPropertyChanged(nameof(UseER7Format));
+                OnPropertyChanged(nameof(UseXmlFormat));
             }
         }
 

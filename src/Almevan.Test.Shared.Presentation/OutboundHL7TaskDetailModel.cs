@@ -102,6 +102,7 @@ namespace Almevan.Test.Shared.Presentation
 
                 Task.UseXmlFormat = value;
                 OnPropertyChanged(nameof(UseXmlFormat));
+                OnPropertyChanged(nameof(UseER7Format));
             }
         }
 
@@ -120,6 +121,7 @@ namespace Almevan.Test.Shared.Presentation
 
                 Task.UseXmlFormat = !value;
                 OnPropertyChanged(nameof(UseER7Format));
+                OnPropertyChanged(nameof(UseXmlFormat));
             }
         }
 

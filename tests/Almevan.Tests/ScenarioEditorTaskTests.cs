@@ -129,6 +129,22 @@ namespace Almevan.Tests
         }
 
         [Fact]
+        public void OutboundHL7Task_FormatSwitchedToXmlAndBack_ShowsTheEditorOfEachFormat()
+        {
+            using (var editor = new Editor())
+            {
+                editor.AddTask<OutboundMessageTaskDefinition>("OutboundHL7");
+                editor.Find<RadioButton>("radUseXmlFormat").Checked = true;
+                Editor.Pump();
+                // The XML editor has no segment delimiter; the ER7 editor has one.
+                Assert.False(editor.Find<Control>("cboSegmentDelimiter").Visible, "the ER7 editor stays after XML is chosen");
+                editor.Find<RadioButton>("radUseER7Format").Checked = true;
+                Editor.Pump();
+                Assert.True(editor.Find<Control>("cboSegmentDelimiter").Visible, "the XML editor stays after ER7 is chosen");
+            }
+        }
+
+        [Fact]
         public void OutboundHL7TaskOnTheDefaultConnection_SendsToTheConnectionChosenInTheOptions()
         {
             // No default connection yet.
