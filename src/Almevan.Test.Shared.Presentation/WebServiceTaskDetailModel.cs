@@ -21,6 +21,11 @@ namespace Almevan.Test.Shared.Presentation
             : base(task, isReadOnly, scenarioSuite)
         {
             Headers = new BindingList<WebServiceHeaderEntryModel>(task.Headers.Select(entry => new WebServiceHeaderEntryModel(entry)).ToList());
+            Headers.ListChanged += (sender, e) =>
+            {
+                task.Headers.Clear();
+                task.Headers.AddRange(Headers.Select(entry => entry.Header));
+            };
             Parameters = new BindingList<WebServiceQueryParam>(task.QueryParams);
         }
 

@@ -768,6 +768,22 @@ namespace Almevan.Tests
         }
 
         [Fact]
+        public void RestWebServiceTask_HeaderAddedThenDeletedInTheGridIsAddedToThenDeletedFromTheTask()
+        {
+            using (var editor = new Editor())
+            {
+                // Yes to "delete the headers" (a new REST task has an Accept header).
+                editor.AnswerQuestions(DialogResult.Yes);
+                var task = editor.AddTask<WebServiceTaskDefinition>("WebService");
+                editor.AddRow("grdHeaders", ("Name", "X-Ward"), ("Value", "3"));
+                Assert.Equal("Accept=application/json;X-Ward=3", string.Join(";", task.Headers.Select(header => header.Name + "=" + header.Value)));
+
+                editor.DeleteAll("grdHeaders");
+                Assert.Empty(task.Headers);
+            }
+        }
+
+        [Fact]
         public void SoapWebServiceTask_PostsTheTypedEnvelopeAndChecksTheResponseWithAnXmlValidation()
         {
             using (var server = new HttpServer())
