@@ -11,9 +11,9 @@ namespace Almevan.Shared.UI.Presentation
         Vertical,
         Horizontal,
         /// <summary>
-        /// The Win32 value (1) of the vertical scroll bar
+        /// The vertical scroll bar, under its Win32 name
         /// </summary>
-        SB_VERT = 1
+        SB_VERT = Vertical
     }
 
     public enum OpenSaveLibraryItemType

@@ -234,7 +234,7 @@ namespace Almevan.Shared.UI
         {
             try
             {
-                panStep.ShowSpecificScrollBar(ScrollBarType.Vertical, false);
+                panStep.ShowSpecificScrollBar(ScrollBarType.SB_VERT, false);
             }
             catch (Exception ex)
             {
