@@ -420,7 +420,14 @@ namespace Almevan.Shared.HL7.UI.Presentation
                         Message.Message message = Message.Message.CreateMessageFromString(e.ResultEntry);
                         if (message != null)
                         {
-                            messages.Add(message);
+                            if (LowMemoryUsageModeEnabled)
+                            {
+                                messagePointers.Add(new MessagePointerExtension(message));
+                            }
+                            else
+                            {
+                                messages.Add(message);
+                            }
                             worker?.ReportProgress(0, new LoadingProgressEventArgs(message, ++index, int.MaxValue));
                         }
                     };

@@ -760,6 +760,38 @@ namespace Almevan.Tests
         }
 
         [Fact]
+        public void SearchAndFilter_LogFromAQueryInLowMemoryUsageMode_KeepsItsMessagesAndSegmentsAsPointers()
+        {
+            using (var database = new PostgreSqlServer())
+            {
+                database.Run("CREATE TABLE messages (id serial primary key, content text); INSERT INTO messages (content) VALUES "
+                    + string.Join(", ", LOG.Split(new[] { "\r\n" }, StringSplitOptions.RemoveEmptyEntries).Select(message => "('" + message + "')")) + ";");
+                Almevan.Shared.UI.Util.ApplicationInitializer.Initialize();
+                var databaseConnection = new DatabaseConnection("hl7log " + Guid.NewGuid().ToString("N"), DatabaseType.PostgreSQL, database.ConnectionString);
+                ApplicationContext.Instance.CommonSettings.DatabaseConnections.Add(databaseConnection);
+                try
+                {
+                    var connection = new DataAccessConnection("Messages of hl7log", Almevan.Connectors.Util.DataImporterUtil.CustomDataAccessProviderName);
+                    connection.SetParameterValue("DatabaseConnectionName", databaseConnection.Name, true, false);
+                    connection.SetParameterValue("Query", "SELECT content FROM messages ORDER BY id", true, false);
+                    LogFilterSelectionModel selection = CreateSelection();
+                    selection.SelectionType = LogReferenceSelectionType.DatabaseOrFile;
+                    selection.DataAccessConnection = connection;
+                    selection.LowMemoryUsageModeEnabled = true;
+
+                    selection.LoadMessages();
+
+                    Assert.Equal(new[] { "1001", "1002", "1003" }, selection.MessagePointers.Select(pointer => pointer.GetContent().Split('\r')[1].Split('|')[3]).ToArray());
+                    Assert.Equal(new[] { "SMITH^JOHN", "DOE^JANE", "SMITH^ANNA" }, selection.SegmentPointers["PID"].Select(pair => pair.SegmentPointer.GetSegmentObject()?.GetElementValue(5, 0, 0, "|", "^~\\&")).ToArray());
+                }
+                finally
+                {
+                    ApplicationContext.Instance.CommonSettings.DatabaseConnections.Remove(databaseConnection);
+                }
+            }
+        }
+
+        [Fact]
         public void SearchAndFilter_UntickASegmentAndAddAFieldToTheFieldList_DataDistributionCountsItsValuesAndExportsThem()
         {
             string folder = Path.Combine(Path.GetTempPath(), "pinpoint-" + Guid.NewGuid().ToString("N"));

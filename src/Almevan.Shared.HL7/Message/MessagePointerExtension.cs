@@ -18,6 +18,15 @@ namespace Almevan.Shared.HL7.Message
         }
 
         /// <summary>
+        /// Returns the string of the message.
+        /// </summary>
+        /// <returns>The string of the message.</returns>
+        public override string GetContent()
+        {
+            return HL7MessageWriter.WriteHL7Message(_message);
+        }
+
+        /// <summary>
         /// Returns the message object. 
         /// </summary>
         /// <returns>An instance of Message</returns>

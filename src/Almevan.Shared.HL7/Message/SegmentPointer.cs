@@ -64,6 +64,11 @@ namespace Almevan.Shared.HL7.Message
         /// </summary>
         public Segment GetSegmentObject()
         {
+            if (this.MessagePointer is MessagePointerExtension)
+            {
+                return this.MessagePointer.GetMessageObject().Segments[this.MessagePointer.SegmentPointers.IndexOf(this)];
+            }
+
             if (this.MessagePointer != null && this.MessagePointer.OpenSourceEntry != null && (this.EndPosition > this.StartPosition))
             {
                 string raw = FileReaderProvider.Read(this.MessagePointer.OpenSourceEntry, this.StartPosition, this.EndPosition);
