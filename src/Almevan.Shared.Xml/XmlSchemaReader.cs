@@ -116,10 +116,10 @@ namespace Almevan.Shared.Xml
             {
                 child = ReadElement(schemaElement, specificationSchema);
             }
-            else if (particle is XmlSchemaSequence schemaSequence)
+            else if (particle is XmlSchemaSequence || particle is XmlSchemaAll)
             {
                 var sequence = new Sequence();
-                foreach (var item in schemaSequence.Items.OfType<XmlSchemaParticle>())
+                foreach (var item in ((XmlSchemaGroupBase)particle).Items.OfType<XmlSchemaParticle>())
                 {
                     var itemChild = ReadParticle(item, specificationSchema);
                     if (itemChild != null)

@@ -50,6 +50,25 @@ namespace Almevan.Tests
         }
 
         [Fact]
+        public void ImportSpecificationFromXsd_TypeWithAnAllGroup_KeepsItsElements()
+        {
+            string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".xsd");
+            File.WriteAllText(path, "<?xml version=\"1.0\"?><xs:schema xmlns:xs=\"http://www.w3.org/2001/XMLSchema\"><xs:complexType name=\"AddressType\"><xs:all>"
+                + "<xs:element name=\"street\" type=\"xs:string\"/><xs:element name=\"city\" type=\"xs:string\" minOccurs=\"0\"/></xs:all></xs:complexType></xs:schema>");
+
+            try
+            {
+                SpecificationSchema schema = ProfileEditorControlPresenter.ImportSpecificationFromXsd(new XsdPickingView(path)).Schemas.Single().SpecificationSchema;
+                Sequence all = Assert.IsType<Sequence>(schema.GetDefinition("AddressType").Child);
+                Assert.Equal(new[] { "street:1", "city:0" }, all.Children.Cast<Element>().Select(p => p.Name + ":" + p.MinOccurs).ToArray());
+            }
+            finally
+            {
+                File.Delete(path);
+            }
+        }
+
+        [Fact]
         public void ProfileEditor_ProfileFromXsd_IsSavedFromTheFileMenuReopenedAndSavedAgain()
         {
             string root = Path.Combine(Path.GetTempPath(), "xsd_" + Guid.NewGuid().ToString("N"));
