@@ -320,12 +320,15 @@ namespace Almevan.Conformance.Shared
 
         private void InitializeComponent()
         {
+            _treeView.Enter += (sender, e) => { _selectedTabLibrary = TabLibrary.Segment; if (TabLibrary_SelectedIndexChanged != null) TabLibrary_SelectedIndexChanged(this, EventArgs.Empty); };
             _treeView.BeforeExpand += (sender, e) => { if (Segment_BeforeExpand != null) Segment_BeforeExpand(this, e); };
             _treeView.AfterSelect += (sender, e) => { if (Segment_NodeMouseClicked != null) Segment_NodeMouseClicked(this, new TreeNodeMouseClickEventArgs(e.Node, MouseButtons.Left, 1, 0, 0)); };
             _treeView.AfterLabelEdit += (sender, e) => { if (Segment_AfterLabelEdit != null) Segment_AfterLabelEdit(this, e); };
+            _secondTreeView.Enter += (sender, e) => { _selectedTabLibrary = TabLibrary.DataType; if (TabLibrary_SelectedIndexChanged != null) TabLibrary_SelectedIndexChanged(this, EventArgs.Empty); };
             _secondTreeView.BeforeExpand += (sender, e) => { if (DataType_BefroreExpand != null) DataType_BefroreExpand(this, e); };
             _secondTreeView.AfterSelect += (sender, e) => { if (DataType_NodeMouseClicked != null) DataType_NodeMouseClicked(this, new TreeNodeMouseClickEventArgs(e.Node, MouseButtons.Left, 1, 0, 0)); };
             _secondTreeView.AfterLabelEdit += (sender, e) => { if (DataType_AfterLabelEdit != null) DataType_AfterLabelEdit(this, e); };
+            _toolStrip.AddButton("ImportElement_Clicked", Resource.lblProfileEditorControl_MenuEntry_Import, () => { if (ImportElement_Clicked != null) ImportElement_Clicked(this, new ImportElementEventArgs(_selectedTabLibrary == TabLibrary.DataType ? Almevan.Shared.HL7.SpecificationFilterType.DataType : Almevan.Shared.HL7.SpecificationFilterType.Segment)); });
             _toolStrip.AddButton("Segment_AddSegment_Clicked", Resource.lblProfileEditorControl_MenuEntry_AddSegment, () => { if (Segment_AddSegment_Clicked != null) Segment_AddSegment_Clicked(this, EventArgs.Empty); });
             _toolStrip.AddButton("Segment_AddField_Clicked", Resource.lblProfileEditorControl_MenuEntry_AddField, () => { if (Segment_AddField_Clicked != null) Segment_AddField_Clicked(this, EventArgs.Empty); });
             _toolStrip.AddButton("Segment_AddComponent_Clicked", Resource.lblProfileEditorControl_MenuEntry_AddComponent, () => { if (Segment_AddComponent_Clicked != null) Segment_AddComponent_Clicked(this, EventArgs.Empty); });

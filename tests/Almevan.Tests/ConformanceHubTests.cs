@@ -759,6 +759,49 @@ namespace Almevan.Tests
         }
 
         [Fact]
+        public void LibraryEditor_DataTypeChosenThenImport_ShowsItsDetailAndAddsTheDataTypesOfAnotherLibraryProfile()
+        {
+            _library.AddProfile("lab.cxp", p => p.Fields.Add("ZZ", new Almevan.Shared.HL7.Specification.FieldDefinition { DataType = "ZZ", Name = "Extra Data", BasicType = Almevan.Shared.HL7.Specification.BasicDataType.String }));
+            var form = new Form { Size = new System.Drawing.Size(1024, 768) };
+            using (var dialogs = new DialogWatcher(open => !(open is Almevan.Shared.UI.MessageBox)))
+            {
+                try
+                {
+                    TreeView tree = DialogWatcher.Descendants(OpenFromHub(form, "adt.cxp")).OfType<TreeView>().First();
+                    tree.SelectedNode = tree.Nodes[0];
+                    ContextMenu(tree, "Manage Segments..");
+                    Form libraryEditor = Application.OpenForms.OfType<GenericDialog>().Single(p => p.Visible);
+
+                    // The data type tree entered, ST chosen: its detail is shown.
+                    TreeView dataTypes = DialogWatcher.Descendants(libraryEditor).OfType<TreeView>().Single(p => p.Nodes.Cast<TreeNode>().Any(node => node.Text.StartsWith("ST")));
+                    dataTypes.Focus();
+                    dataTypes.SelectedNode = dataTypes.Nodes.Cast<TreeNode>().Single(node => node.Text.StartsWith("ST"));
+                    Application.DoEvents();
+                    Assert.Contains(DialogWatcher.Descendants(libraryEditor).OfType<Label>(), p => p.Visible && p.Text == "Element Detail (ST)");
+
+                    // Import: the other profile picked in the library, all its data types chosen, Apply.
+                    DialogSteps.Run<OpenSaveLibraryItem>(() => Command(libraryEditor, "Import"), picker =>
+                    {
+                        TreeView documents = DialogWatcher.Descendants(picker).OfType<TreeView>().First();
+                        documents.SelectedNode = Nodes(documents.Nodes).Single(p => p.Text == "lab.cxp");
+                        Button(picker, "btnOk");
+                        return true;
+                    });
+                    Control filter = Application.OpenForms.OfType<GenericDialog>().SelectMany(p => DialogWatcher.Descendants(p)).OfType<Almevan.Conformance.Shared.SpecificationFilterSelector>().Single();
+                    DialogWatcher.Descendants(filter).OfType<CheckBox>().Single(p => p.Text == "Select all elements" && p.Visible).Checked = true;
+                    Button(filter, "btnApply");
+                    Assert.True(dialogs.Closed.Count == 0, string.Join(" | ", dialogs.Closed));
+                    Assert.Contains("ZZ", DialogWatcher.Descendants(libraryEditor).OfType<LibraryEditor>().Single().LibraryEditorData.SpecificationDefinition.Fields.Keys);
+                    libraryEditor.Close();
+                }
+                finally
+                {
+                    form.Dispose();
+                }
+            }
+        }
+
+        [Fact]
         public void ProfileEditor_SaveDialogWithTheNameEmptied_SavesNothing()
         {
             var form = new Form { Size = new System.Drawing.Size(1024, 768) };
